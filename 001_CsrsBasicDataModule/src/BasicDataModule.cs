@@ -69,14 +69,14 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<object, WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
 
-            // The bending moment and shear force screens are out of the build (see the csproj); they wait behind BENDING_MOMENT_SHEAR_FORCE.
+            // The bending moment screen and the shear force view are out of the build (see the csproj); they wait behind BENDING_MOMENT_SHEAR_FORCE.
 #if BENDING_MOMENT_SHEAR_FORCE
             _container.RegisterType<object, BendingMomentView>("BendingMomentView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", new ContainerControlledLifetimeManager());
 
             _container.RegisterType<object, ShearForceView>("ShearForceView", new ContainerControlledLifetimeManager());
-            _container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
 #endif
+            _container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
 
             _container.RegisterType<object, BulkheadInformation>("BulkheadInformation", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BulkheadInformationViewModel>("BulkheadInformationViewModel",

@@ -308,5 +308,56 @@ namespace Csrs.Tests
             Assert.StartsWith("L/B (rule length to breadth ratio) is less than 5", ship.MouldedBreadth.Error);
             Assert.Equal(cb, ship.BlockCoeff.Value, 12);
         }
+
+        /// <summary>
+        /// The shear force screen of a project whose frame table is entered.
+        /// </summary>
+        private static ShearForceViewModel ShearForceScreen(out Root root)
+        {
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            return container.Resolve<ShearForceViewModel>();
+        }
+
+        [Fact]
+        public void ShearForce_AFilledPermissibleRowGivesTheNextOne_AndLeavingTheScreenDropsTheEmptyRows()
+        {
+            // Mended: checking the rows notified the values that got an error again, which the
+            // screen took for a new edit and checked again, without end.
+            Root root;
+            ShearForceViewModel vm = ShearForceScreen(out root);
+            Assert.Same(root.ShearForceModel, vm.SFModel);
+            PermissibleSF row = Assert.Single(root.ShearForceModel.Permissible);
+
+            row.FrameNo.Nvalue = 10;
+            row.Offset.Nvalue = 0;
+            row.QswPos.Nvalue = 50;
+            row.QswNeg.Nvalue = -50;
+            row.QswPPos.Nvalue = 60;
+            row.QswPNeg.Nvalue = -60;
+            row.QswFPos.Nvalue = 70;
+            Assert.Single(root.ShearForceModel.Permissible);
+            row.QswFNeg.Nvalue = -70;
+            Assert.Equal(2, root.ShearForceModel.Permissible.Count);
+
+            vm.OnNavigatedFrom(new NavigationContext(null, new Uri("ShearForceView", UriKind.Relative)));
+            Assert.Same(row, Assert.Single(root.ShearForceModel.Permissible));
+        }
+
+        [Fact]
+        public void ShearForce_LeavingTheScreenAgainKeepsOneRowForInput()
+        {
+            // Mended: the empty rows found on leaving were kept from one time to the next, so the
+            // second time the rows no longer all counted as empty and every one was removed.
+            Root root;
+            ShearForceViewModel vm = ShearForceScreen(out root);
+            root.ShearForceModel.Permissible.Add(new PermissibleSF());
+            vm.OnNavigatedFrom(new NavigationContext(null, new Uri("ShearForceView", UriKind.Relative)));
+            Assert.Single(root.ShearForceModel.Permissible);
+
+            root.ShearForceModel.Permissible.Add(new PermissibleSF());
+            vm.OnNavigatedFrom(new NavigationContext(null, new Uri("ShearForceView", UriKind.Relative)));
+            Assert.Single(root.ShearForceModel.Permissible);
+        }
     }
 }

@@ -7,6 +7,8 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Common.Validation;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
+using Csrs.LoadsModule.ViewModels;
+using Unity.Resolution;
 using Csrs.RuleEngine;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Logging;
@@ -26,7 +28,7 @@ namespace Csrs.BasicDataModule.ViewModels
   /// series come from the permissible seagoing, harbour and flooded values, and six come from the
   /// total shear force of the selected load scenario.
   /// </summary>
-  public class ShearForceViewModel : BaseViewModel
+  public partial class ShearForceViewModel : BaseViewModel
   {
     private Dictionary<string, ShearForceViewModel.PermissibleSFDelegate> m_DGPermissible = new Dictionary<string, ShearForceViewModel.PermissibleSFDelegate>();
     private ShearForceViewModel.PermissibleSFDelegate m_QswPos;
@@ -291,14 +293,14 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // Mandatory fields are validated before the base class decides on navigation, so their
       // errors are current for that decision.
-      this.Validator.ParserMandatoryFields.Validate();
+      this.ValidateFields();
       base.ConfirmNavigationRequest(navigationContext, continuationCallback);
       // The handler removed here was added in AddPermissibleEmptyRow. It stays attached while a
       // copy is in progress, which is when IsCopyButtonClicked is not 0.
       if (this.IsCopyButtonClicked == 0)
       {
-        NavigationHelper.SetLastView("ShearForceView", null);
-        this.SFModel.Permissible.ItemPropertyChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
+        EventManager.NotifyMessage("ShearForceView", null);
+        this.SFModel.Permissible.ItemChanged -= new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
       }
       // AutoPropogate runs only when the previous view value is below 7. The same test appears in
       // OnNavigatedTo.
@@ -312,7 +314,7 @@ namespace Csrs.BasicDataModule.ViewModels
       // IsNavigated is set to true only around InitialiseValues and SaveFieldValues, and is reset
       // right after each call.
       this.SFModel.IsNavigated = true;
-      this.SFModel.InitialiseValues();
+      this.SFModel.Refresh();
       this.SFModel.IsNavigated = false;
       if ((int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         return;
@@ -335,11 +337,12 @@ namespace Csrs.BasicDataModule.ViewModels
       // A table with one row is never cleaned, so at least one row always stays for input.
       if (this.SFModel.Permissible.Count <= 1)
         return;
+      this.m_permSWSF.Clear();
       foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
       {
         // A row counts as empty only when the frame, the offset and all six permissible values are
         // unset.
-        if (!permissibleSf.FrameNo.Value.HasValue && !permissibleSf.Offset.Value.HasValue && !permissibleSf.QswPos.Value.HasValue && !permissibleSf.QswNeg.Value.HasValue && !permissibleSf.QswPPos.Value.HasValue && !permissibleSf.QswPNeg.Value.HasValue && !permissibleSf.QswFPos.Value.HasValue && !permissibleSf.QswFNeg.Value.HasValue)
+        if (!permissibleSf.FrameNo.Nvalue.HasValue && !permissibleSf.Offset.Nvalue.HasValue && !permissibleSf.QswPos.Nvalue.HasValue && !permissibleSf.QswNeg.Nvalue.HasValue && !permissibleSf.QswPPos.Nvalue.HasValue && !permissibleSf.QswPNeg.Nvalue.HasValue && !permissibleSf.QswFPos.Nvalue.HasValue && !permissibleSf.QswFNeg.Nvalue.HasValue)
           this.m_permSWSF.Add(permissibleSf);
       }
       // If every row is empty, the Count > 1 check stops removal at one remaining row. Otherwise
@@ -369,9 +372,9 @@ namespace Csrs.BasicDataModule.ViewModels
       // and the collections must exist before the rules run and the charts are built. The empty
       // row is added after the charts, so it cannot affect them.
       this.m_ruleManager = this.m_unityContainer.Resolve<IRuleManager>(Array.Empty<ResolverOverride>());
-      this.PPModel = DataModelProvider.PrincipleParticulars;
-      this.SFModel = DataModelProvider.ShearForce;
-      this.FMModel = DataModelProvider.FrameTable;
+      this.PPModel = PrincipleParticularsModel.Instance;
+      this.SFModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel;
+      this.FMModel = FrameTableModel.Instance;
       this.m_QswPos = new ShearForceViewModel.PermissibleSFDelegate(this.QswPosPoints);
       this.m_QswNeg = new ShearForceViewModel.PermissibleSFDelegate(this.QswNegPoints);
       this.m_QswPPos = new ShearForceViewModel.PermissibleSFDelegate(this.QswPPosPoints);
@@ -394,9 +397,9 @@ namespace Csrs.BasicDataModule.ViewModels
       this.m_executedelete = new BaseCommand(new Action<object>(this.ExecuteDelete));
       // The LoadScenario setter rebuilds the total shear force items only when the value differs
       // from the current one.
-      this.LoadScenario = EnumDesignLoadScenario.Seagoing;
+      this.LoadScenario = EnumDesignLoadScenario.HogCdm;
       this.IsPermissibleTabSelected = true;
-      HeaderManager.Instance.SetHeader(this.GetLocalizeAttributeDescription("Shear_Force"));
+      this.Header = this.GetLocalizeAttributeDescription("Shear_Force");
     }
 
     private void InitializeCollections()
@@ -433,10 +436,10 @@ namespace Csrs.BasicDataModule.ViewModels
         this.SFModel.Permissible.Add(permissibleSf);
       }
       // This subscription is paired with the removal in ConfirmNavigationRequest.
-      this.SFModel.Permissible.ItemPropertyChanged += new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
+      this.SFModel.Permissible.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
     }
 
-    private void Item_PropertyChanged(object sender, NotifyCollectionChangeEventArgs e)
+    private void OnRowEdited(object sender, NotifyCollectionChangeEventArgs e)
     {
       PermissibleSF _permissible;
       // While pasting, only an Offset change does any work: it revalidates the frame numbers of
@@ -461,7 +464,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // Error keys are built as property name + row Id + "ShearForceModel". If the edited cell
         // itself has an error, the charts are rebuilt from the existing values and that property's
         // own chart handler is not called.
-        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationErrorManager.Errors, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel")))) > 0)
+        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel")))) > 0)
         {
           this.CreateGraphForExisting();
           return;
@@ -470,16 +473,16 @@ namespace Csrs.BasicDataModule.ViewModels
         // example, with a first From of 0 and a last To of 120, frames 0 to 120 are charted and
         // frame 130 is not.
         int index1 = this.PPModel.Spacing.Count - 1;
-        if (!this.PPModel.Spacing[index1].To.Value.HasValue)
+        if (!this.PPModel.Spacing[index1].To.Nvalue.HasValue)
           this.m_checkFrameNumber = this.PPModel.Spacing[index1].From;
         else
           this.m_checkFrameNumber = this.PPModel.Spacing[index1].To;
-        int? frameNo1 = _permissible.FrameNo.Value;
+        int? frameNo1 = _permissible.FrameNo.Nvalue;
         // A lifted comparison with a null int? is false, so a row without a frame number never
         // reaches validation or the chart handler.
         if (frameNo1 >= (int) this.PPModel.Spacing[0].From)
         {
-          int? frameNo2 = _permissible.FrameNo.Value;
+          int? frameNo2 = _permissible.FrameNo.Nvalue;
           if (frameNo2 <= (int) this.m_checkFrameNumber)
           {
             this.ValidateFields();
@@ -497,30 +500,30 @@ namespace Csrs.BasicDataModule.ViewModels
           this.ValidateProperty();
           // When the frame number changes, an Offset that is already set is validated again
           // against the new frame.
-          if (_permissible != null && e.PropertyName == _permissible.FrameNo.PropertyName())
+          if (_permissible != null && e.PropertyName == _permissible.FrameNo.PropertyName)
           {
-            int? offset = _permissible.Offset.Value;
+            int? offset = _permissible.Offset.Nvalue;
             if (offset.HasValue)
-              _permissible.ValidateProperty(_permissible.Offset.PropertyName());
+              _permissible.ValidateProperty(_permissible.Offset.PropertyName);
           }
-          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationErrorManager.Errors, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel")))) > 0)
+          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel")))) > 0)
           {
             this.CreateGraphForExisting();
             return;
           }
         }
-        int? frameNo1 = _permissible.FrameNo.Value;
+        int? frameNo1 = _permissible.FrameNo.Nvalue;
         if (frameNo1.HasValue)
         {
           int num = this.PPModel.Spacing.Count - 1;
-          if (!this.PPModel.Spacing[num].To.Value.HasValue)
+          if (!this.PPModel.Spacing[num].To.Nvalue.HasValue)
             this.m_checkFrameNumber = this.PPModel.Spacing[num].From;
           else
             this.m_checkFrameNumber = this.PPModel.Spacing[num].To;
-          int? frameNo2 = _permissible.FrameNo.Value;
+          int? frameNo2 = _permissible.FrameNo.Nvalue;
           if (frameNo2 >= (int) this.PPModel.Spacing[0].From)
           {
-            frameNo2 = _permissible.FrameNo.Value;
+            frameNo2 = _permissible.FrameNo.Nvalue;
             if (frameNo2 <= (int) this.m_checkFrameNumber)
             {
               this.ValidateFields();
@@ -538,17 +541,17 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // True only when every data attribute of every row has a value. An empty table also gives
       // true.
-      bool num = this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.DataAttributes.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue()))));
+      bool num = this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue))));
       return num;
     }
 
     private void AddNewPermissibleRow(int index)
     {
       PermissibleSF permissibleSf1 = this.SFModel.Permissible[index];
-      bool flag = permissibleSf1.FrameNo.IsDefault();
+      bool flag = !permissibleSf1.FrameNo.Nvalue.HasValue;
       // A blank row is appended only when every attribute of every row has a value and the edited
       // index equals the RowNo of the last row. This means RowNo must match the row's position.
-      if (!this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.DataAttributes.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue())))))
+      if (!this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue)))))
         return;
       int index1 = index;
       int? rowNo = this.SFModel.Permissible[this.SFModel.Permissible.Count - 1].RowNo;
@@ -562,11 +565,11 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // The shear force rules run only when main particulars exist. If they fail, the message is
       // logged and the charts are built from whatever TotalSF already holds.
-      if (this.PPModel.MainParticulars != null)
+      if (this.FMModel.FrameLocation != null)
       {
         try
         {
-          this.m_ruleManager.ShearForceRules.Execute();
+          this.m_ruleManager.LoadsInfo.CalculateShearForce();
         }
         catch (Exception ex)
         {
@@ -611,7 +614,7 @@ namespace Csrs.BasicDataModule.ViewModels
     public void CreateTwoDGraph(int _FrameNo)
     {
       int index = this.PPModel.Spacing.Count - 1;
-      if (!this.PPModel.Spacing[index].To.Value.HasValue)
+      if (!this.PPModel.Spacing[index].To.Nvalue.HasValue)
         this.m_checkFrameNumber = this.PPModel.Spacing[index].From;
       else
         this.m_checkFrameNumber = this.PPModel.Spacing[index].To;
@@ -640,9 +643,9 @@ namespace Csrs.BasicDataModule.ViewModels
       foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
       {
         // Only rows with a frame number are validated, and only for that property.
-        int? frameNo = permissibleSf.FrameNo.Value;
+        int? frameNo = permissibleSf.FrameNo.Nvalue;
         if (frameNo.HasValue)
-          permissibleSf.ValidateProperty(permissibleSf.FrameNo.PropertyName());
+          permissibleSf.ValidateProperty(permissibleSf.FrameNo.PropertyName);
       }
     }
 
@@ -650,43 +653,43 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       this.ClearDefaultTotalSFValues();
       // Rows are validated here only when the model asks for it.
-      if (this.SFModel.IsValidationRequired)
+      if (this.SFModel.IsModified)
         this.ValidateFields();
       string resourceName = null;
       // The localized scenario name is inserted into each legend format string.
       resourceName = this.GetLocalizeAttributeDescription(this.LoadScenario.ToString());
       // Only output rows with a frame number are charted. Each series gets a point only where that
       // scenario's value is present.
-      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
       {
         TotalSFWrapper totalSfWrapper = new TotalSFWrapper(totalSfOutput, this.LoadScenario);
         this.TSFItems.Add(totalSfWrapper);
-        if (totalSfOutput.Values[this.LoadScenario].QswPos.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QswPos.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel1 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
           this.QswPTSF.Add(csrsChartModel1);
         }
-        if (totalSfOutput.Values[this.LoadScenario].QwvPos.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QwvPos.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel2 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
           this.QwvPTSF.Add(csrsChartModel2);
         }
-        if (totalSfOutput.Values[this.LoadScenario].QTotalPos.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QTotalPos.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel3 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
           this.QTotalP.Add(csrsChartModel3);
         }
-        if (totalSfOutput.Values[this.LoadScenario].QswNeg.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QswNeg.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel4 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
           this.QswNTSF.Add(csrsChartModel4);
         }
-        if (totalSfOutput.Values[this.LoadScenario].QwvNeg.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QwvNeg.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel5 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
           this.QwvNTSF.Add(csrsChartModel5);
         }
-        if (totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value.HasValue)
+        if (totalSfOutput.Values[this.LoadScenario].QTotalNeg.Nvalue.HasValue)
         {
           CsrsChartModel csrsChartModel6 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
           this.QTotalN.Add(csrsChartModel6);
@@ -699,7 +702,7 @@ namespace Csrs.BasicDataModule.ViewModels
       // The series is emptied when no row has a positive seagoing value, or when every row reports
       // this value as empty. Otherwise it is rebuilt from the seagoing total output, not from the
       // rows that were typed in.
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPos.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPos.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswP.Clear();
       }
@@ -707,9 +710,9 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.Seagoing].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
           double? nullable = _value.YValue;
           // Negative points are dropped. A null YValue makes the comparison false, so those points
           // are still added.
@@ -721,7 +724,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswNeg.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswNeg.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswN.Clear();
       }
@@ -729,9 +732,9 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.Seagoing].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
           double? nullable = _value.YValue;
           // For the negative series, positive points are dropped and null points are kept.
           if (!(nullable > 0.0))
@@ -742,7 +745,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPPos.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPPos.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswPP.Clear();
       }
@@ -750,10 +753,10 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswPP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
           // The harbour and sheltered series read the HarbourSheltered scenario values.
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourSheltered].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
           double? nullable = _value.YValue;
           if (!(nullable < 0.0))
             this.QswPP.Add(_value);
@@ -763,7 +766,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPNeg.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPNeg.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswPN.Clear();
       }
@@ -771,9 +774,9 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswPN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourSheltered].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
           double? nullable = _value.YValue;
           if (!(nullable > 0.0))
             this.QswPN.Add(_value);
@@ -783,7 +786,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswFPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFPos.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFPos.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswFP.Clear();
       }
@@ -791,10 +794,10 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswFP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
           // The flooded series read the FloodedAtSea scenario values.
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.FloodedAtSea].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
           double? nullable = _value.YValue;
           if (!(nullable < 0.0))
             this.QswFP.Add(_value);
@@ -804,13 +807,13 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void ValidateHarbourShelteredPermissibleValuesForDelete()
     {
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationErrorManager.Errors, (Func<CsrsValidationError, bool>) (Err => Err.Category == "Clsname_Permissible_SWSF")))
-        ValidationErrorManager.RemoveError(csrsValidationError);
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ClassName == "Clsname_Permissible_SWSF")))
+        ValidationManager.RemoveError(csrsValidationError);
     }
 
     private void QswFNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFNeg.Value.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFNeg.CheckIfEmpty()))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
       {
         this.QswFN.Clear();
       }
@@ -818,9 +821,9 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswFN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Value.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
         {
-          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.FloodedAtSea].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
+          _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
           double? nullable = _value.YValue;
           if (!(nullable > 0.0))
             this.QswFN.Add(_value);
@@ -830,15 +833,15 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void SetLocalizeAttributeResource(string _EnumFile)
     {
-      this.m_ResourceProvider = ContainerProvider.Container.Resolve<IResourceProvider>(Array.Empty<ResolverOverride>());
-      this.m_ResourceProvider.SetAttribute(_EnumFile);
+      this.m_ResourceProvider = Global.Container.Resolve<IResourceProvider>(Array.Empty<ResolverOverride>());
+      this.m_ResourceProvider.Initialize(_EnumFile);
     }
 
     private string GetLocalizeAttributeDescription(string _Key)
     {
       // Returns an empty string when no resource provider has been resolved, so legends and the
       // header do not fail.
-      return this.m_ResourceProvider != null ? this.m_ResourceProvider.GetDescription(_Key).ToString() : string.Empty;
+      return this.m_ResourceProvider != null ? this.m_ResourceProvider.Get(_Key).ToString() : string.Empty;
     }
 
     private void ExecuteDeleted(object p_objParam)
@@ -902,20 +905,20 @@ namespace Csrs.BasicDataModule.ViewModels
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Pos)_RowNo_" + _RowNo;
       // An error is removed only when both the trimmed message and the key match. The message must
       // match exactly, including the double space before the frame number.
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationErrorManager.Errors, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
-        ValidationErrorManager.RemoveError(csrsValidationError);
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+        ValidationManager.RemoveError(csrsValidationError);
     }
 
     private void RemoveErrorMessageHarbourNegativeValue(string _FrameNo, string _RowNo)
     {
       string errorMessage = "";
       errorMessage = "The permissible vertical SWSF in Harbour/Sheltered, Qsw-p(Neg), at the Frame No  " + _FrameNo + " does not envelop the permissible vertical SWSF in Seagoing, Qsw(Neg)";
-      CsrsValidationError csrsValidationError1 = new CsrsValidationError("BasicData_PermissibleSWSF_Qsw-p(Neg)_RowNo_" + _RowNo, null, errorMessage, "ShearForceModel", false, EnumErrorType.DataType, EnumErrorCategory.CustomError, (IEnumerable<string>) null, "Clsname_Permissible_SWSF", 0, 0);
+      CsrsValidationError csrsValidationError1 = new CsrsValidationError("BasicData_PermissibleSWSF_Qsw-p(Neg)_RowNo_" + _RowNo, null, errorMessage, "ShearForceModel", false, EnumErrorType.DataError, EnumErrorCategory.Error, null, "Clsname_Permissible_SWSF", 0, 0);
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Neg)_RowNo_" + _RowNo;
       // Matching works the same way as for the positive value, using the Qsw-p(Neg) key and
       // message.
-      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationErrorManager.Errors, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
-        ValidationErrorManager.RemoveError(csrsValidationError2);
+      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+        ValidationManager.RemoveError(csrsValidationError2);
     }
 
     /// <summary>

@@ -79,6 +79,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The shear force view model's names (BasicData) of the first and last frame of a spacing row.</summary>
+        public NDataAttribute<int> From => StartFrame;
+        public NDataAttribute<int> To => EndFrame;
+
         /// <summary>
         /// Gets or Sets selected Frame
         /// </summary>

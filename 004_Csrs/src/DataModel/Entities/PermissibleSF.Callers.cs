@@ -16,5 +16,9 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The shear force view model's name: the whole row checked.</summary>
         public bool Validate(bool raiseErrors) => ValidateData();
+
+        /// <summary>The shear force view model's names (BasicData): the row's place in the table, and its id.</summary>
+        public int? RowNo => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel.PSWSF.IndexOf(this);
+        public int Id => RowId;
     }
 }

@@ -1837,6 +1837,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo tanks' scantling draught and the draught Tc the load case control takes as symbols.</summary>
         public DataAttribute<double?> BulkCargoInterTankDensity { get; set; } = new DataAttribute<double?>(null);
         public DataAttribute<double> lcap { get; set; } = new DataAttribute<double>(0.0);
+
+        /// <summary>The shear force view model's name (BasicData): the frame spacing rows of the frame table.</summary>
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameSpacing> Spacing => FrameTableModel.Instance.FrameSpacing;
     }
 
     /// <summary>

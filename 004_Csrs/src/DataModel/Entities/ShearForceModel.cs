@@ -77,6 +77,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>While set, the permissible rows raise no collection change.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool SuppressCollectionChanged { get => PSWSF != null && PSWSF.SuppressCollectionChanged; set { if (PSWSF != null) PSWSF.SuppressCollectionChanged = value; } }
+        /// <summary>The shear force view model's name (BasicData): set while it loads or prunes the rows itself.</summary>
+        public bool IsNavigated { get => SuppressCollectionChanged; set => SuppressCollectionChanged = value; }
         /// <summary>The totals stand computed from the rows: a screen drawing them anew drops its old series.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool IsModified => TotalSF != null && TotalSF.Count > 0;

@@ -57,6 +57,11 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> QswFNeg { get => m_qswFNeg; set => m_qswFNeg = value; }
         public NDataAttribute<double> QwvFNeg { get => m_qwvFNeg; set => m_qwvFNeg = value; }
         public NDataAttribute<double> QTotalNeg { get => m_qTotalNeg; set => m_qTotalNeg = value; }
+        /// <summary>The shear force view model's names (BasicData) of the still water and wave shear forces.</summary>
+        public NDataAttribute<double> QswPos => QswFPos;
+        public NDataAttribute<double> QwvPos => QwvFPos;
+        public NDataAttribute<double> QswNeg => QswFNeg;
+        public NDataAttribute<double> QwvNeg => QwvFNeg;
         public DataAttribute<double> FqNeg { get => m_fqNeg; set => m_fqNeg = value; }
         public DataAttribute<double> FqPos { get => m_fqPos; set => m_fqPos = value; }
         public DataAttribute<double> FnlHog { get => m_fnlHog; set => m_fnlHog = value; }

@@ -32,6 +32,10 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> XLRatio { get => m_xLRatio; set => m_xLRatio = value; }
         public NDataAttribute<double> X { get => m_x; set => m_x = value; }
         public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> SFItem { get => m_SFItem; set => m_SFItem = value; }
+        /// <summary>The shear force view model's names (BasicData): the scenario results, the x position and the frame.</summary>
+        public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> Values => SFItem;
+        public NDataAttribute<double> Position => X;
+        public NDataAttribute<int> FrameNo => FrameNumber;
         /// <summary>
         /// This is the visitor entry point. The calculator's RunRule overload for TotalSFOutput
         /// does the work, and this class does nothing itself.

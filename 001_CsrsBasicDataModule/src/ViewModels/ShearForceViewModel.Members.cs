@@ -1,0 +1,66 @@
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members of the shear force view model that it calls and does not declare; each does the
+    /// step that the loads module's copy of this screen (Csrs.LoadsModule) does at the same place.
+    /// </summary>
+    public partial class ShearForceViewModel
+    {
+        /// <summary>
+        /// Not 0 while the grid copies rows: the row listener then stays attached when the screen is left.
+        /// </summary>
+        public int IsCopyButtonClicked { get; set; }
+
+        /// <summary>
+        /// True while a row edit is handled: checking the rows notifies the values that get an
+        /// error again, which is no new edit.
+        /// </summary>
+        private bool m_handlingRowEdit;
+
+        /// <summary>
+        /// A value of a permissible row was changed: the rows are checked and the charts drawn again.
+        /// </summary>
+        private void Item_PropertyChanged(object sender, Csrs.Common.StructuralObjects.NotifyCollectionChangeEventArgs e)
+        {
+            if (m_handlingRowEdit)
+            {
+                return;
+            }
+            m_handlingRowEdit = true;
+            try
+            {
+                OnRowEdited(sender, e);
+            }
+            finally
+            {
+                m_handlingRowEdit = false;
+            }
+        }
+
+        /// <summary>
+        /// Sets up the models, the chart series and the commands of the screen.
+        /// </summary>
+        private void CreateUnityControls()
+        {
+            Initialize();
+        }
+
+        /// <summary>
+        /// Keeps the permissible rows that hold values: the empty rows are pruned, one row staying for input.
+        /// </summary>
+        private void SaveFieldValues()
+        {
+            CheckAndRemoveEmptyRows();
+        }
+
+        /// <summary>
+        /// Carries what the earlier basic data screens changed into this one: the shear force rules
+        /// run again and the totals of the scenario shown are rebuilt.
+        /// </summary>
+        private void AutoPropogate()
+        {
+            LoadTotalShearForce();
+            CreateTSFItems();
+        }
+    }
+}
