@@ -69,13 +69,13 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<object, WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
 
-            // The bending moment screen and the shear force view are out of the build (see the csproj); they wait behind BENDING_MOMENT_SHEAR_FORCE.
+            // The bending moment screen is out of the build (see the csproj); it waits behind BENDING_MOMENT_SHEAR_FORCE.
 #if BENDING_MOMENT_SHEAR_FORCE
             _container.RegisterType<object, BendingMomentView>("BendingMomentView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", new ContainerControlledLifetimeManager());
 
-            _container.RegisterType<object, ShearForceView>("ShearForceView", new ContainerControlledLifetimeManager());
 #endif
+            _container.RegisterType<object, ShearForceView>("ShearForceView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
 
             _container.RegisterType<object, BulkheadInformation>("BulkheadInformation", new ContainerControlledLifetimeManager());

@@ -798,11 +798,11 @@ namespace Csrs.BasicDataModule.ViewModels
             // Create and cache BendingMoment view
             Container.RegisterType<object, BendingMomentView>("BendingMomentView", Csrs.Common.AppContext.Current._lifeTimeBendingMomentView);
             Container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM);
+#endif
 
             // Create and cache ShearForce view
             Container.RegisterType<object, ShearForceView>("ShearForceView", Csrs.Common.AppContext.Current._lifeTimeShearForceView);
             Container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", Csrs.Common.AppContext.Current._lifeTimeShearForceVM);
-#endif
         }
 
         private void NotifyDependency(string viewName, bool isDirty)

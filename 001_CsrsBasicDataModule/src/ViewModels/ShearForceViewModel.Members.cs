@@ -12,6 +12,15 @@ namespace Csrs.BasicDataModule.ViewModels
         public int IsCopyButtonClicked { get; set; }
 
         /// <summary>
+        /// The view's check after a permissible cell is edited: the rows are checked and the charts
+        /// drawn again when the frame lies in the frame table.
+        /// </summary>
+        public void Audit(int frameNo)
+        {
+            CreateTwoDGraph(frameNo);
+        }
+
+        /// <summary>
         /// True while a row edit is handled: checking the rows notifies the values that get an
         /// error again, which is no new edit.
         /// </summary>

@@ -2,9 +2,7 @@
 using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common;
 using Csrs.Common.Base;
-using Csrs.Common.CommonEntities.Constants;
 using Csrs.Common.CommonEntities.Enumeration;
-using Csrs.Common.Extensions;
 using Csrs.Common.Interfaces;
 using Csrs.Common.Validation;
 using Csrs.CustomControls;
@@ -97,7 +95,7 @@ namespace Csrs.BasicDataModule.Views
             Stopwatch.Start();
             DrawRuler(sender);
             Stopwatch.Stop();
-            LogManager.LogMessage(string.Format("{0} time - {1}", "Loads Shear Force Ruler Graphics Loading", Stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            Logger.LogMessage(string.Format("{0} time - {1}", "Loads Shear Force Ruler Graphics Loading", Stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
         #endregion Method : hRuler_Loaded
 
@@ -111,9 +109,9 @@ namespace Csrs.BasicDataModule.Views
             int lastddlFrameId = 0;
             int ddlFrameId = 0;
             CsrsMultiRuler cr = (CsrsMultiRuler)sender;
-            frameTable = ModelAccessUtility.FrameTableModel();
-            principlePart = ModelAccessUtility.PrincipleParticularsModel();
-            shearForce = ModelAccessUtility.ShearForceModel();
+            frameTable = FrameTableModel.Instance;
+            principlePart = PrincipleParticularsModel.Instance;
+            shearForce = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ShearForceModel;
             if (frameTable == null || principlePart == null || shearForce == null || frameTable.FrameSpacingCollection == null)
             {
                 return;
@@ -132,13 +130,13 @@ namespace Csrs.BasicDataModule.Views
             int last = (lastddlFrameId - 1);
             // The last spacing entry's Parent holds its end frame, when set. If it is missing, the
             // ruler ends at that entry's start frame.
-            if (!frameTable.FrameSpacingCollection[last].Parent.HasValue)
+            if (!frameTable.FrameSpacingCollection[last].EndFrame.Nvalue.HasValue)
             {
                 CsrsMultiRuler.SetMaxRuleValue(cr, Convert.ToInt32(frameTable.FrameSpacingCollection[last].AddedFrameNo));
             }
             else
             {
-                CsrsMultiRuler.SetMaxRuleValue(cr, Convert.ToInt32(frameTable.FrameSpacingCollection[last].Parent));
+                CsrsMultiRuler.SetMaxRuleValue(cr, Convert.ToInt32(frameTable.FrameSpacingCollection[last].EndFrame.Nvalue));
             }
 
             // The capacity is set to the spacing count; frames are appended below.
@@ -169,7 +167,7 @@ namespace Csrs.BasicDataModule.Views
                 //apply  spacing,from frame and to frame
                 double canvaswidth = Convert.ToDouble(s.FrameLocationValue);
                 int from = Convert.ToInt32(s.AddedFrameNo);
-                int to = Convert.ToInt32(s.Parent);
+                int to = Convert.ToInt32(s.EndFrame.Nvalue);
                 // The spacing band that contains that first frame is clipped to start there, so
                 // the ruler does not draw ticks before it.
                 if (ddlFrameId >= from && ddlFrameId <= to)

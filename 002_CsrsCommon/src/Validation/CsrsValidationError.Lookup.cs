@@ -17,6 +17,9 @@ namespace Csrs.Common.Validation
         {
         }
 
+        /// <summary>The shear force view's name of the error message.</summary>
+        public string ErrorValidatorCol => ErrorMessage;
+
         /// <summary>
         /// The key of the form (task) the error belongs to, which the rule engine files its
         /// calculation errors under.

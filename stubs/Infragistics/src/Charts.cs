@@ -29,6 +29,16 @@ namespace Infragistics.Controls.Charts
 
         public ObservableCollection<Series> Series { get; set; }
 
+        public static readonly DependencyProperty LegendProperty =
+            DependencyProperty.Register("Legend", typeof(Legend), typeof(XamDataChart));
+
+        /// <summary>The legend the series are listed in.</summary>
+        public Legend Legend
+        {
+            get { return (Legend)GetValue(LegendProperty); }
+            set { SetValue(LegendProperty, value); }
+        }
+
         public event EventHandler<ChartMouseEventArgs> SeriesMouseEnter;
         public event EventHandler<ChartMouseEventArgs> SeriesMouseLeave;
         public event Infragistics.Controls.RefreshCompletedEventHandler RefreshCompleted;
@@ -136,6 +146,11 @@ namespace Infragistics.Controls.Charts
             get { return (Legend)GetValue(LegendProperty); }
             set { SetValue(LegendProperty, value); }
         }
+    }
+
+    /// <summary>Points (XMemberPath, YMemberPath) of the items.</summary>
+    public class ScatterSeries : Series
+    {
     }
 
     /// <summary>Points (XMemberPath, YMemberPath) of the items joined by lines.</summary>

@@ -1076,6 +1076,12 @@ public AllowFieldFixing AllowFixing { get; set; }
     {
     }
 
+    /// <summary>An element showing (part of) one record: its Record.</summary>
+    public class DataItemPresenter : ContentControl
+    {
+        public Record Record { get; set; }
+    }
+
     /// <summary>The element showing one cell.</summary>
     public class CellValuePresenter : ContentControl
     {

@@ -50,6 +50,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         IMPORTANT,
         Local,
+        // The shear force screen's harbour envelope messages.
+        ModelValidator,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

@@ -47,6 +47,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NotValidated,
         // Members the fatigue assessment uses.
         BOTH,
+        // The shear force screen's harbour envelope messages: they warn, they do not block.
+        Ignorable,
         ERROR = Error,
         None = NONE
     }

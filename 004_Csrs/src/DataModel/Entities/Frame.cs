@@ -80,7 +80,9 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The shear force view model's names (BasicData) of the first and last frame of a spacing row.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<int> From => StartFrame;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<int> To => EndFrame;
 
         /// <summary>

@@ -165,5 +165,11 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The role the frame is marked with (deck or base frame of the compartments).</summary>
         public FingerPrintPosition FingerPrint { get; set; }
+
+        /// <summary>The shear force view's names (BasicData) of the frame and its distance from the aft end.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int AddedFrameNo => FrameNumber.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public double FrameLocationValue => DistanceFromAE.Value;
     }
 }

@@ -112,5 +112,11 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
+
+        /// <summary>The shear force view's names (BasicData) of the row's first frame and its spacing.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int? AddedFrameNo => StartFrame.Nvalue;
+        [Newtonsoft.Json.JsonIgnore]
+        public double? FrameLocationValue => Spacing.Nvalue;
     }
 }

@@ -110,6 +110,12 @@ namespace Csrs.DataModel.Entities
             get { return FSCollection; }
         }
 
+        /// <summary>The shear force view's names (BasicData) of the frame spacing rows and frame locations.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacingCollection => FSCollection;
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocationCollection => FLCollection;
+
         /// <summary>
         /// The frame locations (FLCollection), as the frame checks name them.
         /// </summary>

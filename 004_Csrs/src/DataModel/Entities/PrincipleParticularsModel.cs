@@ -1839,7 +1839,13 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> lcap { get; set; } = new DataAttribute<double>(0.0);
 
         /// <summary>The shear force view model's name (BasicData): the frame spacing rows of the frame table.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameSpacing> Spacing => FrameTableModel.Instance.FrameSpacing;
+        /// <summary>The shear force view's names (BasicData): the aft and fore perpendiculars' distances from the aft end.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public double Aft => AEToAPDist.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public double Fore => AEToAPDist.Value + LengthBetweenPerpendiculars.Value;
     }
 
     /// <summary>

@@ -78,6 +78,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public bool SuppressCollectionChanged { get => PSWSF != null && PSWSF.SuppressCollectionChanged; set { if (PSWSF != null) PSWSF.SuppressCollectionChanged = value; } }
         /// <summary>The shear force view model's name (BasicData): set while it loads or prunes the rows itself.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public bool IsNavigated { get => SuppressCollectionChanged; set => SuppressCollectionChanged = value; }
         /// <summary>The totals stand computed from the rows: a screen drawing them anew drops its old series.</summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -58,9 +58,13 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> QwvFNeg { get => m_qwvFNeg; set => m_qwvFNeg = value; }
         public NDataAttribute<double> QTotalNeg { get => m_qTotalNeg; set => m_qTotalNeg = value; }
         /// <summary>The shear force view model's names (BasicData) of the still water and wave shear forces.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> QswPos => QswFPos;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> QwvPos => QwvFPos;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> QswNeg => QswFNeg;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> QwvNeg => QwvFNeg;
         public DataAttribute<double> FqNeg { get => m_fqNeg; set => m_fqNeg = value; }
         public DataAttribute<double> FqPos { get => m_fqPos; set => m_fqPos = value; }

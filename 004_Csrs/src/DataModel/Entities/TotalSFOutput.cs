@@ -33,8 +33,11 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> X { get => m_x; set => m_x = value; }
         public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> SFItem { get => m_SFItem; set => m_SFItem = value; }
         /// <summary>The shear force view model's names (BasicData): the scenario results, the x position and the frame.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> Values => SFItem;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> Position => X;
+        [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<int> FrameNo => FrameNumber;
         /// <summary>
         /// This is the visitor entry point. The calculator's RunRule overload for TotalSFOutput
