@@ -100,6 +100,9 @@ namespace devDept.Eyeshot
         public bool IsDisposed { get; private set; }
         public bool UseWaitCursor { get; set; }
         public Color ForeColor { get; set; }
+        public Font Font { get; set; } = Control.DefaultFont;
+        /// <summary>A drawing surface for measuring text (a one-pixel bitmap: nothing is shown).</summary>
+        public System.Drawing.Graphics CreateGraphics() => System.Drawing.Graphics.FromImage(new Bitmap(1, 1));
         public ContextMenuStrip ContextMenuStrip { get; set; }
         public Cursor Cursor
         {
@@ -272,6 +275,7 @@ namespace devDept.Eyeshot
 
         /// <summary>Removes the selected entities.</summary>
         public void DeleteSelected() => RemoveAll(e => e.Selected);
+        public void ClearSelection() => ForEach(e => e.Selected = false);
 
         /// <summary>Adds the entity on the layer at the index.</summary>
         public void Add(Entity entity, int layerIndex)

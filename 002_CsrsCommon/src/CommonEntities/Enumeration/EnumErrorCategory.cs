@@ -50,11 +50,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the fatigue assessment uses.
         IMPORTANT,
         Local,
+        // A notice that is no error (the tank detection's "one tank at a time").
+        Information,
         // The shear force screen's harbour envelope messages.
         ModelValidator,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,
-        WARNING = Warning
+        WARNING = Warning,
+        Validation = VALIDATION
     }
 }

@@ -50,6 +50,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The shear force screen's harbour envelope messages: they warn, they do not block.
         Ignorable,
         ERROR = Error,
-        None = NONE
+        None = NONE,
+        Info = Information
     }
 }

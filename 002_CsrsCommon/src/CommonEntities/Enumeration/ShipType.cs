@@ -152,6 +152,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] LNG, [Localize("None")] LPG, [Localize("None")] CPP,
         // Member the DHOT bulkhead principal particulars view compares with.
         [Localize("None")] Rectangular,
+        // Member the draught view hands the loads drawing.
+        [Localize("None")] TruckShip,
+        // The ocean-going ship the BC local load case screen reloads its model for.
+        [Localize("None")] Ocean,
+        // Another ship type than the above (its column buckling offers no hull structures).
+        [Localize("None")] Others,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -82,8 +82,13 @@ namespace Csrs.DataModel.Entities
         Intialization,
         New,
         Resume,
+        // A node the user may select again (the tank detection enables detected tanks' nodes).
+        Enabled,
         // The strength fine-mesh screening's names of the members above.
-        Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed
+        Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed,
+        // The column buckling groups' names: results computed, out of sync with the group, an
+        // edit pending, not evaluated.
+        Computed = Processed, OutOfSync = Incomplete, EditPending = InProgress, Undetermined = Normal
     }
 
     /// <summary>

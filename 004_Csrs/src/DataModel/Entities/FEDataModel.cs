@@ -25,7 +25,7 @@ namespace Csrs.DataModel.Entities
     /// when it is first set up.
     /// </summary>
     [Serializable]
-    public class FEDataModel : BaseItem
+    public partial class FEDataModel : BaseItem
     {
         #region Private Members
         /// <summary>
@@ -174,6 +174,14 @@ namespace Csrs.DataModel.Entities
             get { return GroupDataInfo.Nodes; }
         }
 
+        /// <summary>Other names (the tank detection's) of the model's id and group tree; its set and project ids.</summary>
+        [JsonIgnore]
+        public DataAttribute<int> ModelID => ModelId;
+        [JsonIgnore]
+        public ModelGroupData GroupsTree => GroupDataInfo;
+        public DataAttribute<int> ModelSetID { get; set; } = new DataAttribute<int>();
+        public DataAttribute<int> ProjectID { get; set; } = new DataAttribute<int>();
+
         /// <summary>The ship type of the open project.</summary>
         [JsonIgnore]
         public ShipType ShipType
@@ -268,6 +276,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// The model's folder: ModelFolder under the open project's folder.
         /// </summary>
+        /// <summary>The folder name of the model's assessment results (Assessment.h5) below the result folder.</summary>
+        public string csrsAssessmentIdentifier => ModelName?.Value;
+
         public string GetDataModelFolder()
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");

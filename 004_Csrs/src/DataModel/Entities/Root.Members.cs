@@ -29,6 +29,32 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The tanking study of the project (its tank detection, step and barge).
+        /// </summary>
+        [JsonIgnore]
+        public Csrs.DataModelEntities.Model.Stage2Model.TankingStudy CurrentTankingStudy
+        {
+            get { return m_currentTankingStudy ?? (m_currentTankingStudy = new Csrs.DataModelEntities.Model.Stage2Model.TankingStudy(this)); }
+        }
+
+        private Csrs.DataModelEntities.Model.Stage2Model.TankingStudy m_currentTankingStudy;
+
+        /// <summary>Other names of the frame table's locations and of the shape definitions.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameTableModelData => FrameLocations;
+        [JsonIgnore]
+        public ShapeDefinitionModel ShapeDefinitionEditor => ShapeDefinitionModel;
+
+        /// <summary>What the screens hold selected: the tank whose transverse sections are being defined.</summary>
+        [JsonIgnore]
+        public RootSelection SelectionData { get; } = new RootSelection();
+
+        public class RootSelection
+        {
+            public TankDefinition SelectedTank { get; set; }
+        }
+
+        /// <summary>
         /// The model of type T that the root holds (the first of its properties of that type), or
         /// null when it holds none.
         /// </summary>
@@ -142,5 +168,27 @@ namespace Csrs.DataModel.Entities
                 {
                     get { return new List<string> { "LongModelinglModel", "AssessmentModel" }; }
                 }
+
+        /// <summary>The yielding evaluations of the project (one per evaluation id).</summary>
+        [JsonIgnore]
+        public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluations { get; set; }
+
+        /// <summary>The project (its ProjectModel).</summary>
+        [JsonIgnore]
+        public ProjectModel Project => ProjectModel;
+
+        /// <summary>The open project's root, the beam column group of its activated model (by node id) and that model's load cases.</summary>
+        public static Root GetCurrent() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+        [JsonIgnore]
+        public int BeamColumnGroupNodeID => FEModel.GroupNodes.OfType<ColumnBucklingFolderModel>().Select(f => f.ID).FirstOrDefault();
+        [JsonIgnore]
+        public List<Csrs.DataModelEntities.Model.LoadCase> LoadCases => GetLoadCases().ToList();
+
+        /// <summary>The load cases of the activated FE model; none when it has no load case control.</summary>
+        public IEnumerable<Csrs.DataModelEntities.Model.LoadCase> GetLoadCases()
+        {
+            var control = CaseData.GetCaseData.FEDataModel == null ? null : CaseData.GetCaseData.LoadCaseControlModel;
+            return control == null ? Enumerable.Empty<Csrs.DataModelEntities.Model.LoadCase>() : control.LoadCases;
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Csrs.DataModelEntities.Model
     /// Load case record: identity, draught and stability values, pattern flags, and the still-water
     /// bending-moment and shear-force pattern objects.
     /// </summary>
-    public class LoadCase : BaseItem 
+    public partial class LoadCase : BaseItem 
     {
 
         #region Local Variable Declaration
@@ -354,6 +354,12 @@ namespace Csrs.DataModelEntities.Model
 
         }
         private bool m_IsSelected;
+
+        /// <summary>The load case's number under the names the yielding screen reads (its id).</summary>
+        public int LoadCaseNumber => LoadCaseID.Value;
+        public int Id => LoadCaseID.Value;
+        /// <summary>The load case's id, as the column buckling screen's load case list takes it.</summary>
+        public DataAttribute<int> CaseType => LoadCaseID;
 
         [Newtonsoft.Json.JsonIgnoreAttribute]
         public override string UniqueID
