@@ -474,7 +474,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         // its data. One that has not yet loaded only runs the weight and buoyancy
                         // check, with true.
                         Navigate(arg);
-                        // The bending moment and shear force view models are out of the build (see the csproj); their calls wait behind BENDING_MOMENT_SHEAR_FORCE.
+                        // The bending moment view model is out of the build (see the csproj); its calls wait behind BENDING_MOMENT_SHEAR_FORCE.
 #if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").IsLoaded)
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").RefreshData();
@@ -486,6 +486,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     case "SF":
                         SetImportVisibility(false);
                         Navigate(arg);
+                        // RefreshData and CheckIfWeightBuoyancySaveIsRequired are known nowhere: the shear force view model has neither, and nothing tells what they do.
 #if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<ShearForceViewModel>("ShearForceViewModel").IsLoaded)
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").RefreshData();
