@@ -56,6 +56,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Domain,
         // A notice that is no error (the tank detection's "one tank at a time").
         Information,
+        // The shear force screen's harbour envelope messages.
+        ModelValidator,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

@@ -49,6 +49,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BOTH,
         // The hull girder loads screen reports business (rule) errors.
         BUSINESS,
+        // The shear force screen's harbour envelope messages: they warn, they do not block.
+        Ignorable,
         ERROR = Error,
         None = NONE,
         Info = Information

@@ -184,5 +184,9 @@ namespace Csrs.DataModel.Entities
         public FrameLocation Location => this;
         [Newtonsoft.Json.JsonIgnore]
         public double FramePosition => DistanceFromAP.Value;
-}
+
+        /// <summary>The shear force view's names (BasicData) of the frame and its distance from the aft end.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int AddedFrameNo => FrameNumber.Value;
+    }
 }

@@ -134,7 +134,13 @@ namespace Csrs.DataModel.Entities
                 return ReferenceEquals(ranges[0], this) ? FrameLocations.A : ReferenceEquals(ranges[ranges.Count - 1], this) ? FrameLocations.F : FrameLocations.Mid;
             }
         }
-}
+
+        /// <summary>The shear force view's names (BasicData) of the row's first frame and its spacing.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int? AddedFrameNo => StartFrame.Nvalue;
+        [Newtonsoft.Json.JsonIgnore]
+        public double? FrameLocationValue => Spacing.Nvalue;
+    }
 
     /// <summary>Where a frame spacing range lies: aftmost (A), foremost (F), the extra ranges beyond them (FM aft, F2 forward) or between.</summary>
     public enum FrameLocations { A, F, FM, F2, Mid }
