@@ -72,15 +72,5 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> FnlSag { get => m_fnlSag; set => m_fnlSag = value; }
         public DataAttribute<double> Fp { get => m_fp; set => m_fp = value; }
         public DataAttribute<double> Cw { get => m_cw; set => m_cw = value; }
-    
-        // The report charts' names of the positive and negative shear forces (still water, wave, total), empty where not calculated.
-        [Newtonsoft.Json.JsonIgnore]
-        public DataAttribute<double?> QswPos => new DataAttribute<double?>(QswFPos.HasValue ? QswFPos.Value : (double?)null);
-        [Newtonsoft.Json.JsonIgnore]
-        public DataAttribute<double?> QwvPos => new DataAttribute<double?>(QwvFPos.HasValue ? QwvFPos.Value : (double?)null);
-        [Newtonsoft.Json.JsonIgnore]
-        public DataAttribute<double?> QswNeg => new DataAttribute<double?>(QswFNeg.HasValue ? QswFNeg.Value : (double?)null);
-        [Newtonsoft.Json.JsonIgnore]
-        public DataAttribute<double?> QwvNeg => new DataAttribute<double?>(QwvFNeg.HasValue ? QwvFNeg.Value : (double?)null);
-}
+    }
 }

@@ -436,7 +436,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             foreach (var p in shearForce.ShearForceOutputList.Where(o => o.SFFactor.Value.HasValue))
             {
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QswPos.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QswPos.Nvalue.HasValue)
                 {
                     CsrsChartModel QswpPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QswPos.Value,
@@ -444,7 +444,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                     QswPTSF.Add(QswpPoints);
                 }
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvPos.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvPos.Nvalue.HasValue)
                 {
                     CsrsChartModel QwvpPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvPos.Value,
@@ -460,7 +460,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                     QTotalP.Add(QTotalpPoints);
                 }
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QswNeg.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QswNeg.Nvalue.HasValue)
                 {
                     CsrsChartModel QswnPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QswNeg.Value,
@@ -468,7 +468,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                     QswNTSF.Add(QswnPoints);
                 }
-                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvNeg.Value.HasValue)
+                if (p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvNeg.Nvalue.HasValue)
                 {
                     CsrsChartModel QwvnPoints = new CsrsChartModel(Convert.ToDouble(p.XL),
                         p.TotalSFItems.GetValueBasedOn(_loadScenario).QwvNeg.Value,
