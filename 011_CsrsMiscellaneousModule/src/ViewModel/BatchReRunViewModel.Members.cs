@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading;
 using System.Windows;
 using Csrs.Common;
@@ -7,6 +8,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.FEModelModule.ViewModel;
 using Csrs.LoadsModule.ViewModels;
@@ -114,7 +116,13 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateLocalLoads() => Screen<LocalLoadsViewModel>("LocalLoadsViewModel").CalculatePressure.Execute();
         private void GeneratePanel() => Screen<PanelOpeningViewModel>("PanelOpeningViewModel").GeneratePanelsCommand.Execute();
         private void CalculatePanelBucklingAsync() => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").BucklingEvaluationCommand.Execute();
-        private void CalculateFineMeshScreeningAsync() => Screen<FineMeshScreeningViewModel>("FineMeshScreeningViewModel").CalculateCommand.Execute(null);
+        private void CalculateYieldingEvaluationAsync() => Screen<YieldingEvaluationViewModel>("YieldingEvaluationViewModel").YieldingCheckCommand.Execute(null);
+
+        // The screens' batch entries take the task's root folder of the group tree, as the batch's screening and column
+        // buckling re-runs name them.
+        private static GroupNodeModel RootFolder(string name) => FEModelRepository.Instance.GroupTree.Nodes.First(node => node.Name == name);
+        private void CalculateFineMeshScreeningAsync() => Screen<FineMeshScreeningViewModel>("FineMeshScreeningViewModel").Evaluate_BatchReRun(RootFolder("Fine Mesh Screening"));
+        private void CalculateColumnBucklingAsync() => Screen<ColumnBucklingViewModel>("ColumnBucklingViewModel").EvaluateCmd_Execute_Batchrerun(RootFolder("Beam Column Group"));
         private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
@@ -146,8 +154,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private ObservableCollection<HullGirderTargetCalc> HullGirderTargetsCalc { get; } = new ObservableCollection<HullGirderTargetCalc>();
         private void CalculateHullGirderLoads() => NotBuilt("Hull girder loads", "HullGirderLoadsViewModel");
         private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
-        private void CalculateYieldingEvaluationAsync() => NotBuilt("Yielding evaluation", "YieldingEvaluationViewModel");
-        private void CalculateColumnBucklingAsync() => NotBuilt("Column buckling", "ColumnBucklingViewModel");
 
         /// <summary>A hull girder target calculation as the run reads it (the targets screen's model is not built).</summary>
         private sealed class HullGirderTargetCalc
