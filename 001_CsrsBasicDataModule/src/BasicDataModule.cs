@@ -1,4 +1,5 @@
 using Csrs.BasicDataModule.ViewModels;
+using BendingMomentViewModel = Csrs.LoadsModule.ViewModels.BendingMomentViewModel;
 using Csrs.BasicDataModule.Views;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
@@ -69,12 +70,9 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<object, WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
 
-            // The bending moment screen is out of the build (see the csproj); it waits behind BENDING_MOMENT_SHEAR_FORCE.
-#if BENDING_MOMENT_SHEAR_FORCE
             _container.RegisterType<object, BendingMomentView>("BendingMomentView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", new ContainerControlledLifetimeManager());
 
-#endif
             _container.RegisterType<object, ShearForceView>("ShearForceView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
 

@@ -359,5 +359,28 @@ namespace Csrs.Tests
             vm.OnNavigatedFrom(new NavigationContext(null, new Uri("ShearForceView", UriKind.Relative)));
             Assert.Single(root.ShearForceModel.Permissible);
         }
+
+        [Fact]
+        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
+
+            // As the view loads: the project's permissible moments at midship, one row to fill.
+            vm.SetDefaultLocation();
+            Assert.Same(root.BendingMomentModel, vm.BendingMomentEntity);
+            Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
+            Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP]);
+
+            // The envelope curve chosen: deleting its only row through the grid's commands leaves a blank one.
+            vm.InputType = BMInputType.SlackTank;
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            vm.DeletingCommand.Execute(new CsrsRowDeletingEventArgs(null, row, 0, vm.Permissible, null));
+            vm.Permissible.Remove(row);
+            vm.DeletedCommand.Execute(null);
+            Assert.NotSame(row, Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.SlackTank]));
+        }
     }
 }

@@ -14,6 +14,7 @@ using System.Collections;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.BasicDataModule.Views;
+using BendingMomentViewModel = Csrs.LoadsModule.ViewModels.BendingMomentViewModel;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -474,7 +475,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         // its data. One that has not yet loaded only runs the weight and buoyancy
                         // check, with true.
                         Navigate(arg);
-                        // The bending moment view model is out of the build (see the csproj); its calls wait behind BENDING_MOMENT_SHEAR_FORCE.
+                        // RefreshData and CheckIfWeightBuoyancySaveIsRequired are known nowhere: the bending moment view model has neither, and nothing tells what they do.
 #if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").IsLoaded)
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").RefreshData();
@@ -795,11 +796,9 @@ namespace Csrs.BasicDataModule.ViewModels
             // Create and cache principle parameter view
             Container.RegisterType<object, PrincipleParticularsDHOTBHDView>("PrincipleParticularsDHOTBHDView", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDView);
             Container.RegisterType<IViewModel, PrincipleParticularsViewModel>("PrincipleParticularsViewModel", Csrs.Common.AppContext.Current._lifePrincipleParticularsDHOTBHDVM);
-#if BENDING_MOMENT_SHEAR_FORCE
             // Create and cache BendingMoment view
             Container.RegisterType<object, BendingMomentView>("BendingMomentView", Csrs.Common.AppContext.Current._lifeTimeBendingMomentView);
             Container.RegisterType<IViewModel, BendingMomentViewModel>("BendingMomentViewModel", Csrs.Common.AppContext.Current._lifeTimeBendingMomentVM);
-#endif
 
             // Create and cache ShearForce view
             Container.RegisterType<object, ShearForceView>("ShearForceView", Csrs.Common.AppContext.Current._lifeTimeShearForceView);

@@ -17,6 +17,7 @@ namespace Csrs.BasicDataModule.Views
     using Csrs.Common.Interfaces;
     using Csrs.CustomControls;
     using Csrs.DataModel.Entities;
+    using Csrs.LoadsModule.ViewModels;
 
     using Infragistics.Windows.DataPresenter;
     using Infragistics.Windows.DataPresenter.Events;
@@ -104,7 +105,7 @@ namespace Csrs.BasicDataModule.Views
             ((BendingMomentViewModel)ViewModel).SetDefaultLocation();
 
             sw.Stop();
-            LogService.Instance.Log(string.Format("{0} time - {1}", "Loads Bending Moment View Loading", sw.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            LogService.Log(string.Format("{0} time - {1}", "Loads Bending Moment View Loading", sw.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
 
         /// <summary>
@@ -156,7 +157,7 @@ namespace Csrs.BasicDataModule.Views
             this.DrawRuler(sender);
 
             sw.Stop();
-            LogService.Instance.Log(string.Format("{0} time - {1}", "Loads Bending Moment Ruler Graphics Loading", sw.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            LogService.Log(string.Format("{0} time - {1}", "Loads Bending Moment Ruler Graphics Loading", sw.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
 
         /// <summary>
@@ -178,54 +179,54 @@ namespace Csrs.BasicDataModule.Views
 
             // Any missing frame table, principal particulars, bending moment entity or spacing
             // list leaves the ruler undrawn and the chart axes unchanged.
-            if (f == null || pp == null || bm == null || f.FrameSpacings == null)
+            if (f == null || pp == null || bm == null || f.FrameSpacingCollection == null)
             {
                 return;
             }
 
-            spacingsCount = f.FrameSpacings.Count;
+            spacingsCount = f.FrameSpacingCollection.Count;
             if (spacingsCount <= 0)
             {
                 return;
             }
 
-            ruler.RulerSideMargin = 80;
+            ruler.Scale1Interval = 80;
             // The ruler's left end is the first spacing's start frame, converted to an integer
             // frame number.
-            ruler.FramesToParentLeftPosition = Convert.ToInt32(((FrameSpacing)f.FrameSpacings[0]).FrameLocation);
+            ruler.xMin = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[0]).AddedFrameNo);
 
             int lastIndex = spacingsCount - 1;
             // The last spacing may have no end frame; its start frame then serves as the ruler's
             // right end.
-            if (!((FrameSpacing)f.FrameSpacings[lastIndex]).FrameLocation1.HasValue)
+            if (!((FrameSpacing)f.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue.HasValue)
             {
-                ruler.FramesToParentRightPosition = Convert.ToInt32(((FrameSpacing)f.FrameSpacings[lastIndex]).FrameLocation);
+                ruler.xMax = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[lastIndex]).AddedFrameNo);
             }
             else
             {
-                ruler.FramesToParentRightPosition = Convert.ToInt32(((FrameSpacing)f.FrameSpacings[lastIndex]).FrameLocation1);
+                ruler.xMax = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue);
             }
 
             // The frames list is replaced on every load, so each of the three rulers is rebuilt
             // from the current frame table rather than appended to.
-            ruler.FramesCollection = new List<Frames>(spacingsCount);
+            ruler.listFramesToBePainted = new List<Frames>(spacingsCount);
 
-            if (f.FrameLocations != null && f.FrameLocations.Count > 0)
+            if (f.FrameLocationCollection != null && f.FrameLocationCollection.Count > 0)
             {
                 try
                 {
                     // locationMax becomes the frame number of the first location whose X1 is
                     // positive; it stays 0 when no such location exists.
-                    FrameLocation compEntity = f.FrameLocations.FirstOrDefault(p => p.X1 > 0);
+                    FrameLocation compEntity = f.FrameLocationCollection.FirstOrDefault(p => p.FrameLocationValue > 0);
                     if (compEntity != null)
                     {
-                        var indx = f.FrameLocations.IndexOf(compEntity);
-                        locationMax = Convert.ToInt32(f.FrameLocations[indx].FrameNumber);
+                        var indx = f.FrameLocationCollection.IndexOf(compEntity);
+                        locationMax = Convert.ToInt32(f.FrameLocationCollection[indx].FrameNumber);
                     }
                 }
                 catch (Exception ex)
                 {
-                    LogService.Instance.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
+                    LogService.Log(ex.Message, EnumCategory.Exception, EnumPriority.High);
                 }
             }
             else
@@ -235,13 +236,13 @@ namespace Csrs.BasicDataModule.Views
                 return;
             }
 
-            foreach (FrameSpacing item in f.FrameSpacings)
+            foreach (FrameSpacing item in f.FrameSpacingCollection)
             {
-                double location = Convert.ToDouble(item.FrameSpaceValue);
-                int start = Convert.ToInt32(item.FrameLocation);
+                double location = Convert.ToDouble(item.FrameLocationValue);
+                int start = Convert.ToInt32(item.AddedFrameNo);
                 // A missing end frame converts to 0, so that spacing runs from its start to frame
                 // 0 unless clipped below.
-                int end = Convert.ToInt32(item.FrameLocation1);
+                int end = Convert.ToInt32(item.EndFrame.Nvalue);
                 // The spacing that contains the first positive-X1 frame is clipped to start there,
                 // so frames at or behind X1 = 0 are not drawn for it. For example, spacing 0–20
                 // with locationMax 5 becomes 5–20.
@@ -250,19 +251,19 @@ namespace Csrs.BasicDataModule.Views
                     start = locationMax;
                 }
 
-                ruler.FramesCollection.Add(new Frames(start, end, location));
+                ruler.listFramesToBePainted.Add(new Frames(start, end, location));
             }
 
-            ruler.ParentEnd = Convert.ToDouble(pp.LengthOverAll);
+            ruler.Scale2Interval = Convert.ToDouble(pp.LengthOverall);
 
-            ruler.RuleLength = Convert.ToDouble(pp.RuleLength);
+            ruler.LengthInterval3 = Convert.ToDouble(pp.RuleLength);
 
             ruler.InvalidateVisual();
 
             // Both X axes of the permissible chart span 0 to the last location's X1 in ten equal
             // steps; an X1 of 250 gives an interval of 25. Only this chart's axes are set,
             // although all three rulers call this method.
-            this.xAxis.MaximumValue = Convert.ToDouble(f.FrameLocations.Last().X1);
+            this.xAxis.MaximumValue = Convert.ToDouble(f.FrameLocationCollection.Last().FrameLocationValue);
             this.xAxis.Interval = this.xAxis.MaximumValue / 10;
             this.XAxis2.MaximumValue = this.xAxis.MaximumValue;
             this.XAxis2.Interval = this.xAxis.Interval;
@@ -405,7 +406,7 @@ namespace Csrs.BasicDataModule.Views
             // Both rows take 93% of the main content region's height, so together they exceed the
             // visible area and the view scrolls; this depends on "MainContentRegion" being a live
             // BaseView.
-            BaseView mainView = LoadService.Instance.WeakReferenceInstances["MainContentRegion"] as BaseView;
+            BaseView mainView = ViewMapper.GetObject("MainContentRegion") as BaseView;
             this.ChartViewRow.MinHeight = mainView.ActualHeight * 0.93;
             this.GridViewRow.MinHeight = mainView.ActualHeight * 0.93;
         }

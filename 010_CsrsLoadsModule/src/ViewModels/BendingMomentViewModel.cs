@@ -22,7 +22,7 @@ using Csrs.Common.Constants;
 
 namespace Csrs.LoadsModule.ViewModels
 {
-    public class BendingMomentViewModel : BaseViewModel
+    public partial class BendingMomentViewModel : BaseViewModel
     {
         #region "Declaration"
         private delegate void LoadscenarioDelegate(PropertyChangedEventArgs e);
