@@ -53,7 +53,11 @@ namespace Csrs.BasicDataModule.Views
             {
                 return;
             }
-            vm.InputType = this.rdEnvelopCurve.IsChecked == true ? BMInputType.SlackTank : BMInputType.MIDSHIP;
+            BMInputType place = this.rdEnvelopCurve.IsChecked == true ? BMInputType.SlackTank : BMInputType.MIDSHIP;
+            if (vm.InputType != place)
+            {
+                vm.InputType = place;
+            }
             foreach (string points in new[] { "MswHPoints", "MswSPoints", "MswPHPoints", "MswPSPoints", "MswFHPoints", "MswFSPoints" })
             {
                 ScatterLineSeries series = new ScatterLineSeries { XAxis = this.xAxis, YAxis = this.yAxis, Legend = this.Legend };

@@ -17,7 +17,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         /// <summary>
         /// Sets the screen up once, then shows the permissible moments of the place the project
-        /// holds (the envelope curve, else midship).
+        /// holds (the envelope curve, else midship); a place already shown is not set up again.
         /// </summary>
         public void SetDefaultLocation()
         {
@@ -25,7 +25,11 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 Initialize();
             }
-            InputType = ProjectModel.InputType == BMInputType.SlackTank ? BMInputType.SlackTank : BMInputType.MIDSHIP;
+            BMInputType place = ProjectModel.InputType == BMInputType.SlackTank ? BMInputType.SlackTank : BMInputType.MIDSHIP;
+            if (InputType != place)
+            {
+                InputType = place;
+            }
         }
     }
 }
