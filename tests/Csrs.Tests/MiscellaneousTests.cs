@@ -89,10 +89,12 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// The checked fatigue screening and fatigue assessment run, in the tree's order, through
-        /// the fatigue screens' own calculate commands, each step reported; an unchecked task does
-        /// not run. A hot spot without its elements can't be assessed: the assessment gives its
-        /// message and the screening still runs; with its elements the engine (stand-in) assesses it.
+        /// The checked hull girder loads, fatigue screening and fatigue assessment run, in the tree's
+        /// order, through their screens' own commands, each step reported; an unchecked task does
+        /// not run. The loads screen refuses to adjust a project without hull girder targets and the
+        /// fatigue steps still run. A hot spot without its elements can't be assessed: the assessment
+        /// gives its message and the screening still runs; with its elements the engine (stand-in)
+        /// assesses it.
         /// </summary>
         [Fact]
         public void BatchReRun_RunsTheCheckedTasksThroughTheirScreensAndReportsEach()
@@ -119,11 +121,18 @@ namespace Csrs.Tests
                 FatigueDb.Screening["K-2"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
                 app.RegisterInstance<IViewModel>("FatigueFMScreeningViewModel", screening);
                 app.RegisterInstance<IViewModel>("FatigueAssessmentViewModel", assessment);
+                app.RegisterType<ICardmod, Cardmod>("Cardmod");
+                app.RegisterInstance(new ActiveHullGirderTargets { ActiveTargets = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<HullGirderTarget>() });
+                IUnityContainer loadsScreens = screens.CreateChildContainer();
+                var loadsDialogs = new AnsweringDialogs();
+                loadsScreens.RegisterInstance<IDialogService>(loadsDialogs);
+                loadsScreens.RegisterInstance<IUnityContainer>(loadsScreens);
+                app.RegisterInstance<IViewModel>("HullGirderLoadsViewModel", loadsScreens.Resolve<Csrs.LoadsModule.ViewModels.HullGirderLoadsViewModel>());
 
                 var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
                 Action run = () =>
                 {
-                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening"))
+                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening" || t.TaskId == "HullGirderLoads"))
                     {
                         task.IsChecked = true;
                     }
@@ -131,7 +140,8 @@ namespace Csrs.Tests
                 };
                 run();
 
-                Assert.Equal(new[] { "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Equal("No hull girder targets are defined for the active model.", loadsDialogs.LastMessage);
                 Assert.Contains("K-2", FatigueDb.Screened);
                 Assert.True(screening.IsScreeningExecuted);
                 Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);

@@ -126,15 +126,16 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
-        // The steps whose screen is not in the build: the step stops the run, as the run stops
-        // on any step that fails.
+        // The steps whose screen's command for them is not in the build: the step stops the run, as the run
+        // stops on any step that fails.
         private static void NotBuilt(string step, string screen)
         {
-            throw new InvalidOperationException(step + " is done by " + screen + ", which is not built.");
+            throw new InvalidOperationException(step + " is done by " + screen + ", whose command for it is not built.");
         }
 
-        private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "TankDetectionLocalViewModel");
-        private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "TankDetectionLocalViewModel");
+        // Tank detection waits for Patran's tank extents, which the batch's own Patran handler (not built) signals.
+        private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "the batch's Patran handler");
+        private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "the batch's Patran handler");
         private void PrepareAttributes() => NotBuilt("Element attributes", "the element attributes calculation");
         private void CalculateFrameProperties() => NotBuilt("Frame properties", "the frame properties calculation");
         private void MarkLoadLineUsage() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
@@ -142,20 +143,22 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private object PrepareInputForCLCEvaluation() { NotBuilt("Load cases", "LoadCaseViewModel"); return null; }
         private void CalculateLoadCase(object input) => NotBuilt("Load cases", "LoadCaseViewModel");
         private void FillLocalLoaddetails() => NotBuilt("Load cases", "LoadCaseViewModel");
-        private object PrepareInputForHLForaQuasar() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
-        private void CalCulateHLC(object input) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
-        private object[] PrepareHLCInputForHLCFactor() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
-        private void PrepareHullGirderLLCalcInput(object[] input) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
-        private void UpdateTargetScreenDimensions() => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
+        // The targets screen's calculation gathers its own input and lays out its grid when it completes; the
+        // screen holds no reduction factor input, so none is put back.
+        private object PrepareInputForHLForaQuasar() => null;
+        private void CalCulateHLC(object input) => Screen<HullGirderTargetsViewModel>("HullGirderTargetsViewModel").CalculateTargetsCommand.Execute();
+        private object[] PrepareHLCInputForHLCFactor() => null;
+        private void PrepareHullGirderLLCalcInput(object[] input) => HullGirderLLCalcInput = new HullGirderTargetCalc();
+        private void UpdateTargetScreenDimensions() { }
         private void OnFieldValueChanged(HullGirderTargetCalc item, bool isUserInput) => NotBuilt("Hull girder targets", "HullGirderTargetsViewModel");
         private HullGirderTargetCalc GetHullGirderStageId() { NotBuilt("Hull girder targets", "HullGirderTargetsViewModel"); return null; }
         private HullGirderTargetCalc HullGirderLLCalcInput { get; set; }
         private System.Collections.Generic.List<object> ModifiedHLCInput { get; set; }
         private ObservableCollection<HullGirderTargetCalc> HullGirderTargetsCalc { get; } = new ObservableCollection<HullGirderTargetCalc>();
-        private void CalculateHullGirderLoads() => NotBuilt("Hull girder loads", "HullGirderLoadsViewModel");
+        private void CalculateHullGirderLoads() => Screen<HullGirderLoadsViewModel>("HullGirderLoadsViewModel").AdjustLoadsCommand.Execute();
         private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
 
-        /// <summary>A hull girder target calculation as the run reads it (the targets screen's model is not built).</summary>
+        /// <summary>A hull girder target calculation as the run reads it (the targets screen's HullGirderTarget holds no reduction factors).</summary>
         private sealed class HullGirderTargetCalc
         {
             public int Id { get; set; }
