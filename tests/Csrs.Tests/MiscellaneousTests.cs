@@ -89,12 +89,12 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// The checked hull girder loads, fatigue screening and fatigue assessment run, in the tree's
-        /// order, through their screens' own commands, each step reported; an unchecked task does
-        /// not run. The loads screen refuses to adjust a project without hull girder targets and the
-        /// fatigue steps still run. A hot spot without its elements can't be assessed: the assessment
-        /// gives its message and the screening still runs; with its elements the engine (stand-in)
-        /// assesses it.
+        /// The checked hull girder targets and loads, fatigue screening and fatigue assessment run, in
+        /// the tree's order, through their screens' own commands, each step reported; an unchecked
+        /// task does not run. The targets screen refuses to calculate without an analysis chosen, the
+        /// loads screen to adjust without hull girder targets, and the fatigue steps still run. A hot
+        /// spot without its elements can't be assessed: the assessment gives its message and the
+        /// screening still runs; with its elements the engine (stand-in) assesses it.
         /// </summary>
         [Fact]
         public void BatchReRun_RunsTheCheckedTasksThroughTheirScreensAndReportsEach()
@@ -128,11 +128,24 @@ namespace Csrs.Tests
                 loadsScreens.RegisterInstance<IDialogService>(loadsDialogs);
                 loadsScreens.RegisterInstance<IUnityContainer>(loadsScreens);
                 app.RegisterInstance<IViewModel>("HullGirderLoadsViewModel", loadsScreens.Resolve<Csrs.LoadsModule.ViewModels.HullGirderLoadsViewModel>());
+                // The project's load case control has no analysis chosen: the targets screen refuses to calculate.
+                var loadCaseControl = new Csrs.DataModelEntities.Model.LoadCaseControlModel();
+                loadCaseControl.ModelId.Value = Csrs.Common.AppContext.Current.ModelID;
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LDCSModel.LoadCaseControlDataModels.Add(loadCaseControl);
+                // (The targets screen takes its dialogs from the application's container.)
+                var appDialogs = app.IsRegistered<IDialogService>() ? app.Resolve<IDialogService>() : null;
+                var targetsDialogs = new AnsweringDialogs();
+                app.RegisterInstance<IDialogService>(targetsDialogs);
+                app.RegisterInstance<IViewModel>("HullGirderTargetsViewModel", loadsScreens.Resolve<Csrs.LoadsModule.ViewModels.HullGirderTargetsViewModel>());
+                if (appDialogs != null)
+                    app.RegisterInstance(appDialogs);
+                else
+                    app.RegisterType(typeof(IDialogService), Type.GetType("Csrs.Common.CsrsDialogService,Csrs.Common"), new ContainerControlledLifetimeManager());
 
                 var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
                 Action run = () =>
                 {
-                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening" || t.TaskId == "HullGirderLoads"))
+                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening" || t.TaskId == "HullGirderLoads" || t.TaskId == "HullGirderTargets"))
                     {
                         task.IsChecked = true;
                     }
@@ -140,8 +153,9 @@ namespace Csrs.Tests
                 };
                 run();
 
-                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Targets", "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
                 Assert.Equal("No hull girder targets are defined for the active model.", loadsDialogs.LastMessage);
+                Assert.Equal(CsrsFrameworkHelper.GetErrorMessage("GHT0001") ?? "GHT0001", targetsDialogs.LastMessage);
                 Assert.Contains("K-2", FatigueDb.Screened);
                 Assert.True(screening.IsScreeningExecuted);
                 Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);
