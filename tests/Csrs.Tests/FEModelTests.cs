@@ -502,40 +502,103 @@ namespace Csrs.Tests
             });
         }
 
+        /// <summary>
+        /// The tank detection screen over model "Hold" with frames at x 4, 8 and 12: its tree (the
+        /// two search groups, the compartment folders of its tanks), its shell tank and ballast
+        /// tank WBT1 (compartment 5, x 4 to 12, reference point (refX, 14, 2)), a tank of another
+        /// model.
+        /// </summary>
+        private static TankDetectionShellViewViewModel TankDetectionScreen(IUnityContainer container, string folder, double refX, out TankDefinition ballast, out GroupModel waterTight)
+        {
+            FEDataModel hold;
+            ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+            hold.IsActivated.Value = true;
+            CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
+            Root root = container.Resolve<Root>("Root");
+            root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            foreach (double x in new[] { 4.0, 8.0, 12.0 })
+            {
+                var frame = new FrameLocation();
+                frame.DistanceFromAP.Value = x;
+                root.FrameTableModel.FLCollection.Add(frame);
+            }
+            var compartments = new FolderModel { Name = "Compartments" };
+            compartments.Items.Add(new GroupModel { Name = "Shell", FolderId = 1 });
+            compartments.Items.Add(new GroupModel { Name = "WBT1", FolderId = 5 });
+            waterTight = new GroupModel { Name = "Water Tight Elements" };
+            hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupModel { Name = "External Shell" }, waterTight, compartments };
+            var shell = new TankDefinition { CompId = 1, TankName = "ExternalShell", CompartmentType = Compartmenttype.ExternalShell, ModelId = 1 };
+            ballast = new TankDefinition { CompId = 5, TankName = "WBT1", CompartmentType = Compartmenttype.DoubleBottomTanks, ModelId = 1 };
+            ballast.Compartment.XStart.Value = 4;
+            ballast.Compartment.XEnd.Value = 12;
+            var point = new Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity();
+            point.RefX.Value = refX;
+            point.RefY.Value = 14;
+            point.RefZ.Value = 2;
+            ballast.RefPoints.Add(point);
+            var other = new TankDefinition { CompId = 6, TankName = "WBT2", ModelId = 2 };
+            foreach (TankDefinition tank in new[] { shell, ballast, other })
+                TankDetectionModel.Instance.TankDefinitions.Add(tank);
+            container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
+            return (TankDetectionShellViewViewModel)container.Resolve<IViewModel>("TankDetectionShellViewViewModel");
+        }
+
+        /// <summary>
+        /// Patran's reply reaches the screen through WPF's dispatcher, whose Invoke(Delegate,
+        /// object[]) Mono's WindowsBase leaves unimplemented: the test hands it to the step the
+        /// dispatcher runs.
+        /// </summary>
+        private static void PatranReplies(TankDetectionShellViewViewModel screen, string step, string reply)
+        {
+            typeof(TankDetectionShellViewViewModel).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(screen, new object[] { reply });
+        }
+
         [Fact]
-        public void TankDetection_TheModelsTanksAreListedAndTheSelectedOnesGroupsCheckedByPatran()
+        public void TankDetection_TheSelectedTankIsSearchedByPatranAndDetectedWithItsBoundaryElements()
         {
             InProject("td", (container, socket, dialogs, folder) =>
             {
-                FEDataModel hold;
-                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
-                hold.IsActivated.Value = true;
-                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
-                // The model's tree: the two search groups and the compartment folders of its tanks.
-                var compartments = new FolderModel { Name = "Compartments" };
-                compartments.Items.Add(new GroupModel { Name = "Shell", FolderId = 1 });
-                compartments.Items.Add(new GroupModel { Name = "WBT1", FolderId = 5 });
-                var waterTight = new GroupModel { Name = "Water Tight Elements" };
-                hold.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupModel { Name = "External Shell" }, waterTight, compartments };
-                // The shell tank of the model, a ballast tank of it and one of another model.
-                var shell = new TankDefinition { CompId = 1, TankName = "ExternalShell", CompartmentType = Compartmenttype.ExternalShell, ModelId = 1 };
-                var ballast = new TankDefinition { CompId = 5, TankName = "WBT1", CompartmentType = Compartmenttype.DoubleBottomTanks, ModelId = 1 };
-                ballast.Compartment.XStart.Value = 10;
-                ballast.Compartment.XEnd.Value = 30;
-                var other = new TankDefinition { CompId = 6, TankName = "WBT2", ModelId = 2 };
-                foreach (TankDefinition tank in new[] { shell, ballast, other })
-                    TankDetectionModel.Instance.TankDefinitions.Add(tank);
-
-                container.RegisterType<IViewModel, TankDetectionShellViewViewModel>("TankDetectionShellViewViewModel");
-                var screen = (TankDetectionShellViewViewModel)container.Resolve<IViewModel>("TankDetectionShellViewViewModel");
+                TankDefinition ballast;
+                GroupModel waterTight;
+                TankDetectionShellViewViewModel screen = TankDetectionScreen(container, folder, 8, out ballast, out waterTight);
 
                 Assert.Equal(new[] { "ExternalShell", "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
                 Assert.Equal(waterTight.ID, ballast.SearchGroupID.Value);
-                // The ballast tank ticked and searched: Patran checks its search group over its x range.
+                // The ballast tank ticked and searched: Patran checks its search group over its x
+                // range, finds it valid and is asked to search from its reference point.
                 ballast.IsSelect = true;
                 screen.TankSearchCommand.Execute();
-                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|" },
-                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,10,30|", 1));
+                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|", 1));
+                PatranReplies(screen, "ProcessAreGroupsValid", "GroupCheck|IsValid|5,1|");
+                Assert.Equal(new[] { "csrs_tank_detection.search|2|WBT1,5,Water Tight Elements,1,8,14,2,|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.search|2|WBT1,5,Water Tight Elements,1,8,14,2,|", 1));
+
+                // Patran found the tank and left its boundary elements in shared memory.
+                CSRS.DAC.SharedMemory.ElementLists["2.5"] = new System.Collections.Generic.List<int> { 101, 102, 103 };
+                PatranReplies(screen, "processTDResult", "TankExtents|WBT1,0,4,12,-5,5,3|");
+
+                Assert.True(ballast.IsTankDetected);
+                Assert.Equal(new double?[] { 4, 12, -5, 5 }, new[] { ballast.XMin.Value, ballast.XMax.Value, ballast.YMin.Value, ballast.YMax.Value });
+                Assert.Equal(3, ballast.NoOfElements.Value);
+                Assert.Equal(new[] { "csrs_tank_detection.free_shared_memory|2|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.free_shared_memory|2|", 1));
+            });
+        }
+
+        [Fact]
+        public void TankDetection_AReferencePointOutsideTheFramesIsRefusedWithItsMessage()
+        {
+            InProject("tdref", (container, socket, dialogs, folder) =>
+            {
+                TankDefinition ballast;
+                GroupModel waterTight;
+                TankDetectionShellViewViewModel screen = TankDetectionScreen(container, folder, 20, out ballast, out waterTight);
+                ballast.IsSelect = true;
+                screen.TankSearchCommand.Execute();
+                PatranReplies(screen, "ProcessAreGroupsValid", "GroupCheck|IsValid|5,1|");
+
+                Assert.Equal("The following tanks have invalid Reference points:\n\n-WBT1 \n\n Please assign valid Reference points for tanks before proceeding.", dialogs.LastMessage);
             });
         }
 

@@ -397,6 +397,9 @@ namespace Csrs.FEModelModule.ViewModel
             this.SelectedModelIndex = OperationViewModelHelper.CurrentFEModel.ModelID.Value;
             this.ModelSetID = OperationViewModelHelper.CurrentFEModel.ModelSetID.Value;
             this.ProjectID = OperationViewModelHelper.CurrentFEModel.ProjectID.Value;
+            List<double> xGrid = m_tankDetection.BuildXaxisGrid(m_tankDetection.TDSetting, false);
+            this.Xmin = xGrid.DefaultIfEmpty().Min();
+            this.Xmax = xGrid.DefaultIfEmpty().Max();
             this.CallPatranConstruct();
             if (this.IsActive)
                 this.PushDataToGrid();
@@ -1012,10 +1015,9 @@ namespace Csrs.FEModelModule.ViewModel
             bool valXYZ = item.RefY.Value.HasValue && item.RefZ.Value.HasValue && item.RefX.Value.HasValue;
 
             bool inRange = true;
-            // The lower bound is tested on RefX but the upper bound on RefY. A null value makes
-            // both comparisons false, so missing coordinates pass this test and are rejected only
-            // by valXYZ.
-            if (item.RefX.Value < Xmin || item.RefY.Value > Xmax)
+            // A null value makes both comparisons false, so missing coordinates pass this test
+            // and are rejected only by valXYZ.
+            if (item.RefX.Value < Xmin || item.RefX.Value > Xmax)
             {
                 inRange = false;
             }
