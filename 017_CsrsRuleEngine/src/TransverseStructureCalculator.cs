@@ -2,6 +2,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common;
 
 namespace Csrs.RuleEngine
 {
@@ -25,7 +27,7 @@ namespace Csrs.RuleEngine
         {
             m_sectionModel = section;
             m_corrosionAddition = new CorrosionAddition();
-            m_projectModel = new ProjectRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetProjectModel();
+            m_projectModel = Csrs.DataModelModule.ModelManager.GetProjectModel();
         }
         /// <summary>
         /// Any exception thrown here is logged and swallowed rather than rethrown, so the caller
@@ -42,20 +44,20 @@ namespace Csrs.RuleEngine
                     List<StiffenerProperty> stiffenerManufactureDetailsList = new List<StiffenerProperty>();
                     // Each repository is keyed by the current instance identifier, which is read
                     // at call time, not captured by the constructor.
-                    TxStiffProperty txStiffProperty = new TxStiffPropertyRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetTxStiffPropertyModel();
-                    m_stiffenerList = new TxStiffbRuleEngine().GetStiffenersBySequence(structureModel);
-                    SectionModel currentSection = new SectionRepository(EntityInstanceControl.GetCurrentInstanceIdentifier()).GetCurrentSection();
+                    TxStiffProperty txStiffProperty = structureModel.TxStiffenerList?.FirstOrDefault();
+                    m_stiffenerList = structureModel.TxStiffenerList;
+                    SectionModel currentSection = LongModelinglModel.Instance.ActiveSectionModel;
                 }
             }
             catch (Exception ex)
             {
                 // The section name, message and stack trace are written as separate critical
                 // entries, in this order.
-                Msg.Text(string.Format("For section:{0} section calculation Failed", SectionHelper.GetSectionName(m_sectionModel)), EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
-                Msg.Text("Exception Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
-                Msg.Text(ex.Message, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
-                Msg.Text("Stack Trace Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
-                Msg.Text(ex.StackTrace, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                CsrsFrameworkHelper.Log(string.Format("For section:{0} section calculation Failed", m_sectionModel?.SectionName.Value), EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                CsrsFrameworkHelper.Log("Exception Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                CsrsFrameworkHelper.Log(ex.Message, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                CsrsFrameworkHelper.Log("Stack Trace Below:", EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
+                CsrsFrameworkHelper.Log(ex.StackTrace, EnumCategory.PARTIAL_LOG, EnumPriority.CRITICAL);
             }
         }
     }
