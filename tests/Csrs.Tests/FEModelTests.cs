@@ -553,6 +553,14 @@ namespace Csrs.Tests
             typeof(TankDetectionShellViewViewModel).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(screen, new object[] { reply });
         }
 
+        /// <summary>The ballast tank ticked and searched; Patran finds its search group valid.</summary>
+        private static void SearchBallast(TankDetectionShellViewViewModel screen, TankDefinition ballast)
+        {
+            ballast.IsSelect = true;
+            screen.TankSearchCommand.Execute();
+            PatranReplies(screen, "ProcessAreGroupsValid", "GroupCheck|IsValid|5,1|");
+        }
+
         [Fact]
         public void TankDetection_TheSelectedTankIsSearchedByPatranAndDetectedWithItsBoundaryElements()
         {
@@ -564,15 +572,11 @@ namespace Csrs.Tests
 
                 Assert.Equal(new[] { "ExternalShell", "WBT1" }, screen.FinalGridData.Select(t => t.TankName));
                 Assert.Equal(waterTight.ID, ballast.SearchGroupID.Value);
-                // The ballast tank ticked and searched: Patran checks its search group over its x
-                // range, finds it valid and is asked to search from its reference point.
-                ballast.IsSelect = true;
-                screen.TankSearchCommand.Execute();
-                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|" },
-                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|", 1));
-                PatranReplies(screen, "ProcessAreGroupsValid", "GroupCheck|IsValid|5,1|");
-                Assert.Equal(new[] { "csrs_tank_detection.search|2|WBT1,5,Water Tight Elements,1,8,14,2,|" },
-                    FEScreens.PatranReceived("csrs_tank_detection.search|2|WBT1,5,Water Tight Elements,1,8,14,2,|", 1));
+                // Patran checks the search group over the tank's x range and is asked to search
+                // from its reference point.
+                SearchBallast(screen, ballast);
+                Assert.Equal(new[] { "csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|", "csrs_tank_detection.search|2|WBT1,5,Water Tight Elements,1,8,14,2,|" },
+                    FEScreens.PatranReceived("csrs_tank_detection.check_groups|5,Water Tight Elements,4,12|", 2));
 
                 // Patran found the tank and left its boundary elements in shared memory.
                 CSRS.DAC.SharedMemory.ElementLists["2.5"] = new System.Collections.Generic.List<int> { 101, 102, 103 };
@@ -594,9 +598,7 @@ namespace Csrs.Tests
                 TankDefinition ballast;
                 GroupModel waterTight;
                 TankDetectionShellViewViewModel screen = TankDetectionScreen(container, folder, 20, out ballast, out waterTight);
-                ballast.IsSelect = true;
-                screen.TankSearchCommand.Execute();
-                PatranReplies(screen, "ProcessAreGroupsValid", "GroupCheck|IsValid|5,1|");
+                SearchBallast(screen, ballast);
 
                 Assert.Equal("The following tanks have invalid Reference points:\n\n-WBT1 \n\n Please assign valid Reference points for tanks before proceeding.", dialogs.LastMessage);
             });
