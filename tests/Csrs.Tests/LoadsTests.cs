@@ -482,7 +482,7 @@ namespace Csrs.Tests
             var root = RuleManagerTests.NewProject();
             var row = new PermissibleSF();
             row.FrameNo.Value = 100;
-            row.Offset.Value = 0;
+            row.Offset.Nvalue = 0;
             row.QswPos.Value = 20000;
             row.QswNeg.Value = -18000;
             row.QswPPos.Value = 25000;
@@ -499,10 +499,21 @@ namespace Csrs.Tests
             vm.SelectedTabIndex = 1;
             Assert.Equal(25000, vm.TSFItems.Single().QswPos);
 
-            // A blank row left in the grid goes when the grid reports a delete; the entered row stays.
-            root.ShearForceModel.PSWSF.Add(new PermissibleSF());
+            // Filling the last row gives the next, blank one, and so does filling that row, which the
+            // screen added itself (mended: it was compared with RowIndex, -1 for a row added after opening).
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { FrameTableTests.Range(0, 220, 1000) };
+            row.QswPNeg.Value = -23000;
+            row.QswFPos.Value = 30000;
+            row.QswFNeg.Value = -28000;
+            PermissibleSF added = root.ShearForceModel.PSWSF[1];
+            added.FrameNo.Value = 150;
+            added.Offset.Nvalue = 0;
+            added.QswPos.Value = added.QswPPos.Value = added.QswFPos.Value = 10000;
+            added.QswNeg.Value = added.QswPNeg.Value = added.QswFNeg.Value = -10000;
+            Assert.Equal(3, root.ShearForceModel.PSWSF.Count);
+            // A blank row left in the grid goes when the grid reports a delete; the entered rows stay.
             vm.DeletedCommand.Execute(null);
-            Assert.Same(row, root.ShearForceModel.PSWSF.Single());
+            Assert.Equal(new[] { row, added }, root.ShearForceModel.PSWSF);
         }
 
         [Fact]

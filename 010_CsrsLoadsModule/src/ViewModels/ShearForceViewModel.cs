@@ -913,9 +913,9 @@ namespace Csrs.LoadsModule.ViewModels
             if (SFModel.Permissible.All(p => p.Attributes.Values.All(o => o.HasValue)))
             {
                 var _itemCount = index;
-                // A new empty row is added only when the edited row is the last one, its RowIndex
-                // equal to the index. This stops an edit in a middle row from adding rows.
-                if (_itemCount == SFModel.Permissible[SFModel.Permissible.Count - 1].RowIndex)
+                // A new empty row is added only when the edited row is the last one, its place in
+                // the project's rows equal to the index. This stops an edit in a middle row from adding rows.
+                if (_itemCount == SFModel.Permissible[SFModel.Permissible.Count - 1].RowNo)
                 {
                     PermissibleSF newRows = new PermissibleSF();
                     SFModel.Permissible.Add(newRows);
