@@ -113,6 +113,9 @@ namespace Csrs.Common
 
         #region Public Properties
 
+        /// <summary>The name of the screen used last.</summary>
+        public string LastUsedModel { get; set; }
+
         /// <summary>
         /// This mainly used to instantiate AppContext class
         /// </summary>

@@ -155,6 +155,24 @@ namespace Csrs.Common
         }
 
         /// <summary>
+        /// The view of the name (or type name) leaves the region (the main content region when none is named).
+        /// </summary>
+        public static void RemoveViewFromRegion(string viewName, string regionName)
+        {
+            m_regionManager = m_regionManager ?? UnityContainer.Resolve<IRegionManager>();
+            IRegion region = m_regionManager.Regions[regionName ?? "MainContentRegion"];
+            object view = region.GetView(viewName) ?? region.Views.FirstOrDefault(v => v.GetType().Name == viewName);
+            if (view != null)
+                region.Remove(view);
+        }
+
+        /// <summary>The objects the viewport draws for a section: the section itself.</summary>
+        public static System.Collections.Generic.List<int> GetSectionObjectIds(int sectionId) => new System.Collections.Generic.List<int> { sectionId };
+
+        /// <summary>The application's context (the ship, the last screen used), as the loads screens name it.</summary>
+        public static AppContext ApplicationContext => AppContext.Current;
+
+        /// <summary>
         /// Returns the first active view in the region, or null when the region is not registered
         /// or has no active view.
         /// </summary>

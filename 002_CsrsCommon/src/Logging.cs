@@ -254,6 +254,15 @@ namespace Csrs.Common
             return string.IsNullOrEmpty(message) ? errorCode : message;
         }
     }
+
+    /// <summary>The logging forms the loads screens call: the logger for a class, and the entry into a method.</summary>
+    public static class LogHelper
+    {
+        public static Logger GetLogger(Type type) => Logger.Instance;
+
+        public static void LogMethodEntry(Logger logger, [System.Runtime.CompilerServices.CallerMemberName] string method = null) =>
+            logger.Log("Entering " + method, EnumCategory.Info, EnumPriority.Low);
+    }
 }
 
 namespace Csrs.Common.ErrorHandler

@@ -95,11 +95,8 @@ namespace Csrs.LoadsModule
                 c.Resolve<Csrs.DataModel.Entities.Root>("Root").FEModel.FEDataModels.FirstOrDefault(m => m.IsActivated.Value)?.ModelFileName.Value);
             Container.RegisterType<object, DraughtView>("DraughtView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DraughtViewModel>("DraughtViewModel", new ContainerControlledLifetimeManager());
-            // The deck loading screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
-#if LOADS_SCREENS_OUT
             Container.RegisterType<object, DeckLoadingView>("DeckLoadingView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, DeckLoadingViewModel>("DeckLoadingViewModel", new ContainerControlledLifetimeManager());
-#endif
             Container.RegisterType<object, SteelCoilView>("SteelCoilView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, SteelCoilViewModel>("SteelCoilViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BowImpactView>("BowImpactView", new ContainerControlledLifetimeManager());

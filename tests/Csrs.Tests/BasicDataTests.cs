@@ -34,7 +34,7 @@ namespace Csrs.Tests
             {
                 list.Add(load);
             }
-            model.DeckLoadColl = new ObservableDictionary<int, ObservableCollectionExtention<DeckLoad>> { { 5, list } };
+            model.DeckLoadColl = new DeckLoadListCollection { { 5, list } };
             return model;
         }
 

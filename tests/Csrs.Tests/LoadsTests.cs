@@ -316,6 +316,49 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void DeckLoading_ChoosingASectionShowsItsLoadsAndASecondLoadAtTheSameHeightIsRefused()
+        {
+            var viewport = Csrs.Tests.Modeler.ModelerTests.Viewport();
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            var section = new SectionModel { StrakeList = new List<StrakeModel>(), GeometryList = new ObservableCollectionExtention<GeometryModel>() };
+            section.SectionID.Value = 3;
+            section.SectionName.Value = "Midship";
+            root.LongModelinglModel.SectionList.Add(section);
+            DeckLoad first = DeckLoadAtHeight(4), second = DeckLoadAtHeight(2);
+            root.DeckLoadingModel.DeckLoads = new DeckLoadListCollection { { 3, new ObservableCollectionExtention<DeckLoad> { first, second } } };
+
+            // The screen lists the model's sections; choosing one shows its loads on the section drawn in the viewport.
+            AnsweringDialogs dialogs;
+            var vm = Resolve<DeckLoadingViewModel>("DeckLoadingViewModel", out dialogs);
+            vm.Initialize(viewport);
+            vm.SectionItem = vm.SectionNames.Single();
+            Assert.Equal("Midship", vm.SectionNames.Single().DisplayName);
+            Assert.Same(section, viewport.SelectedSection);
+            Assert.Equal(new[] { first, second }, vm.DeckLoadLocalCollection);
+
+            // A second load at the first one's height gives its message; at its own height it is taken.
+            second.ZCOG.Value = 4;
+            Assert.False(second.ValidateData("ZCOG", null));
+            second.ZCOG.Value = 6;
+            Assert.True(second.ValidateData("ZCOG", null));
+        }
+
+        private static DeckLoad DeckLoadAtHeight(double zcog)
+        {
+            var load = new DeckLoad();
+            load.LoadType.Value = DeckLoadType.FOUR_WEIGHTS;
+            load.LoadValue.Value = 10;
+            load.YLoc1.Value = 1000;
+            load.YLoc2.Value = 3000;
+            load.XCOG.Value = 50;
+            load.YCOG.Value = 2;
+            load.ZCOG.Value = zcog;
+            return load;
+        }
+
+        [Fact]
         public void BowImpact_OpeningTheWorkspaceMakesItTheCurrentOne()
         {
             AnsweringDialogs dialogs;

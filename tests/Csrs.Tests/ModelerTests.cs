@@ -130,7 +130,7 @@ namespace Csrs.Tests.Modeler
         /// The cross-section viewport as its view sets it up, without the WPF layout (Mono has
         /// none): its Eyeshot view, pick manager and section list, and the layers it makes on load.
         /// </summary>
-        private static TwoDimModelerViewport Viewport()
+        internal static TwoDimModelerViewport Viewport()
         {
             ModelerSectionTests.PlaceCursors();
             ModelerSectionTests.RegisterServices();

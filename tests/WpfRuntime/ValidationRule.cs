@@ -32,9 +32,11 @@ namespace System.Windows.Controls
 
 namespace System.Windows
 {
-    /// <summary>Named by ValidationManager's handlers; no element exists in the tests.</summary>
+    /// <summary>Named by ValidationManager's handlers; no element exists in the tests (nothing is laid out: no height).</summary>
     public class FrameworkElement : UIElement
     {
+        public double ActualHeight { get; }
+        public double MinHeight { get; set; }
     }
 
     /// <summary>Named by the dialog service's signatures (the owner); no window is opened in the tests.</summary>

@@ -19,6 +19,9 @@ namespace Csrs.Common.Validation
 
         /// <summary>The shear force view's name of the error message.</summary>
         public string ErrorValidatorCol => ErrorMessage;
+        /// <summary>The message and the model, as the deck loading screen names them.</summary>
+        public string Message => ErrorMessage;
+        public string ModelType => Model;
 
         /// <summary>
         /// The key of the form (task) the error belongs to, which the rule engine files its

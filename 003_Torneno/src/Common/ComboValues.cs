@@ -18,5 +18,8 @@ namespace Csrs.Common
         public string Key { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>The Key, as the deck loading screen names it.</summary>
+        public string DisplayName { get => Key; set => Key = value; }
     }
 }

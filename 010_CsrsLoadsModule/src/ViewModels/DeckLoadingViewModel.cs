@@ -58,6 +58,9 @@ namespace Csrs.LoadsModule.ViewModels
             : base(regionManager, eventAggregator)
         {
             SectionNames = new ObservableCollection<ComboValues>();
+            // The screen edits the open project's deck loads for the sections of its longitudinal model.
+            DeckLoadingModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel;
+            LModelingModel = LongModelinglModel.Instance;
             Initialize();
             HandleSketcher(false);
 
@@ -242,7 +245,7 @@ namespace Csrs.LoadsModule.ViewModels
                                 // A row counts as empty when it is a UDL with value 0 and no Y1.
                                 // This matches the blank row created by AddDefaultRow and
                                 // AddNewRow.
-                                if (load.LoadType == DeckLoadType.UDL && load.LoadValue == 0.0)
+                                if (load.LoadType == DeckLoadType.HOMOGENEOUS && load.LoadValue == 0.0)
                                 {
                                     if (!load.YLocation1.HasValue)
                                     {
@@ -436,7 +439,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // LoadValue again, which re-enters this handler.
                         if (!m_model.LoadValue.HasValue)
                         {
-                            m_model.LoadValue = 0;
+                            m_model.LoadValue.Value = 0;
                         }
                         else
                         {
@@ -446,14 +449,14 @@ namespace Csrs.LoadsModule.ViewModels
                             // re-raised.
                             if (m_model.LoadValue > 0)
                             {
-                                if (m_model.LoadType == DeckLoadType.UDL)
+                                if (m_model.LoadType == DeckLoadType.HOMOGENEOUS)
                                 {
                                     if (m_model.YLocation1 != 0 && m_model.YLocation1 < halflength)
                                     {
                                         m_model.RaisePropertyChanged(_yLoc1);
                                     }
                                 }
-                                if (m_model.LoadType == DeckLoadType.VDL)
+                                if (m_model.LoadType == DeckLoadType.FOUR_WEIGHTS)
                                 {
                                     if (m_model.YLocation1 != 0 && m_model.YLocation1 < halflength)
                                     {
@@ -485,24 +488,24 @@ namespace Csrs.LoadsModule.ViewModels
                     {
                         // An empty UDL row (value 0) gets its value rewritten to 0 when Y1
                         // changes. This re-raises LoadValue validation for that row.
-                        if (m_model.LoadType == DeckLoadType.UDL && m_model.LoadValue == 0.0)
+                        if (m_model.LoadType == DeckLoadType.HOMOGENEOUS && m_model.LoadValue == 0.0)
                         {
                             if (m_model.YLocation1 >= 0 || !m_model.YLocation1.HasValue)
-                            { m_model.LoadValue = 0; }
+                            { m_model.LoadValue.Value = 0; }
                         }
                     }
 
                     if (e.PropertyName == _cogZ)
                     {
-                        if (m_model.LoadType == DeckLoadType.VDL && m_model.LoadValue == 0.0)
+                        if (m_model.LoadType == DeckLoadType.FOUR_WEIGHTS && m_model.LoadValue == 0.0)
                         {
-                            m_model.LoadValue = 0;
+                            m_model.LoadValue.Value = 0;
                         }
                     }
 
                     // Arrows are rebuilt only when a property that moves or sizes the arrow
                     // changes. COG edits never trigger a redraw.
-                    if (m_model.LoadType == DeckLoadType.UDL)
+                    if (m_model.LoadType == DeckLoadType.HOMOGENEOUS)
                     {
                         if (e.PropertyName == _yLoc1 ||
                             e.PropertyName == _loadValue ||
@@ -511,7 +514,7 @@ namespace Csrs.LoadsModule.ViewModels
                             LoadPositionChanged = true;
                         }
                     }
-                    else if (m_model.LoadType == DeckLoadType.VDL)
+                    else if (m_model.LoadType == DeckLoadType.FOUR_WEIGHTS)
                     {
                         if (e.PropertyName == _yLoc1 ||
                             e.PropertyName == _yLoc2 ||
@@ -556,7 +559,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // A UDL switches the unit to kN and clears Y2 and the COGs. When a field is
                 // already null, its change event is raised anyway so the grid re-validates it.
-                if (m_model.LoadType == DeckLoadType.UDL)
+                if (m_model.LoadType == DeckLoadType.HOMOGENEOUS)
                 {
                     m_model.LoadUOM = "kN";
                     if (m_model.YLocation2 != null)
@@ -636,7 +639,7 @@ namespace Csrs.LoadsModule.ViewModels
                 DeckLoad loadnew = new DeckLoad();
                 loadnew.ParentModel = DeckLoadingModel;                
                 loadnew.LoadValueKutt = new List<Point3D>();
-                loadnew.LoadValue = 0;
+                loadnew.LoadValue.Value = 0;
                 DeckLoadLocalCollection.Add(loadnew);
 
             }
@@ -652,7 +655,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // A VDL row counts as complete only when the value, Y1, Y2 and all three COGs are set.
             // A UDL row needs only the value and Y1.
-            if (load.LoadType == DeckLoadType.VDL)
+            if (load.LoadType == DeckLoadType.FOUR_WEIGHTS)
             {
                 if (load.LoadValue.HasValue && load.YLocation1.HasValue && load.YLocation2.HasValue && load.XCOG.HasValue && load.YCOG.HasValue)
                 {
@@ -662,7 +665,7 @@ namespace Csrs.LoadsModule.ViewModels
                     blnAddrow = true;
 
             }
-            else if (load.LoadType == DeckLoadType.UDL)
+            else if (load.LoadType == DeckLoadType.HOMOGENEOUS)
             {
                 blnAddrow = ((!load.LoadValue.HasValue) || (!load.YLocation1.HasValue));
             }
@@ -681,7 +684,7 @@ namespace Csrs.LoadsModule.ViewModels
                     DeckLoad yd = new DeckLoad();
                     yd.ParentModel = DeckLoadingModel;
                     yd.LoadValueKutt = new List<Point3D>();
-                    yd.LoadValue = 0;
+                    yd.LoadValue.Value = 0;
                     DeckLoadLocalCollection.Add(yd);
                 }
             }
@@ -694,7 +697,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void ExecuteDeleting(object p_objParam)
         {
             CsrsRowDeletingEventArgs rowEvent = p_objParam as CsrsRowDeletingEventArgs;
-            DeckLoad m_model = rowEvent.Item as DeckLoad;
+            DeckLoad m_model = rowEvent.DataItem as DeckLoad;
 
             if (m_model != null)
             {
@@ -758,7 +761,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // A section holding only its default blank row is skipped, so leaving the screen
                 // with no loads raises no errors.
-                if ((DeckLoadingModel.DeckLoads[SectionID]).Count == 1 && DeckLoadingModel.DeckLoads[SectionID][0].LoadType == DeckLoadType.UDL && DeckLoadingModel.DeckLoads[SectionID][0].LoadValue == 0)
+                if ((DeckLoadingModel.DeckLoads[SectionID]).Count == 1 && DeckLoadingModel.DeckLoads[SectionID][0].LoadType == DeckLoadType.HOMOGENEOUS && DeckLoadingModel.DeckLoads[SectionID][0].LoadValue == 0)
                 {
                     if (!DeckLoadingModel.DeckLoads[SectionID][0].YLocation1.HasValue)
                     {
@@ -794,11 +797,11 @@ namespace Csrs.LoadsModule.ViewModels
                 PrincipleParticularsModel particulars = PrincipleParticulars;
                 // A 30000 × 33000 mm fallback is used when the length or depth is missing or not
                 // positive.
-                if (!particulars.LengthBetweenPerpendiculars.TryGetValue("mm", ref width))
+                if (!particulars.LengthBetweenPerpendiculars.TryGetValueAs("mm", out width))
                 {
                     width = 30000;
                 }
-                if (!particulars.Depth.TryGetValue("mm", ref height))
+                if (!particulars.Depth.TryGetValueAs("mm", out height))
                 {
                     height = 33000;
                 }
@@ -869,7 +872,7 @@ namespace Csrs.LoadsModule.ViewModels
             // every load's LoadValueKutt ends up null.
             if (m_iGeomID > 0)
             {                
-                if (dl.LoadType == DeckLoadType.UDL)
+                if (dl.LoadType == DeckLoadType.HOMOGENEOUS)
                 {
                     // Only a UDL whose Y lies within 0..half the length between perpendiculars (in
                     // mm) and whose value is positive gets an arrow point. Anything else leaves
@@ -887,7 +890,7 @@ namespace Csrs.LoadsModule.ViewModels
                         }
                     }
                 }
-                if (dl.LoadType == DeckLoadType.VDL)
+                if (dl.LoadType == DeckLoadType.FOUR_WEIGHTS)
                 {
                     if (dl.YLocation1 >= 0 && dl.YLocation1 <= halflength)
                     {
@@ -1023,5 +1026,25 @@ namespace Csrs.LoadsModule.ViewModels
         #endregion
 
         private delegate void PropChngDelagte(NotifyCollectionChangeEventArgs e);
+
+        // The members the view and the steps above use: the viewport the view hands in, the
+        // sections as the view's list names them, the project's particulars and the screen's errors.
+        private TwoDimModelerViewport m_viewer;
+        public void Initialize(TwoDimModelerViewport viewer) => m_viewer = viewer;
+        private TwoDimModelerViewport GetTwoDimModelerViewport() => m_viewer;
+        /// <summary>Sketching on the viewport is on or off (off: the screen only shows the section and its loads).</summary>
+        private void HandleSketcher(bool enable) => Sketcher = enable ? Viewport : null;
+        private PrincipleParticularsModel PrincipleParticulars => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+        private IEnumerable<CsrsValidationError> ValidationErrorList => UIValidationErrorMessages;
+        /// <summary>0 once the screen may be left (no errors hold it).</summary>
+        private int NavigationStatus => UIValidationErrorCount;
+        private RuleEngineFacade RuleEngineFacade { get; set; }
+        private NonRuleEngineFacade NonRuleEngineFacade { get; set; }
+        public ObservableCollection<ComboValues> DeckHouseLoadsDetails => SectionNames;
+        public object SelectedModeledName { get => SectionItem; set => SectionItem = value; }
     }
+
+    /// <summary>The rule engine and non-rule engine as the deck loading screen holds them (it calls neither).</summary>
+    public class RuleEngineFacade { }
+    public class NonRuleEngineFacade { }
 }

@@ -82,7 +82,7 @@ namespace Csrs.LoadsModule.Views
 
         private void BaseView_Loaded(object sender, RoutedEventArgs e)
         {
-            BaseView _mainRegion = RegionHelper.GetActiveView("MainContentRegion") as BaseView;
+            BaseView _mainRegion = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion") as BaseView;
             // Splits the main region height about 55/45 between sketch and grid. For a height of
             // 800, that gives star weights of 440 and 360.
             _GraphicsRow.Height = new GridLength((_mainRegion.ActualHeight * 0.55), GridUnitType.Star);
@@ -109,12 +109,12 @@ namespace Csrs.LoadsModule.Views
             UpdateLayout();
 
             sw.Stop();
-            LogHelper.LogMessage((string.Format("{0} time - {1}", "Deck loading Graphics Loading", sw.Elapsed)), EnumCategory.Performance, EnumPriority.Low);
+            Logger.LogMessage((string.Format("{0} time - {1}", "Deck loading Graphics Loading", sw.Elapsed)), EnumCategory.Performance, EnumPriority.Low);
         }
 
         private void BaseView_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            BaseView _mainRegion = RegionHelper.GetActiveView("MainContentRegion") as BaseView;
+            BaseView _mainRegion = CsrsFrameworkHelper.GetActiveViewInRegion("MainContentRegion") as BaseView;
             // Keeps each row between 50% and 60% of the main region. For 800, that is 400 to 480.
             _GraphicsRow.MaxHeight = _mainRegion.ActualHeight * 0.6;
             _GraphicsRow.MinHeight = _mainRegion.ActualHeight * 0.5;
@@ -125,8 +125,8 @@ namespace Csrs.LoadsModule.Views
 
         public void Initialize()
         {
-            AbsractModelerFactory _absModel = new DeckLoadingModelerFactory();
-            viewer.Initialize(_absModel, EViews.TwoDimModeler);
+            AbsractModelerFactory _absModel = new ModelerViewFactory();
+            viewer.Init2DView(_absModel, EViews.TwoDimModeler);
 
             UpdateLayout();
             // The sketch gets a fixed height of 410 before the view model initialises against the
@@ -186,10 +186,13 @@ namespace Csrs.LoadsModule.Views
             }
         }
 
+        /// <summary>The grid shows the loads of the section chosen in the list.</summary>
+        private void RefreshGridData() => ((DeckLoadingViewModel)DataContext).SelectedModeledName = ModeledNames.SelectedItem;
+
         private void ClearUndoRedoList()
         {
-            LoadingControlEventsPublisher.ClearRedoList();
-            LoadingControlEventsPublisher.ClearUndoList();
+            Csrs.Common.Undo.UndoManager.ClearRedoList();
+            Csrs.Common.Undo.UndoManager.ClearUndoList();
         }
 
         /// <summary>

@@ -13,6 +13,9 @@ namespace System.Windows
     public class UIElement
     {
         public Visibility Visibility { get; set; }
+
+        /// <summary>Nothing is laid out in the tests.</summary>
+        public void UpdateLayout() { }
     }
 }
 

@@ -705,6 +705,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         VerticalCorrugatedBhdUpperDeck = 414,
         [Localize("None")]
-        VerticalCorrugatedBhdBulkheadFrame = 415
+        VerticalCorrugatedBhdBulkheadFrame = 415,
+        // The moulded line of a section (the deck loading screen draws its arrows on it).
+        MLINE
     }
 }

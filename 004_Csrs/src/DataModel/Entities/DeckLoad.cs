@@ -210,6 +210,17 @@ namespace Csrs.DataModel.Entities
             get { return m_loadPoints; }
             set { m_loadPoints = value; }
         }
+
+        // The forms the deck loading screen uses: the Y locations, the unit, the arrow points and
+        // the model that holds the row.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YLocation1 { get => YLoc1; set => YLoc1 = value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YLocation2 { get => YLoc2; set => YLoc2 = value; }
+        [Newtonsoft.Json.JsonIgnore] public string LoadUOM { get => Unit.Value; set => Unit.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public List<Point3D> LoadValueKutt { get => LoadPoints; set => LoadPoints = value; }
+        [Newtonsoft.Json.JsonIgnore] public DeckLoadingModel ParentModel { get => Parent as DeckLoadingModel; set => value.SetParent(this); }
+
+        /// <summary>The row leaves the model: its errors go from the error list.</summary>
+        public void RemoveFromModel() => ClearValidationErrors();
         #endregion
 
         #region Overridden methods

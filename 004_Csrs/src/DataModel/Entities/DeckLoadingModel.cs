@@ -19,7 +19,7 @@ namespace Csrs.DataModel.Entities
     {
         #region Declaration
 
-        private ObservableDictionary<int, ObservableCollectionExtention<DeckLoad>> m_deckLoadColl = null;
+        private DeckLoadListCollection m_deckLoadColl = null;
         private ObservableCollectionExtention<DeckLoad> m_dckcoll;
         private int m_sectionID;
         private bool m_checknavigation;
@@ -43,7 +43,7 @@ namespace Csrs.DataModel.Entities
             
         public int SectionID
         { get { return m_sectionID; } set { m_sectionID = value; } }
-        public ObservableDictionary<int, ObservableCollectionExtention<DeckLoad>> DeckLoadColl
+        public DeckLoadListCollection DeckLoadColl
         { get { return m_deckLoadColl; } set { m_deckLoadColl = value; SetParent(value); } }
 
         public override DateTime LastUpdateTS
@@ -66,6 +66,18 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Property created to check navigation
         /// </summary>
+        /// <summary>The loads by section and the section shown, as the deck loading screen names them.</summary>
+        [JsonIgnore]
+        public DeckLoadListCollection DeckLoads { get => DeckLoadColl; set => DeckLoadColl = value; }
+        [JsonIgnore]
+        public int SectionId { get => SectionID; set => SectionID = value; }
+        /// <summary>Set while the screen checks its rows on leaving (blank values count as errors then).</summary>
+        [JsonIgnore]
+        public bool IsSaveHappenedFromCurrentModel { get; set; }
+
+        /// <summary>The section of the loads shown becomes the longitudinal model's active one.</summary>
+        public void SelectSectionByID() => LongModelinglModel.Instance.ActiveSectionModel = LongModelinglModel.Instance.GetSection(SectionID);
+
         public bool CheckNavigation
         {
 
@@ -152,5 +164,17 @@ namespace Csrs.DataModel.Entities
 
 
         #endregion Protected Members
+    }
+
+    /// <summary>The deck loads of each section by its id; a section without loads gives null.</summary>
+    public class DeckLoadListCollection : ObservableDictionary<int, ObservableCollectionExtention<DeckLoad>>
+    {
+        public new ObservableCollectionExtention<DeckLoad> this[int sectionId]
+        {
+            get => TryGetValue(sectionId, out ObservableCollectionExtention<DeckLoad> loads) ? loads : null;
+            set => base[sectionId] = value;
+        }
+
+        public bool Contains(int sectionId) => ContainsKey(sectionId);
     }
 }

@@ -28,6 +28,7 @@ namespace Csrs.DataModel.Entities
         /// Setting a new list raises SectionList, but sections added to the existing list are not
         /// reported through this property.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<SectionModel> List => SectionList;
         public ObservableCollectionExtention<SectionModel> SectionList
         {
             get

@@ -24,6 +24,10 @@ namespace Csrs.DataModel.Entities
     {
         NDataAttribute<double> m_x;
 
+        // The coordinates as plain numbers (the deck loading screen's arrow points).
+        [Newtonsoft.Json.JsonIgnore] public double XCoord { get => X.Value; set => X.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double YCoord { get => Y.Value; set => Y.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double ZCoord { get => Z.Value; set => Z.Value = value; }
         public NDataAttribute<double> X
         {
             get

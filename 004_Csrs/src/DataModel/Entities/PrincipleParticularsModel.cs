@@ -391,6 +391,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         ///     The Moulded depth, D
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Depth => MouldedDepth;
         public DataAttribute<double> MouldedDepth
         {
             get => m_mouldedDepth;

@@ -318,6 +318,8 @@ namespace Csrs.DataModel.Entities
         /// <value>
         /// The last update ts.
         /// </value>
+        /// <summary>The ship's particulars, as the deck loading screen names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel VesselParticulars => PrincipleParticularsModel;
         public override DateTime LastUpdateTS => GetLastUpdatedTime();
 
         /// <summary>

@@ -15,6 +15,9 @@ namespace Csrs.DataModel.Entities
         /// The frame number of the section this one was cloned from; empty for a section that is not a clone.
         /// </summary>
         public string CloneFrameNo { get; set; }
+        /// <summary>The section's id and name, as the deck loading screen's list shows them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public int SecID => SectionID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StructuralSectionNumber => SectionName.Value;
 
         /// <summary>
         /// Heights (mm) of the keel side and the deck side of the transverse bulkhead stools at the

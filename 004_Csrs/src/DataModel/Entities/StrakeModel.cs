@@ -195,6 +195,8 @@ namespace Csrs.DataModel.Entities
 
 
         [CompareIgnore]
+        /// <summary>The geometry of the strake, as the deck loading screen names it (null without one).</summary>
+        [Newtonsoft.Json.JsonIgnore] public int? Geom => GeometryID.HasValue ? GeometryID.Value : (int?)null;
         public DataAttribute<int> GeometryID
         {
             get { return m_geomID; }

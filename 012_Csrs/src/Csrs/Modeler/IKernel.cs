@@ -30,6 +30,9 @@ namespace Csrs.Modeler
         /// <returns>Returns the Y coordinate of the Intersection point.</returns>
         double? GetYInterSectionCoord(int geomId, double yCoord);
 
+        /// <summary>The Z of the (moulded line) geometry at the Y given: where the deck loading screen's arrows stand.</summary>
+        double GetSKUPDValueFromMLdataSOC(int geomId, double yCoord, bool fromModel);
+
         /// <summary>
         /// To get the length of geometry based on Geometry Id.
         /// </summary>

@@ -337,6 +337,8 @@ namespace Csrs.Modeler
         SpaceMode,
         InputValidationMode,
         // Members the modeler reads.
-        PointMode = 9
+        PointMode = 9,
+        // Nothing is picked: the view only shows (the deck loading screen).
+        Display
     }
 }

@@ -263,7 +263,7 @@ namespace Csrs.Modeler.Sketcher
         }
 
         /// <summary>The view is drawn again; with regen its entities are regenerated first.</summary>
-        private void RefreshView(bool regen)
+        public void RefreshView(bool regen)
         {
             if (regen)
                 m_modeler2dView.Entities.Regen();
@@ -279,5 +279,22 @@ namespace Csrs.Modeler.Sketcher
                 m_modeler2dView.Entities.ForEach(entity => entity.Selected = false);
             m_modeler2dView.Invalidate();
         }
+
+        // The steps the deck loading screen takes, on the view's own: the model's size, the
+        // section shown, display only, its load arrows, and the moulded line's Z at a Y.
+        public void SetModelNativeSize(double width, double height) => ((ISketcher)this).InitSketcher(width, height);
+        /// <summary>With updates on (again), the view is drawn with what was loaded meanwhile.</summary>
+        public void EnableAutoUpdate(bool enable = true)
+        {
+            if (enable)
+                RefreshView(true);
+        }
+        public void SetSectionJConvert(List<int> sectionIds, bool isLoads) =>
+            sectionIds.ForEach(id => ((ISketcher)this).LoadSection(LongModelinglModel.Instance.GetSection(id), isLoads));
+        public SelectionModeType SelectionModeMulti { get => SelectionModeType; set => SelectionModeType = value; }
+        public bool UseCustomLimits { get; set; }
+        public void CreateArrowsForSelectedSection(List<Dictionary<Csrs.Common.CommonEntities.Enumeration.DeckLoadType, List<Point3D>>> points, List<int> highlighted, int geomId) =>
+            ((ISketcher)this).AddVerticalArrow(points, highlighted, geomId);
+        double IKernel.GetSKUPDValueFromMLdataSOC(int geomId, double yCoord, bool fromModel) => ((IKernel)this).GetZInterSectionCoord(geomId, yCoord) ?? 0;
     }
 }
