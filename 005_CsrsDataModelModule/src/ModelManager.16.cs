@@ -88,10 +88,10 @@ namespace Csrs.DataModelModule
 
                             Array arr = Enum.GetValues(typeof(LDCSAnalysisType));
 
-                            // The loop skips the first and the last value of the analysis type
-                            // enum. With five values, tasks get IDs 1 to 3, and only the task
-                            // named after the current analysis type is marked as active.
-                            for (int i = 1; i < arr.Length - 1; i++)
+                            // The loop skips None and stops before Both, so Strength and Fatigue
+                            // get IDs 1 and 2 (the members after Both are no analysis to tick), and
+                            // only the task named after the current analysis type is marked as active.
+                            for (int i = 1; i < (int)LDCSAnalysisType.Both; i++)
                             {
                                 var ltm = new TaskItem();
 
