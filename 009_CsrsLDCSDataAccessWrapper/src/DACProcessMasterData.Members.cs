@@ -46,6 +46,37 @@ namespace Csrs.LDCSDataAccessWrapper
             MasterFilteredPatterns.Clear();
             GetFilteredPatterns(ref PFilter, ref MasterFilteredPatterns);
         }
+
+        /// <summary>
+        /// Checks that LDCS can be given the project's input: the ship project's inputs are
+        /// determined again, and an input they find invalid (a data error) is an LDCSInputException.
+        /// </summary>
+        public void CheckLDCSInput()
+        {
+            try
+            {
+                ldcsDataIntegration.PrepareLDCSInputs();
+            }
+            catch (Csrs.DataModelEntities.ExceptionHandling.DataException ex)
+            {
+                throw new LDCSInputException(ex.Message);
+            }
+        }
+
+        /// <summary>Writes the patterns and load cases LDCS holds now to the program's log.</summary>
+        public void WriteLog()
+        {
+            Csrs.Common.CsrsFrameworkHelper.Log(string.Format("LDCS: {0} load patterns, {1} load cases", LstGuiLoadPatterns.Count, LstGuiLoadCases.Count),
+                Csrs.Common.CommonEntities.Enumeration.EnumCategory.Info, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Low);
+        }
+    }
+
+    /// <summary>The project's input can't be given to LDCS (CheckLDCSInput); the message says why.</summary>
+    public class LDCSInputException : Exception
+    {
+        public LDCSInputException(string message) : base(message)
+        {
+        }
     }
 
     /// <summary>The flag values of the rule engine's pattern and load case rows (1 is yes).</summary>

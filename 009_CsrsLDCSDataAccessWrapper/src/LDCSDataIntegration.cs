@@ -1459,6 +1459,20 @@ namespace Csrs.LDCSDataAccessWrapper
         /// order inside each list is fixed: the 1-2 list holds FW, SW, empty, and the 4 list holds
         /// empty, TS, FS.
         /// </summary>
+        /// <summary>
+        /// Whether the load case control's loading-case input (its loading manual and MBLK values)
+        /// differs from the one LDCS last ran with (PrevLdcsInput).
+        /// </summary>
+        public bool IsModified(LoadCaseControlModel loadCaseModel)
+        {
+            DetermineLoadingCaseInput(loadCaseModel);
+            LoadingCaseInput previous = loadCaseModel.PrevLdcsInput;
+            return previous.LoadingManual == null
+                || LdcsInput.LoadingManual.bcLoadingManual != previous.LoadingManual.bcLoadingManual
+                || LdcsInput.MBLKMap.Count != previous.MBLKMap.Count
+                || LdcsInput.MBLKMap.Any(m => !previous.MBLKMap.ContainsKey(m.Key) || !previous.MBLKMap[m.Key].SequenceEqual(m.Value));
+        }
+
         public void DetermineLoadingCaseInput(LoadCaseControlModel loadCaseModel)
         {
             if (loadCaseModel.AnalysisType.Value == Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType.Hull)

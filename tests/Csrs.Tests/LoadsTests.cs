@@ -643,6 +643,70 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BCLoadCaseControl_TheEnginesCasesListedAUserPatternSavedToTheStoreAndDeletedASystemOneRefused()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BCLoadCaseViewModel>("BCLoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel = cases;
+
+            // The engine's patterns and load cases of the bulk carrier are listed; a part loaded hold's mass reads (...)p.
+            var master = DACWrapperInstance.Instance.processMaster;
+            var hold = new TankInfo { tankDesign = "Cargo", tankName = "H3", tankContent = "MHD+0.1*MH", loadStatus = ModelEnum.LOADSTATUS.CARGOPARTIAL, tankId = 3 };
+            master.LstGuiLoadPatterns.Add(new GUILoadPattern { patternName = "S1", condition = "Seagoing", lstTankInfo = { hold } });
+            master.LstGuiLoadCases.Add(new GUILoadCase { load_case_id = 1, pattern_name = "S1", condition = "Seagoing", edw_name = "HSM-1", swbm_adj = "N", swsf_adj = "N" });
+            try
+            {
+                vm.GenerateOT_LoadPatterns("Strength");
+                vm.GenerateOT_LoadCases("Strength");
+            }
+            finally
+            {
+                master.LstGuiLoadPatterns.Clear();
+                master.LstGuiLoadCases.Clear();
+            }
+            Assert.Equal(new[] { "S1" }, cases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Equal("(MHD+0.1*MH)p", cases.LoadPatterns[0].LstCargoHolds.Single().MassContent.Value);
+            Assert.Equal(new[] { 1 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+
+            // Saving hands a new user pattern to the LDCS store and lists it with the user's patterns.
+            var user = new LoadPattern { Draught = new LDCSDraught(), GM = new GmLoadModel(), Kr = new LoadControlKr(), IsUserDefined = true };
+            user.LoadPatternID.Value = "U2";
+            user.SelLoadCondition.Value = "Seagoing";
+            cases.LoadPatterns.Add(user);
+            // (Only balanced patterns are saved: side pressures above zero, a draught within the scantling draught.)
+            root.PrincipleParticularsModel.ScantlingDraught.Value = 18;
+            foreach (LoadPattern pattern in cases.LoadPatterns)
+            {
+                pattern.AFSVOuter.Value = pattern.AFSVInner.Value = 1;
+                pattern.CalculatedDraft.Value = 12f;
+            }
+            vm.EventAggregator.GetEvent<Csrs.Common.EventAggregator.OnSave>().Publish(new Csrs.Common.EventAggregator.SaveEventArgs());
+            Assert.Equal(0, master.LDCSErrorCode);
+            Assert.True(user.IsPatternSaved);
+            Assert.Contains(user, vm.LstUserDefinedLoadPatterns);
+
+            // The system pattern is refused for deletion; the user one goes from the screen and the store once asked.
+            LoadPattern system = cases.LoadPatterns[0];
+            var delete = new CsrsRowDeletingEventArgs(null, system, 0, cases.LoadPatterns, new List<object> { system });
+            vm.CanDeleteLoadPatternCommand.Execute(delete);
+            Assert.False(delete.CanDelete);
+            delete = new CsrsRowDeletingEventArgs(null, user, 1, cases.LoadPatterns, new List<object> { user });
+            vm.CanDeleteLoadPatternCommand.Execute(delete);
+            Assert.True(delete.CanDelete);
+            vm.DeletingCmd.Execute(delete);
+            Assert.Equal("Are you sure you want to delete selected load patterns?", dialogs.LastMessage);
+            Assert.Equal(0, master.LDCSErrorCode);
+            Assert.Equal(new[] { "S1" }, cases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Empty(vm.LstUserDefinedLoadPatterns);
+        }
+
+        [Fact]
         public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
         {
             var root = RuleManagerTests.NewProject();

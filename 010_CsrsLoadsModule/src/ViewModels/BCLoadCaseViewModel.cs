@@ -20,11 +20,13 @@ using Csrs.DataModelEntities.Model;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Events;
+using Csrs.DataModel;
 using Microsoft.Practices.Prism.Regions;
+using ModelType = Csrs.Common.CommonEntities.Enumeration.ModelType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
-    public class BCLoadCaseViewModel : BaseViewModel
+    public partial class BCLoadCaseViewModel : BaseViewModel
     {
         #region Fields
 
@@ -337,7 +339,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             get
             {
-                return PrincipalParticulars.ClassNotation;
+                return DataModelService.LdcsInputs.Notation;
             }
         }
 
@@ -432,8 +434,8 @@ namespace Csrs.LoadsModule.ViewModels
         {
             LstUserDefinedLoadPatterns.Clear();
             List<LoadPattern> hiddenPatterns = new List<LoadPattern>(
-                LoadCaseControlModel.StrengthLoadPatterns.Where(lp => LoadCaseControlModel.LstHidePattern.Contains(lp.PatternName.Value)));
-            LstUserDefinedLoadPatterns.AddRange(LoadCaseControlModel.StrengthLoadPatterns.Except(hiddenPatterns).Where(x => x.IsUserDefined.Value && x.MadeSaveAttempt));
+                LoadCaseControlModel.LoadPatterns.Where(lp => LoadCaseControlModel.LstHidePattern.Contains(lp.LoadPatternID.Value)));
+            LstUserDefinedLoadPatterns.AddRange(LoadCaseControlModel.LoadPatterns.Except(hiddenPatterns).Where(x => x.IsUserDefined && x.IsPatternSaved));
         }
 
         private void ModelActivated()
@@ -448,31 +450,31 @@ namespace Csrs.LoadsModule.ViewModels
         private void PopulateAnalysisType()
         {
             var analaysisTypes = Enum.GetValues(typeof(LDCSAnalysisType));
-            if (LoadCaseControlModel.AnalysisTypeOptions.Count == 0)
+            if (LoadCaseControlModel.LstAnalysisType.Count == 0)
             {
                 LstAnalysisType.Clear();
-                LoadCaseControlModel.AnalysisTypeOptions.Clear();
-                for (int i = 1; i < analaysisTypes.Length - 1; i++)
+                LoadCaseControlModel.LstAnalysisType.Clear();
+                for (int i = 1; i < (int)LDCSAnalysisType.Both; i++)
                 {
                     TaskItem task = new TaskItem();
-                    task.ItemName = analaysisTypes.GetValue(i).ToString();
-                    task.Tag = i;
+                    task.Name = analaysisTypes.GetValue(i).ToString();
+                    task.SortID = i;
                     task.PropertyChanged += AnalysisType_Changed;
                     LstAnalysisType.Add(task);
-                    LoadCaseControlModel.AnalysisTypeOptions.Add(task);
+                    LoadCaseControlModel.LstAnalysisType.Add(task);
                 }
             }
             else
             {
                 // The model's option list is reused. Removing the handler before adding it keeps a
                 // repeat visit from attaching it twice.
-                LstAnalysisType = LoadCaseControlModel.AnalysisTypeOptions;
+                LstAnalysisType = LoadCaseControlModel.LstAnalysisType;
                 for (int i = 0; i < LstAnalysisType.Count; i++)
                 {
                     // The view list and the model list are the same instance here, so each item
                     // gets the remove/add pair twice. It still ends up with one handler.
-                    LoadCaseControlModel.AnalysisTypeOptions[i].PropertyChanged -= AnalysisType_Changed;
-                    LoadCaseControlModel.AnalysisTypeOptions[i].PropertyChanged += AnalysisType_Changed;
+                    LoadCaseControlModel.LstAnalysisType[i].PropertyChanged -= AnalysisType_Changed;
+                    LoadCaseControlModel.LstAnalysisType[i].PropertyChanged += AnalysisType_Changed;
                     LstAnalysisType[i].PropertyChanged -= AnalysisType_Changed;
                     LstAnalysisType[i].PropertyChanged += AnalysisType_Changed;
                 }
@@ -493,14 +495,14 @@ namespace Csrs.LoadsModule.ViewModels
         private void ComputeAnalysisType()
         {
             int numanalysis = 0;
-            foreach (TaskItem type in LoadCaseControlModel.AnalysisTypeOptions)
+            foreach (TaskItem type in LoadCaseControlModel.LstAnalysisType)
             {
-                if (type.IsChecked)
+                if (type.IsSet)
                 {
-                    numanalysis += type.Tag;
+                    numanalysis += type.SortID;
                 }
             }
-            LoadCaseControlModel.SelectedAnalysisType.Value = (LDCSAnalysisType)numanalysis;
+            LoadCaseControlModel.AnalysisType.Value = (LDCSAnalysisType)numanalysis;
         }
 
         /// <summary>
@@ -511,11 +513,11 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // always update the ldcs data incase something changed.
             Model.processMaster.CheckLDCSInput();
-            Model.processMaster.ldcsDataIntegration.SetInputDataByGeneralVO(LoadCaseControlModel);
-            if (LoadCaseControlModel.BCLoadingOptions.Count == 0)
+            Model.processMaster.ldcsDataIntegration.GetLoadingCaseInputProps(LoadCaseControlModel);
+            if (LoadCaseControlModel.LstBCManualLoadingCondtn.Count == 0)
             {
                 LstBCManualLoadingCondtn.Clear();
-                LoadCaseControlModel.BCLoadingOptions.Clear();
+                LoadCaseControlModel.LstBCManualLoadingCondtn.Clear();
                 var loadingType = Enum.GetValues(typeof(BCLoadingManual));
 
                 // Enum index 0 is skipped. Values without a LocalizeAttribute are left out, so Tag
@@ -527,40 +529,40 @@ namespace Csrs.LoadsModule.ViewModels
 
                     if (local.Length > 0)
                     {
-                        task.ItemName = ((LocalizeAttribute[])local)[0].LocalizedSring;
-                        task.Tag = Convert.ToInt32(loadingType.GetValue(i));
-                        task.IsChecked = false;
+                        task.Name = ((LocalizeAttribute[])local)[0].Description;
+                        task.SortID = Convert.ToInt32(loadingType.GetValue(i));
+                        task.IsSet = false;
                         task.PropertyChanged += BC_ManualOptionChanged;
                         LstBCManualLoadingCondtn.Add(task);
-                        LoadCaseControlModel.BCLoadingOptions.Add(task);
+                        LoadCaseControlModel.LstBCManualLoadingCondtn.Add(task);
                     }
                 }
             }
             else
             {
-                LstBCManualLoadingCondtn = LoadCaseControlModel.BCLoadingOptions;
-                for (int i = 0; i < LoadCaseControlModel.BCLoadingOptions.Count; i++)
+                LstBCManualLoadingCondtn = LoadCaseControlModel.LstBCManualLoadingCondtn;
+                for (int i = 0; i < LoadCaseControlModel.LstBCManualLoadingCondtn.Count; i++)
                 {
                     // Option 1 is checked only for ClassNotation with Strength or BothStrength
                     // selected, and cleared in every other case. This sets IsChecked and so runs
                     // BC_ManualOptionChanged.
-                    if (BCNotation.Value == EnumClassNotation.ClassNotation)
+                    if (BCNotation.Value == EnumClassNotation.BC_A)
                     {
-                        if (LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.Strength || LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.BothStrength)
+                        if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Strength || LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Both)
                         {
-                            LoadCaseControlModel.BCLoadingOptions[1].IsChecked = true;
+                            LoadCaseControlModel.LstBCManualLoadingCondtn[1].IsSet = true;
                         }
                         else
                         {
-                            LoadCaseControlModel.BCLoadingOptions[1].IsChecked = false;
+                            LoadCaseControlModel.LstBCManualLoadingCondtn[1].IsSet = false;
                         }
                     }
                     else
                     {
-                        LoadCaseControlModel.BCLoadingOptions[1].IsChecked = false;
+                        LoadCaseControlModel.LstBCManualLoadingCondtn[1].IsSet = false;
                     }
-                    LoadCaseControlModel.BCLoadingOptions[i].PropertyChanged -= BC_ManualOptionChanged;
-                    LoadCaseControlModel.BCLoadingOptions[i].PropertyChanged += BC_ManualOptionChanged;
+                    LoadCaseControlModel.LstBCManualLoadingCondtn[i].PropertyChanged -= BC_ManualOptionChanged;
+                    LoadCaseControlModel.LstBCManualLoadingCondtn[i].PropertyChanged += BC_ManualOptionChanged;
                     LstBCManualLoadingCondtn[i].PropertyChanged -= BC_ManualOptionChanged;
                     LstBCManualLoadingCondtn[i].PropertyChanged += BC_ManualOptionChanged;
                 }
@@ -574,7 +576,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public void UpdateBCMassContentMap()
         {
-            bool isBLK = LoadCaseControlModel.BlockLoadingOption.Value != BCLoadingManual.None;
+            bool isBLK = LoadCaseControlModel.BCManualLoading.Value != BCLoadingManual.None;
 
             m_BCCargoHoldMassCondtnMap.Clear();
             m_BCCargoHoldMassCondtnMap = new List<KeyValuePair<string, string>>();
@@ -604,15 +606,15 @@ namespace Csrs.LoadsModule.ViewModels
             m_BCCargoHoldMassCondtnMap.Add(new KeyValuePair<string, string>(CargoMassHoldDD.None, CargoMassHoldDD.None));
             switch (BCNotation.Value)
             {
-                case EnumClassNotation.ClassNotation:
+                case EnumClassNotation.BC_A:
                     m_BCCargoHoldMassCondtnMap.AddRange(clzOptions.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
 
-                case EnumClassNotation.HNotation:
+                case EnumClassNotation.BC_B:
                     m_BCCargoHoldMassCondtnMap.AddRange(clzHOptions.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
 
-                case EnumClassNotation.NoNotation:
+                case EnumClassNotation.BC_C:
                     m_BCCargoHoldMassCondtnMap.AddRange(otherOptions.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
             }
@@ -626,35 +628,35 @@ namespace Csrs.LoadsModule.ViewModels
         private void BC_ManualOptionChanged(object sender, PropertyChangedEventArgs e)
         {
             int refID = 0;
-            foreach (TaskItem type in LoadCaseControlModel.BCLoadingOptions)
+            foreach (TaskItem type in LoadCaseControlModel.LstBCManualLoadingCondtn)
             {
-                if (type.IsChecked)
+                if (type.IsSet)
                 {
-                    refID += type.Tag;
+                    refID += type.SortID;
                 }
             }
             if (DesignCriteria.ModelType.Value != ModelType.JumboBulkCarrier && DesignCriteria.ModelType.Value != ModelType.Jumboti)
             {
                 if (refID == 2)
-                    LoadCaseControlModel.BlockLoadingOption.Value = BCLoadingManual.BCLCM_Default;//Heavy Cargo Light Ballast
+                    LoadCaseControlModel.BCManualLoading.Value = BCLoadingManual.BCLCM_Default;//Heavy Cargo Light Ballast
                 else
-                    LoadCaseControlModel.BlockLoadingOption.Value = (BCLoadingManual)refID;
+                    LoadCaseControlModel.BCManualLoading.Value = (BCLoadingManual)refID;
             }
             else
             {
                 if (DesignCriteria.ModelType.Value == ModelType.JumboBulkCarrier)
                 {
                     if (refID == 2)
-                        LoadCaseControlModel.BlockLoadingOption.Value = BCLoadingManual.JBC_BCLCM_Default;//Heavy Cargo Light Ballast
+                        LoadCaseControlModel.BCManualLoading.Value = BCLoadingManual.JBC_BCLCM_Default;//Heavy Cargo Light Ballast
                     else
-                        LoadCaseControlModel.BlockLoadingOption.Value = (BCLoadingManual)refID;
+                        LoadCaseControlModel.BCManualLoading.Value = (BCLoadingManual)refID;
                 }
                 else if (DesignCriteria.ModelType.Value == ModelType.Jumboti)
                 {
                     if (refID == 2)
-                        LoadCaseControlModel.BlockLoadingOption.Value = BCLoadingManual.OBO_BCLCM_Default;//Heavy Cargo Light Ballast
+                        LoadCaseControlModel.BCManualLoading.Value = BCLoadingManual.OBO_BCLCM_Default;//Heavy Cargo Light Ballast
                     else
-                        LoadCaseControlModel.BlockLoadingOption.Value = (BCLoadingManual)refID;
+                        LoadCaseControlModel.BCManualLoading.Value = (BCLoadingManual)refID;
                 }
             }
         }
@@ -662,25 +664,25 @@ namespace Csrs.LoadsModule.ViewModels
         private void DeleteLoadPatternCmd_CanExecute(object obj)
         {
             var deletingEvent = obj as CsrsRowDeletingEventArgs;
-            IEnumerable<LoadPattern> patternsQueriedForDeletion = ((IEnumerable)deletingEvent.ItemsSource).Cast<LoadPattern>();
-            deletingEvent.Cancel = patternsQueriedForDeletion.All(x => x.IsUserDefined.Value);
+            IEnumerable<LoadPattern> patternsQueriedForDeletion = ((IEnumerable)deletingEvent.SelectedRecords).Cast<LoadPattern>();
+            deletingEvent.Cancel = patternsQueriedForDeletion.All(x => x.IsUserDefined);
         }
 
         private void DeletePattern(object obj)
         {
             CsrsRowDeletingEventArgs deletingEventArgs = (CsrsRowDeletingEventArgs)obj;
-            List<LoadPattern> loadPatterns = ((deletingEventArgs.ItemsSource as List<object>)).Cast<LoadPattern>().ToList();
+            List<LoadPattern> loadPatterns = ((deletingEventArgs.SelectedRecords as List<object>)).Cast<LoadPattern>().ToList();
             deletingEventArgs.Cancel = false;
             // Grid delete runs once per selected row. Only the call for the first selected row
             // does the work for the whole batch, and the other calls return.
-            if (deletingEventArgs.ItemsSource
-                .IndexOf(deletingEventArgs.RowItem) > 0)//only delete from the first item...
+            if (deletingEventArgs.SelectedRecords
+                .IndexOf(deletingEventArgs.Row) > 0)//only delete from the first item...
             {
                 deletingEventArgs.Cancel = false;
                 return;
             }
             // One built-in pattern in the selection cancels the whole batch.
-            if (loadPatterns.Any(lp => !lp.IsUserDefined.Value))
+            if (loadPatterns.Any(lp => !lp.IsUserDefined))
             {
                 MessageBox.Show("Please select only user defined patterns to continue with delete operation.");
                 deletingEventArgs.Cancel = false;
@@ -688,7 +690,7 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // The warning about cascading case deletion appears only if some strength case refers
             // to a selected pattern by name.
-            bool resultStatus = LoadCaseControlModel.StrengthLoadCases.Any(lc => loadPatterns.Select(x => x.PatternName.Value).Contains(lc.PatternID.Value));
+            bool resultStatus = LoadCaseControlModel.LoadCases.Any(lc => loadPatterns.Select(x => x.LoadPatternID.Value).Contains(lc.LoadPatternID.Value));
             StringBuilder delMessage = new StringBuilder("Are you sure you want to delete selected load patterns?");
             if (resultStatus)
             {
@@ -704,19 +706,19 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // Each pattern is removed from the model and the user-defined list. It is deleted
                 // from LDCS only if it was sent there before.
-                loadPattern.MarkAsDeleted();
-                LoadCaseControlModel.StrengthLoadPatterns.Remove(loadPattern);
+                loadPattern.Deleted = true;
+                LoadCaseControlModel.LoadPatterns.Remove(loadPattern);
                 LstUserDefinedLoadPatterns.Remove(loadPattern);
 
-                if (loadPattern.MadeSaveAttempt)
+                if (loadPattern.IsPatternSaved)
                 {
-                    string patternId = loadPattern.PatternName.Value;
-                    Model.processMaster.DeleteLoadPattern(ModelEnum.AnalysisType.Strength, ref patternId);
+                    string patternId = loadPattern.LoadPatternID.Value;
+                    Model.processMaster.LDCS_DeleteUserPattern(ModelEnum.AnalysisType.STRENGTH, ref patternId);
                 }
 
                 // ToList takes a snapshot, because DeleteLoadCase removes items from
                 // StrengthLoadCases during the loop.
-                foreach (LoadCase lc in LoadCaseControlModel.StrengthLoadCases.Where(x => x.PatternID.Value == loadPattern.PatternName.Value).ToList())
+                foreach (LoadCase lc in LoadCaseControlModel.LoadCases.Where(x => x.LoadPatternID.Value == loadPattern.LoadPatternID.Value).ToList())
                 {
                     DeleteLoadCase(lc);
                 }
@@ -726,24 +728,24 @@ namespace Csrs.LoadsModule.ViewModels
         public void DeleteLoadCaseCmd_CanExecute(object obj)
         {
             var deletingEvent = obj as CsrsRowDeletingEventArgs;
-            IEnumerable<LoadCase> casesQueriedForDeletion = ((IEnumerable)deletingEvent.ItemsSource).Cast<LoadCase>();
-            deletingEvent.Cancel = casesQueriedForDeletion.All(x => x.IsUserDefined.Value);
+            IEnumerable<LoadCase> casesQueriedForDeletion = ((IEnumerable)deletingEvent.SelectedRecords).Cast<LoadCase>();
+            deletingEvent.Cancel = casesQueriedForDeletion.All(x => x.IsUserDefined);
         }
 
         public void DeleteLoadCaseCmd_Execute(object obj)
         {
             CsrsRowDeletingEventArgs deletingLoadCaseEvent = (CsrsRowDeletingEventArgs)obj;
             deletingLoadCaseEvent.Cancel = false;
-            List<LoadCase> loadCases = ((deletingLoadCaseEvent.ItemsSource as List<object>)).Cast<LoadCase>().ToList();
+            List<LoadCase> loadCases = ((deletingLoadCaseEvent.SelectedRecords as List<object>)).Cast<LoadCase>().ToList();
             // As with patterns, only the call for the first selected row deletes the whole
             // selection.
-            if (deletingLoadCaseEvent.ItemsSource
-                .IndexOf(deletingLoadCaseEvent.RowItem) > 0)//only delete from the first item...
+            if (deletingLoadCaseEvent.SelectedRecords
+                .IndexOf(deletingLoadCaseEvent.Row) > 0)//only delete from the first item...
             {
                 deletingLoadCaseEvent.Cancel = false;
                 return;
             }
-            if (loadCases.Any(x => !x.IsUserDefined.Value))
+            if (loadCases.Any(x => !x.IsUserDefined))
             {
                 MessageBox.Show("Please select only user defined load cases to continue with delete operation.");
                 deletingLoadCaseEvent.Cancel = false;
@@ -767,12 +769,12 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         public void DeleteLoadCase(LoadCase loadCase)
         {
-            loadCase.MarkAsDeleted();
-            LoadCaseControlModel.StrengthLoadCases.Remove(loadCase);
+            loadCase.Deleted = true;
+            LoadCaseControlModel.LoadCases.Remove(loadCase);
 
-            if (loadCase.MadeSaveAttempt)
+            if (loadCase.ExistInDB)
             {
-                Model.processMaster.DeleteLoadCase(ModelEnum.AnalysisType.Strength, loadCase.LoadCaseId.Value);
+                Model.processMaster.LDCS_DeleteUserLoadCase(ModelEnum.AnalysisType.STRENGTH, loadCase.LoadCaseId);
             }
         }
 
@@ -783,24 +785,24 @@ namespace Csrs.LoadsModule.ViewModels
         private void PasteLoadCaseCell(object obj)
         {
             CsrsCellValuePastingArgs cellPasteEvent = obj as CsrsCellValuePastingArgs;
-            var pasting = cellPasteEvent.RowData as LoadCase;
+            var pasting = cellPasteEvent.DataItem as LoadCase;
 
-            if (pasting.IsUserDefined.Value)
+            if (pasting.IsUserDefined)
             {
                 // Only the part of the cell path before the first '.' is compared.
-                var loadCaseCell = cellPasteEvent.Cell.Split(new char[] { '.' })[0];
+                var loadCaseCell = cellPasteEvent.CellName.Split(new char[] { '.' })[0];
                 switch (loadCaseCell)
                 {
                     case "SWBM.Calculated":
                         break;
                     default:
-                        cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                        cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
                         break;
                 }
             }
             else
             {
-                cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
             }
         }
 
@@ -811,29 +813,29 @@ namespace Csrs.LoadsModule.ViewModels
         private void OnCellValuePaste(object param)
         {
             CsrsCellValuePastingArgs cellPasteEvent = param as CsrsCellValuePastingArgs;
-            LoadPattern pasting = cellPasteEvent.RowData as LoadPattern;
-            switch (cellPasteEvent.Cell.Split(new char[] { '.' })[0])
+            LoadPattern pasting = cellPasteEvent.DataItem as LoadPattern;
+            switch (cellPasteEvent.CellName.Split(new char[] { '.' })[0])
             {
                 case "Draught":
-                    if (pasting.DraughtData.IsEditable.Value)
+                    if (pasting.Draught.IsEditable.Value)
                         break;
                     else
-                        cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                        cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
                     return;
                 case "GM":
-                    if (pasting.GMData.IsEditable.Value)
+                    if (pasting.GM.IsEditable.Value)
                         break;
                     else
-                        cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                        cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
                     return;
                 case "Kr":
-                    if (pasting.KRData.IsEditable.Value)
+                    if (pasting.Kr.IsEditable.Value)
                         break;
                     else
-                        cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                        cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
                     return;
                 default:
-                    cellPasteEvent.CellPasteStatus = CellValuePastingEnum.RestoreOriginalValue;
+                    cellPasteEvent.PastingAction = CellValuePastingEnum.IgnoreValue;
                     break;
             }
         }
@@ -867,7 +869,7 @@ namespace Csrs.LoadsModule.ViewModels
                 m_dialogService.ShowMessage("Load Case", lde.Message, MessageBoxButton.OK, MessageBoxImage.Hand, null);
                 return;
             }
-            Model.processMaster.ldcsDataIntegration.SetInputDataByGeneralVO(LoadCaseControlModel);
+            Model.processMaster.ldcsDataIntegration.GetLoadingCaseInputProps(LoadCaseControlModel);
             Model.processMaster.WriteLog();
         }
 
@@ -877,15 +879,15 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void ResetGUIPatterns()
         {
-            Model.processMaster.ClearGuiLoadPatterns();
-            Model.processMaster.ClearGuiLoadCases();
-            if (LoadCaseControlModel.StrengthLoadCases != null)
+            Model.processMaster.LstGuiLoadPatterns.Clear();
+            Model.processMaster.LstGuiLoadCases.Clear();
+            if (LoadCaseControlModel.LoadCases != null)
             {
-                LoadCaseControlModel.ClearStrengthLoadCases();
+                LoadCaseControlModel.ClearLoadCases();
             }
-            if (LoadCaseControlModel.StrengthLoadPatterns != null)
+            if (LoadCaseControlModel.LoadPatterns != null)
             {
-                LoadCaseControlModel.ClearStrengthLoadPatterns();
+                LoadCaseControlModel.ClearPatterns();
             }
             if (LoadCaseControlModel.LstLoadCaseData != null)
             {
@@ -899,18 +901,18 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 LoadCaseControlModel.FatigueLoadPatterns.Clear();
             }
-            if (LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.BothStrength)
+            if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Both)
             {
-                GeneratePatterns(ModelEnum.AnalysisType.Strength);
-                GeneratePatterns(ModelEnum.AnalysisType.Fatigue);
+                GeneratePatterns(ModelEnum.AnalysisType.STRENGTH);
+                GeneratePatterns(ModelEnum.AnalysisType.FATIGUE);
             }
-            else if (LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.Strength)
+            else if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Strength)
             {
-                GeneratePatterns(ModelEnum.AnalysisType.Strength);
+                GeneratePatterns(ModelEnum.AnalysisType.STRENGTH);
             }
-            else if (LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.Fatigue)
+            else if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Fatigue)
             {
-                GeneratePatterns(ModelEnum.AnalysisType.Fatigue);
+                GeneratePatterns(ModelEnum.AnalysisType.FATIGUE);
             }
         }
 
@@ -928,7 +930,7 @@ namespace Csrs.LoadsModule.ViewModels
             // assembly, and LDCS is run again for the new model.
             if (LoadCaseControlModel != ActiveLoadCaseControlModel)
             {
-                Model.processMaster.ResetState();
+                Model.processMaster.reset();
                 LoadCaseControlModel = ActiveLoadCaseControlModel;
 
                 string execPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -945,7 +947,7 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Patterns and cases are rebuilt from scratch only when the base calculation reports a
             // change.
-            if (Model.processMaster.CheckAndUpdateBaseCal(LoadCaseControlModel, ref hasLoadingManualChanged))
+            if (Model.processMaster.NavigatedToCheck(LoadCaseControlModel, ref hasLoadingManualChanged))
             {
                 ResetGUIPatterns();
             }
@@ -954,7 +956,7 @@ namespace Csrs.LoadsModule.ViewModels
             // comparison treats the input as new.
             if (LoadCaseControlModel.LstLoadCaseData == null || LoadCaseControlModel.LstLoadCaseData.Count == 0)
             {
-                LoadCaseControlModel.PrevLdcsInput.AnalysisType = ModelEnum.AnalysisType.None;
+                LoadCaseControlModel.PrevLdcsInput.Analysistype = ModelEnum.AnalysisType.ANULL;
             }
 
             // Analysis type comes first because the loading-manual options read
@@ -964,11 +966,11 @@ namespace Csrs.LoadsModule.ViewModels
             PopulateLoadCaseOptions();
             RefreshIsEnabled();
 
-            if (LoadCaseControlModel.SelectedAnalysisType.Value == LDCSAnalysisType.NotSelected)
+            if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.None)
             {
                 // With no analysis type selected, loading option 1 cannot be toggled. This needs
                 // at least two loading options.
-                LoadCaseControlModel.BCLoadingOptions[1].IsEnabled = false;
+                LoadCaseControlModel.LstBCManualLoadingCondtn[1].IsEnabled = false;
             }
 
             // Handlers are attached after the options are populated, so the baseline snapshot
@@ -981,10 +983,10 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Nothing is saved when there are no strength patterns or any pattern or case has
             // validation errors. Patterns and cases are always saved together or not at all.
-            if (LoadCaseControlModel.StrengthLoadPatterns == null
-                || !LoadCaseControlModel.StrengthLoadPatterns.Any()
-                || LoadCaseControlModel.LoadPatternsWithErrors.Any()
-                || LoadCaseControlModel.LoadCasesWithErrors.Any())
+            if (LoadCaseControlModel.LoadPatterns == null
+                || !LoadCaseControlModel.LoadPatterns.Any()
+                || LoadCaseControlModel.GetErrorPatterns().Any()
+                || LoadCaseControlModel.GetErrorLoadCases().Any())
             {
                 return;
             }
@@ -1000,7 +1002,7 @@ namespace Csrs.LoadsModule.ViewModels
             // run leaves the model's helper and data as they were.
             LDCSHelper lh = LoadCaseControlModel.LdcsHelper;
             List<LoadCaseData> loadData = LoadCaseControlModel.LstLoadCaseData;
-            Model.processMaster.RunLDCS(ref lh, ref loadData);
+            Model.processMaster.SaveLDCS(ref lh, ref loadData);
             // LDCS results are copied back only on error code 0. Error code 100 is dropped without
             // a message. The code is always reset to 0 so the next call starts clean.
             if ((Model.processMaster.LDCSErrorCode == 0))
@@ -1020,11 +1022,11 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // With no list passed in, this picks user-defined patterns not yet saved. Each one is
             // added to the visible user-defined list before LDCS is called.
-            List<LoadPattern> patternsUnsaved = unSaved ?? LoadCaseControlModel.StrengthLoadPatterns.Where(x => x.IsUserDefined.Value && !x.MadeSaveAttempt).ToList();
+            List<LoadPattern> patternsUnsaved = unSaved ?? LoadCaseControlModel.LoadPatterns.Where(x => x.IsUserDefined && !x.IsPatternSaved).ToList();
             foreach (LoadPattern lp in patternsUnsaved)
             {
                 LstUserDefinedLoadPatterns.Add(lp);
-                Model.processMaster.SaveLoadPattern(ModelEnum.AnalysisType.Strength, lp);
+                Model.processMaster.LDCS_AddUserPattern(ModelEnum.AnalysisType.STRENGTH, lp);
                 // Stops at the first pattern LDCS rejects and clears the error code. That pattern
                 // and the rest keep MadeSaveAttempt false, so the next save picks them up again.
                 if (Model.processMaster.LDCSErrorCode != 0)
@@ -1032,7 +1034,7 @@ namespace Csrs.LoadsModule.ViewModels
                     Model.processMaster.LDCSErrorCode = 0;
                     return;
                 }
-                lp.MadeSaveAttempt = true;
+                lp.IsPatternSaved = true;
             }
         }
 
@@ -1041,23 +1043,23 @@ namespace Csrs.LoadsModule.ViewModels
             // With no list passed in, this picks user-defined cases that were never saved or were
             // changed since. Adds run before updates. A new case that is also modified is added,
             // marked as saved, and then sent again by the update loop.
-            List<LoadCase> toSave = unSaved ?? LoadCaseControlModel.StrengthLoadCases.Where(x => x.IsUserDefined.Value && (!x.MadeSaveAttempt || x.IsModified)).ToList();
+            List<LoadCase> toSave = unSaved ?? LoadCaseControlModel.LoadCases.Where(x => x.IsUserDefined && (!x.ExistInDB || x.IsModified)).ToList();
             // This is the same list instance as toSave, not a copy.
             List<LoadCase> casesTemp= toSave;
             LoadCase lc = null;
-           foreach (LoadCase add in casesTemp.Where(x => !x.MadeSaveAttempt))
+           foreach (LoadCase add in casesTemp.Where(x => !x.ExistInDB))
            {
                lc = add;
                // LDCS takes the case by ref and may replace it in lc. The flag is still set on the
                // original item from the list.
-               Model.processMaster.AddLoadCase(ModelEnum.AnalysisType.Strength, ref lc);
-               add.MadeSaveAttempt = true;
+               Model.processMaster.LDCS_AddUserLoadCase(ModelEnum.AnalysisType.STRENGTH, ref lc);
+               add.ExistInDB = true;
            }
-           foreach (LoadCase update in casesTemp.Where(x => x.MadeSaveAttempt && x.IsModified))
+           foreach (LoadCase update in casesTemp.Where(x => x.ExistInDB && x.IsModified))
            {
                lc = update;
-               Model.processMaster.UpdateLoadCase(ModelEnum.AnalysisType.Strength, ref lc);
-               update.IsModified = false;
+               Model.processMaster.LDCS_UpdateUserLoadCase(ModelEnum.AnalysisType.STRENGTH, ref lc);
+               update.IsDirty = false;
            }
             ResetDirtyState();
         }
@@ -1076,10 +1078,10 @@ namespace Csrs.LoadsModule.ViewModels
         public void RefreshMBLKMap()
         {
             m_MBLK_Fields = new Dictionary<NDataAttribute<double>, double>{
-                 {LoadCaseControlModel.SWBM_MCbmLcAft, LoadCaseControlModel.SWBM_MCbmLcAft.Value}
-                ,{LoadCaseControlModel.SWBM_MCbmLcFwd, LoadCaseControlModel.SWBM_MCbmLcFwd.Value}
-                ,{LoadCaseControlModel.SWBM_MCbmLcAftMid, LoadCaseControlModel.SWBM_MCbmLcAftMid.Value}
-                ,{LoadCaseControlModel.SWBM_CbmLcHr , LoadCaseControlModel.SWBM_CbmLcHr.Value}
+                 {LoadCaseControlModel.MblkA_AFT, LoadCaseControlModel.MblkA_AFT.Value}
+                ,{LoadCaseControlModel.MblkF_FWD, LoadCaseControlModel.MblkF_FWD.Value}
+                ,{LoadCaseControlModel.MblkA_MID, LoadCaseControlModel.MblkA_MID.Value}
+                ,{LoadCaseControlModel.MblkF_MID , LoadCaseControlModel.MblkF_MID.Value}
             };
         }
 
@@ -1116,7 +1118,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void MblkA_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (LoadCaseControlModel.BlockLoadingOption.Value == BCLoadingManual.None)
+            if (LoadCaseControlModel.BCManualLoading.Value == BCLoadingManual.None)
                 return;
             if (e.PropertyName.ToLower() == "value")
             {
@@ -1139,7 +1141,7 @@ namespace Csrs.LoadsModule.ViewModels
                     // Confirmation is asked only when strength patterns already exist, because
                     // regenerating would replace them. With no patterns the change is applied
                     // straight away.
-                    if (LoadCaseControlModel.StrengthLoadPatterns.Any())
+                    if (LoadCaseControlModel.LoadPatterns.Any())
                     {
                         if (ConfirmBLKchange())
                         {
@@ -1179,22 +1181,22 @@ namespace Csrs.LoadsModule.ViewModels
             bool isApplicableForSync = DesignCriteria.ModelType.Value != ModelType.JumboBulkCarrier
                     && DesignCriteria.ModelType.Value != ModelType.Jumboti;
 
-            List<NDataAttribute<double>> fieldsToSync = new List<NDataAttribute<double>>() { LoadCaseControlModel.SWBM_MCbmLcFwd, LoadCaseControlModel.SWBM_CbmLcHr };
+            List<NDataAttribute<double>> fieldsToSync = new List<NDataAttribute<double>>() { LoadCaseControlModel.MblkF_FWD, LoadCaseControlModel.MblkF_MID };
 
             if (isApplicableForSync && fieldsToSync.Contains(mblkField))
             {
-                if (mblkField == LoadCaseControlModel.SWBM_MCbmLcFwd)
+                if (mblkField == LoadCaseControlModel.MblkF_FWD)
                 {
                     // The baseline is set before the Value. The change event raised by the
                     // assignment then finds baseline equal to new value and stops, so the two
                     // fields do not keep syncing each other.
-                    m_MBLK_Fields[LoadCaseControlModel.SWBM_CbmLcHr] = mblkField.Value;
-                    LoadCaseControlModel.SWBM_CbmLcHr.Value = mblkField.Value;
+                    m_MBLK_Fields[LoadCaseControlModel.MblkF_MID] = mblkField.Value;
+                    LoadCaseControlModel.MblkF_MID.Value = mblkField.Value;
                 }
                 else
                 {
-                    m_MBLK_Fields[LoadCaseControlModel.SWBM_MCbmLcFwd] = mblkField.Value;
-                    LoadCaseControlModel.SWBM_MCbmLcFwd.Value = mblkField.Value;
+                    m_MBLK_Fields[LoadCaseControlModel.MblkF_FWD] = mblkField.Value;
+                    LoadCaseControlModel.MblkF_FWD.Value = mblkField.Value;
                 }
             }
         }
@@ -1205,7 +1207,7 @@ namespace Csrs.LoadsModule.ViewModels
             // that LDCS sees as no change keeps the existing patterns.
             if (!Model.processMaster.ldcsDataIntegration.IsModified(LoadCaseControlModel))
                 return;
-            GeneratePatterns(ModelEnum.AnalysisType.Strength);
+            GeneratePatterns(ModelEnum.AnalysisType.STRENGTH);
         }
 
         public bool ConfirmBLKchange()
@@ -1215,7 +1217,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         public void ConstructPatranCall()
         {
-            string loadCaseInvokationCmd = Model.ConstructCallLoadCase();
+            string loadCaseInvokationCmd = Model.ConstructBCPatranCall();
             m_SocketService.SendCommand(loadCaseInvokationCmd);
         }
 
@@ -1225,12 +1227,12 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void RefreshIsEnabled()
         {
-            bool containsStrengthPatterns = LoadCaseControlModel.StrengthLoadPatterns.Any();
+            bool containsStrengthPatterns = LoadCaseControlModel.LoadPatterns.Any();
             bool containsFatiguePatterns = LoadCaseControlModel.FatigueLoadPatterns.Any();
-            bool analysisTypeOption = LoadCaseControlModel.SelectedAnalysisType.Value.Equals(LDCSAnalysisType.Strength)
-                || LoadCaseControlModel.SelectedAnalysisType.Value.Equals(LDCSAnalysisType.BothStrength);
-            bool analysisTypeFatigue = LoadCaseControlModel.SelectedAnalysisType.Value.Equals(LDCSAnalysisType.Fatigue)
-                || LoadCaseControlModel.SelectedAnalysisType.Value.Equals(LDCSAnalysisType.BothStrength);
+            bool analysisTypeOption = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Strength)
+                || LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Both);
+            bool analysisTypeFatigue = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Fatigue)
+                || LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Both);
             this.IsStrengthEnabled = analysisTypeOption & containsStrengthPatterns;
             this.IsFatigueEnabled = analysisTypeFatigue & containsFatiguePatterns;
         }
@@ -1242,35 +1244,35 @@ namespace Csrs.LoadsModule.ViewModels
         public void GeneratePatterns(ModelEnum.AnalysisType aType)
         {
             string analysisType = string.Empty;
-            if (aType == ModelEnum.AnalysisType.Strength)
+            if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
-                LoadCaseControlModel.ClearStrengthLoadPatterns();
-                LoadCaseControlModel.ClearStrengthLoadCases();
+                LoadCaseControlModel.ClearPatterns();
+                LoadCaseControlModel.ClearLoadCases();
                 analysisType = LDCSAnalysisType.Strength.ToString();
             }
-            else if (aType == ModelEnum.AnalysisType.Fatigue)
+            else if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 analysisType = LDCSAnalysisType.Fatigue.ToString();
             }
 
-            Model.processMaster.GenerateLoadPatterns(aType, LoadCaseControlModel);
+            Model.processMaster.CallRuleEngine(aType, LoadCaseControlModel);
             // The analysis string is empty for any type other than Strength or Fatigue. The
             // generators then take their non-strength branches.
             GenerateOT_LoadPatterns(analysisType);
             GenerateOT_LoadCases(analysisType);
 
-            if (aType == ModelEnum.AnalysisType.Strength)
+            if (aType == ModelEnum.AnalysisType.STRENGTH)
             {
                 IsStrengthEnabled = true;
             }
-            else if (aType == ModelEnum.AnalysisType.Fatigue)
+            else if (aType == ModelEnum.AnalysisType.FATIGUE)
             {
                 IsFatigueEnabled = true;
             }
             // The hold-mass dropdown is rebuilt here because the block-loading state decides
             // whether BC_FORMULA1 is offered.
             UpdateBCMassContentMap();
-            RefreshView(CurrentViewModel.ActiveView);
+            RefreshView();
          }
 
         /// <summary>
@@ -1283,7 +1285,7 @@ namespace Csrs.LoadsModule.ViewModels
             ObservableCollectionExtention<LoadPattern> loadPatterns = new ObservableCollectionExtention<LoadPattern>();
             int patternID = 1;
 
-            bool isBLK = LoadCaseControlModel.BlockLoadingOption.Value != BCLoadingManual.None;
+            bool isBLK = LoadCaseControlModel.BCManualLoading.Value != BCLoadingManual.None;
             
             // In block loading, both hide lists are emptied first, so nothing hidden in non-block
             // mode stays hidden.
@@ -1330,66 +1332,66 @@ namespace Csrs.LoadsModule.ViewModels
                 if ((!isBLK && !hiddenPattern) || (isBLK))
                 {
                     LoadPattern lp = new LoadPattern();
-                    lp.PatternName.Value = glp.patternName;
-                    lp.IsUserDefined.Value = glp.isUserDefined == 1;
-                    lp.IsChecked.Value = !(glp.isNoRule == 1);
+                    lp.LoadPatternID.Value = glp.patternName;
+                    lp.IsUserDefined = glp.isUserDefined == 1;
+                    lp.IsRuleDefined.Value = !(glp.isNoRule == 1);
                     // User-defined or unchecked patterns get -1 as default draught, GM and Kr, so
                     // no rule value is shown.
-                    bool isEmptyAllow = lp.IsUserDefined.Value || !lp.IsChecked.Value;
-                    lp.Tag.Value = patternID;
-                    lp.Condition.Value = glp.condition;
+                    bool isEmptyAllow = lp.IsUserDefined || !lp.IsRuleDefined.Value;
+                    lp.ID.Value = patternID;
+                    lp.SelLoadCondition.Value = glp.condition;
                     lp.IsLMP.Value = glp.isLMP == 1;
-                    lp.DraughtData = new DraughtInputData();
-                    lp.DraughtData.DefaultValue.Value = isEmptyAllow ? -1f : glp.draughtDefault;
-                    lp.DraughtData.ActualValue.Value = glp.draughtActual;
+                    lp.Draught = new LDCSDraught();
+                    lp.Draught.Default.Value = isEmptyAllow ? -1f : glp.draughtDefault;
+                    lp.Draught.FEM.Value = glp.draughtActual;
                     // ValueFormula is -1 when the actual value equals the default, and holds the
                     // actual value when they differ.
-                    lp.DraughtData.ValueFormula.Value = lp.DraughtData.DefaultValue.Value.Equals(lp.DraughtData.ActualValue.Value) ? -1f : lp.DraughtData.ActualValue.Value;
-                    lp.DraughtData.IsEditable.Value = glp.draughtEditable > 0;
-                    lp.DraughtData.Formula.Value = glp.draughtFormula;
+                    lp.Draught.LM.Value = lp.Draught.Default.Value.Equals(lp.Draught.FEM.Value) ? -1f : lp.Draught.FEM.Value;
+                    lp.Draught.IsEditable.Value = glp.draughtEditable > 0;
+                    lp.Draught.Formula.Value = glp.draughtFormula;
                     // Editable code 2 gives LDM state "2". Any other code, including 0, gives "3".
-                    lp.DraughtData.LDMState.Value = glp.draughtEditable == 2 ? "2" : "3";
-                    lp.DraughtData.LDMFormula.Value = glp.draughtFormula;
+                    lp.Draught.LDMState.Value = glp.draughtEditable == 2 ? "2" : "3";
+                    lp.Draught.LDMFormula.Value = glp.draughtFormula;
                     string patternType = "LMD otherwise ";
-                    lp.GMData = new GMInputData();
-                    lp.GMData.DefaultValue.Value = isEmptyAllow ? -1f : glp.gmDefault;
-                    lp.GMData.ActualValue.Value = glp.gmActual;
-                    lp.GMData.ValueFormula.Value = lp.GMData.DefaultValue.Value.Equals(lp.GMData.ActualValue.Value) ? -1f : lp.GMData.ActualValue.Value;
+                    lp.GM = new GmLoadModel();
+                    lp.GM.Default.Value = isEmptyAllow ? -1f : glp.gmDefault;
+                    lp.GM.FEM.Value = glp.gmActual;
+                    lp.GM.LM.Value = lp.GM.Default.Value.Equals(lp.GM.FEM.Value) ? -1f : lp.GM.FEM.Value;
                     // GM is editable only for editable code 1 and when the condition is not
                     // exactly "harbour", compared case-insensitively. Kr below uses Contains
                     // instead of an exact match.
-                    lp.GMData.IsEditable.Value = glp.gmEditable.Equals(1) &&
+                    lp.GM.IsEditable.Value = glp.gmEditable.Equals(1) &&
                         !glp.condition.ToLower().Equals("harbour");
 
-                    lp.GMData.Formula.Value = glp.gmFormula;
-                    lp.GMData.LDMFormula.Value = glp.gmFormula;
+                    lp.GM.Formula.Value = glp.gmFormula;
+                    lp.GM.LDMFormula.Value = glp.gmFormula;
 
-                    if (lp.GMData.IsEditable.Value)
+                    if (lp.GM.IsEditable.Value)
                     {
                         // The "LMD otherwise " prefix is taken out of the formula shown in the
                         // grid. The full formula is kept in OriginalFormula and LDMFormula.
-                        lp.GMData.Formula.Value = lp.GMData.Formula.Value.Replace(patternType, "");
+                        lp.GM.Formula.Value = lp.GM.Formula.Value.Replace(patternType, "");
 
-                        lp.GMData.OriginalFormula.Value = glp.gmFormula;
+                        lp.GM.OriginalFormula.Value = glp.gmFormula;
                     }
 
-                    lp.KRData = new KRInputData();
-                    lp.KRData.DefaultValue.Value = isEmptyAllow ? -1f : glp.krDefault;
-                    lp.KRData.ActualValue.Value = glp.krActual;
-                    lp.KRData.ValueFormula.Value = lp.KRData.DefaultValue.Value.Equals(lp.KRData.ActualValue.Value) ? -1f : lp.KRData.ActualValue.Value;
-                    lp.KRData.IsEditable.Value = glp.krEditable.Equals(1) &&
+                    lp.Kr = new LoadControlKr();
+                    lp.Kr.Default.Value = isEmptyAllow ? -1f : glp.krDefault;
+                    lp.Kr.FEM.Value = glp.krActual;
+                    lp.Kr.LM.Value = lp.Kr.Default.Value.Equals(lp.Kr.FEM.Value) ? -1f : lp.Kr.FEM.Value;
+                    lp.Kr.IsEditable.Value = glp.krEditable.Equals(1) &&
                         !glp.condition.ToLower().Contains("harbour");
-                    lp.KRData.Formula.Value = glp.krFormula;
+                    lp.Kr.Formula.Value = glp.krFormula;
 
-                    lp.KRData.LDMFormula.Value = glp.krFormula;
-                    if (lp.KRData.IsEditable.Value)
+                    lp.Kr.LDMFormula.Value = glp.krFormula;
+                    if (lp.Kr.IsEditable.Value)
                     {
-                        lp.KRData.Formula.Value = lp.KRData.Formula.Value.Replace(patternType, "");
-                        lp.KRData.OriginalFormula.Value = glp.krFormula;
+                        lp.Kr.Formula.Value = lp.Kr.Formula.Value.Replace(patternType, "");
+                        lp.Kr.OriginalFormula.Value = glp.krFormula;
                     }
                     // Generated patterns already exist in LDCS, so they are marked as saved.
                     // SaveLoadPatterns then does not send them again.
-                    lp.MadeSaveAttempt = true;
+                    lp.IsPatternSaved = true;
                     ObservableCollectionExtention<LDCSCargoHolds> loadCargoTanks = new ObservableCollectionExtention<LDCSCargoHolds>();
                     ObservableCollectionExtention<LDCSBallastTanks> loadBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>();
 
@@ -1400,47 +1402,47 @@ namespace Csrs.LoadsModule.ViewModels
                         {
                             LDCSCargoHolds cargoTank = new LDCSCargoHolds();
                             cargoTank.TankId = tankInfo.tankId;
-                            cargoTank.TankName.Value = tankInfo.tankName;
+                            cargoTank.HoldName.Value = tankInfo.tankName;
                             // One content string is split by load status: departure gets suffix
                             // "p" and arrival gets suffix "f". Any other status keeps the raw
                             // string.
-                            if (tankInfo.tankContent == "MHD+0.1*MH" && tankInfo.loadStatus == ModelEnum.LOADSTATUS.DEPARTURE)
+                            if (tankInfo.tankContent == "MHD+0.1*MH" && tankInfo.loadStatus == ModelEnum.LOADSTATUS.CARGOPARTIAL)
                             {
-                                cargoTank.Content.Value = "(MHD+0.1*MH)p";
+                                cargoTank.MassContent.Value = "(MHD+0.1*MH)p";
                             }
-                            else if (tankInfo.tankContent == "MHD+0.1*MH" && tankInfo.loadStatus == ModelEnum.LOADSTATUS.ARRIVAL)
+                            else if (tankInfo.tankContent == "MHD+0.1*MH" && tankInfo.loadStatus == ModelEnum.LOADSTATUS.CARGOFULL)
                             {
-                                cargoTank.Content.Value = "(MHD+0.1*MH)f";
+                                cargoTank.MassContent.Value = "(MHD+0.1*MH)f";
                             }
                             else
                             {
-                                cargoTank.Content.Value = tankInfo.tankContent;
+                                cargoTank.MassContent.Value = tankInfo.tankContent;
                             }
-                            cargoTank.Status = Convert.ToInt32(tankInfo.loadStatus);
+                            cargoTank.FilledStatus = Convert.ToInt32(tankInfo.loadStatus);
                             loadCargoTanks.Add(cargoTank);
                         }
                         else if (tankInfo.tankDesign == "Ballast")
                         {
                             LDCSBallastTanks ballTank = new LDCSBallastTanks();
                             ballTank.TankName.Value = tankInfo.tankName;
-                            ballTank.Status = Convert.ToInt32(tankInfo.loadStatus);
+                            ballTank.FilledStatus = Convert.ToInt32(tankInfo.loadStatus);
                             // Ballast content "1" means the tank is used and "Full". Any other
                             // value means "Empty".
-                            ballTank.IsUsed.Value = (tankInfo.tankContent == "1" ? true : false);
+                            ballTank.IsFilled.Value = (tankInfo.tankContent == "1" ? true : false);
                             ballTank.TankId = tankInfo.tankId;
-                            ballTank.Content = (tankInfo.tankContent == "1" ? "Full" : "Empty");
+                            ballTank.TankContent = (tankInfo.tankContent == "1" ? "Full" : "Empty");
                             loadBallastTanks.Add(ballTank);
                         }
 
                     }
-                    lp.LoadCargoTanksData = loadCargoTanks;
-                    lp.LoadBallastTanksData = loadBallastTanks;
+                    lp.LstCargoHolds = loadCargoTanks;
+                    lp.LstBallastTanks = loadBallastTanks;
 
                     loadPatterns.Add(lp);
 
                     if (Analysis == LDCSAnalysisType.Strength.ToString())
                     {
-                        LoadCaseControlModel.StrengthLoadPatterns.Add(lp);
+                        LoadCaseControlModel.LoadPatterns.Add(lp);
                     }
                     else
                     {
@@ -1478,61 +1480,61 @@ namespace Csrs.LoadsModule.ViewModels
 
                 if (!LoadCaseControlModel.LstHidePattern.Contains(glc.pattern_name))
                 {
-                    lc.LoadCaseId.Value = glc.load_case_id;
-                    lc.PatternID.Value = glc.pattern_name;
-                    lc.Condition.Value = glc.condition;
-                    lc.IsUserDefined.Value = glc.is_user_defined == 1;
-                    lc.LoadPatternId.Value = glc.pattern_id;
+                    lc.LoadCaseID.Value = glc.load_case_id;
+                    lc.LoadPatternID.Value = glc.pattern_name;
+                    lc.LoadCondition.Value = glc.condition;
+                    lc.IsUserDefined = glc.is_user_defined == 1;
+                    lc.LPID.Value = glc.pattern_id;
                     // Harbour cases get no EDW name. The check is a case-insensitive Contains on
                     // the condition.
-                    lc.EDWSName.Value = glc.condition.ToLower().Contains("harbour") ? string.Empty : glc.edw_name;
+                    lc.EDW.Value = glc.condition.ToLower().Contains("harbour") ? string.Empty : glc.edw_name;
 
                     lc.Draught.Value = glc.draught;
                     lc.GM.Value = glc.gm;
-                    lc.Kr.Value = glc.kr;
-                    lc.SWBMAdjustment = new SWBMAdjustmentData();
-                    lc.SWBMAdjustment.AdjustmentRequired.Value = glc.swbm_adj;
+                    lc.KR.Value = glc.kr;
+                    lc.SWBMAdjustment = new SWBMAdjustment();
+                    lc.SWBMAdjustment.TargetLocationForSWBM = glc.swbm_adj;
                     // The literal "NULL" from LDCS is shown as an empty sign.
-                    lc.SWBMAdjustment.Sign.Value = glc.swbm_sign == "NULL" ? "" : glc.swbm_sign;
+                    lc.SWBMAdjustment.ShearForceOrBendingMoment = glc.swbm_sign == "NULL" ? "" : glc.swbm_sign;
                     // The factor is shown as a positive percentage. Example: a cbmlc of -0.25
                     // becomes 25.
-                    lc.SWBMAdjustment.AdjustmentValue.Value = glc.swbm_cbmlc * 100;
-                    if (lc.SWBMAdjustment.AdjustmentValue.Value < 0)
+                    lc.SWBMAdjustment.TargetValueForSWBM = glc.swbm_cbmlc * 100;
+                    if (lc.SWBMAdjustment.TargetValueForSWBM < 0)
                     {
-                        lc.SWBMAdjustment.AdjustmentValue.Value = -lc.SWBMAdjustment.AdjustmentValue.Value;
+                        lc.SWBMAdjustment.TargetValueForSWBM = -lc.SWBMAdjustment.TargetValueForSWBM;
                     }
                     // With no adjustment ("N"), the value becomes -1 for user-defined cases or a
                     // zero value, so the cell shows as empty.
-                    if (lc.SWBMAdjustment.AdjustmentRequired.Value.Equals("N"))
+                    if (lc.SWBMAdjustment.TargetLocationForSWBM.Equals("N"))
                     {
-                        if (lc.IsUserDefined.Value || lc.SWBMAdjustment.AdjustmentValue.Value.Equals(0))
+                        if (lc.IsUserDefined || lc.SWBMAdjustment.TargetValueForSWBM.Equals(0))
                         {
-                            lc.SWBMAdjustment.AdjustmentValue.Value = -1;
+                            lc.SWBMAdjustment.TargetValueForSWBM = -1;
                         }
                     }
 
-                    lc.SWSFAdjustment = new SWSFAdjustmentData();
-                    lc.SWSFAdjustment.AdjustmentRequired.Value = glc.swsf_adj;
-                    lc.SWSFAdjustment.AdjustmentValue.Value = glc.swsf_csflc * 100;
-                    if (lc.SWSFAdjustment.AdjustmentValue.Value < 0)
+                    lc.SWSFAdjustment = new SWSFAdjustment();
+                    lc.SWSFAdjustment.ShearForceAdjustmentFinal = glc.swsf_adj;
+                    lc.SWSFAdjustment.ShearForce = glc.swsf_csflc * 100;
+                    if (lc.SWSFAdjustment.ShearForce < 0)
                     {
-                        lc.SWSFAdjustment.AdjustmentValue.Value = -lc.SWSFAdjustment.AdjustmentValue.Value;
+                        lc.SWSFAdjustment.ShearForce = -lc.SWSFAdjustment.ShearForce;
                     }
-                    if (lc.SWSFAdjustment.AdjustmentRequired.Value.Equals("N"))
+                    if (lc.SWSFAdjustment.ShearForceAdjustmentFinal.Equals("N"))
                     {
-                        if (lc.IsUserDefined.Value || lc.SWSFAdjustment.AdjustmentValue.Value.Equals(0))
+                        if (lc.IsUserDefined || lc.SWSFAdjustment.ShearForce.Equals(0))
                         {
-                            lc.SWSFAdjustment.AdjustmentValue.Value = -1;
+                            lc.SWSFAdjustment.ShearForce = -1;
                         }
                     }
 
 
-                    lc.SWSFAdjustment.MaxDifference.Value = glc.max_cflc;
+                    lc.SWSFAdjustment.MaxLocationForSWSF = glc.max_cflc;
                     // The literal "NA" location is shown as empty.
-                    lc.SWSFAdjustment.TargetLocation.Value = glc.swsf_location == "NA" ? "" : glc.swsf_location;
+                    lc.SWSFAdjustment.SWSFAdjLocation = glc.swsf_location == "NA" ? "" : glc.swsf_location;
                     // These cases came from LDCS and count as saved, so SaveLoadCases only sends
                     // them again once they are modified.
-                    lc.MadeSaveAttempt = true;
+                    lc.ExistInDB = true;
 
                     loadCases.Add(lc);
                 }
@@ -1540,7 +1542,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (Analysis == LDCSAnalysisType.Strength.ToString())
             {
-                LoadCaseControlModel.StrengthLoadCases = loadCases;
+                LoadCaseControlModel.LoadCases = loadCases;
             }
             else
             {
@@ -1673,7 +1675,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void ProcessModelActivated()
         {
-            ShipType? shipType = ShipParticulars.ShipType.Value;
+            ShipType? shipType = DataModelService.FEDataModel.ShipType;
             if (shipType == ShipType.Aframax
                 && FEModelType.Value != ModelType.FullShipModel)
             {
@@ -1681,7 +1683,7 @@ namespace Csrs.LoadsModule.ViewModels
                 string currrentPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 Model.processMaster = XMLReaderWriter.ReadFromResourceFile(ref currrentPath);
 
-                Model.processMaster.ResetState();
+                Model.processMaster.reset();
                 // Setting null first makes the next assignment raise a change even when the active
                 // model is the same instance.
                 LoadCaseControlModel = null;
@@ -1689,11 +1691,11 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // Saved load cases are restored only when an analysis was run before and load case
                 // data exists.
-                if (LoadCaseControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.None
+                if (LoadCaseControlModel.LdcsHelper.LastAnalysisType != ModelEnum.AnalysisType.ANULL
                     && LoadCaseControlModel.LstLoadCaseData != null
                     && LoadCaseControlModel.LstLoadCaseData.Count > 0)
                 {
-                    Model.processMaster.RestoreLoadCases(ref LoadCaseControlModel.LdcsHelper, false);
+                    Model.processMaster.DACInitialize(ref LoadCaseControlModel.LdcsHelper, false);
                 }
                 PopulateAnalysisType();
                 PopulateBCManualLoadingOptions();

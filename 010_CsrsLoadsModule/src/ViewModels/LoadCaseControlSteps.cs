@@ -30,6 +30,15 @@ namespace Csrs.LoadsModule.ViewModels
         }
     }
 
+    /// <summary>Reads the LDCS master data of a folder: the process master over it.</summary>
+    public static class XMLReaderWriter
+    {
+        public static DACProcessMasterData ReadFromResourceFile(ref string folder)
+        {
+            return new DACProcessMasterData(ref folder);
+        }
+    }
+
     /// <summary>Writes the load case data with a row per tank (WritePressureResult).</summary>
     public static class UploadPatterns
     {

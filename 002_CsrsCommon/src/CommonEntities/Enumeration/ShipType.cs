@@ -162,6 +162,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Ocean,
         // Another ship type than the above (its column buckling offers no hull structures).
         [Localize("None")] Others,
+        // The tanker size class the BC load case control reloads a part-ship model's LDCS state for.
+        [Localize("None")] Aframax,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -61,6 +61,12 @@ namespace Csrs.DataModel.Entities
             get { return CompInfoColl; }
         }
 
+        /// <summary>Set up: the project's compartments are there.</summary>
+        public bool IsInitialized
+        {
+            get { return CompInfoColl != null && CompInfoColl.Count > 0; }
+        }
+
         public override DateTime LastUpdateTS
         {
             get { return m_lastUpdateTS; }

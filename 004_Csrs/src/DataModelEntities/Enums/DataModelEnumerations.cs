@@ -522,7 +522,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The tank kinds the load case control's Patran calls code as 2 and 3 (DACWrapperInstance).
         DFoodJuice, LiquidCargoTank,
         // The bulk carrier hold models whose holds are all defined (two or three hold spaces).
-        BC_2HSTsAlldefined, BC_3HSTsAlldefined
+        BC_2HSTsAlldefined, BC_3HSTsAlldefined,
+        // The jumbo bulk carrier and ore/bulk/oil hold models (their own default BC loading manual).
+        JumboBulkCarrier, Jumboti
     }
 
     /// <summary>The hold models the BC load case screens tell apart by id: the ModelType members.</summary>

@@ -86,6 +86,11 @@ namespace Csrs.DataModelEntities.Model
             }
         }
 
+        /// <summary>The GM's formula as shown, the loading manual's formula and the formula as LDCS gave it.</summary>
+        public DataAttribute<string> Formula { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> LDMFormula { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> OriginalFormula { get; set; } = new DataAttribute<string>();
+
         public DataAttribute<float> Default
         {
             get

@@ -125,6 +125,11 @@ namespace Csrs.DataModelEntities.Model
             get { return m_isEditable; }
             set { m_isEditable = value; RaisePropertyChanged(nameof(IsEditable)); }
         }
+        /// <summary>The draught's rule formula, the loading manual's formula and its state (2 min, 3 max), as LDCS gives them.</summary>
+        public DataAttribute<string> Formula { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> LDMFormula { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> LDMState { get; set; } = new DataAttribute<string>();
+
         public DataAttribute<float> Default
         {
             get { return m_Default; }

@@ -105,6 +105,15 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>Non-zero once the bulk carrier is built for block loading (MBLK+0.1*MH offered).</summary>
         public int IsBCConstructed { get; set; }
 
+        /// <summary>The compartments the loading manual is set up for before the LDCS check (InitiatePreLoadingManual).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<Csrs.DataModel.Entities.CompartmentInformation> PreLoadingManual { get; private set; } = new List<Csrs.DataModel.Entities.CompartmentInformation>();
+
+        public void InitiatePreLoadingManual(IEnumerable<Csrs.DataModel.Entities.CompartmentInformation> compartments)
+        {
+            PreLoadingManual = compartments.ToList();
+        }
+
         /// <summary>The BC loading manual the manual loading check boxes give.</summary>
         public BCLoadingManual TempBCLoadingManual
         {

@@ -20,6 +20,14 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public bool Deleted { get; set; }
 
+        /// <summary>Defined by the user: not a system defined pattern (as LoadCase.IsUserDefined).</summary>
+        [JsonIgnore]
+        public bool IsUserDefined
+        {
+            get { return !IsSysDefinedPattern.Value; }
+            set { IsSysDefinedPattern.Value = !value; }
+        }
+
         /// <summary>Handed to the LDCS engine by the last save.</summary>
         [JsonIgnore]
         public bool IsUpdated { get; set; }
