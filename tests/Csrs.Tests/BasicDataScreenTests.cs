@@ -283,6 +283,25 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentInformation_TheSelectedRowTitlesItsTables_AndACellChangeNamesEachRowsHold()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            var hold = new CompartmentInformation();
+            hold.CompartmentName.Value = "1";
+            hold.BulkHeadId.Nvalue = 2;
+            vm.CompartmentInformationModel = new CompartmentInformationModel { CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { hold } };
+            vm.IDList = new ObservableCollectionExtention<Cargos> { new Cargos { Id = 1, CargoTank = "Hold 1" }, new Cargos { Id = 2, CargoTank = "Hold 2" } };
+
+            vm.SelectedInd = 0;
+            Assert.Equal("Tank top table for 1", vm.TankTopText);
+            Assert.Equal("Sloshing Data for 1", vm.AuxilaryTitle);
+
+            vm.CellValueCmpCommand.Execute(null);
+            Assert.Equal("Hold 2", hold.BulkHeadName);
+        }
+
+        [Fact]
         public void PrincipalParticulars_TheEnteredOnesGiveRuleLengthAndBlockCoefficient_AndAWrongBreadthItsMessage()
         {
             Root root;

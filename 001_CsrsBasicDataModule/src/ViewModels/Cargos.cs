@@ -15,5 +15,10 @@ namespace Csrs.BasicDataModule.ViewModels
         public string PatranID { get; set; }
 
         public string CargoTank { get; set; }
+
+        /// <summary>The hold's number and name, as the compartment information screen names them.</summary>
+        public int COID => Id;
+
+        public string CAName => CargoTank;
     }
 }

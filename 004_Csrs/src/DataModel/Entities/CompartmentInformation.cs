@@ -140,6 +140,19 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The hold (cargo) of the compartment and its name, as the compartment information screen
+        /// names the reference bulkhead's ID and name; its table titles take the compartment's name (XCG).
+        /// </summary>
+        [JsonIgnore]
+        public int? CargoID => BulkHeadId?.Nvalue;
+
+        [JsonIgnore]
+        public string CargoName { get => BulkHeadName; set => BulkHeadName = value; }
+
+        [JsonIgnore]
+        public string XCG => CompartmentName?.Value;
+
+        /// <summary>
         /// Gets or sets compartment identifier.
         /// </summary>
         public DataAttribute<int> CompartmentID

@@ -61,6 +61,17 @@ namespace Csrs.DataModel.Entities
             get { return CompInfoColl; }
         }
 
+        /// <summary>
+        /// The rows counted, indexed and walked (foreach) as the compartment information screen does.
+        /// </summary>
+        [JsonIgnore]
+        public int Count => CompInfoColl?.Count ?? 0;
+
+        public CompartmentInformation this[int index] => CompInfoColl[index];
+
+        public System.Collections.Generic.IEnumerator<CompartmentInformation> GetEnumerator() =>
+            (CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>()).GetEnumerator();
+
         /// <summary>Set up: the project's compartments are there.</summary>
         public bool IsInitialized
         {

@@ -245,6 +245,13 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>
+        /// The project's ship type, as the compartment information screen filters its compartment types by it.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ShipType VesselTypeEnum =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
+
         /// <summary>The ship's length as the report charts' ruler reads it (LPP).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> Length => LengthBetweenPerpendiculars;

@@ -1,0 +1,68 @@
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.Command;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members the constructor and the selected-row titles of the compartment information screen
+    /// name and no piece holds: the return, the grid's cell change and paste commands and the
+    /// sloshing table's title.
+    /// </summary>
+    public partial class CompartmentInformationViewModel
+    {
+        private string m_auxilaryTitle;
+
+        /// <summary>Set while the screen waits for its first row.</summary>
+        private bool isAboutToAdd;
+
+        /// <summary>Command for a value pasted into a compartment cell.</summary>
+        public BaseCommand CellValuePasteCommand { get; set; }
+
+        /// <summary>Gets or sets the sloshing data table's header.</summary>
+        public string AuxilaryTitle
+        {
+            get { return m_auxilaryTitle; }
+            set
+            {
+                m_auxilaryTitle = value;
+                NotifyPropertyChanged("AuxilaryTitle");
+            }
+        }
+
+        /// <summary>
+        /// Goes back to the screen this one was reached from, when its navigation context allows it.
+        /// </summary>
+        private void ExecuteReturn(object param)
+        {
+            CsrsNavigationContext context = m_navMediator?.Context;
+            if (context == null || !context.AllowBack)
+                return;
+            m_navMediator.SelectTask(context.FromModule, context.FromTaskID,
+                new CsrsNavigationContext("BasicDataModule", "CompartmentInformationView", context.Query));
+        }
+
+        /// <summary>
+        /// A compartment cell changed: each row takes the name of its hold again from the ID list.
+        /// </summary>
+        private void OnCellValueChanged(object param)
+        {
+            if (iDList != null && m_compartmentInformationModel != null)
+                SetCargoTankNameToolTip();
+        }
+
+        /// <summary>Turns back every value pasted into the grid.</summary>
+        private void DisableCellValuePaste(object param)
+        {
+            if (param is CsrsCellValuePastingArgs args)
+                args.PastingAction = CellValuePastingEnum.CancelAndContinue;
+        }
+
+        /// <summary>A value pasted into the PPV column is turned back while the column is disabled.</summary>
+        private void OnCellValuePaste(object param)
+        {
+            if (param is CsrsCellValuePastingArgs args && args.PropertyName == "Ppv" && !EnablePpv)
+                args.PastingAction = CellValuePastingEnum.CancelAndContinue;
+        }
+    }
+}
