@@ -237,7 +237,15 @@ namespace TORNENO.SocketServices
             // Error messages occur when the socket is still sending messages, so close gracefully.
             isActive = false;
             // Both directions are shut down before the handle is released.
-            this.theSocket.Shutdown(SocketShutdown.Both);
+            // A link the client reset is no longer connected and is only closed: the throw, on
+            // this thread, would end the program.
+            try
+            {
+                this.theSocket.Shutdown(SocketShutdown.Both);
+            }
+            catch (SocketException)
+            {
+            }
             this.theSocket.Close();
         }
 

@@ -143,6 +143,33 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// Patran resetting the link (as on a crash) while the transceiver shuts down: the
+        /// listener's own Shutdown of the dropped socket threw "not connected" on its thread,
+        /// which nothing catches, ending the program.
+        /// </summary>
+        [Fact]
+        public void PatranResettingTheLinkEndsTheListenerCleanly()
+        {
+            Exception unhandled = null;
+            UnhandledExceptionEventHandler seen = (s, e) => unhandled = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += seen;
+            try
+            {
+                var (socket, client) = AttachRawPeer();
+                socket.Shutdown(SocketShutdown.Both);
+                client.LingerState = new LingerOption(true, 0);
+                client.Close();
+                // The listener has ended by now (it is not joined from outside).
+                Thread.Sleep(1000);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= seen;
+            }
+            Assert.Null(unhandled);
+        }
+
+        /// <summary>
         /// Shutdown while Patran's events arrive: Shutdown marked the link stopping before it
         /// sent, so the listener took the next event as its cue to close the socket under the
         /// send (ObjectDisposedException or "socket has been shut down").
