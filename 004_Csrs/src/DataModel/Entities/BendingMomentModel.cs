@@ -297,13 +297,20 @@ namespace Csrs.DataModel.Entities
         public List<CsrsChartModel> WhereSingle(string legend, Func<PermissibleBM, NDataAttribute<double>> value, Func<PermissibleBM, NDataAttribute<double>> fallback,
             Func<CsrsChartModel, bool> wrongSide, EnumDesignLoadScenario scenario)
         {
+            return PermissibleChartPoints(PSWBM != null && PSWBM.ContainsKey(InputType) ? PSWBM[InputType] : null, row => row.FrameNo, legend, value, fallback, wrongSide, scenario);
+        }
+
+        /// <summary>The chart points of permissible rows (bending moments or shear forces), as WhereSingle describes them.</summary>
+        internal static List<CsrsChartModel> PermissibleChartPoints<T>(IEnumerable<T> rows, Func<T, NDataAttribute<int>> frameNo, string legend,
+            Func<T, NDataAttribute<double>> value, Func<T, NDataAttribute<double>> fallback, Func<CsrsChartModel, bool> wrongSide, EnumDesignLoadScenario scenario)
+        {
             var points = new List<CsrsChartModel>();
-            foreach (PermissibleBM row in PSWBM != null && PSWBM.ContainsKey(InputType) ? PSWBM[InputType] : new ObservableCollectionExtention<PermissibleBM>())
+            foreach (T row in rows ?? Enumerable.Empty<T>())
             {
                 NDataAttribute<double> selected = value(row) != null && value(row).HasValue ? value(row) : fallback(row);
-                if (selected == null || !selected.HasValue || !row.FrameNo.HasValue)
+                if (selected == null || !selected.HasValue || !frameNo(row).HasValue)
                     continue;
-                var point = new CsrsChartModel(FrameTableModel.Instance?.FramePosition(row.FrameNo.Value) ?? 0, selected.Value, legend) { ScenarioName = scenario.ToString() };
+                var point = new CsrsChartModel(FrameTableModel.Instance?.FramePosition(frameNo(row).Value) ?? 0, selected.Value, legend) { ScenarioName = scenario.ToString() };
                 if (!wrongSide(point))
                     points.Add(point);
             }

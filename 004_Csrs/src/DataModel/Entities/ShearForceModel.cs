@@ -165,17 +165,7 @@ namespace Csrs.DataModel.Entities
         public List<CsrsChartModel> WhereSingle(string legend, Func<PermissibleSF, NDataAttribute<double>> value, Func<PermissibleSF, NDataAttribute<double>> fallback,
             Func<CsrsChartModel, bool> wrongSide, EnumDesignLoadScenario scenario)
         {
-            var points = new List<CsrsChartModel>();
-            foreach (PermissibleSF row in PSWSF ?? new ObservableCollectionExtention<PermissibleSF>())
-            {
-                NDataAttribute<double> selected = value(row) != null && value(row).HasValue ? value(row) : fallback(row);
-                if (selected == null || !selected.HasValue || !row.FrameNo.HasValue)
-                    continue;
-                var point = new CsrsChartModel(FrameTableModel.Instance?.FramePosition(row.FrameNo.Value) ?? 0, selected.Value, legend) { ScenarioName = scenario.ToString() };
-                if (!wrongSide(point))
-                    points.Add(point);
-            }
-            return points;
+            return BendingMomentModel.PermissibleChartPoints(PSWSF, row => row.FrameNo, legend, value, fallback, wrongSide, scenario);
         }
 }
 }
