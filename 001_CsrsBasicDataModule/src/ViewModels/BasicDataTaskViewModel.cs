@@ -763,10 +763,7 @@ namespace Csrs.BasicDataModule.ViewModels
             Container.RegisterType<object, WebFrameTableView>("WebFrameTableView", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView);
             Container.RegisterType<IViewModel, WebFrameTableViewModel>("WebFrameTableViewModel", Csrs.Common.AppContext.Current._lifeTimeWebFrameTableVM);
 
-            // The compartment information view is out of the build (see the csproj); it waits behind COMPARTMENT_INFORMATION.
-#if COMPARTMENT_INFORMATION
             Container.RegisterType<object, CompartmentInformationView>("CompartmentInformationView", Csrs.Common.AppContext.Current._lifeCIView);
-#endif
             Container.RegisterType<IViewModel, CompartmentInformationViewModel>("CompartmentInformationViewModel", Csrs.Common.AppContext.Current._lifeCIVM);
 
             Container.RegisterType<object, BulkheadInformation>("BulkheadInformation", Csrs.Common.AppContext.Current._lifeBHDIView);

@@ -1,6 +1,8 @@
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -28,6 +30,18 @@ namespace Csrs.BasicDataModule.ViewModels
                 m_auxilaryTitle = value;
                 NotifyPropertyChanged("AuxilaryTitle");
             }
+        }
+
+        /// <summary>The compartments the view's grid shows.</summary>
+        public ObservableCollectionExtention<CompartmentInformation> ObservableCompartmentList
+        {
+            get { return m_compartmentInformationModel?.CompInfoColl; }
+        }
+
+        /// <summary>Whether the PPV column is shown and takes input.</summary>
+        public bool IsPPVUserControlEnabled()
+        {
+            return EnablePpv;
         }
 
         /// <summary>

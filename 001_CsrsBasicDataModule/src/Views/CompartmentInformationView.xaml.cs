@@ -16,6 +16,8 @@ using Infragistics.Windows.DataPresenter.Events;
 using Infragistics.Windows.Editors;
 using Infragistics.Windows.Editors.Events;
 using Microsoft.Practices.Unity;
+using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
+using EditModeStartingEventArgs = Infragistics.Windows.Editors.Events.EditModeStartingEventArgs;
 
 namespace Csrs.BasicDataModule.Views
 {
@@ -253,7 +255,7 @@ namespace Csrs.BasicDataModule.Views
         private void _dGCampatment_CellUpdated(object sender, CellUpdatedEventArgs e)
         {
 
-            string strCargoBallast = ContentType.CargoBallast.ToString();
+            string strCargoBallast = ContentType.CargoAndBallast.ToString();
             string strFreshWater = ContentType.FreshWater.ToString();
             string strheatedOil = ContentType.HeatedOil.ToString();
             string strFuelOil = ContentType.FuelOil.ToString();
@@ -430,10 +432,10 @@ namespace Csrs.BasicDataModule.Views
             // they restore the enabled state of the open ratio column; the count value itself is
             // carried by the change record. Index 1 to 4 is the open ratio field, matching the
             // order web frames, transverse wash bulkheads, long girders, lateral wash bulkheads.
-            IChange change = UndoHelper.CreateTextBoxValueEditChange("GreyoutCell", "Node", undovalue, () =>
+            IChange change = new Change("GreyoutCell", "Node", undovalue, () =>
                                                 ProcessOpenratio((int)undovalue, index),
-                                              () => ProcessOpenratio((int)redovalue, index), redovalue, ChangeType.Edit, ScreenType.CompartmentInformationWindow, null, null);
-            ServiceLocator.UndoManager.RegisterChange(change);
+                                              () => ProcessOpenratio((int)redovalue, index), redovalue, ChangeType.Data, ScreenType.CompartmentInformationWindow, null, null);
+            UndoManager.Register(change);
         }
 
         /// <summary>
@@ -913,7 +915,7 @@ namespace Csrs.BasicDataModule.Views
             // Minimum row heights follow the height of the last active view in the main region;
             // the cast result is used without a null check, so that region must hold an active
             // BaseView.
-            BaseView _baseMainGrid = ServiceLocator.RegionManager.Regions["MainContentRegion"].ActiveViews.LastOrDefault() as BaseView;
+            BaseView _baseMainGrid = ServiceLocator.Current.GetInstance<Microsoft.Practices.Prism.Regions.IRegionManager>().Regions["MainContentRegion"].ActiveViews.LastOrDefault() as BaseView;
             _rowDGComp.MinHeight = _baseMainGrid.ActualHeight * ViewportConstants.ViewportBaseRowMinHeightRatio;
             TankTopGridRow.MinHeight = _baseMainGrid.ActualHeight * ViewportConstants.ViewportBaseRowMinHeightRatio;
         }

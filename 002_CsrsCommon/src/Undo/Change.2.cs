@@ -31,7 +31,8 @@ namespace Csrs.Common.Undo
         /// </summary>
         Section,
         Structures,
-        GUI
+        GUI,
+        CompartmentInformationWindow
     }
 
     /// <summary>

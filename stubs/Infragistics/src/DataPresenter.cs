@@ -61,6 +61,7 @@ namespace Infragistics.Windows.DataPresenter
         public event EventHandler<EditModeEndedEventArgs> EditModeEnded;
         public event EventHandler<RecordActivatedEventArgs> RecordActivated;
         public event EventHandler<SelectedItemsChangedEventArgs> SelectedItemsChanged;
+        public event EventHandler<SelectedItemsChangingEventArgs> SelectedItemsChanging;
         public event EventHandler<RecordsInViewChangedEventArgs> RecordsInViewChanged;
         public event EventHandler<FieldLayoutInitializingEventArgs> FieldLayoutInitializing;
         public event EventHandler<FieldLayoutInitializedEventArgs> FieldLayoutInitialized;
@@ -287,6 +288,15 @@ namespace Infragistics.Windows.DataPresenter
         internal void RaiseClipboardPasting(ClipboardPastingEventArgs args) { OnClipboardPasting(args); }
 
         internal void RaiseClipboardOperationError(ClipboardOperationErrorEventArgs args) { OnClipboardOperationError(args); }
+
+        /// <summary>Asks the handlers before the selection becomes newSelection; false when one cancels.</summary>
+        internal bool RaiseSelectedItemsChanging(SelectedItemHolder newSelection)
+        {
+            var args = new SelectedItemsChangingEventArgs(newSelection);
+            var h = SelectedItemsChanging;
+            if (h != null) h(this, args);
+            return !args.Cancel;
+        }
 
         internal void RaiseSelectedItemsChanged()
         {
@@ -596,6 +606,16 @@ namespace Infragistics.Windows.DataPresenter
             return Records.Cast<object>().Concat(Cells).GetEnumerator();
         }
 
+        /// <summary>A copy of the selection that raises nothing.</summary>
+        internal SelectedItemHolder Copy()
+        {
+            var copy = new SelectedItemHolder(Records.Owner);
+            copy.Records.items.AddRange(Records.items);
+            copy.Cells.items.AddRange(Cells.items);
+            copy.Fields.items.AddRange(Fields.items);
+            return copy;
+        }
+
         internal void Prune()
         {
             var records = Records.Owner.Records;
@@ -621,7 +641,7 @@ namespace Infragistics.Windows.DataPresenter
 
     public class SelectedCollection<T> : IEnumerable<T>
     {
-        private readonly List<T> items = new List<T>();
+        internal readonly List<T> items = new List<T>();
 
         internal SelectedCollection(DataPresenterBase owner)
         {
@@ -652,14 +672,15 @@ namespace Infragistics.Windows.DataPresenter
 
         public void AddRange(IEnumerable<T> range)
         {
-            int before = items.Count;
-            items.AddRange(range.Where(i => !items.Contains(i)));
-            if (items.Count != before) Owner.RaiseSelectedItemsChanged();
+            var added = range.Where(i => !items.Contains(i)).Distinct().ToList();
+            if (added.Count == 0 || !MayBecome(items.Concat(added))) return;
+            items.AddRange(added);
+            Owner.RaiseSelectedItemsChanged();
         }
 
         public void Clear()
         {
-            if (items.Count == 0) return;
+            if (items.Count == 0 || !MayBecome(new T[0])) return;
             items.Clear();
             Owner.RaiseSelectedItemsChanged();
         }
@@ -667,9 +688,24 @@ namespace Infragistics.Windows.DataPresenter
         internal void SetSelected(T item, bool selected)
         {
             if (selected == items.Contains(item)) return;
+            if (!MayBecome(selected ? items.Concat(new[] { item }) : items.Where(i => !Equals(i, item)))) return;
             if (selected) items.Add(item);
             else items.Remove(item);
             Owner.RaiseSelectedItemsChanged();
+        }
+
+        /// <summary>Raises SelectedItemsChanging with the selection this collection would hold next.</summary>
+        private bool MayBecome(IEnumerable<T> next)
+        {
+            var selection = Owner.SelectedItems.Copy();
+            foreach (var collection in new object[] { selection.Records, selection.Cells, selection.Fields })
+            {
+                var same = collection as SelectedCollection<T>;
+                if (same == null) continue;
+                same.items.Clear();
+                same.items.AddRange(next);
+            }
+            return Owner.RaiseSelectedItemsChanging(selection);
         }
 
         internal void RemoveWhere(Predicate<T> match)
@@ -762,6 +798,9 @@ namespace Infragistics.Windows.DataPresenter
             get { return (Visibility)GetValue(VisibilityProperty); }
             set { SetValue(VisibilityProperty, value); }
         }
+
+        /// <summary>The column the item takes in its layout.</summary>
+        public int Column { get; set; }
     }
 
     /// <summary>A column: the property Name of the data item it shows, its Label and Settings.</summary>
@@ -815,8 +854,6 @@ namespace Infragistics.Windows.DataPresenter
         public Type DataType { get; set; }
 
         public int Row { get; set; }
-
-        public int Column { get; set; }
 
         public int RowSpan { get; set; } = 1;
 
@@ -1112,8 +1149,14 @@ public AllowFieldFixing AllowFixing { get; set; }
         public Record Record { get; set; }
     }
 
+    /// <summary>An element showing a value through an editor.</summary>
+    public abstract class ValuePresenter : ContentControl
+    {
+        public ValueEditor Editor { get; set; }
+    }
+
     /// <summary>The element showing one cell.</summary>
-    public class CellValuePresenter : ContentControl
+    public class CellValuePresenter : ValuePresenter
     {
         public static readonly DependencyProperty ValueProperty =
             DependencyProperty.Register("Value", typeof(object), typeof(CellValuePresenter));
@@ -1141,8 +1184,6 @@ public AllowFieldFixing AllowFixing { get; set; }
             get { return (DataRecord)GetValue(RecordProperty); }
             set { SetValue(RecordProperty, value); }
         }
-
-        public ValueEditor Editor { get; set; }
 
         public Cell Cell
         {

@@ -77,6 +77,12 @@ namespace Infragistics.Windows.DataPresenter.Events
     {
     }
 
+    public class SelectedItemsChangingEventArgs : CancelableRoutedEventArgs
+    {
+        public SelectedItemsChangingEventArgs(SelectedItemHolder newSelection) { NewSelection = newSelection; }
+        public SelectedItemHolder NewSelection { get; private set; }
+    }
+
     public class RecordAddedEventArgs : RoutedEventArgs
     {
         public RecordAddedEventArgs(Record record) { Record = record; }

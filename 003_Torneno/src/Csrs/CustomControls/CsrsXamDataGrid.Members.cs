@@ -90,6 +90,12 @@ namespace Csrs.CustomControls
             get { return ActiveRecord == null ? -1 : ActiveRecord.Index; }
         }
 
+        /// <summary>Index of the active record, or -1 (the form the compartment information view calls).</summary>
+        public int GetActiveDataRecord()
+        {
+            return ActiveRecordIndex;
+        }
+
         #endregion
 
         #region Helpers

@@ -1340,5 +1340,30 @@ namespace Csrs.DataModel.Entities
         /// The filling level (m) the rule engine works with (sloshing, LCB tanks).
         /// </summary>
         public double FillingLevel { get; set; }
+
+        /// <summary>
+        /// The counts and flags the compartment information screen's code-behind reads under other names:
+        /// the web frame, wash bulkhead and girder counts, the content type as the function code, whether
+        /// it is a void space and whether it has an oil-tight flat (which picks its last editable column).
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<int> NumberOfTransverseWebFrames => NoOfTWebFrames;
+
+        [JsonIgnore]
+        public DataAttribute<int> NumberOfTransverseWashBulkheads => NoOfTransWashBHD;
+
+        [JsonIgnore]
+        public DataAttribute<int> NumberOfLateralWashBulkheads => NoOfLongWashBHD;
+
+        [JsonIgnore]
+        public DataAttribute<int> NumberOfLongGirders => NoOfLongGirders;
+
+        [JsonIgnore]
+        public NDataAttribute<ContentType> FunctionCode => ContentType;
+
+        [JsonIgnore]
+        public bool? IsVoid => ContentType?.Value == Enumeration.ContentType.Void;
+
+        public DataAttribute<bool> HasOilTightFlat { get; set; } = new DataAttribute<bool>(false);
     }
 }
