@@ -20,5 +20,14 @@ namespace Csrs.BasicDataModule.ViewModels
         public int COID => Id;
 
         public string CAName => CargoTank;
+
+        /// <summary>The hold's number and name, and its first and last frames, as the frame checks name them.</summary>
+        public int ID => Id;
+
+        public string Name => CargoTank;
+
+        public int StartFrame { get; set; }
+
+        public int EndFrame { get; set; }
     }
 }

@@ -23,14 +23,14 @@ namespace Csrs.BasicDataModule.ViewModels
             // End frame is taken from the same cargo entry, so start and end always come as a pair
             // marked AutoUpdate.
             m_compartmentInformationModel[p_Index].EndFrame.Value = currentItem.EndFrame;
-            m_compartmentInformationModel[p_Index].EndFrame.InputType = EnumInputType.AutoUpdate;
+            m_compartmentInformationModel[p_Index].EndFrame.InputType = EnumInputType.Automatic;
             m_compartmentInformationModel[p_Index].StartFrame.Value = currentItem.StartFrame;
-            m_compartmentInformationModel[p_Index].StartFrame.InputType = EnumInputType.AutoUpdate;
+            m_compartmentInformationModel[p_Index].StartFrame.InputType = EnumInputType.Automatic;
             m_compartmentInformationModel[p_Index].Name.Value = currentItem.Name;
 
             // Unknown and Void compartments keep their current content-type options; only typed
             // compartments reload them.
-            if(m_compartmentInformationModel[p_Index].Type.Value != ContentType.Unknown
+            if(m_compartmentInformationModel[p_Index].Type.Value != ContentType.None
                 && m_compartmentInformationModel[p_Index].Type.Value != ContentType.Void)
             {
                 LoadForContentType(p_Index);
@@ -53,7 +53,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 && currentItem.EndFrame != m_compartmentInformationModel[p_Index].EndFrame.Value)
             {
                 // An end frame that differs from the cargo entry was changed by hand.
-                m_compartmentInformationModel[p_Index].EndFrame.InputType = EnumInputType.ManualUpdate;
+                m_compartmentInformationModel[p_Index].EndFrame.InputType = EnumInputType.Manual;
             }
 
             // This runs after the manual check and overrides it: outside cargo tanks and holds,
@@ -79,7 +79,7 @@ namespace Csrs.BasicDataModule.ViewModels
             if (currentItem != null
                 && currentItem.StartFrame != m_compartmentInformationModel[p_Index].StartFrame.Value)
             {
-                m_compartmentInformationModel[p_Index].StartFrame.InputType = EnumInputType.ManualUpdate;
+                m_compartmentInformationModel[p_Index].StartFrame.InputType = EnumInputType.Manual;
             }
 
             // As with the end frame, this overrides ManualUpdate for compartments that are neither

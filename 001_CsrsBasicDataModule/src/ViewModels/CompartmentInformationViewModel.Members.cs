@@ -1,4 +1,8 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.StructuralObjects;
@@ -77,6 +81,19 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (param is CsrsCellValuePastingArgs args && args.PropertyName == "Ppv" && !EnablePpv)
                 args.PastingAction = CellValuePastingEnum.CancelAndContinue;
+        }
+
+        /// <summary>
+        /// Loads the content type choices of the holds, the tanks and the other compartments from the
+        /// content types (the first two, the first, third and fourth, the fourth to ninth), before
+        /// ProcessCompartmentType hands the row the ones of its compartment type.
+        /// </summary>
+        private void LoadForContentType(int p_Index)
+        {
+            List<KeyValuePair<ContentType, string>> types = ContentTypeList;
+            CHContentTypeList = new ObservableCollection<KeyValuePair<ContentType, string>>(types.Take(2));
+            CTContentTypeList = new ObservableCollection<KeyValuePair<ContentType, string>>(new[] { types[0], types[2], types[3] });
+            OtherContentTypeList = new ObservableCollection<KeyValuePair<ContentType, string>>(types.Skip(3).Take(6));
         }
     }
 }

@@ -58,7 +58,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 foreach (CargoHold hold in m_bulkheadFrameTableModel.BHDInfo.CHCollection)
                 {
-                    iDList.Add(new Cargos { Id = iDList.Count + 1, PatranID = hold.HoldId.Value, CargoTank = hold.CargoName.Value });
+                    iDList.Add(new Cargos { Id = iDList.Count + 1, PatranID = hold.HoldId.Value, CargoTank = hold.CargoName.Value,
+                        StartFrame = hold.StartFrame.Value ?? 0, EndFrame = hold.EndFrame.Value ?? 0 });
                 }
             }
         }

@@ -1365,5 +1365,18 @@ namespace Csrs.DataModel.Entities
         public bool? IsVoid => ContentType?.Value == Enumeration.ContentType.Void;
 
         public DataAttribute<bool> HasOilTightFlat { get; set; } = new DataAttribute<bool>(false);
+
+        /// <summary>
+        /// The content type, the name and the content type choices of the row, as the frame checks of
+        /// the compartment information screen name them.
+        /// </summary>
+        [JsonIgnore]
+        public NDataAttribute<ContentType> Type => ContentType;
+
+        [JsonIgnore]
+        public DataAttribute<string> Name => CompartmentName;
+
+        [JsonIgnore]
+        public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
     }
 }
