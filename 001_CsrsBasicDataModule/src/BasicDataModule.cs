@@ -108,9 +108,11 @@ namespace Csrs.BasicDataModule
 
 
             _container.RegisterType<object, StiffenerSelectedView>("StiffenerSelectedView");
+#endif
 
 
             _container.RegisterType<object, PropertiesView>("PropertiesView");
+#if STIFFENER_LIBRARY
             _container.RegisterType<object, UserDefinedView>("UserDefinedView");
 #endif
 

@@ -10,6 +10,9 @@ using Csrs.CustomControls;
 
 namespace Csrs.BasicDataModule.Views
 {
+    // The shell's application (025's App derives from it); "App" alone names 022's App namespace here.
+    using App = Csrs.Common.Base.CsrsApplication;
+
     /// <summary>
     /// Interaction logic for PropertiesView.xaml
     /// </summary>

@@ -130,5 +130,17 @@ namespace Csrs.Common.Base
 
         }
 
+        /// <summary>
+        /// Reads a text (a grid header) as a number: true, with the number, when the whole text is
+        /// one (invariant culture); false, with null, otherwise.
+        /// </summary>
+        public bool ConvertStringToNumeric(string text, out object value)
+        {
+            double number;
+            bool isNumeric = double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
+            value = isNumeric ? (object)number : null;
+            return isNumeric;
+        }
+
     }
 }
