@@ -90,19 +90,29 @@ namespace Csrs.Tests.Modeler
             calc.CalculateStiffenerProperties();
             var profile = (CompositeCurve)calc.GetStiffenerProfileForRendering();
 
-            var drawing = new StiffenerProfileDimension();
-            List<Dimension> dimensions = drawing.ExtractDimension(profile, Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.FLAT, 8,
-                ((IExternalApplicationInterface)calc).DimensionPoints());
+            // The resource view on the shared resource canvas (its WPF host is not made under Mono).
+            ModelerSectionTests.PlaceCursors();
+            var viewport = (ResourceViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ResourceViewport));
+            var canvas = ResourceRenderer.GetResourceRenderer().ResourceCanvas;
+            typeof(ResourceViewport).GetProperty("ResourceCanvas", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(viewport, canvas);
+            IResourceModeler modeler = viewport;
+            modeler.SetProfileShape(profile, Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.FLAT, 100, 5, true,
+                new double[] { 0, 0, 0 }, 90, ((IExternalApplicationInterface)calc).DimensionPoints());
 
-            // The web thickness across the bar, then the web depth along it.
-            Assert.Equal(new[] { 10.0, 200.0 }, dimensions.OfType<LinearDim>().Select(d => System.Math.Round(d.Distance, 6)));
+            // The web thickness across the bar, then the web depth along it, on the dimension layer.
+            int dimensionLayer = canvas.Layers.IndexOf("DimensionLayer");
+            Assert.Equal(new[] { 10.0, 200.0 }, canvas.Entities.Where(e => e.LayerIndex == dimensionLayer).OfType<LinearDim>()
+                .Select(d => System.Math.Round(d.Distance, 6)));
+            // The bar and its plate line on the shape layer, the centre of gravity's axes on the CG layer.
+            int shapeLayer = canvas.Layers.IndexOf("ShapeLayer");
+            Assert.Contains(canvas.Entities, e => e == profile && e.LayerIndex == shapeLayer);
+            Assert.Contains(canvas.Entities, e => e is Line && e.LayerIndex == shapeLayer);
+            Assert.Contains(canvas.Entities, e => e.LayerIndex == canvas.Layers.IndexOf("CGLayer"));
 
-            var canvas = new devDept.Eyeshot.SingleViewportLayout();
-            canvas.Layers.Add(new devDept.Eyeshot.Layer("ShapeLayer"));
-            canvas.Layers.Add(new devDept.Eyeshot.Layer("DimensionLayer"));
-            drawing.SetDimension(dimensions, canvas, 0, Point3D.Origin, 90);
-            Assert.Equal(2, canvas.Entities.Count);
-            Assert.All(canvas.Entities, e => Assert.Equal(1, e.LayerIndex));
+            // A new drawing starts from a cleared canvas.
+            modeler.ClearEntities();
+            Assert.Empty(canvas.Entities);
         }
 
         [Fact]

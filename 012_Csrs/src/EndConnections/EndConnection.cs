@@ -11,7 +11,7 @@ namespace EndConnections
     /// Z runs up, and every point is offset by Rootpoint. The Draw methods return entities, and the
     /// dimensions they make are appended to Dimension as a side effect.
     /// </summary>
-    public class EndConnection
+    public partial class EndConnection
     {
         private double m_baseLengthRight;
         private double m_baseLengthLeft;

@@ -73,6 +73,8 @@ namespace devDept.Eyeshot.Entities
         public string TextPrefix { get; set; }
         public string TextSuffix { get; set; }
         public bool UpsideDown { get; set; }
+        /// <summary>The dimension reads from its end point back.</summary>
+        public bool Backward { get; set; }
         public double ArrowheadSize { get; set; }
         /// <summary>Text shown instead of the measured value.</summary>
         public string TextOverride { get; set; }
@@ -91,8 +93,6 @@ namespace devDept.Eyeshot.Entities
         public Point3D EndPoint => Vertices[1];
         public Point3D DimLinePosition { get => Vertices[2]; set => Vertices[2] = value; }
         public int NumberOfDecimals { get; set; } = 2;
-        /// <summary>The dimension reads from its end point back.</summary>
-        public bool Backward { get; set; }
         public double Distance => StartPoint.DistanceTo(EndPoint);
     }
 

@@ -19,11 +19,33 @@ namespace devDept.Eyeshot
     /// <summary>A named group of entities.</summary>
     public class Block
     {
+        public EntityList Entities { get; } = new EntityList();
+    }
+
+    /// <summary>An entity that draws the block of that name, transformed (kept, not drawn).</summary>
+    public class BlockReference : Entities.Entity
+    {
+        public BlockReference(Transformation transformation, string blockName)
+        {
+            Transformation = transformation; BlockName = blockName;
+        }
+        public Transformation Transformation { get; }
+        public string BlockName { get; }
+        public override object Clone() => new BlockReference(Transformation, BlockName);
     }
 
     public partial class ViewportLayout
     {
         private static uint s_lastListName;
+
+        /// <summary>The named blocks that block references draw.</summary>
+        public System.Collections.Generic.Dictionary<string, Block> Blocks { get; } = new System.Collections.Generic.Dictionary<string, Block>();
+
+        /// <summary>Removes the entities, labels and blocks.</summary>
+        public void Clear()
+        {
+            Entities.Clear(); Labels.Clear(); Blocks.Clear();
+        }
 
         /// <summary>Gives a new display-list name.</summary>
         public static void GenListName(ref uint listName) => listName = ++s_lastListName;

@@ -136,6 +136,19 @@ namespace Csrs.DataModel.Entities
             get { return m_r; }
             set { m_r = value; }
         }
+        // Plate and flange values of the bracket the resource view draws (ResourceViewport.SetBracketData).
+        public NDataAttribute<double> WebHeight { get; set; }
+        public NDataAttribute<double> TopFlangeLength { get; set; }
+        public NDataAttribute<double> BottomFlangeLength { get; set; }
+        public NDataAttribute<double> TopPlateGrade { get; set; }
+        public NDataAttribute<double> TopPlateLength { get; set; }
+        public NDataAttribute<double> BottomPlateLength { get; set; }
+        public NDataAttribute<double> TopPlateThickness { get; set; }
+        public NDataAttribute<double> BottomPlateThickness { get; set; }
+        public NDataAttribute<double> TopFlangeTaper { get; set; }
+        public NDataAttribute<double> BottomFlangeTaper { get; set; }
+        public NDataAttribute<double> BracketThickness { get; set; }
+        public DataAttribute<BracketProfileType> BracketProfile => BracketType;
         #endregion
 
         public BracketModel()
@@ -163,6 +176,17 @@ namespace Csrs.DataModel.Entities
             m_r1 = RegisterNewNullProperty<double>("R1", ValidateData, "Bracket Radius, R1", true, "mm", EnumInputType.UserInput);
             m_r2 = RegisterNewNullProperty<double>("R2", ValidateData, "Bracket Radius, R2", true, "mm", EnumInputType.UserInput);
             m_r = RegisterNewNullProperty<double>("R", ValidateData, "Bracket Radius, R", true, "mm", EnumInputType.UserInput);
+            WebHeight = RegisterNewNullProperty<double>("WebHeight", ValidateData, "Bracket web height", true, "mm", EnumInputType.UserInput);
+            TopFlangeLength = RegisterNewNullProperty<double>("TopFlangeLength", ValidateData, "Top flange length", true, "mm", EnumInputType.UserInput);
+            BottomFlangeLength = RegisterNewNullProperty<double>("BottomFlangeLength", ValidateData, "Bottom flange length", true, "mm", EnumInputType.UserInput);
+            TopPlateGrade = RegisterNewNullProperty<double>("TopPlateGrade", ValidateData, "Top plate type", true, "mm", EnumInputType.UserInput);
+            TopPlateLength = RegisterNewNullProperty<double>("TopPlateLength", ValidateData, "Top plate length", true, "mm", EnumInputType.UserInput);
+            BottomPlateLength = RegisterNewNullProperty<double>("BottomPlateLength", ValidateData, "Bottom plate length", true, "mm", EnumInputType.UserInput);
+            TopPlateThickness = RegisterNewNullProperty<double>("TopPlateThickness", ValidateData, "Top plate thickness", true, "mm", EnumInputType.UserInput);
+            BottomPlateThickness = RegisterNewNullProperty<double>("BottomPlateThickness", ValidateData, "Bottom plate thickness", true, "mm", EnumInputType.UserInput);
+            TopFlangeTaper = RegisterNewNullProperty<double>("TopFlangeTaper", ValidateData, "Top flange taper", true, "mm", EnumInputType.UserInput);
+            BottomFlangeTaper = RegisterNewNullProperty<double>("BottomFlangeTaper", ValidateData, "Bottom flange taper", true, "mm", EnumInputType.UserInput);
+            BracketThickness = RegisterNewNullProperty<double>("BracketThickness", ValidateData, "Bracket thickness", true, "mm", EnumInputType.UserInput);
             AddValidations();
         }
         /// <summary>

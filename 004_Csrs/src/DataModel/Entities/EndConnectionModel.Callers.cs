@@ -68,7 +68,50 @@ namespace Csrs.DataModel.Entities
             m_l2 = RegisterNewNullProperty<Double>("L2", ValidateData, "Bracket Length At Top Aft, lat", "mm");
             m_l3 = RegisterNewNullProperty<Double>("L3", ValidateData, "Reference Distance, l3", "mm");
             m_d1 = RegisterNewNullProperty<Double>("D1", ValidateData, "Horizontal breadth between web stiffer top and soft heel, d1", "mm");
+            TWebThickness = RegisterNewNullProperty<Double>("TWebThickness", ValidateData, "Web plate thickness", "mm");
+            TTopThickness = RegisterNewNullProperty<Double>("TTopThickness", ValidateData, "Top plate thickness", "mm");
+            TBotThickness = RegisterNewNullProperty<Double>("TBotThickness", ValidateData, "Bottom plate thickness", "mm");
+            B_RedValue = RegisterNewNullProperty<Double>("B_RedValue", ValidateData, "Reduced breadth b", "mm");
+            B_RedCalc = RegisterNewNullProperty<Double>("B_RedCalc", ValidateData, "Reduced breadth b, calculated", "mm");
+            B_RedPreferred = RegisterNewNullProperty<Double>("B_RedPreferred", ValidateData, "Reduced breadth b, preferred", "mm");
+            B_RedPrefMax = RegisterNewNullProperty<Double>("B_RedPrefMax", ValidateData, "Reduced breadth b, preferred maximum", "mm");
+            C1Value = RegisterNewNullProperty<Double>("C1Value", ValidateData, "Cut-out value c1", "mm");
+            C2Value = RegisterNewNullProperty<Double>("C2Value", ValidateData, "Cut-out value c2", "mm");
+            C3Value = RegisterNewNullProperty<Double>("C3Value", ValidateData, "Cut-out value c3", "mm");
+            C4Value = RegisterNewNullProperty<Double>("C4Value", ValidateData, "Cut-out value c4", "mm");
+            C5Value = RegisterNewNullProperty<Double>("C5Value", ValidateData, "Cut-out value c5", "mm");
+            C6Value = RegisterNewNullProperty<Double>("C6Value", ValidateData, "Cut-out value c6", "mm");
+            C7Value = RegisterNewNullProperty<Double>("C7Value", ValidateData, "Cut-out value c7", "mm");
+            C8Value = RegisterNewNullProperty<Double>("C8Value", ValidateData, "Cut-out value c8", "mm");
+            C9CValue = RegisterNewNullProperty<Double>("C9CValue", ValidateData, "Cut-out value c9", "mm");
+            CMValue = RegisterNewNullProperty<Double>("CMValue", ValidateData, "Cut-out value cm", "mm");
+            BSValue = RegisterNewNullProperty<Double>("BSValue", ValidateData, "Cut-out value bs", "mm");
+            C5SValue = RegisterNewNullProperty<Double>("C5SValue", ValidateData, "Cut-out value c5s", "mm");
+            C8CValue = RegisterNewNullProperty<Double>("C8CValue", ValidateData, "Cut-out value c8c", "mm");
         }
+
+        // Plate and cut-out values of the lug and collar end connections the resource view draws
+        // (ResourceViewport.SetEndConnectionData).
+        public NDataAttribute<Double> TWebThickness { get; set; }
+        public NDataAttribute<Double> TTopThickness { get; set; }
+        public NDataAttribute<Double> TBotThickness { get; set; }
+        public NDataAttribute<Double> B_RedValue { get; set; }
+        public NDataAttribute<Double> B_RedCalc { get; set; }
+        public NDataAttribute<Double> B_RedPreferred { get; set; }
+        public NDataAttribute<Double> B_RedPrefMax { get; set; }
+        public NDataAttribute<Double> C1Value { get; set; }
+        public NDataAttribute<Double> C2Value { get; set; }
+        public NDataAttribute<Double> C3Value { get; set; }
+        public NDataAttribute<Double> C4Value { get; set; }
+        public NDataAttribute<Double> C5Value { get; set; }
+        public NDataAttribute<Double> C6Value { get; set; }
+        public NDataAttribute<Double> C7Value { get; set; }
+        public NDataAttribute<Double> C8Value { get; set; }
+        public NDataAttribute<Double> C9CValue { get; set; }
+        public NDataAttribute<Double> CMValue { get; set; }
+        public NDataAttribute<Double> BSValue { get; set; }
+        public NDataAttribute<Double> C5SValue { get; set; }
+        public NDataAttribute<Double> C8CValue { get; set; }
 
         public DataAttribute<ResourceType> ResourceType
         {

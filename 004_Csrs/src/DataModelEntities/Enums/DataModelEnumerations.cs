@@ -420,7 +420,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         A,
         B,
         C,
-        D
+        D,
+        // Profiles of the bracket's free edge the resource view draws (ResourceViewport.SetBracketData).
+        T,
+        L,
+        B_Straight,
+        B_Cranked
     }
 
     public enum BWEMethodType

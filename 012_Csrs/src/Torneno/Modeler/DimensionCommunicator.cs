@@ -20,6 +20,8 @@ namespace Csrs.Modeler
         {
             Callback = new List<KeyValuePair<string, Action>>();
         }
+        /// <summary>The instance, if one has been made.</summary>
+        public static DimensionCommunicator DataModel => m_dimensionCommunicator;
         /// <summary>
         /// Lazy creation without locking; meant for calls from the UI thread.
         /// </summary>

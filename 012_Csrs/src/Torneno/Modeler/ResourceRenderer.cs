@@ -107,6 +107,20 @@ namespace Csrs.Modeler
             m_resourceCanvas.Refresh();
         }
         
+        /// <summary>
+        /// Puts back on the canvas any of the four drawing layers it no longer holds.
+        /// </summary>
+        public void AddLayers()
+        {
+            foreach (devDept.Eyeshot.Layer layer in new[] { m_shapeLayer, m_dimensionLayer, m_cgLayer, m_plateLayer })
+            {
+                if (m_resourceCanvas.Layers.IndexOf(layer.Name) < 0)
+                {
+                    m_resourceCanvas.Layers.Add(layer);
+                }
+            }
+        }
+
         private void LoadDefaultConfig()
         {
             SetSolidBackGroundColorMasterView();

@@ -14,7 +14,7 @@ namespace Csrs.Modeler.ResourcesModule
     /// Both add to EntityList and Dimension and never clear them, so a new drawing needs a new
     /// instance.
     /// </summary>
-    public class Brackets
+    public partial class Brackets
     {
         private double m_d1;
         public double Offset1

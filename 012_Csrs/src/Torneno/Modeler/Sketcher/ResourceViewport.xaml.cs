@@ -20,6 +20,7 @@ namespace Csrs.Modeler.Sketcher
     using System.Reflection;
     using Microsoft.Practices.ServiceLocation;
     using Microsoft.Practices.Prism.Events;
+    using Csrs.Modeler.ResourcesModule;
 
     #endregion
     /// <summary>
@@ -46,7 +47,7 @@ namespace Csrs.Modeler.Sketcher
             // The Eyeshot layout comes from the ResourceDrawing singleton, so every
             // ResourceViewport shares one canvas and one set of entities. It is taken before
             // InitializeComponent and handed to the host right after.
-            this.ResourceCanvas = ResourceDrawing.Instance.ViewportLayout;
+            this.ResourceCanvas = ResourceRenderer.GetResourceRenderer().ResourceCanvas;
 			InitializeComponent();
             this.resourceHost.Child = ResourceCanvas;
             // The MouseActionEvent subscription is what ties the toolbar commands (Zoom,
@@ -171,7 +172,7 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="_stiffProfile">_stiffProfile</param>
         public void SetProfileParameters(bool bDrawPlate, Common.CommonEntities.Enumeration.StiffenerProfileType _stiffProfile)
         {
-            ResourceDrawing.Instance.SetProfileParameters(bDrawPlate, _stiffProfile);
+            ResourceRenderer.GetResourceRenderer().SetProfileParameters(bDrawPlate, _stiffProfile);
         }
 
         /// <summary>
@@ -233,11 +234,11 @@ namespace Csrs.Modeler.Sketcher
             // angle itself.
             CompositeCurve _stiffener = (CompositeCurve)m_stiffener.Clone();
             _stiffener.Regen(0.001);
-            List<Dimension> dimList = this.m_StiffenerProfile.DrawStiffenerProfile(_stiffener, stiffenerProType, toptextGap, DimensionPoints); 
+            List<Dimension> dimList = this.m_StiffenerProfile.ExtractDimension(_stiffener, stiffenerProType, toptextGap, DimensionPoints); 
             // CalculateProfile is given m_layerIndex before the lookup on the next line. On the
             // first call that value is still 0, and on later calls it holds the index from the
             // previous drawing.
-            this.m_StiffenerProfile.CalculateProfile(dimList, this.ResourceCanvas, m_layerIndex, rootPoint, _angle);
+            this.m_StiffenerProfile.SetDimension(dimList, this.ResourceCanvas, m_layerIndex, rootPoint, _angle);
             m_layerIndex = this.ResourceCanvas.Layers.IndexOf("ShapeLayer");
             
             //Rotate and translate stiffener
@@ -251,15 +252,15 @@ namespace Csrs.Modeler.Sketcher
             devDept.Eyeshot.Entities.Line _plateline = new devDept.Eyeshot.Entities.Line(m_stiffener.CurveList[0].StartPoint, m_stiffener.CurveList[m_stiffener.CurveList.Count() - 1].EndPoint);
             this.ResourceCanvas.Entities.Add(_plateline, m_layerIndex);
 
-           ResourceDrawing.Instance.AddLayers();
+           ResourceRenderer.GetResourceRenderer().AddLayers();
 
             //Draw CG
             if (CGFlag)
             {
-                this.m_StiffenerProfile.DrawCentriodLocation(this.m_stiffener, stiffenerProType, zCoord, yCoord, this.ResourceCanvas, m_layerIndex, m_dashdot, toptextGap, _angle);
+                this.m_StiffenerProfile.ExtractProfileCG(this.m_stiffener, stiffenerProType, zCoord, yCoord, this.ResourceCanvas, m_layerIndex, m_dashdot, toptextGap, _angle);
 
                 //Find centroid, area of stiffener
-                this.m_StiffenerProfile.DrawCentroidTCoord(stiffenerProType, zCoord, yCoord, toptextGap, m_stiffener, this.ResourceCanvas, m_layerIndex);
+                this.m_StiffenerProfile.ExtractCGDimension(stiffenerProType, zCoord, yCoord, toptextGap, m_stiffener, this.ResourceCanvas, m_layerIndex);
             }
 
             this.ResourceCanvas.SetView(viewType.Front);
@@ -277,7 +278,7 @@ namespace Csrs.Modeler.Sketcher
             this.ResourceCanvas.Entities.Clear();
             this.ResourceCanvas.Labels.Clear();
             this.ResourceCanvas.Blocks.Clear();
-            ResourceDrawing.Instance.AddLayers();
+            ResourceRenderer.GetResourceRenderer().AddLayers();
         }
 
         /// <summary>
@@ -470,7 +471,7 @@ namespace Csrs.Modeler.Sketcher
             }
 
             this.ResourceCanvas.SetView(viewType.Front);
-            ResourceDrawing.Instance.AddLayers();
+            ResourceRenderer.GetResourceRenderer().AddLayers();
 
             int layerIndex = 0;
             layerIndex = this.ResourceCanvas.Layers.IndexOf("ShapeLayer");
