@@ -1,3 +1,4 @@
+using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
@@ -41,9 +42,9 @@ namespace Csrs.RuleEngine
 
             // Only b, t2 and the result are logged; R and reh are passed to the solver but not
             // recorded.
-            LoggerService.Write(string.Format("\r\nBreadth of Flange for built up form : {0}", b), EnumCategory.RuleCalculation, EnumPriority.Normal);
-            LoggerService.Write(string.Format("\r\nT2 Thickness for built up form : {0}", t2), EnumCategory.RuleCalculation, EnumPriority.Normal);
-            LoggerService.Write(string.Format("\r\nT1 Thickness for built up form : {0}", t), EnumCategory.RuleCalculation, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nBreadth of Flange for built up form : {0}", b), EnumCategory.RuleCalculation, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nT2 Thickness for built up form : {0}", t2), EnumCategory.RuleCalculation, EnumPriority.Normal);
+            CsrsFrameworkHelper.Log(string.Format("\r\nT1 Thickness for built up form : {0}", t), EnumCategory.RuleCalculation, EnumPriority.Normal);
             return t;
         }
 
