@@ -20,7 +20,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the strakes (plates) of a section (StrakeCalculator). It works
-        /// through PlateLocalScantling, whose steps are defined nowhere; it is not built.
+        /// through PlateLocalScantling, whose pieces .2 and .5 hand on to steps defined nowhere; it is not built.
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
@@ -29,7 +29,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the stiffeners of a section (StiffenerCalculator). It works
-        /// through StiffenerLocalScantling, whose steps are defined nowhere; it is not built.
+        /// through StiffenerLocalScantling, whose sloshing and bracket steps are defined nowhere; it is not built.
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {

@@ -49,8 +49,8 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<CorrosionAddition>(EnumRuleVersions.BV_Common.ToString());
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
-            // PlateLocalScantling is not built: its plating coefficients (alpha, beta, Ca-max by load type) are defined nowhere (README).
-            // StiffenerLocalScantling is not built: its plastic section modulus steps (the July 2012 formulas) are defined nowhere (README).
+            // PlateLocalScantling is not built: its pieces .2 and .5, which PlateLocalScantling.cs needs, hand on to steps defined nowhere (README).
+            // StiffenerLocalScantling is not built: its sloshing section modulus and bracket steps are defined nowhere (README).
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<Sloshingpressure>(EnumRuleVersions.BV_Common.ToString());
