@@ -207,6 +207,31 @@ namespace Csrs.Tests.Modeler
             Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
         }
         [Fact]
+        public void CrossSectionViewport_PlacesMovesAndTakesOffAStiffenerGroup()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+            var plate = SectionGeometry.CurrentLayout.m_geomList[1];
+
+            // A group of one stiffener on the bottom at Y 2000, then moved along the bottom to Y 3000
+            // (the sketcher's move, which the section geometry test does not take).
+            sketcher.CreateStiffener(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 2000.0, 0 } }, new List<int> { 1 }, section);
+            LongStiffener placed = Assert.Single(plate.LongStiffList[5]);
+            Assert.Equal(2000, placed.RootPoint.Y, 6);
+            sketcher.UpdateStiffenerLocation(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 3000.0, 0 } }, new List<int> { 1 });
+            Assert.Same(placed, Assert.Single(plate.LongStiffList[5]));
+            Assert.Equal(3000, placed.RootPoint.Y, 6);
+
+            sketcher.RemoveStiffenerGroup(1, 5);
+            Assert.False(plate.LongStiffList.ContainsKey(5));
+            Assert.DoesNotContain(placed, SectionGeometry.CurrentLayout.m_viewPort.Entities);
+        }
+
+        [Fact]
         public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
         {
             var viewport = Viewport();
