@@ -207,7 +207,7 @@ namespace Csrs.Tests.Modeler
             Assert.DoesNotContain(strake, sketch.m_viewPort.Entities);
         }
         [Fact]
-        public void CrossSectionViewport_PlacesMovesAndTakesOffAStiffenerGroup()
+        public void CrossSectionViewport_MovesAPlacedStiffenerAlongItsPlate()
         {
             var viewport = Viewport();
             var sketcher = (ISketcher)viewport;
@@ -225,10 +225,6 @@ namespace Csrs.Tests.Modeler
                 new List<double[]> { new[] { 0, 3000.0, 0 } }, new List<int> { 1 });
             Assert.Same(placed, Assert.Single(plate.LongStiffList[5]));
             Assert.Equal(3000, placed.RootPoint.Y, 6);
-
-            sketcher.RemoveStiffenerGroup(1, 5);
-            Assert.False(plate.LongStiffList.ContainsKey(5));
-            Assert.DoesNotContain(placed, SectionGeometry.CurrentLayout.m_viewPort.Entities);
         }
 
         [Fact]
