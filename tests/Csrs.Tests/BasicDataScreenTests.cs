@@ -380,6 +380,26 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
+        {
+            // Mended: the bending moment checks name the envelope curve and midship inputs Excel
+            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
+            vm.SetDefaultLocation();
+            vm.InputType = BMInputType.SlackTank;
+
+            // The frame table runs from frame 0 to 40.
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.FrameNo.Nvalue = 60;
+            Assert.Contains(row.GetValidationErrors(), e => e.ErrorMessage.Contains("G00024"));
+            row.FrameNo.Nvalue = 30;
+            Assert.Empty(row.GetValidationErrors());
+        }
+
+        [Fact]
         public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
         {
             Root root;

@@ -65,8 +65,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
     public enum BMInputType
     {
         FnS,
-        Excel,
-        Single,
         CalculatedMode,
         MIDSHIP,
         ARRIVAL,
@@ -80,7 +78,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         pms,
         // Members the 022 converters map.
         MS,
-        EC
+        EC,
+        // The bending moment checks' names for the two inputs the screen sets: the envelope curve and midship.
+        Excel = SlackTank,
+        Single = MIDSHIP
     }
 
     public enum AxisOrientation
