@@ -379,16 +379,25 @@ namespace Csrs.Tests
             Assert.Single(root.ShearForceModel.Permissible);
         }
 
+        /// <summary>
+        /// The bending moment screen, as its view loads it, of a project whose frame table is entered.
+        /// </summary>
+        private static Csrs.LoadsModule.ViewModels.BendingMomentViewModel BendingMomentScreen(out Root root)
+        {
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
+            vm.SetDefaultLocation();
+            return vm;
+        }
+
         [Fact]
         public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
         {
             // Mended: the bending moment checks name the envelope curve and midship inputs Excel
             // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
             Root root;
-            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
-            EnterFrameTable(container);
-            var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
-            vm.SetDefaultLocation();
+            var vm = BendingMomentScreen(out root);
             vm.InputType = BMInputType.SlackTank;
 
             // The frame table runs from frame 0 to 40.
@@ -402,13 +411,9 @@ namespace Csrs.Tests
         [Fact]
         public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
         {
-            Root root;
-            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
-            EnterFrameTable(container);
-            var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
-
             // As the view loads: the project's permissible moments at midship, one row to fill.
-            vm.SetDefaultLocation();
+            Root root;
+            var vm = BendingMomentScreen(out root);
             Assert.Same(root.BendingMomentModel, vm.BendingMomentEntity);
             Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
             Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP]);
