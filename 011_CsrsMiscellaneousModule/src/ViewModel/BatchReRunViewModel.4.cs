@@ -15,6 +15,9 @@ using System.Configuration;
 using System.Diagnostics;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModelModule;
+using ExcelBRow = Csrs.StrengthAssessmentModule.ViewModel.PanelBucklingViewModel.ExcelBRow;
+using ExcelSBRow = Csrs.StrengthAssessmentModule.ViewModel.PanelBucklingViewModel.ExcelSBRow;
 
 namespace Csrs.MiscellaneousModule.ViewModel
 {
@@ -36,7 +39,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             stiffnerArg = stiffnerArg.Distinct().ToList();
             managedPanelBuckling.setStiffListData(stiffnerArg);
 
-            managedPanelBuckling.setProjStiffeners(ProjectModel.Stiffeners);
+            managedPanelBuckling.setProjStiffeners(ModelManager.GetProjectStiffeners());
 
             ObservableCollection<LoadCase> loadcaselist = new ObservableCollection<LoadCase>();
             // The load-case list must be complete, including any cross-check additions, before
@@ -154,9 +157,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         /// </summary>
         private string RuleVersionString()
         {
-            var project = ProjectModel.ProjectInstance();
+            var project = CurrentProject();
             EnumRuleVersions ruleversion = EnumRuleVersions.July_2015;
-            if(project !=null) ruleversion = project.RuleVersion.RuleVersionFromString();
+            if(project !=null) ruleversion = project.RuleVersionApplied.Value;
             switch (ruleversion)
             {
                 case EnumRuleVersions.July_2012:

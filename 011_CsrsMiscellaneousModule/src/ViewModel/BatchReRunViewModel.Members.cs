@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
@@ -9,6 +10,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
+using Csrs.DataModelModule;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.FEModelModule.ViewModel;
 using Csrs.LoadsModule.ViewModels;
@@ -157,6 +160,47 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private ObservableCollection<HullGirderTargetCalc> HullGirderTargetsCalc { get; } = new ObservableCollection<HullGirderTargetCalc>();
         private void CalculateHullGirderLoads() => Screen<HullGirderLoadsViewModel>("HullGirderLoadsViewModel").AdjustLoadsCommand.Execute();
         private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
+
+        // The batch's panel buckling evaluation (piece .4) reads the panel and stiffener ids of the groups Patran wrote,
+        // the load cases chosen on the panel buckling screen and its cross-check inputs (CC\CCInput.xlsx in the project
+        // folder), and leaves the panels evaluated on the activated model's panel buckling item, as that screen does.
+        private List<List<int>> m_Panels = new List<List<int>>();
+        private List<List<int>> m_Stiffeners = new List<List<int>>();
+        private static List<Csrs.DataModelEntities.Model.LoadCase> FilterHighDetailLoadCases(List<int> loadCaseIds) => ModelManager.GetLoadCases(loadCaseIds);
+        private static Csrs.DataModel.Entities.ProjectModel CurrentProject() => ModelManager.GetProjectModel();
+
+        private static class CurrentProjectModel
+        {
+            public static List<int> FilteredLoadCases => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").TotalLoadCases;
+        }
+
+        private static class ModelUtility
+        {
+            public static string ProjectSaveFolder(Csrs.DataModel.Entities.ProjectModel project) => project.ProjectFolder.Value;
+        }
+
+        private static class InputDataCollector
+        {
+            public static void GetCCInputs(BatchReRunViewModel batch, ref List<int> LCIDs, ref List<int> PanelIDs, ref List<int> SLCIDs, ref List<int> SPanelIDs,
+                ref List<int> CBHDLCIDs, ref List<int> CBHDPanelIDs, ref List<int> VSSLCIDs, ref List<int> VSSPanelIDs)
+            {
+                Screen<PanelBucklingViewModel>("PanelBucklingViewModel").GetCCInputs(ref LCIDs, ref PanelIDs, ref SLCIDs, ref SPanelIDs, ref CBHDLCIDs, ref CBHDPanelIDs, ref VSSLCIDs, ref VSSPanelIDs);
+            }
+        }
+
+        private static class LoadCaseRuleEngineResultCollector
+        {
+            public static void CollectOutputData(BatchReRunViewModel batch)
+            {
+                PanelBucklingDataItem item = StrengthAssessmentModel.Instance.PanelBucklingItem;
+                item.EvaluatedPanels = batch.m_Panels.Where(list => list.Count > 0).Select(list => list[0]).Distinct().ToList();
+                item.HasResults = true;
+            }
+        }
+
+        /// <summary>The columns of the cross-check control sheet: the check, its result workbook and sheet, the load case
+        /// (optional), the space-separated start rows, start and end columns, and the column of the panel ids.</summary>
+        private enum ExcelIndex { TestType, ResultFile, SheetName, LCID, StartRow, StartCol, EndCol, PanelID }
 
         /// <summary>A hull girder target calculation as the run reads it (the targets screen's HullGirderTarget holds no reduction factors).</summary>
         private sealed class HullGirderTargetCalc

@@ -100,7 +100,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// Members are numbered implicitly from 0 in declaration order. For example, LCID is 0 and
         /// factor is 13.
         /// </summary>
-        private enum ExcelBRow
+        public enum ExcelBRow
         {
             LCID,
             PanelID,
@@ -141,7 +141,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// Members are numbered implicitly from 0. The Space members take values like any other
         /// member, so removing one shifts every later member down by one.
         /// </summary>
-        private enum ExcelSBRow
+        public enum ExcelSBRow
         {
             LCID,
             PanelID,
@@ -234,7 +234,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             zp_tw,
             zp_tf,
             zp_tp,
-            zp_beff
+            zp_beff,
+            // The batch re-run's names of the fields it splits in two cells, in the same order.
+            f0 = StressRatioZero, W = SectionWidth, W1 = DeflectionOne, Sxl = StressLongitudinal, Pz = PressureZ,
+            t1 = ThicknessOne, M0 = MomentZero, Sb = StressBending, Gc = ShearModulus
         }
 
         /// <summary>

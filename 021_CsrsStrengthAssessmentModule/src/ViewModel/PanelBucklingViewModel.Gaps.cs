@@ -181,6 +181,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_dialogService.ShowMessage("Panel Buckling", message, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
+        /// <summary>The cross-check inputs of CC\CCInput.xlsx, for the batch re-run's panel buckling evaluation.</summary>
+        public void GetCCInputs(ref List<int> LCIDs, ref List<int> PanelIDs, ref List<int> SLCIDs, ref List<int> SPanelIDs,
+            ref List<int> CBHDLCIDs, ref List<int> CBHDPanelIDs, ref List<int> VSSLCIDs, ref List<int> VSSPanelIDs)
+        {
+            ProcessCrossCheckInputs(ref LCIDs, ref PanelIDs, ref SLCIDs, ref SPanelIDs, ref CBHDLCIDs, ref CBHDPanelIDs, ref VSSLCIDs, ref VSSPanelIDs);
+        }
+
         /// <summary>The project's folder (the cross-check workbooks are in its CC folder).</summary>
         private string getWorkingDirectory()
         {

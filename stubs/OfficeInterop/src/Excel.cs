@@ -7,6 +7,9 @@ namespace Microsoft.Office.Interop.Excel
         xlPasteAll = -4104
     }
 
+    // Application is created with new, as the interop assembly's coclass: COM starts Excel by its class id.
+    [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("000208D5-0000-0000-C000-000000000046")]
+    [System.Runtime.InteropServices.CoClass(typeof(ApplicationClass))]
     public interface Application
     {
         bool Visible { get; set; }
@@ -14,14 +17,21 @@ namespace Microsoft.Office.Interop.Excel
         void Quit();
     }
 
+    [System.Runtime.InteropServices.ComImport, System.Runtime.InteropServices.Guid("00024500-0000-0000-C000-000000000046")]
+    public class ApplicationClass
+    {
+    }
+
     public interface Workbooks
     {
-        Workbook Open(string Filename, object UpdateLinks, object ReadOnly, object Format, object Password, object WriteResPassword, object IgnoreReadOnlyRecommended, object Origin, object Delimiter, object Editable, object Notify, object Converter, object AddToMru, object Local, object CorruptLoad, object Param16);
+        Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null, object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null, object Delimiter = null, object Editable = null, object Notify = null, object Converter = null, object AddToMru = null, object Local = null, object CorruptLoad = null, object Param16 = null);
     }
 
     public interface Workbook
     {
         Sheets Sheets { get; }
+        Sheets Worksheets { get; }
+        bool Visible { get; set; }
         void Activate();
         void Save();
         void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
