@@ -277,6 +277,9 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as the one to go back to (the undo's value).</summary>
         public void CommitChanges() => PrevValue = Value;
+        /// <summary>An edit not yet accepted: the value differs from the one last committed.</summary>
+        public bool IsDirty => !Equals(Value, PrevValue);
+        public void AcceptChanges() => CommitChanges();
 
         /// <summary>
         /// The attribute stands for its value in text too (e.g. "HOMOGENEOUS" + 5).

@@ -369,15 +369,15 @@ namespace Csrs.MiscellaneousModule.ViewModel
             if (LoadCaseCollection.Instance.PanelBucklingDataItemCollection == null)
                 LoadCaseCollection.Instance.PanelBucklingDataItemCollection = new ObservableCollectionExtention<PanelBucklingDataItem>();
 
-            PanelBucklingDataItemModel = LoadCaseCollection.Instance.PanelBucklingDataItemCollection.Where(item => item.LoadCaseID.Value == CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value).FirstOrDefault();
+            PanelBucklingDataItemModel = LoadCaseCollection.Instance.PanelBucklingDataItemCollection.Where(item => item.ModelId == CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value).FirstOrDefault();
             if (PanelBucklingDataItemModel == null)
             {
                 PanelBucklingDataItem panelBucklingItem = new PanelBucklingDataItem();
-                panelBucklingItem.LoadCaseID.Value = CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value;
+                panelBucklingItem.ModelId = CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value;
                 LoadCaseCollection.Instance.PanelBucklingDataItemCollection.Add(panelBucklingItem);
                 // The query is repeated so the model refers to the item just added to the shared
                 // collection.
-                PanelBucklingDataItemModel = LoadCaseCollection.Instance.PanelBucklingDataItemCollection.Where(item => item.LoadCaseID.Value == CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value).FirstOrDefault();
+                PanelBucklingDataItemModel = LoadCaseCollection.Instance.PanelBucklingDataItemCollection.Where(item => item.ModelId == CurrentStatusConstant.Instance.CurrentSolutionLoadCaseID.Value).FirstOrDefault();
             }
 
             if (PanelBucklingDataItemModel != null && string.IsNullOrEmpty(PanelBucklingDataItemModel.PanelSelection.Value))

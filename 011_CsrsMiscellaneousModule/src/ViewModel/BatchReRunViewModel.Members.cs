@@ -8,14 +8,18 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
 using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
 using Csrs.DataModelModule;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.FEModelModule.ViewModel;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.StrengthAssessmentModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -48,6 +52,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         public BatchReRunViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
             : base(regionManager, eventAggregator)
         {
+            m_UnityContainer = CsrsFrameworkHelper.Container;
+            m_dialogService = m_UnityContainer.IsRegistered<IDialogService>() ? m_UnityContainer.Resolve<IDialogService>() : null;
+            m_SocketServices = m_UnityContainer.IsRegistered<ISocketServices>() ? m_UnityContainer.Resolve<ISocketServices>() : null;
             GetReRunDetails();
         }
 
@@ -121,11 +128,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculatePanelBucklingAsync() => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").BucklingEvaluationCommand.Execute();
         private void CalculateYieldingEvaluationAsync() => Screen<YieldingEvaluationViewModel>("YieldingEvaluationViewModel").YieldingCheckCommand.Execute(null);
 
-        // The screens' batch entries take the task's root folder of the group tree, as the batch's screening and column
-        // buckling re-runs name them.
-        private static GroupNodeModel RootFolder(string name) => FEModelRepository.Instance.GroupTree.Nodes.First(node => node.Name == name);
-        private void CalculateFineMeshScreeningAsync() => Screen<FineMeshScreeningViewModel>("FineMeshScreeningViewModel").Evaluate_BatchReRun(RootFolder("Fine Mesh Screening"));
-        private void CalculateColumnBucklingAsync() => Screen<ColumnBucklingViewModel>("ColumnBucklingViewModel").EvaluateCmd_Execute_Batchrerun(RootFolder("Beam Column Group"));
+        // The batch's own fine mesh screening and column buckling steps (piece .3) hand the task's root folder to the screen.
+        private void CalculateFineMeshScreeningAsync() => CalculateFInemeshScreen();
+        private void CalculateColumnBucklingAsync() => CalculateColumnBuckiling();
         private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
@@ -164,15 +169,70 @@ namespace Csrs.MiscellaneousModule.ViewModel
         // The batch's panel buckling evaluation (piece .4) reads the panel and stiffener ids of the groups Patran wrote,
         // the load cases chosen on the panel buckling screen and its cross-check inputs (CC\CCInput.xlsx in the project
         // folder), and leaves the panels evaluated on the activated model's panel buckling item, as that screen does.
-        private List<List<int>> m_Panels = new List<List<int>>();
-        private List<List<int>> m_Stiffeners = new List<List<int>>();
-        private static List<Csrs.DataModelEntities.Model.LoadCase> FilterHighDetailLoadCases(List<int> loadCaseIds) => ModelManager.GetLoadCases(loadCaseIds);
+        private static List<LoadCase> FilterHighDetailLoadCases(List<int> loadCaseIds) => ModelManager.GetLoadCases(loadCaseIds);
         private static Csrs.DataModel.Entities.ProjectModel CurrentProject() => ModelManager.GetProjectModel();
 
-        private static class CurrentProjectModel
+        private sealed class CurrentProjectModel
         {
+            public static CurrentProjectModel Instance { get; } = new CurrentProjectModel();
             public static List<int> FilteredLoadCases => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").TotalLoadCases;
+            /// <summary>The project's folder.</summary>
+            public DataAttribute<string> Path => CurrentProject().ProjectFolder;
         }
+
+        // What the batch's steps (piece .3) read of the study: the activated FE model's load cases, solution,
+        // compartments and tanks, the group tree's root folders, the project's panel buckling items.
+        private PanelBucklingDataItem PanelBucklingDataItemModel { get; set; }
+
+        private sealed class CurrentStatusConstant
+        {
+            public static CurrentStatusConstant Instance { get; } = new CurrentStatusConstant();
+            public CurrentStatusConstant SolutionModel => this;
+            public IEnumerable<GroupNodeModel> GroupTreeRootNodeModels => FEModelRepository.Instance.GroupTree.Nodes;
+            /// <summary>The activated model's folder below the project folder (its solver results, Assessment.h5, are there).</summary>
+            public DataAttribute<string> DXdbFolderPath => ModelManager.GetActivatedFEModel().ModelFolder;
+            /// <summary>The activated model: the panel buckling item of the solution is that model's.</summary>
+            public DataAttribute<int> CurrentSolutionLoadCaseID => ModelManager.GetActivatedFEModel().ModelId;
+        }
+
+        private sealed class LoadCaseCollection
+        {
+            public static LoadCaseCollection Instance { get; } = new LoadCaseCollection();
+            public ObservableCollectionExtention<LoadCase> FatigueLoadCases => ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel())?.FatigueLoadCases;
+            public ObservableCollectionExtention<PanelBucklingDataItem> PanelBucklingDataItemCollection
+            {
+                get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PanelBucklingModel.PanelBucklingDataRepo; }
+                set { CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PanelBucklingModel.PanelBucklingDataRepo = value; }
+            }
+        }
+
+        private sealed class SolutionDataModelCollection
+        {
+            public static SolutionDataModelCollection Instance { get; } = new SolutionDataModelCollection();
+            public static List<SolutionDataModel> GetSolutionDataModels() =>
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SolutionModel.SolutionDataModels.Where(s => s.ModelID == ModelManager.GetActivatedFEModel().ModelId.Value).ToList();
+            public SolutionDataModel CurrentSolutionDataModel => GetSolutionDataModels().FirstOrDefault();
+        }
+
+        private sealed class CompartmentCollection
+        {
+            public static CompartmentCollection Instance { get; } = new CompartmentCollection();
+            public IEnumerable<CompartmentInformation> Compartments => ModelManager.GetCompartmentInformationModel().CompInfoColl;
+        }
+
+        private static class TankCollection
+        {
+            public static IEnumerable<TankDefinition> TankDefinitions => TankDetectionModel.Instance.TankDefinitions;
+        }
+
+        private static class StringResources
+        {
+            public static string GetString(string code) => CsrsFrameworkHelper.GetErrorMessage(code) ?? code;
+        }
+
+        // The post-Patran step of the batch's panel buckling is its rule engine evaluation (piece .4).
+        private BatchReRunViewModel BucklingPlatePostPatranModel => this;
+        private void PostPatran() => BucklingEvaluationRuleEngineInvocation();
 
         private static class ModelUtility
         {
@@ -216,5 +276,11 @@ namespace Csrs.MiscellaneousModule.ViewModel
         {
             public double Koa { get; set; }
         }
+    }
+
+    /// <summary>The batch re-run's names of the progress bar's members.</summary>
+    internal static class BatchReRunProgressForms
+    {
+        public static void UpdateProgress(this IProgressbar progressbar, string message) => progressbar.SetProgressMessage(message);
     }
 }

@@ -93,6 +93,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     // evaluation steps, and the helpers the pieces reach the project's services through.
     public partial class ColumnBucklingViewModel
     {
+        /// <summary>The batch re-run's name of EvaluateCmd_Execute_Batchrerun.</summary>
+        public void ColumnBucklingCalculation(object folder) => EvaluateCmd_Execute_Batchrerun(folder);
+
         private ObservableCollection<NDataAttribute<double>> AllSectionProp { get => ColSectionProp2; set => ColSectionProp2 = value; }
         private ColumnDefinition ActiveColumn { get => CurrentColumn; set => CurrentColumn = value; }
         private ColumnDefinition SelectedColumn { get => CurrentColumn; set => CurrentColumn = value; }

@@ -25,6 +25,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     // the group tree's calls (IFineMeshGroupTreeInteractions).
     public partial class FineMeshScreeningViewModel
     {
+        /// <summary>The batch re-run's name of Evaluate_BatchReRun.</summary>
+        public void FatScrnSolverCalc(GroupNodeModel node) => Evaluate_BatchReRun(node);
+
         private List<int> m_SelectedLoadCase = new List<int>();
         private int m_structureNumber;
 

@@ -429,6 +429,42 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public DataAttribute<double?> SigmaT { get; } = new DataAttribute<double?>(null);
 
+        // What the batch re-run's screening check reads: the plates of the structure's two panels (type 1: a plate
+        // number; type 2: the point "x,y,z" on it, kept as CGAToPoint1/2; the stiffener's plate of each as well), the
+        // elements picked, and the screening's outcome (the design life it requires against the fatigue life found).
+        [JsonIgnore]
+        public DataAttribute<int> Panel1Type { get; } = new DataAttribute<int>(1);
+        [JsonIgnore]
+        public DataAttribute<int> Panel2Type { get; } = new DataAttribute<int>(1);
+        [JsonIgnore]
+        public DataAttribute<string> Panel1PlateNumber { get; } = new DataAttribute<string>(null);
+        [JsonIgnore]
+        public DataAttribute<string> Panel2PlateNumber { get; } = new DataAttribute<string>(null);
+        [JsonIgnore]
+        public DataAttribute<string> StiffenercompPlateNumber { get; } = new DataAttribute<string>(null);
+        [JsonIgnore]
+        public DataAttribute<string> Stiffener2compPlateNumber { get; } = new DataAttribute<string>(null);
+        [JsonIgnore]
+        public Point3D CGAToPoint1 { get; } = new Point3D();
+        [JsonIgnore]
+        public Point3D CGAToPoint2 { get; } = new Point3D();
+        [JsonIgnore]
+        public ObservableCollection<FatigueScrnElement> FatigueScrnElements { get { return Elements; } }
+        [JsonIgnore]
+        public DataAttribute<bool> InitialMarkerStatus { get { return IsScreeningExecuted; } }
+        [JsonIgnore]
+        public NDataAttribute<double> MaximumCARValue { get { return DTF; } }
+        [JsonIgnore]
+        public NDataAttribute<double> TotalCARValue { get { return TF; } }
+        [JsonIgnore]
+        public GroupTreeNodeStatus MarkerStatus { get { return NodeStatus; } set { NodeStatus = value; } }
+
+        /// <summary>The structure's validation messages, or null when it has none.</summary>
+        public string GetValidationError(bool showMessage)
+        {
+            return HasModelError() ? GetErrorDescription() : null;
+        }
+
         /// <summary>The group tree operations of the hot spot (its business object mediator).</summary>
         [JsonIgnore]
         public GroupTreeCommands GroupTree { get { return new GroupTreeCommands(BusinessObjectMediator); } }

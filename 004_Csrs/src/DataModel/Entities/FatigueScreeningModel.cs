@@ -108,6 +108,10 @@ namespace Csrs.DataModel.Entities
             set { m_elementID = value; }
         }
 
+        /// <summary>The batch re-run's name of ElementID.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> ElementId { get { return m_elementID; } }
+
         /// <summary>
         /// Validate the Object
         /// </summary>

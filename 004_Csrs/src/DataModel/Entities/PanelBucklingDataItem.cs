@@ -32,6 +32,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>The load cases evaluated: "ALL", or their ids each followed by ", ".</summary>
         public string ComputedLoadCases { get; set; }
 
+        /// <summary>The panels chosen for the batch re-run's evaluation: "ALL" or their ids.</summary>
+        [field: NonSerialized]
+        [System.Xml.Serialization.XmlIgnore, Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> PanelSelection { get; } = new DataAttribute<string>(null);
+
         /// <summary>The result rows read back last (a row per panel and load case); not stored.</summary>
         [field: NonSerialized]
         [System.Xml.Serialization.XmlIgnore, Newtonsoft.Json.JsonIgnore]

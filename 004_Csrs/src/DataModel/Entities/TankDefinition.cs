@@ -42,6 +42,10 @@ namespace Csrs.DataModel.Entities
 
         public int CompId { get => Compartment.CompartmentID.Value; set => Compartment.CompartmentID.Value = value; }
 
+        /// <summary>Whether the tank is one of the project's compartments (its compartment id is set).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool HasLibraryId => CompId > 0;
+
         /// <summary>
         /// The compartment the tank stands for, as the tank detection reads it: its id (CompId), name
         /// (TankName), type (CompartmentType) and x range.

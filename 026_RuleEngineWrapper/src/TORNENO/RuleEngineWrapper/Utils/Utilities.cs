@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 
 using System.Windows;
@@ -90,6 +91,42 @@ namespace TORNENO.RuleEngineWrapper.Utils
         protected override string getErrPrefix()
         {
             return errPrefix_;
+        }
+
+        /// <summary>
+        /// True when the elements form one piece of the FE model: each reaches the others through
+        /// nodes they share (the structure's picked elements, as the batch screening checks them).
+        /// </summary>
+        public bool AreElementsConnected(System.Collections.Generic.List<int> elementIds, Csrs.DataModel.Entities.FatigueFMSubStructure structure)
+        {
+            var elementNodes = c2cs.bzwv().ElementNodes;
+            var ids = elementIds.Distinct().ToList();
+            var reached = new System.Collections.Generic.HashSet<int>(ids.Take(1));
+            var next = new System.Collections.Generic.Queue<int>(reached);
+            while (next.Count > 0)
+            {
+                int[] nodes;
+                if (!elementNodes.TryGetValue(next.Dequeue(), out nodes))
+                    continue;
+                foreach (int other in ids.Where(id => !reached.Contains(id) && elementNodes.ContainsKey(id) && elementNodes[id].Intersect(nodes).Any()).ToList())
+                {
+                    reached.Add(other);
+                    next.Enqueue(other);
+                }
+            }
+            return ids.Count > 0 && reached.Count == ids.Count;
+        }
+
+        /// <summary>True when Patran has written groups (the screening's substructure groups) to the engine's shared memory.</summary>
+        public static bool AreSubStrGroupExistinPatran(object caller, Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel solution)
+        {
+            return CSRS.DAC.SharedMemory.Groups.Values.Any(groups => groups.Count > 0);
+        }
+
+        /// <summary>The folder of the solution's FE model.</summary>
+        public static string GetModelFolder(Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel solution)
+        {
+            return solution.DataModel.GetDataModelFolder();
         }
 
         //----------------------- IDisposable Codes -----------------------
