@@ -86,6 +86,30 @@ namespace Csrs.Tests
         {
             public readonly List<string> Steps = new List<string>();
             void IProgressbar.SetProgressForPatran_Batchrerun(string message) { Steps.Add(message); }
+            public string Completed;
+            void IProgressbar.SetProgressMessage(string message) { Completed = message; }
+        }
+
+        /// <summary>
+        /// A step that fails is logged and the run goes on: without the column buckling and fine
+        /// mesh screening folders in the group tree both checked steps fail, and the run completes.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_AFailingStepIsLoggedAndTheRunGoesOnAndCompletes()
+        {
+            CommonSetup.RegisterRoot();
+            var progress = new ReportedProgress();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", progress);
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FineMeshScreening" || t.TaskId == "ColumnBuckling"))
+            {
+                task.IsChecked = true;
+            }
+
+            batch.BatchReRunRptClicked.Execute();
+
+            Assert.Equal(new[] { "Re-Run Inprogress : Column Buckling", "Re-Run Inprogress : FineMesh Screening" }, progress.Steps);
+            Assert.Equal("Re-Run Completed", progress.Completed);
         }
 
         /// <summary>
