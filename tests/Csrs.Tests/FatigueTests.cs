@@ -336,7 +336,7 @@ namespace Csrs.Tests
         /// The mediator the screening folders take (they resolve the fine mesh screening's, which
         /// the fatigue screening never calls).
         /// </summary>
-        private sealed class FolderOperations : IGroupTreeOperationsMediator
+        internal sealed class FolderOperations : IGroupTreeOperationsMediator
         {
             public FolderOperations(GroupNodeModel groupNode)
             {

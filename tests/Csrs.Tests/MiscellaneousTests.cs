@@ -16,6 +16,7 @@ using Csrs.DataModel.Entities.Enums;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.StrengthAssessmentModule.ViewModel;
 using Xunit;
 
 namespace Csrs.Tests
@@ -88,6 +89,43 @@ namespace Csrs.Tests
             void IProgressbar.SetProgressForPatran_Batchrerun(string message) { Steps.Add(message); }
             public string Completed;
             void IProgressbar.SetProgressMessage(string message) { Completed = message; }
+        }
+
+        /// <summary>
+        /// The checked fine mesh screening hands the screening folder of the group tree to the
+        /// screen: the engine screens each structure below it and the structure takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_FineMeshScreeningScreensTheStructuresOfTheFolderOnTheScreen()
+        {
+            Root root = StrengthAssessmentTests.RegisterModelWithLoadCases(new[] { 101 });
+            CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, FatigueTests.FolderOperations>("FineMeshGTOperations");
+            var folder = new ScreeningFolderModel { GroupName = "Fine Mesh Screening" };
+            StrengthFMSubStructure opening = StrengthAssessmentTests.AddFineMeshOpening(root, folder);
+            opening.Tag = opening;
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new FineMeshScreeningViewModel(new RegionManager(), new EventAggregator(), socket, dialogs);
+                screen.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshScreeningView", UriKind.Relative)));
+                CommonSetup.Container().RegisterInstance<IViewModel>("FineMeshScreeningViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "FineMeshScreening").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+
+                Assert.Contains(opening.Geometry.StructureId, FineMeshScreenDb.Screened);
+                Assert.Equal(0.84, opening.SrUL);
+                Assert.Equal(4, opening.SrWorstLDCS);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                FineMeshScreenDb.Results.Clear();
+            }
         }
 
         /// <summary>

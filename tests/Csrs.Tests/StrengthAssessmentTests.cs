@@ -85,7 +85,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The model of plates 201 and 202 (named M1) with load cases 3 and 4.</summary>
-        private static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
+        internal static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
         {
             Root root = RegisterModel(new[] { 201, 202 }, stiffeners);
             root.FEModel.FEDataModels[0].ModelName.Value = "M1";
@@ -506,16 +506,12 @@ namespace Csrs.Tests
             }
         }
             /// <summary>
-        /// Evaluating the selected structure hands the engine the structure and the model's load
-        /// cases, takes the engine's worst result as the structure's utilisation (passed below 1),
-        /// lists the rows of its worst load case and marks its group tree node.
+        /// The model's fine mesh screening folder holding a small opening of two elements (their
+        /// engine results: load case 3 and 4, utilisation 0.6 and 0.84), in the model's screening set.
         /// </summary>
-        [Fact]
-        public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
+        internal static StrengthFMSubStructure AddFineMeshOpening(Root root, GroupNodeModel screeningFolder)
         {
-            Root root = RegisterModelWithLoadCases(new[] { 101 });
             FEDataModel model = root.FEModel.FEDataModels[0];
-            var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             var typeFolder = new GroupNodeModel { DisplayText = "Small Opening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             screeningFolder.GroupTreeItems.Add(typeFolder);
             model.GroupDataInfo.Nodes.Add(screeningFolder);
@@ -539,6 +535,20 @@ namespace Csrs.Tests
                 new FineMeshScreenResult { ElementId = 201, LoadCase = 3, VonMises = 150, Lambda = 0.6, LambdaPerm = 1 },
                 new FineMeshScreenResult { ElementId = 202, LoadCase = 4, VonMises = 210, Lambda = 0.84, LambdaPerm = 1 }
             };
+            return opening;
+        }
+
+        /// <summary>
+        /// Evaluating the selected structure hands the engine the structure and the model's load
+        /// cases, takes the engine's worst result as the structure's utilisation (passed below 1),
+        /// lists the rows of its worst load case and marks its group tree node.
+        /// </summary>
+        [Fact]
+        public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
+        {
+            Root root = RegisterModelWithLoadCases(new[] { 101 });
+            var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
+            StrengthFMSubStructure opening = AddFineMeshOpening(root, screeningFolder);
             var dialogs = new AnsweringDialogs();
             CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", dialogs);
             var (socket, patran) = SocketTests.StartPatran();
