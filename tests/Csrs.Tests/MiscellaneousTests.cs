@@ -129,6 +129,41 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The checked column buckling hands the beam column folder to the screen: each column of
+        /// the folder is evaluated, its section's properties computed first (the area the
+        /// evaluation is given), and takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_ColumnBucklingEvaluatesTheColumnsOfTheFolderOnTheScreen()
+        {
+            ColumnSectionDefinition section;
+            IUnityContainer container;
+            ColumnDefinition column = StrengthAssessmentTests.AddDefinedColumn(out section, out container);
+            var evaluation = (StrengthAssessmentTests.FlangeEvaluation)container.Resolve<Csrs.Stage2.Common.IColumnBucklingEvaluation>();
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
+                screen.CurrentColumn = column;
+                container.RegisterInstance<IViewModel>("ColumnBucklingViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "ColumnBuckling").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+                Assert.True(section.IsCalculated);
+                Assert.Equal(new[] { "Pillar 1:3,4:66" }, evaluation.Evaluated);
+                Assert.True(column.ColumnBucklingResult);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        /// <summary>
         /// A step that fails is logged and the run goes on: without the column buckling and fine
         /// mesh screening folders in the group tree both checked steps fail, and the run completes.
         /// </summary>

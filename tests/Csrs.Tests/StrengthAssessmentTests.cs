@@ -637,7 +637,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The column buckling run of the test: each flange of the column utilised as given per load case.</summary>
-        private sealed class FlangeEvaluation : Csrs.Stage2.Common.IColumnBucklingEvaluation
+        internal sealed class FlangeEvaluation : Csrs.Stage2.Common.IColumnBucklingEvaluation
         {
             public readonly List<string> Evaluated = new List<string>();
 
@@ -662,20 +662,18 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// Evaluating a defined column computes its I section's properties in the engine (area,
-        /// second moment), hands the column to the buckling evaluation, and takes its worst
-        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// The model's beam column folder with one I300 column of two elements (load cases 3 and
+        /// 4), and the flange evaluation the engine's column buckling hands it to.
         /// </summary>
-        [Fact]
-        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        internal static ColumnDefinition AddDefinedColumn(out ColumnSectionDefinition section, out IUnityContainer container)
         {
             Root root = RegisterModelWithLoadCases(new int[0]);
-            IUnityContainer container = CommonSetup.Container();
+            container = CommonSetup.Container();
             container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
             container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
             var folder = new ColumnBucklingFolderModel { Name = "Beam Column Group" };
             root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Add(folder);
-            var section = new ColumnSectionDefinition();
+            section = new ColumnSectionDefinition();
             section.Name.Value = "I300";
             section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section4;
             section.Dwt.Nvalue = 300;
@@ -693,8 +691,22 @@ namespace Csrs.Tests
             var data = new ColumnBucklingData { GroupNodeID = folder.ID };
             data.Columns.Add(column);
             root.ColumnBucklingModel.ColumnBucklingData.Add(data);
-            var evaluation = new FlangeEvaluation();
-            container.RegisterInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>(evaluation);
+            container.RegisterInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>(new FlangeEvaluation());
+            return column;
+        }
+
+        /// <summary>
+        /// Evaluating a defined column computes its I section's properties in the engine (area,
+        /// second moment), hands the column to the buckling evaluation, and takes its worst
+        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// </summary>
+        [Fact]
+        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        {
+            ColumnSectionDefinition section;
+            IUnityContainer container;
+            ColumnDefinition column = AddDefinedColumn(out section, out container);
+            var evaluation = (FlangeEvaluation)container.Resolve<Csrs.Stage2.Common.IColumnBucklingEvaluation>();
             var dialogs = new AnsweringDialogs();
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
             var (socket, patran) = SocketTests.StartPatran();

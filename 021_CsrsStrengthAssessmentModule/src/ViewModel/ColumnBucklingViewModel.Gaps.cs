@@ -359,17 +359,28 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <summary>Computes the sections of the columns not computed yet, then evaluates the columns.</summary>
         private void CheckSectionStatusAndRunEngine(List<ColumnDefinition> columns)
         {
+            CalculateSections(columns, CalculateSectionCmd_Execute);
+            EvalTrigger(columns);
+        }
+
+        /// <summary>The same for the batch re-run, with the batch's section calculation and evaluation.</summary>
+        private void CheckSectionStatusAndRunEngine_BatchReRun(List<ColumnDefinition> columns)
+        {
+            CalculateSections(columns, CalculateSectionCmd_BatchRerun);
+            EvalTrigger_BatchRerun(columns);
+        }
+
+        /// <summary>Calculates each section of the columns not calculated yet, as the current section.</summary>
+        private void CalculateSections(List<ColumnDefinition> columns, Action calculate)
+        {
             ColumnSectionDefinition current = CurrentSection;
             foreach (ColumnSectionDefinition section in columns.Where(c => c.Section != null && !c.Section.IsCalculated).Select(c => c.Section).Distinct().ToList())
             {
                 m_CurrentSection = section;
-                CalculateSectionCmd_Execute();
+                calculate();
             }
             m_CurrentSection = current;
-            EvalTrigger(columns);
         }
-
-        private void CheckSectionStatusAndRunEngine_BatchReRun(List<ColumnDefinition> columns) => EvalTrigger_BatchRerun(columns);
         private void SaveGeometricParametersAndEvaluate() => EvaluateCmd_Execute(null);
         private void RemoveLastErrorCache(ColumnDefinition column) => column.ClearErrors();
 
