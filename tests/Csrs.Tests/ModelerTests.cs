@@ -295,5 +295,46 @@ namespace Csrs.Tests.Modeler
             // A strake without a value keeps the plain colour the legend starts from.
             Assert.Equal(System.Drawing.Color.Black.ToArgb(), Strake(4).Color.ToArgb());
         }
+
+        [Fact]
+        public void FrameSketcher_PlacesTheFramesOfTheFrameTableOnTheRuler()
+        {
+            ModelerSectionTests.PlaceCursors();
+            ModelerSectionTests.RegisterServices();
+            Csrs.DataModel.Entities.FrameSpacing Row(int from, int to, double spacing)
+            {
+                var row = new Csrs.DataModel.Entities.FrameSpacing();
+                row.StartFrame.Value = from;
+                row.EndFrame.Value = to;
+                row.Spacing.Value = spacing;
+                return row;
+            }
+            // Frames 0 to 20 at 800 mm, then 20 to 40 at 700 mm.
+            var table = new Csrs.DataModel.Entities.FrameTableModel();
+            table.FSCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.FrameSpacing> { Row(0, 20, 800), Row(20, 40, 700) };
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").FrameTableModel = table;
+
+            var viewport = (TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TwoDimFrameViewport));
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            var view = new LongFrame2DView();
+            var ruler = new devDept.Eyeshot.Layer("RulerLayer");
+            Set("m_frame2dView", view);
+            Set("rulerLayer", ruler);
+            Set("_rulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            Set("_textonlyFont", new System.Drawing.Font("Tahoma", 8));
+            Set("m_frameRows", new Dictionary<int, System.Tuple<int, int>>());
+            ((Csrs.Modeler.IFrameSketcher)viewport).CreateRuler(table.FSCollection);
+
+            // One tick a frame, frame 0 at 60 m, then 0.8 m a frame up to frame 20 and 0.7 m a frame beyond.
+            var ticks = view.Entities.Where(e => e.LayerIndex == view.Layers.IndexOf(ruler)).Cast<Line>()
+                .ToDictionary(t => (int)((TwoDimFrameViewport.EntityData)t.EntityData).FrameNumber, t => t.StartPoint.X);
+            Assert.Equal(Enumerable.Range(0, 41), ticks.Keys.OrderBy(f => f));
+            Assert.Equal(68, ticks[10], 6);
+            Assert.Equal(76, ticks[20], 6);
+            Assert.Equal(90, ticks[40], 6);
+            // Every tenth frame is numbered under its tick.
+            Assert.Equal(new[] { "0", "10", "20", "30", "40" }, view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>().Select(l => l.Text));
+        }
     }
 }

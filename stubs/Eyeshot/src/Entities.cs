@@ -40,7 +40,13 @@ namespace devDept.Eyeshot.Entities
         }
 
         public object EntityData { get; set; }
+        /// <summary>Any object the caller keeps with the entity.</summary>
+        public object Tag { get; set; }
         public regenType RegenMode { get; set; }
+
+        /// <summary>The shortest distance from the point to the entity (its vertices for a non-curve).</summary>
+        public virtual double DistanceTo(Point3D point) =>
+            Vertices == null || Vertices.Count == 0 ? double.MaxValue : Vertices.Min(v => v.DistanceTo(point));
         /// <summary>Points of a polyline entity, or the tessellation made by Regen.</summary>
         public List<Point3D> Vertices { get; set; }
         public Point3D BoxMin { get; set; }
@@ -184,6 +190,8 @@ namespace devDept.Eyeshot.Entities
         public virtual bool IsClosed => StartPoint.DistanceTo(EndPoint) <= Tol;
 
         protected override IList<Point3D> Tessellate(double chordalError) => GetPointsByLengthTolerance(chordalError);
+
+        public override double DistanceTo(Point3D point) => ClosestPointTo(point, out double t) ? PointAt(t).DistanceTo(point) : double.MaxValue;
 
         public bool ClosestPointTo(Point3D point, out double t)
         {
@@ -530,6 +538,12 @@ namespace devDept.Eyeshot.Entities
         public Arc(Arc another)
         {
             m_center = (Point3D)another.m_center.Clone(); m_ex = another.m_ex; m_ey = another.m_ey; Radius = another.Radius; m_a0 = another.m_a0; m_a1 = another.m_a1;
+        }
+
+        /// <summary>The arc in the plane about the center from the start point to the end point (points given in plane coordinates).</summary>
+        public Arc(Plane plane, Point2D center, Point2D start, Point2D end)
+            : this(plane.PointAt(center.X, center.Y), plane.PointAt(start.X, start.Y), plane.PointAt(end.X, end.Y))
+        {
         }
 
         /// <summary>The shorter arc about the center from the start point to the end point.</summary>

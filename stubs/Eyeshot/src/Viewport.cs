@@ -137,7 +137,7 @@ namespace devDept.Eyeshot
         public Color SelectionColor { get; set; } = Color.Red;
 
         /// <summary>The view as a raster image file: nothing is rendered, so the file is a blank image of the view's size times the scale.</summary>
-        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground, bool drawBorder)
+        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground = false, bool drawBorder = false)
         {
             using (var image = new Bitmap(Math.Max(1, Width * scale), Math.Max(1, Height * scale)))
                 image.Save(fileName, format);
@@ -149,6 +149,13 @@ namespace devDept.Eyeshot
         public HiddenLinesSettings HiddenLines { get; } = new HiddenLinesSettings();
 
         public virtual void ZoomFit() { }
+        /// <summary>Fits the view to the given entities (nothing is drawn, so nothing moves).</summary>
+        public void ZoomFit(IList<Entity> entities, bool selectedOnly) { }
+        /// <summary>The view as a bitmap: nothing is rendered, so a blank image of the view's size times the scale.</summary>
+        public Bitmap RenderToBitmap(double scale, bool transparentBackground, bool drawBorder) =>
+            new Bitmap(Math.Max(1, (int)(Width * scale)), Math.Max(1, (int)(Height * scale)));
+        /// <summary>Removes the entities and labels.</summary>
+        public void Clear() { Entities.Clear(); Labels.Clear(); }
 
         /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
         public void ZoomIn(int pixels) => Camera.ZoomFactor *= 1 + pixels / 1000.0;
@@ -264,6 +271,13 @@ namespace devDept.Eyeshot
             entity.Color = color;
             entity.ColorMethod = colorMethodType.byEntity;
             Add(entity, layerIndex);
+        }
+
+        /// <summary>Adds the entities on the layer at the index, in one colour.</summary>
+        public void AddRange(IEnumerable<Entity> entities, int layerIndex, Color color)
+        {
+            foreach (Entity entity in entities.ToList())
+                Add(entity, layerIndex, color);
         }
 
         /// <summary>Adds the entities on the named layer.</summary>
@@ -537,6 +551,8 @@ namespace devDept.Eyeshot
     public class ShadedSettings
     {
         public bool ShowInternalWires { get; set; }
+        public bool ShowEdges { get; set; } = true;
+        public Color EdgeColor { get; set; }
     }
 
     public class RenderedSettings
@@ -575,10 +591,17 @@ namespace devDept.Eyeshot.Labels
         public Point3D AnchorPoint { get; set; }
         public bool Visible { get; set; } = true;
         public bool Selectable { get; set; } = true;
+        public bool Selected { get; set; }
+        public Color Color { get; set; }
+        public object EntityData { get; set; }
     }
 
     public class LabelList : List<Label>
     {
+        public LabelList() { }
+        /// <summary>A list of labels shown in the given viewport.</summary>
+        public LabelList(Viewport viewport) { Viewport = viewport; }
+        public Viewport Viewport { get; }
     }
 
     /// <summary>Screen-aligned text at a model point.</summary>
@@ -592,8 +615,9 @@ namespace devDept.Eyeshot.Labels
             : this(new Point3D(x, y, z), text, font, color, alignment) { }
         public string Text { get; set; }
         public Font Font { get; set; }
-        public Color Color { get; set; }
         public ContentAlignment Alignment { get; set; }
+        /// <summary>Whether the text runs upward instead of across.</summary>
+        public bool Vertical { get; set; }
         public bool Fill { get; set; }
     }
 

@@ -73,6 +73,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SIDESHELL = SideShell,
         TOPSIDE = TopSide,
         UPPERSTOOL = UpperStool,
-        NB = 50
+        NB = 50,
+        FrameOnly = 51,
+        BuildMouldOnly = 52,
+        FrameAndBuildMould = 53,
+        ProfileByConstruct = 54
     }
 }

@@ -169,6 +169,20 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DoubleHullOilTanker = DHOT,
         // The strength fine-mesh screening's name of OreCarrier.
         [Localize("None")]
-        ORE_CARRIER = OreCarrier
+        ORE_CARRIER = OreCarrier,
+        [Localize("None")]
+        Cargo = 99,
+        [Localize("None")]
+        AST = 100,
+        [Localize("None")]
+        ASTBulk = 101,
+        [Localize("None")]
+        Bbk = 102,
+        [Localize("None")]
+        CargoTank = 103,
+        [Localize("None")]
+        Tank = 104,
+        [Localize("None")]
+        MPSV = 105
     }
 }

@@ -290,5 +290,10 @@ namespace Csrs.DataModel.Entities
         }
 
         #endregion
-    }
+    
+        /// <summary>The frame number, name and id of a bulkhead row (as the frame viewport reads them).</summary>
+        public static int GetIdFrameNumber(BHDInformationDHOT info) => info.FrameNumber.Value;
+        public static string GetBhdIdentifier(BHDInformationDHOT info) => info.BulkHeadName.Value;
+        public static int? GetIdBhdID(BHDInformationDHOT info) => info.BulkHeadID.Value;
+}
 }

@@ -207,6 +207,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>The bulkhead's longitudinal position and the next bulkhead's (basic-data import).</summary>
         public DataAttribute<double> Location { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> NextLocation { get; set; } = new DataAttribute<double>(0.0);
-    }
+    
+        /// <summary>The frame number of a bulkhead and its place in the bulkhead list (0: the aft peak bulkhead), as the frame viewport reads them.</summary>
+        public static int? GetBhdFrameNumber(Bulkhead bulkhead) => bulkhead.FrameNumber.Nvalue;
+        public static int GetBhdGreenBook(Bulkhead bulkhead) => bulkhead.RowIndex;
+}
 
 }

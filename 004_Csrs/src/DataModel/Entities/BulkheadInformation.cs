@@ -542,5 +542,18 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>Whether the bulkhead is a transverse one, which raises the allowable buckling utilisation of the inner bottom beside it.</summary>
         public DataAttribute<bool> IsTransverse { get; set; } = new DataAttribute<bool>(false);
-    }
+    
+        /// <summary>The stool heights the frame viewport draws for a corrugated bulkhead (not given: only the upper stool is drawn).</summary>
+        public double? LowerStoolHeight { get; set; }
+        public double? UpperStoolHeight { get; set; }
+        public double? MiddleHeight { get; set; }
+        /// <summary>Whether the bulkhead is part of the model and lies on the board line (both needed to draw its middle part).</summary>
+        public bool IsIncludedInModel { get; set; }
+        public bool IsLocatedInBoardLine { get; set; }
+
+        /// <summary>The frame number, name and id of a bulkhead row (as the frame viewport reads them).</summary>
+        public static int GetIdBhdFrameNumber(BulkheadInformation info) => info.FrameNumber.Value;
+        public static string GetBhdIdentifier(BulkheadInformation info) => info.BulkHeadInfo.Value;
+        public static int? GetIdBhdID(BulkheadInformation info) => info.BulkHeadID.Value;
+}
 }

@@ -89,5 +89,15 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The bulkhead configuration of the hold; 0 when the hold has none (ModelManager.AddNewDHOTCompartment).</summary>
         public DataAttribute<int> BulkheadConfiguration { get; set; } = new DataAttribute<int>(0);
-    }
+    
+        /// <summary>The first and last frame and the id of a hold (as the frame viewport reads them).</summary>
+        public static int? GetIdFrameNoStart(CargoHold hold) => hold.StartFrameNumber.Value;
+        public static int? GetIdFrameNoEnd(CargoHold hold) => hold.EndFrameNumber.Value;
+        public static int? GetIdCargoHold(CargoHold hold) => hold.CargoID.Value;
+
+        /// <summary>The bulkheads that bound the hold aft and fore, and the number of cargo layers it holds above the first.</summary>
+        public Bulkhead AftBulkhead { get; set; }
+        public Bulkhead ForeBulkhead { get; set; }
+        public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
+}
 }

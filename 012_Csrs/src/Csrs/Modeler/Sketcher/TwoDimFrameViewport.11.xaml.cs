@@ -45,7 +45,7 @@ namespace Csrs.Modeler.Sketcher
 
             // The rulers are rebuilt before the new markers are added. If this ran afterwards, it
             // could replace or drop the ticks that SelectCargoHold adds.
-            UpdateRulers();
+            NearestFrameForRulers();
             if (_lstCargoHold == null)
             {
                 if (frameNoStart != null && frameNoEnd != null && _dictPlanarsProfile.ContainsKey(cargoID))
@@ -74,9 +74,9 @@ namespace Csrs.Modeler.Sketcher
                     // one, so a tank id of 0 maps to key 1. The frameNoStart, frameNoEnd and
                     // cargoID arguments are overwritten on every pass and are not used in this
                     // branch.
-                    frameNoStart = obj.FirstFrame.GetFrameNumber(); ;
-                    frameNoEnd = obj.LastFrame.GetFrameNumber();
-                    cargoID = obj.CargoTankId.Value + 1;
+                    frameNoStart = obj.StartFrameNumber.Value; ;
+                    frameNoEnd = obj.EndFrameNumber.Value;
+                    cargoID = obj.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsProfile.ContainsKey(cargoID))
                     {
@@ -164,7 +164,7 @@ namespace Csrs.Modeler.Sketcher
                     _dictPlanarsPlane[key].Color = _bhdBackColor;
             }
 
-            UpdateRulers();
+            NearestFrameForRulers();
             if (_lstCargoHold == null)
             {
                 if (frameNoStart != null && frameNoEnd != null && _dictPlanarsPlane.ContainsKey(cargoID))
@@ -185,9 +185,9 @@ namespace Csrs.Modeler.Sketcher
                 foreach (var item in _lstCargoHold)
                 {
                     CargoHold obj = item as CargoHold;
-                    frameNoStart = obj.FirstFrame.GetFrameNumber(); ;
-                    frameNoEnd = obj.LastFrame.GetFrameNumber();
-                    cargoID = obj.CargoTankId.Value + 1;
+                    frameNoStart = obj.StartFrameNumber.Value; ;
+                    frameNoEnd = obj.EndFrameNumber.Value;
+                    cargoID = obj.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsPlane.ContainsKey(cargoID))
                     {
@@ -225,7 +225,7 @@ namespace Csrs.Modeler.Sketcher
                     _dictPlanarsDHOTCenterTank[key].Color = _bhdBackColor;
             }
 
-            UpdateRulers();
+            NearestFrameForRulers();
             if (_lstCargoHold == null)
             {
                 if (frameNoStart != null && frameNoEnd != null && _dictPlanarsDHOTCenterTank.ContainsKey(cargoID))
@@ -246,9 +246,9 @@ namespace Csrs.Modeler.Sketcher
                 foreach (var item in _lstCargoHold)
                 {
                     CargoHold obj = item as CargoHold;
-                    frameNoStart = obj.FirstFrame.GetFrameNumber(); ;
-                    frameNoEnd = obj.LastFrame.GetFrameNumber();
-                    cargoID = obj.CargoTankId.Value + 1;
+                    frameNoStart = obj.StartFrameNumber.Value; ;
+                    frameNoEnd = obj.EndFrameNumber.Value;
+                    cargoID = obj.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsDHOTCenterTank.ContainsKey(cargoID))
                     {

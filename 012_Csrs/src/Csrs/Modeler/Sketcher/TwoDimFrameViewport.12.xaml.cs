@@ -20,6 +20,7 @@ using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml
     /// </summary>
@@ -113,7 +114,7 @@ namespace Csrs.Modeler.Sketcher
                     }
 
                     //Heighlighting Corressponding Lines
-                    BHDlinesHighlighting((int?)frameNoStart, (int?)frameNoEnd, bhdLayerPlane, cargoID, "Side");
+                    SelectCargoHold((int?)frameNoStart, (int?)frameNoEnd, bhdLayerPlane, cargoID, "Side");
                 }
             }
             else
@@ -160,7 +161,7 @@ namespace Csrs.Modeler.Sketcher
                         }
 
                         //Heighlighting Corressponding Lines
-                        BHDlinesHighlighting((int?)frameNoStart, (int?)frameNoEnd, bhdLayerPlane, cargoID, "Side");
+                        SelectCargoHold((int?)frameNoStart, (int?)frameNoEnd, bhdLayerPlane, cargoID, "Side");
                     }
 
                 }
@@ -354,7 +355,7 @@ namespace Csrs.Modeler.Sketcher
 
                         // General ships draw in the profile layer and every other type in the
                         // plane layer, matching the layer choice in BHDHighlighting.
-                        if (Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.General)
+                        if (CurrentShipType() == Enumeration.ShipType.General)
                         {
                             m_frame2dView.Entities.Add(_selectedRuler1, m_frame2dView.Layers.IndexOf(bhdLayerProfile));
                         }
@@ -377,9 +378,9 @@ namespace Csrs.Modeler.Sketcher
             // General and Bulk ships need bulkhead profile lines before anything is highlighted,
             // while DHOT ships go ahead even when that dictionary is empty. The ship type is read
             // again for each comparison.
-            if ((Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.General && _dictBHlinesProfile.Count > 0) ||
-                ((Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.Bulk && _dictBHlinesProfile.Count > 0) ||
-                Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.DHOT))
+            if ((CurrentShipType() == Enumeration.ShipType.General && _dictBHlinesProfile.Count > 0) ||
+                ((CurrentShipType() == Enumeration.ShipType.Bulk && _dictBHlinesProfile.Count > 0) ||
+                CurrentShipType() == Enumeration.ShipType.DHOT))
             {
                 // The refresh and profile reset run before the lines are highlighted, so earlier
                 // highlights do not carry over.
@@ -396,7 +397,7 @@ namespace Csrs.Modeler.Sketcher
                 Layer _layer;
                 // General and Bulk ships use the profile layer; DHOT and any other type that
                 // reaches this point use the plane layer.
-                if ((Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.General) || (Ixvonor.Shared.Ship.GetShipType(Ship.GetShipInfo()) == Enumeration.ShipType.Bulk))
+                if ((CurrentShipType() == Enumeration.ShipType.General) || (CurrentShipType() == Enumeration.ShipType.Bulk))
                 {
                     _layer = bhdLayerProfile;
                 }

@@ -20,6 +20,7 @@ using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml
     /// </summary>
@@ -326,7 +327,7 @@ namespace Csrs.Modeler.Sketcher
         {
             this.BulkheadInfoCollection = oColBHDInfo;
             // The collection is stored before the reset so the reset works on the new data.
-            ResetBulkheadInfo();
+            RetainStool();
         }
 
         public void GetBulkHeadDHOTInfo(ObservableCollectionExtention<BHDInformationDHOT> oColBHDDHOTInfo)
@@ -346,7 +347,7 @@ namespace Csrs.Modeler.Sketcher
                 }
                 if (propertyName == m_strCorrDirection)
                 {
-                    UpdateBulkheadCorrRemark(index);
+                    DrawCorrDirection(index);
                 }
                 else if (propertyName == m_strAfterFN)
                 {

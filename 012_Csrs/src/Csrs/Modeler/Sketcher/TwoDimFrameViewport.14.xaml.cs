@@ -30,8 +30,8 @@ namespace Csrs.Modeler.Sketcher
         private void DrawMiddle(int index, string propertyName)
         {
             var bEntity = this.BulkheadInfoCollection[index];
-            if ((m_ValidationEngineInterface.GetShipType() == ShipType.Bulker ||
-                        m_ValidationEngineInterface.GetShipType() == ShipType.Tanker))
+            if ((CurrentShipType() == ShipType.Bulker ||
+                        CurrentShipType() == ShipType.Tanker))
             {
                 DrawUpperStool(index, propertyName);
                 devDept.Eyeshot.Entities.Line line1 = null, line2 = null, line3 = null, line4 = null, line;
@@ -138,8 +138,8 @@ namespace Csrs.Modeler.Sketcher
             // is cleared afterwards.
             _retainUSFlag = true;
             // Rettaining Stool information for  bulker or tanker specific
-            if (m_ValidationEngineInterface.GetShipType() == ShipType.Bulker ||
-                    m_ValidationEngineInterface.GetShipType() == ShipType.Tanker)
+            if (CurrentShipType() == ShipType.Bulker ||
+                    CurrentShipType() == ShipType.Tanker)
             {
                 if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count > 0)
                 {
@@ -153,15 +153,15 @@ namespace Csrs.Modeler.Sketcher
                             bEntity.IsIncludedInModel &&
                             bEntity.IsLocatedInBoardLine)
                         {
-                            if (bEntity.StartFrameNo.HasValue)
+                            if (bEntity.AfterFN.Nvalue.HasValue)
                             {
-                                if (bEntity.EndFrameNo.HasValue)
+                                if (bEntity.ForwardFN.Nvalue.HasValue)
                                 {
                                     if (bEntity.UpperStoolHeight.HasValue)
                                     {
                                         if (bEntity.MiddleHeight.HasValue)
                                         {
-                                            DrawMiddle(bEntity.RowIndex.Value, m_strCorrDirection);
+                                            DrawMiddle(bEntity.RowIndex, m_strCorrDirection);
                                             continue;
                                         }
                                     }
@@ -169,7 +169,7 @@ namespace Csrs.Modeler.Sketcher
                             }
                         }
                         // RowIndex must have a value here, or reading Value throws.
-                        DrawUpperStool(bEntity.RowIndex.Value, m_strCorrDirection);
+                        DrawUpperStool(bEntity.RowIndex, m_strCorrDirection);
                     }
                 }
             }
@@ -219,8 +219,8 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         public void UpperStoolText()
         {
-            if (m_ValidationEngineInterface.GetShipType() == ShipType.Bulker ||
-                m_ValidationEngineInterface.GetShipType() == ShipType.Tanker)
+            if (CurrentShipType() == ShipType.Bulker ||
+                CurrentShipType() == ShipType.Tanker)
             {
                 string _strUpperStool = "";
                 // Any existing punchout caption is removed first so at most one is shown; for
@@ -242,8 +242,8 @@ namespace Csrs.Modeler.Sketcher
 
                 if (this.GetTypeName() == "BulkheadInformation")
                 {
-                    if (m_ValidationEngineInterface.GetShipType() == ShipType.Bulker ||
-                m_ValidationEngineInterface.GetShipType() == ShipType.Tanker)
+                    if (CurrentShipType() == ShipType.Bulker ||
+                CurrentShipType() == ShipType.Tanker)
                     {
                         if (_dictBHlinesProfile.ContainsKey(1))
                         {

@@ -39,7 +39,7 @@ namespace Csrs.Modeler.Sketcher
             // skipped and every web frame layer is shown instead.
             if (this.GetType().Name == "WebFrameTableView" && this._beVisible)
             {
-                this.ShowAllWebFrames();
+                this.ShowAllWebFrames(this._beVisible);
             }
             else
             {
@@ -75,8 +75,8 @@ namespace Csrs.Modeler.Sketcher
                         // conversion is tried.
                         var _edges = this.m_frame2dView.Entities
                             .Where(p => p.EntityData != null && p.EntityData is TwoDimFrameViewport.EntityData && ((EntityData)p.EntityData).Tag != null
-                            && Convert.ToInt32(this.GetPropertyValue(((EntityData)p.EntityData).Tag as object, "WebFrameID")) == _webFSpacing.WebFrameID
-                            && Convert.ToInt32(this.GetPropertyValue(((EntityData)p.EntityData).Tag as object, "WebFrameNumber")) == _webFSpacing.WebFrameNumber);
+                            && Convert.ToInt32(this.GetPropertyValue(((EntityData)p.EntityData).Tag as object, "WebFrameID")) == _webFSpacing.ID.Value
+                            && Convert.ToInt32(this.GetPropertyValue(((EntityData)p.EntityData).Tag as object, "WebFrameNumber")) == _webFSpacing.RowID.Value);
 
 
 
@@ -153,7 +153,7 @@ namespace Csrs.Modeler.Sketcher
 
                     // Colours are reset first so that only the current start and end labels stay
                     // red.
-                    ResetLabelColors();
+                    ResetLabelColor();
 
                     // LastOrDefault picks the latest label with that text when several exist. A
                     // number with no label leaves the colours unchanged.
@@ -192,7 +192,7 @@ namespace Csrs.Modeler.Sketcher
         public void RestrictHighlighting()
         {
 
-            ResetLabelColors();
+            ResetLabelColor();
 
             // RemoveHighLightlayer
             this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
@@ -310,7 +310,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // The flag is stored on the shared ship info, so other consumers see whether
             // highlighting is active.
-            GetShipInfo().IsActiveHighlight = _beVisible;
+            m_isActiveHighlight = _beVisible;
             this.floorLayer.Visible = _beVisible;
             this.hopperLayer.Visible = _beVisible;
             this.sideShellLayer.Visible = _beVisible;
@@ -324,7 +324,7 @@ namespace Csrs.Modeler.Sketcher
             // entities are drawn.
             if (_showAllCheckbox.Checked)//Checked
             {
-                ResetLabelColors();
+                ResetLabelColor();
                 this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
                 this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
                 foreach (var _entity in this.m_frame2dView.Entities.Where(p => (p.LayerIndex == this.m_frame2dView.Layers.IndexOf(this.rulerLayer))))
@@ -409,7 +409,7 @@ namespace Csrs.Modeler.Sketcher
 
             this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
             this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
-            ResetLabelColors();
+            ResetLabelColor();
         }
     }
 }

@@ -32,10 +32,10 @@ namespace Csrs.Modeler.Sketcher
                 }
                 // SingleOrDefault throws if more than one frame location shares this ID. No match
                 // leaves the selection unchanged.
-                var hold = FrameLocations.SingleOrDefault(p => p.ID == entID);
+                var hold = FrameLocations.SingleOrDefault(p => p.FrameLocationID.Value == entID);
                 if (hold != null)
                 {
-                    FrameLocations.SingleOrDefault(p => p.ID == entID).IsSelected = true;
+                    FrameLocations.SingleOrDefault(p => p.FrameLocationID.Value == entID).IsSelected = true;
                     return;
                 }                
             }
@@ -138,7 +138,7 @@ namespace Csrs.Modeler.Sketcher
                     // Drawing entities are matched by the WebFrameSpacing tag on both index and
                     // frame type. Spacings that share an index but belong to another frame type
                     // stay unselected.
-                    m_frame2dView.Entities.Where(p => p.Tag is WebFrameSpacing w && w.Index == indx && w.FrameType == wFrameType).ToList()
+                    m_frame2dView.Entities.Where(p => p.Tag is WebFrameSpacing w && w.RowIndex == indx && w.FrameType == wFrameType).ToList()
                         .ForEach(p => p.Selected = true);
 
                     ObservableCollection<object> objList = new ObservableCollection<object>();

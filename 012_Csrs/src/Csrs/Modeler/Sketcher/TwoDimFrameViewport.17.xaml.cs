@@ -29,6 +29,7 @@ using Csrs.Modeler.Sketcher;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Csrs.Common.CommonEntities.Enumeration;
     public partial class TwoDimFrameViewport : UserControl, IFrameSketcher
     {
         /// <summary>
@@ -40,7 +41,7 @@ namespace Csrs.Modeler.Sketcher
             if (indx != null)
             {
                 Line _bhdLine = m_frame2dView.Entities.FirstOrDefault(p => p.Selected) as Line;
-                if (GetSelectedShipType() == ShipType.DHOT && _dictBHlinesDHOTSideSTank != null)
+                if (CurrentShipType() == ShipType.DHOT && _dictBHlinesDHOTSideSTank != null)
                 {
                     if (_dictBHlinesDHOTSideSTank.ContainsValue(_bhdLine))
                     {
@@ -59,7 +60,7 @@ namespace Csrs.Modeler.Sketcher
                 }
 
 
-                if (GetSelectedShipType() == ShipType.Bulk || GetSelectedShipType() == ShipType.Tanker)
+                if (CurrentShipType() == ShipType.Bulk || CurrentShipType() == ShipType.Tanker)
                 {
                     if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count != 0)
                     {
@@ -76,7 +77,7 @@ namespace Csrs.Modeler.Sketcher
                         ClearBulkHeadEntities();
                         ClearBulkHeadText();
 
-                        DrawBulkheadLine(_bhInf.ForwardFN.Convert2DataConverter(), _bhInf.CorrDirection, _bhInf.Number, bhdLayerProfile);
+                        DrawBulkheadLine(_bhInf.ForwardFN.Nvalue, _bhInf.CorrDirection, _bhInf.BulkHeadID.Value, bhdLayerProfile);
                         DrawBulkheadLablePreview();
                     }
 
@@ -102,14 +103,14 @@ namespace Csrs.Modeler.Sketcher
                         }
                     }
                 }
-                else if (GetSelectedShipType() == ShipType.DHOT)
+                else if (CurrentShipType() == ShipType.DHOT)
                 {
                     if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count != 0)
                     {
                         // DHOT records are found by entID matching Number, not by position, and
                         // indx is then replaced by that Number.
-                        BHDInformationDHOT _bhInf = BulkheadDHOTInfoCollection.FirstOrDefault(x => x.Number == entID);
-                        indx = _bhInf.Number;
+                        BHDInformationDHOT _bhInf = BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID.Value == entID);
+                        indx = _bhInf.BulkHeadID.Value;
 
                         ClearBulkHeadEntities();
                         ClearBulkHeadText();
@@ -117,7 +118,7 @@ namespace Csrs.Modeler.Sketcher
                         // DHOT bulkheads are drawn on the plane layer from the distance from
                         // reference; bulk and tanker ones use the profile layer and the forward
                         // frame.
-                        DrawBulkheadLine(_bhInf.DistanceFromReferenceFT.Convert2DataConverter(), _bhInf.Direction, _bhInf.Number, bhdLayerPlane);
+                        DrawBulkheadLine(_bhInf.FrameNumber.Value, _bhInf.Direction, _bhInf.BulkHeadID.Value, bhdLayerPlane);
                         DrawBulkheadLablePreview();
                     }
                     // The indexer here uses indx, which now holds a record Number, so the record

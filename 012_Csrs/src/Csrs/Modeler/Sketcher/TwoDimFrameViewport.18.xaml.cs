@@ -63,23 +63,23 @@ namespace Csrs.Modeler.Sketcher
                 // entry; the indx > 1 check keeps the index from going negative.
                 if (this.TankInformations != null && this.TankInformations.Count() > 0 && indx > 1 && this.TankInformations[Convert.ToInt32(indx - 2)] != null)
                 {
-                  this.TankInformations[Convert.ToInt32(indx - 2)].SelectValue = true;
+                  this.TankInformations[Convert.ToInt32(indx - 2)].IsSelected = true;
                 }
                 if (this.CargoTanks != null && Enumerable.Count(this.CargoTanks) > 0 && indx > 1 && this.CargoTanks[Convert.ToInt32(indx - 2)] != null)
                 {
-                  this.CargoTanks[Convert.ToInt32(indx - 2)].SelectValue = true;
+                  this.CargoTanks[Convert.ToInt32(indx - 2)].IsSelected = true;
                 }
               }
               else if (this.TankInformations != null && this.TankInformations.Count() > 0 && tankName == "Center")
               {
                 if (indx > 1 && this.TankInformations[Convert.ToInt32(indx - 2)] != null)
                 {
-                  this.TankInformations[Convert.ToInt32(indx - 2)].SelectValue = true;
+                  this.TankInformations[Convert.ToInt32(indx - 2)].IsSelected = true;
                 }
               }
               else if (this.CargoTanks != null && Enumerable.Count(this.CargoTanks) > 0 && tankName == "Side" && indx > 0 && this.CargoTanks[Convert.ToInt32(indx - 1)] != null)
               {
-                this.CargoTanks[Convert.ToInt32(indx - 1)].SelectValue = true;
+                this.CargoTanks[Convert.ToInt32(indx - 1)].IsSelected = true;
               }
               break;
             case "CargoHoldView":
@@ -89,18 +89,18 @@ namespace Csrs.Modeler.Sketcher
               {
                 if (indx > 1 && this.CHRuleDefine_1[Convert.ToInt32(indx - 2)] != null)
                 {
-                  this.CHRuleDefine_1[Convert.ToInt32(indx - 2)].SelectValue = true;
+                  this.CHRuleDefine_1[Convert.ToInt32(indx - 2)].IsSelected = true;
                 }
               }
               else if (this.AdditionalHold_1 != null && Enumerable.Count(this.AdditionalHold_1) > 0 && this.ShipLoad.Trim().CompareTo("Additional") == 0 && indx > 1 && this.AdditionalHold_1[Convert.ToInt32(indx - 2)] != null)
               {
-                this.AdditionalHold_1[Convert.ToInt32(indx - 2)].SelectValue = true;
+                this.AdditionalHold_1[Convert.ToInt32(indx - 2)].IsSelected = true;
               }
               break;
             case "SteelCoilView":
               if (this.Holds != null && Enumerable.Count(this.Holds) > 0 && indx > 1 && this.Holds[Convert.ToInt32(indx - 2)] != null)
               {
-                this.Holds[Convert.ToInt32(indx - 2)].SelectValue = true;
+                this.Holds[Convert.ToInt32(indx - 2)].IsSelected = true;
               }
               break;
           }
@@ -112,38 +112,38 @@ namespace Csrs.Modeler.Sketcher
             // CargoHolds is indexed with indx - 1, while the load lists above use indx - 2, so the
             // hold list holds one more leading entry than the load lists.
             var layerCount = this.CargoHolds[Convert.ToInt32(indx - 1)].LayerCount.Value + 1;
-            var aftFrame = this.CargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNo;
-            var foreFrame = this.CargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNo;
+            var aftFrame = this.CargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNumber;
+            var foreFrame = this.CargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNumber;
             // layerCount is LayerCount + 1, so a hold with LayerCount 0 gives 1 and opens no
             // table. LayerCount 2 gives 3 and opens a table.
             if (layerCount > 1)
             {
               // Bulk carriers build a section type table. Tankers and ore carriers load a section
               // table. Other ship types open nothing.
-              if (PublicMembers.Instance.ShipType == ShipType.BulkCarrier)
+              if (CurrentShipType() == ShipType.BulkCarrier)
                 CreateSectionTypeTable(aftFrame, foreFrame, layerCount);
-              else if (PublicMembers.Instance.ShipType == ShipType.Tanker)
+              else if (CurrentShipType() == ShipType.Tanker)
                 LoadSectionTable(aftFrame, foreFrame, layerCount);
-              else if (PublicMembers.Instance.ShipType == ShipType.OreCarrier)
+              else if (CurrentShipType() == ShipType.OreCarrier)
                 LoadSectionTable(aftFrame, foreFrame, layerCount);
             }
           }
           else if (tankName == "Center" && indx > 1)
           {
-            var aftFrame = this.CenterCargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNo;
+            var aftFrame = this.CenterCargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNumber;
             var layerCount = this.CenterCargoHolds[Convert.ToInt32(indx - 1)].LayerCount.Value + 1;
-            var foreFrame = this.CenterCargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNo;
+            var foreFrame = this.CenterCargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNumber;
             // Center and side holds open a table only on ore carriers, and without the layer count
             // check used for the main holds.
-            if (PublicMembers.Instance.ShipType == ShipType.OreCarrier)
+            if (CurrentShipType() == ShipType.OreCarrier)
               LoadCenterSectionTable(aftFrame, foreFrame, layerCount);
           }
           else if (tankName == "Side" && indx > 0)
           {
-            var aftFrame = this.SideCargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNo;
+            var aftFrame = this.SideCargoHolds[Convert.ToInt32(indx - 1)].AftBulkhead.FrameNumber;
             var layerCount = this.SideCargoHolds[Convert.ToInt32(indx - 1)].LayerCount.Value + 1;
-            var foreFrame = this.SideCargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNo;
-            if (PublicMembers.Instance.ShipType == ShipType.OreCarrier)
+            var foreFrame = this.SideCargoHolds[Convert.ToInt32(indx - 1)].ForeBulkhead.FrameNumber;
+            if (CurrentShipType() == ShipType.OreCarrier)
               LoadSideSectionTable(aftFrame, foreFrame, layerCount);
           }
         }
@@ -217,7 +217,7 @@ namespace Csrs.Modeler.Sketcher
     /// <summary>
     /// Holds one row per entity: a row id, an entity id, a web frame type and a text label.
     /// </summary>
-    public class EntityData
+    public partial class EntityData
     {
       /// <summary>
       /// Get or Set value of Row ID.

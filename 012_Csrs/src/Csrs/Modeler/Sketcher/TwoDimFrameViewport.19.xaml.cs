@@ -11,7 +11,7 @@ namespace Csrs.Modeler.Sketcher
     /// <summary>
     /// One web frame spacing range on the sketch, from Start to End, drawn on its own layer.
     /// </summary>
-    public class WebFrameRange
+    public partial class WebFrameRange
     {
         public WebFrameRange()
         {

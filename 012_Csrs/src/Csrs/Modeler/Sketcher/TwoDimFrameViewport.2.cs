@@ -6,6 +6,7 @@ using devDept.Eyeshot.Labels;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     public partial class TwoDimFrameViewport : System.Windows.Controls.UserControl, IFrameSketcher, System.Windows.Markup.IComponentConnector
     {
         public void DrawBulkHeadCT(global::Csrs.Common.StructuralObjects.ObservableCollectionExtention<Bulkhead> oColBHCT, global::Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> oColCHCT, global::Csrs.Common.StructuralObjects.ObservableCollectionExtention<Bulkhead> oColBHST, global::Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> oColCHST, double mouldedDepth, double mouldedBreadth, global::Csrs.Common.CommonEntities.Enumeration.ShipType shipType, string _collection, int bhIndex = -1, string highlight = "Highlight")
@@ -46,7 +47,7 @@ namespace Csrs.Modeler.Sketcher
                 if (_oBulkheadsTDB != null && _oBulkheadsTDB
                                                   .Count != 0)
                 {
-                    _oBulkheadTDB = _oBulkheadsTDB.Where(p => p.FrameNo.PositionX.HasValue).OrderBy(p => p.FrameNo.PositionX).ToList();
+                    _oBulkheadTDB = _oBulkheadsTDB.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue).ToList();
                 }
 
                 int count = 0;
@@ -54,7 +55,7 @@ namespace Csrs.Modeler.Sketcher
                 // per tank region drawn, and also when a bulkhead has no ruler line, so the
                 // numbers stay aligned with the bulkhead order.
                 int n = _oBulkheads.Count - 1;
-                foreach (Bulkhead bulkhead in _oBulkheads.Where(p => p.FrameNo.PositionX.HasValue))
+                foreach (Bulkhead bulkhead in _oBulkheads.Where(p => p.FrameNumber.Nvalue.HasValue))
                 {
                     BulkheadFrameContext _frameno = new BulkheadFrameContext();
                     _frameno._frameno = bulkhead;
@@ -94,7 +95,7 @@ namespace Csrs.Modeler.Sketcher
                         // The line is stored under key count, and the tank drawing below reads
                         // keys count and count - 1. Because of that, count must be incremented
                         // before this call.
-                        AddBulkheadLine(count, _SideBulk, bhdLayerPlane, _dictBHlinesDHOT, _frameno._frameno.FrameNo.PositionX);
+                        AddBulkheadLine(count, _SideBulk, bhdLayerPlane, _dictBHlinesDHOT, _frameno._frameno.FrameNumber.Nvalue);
                         // The first positioned bulkhead is the aft peak bulkhead and gets a
                         // two-line label instead of a numbered one.
                         if (count == 1)
@@ -129,7 +130,7 @@ namespace Csrs.Modeler.Sketcher
                             {
                                 // An existing planar is reused when possible. A new one is drawn
                                 // only when the redraw fails.
-                                bool _dun = TryRedrawTankPlanar(_dictBHlinesDHOT[count], _dictBHlinesDHOT[count - 1], count, "Center", _dictPlanarsDHOTCenterTank);
+                                bool _dun = DrawMachinerySpace(_dictBHlinesDHOT[count], _dictBHlinesDHOT[count - 1], count, "Center", _dictPlanarsDHOTCenterTank);
                                 pip = new devDept.Geometry.Point3D(_dictBHlinesDHOT[count].StartPoint.X, _dictBHlinesDHOT[count]
                                     .StartPoint.Y);
                                 pk = new devDept.Geometry.Point3D(_dictBHlinesDHOT[count].EndPoint.X, _dictBHlinesDHOT[count].EndPoint.Y);
@@ -179,7 +180,7 @@ namespace Csrs.Modeler.Sketcher
                                 pkd = new devDept.Geometry.Point3D(pip.X, pk.Y - (pk.Y - pip.Y) / 3);
                                 pip1d = new devDept.Geometry.Point3D(pip1.X, pip1.Y + (pk1.Y - pip1.Y) / 3);
                                 pk1d = new devDept.Geometry.Point3D(pip1.X, pk1.Y - (pk1.Y - pip1.Y) / 3);
-                                if (!TryRedrawTankLines(_dictBHlinesDHOT[count], _dictBHlinesDHOT[count - 1], count, "Side"))
+                                if (!DrawDblBtmCargoSpaceSide(_dictBHlinesDHOT[count], _dictBHlinesDHOT[count - 1], count, "Side"))
                                 {
                                     DrawBulkheadOutline(pip, pk, pip1, pk1, count, bhdLayerPlane, null);
                                     DrawBulkheadOutline(pipd, pkd, pip1d, pk1d, count, bhdLayerPlane, null);
@@ -306,7 +307,7 @@ namespace Csrs.Modeler.Sketcher
                         // this bulkhead's tank.
                         if (_collection == "CenterTank" && highlight == "Highlight" && count == bhIndex + 1)
                         {
-                            HighlightCenterBulkhead(_NearLine, bhIndex, n + 1, _frameno._frameno.FrameNo.PositionX, bhdLayerPlane, _dhotBulkHeadLabels);
+                            HighlightCenterBulkhead(_NearLine, bhIndex, n + 1, _frameno._frameno.FrameNumber.Nvalue, bhdLayerPlane, _dhotBulkHeadLabels);
                         }
                     }
                     else if (count > 1)
@@ -360,8 +361,8 @@ namespace Csrs.Modeler.Sketcher
                     // The merged list of all positioned bulkheads, sorted by frame X, defines
                     // consecutive tank boundaries regardless of which collection each bulkhead
                     // came from.
-                    _oBulkheadAdd = _oBulkheadAdd.Where(p => p.FrameNo.PositionX.HasValue).OrderBy(p => p.FrameNo.PositionX).ToList();
-                    foreach (Bulkhead bulkhead in _oBulkheadsTDB.Where(p => p.FrameNo.PositionX.HasValue))
+                    _oBulkheadAdd = _oBulkheadAdd.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue).ToList();
+                    foreach (Bulkhead bulkhead in _oBulkheadsTDB.Where(p => p.FrameNumber.Nvalue.HasValue))
                     {
                         BulkheadLocationFilter _frameno = new BulkheadLocationFilter();
                         _frameno._frameno = bulkhead;
@@ -391,7 +392,7 @@ namespace Csrs.Modeler.Sketcher
                             devDept.Geometry.Point3D _pkside2t = new devDept.Geometry.Point3D(_NearLine.StartPoint.X, topLineP);
                             // Side-tank bulkheads are drawn on the dotted layer as two segments,
                             // one in each outer third, leaving the centre third open.
-                            DrawBulkheadOutline(_pkside2t, _pkside1t, _psidet2, _psidet, count, bhdLayerDotted, _frameno._frameno.FrameNo.PositionX);
+                            DrawBulkheadOutline(_pkside2t, _pkside1t, _psidet2, _psidet, count, bhdLayerDotted, _frameno._frameno.FrameNumber.Nvalue);
                             n--;
                             // The selected bulkhead gets no plain label here, because
                             // HighlightSideBulkhead draws its marking.
@@ -405,7 +406,7 @@ namespace Csrs.Modeler.Sketcher
 
                             if (_collection == "SideTank" && count == bhIndex + 1)
                             {
-                                HighlightSideBulkhead(_NearLine, bhIndex, n, _frameno._frameno.FrameNo.PositionX, bhdLayerPlane);
+                                HighlightSideBulkhead(_NearLine, bhIndex, n, _frameno._frameno.FrameNumber.Nvalue, bhdLayerPlane);
                             }
                         }
                         else if (count > 1)
@@ -416,7 +417,7 @@ namespace Csrs.Modeler.Sketcher
 
                     string _name = "none";
                     count = 0;
-                    Bulkhead last = _oBulkheadsTDB.Where(p => p.FrameNo.PositionX.HasValue).LastOrDefault();
+                    Bulkhead last = _oBulkheadsTDB.Where(p => p.FrameNumber.Nvalue.HasValue).LastOrDefault();
                     int _noforCalc = _oBulkheadsTDB.Count() - 1;
                     if (last != null)
                     {
@@ -426,7 +427,7 @@ namespace Csrs.Modeler.Sketcher
                     // If any side bulkhead lacks a position, labelling stops at the last
                     // positioned side bulkhead's index in the merged list. Otherwise it runs to
                     // the end of that list.
-                    int _ccount = _oBulkheadsTDB.Any(p => !p.FrameNo.PositionX.HasValue) ? _noforCalc : _oBulkheadAdd.Count - 1;
+                    int _ccount = _oBulkheadsTDB.Any(p => !p.FrameNumber.Nvalue.HasValue) ? _noforCalc : _oBulkheadAdd.Count - 1;
                     if (_oBulkheadAdd != null && _oBulkheadAdd.Count + 1 >= 2)
                     {
                         // Starting at i = 2 skips the aft peak and machinery space pairs, so each
@@ -434,8 +435,8 @@ namespace Csrs.Modeler.Sketcher
                         for (int i = 2; i < _ccount + 1; i++)
                         {
                             FramePairContext framePair = new FramePairContext();
-                            framePair._prevValue = _oBulkheadAdd[i - 1].FrameNo.PositionX;
-                            framePair._curValue = _oBulkheadAdd[i].FrameNo.PositionX;
+                            framePair._prevValue = _oBulkheadAdd[i - 1].FrameNumber.Nvalue;
+                            framePair._curValue = _oBulkheadAdd[i].FrameNumber.Nvalue;
                             count++;
                             devDept.Eyeshot.Entities.Entity _line1 = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))
                                                                                               .FirstOrDefault(framePair.MatchesPrevValue);
@@ -499,7 +500,7 @@ namespace Csrs.Modeler.Sketcher
                                     // The key is offset by 2 to match the merged index i. The
                                     // return value is ignored, so nothing is drawn when no lines
                                     // are stored for that key.
-                                    TryRedrawTankLines(aTankLine, rTankLine, count + 2, "Additional");
+                                    DrawDblBtmCargoSpaceSide(aTankLine, rTankLine, count + 2, "Additional");
                                     _noAdd--;
                                 }
                             }

@@ -30,7 +30,7 @@ namespace Csrs.Modeler.Sketcher
                 .SetTIP(0)
                 .SetBIP(0.3)
                 .AddLayer(hopperLayer));
-            _WFrameRangeDict.Add(FrameType.SideFrame, new WebFrameRange()
+            _WFrameRangeDict.Add(FrameType.SideShell, new WebFrameRange()
                 .SetTIP(0.3)
                 .SetBIP(0.7)
                 .AddLayer(sideShellLayer));
@@ -52,7 +52,7 @@ namespace Csrs.Modeler.Sketcher
         private void PopulateDhotWithDict()
         {
             // Here the side frame takes the whole range 0 to 1, and the other types overlap it.
-            _WFrameRangeDict.Add(FrameType.SideFrame, new WebFrameRange()
+            _WFrameRangeDict.Add(FrameType.SideShell, new WebFrameRange()
                 .SetTIP(0)
                 .SetBIP(1)
                 .AddLayer(sideShellLayer));
@@ -86,7 +86,7 @@ namespace Csrs.Modeler.Sketcher
         {
             // These bands hold the same values as PopulateDhotWithDict. Only the number style
             // differs.
-            _WFrameRangeDict.Add(FrameType.SideFrame, new WebFrameRange()
+            _WFrameRangeDict.Add(FrameType.SideShell, new WebFrameRange()
                 .SetTIP(0.0)
                 .SetBIP(1.0)
                 .AddLayer(sideShellLayer));
@@ -172,7 +172,7 @@ namespace Csrs.Modeler.Sketcher
             double Tsc)
         {
             m_frame2dView.Grid.Visible = false;
-            m_frame2dView.Units = devDept.Geometry.unitSystemType.Centimeters;
+            m_frame2dView.Units = devDept.Geometry.unitSystemType.UnitSystemCentimeters;
             // Ten units past LBP sets the Y reach of the baseline so it runs beyond the forward
             // construction line at Y = LBP.
             double height = LBP + 10;

@@ -57,14 +57,14 @@ namespace Csrs.Modeler.Sketcher
 
             // Ranges missing either end frame number are skipped.
             foreach (var webfsgroup in _frameSpacingCollection
-                .Where(p => p.FrameNoFr.Value.HasValue && p.FrameNoTo.Value.HasValue))
+                .Where(p => p.StartFrame.Nvalue.HasValue && p.EndFrame.Nvalue.HasValue))
             {
                 EntityData wfs = new EntityData();
-                wfs.Id = webfsgroup.Id;
+                wfs.Id = webfsgroup.ID.Value;
 
-                Entity lineStartPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && p.EntityData is FrameSpacing && ((FrameSpacing)p.EntityData) == (webfsgroup.FrameNoFr));
+                Entity lineStartPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && RulerFrame(p) == webfsgroup.StartFrame.Nvalue);
 
-                Entity lineEndPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && p.EntityData is FrameSpacing && ((FrameSpacing)p.EntityData) == webfsgroup.FrameNoTo);
+                Entity lineEndPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && RulerFrame(p) == webfsgroup.EndFrame.Nvalue);
 
 
                 ((EntityData)wfs).FrameType = p_frmaeType;
@@ -74,14 +74,14 @@ namespace Csrs.Modeler.Sketcher
 
                 Line lineEndPt = lineEndPoint as Line;
 
-                double sFrame = Convert.ToDouble(webfsgroup.FrameNoFr);
+                double sFrame = Convert.ToDouble(webfsgroup.StartFrame.Value);
 
-                double eFrame = Convert.ToDouble(webfsgroup.FrameNoTo);
-                double framespa = webfsgroup.FrameSpace.Value;
+                double eFrame = Convert.ToDouble(webfsgroup.EndFrame.Value);
+                double framespa = webfsgroup.NoOfFSBtwnWF.Value;
                 double framespaMM = 0;
 
                 // A zero spacing would never advance the loop counter, so such a range is skipped.
-                if (webfsgroup.FrameSpace.Value != 0)
+                if (webfsgroup.NoOfFSBtwnWF.Value != 0)
                 {
                     double startX = lineStartPt.StartPoint.X;
                     double newLinePtX = 0;
@@ -128,7 +128,7 @@ namespace Csrs.Modeler.Sketcher
 
                             Line dynImagePoints = new Line(startX, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement, startX, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
 
-                            framespaMM = framespaMM + webfsgroup.FrameSpace.Value;
+                            framespaMM = framespaMM + webfsgroup.NoOfFSBtwnWF.Value;
 
                             dynImagePoints.Selectable = true;
                             dynImagePoints.EntityData = wfs;
@@ -333,7 +333,7 @@ namespace Csrs.Modeler.Sketcher
                 if (obj != null)
                 {
                     // Divides the spacing by 1000. For example, a 700 spacing gives 0.7.
-                    return (obj.FrameSpace.Value / 1000);
+                    return (obj.Spacing.Value / 1000);
                 }
             }
             return -1;

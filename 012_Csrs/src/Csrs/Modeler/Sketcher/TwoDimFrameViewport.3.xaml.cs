@@ -27,40 +27,40 @@ namespace Csrs.Modeler.Sketcher
                 Ship2DLinesCollection.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(FrameSpacingCollection_ItemChanged);
                 // The same handler receives both per-item and collection-level changes, so it has
                 // to cope with the arguments of either kind of event.
-                Ship2DLinesCollection.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(FrameSpacingCollection_ItemChanged);
+                Ship2DLinesCollection.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(FrameSpacingCollection_ItemChanged));
             }
 
             // Frame locations
             if (Ship2DPointsCollection != null)
             {
                 Ship2DPointsCollection.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(FrameLocationCollection_ItemChanged);
-                Ship2DPointsCollection.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(FrameLocationCollection_ItemChanged);
+                Ship2DPointsCollection.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(FrameLocationCollection_ItemChanged));
             }
 
             // Bulkheads
             if (CargoHoldCollectionCL != null)
             {
                 CargoHoldCollectionCL.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCL_ItemChanged);
-                CargoHoldCollectionCL.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCL_ItemChanged);
+                CargoHoldCollectionCL.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCL_ItemChanged));
             }
 
             if (CargoHoldCollectionCT != null)
             {
                 CargoHoldCollectionCT.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCT_ItemChanged);
-                CargoHoldCollectionCT.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCT_ItemChanged);
+                CargoHoldCollectionCT.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionCT_ItemChanged));
             }
 
             if (CargoHoldCollectionST != null)
             {
                 CargoHoldCollectionST.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionST_ItemChanged);
-                CargoHoldCollectionST.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionST_ItemChanged);
+                CargoHoldCollectionST.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(CargoHoldCollectionST_ItemChanged));
             }
             
             // Web Frame Spacings
             if (WebFrameSpacingCollection != null)
             {
                 WebFrameSpacingCollection.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameSpacingCollection_ItemChanged);
-                WebFrameSpacingCollection.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameSpacingCollection_ItemChanged);
+                WebFrameSpacingCollection.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameSpacingCollection_ItemChanged));
 
             }
 
@@ -68,7 +68,7 @@ namespace Csrs.Modeler.Sketcher
             if (WebFrameLocationCollection != null)
             {
                 WebFrameLocationCollection.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameLocationCollection_ItemChanged);
-                WebFrameLocationCollection.CollectionChanged += new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameLocationCollection_ItemChanged);
+                WebFrameLocationCollection.CollectionChanged += AsCollectionChangedHandler(new EventHandler<NotifyCollectionChangeEventArgs>(WebFrameLocationCollection_ItemChanged));
             }
         }
 
@@ -216,10 +216,10 @@ namespace Csrs.Modeler.Sketcher
                     // e.RowID is used as an index into Ship2DLinesCollection, so it must be a
                     // valid position in that collection when the event is raised. A spacing that
                     // is currently selected is not redrawn here.
-                    if (!Ship2DLinesCollection[e.RowID].IsSelected)
+                    if (!Ship2DLinesCollection[e.Index].IsSelected)
                     {
                         // The whole spacing collection is redrawn, not only the changed row.
-                        RedrawFrameSpacings(Ship2DLinesCollection);
+                        CreateRuler(Ship2DLinesCollection);
                     }
                 }
             }

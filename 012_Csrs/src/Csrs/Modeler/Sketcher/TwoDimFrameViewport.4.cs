@@ -176,7 +176,7 @@ namespace Csrs.Modeler.Sketcher
             winFormHostcheckbox.Visibility = Visibility.Collapsed;
             // Tankers and container ships are drawn in profile view here, and bulk carriers in
             // plane view. The bulkhead frame table screen groups the ship types differently.
-            if (SketcherSupport.Instance.ShipType == ShipType.Tanker || SketcherSupport.Instance.ShipType == ShipType.Containership)
+            if (CurrentShipType() == ShipType.Tanker || CurrentShipType() == ShipType.Container)
             {
                 profileviewLayer.Visible = true;
                 cargoLayerProfile.Visible = false;
@@ -188,7 +188,7 @@ namespace Csrs.Modeler.Sketcher
                 this.NoteLableinProjectedView(_planeViewLabel);
                 frameLocationLayer.Visible = true;
             }
-            else if (SketcherSupport.Instance.ShipType == ShipType.BulkCarrier)
+            else if (CurrentShipType() == ShipType.BulkCarrier)
             {
                 planeViewLayer.Visible = true;
                 cargoLayerPlane.Visible = false;
@@ -305,7 +305,7 @@ namespace Csrs.Modeler.Sketcher
             bhdLayerRuler.Visible = true;
             // Here only container ships use the profile view. Tankers join bulk carriers on the
             // plane view, the reverse of the bulkhead information screen.
-            if (SketcherSupport.Instance.ShipType == ShipType.Containership)
+            if (CurrentShipType() == ShipType.Container)
             {
                 profileviewLayer.Visible = true;
                 cargoLayerProfile.Visible = true;
@@ -315,7 +315,7 @@ namespace Csrs.Modeler.Sketcher
                 this.NoteLableinProjectedView(_planeViewLabel);
                 frameLocationLayer.Visible = true;
             }
-            else if (SketcherSupport.Instance.ShipType == ShipType.Tanker || SketcherSupport.Instance.ShipType == ShipType.BulkCarrier)
+            else if (CurrentShipType() == ShipType.Tanker || CurrentShipType() == ShipType.BulkCarrier)
             {
                 planeViewLayer.Visible = true;
                 cargoLayerPlane.Visible = true;
@@ -448,7 +448,7 @@ namespace Csrs.Modeler.Sketcher
 
                 // This flag is raised only while the table handlers run, and it is lowered again
                 // after them.
-                SketcherSupport.Instance.ShipStructurallSelected = true;
+                m_shipStructureSelected = true;
 
                 this.SetLayerVisibleBasedOnShowAll();
 
@@ -481,27 +481,27 @@ namespace Csrs.Modeler.Sketcher
                     // Each table gets only the fields it uses: frame tables get zone and frame,
                     // web frames get zone and frame type, bulkhead tables get zone and number
                     // type, and bulkhead information gets all three.
-                    this.FrameSketcherChanged(zoneNo, frameNo);
+                    this.SelectFrameTable(zoneNo, frameNo);
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "WebFrameTableView")
                 {
-                    this.WebFrameSketcherChanged(zoneNo, dimnum);
+                    this.SelectWebFrameSpacing(zoneNo, dimnum);
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "BulkHeadFrameTableView")
                 {
-                    this.BHFrameSketcherChanged(zoneNo, numType);
+                    this.SelectBulkheadFrame(zoneNo, numType);
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "BulkheadInformation")
                 {
-                    this.BHDSketcherChanged(zoneNo, frameNo, numType);
+                    this.SelectBulkheadInfo(zoneNo, frameNo, numType);
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "CargoTankView" 
                     || this.Navigate2fLevel2DFTScreenSelected.Trim() == "CargoHoldView" 
                     || this.Navigate2fLevel2DFTScreenSelected.Trim() == "SteelCoilView")
                 {
-                    this.CargoHoldSketcherChanged(zoneNo, numType);
+                    this.SelectCargoInLoads(zoneNo, numType);
                 }
-                SketcherSupport.Instance.ShipStructurallSelected = false;
+                m_shipStructureSelected = false;
             }
             // The cargo view setup is reapplied after every pick on every screen, including the
             // web frame bulkhead path.

@@ -101,7 +101,7 @@ namespace Csrs.Modeler.Sketcher
                 // AddRange near the end would add duplicates.
                 ClearLabelList(_planeViewLabel);
 
-                SetLabelContent(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
+                InitializeViewPort(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
 
                 #region Plane View Points
 
@@ -415,7 +415,7 @@ namespace Csrs.Modeler.Sketcher
                 _planVTop.Regen(0.01);
                 _planVBtm.Regen(0.01);
 
-                Set2DViewFlagVariables(planeViewLayer, "PlaneView");
+                ZoomFitHelp(planeViewLayer, "PlaneView");
 
                 // Only these table views mark the view as drawn, so every other form forces a full
                 // rebuild on its next call.
@@ -435,7 +435,7 @@ namespace Csrs.Modeler.Sketcher
 
             else
             {
-                SetLabelContent(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
+                InitializeViewPort(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
 
                 // Labels are re-added only when a previous full draw created them, because an
                 // empty list means none exist to update.
@@ -445,7 +445,7 @@ namespace Csrs.Modeler.Sketcher
                     m_frame2dView.Labels.AddRange(_planeViewLabel);
                 }
 
-                Set2DViewFlagVariables(planeViewLayer, "PlaneView");
+                ZoomFitHelp(planeViewLayer, "PlaneView");
             }
 
             // This uses an exact comparison with no Trim, unlike the checks above.

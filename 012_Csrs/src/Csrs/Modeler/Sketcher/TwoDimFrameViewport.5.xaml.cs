@@ -20,6 +20,7 @@ using Color = System.Drawing.Color;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Entities = devDept.Eyeshot.Entities;
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml
     /// </summary>
@@ -70,7 +71,7 @@ namespace Csrs.Modeler.Sketcher
                 // onto this layer.
                 SetLayerId(m_frame2dView.Layers.IndexOf(planeViewLayer));
                 SetPlaneViewLabel(_planeViewLabel);
-                DrawProfileandPlaneViewDetails(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
+                InitializeViewPort(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
 
                 // Deck edges run from AP + 9% LPP to FP - 14% LPP. For LPP 200 they start 18
                 // forward of AP and end 28 aft of FP.
@@ -344,7 +345,7 @@ namespace Csrs.Modeler.Sketcher
                 _planVBtm = new CompositeCurve(new ICurve[] { _bowSideBtmSpline, new Entities.Line(_x1y1, _x2y1), _sternSideBtmSpline });
                 _topLineDblBtm.Regen(0.01);_btmLineDblBtm.Regen(0.01);_planVTop.Regen(0.01);_planVBtm.Regen(0.01);
                 
-                SetScreenView(planeViewLayer, "PlaneView");
+                ZoomFitHelp(planeViewLayer, "PlaneView");
 
                 // Only these table views mark the plan as drawn, so later calls from them skip the
                 // full rebuild until particulars change.
@@ -365,7 +366,7 @@ namespace Csrs.Modeler.Sketcher
             {
                 // The quick path still redraws profile and plane details, because they may depend
                 // on the arguments.
-                DrawProfileandPlaneViewDetails(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
+                InitializeViewPort(LPP, DLL, mouldedBreadth, RL, APtoAE, "Plane");
                 if (_planeViewLabel.Count > 0)
                 {
                     // Existing labels are removed before being added again, so the same labels are
@@ -373,7 +374,7 @@ namespace Csrs.Modeler.Sketcher
                     RemoveLabels(_planeViewLabel);
                     m_frame2dView.Labels.AddRange(_planeViewLabel);
                 }
-                SetScreenView(planeViewLayer, "PlaneView");
+                ZoomFitHelp(planeViewLayer, "PlaneView");
 
             }
         }

@@ -15,6 +15,7 @@ using Line = devDept.Eyeshot.Entities.Line;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     /// <summary>
     /// Interaction logic for TwoDimFrameViewport.xaml
     /// </summary>
@@ -265,7 +266,7 @@ namespace Csrs.Modeler.Sketcher
             }
             else
             {
-                if (GlobalSetting.ShipTypeDetails.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.Bbk || GlobalSetting.ShipTypeDetails.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.LNG)
+                if (CurrentShipType() == Csrs.Common.CommonEntities.Enumeration.ShipType.Bbk || CurrentShipType() == Csrs.Common.CommonEntities.Enumeration.ShipType.LNG)
                 {
                     // A frame line at or beyond either end tip of the profile view would put the
                     // superstructure outside the drawing, so the default span is used instead.
@@ -275,7 +276,7 @@ namespace Csrs.Modeler.Sketcher
                         yControl = ReferenceX + _LPP * 0.13;
                     }
                 }
-                else if (GlobalSetting.ShipTypeDetails.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.OBO)
+                else if (CurrentShipType() == Csrs.Common.CommonEntities.Enumeration.ShipType.OrePlusOilCarrier)
                 {
                     if (((Line)(entStart as Line)).StartPoint.X <= _profileViewStartTip.X || ((Line)(entEnd as Line)).StartPoint.X >= _profileViewEndTip.X)
                     {

@@ -64,13 +64,13 @@ namespace Csrs.Modeler.Sketcher
                 int _maxIndex = (oColBulkheadOnModel.Count) - 1;
                 // Bulkheads without a frame number are skipped, but _maxIndex still counts them
                 // because it was taken from the full collection.
-                foreach (var s in oColBulkheadOnModel.Where(p => p.FrameNo != null))
+                foreach (var s in oColBulkheadOnModel.Where(p => p.FrameNumber != null))
                 {
                     Bulkhead _bulkhead = s;
                     BulkheadFrameFilter _bulkheadFrameFilter = new BulkheadFrameFilter { _frameno = _bulkhead };
                     // A bulkhead at frame 0 or 1 clears the view again, so anything drawn for
                     // earlier entries in this pass is discarded.
-                    if (_bulkhead.FrameNo.Value == 0 || _bulkhead.FrameNo.Value == 1)
+                    if (_bulkhead.FrameNumber.Value == 0 || _bulkhead.FrameNumber.Value == 1)
                     {
                         ClearEntitiesInView();
                     }
@@ -90,7 +90,7 @@ namespace Csrs.Modeler.Sketcher
                                                         _bhdLine,
                                                         bhdLayerProfile,
                                                         _dictBHlinesProfile
-                                                        , Convert.ToInt32(_bulkhead.FrameNo));
+                                                        , Convert.ToInt32(_bulkhead.FrameNumber));
                         // The bulkhead at bhIndex + 1 gets no label. The first bulkhead is
                         // labelled as the aft peak boundary, and the others carry the current
                         // _maxIndex.
@@ -135,15 +135,15 @@ namespace Csrs.Modeler.Sketcher
                                 // oColBulkheadOnModel[1], so it needs at least two bulkheads.
                                 if (bhIndex == 0 && _dictPlanarsProfile.ContainsKey(1))
                                 {
-                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNo);
-                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex + 1].FrameNo);
+                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNumber);
+                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex + 1].FrameNumber);
                                     int _index2 = bhIndex + 1;
                                     HighLightCargoTank(_firstBulkHeadFrameNo, _lastBulkHeadFrameNo, _index2, null);
                                 }
                                 else if (_index == bhIndex + 1)
                                 {
-                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex - 1].FrameNo);
-                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNo);
+                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex - 1].FrameNumber);
+                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNumber);
                                     int _index2 = bhIndex;
                                     HighLightCargoTank(_firstBulkHeadFrameNo, _lastBulkHeadFrameNo, _index2, null);
                                 }
@@ -204,7 +204,7 @@ namespace Csrs.Modeler.Sketcher
                         // already decremented the counter for this hold.
                         if (shipType == ShipType.Cargo && highlight == "Highlight" && _index == bhIndex + 1)
                         {
-                            DrawRulerForCargoHold(_rulerLine, bhIndex, _maxIndex + 1, Convert.ToInt32(_bulkhead.FrameNo), bhdLayerProfile, _bcBulkHeadLabels);
+                            DrawRulerForCargoHold(_rulerLine, bhIndex, _maxIndex + 1, Convert.ToInt32(_bulkhead.FrameNumber), bhdLayerProfile, _bcBulkHeadLabels);
                         }
                     }
                     else if (_index > 1)
@@ -237,7 +237,7 @@ namespace Csrs.Modeler.Sketcher
             }
             // Unlike the checks above, this compares without trimming and checks the global ship
             // type rather than the shipType parameter.
-            if (CargoPanesName == "BulkHeadFrameTableView" && GlobalSettings.ShipType == ShipType.Cargo)
+            if (CargoPanesName == "BulkHeadFrameTableView" && CurrentShipType() == ShipType.Cargo)
             {
                 DrawCargoHoldsOnDemand();
             }

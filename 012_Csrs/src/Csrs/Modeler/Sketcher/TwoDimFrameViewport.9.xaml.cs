@@ -63,14 +63,14 @@ namespace Csrs.Modeler.Sketcher
                 // decremented once for each compartment that is passed, so labels stay in step
                 // even when a bulkhead has no ruler line.
                 int frameNo = oColBH.Count - 1;
-                foreach (Bulkhead bh in oColBH.Where(p => p.FrameNo != null))
+                foreach (Bulkhead bh in oColBH.Where(p => p.FrameNumber != null))
                 {
                     frameCount++;
                     // Only ruler lines are matched. A bulkhead with no ruler line within
-                    // Parameters.BulkheadDistanceTol of its frame position is skipped, but it
+                    // BulkheadDistanceTol of its frame position is skipped, but it
                     // still advances frameNo.
                     var line = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))
-                            .FirstOrDefault(p => p.DistanceTo(new Point3D((double)bh.FrameNo, ReferenceY)) <= Parameters.BulkheadDistanceTol) as Line;
+                            .FirstOrDefault(p => p.DistanceTo(new Point3D((double)bh.FrameNumber, ReferenceY)) <= BulkheadDistanceTol) as Line;
                     if (line != null)
                     {
                         Line centerLinePlane;
@@ -97,7 +97,7 @@ namespace Csrs.Modeler.Sketcher
                             centerLinePlane = bulkHeadLine;
                         }
 
-                        AddLineToFrameTable(frameCount, centerLinePlane, this.bhdLayerPlane, _dictBHlinesPlane, (int)bh.FrameNo);
+                        AddLineToFrameTable(frameCount, centerLinePlane, this.bhdLayerPlane, _dictBHlinesPlane, (int)bh.FrameNumber);
                         // The selected compartment's bulkhead gets no normal label here, because
                         // CreateBcHighlight adds its labels below.
                         if (frameCount != bhIndex + 1)
@@ -139,7 +139,7 @@ namespace Csrs.Modeler.Sketcher
                                 // no extra bulkhead outline.
                                 if (frameCount == 2)
                                 {
-                                    bool test = CheckWhetherLineIsPresentInPlanarInPlaneView(_dictBHlinesPlane[frameCount], _dictBHlinesPlane[frameCount - 1],
+                                    bool test = DrawMachinerySpace(_dictBHlinesPlane[frameCount], _dictBHlinesPlane[frameCount - 1],
                                                                                          frameCount, "none", _dictPlanarsPlane);
                                     cubStart = new Point3D(_dictBHlinesPlane[frameCount].StartPoint.X, _dictBHlinesPlane[frameCount].StartPoint.Y);
                                     cubEnd = new Point3D(_dictBHlinesPlane[frameCount].EndPoint.X, _dictBHlinesPlane[frameCount].EndPoint.Y);
@@ -154,7 +154,7 @@ namespace Csrs.Modeler.Sketcher
                                 }
                                 else
                                 {
-                                    bool test = CheckWhetherLineIsPresentInPlanarInPlaneView(_dictBHlinesPlane[frameCount], _dictBHlinesPlane[frameCount - 1],
+                                    bool test = DrawMachinerySpace(_dictBHlinesPlane[frameCount], _dictBHlinesPlane[frameCount - 1],
                                                                                          frameCount, "none", _dictPlanarsPlane);
                                     // For the third and later bulkheads, the compartment is inset
                                     // by 7% of moulded breadth from each side of both lines, and
@@ -192,8 +192,8 @@ namespace Csrs.Modeler.Sketcher
                                 // when bhIndex is 0.
                                 if (bhIndex == 0 && _dictPlanarsPlane.ContainsKey(1) && highlight == "Highlight")
                                 {
-                                    var minFrameNo = (int?)_oColBH[bhIndex].FrameNo;
-                                    var maxFrameNo = (int?)_oColBH[bhIndex + 1].FrameNo;
+                                    var minFrameNo = (int?)_oColBH[bhIndex].FrameNumber;
+                                    var maxFrameNo = (int?)_oColBH[bhIndex + 1].FrameNumber;
                                     var frameNo2 = bhIndex + 1;
                                     Highlight(minFrameNo, maxFrameNo, frameNo2);
                                 }
@@ -201,8 +201,8 @@ namespace Csrs.Modeler.Sketcher
                                 {
                                     // The indices here assume _oColBH order matches the filtered
                                     // order, with no null frame numbers before the selected one.
-                                    var minFrameNo = (int?)_oColBH[bhIndex - 1].FrameNo;
-                                    var maxFrameNo = (int?)_oColBH[bhIndex].FrameNo;
+                                    var minFrameNo = (int?)_oColBH[bhIndex - 1].FrameNumber;
+                                    var maxFrameNo = (int?)_oColBH[bhIndex].FrameNumber;
                                     var frameNo2 = bhIndex;
                                     Highlight(minFrameNo, maxFrameNo, frameNo2);
                                 }
@@ -231,7 +231,7 @@ namespace Csrs.Modeler.Sketcher
                                 {
                                     // Only tankers and LNG carriers get tank labels. For other
                                     // ship types, frameNo is not decremented in this branch.
-                                    if (shipType == ShipType.Tanker || shipType == ShipType.LNGC)
+                                    if (shipType == ShipType.Tanker || shipType == ShipType.LiquefiedGasCarrier)
                                     {
                                         tank = "Tank-";
                                     }
@@ -295,7 +295,7 @@ namespace Csrs.Modeler.Sketcher
                         {
                             // frameNo + 1 undoes the decrement just made for this compartment, so
                             // the highlight uses the same number as its tank label.
-                            CreateBcHighlight(line, bhIndex, frameNo + 1, (int)bh.FrameNo, this.bhdLayerPlane, _dhotBulkHeadLabels);
+                            CreateBcHighlight(line, bhIndex, frameNo + 1, (int)bh.FrameNumber, this.bhdLayerPlane, _dhotBulkHeadLabels);
                         }
                     }
                     else if (frameCount > 1)
@@ -332,13 +332,13 @@ namespace Csrs.Modeler.Sketcher
             // When a bow sandbox is defined, LoadBowsandBoxOnPlaneViewFrameTable runs from both
             // this block and the next one. The aft bulge is added only in the bulkhead frame table
             // view.
-            if (View == "BulkHeadFrameTableView" || ShipData.ShipDefinitionData.BowSandbox != default(ShipType))
+            if (View == "BulkHeadFrameTableView" || CurrentShipType() != default(ShipType))
             {
                 LoadBowsandBoxOnPlaneViewFrameTable();
                 if (View == "BulkHeadFrameTableView")
                     LoadBowAftBulgeOnPlaneViewInFrameTable();
             }
-            if (View.Trim() == "CargoTankView" || ShipData.ShipDefinitionData.BowSandbox != default(ShipType))
+            if (View.Trim() == "CargoTankView" || CurrentShipType() != default(ShipType))
             {
                 LoadBowsandBoxOnPlaneViewFrameTable();
             }

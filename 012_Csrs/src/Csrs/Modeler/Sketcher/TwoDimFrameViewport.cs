@@ -42,47 +42,47 @@ namespace Csrs.Modeler.Sketcher
 
             for (int _indx = 0; _indx < FrameSpCollection.Count(); _indx++)
             {
-                SetXYCooridnatesOfFrame(FrameSpCollection.ElementAt(_indx).FRAME_NO, _indx);
+                SetXYCooridnatesOfFrame(FrameSpCollection.ElementAt(_indx).RowID.Value, _indx);
             }
 
             DrawFrameRuler(FrameSpCollection);
-            int count = FrameSpacingCollection.Where(p => p.DOOR_TYPE <= 0).Count() + 1;
+            int count = FrameSpacingCollection.Where(p => p.StartFrame.Nvalue <= 0).Count() + 1;
             double y = GetScaleFactorFromSlider() / 1000.0d + ReferenceX;
             // Only groups that start below frame zero are handled here. They are walked from the
             // highest end frame down, so y keeps decreasing across groups. For example, SPACING
             // 700 moves each tick 0.7 units left.
-            foreach (var _frameGroup in FrameSpacingCollection.Where(p => p.DOOR_TYPE < 0).OrderByDescending(p=>p.FRAME_SPACING))
+            foreach (var _frameGroup in FrameSpacingCollection.Where(p => p.StartFrame.Nvalue < 0).OrderByDescending(p=>p.EndFrame.Nvalue))
             {
                 // A group with zero spacing would put all its frames at one position. Drawing is
                 // therefore switched off for every later frame, and the switch stays off until the
                 // next rebuild.
-                if (_frameGroup.SPACING != 0)
+                if (_frameGroup.Spacing.Nvalue != 0)
                 {
-                    for (int frame = _frameGroup.FRAME_SPACING ?? 0; frame > _frameGroup.DOOR_TYPE - 1; frame--)
+                    for (int frame = _frameGroup.EndFrame.Nvalue ?? 0; frame > _frameGroup.StartFrame.Nvalue - 1; frame--)
                     {
-                        if (frame < 0 && _frameGroup.FRAME_NO != 0)
+                        if (frame < 0 && _frameGroup.RowID.Value != 0)
                         {
                             // For groups with a nonzero FRAME_NO, the group's own DOOR_TYPE frame
                             // is not drawn and y does not move for it.
-                            if (frame != _frameGroup.DOOR_TYPE)
+                            if (frame != _frameGroup.StartFrame.Nvalue)
                             {
                                 EntityData d1 = new EntityData();
-                                d1.ActualFrmDoorSpacing = _frameGroup.FRAME_NO + 1;
+                                d1.ActualFrmDoorSpacing = _frameGroup.RowID.Value + 1;
                                 d1.ActualPixelDoorSpacing = frame;
                                 d1.Tag = "FrameRuler";
                                 // y is moved before drawing, so the first negative tick lands one
                                 // spacing left of the starting point.
-                                y = y - (_frameGroup.SPACING ?? 0) / 1000.0d;
+                                y = y - (_frameGroup.Spacing.Nvalue ?? 0) / 1000.0d;
                                 DrawFrame(frame, y, d1);
                             }
                         }
                         else if (frame < 0)
                         {
                             EntityData Frame = new EntityData();
-                            Frame.ActualFrmDoorSpacing = _frameGroup.FRAME_NO + 1;
+                            Frame.ActualFrmDoorSpacing = _frameGroup.RowID.Value + 1;
                             Frame.ActualPixelDoorSpacing = frame;
                             Frame.Tag = "FrameRuler";
-                            y = y - (_frameGroup.SPACING ?? 0) / 1000.0d;
+                            y = y - (_frameGroup.Spacing.Nvalue ?? 0) / 1000.0d;
                             DrawFrame(frame, y, Frame);
                         }
                     }
@@ -96,18 +96,18 @@ namespace Csrs.Modeler.Sketcher
             // The positive side starts from its own fixed origin. It does not continue from where
             // the negative side ended.
             y = GetScaleFactorFromSlider() / 1000.0d + 60;
-            foreach (var _frameGroup in FrameSpacingCollection.Where(p => p.FRAME_SPACING >= 0))
+            foreach (var _frameGroup in FrameSpacingCollection.Where(p => p.EndFrame.Nvalue >= 0))
             {
 
-                if (_frameGroup.SPACING != 0)
+                if (_frameGroup.Spacing.Nvalue != 0)
                 {
-                    for (int frame = _frameGroup.DOOR_TYPE ?? 0; frame < _frameGroup.FRAME_SPACING + 1; frame++)
+                    for (int frame = _frameGroup.StartFrame.Nvalue ?? 0; frame < _frameGroup.EndFrame.Nvalue + 1; frame++)
                     {
                         // Frame zero is drawn at the current origin without advancing y.
                         if (frame == 0)
                         {
                             EntityData d1 = new EntityData();
-                            d1.ActualFrmDoorSpacing = _frameGroup.FRAME_NO + 1;
+                            d1.ActualFrmDoorSpacing = _frameGroup.RowID.Value + 1;
                             d1.ActualPixelDoorSpacing = 0;
                             d1.Tag = "FrameRuler";
                             DrawFrame(0, y, d1);
@@ -115,13 +115,13 @@ namespace Csrs.Modeler.Sketcher
 
                         // The group's starting DOOR_TYPE frame is not drawn again, and y only
                         // advances for frames after it.
-                        if (frame > 0 && frame != _frameGroup.DOOR_TYPE)
+                        if (frame > 0 && frame != _frameGroup.StartFrame.Nvalue)
                         {
                             EntityData Frame = new EntityData();
-                            Frame.ActualFrmDoorSpacing = _frameGroup.FRAME_NO + 1;
+                            Frame.ActualFrmDoorSpacing = _frameGroup.RowID.Value + 1;
                             Frame.ActualPixelDoorSpacing = frame;
                             Frame.Tag = "FrameRuler";
-                            y = y + (_frameGroup.SPACING ?? 0) / 1000.0d;
+                            y = y + (_frameGroup.Spacing.Nvalue ?? 0) / 1000.0d;
                             DrawFrame(frame, y, Frame);
                         }
                     }
@@ -164,9 +164,8 @@ namespace Csrs.Modeler.Sketcher
                         line.Selectable = true;
                     }
                     int LayerIndex = m_frame2dView.Layers.IndexOf(rulerLayer);
-                    var lineCount = m_frame2dView.Entities.Where(x => x.GetType().Name.ToString() == "Line").Count();
+                    var lineCount = m_frame2dView.Entities.Count(x => x is Line tick && tick.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer) && tick.StartPoint.X == space);
                     if (lineCount <= 0){
-                        if (m_frame2dView.Entities.GroupBy(p => p.Selectable).Count() > 0)
                             m_frame2dView.Entities.Add(line, m_frame2dView.Layers.IndexOf(rulerLayer));
                         line.EntityData = _frameGroup;
                         line.Regen(.01);
@@ -188,10 +187,9 @@ namespace Csrs.Modeler.Sketcher
                         line.Selectable = true;
                     }
                     line.Regen(.01);
-                    var lineCount = m_frame2dView.Entities.Where(x => x.GetType().Name.ToString() == "Line").Count();
+                    var lineCount = m_frame2dView.Entities.Count(x => x is Line tick && tick.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer) && tick.StartPoint.X == space);
                     if (lineCount <= 0)
                     {
-                        if (m_frame2dView.Entities.GroupBy(p => p.Selectable).Count() > 0)
                             m_frame2dView.Entities.Add(line, m_frame2dView.Layers.IndexOf(rulerLayer));
                         line.EntityData = _frameGroup;
                     }
@@ -334,10 +332,10 @@ namespace Csrs.Modeler.Sketcher
                     var _endLine = filteredLines.LastOrDefault();
                     Entity _sline = null;
                     Entity _eLine = null;
-                    if (_fsGroup.SPACING.HasValue && _startLine != null)
+                    if (_fsGroup.Spacing.Nvalue.HasValue && _startLine != null)
                     {
-                        if (((_fsGroup).DOOR_TYPE) < 0 && ((_fsGroup).FRAME_SPACING) < 0 && _indx == 0
-                         || ((_fsGroup).FRAME_SPACING) > 0 && ((_fsGroup).DOOR_TYPE) == 0 || _indx == 0)
+                        if (((_fsGroup).StartFrame.Nvalue) < 0 && ((_fsGroup).EndFrame.Nvalue) < 0 && _indx == 0
+                         || ((_fsGroup).EndFrame.Nvalue) > 0 && ((_fsGroup).StartFrame.Nvalue) == 0 || _indx == 0)
                         {
                             _sline = m_frame2dView.Entities[m_frame2dView.Entities.IndexOf(_startLine)];
                             _eLine = m_frame2dView.Entities[m_frame2dView.Entities.IndexOf(_endLine)];
@@ -363,7 +361,7 @@ namespace Csrs.Modeler.Sketcher
                     if (_sline != null && _endLine != null && _eLine != null)
                     {
                         //Draw highlight line for selected row and col.
-                        DrawHighlightLines(_eLine, _sline);
+                        DrawHighlightLine(_eLine, _sline);
                         _sline.Selected = true;
                         _eLine.Selected = true;
                     }

@@ -61,16 +61,16 @@ namespace Csrs.Modeler.Sketcher
 			m_frame2dView.Shaded.ShowEdges = false;
 			m_frame2dView.Shaded.EdgeColor = System.Drawing.Color.Black;
 
-			eventAggregator = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IEventAggregator>();
+			eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
 			// ThreadOption.UIThread is needed because the handler changes the view's action mode
 			// and zoom, which must happen on the UI thread.
 			eventAggregator.GetEvent<MouseActionEvent>().Subscribe(MouseActionEventHandler, ThreadOption.UIThread);
 
             // Ship types missing from this map make PopulateWebDic throw when it looks up the
             // current type.
-            m_ShipTypeChangedDecisions.Add(ShipType.LBC, new PropChngDelagte(PopulateBCDict));
+            m_ShipTypeChangedDecisions.Add(ShipType.BulkCarrier, new PropChngDelagte(PopulateBCDict));
             m_ShipTypeChangedDecisions.Add(ShipType.DHOT, new PropChngDelagte(PopulateDhotWithDict));
-            m_ShipTypeChangedDecisions.Add(ShipType.DHOP, new PropChngDelagte(PopulateDhotWithoutDict));
+            m_ShipTypeChangedDecisions.Add(ShipType.DHOTWithoutCorr, new PropChngDelagte(PopulateDhotWithoutDict));
 
 			// These assignments reset the shared static flags for all instances, not just this
 			// one.
@@ -139,7 +139,7 @@ namespace Csrs.Modeler.Sketcher
 			RoughDesignSketcher.InitializeSketcher(this);
 			// The check box takes its state from the design data here, even though its host is
 			// collapsed above and the box is not shown.
-			_showAllCheckbox.Checked = RoughDesignMaster.GetIsUSUsefulData();
+			_showAllCheckbox.Checked = DataSourceShowAllChecked;
 
 			
 			BulkheadInfoCollection = new ObservableCollectionExtention<BulkheadInformation>();
@@ -439,14 +439,14 @@ namespace Csrs.Modeler.Sketcher
             // The indexer throws KeyNotFoundException for any ship type other than LBC, DHOT or
             // DHOP. Only the Floor, DuctKeel and AftForeSide ranges are in place before the
             // selected handler runs.
-            m_ShipTypeChangedDecisions[ValidationHelper.GetSelectedShipType(RoughDesignMaster.GetCurrentShipType())].Invoke();
+            m_ShipTypeChangedDecisions[CurrentShipType()].Invoke();
 
             // These hold the collection instances the dependency properties return at this call.
             // Assigning a new collection to a property later does not update this map.
             _WFrameRegionDict.Add(FrameType.Floor, DataSourceWFS);
             _WFrameRegionDict.Add(FrameType.Hopper, DataSourceWFSHopper);
             _WFrameRegionDict.Add(FrameType.SideShell, DataSourceWFSSideShell);
-            _WFrameRegionDict.Add(FrameType.Topside, DataSourceWFSTopSide);
+            _WFrameRegionDict.Add(FrameType.TopSide, DataSourceWFSTopSide);
             _WFrameRegionDict.Add(FrameType.DuctKeel, DataSourceWFSDuctKeel);
             _WFrameRegionDict.Add(FrameType.AftForeDeck, DataSourceWFSAftForeDeck);
             _WFrameRegionDict.Add(FrameType.AftForeSide, DataSourceWFSAftForeSide);

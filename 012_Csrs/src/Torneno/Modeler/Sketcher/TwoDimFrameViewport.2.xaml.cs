@@ -38,9 +38,9 @@ namespace Csrs.Modeler.Sketcher
                 // Only the first spacing entry is used; the 'as' cast gives null for any other
                 // type, and reading its fields then throws.
                 Csrs.DataModel.Entities.WebFrameSpacing Frame = _lstFrameSpacing[0] as Csrs.DataModel.Entities.WebFrameSpacing;
-                webframe._startFrame = Common.ConvertToDouble(Frame.lincorsta.StringValue);
-                webframe._endFrame = Common.ConvertToDouble(Frame.lincorend.StringValue);
-                double framespace = Common.ConvertToDouble(Frame.framespaceInMM.StringValue);
+                webframe._startFrame = Convert.ToDouble(Frame.StartFrame.Value);
+                webframe._endFrame = Convert.ToDouble(Frame.EndFrame.Value);
+                double framespace = Convert.ToDouble(Frame.NoOfFSBtwnWF.Value);
                 // Remainder is the part of the span that is not a whole number of frame spacings;
                 // e.g. start 0, end 2300, spacing 700 gives 200, so the corrected end is 2100. A
                 // zero spacing gives NaN here, which is why the later steps test framespace

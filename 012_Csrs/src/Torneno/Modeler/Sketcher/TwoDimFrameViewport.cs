@@ -19,6 +19,7 @@ using Color = System.Drawing.Color;
 
 namespace Csrs.Modeler.Sketcher
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     public partial class TwoDimFrameViewport : UserControl, IFrameSketcher
     {
         /// <summary>
@@ -32,11 +33,11 @@ namespace Csrs.Modeler.Sketcher
             // BulkheadInfoCollection entries are cast to BulkheadInformation, so the collection is
             // expected to hold only that type at this index.
             BulkheadInformation bulkheadInformation = (BulkheadInformation)BulkheadInfoCollection[index];
-            var ForwardFrame = FrameNo.GetFN(
+            var ForwardFrame = GetFN(
               bulkheadInformation.ForwardFN);
             // Markers are drawn only for bulk carriers and tankers. Other ship types leave the
             // view unchanged.
-            if (FrameInfo.ShipType == C.Enumeration.ShipType.Bulker || FrameInfo.ShipType == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 // The first bulkhead's X position is set before any profile line is read, because
                 // the lines below are placed relative to it.
@@ -44,20 +45,20 @@ namespace Csrs.Modeler.Sketcher
                 // When AfterBulkheadHeight is above DeepTank, the forward marker starts at the
                 // base level and the aft one is raised 0.5. When it is below, the two swap. When
                 // the heights are equal, both stay at 0.
-                if (bulkheadInformation.AfterBulkheadHeight > bulkheadInformation.DeepTank)
+                if (bulkheadInformation.AfterHeight.Nvalue > bulkheadInformation.ForwardHeight.Nvalue)
                 {
                     referenceY = 0.0;
                 }
-                else if (bulkheadInformation.AfterBulkheadHeight < bulkheadInformation.DeepTank)
+                else if (bulkheadInformation.AfterHeight.Nvalue < bulkheadInformation.ForwardHeight.Nvalue)
                 {
                     referenceY = 0.5;
                 }
 
-                if (ForwardFrame.HasValue && bulkheadInformation.IsAftBHRequired)
+                if (ForwardFrame.HasValue && bulkheadInformation.IsCorrugatedBHD.Value)
                 {
                     // Finds the first entity whose start X lies within ZeroTolerance of the
                     // frame-number position. If no frame line is there, nothing is drawn.
-                    var frameLine = m_frame2dView.Entities.FirstOrDefault(e => Math.Abs(((Line)e).StartPoint.X - ForwardFrame.Value) < Tolerance.ZeroTolerance);
+                    var frameLine = m_frame2dView.Entities.FirstOrDefault(e => Math.Abs(((Line)e).StartPoint.X - ForwardFrame.Value) < ZeroTolerance);
                     if (frameLine != null)
                     {
                         double height = ((Line)frameLine).StartPoint.X;
@@ -68,7 +69,7 @@ namespace Csrs.Modeler.Sketcher
                         {
                             Line fwdBhdLine = _dictBHlinesProfile[index + 1];
 
-                            if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.BothSideCorrugations)
+                            if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Both)
                             {
                                 // The line rises from 0.25 D above the bulkhead start (plus
                                 // referenceY) to the frame position at 0.1 D above it. With
@@ -78,7 +79,7 @@ namespace Csrs.Modeler.Sketcher
                                 line = new Line((fwdBhdLine.StartPoint.X + 0.5), referenceY + fwdBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), height, fwdBhdLine.StartPoint.Y + (_mouldedD / 10));
 
                             }
-                            else if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.BeforeCorrugations)
+                            else if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Fore)
                             {
                                 line = new Line((fwdBhdLine.StartPoint.X), referenceY + fwdBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), height, fwdBhdLine.StartPoint.Y + (_mouldedD / 10));
                             }
@@ -110,13 +111,13 @@ namespace Csrs.Modeler.Sketcher
                         Line fwdBhdLine = _dictBHlinesProfile[index + 1];
                         Line line;
 
-                        if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.BothSideCorrugations)
+                        if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Both)
                         {
                             // Both ends share one X, so the tick is vertical. For example, with
                             // _mouldedD = 20 it spans Y = start + 5 to start + 2.
                             line = new Line((fwdBhdLine.StartPoint.X + 0.5), (fwdBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10))), (fwdBhdLine.StartPoint.X + 0.5), (fwdBhdLine.StartPoint.Y + (_mouldedD / 10)));
                         }
-                        else if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.BeforeCorrugations)
+                        else if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Fore)
                         {
                             line = new Line(fwdBhdLine.StartPoint.X, (fwdBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10))), fwdBhdLine.StartPoint.X, (fwdBhdLine.StartPoint.Y + (_mouldedD / 10)));
                         }
@@ -146,25 +147,25 @@ namespace Csrs.Modeler.Sketcher
         {
             double referenceY = 0;
             BulkheadInformation bulkheadInformation = (BulkheadInformation)BulkheadInfoCollection[index];
-            var AfterFrame = FrameNo.GetFN(
+            var AfterFrame = GetFN(
             bulkheadInformation.AfterFN);
-            if (FrameInfo.ShipType == C.Enumeration.ShipType.Bulker || FrameInfo.ShipType == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 // This is the mirror of DrawFwdFN: the aft marker gets the 0.5 raise when
                 // AfterBulkheadHeight exceeds DeepTank. This keeps the forward and aft start
                 // points from landing on the same Y.
-                if (bulkheadInformation.AfterBulkheadHeight > bulkheadInformation.DeepTank)
+                if (bulkheadInformation.AfterHeight.Nvalue > bulkheadInformation.ForwardHeight.Nvalue)
                 {
                     referenceY = 0.5;
                 }
-                else if (bulkheadInformation.AfterBulkheadHeight < bulkheadInformation.DeepTank)
+                else if (bulkheadInformation.AfterHeight.Nvalue < bulkheadInformation.ForwardHeight.Nvalue)
                 {
                     referenceY = 0.0;
                 }
-                if (AfterFrame.HasValue && bulkheadInformation.IsAftBHRequired)
+                if (AfterFrame.HasValue && bulkheadInformation.IsCorrugatedBHD.Value)
                 {
-                    var frameLine = m_frame2dView.Entities.FirstOrDefault(e => Math.Abs(((Line)e).StartPoint.X - AfterFrame.Value) < Tolerance.ZeroTolerance);
+                    var frameLine = m_frame2dView.Entities.FirstOrDefault(e => Math.Abs(((Line)e).StartPoint.X - AfterFrame.Value) < ZeroTolerance);
                     if (frameLine != null)
                     {
                         Line line;
@@ -173,14 +174,14 @@ namespace Csrs.Modeler.Sketcher
                         {
                             Line aftBhdLine = _dictBHlinesProfile[index + 1];
 
-                            if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.BothSideCorrugations)
+                            if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Both)
                             {
                                 // The X offsets are negative here (-0.5 for both-side, 0 for
                                 // after-side, -1 otherwise), so the aft marker sits on the
                                 // opposite side of the bulkhead from the forward one.
                                 line = new Line((aftBhdLine.StartPoint.X - 0.5), referenceY + aftBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), height, aftBhdLine.StartPoint.Y + (_mouldedD / 10));
                             }
-                            else if (bulkheadInformation.TopSideCorrDirection == Enumeration.CorrDirectionTypes.AfterCorrugations)
+                            else if (bulkheadInformation.CorrDirection.Value == Enumeration.CorrDirectionTypes.Aft)
                             {
                                 line = new Line((aftBhdLine.StartPoint.X), referenceY + aftBhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), height, aftBhdLine.StartPoint.Y + (_mouldedD / 10));
                             }
@@ -207,24 +208,24 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="index">index of the collection</param>
         private void DrawCorrDirection(int index)
         {
-            var corrDirEnum = ((BulkheadInformation)(BulkheadInfoCollection[index])).TopSideCorrDirection;
-            if (corrDirEnum == Enumeration.CorrDirectionTypes.BeforeCorrugations)
+            var corrDirEnum = ((BulkheadInformation)(BulkheadInfoCollection[index])).CorrDirection.Value;
+            if (corrDirEnum == Enumeration.CorrDirectionTypes.Fore)
             {
                 // The corrugation symbol is drawn first, then the aft and forward frame markers.
                 // The view is repainted once after all three are added.
-                DrawFwdCorrDirection(index, m_strCorrDirection);
+                DrawFwd(index, m_strCorrDirection);
                 DrawAftFN(index, m_strAfterFN);
                 DrawFwdFN(index, m_strForwardFN);
             }
-            else if (corrDirEnum == Enumeration.CorrDirectionTypes.AfterCorrugations)
+            else if (corrDirEnum == Enumeration.CorrDirectionTypes.Aft)
             {
-                DrawAftCorrDirection(index, m_strCorrDirection);
+                DrawAft(index, m_strCorrDirection);
                 DrawAftFN(index, m_strAfterFN);
                 DrawFwdFN(index, m_strForwardFN);
             }
-            else if (corrDirEnum == Enumeration.CorrDirectionTypes.BothSideCorrugations)
+            else if (corrDirEnum == Enumeration.CorrDirectionTypes.Both)
             {
-                DrawBothSideCorrDirection(index, m_strCorrDirection);
+                DrawMiddle(index, m_strCorrDirection);
                 DrawAftFN(index, m_strAfterFN);
                 DrawFwdFN(index, m_strForwardFN);
             }
@@ -240,7 +241,7 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="propertyName">Name of the property</param>
         private void DrawAft(int index, string propertyName)
         {
-            if (FrameInfo.ShipType == C.Enumeration.ShipType.Bulker || FrameInfo.ShipType == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 // result1 and result2 give the heights of the outer and inner ends of the
@@ -248,12 +249,12 @@ namespace Csrs.Modeler.Sketcher
                 // AfterBulkheadHeight is above or below DeepTank. At equal heights both stay 0,
                 // and the segment is level.
                 double result1 = 0.0, result2 = 0.0;
-                if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterBulkheadHeight > ((BulkheadInformation)BulkheadInfoCollection[index]).DeepTank)
+                if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterHeight.Nvalue > ((BulkheadInformation)BulkheadInfoCollection[index]).ForwardHeight.Nvalue)
                 {
                     result1 = 0.5;
                     result2 = 0.0;
                 }
-                else if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterBulkheadHeight < ((BulkheadInformation)BulkheadInfoCollection[index]).DeepTank)
+                else if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterHeight.Nvalue < ((BulkheadInformation)BulkheadInfoCollection[index]).ForwardHeight.Nvalue)
                 {
                     result1 = 0.0;
                     result2 = 0.5;
@@ -266,16 +267,16 @@ namespace Csrs.Modeler.Sketcher
                     // end point up to 0.25 D above the start, plus result1.
                     Line bhdLineleft = new Line(bhdLine.EndPoint.X - 1, bhdLine.EndPoint.Y, bhdLine.StartPoint.X - 1,
                     result1 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)));
-                    AddBhdLineToEntityCollection(bhdLineleft, index, propertyName);
+                    AddLowerStoolEntity(bhdLineleft, index, propertyName);
                     Line bhdLineright = new Line(bhdLine.EndPoint.X, bhdLine.EndPoint.Y, bhdLine.StartPoint.X,
                     ReferenceY);
-                    AddBhdLineToEntityCollection(bhdLineright, index, propertyName);
+                    AddLowerStoolEntity(bhdLineright, index, propertyName);
 
                     // Joins the top of the offset leg to the bulkhead line at the same 0.25 D
                     // level. This closes the aft-side symbol.
                     Line bhdLineBetween = new Line(bhdLine.StartPoint.X - 1, result1 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), bhdLine.StartPoint.X,
                     result2 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)));
-                    AddBhdLineToEntityCollection(bhdLineBetween, index, propertyName);
+                    AddLowerStoolEntity(bhdLineBetween, index, propertyName);
                 }
             }
         }
@@ -287,16 +288,16 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="propertyName">Name of the property</param>
         private void DrawFwd(int index, string propertyName)
         {
-            if (FrameInfo.ShipType == C.Enumeration.ShipType.Bulker || FrameInfo.ShipType == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 double result1 = 0.0, result2 = 0.0;
-                if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterBulkheadHeight > ((BulkheadInformation)BulkheadInfoCollection[index]).DeepTank)
+                if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterHeight.Nvalue > ((BulkheadInformation)BulkheadInfoCollection[index]).ForwardHeight.Nvalue)
                 {
                     result1 = 0.5;
                     result2 = 0.0;
                 }
-                else if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterBulkheadHeight < ((BulkheadInformation)BulkheadInfoCollection[index]).DeepTank)
+                else if (((BulkheadInformation)BulkheadInfoCollection[index]).AfterHeight.Nvalue < ((BulkheadInformation)BulkheadInfoCollection[index]).ForwardHeight.Nvalue)
                 {
                     result1 = 0.0;
                     result2 = 0.5;
@@ -309,16 +310,16 @@ namespace Csrs.Modeler.Sketcher
                     // result1 take each other's places.
                     Line bhdLineleft = new Line(bhdLine.EndPoint.X + 1, bhdLine.EndPoint.Y, bhdLine.StartPoint.X + 1,
                     result2 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)));
-                    AddBhdLineToEntityCollection(bhdLineleft, index, propertyName);
+                    AddLowerStoolEntity(bhdLineleft, index, propertyName);
                     Line bhdLineright = new Line(bhdLine.EndPoint.X, bhdLine.EndPoint.Y, bhdLine.StartPoint.X,
                     ReferenceY);
                     m_frame2dView.Entities.Add(bhdLineright, m_frame2dView.Layers.IndexOf(bhdInfoLayer));
-                    AddBhdLineToEntityCollection(bhdLineright, index, propertyName);
+                    AddLowerStoolEntity(bhdLineright, index, propertyName);
 
                     // Joins the top of the forward offset leg back to the bulkhead line at 0.25 D.
                     Line bhdLineBetween = new Line(bhdLine.StartPoint.X + 1, result2 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)), bhdLine.StartPoint.X,
                     result1 + bhdLine.StartPoint.Y + (2.5 * (_mouldedD / 10)));
-                    AddBhdLineToEntityCollection(bhdLineBetween, index, propertyName);
+                    AddLowerStoolEntity(bhdLineBetween, index, propertyName);
                 }
             }
         }

@@ -227,7 +227,7 @@ namespace Csrs.Modeler.Sketcher
             // The top margin follows the larger of depth and breadth, so the frame also fits views
             // sized by breadth. MPSV ships always use depth. Example: depth 20, breadth 32, top
             // mark at ReferenceY + 32 + 12 + 5.
-            if (_breadth > _depth && GetShipType(GetShipInfo()) != ShipType.MPSV) //If Breadth value not exceeds depth always maxdepth remains equalzs to depth
+            if (_breadth > _depth && CurrentShipType() != ShipType.MPSV) //If Breadth value not exceeds depth always maxdepth remains equalzs to depth
             {
                 maxDepth = _breadth;
             }
