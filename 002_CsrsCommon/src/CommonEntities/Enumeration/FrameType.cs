@@ -74,9 +74,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TOPSIDE = TopSide,
         UPPERSTOOL = UpperStool,
         NB = 50,
-        FrameOnly = 51,
-        BuildMouldOnly = 52,
-        FrameAndBuildMould = 53,
-        ProfileByConstruct = 54
+        FrameOnly,
+        BuildMouldOnly,
+        FrameAndBuildMould,
+        ProfileByConstruct
     }
 }

@@ -164,25 +164,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Others,
         // The tanker size class the BC load case control reloads a part-ship model's LDCS state for.
         [Localize("None")] Aframax,
+        // The ship types the frame viewport compares with.
+        [Localize("None")] AST, [Localize("None")] ASTBulk, [Localize("None")] Bbk, [Localize("None")] CargoTank, [Localize("None")] Tank, [Localize("None")] MPSV,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,
         // The strength fine-mesh screening's name of OreCarrier.
         [Localize("None")]
-        ORE_CARRIER = OreCarrier,
-        [Localize("None")]
-        Cargo = 99,
-        [Localize("None")]
-        AST = 100,
-        [Localize("None")]
-        ASTBulk = 101,
-        [Localize("None")]
-        Bbk = 102,
-        [Localize("None")]
-        CargoTank = 103,
-        [Localize("None")]
-        Tank = 104,
-        [Localize("None")]
-        MPSV = 105
+        ORE_CARRIER = OreCarrier
     }
 }

@@ -123,12 +123,12 @@ namespace Csrs.Modeler.Sketcher
                             var _lineBA = new Point3D(_dictBHlinesProfile[_index - 1].StartPoint.X, _dictBHlinesProfile[_index - 1].StartPoint.Y + (mouldedDepth / 10));
                             var _lineEA = new Point3D(_dictBHlinesProfile[_index - 1].EndPoint.X, _dictBHlinesProfile[_index - 1].EndPoint.Y);
                             AddBulkHeadsToProfile(_lineBF, _lineEF, _lineBA, _lineEA, _index, bhdLayerProfile);
-                            if (shipType == ShipType.Cargo)
+                            if (shipType == ShipType.BulkCarrier)
                             {
                                 AddCargoHoldsToProfile(_lineBF, _lineEF, _lineBA, _lineEA, _index, cargoLayerProfile, _dictPlanarsProfile, "none");
                             }
                             #region color Highlight
-                            if (shipType == ShipType.Cargo && highlight == "Highlight")
+                            if (shipType == ShipType.BulkCarrier && highlight == "Highlight")
                             {
                                 // When bhIndex is 0, the first hold is highlighted on every later
                                 // pass, as soon as planar 1 exists. This reads
@@ -167,7 +167,7 @@ namespace Csrs.Modeler.Sketcher
                             }
                             else if (_index > 2)
                             {
-                                if (shipType == ShipType.Cargo)
+                                if (shipType == ShipType.BulkCarrier)
                                 {
                                     name = "CH-";
                                     xValue = _lineBA.X + (_lineBF.X - _lineBA.X) / 2;
@@ -202,7 +202,7 @@ namespace Csrs.Modeler.Sketcher
                         }
                         // The ruler is passed _maxIndex + 1 because the label step above has
                         // already decremented the counter for this hold.
-                        if (shipType == ShipType.Cargo && highlight == "Highlight" && _index == bhIndex + 1)
+                        if (shipType == ShipType.BulkCarrier && highlight == "Highlight" && _index == bhIndex + 1)
                         {
                             DrawRulerForCargoHold(_rulerLine, bhIndex, _maxIndex + 1, Convert.ToInt32(_bulkhead.FrameNumber), bhdLayerProfile, _bcBulkHeadLabels);
                         }
@@ -237,7 +237,7 @@ namespace Csrs.Modeler.Sketcher
             }
             // Unlike the checks above, this compares without trimming and checks the global ship
             // type rather than the shipType parameter.
-            if (CargoPanesName == "BulkHeadFrameTableView" && CurrentShipType() == ShipType.Cargo)
+            if (CargoPanesName == "BulkHeadFrameTableView" && CurrentShipType() == ShipType.BulkCarrier)
             {
                 DrawCargoHoldsOnDemand();
             }

@@ -57,6 +57,7 @@ namespace Csrs.Modeler.Sketcher
 			m_frame2dView.DisplayMode = displayType.Shaded;
 			m_frame2dView.MouseMove += new System.Windows.Forms.MouseEventHandler(m_frame2dView_MouseMove);
 			m_frame2dView.SizeChanged += new EventHandler(m_frame2dView_SizeChanged);
+			m_frame2dView.SelectionChanged += m_Mdlr_SelectionChanged;
 
 			m_frame2dView.Shaded.ShowEdges = false;
 			m_frame2dView.Shaded.EdgeColor = System.Drawing.Color.Black;
