@@ -315,6 +315,74 @@ namespace Csrs.Tests
             Assert.False(vm.DraughtModel.ValidateData("TBFPe", null));
         }
 
+        /// <summary>The cargo tank screen over a project whose bulkhead frame table has an engine room and two holds.</summary>
+        private static CargoTankViewModel CargoTankScreen(ShipType shipType, out Root root)
+        {
+            root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Transverse;
+            root.CargoTankModel.CTDHOTColl = new CargoTankDHOT();
+            root.CargoTankModel.CTBCColl = new CargoHoldBC();
+            root.CargoTankModel.CTBCColl.CHAdditional = new CHAdditional();
+            foreach (var (id, start, end) in new[] { ((string)null, 0, 20), ("1", 20, 60), ("2", 60, 100) })
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoName = { Value = id == null ? "EngineRoom" : "Hold " + id }, TankID = { Value = id }, StartFrameNumber = { Value = start }, EndFrameNumber = { Value = end } });
+            Csrs.Common.AppContext.Current.ShipType = shipType;
+            IUnityContainer container = CommonSetup.Container();
+            if (!container.IsRegistered<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"))
+                container.RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
+            RuleManagerTests.RuleManagerOfTheModule();
+            AnsweringDialogs dialogs;
+            var vm = Resolve<CargoTankViewModel>("CargoTankViewModel", out dialogs);
+            vm.OnNavigatedTo(null);
+            return vm;
+        }
+
+        [Fact]
+        public void CargoTanks_RowsPerHoldFromTheBulkheadFramesAClearedBreadthIsMarkedAndRowsKeptOnReturn()
+        {
+            Root root;
+            var vm = CargoTankScreen(ShipType.DHOTWithCorr, out root);
+            try
+            {
+                // One centre and one side tank per hold; the engine room has none.
+                Assert.Equal(new[] { "1", "2" }, root.CargoTankModel.CTDHOTColl.TankInfoColl.Select(t => t.HoldId.Value));
+                Assert.Equal(new[] { "1", "2" }, root.CargoTankModel.CTDHOTColl.CTPortSideColl.Select(t => t.HoldId.Value));
+                Assert.Equal("20", root.CargoTankModel.CTDHOTColl.TankInfoColl[0].BHD);
+
+                // An entered breadth is the user's; clearing it marks the cell copied.
+                var tank = root.CargoTankModel.CTDHOTColl.TankInfoColl[1];
+                var highlighted = new List<object>();
+                vm.PropertyChanged += (s, e) => { if (e.PropertyName == "HighLightTankInEditMode" && vm.HighLightTankInEditMode != null) highlighted.AddRange(vm.HighLightTankInEditMode); };
+                tank.Breadth.Value = 12.5;
+                Assert.Equal(EnumInputType.UserInput, tank.Breadth.InputType);
+                tank.Breadth.Nvalue = null;
+                Assert.Equal(EnumInputType.Copied, tank.Breadth.InputType);
+                tank.Breadth.Value = 14;
+                tank.IsSelected = true;
+                Assert.Equal(new object[] { 1 }, highlighted);
+
+                // Back on the screen the rows stay as they were.
+                vm.OnNavigatedTo(null);
+                Assert.Same(tank, root.CargoTankModel.CTDHOTColl.TankInfoColl[1]);
+                Assert.Equal(14, tank.Breadth.Value);
+            }
+            finally { Csrs.Common.AppContext.Current.ShipType = ShipType.BulkCarrier; }
+        }
+
+        [Fact]
+        public void CargoHolds_RuleDefinedAndAdditionalRowsPerHoldAndANonPrismaticHoldShowsTheMidHoldValues()
+        {
+            Root root;
+            var vm = CargoTankScreen(ShipType.BulkCarrier, out root);
+            var rules = root.CargoTankModel.CTBCColl.CHRuleDefineColl;
+            Assert.Equal(new[] { "1", "2" }, rules.Select(r => r.HoldID.Value));
+            Assert.Equal(new[] { "1", "2" }, root.CargoTankModel.CTBCColl.CHAdditional.CHColl.Select(h => h.HoldID.Value));
+            Assert.False(vm.IsCHAvailable);
+            rules[1].NonPrismatic.Value = true;
+            Assert.True(vm.IsCHAvailable);
+            Assert.True(vm.MidInfoVisibiliy);
+        }
+
         [Fact]
         public void DeckLoading_ChoosingASectionShowsItsLoadsAndASecondLoadAtTheSameHeightIsRefused()
         {

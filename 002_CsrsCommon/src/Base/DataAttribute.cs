@@ -286,6 +286,13 @@ namespace Csrs.Common.Base
         /// <summary>
         /// input tyle for the current attribute, this will decide the way user can enter the data defaulted to readonly
         /// </summary>
+        /// <summary>
+        /// The input type the attribute has while its value is the calculated one (the cargo tank
+        /// screen marks an edit as user input when the type differs from it).
+        /// </summary>
+        [JsonIgnore]
+        public EnumInputType CalculatedInputType { get; set; } = EnumInputType.Calculated;
+
         public EnumInputType InputType
         {
             get { return _inputType; }

@@ -13,5 +13,8 @@ namespace Csrs.Common.StructuralObjects
             Index = index;
         }
         public int Index { get; set; }
+        /// <summary>The item's position, as the cargo tank screen's handlers name it.</summary>
+        public int RowID => Index;
+        public int RowIndex => Index;
     }
 }

@@ -10,6 +10,8 @@ namespace Csrs.LoadsModule.ViewModels
 	using Csrs.Common.Logging;
 	using Csrs.Common.StructuralObjects;
 	using Csrs.DataModel.Entities;
+	using Csrs.Common.CommonEntities.Enumeration;
+	using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 	public partial class CargoTankViewModel : BaseViewModel, INotifyPropertyChanged
 	{
@@ -24,11 +26,11 @@ namespace Csrs.LoadsModule.ViewModels
 			m_deletingCommand = new BaseCommand(ExecuteDelete);
 
 			// Objects already set before Initialize are kept. Only missing ones are created.
-			LoadsInfo = LoadsInfo ?? new LoadsInfo();
-			StructureInfo = StructureInfo ?? new StructureInfo();
-			VTSInfo = VTSInfo ?? new VTSInfo();
-			MidHoldInfo = MidHoldInfo ?? new MidHoldInfo();
-			CalculationInfo = CalculationInfo ?? new CalculationInfo();
+			CargoTankModel = CargoTankModel ?? ProjectRoot.CargoTankModel;
+			BHFModel = BHFModel ?? ProjectRoot.BulkheadFrameTableModel;
+			FrameTable = FrameTable ?? ProjectRoot.FrameTableModel;
+			BHDInfoModel = BHDInfoModel ?? ProjectRoot.BulkheadInformationModel;
+			CompInfoModel = CompInfoModel ?? ProjectRoot.CompartmentInformationModel;
 
 			///These are for decision table
 			///
@@ -40,28 +42,20 @@ namespace Csrs.LoadsModule.ViewModels
 
 			// Parents are filled in before their children, because each line dereferences the
 			// object made or checked on an earlier line.
-			StructureInfo.BulkheadFrame = StructureInfo.BulkheadFrame ?? new FrameSection();
-			StructureInfo.WatertightBulkheads = StructureInfo.WatertightBulkheads ?? new WatertightBulkheadInfo();
-			StructureInfo.WatertightBulkheads.AftFrame = StructureInfo.WatertightBulkheads.AftFrame ?? new FrameSection();
-			StructureInfo.WatertightBulkheads.ForeFrame = StructureInfo.WatertightBulkheads.ForeFrame ?? new FrameSection();
-			LoadsInfo.CargoTankInfo = LoadsInfo.CargoTankInfo ?? new CargoTankInfo();
-			LoadsInfo.CargoHoldInfo = LoadsInfo.CargoHoldInfo ?? new CargoHoldInfo();
-			LoadsInfo.CargoHoldInfo.CargoHoldData = LoadsInfo.CargoHoldInfo.CargoHoldData ?? new CargoHoldData();
-			LoadsInfo.CargoTankInfo.TankInfoCollection = LoadsInfo.CargoTankInfo.TankInfoCollection ?? new ObservableRangeCollection<TankInformation>();
-			LoadsInfo.CargoTankInfo.CTPortSideCollection = LoadsInfo.CargoTankInfo.CTPortSideCollection ?? new ObservableRangeCollection<CargoTank>();
-			LoadsInfo.CargoHoldInfo.CHRuleDefineCollection = LoadsInfo.CargoHoldInfo.CHRuleDefineCollection ?? new ObservableRangeCollection<CargoHoldRuleDefine>();
-			LoadsInfo.CargoHoldInfo.CargoHoldData.CHCollection = LoadsInfo.CargoHoldInfo.CargoHoldData.CHCollection ?? new ObservableRangeCollection<CargoHold>();
-			StructureInfo.BulkheadFrame.Frames = StructureInfo.BulkheadFrame.Frames ?? new FrameTable();
-			StructureInfo.WatertightBulkheads.AftFrame.Frames = StructureInfo.WatertightBulkheads.AftFrame.Frames ?? new FrameTable();
-			StructureInfo.WatertightBulkheads.ForeFrame.Frames = StructureInfo.WatertightBulkheads.ForeFrame.Frames ?? new FrameTable();
-			CalculationInfo.Results = CalculationInfo.Results ?? new CalculationResults();
+			CargoTankModel.CTDHOTColl = CargoTankModel.CTDHOTColl ?? new CargoTankDHOT();
+			CargoTankModel.CTBCColl = CargoTankModel.CTBCColl ?? new CargoHoldBC();
+			CargoTankModel.CTBCColl.CHAdditional = CargoTankModel.CTBCColl.CHAdditional ?? new CHAdditional();
+			CargoTankModel.CTDHOTColl.TankInfoColl = CargoTankModel.CTDHOTColl.TankInfoColl ?? new ObservableCollectionExtention<TankInformation>();
+			CargoTankModel.CTDHOTColl.CTPortSideColl = CargoTankModel.CTDHOTColl.CTPortSideColl ?? new ObservableCollectionExtention<CargoTank>();
+			CargoTankModel.CTBCColl.CHRuleDefineColl = CargoTankModel.CTBCColl.CHRuleDefineColl ?? new ObservableCollectionExtention<CHRuleDefine>();
+			CargoTankModel.CTBCColl.CHAdditional.CHColl = CargoTankModel.CTBCColl.CHAdditional.CHColl ?? new ObservableCollectionExtention<AdditionalHold>();
 
 			// The midship frame number and offset are only computed for gas ship types. For other
 			// types the fields keep whatever value they already hold.
-			if (ShipTypeHelper.GetShipType() == Enumeration.ShipType.ConventionalGas ||
-				ShipTypeHelper.GetShipType() == Enumeration.ShipType.ModenGas)
+			if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.ConventionalGas ||
+				Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.ModenGas)
 			{
-				MidShipFrameHelper.GetMidShipframeNumber(DataModelQuery.Instance.CurrentMainModel.ShipDimension, ref m_midshipFrameNo, ref m_midshipOffset);
+				GetMidShipframeNumber(ref m_midshipFrameNo, ref m_midshipOffset);
 			}
 
 			InitializeCalculableCommandInfo();
@@ -69,18 +63,18 @@ namespace Csrs.LoadsModule.ViewModels
 			// Only one set of handlers is wired. COT listens to the cargo hold collections, and
 			// every other type listens to the cargo tank collections. The other collections still
 			// exist but raise no handling here.
-			if (ShipTypeHelper.GetShipType() == Enumeration.ShipType.COT)
+			if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.BulkCarrier)
 			{
 				// The handler is attached before the collection is initialized, so item changes
 				// made while it is being filled are handled too.
-				LoadsInfo.CargoHoldInfo.CHRuleDefineCollection.ItemChanged += CHRuleDefineColl_ItemChanged;
+				CargoTankModel.CTBCColl.CHRuleDefineColl.ItemChanged += CHRuleDefineColl_ItemChanged;
 				InitializeCargoHoldRuleDefineColl();
-				LoadsInfo.CargoHoldInfo.CargoHoldData.CHCollection.ItemChanged += CHColl_ItemChanged;
+				CargoTankModel.CTBCColl.CHAdditional.CHColl.ItemChanged += CHColl_ItemChanged;
 			}
 			else
 			{
-				LoadsInfo.CargoTankInfo.TankInfoCollection.ItemChanged += TankInfoColl_ItemChanged;
-				LoadsInfo.CargoTankInfo.CTPortSideCollection.ItemChanged += CTPortSideColl_ItemChanged;
+				CargoTankModel.CTDHOTColl.TankInfoColl.ItemChanged += TankInfoColl_ItemChanged;
+				CargoTankModel.CTDHOTColl.CTPortSideColl.ItemChanged += CTPortSideColl_ItemChanged;
 				InitializeCargoTankRules();
 			}
 
@@ -107,16 +101,16 @@ namespace Csrs.LoadsModule.ViewModels
 
 			// The two-row layout and the Side_Tank label are used only for ModenGas with a
 			// three-bulkhead frame type. All other cases use Side_Tank_Label.
-			if (ShipTypeHelper.GetShipType() == Enumeration.ShipType.ModenGas &&
-				MidShipFrameHelper.GetBHDFrameType(StructureInfo.ShipDimension) == Enumeration.BHDFrameType.ThreeBHD)
+			if (Csrs.Common.AppContext.Current.ShipType == Enumeration.ShipType.ModenGas &&
+				BHFModel.BHDFrameType.Value == BHDFrameType.ThreeBHD)
 			{
 				IsTwoRowVisible = true;
-				BHDVisibility = PropertyProvider.GetProperty<string>(this, "Side_Tank");
+				BHDVisibility = GetResourceString("Side_Tank");
 			}
 			else
 			{
 				IsTwoRowVisible = false;
-				BHDVisibility = PropertyProvider.GetProperty<string>(this, "Side_Tank_Label");
+				BHDVisibility = GetResourceString("Side_Tank_Label");
 			}
 
 			RelatedZones = new List<object>();
@@ -157,7 +151,7 @@ namespace Csrs.LoadsModule.ViewModels
 			// RowID is used as an index into CTPortSideCollection, so it must be a valid position
 			// in that collection. Deselecting only clears the highlight and does not pulse a row
 			// id.
-			if (e.PropertyName == "IsSelected" && LoadsInfo.CargoTankInfo.CTPortSideCollection[e.RowID].IsSelected)
+			if (e.PropertyName == "IsSelected" && CargoTankModel.CTDHOTColl.CTPortSideColl[e.RowID].IsSelected)
 			{
 				this.HighLightSourceSideInEditMode.Clear();
 				this.HighLightSourceSideInEditMode.Add(e.RowID);
@@ -165,7 +159,7 @@ namespace Csrs.LoadsModule.ViewModels
 				this.HighLightSourceSideInEditMode.Clear();
 				this.HighLightRowIdColl = null;
 			}
-			else if (e.PropertyName == "IsSelected" && !LoadsInfo.CargoTankInfo.CTPortSideCollection[e.RowID].IsSelected)
+			else if (e.PropertyName == "IsSelected" && !CargoTankModel.CTDHOTColl.CTPortSideColl[e.RowID].IsSelected)
 			{
 				this.HighLightRowIdColl = null;
 			}
@@ -190,7 +184,7 @@ namespace Csrs.LoadsModule.ViewModels
 			}
 
 			// RowID indexes TankInfoCollection here and must be in range.
-			if (e.PropertyName == "IsSelected" && LoadsInfo.CargoTankInfo.TankInfoCollection[e.RowID].IsSelected)
+			if (e.PropertyName == "IsSelected" && CargoTankModel.CTDHOTColl.TankInfoColl[e.RowID].IsSelected)
 			{
 				this.HighLightSourceSideInEditMode.Clear();
 				this.HighLightSourceSideInEditMode.Add(e.RowID);
@@ -198,7 +192,7 @@ namespace Csrs.LoadsModule.ViewModels
 				this.HighLightSourceSideInEditMode.Clear();
 				this.HighLightTankInEditMode = null;
 			}
-			else if (e.PropertyName == "IsSelected" && !LoadsInfo.CargoTankInfo.TankInfoCollection[e.RowID].IsSelected)
+			else if (e.PropertyName == "IsSelected" && !CargoTankModel.CTDHOTColl.TankInfoColl[e.RowID].IsSelected)
 			{
 				this.HighLightTankInEditMode = null;
 			}

@@ -26,8 +26,8 @@ namespace Csrs.LoadsModule.ViewModels
 
             if (!isSideCargoTank)
             {
-                var tank = ModelData.CargoTankData.CargoTankCollections[index];
-                if (CurrentCalculationData.ShipTypeValue == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker)
+                var tank = CargoTankModel.CTDHOTColl.TankInfoColl[index];
+                if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker)
                 {
                     allFilled = tank.BH.HasValue && tank.BIB.HasValue && tank.BIB2.HasValue;
                     // Non-short-circuit '&' still reads PassabilityCheck.Value when allFilled is
@@ -41,11 +41,11 @@ namespace Csrs.LoadsModule.ViewModels
                     }
                 }
 
-                if (CurrentCalculationData.ShipTypeValue == Csrs.Common.CommonEntities.Enumeration.ShipType.Bulkcarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
                 {
                     // K frame bulk carriers need the same three inputs as oil tankers; every other
                     // frame type needs the full set below.
-                    if (BulkheadData.FrameInfo.FrameType == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.K)
+                    if (BHFModel.BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.K)
                     {
                         allFilled = tank.BIB2.HasValue && tank.BH.HasValue && tank.BIB.HasValue;
                         if (tank.PassabilityCheck.Value & allFilled)
@@ -77,15 +77,15 @@ namespace Csrs.LoadsModule.ViewModels
             else
             {
                 // Side tank rows never require HTankLow and ignore the passability check.
-                var tank = ModelData.CargoTankData.SideTankCollections[index];
-                if (CurrentCalculationData.ShipTypeValue == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker)
+                var tank = CargoTankModel.CTDHOTColl.CTPortSideColl[index];
+                if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.OilTanker)
                 {
                     allFilled = tank.BH.HasValue && tank.BIB.HasValue;
                 }
 
-                if (CurrentCalculationData.ShipTypeValue == Csrs.Common.CommonEntities.Enumeration.ShipType.Bulkcarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
                 {
-                    if (BulkheadData.FrameInfo.FrameType == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.K)
+                    if (BHFModel.BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.K)
                     {
                         allFilled = tank.BH.HasValue && tank.BIB.HasValue;
                     }
@@ -118,17 +118,17 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Skipped when the additional hold table has no rows, so an empty table leaves errors
             // untouched.
-            if (ModelData.CargoHoldData.AdditionalHoldData.Rows.Count > 0)
+            if (CargoTankModel.CTBCColl.CHAdditional.CHColl.Count > 0)
             {
-                foreach (var ch in ModelData.CargoHoldData.AdditionalHoldData.CHColl)
+                foreach (var ch in CargoTankModel.CTBCColl.CHAdditional.CHColl)
                 {
                     // Hold ids are matched by exact ordinal comparison, so case or spacing
                     // differences find no hold.
-                    if (string.CompareOrdinal(ch.HoldInfo.HoldID, _holdid) == 0)
+                    if (string.CompareOrdinal(ch.HoldID.Value, _holdid) == 0)
                     {
                         // _lccount is used directly as an index into the load condition collection
                         // and must be within its range.
-                        CHolderSideStrengthHelper.ValidateStrengthOrFormular(ch.CHLoadConditionCollection[_lccount]);
+                        CHolderSideStrengthHelper.ValidateStrengthOrFormular(ch.LoadCondition[_lccount]);
                     }
                 }
             }
@@ -157,7 +157,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // True when at least one rule row has Chavailable set; re-evaluated only when
                 // HoldName changes.
-                if (ModelData.CargoHoldData.CHRuleDefineColl.Where(p => p.Chavailable.Value).Count() > 0)
+                if (CargoTankModel.CTBCColl.CHRuleDefineColl.Where(p => p.NonPrismatic.Value).Count() > 0)
                 {
                     IsCHAvailable = true;
                 }
@@ -178,7 +178,7 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Selecting a row passes its index on and returns; deselecting only sends null so
             // listeners drop the previous selection.
-            if (e.PropertyName == "IsSelected" && ModelData.CargoHoldData.CHRuleDefineColl[e.RowIndex].IsSelected)
+            if (e.PropertyName == "IsSelected" && CargoTankModel.CTBCColl.CHRuleDefineColl[e.RowIndex].IsSelected)
             {
                 CHrowindex.Clear();
                 CHrowindex.Add(e.RowIndex);
@@ -187,7 +187,7 @@ namespace Csrs.LoadsModule.ViewModels
                 OnTabPropertyChanged(null);
                 return;
             }
-            else if (e.PropertyName == "IsSelected" && !ModelData.CargoHoldData.CHRuleDefineColl[e.RowIndex].IsSelected)
+            else if (e.PropertyName == "IsSelected" && !CargoTankModel.CTBCColl.CHRuleDefineColl[e.RowIndex].IsSelected)
             {
                 OnTabPropertyChanged(null);
             }
@@ -203,7 +203,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Same select and deselect handling as the rule table, but raised through the side
             // property event for the additional hold rows.
-            if (e.PropertyName == "IsSelected" && ModelData.CargoHoldData.AdditionalHoldData.CHColl[e.RowIndex].IsSelected)
+            if (e.PropertyName == "IsSelected" && CargoTankModel.CTBCColl.CHAdditional.CHColl[e.RowIndex].IsSelected)
             {
                 CHrowindex.Clear();
                 CHrowindex.Add(e.RowIndex);
@@ -213,7 +213,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                 return;
             }
-            else if (e.PropertyName == "IsSelected" && !ModelData.CargoHoldData.AdditionalHoldData.CHColl[e.RowIndex].IsSelected)
+            else if (e.PropertyName == "IsSelected" && !CargoTankModel.CTBCColl.CHAdditional.CHColl[e.RowIndex].IsSelected)
             {
                 OnSidePropertyChanged(null);
             }
@@ -226,20 +226,20 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // The rule engine fills m_bh, m_bib and m_hhpl by reference; they must be computed
             // before the loop copies them into rows.
-            m_ruleManager.CalculateMidHold(ref m_bh, ref m_bib, ref m_hhpl);
-            foreach (var row in ModelData.CargoHoldData.CHRuleDefineColl)
+            m_ruleManager.ProcessMidHoldInformation(out m_bh, out m_bib, out m_hhpl);
+            foreach (var row in CargoTankModel.CTBCColl.CHRuleDefineColl)
             {
                 // Only cells whose input type is U take the calculated value; other input types
                 // keep what the user entered.
-                if (row.BH.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.U)
+                if (row.BH.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.Calculated)
                 {
                     row.BH.Value = m_bh;
                 }
-                if (row.BIB.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.U)
+                if (row.BIB.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.Calculated)
                 {
                     row.BIB.Value = m_bib;
                 }
-                if (row.HHPL.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.U)
+                if (row.HHPL.InputType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.Calculated)
                 {
                     row.HHPL.Value = m_hhpl;
                 }

@@ -21,12 +21,12 @@ namespace Csrs.LoadsModule.ViewModels
         private void SetMidHoldInputType(int index, string field, string type = null)
         {
             // Get Current Entity to Update Its Required Properties
-            var currentMidship = this.Loads.MidshipSectionEntity.CHRuleDefine[index];
+            var currentMidship = this.CargoTankModel.CTBCColl.CHRuleDefineColl[index];
 
             // Set Inputtype property here
             // If there is no midship data then don't go further
-            if (this.Loads.MidshipSectionEntity == null ||
-                this.Loads.MidshipSectionEntity.CHRuleDefine == null)
+            if (this.CargoTankModel.CTBCColl == null ||
+                this.CargoTankModel.CTBCColl.CHRuleDefineColl == null)
             {
                 // Returning here leaves every field untouched, so an edit that arrives before
                 // midship data exists is ignored rather than copied or flagged.
@@ -44,14 +44,14 @@ namespace Csrs.LoadsModule.ViewModels
 
                 // This check runs after the user-input marking, so a field cleared by the user
                 // ends as Copied. The Copied flag wins over UserInput.
-                if (!currentMidship.VTS.Value.HasValue)
+                if (!currentMidship.VTS.Nvalue.HasValue)
                 {
                     // The remembered VTS is copied back only for bulkheads where a unique VTS
                     // applies. Otherwise the value stays empty but is still flagged Copied.
                     if (this.VTS.HasValue &&
-                        this.IsUniqueVtsApplicable(Convert.ToString(currentMidship.BulkheadName)))
+                        this.IsUniqueVtsApplicable(Convert.ToString(currentMidship.HoldName)))
                     {
-                        currentMidship.VTS.Value = this.VTS;
+                        currentMidship.VTS.Nvalue = this.VTS;
                     }
 
                     // VTS is flagged Copied even when no value was copied, so an empty VTS cell
@@ -66,38 +66,38 @@ namespace Csrs.LoadsModule.ViewModels
                     currentMidship.BH.InputType = EnumInputType.UserInput;
                 }
 
-                if (!currentMidship.BH.Value.HasValue)
+                if (!currentMidship.BH.Nvalue.HasValue)
                 {
                     // BH, BIB and HHPL copy the remembered value without a HasValue check. If
                     // nothing was remembered, the cell stays empty and is flagged Copied.
-                    currentMidship.BH.Value = this.m_bh;
+                    currentMidship.BH.Nvalue = this.m_bh;
                     currentMidship.BH.InputType = EnumInputType.Copied;
                 }
             }
             else if (string.CompareOrdinal(field, "BIB") == 0)
             {
-                if (currentMidship.B_I_B.InputType != currentMidship.B_I_B.CalculatedInputType)
+                if (currentMidship.BIB.InputType != currentMidship.BIB.CalculatedInputType)
                 {
-                    currentMidship.B_I_B.InputType = EnumInputType.UserInput;
+                    currentMidship.BIB.InputType = EnumInputType.UserInput;
                 }
 
-                if (!currentMidship.B_I_B.Value.HasValue)
+                if (!currentMidship.BIB.Nvalue.HasValue)
                 {
-                    currentMidship.B_I_B.Value = this.m_bib;
-                    currentMidship.B_I_B.InputType = EnumInputType.Copied;
+                    currentMidship.BIB.Nvalue = this.m_bib;
+                    currentMidship.BIB.InputType = EnumInputType.Copied;
                 }
             }
             else if (string.CompareOrdinal(field, "HHPL") == 0)
             {
-                if (currentMidship.HHPL_V.InputType != currentMidship.HHPL_V.CalculatedInputType)
+                if (currentMidship.HHPL.InputType != currentMidship.HHPL.CalculatedInputType)
                 {
-                    currentMidship.HHPL_V.InputType = EnumInputType.UserInput;
+                    currentMidship.HHPL.InputType = EnumInputType.UserInput;
                 }
 
-                if (!currentMidship.HHPL_V.Value.HasValue)
+                if (!currentMidship.HHPL.Nvalue.HasValue)
                 {
-                    currentMidship.HHPL_V.Value = this.m_hhpl;
-                    currentMidship.HHPL_V.InputType = EnumInputType.Copied;
+                    currentMidship.HHPL.Nvalue = this.m_hhpl;
+                    currentMidship.HHPL.InputType = EnumInputType.Copied;
                 }
             }
         }
@@ -114,7 +114,7 @@ namespace Csrs.LoadsModule.ViewModels
             // including ModifiedCargoTank.
             if (string.CompareOrdinal(type, "TankInfoColl") == 0)
             {
-                var currentCargoTank = this.Loads.CargoTankEntity.TankInformation[index];
+                var currentCargoTank = this.CargoTankModel.CTDHOTColl.TankInfoColl[index];
                 // The tank name is recorded before any field is checked, so it is updated even
                 // when the field name matches no branch.
                 this.ModifiedCargoTank = Convert.ToString(currentCargoTank.TankName);
@@ -123,37 +123,37 @@ namespace Csrs.LoadsModule.ViewModels
                 {
                     // Unlike the midship fields, a cargo tank field must hold a value to be
                     // flagged as user input. An empty field goes straight to the copy step below.
-                    if (currentCargoTank.BreadthB.Value.HasValue
-                        && currentCargoTank.BreadthB.InputType != currentCargoTank.BreadthB.CalculatedInputType)
+                    if (currentCargoTank.Breadth.Nvalue.HasValue
+                        && currentCargoTank.Breadth.InputType != currentCargoTank.Breadth.CalculatedInputType)
                     {
-                        currentCargoTank.BreadthB.InputType = EnumInputType.UserInput;
+                        currentCargoTank.Breadth.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentCargoTank.BreadthB.Value.HasValue)
+                    if (!currentCargoTank.Breadth.Nvalue.HasValue)
                     {
                         if (this.m_breadth.HasValue)
                         {
-                            currentCargoTank.BreadthB.Value = this.m_breadth;
+                            currentCargoTank.Breadth.Nvalue = this.m_breadth;
                         }
 
                         // Breadth is flagged Copied even when no remembered breadth exists, so the
                         // cell may stay empty while showing as copied.
-                        currentCargoTank.BreadthB.InputType = EnumInputType.Copied;
+                        currentCargoTank.Breadth.InputType = EnumInputType.Copied;
                     }
                 }
                 else if (string.CompareOrdinal(field, "B80") == 0)
                 {
-                    if (currentCargoTank.B80.Value.HasValue
+                    if (currentCargoTank.B80.Nvalue.HasValue
                         && currentCargoTank.B80.InputType != currentCargoTank.B80.CalculatedInputType)
                     {
                         currentCargoTank.B80.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentCargoTank.B80.Value.HasValue)
+                    if (!currentCargoTank.B80.Nvalue.HasValue)
                     {
-                        if (this.breadthAt80.HasValue)
+                        if (this.m_b80.HasValue)
                         {
-                            currentCargoTank.B80.Value = this.breadthAt80;
+                            currentCargoTank.B80.Nvalue = this.m_b80;
                         }
 
                         currentCargoTank.B80.InputType = EnumInputType.Copied;
@@ -161,40 +161,40 @@ namespace Csrs.LoadsModule.ViewModels
                 }
                 else if (string.CompareOrdinal(field, "Lfs") == 0)
                 {
-                    if (currentCargoTank.LFS.Value.HasValue
-                        && currentCargoTank.LFS.InputType != currentCargoTank.LFS.CalculatedInputType)
+                    if (currentCargoTank.Lfs.Nvalue.HasValue
+                        && currentCargoTank.Lfs.InputType != currentCargoTank.Lfs.CalculatedInputType)
                     {
-                        currentCargoTank.LFS.InputType = EnumInputType.UserInput;
+                        currentCargoTank.Lfs.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentCargoTank.LFS.Value.HasValue)
+                    if (!currentCargoTank.Lfs.Nvalue.HasValue)
                     {
                         // The Copied flag is set before the value check, so an empty LFS is
                         // flagged Copied whether or not a remembered length exists.
-                        currentCargoTank.LFS.InputType = EnumInputType.Copied;
-                        if (this.lengthForFrameSpan.HasValue)
+                        currentCargoTank.Lfs.InputType = EnumInputType.Copied;
+                        if (this.m_lfs.HasValue)
                         {
-                            currentCargoTank.LFS.Value = this.lengthForFrameSpan;
-                            currentCargoTank.LFS.InputType = EnumInputType.Copied;
+                            currentCargoTank.Lfs.Nvalue = this.m_lfs;
+                            currentCargoTank.Lfs.InputType = EnumInputType.Copied;
                         }
                     }
                 }
                 else if (string.CompareOrdinal(field, "Btop") == 0)
                 {
-                    if (currentCargoTank.BTop.Value.HasValue
-                        && currentCargoTank.BTop.InputType != currentCargoTank.BTop.CalculatedInputType)
+                    if (currentCargoTank.Btop.Nvalue.HasValue
+                        && currentCargoTank.Btop.InputType != currentCargoTank.Btop.CalculatedInputType)
                     {
-                        currentCargoTank.BTop.InputType = EnumInputType.UserInput;
+                        currentCargoTank.Btop.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentCargoTank.BTop.Value.HasValue)
+                    if (!currentCargoTank.Btop.Nvalue.HasValue)
                     {
                         if (this.m_btop.HasValue)
                         {
-                            currentCargoTank.BTop.Value = this.m_btop;
+                            currentCargoTank.Btop.Nvalue = this.m_btop;
                         }
 
-                        currentCargoTank.BTop.InputType = EnumInputType.Copied;
+                        currentCargoTank.Btop.InputType = EnumInputType.Copied;
                     }
                 }
             }
@@ -202,47 +202,47 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // Port-side rows take their top breadth from m_btopside, not m_btop. The two tank
                 // collections keep separate remembered values.
-                var currentBulkhead = this.Loads.CargoTankEntity.CargoTank[index];
+                var currentBulkhead = this.CargoTankModel.CTDHOTColl.CTPortSideColl[index];
                 this.ModifiedCargoTank = Convert.ToString(currentBulkhead.TankName);
 
                 if (string.CompareOrdinal(field, "Lfs") == 0)
                 {
-                    if (currentBulkhead.LFS.Value.HasValue
-                        && currentBulkhead.LFS.InputType != currentBulkhead.LFS.CalculatedInputType)
+                    if (currentBulkhead.Lfs.Nvalue.HasValue
+                        && currentBulkhead.Lfs.InputType != currentBulkhead.Lfs.CalculatedInputType)
                     {
-                        currentBulkhead.LFS.InputType = EnumInputType.UserInput;
+                        currentBulkhead.Lfs.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentBulkhead.LFS.Value.HasValue)
+                    if (!currentBulkhead.Lfs.Nvalue.HasValue)
                     {
                         // Same ordering as the tank information LFS: the flag is set first, so it
                         // holds even when the remembered length is empty.
-                        currentBulkhead.LFS.InputType = EnumInputType.Copied;
-                        if (this.lengthForFrameSpan.HasValue)
+                        currentBulkhead.Lfs.InputType = EnumInputType.Copied;
+                        if (this.m_lfs.HasValue)
                         {
-                            currentBulkhead.LFS.Value = this.lengthForFrameSpan;
-                            currentBulkhead.LFS.InputType = EnumInputType.Copied;
+                            currentBulkhead.Lfs.Nvalue = this.m_lfs;
+                            currentBulkhead.Lfs.InputType = EnumInputType.Copied;
                         }
                     }
                 }
                 else if (string.CompareOrdinal(field, "Btop") == 0)
                 {
-                    if (currentBulkhead.BTop.Value.HasValue
-                        && currentBulkhead.BTop.InputType != currentBulkhead.BTop.CalculatedInputType)
+                    if (currentBulkhead.Btop.Nvalue.HasValue
+                        && currentBulkhead.Btop.InputType != currentBulkhead.Btop.CalculatedInputType)
                     {
-                        currentBulkhead.BTop.InputType = EnumInputType.UserInput;
+                        currentBulkhead.Btop.InputType = EnumInputType.UserInput;
                     }
 
-                    if (!currentBulkhead.BTop.Value.HasValue)
+                    if (!currentBulkhead.Btop.Nvalue.HasValue)
                     {
                         // The flag is set before the remembered port-side breadth is checked, so
                         // an empty cell is still flagged Copied.
-                        currentBulkhead.BTop.InputType = EnumInputType.Copied;
+                        currentBulkhead.Btop.InputType = EnumInputType.Copied;
 
                         if (this.m_btopside.HasValue)
                         {
-                            currentBulkhead.BTop.Value = this.m_btopside;
-                            currentBulkhead.BTop.InputType = EnumInputType.Copied;
+                            currentBulkhead.Btop.Nvalue = this.m_btopside;
+                            currentBulkhead.Btop.InputType = EnumInputType.Copied;
                         }
                     }
                 }
@@ -257,9 +257,9 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Stops at the first active tab and adds only one to the count, however many tabs are
             // active. With no active tab, the count is unchanged.
-            foreach (var item in this.Loads.MidshipSectionEntity.CHRuleDefine)
+            foreach (var item in this.CargoTankModel.CTBCColl.CHRuleDefineColl)
             {
-                if (item.Tab.IsActive)
+                if (item.NonPrismatic.Value)
                 {
                     _tempCount = _tempCount + 1;
                     return;
@@ -275,37 +275,37 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Framing type is checked before hull type. A longitudinal or combined framing enables
             // all three inputs even on a double hull.
-            if (this.LoadingModule.ConfigData.IsCalculationMethodNB_1768_A_7 == BHDFrameType.Longitudinal)
+            if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Longitudinal)
             {
                 this.IsEnabledVTS = true;
                 this.IsEnabledBreadth = true;
                 this.IsEnabledLfsForCargoTank = true;
                 // Only longitudinal framing shifts the header down, to a top margin of 30. Every
                 // other branch uses a top margin of 0.
-                this.LoadingModulesHeaderTextBlockResxExtension = "5,30,0,0";
+                this.SetGridMargin = "5,30,0,0";
             }
-            else if (this.LoadingModule.ConfigData.IsCalculationMethodNB_1768_A_7 == BHDFrameType.Combined)
+            else if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Combined)
             {
                 this.IsEnabledVTS = true;
                 this.IsEnabledBreadth = true;
                 this.IsEnabledLfsForCargoTank = true;
-                this.LoadingModulesHeaderTextBlockResxExtension = "5,0,0,0";
+                this.SetGridMargin = "5,0,0,0";
             }
-            else if (ProjectContext.Current.CurrentShipConstructionType == ShipType.DoubleHull)
+            else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
             {
                 // A double hull with transverse or other framing enables breadth alone. VTS and
                 // LFS stay disabled.
                 this.IsEnabledBreadth = true;
                 this.IsEnabledLfsForCargoTank = false;
                 this.IsEnabledVTS = false;
-                this.LoadingModulesHeaderTextBlockResxExtension = "5,0,0,0";
+                this.SetGridMargin = "5,0,0,0";
             }
             else
             {
                 this.IsEnabledVTS = false;
                 this.IsEnabledBreadth = false;
                 this.IsEnabledLfsForCargoTank = false;
-                this.LoadingModulesHeaderTextBlockResxExtension = "5,0,0,0";
+                this.SetGridMargin = "5,0,0,0";
             }
         }
 
@@ -316,12 +316,12 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Transverse framing or a double hull goes to the transverse path first. A double hull
             // with longitudinal framing therefore never reaches the longitudinal setup.
-            if (this.LoadingModule.ConfigData.IsCalculationMethodNB_1768_A_7 == BHDFrameType.Transverse
-                || ProjectContext.Current.CurrentShipConstructionType == ShipType.DoubleHull)
+            if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Transverse
+                || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
             {
                 this.SetLoadingFrameTypeTransverseOrDoubleHull();
             }
-            else if (this.LoadingModule.ConfigData.IsCalculationMethodNB_1768_A_7 == BHDFrameType.Longitudinal)
+            else if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Longitudinal)
             {
                 // Combined framing on a hull that is not double matches neither branch, so no
                 // cargo tank values are loaded for it.

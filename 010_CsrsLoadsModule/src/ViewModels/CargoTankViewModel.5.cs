@@ -16,7 +16,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void LoadCollectionForCLAndInLine()
         {
             // An empty bulkhead list forces the tank lists to be rebuilt.
-            bool toAdd = this.LoadDataClass.listBHD.Count == 0;
+            bool toAdd = this.BHFModel.BHDInfo.CHCollection.Count == 0;
             int bhd = 0;
             string frame = string.Empty;
             bool addnew = false;
@@ -24,7 +24,7 @@ namespace Csrs.LoadsModule.ViewModels
             if (!toAdd)
             {
                 // check if we have to add frames
-                foreach (CargoHold bhdinfo in this.LoadDataClass.listBHD)
+                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
                 {
                     // Copied to a local so that the lambda captures this bulkhead.
                     CargoHold bhoInfo = bhdinfo;
@@ -35,7 +35,7 @@ namespace Csrs.LoadsModule.ViewModels
                     }
                 }
                 // check if we have to add tanks
-                foreach (CargoHold bhdinfo in this.LoadDataClass.listBHD)
+                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
                 {
                     CargoHold bhoInfo = bhdinfo;
                     if (!bhoInfo.Name.Contains(GetResourceString("EngineRoom").Trim()) && this.CargoTankCollection.FirstOrDefault(p => p.Name == bhoInfo.Name) == null)
@@ -50,17 +50,17 @@ namespace Csrs.LoadsModule.ViewModels
                 // Entries also live in the shared LoadDataClass collections, so they are removed
                 // there before the view lists are cleared. ToList takes a copy so the source is
                 // not changed while it is being enumerated.
-                this.TankInformationCollection.ToList().ForEach(p => this.LoadDataClass._tankInformationCollection.Remove(p));
+                this.TankInformationCollection.ToList().ForEach(p => this.CargoTankModel.CTDHOTColl.TankInfoColl.Remove(p));
                 this.TankInformationCollection.Clear();
-                this.CargoTankCollection.ToList().ForEach(p => this.LoadDataClass._cargoTankCollection.Remove(p));
+                this.CargoTankCollection.ToList().ForEach(p => this.CargoTankModel.CTDHOTColl.CTPortSideColl.Remove(p));
                 this.CargoTankCollection.Clear();
             }
             // A count one short of the bulkhead list means the tanks already match it, with the
             // engine room left out. Frames and values are then refreshed in place and the method
             // returns, so no rebuild happens.
-            if (this.TankInformationCollection.Count == this.LoadDataClass.listBHD.Count - 1 && this.TankInformationCollection.Count != 0)
+            if (this.TankInformationCollection.Count == this.BHFModel.BHDInfo.CHCollection.Count - 1 && this.TankInformationCollection.Count != 0)
             {
-                foreach (CargoHold bhdinfo in this.LoadDataClass.listBHD)
+                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
                 {
                     CargoHold bhoInfo = bhdinfo;
                     TankInformation cc = this.TankInformationCollection.FirstOrDefault(p => p.Name == bhoInfo.Name);
@@ -89,13 +89,13 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Any other non-zero count mismatch clears both lists, and the loop below rebuilds
             // them from scratch.
-            if (this.LoadDataClass.listBHD.Count - 1 < this.TankInformationCollection.Count && this.TankInformationCollection.Count != 0 || this.LoadDataClass.listBHD.Count - 1 > this.TankInformationCollection.Count  && this.TankInformationCollection.Count != 0)
+            if (this.BHFModel.BHDInfo.CHCollection.Count - 1 < this.TankInformationCollection.Count && this.TankInformationCollection.Count != 0 || this.BHFModel.BHDInfo.CHCollection.Count - 1 > this.TankInformationCollection.Count  && this.TankInformationCollection.Count != 0)
             {
                 //Delete BHD collections.
                 this.TankInformationCollection.Clear();
                 this.CargoTankCollection.Clear();
             }
-            foreach (CargoHold by in this.LoadDataClass.listBHD)
+            foreach (CargoHold by in this.BHFModel.BHDInfo.CHCollection)
             {
                 // The engine room is matched both by its resource name and by the literal English
                 // name, so either form is skipped.
@@ -104,13 +104,11 @@ namespace Csrs.LoadsModule.ViewModels
                 bhd = Convert.ToInt16(by.FrameNumber);
                 frame = GetIdealFrameValue(by.FrameNumber);
                 TankInformation tank = new TankInformation();
-                tank._shipInformation = this.LoadDataClass;
                 tank.Name = by.Name;
                 tank.BHD = frame;
                 CalculateCenterTankValues(tank, bhd);
                 this.TankInformationCollection.Add(tank);
                 CargoTank ctank = new CargoTank();
-                ctank._shipInformation = this.LoadDataClass;
                 ctank.Name = by.Name;
                 ctank.BHD = frame;
                 CalculateCargoTankValues(ctank, bhd);
@@ -129,16 +127,16 @@ namespace Csrs.LoadsModule.ViewModels
                 CargoHold cargoInfo = null;
                 // The reference bulkhead is the mid frame for midship spacing. Otherwise it is the
                 // first bulkhead whose name contains "#".
-                if (this.LoadStatusClass.RuleFrameType == BHDFrameType.MidshipSpace)
-                    cargoInfo = this.LoadDataClass.listBHD.FirstOrDefault(bhd => bhd.FrameType == EnableType.MidFrame);
-                else if (this.LoadStatusClass.RuleFrameType == BHDFrameType.Standard || LoadDataClass.ShipType == ShipType.OilType)
-                    cargoInfo = this.LoadDataClass.listBHD.FirstOrDefault(bhd => bhd.Name.Contains("#"));
+                if (this.BHFModel.BHDFrameType.Value == BHDFrameType.MidshipSpace)
+                    cargoInfo = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(bhd => bhd.StartFrame.Value <= m_midshipFrameNo && m_midshipFrameNo <= bhd.EndFrame.Value);
+                else if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Standard || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
+                    cargoInfo = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(bhd => bhd.Name.Contains("#"));
                 // The frame span is the Before distance minus the After distance. For example,
                 // 120.0 - 80.0 gives 40.0. SingleOrDefault expects at most one entry for each
                 // location and throws if there are duplicates.
-                lengthForFrameSpan = Convert.ToDouble(this.LoadDataClass.listFramelocation.SingleOrDefault(fl => fl.Location == EnableType.Before).Distance) - Convert.ToDouble(this.LoadDataClass.listFramelocation.SingleOrDefault(fl => fl.Location == EnableType.After).Distance);
+                m_lfs = Convert.ToDouble(FrameLocations.SingleOrDefault(fl => fl.Location == EnableType.Before).Distance) - Convert.ToDouble(FrameLocations.SingleOrDefault(fl => fl.Location == EnableType.After).Distance);
                 // Fwd takes the same Before minus After length as the frame span.
-                tank.Fwd = Convert.ToDouble(this.LoadDataClass.listFramelocation.SingleOrDefault(fl => fl.Location == EnableType.Before).Distance) - Convert.ToDouble(this.LoadDataClass.listFramelocation.SingleOrDefault(fl => fl.Location == EnableType.After).Distance);
+                tank.Lfs.Nvalue = Convert.ToDouble(FrameLocations.SingleOrDefault(fl => fl.Location == EnableType.Before).Distance) - Convert.ToDouble(FrameLocations.SingleOrDefault(fl => fl.Location == EnableType.After).Distance);
                 if (cargoInfo != null)
                 {
                     // Breadths are worked out only when the midship frame lies within the range of
@@ -148,7 +146,7 @@ namespace Csrs.LoadsModule.ViewModels
                     {
                         // The last output of the breadth calculation is not needed here.
                         double? notUsed = null;
-                        OBT80_btop_Calculation(tank.BHD, tankId, ref m_breadth, ref breadthAt80, ref m_btop, ref notUsed);
+                        OBT80_btop_Calculation(tank.BHD, tankId, ref m_breadth, ref m_b80, ref m_btop, ref notUsed);
                     }
                 }
             }

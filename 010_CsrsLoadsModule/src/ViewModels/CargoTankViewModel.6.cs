@@ -21,7 +21,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         private void LoadCargoHoldValues()
         {
-            var isCalculationVisible = CargoHoldInfo.IsCalcIconVisible;
+            var isCalculationVisible = IsCalcIconVisible;
             // Local out value for VCGVTSCalculation. Its name differs from the VTSWithSOTMoment
             // property only by case, so keep the two apart.
             Double? VTSWithSotMoment = null;
@@ -34,45 +34,45 @@ namespace Csrs.LoadsModule.ViewModels
             if (isCalculationVisible == true)
             {
                 //To Clear the Collection;
-                CargoHoldInfo.CHEntryData.CHRuleDefine.ToList().ForEach(p => p.Clear());
-                CargoHoldInfo.CHEntryData.CHRuleDefine.Clear();
+                CargoTankModel.CTBCColl.CHRuleDefineColl.ToList().ForEach(p => p.ClearAllBrokenRules());
+                CargoTankModel.CTBCColl.CHRuleDefineColl.Clear();
 
                 //To Clear the Collection;
-                CargoHoldInfo.CHEntryData.AdditionalHoldInfo.AdditionalHold.ToList().ForEach(p => p.Clear());
-                CargoHoldInfo.CHEntryData.AdditionalHoldInfo.AdditionalHold.Clear();
+                CargoTankModel.CTBCColl.CHAdditional.CHColl.ToList().ForEach(p => p.ClearAllBrokenRules());
+                CargoTankModel.CTBCColl.CHAdditional.CHColl.Clear();
             }
 
             // One row per hold except the engine room gives CargoHolds.Count - 1 rows. When the
             // counts match, the existing rows are kept and only relabelled.
-            if (CargoHoldInfo.CHEntryData.CHRuleDefine.Count == DataModelInfo.ShipData.CargoHolds.Count - 1)
+            if (CargoTankModel.CTBCColl.CHRuleDefineColl.Count == BHFModel.BHDInfo.CHCollection.Count - 1)
             {
-                foreach (var bhdInfo in DataModelInfo.ShipData.CargoHolds)
+                foreach (var bhdInfo in BHFModel.BHDInfo.CHCollection)
                 {
-                    var ruleDefine = CargoHoldInfo.CHEntryData.CHRuleDefine.FirstOrDefault(p => p.CargoHDID == bhdInfo.ID);
+                    var ruleDefine = CargoTankModel.CTBCColl.CHRuleDefineColl.FirstOrDefault(p => p.HoldID.Value == bhdInfo.HoldId.Value);
 
-                    var additionalHold = CargoHoldInfo.CHEntryData.AdditionalHoldInfo.AdditionalHold.FirstOrDefault(p => p.CargoHDID == bhdInfo.ID);
+                    var additionalHold = CargoTankModel.CTBCColl.CHAdditional.CHColl.FirstOrDefault(p => p.HoldID.Value == bhdInfo.HoldId.Value);
 
 
                     if (ruleDefine != null)
                     {
-                        ruleDefine.BulkheadGroupName.Value = GetBulkheadGroupName(bhdInfo.ID.ToString());
+                        ruleDefine.HoldName.Value = GetBulkheadGroupName(bhdInfo.HoldId.Value);
                     }
 
                     if (additionalHold != null)
                     {
-                        additionalHold.BulkheadGroupName.Value = GetBulkheadGroupName(bhdInfo.ID.ToString());
+                        additionalHold.HoldName.Value = GetBulkheadGroupName(bhdInfo.HoldId.Value);
                     }
 
                     // Clear the calculated values if any.....
-                    CargoHoldInfo.CHEntryData.CHRuleDefine.Where(p => p.RHSDataInfo.InputType != EnumInputType.CalcEditor)
-                            .ToList().ForEach(q => q.RHSDataInfo.CargoHoldVarTotalStoolMoment = null);
+                    CargoTankModel.CTBCColl.CHRuleDefineColl.Where(p => p.VTS.InputType != EnumInputType.UserInput)
+                            .ToList().ForEach(q => q.VTS.Nvalue = null);
 
                     if (!m_isVTSCalculated)
                     {
                         // Runs again for each hold until a result is found for a hold that has a
                         // rule row. Holds without a row, such as the engine room, never latch the
                         // flag.
-                        m_nonRule.CalculationManager.VCGVTSCalculation(bhdInfo.ID.ToString(), -1, ref VTSWithSotMoment, true);
+                        m_nonRule.TCBCalculation.CalculateStoolVolume(Convert.ToInt32(bhdInfo.HoldId.Value), -1, out VTSWithSotMoment, true);
                     }
 
                     // display the VTS value
@@ -90,44 +90,39 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The two tests amount to "count differs and is not zero". An empty collection is left
             // as it is and filled by the loop below.
-            if (DataModelInfo.ShipData.CargoHolds.Count - 1 < CargoHoldInfo.CHEntryData.CHRuleDefine.Count && CargoHoldInfo.CHEntryData.CHRuleDefine.Count != 0 ||
-                DataModelInfo.ShipData.CargoHolds.Count - 1 > CargoHoldInfo.CHEntryData.CHRuleDefine.Count && CargoHoldInfo.CHEntryData.CHRuleDefine.Count != 0)
+            if (BHFModel.BHDInfo.CHCollection.Count - 1 < CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0 ||
+                BHFModel.BHDInfo.CHCollection.Count - 1 > CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0)
             {
-                CargoHoldInfo.CHEntryData.CHRuleDefine.Clear();
-                CargoHoldInfo.CHEntryData.AdditionalHoldInfo.AdditionalHold.Clear();
+                CargoTankModel.CTBCColl.CHRuleDefineColl.Clear();
+                CargoTankModel.CTBCColl.CHAdditional.CHColl.Clear();
             }
 
             // for each cargo tank load a rule define and additional hold objects and attach only needed properties from cargoHD
-            foreach (var c in DataModelInfo.ShipData.CargoHolds)
+            foreach (var c in BHFModel.BHDInfo.CHCollection)
             {
                 // Both the localized display text and the literal "Engine Room" are compared, so
                 // the engine room is skipped whichever text was stored. The comparison is ordinal
                 // and trimmed, so case still matters.
-                if (string.CompareOrdinal(c.CargoSpaceType.Value.Trim(), GetDisplayText("EngineRoom").Trim()) != 0 &&
-                    string.CompareOrdinal(c.CargoSpaceType.Value.Trim(), "Engine Room") != 0)
+                if (string.CompareOrdinal(c.Name.Trim(), GetDisplayText("EngineRoom").Trim()) != 0 &&
+                    string.CompareOrdinal(c.Name.Trim(), "Engine Room") != 0)
                 {
                     var ruleDefine = new CHRuleDefine();
-                    ruleDefine.CHEntryData = CargoHoldInfo.CHEntryData;
-                    ruleDefine.CargoTank.Value = c.CargoSpaceType.Value;
-                    ruleDefine.BulkheadGroupName.Value = GetBulkheadGroupName(c.ID.ToString());
-                    CargoHoldInfo.CHEntryData.CHRuleDefine.Add(ruleDefine);
+                    ruleDefine.HoldID.Value = c.HoldId.Value;
+                    ruleDefine.HoldName.Value = GetBulkheadGroupName(c.HoldId.Value);
+                    CargoTankModel.CTBCColl.CHRuleDefineColl.Add(ruleDefine);
 
                     var additionalTnkT2 = new AdditionalHold();
-                    additionalTnkT2.CHEntryData = CargoHoldInfo.CHEntryData;
-                    // A fresh AdditionalHold keeps its own aggregator if one is already set.
-                    // Otherwise it falls back to the CHF aggregator.
-                    additionalTnkT2.EventAggType = additionalTnkT2.EventAggType ?? RuleNonRuleEventAggregation.CHFEventAggregator;
-                    additionalTnkT2.CargoTankName.Value = c.CargoSpaceType.Value;
-                    additionalTnkT2.BulkheadGroupName.Value = GetBulkheadGroupName(c.ID.ToString());
-                    CargoHoldInfo.CHEntryData.AdditionalHoldInfo.AdditionalHold.Add(additionalTnkT2);
+                    additionalTnkT2.HoldID.Value = c.HoldId.Value;
+                    additionalTnkT2.HoldName.Value = GetBulkheadGroupName(c.HoldId.Value);
+                    CargoTankModel.CTBCColl.CHAdditional.CHColl.Add(additionalTnkT2);
 
                     // Clear the calculated values if any.....
-                    CargoHoldInfo.CHEntryData.CHRuleDefine.Where(p => p.RHSDataInfo.InputType != EnumInputType.CalcEditor)
-                                    .ToList().ForEach(q => q.RHSDataInfo.CargoHoldVarTotalStoolMoment = null);
+                    CargoTankModel.CTBCColl.CHRuleDefineColl.Where(p => p.VTS.InputType != EnumInputType.UserInput)
+                                    .ToList().ForEach(q => q.VTS.Nvalue = null);
 
                     if (!m_isVTSCalculated)
                     {
-                        m_nonRule.CalculationManager.VCGVTSCalculation(c.ID.ToString(), -1, ref VTSWithSotMoment, true);
+                        m_nonRule.TCBCalculation.CalculateStoolVolume(Convert.ToInt32(c.HoldId.Value), -1, out VTSWithSotMoment, true);
                     }
 
                     // display the VTS value
@@ -150,13 +145,13 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Only VCG rule-button rows of calculated tanks receive the shared moment. Other rows
             // keep whatever value they already hold.
-            foreach (var rhs in CargoHoldInfo.CHEntryData.CHRuleDefine)
+            foreach (var rhs in CargoTankModel.CTBCColl.CHRuleDefineColl)
             {
-                if (rhs.RHSDataInfo.InputType == EnumInputType.RuleButtonForVCG)
+                if (rhs.VTS.InputType == EnumInputType.Calculated)
                 {
-                    if (IsCalculated(rhs.CargoTank.Value))
+                    if (IsCalculated(rhs.HoldID.Value))
                     {
-                        rhs.RHSDataInfo.CargoHoldVarTotalStoolMoment = VTSWithSOTMoment;
+                        rhs.VTS.Nvalue = VTSWithSOTMoment;
                     }
                 }
             }
@@ -169,23 +164,23 @@ namespace Csrs.LoadsModule.ViewModels
         private bool IsLowerStoollChecked(string holdID)
         {
             // Get Cargo Hold object reference
-            var cargoInfo = DataModelInfo.ShipData.CargoHolds.FirstOrDefault(x => x.ID == holdID);
+            var cargoInfo = BHFModel.BHDInfo.CHCollection.FirstOrDefault(x => x.HoldId.Value == holdID);
 
             // Get Bulkheads for that Cargo Hold
-            var bhd1 = DataModelInfo.ShipData.Bulkheads.FirstOrDefault(x => x.CargoHOLD1 == cargoInfo.ID);
+            var bhd1 = BHDInfoModel.BHDInfoColl.FirstOrDefault(x => x.FrameNumber.Value == cargoInfo.StartFrame.Value);
             // Each side takes the first matching bulkhead. Duplicates are ignored.
-            var bhd2 = DataModelInfo.ShipData.Bulkheads.FirstOrDefault(x => x.CargoHOLD2 == cargoInfo.ID);
+            var bhd2 = BHDInfoModel.BHDInfoColl.FirstOrDefault(x => x.FrameNumber.Value == cargoInfo.EndFrame.Value);
 
             if (bhd1 != null && bhd2 != null)
             {
                 // Get BHDInfo Object for the Cargo Hold
-                var bhd1Info = CalculationInformation.BulkheadInformation.FirstOrDefault(x => x.BulkheadID == bhd1.ID);
+                var bhd1Info = bhd1;
                 // If a bulkhead has no BulkheadInformation entry, the dereference below throws.
-                var bhd2Info = CalculationInformation.BulkheadInformation.FirstOrDefault(x => x.BulkheadID == bhd2.ID);
+                var bhd2Info = bhd2;
 
                 // Check whether either of the SOTLowerStoallCheck property from BHDInfo Object is true or not
                 // return true if either one is true
-                if (Convert.ToBoolean(bhd1Info.SOTLowerStoallCheck) || Convert.ToBoolean(bhd2Info.SOTLowerStoallCheck))
+                if (Convert.ToBoolean(bhd1Info.IsLowerStool.Value) || Convert.ToBoolean(bhd2Info.IsLowerStool.Value))
                 {
                     // Convert.ToBoolean treats a null flag as false.
                     return true;

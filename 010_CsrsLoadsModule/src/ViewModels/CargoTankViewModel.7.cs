@@ -45,22 +45,22 @@ namespace Csrs.LoadsModule.ViewModels
                         if (type.FullName.CompareTo(typeof(TankInformation).FullName) == 0)
                         {
                             _tankName =
-                                    ((TankInformation)obj).TankName.ToString2();
+                                    ((TankInformation)obj).HoldId.Value;
                         }
                         else if (type.FullName.CompareTo(typeof(CargoTank).FullName) == 0)
                         {
                             _tankName =
-                                    ((CargoTank)obj).TankName.ToString2();
+                                    ((CargoTank)obj).HoldId.Value;
                         }
                         else if (type.FullName.CompareTo(typeof(CHRuleDefine).FullName) == 0)
                         {
                             _tankName =
-                                    ((CHRuleDefine)obj).TankCode.ToString2();
+                                    ((CHRuleDefine)obj).HoldID.Value;
                         }
                         else if (type.FullName.CompareTo(typeof(AdditionalHold).FullName) == 0)
                         {
                             _tankName =
-                                   ((AdditionalHold)obj).TankName.ToString2();
+                                   ((AdditionalHold)obj).HoldID.Value;
                         }
 
                         // The name persists from the previous row, so a row of an unmatched type
@@ -73,25 +73,25 @@ namespace Csrs.LoadsModule.ViewModels
 
                             // Colon-shaped bulkheads keep center and side tanks in separate lists;
                             // when the position is neither "Center" nor "Side", null is added.
-                            if (this._cargoHolds.BulkheadInformation.FrameType == BHDFrameType.ColonShaped)
+                            if (this.BHFModel.BHDFrameType.Value == BHDFrameType.ColonShaped)
                             {
                                 if (parameters[1].ToString() == "Center")
                                 {
                                     //// center tank row selection
-                                    currenttank = this._cargoHolds.ColonShapedTanks.CenterTanks._CargoHolds.FirstOrDefault(row =>
-                                                 row.TankName.ToString2() == _tankName);
+                                    currenttank = this.BHFModel.BHDDHOTInfo.CentreTank.CHCollection.FirstOrDefault(row =>
+                                                 row.HoldId.Value == _tankName);
                                 }
                                 else if (parameters[1].ToString() == "Side")
                                 {
                                     //// side tank row selection
-                                    currenttank = this._cargoHolds.ColonShapedTanks.SideTanks._CargoHolds.FirstOrDefault(row =>
-                                                row.TankName.ToString2() == _tankName);
+                                    currenttank = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(row =>
+                                                row.HoldId.Value == _tankName);
                                 }
                             }
                             else
                             {
-                                currenttank = this._cargoHolds.Tanks._CargoHolds.FirstOrDefault(row =>
-                                                row.TankName.ToString2() == _tankName);
+                                currenttank = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(row =>
+                                                row.HoldId.Value == _tankName);
                             }
 
                             _cargoTanks.Add(currenttank);
@@ -105,7 +105,7 @@ namespace Csrs.LoadsModule.ViewModels
                         var fc = _cargoTanks[0] as CargoHold;
                         // The view takes a frame number one past the stored start location, e.g. a
                         // start of 12 gives frame 13.
-                        var frame_no = fc.LocationStart.Value + 1;
+                        var frame_no = fc.StartFrame.Value + 1;
                         // Convert.ToInt32 rounds to the nearest even integer, so a VMax of 2.5
                         // becomes 2 and 3.5 becomes 4.
                         var vmax = Convert.ToInt32(fc.VMax.Value);
@@ -113,26 +113,26 @@ namespace Csrs.LoadsModule.ViewModels
                         // Each ship type and bulkhead frame type pairs with one view; LNG with
                         // trapezoidal bulkheads shares the product view, and any other combination
                         // updates nothing.
-                        if (_objLoadConditionModel.m_shipType == ShipType.Crude)
+                        if (Csrs.Common.AppContext.Current.ShipType == ShipType.Crude)
                         {
                             ReadOnlySelect.RowSelectionChangedLC(s_nonRuleCalculationsViewModel, vmax, mmax, frame_no, _cargoTanks);
                             // Bulkhead parameters are refreshed only after the view has received
                             // the new selection.
                             s_nonRuleCalculationsViewModel.PopulateBulkheadParameters();
                         }
-                        else if (_objLoadConditionModel.m_shipType == ShipType.ProductLPG)
+                        else if (Csrs.Common.AppContext.Current.ShipType == ShipType.ProductLPG)
                         {
                             ProductSelect.RowSelectionChanged(s_nonRuleCalculationsViewModel, vmax, mmax, frame_no, _cargoTanks);
                             s_nonRuleCalculationsViewModel.PopulateBulkheadParameters();
                         }
-                        else if (_objLoadConditionModel.m_shipType == ShipType.LNG &&
-                          this._cargoHolds.BulkheadInformation.FrameType == BHDFrameType.Trapezoidal)
+                        else if (Csrs.Common.AppContext.Current.ShipType == ShipType.LNG &&
+                          this.BHFModel.BHDFrameType.Value == BHDFrameType.Trapezoidal)
                         {
                             ProductSelect.RowSelectionChanged(s_nonRuleCalculationsViewModel, vmax, mmax, frame_no, _cargoTanks);
                             s_nonRuleCalculationsViewModel.PopulateBulkheadParameters();
                         }
-                        else if (_objLoadConditionModel.m_shipType == ShipType.LNG &&
-                          this._cargoHolds.BulkheadInformation.FrameType == BHDFrameType.ColonShaped)
+                        else if (Csrs.Common.AppContext.Current.ShipType == ShipType.LNG &&
+                          this.BHFModel.BHDFrameType.Value == BHDFrameType.ColonShaped)
                         {
                             // For LNG colon-shaped bulkheads the grid position picks between the
                             // center-tank and side-tank views.
@@ -165,15 +165,15 @@ namespace Csrs.LoadsModule.ViewModels
             // Defaults are applied only when the additional tab, index 1, is selected.
             if (m_selectedTabIndex == 1)
             {
-                if (this.m_cargoTankModel.LoadCondition.AdditionalTab._AdditionalHolds != null)
+                if (this.CargoTankModel.CTBCColl.CHAdditional.CHColl != null)
                 {
-                    foreach (var _additional in this.m_cargoTankModel.LoadCondition.AdditionalTab._AdditionalHolds)
+                    foreach (var _additional in this.CargoTankModel.CTBCColl.CHAdditional.CHColl)
                     {
                         // First throws when an additional hold has no rule with a matching tank
                         // code; the exception is not caught here.
-                        _additional.NonPrismaticCondition.SetUpNPMLoadConditionWithDefault(
-                                           this.m_cargoTankModel.LoadCondition._chRuleDefines.First(
-                                               rule => rule.TankCode.ToString2() == _additional.TankName.ToString2()).RuleDefinition.DefaultCondition);
+                        _additional.NonPrismatic.Value =
+                                           this.CargoTankModel.CTBCColl.CHRuleDefineColl.First(
+                                               rule => rule.HoldID.Value == _additional.HoldID.Value).NonPrismatic.Value;
                     }
                 }
             }
@@ -188,8 +188,8 @@ namespace Csrs.LoadsModule.ViewModels
             // A fresh provider is resolved on every call and replaces the stored one before the
             // resource file is set.
             this.m_bulkheadResourceProvider =
-                GlobalContainer.Resolve<IResourceProvider>();
-            this.m_bulkheadResourceProvider.ResourceString(_EnumFile);
+                m_unityContainer.Resolve<IResourceProvider>();
+            this.m_bulkheadResourceProvider.Initialize(_EnumFile);
         }
 
         /// <summary>
@@ -199,8 +199,8 @@ namespace Csrs.LoadsModule.ViewModels
         private void SetLocalizeAttributeCargoTankResource(string _EnumFile)
         {
             this.m_cargoTankResourceProvider =
-                GlobalContainer.Resolve<IResourceProvider>();
-            this.m_cargoTankResourceProvider.ResourceString(_EnumFile);
+                m_unityContainer.Resolve<IResourceProvider>();
+            this.m_cargoTankResourceProvider.Initialize(_EnumFile);
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace Csrs.LoadsModule.ViewModels
             // Without a loaded bulkhead provider the description is empty rather than an error.
             if (this.m_bulkheadResourceProvider != null)
             {
-                return this.m_bulkheadResourceProvider.GetResourceText(key).ToString();
+                return this.m_bulkheadResourceProvider[key].ToString();
             }
 
             return string.Empty;
@@ -237,22 +237,22 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // The validation flag is raised before shear-force rows are touched and cleared only
             // for ProductLPG ships, so other ship types leave it set.
-            this.m_cargoTankModel.SetValidationFlag(true);
+            this.SetValidationFlag(true);
 
-            if (_objLoadConditionModel.m_shipType == ShipType.ProductLPG)
+            if (Csrs.Common.AppContext.Current.ShipType == ShipType.ProductLPG)
             {
-                foreach (TankInformation tank in this.m_cargoTankModel.ShearForceTab._bhdsShearForce)
+                foreach (TankInformation tank in this.CargoTankModel.CTDHOTColl.TankInfoColl)
                 {
                     // Unchecked shear-force rows have their errors cleared so that only checked
                     // tanks report validation failures.
-                    if (!this.IsTankChecked(tank.LocationStart.Value, false))
+                    if (!this.IsTankChecked(tank.HoldId.Value, false))
                     {
                         //// the row is not checked
-                        tank.ResetValidationErrors();
+                        tank.ClearAllBrokenRules();
                     }
                 }
 
-                this.m_cargoTankModel.SetValidationFlag(false);
+                this.SetValidationFlag(false);
             }
         }
     }

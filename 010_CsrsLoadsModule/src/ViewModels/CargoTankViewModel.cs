@@ -420,19 +420,19 @@ namespace Csrs.LoadsModule.ViewModels
         /// </summary>
         int m_midshipFrameNo = 0, m_midshipOffset = 0;
         const string m_engineRoom = "Engine Room";
-        readonly BaseCommand m_contextMenuCommand;
+        BaseCommand m_contextMenuCommand;
         /// <summary>
         /// These two delegate shapes are the values stored in the two decision tables below, which
         /// are keyed by string.
         /// </summary>
-        delegate object RowIdPropertyNameDelegate(string rowId, string propertyName);
-        delegate object RowIdDelegate(string rowId);
+        delegate void RowIdPropertyNameDelegate(int rowId, string propertyName, string type);
+        delegate void RowIdDelegate(int rowId);
         private RowIdPropertyNameDelegate _inputTypeColorRow;
         private RowIdDelegate _midHoldInfotmation;
         Dictionary<string, RowIdDelegate> m_setMidHoldVisibilityDecisionTable;
         Dictionary<string, RowIdPropertyNameDelegate> m_setInputTypeColorDecisionTable;
-        private readonly BaseCommand m_deletingCommand;
-        private readonly BaseCommand m_selectionChangedCT;
+        private BaseCommand m_deletingCommand;
+        private BaseCommand m_selectionChangedCT;
         #region override
         /// <summary>
         /// Called when [navigated to].
@@ -463,7 +463,7 @@ namespace Csrs.LoadsModule.ViewModels
         {
             // Validation runs before the base confirmation and before the hold or tank view is
             // requested, so the rule-define collection is checked in the state the user left it.
-            ValidateCargoHolds(LoadModel.GetInstance().CargoTankRuleDefineColl);
+            ValidateCargoHolds(CargoTankModel.CTBCColl.CHRuleDefineColl);
             base.ConfirmNavigationRequest(navigationContext, continuationCallback);
             // The hold or tank view is requested only while the first tab is active. On any other
             // tab, this confirmation does not navigate.
@@ -471,19 +471,19 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 // Bulk carriers get the hold view and every other ship type gets the tank view.
                 // The choice reads the hull data's ship type each time a request is confirmed.
-                if (App.m_theApp.m_pHullDataManager.TheHullData.ShipTypes == ShipType.BulkCarrier)
+                if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                 {
-                    _rgnmrg.RequestNavigate("CargoHoldView");
+                    RegionManager.RequestNavigate(LoadsConstants.GridRegion, "CargoHoldView");
                 }
                 else
                 {
-                    _rgnmrg.RequestNavigate("CargoTankView");
+                    RegionManager.RequestNavigate(LoadsConstants.GridRegion, "CargoTankView");
                 }
             }
             // Subscribe to the ItemChanged event
-            ((ObservableCollection<BaseUIControl>)LoadModel.GetInstance().CargoTankRuleDefineColl).ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CHRuleDefineColl_ItemChanged);
-            ((ObservableCollection<BaseUIControl>)LoadModel.GetInstance().TankInfoColl).ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(TankInfoColl_ItemChanged);
-            ((ObservableCollection<BaseUIControl>)LoadModel.GetInstance().CTPortSideColl).ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CTPortSideColl_ItemChanged);
+            CargoTankModel.CTBCColl.CHRuleDefineColl.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CHRuleDefineColl_ItemChanged);
+            CargoTankModel.CTDHOTColl.TankInfoColl.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(TankInfoColl_ItemChanged);
+            CargoTankModel.CTDHOTColl.CTPortSideColl.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(CTPortSideColl_ItemChanged);
            
         }
         #endregion
@@ -497,7 +497,7 @@ namespace Csrs.LoadsModule.ViewModels
             // With no resource provider, the method returns an empty string instead of a localized
             // text.
             if (m_cargoTankResourceProvider != null)
-                return m_cargoTankResourceProvider.GetLocalizedAttribute(key).ToString();
+                return m_cargoTankResourceProvider[key].ToString();
             return string.Empty;
         }
     }

@@ -164,6 +164,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Others,
         // The tanker size class the BC load case control reloads a part-ship model's LDCS state for.
         [Localize("None")] Aframax,
+        // The gas carriers, barges and tankers the cargo tank screen compares with.
+        [Localize("None")] ConventionalGas, [Localize("None")] ModenGas, [Localize("None")] TBarge, [Localize("None")] BargeDeck, [Localize("None")] Crude, [Localize("None")] ProductLPG,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

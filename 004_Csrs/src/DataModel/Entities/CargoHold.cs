@@ -89,5 +89,16 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The bulkhead configuration of the hold; 0 when the hold has none (ModelManager.AddNewDHOTCompartment).</summary>
         public DataAttribute<int> BulkheadConfiguration { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>
+        /// The hold under the names the cargo tank screen reads: its id (else its name), its aft and forward
+        /// bulkhead frames, and the shear force and bending moment limits handed on with a
+        /// selection (unset in this program's holds).
+        /// </summary>
+        [JsonIgnore] public string Name => HoldId.Value ?? CargoName.Value ?? string.Empty;
+        [JsonIgnore] public int? FrameNumber => StartFrame.Value;
+        [JsonIgnore] public int? LongitudinalBHDFrame => EndFrame.Value;
+        [JsonIgnore] public NDataAttribute<double> VMax { get; } = new NDataAttribute<double>();
+        [JsonIgnore] public NDataAttribute<double> MMax { get; } = new NDataAttribute<double>();
     }
 }

@@ -122,6 +122,16 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The tank under the names the cargo tank screen gives it: its hold (Name), the frame of
+        /// its bulkhead (BHD), and the mid-hold inputs its completeness check reads.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public string Name { get => HoldId.Value; set => HoldId.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public string BHD { get; set; }
+        public NDataAttribute<double> BH { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BIB { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BIB2 { get; set; } = new NDataAttribute<double>();
+
+        /// <summary>
         /// The local abutting volume of the tank (VST).
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]

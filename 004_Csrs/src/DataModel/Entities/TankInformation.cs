@@ -331,6 +331,26 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<int> FrameCount { get; } = new NDataAttribute<int>();
 
         /// <summary>
+        /// The tank under the names the cargo tank screen gives it: its hold (Name), the frame of
+        /// its bulkhead (BHD), and the mid-hold and passage inputs its completeness check reads.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public string Name { get => HoldId.Value; set => HoldId.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public string BHD { get; set; }
+        public NDataAttribute<double> BH { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BIB { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BIB2 { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> HHPL { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> HTank { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> HTankLow { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> WTank { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> YMax { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> YMin { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> TMax { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> PSLMax { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MaximumPassagewayHeight { get; set; } = new NDataAttribute<double>();
+        public DataAttribute<bool> PassabilityCheck { get; set; } = new DataAttribute<bool>(false);
+
+        /// <summary>
         /// Is Selected
         /// </summary>
         public bool IsSelected

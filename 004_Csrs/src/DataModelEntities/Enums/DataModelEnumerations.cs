@@ -303,7 +303,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Inline = 69,
         NotInline = 70,
         // Members the ModelManager pieces use.
-        K3BHDFrames
+        K3BHDFrames,
+        // Members the cargo tank screen compares with.
+        K,
+        ThreeBHD
     }
 
     public enum ConstraintType
