@@ -154,8 +154,6 @@ namespace devDept.Eyeshot
         /// <summary>The view as a bitmap: nothing is rendered, so a blank image of the view's size times the scale.</summary>
         public Bitmap RenderToBitmap(double scale, bool transparentBackground, bool drawBorder) =>
             new Bitmap(Math.Max(1, (int)(Width * scale)), Math.Max(1, (int)(Height * scale)));
-        /// <summary>Removes the entities and labels.</summary>
-        public void Clear() { Entities.Clear(); Labels.Clear(); }
 
         /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
         public void ZoomIn(int pixels) => Camera.ZoomFactor *= 1 + pixels / 1000.0;

@@ -57,13 +57,13 @@ namespace Csrs.Modeler.Sketcher
                 int n = _oBulkheads.Count - 1;
                 foreach (Bulkhead bulkhead in _oBulkheads.Where(p => p.FrameNumber.Nvalue.HasValue))
                 {
-                    BulkheadFrameContext _frameno = new BulkheadFrameContext();
+                    BulkheadFrameFilter _frameno = new BulkheadFrameFilter();
                     _frameno._frameno = bulkhead;
                     count++;
                     // Finds the ruler-layer line that matches this bulkhead's frame. If there is
                     // no match, the bulkhead is skipped but still counted.
                     devDept.Eyeshot.Entities.Line _NearLine = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))
-                                                                                             .FirstOrDefault(_frameno.MatchesBulkheadIndex) as
+                                                                                             .FirstOrDefault(_frameno.MatchesBulkheadFrame) as
                                 devDept.Eyeshot.Entities.Line;
                     if (_NearLine != null)
                     {
@@ -364,11 +364,11 @@ namespace Csrs.Modeler.Sketcher
                     _oBulkheadAdd = _oBulkheadAdd.Where(p => p.FrameNumber.Nvalue.HasValue).OrderBy(p => p.FrameNumber.Nvalue).ToList();
                     foreach (Bulkhead bulkhead in _oBulkheadsTDB.Where(p => p.FrameNumber.Nvalue.HasValue))
                     {
-                        BulkheadLocationFilter _frameno = new BulkheadLocationFilter();
+                        BulkheadFrameFilter _frameno = new BulkheadFrameFilter();
                         _frameno._frameno = bulkhead;
                         count++;
                         devDept.Eyeshot.Entities.Line _NearLine = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))
-                                                                                                 .FirstOrDefault(_frameno.MatchesBulkheadLocation) as
+                                                                                                 .FirstOrDefault(_frameno.MatchesBulkheadFrame) as
                                     devDept.Eyeshot.Entities.Line;
                         if (_NearLine != null)
                         {

@@ -216,7 +216,7 @@ namespace Csrs.Modeler.Sketcher
                     // e.RowID is used as an index into Ship2DLinesCollection, so it must be a
                     // valid position in that collection when the event is raised. A spacing that
                     // is currently selected is not redrawn here.
-                    if (!Ship2DLinesCollection[e.Index].IsSelected)
+                    if (!Ship2DLinesCollection[e.RowID].IsSelected)
                     {
                         // The whole spacing collection is redrawn, not only the changed row.
                         CreateRuler(Ship2DLinesCollection);

@@ -322,18 +322,6 @@ namespace Csrs.Modeler.Sketcher
             label is TextOnly text && double.TryParse(text.Text, out double frame) ? frame : (double?)null;
 
         /// <summary>Finds the ruler tick at a bulkhead's frame.</summary>
-        private class BulkheadFrameContext
-        {
-            public Bulkhead _frameno;
-            public bool MatchesBulkheadIndex(Entity entity) => RulerFrame(entity) == _frameno?.FrameNumber.Nvalue;
-        }
-
-        private class BulkheadLocationFilter
-        {
-            public Bulkhead _frameno;
-            public bool MatchesBulkheadLocation(Entity entity) => RulerFrame(entity) == _frameno?.FrameNumber.Nvalue;
-        }
-
         private class BulkheadFrameFilter
         {
             public Bulkhead _frameno;
