@@ -482,13 +482,21 @@ namespace Csrs.Modeler.Sketcher
             UpdateViewport();
         }
 
-        /// <summary>Removes the entities of every layer but the ruler and the outline.</summary>
+        /// <summary>Removes the bulkheads and cargo holds of the profile view (and the highlights), which a full redraw draws again.</summary>
         private void ClearEntitiesInView()
         {
-            int ruler = m_frame2dView.Layers.IndexOf(rulerLayer), profile = m_frame2dView.Layers.IndexOf(profileviewLayer), plane = m_frame2dView.Layers.IndexOf(planeViewLayer);
-            m_frame2dView.Entities.RemoveAll(e => e.LayerIndex != ruler && e.LayerIndex != profile && e.LayerIndex != plane);
+            foreach (var layer in new[] { bhdLayerProfile, cargoLayerProfile, highlightLineLayer })
+                DeleteLayer(m_frame2dView.Layers.IndexOf(layer));
+            _dictBHlinesProfile.Clear();
+            _dictPlanarsProfile.Clear();
         }
-        private void ClearPageReferenceInDrawingMemory() => ClearEntitiesInView();
+
+        /// <summary>Lets go of the ruler marks a pick left (the entities they point at are drawn again).</summary>
+        private void ClearPageReferenceInDrawingMemory()
+        {
+            _selectedRuler1 = null;
+            _selectedRuler2 = null;
+        }
         private void ClearWebFrameLines()
         {
             foreach (var range in _WFrameRangeDict.Values.Where(r => r.layer != null))
