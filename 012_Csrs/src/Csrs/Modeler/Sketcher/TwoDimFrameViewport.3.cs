@@ -28,6 +28,8 @@ namespace Csrs.Modeler.Sketcher
         public void DrawWebFrames(ObservableCollectionExtention<WebFrameSpacing> _frameSpacingCollection, FrameType p_frmaeType)
         {
             _frametype = p_frmaeType;
+            if (_WFrameRangeDict.Count == 0)
+                PopulateWebDic();
             // Ruler entities are deselected before the layers are rebuilt.
             foreach (Entity item in m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)))
             {

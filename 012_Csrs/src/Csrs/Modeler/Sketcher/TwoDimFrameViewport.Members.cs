@@ -146,6 +146,8 @@ namespace Csrs.Modeler.Sketcher
         /// <summary>Takes the labels of the list off the view (the list keeps them).</summary>
         private void RemoveLabelsFromViewport(LabelList labels) => m_frame2dView.Labels.RemoveAll(labels.Contains);
         private void RemoveLabels(LabelList labels) => RemoveLabelsFromViewport(labels);
+        /// <summary>Takes the kept labels off the view so that the caller puts them back once (they keep their places).</summary>
+        private void UpdateLabelPositions(LabelList labels) => RemoveLabelsFromViewport(labels);
 
         /// <summary>Puts the labels of the list back on the view, once each.</summary>
         private void RefreshRender(LabelList labels)
@@ -155,7 +157,6 @@ namespace Csrs.Modeler.Sketcher
             UpdateViewport();
         }
         private void UpdateRulerLabels(LabelList labels) => RefreshRender(labels);
-        private void UpdateLabelPositions(LabelList labels) => RefreshRender(labels);
         private void NoteLableinProjectedView(LabelList labels) => RefreshRender(labels);
 
         /// <summary>Redraws the view.</summary>
