@@ -64,13 +64,13 @@ namespace Csrs.Modeler.Sketcher
                 int _maxIndex = (oColBulkheadOnModel.Count) - 1;
                 // Bulkheads without a frame number are skipped, but _maxIndex still counts them
                 // because it was taken from the full collection.
-                foreach (var s in oColBulkheadOnModel.Where(p => p.FrameNo != null))
+                foreach (var s in oColBulkheadOnModel.Where(p => p.FrameNumber != null))
                 {
                     Bulkhead _bulkhead = s;
                     BulkheadFrameFilter _bulkheadFrameFilter = new BulkheadFrameFilter { _frameno = _bulkhead };
                     // A bulkhead at frame 0 or 1 clears the view again, so anything drawn for
                     // earlier entries in this pass is discarded.
-                    if (_bulkhead.FrameNo.Value == 0 || _bulkhead.FrameNo.Value == 1)
+                    if (_bulkhead.FrameNumber.Value == 0 || _bulkhead.FrameNumber.Value == 1)
                     {
                         ClearEntitiesInView();
                     }
@@ -90,7 +90,7 @@ namespace Csrs.Modeler.Sketcher
                                                         _bhdLine,
                                                         bhdLayerProfile,
                                                         _dictBHlinesProfile
-                                                        , Convert.ToInt32(_bulkhead.FrameNo));
+                                                        , Convert.ToInt32(_bulkhead.FrameNumber));
                         // The bulkhead at bhIndex + 1 gets no label. The first bulkhead is
                         // labelled as the aft peak boundary, and the others carry the current
                         // _maxIndex.
@@ -123,27 +123,27 @@ namespace Csrs.Modeler.Sketcher
                             var _lineBA = new Point3D(_dictBHlinesProfile[_index - 1].StartPoint.X, _dictBHlinesProfile[_index - 1].StartPoint.Y + (mouldedDepth / 10));
                             var _lineEA = new Point3D(_dictBHlinesProfile[_index - 1].EndPoint.X, _dictBHlinesProfile[_index - 1].EndPoint.Y);
                             AddBulkHeadsToProfile(_lineBF, _lineEF, _lineBA, _lineEA, _index, bhdLayerProfile);
-                            if (shipType == ShipType.Cargo)
+                            if (shipType == ShipType.BulkCarrier)
                             {
                                 AddCargoHoldsToProfile(_lineBF, _lineEF, _lineBA, _lineEA, _index, cargoLayerProfile, _dictPlanarsProfile, "none");
                             }
                             #region color Highlight
-                            if (shipType == ShipType.Cargo && highlight == "Highlight")
+                            if (shipType == ShipType.BulkCarrier && highlight == "Highlight")
                             {
                                 // When bhIndex is 0, the first hold is highlighted on every later
                                 // pass, as soon as planar 1 exists. This reads
                                 // oColBulkheadOnModel[1], so it needs at least two bulkheads.
                                 if (bhIndex == 0 && _dictPlanarsProfile.ContainsKey(1))
                                 {
-                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNo);
-                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex + 1].FrameNo);
+                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNumber);
+                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex + 1].FrameNumber);
                                     int _index2 = bhIndex + 1;
                                     HighLightCargoTank(_firstBulkHeadFrameNo, _lastBulkHeadFrameNo, _index2, null);
                                 }
                                 else if (_index == bhIndex + 1)
                                 {
-                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex - 1].FrameNo);
-                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNo);
+                                    int? _firstBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex - 1].FrameNumber);
+                                    int? _lastBulkHeadFrameNo = Convert.ToInt32(oColBulkheadOnModel[bhIndex].FrameNumber);
                                     int _index2 = bhIndex;
                                     HighLightCargoTank(_firstBulkHeadFrameNo, _lastBulkHeadFrameNo, _index2, null);
                                 }
@@ -167,7 +167,7 @@ namespace Csrs.Modeler.Sketcher
                             }
                             else if (_index > 2)
                             {
-                                if (shipType == ShipType.Cargo)
+                                if (shipType == ShipType.BulkCarrier)
                                 {
                                     name = "CH-";
                                     xValue = _lineBA.X + (_lineBF.X - _lineBA.X) / 2;
@@ -202,9 +202,9 @@ namespace Csrs.Modeler.Sketcher
                         }
                         // The ruler is passed _maxIndex + 1 because the label step above has
                         // already decremented the counter for this hold.
-                        if (shipType == ShipType.Cargo && highlight == "Highlight" && _index == bhIndex + 1)
+                        if (shipType == ShipType.BulkCarrier && highlight == "Highlight" && _index == bhIndex + 1)
                         {
-                            DrawRulerForCargoHold(_rulerLine, bhIndex, _maxIndex + 1, Convert.ToInt32(_bulkhead.FrameNo), bhdLayerProfile, _bcBulkHeadLabels);
+                            DrawRulerForCargoHold(_rulerLine, bhIndex, _maxIndex + 1, Convert.ToInt32(_bulkhead.FrameNumber), bhdLayerProfile, _bcBulkHeadLabels);
                         }
                     }
                     else if (_index > 1)
@@ -237,7 +237,7 @@ namespace Csrs.Modeler.Sketcher
             }
             // Unlike the checks above, this compares without trimming and checks the global ship
             // type rather than the shipType parameter.
-            if (CargoPanesName == "BulkHeadFrameTableView" && GlobalSettings.ShipType == ShipType.Cargo)
+            if (CargoPanesName == "BulkHeadFrameTableView" && CurrentShipType() == ShipType.BulkCarrier)
             {
                 DrawCargoHoldsOnDemand();
             }
