@@ -77,6 +77,7 @@ namespace Csrs.Common
         public static void Error(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Log(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".
@@ -192,6 +193,21 @@ namespace Csrs.Common
         {
             CsrsFrameworkHelper.Log(message, category, priority);
         }
+
+        /// <summary>The file's name without its folder.</summary>
+        public static string GetFileNameFromPath(string path) => System.IO.Path.GetFileName(path);
+
+        /// <summary>Shows the value beside the item (its tag).</summary>
+        public static void SetControlTag(control item, double value) => item.Tag = value;
+
+        /// <summary>The attribute's value as a number, 0 when it has none.</summary>
+        public static double GetConvertedValue(Csrs.Common.Base.NDataAttribute<double> value) => value?.NullableValue ?? 0;
+    }
+
+    /// <summary>An item shown with a tag: a value beside it (the group tree's nodes).</summary>
+    public interface control
+    {
+        object Tag { get; set; }
     }
 
     public static class CsrsMessageBox

@@ -4,6 +4,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.LDCSDataAccessWrapper;
@@ -254,7 +255,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // The frame is set through the assessment view model before the construct
                     // command, and the wait blocks until the Patran callback signals, once per hot
                     // spot.
-                    Microsoft.Practices.Unity.UnityContainerExtensions.Resolve<IFatigueAsmentGTinteractions>(m_Container, "FatigueAssessmentViewModel").GetFrame(hotSpotItem);
+                    m_Container.Resolve<IFatigueAsmentGTinteractions>("FatigueAssessmentViewModel").GetFrame(hotSpotItem);
 
                     m_SocketServices.ExecuteCommand("csrs_fatassess.construct|");
                     _HoldTillPatranCallExecute.WaitOne();

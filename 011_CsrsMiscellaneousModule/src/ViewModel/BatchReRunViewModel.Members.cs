@@ -230,6 +230,32 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public static string GetString(string code) => CsrsFrameworkHelper.GetErrorMessage(code) ?? code;
         }
 
+        private static class StaticResource
+        {
+            public static string GetResource(string code) => StringResources.GetString(code);
+        }
+
+        // The batch's relative displacement, fatigue assessment and fatigue screening (piece .2): the group tree's root
+        // folders, the hot spots assessed, the loads and tanks of the activated model, the output file of each folder.
+        private static IEnumerable<GroupNodeModel> GetRootContainer() => FEModelRepository.Instance.GroupTree.Nodes;
+        private IUnityContainer m_Container => m_UnityContainer;
+        private IDialogService m_AppDialogService => m_dialogService;
+        private ObservableCollection<FatigueHotSpotDefinition> m_hotSpots;
+        private static ObservableCollectionExtention<LoadCase> GetLoads() => LoadCaseCollection.Instance.FatigueLoadCases;
+        private static IEnumerable<TankDefinition> GetCompartmentData() => TankCollection.TankDefinitions;
+        private static string GetHotSpotType(FatigueHotSpotDefinition hotSpot) => hotSpot.HotType.Value;
+        private void FatigueAssessmentViewModel() => CalculateFatigueLife();
+        // A structure of the screening folder is kept when it is valid (.3's check), then screened.
+        private void GetSelectedStructure(FatigueFMSubStructure structure) => Validate(structure);
+        private void SetTaskBarMessageForFatigueScreening() => Evaluate();
+
+        private string m_filename;
+        private string m_RelDispFileName;
+        /// <summary>The relative displacement folder whose name the output files take.</summary>
+        private void SetRelDispfilename(string name) => m_RelDispFileName = name;
+        private string GetFileName() => m_RelDispFileName;
+        private static string GetDirectoryPath() => ModelManager.GetActivatedFEModel().GetDataModelFolder();
+
         // The post-Patran step of the batch's panel buckling is its rule engine evaluation (piece .4).
         private BatchReRunViewModel BucklingPlatePostPatranModel => this;
         private void PostPatran() => BucklingEvaluationRuleEngineInvocation();
@@ -278,9 +304,23 @@ namespace Csrs.MiscellaneousModule.ViewModel
         }
     }
 
-    /// <summary>The batch re-run's names of the progress bar's members.</summary>
-    internal static class BatchReRunProgressForms
+    /// <summary>The batch re-run's names of the progress bar's and the dialogs' members.</summary>
+    internal static class BatchReRunForms
     {
         public static void UpdateProgress(this IProgressbar progressbar, string message) => progressbar.SetProgressMessage(message);
+        public static void OpenProgressBar(this IProgressbar progressbar, string title, string message) => progressbar.SetProgressForPatran_Batchrerun(message);
+        public static void CloseProgressBar(this IProgressbar progressbar, string message = "") => progressbar.CloseProgressForPatran();
+
+        public static void AlertShow(this IDialogService dialogs, string caption, string message, MessageBoxButton button, MessageBoxImage image)
+        {
+            dialogs.ShowMessageBox(caption, message, button, image);
+        }
+
+        /// <summary>Shows the message of the code (its error text), with the detail after it.</summary>
+        public static void NotifyMessage(this IDialogService dialogs, Csrs.DataModelEntities.EnumMessages code, string detail = null)
+        {
+            string text = CsrsFrameworkHelper.GetErrorMessage(code.ToString()) ?? code.ToString();
+            dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], detail == null ? text : text + "\n" + detail, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
     }
 }

@@ -20,4 +20,14 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         void RefreshAfterDelete();
         void UpdateResults();
     }
+
+    /// <summary>The batch re-run's names of the assessment screen's members.</summary>
+    public static class FatigueAsmentGTinteractionsForms
+    {
+        /// <summary>The hot spot becomes the screen's current one, for Patran to construct its frame.</summary>
+        public static void GetFrame(this IFatigueAsmentGTinteractions screen, FatigueHotSpotDefinition hotSpot) => screen.SetCurrentHotspot(hotSpot);
+
+        /// <summary>The screen drops the results it shows and takes the new ones.</summary>
+        public static void ClearFatigueAssessment(this IFatigueAsmentGTinteractions screen) => screen.UpdateResults();
+    }
 }

@@ -105,7 +105,9 @@ namespace Csrs.DataModel.Entities
         Empty = EmptyGroup, Failed = EvaluationFailed, Passed = EvaluationPassed,
         // The column buckling groups' names: results computed, out of sync with the group, an
         // edit pending, not evaluated.
-        Computed = Processed, OutOfSync = Incomplete, EditPending = InProgress, Undetermined = Normal
+        Computed = Processed, OutOfSync = Incomplete, EditPending = InProgress, Undetermined = Normal,
+        // The batch re-run's names of a hot spot's failed and passed fatigue life.
+        Red = GroupFailed, Green = GroupSuccess
     }
 
     /// <summary>

@@ -2153,6 +2153,25 @@ namespace Csrs.DataModel.Entities
             return StructureDetail.Value;
         }
 
+        // What the batch re-run's fatigue life reads of the hot spot: its element (none yet: the spot is a candidate),
+        // its further locations, each an element and the value D read there (the spot is assessed once each has one),
+        // and its results under other names.
+        [JsonIgnore]
+        public int? ElementNumber { get; set; }
+        [JsonIgnore]
+        public ObservableCollection<AdditionalLocation> AdditionalHotSpotLocation { get; } = new ObservableCollection<AdditionalLocation>();
+        [JsonIgnore]
+        public ObservableCollection<FatigueResultSummary> HotSpotResultList { get { return ResultsSummary; } set { ResultsSummary = value; } }
+        [JsonIgnore]
+        public ObservableCollection<FatigueHotSpotDefinition> HotSpotResultDetails { get { return Results; } set { Results = value; } }
+
+        /// <summary>A further location of the hot spot: its element and the value D read there.</summary>
+        public class AdditionalLocation
+        {
+            public int? ElementNumber { get; set; }
+            public double? D { get; set; }
+        }
+
         /// <summary>The tree status of the hot spot (its NodeStatus).</summary>
         [JsonIgnore]
         public GroupTreeNodeStatus Status

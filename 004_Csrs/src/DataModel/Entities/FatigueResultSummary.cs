@@ -257,6 +257,10 @@ namespace Csrs.DataModel.Entities {
 
         // Further results of one check, as the rule engine hands them back.
         public double RemainingLife { get; set; }
+        // The batch re-run's names: the life the hot spot is designed for against the fatigue life found (the node
+        // fails when the first reaches the second; of several results, the one of the longest life decides).
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.Base.NDataAttribute<double> DetailedResult { get { return DesignFatigueLife; } }
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.Base.NDataAttribute<double> CriticalDetailedResult { get { return FatigueLife; } }
         public double InspectedFatigueLife { get; set; }
         public double InspectedFatigueLifeUnSelected { get; set; }
         public int EBPFlag { get; set; }

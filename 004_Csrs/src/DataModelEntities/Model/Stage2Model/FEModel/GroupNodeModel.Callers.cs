@@ -11,7 +11,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
     /// The names under which the selection synchronizer, the Patran group names and the report
     /// screens (015) read a node.
     /// </summary>
-    public partial class GroupNodeModel
+    public partial class GroupNodeModel : Csrs.Common.control
     {
         /// <summary>
         /// The node's text in the tree (folder names such as "Compartments", "2D Frame Sections").
