@@ -102,7 +102,9 @@ namespace Csrs.BasicDataModule
             // The stiffener library screens are out of the build (see the csproj); they wait behind STIFFENER_LIBRARY.
 #if STIFFENER_LIBRARY
             _container.RegisterType<object, StiffenersView>("StiffenersView");
+#endif
             _container.RegisterType<IViewModel, StiffenersViewModel>("StiffenersViewModel");
+#if STIFFENER_LIBRARY
             _container.RegisterType<object, ProjectLibrary>("ProjectLibrary");
             _container.RegisterType<object, MasterLibraryView>("MasterLibraryView");
 
@@ -115,9 +117,7 @@ namespace Csrs.BasicDataModule
 #endif
 
             _container.RegisterType<object, UserControl1>("UserControl1");
-#if STIFFENER_LIBRARY
             _container.RegisterType<object, StiffenerGraphicsView>("StiffenerGraphicsView");
-#endif
 
             #region Compartment
 

@@ -401,5 +401,35 @@ namespace Csrs.Tests
             vm.DeletedCommand.Execute(null);
             Assert.NotSame(row, Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.SlackTank]));
         }
+
+        [Fact]
+        public void StiffenerLibrary_ChoosesAMasterStiffenerIntoTheProjectLibraryOnce()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            var flat = new StiffenersModel();
+            flat.ProfileType.Value = StiffenerProfileType.FLAT;
+            flat.Description.Value = "FB 200x10";
+            var bulb = new StiffenersModel();
+            bulb.ProfileType.Value = StiffenerProfileType.HOLB;
+            bulb.Description.Value = "HP 200x10";
+            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb };
+            // The project library the screen edits is the project's own (an opened project's, here empty).
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
+            vm.ProjectStiffenerCollection = root.ProjectLibrary.StiffenersList;
+
+            // Selecting the bulb in the master grid shows its type; moving it right chooses it.
+            vm.SelectedMasterStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
+            Assert.Equal(StiffenerProfileType.HOLB, vm.SelectedStiffType);
+            vm.ItemsMoveCommand.Execute("RIGHT");
+            Assert.Same(bulb, Assert.Single(root.ProjectLibrary.StiffenersList));
+
+            // Chosen again, it is not added twice; moving it left takes it out.
+            vm.ItemsMoveCommand.Execute("RIGHT");
+            Assert.Single(root.ProjectLibrary.StiffenersList);
+            vm.SelectedProjectStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
+            vm.ItemsMoveCommand.Execute("LEFT");
+            Assert.Empty(root.ProjectLibrary.StiffenersList);
+        }
     }
 }

@@ -150,7 +150,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
         private void RemoveAllStiffenersFromProjlib()
         {
-            if (MultiStiffenerCollection.Count > 0)
+            if (ProjectStiffenerCollection.Count > 0)
             {
                 IsStiffenersLoaded = false;
                 IsResetCollection = true;
@@ -161,8 +161,8 @@ namespace Csrs.BasicDataModule.ViewModels
                     IEnumerable<StiffenersModel> items = null;
                     // Manual stiffeners and those still used by profiles are kept; the join on Id
                     // picks them out of the collection in its original order.
-                    items = MultiStiffenerCollection.Where(p => p.IsManual || p.ProfilesCount > 0);
-                    List<StiffenersModel> result = MultiStiffenerCollection.Join(items,
+                    items = ProjectStiffenerCollection.Where(p => p.IsManual || p.ProfilesCount > 0);
+                    List<StiffenersModel> result = ProjectStiffenerCollection.Join(items,
                         tmp => Convert.ToInt32(tmp.Id),
                         tmp1 => Convert.ToInt32(tmp1.Id),
                         (tmp, tmp1) => tmp).ToList();
@@ -179,14 +179,14 @@ namespace Csrs.BasicDataModule.ViewModels
                     // set false only after AddRange finishes.
                     if (result.Count > 0)
                     {
-                        MultiStiffenerCollection.Clear();
+                        ProjectStiffenerCollection.Clear();
                         m_isResetCollection = true;
-                        MultiStiffenerCollection.AddRange(result);
+                        ProjectStiffenerCollection.AddRange(result);
                         m_isResetCollection = false;
                     }
                     else
                     {
-                        MultiStiffenerCollection.Clear();
+                        ProjectStiffenerCollection.Clear();
                     }
 
 
@@ -200,7 +200,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     IsInitialDataSet = true;
                     IsStfBtnEnabled = false;
                     IsProgress = false;
-                    StiffenerType = "Initialize";
+                    SelectedMode = "Initialize";
                     RemoveAllStiffenerEvent();
 
                     mSColKuskaFeatures.Clear();
@@ -217,16 +217,16 @@ namespace Csrs.BasicDataModule.ViewModels
 
         private void RemovePMA()
         {
-            var pmaItems = MultiStiffenerCollection.Where(p => !p.IsManual && p.Profile.ProfileType == StiffenerProfileType.PMA);
-            var orWebItem = MultiStiffenerCollection.Where(p => !p.IsManual && p.Profile.ProfileType == StiffenerProfileType.MultiStiffener);
+            var pmaItems = ProjectStiffenerCollection.Where(p => !p.IsManual && p.Profile.ProfileType == StiffenerProfileType.PMA);
+            var orWebItem = ProjectStiffenerCollection.Where(p => !p.IsManual && p.Profile.ProfileType == StiffenerProfileType.MSTF);
             // The joins are deferred, so they are evaluated again against the live collection each
             // time they are enumerated.
-            var resultPMA = MultiStiffenerCollection.Join(pmaItems,
+            var resultPMA = ProjectStiffenerCollection.Join(pmaItems,
                 tmp => Convert.ToInt32(tmp.Id),
                 tmp1 => Convert.ToInt32(tmp1.Id),
                 (tmp, tmp1) => tmp);
 
-            var resultOrWeb = MultiStiffenerCollection.Join(orWebItem,
+            var resultOrWeb = ProjectStiffenerCollection.Join(orWebItem,
                 tmpMSTF => Convert.ToInt32(tmpMSTF.Id),
                 tmp1 => Convert.ToInt32(tmp1.Id),
                 (tmpMSTF, tmp1) => tmpMSTF);
@@ -236,7 +236,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // collection is not changed while the query runs over it.
             foreach (PMA item in resultPMA)
             {
-                var webResult = MultiStiffenerCollection.Where(p =>p.StiffenerType != EnumInputType.Manual && p.ParentId == item.Id).ToList();
+                var webResult = ProjectStiffenerCollection.Where(p =>p.StiffenerType != EnumInputType.Manual && p.ParentId == item.Id).ToList();
                 remItems.AddRange(webResult);
             }
 
@@ -256,7 +256,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // generated multi-stiffeners are removed.
             foreach (MultiStiffenerModel item in resultOrWeb)
             {
-                var pmaResult = MultiStiffenerCollection.Where(p => p.StiffenerType != EnumInputType.Manual && p.ParentId == item.Id).ToList();
+                var pmaResult = ProjectStiffenerCollection.Where(p => p.StiffenerType != EnumInputType.Manual && p.ParentId == item.Id).ToList();
                 remItems.AddRange(pmaResult);
             }
 

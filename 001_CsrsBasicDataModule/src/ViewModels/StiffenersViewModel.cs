@@ -131,9 +131,9 @@ namespace Csrs.BasicDataModule.ViewModels
             m_DialogService = dialogService;
             // ResourceProvider and ResourceProviderLabel both read from the same Stiffeners
             // resource set. Errors come from a separate set.
-            ResourceProvider = new ResourceProvider("Csrs.Resources.Stiffeners");
-            ResourceProviderError = new ResourceProvider("Csrs.Resources.Errors");
-            ResourceProviderLabel = new ResourceProvider("Csrs.Resources.Stiffeners");
+            ResourceProvider = m_unityContainer.Resolve<IResourceProvider>(); ResourceProvider.Initialize("Csrs.Resources.Stiffeners");
+            ResourceProviderError = m_unityContainer.Resolve<IResourceProvider>(); ResourceProviderError.Initialize("Csrs.Resources.Errors");
+            ResourceProviderLabel = m_unityContainer.Resolve<IResourceProvider>(); ResourceProviderLabel.Initialize("Csrs.Resources.Stiffeners");
             m_navMediator = navMediator;
             // Commands are registered before m_eventAggregator is assigned. Any code
             // RegisterCommands runs that reads m_eventAggregator sees null at this point.

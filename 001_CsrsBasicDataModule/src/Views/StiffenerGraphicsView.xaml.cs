@@ -66,5 +66,11 @@ namespace Csrs.BasicDataModule.Views
         private void BaseView_SizeChanged(object sender, SizeChangedEventArgs e)
         {
         }
+
+        /// <summary>Takes the drawing off the resource canvas before the view is replaced.</summary>
+        public void Cleanup()
+        {
+            ResourceView.ClearEntities();
+        }
     }
 }

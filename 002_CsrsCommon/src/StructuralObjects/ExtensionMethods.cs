@@ -127,6 +127,14 @@ namespace Csrs.Common.StructuralObjects
         }
 
         /// <summary>
+        /// The combo list of T (as GetValuesForComboBox gives it) up to the value numbered condition.
+        /// </summary>
+        public static List<KeyValuePair<T, string>> GetValuesForComboBoxBasedonCondition<T>(this Enum theEnum, int condition)
+        {
+            return GetValuesForComboBox<T>(theEnum).Where(p => Convert.ToInt32(p.Key) <= condition).ToList();
+        }
+
+        /// <summary>
         /// To Get the list of enum value's from Enumeration Class for Type T for ComboBoxControl Observable.
         /// </summary>
         /// <param name="theEnum"></param>

@@ -14,6 +14,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("Korean")]
         Korean,
         [Localize("UserDefined")]
-        UserDefined
+        UserDefined,
+        // No country: never listed (the stiffener library screen leaves it out).
+        [Localize("None")]
+        NoneCountry
     }
 }

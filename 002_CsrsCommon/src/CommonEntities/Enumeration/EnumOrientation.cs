@@ -11,6 +11,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Portside,
         Starboardside,
         // Members the modeler reads.
-        Parallel = 4
+        Parallel = 4,
+        // Both ways (the PMA orientation list ends with it).
+        BOTH
     }
 }

@@ -304,6 +304,10 @@ namespace Csrs.DataModelModule
         /// Serialized bytes are always gzip-compressed before storage; ByteArrayToObject is the
         /// matching reverse path and both must change together.
         /// </summary>
+        // The stored form of an object and the object read back from it (a copy), as the stiffener library screen calls them.
+        public static byte[] GetTableObject(SqliteDBManager manager, object value) => manager.ObjectToByteArray(value);
+        public static object GetObjectFromTable(SqliteDBManager manager, byte[] table, Type objectType) => manager.ByteArrayToObject(table, objectType);
+
         public byte[] ObjectToByteArray(object _Object)
         {
             return Compress(ObjectUtil.ObjectToByte(_Object));

@@ -50,6 +50,10 @@ namespace Csrs.DataModelEntities.Model.Resources
             set { m_flatBarCollection = value; }
         }
 
+        // The names the stiffener library screen gives the two collections.
+        public ObservableCollectionExtention<StiffenersModel> Stiffeners => FlatBarCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> MSStiffeners => WebMultiStiffenerCollection;
+
         #endregion
     }
 }

@@ -99,5 +99,10 @@ namespace Csrs.DataModelEntities.Model.Resources
             set { m_reverse = value; }
         }
         #endregion
+
+        // The row as the stiffener library screen reads it: its designation is the description.
+        public StiffenerModelMS Stiffener => this;
+        public string Designation => Description.Value;
+        public void GetDesignation(string designation) => Description.Value = designation;
     }
 }

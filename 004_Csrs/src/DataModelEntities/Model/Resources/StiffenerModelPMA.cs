@@ -102,5 +102,10 @@ namespace Csrs.DataModelEntities.Model.Resources
 
 
         #endregion
+
+        // The row as the stiffener library screen reads it: its designation is the description.
+        public StiffenerModelPMA Stiffener => this;
+        public string Designation => Description.Value;
+        public void GetDesignation(string designation) => Description.Value = designation;
     }
 }

@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using Csrs.BasicDataModule.Views;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregator;
+using Csrs.Common.Interfaces;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model.Resources;
+using Microsoft.Practices.Prism.Commands;
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>
+    /// Members of the stiffener library screen that its pieces use and none of them holds: the
+    /// resource sets, the commands, the moves between the master and the project library, and the
+    /// state of the multi-stiffener and PMA rows.
+    /// </summary>
+    public partial class StiffenersViewModel
+    {
+        public IResourceProvider ResourceProvider { get => m_ResourceProvider; set => m_ResourceProvider = value; }
+        public IResourceProvider ResourceProviderError { get => m_ResourceProviderError; set => m_ResourceProviderError = value; }
+        public IResourceProvider ResourceProviderLabel { get => m_ResourceProviderLabel; set => m_ResourceProviderLabel = value; }
+
+        /// <summary>The screen's mode ("Initialize" when it starts again from the master list).</summary>
+        public string SelectedMode { get; set; }
+        public bool IsStiffenersLoaded { get; set; }
+        public bool IsResetCollection { get => m_isResetCollection; set => m_isResetCollection = value; }
+        public bool IsInitialDataSet { get; set; }
+        public bool IsStfBtnEnabled { get; set; }
+        public bool IsProgress { get; set; }
+        /// <summary>The resource drawing of the selected stiffener (the graphics view hands it over).</summary>
+        public Csrs.Modeler.Sketcher.ResourceViewport resourceViewport { get => m_viewport; set => m_viewport = value; }
+        /// <summary>The stiffener library screen, the view in the main region.</summary>
+        public BaseView view => GetCurrentViewInMainRegion() as BaseView;
+        /// <summary>The graphics view of the selected stiffener.</summary>
+        public StiffenerGraphicsView GraphicsView { get; set; }
+
+        /// <summary>The column values of the multi-stiffener and PMA row being entered.</summary>
+        private readonly MultiStiffenerColumns mSColumns = new MultiStiffenerColumns();
+        /// <summary>The PMAs and stiffeners built from the entered rows, newest last.</summary>
+        private readonly List<object> mSColKuskaFeatures = new List<object>();
+        private readonly List<object> StiffenersColKuskaFeatures = new List<object>();
+        private readonly List<object> mSColFeatures = new List<object>();
+        private readonly List<StiffenersModel> m_addedStiffeners = new List<StiffenersModel>();
+
+        /// <summary>The PMA rows (the web stiffeners of the PMA being entered).</summary>
+        public ObservableCollectionExtention<StiffenerModelPMA> PMAStiffenerCollection
+        {
+            get { return m_pMA.PMACollection ?? (m_pMA.PMACollection = new ObservableCollectionExtention<StiffenerModelPMA>()); }
+        }
+
+        private void RegisterCommands()
+        {
+            ItemsMoveCommand = new DelegateCommand<object>(ExecuteItemsMoveCommand);
+            OnLostFocus = new DelegateCommand<object>(ExecuteItemsLostFocus);
+        }
+
+        /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
+        private void OnSaveHandler(SaveEventArgs args)
+        {
+        }
+
+        /// <summary>
+        /// The first stiffener selected in the grid the selection came from (m_sender) becomes the
+        /// selected stiffener, and its profile type the selected type.
+        /// </summary>
+        private void FetchMaterialType()
+        {
+            var selection = m_sender == "Master" ? SelectedMasterStiffeners : SelectedProjectStiffeners;
+            var stiffener = selection?.OfType<StiffenersModel>().FirstOrDefault();
+            if (stiffener != null)
+            {
+                m_SelectedStiffener = stiffener;
+                SelectedStiffType = stiffener.ProfileType.Value;
+            }
+        }
+
+        /// <summary>The picture of the selected profile type, from the stiffener images.</summary>
+        public string StiffenerImagePath { get; private set; }
+
+        private void ImagePath()
+        {
+            StiffenerImagePath = "/Csrs.Resources;component/Images/Stiffeners/" + m_StiffenerType + ".png";
+            OnPropertyChanged("StiffenerImagePath");
+        }
+
+        /// <summary>The type combo shows for the countries with a catalogue, not for user-defined profiles.</summary>
+        private void IsComboVisibile()
+        {
+            IsComboVisible = m_selectedCountry != EnumCountry.UserDefined && m_selectedCountry != EnumCountry.NoneCountry;
+        }
+
+        /// <summary>The master row selected in the grid.</summary>
+        private object m_selectedRow
+        {
+            get { return SelectedMasterStiffeners?.FirstOrDefault(); }
+        }
+
+        /// <summary>Lists the master stiffeners of the selected country and type.</summary>
+        private void m_filterCountry()
+        {
+            MasterStiffenerCollection = MasterStiffenerCollection;
+        }
+
+        private List<StiffenersModel> GetAddedStiffeners()
+        {
+            return m_addedStiffeners;
+        }
+
+        /// <summary>The designation a PMA gets from its profile type and its dimensions.</summary>
+        private string GetFeatures(StiffenerProfileType profileType, string designation)
+        {
+            return profileType + designation;
+        }
+
+        private bool IsButtonSelected(string buttonName)
+        {
+            return m_btnSelected == buttonName;
+        }
+
+        private string GetMessage(string key)
+        {
+            return ResourceProviderError.GetString(key) ?? key;
+        }
+
+        /// <summary>Nothing can be moved while the library is being emptied.</summary>
+        private void DisableStiffenersUIControls()
+        {
+            IsStfBtnEnabled = false;
+        }
+
+        /// <summary>The stiffeners the project library lost are no longer selected.</summary>
+        private void RemoveAllStiffenerEvent()
+        {
+            SelectedProjectStiffeners?.Clear();
+        }
+
+        /// <summary>The stiffeners left in the project library make up the graphics again.</summary>
+        private void AddStiffenersInModel()
+        {
+            IsStiffenersLoaded = ProjectStiffenerCollection.Count > 0;
+        }
+
+        private void RemoveStiffener(int id)
+        {
+            ProjectStiffenerCollection.Remove(ProjectStiffenerCollection.FirstOrDefault(p => p.Id == id));
+        }
+
+        /// <summary>
+        /// Adds the selected master stiffeners to the project library; one that the project
+        /// already holds (same profile type and description) is not added twice.
+        /// </summary>
+        private void MoveItemsRight()
+        {
+            AddToProject(SelectedMasterStiffeners?.OfType<StiffenersModel>().ToList());
+        }
+
+        private void MoveItemsRightAll()
+        {
+            AddToProject(MasterStiffenerCollection?.ToList());
+        }
+
+        private void MoveItemsLeft()
+        {
+            foreach (StiffenersModel stiffener in SelectedProjectStiffeners?.OfType<StiffenersModel>().ToList() ?? new List<StiffenersModel>())
+            {
+                ProjectStiffenerCollection.Remove(stiffener);
+            }
+        }
+
+        private void MoveItemsLeftAll()
+        {
+            ProjectStiffenerCollection.Clear();
+        }
+
+        private void AddToProject(List<StiffenersModel> stiffeners)
+        {
+            foreach (StiffenersModel stiffener in stiffeners ?? new List<StiffenersModel>())
+            {
+                if (!ProjectStiffenerCollection.Any(p => p.ProfileType.Value == stiffener.ProfileType.Value && p.Description.Value == stiffener.Description.Value))
+                {
+                    ProjectStiffenerCollection.Add(stiffener);
+                }
+            }
+        }
+
+        /// <summary>The depth and the web and flange sizes of the multi-stiffener or PMA row being entered.</summary>
+        private class MultiStiffenerColumns
+        {
+            public object ColumnDepth { get; set; }
+            public object FFW { get; set; }
+            public object FFT { get; set; }
+            public object TFW { get; set; }
+            public StiffenersModel Profile { get; set; } = new StiffenersModel();
+        }
+    }
+}
