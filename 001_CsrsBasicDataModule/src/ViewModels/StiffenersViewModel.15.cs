@@ -21,12 +21,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void WebStiffIDAssign()
         {
-            if (StiffenerProfileType == StiffenerProfileType.PMAStiffener)
+            if (StiffenerProfileType == StiffenerProfileType.PMA)
             {
                 #region - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
                 //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
-                IEnumerable<StiffenersModel> _objPMA = StiffenerSelected.Where(_stiffeners =>
-                PMAStiffenerCollection.Select(_pmaObj => _pmaObj.PMADescription.ToUpper()).Contains(_stiffeners.Description.ToUpper()));
+                IEnumerable<StiffenersModel> _objPMA = SelectedStiffenerCollection.Where(_stiffeners =>
+                PMAStiffenerCollection.Select(_pmaObj => _pmaObj.PMADescription.ToUpper()).Contains(_stiffeners.Designation.ToUpper()));
 
                 #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
 
@@ -40,13 +40,13 @@ namespace Csrs.BasicDataModule.ViewModels
                     WebStiffId = stifferEdit.Id;
                 }
             }
-            else if (StiffenerProfileType == StiffenerProfileType.MultiStiffener)
+            else if (StiffenerProfileType == StiffenerProfileType.MSTF)
             {
                 #region - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
                 //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
-                IEnumerable<StiffenersModel> _objMultiStiff = StiffenerSelected.Where(_stiffeners =>
+                IEnumerable<StiffenersModel> _objMultiStiff = SelectedStiffenerCollection.Where(_stiffeners =>
                 m_MultiStiffenerModel.MultiStiffenerModelCollection.Select(_multistiff => _multistiff.StiffenerName.ToUpper())
-                .Contains(_stiffeners.Description.ToUpper()));
+                .Contains(_stiffeners.Designation.ToUpper()));
 
                 #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
 

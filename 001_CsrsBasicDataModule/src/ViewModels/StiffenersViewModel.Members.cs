@@ -26,6 +26,18 @@ namespace Csrs.BasicDataModule.ViewModels
         public IResourceProvider ResourceProviderError { get => m_ResourceProviderError; set => m_ResourceProviderError = value; }
         public IResourceProvider ResourceProviderLabel { get => m_ResourceProviderLabel; set => m_ResourceProviderLabel = value; }
 
+        /// <summary>The profile type of the stiffener being entered or edited.</summary>
+        private StiffenerProfileType m_StiffenerProfileType;
+        public StiffenerProfileType StiffenerProfileType { get => m_StiffenerProfileType; set => m_StiffenerProfileType = value; }
+        /// <summary>The stiffeners selected in the library grids.</summary>
+        public ObservableCollectionExtention<StiffenersModel> SelectedStiffenerCollection
+        {
+            get { return m_selectedStiffenerCollection ?? (m_selectedStiffenerCollection = new ObservableCollectionExtention<StiffenersModel>()); }
+            set { m_selectedStiffenerCollection = value; OnPropertyChanged("SelectedStiffenerCollection"); }
+        }
+        /// <summary>The library number of the PMA or multi-stiffener whose web stiffeners are edited.</summary>
+        public int WebStiffId { get; set; }
+
         /// <summary>The screen's mode ("Initialize" when it starts again from the master list).</summary>
         public string SelectedMode { get; set; }
         public bool IsStiffenersLoaded { get; set; }
@@ -187,6 +199,12 @@ namespace Csrs.BasicDataModule.ViewModels
                     ProjectStiffenerCollection.Add(stiffener);
                 }
             }
+        }
+
+        internal sealed partial class PmaNameFilter
+        {
+            /// <summary>The PMA whose web stiffener rows the names are taken from.</summary>
+            public PMA PmaResource;
         }
 
         /// <summary>The depth and the web and flange sizes of the multi-stiffener or PMA row being entered.</summary>

@@ -17,6 +17,7 @@ namespace Csrs.DataModel.Entities
         public bool IsManual => StiffenerType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.Manual;
         public int ProfilesCount => WebStiffenerCount;
         public int ParentId { get; set; }
+        public string GroupName => Description.Value;
 
         /// <summary>
         /// Registration already leaves every attribute at its default (the default of its type;

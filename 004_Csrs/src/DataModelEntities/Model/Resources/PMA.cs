@@ -37,6 +37,9 @@ namespace Csrs.DataModelEntities.Model.Resources
             set { m_PMACollection = value; }
         }
 
+        /// <summary>The web stiffener rows (the name the stiffener library screen uses).</summary>
+        public ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelPMA => PMACollection;
+
         #endregion
     }
 }

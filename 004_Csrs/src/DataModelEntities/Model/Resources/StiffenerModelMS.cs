@@ -104,5 +104,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public StiffenerModelMS Stiffener => this;
         public string Designation => Description.Value;
         public void GetDesignation(string designation) => Description.Value = designation;
+        public string StiffenerType => Description.Value;
+        public string StiffenerName => Description.Value;
     }
 }

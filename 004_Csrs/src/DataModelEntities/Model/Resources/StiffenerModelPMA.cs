@@ -107,5 +107,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public StiffenerModelPMA Stiffener => this;
         public string Designation => Description.Value;
         public void GetDesignation(string designation) => Description.Value = designation;
+        public string StiffenerType => Description.Value;
+        public string PMADescription => Description.Value;
     }
 }
