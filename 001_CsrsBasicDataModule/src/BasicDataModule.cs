@@ -99,24 +99,17 @@ namespace Csrs.BasicDataModule
 
             // The stiffener and library views are transient, so each resolve starts with fresh
             // state.
-            // The stiffener library screens are out of the build (see the csproj); they wait behind STIFFENER_LIBRARY.
-#if STIFFENER_LIBRARY
             _container.RegisterType<object, StiffenersView>("StiffenersView");
-#endif
             _container.RegisterType<IViewModel, StiffenersViewModel>("StiffenersViewModel");
-#if STIFFENER_LIBRARY
             _container.RegisterType<object, ProjectLibrary>("ProjectLibrary");
             _container.RegisterType<object, MasterLibraryView>("MasterLibraryView");
 
 
             _container.RegisterType<object, StiffenerSelectedView>("StiffenerSelectedView");
-#endif
 
 
             _container.RegisterType<object, PropertiesView>("PropertiesView");
-#if STIFFENER_LIBRARY
             _container.RegisterType<object, UserDefinedView>("UserDefinedView");
-#endif
 
             _container.RegisterType<object, UserControl1>("UserControl1");
             _container.RegisterType<object, StiffenerGraphicsView>("StiffenerGraphicsView");

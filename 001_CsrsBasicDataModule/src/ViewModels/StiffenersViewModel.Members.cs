@@ -38,6 +38,29 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The library number of the PMA or multi-stiffener whose web stiffeners are edited.</summary>
         public int WebStiffId { get; set; }
 
+        /// <summary>The selected profile type (under the name the user-defined pieces use).</summary>
+        public StiffenerProfileType SelectedStiffenerType { get => SelectedStiffType; set => SelectedStiffType = value; }
+        /// <summary>The web depth shown for the user-defined profile (none for a C5 plate).</summary>
+        public double WebDepth { get; set; } = 530;
+        /// <summary>The library the screen lists: the master stiffeners.</summary>
+        public ObservableCollectionExtention<StiffenersModel> LibraryList
+        {
+            get { return MasterStiffenerCollection ?? (MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel>()); }
+        }
+        public bool IsMasterLibrary { get; set; }
+        /// <summary>A double click in the master grid fell outside any row.</summary>
+        public bool IsDoubleClicked { get; set; }
+        /// <summary>The libraries imported into the screen's explorer bar.</summary>
+        public ObservableCollection<object> explorerBar { get; } = new ObservableCollection<object>();
+        /// <summary>The panels' height (the grid height).</summary>
+        public string Height { get => GridHeight; set => GridHeight = value; }
+
+        /// <summary>Keeps the Alt shortcut the screen received.</summary>
+        public void CaptureKeyPress(string key)
+        {
+            m_keypressed = key;
+        }
+
         /// <summary>The screen's mode ("Initialize" when it starts again from the master list).</summary>
         public string SelectedMode { get; set; }
         public bool IsStiffenersLoaded { get; set; }

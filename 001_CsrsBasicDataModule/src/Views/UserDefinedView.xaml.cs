@@ -2,6 +2,7 @@ using Csrs.BasicDataModule.ViewModels;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.EventAggregator;
 using Csrs.CustomControls;
 using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;

@@ -242,6 +242,11 @@ namespace Csrs.Common.EventAggregator
 
     }
 
+    /// <summary>Shows (true) or hides (false) the message dialog of the stiffener library screen.</summary>
+    public class EvShowHideMessageDialogueBox : CompositePresentationEvent<bool>
+    {
+    }
+
     public class SaveEnableEvent : CompositePresentationEvent<bool>
     {
 

@@ -1216,6 +1216,8 @@ public AllowFieldFixing AllowFixing { get; set; }
     {
         public DataRecord DataRecord { get; set; }
 
+        public DataRecord Record => DataRecord;
+
         public bool IsSelected
         {
             get { return DataRecord != null && DataRecord.IsSelected; }

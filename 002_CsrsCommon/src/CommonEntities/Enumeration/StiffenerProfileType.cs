@@ -133,6 +133,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         LProfile = 62,
         [Localize("None")]
-        MirroredLBulb = 63
+        MirroredLBulb = 63,
+        // The profile of the stiffener library's user-defined C5 plate (its web depth is not fixed).
+        [Localize("None")]
+        C5Plate = 64
     }
 }

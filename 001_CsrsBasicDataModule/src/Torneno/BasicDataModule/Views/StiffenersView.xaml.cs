@@ -12,6 +12,7 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Modularity;
+using Csrs.CustomControls;
 
 namespace Csrs.BasicDataModule.Views
 {
@@ -66,7 +67,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void btnImport_Click(object sender, RoutedEventArgs e)
         {
-            TornenoToggleButton _toggleButton = sender as TornenoToggleButton;
+            CsrsToggleButton _toggleButton = sender as CsrsToggleButton;
             if (_toggleButton.Focusable)
             {
                 _toggleButton.IsChecked = true;
@@ -90,7 +91,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void btnUserDefined_Click(object sender, RoutedEventArgs e)
         {
-            TornenoToggleButton _toggleButton = sender as TornenoToggleButton;
+            CsrsToggleButton _toggleButton = sender as CsrsToggleButton;
             if (_toggleButton.Focusable)
             {
                 _toggleButton.IsChecked = true;
@@ -116,7 +117,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void btnMasterLibrary_Click(object sender, RoutedEventArgs e)
         {
-            TornenoToggleButton _toggleButton = sender as TornenoToggleButton;
+            CsrsToggleButton _toggleButton = sender as CsrsToggleButton;
             if (_toggleButton.Focusable)
             {
                 _toggleButton.IsChecked = true;
@@ -229,7 +230,7 @@ namespace Csrs.BasicDataModule.Views
         /// </summary>
         private void SetFocusOnButtons(object sender, RoutedEventArgs e)
         {
-            TornenoToggleButton _clicked = sender as TornenoToggleButton;
+            CsrsToggleButton _clicked = sender as CsrsToggleButton;
             #region Cleared all the selected cells, while switching between the library
             // Guarded by a name lookup so the handler does nothing to grids when the project
             // library region is not registered.
