@@ -60,6 +60,7 @@ namespace Csrs.LoadsModule
             Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BCLoadCaseViewModel>("BCLoadCaseViewModel", new ContainerControlledLifetimeManager());
+            Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
 #if LOADS_SCREENS_OUT
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
@@ -70,7 +71,6 @@ namespace Csrs.LoadsModule
 
             Container.RegisterType<object, OTLoadCaseControlView>("OTLoadCaseControlView");
 
-            Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
             Container.RegisterType<IViewModel, LocalLoadCaseViewModel>("LocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, OTLoadCaseLocalView>("OTLoadCaseLocalView");
 #endif

@@ -292,4 +292,17 @@ namespace Csrs.LoadsModule.ViewModels
             return loadPatterns.Any(p => p.LoadPatternID.Value == patternId && p.OTLoadingCondition == ModelEnum.OTLoadingCondition.EmBallast.ToString());
         }
     }
+
+    /// <summary>The rule set the load case control is set up for.</summary>
+    public static class LDCSRuleSetupUtility
+    {
+        /// <summary>
+        /// The class notation of the active loading case input (the principal particulars'
+        /// notation, which every model, the global one included, carries).
+        /// </summary>
+        public static EnumClassNotation GetActiveGlobalRuleSetupEnum()
+        {
+            return Csrs.DataModel.DataModelService.LdcsInputs.Notation.Value;
+        }
+    }
 }

@@ -10,6 +10,7 @@ using Csrs.DataModel;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
+using Csrs.LoadsModule.Converters;
 using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.UserinterfaceUtil;
 using Infragistics.Windows.Controls;
@@ -17,7 +18,6 @@ using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.DataPresenter.Events;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
-using RuleEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,7 +96,7 @@ namespace Csrs.LoadsModule.Views
             MessageBoxButton messageBoxButton = MessageBoxButton.YesNo;
 
             // Display message box(title of the msg, the actual text shown and buttons to be shown on message box)
-            bool? resultMessageBox = m_dialogService.ShowMessageBox(MessageBoxTitle, messageBoxText, messageBoxButton);
+            bool? resultMessageBox = m_dialogService.IsConfirmed(MessageBoxTitle, messageBoxText, messageBoxButton);
 
             // Evaluating value returned and perfoming operation on the basis of user selection.
             if (resultMessageBox == true)
@@ -551,7 +551,7 @@ namespace Csrs.LoadsModule.Views
                     string edw = string.IsNullOrEmpty(lcItem.EDW.Value) ? "NA" : lcItem.EDW.Value;
                     StringBuilder sbr = new
                        StringBuilder("csrs_lc_control.set_title|");
-                    sbr.Append("Load Case ID: " + lcItem.ID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + lpItem.Name.Value);
+                    sbr.Append("Load Case ID: " + lcItem.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + lpItem.Name.Value);
                     m_SocketService.SendMessageToSocket(sbr.ToString());
                 }
             }
@@ -589,7 +589,7 @@ namespace Csrs.LoadsModule.Views
                     GetCargoHoldBallastNACounts(lpItem);
                     string edw = string.IsNullOrEmpty(lcItem.EDW.Value) ? "NA" : lcItem.EDW.Value;
                     StringBuilder sbr = new StringBuilder("csrs_lc_control.set_title|");
-                    sbr.Append("Load Case ID: " + lcItem.ID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + lpItem.Name.Value);
+                    sbr.Append("Load Case ID: " + lcItem.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + lpItem.Name.Value);
                     m_SocketService.SendMessageToSocket(sbr.ToString());
                 }
             }
@@ -679,7 +679,7 @@ namespace Csrs.LoadsModule.Views
                                 }
                                 // Add is shown only when some pattern has an ID, is valid and is
                                 // not in the hidden list.
-                                btn_AddLoadCase.Visibility = vm.LstLoadPattern.Any(p => p.ID.HasValue && p.IsValid && !vm.LstHidePattern.Contains(p.Name.Value))
+                                btn_AddLoadCase.Visibility = vm.LstLoadPattern.Any(p => p.ID.HasValue && p.IsValid() && !vm.LstHidePattern.Contains(p.Name.Value))
                                     ? Visibility.Visible : Visibility.Collapsed;
                                 break;
                             case "Fatigue Load Cases ":
@@ -753,11 +753,11 @@ namespace Csrs.LoadsModule.Views
         private void AnalysisType_Changed(object sender, RoutedEventArgs e)
         {
 
-            FEDataModel BCParentModel = m_Container.Resolve<FEDataModelFlyweight>().GetCaseControlConfig() as FEDataModel;
+            FEDataModel BCParentModel = DataModelService.FEDataModel.GlobalModel;
             object analysisType = null;
             bool valid = true;
-            if (BCParentModel != null && m_Container.Resolve<Csrs.DataModelModule.DataModelServices.LoadCaseControlCaches>().Where(x => x.Id.Value == BCParentModel.Id.Value).Any()) {
-                analysisType = m_Container.Resolve<Csrs.DataModelModule.DataModelServices.LoadCaseControlCaches>().Where(x => x.Id.Value == BCParentModel.Id.Value).FirstOrDefault().AnalysisType.Value.ToString();
+            if (BCParentModel != null && DataModelService.LoadCaseControlModel.Where(x => x.Id == BCParentModel.Id).Any()) {
+                analysisType = DataModelService.LoadCaseControlModel.Where(x => x.Id == BCParentModel.Id).FirstOrDefault().AnalysisType.Value.ToString();
             }
             CheckBox cb = sender as CheckBox;
             var vm = this.DataContext as BCLocalLoadCaseViewModel;
@@ -775,7 +775,7 @@ namespace Csrs.LoadsModule.Views
                 valid = false;
                 vm.IsStrenthRadioBtnSelected = false;
             }
-            else if (analysisType.ToString() == AnalysisType.NONE.ToString() && (vm.IsFatigueRadioBtnSelected || vm.IsStrenthRadioBtnSelected || (cb.Content.ToString() == "Strength") || cb.Content.ToString() == "Fatigue"))
+            else if (analysisType.ToString() == AnalysisType.ANULL.ToString() && (vm.IsFatigueRadioBtnSelected || vm.IsStrenthRadioBtnSelected || (cb.Content.ToString() == "Strength") || cb.Content.ToString() == "Fatigue"))
             {
                 cb.IsChecked = false;
                 valid = false;
@@ -820,8 +820,8 @@ namespace Csrs.LoadsModule.Views
                 }
                 // The block loading check is restored from the cached global configuration; this
                 // expects a cache entry for that model.
-                bool wasBlockLoadingGGOk = m_Container.Resolve<Csrs.DataModelModule.DataModelServices.LoadCaseControlCaches>().
-                    Where(x => x.Id.Value == BCParentModel.Id.Value).
+                bool wasBlockLoadingGGOk = DataModelService.LoadCaseControlModel.
+                    Where(x => x.Id == BCParentModel.Id).
                     FirstOrDefault().LstLoadTask[1].IsChecked;
 
                 vm.LstLoadTask[1].IsChecked = wasBlockLoadingGGOk;
@@ -842,7 +842,7 @@ namespace Csrs.LoadsModule.Views
             {
                 (this.DataContext as BCLocalLoadCaseViewModel).CurrAnalysisType = AnalysisType.FATIGUE;
             }
-            if ((this.DataContext as BCLocalLoadCaseViewModel).CurrAnalysisType == AnalysisType.NONE)
+            if ((this.DataContext as BCLocalLoadCaseViewModel).CurrAnalysisType == AnalysisType.ANULL)
             {
                 ccBCBlockLoadingTempl.IsEnabled = false;
                 if ((this.DataContext as BCLocalLoadCaseViewModel).LstLoadTask.Any())
@@ -850,9 +850,8 @@ namespace Csrs.LoadsModule.Views
                     (this.DataContext as BCLocalLoadCaseViewModel).LstLoadTask[1].IsChecked = false;
                 }
             }
-            var parent = m_Container.Resolve<FEDataModelFlyweight>();
-            FEDataModel globalModel = parent.GlobalModelFlyWeight;
-            var proccessedAca = m_Container.Resolve<LoadCaseControlCaches>().Where(x => x.Id.Value == globalModel.Id.Value).FirstOrDefault();
+            FEDataModel globalModel = DataModelService.FEDataModel.GlobalModel;
+            var proccessedAca = DataModelService.LoadCaseControlModel.Where(x => x.Id == globalModel.Id).FirstOrDefault();
             // Fatigue takes PLATE_NET load case data and every other type takes PLATE_GROSS; BOTH
             // then replaces that with the unfiltered list.
             if ((this.DataContext as BCLocalLoadCaseViewModel).CurrAnalysisType == AnalysisType.FATIGUE)
@@ -935,6 +934,16 @@ namespace Csrs.LoadsModule.Views
             {
                 xdg_BulkCFatigueLoadCases.DataSource = vm.LstFatigueLoadCase;
             }
+        }
+
+        /// <summary>
+        /// The number of the pattern's holds and ballast tanks that carry nothing: holds whose mass
+        /// content is "0" and ballast tanks not filled.
+        /// </summary>
+        int GetCargoHoldBallastNACounts(LoadPattern lp)
+        {
+            return lp.LstCargoHolds.Count(h => h.MassContent.Value == CargoMassHoldDD.None)
+                + lp.LstBallastTanks.Count(t => !t.IsFilled.Value);
         }
     }
 }

@@ -595,6 +595,12 @@ namespace Infragistics.Windows.DataPresenter
 
         public SelectedFieldCollection Fields { get; private set; }
 
+        /// <summary>The number of selected records and cells (the items the holder enumerates).</summary>
+        public int Count
+        {
+            get { return Records.Count + Cells.Count; }
+        }
+
         /// <summary>The selected records, then the selected cells.</summary>
         IEnumerator<Infragistics.Windows.Selection.ISelectableItem> IEnumerable<Infragistics.Windows.Selection.ISelectableItem>.GetEnumerator()
         {
@@ -739,6 +745,9 @@ namespace Infragistics.Windows.DataPresenter
         }
 
         public FieldCollection Fields { get; set; }
+
+        /// <summary>The record filters set on the layout.</summary>
+        public RecordFilterCollection RecordFilters { get; } = new RecordFilterCollection();
 
         public FieldLayoutSettings Settings
         {
@@ -916,6 +925,11 @@ namespace Infragistics.Windows.DataPresenter
     {
         public PropertyPath BindingPath { get; set; }
 
+        public System.Windows.Data.BindingMode BindingMode { get; set; }
+
+        /// <summary>Converts the bound value for the cell, and the cell's value back on a write.</summary>
+        public System.Windows.Data.IValueConverter Converter { get; set; }
+
         /// <summary>A binding whose Path serves as the binding path.</summary>
         public System.Windows.Data.Binding Binding
         {
@@ -933,7 +947,7 @@ namespace Infragistics.Windows.DataPresenter
                 if (property == null) return null;
                 current = property.GetValue(current);
             }
-            return current;
+            return Converter == null ? current : Converter.Convert(current, typeof(object), null, System.Globalization.CultureInfo.CurrentCulture);
         }
 
         internal override void SetValue(object dataItem, object value)
@@ -949,6 +963,8 @@ namespace Infragistics.Windows.DataPresenter
             var property = Property(current, parts[parts.Length - 1]);
             if (property == null || property.IsReadOnly)
                 throw new InvalidOperationException("Field " + Name + " cannot be set.");
+            if (Converter != null)
+                value = Converter.ConvertBack(value, property.PropertyType, null, System.Globalization.CultureInfo.CurrentCulture);
             property.SetValue(current, ConvertTo(property.PropertyType, value));
         }
     }
@@ -1015,6 +1031,12 @@ public AllowFieldFixing AllowFixing { get; set; }
         public bool? SupportDataErrorInfo { get; set; }
 
         public Type EditAsType { get; set; }
+
+        public double CellMinWidth { get; set; }
+
+        public double CellMaxWidth { get; set; }
+
+        public TextAlignment LabelTextAlignment { get; set; }
     }
 
     /// <summary>Width or height of a field: a fixed size in device independent units.</summary>
@@ -1022,6 +1044,14 @@ public AllowFieldFixing AllowFixing { get; set; }
     {
         public FieldLength(double value) { Value = value; }
         public double Value { get; private set; }
+
+        /// <summary>Sized to the content: no fixed size.</summary>
+        public bool IsAuto { get; private set; }
+
+        public static FieldLength Auto
+        {
+            get { return new FieldLength { IsAuto = true }; }
+        }
     }
 
     public class FieldLayoutSettings : DependencyObject
@@ -1055,6 +1085,37 @@ public AllowFieldFixing AllowFixing { get; set; }
     }
 
     public enum LabelLocation { Default, Hidden, InCells, SeparateHeader }
+
+    /// <summary>Whether the record filters look at all records or only the ones in view.</summary>
+    public enum FilterEvaluationMode { Auto, AllRecords, UseCollectionView }
+
+    public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith }
+
+    /// <summary>One condition of a record filter: the cell value compared with a value.</summary>
+    public class ComparisonCondition
+    {
+        public ComparisonCondition(ComparisonOperator op, object value)
+        {
+            Operator = op;
+            Value = value;
+        }
+
+        public ComparisonOperator Operator { get; private set; }
+
+        public object Value { get; private set; }
+    }
+
+    /// <summary>The conditions a field's values are filtered by.</summary>
+    public class RecordFilter
+    {
+        public string FieldName { get; set; }
+
+        public List<ComparisonCondition> Conditions { get; } = new List<ComparisonCondition>();
+    }
+
+    public class RecordFilterCollection : Collection<RecordFilter>
+    {
+    }
 
     public class GridViewSettings
     {

@@ -94,6 +94,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         ESP,
         // Members the LDCS input derivation (009) uses.
-        [Localize("None")] SEMIPRESSURIZED, [Localize("None")] SEMIREFRIGERATED, [Localize("None")] FULLREFRIGERATED
+        [Localize("None")] SEMIPRESSURIZED, [Localize("None")] SEMIREFRIGERATED, [Localize("None")] FULLREFRIGERATED,
+        // The rule sets a global model is set up for (the BC local load case screen enables block loading for STLANCS only).
+        [Localize("None")] STLANCS, [Localize("None")] DNVGL_STH, [Localize("None")] DNVGL_CSR
     }
 }

@@ -11,6 +11,12 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class LDCSBallastTanks : BaseItem
     {
+        /// <summary>The tank's name as the BC local load case screen reads it (TankName).</summary>
+        public DataAttribute<string> Name
+        {
+            get { return TankName; }
+        }
+
         DataAttribute<Boolean> m_isEditable;
         DataAttribute<Boolean> m_isFilled;
         DataAttribute<string> m_tankName;

@@ -12,6 +12,17 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class LDCSCargoHolds : BaseItem
     {
+        /// <summary>The hold's id and name as the BC local load case screen reads them (TankId, HoldName).</summary>
+        public int Id
+        {
+            get { return TankId; }
+        }
+
+        public DataAttribute<string> Name
+        {
+            get { return HoldName; }
+        }
+
         DataAttribute<string> m_holdName;
         private int m_tankId;
         DataAttribute<string> m_massContent;

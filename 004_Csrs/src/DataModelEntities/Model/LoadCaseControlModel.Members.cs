@@ -120,5 +120,11 @@ namespace Csrs.DataModelEntities.Model
             get { return BCManualLoading.Value; }
             set { BCManualLoading.Value = value; }
         }
+
+        /// <summary>The BC manual loading tasks as the BC local load case screen names them ([1] the block loading task).</summary>
+        public ObservableCollectionExtention<TaskItem> LstLoadTask
+        {
+            get { return LstBCManualLoadingCondtn; }
+        }
     }
 }

@@ -337,5 +337,11 @@ namespace Csrs.DataModelEntities.Model
         {
             get { return AnalysisType; }
         }
+
+        /// <summary>The plates the case's data applies to: net for a fatigue case (stage 1), gross for a strength case.</summary>
+        public Csrs.Common.CommonEntities.Enumeration.ApplicationType ApplicationType
+        {
+            get { return Stage == (int)ModelEnum.AnalysisType.FATIGUE ? Csrs.Common.CommonEntities.Enumeration.ApplicationType.PLATE_NET : Csrs.Common.CommonEntities.Enumeration.ApplicationType.PLATE_GROSS; }
+        }
     }
 }

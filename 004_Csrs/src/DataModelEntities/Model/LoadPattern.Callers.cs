@@ -9,6 +9,13 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadPattern
     {
+        /// <summary>The pattern's name as the BC local load case screen reads it (its LoadPatternID).</summary>
+        [JsonIgnore]
+        public DataAttribute<string> Name
+        {
+            get { return LoadPatternID; }
+        }
+
         /// <summary>Changed since it was last saved (IsDirty).</summary>
         [JsonIgnore]
         public bool IsModified

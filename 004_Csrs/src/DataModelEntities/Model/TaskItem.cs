@@ -10,6 +10,13 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class TaskItem : BaseItem
     {
+        /// <summary>Ticked, as the BC local load case screen names it (IsSet).</summary>
+        public bool IsChecked
+        {
+            get { return IsSet; }
+            set { IsSet = value; }
+        }
+
         #region TaskItem Properties
 
         private bool m_isset;

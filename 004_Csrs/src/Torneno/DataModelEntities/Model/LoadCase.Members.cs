@@ -1,3 +1,4 @@
+using Csrs.Common.Base;
 using Newtonsoft.Json;
 
 namespace Csrs.DataModelEntities.Model
@@ -8,6 +9,13 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadCase
     {
+        /// <summary>The case's loading pattern as the BC local load case screen reads it (its LoadPatternID).</summary>
+        [JsonIgnore]
+        public DataAttribute<string> LoadingPattern
+        {
+            get { return LoadPatternID; }
+        }
+
         /// <summary>Changed since it was last saved (IsDirty).</summary>
         [JsonIgnore]
         public bool IsModified
