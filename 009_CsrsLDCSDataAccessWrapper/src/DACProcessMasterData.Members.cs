@@ -63,12 +63,29 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
+        /// <summary>Empties the load cases taken from the engine for the screen (as the BC screen's reset does).</summary>
+        public void ResetLoadCaseSelection()
+        {
+            LstGuiLoadCases.Clear();
+        }
+
         /// <summary>Writes the patterns and load cases LDCS holds now to the program's log.</summary>
         public void WriteLog()
         {
             Csrs.Common.CsrsFrameworkHelper.Log(string.Format("LDCS: {0} load patterns, {1} load cases", LstGuiLoadPatterns.Count, LstGuiLoadCases.Count),
                 Csrs.Common.CommonEntities.Enumeration.EnumCategory.Info, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Low);
         }
+    }
+
+    /// <summary>The load case data of a model collected for LDCS (LDCSDataIntegration.RegisterDataSet).</summary>
+    public class LoadCaseDataset
+    {
+        public LoadCaseDataset(int modelId)
+        {
+            ModelId = modelId;
+        }
+
+        public int ModelId { get; private set; }
     }
 
     /// <summary>The project's input can't be given to LDCS (CheckLDCSInput); the message says why.</summary>

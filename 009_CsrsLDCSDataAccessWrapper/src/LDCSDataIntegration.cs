@@ -1702,5 +1702,21 @@ namespace Csrs.LDCSDataAccessWrapper
             LDCSshipProject.SymbolMap = SymbolMap;
         }
 
+
+        /// <summary>The models whose load case data was collected for LDCS, by model id.</summary>
+        public Dictionary<int, LoadCaseDataset> Datasets = new Dictionary<int, LoadCaseDataset>();
+
+        /// <summary>Registers a model's collected load case data and takes its loading case input (GetLoadingCaseInputProps).</summary>
+        public void RegisterDataSet(LoadCaseDataset dataset)
+        {
+            Datasets[dataset.ModelId] = dataset;
+            GetLoadingCaseInputProps();
+        }
+
+        /// <summary>Drops a model's load case data before it is collected again.</summary>
+        public void RemoveDatasetWithID(int modelId)
+        {
+            Datasets.Remove(modelId);
+        }
     }
 }

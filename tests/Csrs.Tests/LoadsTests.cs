@@ -617,6 +617,37 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void OTLoadCaseControl_TickedManualLoadingOptionsGiveTheLoadingManual()
+        {
+            Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
+            root.ProjectModel.RuleVersionApplied.Value = EnumRuleVersions.July_2020;
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LoadCaseViewModel>("LoadCaseViewModel", out dialogs);
+
+            // A double hull tanker under the July 2020 rules lists the four loading manual options
+            // (A8 ballast, cross tie, A7 uneven, A7 uneven 2020); the 2020 panel shows.
+            vm.OnModelActivated(1);
+            LoadCaseControlModel cases = vm.LoadCaseControlModel;
+            Assert.Same(root.LDCSModel.LoadCaseControlDataModels[0], cases);
+            Assert.Equal(new[] { 2, 3, 4, 5 }, cases.lstOTManualLoadingCondtn.Select(o => o.Value));
+            Assert.True(vm.IsOTManualLoading);
+            Assert.Equal(System.Windows.Visibility.Visible, vm.IsRuleYearVer2020);
+
+            // The ticked options add up to the loading manual: A8 alone, then with the 2020 uneven loading, then that alone.
+            cases.lstOTManualLoadingCondtn[0].IsSet = true;
+            Assert.Equal(OTLoadingManual.EOTLMD, cases.OTManualLoading.Value);
+            cases.lstOTManualLoadingCondtn[3].IsSet = true;
+            Assert.Equal(OTLoadingManual.AEOTLMD, cases.OTManualLoading.Value);
+            cases.lstOTManualLoadingCondtn[0].IsSet = false;
+            Assert.Equal(OTLoadingManual.AOTLMD, cases.OTManualLoading.Value);
+            cases.lstOTManualLoadingCondtn[3].IsSet = false;
+            Assert.Equal(OTLoadingManual.NAOTLMD, cases.OTManualLoading.Value);
+        }
+
+        [Fact]
         public void OTLoadCaseControl_EngineCasesOfAPatternListedPastesCheckedAndAUserCaseDeleted()
         {
             Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);

@@ -305,4 +305,59 @@ namespace Csrs.LoadsModule.ViewModels
             return Csrs.DataModel.DataModelService.LdcsInputs.Notation.Value;
         }
     }
+
+    /// <summary>The project and selection facts the OT load case control's option handlers ask for.</summary>
+    public static class ApplicationUtilities
+    {
+        /// <summary>The analysis type the check boxes give.</summary>
+        public static LDCSAnalysisType SelectedAnalysis(LoadCaseControlModel model)
+        {
+            return model.AnalysisType.Value;
+        }
+
+        private static Csrs.DataModel.Entities.ProjectModel Project
+        {
+            get { return Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").ProjectModel; }
+        }
+
+        /// <summary>The project's ship type, as the rules take it: both double hull oil tanker kinds are DHOT.</summary>
+        public static ShipType SelectedShipType(DACProcessMasterData processMaster)
+        {
+            ShipType shipType = DataConvert.ToShipType(Project.ShipType.Value);
+            return shipType == ShipType.DHOTWithCorr || shipType == ShipType.DHOTWithoutCorr ? ShipType.DHOT : shipType;
+        }
+
+        /// <summary>The project's hull type; a double hull oil tanker (whose hull type gives its bulkheads) is DoubleHull.</summary>
+        public static HullType SelectedHullType(DACProcessMasterData processMaster)
+        {
+            return SelectedShipType(processMaster) == ShipType.DHOT ? HullType.DoubleHull : DataConvert.ToHullType(Project.HullType.Value);
+        }
+
+        /// <summary>The rule version the project applies (July_2020 is 7).</summary>
+        public static EnumRuleVersions SelectedSTF4Mod(DACProcessMasterData processMaster)
+        {
+            return Project.RuleVersionApplied.Value;
+        }
+
+        public static void SelectOTLoading(Csrs.Common.Base.DataAttribute<OTLoadingManual> selection, OTLoadingManual loadingManual)
+        {
+            selection.Value = loadingManual;
+        }
+
+        /// <summary>Empties the patterns taken from the engine for the screen (as the BC screen's reset does).</summary>
+        public static void DeselectAllPattern(DACProcessMasterData processMaster)
+        {
+            processMaster.LstGuiLoadPatterns.Clear();
+        }
+    }
+
+    /// <summary>The loads module's navigation state.</summary>
+    public static class WindowProperties
+    {
+        /// <summary>Unselects the loads module's task navigation once the load case control is left.</summary>
+        public static void DesactivateNavigationButton(DACProcessMasterData processMaster)
+        {
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.INavigation>("LoadsModuleTaskNavigation").UnSelect();
+        }
+    }
 }

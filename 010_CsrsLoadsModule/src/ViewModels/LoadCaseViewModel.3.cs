@@ -4,6 +4,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
+using CSRSController = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -24,11 +25,11 @@ namespace Csrs.LoadsModule.ViewModels
                 this.OtLoadingManualOptions.Clear();
                 Array valuesOTLoadingManual = Enum.GetValues(typeof(OTLoadingManual));
 
-                if (LoadCaseParent.ShipInfo.ShipType == ShipType.TankShip0106 &&
-                    LoadCaseParent.HullInfo.HullType == HullType.DoubleHull)
+                if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT &&
+                    ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull)
                 {
                     // 0106 Tank Ship Double Hull Starts here
-                    for (int i = 1; i <= valuesOTLoadingManual.Length - 5; i++)
+                    for (int i = 1; i <= Array.IndexOf(valuesOTLoadingManual, OTLoadingManual.AOTLMD2020); i++)
                     {
                         var taskItem = new TaskItem();
                         // Throws if an enum member has no LocalizeAttribute, because the code
@@ -46,7 +47,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                     // From rule edition 7 on, OTOptions[3] is shown and OTOptions[1] and [2] are
                     // hidden. Before edition 7 it is the reverse.
-                    if ((int)LoadCaseParent.RuleInfo.RuleVersion >= 7)
+                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
                     {
                         this.LoadCase.OTOptions[1].DynamicVisible = false;
                         this.LoadCase.OTOptions[2].DynamicVisible = false;
@@ -74,8 +75,8 @@ namespace Csrs.LoadsModule.ViewModels
             }
             else
             {
-                if (LoadCaseParent.ShipInfo.ShipType == ShipType.TankShip0106 &&
-                    LoadCaseParent.HullInfo.HullType == HullType.DoubleHull)
+                if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT &&
+                    ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull)
                 {
                     this.IsOTManualLoading = true;
 
@@ -93,7 +94,7 @@ namespace Csrs.LoadsModule.ViewModels
                         this.LoadCase.OTOptions.Add(taskItem);
                     }
 
-                    if ((int)LoadCaseParent.RuleInfo.RuleVersion >= 7)
+                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
                     {
                         this.LoadCase.OTOptions[1].DynamicVisible = false;
                         this.LoadCase.OTOptions[2].DynamicVisible = false;
@@ -131,12 +132,12 @@ namespace Csrs.LoadsModule.ViewModels
             this.LoadCase.OTOptions[0].DynamicVisible = false;
             this.LoadCase.OTOptions[0].IsCheckEnabled = this.OTVisible;
 
-            if (LoadCaseParent.ShipInfo.ShipType == ShipType.TankShip0106 && LoadCaseParent.HullInfo.HullType == HullType.DoubleHull &&
-                (int)LoadCaseParent.RuleInfo.RuleVersion >= 7)
+            if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull &&
+                (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
             {
                 // For OTAcceptance and OTManual analysis, OTOptions[3] is hidden and the method
                 // returns before the lines below run.
-                if (this.LoadCase.LoadCondition.AnalysisType == LDCSAnalysisType.OTAcceptance || this.LoadCase.LoadCondition.AnalysisType == LDCSAnalysisType.OTManual)
+                if (this.LoadCase.AnalysisType.Value == LDCSAnalysisType.OTAcceptance || this.LoadCase.AnalysisType.Value == LDCSAnalysisType.OTManual)
                 {
                     this.LoadCase.OTOptions[3].IsHidden = true;
                     return;

@@ -16,6 +16,8 @@ using Csrs.UserinterfaceUtil;
 using Infragistics.Windows.DockManager;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Regions;
+using CSRSController = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
+using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -56,7 +58,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // Double-hull tanker with a SelectedSTF4Mod value of 7 or more: the
                         // earlier selection of index 3 is remembered and left as it is. In every
                         // other case index 2 is cleared after its state is saved.
-                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.Tanker && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.Double && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
                         {
                             m_isPrevUnevenLoading2020 = (ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected;
                             (ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected = m_isPrevUnevenLoading2020;
@@ -73,9 +75,9 @@ namespace Csrs.LoadsModule.ViewModels
 
                         // For the double-hull tanker case, index 3 can only be changed under
                         // Strength or Static analysis.
-                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.Tanker && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.Double && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
                         {
-                            if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Strength || ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Static)
+                            if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Both || ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Strength)
                             {
                                 (ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsEnabled = true;
                             }
@@ -109,7 +111,7 @@ namespace Csrs.LoadsModule.ViewModels
                 var ship = ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster);
                 // For the double-hull tanker case the ls part comes from index 2's Value, but it
                 // is gated by whether index 3 is selected.
-                if (ship == ShipType.Tanker && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.Double && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)    
+                if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)    
                 {
                     if((ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected)
                     {
@@ -133,7 +135,7 @@ namespace Csrs.LoadsModule.ViewModels
             // selected.
             if (val == 0)
             {
-                ApplicationUtilities.SelectOTLoading(ProcessParameter.LCMinOTLoadSelection, OTLoadingManual.UserDefinedOptions);
+                ApplicationUtilities.SelectOTLoading(ProcessParameter.LCMinOTLoadSelection, OTLoadingManual.NAOTLMD);
             }
             else
             {
@@ -169,7 +171,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             try
             {
-                InputCollector.FillLoadCaseData(CSRSController.Instance.processMaster);
+                CSRSController.Instance.processMaster.CheckLDCSInput();
             }
             catch (LDCSInputException ldcsEx)
             {
@@ -199,7 +201,7 @@ namespace Csrs.LoadsModule.ViewModels
         /// <param name="modelID"></param>
         public override void OnModelActivated(int modelID)
         {
-            RaisePropertyChangedEvent("FEModelType");
+            RaisePropertyChanged("FEModelType");
             ShowGUIList(modelID);
         }
         #endregion
@@ -214,16 +216,16 @@ namespace Csrs.LoadsModule.ViewModels
             bool fatigueHasLoadPattern = ProcessParameter.LoadPatternsForFatigue.Any();
             bool strHasLoadPattern = ProcessParameter.LoadPatternsForStrength.Any();            
 
-            bool isStatOrStrength = ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Static) || ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Strength);
-            bool isFatFatSTr = ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Fatigue) || ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Strength);
+            bool isStatOrStrength = ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Strength) || ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Both);
+            bool isFatFatSTr = ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Fatigue) || ApplicationUtilities.SelectedAnalysis(ProcessParameter).Equals(LDCSAnalysisType.Both);
 
-            IsMore2DMeshedVisible = isStatOrStrength && strHasLoadPattern;
-            IsFatigueSelectVisible = isFatFatSTr && fatigueHasLoadPattern;
+            IsStrengthEnabled = isStatOrStrength && strHasLoadPattern;
+            IsFatigueEnabled = isFatFatSTr && fatigueHasLoadPattern;
 
             var ship = ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster);
             // Double-hull tankers with a SelectedSTF4Mod value of 7 or more get the tanker
             // manual-selection panel in place of the default one.
-            if (ship == ShipType.Tanker && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.Double && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+            if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
             {
                 this.IsVisibleOTManualSelection = Visibility.Visible;
                 this.IsVisibleDefaultManualSelection = Visibility.Hidden;
@@ -255,11 +257,11 @@ namespace Csrs.LoadsModule.ViewModels
             if (LoadPatternForFatigue != null)
                 LoadPatternForFatigue.Clear();
 
-            if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Static)
+            if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Strength)
             {
                 this.selectedAnalysisType = AnalysisType.STRENGTH;
             }
-            else if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Strength)
+            else if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Both)
             {
                 // Under Strength analysis the first assignment is overwritten, so
                 // selectedAnalysisType ends up as FATIGUE.

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
 using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
@@ -107,6 +109,87 @@ namespace Csrs.LoadsModule.ViewModels
             SaveLoadPatterns();
             SaveLoadCases();
             SaveData();
+        }
+
+        // The OT manual loading options under the names .3 and .4 use.
+        private LoadCaseControlModel LoadCase
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        private LoadCaseControlModel ProcessParameter
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> OtLoadingManualOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> TaskItemsCollectionViewSource
+        {
+            get { return lstOTManualLoadingCondtn; }
+            set { lstOTManualLoadingCondtn = value; }
+        }
+
+        /// <summary>The option of ballast water in cargo tanks is enabled for an OT 'A' project.</summary>
+        public bool OTVisible
+        {
+            get { return IsOilTankerA; }
+        }
+
+        private bool m_IsOTManualLoading;
+
+        /// <summary>Set for a double hull oil tanker, whose loading manual options are listed.</summary>
+        public bool IsOTManualLoading
+        {
+            get { return m_IsOTManualLoading; }
+            set
+            {
+                m_IsOTManualLoading = value;
+                RaisePropertyChanged("IsOTManualLoading");
+            }
+        }
+
+        /// <summary>The 2020 (July 2020 rules) manual selection panel, or the earlier one.</summary>
+        public Visibility IsVisibleOTManualSelection
+        {
+            get { return IsRuleYearVer2020; }
+            set { IsRuleYearVer2020 = value; }
+        }
+
+        public Visibility IsVisibleDefaultManualSelection
+        {
+            get { return IsRuleYearVerNon2020; }
+            set { IsRuleYearVerNon2020 = value; }
+        }
+
+        /// <summary>The id of the model whose load case control the screen shows.</summary>
+        public int ModelID
+        {
+            get { return LoadCaseControlModel.ModelID; }
+        }
+
+        /// <summary>The analysis the patterns are taken for after a reset.</summary>
+        private ModelEnum.AnalysisType selectedAnalysisType;
+
+        // The screen's own copies of the lists that the reset empties; this screen binds the load
+        // case control's lists, so nothing fills these and the reset finds them null.
+        public ObservableCollection<Csrs.DataModel.Entities.FEDataModel> FE_Models { get; set; }
+        public ObservableCollection<LoadPattern> LoadPatternForStrength { get; set; }
+        public ObservableCollection<LoadPattern> LoadPatternForFatigue { get; set; }
+        public ObservableCollection<string> ImageList { get; set; }
+        public ObservableCollection<LoadCase> ArrLoadCase { get; set; }
+
+        /// <summary>Shows the lists of the activated model's load case control.</summary>
+        private void ShowGUIList(int modelID)
+        {
+            LoadCaseControlModel = Csrs.DataModel.DataModelService.CurrentLoadCaseControlModel;
+            PopulateAnalysisType();
+            PopulateLoadCaseOptions();
+            PopulateOTManualLoadingOptions();
+            RefreshIsEnabled();
         }
     }
 }

@@ -35,6 +35,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CBA_WithRuleLimits,
         CBA_NoLimits,
         // Load case analyses showing the accepted results with the proposed ones (of one or of both stages).
-        AcceptedAndProposed, AcceptedAndBothProposed
+        AcceptedAndProposed, AcceptedAndBothProposed,
+        // The OT acceptance and OT manual analyses (the OT load case control hides the 2020 uneven loading option for them).
+        OTAcceptance, OTManual
     }
 }

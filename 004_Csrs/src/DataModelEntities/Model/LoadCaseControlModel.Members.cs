@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 
@@ -125,6 +126,33 @@ namespace Csrs.DataModelEntities.Model
         public ObservableCollectionExtention<TaskItem> LstLoadTask
         {
             get { return LstBCManualLoadingCondtn; }
+        }
+
+        /// <summary>The OT manual loading options under the OT load case control's other names.</summary>
+        public ObservableCollectionExtention<TaskItem> OTOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> MinimumOTLoadOriginalUserOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        /// <summary>The OT loading manual the ticked options give.</summary>
+        public DataAttribute<OTLoadingManual> LCMinOTLoadSelection
+        {
+            get { return OTManualLoading; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatternsForStrength
+        {
+            get { return LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatternsForFatigue
+        {
+            get { return FatigueLoadPatterns; }
         }
     }
 }

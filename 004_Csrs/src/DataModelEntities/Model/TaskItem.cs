@@ -10,6 +10,43 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class TaskItem : BaseItem
     {
+        /// <summary>The item's other names on the OT manual loading options (Name, Value, IsSet, IsEnabled, IsVisible).</summary>
+        public string TaskDescription
+        {
+            get { return Name; }
+            set { Name = value; }
+        }
+
+        public int TaskId
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
+        public bool IsSelected
+        {
+            get { return IsSet; }
+            set { IsSet = value; }
+        }
+
+        public bool IsCheckEnabled
+        {
+            get { return IsEnabled; }
+            set { IsEnabled = value; }
+        }
+
+        public bool DynamicVisible
+        {
+            get { return IsVisible; }
+            set { IsVisible = value; }
+        }
+
+        public bool IsHidden
+        {
+            get { return !IsVisible; }
+            set { IsVisible = !value; }
+        }
+
         /// <summary>Ticked, as the BC local load case screen names it (IsSet).</summary>
         public bool IsChecked
         {
