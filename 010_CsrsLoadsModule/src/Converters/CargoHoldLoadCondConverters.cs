@@ -58,4 +58,10 @@ namespace Csrs.LoadsModule.Converters
             throw new NotSupportedException();
         }
     }
+
+    /// <summary>The same foreground of a tank cell under the name the OT load pattern grid gives it, with its shared instance.</summary>
+    public class LoadCasesPatternGridBallastToForegroundConverter : InputTypeConditionConverter
+    {
+        public static readonly LoadCasesPatternGridBallastToForegroundConverter Instance = new LoadCasesPatternGridBallastToForegroundConverter();
+    }
 }

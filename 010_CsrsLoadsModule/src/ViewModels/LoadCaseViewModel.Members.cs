@@ -191,5 +191,16 @@ namespace Csrs.LoadsModule.ViewModels
             PopulateOTManualLoadingOptions();
             RefreshIsEnabled();
         }
+
+        /// <summary>The strength patterns and load cases as the OT view's grids name them.</summary>
+        public ObservableCollectionExtention<LoadPattern> LstLoadPattern
+        {
+            get { return LoadCaseControlModel.LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> LstLoadCases
+        {
+            get { return LoadCases; }
+        }
     }
 }

@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.LoadsModule.Views;
+using Csrs.LoadsModule.Converters;
 using Infragistics.Windows.Controls;
 using Infragistics.Windows.DataPresenter;
 using System;
@@ -12,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Excel = Infragistics.Documents.Excel;
-using DataModelResource = Csrs.DataModelEntities.Resources;
 
 namespace Csrs.LoadsModule.Views
 {

@@ -11,6 +11,12 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class LDCSBallastTanks : BaseItem
     {
+        /// <summary>The tank's name, as the OT load case control names its grid column (TankName).</summary>
+        public string DataItem
+        {
+            get { return TankName.Value; }
+        }
+
         /// <summary>The tank's name as the BC local load case screen reads it (TankName).</summary>
         public DataAttribute<string> Name
         {

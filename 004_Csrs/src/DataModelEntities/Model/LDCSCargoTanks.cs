@@ -15,6 +15,12 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public class LDCSCargoTanks : BaseItem
     {
+        /// <summary>The tank's name, as the OT load case control names its grid column (TankName).</summary>
+        public string DataItem
+        {
+            get { return TankName.Value; }
+        }
+
         DataAttribute<Boolean> m_isEditable;
         DataAttribute<string> m_tankName;
         private int m_tankId;

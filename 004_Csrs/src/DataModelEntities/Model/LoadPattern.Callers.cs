@@ -1,3 +1,4 @@
+using Csrs.Common.StructuralObjects;
 using Csrs.Common.Base;
 using Newtonsoft.Json;
 
@@ -9,6 +10,19 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadPattern
     {
+        /// <summary>The pattern's tanks as the OT load case control names them (LstCargoTanks, LstBallastTanks).</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> LDCSCargoTanks
+        {
+            get { return LstCargoTanks; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> LDCSBallastTanks
+        {
+            get { return LstBallastTanks; }
+        }
+
         /// <summary>The pattern's name as the BC local load case screen reads it (its LoadPatternID).</summary>
         [JsonIgnore]
         public DataAttribute<string> Name
