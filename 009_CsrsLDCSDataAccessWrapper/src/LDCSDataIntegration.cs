@@ -1706,11 +1706,12 @@ namespace Csrs.LDCSDataAccessWrapper
         /// <summary>The models whose load case data was collected for LDCS, by model id.</summary>
         public Dictionary<int, LoadCaseDataset> Datasets = new Dictionary<int, LoadCaseDataset>();
 
-        /// <summary>Registers a model's collected load case data and takes its loading case input (GetLoadingCaseInputProps).</summary>
+        /// <summary>Registers a model's collected load case data and takes the loading case input of its load case control (GetLoadingCaseInputProps).</summary>
         public void RegisterDataSet(LoadCaseDataset dataset)
         {
             Datasets[dataset.ModelId] = dataset;
-            GetLoadingCaseInputProps();
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            GetLoadingCaseInputProps(root.LDCSModel.LoadCaseControlDataModels.First(m => m.ModelId.Value == dataset.ModelId));
         }
 
         /// <summary>Drops a model's load case data before it is collected again.</summary>

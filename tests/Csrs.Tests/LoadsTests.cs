@@ -713,6 +713,14 @@ namespace Csrs.Tests
             Assert.Equal(OTLoadingManual.AOTLMD, cases.OTManualLoading.Value);
             cases.lstOTManualLoadingCondtn[3].IsSet = false;
             Assert.Equal(OTLoadingManual.NAOTLMD, cases.OTManualLoading.Value);
+
+            // Leaving the screen: the input is checked, the model's load case data registered with
+            // LDCS and the loads module's task navigation (as the module registers it) unselected.
+            var tasks = new LoadsTaskViewModel(new RegionManager(), vm.EventAggregator, null);
+            CommonSetup.Container().RegisterInstance<INavigation>("LoadsModuleTaskNavigation", tasks);
+            vm.OnNavigatedFrom(new NavigationContext(null, new Uri("LoadsView", UriKind.Relative)));
+            Assert.Null(dialogs.LastMessage);
+            Assert.True(DACWrapperInstance.Instance.processMaster.ldcsDataIntegration.Datasets.ContainsKey(1));
         }
 
         [Fact]
