@@ -16,6 +16,7 @@ using Csrs.DataModel.Entities.Enums;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.StrengthAssessmentModule.ViewModel;
 using Xunit;
 
 namespace Csrs.Tests
@@ -86,6 +87,102 @@ namespace Csrs.Tests
         {
             public readonly List<string> Steps = new List<string>();
             void IProgressbar.SetProgressForPatran_Batchrerun(string message) { Steps.Add(message); }
+            public string Completed;
+            void IProgressbar.SetProgressMessage(string message) { Completed = message; }
+        }
+
+        /// <summary>
+        /// The checked fine mesh screening hands the screening folder of the group tree to the
+        /// screen: the engine screens each structure below it and the structure takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_FineMeshScreeningScreensTheStructuresOfTheFolderOnTheScreen()
+        {
+            Root root = StrengthAssessmentTests.RegisterModelWithLoadCases(new[] { 101 });
+            CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, FatigueTests.FolderOperations>("FineMeshGTOperations");
+            var folder = new ScreeningFolderModel { GroupName = "Fine Mesh Screening" };
+            StrengthFMSubStructure opening = StrengthAssessmentTests.AddFineMeshOpening(root, folder);
+            opening.Tag = opening;
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new FineMeshScreeningViewModel(new RegionManager(), new EventAggregator(), socket, dialogs);
+                screen.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshScreeningView", UriKind.Relative)));
+                CommonSetup.Container().RegisterInstance<IViewModel>("FineMeshScreeningViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "FineMeshScreening").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+
+                Assert.Contains(opening.Geometry.StructureId, FineMeshScreenDb.Screened);
+                Assert.Equal(0.84, opening.SrUL);
+                Assert.Equal(4, opening.SrWorstLDCS);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                FineMeshScreenDb.Results.Clear();
+            }
+        }
+
+        /// <summary>
+        /// The checked column buckling hands the beam column folder to the screen: each column of
+        /// the folder is evaluated, its section's properties computed first (the area the
+        /// evaluation is given), and takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_ColumnBucklingEvaluatesTheColumnsOfTheFolderOnTheScreen()
+        {
+            ColumnSectionDefinition section;
+            IUnityContainer container;
+            ColumnDefinition column = StrengthAssessmentTests.AddDefinedColumn(out section, out container);
+            var evaluation = (StrengthAssessmentTests.FlangeEvaluation)container.Resolve<Csrs.Stage2.Common.IColumnBucklingEvaluation>();
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
+                screen.CurrentColumn = column;
+                container.RegisterInstance<IViewModel>("ColumnBucklingViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "ColumnBuckling").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+                Assert.True(section.IsCalculated);
+                Assert.Equal(new[] { "Pillar 1:3,4:66" }, evaluation.Evaluated);
+                Assert.True(column.ColumnBucklingResult);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        /// <summary>
+        /// A step that fails is logged and the run goes on: without the column buckling and fine
+        /// mesh screening folders in the group tree both checked steps fail, and the run completes.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_AFailingStepIsLoggedAndTheRunGoesOnAndCompletes()
+        {
+            CommonSetup.RegisterRoot();
+            var progress = new ReportedProgress();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", progress);
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FineMeshScreening" || t.TaskId == "ColumnBuckling"))
+            {
+                task.IsChecked = true;
+            }
+
+            batch.BatchReRunRptClicked.Execute();
+
+            Assert.Equal(new[] { "Re-Run Inprogress : Column Buckling", "Re-Run Inprogress : FineMesh Screening" }, progress.Steps);
+            Assert.Equal("Re-Run Completed", progress.Completed);
         }
 
         /// <summary>
