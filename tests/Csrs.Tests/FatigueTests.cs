@@ -333,6 +333,63 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// With cross-checking on (the CrossCheck setting), the engine gets the selected hot spot
+        /// and then each hot spot the project's CC\CCInput.xlsx names (row 0 a header, column 0
+        /// the hot spot, column 1 its workbook in CC); a name the tree lacks is written to CC.log.
+        /// </summary>
+        [Fact]
+        public void CrossCheck_TheHotSpotsTheInputSheetNamesAreAssessedWithTheSelectedOne()
+        {
+            // The setting switched where Mono keeps the application's configuration, which the
+            // program reads it from.
+            object system = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var configuration = (System.Configuration.Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system);
+            System.Configuration.KeyValueConfigurationElement crossCheck = configuration.AppSettings.Settings["CrossCheck"];
+            string original = crossCheck.Value;
+            crossCheck.Value = "1";
+            try
+            {
+                WithPatran((screens, dialogs) =>
+                {
+                    Root root;
+                    FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                    AddHotSpot(vm, "Deck", "HS-7");
+                    FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Bottom", "HS-8");
+                    hotSpot.StructureDetail.Nvalue = FatigueStructureDetails.WeldedLowerHopperKnuckle;
+                    vm.DetailChangedCommand.Execute(null);
+                    hotSpot.JointType.Nvalue = FatigueJointType.Flange;
+                    vm.SelectedSurfaceType = SurfaceType.Top;
+                    PickElementRows(vm, hotSpot, 101, 102);
+                    foreach (string name in new[] { "HS-7", "HS-8" })
+                        FatigueDb.Lives[name] = new List<FatigueLifeResult> { Life(LoadingCondition.FullLoad, SurfaceType.Top, 30.0, 0.8) };
+
+                    string cc = Path.Combine(root.ProjectModel.ProjectFolder.Value, "CC");
+                    Directory.CreateDirectory(cc);
+                    var input = new Infragistics.Documents.Excel.Workbook();
+                    var sheet = input.Worksheets.Add("FatigueCCInput");
+                    string[,] rows = { { "Hot spot", "Workbook" }, { "HS-7", "HS7.xlsx" }, { "HS-9", "HS9.xlsx" } };
+                    for (int r = 0; r < rows.GetLength(0); r++)
+                    {
+                        sheet.Rows[r].Cells[0].Value = rows[r, 0];
+                        sheet.Rows[r].Cells[1].Value = rows[r, 1];
+                        if (r > 0)
+                            File.WriteAllText(Path.Combine(cc, rows[r, 1]), "");
+                    }
+                    input.Save(Path.Combine(cc, "CCInput.xlsx"));
+
+                    vm.CalculateFatigueCommand.Execute(null);
+
+                    Assert.Equal(new[] { "HS-8", "HS-7" }, FatigueDb.Assessed);
+                    Assert.Contains("Hotspot HS-9 not found", File.ReadAllText(Path.Combine(cc, "CC.log")));
+                });
+            }
+            finally
+            {
+                crossCheck.Value = original;
+            }
+        }
+
+        /// <summary>
         /// The mediator the screening folders take (they resolve the fine mesh screening's, which
         /// the fatigue screening never calls).
         /// </summary>
