@@ -132,6 +132,21 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CorrugationFlangeAndRadiusInputsEnableEachOther()
+        {
+            // A flange width enables the flange input and a radius disables the radius input, so
+            // a corrugation takes one or the other; an unset value enables neither.
+            var flange = new LCBFlangeEnableConverter();
+            var radius = new LCBRadiusEnableConverter();
+            Assert.Equal(true, flange.Convert(120.0, typeof(bool), null, null));
+            Assert.Equal(false, radius.Convert(120.0, typeof(bool), null, null));
+            Assert.Equal(false, flange.Convert(0.0, typeof(bool), null, null));
+            Assert.Equal(true, radius.Convert("0", typeof(bool), null, null));
+            Assert.Equal(false, flange.Convert(DependencyProperty.UnsetValue, typeof(bool), null, null));
+            Assert.Equal(false, radius.Convert(null, typeof(bool), null, null));
+        }
+
+        [Fact]
         public void LegendTitleIsTheFirstSeriesScenario()
         {
             var converter = new LegendTitleParameterConverter();
