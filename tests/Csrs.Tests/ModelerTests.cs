@@ -295,5 +295,75 @@ namespace Csrs.Tests.Modeler
             // A strake without a value keeps the plain colour the legend starts from.
             Assert.Equal(System.Drawing.Color.Black.ToArgb(), Strake(4).Color.ToArgb());
         }
+
+        /// <summary>
+        /// The transverse viewport as its view sets it up, without the WPF layout (Mono has none):
+        /// its Eyeshot view with the layers it makes, and its pick manager.
+        /// </summary>
+        private static Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort TransverseViewport()
+        {
+            ModelerSectionTests.PlaceCursors();
+            ModelerSectionTests.RegisterServices();
+            var type = typeof(Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort);
+            var viewport = (Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            var view = new Csrs.Modeler.Views.TxModeler2DView();
+            void Set(string field, object value) =>
+                type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            var layers = new List<devDept.Eyeshot.Layer>();
+            Set("m_modeler2dView", view);
+            Set("m_layers", layers);
+            Set("m_pickAnalyser", new Csrs.Modeler.Event.TxPickManager(view));
+            type.GetMethod("InitLayers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewport, null);
+            view.Layers.AddRange(layers);
+            return viewport;
+        }
+
+        [Fact]
+        public void TransverseSketcher_BuildsAWebFrameFromItsModelAndCutsItsPlatingAtTheSeam()
+        {
+            var viewport = TransverseViewport();
+            var sketcher = (ITxSketcher)viewport;
+
+            // A double-bottom web frame 8 m wide and 3 m high, drawn as four lines.
+            var bottom = sketcher.CreateLine(new double[] { 0, 0, 0 }, new double[] { 0, 8000, 0 });
+            var side = sketcher.CreateLine(new double[] { 0, 8000, 0 }, new double[] { 0, 8000, 3000 });
+            var top = sketcher.CreateLine(new double[] { 0, 8000, 3000 }, new double[] { 0, 0, 3000 });
+            var centre = sketcher.CreateLine(new double[] { 0, 0, 3000 }, new double[] { 0, 0, 0 });
+            Assert.True(sketcher.IdentifyBoundary(StructureTypesEnum.TransWebDB, new List<ITxSegment> { bottom, side, top, centre }, out ITxWire boundary));
+            Assert.Equal("TransWebDB", boundary.Name);
+            Assert.Equal(22000, ((devDept.Geometry.ICurve)boundary).Length(), 3);
+
+            // An upright seam 5 m out, from the bottom to the top, cuts the web plate in two strakes.
+            var seam = sketcher.CreateSeamLine(bottom, top, 5000, OffsetMethodsEnum.Distance, 90);
+            Assert.Equal(5000, seam.StartPt.Y, 6);
+            Assert.Equal(0, seam.StartPt.Z, 6);
+            Assert.Equal(3000, seam.EndPt.Z, 6);
+            var plate = sketcher.CreateStrakes(boundary, null);
+            var strakes = sketcher.SplitStrakes(new List<ITxStrakes> { plate }, new List<ITxSeamLine> { seam });
+            Assert.Equal(2, strakes.Count);
+            var widths = strakes.Select(s => ((Entity)s).Vertices.Max(p => p.Y) - ((Entity)s).Vertices.Min(p => p.Y)).OrderBy(w => w);
+            Assert.Equal(new[] { 3000.0, 5000 }, widths.Select(w => System.Math.Round(w, 3)));
+
+            // The web frame's model, loaded into the sketcher, draws each part on its own layer.
+            var section = sketcher.CreateTxSection();
+            var structure = sketcher.CreateStructure();
+            structure.Geometry.Boundary = boundary;
+            structure.Strakes.SeamLines.Add(1, seam);
+            for (int i = 0; i < strakes.Count; i++)
+                structure.Strakes.Strakes.Add(i + 1, strakes[i]);
+            section.StructuresList.Add(1, structure);
+            Assert.True(sketcher.LoadSection(section));
+            var view = (devDept.Eyeshot.ViewportLayout)typeof(Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort)
+                .GetField("m_modeler2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport);
+            string LayerOf(object entity) => view.Layers[((Entity)entity).LayerIndex].Name;
+            Assert.Equal("Geometry", LayerOf(boundary));
+            Assert.Equal("Seam", LayerOf(seam));
+            Assert.All(strakes, s => Assert.Equal("Strake", LayerOf(s)));
+            Assert.Equal(4, view.Entities.Count);
+
+            // Cleared, the structure leaves the view.
+            Assert.True(sketcher.ClearSection(section));
+            Assert.Empty(view.Entities);
+        }
     }
 }

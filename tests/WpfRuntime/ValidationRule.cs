@@ -138,6 +138,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class DockPanel : Panel
+    {
+    }
+
     public class ScrollViewer : ContentControl
     {
     }
@@ -171,6 +175,10 @@ namespace System.Windows.Controls
     }
 
     public class RowDefinition : DefinitionBase
+    {
+    }
+
+    public class ColumnDefinition : DefinitionBase
     {
     }
 

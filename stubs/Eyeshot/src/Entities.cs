@@ -87,6 +87,7 @@ namespace devDept.Eyeshot.Entities
             Rotate(angleInRadians, new Vector3D(axisStart, axisEnd), axisStart);
 
         public void Scale(Point3D center, double factor) => TransformBy(new Scaling(center, factor));
+        public void Scale(Point3D center, double factorX, double factorY, double factorZ) => TransformBy(new Scaling(center, factorX, factorY, factorZ));
 
         public void Translate(double dx, double dy, double dz) => TransformBy(new Translation(dx, dy, dz));
         public void Translate(Vector3D delta) => Translate(delta.X, delta.Y, delta.Z);
@@ -96,6 +97,8 @@ namespace devDept.Eyeshot.Entities
         // Display state: kept for the program to read back; the stand-in draws nothing.
         public virtual bool Selected { get; set; }
         public bool Selectable { get; set; } = true;
+        public bool Highlighted { get; set; }
+        public bool Hoverable { get; set; } = true;
         public bool Visible { get; set; } = true;
         public string LayerName { get; set; }
         /// <summary>Index of the entity's layer in the layout's layer list.</summary>
@@ -241,11 +244,23 @@ namespace devDept.Eyeshot.Entities
             return true;
         }
 
-        /// <summary>Cuts the curve at the point, dropping the part before it (trimStart) or after it.</summary>
-        public void TrimBy(Point3D point, bool trimStart)
+        /// <summary>The surfaces the curve sweeps when moved by the vector: one plane strip per straight piece of it.</summary>
+        public Surface[] Extrude(double dx, double dy, double dz)
         {
-            ClosestPointTo(point, out double t);
+            var pts = GetPointsByLengthTolerance(0.01).ToList();
+            var shift = new Vector3D(dx, dy, dz);
+            return Enumerable.Range(0, Math.Max(0, pts.Count - 1)).Where(i => pts[i].DistanceTo(pts[i + 1]) > 1e-9)
+                .Select(i => (Surface)new PlanarSurface(new LinearPath(new[] { pts[i], pts[i + 1], pts[i + 1] + shift, pts[i] + shift, pts[i] })))
+                .ToArray();
+        }
+
+        /// <summary>Cuts the curve at the point, dropping the part before it (trimStart) or after it; false when the point is not on the curve.</summary>
+        public bool TrimBy(Point3D point, bool trimStart)
+        {
+            if (!ClosestPointTo(point, out double t))
+                return false;
             Assign(trimStart ? Sub(t, Length()) : Sub(0, t));
+            return true;
         }
 
         public ICurve Offset(double amount) => OffsetAlong(amount, SectionNormal(GetPointsByLengthTolerance(0.01)));
@@ -1129,7 +1144,7 @@ namespace devDept.Eyeshot.Entities
 namespace devDept.Eyeshot.Entities
 {
     /// <summary>Outcome of a surface-curve operation.</summary>
-    public enum ssiFailureType { Success, Failed }
+    public enum ssiFailureType { Success, Failed, None = Success }
 
     /// <summary>A plane surface bounded by closed contours; only its outline vertices are used.</summary>
     public class Surface : Region
@@ -1141,6 +1156,69 @@ namespace devDept.Eyeshot.Entities
 
         /// <summary>The curves of the surface's outline.</summary>
         public ICurve[] ExtractEdges() => ContourList.SelectMany(c => c.GetIndividualCurves()).ToArray();
+
+        /// <summary>
+        /// Splits the surface where the splitting surface crosses it (in the Y-Z plane of the
+        /// section): the splitter's trace is the line through its two farthest outline points
+        /// there. Each side comes back as a copy of this surface (same type and data) holding that
+        /// side's outline; fails when the line leaves the whole surface on one side.
+        /// </summary>
+        public ssiFailureType SplitBy(Surface splitter, double tolerance, ref Surface[] side1, ref Surface[] side2)
+        {
+            var trace = splitter.ContourList.SelectMany(c => c.GetPointsByLengthTolerance(0.01)).ToList();
+            Point3D a = null, b = null;
+            double longest = -1;
+            foreach (var p in trace)
+                foreach (var q in trace)
+                {
+                    double d = (p.Y - q.Y) * (p.Y - q.Y) + (p.Z - q.Z) * (p.Z - q.Z);
+                    if (d > longest) { longest = d; a = p; b = q; }
+                }
+            if (a == null || longest <= 0)
+                return ssiFailureType.Failed;
+            var polygon = ContourList[0].GetPointsByLengthTolerance(0.01).ToList();
+            if (polygon.Count > 1 && polygon[0].DistanceTo(polygon[polygon.Count - 1]) < 1e-9)
+                polygon.RemoveAt(polygon.Count - 1);
+            var left = Side(polygon, a, b, 1);
+            var right = Side(polygon, a, b, -1);
+            if (left == null || right == null)
+                return ssiFailureType.Failed;
+            side1 = new Surface[] { Piece(left) };
+            side2 = new Surface[] { Piece(right) };
+            return ssiFailureType.Success;
+        }
+
+        private Surface Piece(List<Point3D> outline)
+        {
+            var piece = (Surface)MemberwiseClone();
+            outline.Add(outline[0]);
+            piece.ContourList = new List<ICurve> { new LinearPath(outline) };
+            piece.Regen(0.01);
+            return piece;
+        }
+
+        /// <summary>The polygon's part on one side of the line a-b (sign 1 left, -1 right); null when that side holds no area.</summary>
+        private static List<Point3D> Side(List<Point3D> polygon, Point3D a, Point3D b, int sign)
+        {
+            double At(Point3D p) => ((b.Y - a.Y) * (p.Z - a.Z) - (b.Z - a.Z) * (p.Y - a.Y)) * sign;
+            var kept = new List<Point3D>();
+            bool strictlyInside = false;
+            for (int i = 0; i < polygon.Count; i++)
+            {
+                Point3D p = polygon[i], q = polygon[(i + 1) % polygon.Count];
+                double sp = At(p), sq = At(q);
+                if (sp >= 0)
+                    kept.Add(p);
+                if (sp > 1e-9)
+                    strictlyInside = true;
+                if ((sp > 0 && sq < 0) || (sp < 0 && sq > 0))
+                {
+                    double t = sp / (sp - sq);
+                    kept.Add(new Point3D(p.X + (q.X - p.X) * t, p.Y + (q.Y - p.Y) * t, p.Z + (q.Z - p.Z) * t));
+                }
+            }
+            return strictlyInside && kept.Count >= 3 ? kept : null;
+        }
     }
 
     /// <summary>A plane surface bounded by one closed curve.</summary>

@@ -42,6 +42,7 @@ namespace devDept.Eyeshot
     /// <summary>The headless viewport; see the file comment.</summary>
     public partial class ViewportLayout : IDisposable
     {
+        public delegate void ToolBarButtonClickEventHandler(object sender, ToolBarButtonClickEventArgs e);
         private Control m_host;
         private Cursor m_cursor;
 
@@ -151,6 +152,10 @@ namespace devDept.Eyeshot
         public virtual void ZoomFit() { }
 
         /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
+        /// <summary>Fits the view to the given entities (nothing is drawn, so nothing moves).</summary>
+        public void ZoomFit(IList<Entity> entities) { }
+        /// <summary>Deselects every entity.</summary>
+        public void ClearSelection() => Entities.ClearSelection();
         public void ZoomIn(int pixels) => Camera.ZoomFactor *= 1 + pixels / 1000.0;
         public void ZoomOut(int pixels) => Camera.ZoomFactor /= 1 + pixels / 1000.0;
         public virtual void ZoomCamera(Point mousePos, int dy) => Camera.ZoomFactor *= dy >= 0 ? 1.25 : 0.8;
@@ -391,9 +396,11 @@ namespace devDept.Eyeshot
         public Camera() { }
         public Camera(Point3D target, double distance, Quaternion rotation, projectionType projectionMode, double fieldOfView, double zoomFactor)
         {
-            Target = target; ProjectionMode = projectionMode; ZoomFactor = zoomFactor;
+            Target = target; ProjectionMode = projectionMode; ZoomFactor = zoomFactor; Rotation = rotation ?? Rotation;
         }
         public Point3D Target { get; set; } = new Point3D(0, 0, 0);
+        /// <summary>The camera's orientation.</summary>
+        public Quaternion Rotation { get; set; } = new Quaternion(0, 0, 0, 1);
         public projectionType ProjectionMode { get; set; }
         public double ZoomFactor { get; set; } = 1;
     }
@@ -413,14 +420,32 @@ namespace devDept.Eyeshot
 
     public class ToolBar
     {
-        public ToolBar() { Buttons = new List<ToolBarButton>(); }
+        public ToolBar() { Buttons = new ToolBarButton[0]; }
         public ToolBar(toolBarPositionType position, bool visible, ToolBarButton[] buttons)
         {
-            Position = position; Visible = visible; Buttons = new List<ToolBarButton>(buttons);
+            Position = position; Visible = visible; Buttons = buttons;
         }
         public toolBarPositionType Position { get; set; }
         public bool Visible { get; set; }
-        public List<ToolBarButton> Buttons { get; set; }
+        public ToolBarButton[] Buttons { get; set; }
+        public event ViewportLayout.ToolBarButtonClickEventHandler ButtonClick;
+
+        /// <summary>Whether the point (in the view) lies on the toolbar: nothing is laid out, so never.</summary>
+        public bool Contains(Point location) => false;
+
+        /// <summary>A click on the button: a toggle button changes its pushed state, then the click is raised.</summary>
+        public void PerformClick(ToolBarButton button)
+        {
+            if (button.Style == ToolBarButtonStyle.ToggleButton)
+                button.Pushed = !button.Pushed;
+            ButtonClick?.Invoke(this, new ToolBarButtonClickEventArgs(button));
+        }
+    }
+
+    public class ToolBarButtonClickEventArgs : EventArgs
+    {
+        public ToolBarButtonClickEventArgs(ToolBarButton button) { Button = button; }
+        public ToolBarButton Button { get; }
     }
 
     public class Legend
@@ -560,10 +585,19 @@ namespace devDept.Geometry
     public class Quaternion
     {
         public Quaternion(double x, double y, double z, double w) { X = x; Y = y; Z = z; W = w; }
-        public double X { get; }
-        public double Y { get; }
-        public double Z { get; }
-        public double W { get; }
+        public double X { get; private set; }
+        public double Y { get; private set; }
+        public double Z { get; private set; }
+        public double W { get; private set; }
+
+        /// <summary>Makes this the rotation by the angle (in degrees) about the axis.</summary>
+        public void FromAxisAngle(Vector3D axis, double angleInDegrees)
+        {
+            var unit = new Vector3D(axis.X, axis.Y, axis.Z);
+            unit.Normalize();
+            double half = angleInDegrees * Math.PI / 360.0;
+            X = unit.X * Math.Sin(half); Y = unit.Y * Math.Sin(half); Z = unit.Z * Math.Sin(half); W = Math.Cos(half);
+        }
     }
 }
 

@@ -38,4 +38,21 @@ namespace System.Windows.Input
     {
         public static Cursor OverrideCursor { get; set; }
     }
+
+    /// <summary>The input events the transverse viewport's overrides take; no input is raised in the tests.</summary>
+    public class MouseEventArgs : System.Windows.RoutedEventArgs
+    {
+    }
+
+    public class MouseButtonEventArgs : MouseEventArgs
+    {
+    }
+}
+
+namespace System.Windows
+{
+    /// <summary>Named by the transverse viewport's resize override; nothing is laid out in the tests.</summary>
+    public class SizeChangedInfo
+    {
+    }
 }

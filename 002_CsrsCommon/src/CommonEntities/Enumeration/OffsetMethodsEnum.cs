@@ -15,6 +15,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         HLD = 3,
         [Localize("None")]
-        RubberBand = 4
+        RubberBand = 4,
+        [Localize("None")]
+        Distance = 5,
+        [Localize("None")]
+        Normal = 6
     }
 }

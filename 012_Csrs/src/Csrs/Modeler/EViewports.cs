@@ -6,6 +6,8 @@ namespace Csrs.Modeler
     public enum EViewports
     {
         LeftView,
-        TopView
+        TopView,
+        // The section view under the name the transverse viewport's toolbar uses.
+        ModelerView = LeftView
     }
 }

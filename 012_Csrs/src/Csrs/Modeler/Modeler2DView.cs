@@ -32,6 +32,9 @@ namespace Csrs.Modeler
         /// <summary>The geometry selected in the sketcher, drawn highlighted.</summary>
         internal static int SelectedGeometryId { get; set; }
 
+        /// <summary>Set when the transverse sketch changed and the views must be drawn again.</summary>
+        internal static bool IsViewExpired { get; set; }
+
         internal SelectionModeType SelectionMode { get; set; }
         internal SelectionModeType SelectMode { get => SelectionMode; set => SelectionMode = value; }
         internal void SetSelectionMode(SelectionModeType mode) => SelectionMode = mode;

@@ -52,5 +52,14 @@ namespace Csrs.Modeler.Enum
         /// RadialSelectButton
         /// </summary>
         RadialSelectButton = 0x0100,
+
+        // The same buttons under the names the transverse viewport's toolbar reads.
+        Offset = OffsetButton,
+        Line = LineButton,
+        Arc = ArcButton,
+        Fillet = FilletButton,
+        Seam = SeamButton,
+        Stiffener = StiffenerButton,
+        Tripper = TrippingBracketButton,
     }
 }

@@ -47,6 +47,37 @@ namespace Csrs.Modeler.Views
             get => m_isActive;
             set => m_isActive = value;
         }
+
+        /// <summary>Whether the view has the focus: it is the active one of the sketcher's views.</summary>
+        public bool IsFocused => m_isActive;
+
+        /// <summary>Whether the view is up (made and not disposed).</summary>
+        public bool IsLoaded => !IsDisposed;
+
+        /// <summary>The view's size, as the rulers beside it read it.</summary>
+        public System.Windows.Size RenderSize => GetRenderSize();
+
+        /// <summary>The plane sketches and labels are placed on: the transverse section's plane.</summary>
+        public Plane ActiveWorkingPlane => Plane.YZ;
+
+        /// <summary>The control whose rulers follow the view.</summary>
+        internal Csrs.Modeler.Interfaces.IRulerHost RulerHost { get; private set; }
+
+        internal void SetRulerHost(Csrs.Modeler.Interfaces.IRulerHost host) => RulerHost = host;
+
+        /// <summary>The mouse mode (select, zoom, pan ...) of the view.</summary>
+        internal void SetActionMode(EMode mode) => InteractionMode = mode;
+
+        /// <summary>Looks straight onto the plane (the shipside view looks onto XY from the top).</summary>
+        internal void TopView(Plane plane) => SetView(plane.AxisZ.Z != 0 ? viewType.Top : viewType.Left);
+
+        /// <summary>Scales the entity by the factor about the point, regenerating it when asked.</summary>
+        internal void ScaleItem(Entity entity, double factor, Point3D center, bool regen)
+        {
+            entity.Scale(center, factor);
+            if (regen)
+                entity.Regen(0.01);
+        }
         protected override void OnMouseEnter(System.EventArgs e)
         {
             base.OnMouseEnter(e);

@@ -29,6 +29,12 @@ namespace Csrs.Modeler.Ruler
 
         public double Step { get; set; }
 
+        /// <summary>Screen units per model unit (set equal on both rulers of a view).</summary>
+        public double Zoom { get; set; }
+
+        /// <summary>The length of the view the ruler runs beside.</summary>
+        public double ViewSize { get; set; }
+
         #endregion
 
         #region Private fields
@@ -72,6 +78,14 @@ namespace Csrs.Modeler.Ruler
             {
                 Origin = origin;
             }
+        }
+
+        /// <summary>Sets the range and origin, and the zoom they give over the ruler's length.</summary>
+        public void SetMinAndMaxValues(CsrsRange range, ref Point2D origin)
+        {
+            SetParams(range, ref origin);
+            double length = Flipped ? RenderSize.Width : RenderSize.Height;
+            Zoom = range.Magnitude > 0 ? length / range.Magnitude : 0;
         }
 
         protected override void OnRender(DrawingContext drawingContext)

@@ -27,6 +27,22 @@ namespace Csrs.Modeler.Transverse
         {
         }
 
+        /// <summary>A node at the point.</summary>
+        public TxNode(Point3D point) : base(point.X, point.Y, point.Z)
+        {
+        }
+
+        /// <summary>A node at the two coordinates (the third is zero).</summary>
+        public TxNode(double x, double y) : base(x, y, 0)
+        {
+        }
+
+        internal static TxNode Create(Point3D point) => new TxNode(point);
+        internal static TxNode Create(double[] coord) => new TxNode(coord);
+
+        /// <summary>Moves the node to the coordinates; false when it is already there.</summary>
+        internal static bool Update(ITxNode node, double[] coord) => node.UpdateNode(coord[0], coord[1], coord.Length > 2 ? coord[2] : 0);
+
         public int ID { get; set; }
 
         /// <summary>Moves the node; false when it is already there.</summary>
@@ -73,6 +89,22 @@ namespace Csrs.Modeler.Transverse
         public ITxNode GetPointAt(double dist) => this.PointAtLength(dist);
         public bool GetClosestPointTo(ITxNode point, out double t) => ClosestPointTo(new Point3D(point.X, point.Y, point.Z), out t);
 
+        internal static TxLine Create(Point3D start, Point3D end) => new TxLine(start, end);
+
+        /// <summary>The segment the amount along the direction.</summary>
+        internal static ITxSegment CreateOffsetLine(ITxSegment segment, double amount, double xDir, double yDir, double zDir) => segment.GetOffset(amount, xDir, yDir, zDir);
+
+        /// <summary>Whether the node lies on one of the first count lines of the wire (the wire is handed back when it does).</summary>
+        internal static bool IsPointOnEntity(ITxWire wire, int count, ITxNode node, out ITxWire line)
+        {
+            line = null;
+            var point = new Point3D(node.X, node.Y, node.Z);
+            var lines = ((CompositeCurve)wire).CurveList.OfType<Line>().Take(count);
+            if (lines.Any(l => l.PointOnCurve(point, 0.01)))
+                line = wire;
+            return line != null;
+        }
+
         public ITxSegment GetOffset(double amount, double xDir, double yDir, double zDir)
         {
             var shift = new Vector3D(xDir, yDir, zDir);
@@ -88,6 +120,26 @@ namespace Csrs.Modeler.Transverse
         {
             StartPt = StartPoint.GetInstance<TxNode>();
             EndPt = EndPoint.GetInstance<TxNode>();
+        }
+
+        internal static TxArc Create(Arc arc) => new TxArc(arc);
+        internal static TxArc Create(Point3D center, Point3D start, Point3D end) => new TxArc(new Arc(center, start, end));
+
+        /// <summary>The centre of the circle of the radius through the two points (in the section's Y-Z plane), on the side the arc turns to.</summary>
+        internal static Point3D getCirclePoint3D(Point3D start, Point3D end, double radius, bool clockwise)
+        {
+            var centre = TxModelAlgorithm.GetCenterOfArc(new Point2D(start.Y, start.Z), new Point2D(end.Y, end.Z), radius, clockwise);
+            return new Point3D(start.X, centre.X, centre.Y);
+        }
+
+        /// <summary>The arc of the radius that rounds the corner between the two curves (both trimmed to it); false when none fits.</summary>
+        internal static bool CreateFillet(ICurve first, ICurve second, double radius, out ITxArc filletArc)
+        {
+            filletArc = null;
+            if (!Curve.Fillet(first, second, radius, false, false, true, true, out Arc fillet) || fillet == null)
+                return false;
+            filletArc = new TxArc(fillet);
+            return true;
         }
 
         public int ID { get; set; }
@@ -173,7 +225,11 @@ namespace Csrs.Modeler.Transverse
         public int SegmentID { get; set; }
         public string SegmentName { get; set; }
         public int RefSegmentID { get; set; }
+        internal static TxSpline Create(Curve curve) => new TxSpline(curve);
+
         public List<ITxNode> SplinePoints { get; set; }
+        /// <summary>The nodes the spline is joined through: its spline points.</summary>
+        internal List<ITxNode> ConnectivityInfo { get => SplinePoints; set => SplinePoints = value; }
         public ITxNode StartPt => SplinePoints.FirstOrDefault();
         public ITxNode EndPt => SplinePoints.LastOrDefault();
         public List<ITxNode> RenderPoints => SplinePoints;
@@ -187,6 +243,10 @@ namespace Csrs.Modeler.Transverse
     class TxFacePlate : TxWire, ITxFacePlate
     {
         public TxFacePlate(CompositeCurve other) : base(other) { }
+        public TxFacePlate() { }
+
+        /// <summary>The plate's width (a defined face plate has one).</summary>
+        public double Width { get; set; }
 
         public double Thickness { get; set; }
         public string Material { get; set; }
@@ -196,20 +256,27 @@ namespace Csrs.Modeler.Transverse
     class TxBracket : TxWire, ITxTrippingBracket
     {
         public TxBracket(CompositeCurve other) : base(other) { }
+        public TxBracket() { }
 
         public int AttachedStiffenerID { get; set; }
     }
 
     /// <summary>The longitudinal section's outline as seen in the transverse view.</summary>
-    class LongGeometry : TxWire
+    class LongGeometry : TxWire, Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry
     {
         public LongGeometry(CompositeCurve other) : base(other) { }
+        public LongGeometry() { }
     }
 
     /// <summary>The longitudinal strakes as seen in the transverse view.</summary>
-    class LongStrakes : TxWire
+    class LongStrakes : TxWire, Csrs.Modeler.Interfaces.ILongitudinal.ILongStrake
     {
         public LongStrakes(CompositeCurve other) : base(other) { }
+        public LongStrakes() { }
+
+        public int GeometryID { get; set; }
+        public string MemberType { get; set; }
+        public string StrakeName { get; set; }
     }
 
     /// <summary>The level of a transverse modeler message.</summary>

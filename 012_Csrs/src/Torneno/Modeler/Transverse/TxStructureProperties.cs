@@ -42,6 +42,8 @@ namespace Csrs.Modeler.Transverse
         {
             m_accuracyFactor = accuracy;
         }
+
+        internal static Point2DComparer Create(double accuracy) => new Point2DComparer(accuracy);
         public override bool Equals(devDept.Geometry.Point2D pt1, devDept.Geometry.Point2D pt2)
         {
             // Uses the same rounded-distance rule as the 3D comparer.

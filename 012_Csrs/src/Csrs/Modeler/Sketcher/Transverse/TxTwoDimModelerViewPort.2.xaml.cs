@@ -62,7 +62,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 // Layers are matched by name, but entities store only a layer index, so names are
                 // turned into indices first. A mode whose names match no layer leaves every entity
                 // unpickable.
-                List<int> _layerIndices = (from itm in _layers where _layerList.Contains(itm.Name) select itm.Index).ToList();
+                List<int> _layerIndices = (from itm in _layers where _layerList.Contains(itm.Name) select _layers.IndexOf(itm)).ToList();
                 // Iterates over a copied list of the entities. Highlight is cleared on every
                 // entity, so nothing stays highlighted from the previous mode.
                 entities.ToList().ForEach

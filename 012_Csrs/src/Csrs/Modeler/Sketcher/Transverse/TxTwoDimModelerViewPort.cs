@@ -5,9 +5,9 @@ using System.Windows.Controls;
 using Csrs.Modeler.Enum;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Point = devDept.Geometry.Point;
 
 namespace Csrs.Modeler.Sketcher.Transverse
 {
@@ -123,7 +123,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return null;
         }
@@ -203,7 +203,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return null;
         }
@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     var targetSegmt = Segments[j];
                     // Compared by reference, so a separate segment whose endpoints have equal
                     // coordinates is still counted as a neighbour.
-                    if (targetSegmt.Start != origSegmt.Start || targetSegmt.End != origSegmt.End)
+                    if (targetSegmt.StartPt != origSegmt.StartPt || targetSegmt.EndPt != origSegmt.EndPt)
                     {
                         if (IsStartPt(origSegmt, targetSegmt))
                         {
@@ -273,7 +273,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return pointIsInPolygon;
         }
@@ -371,7 +371,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             for (int i = 0; i < Segments.Count; i++)
             {
                 var targetSegmt = Segments.ElementAt(i);
-                if (targetSegmt.Start != original.Start || targetSegmt.End != original.End)
+                if (targetSegmt.StartPt != original.StartPt || targetSegmt.EndPt != original.EndPt)
                 {
                     if (IsStartPt(original, targetSegmt))
                     {
@@ -407,14 +407,14 @@ namespace Csrs.Modeler.Sketcher.Transverse
 
         private bool IsStartPt(ITxSegment original, ITxSegment target)
         {
-            return ComparePoints(original.Start, target.Start)
-                    || ComparePoints(original.Start, target.End);
+            return ComparePoints(original.StartPt, target.StartPt)
+                    || ComparePoints(original.StartPt, target.EndPt);
         }
 
         private bool IsEndPt(ITxSegment original, ITxSegment target)
         {
-            return ComparePoints(original.End, target.Start)
-                    || ComparePoints(original.End, target.End);
+            return ComparePoints(original.EndPt, target.StartPt)
+                    || ComparePoints(original.EndPt, target.EndPt);
         }
 
         /// <summary>

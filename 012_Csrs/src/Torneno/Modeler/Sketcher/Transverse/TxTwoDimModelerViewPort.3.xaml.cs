@@ -63,7 +63,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 foreach (PlanarSurface clSurf in _surfaceToBeSplit)
                 {
                     clSurf.Regen(0.01);
-                    devDept.Eyeshot.ssiFailureType eyeshotResult = clSurf.SplitBy(surfSplitBy, 2, out surfaceA, out surfaceB);
+                    var eyeshotResult = clSurf.SplitBy(surfSplitBy, 2, ref surfaceA, ref surfaceB);
                     // Only a split that succeeds and gives both sides replaces the surface. Any
                     // other result keeps the surface whole, so a line that misses a surface leaves
                     // it unchanged. Only the first piece on each side is kept.
@@ -104,13 +104,13 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 if (section.LongStiffenerGroup.Count > 0) RenderStiffeners(this, section.LongStiffenerGroup.Values.ToArray());
                 #endregion
             }
-            catch (Exception ex) { this.NotifyToLogger(ex.Message, NotificationCategory.Error); }
+            catch (Exception ex) { Csrs.Common.Logger.Error(ex.Message); }
             return false;
         }
 
         public Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry CreateLongGeometry()
         {
-            return new TxLongGeometry();
+            return new LongGeometry();
         }
 
         public bool AddLongGeometry(Csrs.Modeler.Interfaces.ILongitudinal.ILongGeometry geometry)
@@ -131,7 +131,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 return RebuildStrake(compCurve);
             }
-            return new TxLongStrake();
+            return new LongStrakes();
         }
 
         public bool AddLongStrake(Csrs.Modeler.Interfaces.ILongitudinal.ILongStrake strake)
@@ -155,7 +155,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 return RenderStiffeners(this, stiffGroup.Stiffeners.Values.ToArray());
             }
-            catch (Exception ex) { this.NotifyToLogger(ex.Message, NotificationCategory.Error); }
+            catch (Exception ex) { Csrs.Common.Logger.Error(ex.Message); }
             return false;
         }
 
@@ -165,7 +165,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 return RemoveStiffenerFromViewport(this, stiffGroup.Stiffeners.Values.ToArray());
             }
-            catch (Exception ex) { this.NotifyToLogger(ex.Message, NotificationCategory.Error); }
+            catch (Exception ex) { Csrs.Common.Logger.Error(ex.Message); }
             return false;
         }
 
@@ -284,7 +284,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 });
                 return true;
             }
-            catch (Exception e) { this.NotifyToLogger(e.Message, NotificationCategory.Error); }
+            catch (Exception e) { Csrs.Common.Logger.Error(e.Message); }
             return false;
         }
         #endregion
@@ -426,7 +426,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             this.SetPlanarWireToolBars();
             m_pickAnalyser = new TxPickManager(m_modeler2dView);
             m_pickAnalyser.AddCommandToQue(new OnOperationCompleted(CurrentOperationCompleted));
-            m_pickAnalyser.AddCommandToQue(new OnOperationCancelled(CurrentOperationCancelled));
+            m_pickAnalyser.AddCommandToQue(new Event.OnOperationCancelled(CurrentOperationCancelled));
         }
 
         private void InitializeModelerView()

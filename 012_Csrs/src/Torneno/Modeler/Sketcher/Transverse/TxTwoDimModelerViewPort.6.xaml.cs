@@ -207,7 +207,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
                 return null;
             }
         }
@@ -235,12 +235,12 @@ namespace Csrs.Modeler.Sketcher.Transverse
             try
             {
                 List<ITxNode> points = new List<ITxNode>();
-                points.AddRange(Utility.GetLinesIntersectionPoints(line1, line2));
+                points.AddRange(line1.GetIntersectionPoints(line2));
                 return points;
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
                 return null;
             }
         }
@@ -270,7 +270,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return null;
         }
@@ -295,7 +295,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
 
             return offsetLine;
@@ -309,12 +309,12 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 {
                     // The non-short-circuit | runs both updates even when the first reports
                     // success, so both ends always move.
-                    return TxNode.Update(line.StartPoint, startCoord) | TxNode.Update(line.EndPoint, endCoord);
+                    return TxNode.Update(line.StartPt, startCoord) | TxNode.Update(line.EndPt, endCoord);
                 }
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
 
             return false;
@@ -369,7 +369,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return null;
         }
@@ -393,7 +393,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return null;
         }
@@ -445,7 +445,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                GlobalHelpers.Logger.LogMessageText(ex.Message + Environment.NewLine);
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return null;
         }

@@ -17,7 +17,6 @@ using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Interfaces.Transverse;
 using Csrs.Modeler.Transverse;
 using Color = System.Drawing.Color;
-using Polyline = devDept.Eyeshot.Entities.Polyline;
 
 #endregion
 namespace Csrs.Modeler.Sketcher.Transverse
@@ -54,8 +53,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                         {
                             List<ITxNode> addingr = new List<ITxNode>();
                             addingr.AddRange(intersectionPoints);
-                            addingr.Add(stiff.StartNode);
-                            addingr.Add(stiff.EndNode);
+                            addingr.Add(stiff.StartPt);
+                            addingr.Add(stiff.EndPt);
                             intersectionNodeToStiff.Add(stiff, addingr);
                         }
                         // Duplicates are merged within 0.01 after every stringer. A start or end
@@ -77,13 +76,13 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 ITxSegment StiffenerSgement = null;
                 double _distance = 0;
 
-                stifferStartPoint = _CurrentStiff.StartNode;
+                stifferStartPoint = _CurrentStiff.StartPt;
                 SortedNode.Clear();
                 // Only nodes whose X is strictly greater than the start's X become cut points,
                 // stored as X offsets from the start. The start node itself always drops out.
                 // Example: start X 0, stringer crossings at X 2.5 and 6, end X 10 give pieces over
                 // 0–2.5, 2.5–6 and 6–10.
-                SortedNode = intersectionNodeToStiff[_CurrentStiff].Where(d => d.X > _CurrentStiff.StartNode.X).Select(f => f.X - _CurrentStiff.StartNode.X).ToList();
+                SortedNode = intersectionNodeToStiff[_CurrentStiff].Where(d => d.X > _CurrentStiff.StartPt.X).Select(f => f.X - _CurrentStiff.StartPt.X).ToList();
 
                 SortedNode.Sort();
                 SortedNode = SortedNode.Distinct().ToList();
@@ -95,7 +94,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     }
                     else
                     {
-                        stifferEndPoint = _CurrentStiff.EndNode;
+                        stifferEndPoint = _CurrentStiff.EndPt;
                     }
 
                     SegmentHelper.Trim3DLine(_CurrentStiff, stifferStartPoint, stifferEndPoint, out StiffenerSgement);
@@ -118,7 +117,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     }
 
                     // Each piece takes the original stiffener's entity data.
-                    SplittedStiffeners.AddStiffenerEntityating(stiffAddTo, _CurrentStiff.EntityData);
+                    SplittedStiffeners.AddStiffenerEntityating(stiffAddTo, ((Entity)_CurrentStiff).EntityData);
 
                     StiffenerToSplittedStiffMap[_CurrentStiff].Add(stiffAddTo);
 
@@ -132,11 +131,11 @@ namespace Csrs.Modeler.Sketcher.Transverse
                         // A piece is filed under a stringer when the stringer's start value
                         // matches the piece's start or end value, rounded to 3 decimals. A piece
                         // lying between two stringers is filed under both.
-                        if (Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3) == Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.StartNode), 3) ||
-                            Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(StiffenerSgement.EndNode), 3) == Math.Round(Csrs.Common.Helpers.Utility.GetXOrYValueForStiff(a.StartNode), 3))
+                        if (Math.Round(SegmentHelper.GetXOrYValueForStiff(a.StartPt), 3) == Math.Round(SegmentHelper.GetXOrYValueForStiff(StiffenerSgement.StartPt), 3) ||
+                            Math.Round(SegmentHelper.GetXOrYValueForStiff(StiffenerSgement.EndPt), 3) == Math.Round(SegmentHelper.GetXOrYValueForStiff(a.StartPt), 3))
                         {
 
-                            HSToSplittedStifferners = CheckandAddSplittedStiffenersToHS(HSToSplittedStifferners, a.IDNumber, stiffAddTo);
+                            HSToSplittedStifferners = CheckandAddSplittedStiffenersToHS(HSToSplittedStifferners, a.ID, stiffAddTo);
 
                         }
                     }
@@ -197,13 +196,13 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 var stks = _outputStrake.Select(_str => _str as TxStrake);
                 // Outer contour vertices are projected to (Y, Z), which is the plane the seam
                 // start is tested in. Only the first containing strake is split.
-                var bstk = stks.Select(a => new { _stk = a, ps = a.GetOuterContour().EntityData as Csrs.Modeler.Transverse.TxWire })
+                var bstk = stks.Select(a => new { _stk = a, ps = a.GetOuterContour() as Csrs.Modeler.Transverse.TxWire })
                        .Select(a => new { _stk = a._stk, ps = a.ps.Vertices.Select(pt => new Point2D(pt.Y, pt.Z)).ToList() })
-                      .Where(a => devDept.Geometry.Utility.PointInPolygon(((devDept.Geometry.Point2D)seamline.StartNode), a.ps)).FirstOrDefault();
+                      .Where(a => devDept.Geometry.Utility.PointInPolygon(new Point2D(seamline.StartPt.Y, seamline.StartPt.Z), a.ps)).FirstOrDefault();
                 if (bstk != null)
                 {
-                    Point3D sp = ((Point3D)seamline.StartNode);
-                    Point3D ep = ((Point3D)seamline.EndNode);
+                    Point3D sp = ((Point3D)seamline.StartPt);
+                    Point3D ep = ((Point3D)seamline.EndPt);
                     // Hack to cut the selected strake , just split ((Need to change for splitting only selected portion in strake))
                     Point3D bigSP = new Point3D(3, sp.Y, sp.Z);
 
@@ -262,11 +261,11 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 TxNode stPoint = Conversions.ConvertToTxNode(startPoint);
                 Point3D endPt = Conversions.ConvertToTxNode(endPoint);
-                return TxStiffenerProperty.CreateStiffener(stPoint, endPt);
+                return new TxStiffener(stPoint, endPt);
             }
             catch (Exception ex)
             {
-                ExceptionMessageHeader(ErrorHelpers.GetMessageHeader(ex.Message));
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return null;
         }

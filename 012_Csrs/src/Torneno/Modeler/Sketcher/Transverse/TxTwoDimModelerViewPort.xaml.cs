@@ -317,8 +317,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 // The pick manager needs the finished viewport, so it is created last. Handlers
                 // that use m_topViewPickAnalyser assume this block has already run.
                 m_topViewPickAnalyser = new TxPickManager(m_modeler2dSecondView);
-                m_topViewPickAnalyser.OnOperationCompleted += new OnOperationCompleted(CurrentOperationCompleted);
-                m_topViewPickAnalyser.OnOperationCancelled += new OnOperationCancelled(CurrentOperationCancelled);
+                m_topViewPickAnalyser.OperationCompleted += new OnOperationCompleted(CurrentOperationCompleted);
+                m_topViewPickAnalyser.OperationCancelled += new Event.OnOperationCancelled(CurrentOperationCancelled);
             }
 
             if (isVisible)
@@ -736,7 +736,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 // Any failure in the geometry test is logged and treated as "not inside", so
                 // callers get false rather than an exception.
-                TraceManager.GetInstance().WriteLine(TraceScope.FilterCategories(ex.Message));
+                Csrs.Common.Logger.Error(ex.Message);
             }
             return false;
         }
