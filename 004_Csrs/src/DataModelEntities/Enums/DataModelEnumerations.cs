@@ -303,7 +303,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Inline = 69,
         NotInline = 70,
         // Members the ModelManager pieces use.
-        K3BHDFrames
+        K3BHDFrames,
+        // Members the cargo tank screen compares with.
+        K,
+        ThreeBHD
     }
 
     public enum ConstraintType
@@ -420,7 +423,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         A,
         B,
         C,
-        D
+        D,
+        // Profiles of the bracket's free edge the resource view draws (ResourceViewport.SetBracketData).
+        T,
+        L,
+        B_Straight,
+        B_Cranked
     }
 
     public enum BWEMethodType
