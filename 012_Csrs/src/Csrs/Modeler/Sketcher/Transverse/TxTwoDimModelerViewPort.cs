@@ -226,7 +226,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     var targetSegmt = Segments[j];
                     // Compared by reference, so a separate segment whose endpoints have equal
                     // coordinates is still counted as a neighbour.
-                    if (targetSegmt.StartPt != origSegmt.StartPt || targetSegmt.EndPt != origSegmt.EndPt)
+                    if (targetSegmt.Start != origSegmt.Start || targetSegmt.End != origSegmt.End)
                     {
                         if (IsStartPt(origSegmt, targetSegmt))
                         {
@@ -371,7 +371,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             for (int i = 0; i < Segments.Count; i++)
             {
                 var targetSegmt = Segments.ElementAt(i);
-                if (targetSegmt.StartPt != original.StartPt || targetSegmt.EndPt != original.EndPt)
+                if (targetSegmt.Start != original.Start || targetSegmt.End != original.End)
                 {
                     if (IsStartPt(original, targetSegmt))
                     {
@@ -407,14 +407,14 @@ namespace Csrs.Modeler.Sketcher.Transverse
 
         private bool IsStartPt(ITxSegment original, ITxSegment target)
         {
-            return ComparePoints(original.StartPt, target.StartPt)
-                    || ComparePoints(original.StartPt, target.EndPt);
+            return ComparePoints(original.Start, target.Start)
+                    || ComparePoints(original.Start, target.End);
         }
 
         private bool IsEndPt(ITxSegment original, ITxSegment target)
         {
-            return ComparePoints(original.EndPt, target.StartPt)
-                    || ComparePoints(original.EndPt, target.EndPt);
+            return ComparePoints(original.End, target.Start)
+                    || ComparePoints(original.End, target.End);
         }
 
         /// <summary>

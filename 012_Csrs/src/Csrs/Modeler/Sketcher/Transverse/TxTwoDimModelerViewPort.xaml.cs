@@ -215,7 +215,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
 
       // The trial line is a copy of the seam, so the original seam changes only after the new end
       // point passes the intersection and range checks below.
-      tempSeam = new TxSeamLine((Point3D)originalLine.StartPt, (Point3D)originalLine.EndPt);
+      tempSeam = new TxSeamLine((Point3D)originalLine.StartPoint, (Point3D)originalLine.EndPoint);
       tempSeam.Regen(0.01);
 
       if (endLimit != null)
@@ -268,7 +268,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
 
       // The new end lies one seam length away in the converted direction. For a length of 10 at
       // 150 degrees, Y shifts by about -8.66.
-      updateNodeCoords[1] = (originalLine.StartPt.Y) + length * (Math.Cos(tempLength));
+      updateNodeCoords[1] = (originalLine.StartPoint.Y) + length * (Math.Cos(tempLength));
       updateNodeCoords[2] = (tempSeam.EndPoint.Z) + length * (Math.Sin(tempLength));
 
       tempSeam.SetEndPoint(updateNodeCoords);
@@ -282,7 +282,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       tempSeam.Scale((Point3D)tempSeam.EndPoint, 0, ((TxLine)originalLine).BoxMax.Y, ((TxLine)originalLine).BoxMax.Z);
       tempSeam.Regen(0.01);
 
-      if (originalLine.EndPt != null)
+      if (originalLine.EndPoint != null)
       {
         Line start_point = endLimitLine;
         ICurve end_point = tempSeam;
@@ -347,8 +347,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
       List<ICurve> EndLimit = new List<ICurve>();
       bool result = true;
 
-      Line LimitLine = new Line(new Point3D(0, originalSeamLine.StartPt.Y, originalSeamLine.StartPt.Z),
-        new Point3D(0, originalSeamLine.EndPt.Y, originalSeamLine.EndPt.Z));
+      Line LimitLine = new Line(new Point3D(0, originalSeamLine.StartPoint.Y, originalSeamLine.StartPoint.Z),
+        new Point3D(0, originalSeamLine.EndPoint.Y, originalSeamLine.EndPoint.Z));
 
       LimitLine.Regen(0.01);
 
@@ -369,11 +369,11 @@ namespace Csrs.Modeler.Sketcher.Transverse
         LimitLine.Regen(0.01);
 
         originalStartLimit = DetermineStartPointByOffset(currentStartOffset - startDiff,
-          StartLimit, (Point3D)originalSeamLine.StartPt, true); // 用來控制他是直行線
+          StartLimit, (Point3D)originalSeamLine.StartPoint, true); // 用來控制他是直行線
         // The end point is shifted by its own Y difference, so both ends land on the same Y and
         // the seam stays vertical.
-        originalEndLimit = DetermineStartPointByOffset(currentStartOffset - originalSeamLine.EndPt.Y,
-          EndLimit, (Point3D)originalSeamLine.EndPt, true);
+        originalEndLimit = DetermineStartPointByOffset(currentStartOffset - originalSeamLine.EndPoint.Y,
+          EndLimit, (Point3D)originalSeamLine.EndPoint, true);
 
         // Both ends must be found before either is set, so a half-moved seam is never left behind.
         if (originalStartLimit != null && originalEndLimit != null
@@ -393,7 +393,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       else
       {
         originalStartLimit = DetermineStartPointByOffset(currentStartOffset - startDiff,
-          StartLimit, (Point3D)originalSeamLine.StartPt, true);
+          StartLimit, (Point3D)originalSeamLine.StartPoint, true);
 
         // When no start point is found on the start limit, the seam is left untouched and false is
         // returned.

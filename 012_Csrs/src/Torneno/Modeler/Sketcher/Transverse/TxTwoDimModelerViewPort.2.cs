@@ -85,7 +85,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             List<Point3D> updatedLines = new List<Point3D>();
             foreach (ITxStiffenerProperty prop in originalgrP)
             {
-                Line l = new Line((Point3D)prop.StartPt, (Point3D)prop.EndPt);
+                Line l = new Line((Point3D)prop.StartNode, (Point3D)prop.EndNode);
                 l.Regen(0.01);
                 if (endLimit != null  && endLimit.Count > 0)
                 {

@@ -56,7 +56,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 // Errors are logged and reported as false, so a failed test cannot be told apart
                 // from a point that is not on the curve.
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return false;
         }
@@ -75,7 +75,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return false;
         }
@@ -92,7 +92,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return false;
         }
@@ -125,7 +125,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return false;
         }
@@ -201,7 +201,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return list;
         }
@@ -241,7 +241,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return list;
         }
@@ -276,7 +276,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
                 crossingEntities = null;
             }
             return crossingEntities;
@@ -313,7 +313,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return null;
         }
@@ -362,7 +362,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             catch (Exception ex)
             {
 
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             // Null signals a failure, such as a radius GetCenterOfArc cannot use. Callers must
             // check for it.
@@ -471,7 +471,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                Csrs.Common.Logger.Error(ex.Message);
+                ApplicationService.Logger.Error(ex.Message);
             }
             return false;
         }

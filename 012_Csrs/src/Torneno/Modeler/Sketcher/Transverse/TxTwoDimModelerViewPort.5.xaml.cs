@@ -215,8 +215,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 return;
 
             _SegToPoints.Add(_SegToBeAdded, new List<ITxNode>());
-            _SegToPoints[_SegToBeAdded].Add(_SegToBeAdded.StartPt);
-            _SegToPoints[_SegToBeAdded].Add(_SegToBeAdded.EndPt);
+            _SegToPoints[_SegToBeAdded].Add(_SegToBeAdded.StartPoint);
+            _SegToPoints[_SegToBeAdded].Add(_SegToBeAdded.EndPoint);
 
             // Start and end merge into one entry when they lie within 0.01 of each other.
             _SegToPoints[_SegToBeAdded] = _SegToPoints[_SegToBeAdded].Cast<TxNode>().Distinct(pointEqualityComparer).Cast<ITxNode>().ToList();
@@ -234,14 +234,14 @@ namespace Csrs.Modeler.Sketcher.Transverse
             foreach (ITxSegment _CompleteEntity in _SegToPoints.Keys)
             {
                 double _distance = 0.0;
-                _PreviousPoint = _CompleteEntity.StartPt;
+                _PreviousPoint = _CompleteEntity.StartPoint;
                 _DistInterPoints.Clear();
                 // The start point is excluded, and only points lying on this segment are kept.
                 // Distances are measured from the start and sorted ascending, so the pieces are
                 // produced in order along the segment. For example, a segment of length 10 crossed
                 // at 4 with end at 10 gives pieces 0 to 4 and 4 to 10.
-                _DistInterPoints = _SegToPoints[_CompleteEntity].Where(iPoints => !iPoints.Equals(_CompleteEntity.StartPt) && _CompleteEntity.ContainsPoint(iPoints))
-                                                              .Select(pts => pts.DistanceTo(_CompleteEntity.StartPt)).ToList();
+                _DistInterPoints = _SegToPoints[_CompleteEntity].Where(iPoints => !iPoints.Equals(_CompleteEntity.StartPoint) && _CompleteEntity.ContainsPoint(iPoints))
+                                                              .Select(pts => pts.DistanceTo(_CompleteEntity.StartPoint)).ToList();
                 _DistInterPoints.Sort();
 
                 // Create Split Entity till all intersection points are exhausted
@@ -255,7 +255,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     }
                     else
                     {
-                        _CurrentPoint = _CompleteEntity.EndPt;
+                        _CurrentPoint = _CompleteEntity.EndPoint;
                     }
                     _CompleteEntity.Split(_PreviousPoint, _CurrentPoint, out ITxSegment _PartSegment);
                     _PartSegment.SetZ(_CompleteEntity.GetZ());
@@ -358,7 +358,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             // Distinct compares exact distances with no tolerance. The returned points run from
             // the line's start outward.
             _DistInterPoints = _lsInterPts.Where(iPoints => _line.ContainsPoint(iPoints))
-                                                              .Select(pts => pts.DistanceTo(_line.StartPt)).Distinct().ToList();
+                                                              .Select(pts => pts.DistanceTo(_line.StartPoint)).Distinct().ToList();
             _DistInterPoints.Sort();
 
             for (int i = 0; i < _DistInterPoints.Count; i++)

@@ -309,7 +309,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 {
                     // The non-short-circuit | runs both updates even when the first reports
                     // success, so both ends always move.
-                    return TxNode.Update(line.StartPt, startCoord) | TxNode.Update(line.EndPt, endCoord);
+                    return TxNode.Update(line.StartPoint, startCoord) | TxNode.Update(line.EndPoint, endCoord);
                 }
             }
             catch (Exception ex)

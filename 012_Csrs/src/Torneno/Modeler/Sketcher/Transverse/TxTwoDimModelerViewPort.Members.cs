@@ -140,7 +140,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
         internal Point3D DetermineStartPointByOffset(double offset, List<ICurve> limits, Point3D point, bool bHorizontal) =>
             GetStiffCoord(offset, limits, point, bHorizontal);
 
-        /// <summary>The curves the seam lines between the two segments cut the sketch's wires into.</summary>
+        /// <summary>The sketch's wires that run between the two segments (meet both).</summary>
         private List<ITxWire> FindBetweenBoundary(IEntity firstSegment, IEntity secondSegment)
         {
             var wires = Entities?.OfType<ITxWire>().ToList() ?? new List<ITxWire>();
@@ -267,7 +267,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
         /// <summary>The Windows Forms mouse event as the pick manager reads it.</summary>
         private static System.Windows.Forms.MouseEventArgs ParseMouseEvent(System.Windows.Forms.MouseEventArgs e) => CommonUtility.ConvertToMouseEventArgs(e);
 
-        /// <summary>Makes the top (shipside) view's layers: its face plates, brackets and stringers.</summary>
+        /// <summary>Shows the buttons on the toolbar of the view.</summary>
         private void AssignToolBarButton(EViewports viewport, List<ToolBarButton> buttons) => SetToolBars(viewport, buttons);
 
         /// <summary>The tab's transverse tags (the labels of the sketch) are hidden.</summary>
@@ -320,6 +320,9 @@ namespace Csrs.Modeler.Sketcher.Transverse
     static class ApplicationService
     {
         internal static Csrs.Common.Logger Logger => Csrs.Common.Logger.Instance;
+
+        /// <summary>Logs the error message.</summary>
+        internal static void Error(this Csrs.Common.Logger logger, string message) => Csrs.Common.Logger.Error(message);
 
         /// <summary>Logs the nodes (x, y, z each) as a debugging entry.</summary>
         internal static void Debug(this Csrs.Common.Logger logger, List<ITxNode> nodes) =>
@@ -600,6 +603,10 @@ namespace Csrs.Modeler.Sketcher.Transverse
         {
             internal ITxNode StartNode => segment.StartPt;
             internal ITxNode EndNode => segment.EndPt;
+            internal ITxNode Start => segment.StartPt;
+            internal ITxNode End => segment.EndPt;
+            internal ITxNode StartPoint => segment.StartPt;
+            internal ITxNode EndPoint => segment.EndPt;
         }
 
         /// <summary>The stiffeners of a group, in order.</summary>

@@ -53,8 +53,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                         {
                             List<ITxNode> addingr = new List<ITxNode>();
                             addingr.AddRange(intersectionPoints);
-                            addingr.Add(stiff.StartPt);
-                            addingr.Add(stiff.EndPt);
+                            addingr.Add(stiff.StartNode);
+                            addingr.Add(stiff.EndNode);
                             intersectionNodeToStiff.Add(stiff, addingr);
                         }
                         // Duplicates are merged within 0.01 after every stringer. A start or end
@@ -76,13 +76,13 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 ITxSegment StiffenerSgement = null;
                 double _distance = 0;
 
-                stifferStartPoint = _CurrentStiff.StartPt;
+                stifferStartPoint = _CurrentStiff.StartNode;
                 SortedNode.Clear();
                 // Only nodes whose X is strictly greater than the start's X become cut points,
                 // stored as X offsets from the start. The start node itself always drops out.
                 // Example: start X 0, stringer crossings at X 2.5 and 6, end X 10 give pieces over
                 // 0–2.5, 2.5–6 and 6–10.
-                SortedNode = intersectionNodeToStiff[_CurrentStiff].Where(d => d.X > _CurrentStiff.StartPt.X).Select(f => f.X - _CurrentStiff.StartPt.X).ToList();
+                SortedNode = intersectionNodeToStiff[_CurrentStiff].Where(d => d.X > _CurrentStiff.StartNode.X).Select(f => f.X - _CurrentStiff.StartNode.X).ToList();
 
                 SortedNode.Sort();
                 SortedNode = SortedNode.Distinct().ToList();
@@ -94,7 +94,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     }
                     else
                     {
-                        stifferEndPoint = _CurrentStiff.EndPt;
+                        stifferEndPoint = _CurrentStiff.EndNode;
                     }
 
                     SegmentHelper.Trim3DLine(_CurrentStiff, stifferStartPoint, stifferEndPoint, out StiffenerSgement);
@@ -201,8 +201,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                       .Where(a => devDept.Geometry.Utility.PointInPolygon(new Point2D(seamline.StartPt.Y, seamline.StartPt.Z), a.ps)).FirstOrDefault();
                 if (bstk != null)
                 {
-                    Point3D sp = ((Point3D)seamline.StartPt);
-                    Point3D ep = ((Point3D)seamline.EndPt);
+                    Point3D sp = ((Point3D)seamline.StartNode);
+                    Point3D ep = ((Point3D)seamline.EndNode);
                     // Hack to cut the selected strake , just split ((Need to change for splitting only selected portion in strake))
                     Point3D bigSP = new Point3D(3, sp.Y, sp.Z);
 
