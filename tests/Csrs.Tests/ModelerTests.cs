@@ -329,7 +329,7 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
-        public void TransverseSketcher_BuildsAWebFrameFromItsModelAndCutsItsPlatingAtTheSeam()
+        public void TransverseSketcher_BuildsAWebFrameFromItsModelAndCutsItsPlatingAtTheSeams()
         {
             var viewport = TransverseViewport();
             var sketcher = (ITxSketcher)viewport;
@@ -343,22 +343,24 @@ namespace Csrs.Tests.Modeler
             Assert.Equal("TransWebDB", boundary.Name);
             Assert.Equal(22000, ((devDept.Geometry.ICurve)boundary).Length(), 3);
 
-            // An upright seam 5 m out, from the bottom to the top, cuts the web plate in two strakes.
+            // Upright seams 2 m and then 5 m out, from the bottom to the top, cut the web plate in three strakes
+            // (the second cuts the piece the first left that holds it).
             var seam = sketcher.CreateSeamLine(bottom, top, 5000, OffsetMethodsEnum.Distance, 90);
             Assert.Equal(5000, seam.StartPt.Y, 6);
             Assert.Equal(0, seam.StartPt.Z, 6);
             Assert.Equal(3000, seam.EndPt.Z, 6);
+            var inner = sketcher.CreateSeamLine(bottom, top, 2000, OffsetMethodsEnum.Distance, 90);
             var plate = sketcher.CreateStrakes(boundary, null);
-            var strakes = sketcher.SplitStrakes(new List<ITxStrakes> { plate }, new List<ITxSeamLine> { seam });
-            Assert.Equal(2, strakes.Count);
+            var strakes = sketcher.SplitStrakes(new List<ITxStrakes> { plate }, new List<ITxSeamLine> { inner, seam });
             var widths = strakes.Select(s => ((Entity)s).Vertices.Max(p => p.Y) - ((Entity)s).Vertices.Min(p => p.Y)).OrderBy(w => w);
-            Assert.Equal(new[] { 3000.0, 5000 }, widths.Select(w => System.Math.Round(w, 3)));
+            Assert.Equal(new[] { 2000.0, 3000, 3000 }, widths.Select(w => System.Math.Round(w, 3)));
 
             // The web frame's model, loaded into the sketcher, draws each part on its own layer.
             var section = sketcher.CreateTxSection();
             var structure = sketcher.CreateStructure();
             structure.Geometry.Boundary = boundary;
             structure.Strakes.SeamLines.Add(1, seam);
+            structure.Strakes.SeamLines.Add(2, inner);
             for (int i = 0; i < strakes.Count; i++)
                 structure.Strakes.Strakes.Add(i + 1, strakes[i]);
             section.StructuresList.Add(1, structure);
@@ -367,9 +369,9 @@ namespace Csrs.Tests.Modeler
                 .GetField("m_modeler2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport);
             string LayerOf(object entity) => view.Layers[((Entity)entity).LayerIndex].Name;
             Assert.Equal("Geometry", LayerOf(boundary));
-            Assert.Equal("Seam", LayerOf(seam));
+            Assert.Equal("Seam", LayerOf(inner));
             Assert.All(strakes, s => Assert.Equal("Strake", LayerOf(s)));
-            Assert.Equal(4, view.Entities.Count);
+            Assert.Equal(6, view.Entities.Count);
 
             // Cleared, the structure leaves the view.
             Assert.True(sketcher.ClearSection(section));

@@ -1161,10 +1161,13 @@ namespace devDept.Eyeshot.Entities
         /// Splits the surface where the splitting surface crosses it (in the Y-Z plane of the
         /// section): the splitter's trace is the line through its two farthest outline points
         /// there. Each side comes back as a copy of this surface (same type and data) holding that
-        /// side's outline; fails when the line leaves the whole surface on one side.
+        /// side's outline; fails when the line leaves the whole surface on one side (the first
+        /// side then holds the surface itself, the second nothing).
         /// </summary>
         public ssiFailureType SplitBy(Surface splitter, double tolerance, ref Surface[] side1, ref Surface[] side2)
         {
+            side1 = new Surface[] { this };
+            side2 = new Surface[0];
             var trace = splitter.ContourList.SelectMany(c => c.GetPointsByLengthTolerance(0.01)).ToList();
             Point3D a = null, b = null;
             double longest = -1;

@@ -29,7 +29,8 @@ namespace Csrs.Modeler.Transverse
         public bool IsDefined { get; set; }
 
         internal void SetOuterContour(ITxWire contour) => OuterContour = contour;
-        internal ITxWire GetOuterContour() => OuterContour;
+        /// <summary>The outline the strake covers (once a seam has cut it, its own piece's).</summary>
+        internal ITxWire GetOuterContour() => new TxWire((ICurve)ContourList[0]);
         internal List<ITxWire> GetInnerContourList() => InnerContour;
     }
 
