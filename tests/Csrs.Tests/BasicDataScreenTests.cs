@@ -23,9 +23,9 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class BasicDataScreenTests
     {
-        private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
+        /// <summary>The stiffener calculators the shell registers, which ModelManager and the rule manager take.</summary>
+        internal static void RegisterStiffenerCalculators()
         {
-            // The stiffener calculators the shell registers, which ModelManager and the rule manager take.
             if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
@@ -34,6 +34,11 @@ namespace Csrs.Tests
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
             }
+        }
+
+        private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
+        {
+            RegisterStiffenerCalculators();
             IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             // The view models resolve the rule manager from the application's container, where the

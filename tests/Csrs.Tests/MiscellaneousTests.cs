@@ -164,6 +164,51 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The checked fatigue screening screens every structure of the screening folder that has
+        /// its elements (the engine, stand-in, gives its damages and lives): the model has fatigue
+        /// load cases and Patran holds the structures' groups.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_FatigueScreeningScreensTheStructuresOfTheFolder()
+        {
+            FatigueTests.WithPatran((screens, dialogs) =>
+            {
+                BasicDataScreenTests.RegisterStiffenerCalculators();
+                FatigueFMScreeningViewModel screening = FatigueTests.OpenScreening(screens);
+                CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("K-3"));
+                screening.SubStructure = screening.FatScreeningStructures.First(s => s.Name == "Add New");
+                FatigueFMSubStructure structure = screening.SubStructure;
+                var element = new FatigueScrnElement();
+                element.ElementID.Value = 3302;
+                structure.Elements = new System.Collections.ObjectModel.ObservableCollection<FatigueScrnElement> { element };
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                var cases = new Csrs.DataModelEntities.Model.LoadCaseControlModel();
+                cases.ModelId.Value = 4;
+                cases.FatigueLoadCases = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.LoadCase> { new Csrs.DataModelEntities.Model.LoadCase() };
+                root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+                root.SolutionModel.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 4 });
+                root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation>();
+                SharedMemory.Groups["screening"] = new List<GroupData> { new GroupData { Name = "K-3" } };
+                FatigueDb.Screening["K-3"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
+                try
+                {
+                    var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                    batch.Reports.First().ReportTasks.Single(t => t.TaskId == "FatigueScreening").IsChecked = true;
+
+                    batch.BatchReRunRptClicked.Execute();
+
+                    Assert.Contains("K-3", FatigueDb.Screened);
+                    Assert.True(structure.IsScreeningExecuted.Value);
+                    Assert.Equal(55.0, structure.TF.Value);
+                }
+                finally
+                {
+                    SharedMemory.Groups.Remove("screening");
+                }
+            });
+        }
+
+        /// <summary>
         /// A step that fails is logged and the run goes on: without the column buckling and fine
         /// mesh screening folders in the group tree both checked steps fail, and the run completes.
         /// </summary>
@@ -186,12 +231,12 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// The checked hull girder targets and loads, fatigue screening and fatigue assessment run, in
-        /// the tree's order, through their screens' own commands, each step reported; an unchecked
-        /// task does not run. The targets screen refuses to calculate without an analysis chosen, the
-        /// loads screen to adjust without hull girder targets, and the fatigue steps still run. A hot
-        /// spot without its elements can't be assessed: the assessment gives its message and the
-        /// screening still runs; with its elements the engine (stand-in) assesses it.
+        /// The checked hull girder targets and loads and fatigue assessment run, in the tree's order,
+        /// through their screens' own commands, each step reported; an unchecked task does not run.
+        /// The targets screen refuses to calculate without an analysis chosen, the loads screen to
+        /// adjust without hull girder targets, and the fatigue step still runs. A hot spot without its
+        /// elements can't be assessed: the assessment gives its message; with its elements the engine
+        /// (stand-in) assesses it.
         /// </summary>
         [Fact]
         public void BatchReRun_RunsTheCheckedTasksThroughTheirScreensAndReportsEach()
@@ -208,15 +253,7 @@ namespace Csrs.Tests
                 assessment.DetailChangedCommand.Execute(null);
                 hotSpot.JointType.Nvalue = FatigueJointType.Flange;
                 FatigueDb.Lives["HS-9"] = new List<FatigueLifeResult> { new FatigueLifeResult { LoadingCondition = (int)LoadingCondition.FullLoad, Surface = (int)SurfaceType.Top, FatigueLife = 30, DesignLife = 25 } };
-                FatigueFMScreeningViewModel screening = FatigueTests.OpenScreening(screens);
-                app.RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("K-2"));
-                screening.SubStructure = screening.FatScreeningStructures.First(s => s.Name == "Add New");
-                screening.NodeEditStartingCommand.Execute("Node");
-                FatigueTests.PatranSends(screening, "FatScreen|Selected_NodeID|3302|");
                 FatigueDb.Assessed.RemoveAll(n => n == "HS-9");
-                FatigueDb.Screened.RemoveAll(n => n == "K-2");
-                FatigueDb.Screening["K-2"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
-                app.RegisterInstance<IViewModel>("FatigueFMScreeningViewModel", screening);
                 app.RegisterInstance<IViewModel>("FatigueAssessmentViewModel", assessment);
                 app.RegisterType<ICardmod, Cardmod>("Cardmod");
                 app.RegisterInstance(new ActiveHullGirderTargets { ActiveTargets = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<HullGirderTarget>() });
@@ -242,7 +279,7 @@ namespace Csrs.Tests
                 var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
                 Action run = () =>
                 {
-                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening" || t.TaskId == "HullGirderLoads" || t.TaskId == "HullGirderTargets"))
+                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "HullGirderLoads" || t.TaskId == "HullGirderTargets"))
                     {
                         task.IsChecked = true;
                     }
@@ -250,11 +287,9 @@ namespace Csrs.Tests
                 };
                 run();
 
-                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Targets", "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Targets", "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
                 Assert.Equal("No hull girder targets are defined for the active model.", loadsDialogs.LastMessage);
                 Assert.Equal(CsrsFrameworkHelper.GetErrorMessage("GHT0001") ?? "GHT0001", targetsDialogs.LastMessage);
-                Assert.Contains("K-2", FatigueDb.Screened);
-                Assert.True(screening.IsScreeningExecuted);
                 Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);
                 Assert.DoesNotContain("HS-9", FatigueDb.Assessed);
 

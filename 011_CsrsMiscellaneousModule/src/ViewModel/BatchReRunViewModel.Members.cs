@@ -131,7 +131,8 @@ namespace Csrs.MiscellaneousModule.ViewModel
         // The batch's own fine mesh screening and column buckling steps (piece .3) hand the task's root folder to the screen.
         private void CalculateFineMeshScreeningAsync() => CalculateFInemeshScreen();
         private void CalculateColumnBucklingAsync() => CalculateColumnBuckiling();
-        private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
+        // The batch's own fatigue screening (piece .2) screens every structure of the screening folder.
+        private void CalculateFatigueScreeningAsync() => CalculateFatigueScreening();
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
         // The steps whose screen's command for them is not in the build: the step stops the run, as the run
