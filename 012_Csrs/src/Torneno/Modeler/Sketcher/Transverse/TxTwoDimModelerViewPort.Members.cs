@@ -41,7 +41,6 @@ namespace Csrs.Modeler.Sketcher.Transverse
         private bool RemoveComponent(IEntity entity, EViewports viewport) => RemoveEntity(entity, viewport);
         private bool AddEntityToViewport(IEntity entity, string layerName) => AddEntity(entity, layerName);
         private bool RemoveEntityFromViewport(IEntity entity) => RemoveEntity(entity);
-        private bool RemoveEntityFromViewport(ITxStiffenerProperty entity) => RemoveEntity(entity);
         private bool AddTxWireToViewport(IEntity entity, string layerName, EViewports viewport) => AddEntity(entity, layerName, viewport);
         /// <summary>The structure's outline goes on the geometry layer.</summary>
         private bool AddTxWireToViewport(IEntity entity, EViewports viewport) => AddEntity(entity, "Geometry", viewport);
