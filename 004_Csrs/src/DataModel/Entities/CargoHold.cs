@@ -100,5 +100,15 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public int? LongitudinalBHDFrame => EndFrame.Value;
         [JsonIgnore] public NDataAttribute<double> VMax { get; } = new NDataAttribute<double>();
         [JsonIgnore] public NDataAttribute<double> MMax { get; } = new NDataAttribute<double>();
+
+        /// <summary>The first and last frame and the id of a hold (as the frame viewport reads them).</summary>
+        public static int? GetIdFrameNoStart(CargoHold hold) => hold.StartFrameNumber.Value;
+        public static int? GetIdFrameNoEnd(CargoHold hold) => hold.EndFrameNumber.Value;
+        public static int? GetIdCargoHold(CargoHold hold) => hold.CargoID.Value;
+
+        /// <summary>The bulkheads that bound the hold aft and fore, and the number of cargo layers it holds above the first.</summary>
+        public Bulkhead AftBulkhead { get; set; }
+        public Bulkhead ForeBulkhead { get; set; }
+        public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 
@@ -119,6 +120,39 @@ namespace Csrs.DataModelEntities.Model
         {
             get { return BCManualLoading.Value; }
             set { BCManualLoading.Value = value; }
+        }
+
+        /// <summary>The BC manual loading tasks as the BC local load case screen names them ([1] the block loading task).</summary>
+        public ObservableCollectionExtention<TaskItem> LstLoadTask
+        {
+            get { return LstBCManualLoadingCondtn; }
+        }
+
+        /// <summary>The OT manual loading options under the OT load case control's other names.</summary>
+        public ObservableCollectionExtention<TaskItem> OTOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> MinimumOTLoadOriginalUserOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        /// <summary>The OT loading manual the ticked options give.</summary>
+        public DataAttribute<OTLoadingManual> LCMinOTLoadSelection
+        {
+            get { return OTManualLoading; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatternsForStrength
+        {
+            get { return LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatternsForFatigue
+        {
+            get { return FatigueLoadPatterns; }
         }
     }
 }
