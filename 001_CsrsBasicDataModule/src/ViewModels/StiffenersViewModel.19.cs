@@ -66,12 +66,12 @@ namespace Csrs.BasicDataModule.ViewModels
                         tempStiff.Description.Value;                     
                     if ( inmediatelnxt )
                     {
-                        tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Passive;
+                        tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.UserInput;
                     }
 
                     if ( !inmediatelnxt )
                     {
-                        tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Active;
+                        tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Calculated;
                     }
                 }
             }
@@ -84,14 +84,14 @@ namespace Csrs.BasicDataModule.ViewModels
             bool nextBlock = BitmapValues.Description.Value != _tempStiff.Description.Value;
             if (!nextBlock)
             {
-                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Active;
+                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Calculated;
             }
 
             // Generated text is only possible when all four dimensions are positive.
             if (_tempStiff.Description.Value == null && BitmapValues.Angle.Value > 0 && BitmapValues.FlangeWidth.Value > 0 && BitmapValues.WebHeight.Value > 0 && BitmapValues.WebThickness.Value > 0)
             {
                 this.SetPMADescription(_tempStiff, _Descrip);
-                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Active;
+                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Calculated;
                 return;
             }
             else if (_tempStiff.Description.Value == null)
@@ -120,18 +120,18 @@ namespace Csrs.BasicDataModule.ViewModels
                                                " PMA" +
                                                _Descrip)
                 {
-                    _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Active;
+                    _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Calculated;
                 }
                 else
                 {
-                    _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Passive;
+                    _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.UserInput;
                 }
             }
 
             // This runs last, so a zero dimension forces Passive even when the text matched above.
             if (BitmapValues.Angle.Value == 0 || BitmapValues.FlangeWidth.Value == 0 || BitmapValues.WebHeight.Value == 0 || BitmapValues.WebThickness.Value == 0)
             {
-                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.Passive;
+                _tempStiff.Description.InputType = Common.CommonEntities.Enumeration.EnumInputType.UserInput;
                 return;
             }
         }

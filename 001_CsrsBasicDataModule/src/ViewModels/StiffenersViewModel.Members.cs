@@ -55,6 +55,28 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The panels' height (the grid height).</summary>
         public string Height { get => GridHeight; set => GridHeight = value; }
 
+        /// <summary>The dimensions and description of the stiffener drawn in the bitmap.</summary>
+        public StiffenersModel BitmapValues => m_bitmapValues ?? (m_bitmapValues = new StiffenersModel());
+        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => dummyTablePropertiesDescription;
+        /// <summary>The stiffeners selected in the library grid.</summary>
+        public ObservableCollection<object> SelectedStiffeners { get; set; } = new ObservableCollection<object>();
+        public StiffenerProfileType SelectedProfileType => SelectedStiffType;
+
+        /// <summary>
+        /// The description the screen generates for a PMA from the drawing: angle x web height +
+        /// web thickness x flange width, " PMA" and the suffix (30, 200, 10, 100, "#2" give
+        /// "30x200+10x100 PMA#2").
+        /// </summary>
+        private string BuildPMADescription(StiffenerProfileType profileType, string suffix)
+        {
+            return BitmapValues.Angle.Value + "x" + BitmapValues.WebHeight.Value + "+" + BitmapValues.WebThickness.Value + "x" + BitmapValues.FlangeWidth.Value + " PMA" + suffix;
+        }
+
+        private void SetPMADescription(StiffenersModel stiffener, string suffix)
+        {
+            stiffener.Description.Value = BuildPMADescription(stiffener.ProfileType.Value, suffix);
+        }
+
         /// <summary>Keeps the Alt shortcut the screen received.</summary>
         public void CaptureKeyPress(string key)
         {

@@ -136,6 +136,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MirroredLBulb = 63,
         // The profile of the stiffener library's user-defined C5 plate (its web depth is not fixed).
         [Localize("None")]
-        C5Plate = 64
+        C5Plate = 64,
+        // The stiffener library's additional (PMA-described) and substitute profiles.
+        [Localize("None")]
+        Additional = 65,
+        [Localize("None")]
+        substiteur = 66
     }
 }

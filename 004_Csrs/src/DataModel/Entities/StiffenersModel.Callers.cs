@@ -1,3 +1,4 @@
+using Csrs.Common.Base;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
@@ -18,6 +19,18 @@ namespace Csrs.DataModel.Entities
         public int ProfilesCount => WebStiffenerCount;
         public int ParentId { get; set; }
         public string GroupName => Description.Value;
+        // The profile's dimensions under the names of the stiffener library screen's drawing.
+        public NDataAttribute<double> WebHeight => DW;
+        public NDataAttribute<double> WebThickness => TW;
+        public NDataAttribute<double> FlangeWidth => BF;
+        public NDataAttribute<double> FlangeThickness => TF;
+        public NDataAttribute<double> Angle => Theta;
+        // The section properties the screen shows with the drawing.
+        public NDataAttribute<double> Area { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MomentOfInertia { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> SectionModulus { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> NeutralAxis { get; } = new NDataAttribute<double>();
+        public DataAttribute<string> FlangeType { get; } = new DataAttribute<string>();
 
         /// <summary>
         /// Registration already leaves every attribute at its default (the default of its type;
