@@ -403,33 +403,42 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void StiffenerLibrary_ChoosesAMasterStiffenerIntoTheProjectLibraryOnce()
+        public void StiffenerLibrary_MovesAChosenMasterStiffenerIntoTheProjectLibrary()
         {
             Root root;
             var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
             var flat = new StiffenersModel();
             flat.ProfileType.Value = StiffenerProfileType.FLAT;
-            flat.Description.Value = "FB 200x10";
+            flat.Description.Value = "FB-200x10";
             var bulb = new StiffenersModel();
             bulb.ProfileType.Value = StiffenerProfileType.HOLB;
-            bulb.Description.Value = "HP 200x10";
-            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb };
+            bulb.Description.Value = "HP-200x10";
+            var bulb2 = new StiffenersModel();
+            bulb2.ProfileType.Value = StiffenerProfileType.HOLB;
+            bulb2.Description.Value = "HP-220x10";
+            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb, bulb2 };
             // The project library the screen edits is the project's own (an opened project's, here empty).
             root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
             vm.ProjectStiffenerCollection = root.ProjectLibrary.StiffenersList;
 
-            // Selecting the bulb in the master grid shows its type; moving it right chooses it.
+            // Selecting the bulb in the master grid shows its type; moving it right takes it out of
+            // the master list into the project with the next number, and selects the row after it.
             vm.SelectedMasterStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
             Assert.Equal(StiffenerProfileType.HOLB, vm.SelectedStiffType);
             vm.ItemsMoveCommand.Execute("RIGHT");
             Assert.Same(bulb, Assert.Single(root.ProjectLibrary.StiffenersList));
+            Assert.Equal(1, bulb.PID.Value);
+            Assert.Equal(new[] { flat, bulb2 }, vm.MasterStiffenerCollection);
+            Assert.Same(bulb2, Assert.Single(vm.SelectedMasterStiffeners));
 
-            // Chosen again, it is not added twice; moving it left takes it out.
+            // Another HP stiffener follows it; the flat bar, of another family, stays in the master list.
             vm.ItemsMoveCommand.Execute("RIGHT");
-            Assert.Single(root.ProjectLibrary.StiffenersList);
-            vm.SelectedProjectStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
-            vm.ItemsMoveCommand.Execute("LEFT");
-            Assert.Empty(root.ProjectLibrary.StiffenersList);
+            Assert.Equal(new[] { bulb, bulb2 }, root.ProjectLibrary.StiffenersList);
+            Assert.Equal(2, bulb2.PID.Value);
+            Assert.Same(flat, Assert.Single(vm.SelectedMasterStiffeners));
+            vm.ItemsMoveCommand.Execute("RIGHT");
+            Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
+            Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
         }
     }
 }

@@ -208,18 +208,16 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectStiffenerCollection.Remove(ProjectStiffenerCollection.FirstOrDefault(p => p.Id == id));
         }
 
-        /// <summary>
-        /// Adds the selected master stiffeners to the project library; one that the project
-        /// already holds (same profile type and description) is not added twice.
-        /// </summary>
+        /// <summary>The selected master stiffeners move into the project library (FilterDuplicateAndAppend).</summary>
         private void MoveItemsRight()
         {
-            AddToProject(SelectedMasterStiffeners?.OfType<StiffenersModel>().ToList());
+            FilterDuplicateAndAppend();
         }
 
+        /// <summary>Every master stiffener moves into the project library (RemoveDuplicateStiff).</summary>
         private void MoveItemsRightAll()
         {
-            AddToProject(MasterStiffenerCollection?.ToList());
+            RemoveDuplicateStiff();
         }
 
         private void MoveItemsLeft()
@@ -235,14 +233,54 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectStiffenerCollection.Clear();
         }
 
-        private void AddToProject(List<StiffenersModel> stiffeners)
+        // The two library grids under the names the duplicate filter uses: the project stiffeners
+        // and the master list they are taken from, its selected rows and its active record.
+        public ObservableCollectionExtention<StiffenersModel> Stiffeners => ProjectStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> Original => LibraryList;
+        public ObservableCollection<object> SelectedItems => SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>());
+        public List<object> ActiveRecords { get; set; }
+        /// <summary>The chosen stiffeners a move left behind as duplicates.</summary>
+        public List<object> PendingItems { get; } = new List<object>();
+        /// <summary>The library numbers of the web stiffeners of the PMAs moved.</summary>
+        private readonly Queue<int> m_webStiffenerQueue = new Queue<int>();
+        /// <summary>The master grid's rows: a new row is a new blank stiffener of the master list.</summary>
+        private MasterGridRows gridRoot => new MasterGridRows(Original);
+
+        private void Queue(DataAttribute<int> pid)
         {
-            foreach (StiffenersModel stiffener in stiffeners ?? new List<StiffenersModel>())
+            m_webStiffenerQueue.Enqueue(pid.Value);
+        }
+
+        /// <summary>The project stiffeners made for the PMA (its web stiffeners, of its name) leave the project list.</summary>
+        private void RemovedFromStiffenerList(PMA pma)
+        {
+            foreach (StiffenersModel stiffener in Stiffeners.Where(p => p != pma && p.Name == pma.Name).ToList())
             {
-                if (!ProjectStiffenerCollection.Any(p => p.ProfileType.Value == stiffener.ProfileType.Value && p.Description.Value == stiffener.Description.Value))
-                {
-                    ProjectStiffenerCollection.Add(stiffener);
-                }
+                Stiffeners.Remove(stiffener);
+            }
+        }
+
+        /// <summary>The error shown under the key is taken away.</summary>
+        private void ClearDataOfError(string key)
+        {
+            if (m_errmsg == key)
+            {
+                m_errmsg = null;
+            }
+        }
+
+        private class MasterGridRows
+        {
+            private readonly ObservableCollectionExtention<StiffenersModel> m_rows;
+
+            public MasterGridRows(ObservableCollectionExtention<StiffenersModel> rows)
+            {
+                m_rows = rows;
+            }
+
+            public void AddNew()
+            {
+                m_rows.Add(new StiffenersModel());
             }
         }
 

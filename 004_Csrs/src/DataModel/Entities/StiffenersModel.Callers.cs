@@ -18,7 +18,14 @@ namespace Csrs.DataModel.Entities
         public bool IsManual => StiffenerType == Csrs.Common.CommonEntities.Enumeration.EnumInputType.Manual;
         public int ProfilesCount => WebStiffenerCount;
         public int ParentId { get; set; }
+        /// <summary>The name of the PMA or multi-stiffener the stiffener was made for (empty for a library stiffener).</summary>
+        public string StiffenerName { get; set; }
         public string GroupName => Description.Value;
+        public string Name => Description.Value ?? string.Empty;
+        public DataAttribute<int> PID => StiffProfID;
+        /// <summary>Whether the stiffener is selected in the library grid, and its rib spacing there.</summary>
+        public bool IsSelected { get; set; }
+        public double RibSpacing { get; set; }
         // The profile's dimensions under the names of the stiffener library screen's drawing.
         public NDataAttribute<double> WebHeight => DW;
         public NDataAttribute<double> WebThickness => TW;
