@@ -85,7 +85,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The model of plates 201 and 202 (named M1) with load cases 3 and 4.</summary>
-        private static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
+        internal static Root RegisterModelWithLoadCases(IEnumerable<int> stiffeners)
         {
             Root root = RegisterModel(new[] { 201, 202 }, stiffeners);
             root.FEModel.FEDataModels[0].ModelName.Value = "M1";
@@ -506,16 +506,12 @@ namespace Csrs.Tests
             }
         }
             /// <summary>
-        /// Evaluating the selected structure hands the engine the structure and the model's load
-        /// cases, takes the engine's worst result as the structure's utilisation (passed below 1),
-        /// lists the rows of its worst load case and marks its group tree node.
+        /// The model's fine mesh screening folder holding a small opening of two elements (their
+        /// engine results: load case 3 and 4, utilisation 0.6 and 0.84), in the model's screening set.
         /// </summary>
-        [Fact]
-        public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
+        internal static StrengthFMSubStructure AddFineMeshOpening(Root root, GroupNodeModel screeningFolder)
         {
-            Root root = RegisterModelWithLoadCases(new[] { 101 });
             FEDataModel model = root.FEModel.FEDataModels[0];
-            var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             var typeFolder = new GroupNodeModel { DisplayText = "Small Opening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
             screeningFolder.GroupTreeItems.Add(typeFolder);
             model.GroupDataInfo.Nodes.Add(screeningFolder);
@@ -539,6 +535,20 @@ namespace Csrs.Tests
                 new FineMeshScreenResult { ElementId = 201, LoadCase = 3, VonMises = 150, Lambda = 0.6, LambdaPerm = 1 },
                 new FineMeshScreenResult { ElementId = 202, LoadCase = 4, VonMises = 210, Lambda = 0.84, LambdaPerm = 1 }
             };
+            return opening;
+        }
+
+        /// <summary>
+        /// Evaluating the selected structure hands the engine the structure and the model's load
+        /// cases, takes the engine's worst result as the structure's utilisation (passed below 1),
+        /// lists the rows of its worst load case and marks its group tree node.
+        /// </summary>
+        [Fact]
+        public void FineMeshScreening_ScreensTheSelectedStructureAndListsItsWorstLoadCase()
+        {
+            Root root = RegisterModelWithLoadCases(new[] { 101 });
+            var screeningFolder = new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel>() };
+            StrengthFMSubStructure opening = AddFineMeshOpening(root, screeningFolder);
             var dialogs = new AnsweringDialogs();
             CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", dialogs);
             var (socket, patran) = SocketTests.StartPatran();
@@ -627,7 +637,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The column buckling run of the test: each flange of the column utilised as given per load case.</summary>
-        private sealed class FlangeEvaluation : Csrs.Stage2.Common.IColumnBucklingEvaluation
+        internal sealed class FlangeEvaluation : Csrs.Stage2.Common.IColumnBucklingEvaluation
         {
             public readonly List<string> Evaluated = new List<string>();
 
@@ -652,20 +662,18 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// Evaluating a defined column computes its I section's properties in the engine (area,
-        /// second moment), hands the column to the buckling evaluation, and takes its worst
-        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// The model's beam column folder with one I300 column of two elements (load cases 3 and
+        /// 4), and the flange evaluation the engine's column buckling hands it to.
         /// </summary>
-        [Fact]
-        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        internal static ColumnDefinition AddDefinedColumn(out ColumnSectionDefinition section, out IUnityContainer container)
         {
             Root root = RegisterModelWithLoadCases(new int[0]);
-            IUnityContainer container = CommonSetup.Container();
+            container = CommonSetup.Container();
             container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingFolderOperationsMediator>("ColumnBucklingFolderOperationsMediator");
             container.RegisterType<IGroupTreeOperationsMediator, ColumnBucklingGroupOperationsMediator>("ColumnBucklingGroupOperationsMediator");
             var folder = new ColumnBucklingFolderModel { Name = "Beam Column Group" };
             root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Add(folder);
-            var section = new ColumnSectionDefinition();
+            section = new ColumnSectionDefinition();
             section.Name.Value = "I300";
             section.SectionType.Nvalue = Csrs.Common.CommonEntities.Enumeration.ColumnBuckling.ColumnSectionType.Section4;
             section.Dwt.Nvalue = 300;
@@ -683,8 +691,22 @@ namespace Csrs.Tests
             var data = new ColumnBucklingData { GroupNodeID = folder.ID };
             data.Columns.Add(column);
             root.ColumnBucklingModel.ColumnBucklingData.Add(data);
-            var evaluation = new FlangeEvaluation();
-            container.RegisterInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>(evaluation);
+            container.RegisterInstance<Csrs.Stage2.Common.IColumnBucklingEvaluation>(new FlangeEvaluation());
+            return column;
+        }
+
+        /// <summary>
+        /// Evaluating a defined column computes its I section's properties in the engine (area,
+        /// second moment), hands the column to the buckling evaluation, and takes its worst
+        /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// </summary>
+        [Fact]
+        public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
+        {
+            ColumnSectionDefinition section;
+            IUnityContainer container;
+            ColumnDefinition column = AddDefinedColumn(out section, out container);
+            var evaluation = (FlangeEvaluation)container.Resolve<Csrs.Stage2.Common.IColumnBucklingEvaluation>();
             var dialogs = new AnsweringDialogs();
             container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
             var (socket, patran) = SocketTests.StartPatran();
