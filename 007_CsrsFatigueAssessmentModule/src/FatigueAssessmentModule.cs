@@ -76,6 +76,9 @@ namespace Csrs.FatigueAssessmentModule
 
             // Unity attaches the lifetime to the concrete type and name, so the IViewModel lookup
             // of the same name above also returns this one shared instance.
+            // (Unity 5 keeps a lifetime per registration: the concrete types' own registrations carry it.)
+            this.Container.RegisterType<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel", new ContainerControlledLifetimeManager());
+            this.Container.RegisterType<FatigueAssessmentViewModel>("FatigueAssessmentViewModel", new ContainerControlledLifetimeManager());
             this.Container.RegisterType(typeof(Stage2.Common.ViewInterfaces.IFatigueScrnGTInteractions),
                                         typeof(FatigueFMScreeningViewModel),
                                         "FatigueFMScreeningViewModel",

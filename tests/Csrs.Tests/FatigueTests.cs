@@ -171,6 +171,31 @@ namespace Csrs.Tests
             });
         }
 
+        /// <summary>
+        /// The module as the program starts it: the screen its view takes (IViewModel
+        /// "FatigueAssessmentViewModel") is the one the group tree hands its new folders and hot
+        /// spots to (IFatigueAsmentGTinteractions of that name), so a folder made through the
+        /// screen shows in it; the same for the screening screen.
+        /// </summary>
+        [Fact]
+        public void Module_TheTreeHandsItsNewNodesToTheScreenTheViewTakes()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                OpenProject();
+                IUnityContainer container = Start.StartTests.StartModule("FatigueAssessmentModule");
+                var vm = (FatigueAssessmentViewModel)container.Resolve<IViewModel>("FatigueAssessmentViewModel");
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("FatigueAssessmentView", UriKind.Relative)));
+                CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new TypingAddGroupView("Deck"));
+
+                vm.SelectedFolder = vm.FolderCollection.First(f => f.GroupName == "Add New");
+                vm.FolderChangedCommand.Execute(null);
+
+                Assert.Equal("Deck", vm.SelectedFolder.GroupName);
+                Assert.Same(container.Resolve<IViewModel>("FatigueFMScreeningViewModel"), container.Resolve<IFatigueScrnGTInteractions>("FatigueFMScreeningViewModel"));
+            });
+        }
+
         /// <summary>A folder and a hot spot in it, made through the screen as a user makes them; the hot spot selected.</summary>
         internal static FatigueHotSpotDefinition AddHotSpot(FatigueAssessmentViewModel vm, string folder, string hotSpot)
         {
