@@ -93,6 +93,25 @@ namespace Csrs.Tests
             return model;
         }
 
+        /// <summary>
+        /// The module as the program starts it: the tree its view takes is the group tree service
+        /// the other screens ask for the selected groups and compartments, and the add model screen
+        /// and frame properties screen the views take are the ones the tree hands its deletes and
+        /// frame group actions to.
+        /// </summary>
+        [Fact]
+        public void Module_TheScreensTheViewsTakeAreTheOnesTheTreeAndOtherScreensReach()
+        {
+            IUnityContainer application = CommonSetup.Container();
+            application.RegisterInstance(typeof(Root), "Root", new Root());
+            if (!application.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                application.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            IUnityContainer container = Start.StartTests.StartModule("FEModelModule");
+            Assert.Same(container.Resolve<IViewModel>("ModelTreeViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel"));
+            Assert.Same(container.Resolve<IViewModel>("AddModelViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IGTDeleteModel>("AddModelViewModel"));
+            Assert.Same(container.Resolve<IViewModel>("FramePropertiesViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IFrameGroupTreeInteractions>("FramePropertiesViewModel"));
+        }
+
         [Fact]
         public void ElementMapping_SendsFindParentsWithTheElementLengthAndMarksTheModelMapped()
         {

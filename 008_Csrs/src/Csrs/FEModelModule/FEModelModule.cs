@@ -45,6 +45,10 @@ namespace Csrs.FEModelModule
 
             Container.RegisterType<IViewModel, AddModelViewModel>("AddModelViewModel");
 
+            // Unity 5 keeps a lifetime per registration: the concrete type's own registration carries
+            // the one below, shared by every mapping of this name (here and for the tree and frame screens).
+            Container.RegisterType<AddModelViewModel>("AddModelViewModel", new ContainerControlledLifetimeManager());
+
             // It uses the same type and name as the IViewModel mapping above. With this lifetime,
             // the delete-model interface and the view model resolve to the same AddModelViewModel.
             Container.RegisterType<Stage2.Common.ViewInterfaces.IGTDeleteModel, AddModelViewModel>("AddModelViewModel",
@@ -59,6 +63,7 @@ namespace Csrs.FEModelModule
             // This singleton is also resolved as IFrameGroupTreeInteractions further down.
             Container.RegisterType<IViewModel, FramePropertiesViewModel>("FramePropertiesViewModel",
                 new ContainerControlledLifetimeManager());
+            Container.RegisterType<FramePropertiesViewModel>("FramePropertiesViewModel", new ContainerControlledLifetimeManager());
 
             //FE Model navigation view
 
@@ -72,6 +77,7 @@ namespace Csrs.FEModelModule
             Container.RegisterType<Stage2.Common.ViewInterfaces.IModelTreeView, ModelTreeView>("ModelTreeView", new ContainerControlledLifetimeManager());
 
             Container.RegisterType<IViewModel, ModelTreeViewModel>("ModelTreeViewModel", new ContainerControlledLifetimeManager());
+            Container.RegisterType<ModelTreeViewModel>("ModelTreeViewModel", new ContainerControlledLifetimeManager());
 
             // The tree service and the tree view model share one ModelTreeViewModel through the
             // same name. Group tree operations therefore act on the tree that is shown.
