@@ -5,9 +5,9 @@ using System.Windows.Controls;
 using Csrs.Modeler.Enum;
 using Csrs.Modeler.Interfaces;
 using Csrs.Modeler.Interfaces.Transverse;
+using Csrs.Modeler.Transverse;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
-using Point = devDept.Geometry.Point;
 
 namespace Csrs.Modeler.Sketcher.Transverse
 {
@@ -123,7 +123,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return null;
         }
@@ -203,7 +203,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return null;
         }
@@ -273,7 +273,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception exp)
             {
-                PrintMessage(exp.Message.GetMessage());
+                Csrs.Common.Logger.Error(exp.Message);
             }
             return pointIsInPolygon;
         }

@@ -125,7 +125,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                LogHelper.WriteLog(LogModel.LogMessage(ex.Message, null));
+                Csrs.Common.Logger.Error(ex.Message);
             }
 
             return false;
@@ -382,7 +382,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             }
             catch (Exception ex)
             {
-                LogHelper.WriteLog(LogModel.LogMessage(ex.Message, null));
+                Csrs.Common.Logger.Error(ex.Message);
             }
 
             return null;
