@@ -411,6 +411,33 @@ namespace Csrs.Tests
             });
         }
 
+        /// <summary>
+        /// A model renamed in the tree (the name edited in place on its node) takes the new name,
+        /// and its folder, database and fix file take it too.
+        /// </summary>
+        [Fact]
+        public void Models_RenamingInTheTreeRenamesTheModelsFolderAndFiles()
+        {
+            InProject("rename", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                File.WriteAllText(Path.Combine(folder, "hold", "hold.db"), "");
+                File.WriteAllText(Path.Combine(folder, "hold", "hold_FIX.nas"), "");
+                // The tree control's node of the model (the control itself needs WPF).
+                var node = (Infragistics.Controls.Menus.XamDataTreeNode)Activator.CreateInstance(typeof(Infragistics.Controls.Menus.XamDataTreeNode),
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { null, hold, null }, null);
+
+                tree.ModelEnteringEditModeCommand.Execute(new Infragistics.Controls.Menus.BeginEditingNodeEventArgs { Node = node });
+                tree.ModelExitingEditModeCommand.Execute(new Infragistics.Controls.Menus.TreeExitEditingEventArgs { Node = node, NewValue = "Aft" });
+
+                Assert.Equal("Aft", hold.ModelName.Value);
+                Assert.Equal(Path.Combine(folder, "Aft"), hold.GetDataModelFolder());
+                Assert.Equal(new[] { "Aft.db", "Aft_FIX.nas" }, Directory.GetFiles(Path.Combine(folder, "Aft")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+                Assert.False(Directory.Exists(Path.Combine(folder, "hold")));
+            });
+        }
+
         [Fact]
         public void RelativeDisplacement_EachBulkheadPatranNamesIsWrittenAsCsvInTheModelFolder()
         {

@@ -195,6 +195,8 @@ namespace System.Windows.Controls.Primitives
 {
     public class TextBoxBase : Control
     {
+        /// <summary>Nothing is shown in the tests.</summary>
+        public void SelectAll() { }
     }
 
     public class ButtonBase : ContentControl

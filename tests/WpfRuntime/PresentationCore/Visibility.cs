@@ -16,6 +16,9 @@ namespace System.Windows
 
         /// <summary>Nothing is laid out in the tests.</summary>
         public void UpdateLayout() { }
+
+        /// <summary>No element takes the keyboard focus in the tests.</summary>
+        public bool Focus() { return false; }
     }
 }
 
