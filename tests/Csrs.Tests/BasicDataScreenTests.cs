@@ -68,6 +68,22 @@ namespace Csrs.Tests
             Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
         }
 
+        [Fact]
+        public void ProjectEvents_ASecondProjectKeepsTheCachedScreens()
+        {
+            // Mended: every project event registered the screens again with the lifetime managers
+            // of the first, which the container refuses, so the second project event threw.
+            foreach (var manager in typeof(Csrs.Common.AppContext).GetProperties().Where(p => p.PropertyType == typeof(ContainerControlledLifetimeManager)))
+                manager.SetValue(Csrs.Common.AppContext.Current, null);
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            container.Resolve<Csrs.Common.Interfaces.INavigation>("BasicDataModuleTaskNavigation");
+            var projectEvent = container.Resolve<IEventAggregator>().GetEvent<Csrs.Common.EventAggregator.ProjectEvent>();
+            projectEvent.Publish(ShipModeTypes.Existing);
+            var frameTable = container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel");
+            projectEvent.Publish(ShipModeTypes.Existing);
+            Assert.Same(frameTable, container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel"));
+        }
+
         private static IUnityContainer Screens(ShipType shipType, out Root root)
         {
             AnsweringDialogs dialogs;

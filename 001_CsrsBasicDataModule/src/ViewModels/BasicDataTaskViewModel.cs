@@ -688,9 +688,11 @@ namespace Csrs.BasicDataModule.ViewModels
         }
         private void RefreshApp()
         {
-            // Each lifetime manager is created only when it is null. Registering again with the
-            // same manager keeps the existing single instance, so cached views and view models
-            // survive repeated project events.
+            // Each lifetime manager is created only when it is null. The container takes a manager
+            // in one registration only, so the registrations of the first project event stand and
+            // the cached views and view models survive repeated project events.
+            if (Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView != null)
+                return;
             if (Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView == null)
                 Csrs.Common.AppContext.Current._lifeTimeWebFrameTableView = new ContainerControlledLifetimeManager();
 
