@@ -16,6 +16,7 @@ using Csrs.DataModel.Entities.Enums;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.StrengthAssessmentModule.ViewModel;
 using Xunit;
 
 namespace Csrs.Tests
@@ -86,15 +87,156 @@ namespace Csrs.Tests
         {
             public readonly List<string> Steps = new List<string>();
             void IProgressbar.SetProgressForPatran_Batchrerun(string message) { Steps.Add(message); }
+            public string Completed;
+            void IProgressbar.SetProgressMessage(string message) { Completed = message; }
         }
 
         /// <summary>
-        /// The checked hull girder targets and loads, fatigue screening and fatigue assessment run, in
-        /// the tree's order, through their screens' own commands, each step reported; an unchecked
-        /// task does not run. The targets screen refuses to calculate without an analysis chosen, the
-        /// loads screen to adjust without hull girder targets, and the fatigue steps still run. A hot
-        /// spot without its elements can't be assessed: the assessment gives its message and the
-        /// screening still runs; with its elements the engine (stand-in) assesses it.
+        /// The checked fine mesh screening hands the screening folder of the group tree to the
+        /// screen: the engine screens each structure below it and the structure takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_FineMeshScreeningScreensTheStructuresOfTheFolderOnTheScreen()
+        {
+            Root root = StrengthAssessmentTests.RegisterModelWithLoadCases(new[] { 101 });
+            CommonSetup.Container().RegisterType<IGroupTreeOperationsMediator, FatigueTests.FolderOperations>("FineMeshGTOperations");
+            var folder = new ScreeningFolderModel { GroupName = "Fine Mesh Screening" };
+            StrengthFMSubStructure opening = StrengthAssessmentTests.AddFineMeshOpening(root, folder);
+            opening.Tag = opening;
+            var dialogs = new AnsweringDialogs();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new FineMeshScreeningViewModel(new RegionManager(), new EventAggregator(), socket, dialogs);
+                screen.OnNavigatedTo(new NavigationContext(null, new Uri("FineMeshScreeningView", UriKind.Relative)));
+                CommonSetup.Container().RegisterInstance<IViewModel>("FineMeshScreeningViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "FineMeshScreening").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+
+                Assert.Contains(opening.Geometry.StructureId, FineMeshScreenDb.Screened);
+                Assert.Equal(0.84, opening.SrUL);
+                Assert.Equal(4, opening.SrWorstLDCS);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                FineMeshScreenDb.Results.Clear();
+            }
+        }
+
+        /// <summary>
+        /// The checked column buckling hands the beam column folder to the screen: each column of
+        /// the folder is evaluated, its section's properties computed first (the area the
+        /// evaluation is given), and takes its result.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_ColumnBucklingEvaluatesTheColumnsOfTheFolderOnTheScreen()
+        {
+            ColumnSectionDefinition section;
+            IUnityContainer container;
+            ColumnDefinition column = StrengthAssessmentTests.AddDefinedColumn(out section, out container);
+            var evaluation = (StrengthAssessmentTests.FlangeEvaluation)container.Resolve<Csrs.Stage2.Common.IColumnBucklingEvaluation>();
+            var dialogs = new AnsweringDialogs();
+            container.RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                var screen = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
+                screen.CurrentColumn = column;
+                container.RegisterInstance<IViewModel>("ColumnBucklingViewModel", screen);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "ColumnBuckling").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+                Assert.True(section.IsCalculated);
+                Assert.Equal(new[] { "Pillar 1:3,4:66" }, evaluation.Evaluated);
+                Assert.True(column.ColumnBucklingResult);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        /// <summary>
+        /// The checked fatigue screening screens every structure of the screening folder that has
+        /// its elements (the engine, stand-in, gives its damages and lives): the model has fatigue
+        /// load cases and Patran holds the structures' groups.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_FatigueScreeningScreensTheStructuresOfTheFolder()
+        {
+            FatigueTests.WithPatran((screens, dialogs) =>
+            {
+                BasicDataScreenTests.RegisterStiffenerCalculators();
+                FatigueFMScreeningViewModel screening = FatigueTests.OpenScreening(screens);
+                CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("K-3"));
+                screening.SubStructure = screening.FatScreeningStructures.First(s => s.Name == "Add New");
+                FatigueFMSubStructure structure = screening.SubStructure;
+                var element = new FatigueScrnElement();
+                element.ElementID.Value = 3302;
+                structure.Elements = new System.Collections.ObjectModel.ObservableCollection<FatigueScrnElement> { element };
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                var cases = new Csrs.DataModelEntities.Model.LoadCaseControlModel();
+                cases.ModelId.Value = 4;
+                cases.FatigueLoadCases = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.LoadCase> { new Csrs.DataModelEntities.Model.LoadCase() };
+                root.LDCSModel.LoadCaseControlDataModels.Add(cases);
+                root.SolutionModel.SolutionDataModels.Add(new Csrs.DataModelEntities.Model.Stage2Model.SolutionModel.SolutionDataModel { ModelID = 4 });
+                root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation>();
+                SharedMemory.Groups["screening"] = new List<GroupData> { new GroupData { Name = "K-3" } };
+                FatigueDb.Screening["K-3"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
+                try
+                {
+                    var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                    batch.Reports.First().ReportTasks.Single(t => t.TaskId == "FatigueScreening").IsChecked = true;
+
+                    batch.BatchReRunRptClicked.Execute();
+
+                    Assert.Contains("K-3", FatigueDb.Screened);
+                    Assert.True(structure.IsScreeningExecuted.Value);
+                    Assert.Equal(55.0, structure.TF.Value);
+                }
+                finally
+                {
+                    SharedMemory.Groups.Remove("screening");
+                }
+            });
+        }
+
+        /// <summary>
+        /// A step that fails is logged and the run goes on: without the column buckling and fine
+        /// mesh screening folders in the group tree both checked steps fail, and the run completes.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_AFailingStepIsLoggedAndTheRunGoesOnAndCompletes()
+        {
+            CommonSetup.RegisterRoot();
+            var progress = new ReportedProgress();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", progress);
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FineMeshScreening" || t.TaskId == "ColumnBuckling"))
+            {
+                task.IsChecked = true;
+            }
+
+            batch.BatchReRunRptClicked.Execute();
+
+            Assert.Equal(new[] { "Re-Run Inprogress : Column Buckling", "Re-Run Inprogress : FineMesh Screening" }, progress.Steps);
+            Assert.Equal("Re-Run Completed", progress.Completed);
+        }
+
+        /// <summary>
+        /// The checked hull girder targets and loads and fatigue assessment run, in the tree's order,
+        /// through their screens' own commands, each step reported; an unchecked task does not run.
+        /// The targets screen refuses to calculate without an analysis chosen, the loads screen to
+        /// adjust without hull girder targets, and the fatigue step still runs. A hot spot without its
+        /// elements can't be assessed: the assessment gives its message; with its elements the engine
+        /// (stand-in) assesses it.
         /// </summary>
         [Fact]
         public void BatchReRun_RunsTheCheckedTasksThroughTheirScreensAndReportsEach()
@@ -111,15 +253,7 @@ namespace Csrs.Tests
                 assessment.DetailChangedCommand.Execute(null);
                 hotSpot.JointType.Nvalue = FatigueJointType.Flange;
                 FatigueDb.Lives["HS-9"] = new List<FatigueLifeResult> { new FatigueLifeResult { LoadingCondition = (int)LoadingCondition.FullLoad, Surface = (int)SurfaceType.Top, FatigueLife = 30, DesignLife = 25 } };
-                FatigueFMScreeningViewModel screening = FatigueTests.OpenScreening(screens);
-                app.RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new FatigueTests.TypingAddGroupView("K-2"));
-                screening.SubStructure = screening.FatScreeningStructures.First(s => s.Name == "Add New");
-                screening.NodeEditStartingCommand.Execute("Node");
-                FatigueTests.PatranSends(screening, "FatScreen|Selected_NodeID|3302|");
                 FatigueDb.Assessed.RemoveAll(n => n == "HS-9");
-                FatigueDb.Screened.RemoveAll(n => n == "K-2");
-                FatigueDb.Screening["K-2"] = new[] { 0.1, 0.2, 0.1, 0.05, 0.45, 55.0, 25.0 };
-                app.RegisterInstance<IViewModel>("FatigueFMScreeningViewModel", screening);
                 app.RegisterInstance<IViewModel>("FatigueAssessmentViewModel", assessment);
                 app.RegisterType<ICardmod, Cardmod>("Cardmod");
                 app.RegisterInstance(new ActiveHullGirderTargets { ActiveTargets = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<HullGirderTarget>() });
@@ -145,7 +279,7 @@ namespace Csrs.Tests
                 var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
                 Action run = () =>
                 {
-                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "FatigueScreening" || t.TaskId == "HullGirderLoads" || t.TaskId == "HullGirderTargets"))
+                    foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "FatigueAssessment" || t.TaskId == "HullGirderLoads" || t.TaskId == "HullGirderTargets"))
                     {
                         task.IsChecked = true;
                     }
@@ -153,11 +287,9 @@ namespace Csrs.Tests
                 };
                 run();
 
-                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Targets", "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Screening", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
+                Assert.Equal(new[] { "Re-Run Inprogress : HullGirder Targets", "Re-Run Inprogress : HullGirder Loads", "Re-Run Inprogress : Fatigue Assessment" }, progress.Steps);
                 Assert.Equal("No hull girder targets are defined for the active model.", loadsDialogs.LastMessage);
                 Assert.Equal(CsrsFrameworkHelper.GetErrorMessage("GHT0001") ?? "GHT0001", targetsDialogs.LastMessage);
-                Assert.Contains("K-2", FatigueDb.Screened);
-                Assert.True(screening.IsScreeningExecuted);
                 Assert.Equal("Elements cannot be blank and all the elements should be distinct.", dialogs.LastMessage);
                 Assert.DoesNotContain("HS-9", FatigueDb.Assessed);
 

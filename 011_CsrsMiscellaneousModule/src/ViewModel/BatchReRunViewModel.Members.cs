@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
@@ -7,12 +8,18 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
+using Csrs.DataModelEntities.Model.Stage2Model.SolutionModel;
+using Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel;
+using Csrs.DataModelModule;
 using Csrs.FatigueAssessmentModule.ViewModel;
 using Csrs.FEModelModule.ViewModel;
 using Csrs.LoadsModule.ViewModels;
 using Csrs.StrengthAssessmentModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -45,6 +52,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         public BatchReRunViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
             : base(regionManager, eventAggregator)
         {
+            m_UnityContainer = CsrsFrameworkHelper.Container;
+            m_dialogService = m_UnityContainer.IsRegistered<IDialogService>() ? m_UnityContainer.Resolve<IDialogService>() : null;
+            m_SocketServices = m_UnityContainer.IsRegistered<ISocketServices>() ? m_UnityContainer.Resolve<ISocketServices>() : null;
             GetReRunDetails();
         }
 
@@ -118,12 +128,11 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculatePanelBucklingAsync() => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").BucklingEvaluationCommand.Execute();
         private void CalculateYieldingEvaluationAsync() => Screen<YieldingEvaluationViewModel>("YieldingEvaluationViewModel").YieldingCheckCommand.Execute(null);
 
-        // The screens' batch entries take the task's root folder of the group tree, as the batch's screening and column
-        // buckling re-runs name them.
-        private static GroupNodeModel RootFolder(string name) => FEModelRepository.Instance.GroupTree.Nodes.First(node => node.Name == name);
-        private void CalculateFineMeshScreeningAsync() => Screen<FineMeshScreeningViewModel>("FineMeshScreeningViewModel").Evaluate_BatchReRun(RootFolder("Fine Mesh Screening"));
-        private void CalculateColumnBucklingAsync() => Screen<ColumnBucklingViewModel>("ColumnBucklingViewModel").EvaluateCmd_Execute_Batchrerun(RootFolder("Beam Column Group"));
-        private void CalculateFatigueScreeningAsync() => Screen<FatigueFMScreeningViewModel>("FatigueFMScreeningViewModel").CalculateCommand.Execute(null);
+        // The batch's own fine mesh screening and column buckling steps (piece .3) hand the task's root folder to the screen.
+        private void CalculateFineMeshScreeningAsync() => CalculateFInemeshScreen();
+        private void CalculateColumnBucklingAsync() => CalculateColumnBuckiling();
+        // The batch's own fatigue screening (piece .2) screens every structure of the screening folder.
+        private void CalculateFatigueScreeningAsync() => CalculateFatigueScreening();
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
         // The steps whose screen's command for them is not in the build: the step stops the run, as the run
@@ -158,6 +167,128 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateHullGirderLoads() => Screen<HullGirderLoadsViewModel>("HullGirderLoadsViewModel").AdjustLoadsCommand.Execute();
         private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
 
+        // The batch's panel buckling evaluation (piece .4) reads the panel and stiffener ids of the groups Patran wrote,
+        // the load cases chosen on the panel buckling screen and its cross-check inputs (CC\CCInput.xlsx in the project
+        // folder), and leaves the panels evaluated on the activated model's panel buckling item, as that screen does.
+        private static List<LoadCase> FilterHighDetailLoadCases(List<int> loadCaseIds) => ModelManager.GetLoadCases(loadCaseIds);
+        private static Csrs.DataModel.Entities.ProjectModel CurrentProject() => ModelManager.GetProjectModel();
+
+        private sealed class CurrentProjectModel
+        {
+            public static CurrentProjectModel Instance { get; } = new CurrentProjectModel();
+            public static List<int> FilteredLoadCases => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").TotalLoadCases;
+            /// <summary>The project's folder.</summary>
+            public DataAttribute<string> Path => CurrentProject().ProjectFolder;
+        }
+
+        // What the batch's steps (piece .3) read of the study: the activated FE model's load cases, solution,
+        // compartments and tanks, the group tree's root folders, the project's panel buckling items.
+        private PanelBucklingDataItem PanelBucklingDataItemModel { get; set; }
+
+        private sealed class CurrentStatusConstant
+        {
+            public static CurrentStatusConstant Instance { get; } = new CurrentStatusConstant();
+            public CurrentStatusConstant SolutionModel => this;
+            public IEnumerable<GroupNodeModel> GroupTreeRootNodeModels => FEModelRepository.Instance.GroupTree.Nodes;
+            /// <summary>The activated model's folder below the project folder (its solver results, Assessment.h5, are there).</summary>
+            public DataAttribute<string> DXdbFolderPath => ModelManager.GetActivatedFEModel().ModelFolder;
+            /// <summary>The activated model: the panel buckling item of the solution is that model's.</summary>
+            public DataAttribute<int> CurrentSolutionLoadCaseID => ModelManager.GetActivatedFEModel().ModelId;
+        }
+
+        private sealed class LoadCaseCollection
+        {
+            public static LoadCaseCollection Instance { get; } = new LoadCaseCollection();
+            public ObservableCollectionExtention<LoadCase> FatigueLoadCases => ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel())?.FatigueLoadCases;
+            public ObservableCollectionExtention<PanelBucklingDataItem> PanelBucklingDataItemCollection
+            {
+                get { return CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PanelBucklingModel.PanelBucklingDataRepo; }
+                set { CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PanelBucklingModel.PanelBucklingDataRepo = value; }
+            }
+        }
+
+        private sealed class SolutionDataModelCollection
+        {
+            public static SolutionDataModelCollection Instance { get; } = new SolutionDataModelCollection();
+            public static List<SolutionDataModel> GetSolutionDataModels() =>
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SolutionModel.SolutionDataModels.Where(s => s.ModelID == ModelManager.GetActivatedFEModel().ModelId.Value).ToList();
+            public SolutionDataModel CurrentSolutionDataModel => GetSolutionDataModels().FirstOrDefault();
+        }
+
+        private sealed class CompartmentCollection
+        {
+            public static CompartmentCollection Instance { get; } = new CompartmentCollection();
+            public IEnumerable<CompartmentInformation> Compartments => ModelManager.GetCompartmentInformationModel().CompInfoColl;
+        }
+
+        private static class TankCollection
+        {
+            public static IEnumerable<TankDefinition> TankDefinitions => TankDetectionModel.Instance.TankDefinitions;
+        }
+
+        private static class StringResources
+        {
+            public static string GetString(string code) => CsrsFrameworkHelper.GetErrorMessage(code) ?? code;
+        }
+
+        private static class StaticResource
+        {
+            public static string GetResource(string code) => StringResources.GetString(code);
+        }
+
+        // The batch's relative displacement, fatigue assessment and fatigue screening (piece .2): the group tree's root
+        // folders, the hot spots assessed, the loads and tanks of the activated model, the output file of each folder.
+        private static IEnumerable<GroupNodeModel> GetRootContainer() => FEModelRepository.Instance.GroupTree.Nodes;
+        private IUnityContainer m_Container => m_UnityContainer;
+        private IDialogService m_AppDialogService => m_dialogService;
+        private ObservableCollection<FatigueHotSpotDefinition> m_hotSpots;
+        private static ObservableCollectionExtention<LoadCase> GetLoads() => LoadCaseCollection.Instance.FatigueLoadCases;
+        private static IEnumerable<TankDefinition> GetCompartmentData() => TankCollection.TankDefinitions;
+        private static string GetHotSpotType(FatigueHotSpotDefinition hotSpot) => hotSpot.HotType.Value;
+        private void FatigueAssessmentViewModel() => CalculateFatigueLife();
+        // A structure of the screening folder is kept when it is valid (.3's check), then screened.
+        private void GetSelectedStructure(FatigueFMSubStructure structure) => Validate(structure);
+        private void SetTaskBarMessageForFatigueScreening() => Evaluate();
+
+        private string m_filename;
+        private string m_RelDispFileName;
+        /// <summary>The relative displacement folder whose name the output files take.</summary>
+        private void SetRelDispfilename(string name) => m_RelDispFileName = name;
+        private string GetFileName() => m_RelDispFileName;
+        private static string GetDirectoryPath() => ModelManager.GetActivatedFEModel().GetDataModelFolder();
+
+        // The post-Patran step of the batch's panel buckling is its rule engine evaluation (piece .4).
+        private BatchReRunViewModel BucklingPlatePostPatranModel => this;
+        private void PostPatran() => BucklingEvaluationRuleEngineInvocation();
+
+        private static class ModelUtility
+        {
+            public static string ProjectSaveFolder(Csrs.DataModel.Entities.ProjectModel project) => project.ProjectFolder.Value;
+        }
+
+        private static class InputDataCollector
+        {
+            public static void GetCCInputs(BatchReRunViewModel batch, ref List<int> LCIDs, ref List<int> PanelIDs, ref List<int> SLCIDs, ref List<int> SPanelIDs,
+                ref List<int> CBHDLCIDs, ref List<int> CBHDPanelIDs, ref List<int> VSSLCIDs, ref List<int> VSSPanelIDs)
+            {
+                Screen<PanelBucklingViewModel>("PanelBucklingViewModel").GetCCInputs(ref LCIDs, ref PanelIDs, ref SLCIDs, ref SPanelIDs, ref CBHDLCIDs, ref CBHDPanelIDs, ref VSSLCIDs, ref VSSPanelIDs);
+            }
+        }
+
+        private static class LoadCaseRuleEngineResultCollector
+        {
+            public static void CollectOutputData(BatchReRunViewModel batch)
+            {
+                PanelBucklingDataItem item = StrengthAssessmentModel.Instance.PanelBucklingItem;
+                item.EvaluatedPanels = batch.m_Panels.Where(list => list.Count > 0).Select(list => list[0]).Distinct().ToList();
+                item.HasResults = true;
+            }
+        }
+
+        /// <summary>The columns of the cross-check control sheet: the check, its result workbook and sheet, the load case
+        /// (optional), the space-separated start rows, start and end columns, and the column of the panel ids.</summary>
+        private enum ExcelIndex { TestType, ResultFile, SheetName, LCID, StartRow, StartCol, EndCol, PanelID }
+
         /// <summary>A hull girder target calculation as the run reads it (the targets screen's HullGirderTarget holds no reduction factors).</summary>
         private sealed class HullGirderTargetCalc
         {
@@ -171,6 +302,26 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private sealed class ReductionFactors
         {
             public double Koa { get; set; }
+        }
+    }
+
+    /// <summary>The batch re-run's names of the progress bar's and the dialogs' members.</summary>
+    internal static class BatchReRunForms
+    {
+        public static void UpdateProgress(this IProgressbar progressbar, string message) => progressbar.SetProgressMessage(message);
+        public static void OpenProgressBar(this IProgressbar progressbar, string title, string message) => progressbar.SetProgressForPatran_Batchrerun(message);
+        public static void CloseProgressBar(this IProgressbar progressbar, string message = "") => progressbar.CloseProgressForPatran();
+
+        public static void AlertShow(this IDialogService dialogs, string caption, string message, MessageBoxButton button, MessageBoxImage image)
+        {
+            dialogs.ShowMessageBox(caption, message, button, image);
+        }
+
+        /// <summary>Shows the message of the code (its error text), with the detail after it.</summary>
+        public static void NotifyMessage(this IDialogService dialogs, Csrs.DataModelEntities.EnumMessages code, string detail = null)
+        {
+            string text = CsrsFrameworkHelper.GetErrorMessage(code.ToString()) ?? code.ToString();
+            dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], detail == null ? text : text + "\n" + detail, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }

@@ -93,6 +93,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     // evaluation steps, and the helpers the pieces reach the project's services through.
     public partial class ColumnBucklingViewModel
     {
+        /// <summary>The batch re-run's name of EvaluateCmd_Execute_Batchrerun.</summary>
+        public void ColumnBucklingCalculation(object folder) => EvaluateCmd_Execute_Batchrerun(folder);
+
         private ObservableCollection<NDataAttribute<double>> AllSectionProp { get => ColSectionProp2; set => ColSectionProp2 = value; }
         private ColumnDefinition ActiveColumn { get => CurrentColumn; set => CurrentColumn = value; }
         private ColumnDefinition SelectedColumn { get => CurrentColumn; set => CurrentColumn = value; }
@@ -356,17 +359,28 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <summary>Computes the sections of the columns not computed yet, then evaluates the columns.</summary>
         private void CheckSectionStatusAndRunEngine(List<ColumnDefinition> columns)
         {
+            CalculateSections(columns, CalculateSectionCmd_Execute);
+            EvalTrigger(columns);
+        }
+
+        /// <summary>The same for the batch re-run, with the batch's section calculation and evaluation.</summary>
+        private void CheckSectionStatusAndRunEngine_BatchReRun(List<ColumnDefinition> columns)
+        {
+            CalculateSections(columns, CalculateSectionCmd_BatchRerun);
+            EvalTrigger_BatchRerun(columns);
+        }
+
+        /// <summary>Calculates each section of the columns not calculated yet, as the current section.</summary>
+        private void CalculateSections(List<ColumnDefinition> columns, Action calculate)
+        {
             ColumnSectionDefinition current = CurrentSection;
             foreach (ColumnSectionDefinition section in columns.Where(c => c.Section != null && !c.Section.IsCalculated).Select(c => c.Section).Distinct().ToList())
             {
                 m_CurrentSection = section;
-                CalculateSectionCmd_Execute();
+                calculate();
             }
             m_CurrentSection = current;
-            EvalTrigger(columns);
         }
-
-        private void CheckSectionStatusAndRunEngine_BatchReRun(List<ColumnDefinition> columns) => EvalTrigger_BatchRerun(columns);
         private void SaveGeometricParametersAndEvaluate() => EvaluateCmd_Execute(null);
         private void RemoveLastErrorCache(ColumnDefinition column) => column.ClearErrors();
 

@@ -42,6 +42,7 @@ namespace devDept.Eyeshot
     /// <summary>The headless viewport; see the file comment.</summary>
     public partial class ViewportLayout : IDisposable
     {
+        public delegate void ToolBarButtonClickEventHandler(object sender, ToolBarButtonClickEventArgs e);
         private Control m_host;
         private Cursor m_cursor;
 
@@ -137,7 +138,7 @@ namespace devDept.Eyeshot
         public Color SelectionColor { get; set; } = Color.Red;
 
         /// <summary>The view as a raster image file: nothing is rendered, so the file is a blank image of the view's size times the scale.</summary>
-        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground, bool drawBorder)
+        public void WriteToFileRaster(int scale, string fileName, System.Drawing.Imaging.ImageFormat format, bool transparentBackground = false, bool drawBorder = false)
         {
             using (var image = new Bitmap(Math.Max(1, Width * scale), Math.Max(1, Height * scale)))
                 image.Save(fileName, format);
@@ -149,8 +150,17 @@ namespace devDept.Eyeshot
         public HiddenLinesSettings HiddenLines { get; } = new HiddenLinesSettings();
 
         public virtual void ZoomFit() { }
+        /// <summary>Fits the view to the given entities (nothing is drawn, so nothing moves).</summary>
+        public void ZoomFit(IList<Entity> entities, bool selectedOnly) { }
+        /// <summary>The view as a bitmap: nothing is rendered, so a blank image of the view's size times the scale.</summary>
+        public Bitmap RenderToBitmap(double scale, bool transparentBackground, bool drawBorder) =>
+            new Bitmap(Math.Max(1, (int)(Width * scale)), Math.Max(1, (int)(Height * scale)));
 
         /// <summary>Zooms in or out by a number of pixels' worth (the camera's zoom factor keeps it; nothing is drawn).</summary>
+        /// <summary>Fits the view to the given entities (nothing is drawn, so nothing moves).</summary>
+        public void ZoomFit(IList<Entity> entities) { }
+        /// <summary>Deselects every entity.</summary>
+        public void ClearSelection() => Entities.ClearSelection();
         public void ZoomIn(int pixels) => Camera.ZoomFactor *= 1 + pixels / 1000.0;
         public void ZoomOut(int pixels) => Camera.ZoomFactor /= 1 + pixels / 1000.0;
         public virtual void ZoomCamera(Point mousePos, int dy) => Camera.ZoomFactor *= dy >= 0 ? 1.25 : 0.8;
@@ -264,6 +274,13 @@ namespace devDept.Eyeshot
             entity.Color = color;
             entity.ColorMethod = colorMethodType.byEntity;
             Add(entity, layerIndex);
+        }
+
+        /// <summary>Adds the entities on the layer at the index, in one colour.</summary>
+        public void AddRange(IEnumerable<Entity> entities, int layerIndex, Color color)
+        {
+            foreach (Entity entity in entities.ToList())
+                Add(entity, layerIndex, color);
         }
 
         /// <summary>Adds the entities on the named layer.</summary>
@@ -391,9 +408,11 @@ namespace devDept.Eyeshot
         public Camera() { }
         public Camera(Point3D target, double distance, Quaternion rotation, projectionType projectionMode, double fieldOfView, double zoomFactor)
         {
-            Target = target; ProjectionMode = projectionMode; ZoomFactor = zoomFactor;
+            Target = target; ProjectionMode = projectionMode; ZoomFactor = zoomFactor; Rotation = rotation ?? Rotation;
         }
         public Point3D Target { get; set; } = new Point3D(0, 0, 0);
+        /// <summary>The camera's orientation.</summary>
+        public Quaternion Rotation { get; set; } = new Quaternion(0, 0, 0, 1);
         public projectionType ProjectionMode { get; set; }
         public double ZoomFactor { get; set; } = 1;
     }
@@ -413,14 +432,32 @@ namespace devDept.Eyeshot
 
     public class ToolBar
     {
-        public ToolBar() { Buttons = new List<ToolBarButton>(); }
+        public ToolBar() { Buttons = new ToolBarButton[0]; }
         public ToolBar(toolBarPositionType position, bool visible, ToolBarButton[] buttons)
         {
-            Position = position; Visible = visible; Buttons = new List<ToolBarButton>(buttons);
+            Position = position; Visible = visible; Buttons = buttons;
         }
         public toolBarPositionType Position { get; set; }
         public bool Visible { get; set; }
-        public List<ToolBarButton> Buttons { get; set; }
+        public ToolBarButton[] Buttons { get; set; }
+        public event ViewportLayout.ToolBarButtonClickEventHandler ButtonClick;
+
+        /// <summary>Whether the point (in the view) lies on the toolbar: nothing is laid out, so never.</summary>
+        public bool Contains(Point location) => false;
+
+        /// <summary>A click on the button: a toggle button changes its pushed state, then the click is raised.</summary>
+        public void PerformClick(ToolBarButton button)
+        {
+            if (button.Style == ToolBarButtonStyle.ToggleButton)
+                button.Pushed = !button.Pushed;
+            ButtonClick?.Invoke(this, new ToolBarButtonClickEventArgs(button));
+        }
+    }
+
+    public class ToolBarButtonClickEventArgs : EventArgs
+    {
+        public ToolBarButtonClickEventArgs(ToolBarButton button) { Button = button; }
+        public ToolBarButton Button { get; }
     }
 
     public class Legend
@@ -537,6 +574,8 @@ namespace devDept.Eyeshot
     public class ShadedSettings
     {
         public bool ShowInternalWires { get; set; }
+        public bool ShowEdges { get; set; } = true;
+        public Color EdgeColor { get; set; }
     }
 
     public class RenderedSettings
@@ -560,10 +599,19 @@ namespace devDept.Geometry
     public class Quaternion
     {
         public Quaternion(double x, double y, double z, double w) { X = x; Y = y; Z = z; W = w; }
-        public double X { get; }
-        public double Y { get; }
-        public double Z { get; }
-        public double W { get; }
+        public double X { get; private set; }
+        public double Y { get; private set; }
+        public double Z { get; private set; }
+        public double W { get; private set; }
+
+        /// <summary>Makes this the rotation by the angle (in degrees) about the axis.</summary>
+        public void FromAxisAngle(Vector3D axis, double angleInDegrees)
+        {
+            var unit = new Vector3D(axis.X, axis.Y, axis.Z);
+            unit.Normalize();
+            double half = angleInDegrees * Math.PI / 360.0;
+            X = unit.X * Math.Sin(half); Y = unit.Y * Math.Sin(half); Z = unit.Z * Math.Sin(half); W = Math.Cos(half);
+        }
     }
 }
 
@@ -575,10 +623,17 @@ namespace devDept.Eyeshot.Labels
         public Point3D AnchorPoint { get; set; }
         public bool Visible { get; set; } = true;
         public bool Selectable { get; set; } = true;
+        public bool Selected { get; set; }
+        public Color Color { get; set; }
+        public object EntityData { get; set; }
     }
 
     public class LabelList : List<Label>
     {
+        public LabelList() { }
+        /// <summary>A list of labels shown in the given viewport.</summary>
+        public LabelList(Viewport viewport) { Viewport = viewport; }
+        public Viewport Viewport { get; }
     }
 
     /// <summary>Screen-aligned text at a model point.</summary>
@@ -592,8 +647,9 @@ namespace devDept.Eyeshot.Labels
             : this(new Point3D(x, y, z), text, font, color, alignment) { }
         public string Text { get; set; }
         public Font Font { get; set; }
-        public Color Color { get; set; }
         public ContentAlignment Alignment { get; set; }
+        /// <summary>Whether the text runs upward instead of across.</summary>
+        public bool Vertical { get; set; }
         public bool Fill { get; set; }
     }
 

@@ -89,5 +89,26 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The bulkhead configuration of the hold; 0 when the hold has none (ModelManager.AddNewDHOTCompartment).</summary>
         public DataAttribute<int> BulkheadConfiguration { get; set; } = new DataAttribute<int>(0);
+
+        /// <summary>
+        /// The hold under the names the cargo tank screen reads: its id (else its name), its aft and forward
+        /// bulkhead frames, and the shear force and bending moment limits handed on with a
+        /// selection (unset in this program's holds).
+        /// </summary>
+        [JsonIgnore] public string Name => HoldId.Value ?? CargoName.Value ?? string.Empty;
+        [JsonIgnore] public int? FrameNumber => StartFrame.Value;
+        [JsonIgnore] public int? LongitudinalBHDFrame => EndFrame.Value;
+        [JsonIgnore] public NDataAttribute<double> VMax { get; } = new NDataAttribute<double>();
+        [JsonIgnore] public NDataAttribute<double> MMax { get; } = new NDataAttribute<double>();
+
+        /// <summary>The first and last frame and the id of a hold (as the frame viewport reads them).</summary>
+        public static int? GetIdFrameNoStart(CargoHold hold) => hold.StartFrameNumber.Value;
+        public static int? GetIdFrameNoEnd(CargoHold hold) => hold.EndFrameNumber.Value;
+        public static int? GetIdCargoHold(CargoHold hold) => hold.CargoID.Value;
+
+        /// <summary>The bulkheads that bound the hold aft and fore, and the number of cargo layers it holds above the first.</summary>
+        public Bulkhead AftBulkhead { get; set; }
+        public Bulkhead ForeBulkhead { get; set; }
+        public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
     }
 }
