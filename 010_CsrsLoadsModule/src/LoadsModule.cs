@@ -102,12 +102,9 @@ namespace Csrs.LoadsModule
             Container.RegisterType<object, BowImpactView>("BowImpactView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BowImpactViewModel>("BowImpactViewModel", new ContainerControlledLifetimeManager());
 
-            // The loads graphics and drawing screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
-#if LOADS_SCREENS_OUT
             Container.RegisterType<object, LoadsGraphicsView>("LoadsGraphicsView", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadsGraphicsViewModel>("LoadsGraphicsViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, LoadsEyeshotView>("LoadsEyeshotView", new ContainerControlledLifetimeManager());
-#endif
             Container.RegisterType<IViewModel, LoadsEyeshotViewModel>("LoadsEyeshotViewModel", new ContainerControlledLifetimeManager());
             // Registered against ILoadCaseView rather than object, so it can only be resolved
             // through that interface.

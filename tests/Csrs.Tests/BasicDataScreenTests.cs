@@ -125,6 +125,50 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+            root.PrincipleParticularsModel.MouldedDepth.Value = 20;
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+
+            // The frame viewport as its constructor leaves it (Mono has no WPF): its Eyeshot view,
+            // layers, label lists and font; the constructor registers it as the rough design sketcher.
+            var viewport = (Csrs.Modeler.Sketcher.TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport));
+            var view = new Csrs.Modeler.LongFrame2DView();
+            foreach (var field in typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+            {
+                if (field.FieldType == typeof(devDept.Eyeshot.Layer)) field.SetValue(viewport, new devDept.Eyeshot.Layer(field.Name));
+                else if (field.FieldType == typeof(devDept.Eyeshot.Labels.LabelList)) field.SetValue(viewport, new devDept.Eyeshot.Labels.LabelList());
+                else if (field.FieldType == typeof(System.Drawing.Font)) field.SetValue(viewport, new System.Drawing.Font("Tahoma", 8));
+                else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)) field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
+            }
+            typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("m_frame2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, view);
+            Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(viewport);
+            try
+            {
+                // The frame table screen asks the graphics region to draw the ship.
+                GraphicsRegionViewModel graphics = container.Resolve<GraphicsRegionViewModel>();
+                graphics.ScreenSelected = "FrameTableView";
+                graphics.DrawShip();
+
+                Assert.Same(viewport, GraphicsRegionViewModel.FrameSketcher);
+                var ruler = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("rulerLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
+                var profile = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("profileviewLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
+                // The hull profile is drawn, and the ruler under it has one tick for each frame of the table.
+                Assert.NotEmpty(view.Entities.Where(e => e.LayerIndex == profile));
+                Assert.Equal(Enumerable.Range(0, 41), view.Entities.Where(e => e.LayerIndex == ruler && e.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)
+                    .Select(e => (int)((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)e.EntityData).FrameNumber).OrderBy(f => f));
+            }
+            finally
+            {
+                Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(null);
+            }
+        }
+
+        [Fact]
         public void WebFrameTable_ARowEnteredGivesItsZoneTheWebFrameLocations()
         {
             Root root;

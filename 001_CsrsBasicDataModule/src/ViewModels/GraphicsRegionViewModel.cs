@@ -256,7 +256,7 @@ namespace Csrs.BasicDataModule.ViewModels
             set { screenSelected = value; }
         }
 
-        public static IFrameSketcher FrameSketcher { get; set; }
+        public static IFrameSketcher FrameSketcher { get { return Csrs.Modeler.Sketcher.RoughDesignSketcher.Current; } set { Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(value); } }
 
         public static WebFrameTableModel m_WebFrameTablemodel { get; set; }
         /// <summary>

@@ -5,6 +5,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.Interfaces;
 using Csrs.DataModel.Entities;
+using Csrs.Modeler.Sketcher;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
@@ -12,10 +13,9 @@ using Microsoft.Practices.Unity;
 namespace Csrs.LoadsModule.ViewModels
 {
     /// <summary>
-    /// The loads screens' drawing (written from its callers, the steel coil view; the view that
-    /// shows it stands on 012's frame viewport, which is left out): which screen it presents, the
-    /// special loading numbers of the holds and the cargo drawn. The viewport draws from these
-    /// when Refreshed is raised. The module registers it once; the views take that one.
+    /// The loads screens' drawing (written from its callers, the steel coil view and the loads
+    /// eyeshot view on 012's frame viewport): which screen it presents, the special loading
+    /// numbers of the holds and the cargo drawn. The module registers it once; the views take that one.
     /// </summary>
     public class LoadsEyeshotViewModel : BaseViewModel
     {
@@ -53,6 +53,22 @@ namespace Csrs.LoadsModule.ViewModels
         public List<string> HighlightedHolds { get; } = new List<string>();
 
         public event EventHandler Refreshed;
+
+        /// <summary>The frame viewport the loads graphics draw on: the last one built (it registers itself as the rough design sketcher).</summary>
+        public static TwoDimFrameViewport Viewer => RoughDesignSketcher.Current as TwoDimFrameViewport;
+
+        /// <summary>Hands the viewport the records of the named loads screen (the project's steel coil holds, cargo holds or cargo tanks).</summary>
+        public void DrawLoadType(string viewName)
+        {
+            ViewName = viewName;
+            CargoTankModel cargo = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel;
+            if (viewName == "SteelCoilView")
+                Viewer?.GetLoadsSteelCoilHoldInformation(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SteelCoilModel.HoldColl);
+            else if (viewName == "CargoHoldView")
+                Viewer?.GetLoadsCargoHoldInformation(cargo.CTBCColl.CHRuleDefineColl, cargo.CTBCColl.CHAdditional?.CHColl);
+            else if (viewName == "CargoTankView")
+                Viewer?.GetLoadsCargoTankInformation(cargo.CTDHOTColl.TankInfoColl, cargo.CTDHOTColl.CTPortSideColl);
+        }
 
         /// <summary>Takes the numbers of the holds chosen for steel coils and draws their cargo.</summary>
         public void LoadSpecialLoadingNumbers(IEnumerable<Hold> holds)

@@ -218,9 +218,10 @@ namespace Csrs.Modeler.Sketcher
                 m_frame2dView.Layers.Add(rulerLayer);
         }
 
-        /// <summary>Draws the frame ruler over the profile or plane view from the frame spacing table.</summary>
+        /// <summary>Draws the AP, FP and midship lines (InitializeViewPort) and the frame ruler over the profile or plane view from the frame spacing table.</summary>
         private void DrawFrameRuler(double LPP, double DLL, double mouldedDepth, double RL, double APtoAE, string view)
         {
+            InitializeViewPort(LPP, DLL, mouldedDepth, RL, APtoAE, view);
             if (FrameSpacingCollection != null && FrameSpacingCollection.Count > 0)
                 CreateRuler(FrameSpacingCollection);
         }
@@ -855,6 +856,18 @@ namespace Csrs.Modeler.Sketcher
         {
             get { return (bool)GetValue(DataSourceShowAllCheckedProperty); }
             set { SetValue(DataSourceShowAllCheckedProperty, value); }
+        }
+
+        /// <summary>The loads screens' forms (LoadsEyeshotView): the initial layers, a loads screen's layers and picks, a fit of the whole drawing.</summary>
+        public void InitializeView() => UpdateWebFrameScreenSelected(string.Empty);
+        public void ApplyViewSettings(string viewName) => UpdateWebFrameScreenSelected(viewName);
+        public void ZoomFitAll() => m_frame2dView.ZoomFit();
+
+        /// <summary>Takes every drawing off the view, so the next screen draws its ship, ruler and bulkheads afresh.</summary>
+        public void Clear()
+        {
+            m_frame2dView.Clear();
+            _isProfileViewDrawn = _isBulkheadBCDrawn = _isBulkheadPlaneDrawn = _isBulkheadCTDrawn = _isPlaneViewDrawn = _rulerLoaded = false;
         }
 
         private string GetCurrentForm() => CurrentViewName;
