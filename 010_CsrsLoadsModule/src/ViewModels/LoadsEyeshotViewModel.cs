@@ -61,12 +61,13 @@ namespace Csrs.LoadsModule.ViewModels
         public void DrawLoadType(string viewName)
         {
             ViewName = viewName;
-            CargoTankModel cargo = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel;
+            // The cargo screens fill their tables when they are first shown; until then there is nothing to hand on.
+            CargoTankModel cargo = CargoTankModel.Instance;
             if (viewName == "SteelCoilView")
-                Viewer?.GetLoadsSteelCoilHoldInformation(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SteelCoilModel.HoldColl);
-            else if (viewName == "CargoHoldView")
+                Viewer?.GetLoadsSteelCoilHoldInformation(SteelCoilModel.Instance?.HoldColl);
+            else if (viewName == "CargoHoldView" && cargo?.CTBCColl != null)
                 Viewer?.GetLoadsCargoHoldInformation(cargo.CTBCColl.CHRuleDefineColl, cargo.CTBCColl.CHAdditional?.CHColl);
-            else if (viewName == "CargoTankView")
+            else if (viewName == "CargoTankView" && cargo?.CTDHOTColl != null)
                 Viewer?.GetLoadsCargoTankInformation(cargo.CTDHOTColl.TankInfoColl, cargo.CTDHOTColl.CTPortSideColl);
         }
 
