@@ -461,5 +461,24 @@ namespace Csrs.Tests
             Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
             Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
         }
+
+        [Fact]
+        public void StiffenerLibrary_CalculatesTheSectionOfAUserDefinedStiffener()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            // The user-defined button opens the entry of a new profile; Calc keeps that view.
+            vm.ButtonSelectedCommand.Execute("UsrDefined");
+            Assert.Equal(StiffenerProfileType.UserDefined, vm.SelectedStiffType);
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.BitmapValues.DW.Value = 200;
+            vm.BitmapValues.TW.Value = 10;
+            vm.ButtonSelectedCommand.Execute("Calc");
+            // A 200 x 10 mm flat bar: 20 cm2, 1 x 20^3 / 12 cm4 about its neutral axis, 100 mm up.
+            Assert.Equal(20, vm.BitmapValues.Area.Value, 6);
+            Assert.Equal(20.0 * 20 * 20 / 12, vm.BitmapValues.MomentOfInertia.Value, 3);
+            Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
+            Assert.Equal("UsrDefined", vm.SelectedButton);
+        }
     }
 }

@@ -28,13 +28,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 switch (btnName)
                 {
                     case "Master":
-                        m_selectedCountry = EnumCountry.CSA;
+                        m_selectedCountry = CountryList.First().Key;
 
                         IsMasterSelected = true;
                         m_sender = "Master";
                         SelectedMode = "Initialize";
                         IsUserDefinedStiffenerClicked = false;
-                        SelectedCountry = EnumCountry.CSA;
+                        SelectedCountry = CountryList.First().Key;
                         OneProfilewiseSelection();
                         IsUserDefinedUSelected = false;
                         IsSteelUSelected = true;
@@ -43,7 +43,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         IsSteelUCSelected = true;
                         m_isStiffenerSelected = false;
 
-                        m_viewport.UpdateStiffenerBitmap(false, StiffenerProfileType.None);
+                        m_viewport.SetProfileParameters(false, StiffenerProfileType.None);
                         break;
                     case "UsrDefined":
                         SelectedStiffType = StiffenerProfileType.UserDefined;
@@ -116,8 +116,8 @@ namespace Csrs.BasicDataModule.ViewModels
             SaveCode();
             // The copy is rebuilt from the stored byte content of the given stiffener, then its
             // name and contents are replaced.
-            byte[] _geometryData = m_SqlDbManager.GetObjForModelObject(_stiffener);
-            object _object = m_SqlDbManager.GetObjFromObjContent(_geometryData, typeof(MultiStiffenerModel));
+            byte[] _geometryData = m_SqlDbManager.ObjectToByteArray(_stiffener);
+            object _object = m_SqlDbManager.ByteArrayToObject(_geometryData, typeof(MultiStiffenerModel));
             MultiStiffenerModel _stifM1 = _object as MultiStiffenerModel;
             ModelStiffenerSelection();
             _stifM1.Info.Name = SelectedStiffeners.First().Info.Name;
@@ -133,7 +133,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // below.
             _stifM1.StiffenerModelsMS.AddRange(m_MultiStiffenerModel.StiffenerModelsMS);
             _stifM1.Stiffeners.AddRange(m_MultiStiffenerModel.Stiffeners);
-            _stifM1.ResourceInfo.ResourceType = ResourceType.MultistiffenerCatalog;
+            _stifM1.ResourceInfo.ResourceType = ResourceType.UserDefined;
             if (Stiffeners.Count > 0)
             {
                 // The position index continues after the highest existing one, e.g. a maximum of 4

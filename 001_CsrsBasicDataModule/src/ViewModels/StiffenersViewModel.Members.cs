@@ -59,7 +59,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public StiffenersModel BitmapValues => m_bitmapValues ?? (m_bitmapValues = new StiffenersModel());
         public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => dummyTablePropertiesDescription;
         /// <summary>The stiffeners selected in the library grid.</summary>
-        public ObservableCollection<object> SelectedStiffeners { get; set; } = new ObservableCollection<object>();
+        public ObservableCollection<StiffenersModel> SelectedStiffeners { get; set; } = new ObservableCollection<StiffenersModel>();
         public StiffenerProfileType SelectedProfileType => SelectedStiffType;
 
         /// <summary>
@@ -115,6 +115,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             ItemsMoveCommand = new DelegateCommand<object>(ExecuteItemsMoveCommand);
             OnLostFocus = new DelegateCommand<object>(ExecuteItemsLostFocus);
+            ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -291,6 +292,86 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>The depth and the web and flange sizes of the multi-stiffener or PMA row being entered.</summary>
+        // The library buttons' state (ExecuteButtonSelection): which library is open, whether the
+        // import frame shows, and whether the steel or the user-defined units, catalogues and areas are on.
+        public bool IsMasterSelected { get => IsMasterChecked; set => IsMasterChecked = value; }
+        public bool IsMasterStiffenerClicked { get => IsMasterChecked; set => IsMasterChecked = value; }
+        public bool IsUserDefinedStiffenerClicked { get => IsUsrDefChecked; set => IsUsrDefChecked = value; }
+        public bool IsStiffenerImportFrameOpen { get; set; }
+        public bool IsSteelUSelected { get; set; }
+        public bool IsUserDefinedUSelected { get; set; }
+        public bool IsSteelUCSelected { get; set; }
+        public bool IsUserDefinedUCSelected { get; set; }
+        public bool IsSteelAreasSelected { get; set; }
+        public bool IsUserDefinedAreasSelected { get; set; }
+        /// <summary>The view the screen shows ("Bitmaps" sends it back to the drawing of the stiffener being entered).</summary>
+        public string SelectedButton { get => m_btnSelected; set => m_btnSelected = value; }
+        /// <summary>The libraries imported into the explorer bar (emptied when the import starts again).</summary>
+        public ObservableCollection<object> ImportedStiffeners => explorerBar;
+        /// <summary>The project's multi-stiffeners, newest last.</summary>
+        public IEnumerable<StiffenersModel> MultiStiffenerItems => ProjectStiffenerCollection.OfType<MultiStiffenerModel>();
+
+        /// <summary>The master library lists the stiffeners of the selected country and type again.</summary>
+        private void OneProfilewiseSelection()
+        {
+            m_filterCountry();
+        }
+
+        /// <summary>An import reads steel stiffeners: the steel units are on.</summary>
+        private void SteelStiffenerSelection()
+        {
+            IsSteelUSelected = true;
+            IsUserDefinedUSelected = false;
+        }
+
+        /// <summary>The copy being saved is the stiffener the project grid shows selected.</summary>
+        private void ModelStiffenerSelection()
+        {
+            m_sender = "Project";
+        }
+
+        /// <summary>A save goes with the file: the screen keeps that a save was asked for.</summary>
+        private void SaveCode()
+        {
+            m_isSaveClicked = true;
+        }
+
+        /// <summary>
+        /// Calc: the stiffener calculator works out the section properties of the profile drawn in
+        /// the bitmap from its dimensions (area, moment of inertia and the height of its neutral axis).
+        /// </summary>
+        private void SteelMasterOptionsCmd()
+        {
+            var calculator = InternalApplication ?? (InternalApplication = m_unityContainer.Resolve<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"));
+            calculator.ClearInputs();
+            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)SelectedStiffType,
+                BitmapValues.TW.Value, BitmapValues.DW.Value, BitmapValues.BF.Value, BitmapValues.TF.Value,
+                BitmapValues.R1.Value, BitmapValues.R2.Value, BitmapValues.R3.Value, BitmapValues.Theta.Value);
+            calculator.CalculateStiffenerProperties();
+            double[] properties;
+            calculator.GetStiffenerProperties(out properties);
+            // The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.
+            BitmapValues.Area.Value = properties[0];
+            BitmapValues.NeutralAxis.Value = properties[4];
+            BitmapValues.MomentOfInertia.Value = properties[6];
+        }
+
+        /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
+        private void SaveMasterOptionsCmd()
+        {
+            SaveCode();
+        }
+
+        /// <summary>Save as: a multi-stiffener selected in the project library is copied under a new name.</summary>
+        private void SaveAsMasterOptionsCmd()
+        {
+            var multiStiffener = SelectedStiffeners.LastOrDefault() as MultiStiffenerModel;
+            if (multiStiffener != null)
+            {
+                SaveAsMultiStiffeners(multiStiffener);
+            }
+        }
+
         private class MultiStiffenerColumns
         {
             public object ColumnDepth { get; set; }

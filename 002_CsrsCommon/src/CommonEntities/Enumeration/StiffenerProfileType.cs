@@ -141,6 +141,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Additional = 65,
         [Localize("None")]
-        substiteur = 66
+        substiteur = 66,
+        // The profile the stiffener library's user-defined button starts a new stiffener with.
+        UserDefined
     }
 }

@@ -21,7 +21,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The name of the PMA or multi-stiffener the stiffener was made for (empty for a library stiffener).</summary>
         public string StiffenerName { get; set; }
         public string GroupName => Description.Value;
-        public string Name => Description.Value ?? string.Empty;
+        public string Name { get => Description.Value ?? string.Empty; set => Description.Value = value; }
         public DataAttribute<int> PID => StiffProfID;
         /// <summary>Whether the stiffener is selected in the library grid, and its rib spacing there.</summary>
         public bool IsSelected { get; set; }
@@ -38,6 +38,33 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> SectionModulus { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> NeutralAxis { get; } = new NDataAttribute<double>();
         public DataAttribute<string> FlangeType { get; } = new DataAttribute<string>();
+        // The library entry as the save-as of a multi-stiffener reads it: its name and catalogue (the
+        // description and the country), its place in the library (its number) and its resource type.
+        public StiffenersModel Info => this;
+        public StiffenersModel PositionInfo => this;
+        public string CatalogName { get => CountryID.Value; set => CountryID.Value = value; }
+        public int SignPostDistance { get => StiffProfID.Value; set => StiffProfID.Value = value; }
+        public ResourceInfoForm ResourceInfo => new ResourceInfoForm(this);
+        /// <summary>Whether the stiffener was drawn in the bitmap editor (not yet a library profile).</summary>
+        public bool IsBitmap { get; set; }
+        /// <summary>Whether the entry is written back to the database it was read from.</summary>
+        public bool PersistData { get; set; }
+
+        public class ResourceInfoForm
+        {
+            private readonly StiffenersModel m_stiffener;
+
+            public ResourceInfoForm(StiffenersModel stiffener)
+            {
+                m_stiffener = stiffener;
+            }
+
+            public Csrs.Common.CommonEntities.Enumeration.ResourceType ResourceType
+            {
+                get => m_stiffener.ResourceType.Value;
+                set => m_stiffener.ResourceType.Value = value;
+            }
+        }
 
         /// <summary>
         /// Registration already leaves every attribute at its default (the default of its type;

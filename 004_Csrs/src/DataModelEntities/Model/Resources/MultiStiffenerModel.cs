@@ -53,6 +53,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         // The names the stiffener library screen gives the two collections.
         public ObservableCollectionExtention<StiffenersModel> Stiffeners => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MSStiffeners => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelsMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MultiStiffenerModelCollection => WebMultiStiffenerCollection;
 
         #endregion
