@@ -48,13 +48,13 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // Equal numbers with equal types mean the same stiffener; equal numbers with different
             // types never do.
-            if (_stiff1.PmaPNumber == _stiff2.PmaPNumber)
+            if (_stiff1.PmaPNumber.Value == _stiff2.PmaPNumber.Value)
             {
                 if (_stiff1.StiffenerProfileType == _stiff2.StiffenerProfileType)
                     return true;
                 else
                 {
-                    if (_stiff2.StiffenerProfileType == StiffenerProfileType.FrBulb || _stiff2.StiffenerProfileType == StiffenerProfileType.FrBar)
+                    if (_stiff2.StiffenerProfileType == StiffenerProfileType.HOLB || _stiff2.StiffenerProfileType == StiffenerProfileType.FLAT)
                     {
                         var PN = _stiff2.PmaPNumber;
                         // Side effect: a bulb or bar stiffener whose number equals the other's but
@@ -70,7 +70,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Multi-profile stiffeners whose IsoFormK values are equal skip this block and fall
             // through to the final check, which rejects Multiple types, so they compare as
             // different.
-            if (_stiff2.StiffenerProfileType == StiffenerProfileType.Multiple && _stiff1.StiffenerProfileType == StiffenerProfileType.Multiple)
+            if (_stiff2.StiffenerProfileType == StiffenerProfileType.MSTF && _stiff1.StiffenerProfileType == StiffenerProfileType.MSTF)
             {
                 var ISO1 = _stiff1.IsoFormK;
                 var ISO2 = _stiff2.IsoFormK;
@@ -81,7 +81,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     var leftStiffener = (MultiStiffenerModel)_stiff1;
                     var rightStiffener = (MultiStiffenerModel)_stiff2;
                     //call this only if the total count of left and right stiffener count is equal
-                    if (_stiff1.PmaPNumber == _stiff2.PmaPNumber)
+                    if (_stiff1.PmaPNumber.Value == _stiff2.PmaPNumber.Value)
                     {
                         return true;
                     }
@@ -93,7 +93,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         foreach (var item in leftStiffener.StiffenerProfiles.Where(p => p.Spacing != 0 && p.WebHeight != 0))
                         {
                             count = rightStiffener.StiffenerProfiles.Count(p => p.SerialNumber == item.SerialNumber && p.FieldLength == item.FieldLength
-                                        && p.Spacing == item.Spacing && p.WebHeight == item.WebHeight && p.FlangeWidth == item.FlangeWidth
+                                        && p.Spacing == item.Spacing && p.WebHeight.Value == item.WebHeight.Value && p.FlangeWidth.Value == item.FlangeWidth.Value
                                         && p.Thickness == item.Thickness && p.BulbBase == item.BulbBase && p.DimensionProfileConfigurationId == item.DimensionProfileConfigurationId);
                         }
 
@@ -117,9 +117,9 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // Single-profile types must agree on type and on every dimension, including cutbacks
             // and bulb radius.
-            if (_stiff2.StiffenerProfileType != StiffenerProfileType.PMA && _stiff2.StiffenerProfileType != StiffenerProfileType.Multiple && _stiff1.StiffenerProfileType == _stiff2.StiffenerProfileType
-                && _stiff1.Thickness == _stiff2.Thickness && _stiff1.Spacing == _stiff2.Spacing && _stiff1.WebHeight == _stiff2.WebHeight
-                && _stiff1.FlangeWidth == _stiff2.FlangeWidth && _stiff1.CutbackA == _stiff2.CutbackA && _stiff1.CutbackB == _stiff2.CutbackB
+            if (_stiff2.StiffenerProfileType != StiffenerProfileType.PMA && _stiff2.StiffenerProfileType != StiffenerProfileType.MSTF && _stiff1.StiffenerProfileType == _stiff2.StiffenerProfileType
+                && _stiff1.Thickness == _stiff2.Thickness && _stiff1.Spacing == _stiff2.Spacing && _stiff1.WebHeight.Value == _stiff2.WebHeight.Value
+                && _stiff1.FlangeWidth.Value == _stiff2.FlangeWidth.Value && _stiff1.CutbackA == _stiff2.CutbackA && _stiff1.CutbackB == _stiff2.CutbackB
                 && _stiff1.BulbBase == _stiff2.BulbBase && _stiff1.BulbRadius == _stiff2.BulbRadius)
             {
                 return true;
@@ -137,12 +137,12 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             int subSCount = 0, count = 0;
             // An equal number is enough on its own, without checking any dimensions.
-            if (_PMA1.PmaPNumber == _PMA2.PmaPNumber)
+            if (_PMA1.PmaPNumber.Value == _PMA2.PmaPNumber.Value)
                 return true;
             // The template lists must be the same size and the main dimensions equal before the
             // template serials are matched.
             if (_PMA1.TemplateNameList.Count == _PMA2.TemplateNameList.Count && _PMA1.Thickness == _PMA2.Thickness && _PMA1.Spacing == _PMA2.Spacing
-                && _PMA1.WebHeight == _PMA2.WebHeight && _PMA1.FlangeWidth == _PMA2.FlangeWidth && _PMA1.BulbRadius == _PMA2.BulbRadius)
+                && _PMA1.WebHeight.Value == _PMA2.WebHeight.Value && _PMA1.FlangeWidth.Value == _PMA2.FlangeWidth.Value && _PMA1.BulbRadius == _PMA2.BulbRadius)
             {
                 foreach (var item in _PMA2.TemplateNameList)
                 {

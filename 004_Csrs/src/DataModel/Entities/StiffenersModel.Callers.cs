@@ -45,6 +45,22 @@ namespace Csrs.DataModel.Entities
         public string CatalogName { get => CountryID.Value; set => CountryID.Value = value; }
         public int SignPostDistance { get => StiffProfID.Value; set => StiffProfID.Value = value; }
         public ResourceInfoForm ResourceInfo => new ResourceInfoForm(this);
+        // The forms the library's comparison of two stiffeners reads: the number, the profile type, the
+        // designation, the web thickness and the spacing; the cutbacks, the bulb's base and radius and
+        // the ISO form of a multi-stiffener's profile, its row number, field length and dimension set.
+        public int StiffenerId => Id;
+        public Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType StiffenerProfileType => ProfileType.Value;
+        public DataAttribute<string> PmaPNumber => Description;
+        public double Thickness => TW.Value;
+        public double Spacing => S.Value;
+        public double CutbackA { get; set; }
+        public double CutbackB { get; set; }
+        public double BulbBase { get; set; }
+        public double BulbRadius { get; set; }
+        public string IsoFormK { get; set; }
+        public int SerialNumber => StiffProfID.Value;
+        public double FieldLength { get; set; }
+        public int DimensionProfileConfigurationId { get; set; }
         /// <summary>Whether the stiffener was drawn in the bitmap editor (not yet a library profile).</summary>
         public bool IsBitmap { get; set; }
         /// <summary>Whether the entry is written back to the database it was read from.</summary>

@@ -54,6 +54,8 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenersModel> Stiffeners => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MSStiffeners => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelsMS => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenerProfiles => FlatBarCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> MsRows => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MultiStiffenerModelCollection => WebMultiStiffenerCollection;
 
         #endregion

@@ -39,6 +39,7 @@ namespace Csrs.DataModelEntities.Model.Resources
 
         /// <summary>The web stiffener rows (the name the stiffener library screen uses).</summary>
         public ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelPMA => PMACollection;
+        public ObservableCollectionExtention<StiffenerModelPMA> TemplateNameList => PMACollection;
 
         #endregion
     }

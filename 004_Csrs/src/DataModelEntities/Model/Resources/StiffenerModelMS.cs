@@ -106,5 +106,11 @@ namespace Csrs.DataModelEntities.Model.Resources
         public void GetDesignation(string designation) => Description.Value = designation;
         public string StiffenerType => Description.Value;
         public string StiffenerName => Description.Value;
+        // A web row as the library's comparison reads it: the stiffener's name and the row's sizes.
+        public string Pname => Description.Value;
+        public double WebHeight { get; set; }
+        public double FlangeWidth { get; set; }
+        public double Thickness { get; set; }
+        public double BulbBase { get; set; }
     }
 }

@@ -109,5 +109,6 @@ namespace Csrs.DataModelEntities.Model.Resources
         public void GetDesignation(string designation) => Description.Value = designation;
         public string StiffenerType => Description.Value;
         public string PMADescription => Description.Value;
+        public int SerialNumber => StiffID.Value;
     }
 }
