@@ -138,6 +138,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class DockPanel : Panel
+    {
+    }
+
     public class ScrollViewer : ContentControl
     {
     }
@@ -174,6 +178,10 @@ namespace System.Windows.Controls
     {
     }
 
+    public class ColumnDefinition : DefinitionBase
+    {
+    }
+
     public class DefinitionBase : FrameworkContentElement
     {
     }
@@ -187,6 +195,8 @@ namespace System.Windows.Controls.Primitives
 {
     public class TextBoxBase : Control
     {
+        /// <summary>Nothing is shown in the tests.</summary>
+        public void SelectAll() { }
     }
 
     public class ButtonBase : ContentControl

@@ -88,7 +88,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
 
     ITxTrippingBracket ITxSketcher.CreateTrippingBracket()
     {
-      return new TxTrippingBracket();
+      return new TxBracket();
     }
 
     bool ITxSketcher.AddTrippingBracket(ITxTrippingBracket TrippingBracket, EViewports ViewportLayout)
@@ -174,7 +174,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       catch (Exception ex)
       {
         // On failure the error is logged and null is returned, so callers must check for null.
-        BaseSketcher.LogError(EventLoggingHelper.CratedEventLogForError(ex.Message));
+        Csrs.Common.Logger.Error(ex.Message);
       }
       return null;
     }
@@ -197,7 +197,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       catch (Exception ex)
       {
         // On failure the error is logged and the seam is returned unchanged.
-        BaseSketcher.LogError(EventLoggingHelper.CratedEventLogForError(ex.Message));
+        Csrs.Common.Logger.Error(ex.Message);
       }
       return originalLine;
     }
