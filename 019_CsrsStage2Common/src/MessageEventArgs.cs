@@ -24,6 +24,7 @@ namespace Csrs.Stage2.Common
         public string Message { get; private set; }
 
         public string MessageText => Message;
+        public string Data => Message;
         // implemented to add reply ability after event has raised
         public string Reply { get; set; }
 

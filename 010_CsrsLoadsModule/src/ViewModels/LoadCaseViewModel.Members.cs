@@ -4,6 +4,7 @@ using System.Windows;
 using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -202,5 +203,58 @@ namespace Csrs.LoadsModule.ViewModels
         {
             get { return LoadCases; }
         }
+
+        // The lists and values of the load case control under the names the OT view reads.
+        public ObservableCollectionExtention<TaskItem> DrySegLoads
+        {
+            get { return lstAnalysisType; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> OTManualLoadingOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatterns
+        {
+            get { return LoadCaseControlModel.LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> FatigueLoadPatterns
+        {
+            get { return LoadCaseControlModel.FatigueLoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> FatigueLoadCases
+        {
+            get { return LoadCaseControlModel.FatigueLoadCases; }
+        }
+
+        public LoadPattern SelectedLoadPattern
+        {
+            get { return SelLoadPattern; }
+            set { SelLoadPattern = value; }
+        }
+
+        public OTLoadingManual SelectedOTLoadingManual
+        {
+            get { return LoadCaseControlModel.OTManualLoading.Value; }
+            set { LoadCaseControlModel.OTManualLoading.Value = value; }
+        }
+
+        /// <summary>The load case control's engine helper (cleared by the view when the patterns are left unchanged).</summary>
+        public LDCSHelper LDCSHelper
+        {
+            get { return LoadCaseControlModel.LdcsHelper; }
+            set { LoadCaseControlModel.LdcsHelper = value; }
+        }
+
+        /// <summary>False once the view found no strength (IsValid) or fatigue (IsFatigueValid) patterns and load cases to show.</summary>
+        public bool IsValid { get; set; } = true;
+
+        public bool IsFatigueValid { get; set; } = true;
+
+        /// <summary>The load case screen last chosen; cleared when the strength load cases are left invalid.</summary>
+        public LoadCaseViewModel SelectLoadCaseView { get; set; }
     }
 }

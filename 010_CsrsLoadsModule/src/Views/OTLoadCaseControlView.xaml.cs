@@ -57,7 +57,7 @@ namespace Csrs.LoadsModule.Views
         {
             string message1 = "Load Case Warning";
             string msg = this.m_Msg;
-            System.Nullable<bool> nullable = this.m_dialogService.ShowDialog(message1, msg, MessageBoxButton.YesNo);
+            System.Nullable<bool> nullable = this.m_dialogService.IsConfirmed(message1, msg, MessageBoxButton.YesNo);
             bool flag = true;
             if (nullable.GetValueOrDefault() == flag & nullable.HasValue)
                 return true;
@@ -254,10 +254,10 @@ namespace Csrs.LoadsModule.Views
                         break;
                 }
             }
-            // An unset manual (underlying value 0) defaults to CSR_2024; this runs on every tab
+            // An unset manual (underlying value 0) defaults to none (NAOTLMD); this runs on every tab
             // change, including changes that were refused.
             if (Convert.ToInt32((object)loadCaseViewModel.SelectedOTLoadingManual) == 0)
-                loadCaseViewModel.SelectedOTLoadingManual = OTLoadingManual.CSR_2024;
+                loadCaseViewModel.SelectedOTLoadingManual = OTLoadingManual.NAOTLMD;
         }
 
         /// <summary>

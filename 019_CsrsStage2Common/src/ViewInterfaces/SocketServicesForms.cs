@@ -21,6 +21,7 @@ namespace Csrs.Stage2.Common.ViewInterfaces
         public static void Execute(this ISocketServices socket, string command) => socket.SendCommand(command);
         public static void SendRequest(this ISocketServices socket, string command) => socket.SendCommand(command);
         public static void SendRequestToServer(this ISocketServices socket, string command) => socket.SendCommand(command);
+        public static void SendMessage2Stage1(this ISocketServices socket, string command) => socket.SendCommand(command);
         public static void SendMessageToSocket(this ISocketServices socket, string command) => socket.SendCommand(command);
         public static void SendSocketMessage(this ISocketServices socket, string command) => socket.SendCommand(command);
         public static void SendSocketCommand(this ISocketServices socket, string command) => socket.SendCommand(command);

@@ -1089,10 +1089,15 @@ public AllowFieldFixing AllowFixing { get; set; }
     /// <summary>Whether the record filters look at all records or only the ones in view.</summary>
     public enum FilterEvaluationMode { Auto, AllRecords, UseCollectionView }
 
-    public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith }
+    public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith, Like }
+
+    /// <summary>A condition a record filter holds.</summary>
+    public interface ICondition
+    {
+    }
 
     /// <summary>One condition of a record filter: the cell value compared with a value.</summary>
-    public class ComparisonCondition
+    public class ComparisonCondition : ICondition
     {
         public ComparisonCondition(ComparisonOperator op, object value)
         {
@@ -1110,7 +1115,7 @@ public AllowFieldFixing AllowFixing { get; set; }
     {
         public string FieldName { get; set; }
 
-        public List<ComparisonCondition> Conditions { get; } = new List<ComparisonCondition>();
+        public List<ICondition> Conditions { get; } = new List<ICondition>();
     }
 
     public class RecordFilterCollection : Collection<RecordFilter>

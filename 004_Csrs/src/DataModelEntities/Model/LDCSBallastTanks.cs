@@ -17,6 +17,12 @@ namespace Csrs.DataModelEntities.Model
             get { return TankName.Value; }
         }
 
+        /// <summary>The tank takes part in the pattern (it is filled): the OT load case control shows it in Patran.</summary>
+        public bool HasLDCSDetails
+        {
+            get { return IsFilled.Value; }
+        }
+
         /// <summary>The tank's name as the BC local load case screen reads it (TankName).</summary>
         public DataAttribute<string> Name
         {

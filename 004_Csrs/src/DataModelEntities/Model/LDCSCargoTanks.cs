@@ -21,6 +21,12 @@ namespace Csrs.DataModelEntities.Model
             get { return TankName.Value; }
         }
 
+        /// <summary>The tank takes part in the pattern (it is filled): the OT load case control shows it in Patran.</summary>
+        public bool HasLDCSDetails
+        {
+            get { return IsFilled.Value; }
+        }
+
         DataAttribute<Boolean> m_isEditable;
         DataAttribute<string> m_tankName;
         private int m_tankId;

@@ -23,6 +23,33 @@ namespace Csrs.DataModelEntities.Model
             get { return LstBallastTanks; }
         }
 
+        /// <summary>The pattern's tanks as the OT load case control view names them (LstCargoTanks, LstBallastTanks).</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> AllTanks_Loading
+        {
+            get { return LstCargoTanks; }
+        }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> AllTanks_Ballast
+        {
+            get { return LstBallastTanks; }
+        }
+
+        /// <summary>
+        /// The analysis the pattern is taken for. The engine's patterns come for strength unless
+        /// taken for fatigue, and a user defined pattern is a strength pattern only.
+        /// </summary>
+        [JsonIgnore]
+        public Csrs.DataModelEntities.Utilities.DataModelEnums.LoadCaseStage LoadPatternType { get; set; }
+
+        /// <summary>The LDCS rule patterns the pattern is calculated for: the rule pattern it is named for (A1, A2 ... of the LDCS pattern table).</summary>
+        [JsonIgnore]
+        public string LDCSModels
+        {
+            get { return LoadPatternID.Value; }
+        }
+
         /// <summary>The pattern's name as the BC local load case screen reads it (its LoadPatternID).</summary>
         [JsonIgnore]
         public DataAttribute<string> Name
@@ -190,5 +217,15 @@ namespace Csrs.DataModelEntities.Model
         public HDShearForceData HDShearForce { get; set; } = new HDShearForceData();
         public OtherHydrodynamicForcesData OtherHydrodynamicForces { get; set; } = new OtherHydrodynamicForcesData();
         public System.Collections.Generic.List<string> AssignedShipStateList { get; set; } = new System.Collections.Generic.List<string>();
+    }
+
+    /// <summary>
+    /// A loading condition class the OT load case control view tests a strength pattern's
+    /// LoadingCondition against, to show its Add Load Case button. A pattern's LoadingCondition is
+    /// the list of tanker conditions it offers (LoadPattern.cs), never such a condition, so the
+    /// button stays hidden; nothing else tells what the condition holds.
+    /// </summary>
+    public class LL_SCN3_1_Condition
+    {
     }
 }
