@@ -256,5 +256,73 @@ namespace Csrs.LoadsModule.ViewModels
 
         /// <summary>The load case screen last chosen; cleared when the strength load cases are left invalid.</summary>
         public LoadCaseViewModel SelectLoadCaseView { get; set; }
+
+        /// <summary>
+        /// Set while the load case control maps the fatigue loads alone (fatigue is its only
+        /// analysis): the OT loading manual options then stay free to change once patterns exist.
+        /// </summary>
+        public bool IsIMCFatigueMap
+        {
+            get { return LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Fatigue; }
+        }
+
+        /// <summary>
+        /// Makes the given analysis the one task ticked among the analysis types the screen lists
+        /// (the load case control's analysis type follows the ticks).
+        /// </summary>
+        public void CmdSetAvailableTasks(ModelEnum.AnalysisType analysisType)
+        {
+            foreach (TaskItem task in LdcsHelper.TaskItems)
+                task.IsSet = string.Equals(task.Name, analysisType.ToString(), System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The load case control's patterns, OT loading manual options and ship, as the loading manual check box reads them.</summary>
+        public LoadingManualMap NearestMap
+        {
+            get { return new LoadingManualMap(this); }
+        }
+
+        public sealed class LoadingManualMap
+        {
+            private readonly LoadCaseViewModel m_vm;
+
+            public LoadingManualMap(LoadCaseViewModel vm)
+            {
+                m_vm = vm;
+            }
+
+            public ObservableCollectionExtention<LoadPattern> LoadPatterns
+            {
+                get { return m_vm.LoadPatterns; }
+            }
+
+            public ObservableCollectionExtention<TaskItem> TaskItems
+            {
+                get { return m_vm.OtLoadingManualOptions; }
+            }
+
+            public ShipParticulars Ship
+            {
+                get { return new ShipParticulars(m_vm.LoadPatterns); }
+            }
+        }
+
+        /// <summary>The project's ship type and hull type, and the number of cargo tanks of its strength patterns (those of the first).</summary>
+        public sealed class ShipParticulars
+        {
+            public ShipParticulars(ObservableCollectionExtention<LoadPattern> patterns)
+            {
+                var processMaster = DACWrapperInstance.Instance.processMaster;
+                VesselType = ApplicationUtilities.SelectedShipType(processMaster);
+                HullType = ApplicationUtilities.SelectedHullType(processMaster);
+                STRNumberOfTanks = patterns.Count == 0 || patterns[0].LstCargoTanks == null ? 0 : patterns[0].LstCargoTanks.Count;
+            }
+
+            public ShipType VesselType { get; private set; }
+
+            public HullType HullType { get; private set; }
+
+            public int STRNumberOfTanks { get; private set; }
+        }
     }
 }

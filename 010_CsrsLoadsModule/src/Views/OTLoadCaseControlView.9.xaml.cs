@@ -30,7 +30,7 @@ namespace Csrs.LoadsModule.Views
                 {
                     // Double-sided oil tankers with seven or more tanks keep the matching task at
                     // index 3; all other ships use index 2.
-                    if (vm.NearestMap.Ship.VesselType == Common.CommonEntities.Enumeration.ShipType.Oil_Tanker && vm.NearestMap.Ship.HullType == Common.CommonEntities.Enumeration.HullType.Double_Sided && vm.NearestMap.Ship.STRNumberOfTanks >= 7)
+                    if (vm.NearestMap.Ship.VesselType == Common.CommonEntities.Enumeration.ShipType.DHOT && vm.NearestMap.Ship.HullType == Common.CommonEntities.Enumeration.HullType.DoubleHull && vm.NearestMap.Ship.STRNumberOfTanks >= 7)
                     {
 
                         vm.NearestMap.TaskItems[3].IsChecked = cb.IsChecked.Value;
@@ -46,7 +46,7 @@ namespace Csrs.LoadsModule.Views
             else
             {
                 // Without load patterns, the strength tasks are reset instead.
-                vm.CmdSetAvailableTasks(AnalysisType.Strength);
+                vm.CmdSetAvailableTasks(AnalysisType.STRENGTH);
             }
         }
         #endregion

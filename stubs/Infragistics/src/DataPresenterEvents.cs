@@ -93,6 +93,9 @@ namespace Infragistics.Windows.DataPresenter.Events
     {
         public RecordFilterDropDownPopulatingEventArgs(Field field) { Field = field; }
         public Field Field { get; private set; }
+
+        /// <summary>The entries of the field's filter drop-down, which a handler may remove.</summary>
+        public System.Collections.Generic.List<object> DropDownItems { get; } = new System.Collections.Generic.List<object>();
     }
 
     public class RecordsInViewChangedEventArgs : RoutedEventArgs
