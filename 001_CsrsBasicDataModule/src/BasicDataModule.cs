@@ -49,11 +49,11 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<IViewModel, BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", new ContainerControlledLifetimeManager());
 
             // Transient, so each resolve of the project screen gets a fresh view and view model.
-            // The project set-up screen is out of the build (see the csproj); it waits behind PROJECT_SETUP.
+            // The project set-up view is out of the build (see the csproj); it waits behind PROJECT_SETUP.
 #if PROJECT_SETUP
             _container.RegisterType<object, ProjectView>("ProjectView");
-            _container.RegisterType<IViewModel, ProjectViewModel>("ProjectViewModel");
 #endif
+            _container.RegisterType<IViewModel, ProjectViewModel>("ProjectViewModel");
 
             // The concrete type is registered as a singleton under this key. The INavigation and
             // IViewModel mappings below use the same key, so they resolve through this

@@ -112,6 +112,14 @@ namespace Csrs.DataModelModule
         }
         #endregion
 
+        /// <summary>The model the user works on (the project set-up reads its kind).</summary>
+        public static Csrs.Common.CommonEntities.ModelComponent Model => Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel;
+
+        /// <summary>The project library's plate materials and stiffeners: the project set-up generates the panels while neither holds any.</summary>
+        public static ObservableCollectionExtention<MaterialModel> HullPlatingModel => GetProjectLibrary().MaterialList;
+
+        public static ObservableCollectionExtention<StiffenersModel> StiffenerModel => GetProjectLibrary().StiffenersList;
+
         #region ProjectStiffeners
         public static ObservableCollectionExtention<StiffenersModel> ProjectStiffeners
         {

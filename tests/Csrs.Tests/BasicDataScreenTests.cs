@@ -63,6 +63,43 @@ namespace Csrs.Tests
             Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
         }
 
+        [Fact]
+        public void ProjectSetup_AContractDateOutsideTheChosenRuleVersionIsFlagged_AndNextSavesTheProjectInItsFolder()
+        {
+            ModelManagerTests.StartDataModelModule();
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csrs-setup-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                // A new project entered: its name, folder and contract date (1 March 2019).
+                Root root = ModelManagerTests.NewProject(folder, "Ship");
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 3, 1);
+                ValidationManager.ClearError();
+                var vm = (ProjectViewModel)container.Resolve<Csrs.Common.Interfaces.IViewModel>("ProjectViewModel");
+
+                // The 2018 version runs from 1 July 2018 to 30 June 2019: the date fits.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2018;
+                Assert.Equal(EnumRuleVersions.July_2018, root.ProjectModel.RuleVersionApplied.Value);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // The 2019 version starts after it: flagged.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2019;
+                Assert.Contains(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+
+                // Next: the project is saved in its folder and the move goes on.
+                bool? moved = null;
+                vm.ConfirmNavigationRequest(new NavigationContext(null, new Uri("PrincipleParticularsView", UriKind.Relative)), ok => moved = ok);
+                Assert.True(moved);
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Ship.csrh2")));
+                Assert.Equal(EnumRuleVersions.July_2019, root.ProjectModel.RuleVersionApplied.Value);
+            }
+            finally
+            {
+                ValidationManager.ClearError();
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         private static IUnityContainer Screens(ShipType shipType, out Root root)
         {
             AnsweringDialogs dialogs;

@@ -29,10 +29,11 @@ using System.Diagnostics;
 using System.Configuration;
 using Csrs.Interfaces;
 using System.Windows.Forms;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
-    public class ProjectViewModel : BaseViewModel
+    public partial class ProjectViewModel : BaseViewModel
     {
         #region fields
 
@@ -56,14 +57,14 @@ namespace Csrs.BasicDataModule.ViewModels
         private string m_RuleComplianceDateText;
         private bool m_RuleVersionState;
         protected ObservableCollection<RuleInfo> m_lstRule = new ObservableCollection<RuleInfo>();
-        public EnumRuleVersions m_FirstRuleVersion = EnumRuleVersions.V2015;
+        public EnumRuleVersions m_FirstRuleVersion = EnumRuleVersions.July_2015;
         private ObservableCollection<KeyValuePair<HullType, string>> m_hullTypeList = new ObservableCollection<KeyValuePair<HullType, string>>();
         private ObservableCollection<KeyValuePair<EnumRuleVersions, string>> m_ruleYearList = new ObservableCollection<KeyValuePair<EnumRuleVersions, string>>();
         /// <summary>
         /// Holds an initial instance so RemoveValidationError always has an object to pass, even
         /// before any rule version warning has been raised.
         /// </summary>
-        private CsrsValidationError ErrorInfo = new CsrsValidationError("Contract Date", null, ResourceHelper.GetLocalizeDescription("G00303"),
+        private CsrsValidationError ErrorInfo = new CsrsValidationError("Contract Date", null, CsrsFrameworkHelper.GetErrorMessage("G00303"),
                                        "ProjectModel", false, EnumErrorType.Rule_Version, EnumErrorCategory.Discrepancy, null, null, 0, 0);
 
         #endregion
@@ -76,13 +77,13 @@ namespace Csrs.BasicDataModule.ViewModels
           
             // The assessment run button is enabled each time this page is built.
             ModelManager.IsAssessmentRunBtnEnabled = true;
-            Root r = ModelManager.UnityContainer.Resolve<Root>("Root");
+            Root r = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
             this.m_unityContainer = _unityContainer;
             this.m_eventAggregator = eventAggregator;
             this.m_logger = _logger;
             this.m_dialogService = _dialogSevice;
             this.BrowseFolderCommand = new DelegateCommand<object>(this.OpenBrowseFolder, this.CanOpenBrowseFolder);
-            this.ProjectModel = ModelManager.ProjectModel;
+            this.ProjectModel = r.ProjectModel;
             m_DecisionTable = new Dictionary<string, Action>();
             this.InitializeStubData();
             ((INotifyPropertyChanged)this.ProjectModel).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(_Notify_PropertyChanged);
@@ -98,18 +99,18 @@ namespace Csrs.BasicDataModule.ViewModels
             // The resource file is set before SetDefaultValues, because GetLocalizeDescription
             // returns an empty string while no provider is resolved.
             this.SetLocalizeResource("Csrs.Resources.Confirmations");
-            HeaderInfo.ViewHeaderInfo = "Project Setup";
+            HeaderMessage.Instance.HeaderString = "Project Setup";
             if (this.ProjectModel.ContractDate != null)
             {
-                DateTime? dtRuleDate = this.ProjectModel.ContractDate.ReceivedDate;
+                DateTime? dtRuleDate = this.ProjectModel.ContractDate.Value;
                 if (dtRuleDate != null)
                 {
                     // The rule list is loaded and shown only when the contract date is not in the
                     // future.
-                    if (DateTime.Now >= this.ProjectModel.ContractDate.ReceivedDate)
+                    if (DateTime.Now >= this.ProjectModel.ContractDate.Value)
                     {
                         this.m_lstRule.Clear();
-                        this.m_lstRule.AddRange(DataAccessLayer.DataOperations.RuleDataOperation.GetRule());
+                        this.m_lstRule.AddRange(ModuleUtil.GetRuleListFromFile());
                         this.RuleAppVisibleStatus = Visibility.Visible;
                     }
                 }
@@ -117,7 +118,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // Falls back to an empty model so the SelectedRuleVersion setter can always assign
             // RuleVersion on it.
-            this.PrincipleParticularModel = PrincipalParticularRepository.GetPrincipalParticularFromDb();
+            this.PrincipleParticularModel = ModelManager.GetPrincipleParticularsModel();
             if(this.PrincipleParticularModel == null)
             {
                 this.PrincipleParticularModel = new PrincipleParticularsModel();
@@ -133,7 +134,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 GlobalVariables.ChallEnderFactor = ModelManager.Model.Particulars.ChallEnderFactor;
                 // The global rule version is taken from the project settings after
                 // SetDefaultValues may have changed them.
-                GlobalVariables.RuleVersion = this.ProjectModel.ProjectSettings.RuleYear;
+                GlobalVariables.RuleVersion = this.ProjectModel.RuleVersionApplied.Value;
                 if (ModelManager.Model.ModelInfo.ModelType == ModelType.SDCD)
                 {
                     GlobalVariables.IsSdcdModel = true;
@@ -163,19 +164,19 @@ namespace Csrs.BasicDataModule.ViewModels
             #endregion
 
 
-            if (ModelManager.Instance.MaterialResultDataCollection == null)
+            if (ModelManager.GetProjectLibrary().MaterialList == null)
             {
-                ModelManager.Instance.MaterialResultDataCollection = new ObservableCollectionExtention<MaterialModel>();
+                ModelManager.GetProjectLibrary().MaterialList = new ObservableCollectionExtention<MaterialModel>();
             }
 
-            if (ModelManager.Instance.StiffenerResultdataCollection == null)
+            if (ModelManager.GetProjectLibrary().StiffenersList == null)
             {
-                ModelManager.Instance.StiffenerResultdataCollection = new ObservableCollectionExtention<StiffenersModel>();
+                ModelManager.GetProjectLibrary().StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
             }
 
             // Taken after SetDefaultValues, which may have forced V2015 for a new unnamed project,
             // so this holds the rule year in effect when the page loaded.
-            this.m_FirstRuleVersion = this.ProjectModel.ProjectSettings.RuleYear;
+            this.m_FirstRuleVersion = this.ProjectModel.RuleVersionApplied.Value;
 
             m_oWorker = new BackgroundWorker();
             m_oWorker.WorkerReportsProgress = true;
@@ -196,7 +197,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>
         /// The assigned value is ignored, and the text is always rebuilt from
-        /// ContractDate.ReceivedDate. That date must have a value, or .Value throws
+        /// ContractDate.Value. That date must have a value, or .Value throws
         /// InvalidOperationException.
         /// </summary>
         public string ContractDateText
@@ -204,7 +205,7 @@ namespace Csrs.BasicDataModule.ViewModels
             get { return m_ContractDateText; }
             set
             {
-                m_ContractDateText = this.ProjectModel.ContractDate.ReceivedDate.Value.ToShortDateString();
+                m_ContractDateText = this.ProjectModel.ContractDate.Value.Value.ToShortDateString();
                 NotifyPropertyChanged("ContractDateText");
             }
         }
@@ -311,48 +312,48 @@ namespace Csrs.BasicDataModule.ViewModels
             set
             {
                 m_selectedruleVersion = value;
-                this.ProjectModel.ProjectSettings.RuleYear = value;
-                this.PrincipleParticularModel.RuleVersion = value;
-                ManagedRuleEngineCommandFactory.GetInstance().SetRuleYear(this.ProjectModel.ProjectSettings.RuleYear);
+                this.ProjectModel.RuleVersionApplied.Value = value;
+                this.PrincipleParticularModel.CurrentRuleVersion = value;
+                ManagedRuleEngineCommandFactory.GetInstance().SetRuleYear(this.ProjectModel.RuleVersionApplied.Value);
                 NotifyPropertyChanged("SelectedRuleVersion");
-                if (this.ProjectModel.ContractDate.ReceivedDate.HasValue)
+                if (this.ProjectModel.ContractDate.Value.HasValue)
                 {
-                    int year = this.ProjectModel.ContractDate.ReceivedDate.Value.Year;
+                    int year = this.ProjectModel.ContractDate.Value.Value.Year;
                     // The previous warning is removed before re-checking, so a date that is now
                     // inside the selected version's window leaves no stale warning behind.
                     RemoveValidationError(this.ErrorInfo);
                     // The resolved logger must be a CsrsLogger, otherwise the cast throws
                     // InvalidCastException. Initialize is called before every Log.
-                    CsrsLogger logger = (CsrsLogger)ModelManager.UnityContainer.Resolve<ILoggerFacade>();
+                    CsrsLogger logger = (CsrsLogger)CsrsFrameworkHelper.UnityContainer.Resolve<ILoggerFacade>();
                     logger.Initialize();
-                    logger.Log(Convert.ToString(this.ProjectModel.ProjectSettings.RuleYear), Category.Info, Priority.High);
-                    switch (this.ProjectModel.ProjectSettings.RuleYear)
+                    logger.Log(Convert.ToString(this.ProjectModel.RuleVersionApplied.Value), Category.Info, Priority.High);
+                    switch (this.ProjectModel.RuleVersionApplied.Value)
                     {
-                        case EnumRuleVersions.V2015:
+                        case EnumRuleVersions.July_2015:
                             CheckRuleVersion2015(year);
                             break;
-                        case EnumRuleVersions.V2017:
+                        case EnumRuleVersions.July_2017:
                             CheckRuleVersion2017(year);
                             break;
-                        case EnumRuleVersions.V2018:
+                        case EnumRuleVersions.July_2018:
                             CheckRuleVersion2018(year);
                             break;
-                        case EnumRuleVersions.V2019:
+                        case EnumRuleVersions.July_2019:
                             CheckRuleVersion2019(year);
                             break;
-                        case EnumRuleVersions.V2020:
+                        case EnumRuleVersions.July_2020:
                             CheckRuleVersion2020(year);
                             break;
-                        case EnumRuleVersions.V2021:
+                        case EnumRuleVersions.July_2021:
                             CheckRuleVersion2021(year);
                             break;
-                        case EnumRuleVersions.V2022:
+                        case EnumRuleVersions.July_2022:
                             CheckRuleVersion2022(year);
                             break;
-                        case EnumRuleVersions.V2023:
+                        case EnumRuleVersions.July_2023:
                             CheckRuleVersion2023(year);
                             break;
-                        case EnumRuleVersions.V2024:
+                        case EnumRuleVersions.July_2024:
                             CheckRuleVersion2024(year);
                             break;
                     }
@@ -395,12 +396,12 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if(m_overrideFileStatus)
             {
-                m_isFileSaved = ProjectMgr.SaveToFile();
+                m_isFileSaved = ModelManager.SaveOverrideProject();
                 m_overrideFileStatus = false;
                 return;
             }
 
-            m_isFileSaved = ProjectMgr.SaveFile();
+            m_isFileSaved = ModelManager.SaveProject();
         }
 
         void InitializeStubData()
@@ -411,9 +412,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 // not stop construction.
                 System.Diagnostics.Stopwatch st = new System.Diagnostics.Stopwatch();
                 st.Start();
-                Csrs.Common.Data.ResultListManagement.LoadMasterLibrary();
+                ModelManager.InitStubData();
                 st.Stop();
-                CsrsLogger.Log(string.Format("{0} time - {1}", "Loading Master Library", st.Elapsed), EnumCategory.Trace, EnumPriority.High);
+                CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Loading Master Library", st.Elapsed), EnumCategory.Trace, EnumPriority.High);
             }
             catch (Exception ex)
             {
@@ -431,9 +432,9 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (this.ProjectModel.ShipType != null)
                 {
-                    if (this.ProjectModel.ShipType.SelectedValue.HasValue)
+                    if (this.ProjectModel.ShipType.Value.HasValue)
                     {
-                        GlobalVariables.Stage1ShipType = this.ProjectModel.ShipType.SelectedValue.Value;
+                        GlobalVariables.Stage1ShipType = this.ProjectModel.ShipType.Value.Value;
                     }
                 }
                 if (this.ProjectModel.ProjectName != null && !string.IsNullOrEmpty(this.ProjectModel.ProjectName.Value))
@@ -483,12 +484,12 @@ namespace Csrs.BasicDataModule.ViewModels
                 this.ProjectModel.ProjectName.Value = this.GetLocalizeDescription("ProjectName");
                 if (this.ProjectModel.ContractDate != null)
                 {
-                    if (this.ProjectModel.ContractDate.ReceivedDate != null)
+                    if (this.ProjectModel.ContractDate.Value != null)
                     {
-                        this.RuleComplianceDateText = this.ProjectModel.ContractDate.ReceivedDate.Value.ToLocalTime().ToString();
+                        this.RuleComplianceDateText = this.ProjectModel.ContractDate.Value.Value.ToLocalTime().ToString();
                     }
                 }
-                this.SelectedRuleVersion = EnumRuleVersions.V2015;
+                this.SelectedRuleVersion = EnumRuleVersions.July_2015;
             }
             else
             {
@@ -496,28 +497,28 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // ContractDate is dereferenced here without a null check, so it must be set in
                 // this branch.
-                if (this.ProjectModel.ContractDate.ReceivedDate != null)
+                if (this.ProjectModel.ContractDate.Value != null)
                 {
-                    this.RuleComplianceDateText = this.ProjectModel.ContractDate.ReceivedDate.Value.ToLocalTime().ToString();
+                    this.RuleComplianceDateText = this.ProjectModel.ContractDate.Value.Value.ToLocalTime().ToString();
                 }
             }
 
-            if (this.ProjectModel.ShipType.SelectedValue.HasValue)
+            if (this.ProjectModel.ShipType.Value.HasValue)
             {
-                this.HullTypeList.AddRange(ExtensionMethods.GetValuesForComboBoxBasedonConditionObs<HullType>(m_SelectedHullType, this.ProjectModel.ShipType.SelectedValue.Value));
+                this.HullTypeList.AddRange(ExtensionMethods.GetValuesForComboBoxBasedonConditionObs<HullType>(m_SelectedHullType, this.ProjectModel.ShipType.Value.Value));
             }
 
             // The list order is the combo order. Adding a version needs an entry here, a check
             // method, and a case in both switches.
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion1 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2015, "2015 Version - effective 01 Jul. 2015 to 30 Jun. 2017");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion2 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2017, "2017 Version - effective 01 Jul. 2017 to 30 Jun. 2018");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion3 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2018, "2018 Version - effective 01 Jul. 2018 to 30 Jun. 2019");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion4 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2019, "2019 Version - effective 01 Jul. 2019 to 30 Jun. 2020");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion5 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2020, "2020 Version - effective 01 Jul. 2020 to 30 Jun. 2021");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion6 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2021, "2021 Version - effective 01 Jul. 2021 to 30 Jun. 2022");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion7 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2022, "2022 Version - effective 01 Jul. 2022 to 30 Jun. 2023");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion8 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2023, "2023 Version - effective 01 Jul. 2023 to 30 Jun. 2024");
-            KeyValuePair<EnumRuleVersions, string> _ruleVersion9 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.V2024, "2024 Version - effective 01 Jul. 2024");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion1 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2015, "2015 Version - effective 01 Jul. 2015 to 30 Jun. 2017");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion2 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2017, "2017 Version - effective 01 Jul. 2017 to 30 Jun. 2018");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion3 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2018, "2018 Version - effective 01 Jul. 2018 to 30 Jun. 2019");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion4 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2019, "2019 Version - effective 01 Jul. 2019 to 30 Jun. 2020");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion5 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2020, "2020 Version - effective 01 Jul. 2020 to 30 Jun. 2021");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion6 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2021, "2021 Version - effective 01 Jul. 2021 to 30 Jun. 2022");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion7 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2022, "2022 Version - effective 01 Jul. 2022 to 30 Jun. 2023");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion8 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2023, "2023 Version - effective 01 Jul. 2023 to 30 Jun. 2024");
+            KeyValuePair<EnumRuleVersions, string> _ruleVersion9 = new KeyValuePair<EnumRuleVersions, string>(EnumRuleVersions.July_2024, "2024 Version - effective 01 Jul. 2024");
 
 
             this.RuleYearList.Add(_ruleVersion1);
@@ -532,9 +533,9 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // Re-assigning the stored rule year runs the setter's side effects: the rule engine
             // year and the contract date check.
-            this.SelectedRuleVersion = this.ProjectModel.ProjectSettings.RuleYear;
+            this.SelectedRuleVersion = this.ProjectModel.RuleVersionApplied.Value;
             // The input type is reset to ENG every time the page is built.
-            this.ProjectModel.ProjectSettings.InputType = EnumInputType.ENG;
+            this.ProjectModel.RuleVersionApplied.InputType = EnumInputType.UserInput;
         }
 
         /// <summary>
@@ -543,50 +544,50 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void ContractDate_PropertyChanged()
         {
-            if (this.ProjectModel.ContractDate.ReceivedDate != null)
+            if (this.ProjectModel.ContractDate.Value != null)
             {
-                int year = this.ProjectModel.ContractDate.ReceivedDate.Value.Year;
+                int year = this.ProjectModel.ContractDate.Value.Value.Year;
                 // The stale warning is removed first, so only the current date and rule year pair
                 // decides whether the warning shows.
                 RemoveValidationError(this.ErrorInfo);
-                switch (this.ProjectModel.ProjectSettings.RuleYear)
+                switch (this.ProjectModel.RuleVersionApplied.Value)
                 {
-                    case EnumRuleVersions.V2015:
+                    case EnumRuleVersions.July_2015:
                         {
                             CheckRuleVersion2015(year);
                             
                         } break;
-                    case EnumRuleVersions.V2017:
+                    case EnumRuleVersions.July_2017:
                         {
                             CheckRuleVersion2017(year);
                         } break;
-                    case EnumRuleVersions.V2018:
+                    case EnumRuleVersions.July_2018:
                         {
                             CheckRuleVersion2018(year);
                         } break;
 
-                    case EnumRuleVersions.V2019:
+                    case EnumRuleVersions.July_2019:
                         {
                             CheckRuleVersion2019(year);
                         } break;
 
-                    case EnumRuleVersions.V2020:
+                    case EnumRuleVersions.July_2020:
                         {
                             CheckRuleVersion2020(year);
                         } break;
-                    case EnumRuleVersions.V2021:
+                    case EnumRuleVersions.July_2021:
                         {
                             CheckRuleVersion2021(year);
                         } break;
-                    case EnumRuleVersions.V2022:
+                    case EnumRuleVersions.July_2022:
                         {
                             CheckRuleVersion2022(year);
                         } break;
-                    case EnumRuleVersions.V2023:
+                    case EnumRuleVersions.July_2023:
                         {
                             CheckRuleVersion2023(year);
                         } break;
-                    case EnumRuleVersions.V2024:
+                    case EnumRuleVersions.July_2024:
                         {
                             CheckRuleVersion2024(year);
                         } break;
@@ -602,7 +603,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (iYear == 2024)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth <= 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -626,7 +627,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2023)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -635,7 +636,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2024)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -660,7 +661,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2022)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -669,7 +670,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2023)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -695,7 +696,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2021)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -704,7 +705,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2022)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -729,7 +730,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2020)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -738,7 +739,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2021)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -763,7 +764,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2019)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -772,7 +773,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2020)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -797,7 +798,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2018)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -806,7 +807,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2019)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -836,7 +837,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2017)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -845,7 +846,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }    
             else if (iYear == 2018)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -875,7 +876,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (iYear == 2015)
                 {
-                    int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                    int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                     if (iMonth <= 6)
                     {
                         this.ValidationMesgRuleVersion();
@@ -884,7 +885,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (iYear == 2017)
             {
-                int iMonth = this.ProjectModel.ContractDate.ReceivedDate.Value.Month;
+                int iMonth = this.ProjectModel.ContractDate.Value.Value.Month;
                 if (iMonth > 6)
                 {
                     this.ValidationMesgRuleVersion();
@@ -909,7 +910,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void ValidationMesgRuleVersion()
         {
-            this.ErrorInfo = new CsrsValidationError("Contract Date", null, ResourceHelper.GetLocalizeDescription("G00303"),
+            this.ErrorInfo = new CsrsValidationError("Contract Date", null, CsrsFrameworkHelper.GetErrorMessage("G00303"),
                                        "ProjectModel", false, EnumErrorType.Rule_Version, EnumErrorCategory.Discrepancy, null, null, 0, 0);
             SetValidationError(this.ErrorInfo);
         }
@@ -935,11 +936,11 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // SelectedValue must have a value, because the string of an empty nullable is
                 // empty and Enum.Parse throws ArgumentException on it.
-                GlobalVariables.Stage1ShipType = (ShipType)Enum.Parse(typeof(ShipType), this.ProjectModel.ShipType.SelectedValue.ToString());
+                GlobalVariables.Stage1ShipType = (ShipType)Enum.Parse(typeof(ShipType), this.ProjectModel.ShipType.Value.ToString());
 
                 // Only the CARR ship type disables the hull type choice. The hull list is then
                 // rebuilt for the new ship type.
-                if(GlobalVariables.Stage1ShipType == ShipType.CARR)
+                if(GlobalVariables.Stage1ShipType == ShipType.BulkCarrier)
                 {
                     this.HullTypeStatus = false;
                 }
@@ -958,7 +959,7 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void SetRuleVersion_PropertyChanged()
         {
-            this.SelectedRuleVersion = this.ProjectModel.ProjectSettings.RuleYear;
+            this.SelectedRuleVersion = this.ProjectModel.RuleVersionApplied.Value;
         }
 
         public void SetRuleVersion(string _selectedContractDate)
@@ -991,7 +992,7 @@ namespace Csrs.BasicDataModule.ViewModels
             bool _bResult = false;
             bool status = true;
 
-            _bResult = Csrs.Common.Data.ResultListManagement.SaveStatus();
+            _bResult = ModelManager.SaveProject();
 
             return status;
         }
@@ -1002,8 +1003,8 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <param name="_EnumFile"></param>
         private void SetLocalizeResource(string _EnumFile)
         {
-            this.m_ResourceProvider = ModelManager.UnityContainer.Resolve<IResourceProvider>();
-            this.m_ResourceProvider.SetLocalizeResource(_EnumFile);
+            this.m_ResourceProvider = CsrsFrameworkHelper.UnityContainer.Resolve<IResourceProvider>();
+            this.m_ResourceProvider.Initialize(_EnumFile);
         }
 
         /// <summary>
@@ -1016,7 +1017,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Returns an empty string when no resource provider is set.
             if (this.m_ResourceProvider != null)
             {
-                return m_ResourceProvider.GetLocalizeDescription(_Key).ToString();
+                return m_ResourceProvider.Resolve(_Key).ToString();
             }
             else
             {
@@ -1036,8 +1037,8 @@ namespace Csrs.BasicDataModule.ViewModels
             this.m_overrideFileStatus = false;
             try
             {
-                ISqliteDbManager sqliteOps = ModelManager.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
-                Root r = ModelManager.UnityContainer.Resolve<Root>("Root");
+                ISqliteDbManager sqliteOps = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
+                Root r = CsrsFrameworkHelper.UnityContainer.Resolve<Root>("Root");
 
                 string _sFileName = r.ProjectModel.ProjectName.Value;
                 string _sDirectoryName = r.ProjectModel.ProjectFolder.Value;
@@ -1068,7 +1069,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     string _sContent = "'" + GlobalVariables.ProjectName + _sMessage;
                     string _sTitle = this.GetLocalizeDescription("SaveTitle");
-                    bool? _eResult = m_dialogService.ShowMessage(_sTitle, _sContent, MessageBoxButton.YesNo);
+                    bool? _eResult = m_dialogService.ShowMessage(_sTitle, _sContent, MessageBoxButton.YesNo) == MessageBoxResult.Yes;
                     if (_eResult == true)
                     {
                         this.m_overrideFileStatus = true;
@@ -1086,7 +1087,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // Any failure while checking is logged and swallowed, leaving the override flag
                 // false.
-                CsrsLogger.Log(ex, EnumCategory.Exception, EnumPriority.High);
+                CsrsFrameworkHelper.Log(ex, EnumCategory.Exception, EnumPriority.High);
             }
         }
 
@@ -1107,7 +1108,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // it is when the dialog is cancelled.
                 if (_sPath.Contains("~") || _sPath.Contains(";") || _sPath.Contains("="))
                 {
-                    System.Windows.MessageBox.Show(ResourceHelper.GetLocalizeDescription("G00091"), "Invalid Folder");
+                    System.Windows.MessageBox.Show(CsrsFrameworkHelper.GetErrorMessage("G00091"), "Invalid Folder");
                     return;
                 }
                 this.ProjectModel.ProjectFolder.Value = _oFolder.SelectedPath;
@@ -1163,7 +1164,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // date check, and then returns without calling the continuation.
             if (iRequestedView == iCurrentView && this.ProjectModel != null && navigationContext.Uri.OriginalString.Equals("ProjectView"))
             {
-                this.SelectedRuleVersion = this.ProjectModel.ProjectSettings.RuleYear;
+                this.SelectedRuleVersion = this.ProjectModel.RuleVersionApplied.Value;
                 return;
             }
 

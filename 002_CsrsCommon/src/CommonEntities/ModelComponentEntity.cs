@@ -28,7 +28,9 @@ namespace Csrs.Common.CommonEntities
         FineMesh,
         // A model of the fatigue assessment by BS 7608 (its yielding export adds the fatigue factor),
         // a wind (local) model and a partial model.
-        FatigueBS7608, Wind, PartialModel
+        FatigueBS7608, Wind, PartialModel,
+        // The model kind the project set-up shows its SDCD fields for.
+        SDCD
     }
 
     /// <summary>
@@ -53,5 +55,12 @@ namespace Csrs.Common.CommonEntities
     public class ModelComponent
     {
         public ModelType ModelType { get; set; } = ModelType.FE;
+
+        /// <summary>The project set-up's forms: the component is its own model information and particulars.</summary>
+        public ModelComponent ModelInfo => this;
+
+        public ModelComponent Particulars => this;
+
+        public double ChallEnderFactor { get; set; }
     }
 }

@@ -58,6 +58,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Information,
         // The shear force screen's harbour envelope messages.
         ModelValidator,
+        // The project set-up's contract date that falls outside the chosen rule version.
+        Discrepancy,
         ERROR = Error,
         General = GENERAL,
         Input = INPUT,

@@ -51,6 +51,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         BUSINESS,
         // The shear force screen's harbour envelope messages: they warn, they do not block.
         Ignorable,
+        // The project set-up's contract date against the chosen rule version.
+        Rule_Version,
         ERROR = Error,
         None = NONE,
         Info = Information

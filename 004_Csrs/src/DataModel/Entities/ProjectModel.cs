@@ -468,6 +468,11 @@ namespace Csrs.DataModel.Entities
 
         // The hull girder targets screen's forms: the project's model, its folder and its
         // structure (double hull for the tankers, single hull for the bulk carriers).
+        /// <summary>Whether the project's imported products are preloaded: set while the set-up screen shows the project, cleared when it is left forward.</summary>
+        public bool PreLoadExcelProducts { get; private set; }
+
+        public ProjectModel SetPreLoadExcelProducts(bool preload) { PreLoadExcelProducts = preload; return this; }
+
         public static ProjectModel GetSingletonModel() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
 
         public static string GetProjectDirectory() => GetSingletonModel().ProjectFolder.Value;
