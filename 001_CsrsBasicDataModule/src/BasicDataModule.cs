@@ -49,10 +49,7 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<IViewModel, BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", new ContainerControlledLifetimeManager());
 
             // Transient, so each resolve of the project screen gets a fresh view and view model.
-            // The project set-up view is out of the build (see the csproj); it waits behind PROJECT_SETUP.
-#if PROJECT_SETUP
             _container.RegisterType<object, ProjectView>("ProjectView");
-#endif
             _container.RegisterType<IViewModel, ProjectViewModel>("ProjectViewModel");
 
             // The concrete type is registered as a singleton under this key. The INavigation and

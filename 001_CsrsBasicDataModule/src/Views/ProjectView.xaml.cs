@@ -24,6 +24,11 @@ using Csrs.Interfaces;
 using Csrs.DataModel.Entities;
 using System.Collections;
 using System.IO;
+using Csrs.Common.Validation;
+using Csrs.Common.Undo;
+using Csrs.DataModelModule;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
+using AppContext = Csrs.Common.AppContext;
 
 namespace Csrs.BasicDataModule.Views
 {
@@ -124,9 +129,9 @@ namespace Csrs.BasicDataModule.Views
             {
                 // The undo manager's in-progress flag is raised only for the duration of this
                 // focus call and is lowered straight afterwards.
-                CsrsUndoManager.Instance.IsUndoProgress = true;
+                AppContext.Current.IsUndoProgress = true;
                 datePicker1.Focus();
-                CsrsUndoManager.Instance.IsUndoProgress = false;
+                AppContext.Current.IsUndoProgress = false;
             }
         }
         #endregion
@@ -191,11 +196,11 @@ namespace Csrs.BasicDataModule.Views
         {
             // Removes every error named Clsname_Permissible_SWSF, however many are present, and
             // does nothing when none exist.
-            IEnumerable<Csrs.Common.Validation.CsrsValidationError> query = ErrorHandler.GetErrorMessages().Where(Err => Err.Name == "Clsname_Permissible_SWSF");
+            IEnumerable<Csrs.Common.Validation.CsrsValidationError> query = ValidationManager.ErrorList.Where(Err => Err.ClassName == "Clsname_Permissible_SWSF");
 
             foreach (Csrs.Common.Validation.CsrsValidationError Err in query)
             {
-                ErrorHandler.DeleteError(Err);
+                ValidationManager.RemoveError(Err);
             }
 
         }
@@ -226,35 +231,35 @@ namespace Csrs.BasicDataModule.Views
         {
             // Returns "2015" for UR2015 and for any value not listed below.
             string returnvalue = "2015";
-            if (_Year_ == EnumRuleVersions.UR2017)
+            if (_Year_ == EnumRuleVersions.July_2017)
             {
                 returnvalue = "2017";
             }
-            else if (_Year_ == EnumRuleVersions.UR2018)
+            else if (_Year_ == EnumRuleVersions.July_2018)
             {
                 returnvalue = "2018";
             }
-            else if (_Year_ == EnumRuleVersions.UR2019_OilTanker)
+            else if (_Year_ == EnumRuleVersions.July_2019)
             {
                 returnvalue = "2019";
             }
-            else if (_Year_ == EnumRuleVersions.UR27_BulkCarrier)
+            else if (_Year_ == EnumRuleVersions.July_2020)
             {
                 returnvalue = "2020";
             }
-            else if (_Year_ == EnumRuleVersions.UR29) //15062 Revised Production rules UR29
+            else if (_Year_ == EnumRuleVersions.July_2021) //15062 Revised Production rules UR29
             {
                 returnvalue = "2021";
             }
-            else if (_Year_ == EnumRuleVersions.UR30) //15690
+            else if (_Year_ == EnumRuleVersions.July_2022) //15690
             {
                 returnvalue = "2022";
             }
-            else if (_Year_ == EnumRuleVersions.UR31) //15809 Revised Production rules UR31
+            else if (_Year_ == EnumRuleVersions.July_2023) //15809 Revised Production rules UR31
             {
                 returnvalue = "2023";
             }
-            else if (_Year_ == EnumRuleVersions.UR32) //20001 Revised Production rules UR32
+            else if (_Year_ == EnumRuleVersions.July_2024) //20001 Revised Production rules UR32
             {
                 returnvalue = "2024";
             }
@@ -270,10 +275,10 @@ namespace Csrs.BasicDataModule.Views
                 // Starts a transaction only when the current rule version sorts before
                 // UR27_BulkCarrier. This relies on the numeric order of EnumRuleVersions, so
                 // adding or reordering enum members shifts which versions get one.
-                if ((int)DataModelDelegator.Instance.Model.RuleVersion < (int)EnumRuleVersions.UR27_BulkCarrier)
+                if ((int)DataModelDelegator.Instance.Model.RuleVersion < (int)EnumRuleVersions.July_2020)
                 {
 
-                    CsrsFrameworkHelper.StartTransaction(this);
+                    UndoManager.BeginChangeSet();
                 }
                 if (null != DataModelDelegator.Instance.FrameWorkRootModel)
                 {
@@ -294,23 +299,23 @@ namespace Csrs.BasicDataModule.Views
                         ProjectViewModel projectViewModel = DataContext as ProjectViewModel;
                         if ((int)DataModelDelegator.Instance.Model.RuleVersion != (int)projectModel.RuleVersion)
                         {
-                            ErrorHandler.AddError(objHS);
+                            ValidationManager.AddError(objHS);
                         }
                         else
                         {
-                            ErrorHandler.DeleteError(objHS);
+                            ValidationManager.RemoveError(objHS);
                         }
                     }
                     string path = string.Empty;
                     // UR2015 results sit in a plain VerificationResults folder. Every other
                     // version uses VerificationResults_ followed by the text from GetRuleVersion.
-                    if (projectModel.RuleVersion == EnumRuleVersions.UR2015)
+                    if (projectModel.RuleVersion == EnumRuleVersions.July_2015)
                     {
                         path = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults//LoadCaseControl//";
                     }
                     else
                     {
-                        string verificationPath_Year = DataModelUtility.GetRuleVersion(this, projectModel.RuleVersion);
+                        string verificationPath_Year = GetRuleYearFromEnum(projectModel.RuleVersion);
                         path = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + verificationPath_Year + @"//LoadCaseControl//";
                     }
                     bool vRes = true;
@@ -327,8 +332,8 @@ namespace Csrs.BasicDataModule.Views
                         // Covers a move between UR2015 and any later version, in either direction.
                         // Because the enum order is used, every version from UR2019_OilTanker
                         // upward counts as later.
-                        if ((projectModel.RuleVersion == EnumRuleVersions.UR2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2017) || (projectModel.RuleVersion == EnumRuleVersions.UR2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2018) || (projectModel.RuleVersion == EnumRuleVersions.UR2015 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR2019_OilTanker)
-                            || (projectModel.RuleVersion == EnumRuleVersions.UR2017 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2015) || (projectModel.RuleVersion == EnumRuleVersions.UR2018 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2015) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR2019_OilTanker && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2015))
+                        if ((projectModel.RuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || (projectModel.RuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || (projectModel.RuleVersion == EnumRuleVersions.July_2015 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2019)
+                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2019 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015))
                         {
                             IDialogService dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
                             var buttonStatus = dialogService.ShowMessage("Rule Year",
@@ -336,8 +341,8 @@ namespace Csrs.BasicDataModule.Views
                         }
                         // Covers a move between 2017, 2018 or UR2019_OilTanker on one side and
                         // UR27_BulkCarrier or later on the other, in either direction.
-                        if (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2019_OilTanker)
-                            || (projectModel.RuleVersion == EnumRuleVersions.UR2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier) || (projectModel.RuleVersion == EnumRuleVersions.UR2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier) || (projectModel.RuleVersion == EnumRuleVersions.UR2019_OilTanker && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR27_BulkCarrier))
+                        if (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019)
+                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020))
                         {
                             // Hull girder targets are only looked for when the root model is a
                             // global or local model, not a project.
@@ -356,8 +361,8 @@ namespace Csrs.BasicDataModule.Views
                         }
                         // Only bulk carriers are checked here. The condition covers a move between
                         // a version before UR29 (2017 to UR27_BulkCarrier) and UR29 or later.
-                        if ((projectModel.ShipType == ShipType.BulkCarrier) && (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR29 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR29 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR29 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR2019_OilTanker) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.UR29 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.UR27_BulkCarrier)
-                            || (projectModel.RuleVersion == EnumRuleVersions.UR2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR29) || (projectModel.RuleVersion == EnumRuleVersions.UR2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR29) || (projectModel.RuleVersion == EnumRuleVersions.UR2019_OilTanker && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR29) || (projectModel.RuleVersion == EnumRuleVersions.UR27_BulkCarrier && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.UR29)))
+                        if ((projectModel.ShipType == ShipType.BulkCarrier) && (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2020)
+                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2020 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021)))
                         {
                             string AsperPressureVerificationDataPath = String.Empty;
                             AsperPressureVerificationDataPath = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + (Convert.ToString(projectModel.RuleVersion).Split('_'))[1] + @"//PressureVerificationData//";

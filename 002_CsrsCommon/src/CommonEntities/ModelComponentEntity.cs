@@ -30,7 +30,9 @@ namespace Csrs.Common.CommonEntities
         // a wind (local) model and a partial model.
         FatigueBS7608, Wind, PartialModel,
         // The model kind the project set-up shows its SDCD fields for.
-        SDCD
+        SDCD,
+        // The kinds of model the framework works on: the project itself, a global FE model, a local one.
+        Project, GlobalModel, LocalModel
     }
 
     /// <summary>

@@ -22,6 +22,13 @@ namespace Csrs.Common.Validation
             return CreateCSRSValidationErrorInfo(key, displayName, errorMessage, model, allowNavigation, errTyp, errCategory, msgFormat, className);
         }
 
+        /// <summary>The error of the task taskID under no rule section (the project set-up view's form).</summary>
+        public static CsrsValidationError Create(string key, string displayName, string errorMessage, string model, bool allowNavigation,
+            EnumErrorType errTyp, EnumErrorCategory errCategory, string msgFormat, string taskID, string className, int? modelId)
+        {
+            return CreateValidationError(key, displayName, errorMessage, model, null, allowNavigation, errTyp, errCategory, msgFormat, taskID, className, modelId ?? 0, 0);
+        }
+
         /// <summary>
         /// The error errorMessage of the property key in the section (task) ruleSection.
         /// </summary>

@@ -473,6 +473,9 @@ namespace Csrs.DataModel.Entities
 
         public ProjectModel SetPreLoadExcelProducts(bool preload) { PreLoadExcelProducts = preload; return this; }
 
+        /// <summary>The rule version applied (the project set-up view's name).</summary>
+        public EnumRuleVersions RuleVersion => RuleVersionApplied.Value;
+
         public static ProjectModel GetSingletonModel() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
 
         public static string GetProjectDirectory() => GetSingletonModel().ProjectFolder.Value;
