@@ -85,6 +85,9 @@ namespace Csrs.Tests
                 // The 2019 version starts after it: flagged.
                 vm.SelectedRuleVersion = EnumRuleVersions.July_2019;
                 Assert.Contains(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // A contract date moved into the 2019 version's year clears the warning.
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 8, 1);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
 
                 // Next: the project is saved in its folder and the move goes on.
                 bool? moved = null;
