@@ -93,6 +93,25 @@ namespace Csrs.Tests
             return model;
         }
 
+        /// <summary>
+        /// The module as the program starts it: the tree its view takes is the group tree service
+        /// the other screens ask for the selected groups and compartments, and the add model screen
+        /// and frame properties screen the views take are the ones the tree hands its deletes and
+        /// frame group actions to.
+        /// </summary>
+        [Fact]
+        public void Module_TheScreensTheViewsTakeAreTheOnesTheTreeAndOtherScreensReach()
+        {
+            IUnityContainer application = CommonSetup.Container();
+            application.RegisterInstance(typeof(Root), "Root", new Root());
+            if (!application.IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
+                application.RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator", new ContainerControlledLifetimeManager());
+            IUnityContainer container = Start.StartTests.StartModule("FEModelModule");
+            Assert.Same(container.Resolve<IViewModel>("ModelTreeViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel"));
+            Assert.Same(container.Resolve<IViewModel>("AddModelViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IGTDeleteModel>("AddModelViewModel"));
+            Assert.Same(container.Resolve<IViewModel>("FramePropertiesViewModel"), container.Resolve<Csrs.Stage2.Common.ViewInterfaces.IFrameGroupTreeInteractions>("FramePropertiesViewModel"));
+        }
+
         [Fact]
         public void ElementMapping_SendsFindParentsWithTheElementLengthAndMarksTheModelMapped()
         {
@@ -388,6 +407,33 @@ namespace Csrs.Tests
                 dialogs.Answer = System.Windows.MessageBoxResult.Yes;
                 tree.DeleteModelCommand.Execute(hold);
                 Assert.DoesNotContain(hold, root.FEModel.FEDataModels);
+                Assert.False(Directory.Exists(Path.Combine(folder, "hold")));
+            });
+        }
+
+        /// <summary>
+        /// A model renamed in the tree (the name edited in place on its node) takes the new name,
+        /// and its folder, database and fix file take it too.
+        /// </summary>
+        [Fact]
+        public void Models_RenamingInTheTreeRenamesTheModelsFolderAndFiles()
+        {
+            InProject("rename", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                File.WriteAllText(Path.Combine(folder, "hold", "hold.db"), "");
+                File.WriteAllText(Path.Combine(folder, "hold", "hold_FIX.nas"), "");
+                // The tree control's node of the model (the control itself needs WPF).
+                var node = (Infragistics.Controls.Menus.XamDataTreeNode)Activator.CreateInstance(typeof(Infragistics.Controls.Menus.XamDataTreeNode),
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { null, hold, null }, null);
+
+                tree.ModelEnteringEditModeCommand.Execute(new Infragistics.Controls.Menus.BeginEditingNodeEventArgs { Node = node });
+                tree.ModelExitingEditModeCommand.Execute(new Infragistics.Controls.Menus.TreeExitEditingEventArgs { Node = node, NewValue = "Aft" });
+
+                Assert.Equal("Aft", hold.ModelName.Value);
+                Assert.Equal(Path.Combine(folder, "Aft"), hold.GetDataModelFolder());
+                Assert.Equal(new[] { "Aft.db", "Aft_FIX.nas" }, Directory.GetFiles(Path.Combine(folder, "Aft")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
                 Assert.False(Directory.Exists(Path.Combine(folder, "hold")));
             });
         }
