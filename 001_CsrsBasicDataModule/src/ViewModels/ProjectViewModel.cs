@@ -992,7 +992,7 @@ namespace Csrs.BasicDataModule.ViewModels
             bool _bResult = false;
             bool status = true;
 
-            _bResult = ModelManager.SaveProject();
+            _bResult = !ModelManager.HasChanges();
 
             return status;
         }
