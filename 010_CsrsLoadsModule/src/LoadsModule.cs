@@ -56,15 +56,15 @@ namespace Csrs.LoadsModule
             // name alone. The name string must match the one used to ask for the view.
             // ContainerControlledLifetimeManager keeps one instance per container, so the view
             // keeps its state between visits.
-            // The cargo tank and hold views, the OT and BC load case control and local load case screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+            // The OT and BC load case control and local load case screens are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
             Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BCLoadCaseViewModel>("BCLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
             Container.RegisterType<IViewModel, CargoTankViewModel>("CargoTankViewModel", new ContainerControlledLifetimeManager());
-#if LOADS_SCREENS_OUT
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
+#if LOADS_SCREENS_OUT
             // Without a lifetime manager, each resolve yields a new control view, while its view
             // model above stays a single instance.
             Container.RegisterType<object, BCLoadCaseControlView>("BCLoadCaseControlView");

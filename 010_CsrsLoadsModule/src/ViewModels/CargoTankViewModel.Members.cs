@@ -337,5 +337,68 @@ namespace Csrs.LoadsModule.ViewModels
             public static void ValidateStrengthOrFormular(CHLoadCondition condition) => condition.ValidateData();
         }
         #endregion
+        #region Views' calls
+        /// <summary>The rows of a check-box click (the cargo tank view's grids).</summary>
+        public List<int> TempRows { get; } = new List<int>();
+
+        /// <summary>The load case rows of a check-box click (the cargo hold view's grids).</summary>
+        public List<int> SelectedLoadCaseIndexList { get; } = new List<int>();
+
+        /// <summary>The cargo hold tables under the names the cargo hold view gives them (CargoTank.CargoHold.RuleDefine ...).</summary>
+        public CargoTankModel CargoTank => CargoTankModel;
+
+        /// <summary>The tank rows and cargo tanks the views hand to the drawing.</summary>
+        public ObservableCollectionExtention<TankInformation> LoadTankInformationList => TankInformationCollection;
+        public ObservableCollectionExtention<CargoTank> CenterTankList => CargoTankCollection;
+
+        /// <summary>The hold tables the named screen lays out in the drawing ("Cargo_Hold": the cargo hold screen's).</summary>
+        public CargoHoldBC GetLayoutData(string screen) => screen == "Cargo_Hold" ? CargoTankModel.CTBCColl : null;
+
+        /// <summary>The bulkhead frame type of the project (the frame table's).</summary>
+        public BHDFrameType CurrentBHDFrameType => BHFModel.BHDFrameType.Value;
+
+        /// <summary>Whether the hull form is non-wall-side (the centre tank label is shown then).</summary>
+        public bool IsNonWallSideHullForm() => CurrentBHDFrameType == BHDFrameType.NonWallSide;
+
+        /// <summary>
+        /// Calculates the centre tank rows again after a check box of the rows changed: the rows
+        /// given, or every row when none are given.
+        /// </summary>
+        public void AutoCalculateCenterTank(List<int> rows)
+        {
+            foreach (int row in rows ?? Enumerable.Range(0, TankInformationCollection.Count).ToList())
+                if (row >= 0 && row < TankInformationCollection.Count)
+                    CalculateCenterTankValues(TankInformationCollection[row], row);
+        }
+
+        /// <summary>The same for the port side tank rows.</summary>
+        public void AutoCalculatePSTank(List<int> rows)
+        {
+            foreach (int row in rows ?? Enumerable.Range(0, CargoTankCollection.Count).ToList())
+                if (row >= 0 && row < CargoTankCollection.Count)
+                    CalculateCargoTankValues(CargoTankCollection[row], row);
+        }
+
+        /// <summary>
+        /// Hands the rule-defined hold rows of a check-box click to the drawing: the rows given,
+        /// or every checked row when none are given.
+        /// </summary>
+        public void SelectRuleDefinedLoadCases(List<int> rows)
+        {
+            RuleDefineTankSelected = SelectedRows(CargoTankModel.CTBCColl.CHRuleDefineColl, rows, r => r.IsSelected);
+        }
+
+        /// <summary>The same for the additional hold rows.</summary>
+        public void SelectAdditionalLoadCases(List<int> rows)
+        {
+            AdditionalHoldSelected = SelectedRows(CargoTankModel.CTBCColl.CHAdditional.CHColl, rows, h => h.IsSelected);
+        }
+
+        private static List<object> SelectedRows<T>(IList<T> table, List<int> rows, Func<T, bool> isChecked)
+        {
+            var chosen = rows == null ? table.Where(isChecked) : rows.Where(i => i >= 0 && i < table.Count).Select(i => table[i]);
+            return chosen.Cast<object>().ToList();
+        }
+        #endregion
     }
 }

@@ -80,6 +80,31 @@ namespace Csrs.LoadsModule.ViewModels
         {
             Refreshed?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The cargo screens' forms: the screen and ship type drawn, the project's holds handed to the drawing.</summary>
+        public void LoadCargoTankModel(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
+        {
+            ViewName = "CargoTankView";
+            IsViewLoaded = shipType;
+        }
+
+        public void UpdateEyeshotGraphicsConstant(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
+        {
+            IsViewLoaded = shipType;
+            Refresh();
+        }
+
+        public void SetShipType(Root model)
+        {
+            IsViewLoaded = model.ProjectModel.ShipType.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+        }
+
+        public void AttachContext(Root model)
+        {
+            CargoHoldBC holds = model.CargoTankModel?.CTBCColl;
+            if (holds != null)
+                LoadsContext.GraphicsManager?.LoadCargoHoldCases(holds.CHRuleDefineColl, holds.CHAdditional?.CHColl);
+        }
     }
 
     /// <summary>The editor of the loads drawing: the screen it edits for and what is selected in it.</summary>

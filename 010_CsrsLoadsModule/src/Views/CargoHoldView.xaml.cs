@@ -21,6 +21,7 @@ using Infragistics.Windows.Editors.Events;
 using Microsoft.Practices.Prism.Events;
 using Csrs.Common.EventAggregator;
 using Infragistics.Windows.Controls.Events;
+using EditModeEndedEventArgs = Infragistics.Windows.Editors.Events.EditModeEndedEventArgs;
 
 namespace Csrs.LoadsModule.Views
 {
@@ -45,6 +46,7 @@ namespace Csrs.LoadsModule.Views
             Loaded += CargoHoldView_Loaded;
 
             m_eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
+            InitializeComponent();
         }
 
         void CargoHoldView_Loaded(object sender, RoutedEventArgs e)
@@ -80,6 +82,7 @@ namespace Csrs.LoadsModule.Views
 
         private void BaseView_Loaded(object sender, RoutedEventArgs e)
         {
+            Initialize();
         }
 
         /// <summary>
@@ -105,14 +108,14 @@ namespace Csrs.LoadsModule.Views
 
             // Midship detection reads IsMidship.Value, so a section whose value is null throws
             // here.
-            _midshipSection = LoadsContext.DataModel.GetSectionModel().FirstOrDefault(section => section.IsMidship.Value);
+            _midshipSection = LongModelinglModel.Instance.SectionList.FirstOrDefault(section => section.IsMidShipSection.Value);
             string sourceBH = "pack://application:,,,/Csrs.LoadsModule;component/Csrs.Images/BH.png";
             string sourceBIB = "pack://application:,,,/Csrs.LoadsModule;component/Csrs.Images/BIB.png";
             string sourceHHPL = "pack://application:,,,/Csrs.LoadsModule;component/Csrs.Images/HHPL.png";
             // Sizing the sketches to 320 by 240 with uniform stretch applies only when a midship
             // section exists and has at least one cargo hold. Otherwise the sketches keep their
             // natural size.
-            if (_midshipSection != null && !m_dataQueryAPI.CargoHoldCountEquals(_midshipSection.ID.Value, 0))
+            if (_midshipSection != null && m_dataQueryAPI.GetCargoHoldIdBySectionId(_midshipSection.SectionID.Value) != 0)
             {
                 sourceBH = "pack://application:,,,/Csrs.LoadsModule;component/Csrs.Images/BH.png";
                 sourceBIB = "pack://application:,,,/Csrs.LoadsModule;component/Csrs.Images/BIB.png";
@@ -290,8 +293,8 @@ namespace Csrs.LoadsModule.Views
         // So that clear the undo, redo list, so that the tanks which are deleted can not be used in undo and redo operations of tank dimensions
         private void ClearUndoRedoList()
         {
-            GraphicsManagerHelpers.ClearUndoList();
-            GraphicsManagerHelpers.ClearRedoList();
+            GraphicsGlobals.getUndoViewsList().Clear();
+            GraphicsGlobals.getRedoViewsList().Clear();
         }
 
         // Add the LoadCondition entity into the ObservableCollection for the additional hold
@@ -320,7 +323,7 @@ namespace Csrs.LoadsModule.Views
                             // which is stored as 23. Condition 10 in table 1 gives "110".
                             key = tableNo + LCNumber.ToString();
                             condition = new CHLoadCondition();
-                            condition.SetPropertyValue(Convert.ToInt32(key));
+                            condition.Index = Convert.ToInt32(key);
                             item.LoadCondition.Add(condition);
                         }
                     }
@@ -333,9 +336,9 @@ namespace Csrs.LoadsModule.Views
                         {
                             // Each removed condition is reported to the view model by its index
                             // and the hold's display name before RemoveAt removes it.
-                            cargoTankVM.AddToCargoHoldReturnHoldChanges(
+                            cargoTankVM.RemoveErrorsonLCChange(
                                 item.LoadCondition.Count - 1,
-                                item.AdditionalHoldDisplay.ToString());
+                                item.HoldID.Value);
                             item.LoadCondition.RemoveAt(item.LoadCondition.Count - 1);
                         }
                     }
@@ -347,7 +350,7 @@ namespace Csrs.LoadsModule.Views
                         {
                             LCNumber = (i + 1);
                             key = tableNo + LCNumber.ToString();
-                            item.LoadCondition[i].SetPropertyValue(Convert.ToInt32(key)); 
+                            item.LoadCondition[i].Index = Convert.ToInt32(key); 
                         }
                     }
 
@@ -491,7 +494,7 @@ namespace Csrs.LoadsModule.Views
         private void CsrsXamDataGrid_ExecutedCommand(object sender, ExecutedCommandEventArgs e)
         {
             CsrsXamDataGrid grid = sender as CsrsXamDataGrid;
-            GraphicsManagerHelpers.ResetUndoRedo();
+            GraphicsGlobals.getUndoViewsList().Clear(); GraphicsGlobals.getRedoViewsList().Clear();
             if (grid == null)
             {
                 return;
@@ -524,7 +527,7 @@ namespace Csrs.LoadsModule.Views
                     {
                         foreach (var ruleDefine in cargoTankVM.CargoTank.CargoHold.RuleDefine)
                         {
-                            if (ruleDefine.ColumnNo == conditionForCopy)
+                            if (ruleDefine.RowIndex == conditionForCopy)
                             {
                                 if (!cargoTankVM.CargoTank.CargoHold.RuleDefine.ElementAt(conditionForCopy).IsReadOnly.Value)
                                 {
@@ -592,7 +595,7 @@ namespace Csrs.LoadsModule.Views
             var labelPres = sender as LabelPresenter;
             var htmltext = labelPres.Content != null ? labelPres.Content.ToString() : string.Empty;
             object obj = null;
-            var success = LabelPresenterFormatHelper.CreateFormattedText(htmltext, ref obj);
+            var success = CsrsFrameworkHelper.TryParseScript(htmltext, out obj);
             if (success)
             {
                 labelPres.Content = obj;

@@ -59,6 +59,7 @@ namespace Csrs.LoadsModule.Views
             this.Loaded += new RoutedEventHandler(CargoTankView_Loaded);
             this.Unloaded += new RoutedEventHandler(CargoTankView_Unloaded);
             m_eventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
+            InitializeComponent();
         }
 
         #endregion Constructor
@@ -88,6 +89,7 @@ namespace Csrs.LoadsModule.Views
         private void CargoTankView_Loaded(object sender, RoutedEventArgs e)
         {
             DataGridExceptionHandler(this);
+            Initialize();
         }
 
         private void CargoTankView_Unloaded(object sender, RoutedEventArgs e)
@@ -120,7 +122,7 @@ namespace Csrs.LoadsModule.Views
             stopWatch.Stop();
             // The timing covers only the label visibility step, logged under the graphics loading
             // name.
-            StaticHelper.LogMessage(string.Format("{0} time - {1}", "Cargo Tank Graphics Loading", stopWatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            Logger.LogMessage(string.Format("{0} time - {1}", "Cargo Tank Graphics Loading", stopWatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
 
 
@@ -142,7 +144,7 @@ namespace Csrs.LoadsModule.Views
                 SideStackPanel.Margin = new Thickness(5, 0, 0, 10);
             }
 
-            LoadsModuleHelper.UpdateCargoTankGraphics(StaticHelper.GetCurrentShipCompartmentType(), cargoTankVM.GetTankList("Cargo_Tank"));
+            LoadsModuleHelper.UpdateCargoTankGraphics(cargoTankVM.LoadTankInformationList, cargoTankVM.CenterTankList);
             LoadsEyeshotViewModel loadsEyeshotVM = LoadsModuleHelper.LoadsEyeshotVM;
             loadsEyeshotVM.LoadCargoTankModel(LoadsModuleHelper.ShipType);
             loadsEyeshotVM.UpdateEyeshotGraphicsConstant(LoadsModuleHelper.ShipType);
@@ -195,7 +197,7 @@ namespace Csrs.LoadsModule.Views
                     {
                         foreach (var item in cargoTankVM.LoadTankInformationList)
                         {
-                            if (item.DisplayRowIndex == index)
+                            if (item.RowIndex == index)
                             {
                                 // This looks up the element by list position, not the current
                                 // item, so it relies on the list order matching DisplayRowIndex.
@@ -332,11 +334,11 @@ namespace Csrs.LoadsModule.Views
             }
             if (dataGrid.Name == "TankInfoGrid")
             {
-                isDependencyInvalid = cargoTankVM.GetCargoTankChangesStatus(index, false);
+                isDependencyInvalid = cargoTankVM.CheckForAllInputFilled(index, false);
             }
             if (dataGrid.Name == "PortSideGrid")
             {
-                isDependencyInvalid = cargoTankVM.GetCargoTankChangesStatus(index, true);
+                isDependencyInvalid = cargoTankVM.CheckForAllInputFilled(index, true);
             }
 
             // When the record's changes are not flagged by GetCargoTankChangesStatus, the
@@ -575,7 +577,7 @@ namespace Csrs.LoadsModule.Views
                 s = dataPresenter.Content.ToString();
             }
             object result = null;
-            if (StaticHelper.GetValueFromResources(s, ref result))
+            if (Common.UIUtility.Stage3AdminDisplayHelper.TryDisplayTranslationForEnumValue(s, out result))
             {
                 dataPresenter.Content = result;
             }

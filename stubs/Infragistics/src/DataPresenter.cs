@@ -494,6 +494,17 @@ namespace Infragistics.Windows.DataPresenter
         {
             get { return owner.Records.OfType<DataRecord>().ToList(); }
         }
+
+        /// <summary>The manager of the records shown now (this one) and the grid that shows them.</summary>
+        public RecordManager Current
+        {
+            get { return this; }
+        }
+
+        public DataPresenterBase DataPresenter
+        {
+            get { return owner; }
+        }
     }
 
     /// <summary>The value of one field in one record; setting Value writes it to the data item.</summary>

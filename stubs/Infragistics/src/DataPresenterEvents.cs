@@ -73,6 +73,12 @@ namespace Infragistics.Windows.DataPresenter.Events
         public Record Record { get; private set; }
     }
 
+    public class RecordDeactivatingEventArgs : CancelableRoutedEventArgs
+    {
+        public RecordDeactivatingEventArgs(Record record) { Record = record; }
+        public Record Record { get; private set; }
+    }
+
     public class SelectedItemsChangedEventArgs : RoutedEventArgs
     {
     }

@@ -55,6 +55,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The additional holds (CHColl), as the cargo hold view names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<AdditionalHold> AdditionalHold => CHColl;
+
         /// <summary>
         /// Property 
         /// </summary>

@@ -402,6 +402,11 @@ namespace Csrs.DataModel.Entities
         /// True when the hold definition is that of the mid-hold (the rule engine then takes its
         /// breadths and heights as they are, else the section's full loading condition values).
         /// </summary>
+        /// <summary>The load case form of the row the cargo hold view's paste clears (unless read-only): filling level, cargo mass and density.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> IsReadOnly { get; } = new DataAttribute<bool>(false);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<EnumFillingLevel?> FillingLevel { get; } = new DataAttribute<EnumFillingLevel?>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> CargoMass { get; } = new DataAttribute<double?>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> CargoDensity { get; } = new DataAttribute<double?>();
         public DataAttribute<bool> IsMidHold { get; set; } = new DataAttribute<bool>();
 
         /// <summary>

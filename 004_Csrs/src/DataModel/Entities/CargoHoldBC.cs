@@ -51,6 +51,12 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public string Location { get; set; }
 
+        /// <summary>The rule rows and the additional holds (CHRuleDefineColl, CHAdditional), as the cargo hold view names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CHRuleDefine> RuleDefine => CHRuleDefineColl;
+        [Newtonsoft.Json.JsonIgnore]
+        public CHAdditional AdditionalLoadCases => CHAdditional;
+
         public CHAdditional CHAdditional
         {
             get

@@ -64,6 +64,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The hold tables (CTBCColl), as the cargo hold view names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public CargoHoldBC CargoHold => CTBCColl;
+
         /// <summary>
         /// This will be the storage for CTBCColl object of CargoTankModel 
         /// </summary>

@@ -336,6 +336,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         [Newtonsoft.Json.JsonIgnore] public string Name { get => HoldId.Value; set => HoldId.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public string BHD { get; set; }
+        /// <summary>The load case form of the row the cargo tank view's paste reads and clears: the weight entered, the value designed from it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double? ActualWeight { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public double? DesignValue { get; set; }
         public NDataAttribute<double> BH { get; set; } = new NDataAttribute<double>();
         public NDataAttribute<double> BIB { get; set; } = new NDataAttribute<double>();
         public NDataAttribute<double> BIB2 { get; set; } = new NDataAttribute<double>();

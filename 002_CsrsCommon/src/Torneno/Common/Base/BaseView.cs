@@ -209,6 +209,18 @@ namespace Csrs.Common.Base
 			}
 		}
 
+        /// <summary>
+        /// Registers the view's validation error handler once: the errors of its data grids'
+        /// cells then reach the view model (ExceptionValidationErrorHandler); unloading removes it.
+        /// </summary>
+        protected static void DataGridExceptionHandler(BaseView view)
+        {
+            if (view._errorEventRoutedEventHandler != null)
+                return;
+            view._errorEventRoutedEventHandler = view.ExceptionValidationErrorHandler;
+            view.AddHandler(System.Windows.Controls.Validation.ErrorEvent, view._errorEventRoutedEventHandler);
+        }
+
         private void ViewBase_Loaded (object sender, RoutedEventArgs e)
         {
         }

@@ -108,7 +108,8 @@ namespace Csrs.Modeler.Sketcher
         private ObservableCollectionExtention<AdditionalHold> AdditionalHold_1;
         private ObservableCollectionExtention<Hold> Holds;
         /// <summary>Which cargo hold loads are shown: "RuleDefined" or "Additional".</summary>
-        private string ShipLoad = string.Empty;
+        /// <summary>The loads table whose holds a pick selects ("RuleDefined" or "Additional"): the cargo hold view's tabs set it.</summary>
+        public string ShipLoad { get; set; } = string.Empty;
 
         private void SetCargoTankInformation(ObservableCollectionExtention<TankInformation> tankInfo) => TankInformations = tankInfo;
         private void SetCargoTankTypeInformation(ObservableCollectionExtention<CargoTank> cargoTank) => CargoTanks = cargoTank;
