@@ -324,8 +324,9 @@ namespace Csrs.Tests
             root.CargoTankModel.CTDHOTColl = new CargoTankDHOT();
             root.CargoTankModel.CTBCColl = new CargoHoldBC();
             root.CargoTankModel.CTBCColl.CHAdditional = new CHAdditional();
-            foreach (var (id, start, end) in new[] { ((string)null, 0, 20), ("1", 20, 60), ("2", 60, 100) })
-                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoName = { Value = id == null ? "EngineRoom" : "Hold " + id }, TankID = { Value = id }, StartFrameNumber = { Value = start }, EndFrameNumber = { Value = end } });
+            // The frame table's holds as the bulkhead frame screen makes them: cargo holds only.
+            foreach (var (id, start, end) in new[] { ("1", 20, 60), ("2", 60, 100) })
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoName = { Value = "Hold " + id }, TankID = { Value = id }, StartFrameNumber = { Value = start }, EndFrameNumber = { Value = end } });
             Csrs.Common.AppContext.Current.ShipType = shipType;
             IUnityContainer container = CommonSetup.Container();
             if (!container.IsRegistered<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"))
@@ -381,6 +382,10 @@ namespace Csrs.Tests
             rules[1].NonPrismatic.Value = true;
             Assert.True(vm.IsCHAvailable);
             Assert.True(vm.MidInfoVisibiliy);
+
+            // Back on the screen the hold rows stay as they were.
+            vm.OnNavigatedTo(null);
+            Assert.True(rules[1].NonPrismatic.Value);
         }
 
         [Fact]

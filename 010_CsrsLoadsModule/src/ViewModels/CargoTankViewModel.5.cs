@@ -16,7 +16,7 @@ namespace Csrs.LoadsModule.ViewModels
         private void LoadCollectionForCLAndInLine()
         {
             // An empty bulkhead list forces the tank lists to be rebuilt.
-            bool toAdd = this.BHFModel.BHDInfo.CHCollection.Count == 0;
+            bool toAdd = this.HoldsWithEngineRoom.Count == 0;
             int bhd = 0;
             string frame = string.Empty;
             bool addnew = false;
@@ -24,7 +24,7 @@ namespace Csrs.LoadsModule.ViewModels
             if (!toAdd)
             {
                 // check if we have to add frames
-                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
+                foreach (CargoHold bhdinfo in this.HoldsWithEngineRoom)
                 {
                     // Copied to a local so that the lambda captures this bulkhead.
                     CargoHold bhoInfo = bhdinfo;
@@ -35,7 +35,7 @@ namespace Csrs.LoadsModule.ViewModels
                     }
                 }
                 // check if we have to add tanks
-                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
+                foreach (CargoHold bhdinfo in this.HoldsWithEngineRoom)
                 {
                     CargoHold bhoInfo = bhdinfo;
                     if (!bhoInfo.Name.Contains(GetResourceString("EngineRoom").Trim()) && this.CargoTankCollection.FirstOrDefault(p => p.Name == bhoInfo.Name) == null)
@@ -58,9 +58,9 @@ namespace Csrs.LoadsModule.ViewModels
             // A count one short of the bulkhead list means the tanks already match it, with the
             // engine room left out. Frames and values are then refreshed in place and the method
             // returns, so no rebuild happens.
-            if (this.TankInformationCollection.Count == this.BHFModel.BHDInfo.CHCollection.Count - 1 && this.TankInformationCollection.Count != 0)
+            if (this.TankInformationCollection.Count == this.HoldsWithEngineRoom.Count - 1 && this.TankInformationCollection.Count != 0)
             {
-                foreach (CargoHold bhdinfo in this.BHFModel.BHDInfo.CHCollection)
+                foreach (CargoHold bhdinfo in this.HoldsWithEngineRoom)
                 {
                     CargoHold bhoInfo = bhdinfo;
                     TankInformation cc = this.TankInformationCollection.FirstOrDefault(p => p.Name == bhoInfo.Name);
@@ -89,13 +89,13 @@ namespace Csrs.LoadsModule.ViewModels
             }
             // Any other non-zero count mismatch clears both lists, and the loop below rebuilds
             // them from scratch.
-            if (this.BHFModel.BHDInfo.CHCollection.Count - 1 < this.TankInformationCollection.Count && this.TankInformationCollection.Count != 0 || this.BHFModel.BHDInfo.CHCollection.Count - 1 > this.TankInformationCollection.Count  && this.TankInformationCollection.Count != 0)
+            if (this.HoldsWithEngineRoom.Count - 1 < this.TankInformationCollection.Count && this.TankInformationCollection.Count != 0 || this.HoldsWithEngineRoom.Count - 1 > this.TankInformationCollection.Count  && this.TankInformationCollection.Count != 0)
             {
                 //Delete BHD collections.
                 this.TankInformationCollection.Clear();
                 this.CargoTankCollection.Clear();
             }
-            foreach (CargoHold by in this.BHFModel.BHDInfo.CHCollection)
+            foreach (CargoHold by in this.HoldsWithEngineRoom)
             {
                 // The engine room is matched both by its resource name and by the literal English
                 // name, so either form is skipped.

@@ -44,9 +44,9 @@ namespace Csrs.LoadsModule.ViewModels
 
             // One row per hold except the engine room gives CargoHolds.Count - 1 rows. When the
             // counts match, the existing rows are kept and only relabelled.
-            if (CargoTankModel.CTBCColl.CHRuleDefineColl.Count == BHFModel.BHDInfo.CHCollection.Count - 1)
+            if (CargoTankModel.CTBCColl.CHRuleDefineColl.Count == HoldsWithEngineRoom.Count - 1)
             {
-                foreach (var bhdInfo in BHFModel.BHDInfo.CHCollection)
+                foreach (var bhdInfo in HoldsWithEngineRoom)
                 {
                     var ruleDefine = CargoTankModel.CTBCColl.CHRuleDefineColl.FirstOrDefault(p => p.HoldID.Value == bhdInfo.HoldId.Value);
 
@@ -90,15 +90,15 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The two tests amount to "count differs and is not zero". An empty collection is left
             // as it is and filled by the loop below.
-            if (BHFModel.BHDInfo.CHCollection.Count - 1 < CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0 ||
-                BHFModel.BHDInfo.CHCollection.Count - 1 > CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0)
+            if (HoldsWithEngineRoom.Count - 1 < CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0 ||
+                HoldsWithEngineRoom.Count - 1 > CargoTankModel.CTBCColl.CHRuleDefineColl.Count && CargoTankModel.CTBCColl.CHRuleDefineColl.Count != 0)
             {
                 CargoTankModel.CTBCColl.CHRuleDefineColl.Clear();
                 CargoTankModel.CTBCColl.CHAdditional.CHColl.Clear();
             }
 
             // for each cargo tank load a rule define and additional hold objects and attach only needed properties from cargoHD
-            foreach (var c in BHFModel.BHDInfo.CHCollection)
+            foreach (var c in HoldsWithEngineRoom)
             {
                 // Both the localized display text and the literal "Engine Room" are compared, so
                 // the engine room is skipped whichever text was stored. The comparison is ordinal

@@ -34,6 +34,28 @@ namespace Csrs.LoadsModule.ViewModels
         public ObservableCollectionExtention<CargoTank> CargoTankCollection => CargoTankModel.CTDHOTColl.CTPortSideColl;
 
         /// <summary>
+        /// The holds the tank and hold rows are checked against (the pieces' bulkhead list and
+        /// ship holds): the engine room first, which takes no rows (hence their "holds - 1"), then
+        /// the bulkhead frame table's cargo holds; empty while the table has none.
+        /// </summary>
+        private List<CargoHold> HoldsWithEngineRoom
+        {
+            get
+            {
+                if (BHFModel.BHDInfo.CHCollection.Count == 0)
+                    return new List<CargoHold>();
+                if (m_engineRoomHold == null)
+                {
+                    m_engineRoomHold = new CargoHold();
+                    m_engineRoomHold.CargoName.Value = GetResourceString("EngineRoom");
+                }
+                return new[] { m_engineRoomHold }.Concat(BHFModel.BHDInfo.CHCollection).ToList();
+            }
+        }
+
+        private CargoHold m_engineRoomHold;
+
+        /// <summary>
         /// The frame locations around the midship hold: its aft bulkhead (After) and forward
         /// bulkhead (Before), at their distances from the aft end.
         /// </summary>
