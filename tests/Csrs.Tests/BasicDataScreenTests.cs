@@ -146,6 +146,50 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+            root.PrincipleParticularsModel.MouldedDepth.Value = 20;
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+
+            // The frame viewport as its constructor leaves it (Mono has no WPF): its Eyeshot view,
+            // layers, label lists and font; the constructor registers it as the rough design sketcher.
+            var viewport = (Csrs.Modeler.Sketcher.TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport));
+            var view = new Csrs.Modeler.LongFrame2DView();
+            foreach (var field in typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+            {
+                if (field.FieldType == typeof(devDept.Eyeshot.Layer)) field.SetValue(viewport, new devDept.Eyeshot.Layer(field.Name));
+                else if (field.FieldType == typeof(devDept.Eyeshot.Labels.LabelList)) field.SetValue(viewport, new devDept.Eyeshot.Labels.LabelList());
+                else if (field.FieldType == typeof(System.Drawing.Font)) field.SetValue(viewport, new System.Drawing.Font("Tahoma", 8));
+                else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)) field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
+            }
+            typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("m_frame2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, view);
+            Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(viewport);
+            try
+            {
+                // The frame table screen asks the graphics region to draw the ship.
+                GraphicsRegionViewModel graphics = container.Resolve<GraphicsRegionViewModel>();
+                graphics.ScreenSelected = "FrameTableView";
+                graphics.DrawShip();
+
+                Assert.Same(viewport, GraphicsRegionViewModel.FrameSketcher);
+                var ruler = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("rulerLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
+                var profile = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("profileviewLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
+                // The hull profile is drawn, and the ruler under it has one tick for each frame of the table.
+                Assert.NotEmpty(view.Entities.Where(e => e.LayerIndex == profile));
+                Assert.Equal(Enumerable.Range(0, 41), view.Entities.Where(e => e.LayerIndex == ruler && e.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)
+                    .Select(e => (int)((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)e.EntityData).FrameNumber).OrderBy(f => f));
+            }
+            finally
+            {
+                Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(null);
+            }
+        }
+
+        [Fact]
         public void WebFrameTable_ARowEnteredGivesItsZoneTheWebFrameLocations()
         {
             Root root;
@@ -400,16 +444,41 @@ namespace Csrs.Tests
             Assert.Single(root.ShearForceModel.Permissible);
         }
 
-        [Fact]
-        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        /// <summary>
+        /// The bending moment screen, as its view loads it, of a project whose frame table is entered.
+        /// </summary>
+        private static Csrs.LoadsModule.ViewModels.BendingMomentViewModel BendingMomentScreen(out Root root)
         {
-            Root root;
             IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
             EnterFrameTable(container);
             var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
-
-            // As the view loads: the project's permissible moments at midship, one row to fill.
             vm.SetDefaultLocation();
+            return vm;
+        }
+
+        [Fact]
+        public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
+        {
+            // Mended: the bending moment checks name the envelope curve and midship inputs Excel
+            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
+            Root root;
+            var vm = BendingMomentScreen(out root);
+            vm.InputType = BMInputType.SlackTank;
+
+            // The frame table runs from frame 0 to 40.
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.FrameNo.Nvalue = 60;
+            Assert.Contains(row.GetValidationErrors(), e => e.ErrorMessage.Contains("G00024"));
+            row.FrameNo.Nvalue = 30;
+            Assert.Empty(row.GetValidationErrors());
+        }
+
+        [Fact]
+        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        {
+            // As the view loads: the project's permissible moments at midship, one row to fill.
+            Root root;
+            var vm = BendingMomentScreen(out root);
             Assert.Same(root.BendingMomentModel, vm.BendingMomentEntity);
             Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
             Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP]);
@@ -460,6 +529,25 @@ namespace Csrs.Tests
             vm.ItemsMoveCommand.Execute("RIGHT");
             Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
             Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
+        }
+
+        [Fact]
+        public void StiffenerLibrary_CalculatesTheSectionOfAUserDefinedStiffener()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            // The user-defined button opens the entry of a new profile; Calc keeps that view.
+            vm.ButtonSelectedCommand.Execute("UsrDefined");
+            Assert.Equal(StiffenerProfileType.UserDefined, vm.SelectedStiffType);
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.BitmapValues.DW.Value = 200;
+            vm.BitmapValues.TW.Value = 10;
+            vm.ButtonSelectedCommand.Execute("Calc");
+            // A 200 x 10 mm flat bar: 20 cm2, 1 x 20^3 / 12 cm4 about its neutral axis, 100 mm up.
+            Assert.Equal(20, vm.BitmapValues.Area.Value, 6);
+            Assert.Equal(20.0 * 20 * 20 / 12, vm.BitmapValues.MomentOfInertia.Value, 3);
+            Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
+            Assert.Equal("UsrDefined", vm.SelectedButton);
         }
     }
 }

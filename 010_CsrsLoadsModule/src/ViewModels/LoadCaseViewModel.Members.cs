@@ -4,6 +4,7 @@ using System.Windows;
 using System.Linq;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -201,6 +202,127 @@ namespace Csrs.LoadsModule.ViewModels
         public ObservableCollectionExtention<LoadCase> LstLoadCases
         {
             get { return LoadCases; }
+        }
+
+        // The lists and values of the load case control under the names the OT view reads.
+        public ObservableCollectionExtention<TaskItem> DrySegLoads
+        {
+            get { return lstAnalysisType; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> OTManualLoadingOptions
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> LoadPatterns
+        {
+            get { return LoadCaseControlModel.LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> FatigueLoadPatterns
+        {
+            get { return LoadCaseControlModel.FatigueLoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> FatigueLoadCases
+        {
+            get { return LoadCaseControlModel.FatigueLoadCases; }
+        }
+
+        public LoadPattern SelectedLoadPattern
+        {
+            get { return SelLoadPattern; }
+            set { SelLoadPattern = value; }
+        }
+
+        public OTLoadingManual SelectedOTLoadingManual
+        {
+            get { return LoadCaseControlModel.OTManualLoading.Value; }
+            set { LoadCaseControlModel.OTManualLoading.Value = value; }
+        }
+
+        /// <summary>The load case control's engine helper (cleared by the view when the patterns are left unchanged).</summary>
+        public LDCSHelper LDCSHelper
+        {
+            get { return LoadCaseControlModel.LdcsHelper; }
+            set { LoadCaseControlModel.LdcsHelper = value; }
+        }
+
+        /// <summary>False once the view found no strength (IsValid) or fatigue (IsFatigueValid) patterns and load cases to show.</summary>
+        public bool IsValid { get; set; } = true;
+
+        public bool IsFatigueValid { get; set; } = true;
+
+        /// <summary>The load case screen last chosen; cleared when the strength load cases are left invalid.</summary>
+        public LoadCaseViewModel SelectLoadCaseView { get; set; }
+
+        /// <summary>
+        /// Set while the load case control maps the fatigue loads alone (fatigue is its only
+        /// analysis): the OT loading manual options then stay free to change once patterns exist.
+        /// </summary>
+        public bool IsIMCFatigueMap
+        {
+            get { return LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Fatigue; }
+        }
+
+        /// <summary>
+        /// Makes the given analysis the one task ticked among the analysis types the screen lists
+        /// (the load case control's analysis type follows the ticks).
+        /// </summary>
+        public void CmdSetAvailableTasks(ModelEnum.AnalysisType analysisType)
+        {
+            foreach (TaskItem task in LdcsHelper.TaskItems)
+                task.IsSet = string.Equals(task.Name, analysisType.ToString(), System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>The load case control's patterns, OT loading manual options and ship, as the loading manual check box reads them.</summary>
+        public LoadingManualMap NearestMap
+        {
+            get { return new LoadingManualMap(this); }
+        }
+
+        public sealed class LoadingManualMap
+        {
+            private readonly LoadCaseViewModel m_vm;
+
+            public LoadingManualMap(LoadCaseViewModel vm)
+            {
+                m_vm = vm;
+            }
+
+            public ObservableCollectionExtention<LoadPattern> LoadPatterns
+            {
+                get { return m_vm.LoadPatterns; }
+            }
+
+            public ObservableCollectionExtention<TaskItem> TaskItems
+            {
+                get { return m_vm.OtLoadingManualOptions; }
+            }
+
+            public ShipParticulars Ship
+            {
+                get { return new ShipParticulars(m_vm.LoadPatterns); }
+            }
+        }
+
+        /// <summary>The project's ship type and hull type, and the number of cargo tanks of its strength patterns (those of the first).</summary>
+        public sealed class ShipParticulars
+        {
+            public ShipParticulars(ObservableCollectionExtention<LoadPattern> patterns)
+            {
+                var processMaster = DACWrapperInstance.Instance.processMaster;
+                VesselType = ApplicationUtilities.SelectedShipType(processMaster);
+                HullType = ApplicationUtilities.SelectedHullType(processMaster);
+                STRNumberOfTanks = patterns.Count == 0 || patterns[0].LstCargoTanks == null ? 0 : patterns[0].LstCargoTanks.Count;
+            }
+
+            public ShipType VesselType { get; private set; }
+
+            public HullType HullType { get; private set; }
+
+            public int STRNumberOfTanks { get; private set; }
         }
     }
 }
