@@ -51,12 +51,12 @@ namespace Csrs.LoadsModule
     {
         public static LoadsEyeshotViewModel LoadsEyeshotViewModel => LoadsEyeshotViewModel.Instance;
 
-        /// <summary>The manager of the frame viewport built last (it registers itself as the rough design sketcher); null while there is none.</summary>
+        /// <summary>The manager of the loads drawing's frame viewport (LoadsEyeshotViewModel.Viewer); null while there is none.</summary>
         public static LoadsGraphicsManager GraphicsManager
         {
             get
             {
-                var viewer = RoughDesignSketcher.Current as TwoDimFrameViewport;
+                var viewer = LoadsEyeshotViewModel.Viewer;
                 return viewer == null ? null : new LoadsGraphicsManager(viewer);
             }
         }
@@ -83,9 +83,9 @@ namespace Csrs.LoadsModule
 
         public TwoDimFrameViewport Viewer { get; }
 
-        public void InitializeEyeshotView() => Viewer.UpdateWebFrameScreenSelected(string.Empty);
+        public void InitializeEyeshotView() => Viewer.InitializeView();
 
-        public void SetActiveView(string viewName) => Viewer.UpdateWebFrameScreenSelected(viewName);
+        public void SetActiveView(string viewName) => Viewer.ApplyViewSettings(viewName);
 
         /// <summary>The hold table ("RuleDefined" or "Additional") whose rows a pick in the drawing selects.</summary>
         public void SelectRibbonTabItemByHeader(string header) => Viewer.ShipLoad = header;
