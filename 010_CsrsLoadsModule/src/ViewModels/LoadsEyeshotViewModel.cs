@@ -101,8 +101,8 @@ namespace Csrs.LoadsModule.ViewModels
         /// <summary>The cargo screens' forms: the screen and ship type drawn, the project's holds handed to the drawing.</summary>
         public void LoadCargoTankModel(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
         {
-            ViewName = "CargoTankView";
             IsViewLoaded = shipType;
+            DrawLoadType("CargoTankView");
         }
 
         public void UpdateEyeshotGraphicsConstant(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
@@ -118,9 +118,8 @@ namespace Csrs.LoadsModule.ViewModels
 
         public void AttachContext(Root model)
         {
-            CargoHoldBC holds = model.CargoTankModel?.CTBCColl;
-            if (holds != null)
-                LoadsContext.GraphicsManager?.LoadCargoHoldCases(holds.CHRuleDefineColl, holds.CHAdditional?.CHColl);
+            if (model.CargoTankModel != null)
+                DrawLoadType("CargoHoldView");
         }
     }
 
