@@ -130,7 +130,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler()
+        public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler_AndShowsTheWebFramesOfEveryZone()
         {
             Root root;
             IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
@@ -138,34 +138,59 @@ namespace Csrs.Tests
             root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
             root.PrincipleParticularsModel.MouldedDepth.Value = 20;
             root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            // Web frames every 4 frames from 0 to 20 on the side shell, every 5 from 10 to 30 on the floor.
+            container.Resolve<WebFrameTableViewModel>();
+            foreach (var zone in new[] { Tuple.Create(FrameType.SideShell, 0, 20, 4), Tuple.Create(FrameType.Floor, 10, 30, 5) })
+            {
+                var row = new WebFrameSpacing();
+                root.WebFrameTableModel.WebFSCollection[zone.Item1].Add(row);
+                row.StartFrame.Nvalue = zone.Item2;
+                row.EndFrame.Nvalue = zone.Item3;
+                row.NoOfFSBtwnWF.Nvalue = zone.Item4;
+            }
 
             // The frame viewport as its constructor leaves it (Mono has no WPF): its Eyeshot view,
-            // layers, label lists and font; the constructor registers it as the rough design sketcher.
-            var viewport = (Csrs.Modeler.Sketcher.TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport));
+            // layers, label lists, font and the web frame zones of a bulk carrier; the constructor
+            // registers it as the rough design sketcher.
+            var type = typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            var viewport = (Csrs.Modeler.Sketcher.TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            // The property store of its WPF base, for the web frame tables it binds.
+            for (var baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
+                foreach (var field in baseType.GetFields(fields).Where(f => f.DeclaringType == baseType && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)))
+                    field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
             var view = new Csrs.Modeler.LongFrame2DView();
-            foreach (var field in typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+            foreach (var field in type.GetFields(fields))
             {
                 if (field.FieldType == typeof(devDept.Eyeshot.Layer)) field.SetValue(viewport, new devDept.Eyeshot.Layer(field.Name));
                 else if (field.FieldType == typeof(devDept.Eyeshot.Labels.LabelList)) field.SetValue(viewport, new devDept.Eyeshot.Labels.LabelList());
                 else if (field.FieldType == typeof(System.Drawing.Font)) field.SetValue(viewport, new System.Drawing.Font("Tahoma", 8));
                 else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)) field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
             }
-            typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("m_frame2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, view);
+            type.GetField("m_frame2dView", fields).SetValue(viewport, view);
+            ((System.Collections.IDictionary)type.GetField("m_ShipTypeChangedDecisions", fields).GetValue(viewport))
+                .Add(ShipType.BulkCarrier, Delegate.CreateDelegate(type.GetNestedType("PropChngDelagte", System.Reflection.BindingFlags.NonPublic), viewport, type.GetMethod("PopulateBCDict", fields)));
             Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(viewport);
             try
             {
-                // The frame table screen asks the graphics region to draw the ship.
+                // The web frame screen asks the graphics region to draw the ship, then to show all zones.
                 GraphicsRegionViewModel graphics = container.Resolve<GraphicsRegionViewModel>();
-                graphics.ScreenSelected = "FrameTableView";
+                graphics.ScreenSelected = "WebFrameTableView";
                 graphics.DrawShip();
-
                 Assert.Same(viewport, GraphicsRegionViewModel.FrameSketcher);
-                var ruler = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("rulerLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
-                var profile = view.Layers.IndexOf((devDept.Eyeshot.Layer)typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport).GetField("profileviewLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport));
+                Func<string, System.Collections.Generic.List<devDept.Eyeshot.Entities.Line>> onLayer = name =>
+                    view.Entities.Where(e => e.LayerIndex >= 0 && view.Layers[e.LayerIndex].Name == name).OfType<devDept.Eyeshot.Entities.Line>().ToList();
                 // The hull profile is drawn, and the ruler under it has one tick for each frame of the table.
-                Assert.NotEmpty(view.Entities.Where(e => e.LayerIndex == profile));
-                Assert.Equal(Enumerable.Range(0, 41), view.Entities.Where(e => e.LayerIndex == ruler && e.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)
-                    .Select(e => (int)((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)e.EntityData).FrameNumber).OrderBy(f => f));
+                Assert.NotEmpty(view.Entities.Where(e => e.LayerIndex >= 0 && view.Layers[e.LayerIndex].Name == "profileviewLayer"));
+                var ticks = onLayer("rulerLayer").Where(e => e.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)
+                    .ToDictionary(e => e.StartPoint.X, e => (int)((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)e.EntityData).FrameNumber);
+                Assert.Equal(Enumerable.Range(0, 41), ticks.Values.OrderBy(f => f));
+
+                graphics.ShowAllChecked = true;
+                // Each zone's web frames stand at their frames of the ruler, both zones together.
+                Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, onLayer("sideShellLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
+                Assert.Equal(new[] { 10, 15, 20, 25, 30 }, onLayer("floorLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
             }
             finally
             {

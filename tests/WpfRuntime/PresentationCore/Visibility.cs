@@ -9,8 +9,8 @@ namespace System.Windows
         Collapsed
     }
 
-    /// <summary>The base of the elements (the viewports show and hide their docked panels).</summary>
-    public class UIElement
+    /// <summary>The base of the elements (the viewports show and hide their docked panels and read their bound tables).</summary>
+    public class UIElement : DependencyObject
     {
         public Visibility Visibility { get; set; }
 

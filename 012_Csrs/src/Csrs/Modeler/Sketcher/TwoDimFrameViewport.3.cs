@@ -101,7 +101,7 @@ namespace Csrs.Modeler.Sketcher
                         wfs.FrameNo = (int)Math.Floor(Frame);
                         // The ruler line is matched on the floored frame number, so fractional
                         // frames are positioned relative to the whole frame before them.
-                        Line prvframeline = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))?.FirstOrDefault(pro => pro.EntityData is FrameSpacing && Convert.ToInt32(((FrameSpacing)pro.EntityData).FrameNo) == Math.Floor(Frame)) as Line;
+                        Line prvframeline = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer))?.FirstOrDefault(pro => RulerFrame(pro) == Math.Floor(Frame)) as Line;
                         // Frames are drawn only when they lie at or forward of ProVDecKLineStPt.X
                         // and both stern curves exist. The intersection calls below need both
                         // curves.
@@ -323,15 +323,14 @@ namespace Csrs.Modeler.Sketcher
         }
 
         /// <summary>
-        /// Returns the spacing of the exact frame number in model units, or -1 when the collection
-        /// is null, empty or has no match. Only an exact match on a fractional frame number gives a
-        /// spacing.
+        /// Returns the spacing of the frame range holding the frame number, in model units, or -1
+        /// when the collection is null, empty or no range holds it.
         /// </summary>
         private double GetFrameSpacing(double frameNo)
         {
             if (FrameSpacingCollection != null && FrameSpacingCollection.Count > 0)
             {
-                var obj = FrameSpacingCollection.FirstOrDefault(p => p.FrameNo == frameNo);
+                var obj = FrameSpacingCollection.FirstOrDefault(p => p.StartFrame.Value <= frameNo && frameNo <= p.EndFrame.Value);
                 if (obj != null)
                 {
                     // Divides the spacing by 1000. For example, a 700 spacing gives 0.7.

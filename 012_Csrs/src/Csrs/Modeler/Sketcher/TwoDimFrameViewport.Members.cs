@@ -499,10 +499,12 @@ namespace Csrs.Modeler.Sketcher
             _selectedRuler1 = null;
             _selectedRuler2 = null;
         }
+        /// <summary>Takes the pick off every zone's web frame lines; each zone keeps its lines on its own layer, so "show all" shows them together.</summary>
         private void ClearWebFrameLines()
         {
             foreach (var range in _WFrameRangeDict.Values.Where(r => r.layer != null))
-                DeleteLayer(m_frame2dView.Layers.IndexOf(range.layer));
+                foreach (Entity line in m_frame2dView.Entities.Where(e => e.LayerIndex == m_frame2dView.Layers.IndexOf(range.layer)))
+                    line.Selected = false;
         }
         private void ClearBulkHeadEntities() => DeleteLayer(m_frame2dView.Layers.IndexOf(bhdInfoLayer));
         private void ClearBulkHeadText() => ClearLabels(_bhdRulerLabels);
