@@ -68,6 +68,22 @@ namespace Csrs.Tests
             Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
         }
 
+        [Fact]
+        public void ProjectEvents_ASecondProjectKeepsTheCachedScreens()
+        {
+            // Mended: every project event registered the screens again with the lifetime managers
+            // of the first, which the container refuses, so the second project event threw.
+            foreach (var manager in typeof(Csrs.Common.AppContext).GetProperties().Where(p => p.PropertyType == typeof(ContainerControlledLifetimeManager)))
+                manager.SetValue(Csrs.Common.AppContext.Current, null);
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            container.Resolve<Csrs.Common.Interfaces.INavigation>("BasicDataModuleTaskNavigation");
+            var projectEvent = container.Resolve<IEventAggregator>().GetEvent<Csrs.Common.EventAggregator.ProjectEvent>();
+            projectEvent.Publish(ShipModeTypes.Existing);
+            var frameTable = container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel");
+            projectEvent.Publish(ShipModeTypes.Existing);
+            Assert.Same(frameTable, container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel"));
+        }
+
         private static IUnityContainer Screens(ShipType shipType, out Root root)
         {
             AnsweringDialogs dialogs;
@@ -453,16 +469,41 @@ namespace Csrs.Tests
             Assert.Single(root.ShearForceModel.Permissible);
         }
 
-        [Fact]
-        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        /// <summary>
+        /// The bending moment screen, as its view loads it, of a project whose frame table is entered.
+        /// </summary>
+        private static Csrs.LoadsModule.ViewModels.BendingMomentViewModel BendingMomentScreen(out Root root)
         {
-            Root root;
             IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
             EnterFrameTable(container);
             var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
-
-            // As the view loads: the project's permissible moments at midship, one row to fill.
             vm.SetDefaultLocation();
+            return vm;
+        }
+
+        [Fact]
+        public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
+        {
+            // Mended: the bending moment checks name the envelope curve and midship inputs Excel
+            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
+            Root root;
+            var vm = BendingMomentScreen(out root);
+            vm.InputType = BMInputType.SlackTank;
+
+            // The frame table runs from frame 0 to 40.
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.FrameNo.Nvalue = 60;
+            Assert.Contains(row.GetValidationErrors(), e => e.ErrorMessage.Contains("G00024"));
+            row.FrameNo.Nvalue = 30;
+            Assert.Empty(row.GetValidationErrors());
+        }
+
+        [Fact]
+        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        {
+            // As the view loads: the project's permissible moments at midship, one row to fill.
+            Root root;
+            var vm = BendingMomentScreen(out root);
             Assert.Same(root.BendingMomentModel, vm.BendingMomentEntity);
             Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
             Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP]);
@@ -513,6 +554,25 @@ namespace Csrs.Tests
             vm.ItemsMoveCommand.Execute("RIGHT");
             Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
             Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
+        }
+
+        [Fact]
+        public void StiffenerLibrary_CalculatesTheSectionOfAUserDefinedStiffener()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            // The user-defined button opens the entry of a new profile; Calc keeps that view.
+            vm.ButtonSelectedCommand.Execute("UsrDefined");
+            Assert.Equal(StiffenerProfileType.UserDefined, vm.SelectedStiffType);
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.BitmapValues.DW.Value = 200;
+            vm.BitmapValues.TW.Value = 10;
+            vm.ButtonSelectedCommand.Execute("Calc");
+            // A 200 x 10 mm flat bar: 20 cm2, 1 x 20^3 / 12 cm4 about its neutral axis, 100 mm up.
+            Assert.Equal(20, vm.BitmapValues.Area.Value, 6);
+            Assert.Equal(20.0 * 20 * 20 / 12, vm.BitmapValues.MomentOfInertia.Value, 3);
+            Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
+            Assert.Equal("UsrDefined", vm.SelectedButton);
         }
     }
 }
