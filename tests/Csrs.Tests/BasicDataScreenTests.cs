@@ -413,10 +413,12 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
+        public void BendingMoment_EachInputsRowsAreCheckedByItsRules()
         {
             // Mended: the bending moment checks name the envelope curve and midship inputs Excel
-            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
+            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was
+            // checked; and checking a whole row stopped at its ToFrameNo, whose change the screen
+            // takes for a moment column's.
             Root root;
             var vm = BendingMomentScreen(out root);
             vm.InputType = BMInputType.SlackTank;
@@ -427,6 +429,14 @@ namespace Csrs.Tests
             Assert.Contains(row.GetValidationErrors(), e => e.ErrorMessage.Contains("G00024"));
             row.FrameNo.Nvalue = 30;
             Assert.Empty(row.GetValidationErrors());
+
+            // Midship, whose rows the screen checks as it shows them: a hogging moment below zero.
+            vm.InputType = BMInputType.MIDSHIP;
+            PermissibleBM midship = Assert.Single(vm.Permissible);
+            midship.MswHog.Nvalue = -1000;
+            vm.InputType = BMInputType.SlackTank;
+            vm.InputType = BMInputType.MIDSHIP;
+            Assert.Contains(midship.GetValidationErrors(), e => e.ErrorMessage.Contains("G00022"));
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace Csrs.DataModel.Entities
             m_frameNo = RegisterNewNullProperty<int>(nameof(FrameNo), ValidateData, "Frame No");
             m_offset = RegisterNewNullProperty<int>(nameof(Offset), ValidateData, "Offset", false, "mm");
             m_toFrameNo = RegisterNewNullProperty<int>(nameof(ToFrameNo), ValidateData, "To Frame No");
+            // The end of a row's frame range has no check of the row's own (the screen checks it after its start).
+            NotValidatable.Add(nameof(ToFrameNo));
             // Display names come from resource keys built as namespace plus member name; renaming
             // a resource member changes the key looked up here.
             m_mswHog = RegisterNewNullProperty<double>(nameof(MswHog), ValidateData, ns_res + "." + nameof(Resources.BendingMoment.Msw_hogMsg), true, "kNm");
