@@ -154,6 +154,13 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(4000, kernel.GetStiffenedPlateLength(1), 3);
             Assert.Equal(3000, kernel.GetStiffenedPlateLength(2), 3);
             Assert.Equal(90, kernel.AngleBetweenEPP(1, 2), 3);
+
+            // The bottom position's hard corner at the knuckle lies 20 plate thicknesses (10 mm)
+            // in from it; the stiffener there takes plating over half the position.
+            // (Mended: the positions were read by ID, which nothing set, in place of their EPPId.)
+            double[] At(double[] point) => point.Select(v => Math.Round(v, 3)).ToArray();
+            Assert.Equal(new[] { 0, 3800.0, 0 }, At(kernel.GetHardCornerCoordinate(section.EppList[0], section.EppList[1], 10, new double[] { 0, 4000, 0 })));
+            Assert.Equal(new[] { 0, 2000.0, 0 }, At(kernel.GetStifffenerAttachedPlatePoints(section.EppList[0], section.EppList[1], new double[] { 0, 4000, 0 }, 0)));
         }
 
         [Fact]

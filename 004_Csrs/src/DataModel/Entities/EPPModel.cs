@@ -280,7 +280,9 @@ namespace Csrs.DataModel.Entities
             set { m_materialID = value; }
         }
         [CompareIgnore]
-        public DataAttribute<int> ID { get; set; }
+        // The position's id under the name the structure types share (the cross-section kernel reads it): its EPPId.
+        [JsonIgnore]
+        public DataAttribute<int> ID { get { return EPPId; } set { EPPId = value; } }
 
         /// <summary>
         /// Holds the governing load set chosen from the intermediate sets. It is null until
