@@ -69,6 +69,46 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ProjectSetup_AContractDateOutsideTheChosenRuleVersionIsFlagged_AndNextSavesTheProjectInItsFolder()
+        {
+            ModelManagerTests.StartDataModelModule();
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csrs-setup-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                // A new project entered: its name, folder and contract date (1 March 2019).
+                Root root = ModelManagerTests.NewProject(folder, "Ship");
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 3, 1);
+                ValidationManager.ClearError();
+                var vm = (ProjectViewModel)container.Resolve<Csrs.Common.Interfaces.IViewModel>("ProjectViewModel");
+
+                // The 2018 version runs from 1 July 2018 to 30 June 2019: the date fits.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2018;
+                Assert.Equal(EnumRuleVersions.July_2018, root.ProjectModel.RuleVersionApplied.Value);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // The 2019 version starts after it: flagged.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2019;
+                Assert.Contains(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // A contract date moved into the 2019 version's year clears the warning.
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 8, 1);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+
+                // Next: the project is saved in its folder and the move goes on.
+                bool? moved = null;
+                vm.ConfirmNavigationRequest(new NavigationContext(null, new Uri("PrincipleParticularsView", UriKind.Relative)), ok => moved = ok);
+                Assert.True(moved);
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Ship.csrh2")));
+                Assert.Equal(EnumRuleVersions.July_2019, root.ProjectModel.RuleVersionApplied.Value);
+            }
+            finally
+            {
+                ValidationManager.ClearError();
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void ProjectEvents_ASecondProjectKeepsTheCachedScreens()
         {
             // Mended: every project event registered the screens again with the lifetime managers
@@ -539,6 +579,25 @@ namespace Csrs.Tests
             vm.ItemsMoveCommand.Execute("RIGHT");
             Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
             Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
+        }
+
+        [Fact]
+        public void StiffenerLibrary_CalculatesTheSectionOfAUserDefinedStiffener()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            // The user-defined button opens the entry of a new profile; Calc keeps that view.
+            vm.ButtonSelectedCommand.Execute("UsrDefined");
+            Assert.Equal(StiffenerProfileType.UserDefined, vm.SelectedStiffType);
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.BitmapValues.DW.Value = 200;
+            vm.BitmapValues.TW.Value = 10;
+            vm.ButtonSelectedCommand.Execute("Calc");
+            // A 200 x 10 mm flat bar: 20 cm2, 1 x 20^3 / 12 cm4 about its neutral axis, 100 mm up.
+            Assert.Equal(20, vm.BitmapValues.Area.Value, 6);
+            Assert.Equal(20.0 * 20 * 20 / 12, vm.BitmapValues.MomentOfInertia.Value, 3);
+            Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
+            Assert.Equal("UsrDefined", vm.SelectedButton);
         }
     }
 }
