@@ -202,6 +202,32 @@ namespace Csrs.Common
 
         /// <summary>The attribute's value as a number, 0 when it has none.</summary>
         public static double GetConvertedValue(Csrs.Common.Base.NDataAttribute<double> value) => value?.NullableValue ?? 0;
+
+        /// <summary>The text of a message key (the error messages' resource).</summary>
+        public static string ResourceString(string key) => CsrsFrameworkHelper.GetErrorMessage(key);
+
+        /// <summary>Shows the message as a warning with an OK button.</summary>
+        public static void DisplayMessageOnMessageBox(string caption, string message, IDialogService dialogService)
+        {
+            dialogService.ShowMessage(caption, message, MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
+
+        /// <summary>A copy of the stiffener (through its stored form), none for none.</summary>
+        public static T ClonePMAStiffeners<T>(T stiffener) where T : class
+        {
+            return stiffener == null ? null : Csrs.Common.Services.CommonService.DeserializeToObject(Csrs.Common.Services.CommonService.SerializeToBinary(stiffener), stiffener.GetType()) as T;
+        }
+
+        /// <summary>Set when a library change leaves the tab pages and the model to be built again.</summary>
+        public static bool RefreshStage2TabPage { get; set; }
+        public static bool heyToolModelFlag { get; set; }
+        /// <summary>Whether the note that a similar stiffener is already in the library shows.</summary>
+        public static bool IsSimilarStiffenerMessageShown { get; private set; }
+
+        public static void ShowHideSimilarStiffenerMessage(bool show)
+        {
+            IsSimilarStiffenerMessageShown = show;
+        }
     }
 
     /// <summary>An item shown with a tag: a value beside it (the group tree's nodes).</summary>

@@ -6,6 +6,7 @@ using System.Windows;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Csrs.DataModelEntities.Model.Resources;
@@ -31,7 +32,7 @@ namespace Csrs.BasicDataModule.ViewModels
             IEnumerable<Csrs.DataModel.Entities.StiffenersModel> pmaProjLib = ProjectStiffenerCollection
                 .Where<StiffenersModel>(p => (p.PMA != null) && (p.PMA.SelectedStiffenerType) == StiffenerProfileType.PMA);
             IEnumerable<Csrs.DataModel.Entities.StiffenersModel> msProjLib = ProjectStiffenerCollection
-                .Where<StiffenersModel>(p => (p.PMA != null) && (p.PMA.SelectedStiffenerType) == StiffenerProfileType.Composite);
+                .Where<StiffenersModel>(p => (p.PMA != null) && (p.PMA.SelectedStiffenerType) == StiffenerProfileType.MSTF);
             IEnumerable<object> pmaJoin = from tmp in SelectedStiffenerCollection.Cast<object>()
                                           join tmp1 in pmaProjLib
                                           on ((tmp as Csrs.DataModel.Entities.StiffenersModel).Stiffener.ID) equals (tmp1.Stiffener.ID)
@@ -143,7 +144,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 ProjectStiffenerCollection.CollectionChanged -= ProjectStiffenerCollection_CollectionChanged;
                 s2StiffenersModel = new StiffenersModel();
                 Root mr = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                s2StiffenersModel = CommonMethods.ClonePMAStiffeners(mr.Model.Stiffeners.FirstOrDefault());
+                s2StiffenersModel = CommonMethods.ClonePMAStiffeners(mr.ProjectLibrary.StiffenersList.FirstOrDefault());
                 ProjectStiffenerCollection.CollectionChanged += ProjectStiffenerCollection_CollectionChanged;
             }
         }
@@ -162,7 +163,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 if (m_btnSelected == "UsrDefined")
                 {
-                    if (m_StiffenerProfileType == StiffenerProfileType.Composite)
+                    if (m_StiffenerProfileType == StiffenerProfileType.MSTF)
                     {
                         // A composite needs at least three member types, PMA and HS combined. With
                         // fewer, the view switches to "Bitmaps" and nothing is added.

@@ -372,6 +372,100 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
 
+        // The removal and adding of library stiffeners (RemoveStiffenersFromProjlib, AddAllStiffenersToProjlib):
+        // the view the screen shows, whether a message is up, the copy of the project's first stiffener,
+        // and the drawing of the project's stiffeners.
+        private string m_ViewName;
+        private bool m_DiaplayMessageDialog;
+        private StiffenersModel s2StiffenersModel;
+        private readonly StiffenerDrawingModel FEsmModel = new StiffenerDrawingModel();
+        /// <summary>Whether the grid's buttons and the "treat flanges and web" check are enabled, and the section's input status.</summary>
+        public bool IsGridBtnEnabled { get; set; }
+        public bool IsTreatFlangesAndWebEnabled { get; set; }
+        public string EffectiveSectionStatus { get; private set; }
+
+        /// <summary>The project library changed: the drawing follows it.</summary>
+        private void ProjectStiffenerCollection_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            AddStiffenersInModel();
+        }
+
+        /// <summary>The removal asked about: the screen is removing stiffeners while the question is up.</summary>
+        private void ConfirmSelectedStiffnerDialog()
+        {
+            m_DiaplayMessageDialog = true;
+        }
+
+        private void DisableLocalModel()
+        {
+            DisableStiffenersUIControls();
+        }
+
+        /// <summary>The picture follows the type again.</summary>
+        private void HandleStiffenerTypeChanged()
+        {
+            ImagePath();
+        }
+
+        private void BtnEnableDisableDissable(bool enable)
+        {
+            IsStfBtnEnabled = enable;
+        }
+
+        private void dgBtnEnableDisableDissable(bool enable)
+        {
+            IsGridBtnEnabled = enable;
+        }
+
+        private void chkTreatFlangesandWeb(bool enable)
+        {
+            IsTreatFlangesAndWebEnabled = enable;
+        }
+
+        private void UpdateEffectiveSectionStatus(StiffenerProfileType profileType, string status)
+        {
+            EffectiveSectionStatus = profileType + " " + status;
+        }
+
+        /// <summary>The multi-stiffener, hat section or PMA entered goes into the project library with the next number.</summary>
+        private void AddMSStiffenersToProjLib()
+        {
+            AddUserDefinedToProjLib(m_MultiStiffenerModel);
+        }
+
+        private void AddCORToProjLib()
+        {
+            AddUserDefinedToProjLib(BitmapValues);
+        }
+
+        private void AddPMATOProjLib()
+        {
+            AddUserDefinedToProjLib(m_pMA);
+        }
+
+        private void AddUserDefinedToProjLib(StiffenersModel stiffener)
+        {
+            stiffener.PID.Value = ProjectStiffenerCollection.Count > 0 ? ProjectStiffenerCollection.Max(p => p.PID.Value) + 1 : 1;
+            ProjectStiffenerCollection.Add(stiffener);
+        }
+
+        /// <summary>The project's stiffeners as drawn.</summary>
+        private class StiffenerDrawingModel
+        {
+            public List<StiffenersModel> ProjectStiffenerCollection { get; } = new List<StiffenersModel>();
+            public bool IsShown { get; private set; }
+
+            public void InitializeElements(bool show)
+            {
+                IsShown = show;
+            }
+
+            public void RemoveAll()
+            {
+                ProjectStiffenerCollection.Clear();
+            }
+        }
+
         private class MultiStiffenerColumns
         {
             public object ColumnDepth { get; set; }

@@ -21,6 +21,9 @@ namespace Csrs.Common.StructuralObjects
 
         }
         public event EventHandler<NotifyCollectionChangeEventArgs> ItemChanged;
+        /// <summary>The changes that can be undone and redone (the library screen empties both).</summary>
+        public List<T> Undo_Cache { get; } = new List<T>();
+        public List<T> Redo_Cache { get; } = new List<T>();
         /// <summary>While set, adds and removes raise no CollectionChanged.</summary>
         public bool SuppressCollectionChanged { get; set; }
         protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

@@ -143,6 +143,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         substiteur = 66,
         // The profile the stiffener library's user-defined button starts a new stiffener with.
-        UserDefined
+        UserDefined,
+        // The hat sections the stiffener library's user-defined entry adds through its own path.
+        ExtrudedHatSection,
+        Inverted_Jula_Hat
     }
 }

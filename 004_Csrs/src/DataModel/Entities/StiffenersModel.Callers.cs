@@ -49,6 +49,13 @@ namespace Csrs.DataModel.Entities
         // designation, the web thickness and the spacing; the cutbacks, the bulb's base and radius and
         // the ISO form of a multi-stiffener's profile, its row number, field length and dimension set.
         public int StiffenerId => Id;
+        public int ID => Id;
+        // The stiffener as a PMA or a multi-stiffener (none when it is neither), its profile type, and
+        // the corrugation stiffener it is part of (a positive number: in use).
+        public Csrs.DataModelEntities.Model.Resources.PMA PMA => this as Csrs.DataModelEntities.Model.Resources.PMA;
+        public Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel MS => this as Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel;
+        public Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType SelectedStiffenerType => ProfileType.Value;
+        public StiffenersModel COR_Stiffener { get; set; }
         public Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType StiffenerProfileType => ProfileType.Value;
         public DataAttribute<string> PmaPNumber => Description;
         public double Thickness => TW.Value;

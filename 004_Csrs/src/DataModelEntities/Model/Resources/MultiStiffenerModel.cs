@@ -56,6 +56,9 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelsMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> StiffenerProfiles => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MsRows => WebMultiStiffenerCollection;
+        /// <summary>The multi-stiffener's two kinds of member: its flat bars and its web stiffeners.</summary>
+        public System.Collections.Generic.IEnumerable<StiffenersModel> PMATypes() => FlatBarCollection;
+        public System.Collections.Generic.IEnumerable<StiffenerModelMS> HSTypes() => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MultiStiffenerModelCollection => WebMultiStiffenerCollection;
 
         #endregion
