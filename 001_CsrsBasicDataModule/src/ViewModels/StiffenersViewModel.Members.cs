@@ -466,6 +466,23 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
 
+        // The multi-stiffener entry (AddMultistiffener): the entry being named, the rows chosen, the
+        // stiffeners its rows can pick, whether a message is up, the two input options and the editor's mode.
+        public ObservableCollection<StiffenersModel> SelectedStiffenerList { get; } = new ObservableCollection<StiffenersModel>();
+        public ObservableCollection<object> SelectedMultiStiffenerList { get; } = new ObservableCollection<object>();
+        public ObservableCollection<Csrs.Common.ComboValues> SlectedSteiffenerColl { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+        private bool m_ShowMessage;
+        public bool? IsInputOptionChecked { get; set; } = false;
+        public bool? IsUserInput { get; set; } = false;
+        public string SelectKey { get => m_btnSelected; set => m_btnSelected = value; }
+        public string SelectedStiffenerId { get; set; }
+
+        /// <summary>The library's stiffeners make up the graphics again.</summary>
+        private void InitializeCollection()
+        {
+            AddStiffenersInModel();
+        }
+
         private class MultiStiffenerColumns
         {
             public object ColumnDepth { get; set; }

@@ -229,6 +229,9 @@ namespace Csrs.Common.Base
             RemoveError();
         }
 
+        /// <summary>The attribute's error (setting it shows it).</summary>
+        public string ErrorMessage { get => m_error; set => SetError(value); }
+
         /// <summary>
         /// Runs the attribute's own rules on its value (as a change of the value does), its error
         /// shown under displayName.

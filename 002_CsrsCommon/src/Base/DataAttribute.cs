@@ -538,7 +538,7 @@ namespace Csrs.Common.Base
         /// <summary>
         /// Validate function to execute the validation rules for the value attribute.
         /// </summary>
-        private void Validate()
+        public void Validate()
         {
             // Validation is skipped entirely when BaseItemService.ObjDID reports true for the
             // parent.

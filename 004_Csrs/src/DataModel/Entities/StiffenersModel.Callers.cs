@@ -32,6 +32,8 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> FlangeWidth => BF;
         public NDataAttribute<double> FlangeThickness => TF;
         public NDataAttribute<double> Angle => Theta;
+        public NDataAttribute<double> StiffenerWebMaterialThickness => TW;
+        public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.
         public NDataAttribute<double> Area { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> MomentOfInertia { get; } = new NDataAttribute<double>();
@@ -49,6 +51,11 @@ namespace Csrs.DataModel.Entities
         // designation, the web thickness and the spacing; the cutbacks, the bulb's base and radius and
         // the ISO form of a multi-stiffener's profile, its row number, field length and dimension set.
         public int StiffenerId => Id;
+        // The entry's name, its kind ("MSTF", "MultiSection") and who made it ("USERDEF"), as the
+        // multi-stiffener entry writes them.
+        public DataAttribute<string> Filename => Description;
+        public DataAttribute<string> ModifiedBy => Type;
+        public DataAttribute<string> CreatedBy { get; } = new DataAttribute<string>();
         public int ID => Id;
         // The stiffener as a PMA or a multi-stiffener (none when it is neither), its profile type, and
         // the corrugation stiffener it is part of (a positive number: in use).

@@ -3,6 +3,7 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Csrs.DataModelEntities.Model.Resources;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,23 +37,23 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 this.m_MultiStiffenerModel.Filename.Value = multiStiffner.Filename.Value;
                 this.m_MultiStiffenerModel.ModifiedBy.Value = "MultiSection";
-                this.m_MultiStiffenerModel.StiffenerProfileType.Value = StiffenerProfileType.MultiStiffener;
-                this.m_MultiStiffenerModel.Country.Value = EnumCountry.USA;
+                this.m_MultiStiffenerModel.ProfileType.Value = StiffenerProfileType.MSTF;
+                this.m_MultiStiffenerModel.Country.Value = EnumCountry.UserDefined;
                 this.m_MultiStiffenerModel.CreatedBy.Value = "USERDEF";
                 // Only the first MS row gets the ID link. First() needs at least one row in
                 // StiffenerModelMSCollection.
-                this.m_MultiStiffenerModel.StiffenerModelMSCollection.First().MultiStiffenerID = this.m_MultiStiffenerModel.ID.Value;
+                this.m_MultiStiffenerModel.StiffenerModelMSCollection.First().MultiStiffenerID = this.m_MultiStiffenerModel.StiffProfID.Value;
 
                 foreach (var p in this.m_MultiStiffenerModel.CountryStiffenerModels)
                 {
-                    p.StiffenerProfileType.Value = StiffenerProfileType.Flat;
+                    p.ProfileType.Value = StiffenerProfileType.Flat;
                 }
 
                 Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel temp = new Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel();
 
                 temp.Filename.Value = this.SelectedStiffenerList[0].Filename.Value;
-                temp.StiffenerProfileType.Value = StiffenerProfileType.MultiStiffener;
-                temp.Country.Value = EnumCountry.USA;
+                temp.ProfileType.Value = StiffenerProfileType.MSTF;
+                temp.Country.Value = EnumCountry.UserDefined;
                 temp.ModifiedBy.Value = "MultiSection";
                 temp.CountryStiffenerModels = new ObservableCollection<Csrs.DataModel.Entities.StiffenersModel>();
                 temp.StiffenerModelMSCollection = new ObservableCollection<StiffenerModelMS>();
@@ -93,11 +94,11 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // The object that gets stored is the one returned by this serialize and
                     // deserialize round trip, not temp itself.
-                    var blob = sqliteDBManager.Serialize<Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel>(temp);
+                    var blob = sqliteDBManager.ObjectToByteArray(temp);
 
                     m_ShowMessage = true;
 
-                    var _StiffenerObject = sqliteDBManager.Deserialize(blob, typeof(Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel)) as Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel;
+                    var _StiffenerObject = sqliteDBManager.ByteArrayToObject(blob, typeof(Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel)) as Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel;
 
                     m_ShowMessage = false;
 
@@ -113,11 +114,11 @@ namespace Csrs.BasicDataModule.ViewModels
                     // give 8, and an empty list starts at 1.
                     if (this.Stiffeners.Count != 0)
                     {
-                        _StiffenerObject.ID.Value = this.Stiffeners.Max(p => p.ID.Value) + 1;
+                        _StiffenerObject.StiffProfID.Value = this.Stiffeners.Max(p => p.StiffProfID.Value) + 1;
                     }
                     else
                     {
-                        _StiffenerObject.ID.Value = 1;
+                        _StiffenerObject.StiffProfID.Value = 1;
                     }
 
                     this.Stiffeners.Add((StiffenersModel)_StiffenerObject);
@@ -166,8 +167,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 var newStiffenerSection = new Csrs.DataModel.Entities.StiffenersModel();
                 var newstiffenerModelMS = new StiffenerModelMS();
                 this.SelectedStiffenerList.Add(newSection);
-                this.m_MultiStiffenerModel.StiffenerProfileType.Value = StiffenerProfileType.MultiStiffener;
-                newStiffenerSection.StiffenerProfileType.Value = StiffenerProfileType.Flat;
+                this.m_MultiStiffenerModel.ProfileType.Value = StiffenerProfileType.MSTF;
+                newStiffenerSection.ProfileType.Value = StiffenerProfileType.Flat;
                 // The new entry starts with one blank flat row and one "No Stiffener" row, so both
                 // collections are non-empty for editing.
                 this.m_MultiStiffenerModel.CountryStiffenerModels.Add(newStiffenerSection);
@@ -177,13 +178,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 // stiffener that is neither multi-section nor None, valued by its ID.
                 this.SlectedSteiffenerColl.Clear();
                 var slecstiffcoll = new ComboValues();
-                slecstiffcoll.Text = "No Stiffener";
+                slecstiffcoll.Value = "No Stiffener";
                 this.SlectedSteiffenerColl.Add(slecstiffcoll);
-                foreach (var p in this.Stiffeners.Where(p => p.StiffenerProfileType.Value != StiffenerProfileType.MultiStiffener && !(p.StiffenerProfileType.Value == StiffenerProfileType.None)))
+                foreach (var p in this.Stiffeners.Where(p => p.ProfileType.Value != StiffenerProfileType.MSTF && !(p.ProfileType.Value == StiffenerProfileType.None)))
                 {
                     var combovalue = new ComboValues();
-                    combovalue.Value = p.ID.Value.ToString();
-                    combovalue.Text = p.Filename.Value;
+                    combovalue.Key = p.StiffProfID.Value.ToString();
+                    combovalue.Value = p.Filename.Value;
                     this.SlectedSteiffenerColl.Add(combovalue);
                 }
             }

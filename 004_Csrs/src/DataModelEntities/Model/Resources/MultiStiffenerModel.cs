@@ -56,6 +56,16 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelsMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> StiffenerProfiles => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MsRows => WebMultiStiffenerCollection;
+        public System.Collections.ObjectModel.ObservableCollection<StiffenersModel> CountryStiffenerModels
+        {
+            get { return FlatBarCollection; }
+            set { FlatBarCollection = new ObservableCollectionExtention<StiffenersModel>(value); }
+        }
+        public System.Collections.ObjectModel.ObservableCollection<StiffenerModelMS> StiffenerModelMSCollection
+        {
+            get { return WebMultiStiffenerCollection; }
+            set { WebMultiStiffenerCollection = new ObservableCollectionExtention<StiffenerModelMS>(value); }
+        }
         /// <summary>The multi-stiffener's two kinds of member: its flat bars and its web stiffeners.</summary>
         public System.Collections.Generic.IEnumerable<StiffenersModel> PMATypes() => FlatBarCollection;
         public System.Collections.Generic.IEnumerable<StiffenerModelMS> HSTypes() => WebMultiStiffenerCollection;

@@ -108,6 +108,9 @@ namespace Csrs.DataModelEntities.Model.Resources
         public string StiffenerName => Description.Value;
         // A web row as the library's comparison reads it: the stiffener's name and the row's sizes.
         public string Pname => Description.Value;
+        public DataAttribute<string> DefaultStiffener => Description;
+        /// <summary>The number of the multi-stiffener the row belongs to.</summary>
+        public int MultiStiffenerID { get; set; }
         public double WebHeight { get; set; }
         public double FlangeWidth { get; set; }
         public double Thickness { get; set; }
