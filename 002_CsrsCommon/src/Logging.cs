@@ -77,6 +77,7 @@ namespace Csrs.Common
         public static void Error(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Log(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".

@@ -7,6 +7,7 @@ using Csrs.Modeler;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {
@@ -28,23 +29,23 @@ namespace Csrs.RuleEngine
             // Set once the first HatchType29 opening has been handled, so that later openings of
             // that type are skipped and only one is processed per section.
             bool bhatchType29 = false;
-            foreach (EPPModel Epp in m_sectionModel.EPPCollection)
+            foreach (EPPModel Epp in m_sectionModel.EppList)
             {
                 DataAttribute<double> _shearFlow = null;
                 ShearElement _startElemnt = null;
                 ShearElement _endElemnt = null;
-                IDataQueryAPI queryAPI = DataQueryProvider.QueryAPI;
+                IDataQueryAPI queryAPI = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
                 // Only the first strake id is used; it selects the sectional thickness from the
                 // hull girder shear load result further down.
-                var Id = queryAPI.GetStrakeIds(m_sectionModel.Identity.Name, Epp.Identity.Name).FirstOrDefault();
+                var Id = Epp.StrakeIdList.FirstOrDefault();
                 double _eppstrtY = 0.0;
                 double _eppEndY = 0.0;
                 //hatch type 29 
-                if (Epp.HatchType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.HatchType29 && bhatchType29)
+                if (Epp.MemberType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.HatchType29 && bhatchType29)
                 {
                     continue;
                 }
-                if (Epp.HatchType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.HatchType29)
+                if (Epp.MemberType.Value == Csrs.Common.CommonEntities.Enumeration.StrakeTypes.HatchType29)
                 {
                     // HatchType29 openings are always searched at Y = 0 for both ends, whatever
                     // their stored StartY and EndY.
@@ -57,7 +58,7 @@ namespace Csrs.RuleEngine
                     _eppstrtY = Epp.StartY.Value;
                     _eppEndY = Epp.EndY.Value;
                 }
-                List<ShearElement> epShrEleLst = m_shearElements.FindAll(ely => ely.StrakeName.Equals(Epp.HostingStrake));
+                List<ShearElement> epShrEleLst = m_shearElements.FindAll(ely => ely.AssociatedStrakeID.Value == Id);
                 // Exact floating point equality: an element is found only if its Y matches the
                 // opening start Y exactly.
                 List<ShearElement> epShrEleLstY = epShrEleLst.FindAll(ely1 => (ely1.Y == _eppstrtY));
@@ -72,11 +73,11 @@ namespace Csrs.RuleEngine
                 {
                     List<double> _ypoint = new List<double>();
                     List<double> _zpoint = new List<double>();
-                    StrakeModel strake = m_sectionModel.StrakeCollection.FirstOrDefault<StrakeModel>(s => s.Name.Equals(Epp.HostingStrake));
+                    StrakeModel strake = m_sectionModel.StrakeList.FirstOrDefault<StrakeModel>(s => s.StrakeID.Value == Id);
                     // The kernel returns the intermediate Y points and fills _zpoint through the
                     // ref argument; the opening end points are appended to both lists so the two
                     // stay the same length and in step.
-                    _ypoint = m_eyeshotKernel.IntermediateEperAddion(strake, Epp, ref _zpoint);
+                    _ypoint = m_eyeshotKernel.RangeIdentification(strake, Epp, out _zpoint);
                     _ypoint.Add(_eppstrtY);
                     _ypoint.Add(_eppEndY);
                     _zpoint.Add(Epp.StartZ.Value);
@@ -132,16 +133,16 @@ namespace Csrs.RuleEngine
 
                     // new implementation with mean sf
                     EPPModel EppModel = new EPPModel();
-                    EppModel.Identity.Name = Epp.Identity.Name;
-                    EppModel.Link.Path = Epp.Link.Path;
+                    EppModel.EPPId.Value = Epp.EPPId.Value;
+                    EppModel.EPPLabel.Value = Epp.EPPLabel.Value;
 
                     // start sf
-                    double eppStrtSF = m_shearFlowFormula.SF(Epp.StartY.Value, Epp.StartZ.Value, _startElemnt.ShearFlowData.Ordinate.Value,
-                        _startElemnt.ShearFlowData.HorizontalElementC.Value);
+                    double eppStrtSF = m_shearFlowFormula.CalcLengthofElement(Epp.StartY.Value, Epp.StartZ.Value, _startElemnt.StartNode.NodeY.Value,
+                        _startElemnt.StartNode.NodeZ.Value);
                     // The end shear flow is also computed with the start element's ordinate and
                     // constant, so both ends are evaluated on one element.
-                    double eppEndSF =  m_shearFlowFormula.SF(Epp.EndY.Value, Epp.EndZ.Value, _startElemnt.ShearFlowData.Ordinate.Value,
-                       _startElemnt.ShearFlowData.HorizontalElementC.Value);
+                    double eppEndSF =  m_shearFlowFormula.CalcLengthofElement(Epp.EndY.Value, Epp.EndZ.Value, _startElemnt.StartNode.NodeY.Value,
+                       _startElemnt.StartNode.NodeZ.Value);
 
                     // the copy runs from the lower to the higher shear flow
                     if (eppStrtSF < eppEndSF)
@@ -169,12 +170,12 @@ namespace Csrs.RuleEngine
 
                     // Matched by exact equality against _eppstrtY, which is 0 for HatchType29, so
                     // a stiffener starting at Y = 0 is picked up there.
-                    StiffenerProperty startStf = m_sectionModel.StiffenerCollection.FirstOrDefault(yse => yse.StartY.Value == _eppstrtY);
+                    StiffenerProperty startStf = m_sectionModel.StiffenersList.FirstOrDefault(yse => yse.StiffenerY.Value == _eppstrtY);
                     if (startStf != null)
                     {
                         //get the epp area from local scantling
-                        var startStfProperty = m_localScantling.StiffenerCollection.FirstOrDefault(q => q.Name == startStf.Name);
-                        if (startStfProperty == null || startStfProperty.PropertyDetail == null)
+                        var startStfProperty = m_localScantling.LSStiffeners.FirstOrDefault(q => q.StiffenerID.Value == startStf.StiffenerID.Value);
+                        if (startStfProperty == null || startStfProperty.StiffnrNetSectionalProperties == null)
                         {
                             // An opening is skipped if a start stiffener is found but has no local
                             // scantling entry or no property detail; nothing is logged or stored
@@ -183,26 +184,26 @@ namespace Csrs.RuleEngine
                         }
                         // Half the web is taken for a stiffener at Y = 0 and the full web
                         // otherwise; for example, a web of 300 gives 150 at Y = 0.
-                        eppstrtY = startStf.StartY.Value == 0.0 ? startStfProperty.Web / 2.0 : startStfProperty.Web;
-                        _shearFlow = new DataAttribute<double>(startStfProperty.PropertyDetail.m_Area);
-                        stiffenerSfatStrt = m_shearFlowFormula.SF(startStf.StartY.Value, startStf.StartZ.Value, _startElemnt.ShearFlowData.Ordinate.Value,
-                            _startElemnt.ShearFlowData.HorizontalElementC.Value);
+                        eppstrtY = startStf.StiffenerY.Value == 0.0 ? startStfProperty.DSFWithStfnr / 2.0 : startStfProperty.DSFWithStfnr;
+                        _shearFlow = new DataAttribute<double>(startStfProperty.StiffnrNetSectionalProperties.m_Area);
+                        stiffenerSfatStrt = m_shearFlowFormula.CalcLengthofElement(startStf.StiffenerY.Value, startStf.StiffenerZ.Value, _startElemnt.StartNode.NodeY.Value,
+                            _startElemnt.StartNode.NodeZ.Value);
                     }
                     else
                     {
-                        eppstrtY = _startElemnt.StartY.Value;
+                        eppstrtY = _startElemnt.StartNodeDSF.Value;
                     }
                     // With a horizontal stiffener the position is doubled; for example, eppstrtY
                     // 150 and panel height 800 give 1900 instead of 950.
-                    eppStartPosition = _startElemnt.HorizontalStiffenerOn
-                        ? (eppstrtY + _startElemnt.PanelHeight.Value) * 2.0
-                        : eppstrtY + _startElemnt.PanelHeight.Value;
+                    eppStartPosition = _startElemnt.IsCLElement
+                        ? (eppstrtY + _startElemnt.IndeterminateShearFlow.Value) * 2.0
+                        : eppstrtY + _startElemnt.IndeterminateShearFlow.Value;
 
-                    StiffenerProperty endStiffener = m_sectionModel.StiffenerCollection.FirstOrDefault(yse => yse.StartY.Value == _eppEndY);
+                    StiffenerProperty endStiffener = m_sectionModel.StiffenersList.FirstOrDefault(yse => yse.StiffenerY.Value == _eppEndY);
                     if (endStiffener != null)
                     {
                         //get the epp area from local scantling
-                        var endStfProperty = m_localScantling.StiffenerCollection.FirstOrDefault(q => q.Name == endStiffener.Name);
+                        var endStfProperty = m_localScantling.LSStiffeners.FirstOrDefault(q => q.StiffenerID.Value == endStiffener.StiffenerID.Value);
                         // Unlike the start branch, only a missing local scantling entry skips the
                         // opening here.
                         if (endStfProperty == null)
@@ -211,46 +212,46 @@ namespace Csrs.RuleEngine
                         }
                         // The end offset uses thickness where the start uses web, halved for a
                         // stiffener at Y = 0.
-                        eppEndY = endStiffener.StartY.Value == 0.0 ? endStfProperty.Thickness / 2.0 : endStfProperty.Thickness;
-                        endSF = m_shearFlowFormula.SF(endStiffener.StartY.Value, endStiffener.StartZ.Value,
-                            _endElemnt.ShearFlowData.Ordinate.Value, _endElemnt.ShearFlowData.HorizontalElementC.Value);
+                        eppEndY = endStiffener.StiffenerY.Value == 0.0 ? endStfProperty.DSFExcludingStfnr / 2.0 : endStfProperty.DSFExcludingStfnr;
+                        endSF = m_shearFlowFormula.CalcLengthofElement(endStiffener.StiffenerY.Value, endStiffener.StiffenerZ.Value,
+                            _endElemnt.StartNode.NodeY.Value, _endElemnt.StartNode.NodeZ.Value);
 
                     }
                     else
                     {
-                        eppEndY = _endElemnt.EndY.Value;
-                        endSF = _endElemnt.EndShearFlow.Value;
+                        eppEndY = _endElemnt.EndNodeDSF.Value;
+                        endSF = _endElemnt.Length.Value;
                     }
-                    eppEndPosition = _endElemnt.HorizontalStiffenerOn
-                        ? (eppEndY + _endElemnt.PanelHeight.Value) * 2.0
-                        : eppEndY + _endElemnt.PanelHeight.Value;
+                    eppEndPosition = _endElemnt.IsCLElement
+                        ? (eppEndY + _endElemnt.IndeterminateShearFlow.Value) * 2.0
+                        : eppEndY + _endElemnt.IndeterminateShearFlow.Value;
 
                     // check for partial stiffener case and update the sf accordingly
-                    List<StiffenerProperty> stfProperties = m_sectionModel.StiffenerCollection.FindAll(s => s.StrakeType == null);
+                    List<StiffenerProperty> stfProperties = m_sectionModel.StiffenersList.FindAll(s => IsWithinStrakeSpan(s, _startElemnt, EppModel));
                     if (endStiffener != null)
                     {
                         // The end stiffener is left out so it does not also count as a partial
                         // stiffener.
                         stfProperties = stfProperties.FindAll(s => s != endStiffener);
                     }
-                    stiffenerSfatEnd = getSfforPartialStf(this, stfProperties);
+                    stiffenerSfatEnd = StiffenersDeterminateSF(stfProperties);
                     // The area factor comes back through the out argument stiffenerSf.
-                    eppMeanSf = this.updateEppSF(EppModel, _startElemnt, _endElemnt, epShrEleLst, stiffenerSfatEnd, endSF, stiffenerSfatStrt, out stiffenerSf);
+                    eppMeanSf = this.EppMeanShearFlow(EppModel, _startElemnt, _endElemnt, epShrEleLst, stiffenerSfatEnd, endSF, stiffenerSfatStrt, out stiffenerSf);
 
-                    EppModel.Results.EppAreaFactor = stiffenerSf;
+                    EppModel.EPPLength.Value = stiffenerSf;
 
-                    HGSStrakeSectionalProperties shearLoadModel = m_sectionHGResultModel.Hgs_ShrLoadMdl.Result.StrakeSectionalProperties.FirstOrDefault(s => s.Id == Id);
+                    HGSStrakeSectionalProperties shearLoadModel = m_sectionHGResultModel.ShearSectionalProperties.HgStrkSectionalPpt.FirstOrDefault(s => s.StrakeID.Value == Id);
                     // Sectional thickness from the shear load result is preferred, with the start
                     // element thickness as the fallback.
-                    var Thickness = shearLoadModel != null ? shearLoadModel.Thickness.Value : _startElemnt.Thickness.Value;
+                    var Thickness = shearLoadModel != null ? shearLoadModel.NetThickness.Value : _startElemnt.Thickness.Value;
 
                     // The positions and mean value are divided by 1000 for the log only; the
                     // unscaled values are passed on for storage.
                     Log.Message(string.Format("EppId :{0},EppStartY : {1},EppStartZ : {2},EppEndY : {3},EppEndZ : {4},eppStartSF : {5} ,eppEndSF : {6},eppMeanSf : {7}",                      
-                        EppModel.Identity.Name, EppModel.StartY.Value, EppModel.StartZ.Value, EppModel.EndY.Value, EppModel.EndZ.Value, eppStartPosition / 1000.0, eppEndPosition / 1000.0, eppMeanSf / 1000.0), Enumeration.EnumCategory.General, Enumeration.EnumPriority.Medium);
+                        EppModel.EPPId.Value, EppModel.StartY.Value, EppModel.StartZ.Value, EppModel.EndY.Value, EppModel.EndZ.Value, eppStartPosition / 1000.0, eppEndPosition / 1000.0, eppMeanSf / 1000.0), Enumeration.EnumCategory.General, Enumeration.EnumPriority.Medium);
 
                     // _shearFlow is still null when no start stiffener was found.
-                    updateEppGapProperties(this, EppModel, eppStartPosition, eppEndPosition, eppstrtY, eppEndY, _endElemnt.PanelHeight.Value, _shearFlow, Thickness, _endElemnt.HorizontalStiffenerOn, _eppstrtY, _eppEndY);
+                    UpdateShearFlowModel(EppModel, eppStartPosition, eppEndPosition, eppstrtY, eppEndY, _endElemnt.IndeterminateShearFlow.Value, _shearFlow, Thickness, _endElemnt.IsCLElement, _eppstrtY, _eppEndY);
                 }
             }
         }

@@ -1,3 +1,4 @@
+using Csrs.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,22 +43,22 @@ namespace Csrs.RuleEngine
 
                 // Vertical elements use half the thickness here, which the doubling at the end
                 // compensates for; other elements use the full thickness.
-                double halfPlt = start.IsVertical ? start.Thickness.Value / 2 : start.Thickness.Value;
+                double halfPlt = start.IsCLElement ? start.Thickness.Value / 2 : start.Thickness.Value;
 
-                mnsFlowDtrmntResult = m_shearFlowFormula.MeanShearFlow(start.Pointa.Value + start.Pointb.Value,
+                mnsFlowDtrmntResult = m_shearFlowFormula.CalcEppMeanShearFlow(start.Pointa.Value + start.Pointb.Value,
                     halfPlt / 1000,
-                    m_sectionModel.SectionProperties.MomentOfInertia.Value,
-                    start.Point1.ZPosition.Value / 1000,
-                    start.Point2.ZPosition.Value / 1000,
-                    m_sectionModel.SectionProperties.NeutralAxis.Value,
+                    m_sectionModel.LongShearFlowModel.SectionMI.Value,
+                    start.Point1.NodeZ.Value / 1000,
+                    start.Point2.NodeZ.Value / 1000,
+                    m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value,
                     sj / 1000,
                     sj1 / 1000,
                     start.Height.Value / 1000,
                     stfnrQd);
 
 
-                length = m_shearFlowFormula.Length(epp.YPosStart.Value, epp.ZPosStart.Value,
-                    epp.YPosEnd.Value, epp.ZPosEnd.Value);
+                length = m_shearFlowFormula.CalcLengthofElement(epp.StartY.Value, epp.StartZ.Value,
+                    epp.EndY.Value, epp.EndZ.Value);
 
             }
             else
@@ -65,9 +66,9 @@ namespace Csrs.RuleEngine
 
 
                 var objMeanFlow = new NodeRegionFilter();
-                objMeanFlow._nodeY = new List<double> { start.Point2.YPosition.Value, end.Point1.YPosition.Value };
-                objMeanFlow._nodeZ = new List<double> { start.Point2.ZPosition.Value, end.Point1.ZPosition.Value };
-                AssemblyLogger.Instance.LogData("MeansF For EppId : " + epp.EPPId.Value, EnumCategory.GENERAL, EnumPriority.HIGH);
+                objMeanFlow._nodeY = new List<double> { start.Point2.NodeY.Value, end.Point1.NodeY.Value };
+                objMeanFlow._nodeZ = new List<double> { start.Point2.NodeZ.Value, end.Point1.NodeZ.Value };
+                CsrsFrameworkHelper.Log("MeansF For EppId : " + epp.EPPId.Value, EnumCategory.General, EnumPriority.High);
 
                 var connectedEle = new List<ShearElement>();
                 connectedEle.Add(start);
@@ -104,13 +105,13 @@ namespace Csrs.RuleEngine
                                     hDltSgmaOrHDltTauDsfNxt;
 
 
-                    var meanShearFlow = m_shearFlowFormula.MeanShearFlow(
+                    var meanShearFlow = m_shearFlowFormula.CalcEppMeanShearFlow(
                         element.Pointa.Value,
                         element.Thickness.Value / 1000,
-                        m_sectionModel.SectionProperties.MomentOfInertia.Value,
-                        element.Point1.ZPosition.Value / 1000,
-                        element.Point2.ZPosition.Value / 1000,
-                        m_sectionModel.SectionProperties.NeutralAxis.Value,
+                        m_sectionModel.LongShearFlowModel.SectionMI.Value,
+                        element.Point1.NodeZ.Value / 1000,
+                        element.Point2.NodeZ.Value / 1000,
+                        m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value,
                         hDltSgmaOrHDltTauDsfNxt / 1000,
                         hDltSgmaOrHDltTauDsf / 1000,
                         webOrPltLngthShfFlw / 1000,
@@ -126,11 +127,11 @@ namespace Csrs.RuleEngine
                     // is added once and not per element; the log line below therefore always shows
                     // 0.
                     stfnrQd = 0;
-                    AssemblyLogger.Instance.LogData("elementId : " + element.ElementId.Value
+                    CsrsFrameworkHelper.Log("elementId : " + element.ElementId.Value
                                         + ",MeanSF : " + meanShearFlow + " , strtDSF : " + element.Pointa.Value
                                         + " ,Sj :" + hDltSgmaOrHDltTauDsfNxt / 1000 + ", sj_1 : " + hDltSgmaOrHDltTauDsf / 1000
-                                        + " thickness : " + element.Thickness.Value / 1000 + " StrtZ : " + element.Point1.ZPosition.Value / 1000
-                                        + " ,EndZ :" + element.Point2.ZPosition.Value / 1000 + " , StfnrQd: : " + stfnrQd + " ", EnumCategory.GENERAL, EnumPriority.HIGH);
+                                        + " thickness : " + element.Thickness.Value / 1000 + " StrtZ : " + element.Point1.NodeZ.Value / 1000
+                                        + " ,EndZ :" + element.Point2.NodeZ.Value / 1000 + " , StfnrQd: : " + stfnrQd + " ", EnumCategory.General, EnumPriority.High);
 
                 }
                 length = elemLength;
@@ -144,7 +145,7 @@ namespace Csrs.RuleEngine
            // A vertical element gets its mean shear flow doubled on both paths: in the
            // single-element case the thickness is halved first, so doubling restores the
            // full-plate value; in the multi-element case the length-weighted mean is also doubled.
-           mnsFlowDtrmntResult = start.IsVertical ? mnsFlowDtrmntResult * 2 : mnsFlowDtrmntResult;
+           mnsFlowDtrmntResult = start.IsCLElement ? mnsFlowDtrmntResult * 2 : mnsFlowDtrmntResult;
             return mnsFlowDtrmntResult;
         }
 
@@ -161,10 +162,10 @@ namespace Csrs.RuleEngine
             {
                 // Stiffeners with no matching local scantling entry are skipped and add nothing to
                 // the area sum.
-                var stiffenersGroup = m_localScantling.LSStiffenerProperty.FirstOrDefault(x => x.EntityData.Id == stiffener2.Id);
+                var stiffenersGroup = m_localScantling.LSStiffeners.FirstOrDefault(x => x.StiffenerID.Value == stiffener2.StiffenerID.Value);
                 if (stiffenersGroup != null)
                 {
-                    determinateSF += stiffenersGroup.GrossAc;
+                    determinateSF += stiffenersGroup.DeterminateShearFlow;
                 }
             }
 
@@ -184,26 +185,26 @@ namespace Csrs.RuleEngine
             objDepthOfNeutralAxis.EppStartLevel = eppStrtY;
             objDepthOfNeutralAxis.eppEndY = eppEndY;
             // step - 5.1 depth of neutral axis
-            objDepthOfNeutralAxis.neutralaxis = m_sectionModel.SectionProperties.NeutralAxis.Value * 1000;
+            objDepthOfNeutralAxis.neutralaxis = m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000;
 
             //Creating the instance of the ShearInformation class add the results to it
             var shearInfo = new ShearInformation();
 
-            shearInfo.AttributeId.Value = epp.EPPId.Value;
+            shearInfo.EPPID.Value = epp.EPPId.Value;
 
 
 
             // StartZ and EndZ are filled from Y positions and MaxZ/MinZ from Z start/end, not from
             // a min/max comparison; readers of ShearInformation depend on this mapping.
-            shearInfo.StartZ.Value = epp.YPosStart.Value / 1000;
-            shearInfo.EndZ.Value = epp.YPosEnd.Value / 1000;
-            shearInfo.MaxZ.Value = epp.ZPosStart.Value / 1000;
-            shearInfo.MinZ.Value = epp.ZPosEnd.Value / 1000;
-            shearInfo.Name.Value = epp.Name.Value;
+            shearInfo.StartY.Value = epp.StartY.Value / 1000;
+            shearInfo.EndY.Value = epp.EndY.Value / 1000;
+            shearInfo.StartZ.Value = epp.StartZ.Value / 1000;
+            shearInfo.EndZ.Value = epp.EndZ.Value / 1000;
+            shearInfo.EppLabel.Value = epp.EPPLabel.Value;
 
             // The cumulative area at the neutral axis is recorded only when the EPP crosses the
             // neutral axis in either direction.
-            if (epp.ZPosStart.Value < objDepthOfNeutralAxis.neutralaxis && epp.ZPosEnd.Value > objDepthOfNeutralAxis.neutralaxis || epp.ZPosStart.Value > objDepthOfNeutralAxis.neutralaxis && epp.ZPosEnd.Value < objDepthOfNeutralAxis.neutralaxis)
+            if (epp.StartZ.Value < objDepthOfNeutralAxis.neutralaxis && epp.EndZ.Value > objDepthOfNeutralAxis.neutralaxis || epp.StartZ.Value > objDepthOfNeutralAxis.neutralaxis && epp.EndZ.Value < objDepthOfNeutralAxis.neutralaxis)
             {
                 var node2 = m_shearNodes.FirstOrDefault(objDepthOfNeutralAxis.IsOnNeutralAxisSpan);
                 //if the node found then only next proceed
@@ -221,47 +222,47 @@ namespace Csrs.RuleEngine
                         // Centre-line panels are modelled as one half, so area and indeterminate
                         // values are doubled to cover both sides.
                         oShrArea = centerLine ? 2 * oShrArea : oShrArea;
-                        shearInfo.CumulativeArea = new DataAttribute<double>(oShrArea * 1000);
+                        shearInfo.NeutralAxisShearFlow.Value = oShrArea * 1000;
                     }
                 }
             }
 
-            shearInfo.StartShearFlow.Value = startSF * 1000;
-            shearInfo.EndShearFlow.Value = endSF * 1000;
+            shearInfo.StartShear.Value = startSF * 1000;
+            shearInfo.EndShear.Value = endSF * 1000;
             if (centerLine)
             {
-                shearInfo.StartIndeterminateSF.Value = 2 * startDSF * 1000;
-                shearInfo.EndIndeterminateSF.Value = 2 * endDSF * 1000;
-                shearInfo.IndeterminateStiffenerArea.Value = 2 * indeterminate * 1000;
+                shearInfo.StartDSF.Value = 2 * startDSF * 1000;
+                shearInfo.EndDSF.Value = 2 * endDSF * 1000;
+                shearInfo.IndeterminateShearFlow.Value = 2 * indeterminate * 1000;
 
             }
             else
             {
-                shearInfo.StartIndeterminateSF.Value = startDSF * 1000;
-                shearInfo.EndIndeterminateSF.Value = endDSF * 1000;
-                shearInfo.IndeterminateStiffenerArea.Value = indeterminate * 1000;
+                shearInfo.StartDSF.Value = startDSF * 1000;
+                shearInfo.EndDSF.Value = endDSF * 1000;
+                shearInfo.IndeterminateShearFlow.Value = indeterminate * 1000;
             }
 
-            shearInfo.InPlateThickness.Value = thickness;
+            shearInfo.NetThickness.Value = thickness;
             // The maximum keeps its sign but is chosen by absolute value; on a tie the end value
             // wins.
-            shearInfo.MaxShearStress.Value = Math.Abs(shearInfo.StartShearFlow.Value) > Math.Abs(shearInfo.EndShearFlow.Value) ? shearInfo.StartShearFlow.Value : shearInfo.EndShearFlow.Value;
+            shearInfo.MaxShearFlow.Value = Math.Abs(shearInfo.StartShear.Value) > Math.Abs(shearInfo.EndShear.Value) ? shearInfo.StartShear.Value : shearInfo.EndShear.Value;
 
             // ShearStress is not set in this method, so this comparison only matters if the
             // object's constructor provides it.
-            if (shearInfo.ShearStress != null)
+            if (shearInfo.NeutralAxisShearFlow != null)
             {
-                shearInfo.MaxShearStress.Value = Math.Abs(shearInfo.MaxShearStress.Value) > Math.Abs(shearInfo.ShearStress.Value) ? shearInfo.MaxShearStress.Value : shearInfo.ShearStress.Value;
+                shearInfo.MaxShearFlow.Value = Math.Abs(shearInfo.MaxShearFlow.Value) > Math.Abs(shearInfo.NeutralAxisShearFlow.Value) ? shearInfo.MaxShearFlow.Value : shearInfo.NeutralAxisShearFlow.Value;
             }
 
             if (eppStrtStfnrArea != null)
             {
-                shearInfo.AdditionalShearArea.Value = eppStrtStfnrArea.Value;
+                shearInfo.AreaOfStfnrOnEppStrt.Value = eppStrtStfnrArea.Value;
             }
-            shearInfo.StfnrSFm.Value = epp.StfnrSFm.Value.Value;
+            shearInfo.EppLength.Value = epp.EPPLength.Value.Value;
 
             //Adding the results to the list
-            m_sectionHGResultModel.SectionHGResult.ShearStress[ShearDistributionType.DIST_WITHOUT_OPENING].Add(shearInfo);
+            m_sectionHGResultModel.ShearForceBendingMomentResult[ShearDistributionType.DIST_WITHOUT_OPENING].Add(shearInfo);
         }
     }
 }

@@ -46,11 +46,11 @@ namespace Csrs.RuleEngine
             // the inputs to the rule reference. Otherwise all bulkhead strakes are used.
             if (Composite.IntermediateCalc && epp != null)
             {
-                IDataQueryAPI dataQuery = new IDataQueryAPI();
+                IDataQueryAPI dataQuery = CsrsFrameworkHelper.ResolveContainerObject<IDataQueryAPI>("DataQueryAPI");
                 // With no matching EP section, FirstOrDefault gives 0, and only strakes keyed to 0
                 // are picked.
-                int epId = dataQuery.GetEPSectionIds(m_sectionModel.Id.Value, epp.Id.Value).FirstOrDefault();
-                cbdStrakes = m_sectionModel.StrakeModels.FindAll(p => p.EPSectionModelForeignKey == epId);
+                int epId = epp.StrakeIdList.FirstOrDefault();
+                cbdStrakes = m_sectionModel.StrakeList.FindAll(p => p.StrakeID.Value == epId);
                 sectionalModulusFactor.TagToFollow(breadthCorrugationWebMm, "P1/5.1/3.4.6", "");
                 sectionalModulusFactor.TagToFollow(flangeThickness, "P1/5.1/3.4.6", "");
                 sectionalModulusFactor.TagToFollow(corrugationLength, "P1/5.1/3.4.6", "");
@@ -60,7 +60,7 @@ namespace Csrs.RuleEngine
             }
             else
             {
-                cbdStrakes = m_sectionModel.StrakeModels.FindAll(p => p.StrakeType.Value == StrakeTypes.BULKHEAD);
+                cbdStrakes = m_sectionModel.StrakeList.FindAll(p => p.StrakeType.Value == StrakeTypes.LongitudinalCorrugatedBulkhead);
             }
 
             if (cbdStrakes != null && cbdStrakes.Count > 0)
@@ -69,20 +69,20 @@ namespace Csrs.RuleEngine
                 {
                     // Only the first member type of each strake is read, so every strake needs at
                     // least one. Missing values count as 0.
-                    double breadthOfFlange = strake.StrakeMemberTypeModels[0].W.Value.HasValue ? strake.StrakeMemberTypeModels[0].W.Value.Value : 0;
-                    double flangeThicknessMMent = strake.StrakeMemberTypeModels[0].F.Value.HasValue ? strake.StrakeMemberTypeModels[0].F.Value.Value : 0;
-                    double webThicknessMM = strake.StrakeMemberTypeModels[0].Tw.Value.HasValue ? strake.StrakeMemberTypeModels[0].Tw.Value.Value : 0;
-                    double netWebThickness = strake.StrakeMemberTypeModels[0].Tw_n.Value.HasValue ? strake.StrakeMemberTypeModels[0].Tw_n.Value.Value : 0;
-                    breadthCorrugationWebMm.Value = strake.StrakeMemberTypeModels[0].Tw_gr.Value.HasValue ? strake.StrakeMemberTypeModels[0].Tw_gr.Value.Value : 0;
+                    double breadthOfFlange = strake.LongCorrBulkHeadModel[0].DimensionA1.Value.HasValue ? strake.LongCorrBulkHeadModel[0].DimensionA1.Value.Value : 0;
+                    double flangeThicknessMMent = strake.LongCorrBulkHeadModel[0].DimensionA2.Value.HasValue ? strake.LongCorrBulkHeadModel[0].DimensionA2.Value.Value : 0;
+                    double webThicknessMM = strake.LongCorrBulkHeadModel[0].DimensionC.Value.HasValue ? strake.LongCorrBulkHeadModel[0].DimensionC.Value.Value : 0;
+                    double netWebThickness = strake.LongCorrBulkHeadModel[0].DimensionD.Value.HasValue ? strake.LongCorrBulkHeadModel[0].DimensionD.Value.Value : 0;
+                    breadthCorrugationWebMm.Value = strake.LongCorrBulkHeadModel[0].WebThickness.Value.HasValue ? strake.LongCorrBulkHeadModel[0].WebThickness.Value.Value : 0;
                     // A net Tf is used when it is present, then gross Tf_gr, and otherwise 0.
-                    flangeThickness.Value = !strake.StrakeMemberTypeModels[0].Tf.NullableValue.HasValue ? strake.StrakeMemberTypeModels[0].Tf_gr.Value.HasValue ? strake.StrakeMemberTypeModels[0].Tf_gr.Value.Value : 0 : strake.StrakeMemberTypeModels[0].Tf.Value;
-                    corrugationLength.Value = m_shearFlowFormula.ProjectedLengthOfOneCorrugation(webThicknessMM, breadthOfFlange, flangeThicknessMMent);
+                    flangeThickness.Value = !strake.LongCorrBulkHeadModel[0].FlgSThickness.Value.HasValue ? strake.LongCorrBulkHeadModel[0].FlgPThickness.Value.HasValue ? strake.LongCorrBulkHeadModel[0].FlgPThickness.Value.Value : 0 : strake.LongCorrBulkHeadModel[0].FlgSThickness.Value.Value;
+                    corrugationLength.Value = m_shearFlowFormula.CalcSc(webThicknessMM, breadthOfFlange, flangeThicknessMMent);
                     // Mean of W and F, for example (800 + 600) / 2 = 700 mm.
                     flangeThicknessMm.Value = (breadthOfFlange + flangeThicknessMMent) / 2;
-                    breadthCorrugationWeb.Value = m_shearFlowFormula.CorrugationWebLength(webThicknessMM, netWebThickness);
+                    breadthCorrugationWeb.Value = m_shearFlowFormula.CalcC(webThicknessMM, netWebThickness);
                     // The same value goes onto the strake and the shared result attribute. With
                     // several strakes, the returned attribute holds the last strake's value.
-                    strake.EquivalentNetThickness.Value = sectionalModulusFactor.Value = m_shearFlowFormula.CorrugatedBulkheadThickness(breadthCorrugationWebMm.Value, flangeThickness.Value, corrugationLength.Value, flangeThicknessMm.Value, breadthCorrugationWeb.Value, strake.PlateCorrosion.Value);
+                    strake.EquivalentNetThickness.Value = sectionalModulusFactor.Value = m_shearFlowFormula.CalcEffectiveThicknessOfCBD(breadthCorrugationWebMm.Value, flangeThickness.Value, corrugationLength.Value, flangeThicknessMm.Value, breadthCorrugationWeb.Value, strake.CorrosionAddition.Value);
                     LogManager.Log(string.Format("Corrugated bulkhead thickness : {0}", strake.EquivalentNetThickness.Value), EnumCategory.APPLICATION_TRACE, EnumPriority.HIGH);
                 }
             }
@@ -96,19 +96,19 @@ namespace Csrs.RuleEngine
         /// </summary>
         private void IdentifyCellOrientation()
         {
-            foreach (ShearSpaceModel item in m_sectionModel.ShearSpaceModels)
+            foreach (ShearSpaceModel item in m_sectionModel.SpaceList)
             {
                 ShearNodes _othernode;
                 List<ShearNodes> _listSN = new List<ShearNodes>();
                 _othernode = new ShearNodes();
                 double sumOfXProduct = 0;
-                var lstShrEl = m_shearElements.FindAll(p => p.ShearSpaceModel == item);
+                var lstShrEl = m_shearElements.FindAll(p => p.AssociatedSpaceId.Contains(item.Id));
                 ShearElement _startElement = lstShrEl.FirstOrDefault(p => p.Active);
                 if (_startElement != null)
                 {
                     // The walk begins at the node flagged Start on the first active element, so
                     // the orientation depends on that node order.
-                    ShearNodes _startNode = _startElement.Node1.Start ? _startElement.Node1 : _startElement.Node2;
+                    ShearNodes _startNode = _startElement.Node1.IsSlitNode ? _startElement.Node1 : _startElement.Node2;
                     _othernode = _startNode;
                     _listSN.Add(_startNode);
                     while (_startElement != null)
@@ -134,9 +134,9 @@ namespace Csrs.RuleEngine
                     }
                     // A zero sum, such as a degenerate cell, falls through to clockwise.
                     if (sumOfXProduct < 0)
-                        item.Clockwise = false;
+                        item.IndeterminateDir = false;
                     else
-                        item.Clockwise = true;
+                        item.IndeterminateDir = true;
                 }
             }
         }

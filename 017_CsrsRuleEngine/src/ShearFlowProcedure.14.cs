@@ -38,7 +38,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesStrakeId(StrakeModel p)
             {
-                return (p.ShellId.Value == id);
+                return (p.StrakeID.Value == id);
             }
         }
 
@@ -48,7 +48,7 @@ namespace Csrs.RuleEngine
 
             internal bool IsInSpace(ShearElement q)
             {
-                return item.ShearElements.Contains(q.ShearElementId.Value);
+                return item.ShearElementIDList.Contains(q.ShearElementId.Value);
             }
         }
 

@@ -16,14 +16,14 @@ namespace Csrs.RuleEngine
             while (shearNodeList.Count > 1)
             {
                 ShearNodes endNode = shearNodeList.FirstOrDefault(s => s != startNode);
-                double distance = m_shearFlowFormula.CalculateDistance(startNode.X, startNode.Y, endNode.X, endNode.Y);
+                double distance = m_shearFlowFormula.CalcLengthofElement(startNode.NodeY.Value, startNode.NodeZ.Value, endNode.NodeY.Value, endNode.NodeZ.Value);
                 // Removing the current node before the scan keeps it from matching itself at
                 // distance zero; the candidate picked on line 27 stays in the list and is compared
                 // normally.
                 shearNodeList.Remove(startNode);
                 foreach (ShearNodes node in shearNodeList)
                 {
-                    double cur_distance = m_shearFlowFormula.CalculateDistance(startNode.X, startNode.Y, node.X, node.Y);
+                    double cur_distance = m_shearFlowFormula.CalcLengthofElement(startNode.NodeY.Value, startNode.NodeZ.Value, node.NodeY.Value, node.NodeZ.Value);
                     if (cur_distance < distance)
                     {
                         distance = cur_distance;
@@ -34,40 +34,40 @@ namespace Csrs.RuleEngine
                 // Numbering continues across calls because m_shearElements is shared between
                 // strakes.
                 shearElement.ElementNo = m_shearElements.Count + 1;
-                shearElement.StrakeNo = currentStrk.StrkGroupNum;
+                shearElement.Strake = currentStrk;
                 shearElement.StartNode = startNode;
                 shearElement.EndNode = endNode;
                 shearElement.Distance = distance;
                 // Only elements lying wholly at or below Y = 0 use the angle about m_center; the
                 // rest store the height term directly.
-                if (startNode.Y <= 0 && endNode.Y <= 0)
+                if (startNode.IsArcNodes && endNode.IsArcNodes)
                 {
                     double angle = 0;
                     var kernel = m_eyeshotKernel;
                     Point3D center = m_center;
                     Point3D pt1 = new Point3D();
-                    pt1.X = startNode.X;
-                    pt1.Y = startNode.Y;
+                    pt1.Y.Value = startNode.NodeY.Value;
+                    pt1.Z.Value = startNode.NodeZ.Value;
                     Point3D pt2 = new Point3D();
-                    pt2.X = endNode.X;
-                    pt2.Y = endNode.Y;
-                    var w = kernel.GetAngle(center, pt1, pt2, ref angle);
+                    pt2.Y.Value = endNode.NodeY.Value;
+                    pt2.Z.Value = endNode.NodeZ.Value;
+                    var w = kernel.GetAngleOfArc(center, pt1, pt2, out angle);
                     // Operator precedence makes this LiquidRisingHeight minus (frame length / 2 *
                     // thickness / 100); for example 10 - 4 / 2 * 12 / 100 = 9.76.
-                    var shellThickness = currentStrk.LiquidRisingHeight == null ? 0.0 : (double)currentStrk.LiquidRisingHeight - currentStrk.LengthOfNormalSideFrame / 2.0 * currentStrk.ShellThickness / 100.0;
-                    shearElement.Angle = m_shearFlowFormula.ShearFlowForShearElement(distance, w, angle, shellThickness);
+                    var shellThickness = currentStrk.Thickness.Value == null ? 0.0 : (double)currentStrk.Thickness.Value - currentStrk.CorrosionAddition.Value / 2.0 * currentStrk.StrakeShearCapacity.Value / 100.0;
+                    shearElement.Angle = m_shearFlowFormula.CalcEquivalenceThickness(distance, w, angle, shellThickness);
                     Log.Write(string.Format("ElementId : {0} \n Angle : {1}", shearElement.ElementNo, angle), EnumCategory.General, EnumPriority.Info);
                 }
                 else
                 {
-                    shearElement.Angle = currentStrk.LiquidRisingHeight == null ? 0.0 : (double)currentStrk.LiquidRisingHeight - currentStrk.LengthOfNormalSideFrame / 2.0 * currentStrk.ShellThickness / 100.0;
+                    shearElement.Angle = currentStrk.Thickness.Value == null ? 0.0 : (double)currentStrk.Thickness.Value - currentStrk.CorrosionAddition.Value / 2.0 * currentStrk.StrakeShearCapacity.Value / 100.0;
                 }
                 // A zero shell thickness on any strake sets the merged flag, and nothing here
                 // clears it again.
-                if (currentStrk.ShellThickness == 0)
+                if (currentStrk.StrakeShearCapacity.Value == 0)
                     m_isCompartmentMerged = true;
 
-                shearElement.StifThickness = currentStrk.ShellThickness;
+                shearElement.ShearEfficiency.Value = currentStrk.StrakeShearCapacity.Value;
                 m_shearElements.Add(shearElement);
                 // The nearest neighbour becomes the next start, so elements form one chain in
                 // visit order, not in list order.

@@ -10,7 +10,7 @@ namespace Csrs.RuleEngine
     {
         public void ClosedCellIdentification()
         {
-            m_eyeshotKernel.InitiateAnnotationStatus();
+            m_eyeshotKernel.ShearFlowSpaceIdentification();
             RuleOutput("**********Space Identification************** \n\n", EnumPriority.Major);
 
             if (m_sectionModel.SpaceList == null || m_sectionModel.SpaceList.Count == 0)
@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
             foreach (ShearSpaceModel space in m_sectionModel.SpaceList)
             {
                 var tmpElementList = new List<ShearElement>();
-                List<ShearElement> elementFilterInStrk = m_shearElements.FindAll(p => space.BoundedStrakeGuid == p.AssociatedGuid);
+                List<ShearElement> elementFilterInStrk = m_shearElements.FindAll(p => p.Strake != null && space.AssocaiatedStrakeList.Contains(p.Strake.GeometryID.Value));
                 // FindAll never returns null, so only the empty check matters; a space with no
                 // elements on its bounding strake gets no element mapping and is not logged.
                 if (elementFilterInStrk == null || elementFilterInStrk.Count() == 0)
@@ -30,13 +30,13 @@ namespace Csrs.RuleEngine
                 }
 
                 
-                List<StrakeModel> boundedStrake = m_sectionModel.StrakeList.Where(p => p.StrakeNo == space.BoundedStrakeNo).ToList();
+                List<StrakeModel> boundedStrake = m_sectionModel.StrakeList.Where(p => space.AssocaiatedStrakeList.Contains(p.GeometryID.Value)).ToList();
                 if (boundedStrake == null)
                 {
                     RuleOutput("Compartment strake mapping not found", EnumPriority.Major);
                     continue;
                 }
-                boundedStrake = boundedStrake.FindAll(p => p.KeyColObject.NoOfGirders.Count() > 6);
+                boundedStrake = boundedStrake.FindAll(p => p.StrakeCurvePts.Value != null && p.StrakeCurvePts.Value.Count() > 6);
 
                 //\Partial cell Mapping.
                 foreach (StrakeModel strk in boundedStrake)
@@ -48,7 +48,7 @@ namespace Csrs.RuleEngine
                     // Elements of this strake are replaced by only the run between the two
                     // boundary points, so the full cell keeps just the part of a partly bounding
                     // strake that closes it.
-                    elementFilterInStrk = elementFilterInStrk.FindAll(p => p.AssociatedGuid != strk.Guid);  // find for Full cells.
+                    elementFilterInStrk = elementFilterInStrk.FindAll(p => p.Strake != strk);  // find for Full cells.
 
                     // The partial run is added back only when elements of other strakes remain;
                     // otherwise the strake's elements are dropped from this space entirely.
@@ -79,7 +79,7 @@ namespace Csrs.RuleEngine
         {
             List<ShearElement> tmpElementList = new List<ShearElement>();
 
-            var elementFilterInStrk = cellElements.FindAll(p => p.AssociatedGuid == strake.Guid);
+            var elementFilterInStrk = cellElements.FindAll(p => p.Strake == strake);
             if (elementFilterInStrk == null || elementFilterInStrk.Count == 0)
             {
                 RuleOutput("Strake Mapping Not found", EnumPriority.Major);
@@ -194,7 +194,7 @@ namespace Csrs.RuleEngine
                         var _tmpShearElementList = m_shearElements.FindAll(p => _newSpaceElementId.Contains(p.Id));
                        // The sign update runs on the merged element set, taking its first element
                        // as the reference. When it fails, no merged space is created.
-                       var updateStatus = UpdateElementSignInClosedCell(_tmpShearElementList, _tmpShearElementList.FirstOrDefault());
+                       var updateStatus = ValidateCompartment(_tmpShearElementList, _tmpShearElementList.FirstOrDefault());
 
                         if (updateStatus)
                         {
@@ -243,7 +243,7 @@ namespace Csrs.RuleEngine
 
                         _tmpShearElementList.ForEach(p => p.ClosedCell = false);
 
-                        EqualizeVariations();
+                        UpdateSpaceId();
                     }
                 }
             }

@@ -78,10 +78,10 @@ namespace Csrs.RuleEngine
         // Function for creating log for the shear element and shearspace
         private void LogCompartment()
         {
-            foreach (ShearSpaceModel items in m_sectionModel.GetShearSpaceModel())
+            foreach (ShearSpaceModel items in m_sectionModel.SpaceList)
             {
-                RepositoryHelper.Write(String.Format("SpaceId : {0}", items.GetId()), EnumCategory.User);
-                items.GetShearelementIds().ForEach(p => {
+                RepositoryHelper.Write(String.Format("SpaceId : {0}", items.Id), EnumCategory.User);
+                items.ShearElementIDList.ForEach(p => {
                     RepositoryHelper.Write(String.Format("ElementId : {0}", p), EnumCategory.User);
                 });               
             }            
@@ -94,7 +94,7 @@ namespace Csrs.RuleEngine
             ShearNodes _slitNodes = null;
             RepositoryHelper.Write("*******************Slit Identification**********************", EnumCategory.User);
             RepositoryHelper.Write("SpaceId    ElementId     NodeId", EnumCategory.User);
-            foreach (ShearSpaceModel items in m_sectionModel.GetShearSpaceModel())
+            foreach (ShearSpaceModel items in m_sectionModel.SpaceList)
             {
                 
                 List<ShearElement> _spaceElements = new List<ShearElement>();
@@ -103,7 +103,7 @@ namespace Csrs.RuleEngine
                 List<double> _spaceZlist = new List<double>();
                 List<double> _yPoints = new List<double>();
                 List<ShearNodes> _spaceNodeYPoints = new List<ShearNodes>();
-                _spaceElements = m_shearElements.FindAll(p => items.GetShearelementIds().Contains(p.GetId()));
+                _spaceElements = m_shearElements.FindAll(p => items.ShearElementIDList.Contains(p.GetId()));
                 foreach (ShearElement shearelement in _spaceElements)
                 {
                     // Only elements used by at most one space are kept, so walls shared with a
@@ -205,7 +205,7 @@ namespace Csrs.RuleEngine
                     _slitElement.SetSlitCreationStatus(true);
                     // Records a slit position of 0.0 on the element's disposition list.
                     _slitElement.GetSlitNodesDisposition().Add(0.0);
-                    RepositoryHelper.Write(items.GetId().ToString() + ",   " + _slitElement.GetId().ToString() + ",   " + _slitNodes.GetId().ToString() + "\n", EnumCategory.User);
+                    RepositoryHelper.Write(items.Id.ToString() + ",   " + _slitElement.GetId().ToString() + ",   " + _slitNodes.GetId().ToString() + "\n", EnumCategory.User);
                 }
             }
         }

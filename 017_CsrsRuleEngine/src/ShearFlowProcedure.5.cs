@@ -19,7 +19,7 @@ namespace Csrs.RuleEngine
         {
             // An empty or null result leaves m_mainFlowPathElements unchanged, so later steps
             // treat no element as main flow.
-            List<ShearElement> maxAreaElements = MaxArea();
+            List<ShearElement> maxAreaElements = MainPathIdentificaiton();
             if (maxAreaElements == null || maxAreaElements.Count == 0)
             {
                 Logger.Log("Error in main flow path identification", EnumCategory.Error, EnumPriority.Normal);
@@ -53,12 +53,12 @@ namespace Csrs.RuleEngine
         /// </summary>
         private void DeterminatePathIdentification()
         {
-            foreach (var shearSpaceModel in m_sectionModel.ShearSpaceModels.Value)
+            foreach (var shearSpaceModel in m_sectionModel.SpaceList)
             {
                 DeterminatePathBuilder identifyDeterminatePath = new DeterminatePathBuilder();
-                Logger.Log(string.Format("SpaceId : {0}", shearSpaceModel.ShearSpaceModelID.Value), EnumCategory.Error, EnumPriority.Normal);
+                Logger.Log(string.Format("SpaceId : {0}", shearSpaceModel.SpaceID.Value), EnumCategory.Error, EnumPriority.Normal);
                 List<ShearElement> shearElements = new List<ShearElement>();
-                identifyDeterminatePath._shearElementIdList = shearSpaceModel.ShearElementIdList;
+                identifyDeterminatePath._shearElementIdList = shearSpaceModel.ShearElementIDList;
                 ShearNodes shearNode = new ShearNodes();
                 var tempShearElements = m_shearElements.FindAll(identifyDeterminatePath.ContainsElementId);
                 // Main flow elements are left out here; they are split into paths separately by
@@ -76,7 +76,7 @@ namespace Csrs.RuleEngine
                 {
                     // The start element is turned so its ShearNodeA lies on the main flow when
                     // only its B end does, so the path runs away from the main flow.
-                    if (!identifyDeterminatePath._startElement.ShearNodeA.IsMainFlowNode && identifyDeterminatePath._startElement.ShearNodeB.IsMainFlowNode)
+                    if (!IsMainFlowNode(identifyDeterminatePath._startElement.ShearNodeA) && IsMainFlowNode(identifyDeterminatePath._startElement.ShearNodeB))
                     {
                         ShearNodes shearNodeTempHolder = identifyDeterminatePath._startElement.ShearNodeA;
                         identifyDeterminatePath._startElement.ShearNodeA = identifyDeterminatePath._startElement.ShearNodeB;
@@ -113,14 +113,14 @@ namespace Csrs.RuleEngine
                     identifyDeterminatePath._determinate.SquenceID.Value = m_determinatePath.Count + 1;
                     identifyDeterminatePath._determinate.ShearElements = shearElements;
                     shearElements.ForEach(identifyDeterminatePath.AssignDeterminatePath);
-                    identifyDeterminatePath._determinate.SpaceID.Value = shearSpaceModel.ShearSpaceModelID.Value;
+                    identifyDeterminatePath._determinate.SpaceID.Value = shearSpaceModel.SpaceID.Value;
                     m_determinatePath.Add(identifyDeterminatePath._determinate);
 
                     shearElements.ForEach(identifyDeterminatePath.LogElementAssignment);
                     // Only main flow elements of this space still without a path are passed on,
                     // with the node where the space path ended.
                     shearElements = tempShearElements.FindAll(p => !p.PathDone && m_mainFlowPathElements.Contains(p));
-                    NextPathTraversal(shearElements, shearNode, shearSpaceModel.ShearSpaceModelID.Value);
+                    CalculateMainFlowDeterminate(shearElements, shearNode, shearSpaceModel.SpaceID.Value);
                 }
             }
 

@@ -21,23 +21,23 @@ namespace Csrs.RuleEngine
                 double stifnrArea = 0;
                 if (m_localScantling != null)
                 {
-                    lsStfnrResl = m_localScantling.Stiffeners.FirstOrDefault(l => l.Id == stiffnrProperty.StifnrID);
+                    lsStfnrResl = m_localScantling.LSStiffeners.FirstOrDefault(l => l.StiffenerID.Value == stiffnrProperty.StiffenerID.Value);
                     // Stiffeners are matched by id only; whether a local scantling stiffener is
                     // active is not checked, so any matching entry with a section contributes its
                     // area.
-                    if (lsStfnrResl != null && lsStfnrResl.LSStiffenerSection != null)//active does not check intentinally
+                    if (lsStfnrResl != null && lsStfnrResl.StiffnrNetSectionalProperties != null)//active does not check intentinally
                     {
-                        stifnrArea = lsStfnrResl.LSStiffenerSection.m_Area;
+                        stifnrArea = lsStfnrResl.StiffnrNetSectionalProperties.m_Area;
                         // The gross area is taken once when either end node of the element has SF
                         // status 2 and doubled otherwise. This mirrors the halving of the SFH
                         // deduction for status 2 in the shear flow loops.
-                        stiffnrPosition.StiffenerArea.Value = (element.StartNodeSFStatus == 2 || element.EndNodeSFStatus == 2) ? lsStfnrResl.LSStiffenerGrossSection.m_Area : lsStfnrResl.LSStiffenerGrossSection.m_Area * 2;
+                        stiffnrPosition.StiffenerArea.Value = element.IsCLElement ? lsStfnrResl.StiffnrGrossSectionalProperties.m_Area : lsStfnrResl.StiffnrGrossSectionalProperties.m_Area * 2;
                     }
                 }
                 // A non-zero start point distance on the web stiffener doubles the net area used
                 // for every following sum. With a net area of 0.004 the result is 0.008, and a
                 // zero distance leaves 0.004.
-                stifnrArea = (stiffnrProperty.StartPointDistOfWebStiff.Value != 0) ? 2 * stifnrArea : stifnrArea;
+                stifnrArea = (stiffnrProperty.StiffenerY.Value != 0) ? 2 * stifnrArea : stifnrArea;
                 // The shear efficiency factor is a percentage. A factor of 80 on an area of 0.008
                 // gives 0.0064.
                 stiffnrPosition.SfEfficincyArea.Value = stifnrArea * stiffnrProperty.ShearEfficiencyFactor.Value / 100;
@@ -45,28 +45,28 @@ namespace Csrs.RuleEngine
                 // The Y medial distance is in millimetres and is divided by 1000 to give metres
                 // before the first moment is taken. An area of 0.008 at 2500 mm gives 0.008 * 2.5
                 // = 0.02.
-                double stfSMDistance = (stifnrArea * stiffnrProperty.YMedialSurfaceOfWebStiff.Value / 1000);
+                double stfSMDistance = (stifnrArea * stiffnrProperty.StiffenerZ.Value / 1000);
                 // The second moment uses the same metre distance squared, so the same stiffener
                 // adds 0.008 * 6.25 = 0.05.
-                double stfMIDistance = (stifnrArea * Math.Pow((stiffnrProperty.YMedialSurfaceOfWebStiff.Value / 1000), 2));
+                double stfMIDistance = (stifnrArea * Math.Pow((stiffnrProperty.StiffenerZ.Value / 1000), 2));
                 m_stiffenersMI = m_stiffenersMI + stfMIDistance;
                 m_stiffenersSM = m_stiffenersSM + stfSMDistance;
-                stiffnrPosition.StiffenerXDistance.Value = stiffnrProperty.XDistOfStfnrToAftPerpOfBhd.Value;
+                stiffnrPosition.StiffenerXDistance.Value = stiffnrProperty.StiffenerID.Value;
                 stiffnrPosition.StiffenerTotalArea.Value = stifnrArea;
-                stiffnrPosition.StiffenerCentroid.Value = stiffnrProperty.YMedialSurfaceOfWebStiff.Value / 1000;
+                stiffnrPosition.StiffenerCentroid.Value = stiffnrProperty.StiffenerZ.Value / 1000;
                 stiffnrPosition.StiffenerSMDistance.Value = stfSMDistance;
                 stiffnrPosition.StiffenerMIDistance.Value = stfMIDistance;
 
                 // The collection is created lazily so that records from every element land in one
                 // shared list.
-                if (m_sectionHGResultModel.HGResults.SectionalProperties.m_HGStiffenerSectionalProperties == null)
+                if (m_sectionHGResultModel.ShearSectionalProperties.HgStfnrSectionalPpt == null)
                 {
-                    m_sectionHGResultModel.HGResults.SectionalProperties.m_HGStiffenerSectionalProperties = new System.Collections.ObjectModel.Collection<Csrs.DataModel.Entities.HGSStifnrSectionalProperties>();
+                    m_sectionHGResultModel.ShearSectionalProperties.HgStfnrSectionalPpt = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.HGSStifnrSectionalProperties>();
                 }
 
-                m_sectionHGResultModel.HGResults.SectionalProperties.m_HGStiffenerSectionalProperties.Add(stiffnrPosition);
+                m_sectionHGResultModel.ShearSectionalProperties.HgStfnrSectionalPpt.Add(stiffnrPosition);
 
-                Csrs.Common.Logger.logDebugData("Stiffener" + stiffnrProperty.XDistOfStfnrToAftPerpOfBhd.Value.ToString() + ", " + stiffnrProperty.ShearEfficiencyFactor.Value.ToString() + " ," + stiffnrProperty.StartPointDistOfWebStiff.Value.ToString() + ", " + stiffnrProperty.YMedialSurfaceOfWebStiff.Value.ToString() + ", " + stifnrArea.ToString() + ", " + stfMIDistance.ToString() + ", " + stfSMDistance.ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                Csrs.Common.Logger.logDebugData("Stiffener" + stiffnrProperty.StiffenerID.Value.ToString() + ", " + stiffnrProperty.ShearEfficiencyFactor.Value.ToString() + " ," + stiffnrProperty.StiffenerY.Value.ToString() + ", " + stiffnrProperty.StiffenerZ.Value.ToString() + ", " + stifnrArea.ToString() + ", " + stfMIDistance.ToString() + ", " + stfSMDistance.ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
             }
         }
 
@@ -78,42 +78,42 @@ namespace Csrs.RuleEngine
         public void DeterminateShearFlow()
         {
             Csrs.Common.Logger.logDebugData("*******Determinate Shear Flow************", Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
-            var resultPath = this.m_determinatePath.FindAll((p) => { return !p.IsMainFlowPath(); });
+            var resultPath = this.m_determinatePath.FindAll((p) => { return !p.IsMainFlowPath; });
             if (resultPath != null && resultPath.Count > 0)
             {
                 foreach (Csrs.DataModel.Entities.DeterminateShearFlowPath path in resultPath)
                 {
                     var elements = path.ShearElements;
-                    Csrs.Common.Logger.logDebugData(string.Format("DeterminateId : {0} \n", path.DeterminateId.Value), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                    Csrs.Common.Logger.logDebugData(string.Format("DeterminateId : {0} \n", path.DeterminatePathId.Value), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
                     Csrs.Common.Logger.logDebugData("ElementId  StartNode  ,EndNode ,StfnrsDFS StartDFS  EndDFS  ", Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
                     foreach (Csrs.DataModel.Entities.ShearElement element in elements)
                     {
                         // When either end node has SF status 2, only half of the element's SFH
                         // deduction is applied.
-                        double deductionOfSfh = element.StartNodeSFStatus ==2||element.EndNodeSFStatus==2 ? element.ElementSFHDeduction.Value/2 : element.ElementSFHDeduction.Value;
+                        double deductionOfSfh = element.IsCLElement ? element.Thickness.Value/2 : element.Thickness.Value;
                         double _startNodeDSF = 0.0;
-                        double stiffnerDSF = DistanceOfStiffener(element);
+                        double stiffnerDSF = CalcDeterminateForStiffener(element);
                         _startNodeDSF = 0.0;
-                        List<Csrs.DataModel.Entities.ShearElement> tempEle = this.m_shearElements.FindAll(e => e.ElementId == element.ElementId);
+                        List<Csrs.DataModel.Entities.ShearElement> tempEle = this.m_shearElements.FindAll(e => e.EndNode == element.StartNode);
                         // For stem elements the distance from the start node stays 0, even when
                         // elements with the same id exist.
-                        if (tempEle != null && !element.IsStem())
+                        if (tempEle != null && !element.SharedElementForMainFlow)
                         {
                             // The distance is the summed length of all shear elements that share
                             // this element's id. It is not limited to elements that come before it
                             // on the path.
-                            tempEle.ForEach(e => { _startNodeDSF = _startNodeDSF + e.ElementLength; });
+                            tempEle.ForEach(e => { _startNodeDSF = _startNodeDSF + e.EndNodeDSF.Value; });
                         }
-                        element.IshearElementDSF.Value = _startNodeDSF;
+                        element.StartNodeDSF.Value = _startNodeDSF;
                         // Thickness, deduction and node Y values are passed in metres by dividing
                         // by 1000. The section minimum coordinates and the stiffener distance are
                         // passed unscaled.
-                        element.StartNodeSF.Value = m_shearFlowFormula.CalculateShearFlowAtPosition((element.IshearElementDSF.Value), (deductionOfSfh / 1000), (element.ElementThickness.Value / 1000), (element.EndNode.Y.Value / 1000), (element.StartNode.Y.Value / 1000), (m_sectionModel.MinMaxCoordinates.MinX.Value), (m_sectionModel.MinMaxCoordinates.MinY.Value), (stiffnerDSF));
-                        Csrs.Common.Logger.logDebugData(element.ElementId.Value.ToString() + "," + element.StartNode.X.Value.ToString() + "," + element.StartNode.Y.Value.ToString() + " ," + element.EndNode.X.Value.ToString() + " ," + element.EndNode.Y.Value.ToString() + " ," + (stiffnerDSF / 1000) + "," + (element.IshearElementDSF.Value / 1000).ToString() + ", " + (element.StartNodeSF.Value / 1000).ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                        element.EndNodeDSF.Value = m_shearFlowFormula.CalcDeterminateShearFlow((element.StartNodeDSF.Value), (deductionOfSfh / 1000), (element.Length.Value / 1000), (element.EndNode.NodeZ.Value / 1000), (element.StartNode.NodeZ.Value / 1000), (m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value), (m_sectionModel.LongShearFlowModel.SectionMI.Value), (stiffnerDSF));
+                        Csrs.Common.Logger.logDebugData(element.ElementId.Value.ToString() + "," + element.StartNode.NodeY.Value.ToString() + "," + element.StartNode.NodeZ.Value.ToString() + " ," + element.EndNode.NodeY.Value.ToString() + " ," + element.EndNode.NodeZ.Value.ToString() + " ," + (stiffnerDSF / 1000) + "," + (element.StartNodeDSF.Value / 1000).ToString() + ", " + (element.EndNodeDSF.Value / 1000).ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
                     }
                 }
             }
-            var closedDeterminatePath = this.m_determinatePath.FindAll((p) => { return p.IsMainFlowPath(); });
+            var closedDeterminatePath = this.m_determinatePath.FindAll((p) => { return p.IsMainFlowPath; });
 
             closedDeterminatePath = ArrangeMainFlowDeterminatePath(closedDeterminatePath);
             CalcMainFlowDeterminate(closedDeterminatePath);
@@ -134,10 +134,10 @@ namespace Csrs.RuleEngine
                 path = determinateList.Find(p => p.ShearElements.Contains(item));
                 if (path != null && !arrangedPaths.Contains(path))
                 {
-                    List<Csrs.DataModel.Entities.ShearElement> pathElementsNotStem = this.m_mainFlowPathElements.FindAll(i => !i.IsStem() && path.ShearElements.Contains(i));
+                    List<Csrs.DataModel.Entities.ShearElement> pathElementsNotStem = this.m_mainFlowPathElements.FindAll(i => !i.SharedElementForMainFlow && path.ShearElements.Contains(i));
                     if (pathElementsNotStem.Count > 0)
                     {
-                        path.UpdatePathElements(pathElementsNotStem);
+                        path.AttachedElements = pathElementsNotStem;
                     }
                     arrangedPaths.Add(path);
                 }
@@ -153,22 +153,22 @@ namespace Csrs.RuleEngine
         {
             foreach (var path in mainFlowDtrminatePathLst)
             {
-                Csrs.Common.Logger.logDebugData(string.Format("Determinate Id : {0}", path.DeterminateId.Value), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                Csrs.Common.Logger.logDebugData(string.Format("Determinate Id : {0}", path.DeterminatePathId.Value), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
 
                 foreach (var element in path.ShearElements)
                 {
-                    double deductionOfSfh = element.StartNodeSFStatus == 2 || element.EndNodeSFStatus == 2 ? element.ElementSFHDeduction.Value / 2 : element.ElementSFHDeduction.Value;
+                    double deductionOfSfh = element.IsCLElement ? element.Thickness.Value / 2 : element.Thickness.Value;
                     double SSD = 0.0;
                     SSD = 0.0;
-                    double stifnrDSF = DistanceOfStiffener(element);
-                    List<Csrs.DataModel.Entities.ShearElement> tempEle = this.m_shearElements.FindAll(e => e.ElementId == element.ElementId);
+                    double stifnrDSF = CalcDeterminateForStiffener(element);
+                    List<Csrs.DataModel.Entities.ShearElement> tempEle = this.m_shearElements.FindAll(e => e.EndNode == element.StartNode);
                     if (tempEle != null)
                     {
-                        tempEle.ForEach(e => { SSD = SSD + e.ElementLength; });
+                        tempEle.ForEach(e => { SSD = SSD + e.EndNodeDSF.Value; });
                     }
-                    element.IshearElementDSF.Value = SSD;
-                    element.StartNodeSF.Value = m_shearFlowFormula.CalculateShearFlowAtPosition(SSD, (deductionOfSfh / 1000), (element.ElementThickness.Value / 1000), (element.EndNode.Y.Value / 1000), (element.StartNode.Y.Value / 1000), (m_sectionModel.MinMaxCoordinates.MinX.Value), (m_sectionModel.MinMaxCoordinates.MinY.Value), stifnrDSF);
-                    Csrs.Common.Logger.logDebugData(element.ElementId.Value.ToString() + "," + element.StartNode.X.Value.ToString() + " ," + element.StartNode.Y.Value.ToString() + " ," + element.EndNode.X.Value.ToString() + "," + element.EndNode.Y.Value.ToString() + "," + (element.IshearElementDSF.Value / 1000).ToString() + ", " + (element.StartNodeSF.Value / 1000).ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
+                    element.StartNodeDSF.Value = SSD;
+                    element.EndNodeDSF.Value = m_shearFlowFormula.CalcDeterminateShearFlow(SSD, (deductionOfSfh / 1000), (element.Length.Value / 1000), (element.EndNode.NodeZ.Value / 1000), (element.StartNode.NodeZ.Value / 1000), (m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value), (m_sectionModel.LongShearFlowModel.SectionMI.Value), stifnrDSF);
+                    Csrs.Common.Logger.logDebugData(element.ElementId.Value.ToString() + "," + element.StartNode.NodeY.Value.ToString() + " ," + element.StartNode.NodeZ.Value.ToString() + " ," + element.EndNode.NodeY.Value.ToString() + "," + element.EndNode.NodeZ.Value.ToString() + "," + (element.StartNodeDSF.Value / 1000).ToString() + ", " + (element.EndNodeDSF.Value / 1000).ToString(), Csrs.Common.CommonEntities.Enumeration.EnumCategory.DebugData, Csrs.Common.CommonEntities.Enumeration.EnumPriority.Medium);
                 }
             }
         }

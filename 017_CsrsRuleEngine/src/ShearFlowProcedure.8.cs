@@ -25,28 +25,28 @@ namespace Csrs.RuleEngine
                 return 0;
             }
             // Property IDs are cast to int so they can match the integer IDs held on the element.
-            List<StiffenerProperty> _attachedStiffeners = m_sectionModel.GetStiffenerModel().FindAll(p => _attachedStfnrIdList.Contains((int)p.m_StfnrPropID));
+            List<StiffenerProperty> _attachedStiffeners = m_sectionModel.StiffenersList.FindAll(p => _attachedStfnrIdList.Contains(p.StiffenerID.Value));
 
             foreach (var item in _attachedStiffeners)
             {
                 //calculate DSF stfnr for each attached stiffener
                 // Finding out corresponging local scatnling
-                Double _dsfForStfnr = m_shearFlowFormula.NDForStfnr(element.EndNode.Y.GetValue(), element.EndNode.Z.GetValue(), item.Sy.GetValue(), item.Sz.GetValue());
-                LSStiffener _local_stiff = m_localScantling.LSStiffenerList.FirstOrDefault(p => p.m_StiffenerID == item.m_StfnrID);
+                Double _dsfForStfnr = m_shearFlowFormula.CalcLengthofElement(element.StartNode.NodeY.Value, element.StartNode.NodeZ.Value, item.StiffenerY.Value, item.StiffenerZ.Value);
+                LSStiffener _local_stiff = m_localScantling.LSStiffeners.FirstOrDefault(p => p.StiffenerID.Value == item.StiffenerID.Value);
                 // Stiffeners with no matching local scantling entry, or with no section, are
                 // skipped and add nothing to the returned flow or to MaxDsf.
-                if (_local_stiff != null && (_local_stiff.m_Section != null))
+                if (_local_stiff != null && (_local_stiff.StiffnrNetSectionalProperties != null))
                 {
                     // A stiffener with Sy equal to zero lies on the centreline, so only half of
                     // its section area is counted for this side; for example, an area of 800 gives
                     // 400.
-                    Double stfnrArea = item.Sy.GetValue() == 0 ? _local_stiff.m_Section.m_Area / 2 : _local_stiff.m_Section.m_Area;
-                    _local_stiff.SetDSFStfnr(m_shearFlowFormula.DsfStiffener(stfnrArea, item.Sz.GetValue() / 1000d, m_sectionModel.GetShearModel().BaseShearModulus.GetValue()));
+                    Double stfnrArea = item.StiffenerY.Value == 0 ? _local_stiff.StiffnrNetSectionalProperties.m_Area / 2 : _local_stiff.StiffnrNetSectionalProperties.m_Area;
+                    _local_stiff.DeterminateShearFlow = m_shearFlowFormula.CalcDeterminateSFForStiffeners(stfnrArea, item.StiffenerZ.Value / 1000d, m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value);
                     // The returned sum holds only the stiffener terms, while MaxDsf below also
                     // takes the element's own position and Phi into account.
-                    _calcDeterminateFlow += _local_stiff.DSFStfnr;
-                    element.MaxDsf.SetValue(element.MaxDsf.GetValue() + m_shearFlowFormula.DsfStiffener(stfnrArea, item.Sz.GetValue() / 1000d, m_sectionModel.GetShearModel().BaseShearModulus.GetValue(), _dsfForStfnr / 1000d, element.Phi.GetValue() / 1000d));
-                    Trace.Log(string.Format("ElementId : {0},StiffenerID : {1},stfnrY : {2},stfnrZ : {3},stfnrArea : {4},SJ : {5},DSFStfnr : {6}", element.ElementId.GetValue(), item.ID.GetValue(), item.Sy.GetValue(), item.Sz.GetValue(), stfnrArea, _dsfForStfnr, _local_stiff.DSFStfnr), EnumCategory.Business, EnumPriority.High);
+                    _calcDeterminateFlow += _local_stiff.DeterminateShearFlow;
+                    element.AttachedStiffenersPhi.Value = element.AttachedStiffenersPhi.Value + m_shearFlowFormula.CalcStiffPhi(stfnrArea, item.StiffenerZ.Value / 1000d, m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value, _dsfForStfnr / 1000d, element.Length.Value / 1000d);
+                    Trace.Log(string.Format("ElementId : {0},StiffenerID : {1},stfnrY : {2},stfnrZ : {3},stfnrArea : {4},SJ : {5},DSFStfnr : {6}", element.ElementId.Value, item.StiffenerID.Value, item.StiffenerY.Value, item.StiffenerZ.Value, stfnrArea, _dsfForStfnr, _local_stiff.DeterminateShearFlow), EnumCategory.Business, EnumPriority.High);
                 }
             }
             return _calcDeterminateFlow;
@@ -58,7 +58,7 @@ namespace Csrs.RuleEngine
         private void IndeterminateShearFlow()
         {
             int i1 = 0;
-            var cells = m_sectionModel.GetShearModel().ShearSpaces;
+            var cells = m_sectionModel.LongShearFlowModel.ShearSpaceList;
             Double[][] cellsMatrix = new Double[cells.Count][];
             Double[] cellsB = new Double[cells.Count];
 
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
             {
                 ShearSpaceModel _neighbourCell = new ShearSpaceModel();
                 Dictionary<int, Double> _cellEquation = new Dictionary<int, Double>();
-                List<ShearElement> elements = m_shearElements.FindAll(p => p.Space == (EnumSpaceType)item.m_Type);
+                List<ShearElement> elements = m_shearElements.FindAll(p => p.AssociatedSpaceId.Contains(item.SpaceID.Value));
                 Double _totalStiffenerPhiPerCell = default;
                 Double _totalElementPhiPerCell = default;
                 //gets slitted pair of ShearElement
@@ -78,28 +78,28 @@ namespace Csrs.RuleEngine
                     ShearNodes _endNode = _slitElemnet.EndNode;
                     ShearNodes _startNode = new ShearNodes();
 
-                    Trace.Log(string.Format("SpaceId : {0} \n", item.SpaceID.GetValue()), EnumCategory.Business, EnumPriority.High);
+                    Trace.Log(string.Format("SpaceId : {0} \n", item.SpaceID.Value), EnumCategory.Business, EnumPriority.High);
 
                     // The loop walks the closed cell once, starting from the slit element.
                     while ((_slitElemnet != null) && (_startNode.NodeId != _endNode.NodeId))
                     {
                         // Centreline elements use half their shear length, matching the halved
                         // stiffener area; a length of 1200 becomes 600.
-                        var multiplier = _slitElemnet.IsOnCentreLine ? _slitElemnet.ShearLength.GetValue() / 2 : _slitElemnet.ShearLength.GetValue();
+                        var multiplier = _slitElemnet.IsCLElement ? _slitElemnet.Thickness.Value / 2 : _slitElemnet.Thickness.Value;
 
-                        Double phiUnitShear = _slitElemnet.Phi.GetValue() / multiplier;
+                        Double phiUnitShear = _slitElemnet.Length.Value / multiplier;
 
                         _totalStiffenerPhiPerCell = _totalStiffenerPhiPerCell + phiUnitShear;
 
                         if (_slitElemnet.AttachedShearSpaceIds.Count == 2)
                         {
-                            Int32 _attachedSpaceId = _slitElemnet.AttachedShearSpaceIds.FirstOrDefault(p => p != item.SpaceID.GetValue());
-                            _neighbourCell = m_sectionModel.GetShearModel().ShearSpaces.Find(p => p.SpaceID.GetValue() == _attachedSpaceId);
+                            Int32 _attachedSpaceId = _slitElemnet.AttachedShearSpaceIds.FirstOrDefault(p => p != item.SpaceID.Value);
+                            _neighbourCell = m_sectionModel.LongShearFlowModel.ShearSpaceList.Find(p => p.SpaceID.Value == _attachedSpaceId);
 
                             // Where the neighbouring cell has the same space type as this cell,
                             // the shared element's term enters the neighbour's column with the
                             // opposite sign.
-                            phiUnitShear = item.m_Type == _neighbourCell.m_Type ? -phiUnitShear : phiUnitShear;
+                            phiUnitShear = item.IndeterminateDir == _neighbourCell.IndeterminateDir ? -phiUnitShear : phiUnitShear;
                             if (!_cellEquation.ContainsKey(_attachedSpaceId))
                             {
                                 _cellEquation.Add(_attachedSpaceId, phiUnitShear);
@@ -114,15 +114,15 @@ namespace Csrs.RuleEngine
                         // _startNode is still new with ID 0, so the walk leaves from the slit
                         // element's start node. After that it uses whichever end was not reached
                         // last.
-                        _startNode = (_slitElemnet.EndNode.NodeId == _startNode.NodeId || _startNode.NodeId.GetValue() == 0) ? _slitElemnet.StartNode : _slitElemnet.EndNode;
-                        _slitElemnet.DeterminateFlow.SetValue(m_shearFlowFormula.NDForElement(_slitElemnet.Phi.GetValue() / 1000d, _slitElemnet.StartNode.Z.GetValue() / 1000d, _slitElemnet.EndNode.Z.GetValue() / 1000d, m_sectionModel.GetShearModel().BaseShearModulus.GetValue(), m_sectionModel.GetShearModel().ReferenceShearModulus.GetValue(), _slitElemnet.Thickness.GetValue(), multiplier / 1000d, _slitElemnet.MaxDsf.GetValue()));
+                        _startNode = (_slitElemnet.EndNode.NodeId == _startNode.NodeId || _startNode.NodeId.Value == 0) ? _slitElemnet.StartNode : _slitElemnet.EndNode;
+                        _slitElemnet.Phi.Value = m_shearFlowFormula.CalcPhi(_slitElemnet.Length.Value / 1000d, _slitElemnet.EndNode.NodeZ.Value / 1000d, _slitElemnet.StartNode.NodeZ.Value / 1000d, m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value, m_sectionModel.LongShearFlowModel.SectionMI.Value, _slitElemnet.StartNodeDSF.Value, multiplier / 1000d, _slitElemnet.AttachedStiffenersPhi.Value);
 
                         // The element's flow is added when the walk runs from its start to its end
                         // node and subtracted when the walk runs the other way, so the cell total
                         // follows one direction round the cell.
-                        Double _elementPhi = _startNode.NodeId == _slitElemnet.StartNode.NodeId ? _slitElemnet.DeterminateFlow.GetValue() : -_slitElemnet.DeterminateFlow.GetValue();
+                        Double _elementPhi = _startNode.NodeId == _slitElemnet.StartNode.NodeId ? _slitElemnet.Phi.Value : -_slitElemnet.Phi.Value;
                         _totalElementPhiPerCell += _elementPhi;
-                        Trace.Log(string.Format("ElementID : {0}, Phi : {1}, LTRatio : {2} \n", _slitElemnet.ElementId.GetValue(), _slitElemnet.DeterminateFlow.GetValue() / 1000d, phiUnitShear), EnumCategory.Business, EnumPriority.High);
+                        Trace.Log(string.Format("ElementID : {0}, Phi : {1}, LTRatio : {2} \n", _slitElemnet.ElementId.Value, _slitElemnet.Phi.Value / 1000d, phiUnitShear), EnumCategory.Business, EnumPriority.High);
 
                         // The next element is the other one sharing the current node. The loop
                         // ends when the walk comes back to the slit element's end node or when no
@@ -132,7 +132,7 @@ namespace Csrs.RuleEngine
 
                     // The diagonal coefficient for this cell is the sum of the terms of every
                     // element walked, with no sign change.
-                    _cellEquation.Add(item.SpaceID.GetValue(), _totalStiffenerPhiPerCell);
+                    _cellEquation.Add(item.SpaceID.Value, _totalStiffenerPhiPerCell);
                     _ = _cellEquation.OrderBy(p => p.Key);
                     Trace.Log(string.Format("TotalPhi : {0}, TotalLTRatio : {1} \n", _totalElementPhiPerCell / 1000d, _totalStiffenerPhiPerCell), EnumCategory.Business, EnumPriority.High);
                     cellsMatrix[i1] = FormEquation(_cellEquation);
@@ -163,18 +163,18 @@ namespace Csrs.RuleEngine
 
         private Double[] FormEquation(Dictionary<Int32, Double> cellLTRatio)
         {
-            Double[] _formedEquation = new Double[m_sectionModel.GetShearModel().ShearSpaces.Count];
-            foreach (var item in m_sectionModel.GetShearModel().ShearSpaces)
+            Double[] _formedEquation = new Double[m_sectionModel.LongShearFlowModel.ShearSpaceList.Count];
+            foreach (var item in m_sectionModel.LongShearFlowModel.ShearSpaceList)
             {
-                if (cellLTRatio.ContainsKey(item.SpaceID.GetValue()))
+                if (cellLTRatio.ContainsKey(item.SpaceID.Value))
                 {
                     // Space IDs are used as 1-based column indices, so they must run from 1 to the
                     // number of spaces; ID 3 fills column 2.
-                    _formedEquation[item.SpaceID.GetValue() - 1] = cellLTRatio[item.SpaceID.GetValue()];
+                    _formedEquation[item.SpaceID.Value - 1] = cellLTRatio[item.SpaceID.Value];
                 }
                 else
                 {
-                    _formedEquation[item.SpaceID.GetValue() - 1] = 0;
+                    _formedEquation[item.SpaceID.Value - 1] = 0;
                 }
             }
             return _formedEquation;
@@ -194,16 +194,16 @@ namespace Csrs.RuleEngine
             m_determinatePath.ForEach((item) =>
             {
                 // Paths whose space is not in the shear model are left unchanged.
-                ShearSpaceModel _space = m_sectionModel.GetShearModel().ShearSpaces.Find(p => p == item.Space);
+                ShearSpaceModel _space = m_sectionModel.LongShearFlowModel.ShearSpaceList.Find(p => p.SpaceID.Value == item.AssociatedSpaceId.Value);
                 if (_space != null)
                 {
-                    List<ShearElement> _elements = item.GetAttachedShearElements();
+                    List<ShearElement> _elements = item.AttachedElements;
                     _elements.ForEach((elemnt) =>
                       {
                           // The same 1-based mapping picks the solved indeterminate flow for the
                           // element's space.
-                          elemnt.UpdateIndetFlow(indeterminate[_space.SpaceID.GetValue() - 1]);
-                          Trace.Log(string.Format("Space ID :: {0}, FlowKey : {1}, StartNode : {2}, EndNode : {3} , Total Flow : {4}, Indet : {5}", _space.SpaceID.GetValue(), item.FlowKey, elemnt.StartNode.NodeId.GetValue(), elemnt.EndNode.NodeId.GetValue(), item.DSF, elemnt.IndeterminateFlow), EnumCategory.Business, EnumPriority.High);
+                          elemnt.UpdateIndetFlow(indeterminate[_space.SpaceID.Value - 1]);
+                          Trace.Log(string.Format("Space ID :: {0}, FlowKey : {1}, StartNode : {2}, EndNode : {3} , Total Flow : {4}, Indet : {5}", _space.SpaceID.Value, item.DeterminatePathId.Value, elemnt.StartNode.NodeId.Value, elemnt.EndNode.NodeId.Value, item.IsMainFlowPath, elemnt.IndeterminateShearFlow.Value), EnumCategory.Business, EnumPriority.High);
                       });
                 }
             });

@@ -147,45 +147,45 @@ namespace Csrs.RuleEngine
                 DataAttribute<double> dummy = null;
 
                 //Identify the shear nodes and elements of the section
-                this.GetShearNodesAndElements(out dummy, null);
+                this.CBDEquivalenceThickness(out dummy, null);
 
                 //Get Shear Section Area
-                this.GetSectionShearAreaPlusSectionMI();
+                this.IdentifyShearNodes();
 
                 //Get all the main path Nodes
-                this.GetMainFlowPathNodes();
+                this.MinimumNode();
 
                 //To find Determinate Path
-                this.GetDeterminatePath();
+                this.ClosedCellIdentification();
 
                 //Get indeterminate path elements
                 if (this.m_isCompartmentMerged)
                 {
                     // Indeterminate paths are traced only when compartments are merged. Otherwise
                     // only the main and determinate paths carry shear flow.
-                    this.GetIndeterminatePathElements();
-                    this.GetIndeterminatePathNodes();
+                    this.MergeClosedCell();
+                    this.UpdateSpaceId();
                 }
 
                 //Calculate Shear flow q~0~i  for Main path
-                this.CalculateShearFlowqBi();
+                this.LogCompartment();
 
                 //Calculate Shear flow q~0~i for Determinate path
-                this.ShearFlowqBi1();
+                this.ElementSlitCreation();
 
 
                 // The steps from here on depend on the shear flows computed above, so their order
                 // must stay as it is.
-                this.CalculateShearStress();
+                this.IdentifyCellOrientation();
 
-                this.CalculateTotalShearFlow();
-                this.CalculateElementShearFlow();
-                this.CalculateStiffenerShearFlow();
-                this.CalculateShearForceDistribution();
-                this.FindMaximumShearStress();
-                this.CalculateShearFlowDirection();
-                this.UpdateShearInformation();
-                this.SaveShearFlowResults();
+                this.CalcSectionalProperties();
+                this.CalcMainFlowPath();
+                this.DeterminatePathIdentification();
+                this.NAIntersectionNodeElement();
+                this.DeterminateShearFlow();
+                this.IndeterminateShearFlow();
+                this.CalcShearFlowAtStiffener();
+                this.UpdateShearFlowOfEpp();
             }
             catch (Exception e)
             {
@@ -205,8 +205,8 @@ namespace Csrs.RuleEngine
             IRuleEngineSketcher sketcher = this.m_eyeshotInstance;
             // The breadth and depth are scaled by 1000 before they go to the sketch plane, so the
             // plane is given in units a thousand times smaller than the loading condition values.
-            sketcher.SetSketchPlane(principleParticulars.MaxBreadth.GetValueAndDiscardUnit() * 1000, principleParticulars.DeptFromKeelToDeckAmdSlopedSide.GetValueAndDiscardUnit() * 1000);
-            sketcher.InitializeModel3D();
+            sketcher.InitSketcher(principleParticulars.MouldedBreadth.GetValueAndDiscardUnit() * 1000, principleParticulars.MouldedDepth.GetValueAndDiscardUnit() * 1000);
+            sketcher.LoadSection();
             this.m_eyeshotKernel = this.m_eyeshotInstance;
         }
 
@@ -215,20 +215,20 @@ namespace Csrs.RuleEngine
         /// </summary>
         private void InitilizeDM()
         {
-            if (this.m_sectionHGResultModel.HullGirderResult.ShearForceBendingMomentResult == null)
+            if (this.m_sectionHGResultModel.ShearForceBendingMomentResult == null)
             {
                 // The result dictionary is created once and cleared after that, so its reference
                 // stays the same across reruns.
-                this.m_sectionHGResultModel.HullGirderResult.ShearForceBendingMomentResult = new Dictionary<ShearDistributionType, Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();
+                this.m_sectionHGResultModel.ShearForceBendingMomentResult = new Dictionary<ShearDistributionType, Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();
             }
             else
             {
-                this.m_sectionHGResultModel.HullGirderResult.ShearForceBendingMomentResult.Clear();
+                this.m_sectionHGResultModel.ShearForceBendingMomentResult.Clear();
             }
             // Only the Golden distribution entry is created here. Other distribution types are not
             // added at this point.
-            this.m_sectionHGResultModel.HullGirderResult.ShearForceBendingMomentResult.Add(ShearDistributionType.Golden, new Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>());
-            this.m_sectionHGResultModel.HullGirderResult.ShearFlowResult = new ResultDataModel();
+            this.m_sectionHGResultModel.ShearForceBendingMomentResult.Add(ShearDistributionType.Golden, new Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>());
+            this.m_sectionHGResultModel.ShearSectionalProperties = new HGShearSectionalProperties();
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace Csrs.RuleEngine
                 //Step 1:
                 //Identify the shear nodes and elements for the secion
                 // Step 2: Select each strake
-                foreach (StrakeModel strake in this.m_sectionModel.Strakes)
+                foreach (StrakeModel strake in this.m_sectionModel.StrakeList)
                 {
                     // Bulkhead strakes add no nodes or elements. Any other type runs every step
                     // below, and each step skips what the strake does not have.
@@ -260,7 +260,7 @@ namespace Csrs.RuleEngine
                         this.AddStrakeSeam(strake);
 
                         //Step 8 :- Create the shear elements from the nodes of the strake
-                        this.GenerateShearElements(this.m_NodeListForIndividualStrake, strake);
+                        this.IdentifyShearElements(this.m_NodeListForIndividualStrake, strake);
                         // The per-strake list must be emptied before the next strake, or that
                         // strake's elements would also be built from this strake's nodes.
                         this.m_NodeListForIndividualStrake.Clear();
@@ -290,22 +290,22 @@ namespace Csrs.RuleEngine
             // The id set here is only a placeholder. CheckDuplicatesAndAdd assigns the real id
             // when the node is new.
             _startNode.ShearNodeId.SetWithDiscardUnit(0);
-            _startNode.Y.SetWithDiscardUnit(currentStrk.YUpperBound.GetValueAndDiscardUnit());
-            _startNode.Z.SetWithDiscardUnit(currentStrk.ZUpperBound.GetValueAndDiscardUnit());
+            _startNode.Y.SetWithDiscardUnit(currentStrk.StartY.GetValueAndDiscardUnit());
+            _startNode.Z.SetWithDiscardUnit(currentStrk.StartZ.GetValueAndDiscardUnit());
             this.CheckDuplicatesAndAdd(_startNode);
             _startNode = new ShearNodes();
             _startNode.ShearNodeId.SetWithDiscardUnit(0);
             // The lower bound node is added after the upper one, so for a new strake the upper
             // bound comes first in the per-strake list.
-            _startNode.Y.SetWithDiscardUnit(currentStrk.YLowerBound.GetValueAndDiscardUnit());
-            _startNode.Z.SetWithDiscardUnit(currentStrk.ZLowerBound.GetValueAndDiscardUnit());
+            _startNode.Y.SetWithDiscardUnit(currentStrk.EndY.GetValueAndDiscardUnit());
+            _startNode.Z.SetWithDiscardUnit(currentStrk.EndZ.GetValueAndDiscardUnit());
             this.CheckDuplicatesAndAdd(_startNode);
         }
 
         private void AddPrimaryIntersection(StrakeModel currentStrk)
         {
             //Mid points and End points
-            if (currentStrk.PrimaryMemberIntersections.GetValueAndDiscardUnit() != null)
+            if (currentStrk.StrakeCurvePts.GetValueAndDiscardUnit() != null)
             {
                 int j = 3;
                 // The list is read as flat triples starting at index 3, and each node takes Y from
@@ -313,12 +313,12 @@ namespace Csrs.RuleEngine
                 // remain, so the first and last triples never become nodes. For example, with 15
                 // values only the triples at 3 and 6 become nodes, since 9 is not below 15 - 3 =
                 // 12.
-                while (j < currentStrk.PrimaryMemberIntersections.GetValueAndDiscardUnit().Count() - 3)
+                while (j < currentStrk.StrakeCurvePts.GetValueAndDiscardUnit().Count() - 3)
                 {
                     var _node = new ShearNodes();
                     _node.ShearNodeId.SetWithDiscardUnit(0);
-                    _node.Y.SetWithDiscardUnit(currentStrk.PrimaryMemberIntersections.GetValueAndDiscardUnit()[j + 1]);
-                    _node.Z.SetWithDiscardUnit(currentStrk.PrimaryMemberIntersections.GetValueAndDiscardUnit()[j + 2]);
+                    _node.Y.SetWithDiscardUnit(currentStrk.StrakeCurvePts.GetValueAndDiscardUnit()[j + 1]);
+                    _node.Z.SetWithDiscardUnit(currentStrk.StrakeCurvePts.GetValueAndDiscardUnit()[j + 2]);
                     j = j + 3;
                     this.CheckDuplicatesAndAdd(_node);
                 }
@@ -330,7 +330,7 @@ namespace Csrs.RuleEngine
             // The kernel may assign m_center through the ref argument, and it is not reset between
             // strakes. A strake without an arc can therefore keep the center left by an earlier
             // one.
-            this.m_arcNodes = this.m_eyeshotKernel.SketchArcByStrake(currentStrk, ref this.m_center);
+            this.m_arcNodes = this.m_eyeshotKernel.CalcShearNodeOnCompositeStrake(currentStrk, out this.m_center);
 
             //if list is null or count equal to zero
             if (this.m_arcNodes == null || this.m_arcNodes.Count == 0)
@@ -348,7 +348,7 @@ namespace Csrs.RuleEngine
                         //Create shear node with dictonary point
                         var node = new ShearNodes();
                         // X is copied here too, but the duplicate check ignores it.
-                        node.X.SetWithDiscardUnit(point.X.Value);
+                        node.IsArcNodes = item;
                         node.Y.SetWithDiscardUnit(point.Y.Value);
                         node.Z.SetWithDiscardUnit(point.Z.Value);                        
 
@@ -379,7 +379,7 @@ namespace Csrs.RuleEngine
         {
             //Get the knuckle point of a polygon
             Point3D point = new Point3D();
-            point = this.m_eyeshotKernel.FindEdgeLine(currentStrake);
+            point = this.m_eyeshotKernel.KnucklePointOnStrake(currentStrake);
 
             // A strake without a knuckle gives null and adds no node.
             if (point != null)
@@ -387,8 +387,8 @@ namespace Csrs.RuleEngine
                 var knuckleNode = new ShearNodes();
                 // Only Y and Z are copied. X stays at its default, because nodes are compared and
                 // placed in the Y-Z section plane.
-                knuckleNode.Y = point.Y.GetValueAndDiscardUnit();
-                knuckleNode.Z = point.Z.GetValueAndDiscardUnit();
+                knuckleNode.Y.SetWithDiscardUnit(point.Y.GetValueAndDiscardUnit());
+                knuckleNode.Z.SetWithDiscardUnit(point.Z.GetValueAndDiscardUnit());
                 this.CheckDuplicatesAndAdd(knuckleNode);
             }
         }

@@ -14,7 +14,7 @@ namespace Csrs.RuleEngine
             // Only elements whose end nodes lie strictly on opposite sides of the line Z =
             // ShearCenterZ * 1000 are split; an element with an end exactly on that line is left
             // whole.
-            List<ShearElement> elementlist = m_shearElements.FindAll(p => p.FirstNode.Z < m_sectionModel.ShearCenterZ * 1000 && p.SecondNode.Z > m_sectionModel.ShearCenterZ * 1000 || p.FirstNode.Z > m_sectionModel.ShearCenterZ * 1000 && p.SecondNode.Z < m_sectionModel.ShearCenterZ * 1000);
+            List<ShearElement> elementlist = m_shearElements.FindAll(p => p.FirstNode.Z < m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000 && p.SecondNode.Z > m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000 || p.FirstNode.Z > m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000 && p.SecondNode.Z < m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000);
 
             if (elementlist == null || elementlist.Count == 0)
                 return;
@@ -24,10 +24,10 @@ namespace Csrs.RuleEngine
             foreach(ShearElement item in elementlist)
             {
                 //Find matching strake for item
-                StrakeModel strakemodel = m_sectionModel.StrakeModelList.FirstOrDefault(p => p.StartY <= item.MiddleY && p.EndY > item.MiddleY);
+                StrakeModel strakemodel = item.Strake;
 
                 //get naCross Z
-                Point3D naIntP = m_eyeshotKernel.GetPointIntercept(strakemodel, m_sectionModel.ShearCenterZ * 1000, m_sectionModel.ShearCenterY * 1000 + 1000);
+                Point3D naIntP = m_eyeshotKernel.IntersectionOfTwoCurves(strakemodel, m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000, m_shearNodes.Max(n => n.NodeY.Value) + 1000);
 
                 // With no crossing point the element stays unsplit and nothing is changed for it.
                 if (naIntP == null)
@@ -40,15 +40,15 @@ namespace Csrs.RuleEngine
                 List<StiffenerProperty> stfnrlookups = null;
 
                 if (stfnrlist != null)
-                   stfnrlookups = m_sectionModel.StiffenerPropertyList.FindAll(delegate (StiffenerProperty st) { return stfnrlist.Contains(st.StiffenerNumber); });
+                   stfnrlookups = m_sectionModel.StiffenersList.FindAll(delegate (StiffenerProperty st) { return stfnrlist.Contains(st.StiffenerID.Value); });
 
                 //Create intersecting node on NA intersecing with the element
                 ShearNodes newnode = new ShearNodes();
                 // The new node id is the next in sequence, so it stays unique only while node ids
                 // run 1..Count with no gaps.
                 newnode.SetId(m_shearNodes.Count + 1);
-                newnode.SetY(naIntP.Y);
-                newnode.SetZ(naIntP.Z);
+                newnode.SetY(naIntP.Y.Value);
+                newnode.SetZ(naIntP.Z.Value);
                 m_shearNodes.Add(newnode);
 
                 //Create first intersecting element
@@ -57,20 +57,20 @@ namespace Csrs.RuleEngine
                 elem1.SetSecondNode(newnode);
                 // The first half keeps the original id, so anything that refers to the old element
                 // by id now resolves to the lower part.
-                elem1.SetElementId(item.ElementId);
-                elem1.SetStrakeNumber(strakemodel.StrakeNumber);
-                elem1.SetSineOf(strakemodel.SineOf);
+                elem1.SetElementId(item.ElementId.Value);
+                elem1.Strake = strakemodel;
+                elem1.ShearEfficiency.Value = strakemodel.StrakeShearCapacity.Value;
                 // The web thickness share is reduced by half the plate thickness times SineOf /
                 // 100; for example 80 - 20 / 2 * 50 / 100 = 75, and it is 0 when the strake has no
                 // value.
-                elem1.SetShearAreaPercentWebThickness(!strakemodel.ShearAreaPercentWebThickness.HasValue ? 0 : strakemodel.ShearAreaPercentWebThickness.Value - strakemodel.Thickness / 2 * strakemodel.SineOf / 100);
-                elem1.SetShearFlow(m_shearFlowFormula.ClaculateShearFlow(elem1.FirstNode.Y, elem1.FirstNode.Z, elem1.SecondNode.Y, elem1.SecondNode.Z));
-                elem1.SetThickness(item.Thickness);
-                elem1.SetPanelType(item.PanelType);
+                elem1.SetThickness(!strakemodel.Thickness.Value.HasValue ? 0 : strakemodel.Thickness.Value.Value - strakemodel.CorrosionAddition.Value / 2 * strakemodel.StrakeShearCapacity.Value / 100);
+                elem1.Length.Value = m_shearFlowFormula.CalcLengthofElement(elem1.FirstNode.NodeY.Value, elem1.FirstNode.NodeZ.Value, elem1.SecondNode.NodeY.Value, elem1.SecondNode.NodeZ.Value);
+                elem1.SetThickness(item.Thickness.Value);
+                elem1.IsCLElement = item.IsCLElement;
                 // A half is flagged only when the original element is flagged and that half's
                 // first node is also semi-imperious.
-                elem1.SetIsSemiImperiousNAPanel(item.IsSemiImperiousNAPanel && elem1.FirstNode.IsSemiImperious ? true : false);
-                elem1.SetShearspaceId(item.ShearspaceId);
+                elem1.SetSlitCreationStatus(item.IsSlitted && elem1.FirstNode != newnode ? true : false);
+                elem1.AssociatedSpaceId.AddRange(item.AssociatedSpaceId);
 
                 //Create second intersecting element
                 ShearElement elem2 = new ShearElement();
@@ -79,22 +79,22 @@ namespace Csrs.RuleEngine
                 // This id is taken before the original is removed; the remove plus two adds leaves
                 // the list one element longer, so the next split gets a fresh id.
                 elem2.SetElementId(m_shearElements.Count + 1);
-                elem2.SetStrakeNumber(strakemodel.StrakeNumber);
-                elem2.SetSineOf(strakemodel.SineOf);
-                elem2.SetShearAreaPercentWebThickness(!strakemodel.ShearAreaPercentWebThickness.HasValue ? 0 : strakemodel.ShearAreaPercentWebThickness.Value - strakemodel.Thickness / 2 * strakemodel.SineOf / 100);
-                elem2.SetShearFlow(m_shearFlowFormula.ClaculateShearFlow(elem2.FirstNode.Y, elem2.FirstNode.Z, elem2.SecondNode.Y, elem2.SecondNode.Z));
-                elem2.SetThickness(item.Thickness);
-                elem2.SetPanelType(item.PanelType);
-                elem2.SetIsSemiImperiousNAPanel(item.IsSemiImperiousNAPanel && elem2.FirstNode.IsSemiImperious ? true : false);
-                elem2.SetShearspaceId(item.ShearspaceId);
+                elem2.Strake = strakemodel;
+                elem2.ShearEfficiency.Value = strakemodel.StrakeShearCapacity.Value;
+                elem2.SetThickness(!strakemodel.Thickness.Value.HasValue ? 0 : strakemodel.Thickness.Value.Value - strakemodel.CorrosionAddition.Value / 2 * strakemodel.StrakeShearCapacity.Value / 100);
+                elem2.Length.Value = m_shearFlowFormula.CalcLengthofElement(elem2.FirstNode.NodeY.Value, elem2.FirstNode.NodeZ.Value, elem2.SecondNode.NodeY.Value, elem2.SecondNode.NodeZ.Value);
+                elem2.SetThickness(item.Thickness.Value);
+                elem2.IsCLElement = item.IsCLElement;
+                elem2.SetSlitCreationStatus(item.IsSlitted && elem2.FirstNode != newnode ? true : false);
+                elem2.AssociatedSpaceId.AddRange(item.AssociatedSpaceId);
 
                 //Associate semi-imperious NA panel and stiffeners their appropriate element
-                List<ShearSpaceModel> shearspaceList = m_sectionModel.ShearSpaceModelList.FindAll(l=> l.ParentShearSpaceId == item.ShearspaceId);
+                List<ShearSpaceModel> shearspaceList = m_sectionModel.SpaceList.FindAll(l=> l.ShearElementIDList.Contains(item.ElementId.Value));
 
                 if(shearspaceList != null && shearspaceList.Count > 0)
                 {
                     // Child shear spaces of the split element are attached to the second half.
-                    shearspaceList.ForEach(delegate (ShearSpaceModel sp) {sp.ElementId = elem2.ElementId; });
+                    shearspaceList.ForEach(delegate (ShearSpaceModel sp) {sp.ShearElementIDList.Add(elem2.ElementId.Value); });
                 }
 
                 if(stfnrlookups != null)
@@ -106,7 +106,7 @@ namespace Csrs.RuleEngine
                     List<double> zpointList = new List<double>() { elem1.FirstNode.Z, elem1.SecondNode.Z };
 
                     //Assign the stiffener to the correct node
-                    elem1.SetStiffenerNumList(stfnrlookups.Where(stiffnr => (ypointList.Contains(stiffnr.PositionY) && zpointList.Contains(stiffnr.PositionZ))).Select(stiffnr => stiffnr.StiffenerNumber).ToList());
+                    elem1.SetStiffenerNumList(stfnrlookups.Where(stiffnr => (ypointList.Contains(stiffnr.StiffenerY.Value) && zpointList.Contains(stiffnr.StiffenerZ.Value))).Select(stiffnr => stiffnr.StiffenerID.Value).ToList());
 
                     if (elem1.StiffenerNumList != null || elem1.StiffenerNumList.Count > 0)
                     {
@@ -135,31 +135,31 @@ namespace Csrs.RuleEngine
                 }
 
                 //Get determinate flow path by item
-                DeterminateShearFlowPath flowpath = m_determinatePath.FirstOrDefault(p => p.ElementLookup.Contains(item));
+                DeterminateShearFlowPath flowpath = m_determinatePath.FirstOrDefault(p => p.ShearElements.Contains(item));
 
                 if (flowpath != null)
                 {
                     //Replace determinate shear flow path element on NA Intersection
-                    int index = flowpath.ElementLookup.IndexOf(item);
+                    int index = flowpath.ShearElements.IndexOf(item);
                     if (index >= 0)
                     {
-                        flowpath.ElementLookup.Remove(item);
+                        flowpath.ShearElements.Remove(item);
                         // The first half is inserted before the second, following the direction
                         // from the original first node to its second node.
-                        flowpath.ElementLookup.InsertRange(index, new List<ShearElement> { elem1, elem2 });
+                        flowpath.ShearElements.InsertRange(index, new List<ShearElement> { elem1, elem2 });
 
                     }
 
                     //Collect the element ids of the determinate shear flow path
                     List<int> elementIdList = new List<int>();
-                    flowpath.ElementLookup.ForEach(delegate (ShearElement el) { elementIdList.Add(el.ElementId); });
+                    flowpath.ShearElements.ForEach(delegate (ShearElement el) { elementIdList.Add(el.ElementId.Value); });
 
                     //Assign the flow path elements found on the main flow path.
-                    List<ShearElement> flowpathElements = m_mainFlowPathElements.FindAll(delegate (ShearElement p) { return elementIdList.Contains(p.ElementId); });
+                    List<ShearElement> flowpathElements = m_mainFlowPathElements.FindAll(delegate (ShearElement p) { return elementIdList.Contains(p.ElementId.Value); });
 
                     if (flowpathElements != null && flowpathElements.Count > 0)
                     {
-                        flowpath.ElementLookup = flowpathElements;
+                        flowpath.ShearElements = flowpathElements;
                     }
                 }
             }

@@ -445,6 +445,8 @@ namespace devDept.Eyeshot.Entities
         {
             m_start = (Point3D)start.Clone();
             m_end = (Point3D)end.Clone();
+            // A line is a first-degree curve through its two ends.
+            ControlPoints = new[] { m_start, m_end };
         }
 
         public Line(double x1, double y1, double z1, double x2, double y2, double z2)
@@ -703,7 +705,7 @@ namespace devDept.Eyeshot.Entities
 
     public partial class Curve
     {
-        /// <summary>The points a spline was interpolated through (null for other curves).</summary>
+        /// <summary>The points a spline was interpolated through (a line's two ends; null for other curves).</summary>
         public Point3D[] ControlPoints { get; protected set; }
 
         /// <summary>

@@ -53,6 +53,11 @@ namespace Csrs.DataModel.Entities
             get { return m_attachedElements; }
             set { m_attachedElements = value; }
         }
+        /// <summary>The name the shear-flow procedure gives AttachedElements.</summary>
+        public List<ShearElement> ShearElements { get => m_attachedElements; set => m_attachedElements = value; }
+        public Csrs.Common.Base.DataAttribute<int> SquenceID => DeterminatePathId;
+        public Csrs.Common.Base.DataAttribute<int> SpaceID => AssociatedSpaceId;
+        public bool IsMainFlow { get => m_isMainFlowPath; set => m_isMainFlowPath = value; }
         /// <summary>
         /// Determine whether the determinate flow path selected as a determinate by an algorithm or an user. 
         /// </summary>

@@ -25,6 +25,8 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         /// <summary>The shear flows of the section's end-point positions by distribution (the shear flow procedure fills it, the cross-section viewport plots it).</summary>
         public Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>> ShearForceBendingMomentResult { get; set; } = new Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();
+        /// <summary>The net sectional properties of the section's strakes for the hull girder shear (shear flow procedure).</summary>
+        public HGShearSectionalProperties ShearSectionalProperties { get; set; } = new HGShearSectionalProperties();
         /// <summary>The vertical extents of the higher strength steels at deck and bottom, by row and structure (the bending view shades them).</summary>
         public Dictionary<Tuple<int, StructureType>, HTSMaterials> m_HTSMaterialMap { get; set; } = new Dictionary<Tuple<int, StructureType>, HTSMaterials>();
     }

@@ -535,6 +535,11 @@ namespace Csrs.DataModel.Entities
             get { return m_meanShearFlow; }
             set { m_meanShearFlow = value; }
         }
+
+        // The setters the shear flow procedure calls (017 ShearFlowProcedure.CalcShearFlowAtStiffener).
+        public void SetDeckShearFlowWithoutStiffener(double flow) { m_dSFExcludingStfnr = flow; }
+        public void SetDeckShearFlowWithStiffener(double flow) { m_dSFWithStfnr = flow; }
+        public void SetMeanShearFlow(double flow) { m_meanShearFlow = flow; }
         #endregion Properties
     }
 }

@@ -232,6 +232,8 @@ namespace Csrs.DataModel.Entities
 
         // The coordinates under the lower-case names the rule engine reads them by.
         public NDataAttribute<double> x => X;
+        /// <summary>Whether the point stands at the section coordinates (y, z), within 0.001.</summary>
+        public bool IsEqual(DataAttribute<double> y, DataAttribute<double> z) => System.Math.Abs(Y.Value - y.Value) <= 0.001 && System.Math.Abs(Z.Value - z.Value) <= 0.001;
         public NDataAttribute<double> y => Y;
         public NDataAttribute<double> z => Z;
     }

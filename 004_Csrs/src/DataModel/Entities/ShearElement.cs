@@ -350,5 +350,84 @@ namespace Csrs.DataModel.Entities
             get { return m_isCLElement; }
             set { m_isCLElement = value; }
         }
+            // The names the shear-flow procedure's steps (017 ShearFlowProcedure.*) give these members.
+        public ShearNodes ShearNodeA { get { return StartNode; } set { StartNode = value; } }
+        public ShearNodes ShearNodeB { get { return EndNode; } set { EndNode = value; } }
+        public ShearNodes FirstNode { get { return StartNode; } }
+        public ShearNodes SecondNode { get { return EndNode; } }
+        public ShearNodes Node1 { get { return StartNode; } }
+        public ShearNodes Node2 { get { return EndNode; } }
+        public ShearNodes Point1 { get { return StartNode; } }
+        public ShearNodes Point2 { get { return EndNode; } }
+        public ShearNodes FirstCoutourPoint { get { return StartNode; } }
+        public ShearNodes SecondCoutourPoint { get { return EndNode; } }
+        public ShearNodes GetStartNode() { return StartNode; }
+        public ShearNodes GetEndNode() { return EndNode; }
+        public void SetFirstNode(ShearNodes node) { StartNode = node; }
+        public void SetSecondNode(ShearNodes node) { EndNode = node; }
+        public int StartNodeId { get { return StartNode.ShearNodeId.Value; } }
+        public int EndNodeId { get { return EndNode.ShearNodeId.Value; } }
+        public double StartX { get { return StartNode.NodeY.Value; } }
+        public double StartZ { get { return StartNode.NodeZ.Value; } }
+        public double Y { get { return StartNode.NodeY.Value; } }
+        public double Z { get { return StartNode.NodeZ.Value; } }
+        public Csrs.Common.Base.DataAttribute<double> YPointInner { get { return StartNode.NodeY; } }
+        public Csrs.Common.Base.DataAttribute<double> YPointOuter { get { return EndNode.NodeY; } }
+        public Csrs.Common.Base.DataAttribute<double> ZPointInner { get { return StartNode.NodeZ; } }
+        public Csrs.Common.Base.DataAttribute<double> ZPointOuter { get { return EndNode.NodeZ; } }
+        public bool IsAttachedOrCommonNode(ShearNodes node) { return StartNode == node || EndNode == node; }
+
+        public int Id { get { return ElementId.Value; } }
+        public int GetId() { return ElementId.Value; }
+        public int ElementNo { get { return ElementId.Value; } set { ElementId.Value = value; } }
+        public void SetElementId(int id) { ElementId.Value = id; }
+        public Csrs.Common.Base.DataAttribute<int> ElementID { get { return ElementId; } }
+        public Csrs.Common.Base.DataAttribute<int> ShearElementId { get { return ElementId; } }
+
+        public List<int> AssociatedSpaceList { get { return AssociatedSpaceId; } }
+        public List<int> AttachedShearSpaceIds { get { return AssociatedSpaceId; } }
+        public List<int> ShearSpaceModelIdList { get { return AssociatedSpaceId; } }
+        public List<int> GetSpaceUsageIds() { return AssociatedSpaceId; }
+        /// <summary>An element bounding only one space (or none) lies on the section's boundary.</summary>
+        public bool IsBoundaryElement() { return AssociatedSpaceId.Count <= 1; }
+
+        public List<int> StiffenerList { get { return AttachedStiffenerIdList; } }
+        public List<int> StiffenerNumList { get { return AttachedStiffenerIdList; } }
+        public List<int> GetAttachedStiffenersIds() { return AttachedStiffenerIdList; }
+        public void SetStiffenerNumList(IEnumerable<int> ids) { AttachedStiffenerIdList = new List<int>(ids); }
+
+        private StrakeModel m_strake;
+        /// <summary>The strake the element lies on; setting it sets AssociatedStrakeID.</summary>
+        public StrakeModel Strake { get { return m_strake; } set { m_strake = value; if (value != null) AssociatedStrakeID.Value = value.StrakeID.Value; } }
+
+        public double Distance { get { return Length.Value; } set { Length.Value = value; } }
+        public Csrs.Common.Base.DataAttribute<double> Height { get { return Length; } }
+        public void SetThickness(double thickness) { Thickness.Value = thickness; }
+        /// <summary>The thickness the element carries in the shear flow (equivalent thickness of a curved element).</summary>
+        public double Angle { get { return Thickness.Value; } set { Thickness.Value = value; } }
+
+        public Csrs.Common.Base.DataAttribute<double> MOIY { get { return MomentOfInertia; } }
+        public Csrs.Common.Base.DataAttribute<double> SMY { get { return SectionModulus; } }
+        public bool IsOnCenterLine { get { return IsCLElement; } set { IsCLElement = value; } }
+        public bool IsSlitted { get { return SlitElement; } }
+        public void SetSlitCreationStatus(bool value) { SlitElement = value; }
+        public bool GetSlitCreationStatus() { return SlitElement; }
+        private List<double> SlitNodesDisposition { get; } = new List<double>();
+        public List<double> GetSlitNodesDisposition() { return SlitNodesDisposition; }
+        private bool CompartmentUsage { get; set; }
+        public void SetCompartmentUsage(bool value) { CompartmentUsage = value; }
+        public bool GetCompartmentUsage() { return CompartmentUsage; }
+        public bool GetCompartmentStatus() { return CompartmentUsage; }
+        public bool PathDone { get { return Visited; } set { Visited = value; } }
+        public bool IsPathPending { get { return !Visited; } }
+        public bool ClosedCell { get; set; }
+        public bool ThreeDim { get; set; }
+        public bool Active { get; set; } = true;
+        public bool IsStraight { get; set; } = true;
+
+        public Csrs.Common.Base.DataAttribute<double> Pointa { get { return StartNodeDSF; } }
+        public Csrs.Common.Base.DataAttribute<double> Pointc { get { return EndNodeDSF; } }
+        public Csrs.Common.Base.DataAttribute<double> Pointb { get { return IndeterminateShearFlow; } }
+        public void UpdateIndetFlow(double flow) { IndeterminateShearFlow.Value = flow; }
     }
 }

@@ -166,5 +166,34 @@ namespace Csrs.DataModel.Entities
             set { m_isArcNodes = value; }
         }
         #endregion
+
+        // The names the shear-flow procedure's steps (017 ShearFlowProcedure.*) give these members:
+        // Y / X / YCoordinates are the breadth coordinate, Z / XCoordinates the height.
+        public ShearNodes(int elementId, int nodeId, double y, double z) : this()
+        {
+            m_shearNodeId.Value = nodeId;
+            m_nodeY.Value = y;
+            m_nodeZ.Value = z;
+        }
+
+        public DataAttribute<double> Y { get { return m_nodeY; } set { m_nodeY = value; } }
+        public DataAttribute<double> Z { get { return m_nodeZ; } set { m_nodeZ = value; } }
+        public DataAttribute<double> X { get { return m_nodeY; } }
+        public DataAttribute<double> y0 { get { return m_nodeY; } }
+        public DataAttribute<double> z0 { get { return m_nodeZ; } }
+        public DataAttribute<double> YCoordinates { get { return m_nodeY; } }
+        public DataAttribute<double> XCoordinates { get { return m_nodeZ; } }
+        public double GetYPoint() { return m_nodeY.Value; }
+        public double GetZPoint() { return m_nodeZ.Value; }
+        public void SetY(double y) { m_nodeY.Value = y; }
+        public void SetZ(double z) { m_nodeZ.Value = z; }
+        public DataAttribute<int> ID { get { return m_shearNodeId; } }
+        public DataAttribute<int> NodeId { get { return m_shearNodeId; } }
+        public DataAttribute<int> NodeName { get { return m_shearNodeId; } }
+        public DataAttribute<int> NodeNumber { get { return m_shearNodeId; } }
+        public int GetId() { return m_shearNodeId.Value; }
+        public void SetId(int id) { m_shearNodeId.Value = id; }
+        public void SetSlitCreationStatus(bool value) { m_isSlitNode = value; }
+        public bool StrakeSeam { get; set; }
     }
 }

@@ -79,5 +79,12 @@ namespace Csrs.DataModel.Entities
             get { return m_assocaiatedStrakeList; }
             set { m_assocaiatedStrakeList = value; }
         }
+
+        // The names the shear flow procedure (017 ShearFlowProcedure) gives these members.
+        [JsonIgnore] public int Id { get => m_spaceID.Value; set => m_spaceID.Value = value; }
+        [JsonIgnore] public List<int> ElementIdList { get => ShearElementIDList; set => ShearElementIDList = value; }
+        [JsonIgnore] public List<Point3D> PointList { get => m_boundedPointList; set => m_boundedPointList = value; }
+        /// <summary>Ids of the stiffeners inside the space.</summary>
+        public List<int> HwStiffenerIds { get; set; } = new List<int>();
     }
 }

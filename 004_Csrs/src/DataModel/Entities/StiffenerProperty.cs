@@ -717,6 +717,15 @@ namespace Csrs.DataModel.Entities
         [CompareIgnore]
         public NDataAttribute<double> CorrosionAddition { get { return this.m_corrosionAddition; }set { this.m_corrosionAddition = value; } }
 
+        /// <summary>Shear efficiency (%) of the shear element the stiffener stands on (shear flow procedure).</summary>
+        [CompareIgnore]
+        public DataAttribute<double> ShearEfficiencyFactor { get; private set; } = new DataAttribute<double>(100);
+
+        public void SetStiffenerShearEfficiencyParameterForSingleElement(DataAttribute<double> shearEfficiency)
+        {
+            ShearEfficiencyFactor = shearEfficiency;
+        }
+
         [CompareIgnore]
         public NDataAttribute<double> TC1 { get { return this.m_tc1; } set { this.m_tc1 = value; } }
 

@@ -148,6 +148,10 @@ namespace Csrs.DataModel.Entities
 
        
 
+        /// <summary>Equivalent net thickness of a corrugated bulkhead strake (mm), as the shear flow procedure computes it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> EquivalentNetThickness { get; set; } = new NDataAttribute<double>();
+
         public NDataAttribute<double> StrakeShearCapacity
         {
             get { return m_strakeShearCapacity; }

@@ -59,7 +59,7 @@ namespace Csrs.RuleEngine
 
             internal bool ContainsAttachedStiffener(StiffenerProperty p)
             {
-                return _attachedStfnrIdList.Contains(p.Stiffener.ID);
+                return _attachedStfnrIdList.Contains(p.StiffenerID.Value);
             }
         }
 
@@ -69,7 +69,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesStiffenerId(LSStiffener p)
             {
-                return p.Stiffener.ID == item.Stiffener.ID;
+                return p.StiffenerID.Value == item.StiffenerID.Value;
             }
         }
 
@@ -82,12 +82,12 @@ namespace Csrs.RuleEngine
             {
                 // Matches elements through their shear model ID, which is what the space keeps in
                 // its list, not through the element itself.
-                return cell.ShearModelIds.Contains(p.ShearModel.ID);
+                return cell.ShearElementIDList.Contains(p.ElementId.Value);
             }
 
             internal bool IsNotSpaceId(int p)
             {
-                return p != cell.Space.ID;
+                return p != cell.SpaceID.Value;
             }
         }
 
@@ -102,7 +102,7 @@ namespace Csrs.RuleEngine
                 // Keeps elements that touch the given node at either end but belong to a different
                 // shear model than the slit element, so the slit itself is left out.
                 return (p.StartNode.ID == _otherNodes.ID || p.EndNode.ID == _otherNodes.ID)
-                    && p.ShearModel != _slitElemnet.ShearModel;
+                    && p != _slitElemnet;
             }
         }
 
@@ -112,7 +112,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesSpaceId(ShearSpaceModel q)
             {
-                return q.Space.ID == Id;
+                return q.SpaceID.Value == Id;
             }
         }
 
@@ -130,7 +130,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesPathSpaceId(ShearSpaceModel p)
             {
-                return p.Space.ID == item.Space.ID;
+                return p.SpaceID.Value == item.AssociatedSpaceId.Value;
             }
         }
 
@@ -146,12 +146,12 @@ namespace Csrs.RuleEngine
             /// </summary>
             internal void ApplyFlowToElement(ShearElement p)
             {
-                if (p.SpaceIds.Count > 0)
+                if (p.AssociatedSpaceId.Count > 0)
                 {
                     double commonFlow = 0d;
                     // An element with exactly two space IDs lies on the wall shared by two cells,
                     // so the neighbour cell's flow is combined with this cell's own flow.
-                    if (p.SpaceIds.Count == 2)
+                    if (p.AssociatedSpaceId.Count == 2)
                     {
                         var spaceFilter = new SpaceIdFilter2();
                         // The predicate is built once and cached on the shared lookup, so later
@@ -159,10 +159,10 @@ namespace Csrs.RuleEngine
                         // space.
                         if (Lookup.SpaceIdPredicate == null)
                         {
-                            Lookup.SpaceIdPredicate = q => q != Lookup.item.Space.ID;
+                            Lookup.SpaceIdPredicate = q => q != Lookup.item.AssociatedSpaceId.Value;
                         }
-                        spaceFilter.Id = p.SpaceIds.FirstOrDefault(Lookup.SpaceIdPredicate);
-                        _commonspace = Lookup.Context.Procedure.m_sectionModel.ShearSectionModel.ShearSpaces.Find(spaceFilter.MatchesId);
+                        spaceFilter.Id = p.AssociatedSpaceId.FirstOrDefault(Lookup.SpaceIdPredicate);
+                        _commonspace = Lookup.Context.Procedure.m_sectionModel.LongShearFlowModel.ShearSpaceList.Find(spaceFilter.MatchesId);
                         if (_commonspace != null)
                         {
                             // The indeterminate array is indexed by space ID minus one, so space
@@ -170,13 +170,13 @@ namespace Csrs.RuleEngine
                             commonFlow = Lookup.Context.indeterminate[spaceFilter.Id - 1];
                         }
                     }
-                    var ownFlow = Lookup.Context.indeterminate[Lookup.item.Space.ID - 1];
+                    var ownFlow = Lookup.Context.indeterminate[Lookup.item.AssociatedSpaceId.Value - 1];
                     // On a shared wall, cells with the same direction of circulation oppose each
                     // other and the flows subtract; with opposite directions they add. For
                     // example, own 5 and common 2 give 3 for the same direction and 7 otherwise.
                     // This line reads _commonspace even when no shared space was found in this
                     // call.
-                    p.IndeterminateShearFlow.Value = _commonspace.Direction == _space.Direction ? ownFlow - commonFlow : ownFlow + commonFlow;
+                    p.IndeterminateShearFlow.Value = _commonspace.IndeterminateDir == _space.IndeterminateDir ? ownFlow - commonFlow : ownFlow + commonFlow;
                 }
             }
         }
@@ -187,7 +187,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesId(ShearSpaceModel q)
             {
-                return q.Space.ID == Id;
+                return q.SpaceID.Value == Id;
             }
         }
 
@@ -199,7 +199,7 @@ namespace Csrs.RuleEngine
 
             internal bool ContainsStiffenerId(StiffenerProperty p)
             {
-                return _stiffenerIdList.Contains(p.Stiffener.ID);
+                return _stiffenerIdList.Contains(p.StiffenerID.Value);
             }
         }
 
@@ -210,7 +210,7 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesStiffener(LSStiffener p)
             {
-                return p.Stiffener.ID == stiffener.Stiffener.ID;
+                return p.StiffenerID.Value == stiffener.StiffenerID.Value;
             }
         }
 
@@ -224,7 +224,7 @@ namespace Csrs.RuleEngine
                 var element = Context.Context.element;
                 // The limit is checked against the shear flow worked out at the element's start
                 // node, using the web height and thickness of the stiffener.
-                return Context.Context.Procedure.m_shearFlowFormula.Calculate(element.StartNode.Y.Value, element.StartNode.X.Value, p.WebHeight.Value, p.WebThickness.Value) < Threshold;
+                return Context.Context.Procedure.m_shearFlowFormula.CalcLengthofElement(element.StartNode.NodeY.Value, element.StartNode.NodeZ.Value, p.StiffenerY.Value, p.StiffenerZ.Value) < Threshold;
             }
         }
 
@@ -241,44 +241,44 @@ namespace Csrs.RuleEngine
 
             internal bool HasGroupId(ShearElement p)
             {
-                return p.StrakeGroup.ID == Id;
+                return p.AssociatedStrakeID.Value == Id;
             }
 
             internal bool ElementWithinEppSpan(ShearElement p)
             {
                 // Coordinates are rounded to whole units before the comparisons, so tiny
                 // floating-point differences between EPP and node positions do not break a match.
-                var ys = new List<double>() { Math.Round(p.StartNode.Y.Value), Math.Round(p.EndNode.Y.Value) };
+                var ys = new List<double>() { Math.Round(p.StartNode.NodeY.Value), Math.Round(p.EndNode.NodeY.Value) };
                 // The element must span both the start and end Y of the EPP, and both its start
                 // and end X, measured inclusively on each range.
                 if (Math.Round(_eppstrtY) < ys.Min() || Math.Round(_eppstrtY) > ys.Max())
                     return false;
 
-                var xs = new List<double>() { Math.Round(p.StartNode.X.Value), Math.Round(p.EndNode.X.Value) };
-                if (Math.Round(Epp.StartX.Value) < xs.Min() || Math.Round(Epp.StartX.Value) > xs.Max())
+                var xs = new List<double>() { Math.Round(p.StartNode.NodeZ.Value), Math.Round(p.EndNode.NodeZ.Value) };
+                if (Math.Round(Epp.StartZ.Value) < xs.Min() || Math.Round(Epp.StartZ.Value) > xs.Max())
                     return false;
 
                 if (Math.Round(_eppEndY) < ys.Min() || Math.Round(_eppEndY) > ys.Max())
                     return false;
 
-                return Math.Round(Epp.EndX.Value) >= xs.Min() && Math.Round(Epp.EndX.Value) <= xs.Max();
+                return Math.Round(Epp.EndZ.Value) >= xs.Min() && Math.Round(Epp.EndZ.Value) <= xs.Max();
             }
 
             internal bool StrakeMatchesId(StrakeModel p)
             {
-                return p.StrakeGroup.ID == Id;
+                return p.StrakeID.Value == Id;
             }
 
             internal bool ElementWithinEppYRange(ShearElement p)
             {
                 // A looser test than ElementWithinEppSpan: only the EPP start point has to lie
                 // inside the element's rounded Y and X ranges.
-                var ys = new List<double>() { Math.Round(p.StartNode.Y.Value), Math.Round(p.EndNode.Y.Value) };
+                var ys = new List<double>() { Math.Round(p.StartNode.NodeY.Value), Math.Round(p.EndNode.NodeY.Value) };
                 if (Math.Round(_eppstrtY) < ys.Min() || Math.Round(_eppstrtY) > ys.Max())
                     return false;
 
-                var xs = new List<double>() { Math.Round(p.StartNode.X.Value), Math.Round(p.EndNode.X.Value) };
-                return Math.Round(Epp.StartX.Value) >= xs.Min() && Math.Round(Epp.StartX.Value) <= xs.Max();
+                var xs = new List<double>() { Math.Round(p.StartNode.NodeZ.Value), Math.Round(p.EndNode.NodeZ.Value) };
+                return Math.Round(Epp.StartZ.Value) >= xs.Min() && Math.Round(Epp.StartZ.Value) <= xs.Max();
             }
         }
     }
