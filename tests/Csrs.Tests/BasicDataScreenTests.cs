@@ -23,9 +23,9 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class BasicDataScreenTests
     {
-        private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
+        /// <summary>The stiffener calculators the shell registers, which ModelManager and the rule manager take.</summary>
+        internal static void RegisterStiffenerCalculators()
         {
-            // The stiffener calculators the shell registers, which ModelManager and the rule manager take.
             if (!CommonSetup.Container().IsRegistered<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel>("StiffenerCalculator"))
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IEyeshotCalculatorKernel, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculator");
@@ -34,6 +34,11 @@ namespace Csrs.Tests
             {
                 CommonSetup.Container().RegisterType<Csrs.StiffenerLibrary.IInternalApplicationInterface, Csrs.StiffenerLibrary.StiffenerCalculator>("StiffenerCalculatorAPI", new ContainerControlledLifetimeManager());
             }
+        }
+
+        private static IUnityContainer Screens(ShipType shipType, ISocketServices socket, out AnsweringDialogs dialogs, out Root root)
+        {
+            RegisterStiffenerCalculators();
             IUnityContainer container = FEScreens.Register(CommonSetup.Container(), socket, out dialogs);
             container.RegisterInstance<IEventAggregator>(new EventAggregator());
             // The view models resolve the rule manager from the application's container, where the
@@ -61,6 +66,62 @@ namespace Csrs.Tests
             // The frame table task opens the view registered under the name its arguments give.
             string view = tasks.FrameTableCmdParam.ViewUri.OriginalString;
             Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
+        }
+
+        [Fact]
+        public void ProjectSetup_AContractDateOutsideTheChosenRuleVersionIsFlagged_AndNextSavesTheProjectInItsFolder()
+        {
+            ModelManagerTests.StartDataModelModule();
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csrs-setup-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            try
+            {
+                // A new project entered: its name, folder and contract date (1 March 2019).
+                Root root = ModelManagerTests.NewProject(folder, "Ship");
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 3, 1);
+                ValidationManager.ClearError();
+                var vm = (ProjectViewModel)container.Resolve<Csrs.Common.Interfaces.IViewModel>("ProjectViewModel");
+
+                // The 2018 version runs from 1 July 2018 to 30 June 2019: the date fits.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2018;
+                Assert.Equal(EnumRuleVersions.July_2018, root.ProjectModel.RuleVersionApplied.Value);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // The 2019 version starts after it: flagged.
+                vm.SelectedRuleVersion = EnumRuleVersions.July_2019;
+                Assert.Contains(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+                // A contract date moved into the 2019 version's year clears the warning.
+                root.ProjectModel.ContractDate.Value = new DateTime(2019, 8, 1);
+                Assert.DoesNotContain(ValidationManager.ErrorList, e => e.ErrorCategory == EnumErrorCategory.Discrepancy);
+
+                // Next: the project is saved in its folder and the move goes on.
+                bool? moved = null;
+                vm.ConfirmNavigationRequest(new NavigationContext(null, new Uri("PrincipleParticularsView", UriKind.Relative)), ok => moved = ok);
+                Assert.True(moved);
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Ship.csrh2")));
+                Assert.Equal(EnumRuleVersions.July_2019, root.ProjectModel.RuleVersionApplied.Value);
+            }
+            finally
+            {
+                ValidationManager.ClearError();
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ProjectEvents_ASecondProjectKeepsTheCachedScreens()
+        {
+            // Mended: every project event registered the screens again with the lifetime managers
+            // of the first, which the container refuses, so the second project event threw.
+            foreach (var manager in typeof(Csrs.Common.AppContext).GetProperties().Where(p => p.PropertyType == typeof(ContainerControlledLifetimeManager)))
+                manager.SetValue(Csrs.Common.AppContext.Current, null);
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            container.Resolve<Csrs.Common.Interfaces.INavigation>("BasicDataModuleTaskNavigation");
+            var projectEvent = container.Resolve<IEventAggregator>().GetEvent<Csrs.Common.EventAggregator.ProjectEvent>();
+            projectEvent.Publish(ShipModeTypes.Existing);
+            var frameTable = container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel");
+            projectEvent.Publish(ShipModeTypes.Existing);
+            Assert.Same(frameTable, container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel"));
         }
 
         private static IUnityContainer Screens(ShipType shipType, out Root root)
@@ -122,6 +183,75 @@ namespace Csrs.Tests
             frames.LoadView();
             frames.FrameSpacingCollection.Add(Range(0, 40, 800));
             Assert.Equal(41, frames.FrameLocationCollection.Count);
+        }
+
+        [Fact]
+        public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler_AndShowsTheWebFramesOfEveryZone()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+            root.PrincipleParticularsModel.MouldedDepth.Value = 20;
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            // Web frames every 4 frames from 0 to 20 on the side shell, every 5 from 10 to 30 on the floor.
+            container.Resolve<WebFrameTableViewModel>();
+            foreach (var zone in new[] { Tuple.Create(FrameType.SideShell, 0, 20, 4), Tuple.Create(FrameType.Floor, 10, 30, 5) })
+            {
+                var row = new WebFrameSpacing();
+                root.WebFrameTableModel.WebFSCollection[zone.Item1].Add(row);
+                row.StartFrame.Nvalue = zone.Item2;
+                row.EndFrame.Nvalue = zone.Item3;
+                row.NoOfFSBtwnWF.Nvalue = zone.Item4;
+            }
+
+            // The frame viewport as its constructor leaves it (Mono has no WPF): its Eyeshot view,
+            // layers, label lists, font and the web frame zones of a bulk carrier; the constructor
+            // registers it as the rough design sketcher.
+            var type = typeof(Csrs.Modeler.Sketcher.TwoDimFrameViewport);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            var viewport = (Csrs.Modeler.Sketcher.TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            // The property store of its WPF base, for the web frame tables it binds.
+            for (var baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
+                foreach (var field in baseType.GetFields(fields).Where(f => f.DeclaringType == baseType && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)))
+                    field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
+            var view = new Csrs.Modeler.LongFrame2DView();
+            foreach (var field in type.GetFields(fields))
+            {
+                if (field.FieldType == typeof(devDept.Eyeshot.Layer)) field.SetValue(viewport, new devDept.Eyeshot.Layer(field.Name));
+                else if (field.FieldType == typeof(devDept.Eyeshot.Labels.LabelList)) field.SetValue(viewport, new devDept.Eyeshot.Labels.LabelList());
+                else if (field.FieldType == typeof(System.Drawing.Font)) field.SetValue(viewport, new System.Drawing.Font("Tahoma", 8));
+                else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.Dictionary<,>)) field.SetValue(viewport, Activator.CreateInstance(field.FieldType));
+            }
+            type.GetField("m_frame2dView", fields).SetValue(viewport, view);
+            ((System.Collections.IDictionary)type.GetField("m_ShipTypeChangedDecisions", fields).GetValue(viewport))
+                .Add(ShipType.BulkCarrier, Delegate.CreateDelegate(type.GetNestedType("PropChngDelagte", System.Reflection.BindingFlags.NonPublic), viewport, type.GetMethod("PopulateBCDict", fields)));
+            Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(viewport);
+            try
+            {
+                // The web frame screen asks the graphics region to draw the ship, then to show all zones.
+                GraphicsRegionViewModel graphics = container.Resolve<GraphicsRegionViewModel>();
+                graphics.ScreenSelected = "WebFrameTableView";
+                graphics.DrawShip();
+                Assert.Same(viewport, GraphicsRegionViewModel.FrameSketcher);
+                Func<string, System.Collections.Generic.List<devDept.Eyeshot.Entities.Line>> onLayer = name =>
+                    view.Entities.Where(e => e.LayerIndex >= 0 && view.Layers[e.LayerIndex].Name == name).OfType<devDept.Eyeshot.Entities.Line>().ToList();
+                // The hull profile is drawn, and the ruler under it has one tick for each frame of the table.
+                Assert.NotEmpty(view.Entities.Where(e => e.LayerIndex >= 0 && view.Layers[e.LayerIndex].Name == "profileviewLayer"));
+                var ticks = onLayer("rulerLayer").Where(e => e.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)
+                    .ToDictionary(e => e.StartPoint.X, e => (int)((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)e.EntityData).FrameNumber);
+                Assert.Equal(Enumerable.Range(0, 41), ticks.Values.OrderBy(f => f));
+
+                graphics.ShowAllChecked = true;
+                // Each zone's web frames stand at their frames of the ruler, both zones together.
+                Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, onLayer("sideShellLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
+                Assert.Equal(new[] { 10, 15, 20, 25, 30 }, onLayer("floorLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
+            }
+            finally
+            {
+                Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(null);
+            }
         }
 
         [Fact]
@@ -379,16 +509,41 @@ namespace Csrs.Tests
             Assert.Single(root.ShearForceModel.Permissible);
         }
 
-        [Fact]
-        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        /// <summary>
+        /// The bending moment screen, as its view loads it, of a project whose frame table is entered.
+        /// </summary>
+        private static Csrs.LoadsModule.ViewModels.BendingMomentViewModel BendingMomentScreen(out Root root)
         {
-            Root root;
             IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
             EnterFrameTable(container);
             var vm = container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>();
-
-            // As the view loads: the project's permissible moments at midship, one row to fill.
             vm.SetDefaultLocation();
+            return vm;
+        }
+
+        [Fact]
+        public void BendingMoment_AnEnvelopeCurveRowPastTheFrameTableIsFlagged()
+        {
+            // Mended: the bending moment checks name the envelope curve and midship inputs Excel
+            // and Single, other members than the SlackTank and MIDSHIP the screen sets: no row was checked.
+            Root root;
+            var vm = BendingMomentScreen(out root);
+            vm.InputType = BMInputType.SlackTank;
+
+            // The frame table runs from frame 0 to 40.
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.FrameNo.Nvalue = 60;
+            Assert.Contains(row.GetValidationErrors(), e => e.ErrorMessage.Contains("G00024"));
+            row.FrameNo.Nvalue = 30;
+            Assert.Empty(row.GetValidationErrors());
+        }
+
+        [Fact]
+        public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
+        {
+            // As the view loads: the project's permissible moments at midship, one row to fill.
+            Root root;
+            var vm = BendingMomentScreen(out root);
             Assert.Same(root.BendingMomentModel, vm.BendingMomentEntity);
             Assert.Equal(BMInputType.MIDSHIP, root.BendingMomentModel.InputType);
             Assert.Single(root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP]);
@@ -403,33 +558,61 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void StiffenerLibrary_ChoosesAMasterStiffenerIntoTheProjectLibraryOnce()
+        public void StiffenerLibrary_MovesAChosenMasterStiffenerIntoTheProjectLibrary()
         {
             Root root;
             var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
             var flat = new StiffenersModel();
             flat.ProfileType.Value = StiffenerProfileType.FLAT;
-            flat.Description.Value = "FB 200x10";
+            flat.Description.Value = "FB-200x10";
             var bulb = new StiffenersModel();
             bulb.ProfileType.Value = StiffenerProfileType.HOLB;
-            bulb.Description.Value = "HP 200x10";
-            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb };
+            bulb.Description.Value = "HP-200x10";
+            var bulb2 = new StiffenersModel();
+            bulb2.ProfileType.Value = StiffenerProfileType.HOLB;
+            bulb2.Description.Value = "HP-220x10";
+            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb, bulb2 };
             // The project library the screen edits is the project's own (an opened project's, here empty).
             root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
             vm.ProjectStiffenerCollection = root.ProjectLibrary.StiffenersList;
 
-            // Selecting the bulb in the master grid shows its type; moving it right chooses it.
+            // Selecting the bulb in the master grid shows its type; moving it right takes it out of
+            // the master list into the project with the next number, and selects the row after it.
             vm.SelectedMasterStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
             Assert.Equal(StiffenerProfileType.HOLB, vm.SelectedStiffType);
             vm.ItemsMoveCommand.Execute("RIGHT");
             Assert.Same(bulb, Assert.Single(root.ProjectLibrary.StiffenersList));
+            Assert.Equal(1, bulb.PID.Value);
+            Assert.Equal(new[] { flat, bulb2 }, vm.MasterStiffenerCollection);
+            Assert.Same(bulb2, Assert.Single(vm.SelectedMasterStiffeners));
 
-            // Chosen again, it is not added twice; moving it left takes it out.
+            // Another HP stiffener follows it; the flat bar, of another family, stays in the master list.
             vm.ItemsMoveCommand.Execute("RIGHT");
-            Assert.Single(root.ProjectLibrary.StiffenersList);
-            vm.SelectedProjectStiffeners = new System.Collections.ObjectModel.ObservableCollection<object> { bulb };
-            vm.ItemsMoveCommand.Execute("LEFT");
-            Assert.Empty(root.ProjectLibrary.StiffenersList);
+            Assert.Equal(new[] { bulb, bulb2 }, root.ProjectLibrary.StiffenersList);
+            Assert.Equal(2, bulb2.PID.Value);
+            Assert.Same(flat, Assert.Single(vm.SelectedMasterStiffeners));
+            vm.ItemsMoveCommand.Execute("RIGHT");
+            Assert.Equal(2, root.ProjectLibrary.StiffenersList.Count);
+            Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
+        }
+
+        [Fact]
+        public void StiffenerLibrary_CalculatesTheSectionOfAUserDefinedStiffener()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            // The user-defined button opens the entry of a new profile; Calc keeps that view.
+            vm.ButtonSelectedCommand.Execute("UsrDefined");
+            Assert.Equal(StiffenerProfileType.UserDefined, vm.SelectedStiffType);
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.BitmapValues.DW.Value = 200;
+            vm.BitmapValues.TW.Value = 10;
+            vm.ButtonSelectedCommand.Execute("Calc");
+            // A 200 x 10 mm flat bar: 20 cm2, 1 x 20^3 / 12 cm4 about its neutral axis, 100 mm up.
+            Assert.Equal(20, vm.BitmapValues.Area.Value, 6);
+            Assert.Equal(20.0 * 20 * 20 / 12, vm.BitmapValues.MomentOfInertia.Value, 3);
+            Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
+            Assert.Equal("UsrDefined", vm.SelectedButton);
         }
     }
 }

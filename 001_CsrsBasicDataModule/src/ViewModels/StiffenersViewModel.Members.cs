@@ -55,6 +55,28 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The panels' height (the grid height).</summary>
         public string Height { get => GridHeight; set => GridHeight = value; }
 
+        /// <summary>The dimensions and description of the stiffener drawn in the bitmap.</summary>
+        public StiffenersModel BitmapValues => m_bitmapValues ?? (m_bitmapValues = new StiffenersModel());
+        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => dummyTablePropertiesDescription;
+        /// <summary>The stiffeners selected in the library grid.</summary>
+        public ObservableCollection<StiffenersModel> SelectedStiffeners { get; set; } = new ObservableCollection<StiffenersModel>();
+        public StiffenerProfileType SelectedProfileType => SelectedStiffType;
+
+        /// <summary>
+        /// The description the screen generates for a PMA from the drawing: angle x web height +
+        /// web thickness x flange width, " PMA" and the suffix (30, 200, 10, 100, "#2" give
+        /// "30x200+10x100 PMA#2").
+        /// </summary>
+        private string BuildPMADescription(StiffenerProfileType profileType, string suffix)
+        {
+            return BitmapValues.Angle.Value + "x" + BitmapValues.WebHeight.Value + "+" + BitmapValues.WebThickness.Value + "x" + BitmapValues.FlangeWidth.Value + " PMA" + suffix;
+        }
+
+        private void SetPMADescription(StiffenersModel stiffener, string suffix)
+        {
+            stiffener.Description.Value = BuildPMADescription(stiffener.ProfileType.Value, suffix);
+        }
+
         /// <summary>Keeps the Alt shortcut the screen received.</summary>
         public void CaptureKeyPress(string key)
         {
@@ -93,6 +115,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             ItemsMoveCommand = new DelegateCommand<object>(ExecuteItemsMoveCommand);
             OnLostFocus = new DelegateCommand<object>(ExecuteItemsLostFocus);
+            ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -186,18 +209,16 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectStiffenerCollection.Remove(ProjectStiffenerCollection.FirstOrDefault(p => p.Id == id));
         }
 
-        /// <summary>
-        /// Adds the selected master stiffeners to the project library; one that the project
-        /// already holds (same profile type and description) is not added twice.
-        /// </summary>
+        /// <summary>The selected master stiffeners move into the project library (FilterDuplicateAndAppend).</summary>
         private void MoveItemsRight()
         {
-            AddToProject(SelectedMasterStiffeners?.OfType<StiffenersModel>().ToList());
+            FilterDuplicateAndAppend();
         }
 
+        /// <summary>Every master stiffener moves into the project library (RemoveDuplicateStiff).</summary>
         private void MoveItemsRightAll()
         {
-            AddToProject(MasterStiffenerCollection?.ToList());
+            RemoveDuplicateStiff();
         }
 
         private void MoveItemsLeft()
@@ -213,14 +234,54 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectStiffenerCollection.Clear();
         }
 
-        private void AddToProject(List<StiffenersModel> stiffeners)
+        // The two library grids under the names the duplicate filter uses: the project stiffeners
+        // and the master list they are taken from, its selected rows and its active record.
+        public ObservableCollectionExtention<StiffenersModel> Stiffeners => ProjectStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> Original => LibraryList;
+        public ObservableCollection<object> SelectedItems => SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>());
+        public List<object> ActiveRecords { get; set; }
+        /// <summary>The chosen stiffeners a move left behind as duplicates.</summary>
+        public List<object> PendingItems { get; } = new List<object>();
+        /// <summary>The library numbers of the web stiffeners of the PMAs moved.</summary>
+        private readonly Queue<int> m_webStiffenerQueue = new Queue<int>();
+        /// <summary>The master grid's rows: a new row is a new blank stiffener of the master list.</summary>
+        private MasterGridRows gridRoot => new MasterGridRows(Original);
+
+        private void Queue(DataAttribute<int> pid)
         {
-            foreach (StiffenersModel stiffener in stiffeners ?? new List<StiffenersModel>())
+            m_webStiffenerQueue.Enqueue(pid.Value);
+        }
+
+        /// <summary>The project stiffeners made for the PMA (its web stiffeners, of its name) leave the project list.</summary>
+        private void RemovedFromStiffenerList(PMA pma)
+        {
+            foreach (StiffenersModel stiffener in Stiffeners.Where(p => p != pma && p.Name == pma.Name).ToList())
             {
-                if (!ProjectStiffenerCollection.Any(p => p.ProfileType.Value == stiffener.ProfileType.Value && p.Description.Value == stiffener.Description.Value))
-                {
-                    ProjectStiffenerCollection.Add(stiffener);
-                }
+                Stiffeners.Remove(stiffener);
+            }
+        }
+
+        /// <summary>The error shown under the key is taken away.</summary>
+        private void ClearDataOfError(string key)
+        {
+            if (m_errmsg == key)
+            {
+                m_errmsg = null;
+            }
+        }
+
+        private class MasterGridRows
+        {
+            private readonly ObservableCollectionExtention<StiffenersModel> m_rows;
+
+            public MasterGridRows(ObservableCollectionExtention<StiffenersModel> rows)
+            {
+                m_rows = rows;
+            }
+
+            public void AddNew()
+            {
+                m_rows.Add(new StiffenersModel());
             }
         }
 
@@ -231,6 +292,86 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>The depth and the web and flange sizes of the multi-stiffener or PMA row being entered.</summary>
+        // The library buttons' state (ExecuteButtonSelection): which library is open, whether the
+        // import frame shows, and whether the steel or the user-defined units, catalogues and areas are on.
+        public bool IsMasterSelected { get => IsMasterChecked; set => IsMasterChecked = value; }
+        public bool IsMasterStiffenerClicked { get => IsMasterChecked; set => IsMasterChecked = value; }
+        public bool IsUserDefinedStiffenerClicked { get => IsUsrDefChecked; set => IsUsrDefChecked = value; }
+        public bool IsStiffenerImportFrameOpen { get; set; }
+        public bool IsSteelUSelected { get; set; }
+        public bool IsUserDefinedUSelected { get; set; }
+        public bool IsSteelUCSelected { get; set; }
+        public bool IsUserDefinedUCSelected { get; set; }
+        public bool IsSteelAreasSelected { get; set; }
+        public bool IsUserDefinedAreasSelected { get; set; }
+        /// <summary>The view the screen shows ("Bitmaps" sends it back to the drawing of the stiffener being entered).</summary>
+        public string SelectedButton { get => m_btnSelected; set => m_btnSelected = value; }
+        /// <summary>The libraries imported into the explorer bar (emptied when the import starts again).</summary>
+        public ObservableCollection<object> ImportedStiffeners => explorerBar;
+        /// <summary>The project's multi-stiffeners, newest last.</summary>
+        public IEnumerable<StiffenersModel> MultiStiffenerItems => ProjectStiffenerCollection.OfType<MultiStiffenerModel>();
+
+        /// <summary>The master library lists the stiffeners of the selected country and type again.</summary>
+        private void OneProfilewiseSelection()
+        {
+            m_filterCountry();
+        }
+
+        /// <summary>An import reads steel stiffeners: the steel units are on.</summary>
+        private void SteelStiffenerSelection()
+        {
+            IsSteelUSelected = true;
+            IsUserDefinedUSelected = false;
+        }
+
+        /// <summary>The copy being saved is the stiffener the project grid shows selected.</summary>
+        private void ModelStiffenerSelection()
+        {
+            m_sender = "Project";
+        }
+
+        /// <summary>A save goes with the file: the screen keeps that a save was asked for.</summary>
+        private void SaveCode()
+        {
+            m_isSaveClicked = true;
+        }
+
+        /// <summary>
+        /// Calc: the stiffener calculator works out the section properties of the profile drawn in
+        /// the bitmap from its dimensions (area, moment of inertia and the height of its neutral axis).
+        /// </summary>
+        private void SteelMasterOptionsCmd()
+        {
+            var calculator = InternalApplication ?? (InternalApplication = m_unityContainer.Resolve<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"));
+            calculator.ClearInputs();
+            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)SelectedStiffType,
+                BitmapValues.TW.Value, BitmapValues.DW.Value, BitmapValues.BF.Value, BitmapValues.TF.Value,
+                BitmapValues.R1.Value, BitmapValues.R2.Value, BitmapValues.R3.Value, BitmapValues.Theta.Value);
+            calculator.CalculateStiffenerProperties();
+            double[] properties;
+            calculator.GetStiffenerProperties(out properties);
+            // The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.
+            BitmapValues.Area.Value = properties[0];
+            BitmapValues.NeutralAxis.Value = properties[4];
+            BitmapValues.MomentOfInertia.Value = properties[6];
+        }
+
+        /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
+        private void SaveMasterOptionsCmd()
+        {
+            SaveCode();
+        }
+
+        /// <summary>Save as: a multi-stiffener selected in the project library is copied under a new name.</summary>
+        private void SaveAsMasterOptionsCmd()
+        {
+            var multiStiffener = SelectedStiffeners.LastOrDefault() as MultiStiffenerModel;
+            if (multiStiffener != null)
+            {
+                SaveAsMultiStiffeners(multiStiffener);
+            }
+        }
+
         private class MultiStiffenerColumns
         {
             public object ColumnDepth { get; set; }

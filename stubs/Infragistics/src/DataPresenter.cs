@@ -494,6 +494,17 @@ namespace Infragistics.Windows.DataPresenter
         {
             get { return owner.Records.OfType<DataRecord>().ToList(); }
         }
+
+        /// <summary>The manager of the records shown now (this one) and the grid that shows them.</summary>
+        public RecordManager Current
+        {
+            get { return this; }
+        }
+
+        public DataPresenterBase DataPresenter
+        {
+            get { return owner; }
+        }
     }
 
     /// <summary>The value of one field in one record; setting Value writes it to the data item.</summary>
@@ -1089,10 +1100,15 @@ public AllowFieldFixing AllowFixing { get; set; }
     /// <summary>Whether the record filters look at all records or only the ones in view.</summary>
     public enum FilterEvaluationMode { Auto, AllRecords, UseCollectionView }
 
-    public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith }
+    public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith, Like }
+
+    /// <summary>A condition a record filter holds.</summary>
+    public interface ICondition
+    {
+    }
 
     /// <summary>One condition of a record filter: the cell value compared with a value.</summary>
-    public class ComparisonCondition
+    public class ComparisonCondition : ICondition
     {
         public ComparisonCondition(ComparisonOperator op, object value)
         {
@@ -1110,7 +1126,7 @@ public AllowFieldFixing AllowFixing { get; set; }
     {
         public string FieldName { get; set; }
 
-        public List<ComparisonCondition> Conditions { get; } = new List<ComparisonCondition>();
+        public List<ICondition> Conditions { get; } = new List<ICondition>();
     }
 
     public class RecordFilterCollection : Collection<RecordFilter>

@@ -73,6 +73,12 @@ namespace Infragistics.Windows.DataPresenter.Events
         public Record Record { get; private set; }
     }
 
+    public class RecordDeactivatingEventArgs : CancelableRoutedEventArgs
+    {
+        public RecordDeactivatingEventArgs(Record record) { Record = record; }
+        public Record Record { get; private set; }
+    }
+
     public class SelectedItemsChangedEventArgs : RoutedEventArgs
     {
     }
@@ -93,6 +99,9 @@ namespace Infragistics.Windows.DataPresenter.Events
     {
         public RecordFilterDropDownPopulatingEventArgs(Field field) { Field = field; }
         public Field Field { get; private set; }
+
+        /// <summary>The entries of the field's filter drop-down, which a handler may remove.</summary>
+        public System.Collections.Generic.List<object> DropDownItems { get; } = new System.Collections.Generic.List<object>();
     }
 
     public class RecordsInViewChangedEventArgs : RoutedEventArgs

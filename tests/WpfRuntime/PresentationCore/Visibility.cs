@@ -9,13 +9,16 @@ namespace System.Windows
         Collapsed
     }
 
-    /// <summary>The base of the elements (the viewports show and hide their docked panels).</summary>
-    public class UIElement
+    /// <summary>The base of the elements (the viewports show and hide their docked panels and read their bound tables).</summary>
+    public class UIElement : DependencyObject
     {
         public Visibility Visibility { get; set; }
 
         /// <summary>Nothing is laid out in the tests.</summary>
         public void UpdateLayout() { }
+
+        /// <summary>No element takes the keyboard focus in the tests.</summary>
+        public bool Focus() { return false; }
     }
 }
 

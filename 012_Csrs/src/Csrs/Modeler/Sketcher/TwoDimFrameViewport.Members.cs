@@ -108,7 +108,8 @@ namespace Csrs.Modeler.Sketcher
         private ObservableCollectionExtention<AdditionalHold> AdditionalHold_1;
         private ObservableCollectionExtention<Hold> Holds;
         /// <summary>Which cargo hold loads are shown: "RuleDefined" or "Additional".</summary>
-        private string ShipLoad = string.Empty;
+        /// <summary>The loads table whose holds a pick selects ("RuleDefined" or "Additional"): the cargo hold view's tabs set it.</summary>
+        public string ShipLoad { get; set; } = string.Empty;
 
         private void SetCargoTankInformation(ObservableCollectionExtention<TankInformation> tankInfo) => TankInformations = tankInfo;
         private void SetCargoTankTypeInformation(ObservableCollectionExtention<CargoTank> cargoTank) => CargoTanks = cargoTank;
@@ -218,9 +219,10 @@ namespace Csrs.Modeler.Sketcher
                 m_frame2dView.Layers.Add(rulerLayer);
         }
 
-        /// <summary>Draws the frame ruler over the profile or plane view from the frame spacing table.</summary>
+        /// <summary>Draws the AP, FP and midship lines (InitializeViewPort) and the frame ruler over the profile or plane view from the frame spacing table.</summary>
         private void DrawFrameRuler(double LPP, double DLL, double mouldedDepth, double RL, double APtoAE, string view)
         {
+            InitializeViewPort(LPP, DLL, mouldedDepth, RL, APtoAE, view);
             if (FrameSpacingCollection != null && FrameSpacingCollection.Count > 0)
                 CreateRuler(FrameSpacingCollection);
         }
@@ -498,10 +500,12 @@ namespace Csrs.Modeler.Sketcher
             _selectedRuler1 = null;
             _selectedRuler2 = null;
         }
+        /// <summary>Takes the pick off every zone's web frame lines; each zone keeps its lines on its own layer, so "show all" shows them together.</summary>
         private void ClearWebFrameLines()
         {
             foreach (var range in _WFrameRangeDict.Values.Where(r => r.layer != null))
-                DeleteLayer(m_frame2dView.Layers.IndexOf(range.layer));
+                foreach (Entity line in m_frame2dView.Entities.Where(e => e.LayerIndex == m_frame2dView.Layers.IndexOf(range.layer)))
+                    line.Selected = false;
         }
         private void ClearBulkHeadEntities() => DeleteLayer(m_frame2dView.Layers.IndexOf(bhdInfoLayer));
         private void ClearBulkHeadText() => ClearLabels(_bhdRulerLabels);
@@ -855,6 +859,18 @@ namespace Csrs.Modeler.Sketcher
         {
             get { return (bool)GetValue(DataSourceShowAllCheckedProperty); }
             set { SetValue(DataSourceShowAllCheckedProperty, value); }
+        }
+
+        /// <summary>The loads screens' forms (LoadsEyeshotView): the initial layers, a loads screen's layers and picks, a fit of the whole drawing.</summary>
+        public void InitializeView() => UpdateWebFrameScreenSelected(string.Empty);
+        public void ApplyViewSettings(string viewName) => UpdateWebFrameScreenSelected(viewName);
+        public void ZoomFitAll() => m_frame2dView.ZoomFit();
+
+        /// <summary>Takes every drawing off the view, so the next screen draws its ship, ruler and bulkheads afresh.</summary>
+        public void Clear()
+        {
+            m_frame2dView.Clear();
+            _isProfileViewDrawn = _isBulkheadBCDrawn = _isBulkheadPlaneDrawn = _isBulkheadCTDrawn = _isPlaneViewDrawn = _rulerLoaded = false;
         }
 
         private string GetCurrentForm() => CurrentViewName;
