@@ -39,9 +39,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // For large-angle profiles, keeps the ids of stiffeners whose description
                     // matches a panel bracket in the multi-stiffener model.
-                    if (item.StiffenerProfileType.Value == StiffenerProfileType.LargeAngle)
+                    if (item.ProfileType.Value == StiffenerProfileType.LargeAngle)
                     {
-                        _tempPMAList = StiffenerList.Where(_stiffeners => m_MultiStiffenerModel.stiffenerModelMS.Select(_Multistiff => _Multistiff.PanelBracket.Value).Contains(_stiffeners.Description.Value)).Select(_stiffeners => _stiffeners.Id).ToList();
+                        _tempPMAList = StiffenerList.Where(_stiffeners => m_MultiStiffenerModel.stiffenerModelMS.Select(_Multistiff => _Multistiff.PanelBracket.Value).Contains(_stiffeners.Description.Value)).Select(_stiffeners => _stiffeners.StiffProfID).ToList();
                     }
 
                     // Sync is off only around the removal and is turned back on for the same item
@@ -111,8 +111,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // An entry is complete only when every dimension of its type is above zero: height
                 // and thickness for a flat bar, plus web height and web thickness for a T-bar.
-                bool isTBar = item.StiffenerProfileType.Value == StiffenerProfileType.TBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0 && item.WebHeight.Value > 0 && item.WebThickness.Value > 0;
-                bool isFlatBar = item.StiffenerProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0;
+                bool isTBar = item.ProfileType.Value == StiffenerProfileType.TBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0 && item.WebHeight.Value > 0 && item.WebThickness.Value > 0;
+                bool isFlatBar = item.ProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0;
 
                 if (isTBar || isFlatBar)
                 {
@@ -124,23 +124,23 @@ namespace Csrs.BasicDataModule.ViewModels
                     // type.
                     if (templist.Count == 0)
                     {
-                        item.EnumCountry.Value = EnumCountry.International;
-                        item.StiffenerProfileType.Value = SelectedStiffenerType;
+                        item.EnumCountry.Value = EnumCountry.UserDefined;
+                        item.ProfileType.Value = SelectedStiffenerType;
                         item.PanelBracket.Value = SelectedPanelBracket.Value.ToString();
-                        item.ResourceType.Value = ResourceType.Stiffener;
+                        item.ResourceType.Value = ResourceType.UserDefined;
                         if (item.Description.Value == null)
                         {
                             CurrentStiffener = item;
                         }
                         if (StiffenerList.Count == 0)
                         {
-                            item.Id.Value = 1;
+                            item.StiffProfID.Value = 1;
                         }
                         else
                         {
                             // The new id is one above the highest id in use, so ids 1, 4 and 7
                             // give 8. An empty list starts at 1.
-                            item.Id.Value = StiffenerList.Max(p => p.Id.Value) + 1;//This is for temp purpose
+                            item.StiffProfID.Value = StiffenerList.Max(p => p.StiffProfID.Value) + 1;//This is for temp purpose
                         }
 
                         StiffenerList.Add(item);
@@ -155,8 +155,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // Any incomplete entry stops the whole batch here. The pending rows are not
                     // cleared, so they stay available for correction.
-                    if ((item.StiffenerProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileHeight.Value > 0) || item.ProfileThickness.Value > 0 ||
-                        (item.StiffenerProfileType.Value == StiffenerProfileType.TBar && item.ProfileHeight.Value > 0)
+                    if ((item.ProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileHeight.Value > 0) || item.ProfileThickness.Value > 0 ||
+                        (item.ProfileType.Value == StiffenerProfileType.TBar && item.ProfileHeight.Value > 0)
                         || item.ProfileThickness.Value > 0 || item.WebHeight.Value > 0 || item.WebThickness.Value > 0)
                     {
                         ErrorMessage = "Bitmaps";
@@ -190,15 +190,15 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void SetDescriptionForProfile(StiffenersModel item)
         {
-            item.EnumCountry.Value = EnumCountry.International;
+            item.EnumCountry.Value = EnumCountry.UserDefined;
             // Descriptions are built only when the field is read-only. A height of 120 and a
             // thickness of 10 give "120x10 FB".
-            if (SelectedStiffenerType == StiffenerProfileType.FlatBar && item.Description.ValueType == EnumInputType.ReadOnly)
+            if (SelectedStiffenerType == StiffenerProfileType.FlatBar && item.Description.InputType == EnumInputType.ReadOnly)
             {
                 item.Description.Value = Convert.ToString(item.ProfileHeight.Value) + "x" + Convert.ToString(item.ProfileThickness.Value) + " FB";
             }
 
-            if (SelectedStiffenerType == StiffenerProfileType.TBar && item.Description.ValueType == EnumInputType.ReadOnly)
+            if (SelectedStiffenerType == StiffenerProfileType.TBar && item.Description.InputType == EnumInputType.ReadOnly)
             {
                 // A T-bar with dimensions 200, 12, 150 and 8 gives "200x12+150x8 T".
                 item.Description.Value = Convert.ToString(item.ProfileHeight.Value) + "x" + Convert.ToString(item.ProfileThickness.Value) + ("+") + Convert.ToString(item.WebHeight.Value) + "x" + Convert.ToString(item.WebThickness.Value) + " T";

@@ -483,6 +483,32 @@ namespace Csrs.BasicDataModule.ViewModels
             AddStiffenersInModel();
         }
 
+        // The user-defined flat and tee bars (RemoveStiffeners, RemoveDuplicateFLATorBTEE): the rows
+        // selected and being added, the project list they go to (and its copy), the row to select
+        // after a removal, the panel bracket chosen, and the key of the message or view to show.
+        public ObservableCollectionExtention<StiffenersModel> SelectedStiffenerItems => SelectedStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenerList => ProjectStiffenerCollection;
+        private readonly List<StiffenersModel> stiffenersList = new List<StiffenersModel>();
+        public bool IsDataSyncReq { get; set; } = true;
+        public ObservableCollection<int> SelectedStiffener { get; } = new ObservableCollection<int>();
+        public object SelectedStiffenerPanel { get; set; }
+        public ObservableCollection<object> StiffenerBeingAdded { get; } = new ObservableCollection<object>();
+        public ObservableCollection<object> AddedStiffenerRows { get; } = new ObservableCollection<object>();
+        public ObservableCollection<object> ManagedFrames { get; } = new ObservableCollection<object>();
+        public DataAttribute<string> SelectedPanelBracket { get; } = new DataAttribute<string>();
+        public StiffenersModel CurrentStiffener { get => m_SelectedStiffener; set => m_SelectedStiffener = value; }
+        public string ErrorMessage { get => m_errmsg; set => m_errmsg = value; }
+
+        private void RefreshStiffenerList()
+        {
+            stiffenersList.AddRange(StiffenerList);
+        }
+
+        private void OnFrameCreateOption(StiffenerProfileType profileType, string status)
+        {
+            UpdateEffectiveSectionStatus(profileType, status);
+        }
+
         private class MultiStiffenerColumns
         {
             public object ColumnDepth { get; set; }

@@ -146,6 +146,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UserDefined,
         // The hat sections the stiffener library's user-defined entry adds through its own path.
         ExtrudedHatSection,
-        Inverted_Jula_Hat
+        Inverted_Jula_Hat,
+        // The large angle whose stiffeners a multi-stiffener's panel brackets name.
+        LargeAngle
     }
 }

@@ -33,6 +33,13 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> FlangeThickness => TF;
         public NDataAttribute<double> Angle => Theta;
         public NDataAttribute<double> StiffenerWebMaterialThickness => TW;
+        // A flat bar's height and thickness as the user-defined entry reads them, its country, the
+        // panel bracket it is made for, and whether its changes are pushed on.
+        public NDataAttribute<double> ProfileHeight => DW;
+        public NDataAttribute<double> ProfileThickness => TW;
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> EnumCountry => Country;
+        public DataAttribute<string> PanelBracket { get; } = new DataAttribute<string>();
+        public bool DataSynchronizeReq { get; set; } = true;
         public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.
         public NDataAttribute<double> Area { get; } = new NDataAttribute<double>();

@@ -56,6 +56,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelsMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> StiffenerProfiles => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MsRows => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> stiffenerModelMS => WebMultiStiffenerCollection;
         public System.Collections.ObjectModel.ObservableCollection<StiffenersModel> CountryStiffenerModels
         {
             get { return FlatBarCollection; }

@@ -109,6 +109,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         // A web row as the library's comparison reads it: the stiffener's name and the row's sizes.
         public string Pname => Description.Value;
         public DataAttribute<string> DefaultStiffener => Description;
+        public DataAttribute<string> PanelBracket => Description;
         /// <summary>The number of the multi-stiffener the row belongs to.</summary>
         public int MultiStiffenerID { get; set; }
         public double WebHeight { get; set; }
