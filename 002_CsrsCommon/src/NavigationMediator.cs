@@ -27,6 +27,10 @@ namespace Csrs.Common
         public string ToTaskID { get; set; }
 
         public IDictionary<string, object> Query { get; set; }
+        // The query, and the module and task the screen was opened from (a return goes back to them).
+        public IDictionary<string, object> Parameters => Query;
+        public string Caller => FromModule;
+        public string RegionName => FromTaskID;
     }
 
     public partial class NavigationMediator : INavigationMediator
@@ -206,6 +210,15 @@ namespace Csrs.Common
             string taskNavigationKey = moduleId + "TaskNavigation";
             var taskNavigation = CsrsFrameworkHelper.ResolveContainerObject<INavigation>(taskNavigationKey);
             return taskNavigation.IsValid(taskID);
+        }
+    }
+
+    /// <summary>Goes to a module's task, handing it the context.</summary>
+    public static class NavigationUtil
+    {
+        public static bool NavigateToView(INavigationMediator navigationMediator, string moduleID, string taskID, CsrsNavigationContext context)
+        {
+            return navigationMediator.SelectTask(moduleID, taskID, context);
         }
     }
 }

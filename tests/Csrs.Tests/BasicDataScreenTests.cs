@@ -480,5 +480,27 @@ namespace Csrs.Tests
             Assert.Equal(100, vm.BitmapValues.NeutralAxis.Value, 3);
             Assert.Equal("UsrDefined", vm.SelectedButton);
         }
+
+        [Fact]
+        public void StiffenerLibrary_AUserDefinedRowTakesItsDescriptionAndFlagsADimensionLeftAtZero()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            vm.SelectedStiffType = StiffenerProfileType.FLAT;
+            vm.AddUserDefinedEmptyRow();
+            var row = Assert.Single(vm.StiffenersModelEntites);
+            Assert.Equal(StiffenerProfileType.FLAT, row.ProfileType.Value);
+
+            // Once both sizes are in, the flat bar is named from them.
+            row.DW.Value = 200;
+            row.TW.Value = 10;
+            Assert.Equal("200x10 FB", row.Description.Value);
+            Assert.Null(vm.TWErrorMsg);
+
+            // A thickness set back to zero is flagged under its cell.
+            row.TW.Value = 0;
+            Assert.Equal(CsrsFrameworkHelper.GetErrorMessage("GE00241"), vm.TWErrorMsg);
+            Assert.NotNull(vm.TWErrorMsg);
+        }
     }
 }

@@ -89,42 +89,42 @@ namespace Csrs.BasicDataModule.ViewModels
 
             switch (sType)
             {
-                case StiffenerProfileType.Angle:
+                case StiffenerProfileType.EANG:
                     UserControl = m_unityContainer.Resolve<InvertedEqualAngle.UserControl1>();
                     break;
-                case StiffenerProfileType.CustomChannel:
+                case StiffenerProfileType.UTEE:
                     UserControl = m_unityContainer.Resolve<UTEE>();
                     break;
-                case StiffenerProfileType.Channel:
+                case StiffenerProfileType.BTEE:
                     UserControl = m_unityContainer.Resolve<BTEE>();
                     break;
                 case StiffenerProfileType.Flat:
                     UserControl = m_unityContainer.Resolve<FlatBar>();
                     break;
-                case StiffenerProfileType.Bulb:
-                case StiffenerProfileType.AngleBulb:
+                case StiffenerProfileType.HOLB:
+                case StiffenerProfileType.UANG:
                     UserControl = m_unityContainer.Resolve<UANG>();
                     break;
-                case StiffenerProfileType.BulbCustom:
-                    UserControl = m_unityContainer.Resolve<BulbProfile>();
+                case StiffenerProfileType.JBLB:
+                    UserControl = m_unityContainer.Resolve<Csrs.BasicDataModule.Views.BulbProfile>();
                     break;
-                case StiffenerProfileType.Picture:
+                case StiffenerProfileType.PMA:
                     UserControl = m_unityContainer.Resolve<PMAView>();
                     break;
-                case StiffenerProfileType.Tee:
+                case StiffenerProfileType.NTEE:
                     UserControl = m_unityContainer.Resolve<NTEEView>();
                     break;
-                case StiffenerProfileType.BuildUpTee:
+                case StiffenerProfileType.AOTE:
                     UserControl = m_unityContainer.Resolve<AOTE_View>();
                     break;
-                case StiffenerProfileType.BuildUpFB:
+                case StiffenerProfileType.AOFB:
                     UserControl = m_unityContainer.Resolve<AOFBView>();
                     break;
                 // UserDefined and unlisted types keep whichever control was shown before; Mode is
                 // not used.
                 case StiffenerProfileType.UserDefined:
                     break;
-                case StiffenerProfileType.Multi:
+                case StiffenerProfileType.MSTF:
                     UserControl = m_unityContainer.Resolve<MultiStiffernerImage>();
                     break;
                 default:
@@ -144,7 +144,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // StiffenersModelEntites.
             StiffenersModel changedItem = StiffenersModelEntites[e.Index];
             bool isTFChanged = changedItemFromCollection.StiffenerProfileTypeEnum.Value == Common.CommonEntities.Enumeration.StiffenerProfileType.Flat && changedItemFromCollection.DW.Value > 0 && changedItemFromCollection.TW.Value > 0;
-            bool isT2flangebThickness = changedItemFromCollection.StiffenerProfileTypeEnum.Value == Common.CommonEntities.Enumeration.StiffenerProfileType.Channel && changedItemFromCollection.DW.Value > 0 && changedItemFromCollection.TW.Value > 0 && changedItemFromCollection.TF.Value > 0 && changedItemFromCollection.BF.Value > 0;
+            bool isT2flangebThickness = changedItemFromCollection.StiffenerProfileTypeEnum.Value == Common.CommonEntities.Enumeration.StiffenerProfileType.BTEE && changedItemFromCollection.DW.Value > 0 && changedItemFromCollection.TW.Value > 0 && changedItemFromCollection.TF.Value > 0 && changedItemFromCollection.BF.Value > 0;
 
 
             if (isTFChanged || isT2flangebThickness)
@@ -167,7 +167,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     if (stiffenerModel.DW.Value == 0)
                     {
-                        DWErrorMsg = MessageManager.GetErrorStringFromCode("GE00240");
+                        DWErrorMsg = CsrsFrameworkHelper.GetErrorMessage("GE00240");
                     }
                     else
                     {
@@ -186,7 +186,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     if (stiffenerModel.TW.Value == 0)
                     {
-                        TWErrorMsg = MessageManager.GetErrorStringFromCode("GE00241");
+                        TWErrorMsg = CsrsFrameworkHelper.GetErrorMessage("GE00241");
                     }
                     else
                     {
@@ -205,7 +205,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     if (stiffenerModel.BF.Value == 0)
                     {
-                        B1aErrorMsg = MessageManager.GetErrorStringFromCode("GE00242");
+                        B1aErrorMsg = CsrsFrameworkHelper.GetErrorMessage("GE00242");
                     }
                     else
                     {
@@ -225,7 +225,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     if (stiffenerModel.TF.Value == 0)
                     {
-                        T1ErrorMsg = MessageManager.GetErrorStringFromCode("GE00243");
+                        T1ErrorMsg = CsrsFrameworkHelper.GetErrorMessage("GE00243");
                     }
                     else
                     {
@@ -240,15 +240,15 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // Multi profiles get no generated text; a null description is shown as the GE00244
                 // message instead.
-                if (changedItem.StiffenerProfileTypeEnum.Value == StiffenerProfileType.Multi)
+                if (changedItem.StiffenerProfileTypeEnum.Value == StiffenerProfileType.MSTF)
                 {
                     if (changedItem.Description.Value == null)
                     {
-                        changedItem.Description.UserFriendlyValue = MessageManager.GetErrorStringFromCode("GE00244");
+                        changedItem.Description.DisplayValue = CsrsFrameworkHelper.GetErrorMessage("GE00244");
                     }
                     else
                     {
-                        _ = changedItem.Description.UserFriendlyValue;
+                        _ = changedItem.Description.DisplayValue;
                     }
                 }
                 else
@@ -274,7 +274,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     // Channel only ever moves to UserInput here; text equal to the generated form,
                     // e.g. "300x12+100x15 T", leaves InputType as it was.
-                    if (changedItem.StiffenerProfileTypeEnum.Value == StiffenerProfileType.Channel)
+                    if (changedItem.StiffenerProfileTypeEnum.Value == StiffenerProfileType.BTEE)
                     {
                         if (changedItem.Description.Value != Convert.ToString(changedItem.DW.Value) + "x" + Convert.ToString(changedItem.TW.Value) + "+" + Convert.ToString(changedItem.BF.Value) + "x" + Convert.ToString(changedItem.TF.Value) + " T")
                             changedItem.Description.InputType = EnumInputType.UserInput;
@@ -298,7 +298,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // it held, so the type checks below always compare against the selection.
             _stiff.StiffenerProfileTypeEnum.Value = SelectedStiffenerProfileType;
 
-            _stiff.CountryOfOrigin.Value = EnumCountry.UK;
+            _stiff.CountryOfOrigin.Value = EnumCountry.UserDefined;
 
             // Flat needs only DW and TW; Channel also needs BF and TF. With any required dimension
             // at zero the description is left unchanged.
@@ -307,7 +307,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 GenerateDescription(_stiff);
             }
 
-            if (_stiff.DW.Value !=0 && _stiff.TW.Value !=0 && _stiff.BF.Value != 0 && _stiff.TF.Value!= 0 && _stiff.StiffenerProfileTypeEnum.Value == StiffenerProfileType.Channel)
+            if (_stiff.DW.Value !=0 && _stiff.TW.Value !=0 && _stiff.BF.Value != 0 && _stiff.TF.Value!= 0 && _stiff.StiffenerProfileTypeEnum.Value == StiffenerProfileType.BTEE)
             {
                 GenerateDescription(_stiff);
             }
@@ -322,10 +322,10 @@ namespace Csrs.BasicDataModule.ViewModels
         public void AddUserDefinedEmptyRow()
         {
             StiffenersModel aStiff = new StiffenersModel();
-            aStiff.CountryOfOrigin.Value = EnumCountry.UK;
+            aStiff.CountryOfOrigin.Value = EnumCountry.UserDefined;
             aStiff.StiffenerProfileTypeEnum.Value = SelectedStiffenerProfileType;
 
-            aStiff.ResourceType.Value = ResourceType.Global;
+            aStiff.ResourceType.Value = ResourceType.UserDefined;
             aStiff.ProfileTypeName.Value = SelectedStiffenerProfileType.ToString();
             aStiff.ResourceTypeName.Value = "User Defined";
 

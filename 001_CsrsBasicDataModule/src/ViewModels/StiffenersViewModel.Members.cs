@@ -116,6 +116,8 @@ namespace Csrs.BasicDataModule.ViewModels
             ItemsMoveCommand = new DelegateCommand<object>(ExecuteItemsMoveCommand);
             OnLostFocus = new DelegateCommand<object>(ExecuteItemsLostFocus);
             ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
+            ReturnCommand = new DelegateCommand<object>(ExecuteReturnCommand);
+            StiffenersModelEntites.ItemChanged += UserDefinedCollection_ItemChanged;
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -507,6 +509,60 @@ namespace Csrs.BasicDataModule.ViewModels
         private void OnFrameCreateOption(StiffenerProfileType profileType, string status)
         {
             UpdateEffectiveSectionStatus(profileType, status);
+        }
+
+        // The user-defined entry grid (UserDefinedCollection_ItemChanged, AddUserDefinedEmptyRow): its
+        // rows, the library's web stiffeners whose use it counts, the profile drawing shown for the
+        // selected type, and the messages under the dimensions left at zero.
+        public ObservableCollectionExtention<StiffenersModel> StiffenersModelEntites { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> WebStiffenersModelEntites => ProjectStiffenerCollection;
+        public StiffenersModel CurrentStiffenersModel => BitmapValues;
+        public StiffenerProfileType SelectedStiffenerProfileType { get => SelectedStiffType; set => SelectedStiffType = value; }
+        public object UserControl { get; set; }
+        public double DMVal { get; set; }
+        public bool IsActive { get; set; } = true;
+        private string m_dwErrorMsg, m_twErrorMsg, m_b1aErrorMsg, m_t1ErrorMsg;
+        public string DWErrorMsg { get => m_dwErrorMsg; set { m_dwErrorMsg = value; OnPropertyChanged("DWErrorMsg"); } }
+        public string TWErrorMsg { get => m_twErrorMsg; set { m_twErrorMsg = value; OnPropertyChanged("TWErrorMsg"); } }
+        public string B1aErrorMsg { get => m_b1aErrorMsg; set { m_b1aErrorMsg = value; OnPropertyChanged("B1aErrorMsg"); } }
+        public string T1ErrorMsg { get => m_t1ErrorMsg; set { m_t1ErrorMsg = value; OnPropertyChanged("T1ErrorMsg"); } }
+
+        /// <summary>One more multi-stiffener uses the web stiffener of the number (an unknown number changes nothing).</summary>
+        private void SetResourceInfoUsinginWebStiff(int iResourceKeyID)
+        {
+            StiffenersModel webStiff = WebStiffenersModelEntites.FirstOrDefault(r => r.ResourceID == iResourceKeyID);
+            if (webStiff != null)
+            {
+                webStiff.StiffenerCount = webStiff.StiffenerCount + 1;
+            }
+        }
+
+        /// <summary>The rows whose description was not typed by the user take the generated one again.</summary>
+        private void UpdateFileDescription()
+        {
+            foreach (StiffenersModel stiffener in StiffenersModelEntites.Where(p => p.Description.InputType != EnumInputType.UserInput))
+            {
+                GenerateDescription(stiffener);
+            }
+        }
+
+        /// <summary>
+        /// The description a row's dimensions give: web height x thickness " FB" for a flat bar
+        /// (200, 10: "200x10 FB"), and + flange width x thickness " T" for a tee ("300x12+100x15 T").
+        /// </summary>
+        private void GenerateDescription(StiffenersModel stiffener)
+        {
+            string description = Convert.ToString(stiffener.DW.Value) + "x" + Convert.ToString(stiffener.TW.Value);
+            if (stiffener.ProfileType.Value == StiffenerProfileType.BTEE)
+            {
+                description += "+" + Convert.ToString(stiffener.BF.Value) + "x" + Convert.ToString(stiffener.TF.Value) + " T";
+            }
+            else
+            {
+                description += " FB";
+            }
+            stiffener.Description.Value = description;
+            stiffener.Description.InputType = EnumInputType.Default;
         }
 
         private class MultiStiffenerColumns

@@ -40,6 +40,14 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> EnumCountry => Country;
         public DataAttribute<string> PanelBracket { get; } = new DataAttribute<string>();
         public bool DataSynchronizeReq { get; set; } = true;
+        // A user-defined row as the entry grid reads it: its profile type and country, the names of its
+        // type and resource, and (for a web stiffener) its number and how many multi-stiffeners use it.
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StiffenerProfileTypeEnum => ProfileType;
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> CountryOfOrigin => Country;
+        public DataAttribute<string> ProfileTypeName { get; } = new DataAttribute<string>();
+        public DataAttribute<string> ResourceTypeName { get; } = new DataAttribute<string>();
+        public int ResourceID => StiffProfID.Value;
+        public int StiffenerCount { get => WebStiffenerCount; set => WebStiffenerCount = value; }
         public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.
         public NDataAttribute<double> Area { get; } = new NDataAttribute<double>();
