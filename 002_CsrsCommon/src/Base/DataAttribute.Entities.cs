@@ -230,6 +230,7 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>The attribute's error (setting it shows it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public string ErrorMessage { get => m_error; set => SetError(value); }
 
         /// <summary>

@@ -21,6 +21,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The name of the PMA or multi-stiffener the stiffener was made for (empty for a library stiffener).</summary>
         public string StiffenerName { get; set; }
         public string GroupName => Description.Value;
+        [Newtonsoft.Json.JsonIgnore]
         public string Name { get => Description.Value ?? string.Empty; set => Description.Value = value; }
         public DataAttribute<int> PID => StiffProfID;
         /// <summary>Whether the stiffener is selected in the library grid, and its rib spacing there.</summary>
@@ -61,6 +62,7 @@ namespace Csrs.DataModel.Entities
         public StiffenersModel PositionInfo => this;
         public string CatalogName { get => CountryID.Value; set => CountryID.Value = value; }
         public int SignPostDistance { get => StiffProfID.Value; set => StiffProfID.Value = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public ResourceInfoForm ResourceInfo => new ResourceInfoForm(this);
         // The forms the library's comparison of two stiffeners reads: the number, the profile type, the
         // designation, the web thickness and the spacing; the cutbacks, the bulb's base and radius and
