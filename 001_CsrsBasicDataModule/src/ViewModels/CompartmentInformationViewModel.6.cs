@@ -27,7 +27,7 @@ namespace Csrs.BasicDataModule.ViewModels
             double? frweb = null;
 
             ObservableCollectionExtention<Point3D> TDColl = sender as ObservableCollectionExtention<Point3D>;
-            var compoldvalues = m_PrincipleParticularsModel.CompartmentInformationCollection.SingleOrDefault(p => p.ThreeDPoints == TDColl);
+            var compoldvalues = m_compartmentInformationModel.CompInfoColl.SingleOrDefault(p => p.ThreeDPoints == TDColl);
 
             // While a paste or insert is running, no blank row is appended, so the added rows
             // don't each grow the list.
@@ -94,7 +94,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     if (frland != null)
                     {
                         // The landing checks run only when FirstTankbhd has a value.
-                        int? nooftankbhd = compoldvalues.FirstTankbhd.ModuleValue;
+                        int? nooftankbhd = compoldvalues.StartFrame.ModuleValue;
                         if (nooftankbhd != null)
                         {
                             if (e.Index == 0 && TDColl[e.Index].X.ModuleValue == frland)
@@ -129,7 +129,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     if (frweb != null)
                     {
                         // The web checks run only when NoOfFrames has a value.
-                        int? nofframes = compoldvalues.NoOfFrames.ModuleValue;
+                        int? nofframes = compoldvalues.NoOfTWebFrames.ModuleValue;
                         if (nofframes != null)
                         {
                             if (e.Index == 2 && TDColl[e.Index].X.ModuleValue == frweb)

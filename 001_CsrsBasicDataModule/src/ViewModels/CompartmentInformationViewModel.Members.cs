@@ -22,6 +22,18 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>Set while the screen waits for its first row.</summary>
         private bool isAboutToAdd;
 
+        /// <summary>The grid command running now ("Paste", "Insert" ...), as the points' handler reads it.</summary>
+        private string PasteInProgress => ExecuteCommandName;
+
+        /// <summary>The frames the first four points' X values are compared with.</summary>
+        private FrameTableModel Structure => FrameTableModel;
+
+        /// <summary>The highest top of the compartments, after one compartment's top moved to the given Z.</summary>
+        private void UpdateMaxZ(double compartmentTop)
+        {
+            ZTop = System.Math.Max(compartmentTop, m_compartmentInformationModel.CompInfoColl.Max(c => c.ZTop.Value));
+        }
+
         /// <summary>Command for a value pasted into a compartment cell.</summary>
         public BaseCommand CellValuePasteCommand { get; set; }
 

@@ -208,6 +208,10 @@ namespace Csrs.Common.Base
         /// <summary>Other names of Value and of InputType (whether the value was typed or calculated).</summary>
         public T DataValue { get => Value; set => Value = value; }
         public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
+        public EnumInputType UserInput { get => InputType; set => InputType = value; }
+        public T ModuleValue { get => Value; set => Value = value; }
+        /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
+        public string ToUpper() => Convert.ToString(Value)?.ToUpper();
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
 
@@ -299,6 +303,9 @@ namespace Csrs.Common.Base
         /// The value the user typed over the calculated one, or null when the user gave none.
         /// </summary>
         public T? UserValue { get; set; }
+
+        /// <summary>The value, or null when none is set (the compartment points' name).</summary>
+        public new T? ModuleValue { get => Nvalue; set => Nvalue = value; }
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()

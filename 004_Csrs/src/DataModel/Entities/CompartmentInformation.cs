@@ -404,6 +404,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The compartment's top (the largest Z of its points), as the points' handler names it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> VerticalExtentOfCompartment => ZTop;
+
         /// <summary>
         /// Gets or sets ZTop
         /// </summary>

@@ -85,6 +85,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The frame's X (from the AP), as the compartment points compare theirs with it.</summary>
+        [JsonIgnore]
+        public DataAttribute<double> FrameLocationAdjusted => DistanceFromAP;
+
         public DataAttribute<double> DistanceFromAP
         {
             get { return this.m_distFromAP; }

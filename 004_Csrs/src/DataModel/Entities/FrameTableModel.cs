@@ -350,6 +350,9 @@ namespace Csrs.DataModel.Entities
         public bool Any(Func<FrameSpacing, bool> predicate) => Enumerable.Any(FSCollection ?? new ObservableCollectionExtention<FrameSpacing>(), predicate);
         [JsonIgnore]
         public ObservableCollectionExtention<FrameLocation> FrameLocations => FLCollection ?? new ObservableCollectionExtention<FrameLocation>();
+        /// <summary>The frames the compartment points' first X values are read from.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> Frames => FrameLocations;
 
         /// <summary>The distance of a frame from the AP, from the frame locations (0 for a frame not listed).</summary>
         public double FramePosition(int frameNo) => FLCollection?.FirstOrDefault(l => l.FrameNumber.Value == frameNo)?.DistanceFromAP.Value ?? 0;

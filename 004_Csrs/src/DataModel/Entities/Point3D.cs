@@ -45,6 +45,10 @@ namespace Csrs.DataModel.Entities
         }
         NDataAttribute<double> m_x_ae;
 
+        /// <summary>The point's X counted from the AP (the compartment screen keeps it beside X).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> BrowPosX { get; } = new NDataAttribute<double>();
+
         public NDataAttribute<double> X_AE
         {
             get

@@ -1867,6 +1867,9 @@ namespace Csrs.DataModel.Entities
         public double Aft => AEToAPDist.Value;
         [Newtonsoft.Json.JsonIgnore]
         public double Fore => AEToAPDist.Value + LengthBetweenPerpendiculars.Value;
+        /// <summary>The place the compartment points' X from the AP is counted from: the AP (as AftPerpendicular).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
     }
 
     /// <summary>
