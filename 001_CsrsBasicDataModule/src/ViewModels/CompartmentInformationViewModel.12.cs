@@ -29,9 +29,9 @@ namespace Csrs.BasicDataModule.ViewModels
             Point3D point = new Point3D();
             var compInformationModel = CompartmentInformationModel.Instance;
             CompartmentInformation compInformation;
-            if (ShipInformationModel.Instance.ShipType != ShipType.BULK_CARRIER)
+            if (m_PrincipleParticularsModel.VesselTypeEnum != ShipType.BulkCarrier)
             {
-                if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.TANKTOP))
+                if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid))
                 {
                     // Reuses the last row in the list, not necessarily the row matched by the Any
                     // check above; this relies on an unfilled tank-top row being the most recently
@@ -44,7 +44,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     compInformation = new CompartmentInformation(compInformationModel);
                     // Kept invalid while its fields are filled in, and set valid again only at the
                     // end of the method.
-                    compInformation.IsValid = false;
+                    compInformation.IsLoaded = false;
                     compInformationModel.CompartmentInformations.Add(compInformation);
                 }
 
@@ -63,8 +63,8 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // Names start empty on every call, including when an existing row is reused.
                 compInformation.Names = new ObservableCollection<KeyValuePair<ContentType, string>>();
-                compInformation.InputEnumType.SetValue(EnumInputType.AUTO);
-                compInformation.CompartmentType.SetValue(CompartmentType.SIDE_TANK);
+                compInformation.InputEnumType.SetValue(EnumInputType.INPUT_AUTO);
+                compInformation.CompartmentType.SetValue(CompartmentType.SideTank);
                 // Frame limits and the reference point come from the chosen compartment's tank-top
                 // position when there is one. Otherwise they come from the hull section.
                 if (compModel != null && compModel.CompartmentTankTopPosition != null)
@@ -73,24 +73,24 @@ namespace Csrs.BasicDataModule.ViewModels
                     compInformation.FrameLocationFwd.SetValue(compModel.CompartmentTankTopPosition.FrameLocationFwd.Value);
                     // The reference point is marked invalid while the point's coordinates are
                     // copied and valid again after.
-                    compInformation.ReferencePoint.IsValid = false;
+                    compInformation.ReferencePoint.IsLoaded = false;
                     point.x.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.x.Value);
                     point.y.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.y.Value);
                     point.z.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.z.Value);
 
-                    compInformation.ReferencePoint.IsValid = true;
+                    compInformation.ReferencePoint.IsLoaded = true;
                 }
                 else
                 {
                     // On New Compartment  DrCOP
-                    var secInfoModel = SectionInfoAccess.GetSectionInfoModel(_iSecID);
+                    var secInfoModel = Csrs.DataModelModule.ModelManager.GetSectionModel(_iSecID);
 
                     // When no section is found, or it has no frame, both frame limits fall back to
                     // 0. With a section frame of 120, aft is 120 and fwd is 130.
                     compInformation.FrameLocationAft.SetValue(Convert.ToInt32(secInfoModel?.Frame.NullableValue ?? 0));
                     compInformation.FrameLocationFwd.SetValue(secInfoModel?.Frame.NullableValue != null ? Convert.ToInt32(secInfoModel.Frame.NullableValue) + 10 : 0);
                 }
-                compInformation.ContentType.SetValue(ContentType.TANKTOP);
+                compInformation.ContentType.SetValue(ContentType.Cargo_Fluid);
                 // Whether the reference point is editable follows the row's success state at this
                 // moment.
                 compInformation.ReferencePoint.IsActive = compInformation.IsSuccessful;
@@ -99,7 +99,7 @@ namespace Csrs.BasicDataModule.ViewModels
             else // Bulk Carrier
             {
                 // Same reuse of the last row as the non-bulk path above.
-                if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.TANKTOP))
+                if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid))
                 {
                     compInformation = compInformationModel.CompartmentInformations[compInformationModel.CompartmentInformations.Count - 1];
                 }
@@ -107,7 +107,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // add new table                    
                     compInformation = new CompartmentInformation(compInformationModel);
-                    compInformation.IsValid = false;
+                    compInformation.IsLoaded = false;
 
                     compInformationModel.CompartmentInformations.Add(compInformation);
                 }
@@ -123,27 +123,27 @@ namespace Csrs.BasicDataModule.ViewModels
                 compInformation.Names = new ObservableCollection<KeyValuePair<ContentType, string>>();
                 // Bulk carriers take manual input and the bulk formulas for DCOP_FA. The other
                 // fields match the non-bulk path.
-                compInformation.InputEnumType.SetValue(EnumInputType.MANUAL);
-                compInformation.CompartmentType.SetValue(CompartmentType.SIDE_TANK);
-                compInformation.ContentType.SetValue(ContentType.TANKTOP);
-                compInformation.DCOP_FA.SetValue(BWEMethodType.USE_BULK_FORMULAS);
+                compInformation.InputEnumType.SetValue(EnumInputType.Manual);
+                compInformation.CompartmentType.SetValue(CompartmentType.SideTank);
+                compInformation.ContentType.SetValue(ContentType.Cargo_Fluid);
+                compInformation.BWEMethod.SetValue(BWEMethodType.USE_BULK_FORMULAS);
 
                 if (compModel != null && compModel.CompartmentTankTopPosition != null)
                 {
                     compInformation.FrameLocationAft.SetValue(compModel.CompartmentTankTopPosition.FrameLocationAft.Value);
                     compInformation.FrameLocationFwd.SetValue(compModel.CompartmentTankTopPosition.FrameLocationFwd.Value);
-                    compInformation.ReferencePoint.IsValid = false;
+                    compInformation.ReferencePoint.IsLoaded = false;
 
                     point.x.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.x.Value);
                     point.y.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.y.Value);
                     point.z.SetValue(compModel.CompartmentTankTopPosition.ReferencePoint.z.Value);
 
-                    compInformation.ReferencePoint.IsValid = true;
+                    compInformation.ReferencePoint.IsLoaded = true;
                 }
                 else
                 {
                     // On New Compartment  DrCOP
-                    var secInfoModel = SectionInfoAccess.GetSectionInfoModel(_iSecID);
+                    var secInfoModel = Csrs.DataModelModule.ModelManager.GetSectionModel(_iSecID);
 
 
                     // Same section fallback as above: a missing section or frame gives 0 for both
@@ -156,7 +156,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // The point and the row are linked both ways before the row is marked valid again.
             point.AddContainer(compInformation);
             compInformation.AddPoint(point);
-            compInformation.IsValid = true;
+            compInformation.IsLoaded = true;
         }
         /// <summary>
         /// Used to reset the validation of entire Compartment fields.         
@@ -165,13 +165,13 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             // Only rows with both a compartment type and a content type set have their points
             // reset. Rows still at DEFAULT keep their point flags.
-            var tCSelectedTableColl = m_compartmentInformationModel.CompartmentInformations.Where(p => p.CompartmentType.Value != CompartmentType.DEFAULT
-                && p.ContentType.Value != ContentType.DEFAULT).ToList();
+            var tCSelectedTableColl = m_compartmentInformationModel.CompartmentInformations.Where(p => p.CompartmentType.Value != CompartmentType.None
+                && p.ContentType.Value != ContentType.None).ToList();
 
-            tCSelectedTableColl.ForEach(p => { p.Points.ToList().ForEach(p1 => { p1.HasValidData = false; }); });
+            tCSelectedTableColl.ForEach(p => { p.Points.ToList().ForEach(p1 => { p1.EnableValidationState(); }); });
 
             // Every row and its reference point is reset, whatever its types.
-            m_compartmentInformationModel.CompartmentInformations.ToList().ForEach(p => { p.HasValidData = false; p.ReferencePoint.HasValidData = false; });
+            m_compartmentInformationModel.CompartmentInformations.ToList().ForEach(p => { p.EnableValidationState(); p.ReferencePoint.EnableValidationState(); });
         }
 
         /// <summary>

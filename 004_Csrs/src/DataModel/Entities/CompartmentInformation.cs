@@ -404,6 +404,19 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The names a new compartment row is filled by (the compartment screen's): its aft and fore frames,
+        /// its number in the list, its content choices, how it was entered, its reference point and corner points.</summary>
+        [JsonIgnore] public NDataAttribute<int> FrameLocationAft => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> FrameLocationFwd => EndFrame;
+        [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
+        [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
+        [JsonIgnore] public Point3D ReferencePoint => RefPoint;
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
+        /// <summary>Whether the row holds no errors.</summary>
+        [JsonIgnore] public bool IsSuccessful => IsValid();
+        public void AddPoint(Point3D point) => ThreeDPoints.Add(point);
+
         /// <summary>The compartment's top (the largest Z of its points), as the points' handler names it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> VerticalExtentOfCompartment => ZTop;

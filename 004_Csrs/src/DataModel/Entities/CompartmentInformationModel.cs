@@ -36,6 +36,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Collection of Compartment Information
         /// </summary>
+        /// <summary>The project's compartments (the root's), and their list under the compartment screen's name.</summary>
+        public static CompartmentInformationModel Instance => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformations => CompInfoColl;
+
         public ObservableCollectionExtention<CompartmentInformation> CompInfoColl
         {
             get { return m_CompInfoColl; }

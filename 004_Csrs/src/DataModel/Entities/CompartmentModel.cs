@@ -97,6 +97,10 @@ namespace Csrs.DataModel.Entities
         }
 
         [CompareIgnore]
+        /// <summary>The compartment's division position, as the compartment screen names it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public CompartmentInformation CompartmentTankTopPosition => CompartmentInfo;
+
         public CompartmentInformation CompartmentInfo
         {
             get

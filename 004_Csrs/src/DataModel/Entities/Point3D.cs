@@ -45,6 +45,9 @@ namespace Csrs.DataModel.Entities
         }
         NDataAttribute<double> m_x_ae;
 
+        /// <summary>Makes the given item the one that holds the point.</summary>
+        public void AddContainer(BaseItem container) => Parent = container;
+
         /// <summary>The point's X counted from the AP (the compartment screen keeps it beside X).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> BrowPosX { get; } = new NDataAttribute<double>();

@@ -356,6 +356,10 @@ namespace Csrs.DataModel.Entities
         /// <value>
         /// The frame no.
         /// </value>
+        /// <summary>The section's frame, as the compartment screen names it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> Frame => FrameNo;
+
         public NDataAttribute<int> FrameNo
         {
             get
