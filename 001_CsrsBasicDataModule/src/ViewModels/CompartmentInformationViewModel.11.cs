@@ -23,9 +23,9 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void SetColourCode(int _index)
         {
-            if (ApplicationSettings.Instance.ShipType == ShipType.ChemicalTanker)
+            if (m_PrincipleParticularsModel.VesselTypeEnum == ShipType.ChemicalTanker)
             {
-                if (m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.SeaWater || m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.Vapour)
+                if (m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.SEAWATER || m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.Vapour)
                 {
                     // On a chemical tanker, sea water or vapour only gets a default under these
                     // four class notations. Any other notation leaves both the value and the
@@ -67,9 +67,9 @@ namespace Csrs.BasicDataModule.ViewModels
             // These are separate ifs rather than else-ifs. The ship-type tests keep them apart:
             // the chemical tanker branch above and the oil tanker or bulk carrier branches here
             // never apply to the same ship.
-            if (m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.SeaWater)
+            if (m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.SEAWATER)
             {
-                if (ApplicationSettings.Instance.ShipType == ShipType.OilTanker || ApplicationSettings.Instance.ShipType == ShipType.BulkCarrier)
+                if (m_PrincipleParticularsModel.VesselTypeEnum == ShipType.OilTanker || m_PrincipleParticularsModel.VesselTypeEnum == ShipType.BulkCarrier)
                 {
                     if (m_compartmentInformationModel.CompartmentInformations[_index].CargoProperties.SpecificGravity == 0)
                     {
@@ -90,7 +90,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // were.
             if (m_compartmentInformationModel.CompartmentInformations[_index].Content.ContentType == ContentType.Liquid)
             {
-                if (ApplicationSettings.Instance.ShipType == ShipType.OilTanker || ApplicationSettings.Instance.ShipType == ShipType.BulkCarrier)
+                if (m_PrincipleParticularsModel.VesselTypeEnum == ShipType.OilTanker || m_PrincipleParticularsModel.VesselTypeEnum == ShipType.BulkCarrier)
                 {
                     if (m_compartmentInformationModel.CompartmentInformations[_index].CargoProperties.SpecificGravity == 0)
                     {

@@ -214,6 +214,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
         // Members the rule engine's pressure formulas use.
-        [Localize("None")] LiquidLngMembrane
+        [Localize("None")] LiquidLngMembrane,
+        // Contents the compartment screen's specific gravity defaults name.
+        [Localize("None")] Vapour, [Localize("None")] GasesInert
     }
 }

@@ -96,6 +96,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the LDCS input derivation (009) uses.
         [Localize("None")] SEMIPRESSURIZED, [Localize("None")] SEMIREFRIGERATED, [Localize("None")] FULLREFRIGERATED,
         // The rule sets a global model is set up for (the BC local load case screen enables block loading for STLANCS only).
-        [Localize("None")] STLANCS, [Localize("None")] DNVGL_STH, [Localize("None")] DNVGL_CSR
+        [Localize("None")] STLANCS, [Localize("None")] DNVGL_STH, [Localize("None")] DNVGL_CSR,
+        // The chemical tanker notations the compartment screen's specific gravity defaults name.
+        [Localize("None")] HedDza, [Localize("None")] HhdSaDzaAm, [Localize("None")] HedMcHead01LlHss, [Localize("None")] HdhMch01HedMsHss
     }
 }

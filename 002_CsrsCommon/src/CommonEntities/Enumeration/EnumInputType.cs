@@ -111,6 +111,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DesignContext,
         OperationGenerated,
         OperationUserDefined,
+        // A value left unset that the compartment screen shows as missing.
+        Empty,
         // The tank detection grid's names: a field shown only, and one the user edits.
         View = ReadOnly,
         Edit = Editable

@@ -413,6 +413,12 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
         [JsonIgnore] public Point3D ReferencePoint => RefPoint;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
+        /// <summary>The row under the names the specific gravity defaults read: its content, and its density
+        /// (the specific gravity) with where that came from.</summary>
+        [JsonIgnore] public CompartmentInformation Content => this;
+        [JsonIgnore] public CompartmentInformation CargoProperties => this;
+        [JsonIgnore] public double SpecificGravity { get => Density.Value; set => Density.Value = value; }
+        [JsonIgnore] public EnumInputType CalculationOrigin { get => Density.InputType; set => Density.InputType = value; }
         /// <summary>Whether the row holds no errors.</summary>
         [JsonIgnore] public bool IsSuccessful => IsValid();
         public void AddPoint(Point3D point) => ThreeDPoints.Add(point);

@@ -1867,6 +1867,11 @@ namespace Csrs.DataModel.Entities
         public double Aft => AEToAPDist.Value;
         [Newtonsoft.Json.JsonIgnore]
         public double Fore => AEToAPDist.Value + LengthBetweenPerpendiculars.Value;
+        /// <summary>The particulars and the ship's class notation, as the compartment screen reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public PrincipleParticularsModel PrincipleParticular => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumClassNotation ClassNotation => BCNotation.Value;
         /// <summary>The place the compartment points' X from the AP is counted from: the AP (as AftPerpendicular).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
