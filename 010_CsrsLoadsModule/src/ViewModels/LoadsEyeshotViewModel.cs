@@ -97,6 +97,30 @@ namespace Csrs.LoadsModule.ViewModels
         {
             Refreshed?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The cargo screens' forms: the screen and ship type drawn, the project's holds handed to the drawing.</summary>
+        public void LoadCargoTankModel(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
+        {
+            IsViewLoaded = shipType;
+            DrawLoadType("CargoTankView");
+        }
+
+        public void UpdateEyeshotGraphicsConstant(Csrs.Common.CommonEntities.Enumeration.ShipType shipType)
+        {
+            IsViewLoaded = shipType;
+            Refresh();
+        }
+
+        public void SetShipType(Root model)
+        {
+            IsViewLoaded = model.ProjectModel.ShipType.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
+        }
+
+        public void AttachContext(Root model)
+        {
+            if (model.CargoTankModel != null)
+                DrawLoadType("CargoHoldView");
+        }
     }
 
     /// <summary>The editor of the loads drawing: the screen it edits for and what is selected in it.</summary>
