@@ -297,15 +297,7 @@ namespace Csrs.LoadsModule.ViewModels
 
         /// <summary>The brush of a series: black for targets, else a colour of the curve's kind, lighter before adjustment.</summary>
         private Brush GetSeriesColor(string key, ComponentNames name, ComponentValueType type)
-        {
-            if (type == ComponentValueType.Target || type == ComponentValueType.Balance)
-                return Brushes.Black;
-            Color[] colours = { Colors.Blue, Colors.Red, Colors.Green, Colors.DarkOrange, Colors.Purple, Colors.Teal, Colors.Brown, Colors.Magenta };
-            Color colour = colours[(int)name % colours.Length];
-            if (type == ComponentValueType.Before || type == ComponentValueType.StillWater)
-                colour = Color.FromArgb(160, colour.R, colour.G, colour.B);
-            return new SolidColorBrush(colour);
-        }
+            => Torneno.UserInterfaceUtil.DiagramColors.GetComponentColorBrush(name, type, Torneno.UserInterfaceUtil.DiagramColors.ColorsGroup.Enhanced);
 
         /// <summary>Clears every curve check box.</summary>
         private void ResetLoadCaseCheckboxes()

@@ -54,6 +54,9 @@ namespace Infragistics.Controls.Charts
     public abstract class Axis : Control
     {
         public AxisLabelSettings LabelSettings { get; set; } = new AxisLabelSettings();
+
+        /// <summary>The label template or format of the axis.</summary>
+        public object Label { get; set; }
     }
 
     /// <summary>Where an axis draws its labels and the room they take.</summary>
@@ -61,6 +64,8 @@ namespace Infragistics.Controls.Charts
     {
         public double Extent { get; set; }
         public AxisLabelsLocation Location { get; set; }
+        public Visibility Visibility { get; set; }
+        public System.Windows.Media.Brush Foreground { get; set; }
     }
 
     /// <summary>A numeric axis: its range (MinimumValue..MaximumValue) and Interval.</summary>
@@ -175,14 +180,14 @@ namespace Infragistics.Controls.Charts
     {
     }
 
-    /// <summary>Points (XMemberPath, YMemberPath) of the items joined by lines.</summary>
-    public class ScatterLineSeries : Series
+    /// <summary>A series of points (XMemberPath, YMemberPath) on an X and a Y axis.</summary>
+    public abstract class ScatterBase : Series
     {
         public static readonly DependencyProperty XAxisProperty =
-            DependencyProperty.Register("XAxis", typeof(NumericXAxis), typeof(ScatterLineSeries));
+            DependencyProperty.Register("XAxis", typeof(NumericXAxis), typeof(ScatterBase));
 
         public static readonly DependencyProperty YAxisProperty =
-            DependencyProperty.Register("YAxis", typeof(NumericYAxis), typeof(ScatterLineSeries));
+            DependencyProperty.Register("YAxis", typeof(NumericYAxis), typeof(ScatterBase));
 
         public NumericXAxis XAxis
         {
@@ -199,6 +204,11 @@ namespace Infragistics.Controls.Charts
         public string XMemberPath { get; set; }
 
         public string YMemberPath { get; set; }
+    }
+
+    /// <summary>Points (XMemberPath, YMemberPath) of the items joined by lines.</summary>
+    public class ScatterLineSeries : ScatterBase
+    {
     }
 
     public class ChartMouseEventArgs : EventArgs

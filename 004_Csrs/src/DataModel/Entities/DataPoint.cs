@@ -145,6 +145,9 @@ namespace Csrs.DataModel.Entities
             set { isFirstOrLast = value; }
         }
 
+        /// <summary>The series converter's name of IsFirstOrLast.</summary>
+        public bool IsSingularPoint { get => IsFirstOrLast; set => IsFirstOrLast = value; }
+
         /// <summary>
         /// Gets or sets the Selected (used in regular diagrams).
         /// </summary>
@@ -215,4 +218,15 @@ namespace Csrs.DataModel.Entities
         public bool IsBalancing { get; set; }
         public bool IsAccepted { get; set; } = true;
 }
+
+    /// <summary>The points of one load curve component, as the series converter groups them.</summary>
+    public class DataPointCollection : System.Collections.ObjectModel.ObservableCollection<DataPoint>
+    {
+        public DataPointCollection(ComponentNames name, System.Collections.ObjectModel.ObservableCollection<DataPoint> points) : base(points)
+        {
+            Name = name;
+        }
+
+        public ComponentNames Name { get; }
+    }
 }

@@ -1,4 +1,5 @@
 using Torneno.UserInterfaceUtil;
+using Csrs.DataModel.Entities;
 using Infragistics.Controls.Charts;
 using Infragistics.Controls.Charts.Util;
 using System;
@@ -63,7 +64,7 @@ namespace Torneno.LoadsModule.Converters
                             var resultBytype = results.Where(a => a.Type == type);
                             if (resultBytype.Any())
                             {
-                                Torneno.DataModel.Entities.DataPointCollection dataPointCollection = new Torneno.DataModel.Entities.DataPointCollection(componentName, new ObservableCollection<DataPoint>(resultBytype));
+                                DataPointCollection dataPointCollection = new DataPointCollection(componentName, new ObservableCollection<DataPoint>(resultBytype));
 
                                 (item as SelectableLoadCase).SeriesData[0].IsSingularPoint = true;
                                 (item as SelectableLoadCase).SeriesData[(item as SelectableLoadCase).SeriesData.Count - 1].IsSingularPoint = true;
@@ -87,7 +88,7 @@ namespace Torneno.LoadsModule.Converters
 
                                 // The unit of the first data point decides the Y axis for every
                                 // line of this load case.
-                                if ((item as SelectableLoadCase).SeriesData[0].Unit == UnitTypes.imperial)
+                                if ((item as SelectableLoadCase).SeriesData[0].Units == UnitTypes.KN)
                                 {
                                     line.SetBinding(ScatterLineSeries.YAxisProperty, new Binding() { Source = chart.Axes[1] });
                                 }
