@@ -116,6 +116,8 @@ namespace Csrs.BasicDataModule.ViewModels
             ItemsMoveCommand = new DelegateCommand<object>(ExecuteItemsMoveCommand);
             OnLostFocus = new DelegateCommand<object>(ExecuteItemsLostFocus);
             ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
+            ReturnCommand = new DelegateCommand<object>(ExecuteReturnCommand);
+            StiffenersModelEntites.ItemChanged += UserDefinedCollection_ItemChanged;
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -370,6 +372,197 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 SaveAsMultiStiffeners(multiStiffener);
             }
+        }
+
+        // The removal and adding of library stiffeners (RemoveStiffenersFromProjlib, AddAllStiffenersToProjlib):
+        // the view the screen shows, whether a message is up, the copy of the project's first stiffener,
+        // and the drawing of the project's stiffeners.
+        private string m_ViewName;
+        private bool m_DiaplayMessageDialog;
+        private StiffenersModel s2StiffenersModel;
+        private readonly StiffenerDrawingModel FEsmModel = new StiffenerDrawingModel();
+        /// <summary>Whether the grid's buttons and the "treat flanges and web" check are enabled, and the section's input status.</summary>
+        public bool IsGridBtnEnabled { get; set; }
+        public bool IsTreatFlangesAndWebEnabled { get; set; }
+        public string EffectiveSectionStatus { get; private set; }
+
+        /// <summary>The project library changed: the drawing follows it.</summary>
+        private void ProjectStiffenerCollection_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            AddStiffenersInModel();
+        }
+
+        /// <summary>The removal asked about: the screen is removing stiffeners while the question is up.</summary>
+        private void ConfirmSelectedStiffnerDialog()
+        {
+            m_DiaplayMessageDialog = true;
+        }
+
+        private void DisableLocalModel()
+        {
+            DisableStiffenersUIControls();
+        }
+
+        /// <summary>The picture follows the type again.</summary>
+        private void HandleStiffenerTypeChanged()
+        {
+            ImagePath();
+        }
+
+        private void BtnEnableDisableDissable(bool enable)
+        {
+            IsStfBtnEnabled = enable;
+        }
+
+        private void dgBtnEnableDisableDissable(bool enable)
+        {
+            IsGridBtnEnabled = enable;
+        }
+
+        private void chkTreatFlangesandWeb(bool enable)
+        {
+            IsTreatFlangesAndWebEnabled = enable;
+        }
+
+        private void UpdateEffectiveSectionStatus(StiffenerProfileType profileType, string status)
+        {
+            EffectiveSectionStatus = profileType + " " + status;
+        }
+
+        /// <summary>The multi-stiffener, hat section or PMA entered goes into the project library with the next number.</summary>
+        private void AddMSStiffenersToProjLib()
+        {
+            AddUserDefinedToProjLib(m_MultiStiffenerModel);
+        }
+
+        private void AddCORToProjLib()
+        {
+            AddUserDefinedToProjLib(BitmapValues);
+        }
+
+        private void AddPMATOProjLib()
+        {
+            AddUserDefinedToProjLib(m_pMA);
+        }
+
+        private void AddUserDefinedToProjLib(StiffenersModel stiffener)
+        {
+            stiffener.PID.Value = ProjectStiffenerCollection.Count > 0 ? ProjectStiffenerCollection.Max(p => p.PID.Value) + 1 : 1;
+            ProjectStiffenerCollection.Add(stiffener);
+        }
+
+        /// <summary>The project's stiffeners as drawn.</summary>
+        private class StiffenerDrawingModel
+        {
+            public List<StiffenersModel> ProjectStiffenerCollection { get; } = new List<StiffenersModel>();
+            public bool IsShown { get; private set; }
+
+            public void InitializeElements(bool show)
+            {
+                IsShown = show;
+            }
+
+            public void RemoveAll()
+            {
+                ProjectStiffenerCollection.Clear();
+            }
+        }
+
+        // The multi-stiffener entry (AddMultistiffener): the entry being named, the rows chosen, the
+        // stiffeners its rows can pick, whether a message is up, the two input options and the editor's mode.
+        public ObservableCollection<StiffenersModel> SelectedStiffenerList { get; } = new ObservableCollection<StiffenersModel>();
+        public ObservableCollection<object> SelectedMultiStiffenerList { get; } = new ObservableCollection<object>();
+        public ObservableCollection<Csrs.Common.ComboValues> SlectedSteiffenerColl { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+        private bool m_ShowMessage;
+        public bool? IsInputOptionChecked { get; set; } = false;
+        public bool? IsUserInput { get; set; } = false;
+        public string SelectKey { get => m_btnSelected; set => m_btnSelected = value; }
+        public string SelectedStiffenerId { get; set; }
+
+        /// <summary>The library's stiffeners make up the graphics again.</summary>
+        private void InitializeCollection()
+        {
+            AddStiffenersInModel();
+        }
+
+        // The user-defined flat and tee bars (RemoveStiffeners, RemoveDuplicateFLATorBTEE): the rows
+        // selected and being added, the project list they go to (and its copy), the row to select
+        // after a removal, the panel bracket chosen, and the key of the message or view to show.
+        public ObservableCollectionExtention<StiffenersModel> SelectedStiffenerItems => SelectedStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenerList => ProjectStiffenerCollection;
+        private readonly List<StiffenersModel> stiffenersList = new List<StiffenersModel>();
+        public bool IsDataSyncReq { get; set; } = true;
+        public ObservableCollection<int> SelectedStiffener { get; } = new ObservableCollection<int>();
+        public object SelectedStiffenerPanel { get; set; }
+        public ObservableCollection<object> StiffenerBeingAdded { get; } = new ObservableCollection<object>();
+        public ObservableCollection<object> AddedStiffenerRows { get; } = new ObservableCollection<object>();
+        public ObservableCollection<object> ManagedFrames { get; } = new ObservableCollection<object>();
+        public DataAttribute<string> SelectedPanelBracket { get; } = new DataAttribute<string>();
+        public StiffenersModel CurrentStiffener { get => m_SelectedStiffener; set => m_SelectedStiffener = value; }
+        public string ErrorMessage { get => m_errmsg; set => m_errmsg = value; }
+
+        private void RefreshStiffenerList()
+        {
+            stiffenersList.AddRange(StiffenerList);
+        }
+
+        private void OnFrameCreateOption(StiffenerProfileType profileType, string status)
+        {
+            UpdateEffectiveSectionStatus(profileType, status);
+        }
+
+        // The user-defined entry grid (UserDefinedCollection_ItemChanged, AddUserDefinedEmptyRow): its
+        // rows, the library's web stiffeners whose use it counts, the profile drawing shown for the
+        // selected type, and the messages under the dimensions left at zero.
+        public ObservableCollectionExtention<StiffenersModel> StiffenersModelEntites { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> WebStiffenersModelEntites => ProjectStiffenerCollection;
+        public StiffenersModel CurrentStiffenersModel => BitmapValues;
+        public StiffenerProfileType SelectedStiffenerProfileType { get => SelectedStiffType; set => SelectedStiffType = value; }
+        public object UserControl { get; set; }
+        public double DMVal { get; set; }
+        public bool IsActive { get; set; } = true;
+        private string m_dwErrorMsg, m_twErrorMsg, m_b1aErrorMsg, m_t1ErrorMsg;
+        public string DWErrorMsg { get => m_dwErrorMsg; set { m_dwErrorMsg = value; OnPropertyChanged("DWErrorMsg"); } }
+        public string TWErrorMsg { get => m_twErrorMsg; set { m_twErrorMsg = value; OnPropertyChanged("TWErrorMsg"); } }
+        public string B1aErrorMsg { get => m_b1aErrorMsg; set { m_b1aErrorMsg = value; OnPropertyChanged("B1aErrorMsg"); } }
+        public string T1ErrorMsg { get => m_t1ErrorMsg; set { m_t1ErrorMsg = value; OnPropertyChanged("T1ErrorMsg"); } }
+
+        /// <summary>One more multi-stiffener uses the web stiffener of the number (an unknown number changes nothing).</summary>
+        private void SetResourceInfoUsinginWebStiff(int iResourceKeyID)
+        {
+            StiffenersModel webStiff = WebStiffenersModelEntites.FirstOrDefault(r => r.ResourceID == iResourceKeyID);
+            if (webStiff != null)
+            {
+                webStiff.StiffenerCount = webStiff.StiffenerCount + 1;
+            }
+        }
+
+        /// <summary>The rows whose description was not typed by the user take the generated one again.</summary>
+        private void UpdateFileDescription()
+        {
+            foreach (StiffenersModel stiffener in StiffenersModelEntites.Where(p => p.Description.InputType != EnumInputType.UserInput))
+            {
+                GenerateDescription(stiffener);
+            }
+        }
+
+        /// <summary>
+        /// The description a row's dimensions give: web height x thickness " FB" for a flat bar
+        /// (200, 10: "200x10 FB"), and + flange width x thickness " T" for a tee ("300x12+100x15 T").
+        /// </summary>
+        private void GenerateDescription(StiffenersModel stiffener)
+        {
+            string description = Convert.ToString(stiffener.DW.Value) + "x" + Convert.ToString(stiffener.TW.Value);
+            if (stiffener.ProfileType.Value == StiffenerProfileType.BTEE)
+            {
+                description += "+" + Convert.ToString(stiffener.BF.Value) + "x" + Convert.ToString(stiffener.TF.Value) + " T";
+            }
+            else
+            {
+                description += " FB";
+            }
+            stiffener.Description.Value = description;
+            stiffener.Description.InputType = EnumInputType.Default;
         }
 
         private class MultiStiffenerColumns

@@ -45,6 +45,13 @@ namespace Csrs.DataModel.Entities
         }
         NDataAttribute<double> m_x_ae;
 
+        /// <summary>Makes the given item the one that holds the point.</summary>
+        public void AddContainer(BaseItem container) => Parent = container;
+
+        /// <summary>The point's X counted from the AP (the compartment screen keeps it beside X).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> BrowPosX { get; } = new NDataAttribute<double>();
+
         public NDataAttribute<double> X_AE
         {
             get
@@ -232,6 +239,8 @@ namespace Csrs.DataModel.Entities
 
         // The coordinates under the lower-case names the rule engine reads them by.
         public NDataAttribute<double> x => X;
+        /// <summary>Whether the point stands at the section coordinates (y, z), within 0.001.</summary>
+        public bool IsEqual(DataAttribute<double> y, DataAttribute<double> z) => System.Math.Abs(Y.Value - y.Value) <= 0.001 && System.Math.Abs(Z.Value - z.Value) <= 0.001;
         public NDataAttribute<double> y => Y;
         public NDataAttribute<double> z => Z;
     }

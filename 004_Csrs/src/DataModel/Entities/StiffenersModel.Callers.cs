@@ -32,6 +32,23 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> FlangeWidth => BF;
         public NDataAttribute<double> FlangeThickness => TF;
         public NDataAttribute<double> Angle => Theta;
+        public NDataAttribute<double> StiffenerWebMaterialThickness => TW;
+        // A flat bar's height and thickness as the user-defined entry reads them, its country, the
+        // panel bracket it is made for, and whether its changes are pushed on.
+        public NDataAttribute<double> ProfileHeight => DW;
+        public NDataAttribute<double> ProfileThickness => TW;
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> EnumCountry => Country;
+        public DataAttribute<string> PanelBracket { get; } = new DataAttribute<string>();
+        public bool DataSynchronizeReq { get; set; } = true;
+        // A user-defined row as the entry grid reads it: its profile type and country, the names of its
+        // type and resource, and (for a web stiffener) its number and how many multi-stiffeners use it.
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StiffenerProfileTypeEnum => ProfileType;
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> CountryOfOrigin => Country;
+        public DataAttribute<string> ProfileTypeName { get; } = new DataAttribute<string>();
+        public DataAttribute<string> ResourceTypeName { get; } = new DataAttribute<string>();
+        public int ResourceID => StiffProfID.Value;
+        public int StiffenerCount { get => WebStiffenerCount; set => WebStiffenerCount = value; }
+        public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.
         public NDataAttribute<double> Area { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> MomentOfInertia { get; } = new NDataAttribute<double>();
@@ -49,6 +66,18 @@ namespace Csrs.DataModel.Entities
         // designation, the web thickness and the spacing; the cutbacks, the bulb's base and radius and
         // the ISO form of a multi-stiffener's profile, its row number, field length and dimension set.
         public int StiffenerId => Id;
+        // The entry's name, its kind ("MSTF", "MultiSection") and who made it ("USERDEF"), as the
+        // multi-stiffener entry writes them.
+        public DataAttribute<string> Filename => Description;
+        public DataAttribute<string> ModifiedBy => Type;
+        public DataAttribute<string> CreatedBy { get; } = new DataAttribute<string>();
+        public int ID => Id;
+        // The stiffener as a PMA or a multi-stiffener (none when it is neither), its profile type, and
+        // the corrugation stiffener it is part of (a positive number: in use).
+        public Csrs.DataModelEntities.Model.Resources.PMA PMA => this as Csrs.DataModelEntities.Model.Resources.PMA;
+        public Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel MS => this as Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel;
+        public Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType SelectedStiffenerType => ProfileType.Value;
+        public StiffenersModel COR_Stiffener { get; set; }
         public Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType StiffenerProfileType => ProfileType.Value;
         public DataAttribute<string> PmaPNumber => Description;
         public double Thickness => TW.Value;

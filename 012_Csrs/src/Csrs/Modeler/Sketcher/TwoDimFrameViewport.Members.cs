@@ -108,7 +108,8 @@ namespace Csrs.Modeler.Sketcher
         private ObservableCollectionExtention<AdditionalHold> AdditionalHold_1;
         private ObservableCollectionExtention<Hold> Holds;
         /// <summary>Which cargo hold loads are shown: "RuleDefined" or "Additional".</summary>
-        private string ShipLoad = string.Empty;
+        /// <summary>The loads table whose holds a pick selects ("RuleDefined" or "Additional"): the cargo hold view's tabs set it.</summary>
+        public string ShipLoad { get; set; } = string.Empty;
 
         private void SetCargoTankInformation(ObservableCollectionExtention<TankInformation> tankInfo) => TankInformations = tankInfo;
         private void SetCargoTankTypeInformation(ObservableCollectionExtention<CargoTank> cargoTank) => CargoTanks = cargoTank;
@@ -499,10 +500,12 @@ namespace Csrs.Modeler.Sketcher
             _selectedRuler1 = null;
             _selectedRuler2 = null;
         }
+        /// <summary>Takes the pick off every zone's web frame lines; each zone keeps its lines on its own layer, so "show all" shows them together.</summary>
         private void ClearWebFrameLines()
         {
             foreach (var range in _WFrameRangeDict.Values.Where(r => r.layer != null))
-                DeleteLayer(m_frame2dView.Layers.IndexOf(range.layer));
+                foreach (Entity line in m_frame2dView.Entities.Where(e => e.LayerIndex == m_frame2dView.Layers.IndexOf(range.layer)))
+                    line.Selected = false;
         }
         private void ClearBulkHeadEntities() => DeleteLayer(m_frame2dView.Layers.IndexOf(bhdInfoLayer));
         private void ClearBulkHeadText() => ClearLabels(_bhdRulerLabels);
