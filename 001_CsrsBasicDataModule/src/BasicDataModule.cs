@@ -78,11 +78,8 @@ namespace Csrs.BasicDataModule
             new ContainerControlledLifetimeManager());
 
 
-            // The graphics region views are out of the build (see the csproj); they wait behind GRAPHICS_REGION.
-#if GRAPHICS_REGION
             _container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", new ContainerControlledLifetimeManager());
             _container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", new ContainerControlledLifetimeManager());
-#endif
             _container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", new ContainerControlledLifetimeManager());
 
             // Prism creates BasicDataNavigationView when the "OutlookBarTaskItems" region is

@@ -779,14 +779,11 @@ namespace Csrs.BasicDataModule.ViewModels
             Container.RegisterType<object, FrameTableView>("FrameTableView", Csrs.Common.AppContext.Current._lifeFrameTableView);
             Container.RegisterType<IViewModel, FrameTableViewModel>("FrameTableViewModel", Csrs.Common.AppContext.Current._lifeFrameTableVM);
 
-            // The graphics region views are out of the build (see the csproj); they wait behind GRAPHICS_REGION.
-#if GRAPHICS_REGION
             // Create and cache BasicDataGraphicsView
             Container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", Csrs.Common.AppContext.Current._lifeGraphicsView);
 
             // Create and cache GraphicsRegionView
             Container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", Csrs.Common.AppContext.Current._lifeGraphicsRegionView);
-#endif
             Container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", Csrs.Common.AppContext.Current._lifeGraphicsRegionVM);
 
             // Create and cache principle parameter view
@@ -905,7 +902,6 @@ namespace Csrs.BasicDataModule.ViewModels
                 SetBasicDataVisibility(true);
             }
             RequestNavigate("BasicDataViewRegion", new Uri(gridViewName, UriKind.Relative));
-#if GRAPHICS_REGION
             // Only views that use the graphics region refresh it, and only when the view reports
             // that it needs a refresh. The view is refreshed before its view model.
             if (gridViewName != "ProjectView" && gridViewName != "PrincipleParticularsView" && gridViewName != "PrincipleParticularsDHOTBHDView")
@@ -916,7 +912,6 @@ namespace Csrs.BasicDataModule.ViewModels
                     Container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel").Initialize();
                 }
             }
-#endif
         }
         /// <summary>
         /// Navigates to the view of a task's command arguments.

@@ -256,6 +256,10 @@ namespace Csrs.BasicDataModule.ViewModels
             set { screenSelected = value; }
         }
 
+        /// <summary>The graphics region view's forms: the screen shown beside it, and picking on its viewport.</summary>
+        public void SetActiveRegion(string region) => ScreenSelected = region;
+        public void SetSelectMode() => (FrameSketcher as Csrs.Modeler.Sketcher.TwoDimFrameViewport)?.SetSelectMode();
+
         public static IFrameSketcher FrameSketcher { get { return Csrs.Modeler.Sketcher.RoughDesignSketcher.Current; } set { Csrs.Modeler.Sketcher.RoughDesignSketcher.InitializeSketcher(value); } }
 
         public static WebFrameTableModel m_WebFrameTablemodel { get; set; }

@@ -139,8 +139,8 @@ namespace Csrs.BasicDataModule.Views
 
                 // Web frames are drawn on every visit to the web frame view, whether or not
                 // bulkheads were drawn.
-                UndoRedoService.Instance.Draw(ObjCoordinate.Instance.GetRefCoOrdinates(ApplicationSingleton.Instance.WehFramesRelatedToShelf, FrameType.Web),
-                                 FrameType.Web);
+                UndoRedoService.Instance.Draw(ObjCoordinate.Instance.GetRefCoOrdinates(ApplicationSingleton.Instance.WehFramesRelatedToShelf, FrameType.WEB),
+                                 FrameType.WEB);
             }
         }
 

@@ -866,6 +866,12 @@ namespace Csrs.Modeler.Sketcher
         public void ApplyViewSettings(string viewName) => UpdateWebFrameScreenSelected(viewName);
         public void ZoomFitAll() => m_frame2dView.ZoomFit();
 
+        /// <summary>The camera's zoom factor (the graphics region view applies the layout's image scale).</summary>
+        public double ZoomValue { get => m_frame2dView.Camera.ZoomFactor; set => m_frame2dView.Camera.ZoomFactor = value; }
+
+        /// <summary>Picks entities on click (the graphics region's select mode).</summary>
+        public void SetSelectMode() => m_frame2dView.ActionMode = actionType.SelectByPick;
+
         /// <summary>Takes every drawing off the view, so the next screen draws its ship, ruler and bulkheads afresh.</summary>
         public void Clear()
         {
