@@ -175,10 +175,10 @@ namespace Csrs.Tests.Modeler
 
             var spaces = section.LongShearFlowModel.ShearSpaceList;
             // Each cell is found, bounded by its four strakes, the middle wall (strake 7) by both;
-            // the walk also closes the outer boundary, which holds no wall.
+            // the outer boundary the walk also closes is dropped (the middle wall runs through it).
+            Assert.Equal(2, spaces.Count);
             Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 1, 5, 6, 7 }));
             Assert.Contains(spaces, s => s.AssocaiatedStrakeList.OrderBy(i => i).SequenceEqual(new[] { 2, 3, 4, 7 }));
-            Assert.All(spaces.Where(s => !s.AssocaiatedStrakeList.Contains(7)), s => Assert.Equal(6, s.AssocaiatedStrakeList.Count));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Csrs.Modeler
         }
 
         /// <summary>Drops the spaces that a strake runs through (its middle lies inside the space, so it splits it).</summary>
-        private static void RemoveSpaceIntersections(List<LongSpace> spaces, List<LongStrake> strakes)
+        internal static void RemoveSpaceIntersections(List<LongSpace> spaces, List<LongStrake> strakes)
         {
             if (spaces == null || strakes == null)
                 return;

@@ -452,6 +452,8 @@ namespace Csrs.Modeler.Sketcher
 
             SpaceDetector spaceDetector = new SpaceDetector();
             spaceDetector.CreateSpace(m_section.m_gloablStrakeNodeList, strakes, m_section);
+            // As in SectionGeometry.CreateSpace: a space a strake runs through (the outline round several cells) is no cell.
+            SectionGeometry.RemoveSpaceIntersections(spaceDetector.SpaceList, strakes.Except(spaceDetector.OverHangingStrakes).ToList());
 
             foreach (LongSpace item in spaceDetector.SpaceList)
             {
