@@ -202,7 +202,7 @@ namespace Csrs.RuleEngine
                       {
                           // The same 1-based mapping picks the solved indeterminate flow for the
                           // element's space.
-                          elemnt.UpdateIndetFlow(indeterminate[_space.SpaceID.Value - 1]);
+                          new ElementFlowApplier { _space = _space, Lookup = new DeterminatePathContext { item = item, Context = new IndeterminateContext { Procedure = this, indeterminate = indeterminate } } }.ApplyFlowToElement(elemnt);
                           Trace.Log(string.Format("Space ID :: {0}, FlowKey : {1}, StartNode : {2}, EndNode : {3} , Total Flow : {4}, Indet : {5}", _space.SpaceID.Value, item.DeterminatePathId.Value, elemnt.StartNode.NodeId.Value, elemnt.EndNode.NodeId.Value, item.IsMainFlowPath, elemnt.IndeterminateShearFlow.Value), EnumCategory.Business, EnumPriority.High);
                       });
                 }

@@ -429,6 +429,5 @@ namespace Csrs.DataModel.Entities
         public Csrs.Common.Base.DataAttribute<double> Pointa { get { return StartNodeDSF; } }
         public Csrs.Common.Base.DataAttribute<double> Pointc { get { return EndNodeDSF; } }
         public Csrs.Common.Base.DataAttribute<double> Pointb { get { return IndeterminateShearFlow; } }
-        public void UpdateIndetFlow(double flow) { IndeterminateShearFlow.Value = flow; }
     }
 }

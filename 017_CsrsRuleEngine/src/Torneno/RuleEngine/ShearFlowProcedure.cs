@@ -174,9 +174,8 @@ namespace Csrs.RuleEngine
                     // On a shared wall, cells with the same direction of circulation oppose each
                     // other and the flows subtract; with opposite directions they add. For
                     // example, own 5 and common 2 give 3 for the same direction and 7 otherwise.
-                    // This line reads _commonspace even when no shared space was found in this
-                    // call.
-                    p.IndeterminateShearFlow.Value = _commonspace.IndeterminateDir == _space.IndeterminateDir ? ownFlow - commonFlow : ownFlow + commonFlow;
+                    // An element of one space keeps its own flow.
+                    p.IndeterminateShearFlow.Value = _commonspace?.IndeterminateDir == _space.IndeterminateDir ? ownFlow - commonFlow : ownFlow + commonFlow;
                 }
             }
         }
