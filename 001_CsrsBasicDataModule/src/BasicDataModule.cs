@@ -81,6 +81,10 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<object, BasicDataGraphicsView>("BasicDataGraphicsView", new ContainerControlledLifetimeManager());
             _container.RegisterType<object, GraphicsRegionView>("GraphicsRegionView", new ContainerControlledLifetimeManager());
             _container.RegisterType<IViewModel, GraphicsRegionViewModel>("GraphicsRegionViewModel", new ContainerControlledLifetimeManager());
+            // Unity 5 keeps a lifetime per registration: the task view model and the basic data graphics
+            // view resolve these two by their own types, so those registrations carry the one instance.
+            _container.RegisterType<GraphicsRegionView>("GraphicsRegionView", new ContainerControlledLifetimeManager());
+            _container.RegisterType<GraphicsRegionViewModel>("GraphicsRegionViewModel", new ContainerControlledLifetimeManager());
 
             // Prism creates BasicDataNavigationView when the "OutlookBarTaskItems" region is
             // shown. Its view model is resolved through the singleton registrations below.

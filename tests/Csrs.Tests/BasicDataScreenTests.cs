@@ -66,6 +66,10 @@ namespace Csrs.Tests
             // The frame table task opens the view registered under the name its arguments give.
             string view = tasks.FrameTableCmdParam.ViewUri.OriginalString;
             Assert.Equal(typeof(Csrs.BasicDataModule.Views.FrameTableView), container.Registrations.Single(r => r.RegisteredType == typeof(object) && r.Name == view).MappedToType);
+            // Mended: the task's graphics refresh resolves the region view and its view model by their own
+            // types; under Unity 5 only their own shared registrations make those the ones shown.
+            Assert.Single(container.Registrations, r => r.RegisteredType == typeof(Csrs.BasicDataModule.Views.GraphicsRegionView) && r.Name == "GraphicsRegionView" && r.LifetimeManager is ContainerControlledLifetimeManager);
+            Assert.Same(container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("GraphicsRegionViewModel"));
         }
 
         [Fact]
