@@ -85,6 +85,13 @@ namespace Csrs.BasicDataModule
             // view resolve these two by their own types, so those registrations carry the one instance.
             _container.RegisterType<GraphicsRegionView>("GraphicsRegionView", new ContainerControlledLifetimeManager());
             _container.RegisterType<GraphicsRegionViewModel>("GraphicsRegionViewModel", new ContainerControlledLifetimeManager());
+            // The same for the screens the task view model loads or refreshes by their own types.
+            _container.RegisterType<PrincipleParticularsViewModel>("PrincipleParticularsViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<FrameTableViewModel>("FrameTableViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
+            _container.RegisterType<WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<BulkheadInformationViewModel>("BulkheadInformationViewModel", new ContainerControlledLifetimeManager());
 
             // Prism creates BasicDataNavigationView when the "OutlookBarTaskItems" region is
             // shown. Its view model is resolved through the singleton registrations below.

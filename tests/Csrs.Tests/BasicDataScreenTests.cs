@@ -72,6 +72,29 @@ namespace Csrs.Tests
             Assert.Same(container.Resolve<GraphicsRegionViewModel>("GraphicsRegionViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("GraphicsRegionViewModel"));
         }
 
+        /// <summary>
+        /// The module as the program starts it: the screens the task list loads or refreshes by their
+        /// own types (principal particulars, frame tables) are the ones the views take; the web frame
+        /// table view (WPF) and the bulkhead information (it wants a whole project) checked on their registrations.
+        /// </summary>
+        [Fact]
+        public void Module_TheScreensTheTaskLoadsAreTheOnesTheViewsTake()
+        {
+            RegisterStiffenerCalculators();
+            if (!CommonSetup.Container().IsRegistered<Csrs.DataModelModule.IDataQueryAPI>("DataQueryAPI"))
+                CommonSetup.Container().RegisterType<Csrs.DataModelModule.IDataQueryAPI, Csrs.DataModelModule.ModelManager>("DataQueryAPI");
+            RuleManagerTests.RuleManagerOfTheModule();
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", new Root());
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            Assert.Same(container.Resolve<PrincipleParticularsViewModel>("PrincipleParticularsViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("PrincipleParticularsViewModel"));
+            Assert.Same(container.Resolve<FrameTableViewModel>("FrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel"));
+            Assert.Same(container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("BulkHeadFrameTableViewModel"));
+            Assert.Same(container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("WebFrameTableViewModel"));
+            // By name: after other tests Mono may refuse to load the WPF view's type.
+            foreach (string shown in new[] { "Csrs.BasicDataModule.Views.WebFrameTableView", typeof(BulkheadInformationViewModel).FullName })
+                Assert.Single(container.Registrations, r => r.RegisteredType.FullName == shown && r.Name == r.RegisteredType.Name && r.LifetimeManager is ContainerControlledLifetimeManager);
+        }
+
         [Fact]
         public void ProjectSetup_AContractDateOutsideTheChosenRuleVersionIsFlagged_AndNextSavesTheProjectInItsFolder()
         {
