@@ -32,6 +32,9 @@ namespace Csrs.StrengthAssessmentModule
             // Container-controlled lifetime makes this view model a singleton, so every resolve of
             // this name shares one instance and its state.
             Container.RegisterType<Common.Interfaces.IViewModel, PanelOpeningViewModel>("PanelOpeningViewModel", new ContainerControlledLifetimeManager());
+            // Unity 5 keeps a lifetime per registration: the opening definition screen resolves it by its
+            // own type to hear the shown panel opening screen, so that registration carries the one instance.
+            Container.RegisterType<PanelOpeningViewModel>("PanelOpeningViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<Common.Interfaces.IViewModel, OpeningDefinitionViewModel>("OpeningDefinitionViewModel");
 
             // Register Copy Definition

@@ -109,6 +109,19 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The module as the program starts it: the panel opening screen the opening definition
+        /// screen resolves by its own type (to hear it navigate) is the one its view takes.
+        /// </summary>
+        [Fact]
+        public void Module_TheOpeningDefinitionHearsThePanelOpeningScreenTheViewTakes()
+        {
+            RegisterModel(new[] { 201 }, new int[0]);
+            IUnityContainer container = Start.StartTests.StartModule("StrengthAssessmentModule");
+            container.RegisterInstance<IProgressbar>("Progressbar", new WorkOnlyProgress());
+            Assert.Same(container.Resolve<IViewModel>("PanelOpeningViewModel"), container.Resolve<PanelOpeningViewModel>("PanelOpeningViewModel"));
+        }
+
+        /// <summary>
         /// Generate Panels makes a panel of each plate of the model (the engine's panels), marks
         /// the model's panel definition generated with the tolerance used; a tolerance outside 0
         /// to 90 degrees is refused.
