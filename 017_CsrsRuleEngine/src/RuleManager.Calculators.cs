@@ -29,7 +29,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the stiffeners of a section (StiffenerCalculator). It works
-        /// through StiffenerLocalScantling, whose sloshing and bracket steps are defined nowhere; it is not built.
+        /// through StiffenerLocalScantling, which is not finished (see its csproj line); it is not built.
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
