@@ -102,5 +102,8 @@ namespace Csrs.DataModelModule
             }
             return nearest;
         }
+
+        /// <summary>The container the rule classes are registered in (by rule version or execution context).</summary>
+        public Unity.IUnityContainer ModelContainer => Csrs.Common.ContainerConfiguration.Container;
     }
 }

@@ -50,7 +50,7 @@ namespace Csrs.RuleEngine
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
             // PlateLocalScantling is not built: its pieces .2 and .5, which PlateLocalScantling.cs needs, hand on to steps defined nowhere (README).
-            // StiffenerLocalScantling is not built yet: its entity members under other names, impact pressures and plastic modulus cross-section steps are still to write (README).
+            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<Sloshingpressure>(EnumRuleVersions.BV_Common.ToString());

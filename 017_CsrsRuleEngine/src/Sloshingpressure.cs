@@ -445,5 +445,18 @@ namespace Csrs.RuleEngine
             return return_value;
         }
         #endregion
+
+        #region Names the stiffener local scantling calls
+        public void Reset() => ClearSloshing();
+        public double minimumSloshingPressure(CompartmentInformation compartment) => CalculateMinimumpressure(compartment);
+        public void GetSloshingPressureCoefficientFromLookUpTable(BulkheadType bulkheadtype, CompartmentInformation compartment, EnumLoadingCondition loadCondition, double hmax, double density) => CalculateSloshingPressure(bulkheadtype, compartment, loadCondition, hmax, density);
+        public double CalculateSectionModulus_sloshing(ContentType contenttype, StrakeTypes straketype, double x1, double x2, double x3, double y1, double y2, double y3, double lslh, double bslh, double pslhlng, double pslhmin, double pslht, double x_lcp, double y_lcp) =>
+            CalculateEffectiveSloshingPressure(contenttype, straketype, x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslhmin, pslht, x_lcp, y_lcp);
+        public DataAttribute<double> PshLgnMax => PslhLngMax;
+        public DataAttribute<double> PshTmax => PslhTMax;
+        public DataAttribute<double> EffectiveSloshingLength => LslhEffective;
+        public DataAttribute<double> EffectiveSloshingBreadth => BslhEffective;
+        public DataAttribute<double> FillingHeight => HPart;
+        #endregion
     }
 }

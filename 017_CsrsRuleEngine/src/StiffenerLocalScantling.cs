@@ -15,7 +15,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 
 {
-    public class StiffenerLocalScantling : LocalScantling
+    public partial class StiffenerLocalScantling : LocalScantling
     {
         private Sloshingpressure m_sloshingpressure;
         private ExternalPressure m_externalPressure;
@@ -59,7 +59,7 @@ namespace Csrs.RuleEngine
             else
                 StiffenerLocalScantling.m_tbal = StiffenerLocalHelperLookUp.Instance.tbal_for_General_Cargo.Value;
 
-            m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("Model Manager");
+            m_modelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
 
             Externalpressure = m_modelManager.ModelContainer.Resolve<ExternalPressure>(ExecutionContext.LOCAL.ToString());
             Sloshingpressure = m_modelManager.ModelContainer.Resolve<Sloshingpressure>(ExecutionContext.LOCAL.ToString());
@@ -133,7 +133,7 @@ namespace Csrs.RuleEngine
             SectionModel section = this.DataQueryAPI.GetSection(_stiffenerProperty.SectionId.Value);
             ProjectLibrary libprj = this.DataQueryAPI.GetProjectLibrary();
             if (libprj != null)
-                m_stiffResr = libprj.StiffenersModel.FirstOrDefault(id => id.StiffenerId.Value == _stiffenerProperty.LibraryStiffenerId.Value);
+                m_stiffResr = libprj.StiffenersModel.FirstOrDefault(id => id.StiffProfID.Value == _stiffenerProperty.LibraryStiffenerId.Value);
             if (m_stiffResr != null)
                 CTCalculation.BracketCc(this, m_stiffResr.StiffenerProfile.Value, m_stiffResr.web_height.Value, m_stiffResr.flangearea.Value);
 
@@ -142,16 +142,16 @@ namespace Csrs.RuleEngine
 
             Fr30Calculation.Fr30(this);
 
-            CTCalculation.BracketSectionPropertiesOptimization(this, _stiffenerProperty.StiffenerProfile.Value);
+            CTCalculation.BracketSectionPropertiesOptimization(this, _stiffenerProperty.CurrentStiffenerOrientation.Value);
             CTCalculation.BracketExtensiveDeckOptimization(this, _stiffenerProperty.ExtentTypeBottomOfStiffener.Value, _stiffenerProperty.ExtentTypeTopOfStiffener.Value);
-            CTCalculation.CalculateTp_tw_Optimization(this, _stiffenerProperty.AttachedPlateThickness.Value);
+            CTCalculation.CalculateTp_tw_Optimization(this, _stiffenerProperty.BendingCapacity.Value);
         }
 
         public override void CalculateLoadSetDependents(IStructureType structureType, LoadSet loadSet)
         {
             LoadSetCalculation.LoadSetDependents(this, loadSet.LoadSetType.Value, loadSet.Id.Value);
-            TankDensityCalculation.LoadsetTankDensity(this, loadSet.LoadCondition.Value, ((StiffenerProperty)structureType).ZLocation.Value);
-            LoadSetCalculation.LoadsetMemberType(this, loadSet.LoadCondition.Value, ((StiffenerProperty)structureType).StiffenerOrientationType.Value, Csrs.Common.Composite.GetCompareShip);
+            TankDensityCalculation.LoadsetTankDensity(this, loadSet.LoadScenario.Value, ((StiffenerProperty)structureType).BendingCapacity.Value);
+            LoadSetCalculation.LoadsetMemberType(this, loadSet.LoadScenario.Value, ((StiffenerProperty)structureType).MemberType.Value, DataQueryAPI.GetShip().Type.Value);
         }
 
         private void GetLocalScantlingStiffenerCoefficients(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
@@ -335,7 +335,7 @@ namespace Csrs.RuleEngine
                                             m_stiffResr.web_thickness.Value, m_stiffResr.flange_length.Value, m_stiffResr.flange_thickness.Value, m_stiffResr.AngleofAttachment.Value, sectionProp);
                     webHeight = tmporaryArray[2];
                     FlangeArea = tmporaryArray[3];
-                    m_stiffenerIntermediate.Hstf = tmporaryArray[4] + FlangeArea;
+                    m_stiffenerIntermediate.Hstf.Value = tmporaryArray[4] + FlangeArea;
                 }
 
                 // Angle bars and bulbs take their design height and breadth from helper formulas.
@@ -488,7 +488,7 @@ namespace Csrs.RuleEngine
             hmax = CargoHoldHelper.CalcualteHighestPoint(this, sectionID, compartment.ContainerId.Value) / 1000;
 
             Csrs.DataModel.Entities.SectionModel section = this.DataQueryAPI.GetSection(sectionID);
-            FrameSpaceCalculation frInstance = new FrameSpaceCalculation();
+            FrameSpaceCalculationInfo frInstance = new FrameSpaceCalculationInfo();
             BulkheadFrameTableModel BFT = this.DataQueryAPI.GetBulkHeadFrameTable();
             // The compartment and section are read here, before the null check that follows, so a
             // null argument fails at this line.
@@ -516,7 +516,7 @@ namespace Csrs.RuleEngine
                     // For bulkers this branch is taken even when the one-bulkhead frame data is
                     // absent, and that data is then dereferenced without a check.
                     if (_checkHoldGrpBHD && BFT.BHDFrameOneBHD != null && BFT.BHDFrameOneBHD.CargoHold != null ||
-                        Csrs.Common.Composite.GetCompareShip == ShipType.Bulker)
+                        DataQueryAPI.GetShip().Type.Value == ShipType.Bulker)
                         _ch = BFT.BHDFrameOneBHD.CargoHold.FirstOrDefault(o => o.ContainerId.Value == compartment.CargoHoldId.Value);
                     // condition for cargohold = DW-Partial
                     else if (BFT.BHDFrameTwoBHD != null && BFT.BHDFrameTwoBHD.CargoHold != null && BFT.BHDFrameTwoBHD.CargoHold.CargoHold != null)
@@ -532,29 +532,29 @@ namespace Csrs.RuleEngine
 
                 }
 
-                if (tankModel != null && tankModel.CargoTankModel != null && _ch != null)
+                if (tankModel != null && tankModel.CTDHOTColl != null && _ch != null)
                 {
                     // Density is resolved only for bulkers and general cargo ships. Every other
                     // ship type keeps a density of 0, which is then passed to the sloshing lookup
                     // and returned as rhoPart.
-                    if (Csrs.Common.Composite.GetCompareShip == ShipType.Bulker || Csrs.Common.Composite.GetCompareShip == ShipType.GeneralCargo)
+                    if (DataQueryAPI.GetShip().Type.Value == ShipType.Bulker || DataQueryAPI.GetShip().Type.Value == ShipType.GeneralCargo)
                     {
                         // The single & evaluates both sides, but with booleans the result is the
                         // same as &&. A partial hold group reads density from the tank information
                         // record, while the full cases read it from the cargo tanks.
-                        if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes & isDWPartial && tankModel.CargoTankModel.TankInformations != null)
+                        if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes & isDWPartial && tankModel.CTDHOTColl.TankInformations != null)
                         {
-                            TankInformation t1 = tankModel.CargoTankModel.TankInformations.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
+                            TankInformation t1 = tankModel.CTDHOTColl.TankInformations.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 
                             if (t1 != null)
                             {
                                 density = t1.Density.Value;
                             }
                         }
-                        else if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes && !isDWPartial && tankModel.CargoTankModel.TankInformations != null ||
-                            Csrs.Common.Composite.GetCompareShip == ShipType.Bulker)
+                        else if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes && !isDWPartial && tankModel.CTDHOTColl.TankInformations != null ||
+                            DataQueryAPI.GetShip().Type.Value == ShipType.Bulker)
                         {
-                            CargoTank c1 = tankModel.CargoTankModel.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
+                            CargoTank c1 = tankModel.CTDHOTColl.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 
                             if (c1 != null)
                             {
@@ -563,7 +563,7 @@ namespace Csrs.RuleEngine
                         }
                         else if (_checkHoldGrpBHD)
                         {
-                            CargoTank c2 = tankModel.CargoTankModel.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
+                            CargoTank c2 = tankModel.CTDHOTColl.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 
                             if (c2 != null)
                             {
@@ -590,8 +590,8 @@ namespace Csrs.RuleEngine
                 if (straketype == StrakeTypes.Longitudinal)
                 {
                     ee = LCP_Aft__Fore_Position.Calculate_LCP_AFT__Fore_Position(this, sectionID, lcp.Y.Value);
-                    gg = SlammingAdjustmentFactor.Calculate_Slamming_Adjustment_Factor(this, sectionID, c_prime_Hg);
-                    ff = Vertical_Stiffener_Length_Calculation.CalculateSX(this, sectionID, c_prime_Hg);
+                    gg = SlammingAdjustmentFactor.Calculate_Slamming_Adjustment_Factor(this, sectionID, ee);
+                    ff = Vertical_Stiffener_Length_Calculation.CalculateSX(this, sectionID, ee);
                 }
 
                 pslhEffective = Sloshingpressure.CalculateSectionModulus_sloshing(compartment.ContentType.Value, straketype, c_prime_Hg, z, c_normalHg, ee, ff, gg,

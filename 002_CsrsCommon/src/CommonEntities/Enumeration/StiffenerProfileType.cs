@@ -148,6 +148,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ExtrudedHatSection,
         Inverted_Jula_Hat,
         // The large angle whose stiffeners a multi-stiffener's panel brackets name.
-        LargeAngle
+        LargeAngle,
+        // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
+        AngleBar = L,
+        OptimizedBulb = HOLB
     }
 }

@@ -198,5 +198,9 @@ namespace Csrs.DataModel.Entities
             // The base validation always runs, whether or not a count error was found.
             return(base.ValidateObject(key, ErrorInfo));
         }
+
+        /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
     }
 }

@@ -87,5 +87,11 @@ namespace Csrs.DataModel.Entities
         }
         #endregion
         #endregion
+
+        /// <summary>The centre tanks' and the side tanks' tables (stiffener local scantling).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable CargoHold => CentreTank;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable PartialCargoHold => SideTank;
     }
 }

@@ -243,5 +243,16 @@ namespace Csrs.DataModel.Entities
             // If ValidateData fails, no bulkhead checks run and no bulkhead error is added here.
             return false;
         }
+
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<BHDFrameType> BulkHeadFrameType => BHDFrameType;
+        /// <summary>The bulkhead frame table of one bulkhead row (its cargo holds).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable BHDFrameOneBHD => BHDInfo;
+        /// <summary>The table of the two rows: centre tanks (CargoHold) and side tanks (PartialCargoHold).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTableDHOT BHDFrameTwoBHD => BHDDHOTInfo;
+        #endregion
     }
 }

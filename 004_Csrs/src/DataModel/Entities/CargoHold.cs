@@ -110,5 +110,11 @@ namespace Csrs.DataModel.Entities
         public Bulkhead AftBulkhead { get; set; }
         public Bulkhead ForeBulkhead { get; set; }
         public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CargoID;
+        /// <summary>The hold the tank records name (HoldId), under the name the stiffener local scantling reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
     }
 }

@@ -191,5 +191,8 @@ namespace Csrs.DataModel.Entities
             // through this call and is not returned to the caller.
             return base.ValidateObject(key, ErrorInfo);
         }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
     }
 }

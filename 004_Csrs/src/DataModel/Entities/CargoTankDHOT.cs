@@ -91,5 +91,10 @@ namespace Csrs.DataModel.Entities
 
             return base.ValidateObject(key, ErrorInfo);
         }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TankInformation> TankInformations => TankInfoColl;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CargoTank> CargoTanks => CargoTankColl;
     }
 }

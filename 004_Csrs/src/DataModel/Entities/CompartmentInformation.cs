@@ -1401,5 +1401,18 @@ namespace Csrs.DataModel.Entities
 
         [JsonIgnore]
         public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CompartmentID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> CargoHoldId => new DataAttribute<int>(CargoID ?? 0);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> IsCargoTank => new DataAttribute<bool>(ContentType.Value == Csrs.Common.CommonEntities.Enumeration.ContentType.CargoTank);
+        [Newtonsoft.Json.JsonIgnore]
+        public Point3D StartRText => ReferencePoint;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> SlammingAuditId => CompartmentName;
+        #endregion
     }
 }

@@ -220,5 +220,12 @@ namespace Csrs.DataModel.Entities
 
         #endregion Protected Members
 
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Tbfp_et => TBFPe;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Tbfp_ft => TBFPf;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> IncludeForSlammingCalc => OptSL;
     }
 }

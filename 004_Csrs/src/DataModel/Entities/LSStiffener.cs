@@ -541,5 +541,16 @@ namespace Csrs.DataModel.Entities
         public void SetDeckShearFlowWithStiffener(double flow) { m_dSFWithStfnr = flow; }
         public void SetMeanShearFlow(double flow) { m_meanShearFlow = flow; }
         #endregion Properties
+
+        /// <summary>Offered net web thickness and flange breadth under the names the stiffener local scantling reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> TwIn => TwnetOff;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Bf => BfnetOff;
+        /// <summary>Offered web height and flange area of the profile (stiffener local scantling).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Hw { get; set; } = new NDataAttribute<double>(0.0);
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Af { get; set; } = new NDataAttribute<double>(0.0);
     }
 }

@@ -282,6 +282,9 @@ namespace Csrs.DataModel.Entities
         /// The dynamic pressure components of the load set as the results grid shows them.
         /// </summary>
         public LoadSetGridElementData GridElementData { get; set; } = new LoadSetGridElementData();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<LoadType> LoadSetType => new DataAttribute<LoadType>(LoadType);
     }
 }
 

@@ -245,6 +245,10 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ship type as the rule classes read it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<ShipType> Type => new DataAttribute<ShipType>(VesselTypeEnum);
+
         /// <summary>
         /// The project's ship type, as the compartment information screen filters its compartment types by it.
         /// </summary>

@@ -115,5 +115,8 @@ namespace Csrs.DataModel.Entities
         {
             return true;
         }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<StiffenersModel> StiffenersModel => StiffenersList;
     }
 }

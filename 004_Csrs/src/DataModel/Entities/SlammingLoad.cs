@@ -87,5 +87,12 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         #endregion
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Tbfp_et => TBFPet;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Tbfp_ft => TBFPft;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> SlammingAuditId => BallastTankID;
     }
 }

@@ -540,5 +540,8 @@ namespace Csrs.DataModel.Entities
             set { m_zOff = value; }
         }
         #endregion
+
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> SlendernessCoefficent { get => CSlendrnes; set => CSlendrnes = value; }
     }
 }

@@ -962,5 +962,20 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         public double Web_Height { get; set; }
         public double Flange_Length { get; set; }
+
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> SectionId => SectionID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> LibraryStiffenerId => StiffProfile;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> AngleofAttachment => Angle;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> ExtentTypeBottomOfStiffener => PSM;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> ExtentTypeTopOfStiffener => PSM2;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Spacing => SecondaryStiffSpacing;
+        #endregion
     }
 }

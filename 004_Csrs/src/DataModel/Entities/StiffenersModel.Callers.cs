@@ -128,5 +128,23 @@ namespace Csrs.DataModel.Entities
         private void InitializeDefaultAttributes()
         {
         }
+
+        // The library profile as the stiffener local scantling reads it.
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StiffenerProfile => ProfileType;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> web_height => DW;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> web_thickness => TW;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flange_length => BF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flange_thickness => TF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flangearea => TF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> AngleofAttachment => Theta;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> DN_Std => B1F;
     }
 }

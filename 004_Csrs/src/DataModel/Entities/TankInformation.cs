@@ -400,5 +400,8 @@ namespace Csrs.DataModel.Entities
             // from it.
             return base.ValidateObject(key, ErrorInfo);
         }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
     }
 }

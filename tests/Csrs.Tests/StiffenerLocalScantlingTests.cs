@@ -1,0 +1,71 @@
+using System;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 017 local scantling of a stiffener (StiffenerLocalScantling, as the rule manager registers it).
+    /// </summary>
+    [Collection("Common")]
+    public class StiffenerLocalScantlingTests
+    {
+        /// <summary>A T profile 400 x 20 of the project library on a horizontal longitudinal of the bottom.</summary>
+        private static StiffenerProperty NewStiffener(Root root)
+        {
+            var profile = new StiffenersModel();
+            profile.StiffProfID.Value = 5;
+            profile.ProfileType.Value = StiffenerProfileType.T;
+            profile.DW.Value = 400;
+            profile.TF.Value = 20;
+            root.ProjectLibrary = root.ProjectLibrary ?? new ProjectLibrary();
+            root.ProjectLibrary.StiffenersList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel> { profile };
+
+            var stiffener = new StiffenerProperty();
+            stiffener.StiffProfile.Value = 5;
+            stiffener.Angle.Value = 90;
+            stiffener.MemberType.Value = StrakeTypes.BOTTOM_SHELL_PLATING_STIFFENER;
+            stiffener.CurrentStiffenerOrientation.Value = StiffenerOrientationType.HorizontalStiffener;
+            stiffener.BendingCapacity.Value = 100;
+            return stiffener;
+        }
+
+        private static StiffenerLocalScantling NewScantling()
+        {
+            RuleManagerTests.RuleManagerOfTheModule();
+            var scantling = ContainerConfiguration.Container.Resolve<StiffenerLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            scantling.InitializeIntermediate(new StiffenerIntermediate());
+            return scantling;
+        }
+
+        [Fact]
+        public void RequiredSectionModulusAndWebThicknessOfALoadSet()
+        {
+            Root root = RuleManagerTests.NewProject();
+            StiffenerLocalScantling scantling = NewScantling();
+            StiffenerProperty stiffener = NewStiffener(root);
+            var loadSet = new LoadSet();
+            loadSet.LoadType = LoadType.ACTION;
+            loadSet.Id.Value = EnumLoadSetId.Loadcase1;
+            loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
+
+            scantling.CalculateLoadSetDependents(stiffener, loadSet);
+            scantling.Calculate(stiffener, 12);
+            // Cs is the smaller of hogging (stress on the stiffener side: 1 - 100/355) and sagging (Cs-max 0.9).
+            scantling.Cscalc(true, 100, -80, 355);
+            scantling.SectionModulus_Z(200, 800, 355, 4, EnumLoadSetId.Loadcase1, 0);
+            scantling.NetThicknessCalc(200, 800, 4, 355 / Math.Sqrt(3), EnumLoadSetId.Loadcase1, 0);
+
+            double cs = 1 - 100 / 355.0;
+            Assert.Equal(cs, scantling.PerBendingStressCoeff.Value, 9);
+            // Z = |P| s l^2 / (fbdg Si Cs ReH), fbdg 12 for a horizontal stiffener, Si 1.
+            Assert.Equal(200 * 800 * 16 / (12 * cs * 355), scantling.SectionModulus.Value, 6);
+            // tw = fshr |P| s lshr / (dshr min(1, Si Ct) taueH), dshr = hstf + tp = 420 + 12 at 90 degrees, Ct 0.9.
+            Assert.Equal(0.5 * 200 * 800 * 4 / (432 * 0.9 * (355 / Math.Sqrt(3))), scantling.NetThickness.Value, 6);
+        }
+    }
+}
