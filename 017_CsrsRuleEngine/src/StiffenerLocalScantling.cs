@@ -63,6 +63,7 @@ namespace Csrs.RuleEngine
 
             Externalpressure = m_modelManager.ModelContainer.Resolve<ExternalPressure>(ExecutionContext.LOCAL.ToString());
             Sloshingpressure = m_modelManager.ModelContainer.Resolve<Sloshingpressure>(ExecutionContext.LOCAL.ToString());
+            InitDecTable();
         }
 
         /// <summary>
@@ -617,8 +618,7 @@ namespace Csrs.RuleEngine
         {
             DataAttribute<double> value = new DataAttribute<double>(0.0);
             // A strake type with no entry in the table, such as Longitudinal, yields an impact
-            // pressure of zero rather than an error. The table must already have been built by
-            // InitDecTable; before that, this lookup would dereference a null table.
+            // pressure of zero rather than an error. The constructor builds the table (InitDecTable).
             if (sm_ImpactPressureDecisionTable.ContainsKey(strakeType))
             {
                 value = sm_ImpactPressureDecisionTable[strakeType](x, z, sectionId, alphawl, betapl, compInfo);

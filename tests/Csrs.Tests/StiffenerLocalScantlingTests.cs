@@ -67,5 +67,16 @@ namespace Csrs.Tests
             // tw = fshr |P| s lshr / (dshr min(1, Si Ct) taueH), dshr = hstf + tp = 420 + 12 at 90 degrees, Ct 0.9.
             Assert.Equal(0.5 * 200 * 800 * 4 / (432 * 0.9 * (355 / Math.Sqrt(3))), scantling.NetThickness.Value, 6);
         }
+
+        [Fact]
+        public void ImpactPressureOutsideTheImpactBandsAndOfAStrakeTheTableDoesNotNameIsNil()
+        {
+            RuleManagerTests.NewProject();
+            StiffenerLocalScantling scantling = NewScantling();
+            var compartment = new CompartmentInformation();
+            // Midship bottom (x/L 0.5) lies in neither the slamming nor the bow impact band.
+            Assert.Equal(0.0, scantling.ImpactPressureCalc(100, 0.2, 1, 40, 40, compartment, StrakeTypes.Bottom).Value);
+            Assert.Equal(0.0, scantling.ImpactPressureCalc(190, 15, 1, 40, 40, compartment, StrakeTypes.Longitudinal).Value);
+        }
     }
 }
