@@ -33,9 +33,6 @@ namespace Csrs.RuleEngine
             }
         }
 
-        /// <summary>The stiffener results the calculator hands in (StiffenerCalculator sets them).</summary>
-        public StiffenerIntermediate InitialResults { get => m_stiffenerIntermediate; set => InitializeIntermediate(value); }
-
         private StiffenerModelQueries DataQueryAPI { get; } = new StiffenerModelQueries();
 
         private static void LogInfo(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Other, EnumPriority.Normal);
@@ -168,7 +165,7 @@ namespace Csrs.RuleEngine
             /// <summary>Impact (Pt 1 Ch 10 Sec 1): required plastic section modulus Z_pl = f p s l_bdg^2 / (f_bdg ReH) (cm3, s in mm).</summary>
             public static double CalculateRequired_Plastic_modulus_Z(double p, double s, double lbdg, double fbdg, double factor, double reh) => Math.Abs(p) * s * lbdg * lbdg / (fbdg * factor * reh);
 
-            /// <summary>The elastic section modulus of the plastic one for a stiffener fixed at both ends: Z = Z_pl / 1.16 (plastic to elastic modulus ratio of the rule).</summary>
+            /// <summary>The elastic section modulus of the plastic one for a stiffener fixed at both ends: Z = Z_pl / Cp, Cp = 1.16 the rule's ratio of plastic to elastic section modulus (2-1-5/6.3.2).</summary>
             public static double CalculateRequired_Z_Impact(double zPlastic, double fbdg) => zPlastic / 1.16;
         }
 
@@ -221,8 +218,8 @@ namespace Csrs.RuleEngine
             public static double CalculateOfferedCrossSectionAreaFlange(StiffenerProfileType profile, double hstf, double tf, double af) => IsFlatBar(profile) ? 0 : hstf - tf / 2;
             /// <summary>A_f: the flange area the design breadth carries (0 for a flat bar).</summary>
             public static double CalculateStiffnerFlangeArea(StiffenerProfileType profile, double hw, double af) => IsFlatBar(profile) ? 0 : af;
-            /// <summary>b_fc: distance of the flange centroid from the web's mid-plane, 0 for symmetric flanges, else half the web thickness off the web face.</summary>
-            public static double CalculateStiffnerFlangeWidth(StiffenerProfileType profile, double hw, double tw) => IsSymmetric(profile) ? 0 : hw / 2 - tw / 2;
+            /// <summary>b_fc: distance of the flange centroid from the web's mid-plane, (bf - tw) / 2 for a one-sided flange, 0 for symmetric ones.</summary>
+            public static double CalculateStiffnerFlangeWidth(StiffenerProfileType profile, double flangeBreadth, double tw) => IsSymmetric(profile) ? 0 : (flangeBreadth - tw) / 2;
         }
 
         /// <summary>The equivalent angle of a bulb flat of web height h'w and thickness t'w: hw = h'w - h'w/9.2 + 2, tf = h'w/9.2 - 2,
