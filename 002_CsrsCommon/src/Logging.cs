@@ -79,6 +79,9 @@ namespace Csrs.Common
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        // The forms the internal pressure rules call (017 InternalPressure.2).
+        public static void Information(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.General, EnumPriority.Normal);
+        public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
 
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".

@@ -1274,6 +1274,12 @@ namespace Csrs.RuleEngine
 
         #endregion
         #endregion
+
+        /// <summary>The full (scantling) draught T_SC the pressure rules take, m.</summary>
+        public double GetFullDraft()
+        {
+            return PrincipleParticularsModel.Instance.ScantlingDraught.Value;
+        }
     }
 
 }

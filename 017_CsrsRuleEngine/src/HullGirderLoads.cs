@@ -840,5 +840,13 @@ NonRuleManager objNRM = new NonRuleManager();
             }
         }
         #endregion
+
+        /// <summary>The load set the bulkhead heights (Zbhp) of the local dynamic pressures go with.</summary>
+        public LoadSet ZbhpLoadSet { get; private set; }
+
+        public void SetZbhp(LoadSet loadSet)
+        {
+            ZbhpLoadSet = loadSet;
+        }
     }
 }

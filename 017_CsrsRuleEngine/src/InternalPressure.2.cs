@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Dynamic;
 using System.Linq;
+using Csrs.Common.StructuralObjects;
 
 namespace Csrs.RuleEngine
 {
@@ -29,7 +30,7 @@ namespace Csrs.RuleEngine
             {
                 // TryAdd does not overwrite, so each pressure type keeps the first delegate
                 // registered for it.
-                sm_InternalPressureDecTable = new ConcurrentDictionary<InternalPressureType, IntPressureDelegate>();
+                sm_InternalPressureDecTable = new ConcurrentDecisionTable<InternalPressureType, IntPressureDelegate>();
 
                 #region Normal =============================
                 /// Normal : P1 = 1
@@ -47,7 +48,7 @@ namespace Csrs.RuleEngine
                     double hac = Math.Max(compartment.CHei, 25);
                     //Tanks intended for carriage of dry cargo excluding bulk cargoes
 
-                    if (compartment.CType == CompartmentType.Cargo && compartment.Content == ContentType.DryCargo)
+                    if (compartment.CType == CompartmentType.Cargo && compartment.ContentType.Value == ContentType.DryCargo)
                     {
                         // For dry cargo compartments, the head is measured to the top of the air
                         // pipe instead. The highest air pipe vertex is divided by 1000, so the Z
@@ -58,10 +59,10 @@ namespace Csrs.RuleEngine
 
                     // The content is copied to a local so the compartment's own content is left
                     // unchanged when it is reclassified below.
-                    ContentType contentTmp = compartment.Content;
+                    ContentType contentTmp = compartment.ContentType.Value;
                     // On bulk carriers, a dry cargo hold not flagged as dry bulk is still treated
                     // as dry bulk for the static load.
-                    if (intModel.GetShipType() == ShipType.Bulk && !intermediatePressure.IsDryBulk && compartment.CType== CompartmentType.Cargo && compartment.Content== ContentType.DryCargo)
+                    if (intModel.GetShipType() == ShipType.BulkCarrier && !intermediatePressure.IsDryBulk && compartment.CType== CompartmentType.Cargo && compartment.ContentType.Value== ContentType.DryCargo)
                     {
                         contentTmp = ContentType.DryBulk;
                     }
@@ -79,7 +80,7 @@ namespace Csrs.RuleEngine
                         loadSet.PlsCalcMethod = loadSet.PlsCalcMethod + ", P_ls";
                     }
                     //With intermediate calculation
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Composite.IntermediateCalc)
                     {
                         //Set kAPls
                         loadSet.KAPLS = null;
@@ -87,20 +88,20 @@ namespace Csrs.RuleEngine
                         // The intermediate values are recorded only when intermediate calculation
                         // is switched on. They are stored under the P1 key with their symbols and
                         // units for the report.
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHa, intPressure.PressHand.Value, IntermediateCalc.unitKaMetre);
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHa, intPressure.PressHand.Value, IntermediateCalc.unitKaMetre);
 
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHas, hls, IntermediateCalc.unitKaMetre);
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHas, hls, IntermediateCalc.unitKaMetre);
 
                         // The recorded load point height has the same coating and corrosion
                         // adjustment as the height used in the calculation.
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHp, LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), IntermediateCalc.unitKaMetre);
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, IntermediateUtil.symbolHp, LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), IntermediateCalc.unitKaMetre);
 
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, IntermediateUtil.symbolNf, loadSet.FullnessLongitudinalBulkhead, IntermediateCalc.unitNone);
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, IntermediateUtil.symbolNf, loadSet.FullnessLongitudinalBulkhead, IntermediateCalc.unitNone);
 
                         // Records the returned Pls so the report matches the value logged and
                         // returned below.
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, IntermediateUtil.symbolPls, PlsCalced, IntermediateCalc.unitKNperM2);
-                        loadSet.DataQueried_ConstantList.Set(loadSet, EnumInternalPressureType.P1_UniformLoad, intermediatePressure, "refCC");
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, IntermediateUtil.symbolPls, PlsCalced, IntermediateCalc.unitKNperM2);
+                        loadSet.DataQueried_ConstantList.Set(loadSet, InternalPressureType.P1_UniformLoad, intermediatePressure, "refCC");
 
 
                     }
@@ -131,16 +132,16 @@ namespace Csrs.RuleEngine
                     // Applies the same floor of 25 as the uniform load, taken here from GetZMin.
                     double increasedHeightMinimum = Math.Max(compartment.GetZMin(), 25);
 
-                    if (compartment.CType == CompartmentType.Cargo && compartment.Content == ContentType.DryCargo)
+                    if (compartment.CType == CompartmentType.Cargo && compartment.ContentType.Value == ContentType.DryCargo)
                     {
                         // Uses the air pipe top in metres plus 0.76, as in the uniform load.
                         hls = m_dataQueryAPI.GetMaxZ(LoadUtil.GetAirPipeVertexes(m_dataQueryAPI, intermediatePressure.LongitudinalReferenceId.Value, false)) / 1000 + 0.76;
                     }
 
-                    ContentType contentTmp = compartment.Content;
+                    ContentType contentTmp = compartment.ContentType.Value;
                     // Unlike the uniform load, only holds explicitly flagged as dry bulk are
                     // treated as dry bulk here.
-                    if (intModel.GetShipType() == ShipType.Bulk && intermediatePressure.IsDryBulk)
+                    if (intModel.GetShipType() == ShipType.BulkCarrier && intermediatePressure.IsDryBulk)
                     {
                         contentTmp = ContentType.DryBulk;
                     }
@@ -148,7 +149,7 @@ namespace Csrs.RuleEngine
                     double Pht;
                     // Returns the test pressure Pst and also gives back the testing load height
                     // Pht through the out parameter.
-                    double Pst = IntermediatePressureCalculator.CalculateDensityVerticalDistanceSlope(intPressure, compartment.CType, contentTmp, LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMax), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMin), increasedHeightMinimum, Math.Abs(hls - LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMin)), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, sm.Z), HullGirderCnt, out Pht);
+                    double Pst = IntermediatePressureCalculator.CalculateDensityVerticalDistanceSlope(intPressure, compartment.CType, contentTmp, LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMax), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMin), increasedHeightMinimum, Math.Abs(hls - LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMin)), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, sm.DeckHeight), HullGirderCnt, out Pht);
 
                     // Clears the k-factor so an earlier value does not carry into the test
                     // pressure.
@@ -159,7 +160,7 @@ namespace Csrs.RuleEngine
                         loadSet.PlsCalcMethod = "Tank testing Pressure, Pst";
                     }
                     //With intermediate calculation
-                    if (Csrs.Common.Composite.IntermediateCalc && loadSet.PlsCalcMethod == null)
+                    if (Composite.IntermediateCalc && loadSet.PlsCalcMethod == null)
                     {
                         //Set kAPls
                         loadSet.KAPLS = null;
@@ -241,7 +242,7 @@ namespace Csrs.RuleEngine
                         loadSet.PlsCalcMethod = loadSet.PlsCalcMethod + ", P_fs";
                     }
 
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Composite.IntermediateCalc)
                     {
                         // Clears the k-factor only when intermediate output is on.
                         loadSet.KAPLS = null;
@@ -278,7 +279,7 @@ namespace Csrs.RuleEngine
 
                     // Only the first DHOT record for the ship is used. When there is none, no
                     // cargo tank is chosen and Zmax and Zmin stay at zero.
-                    CargoTankDHOT cargotankDHOT = m_dataQueryAPI.GetCargoTankDHOTs(loadSet.Project.ShipInformationId).FirstOrDefault();
+                    CargoTankDHOT cargotankDHOT = m_dataQueryAPI.GetCargoTankDHOTs().FirstOrDefault();
                     CargoTank cargoTank = null;
 
                     BulkheadFrameTableModel bhdInfo = intModel.GetBulkheadFrameTableModel();
@@ -346,7 +347,7 @@ namespace Csrs.RuleEngine
                     }
                     // The dynamic intermediate values are written only once, while the Z list for
                     // the dynamic pressure is still unset.
-                    if (Csrs.Common.Composite.IntermediateCalc && loadSet.Data_Z_List_For_InternalDynamicPressureType == null)
+                    if (Composite.IntermediateCalc && loadSet.Data_Z_List_For_InternalDynamicPressureType == null)
                     {
                         Cal_Pld_withIC(loadSet, hullGirderLoads, acceleration, compartment, intermediatePressure);
                     }
@@ -371,7 +372,7 @@ namespace Csrs.RuleEngine
                     List<VjPoint> listPoints = null;
                     hullGirderLoads.SetZbhp(loadSet);
 
-                    CargoTankDHOT cargotankDHOT = m_dataQueryAPI.GetCargoTankDHOTs(loadSet.Project.ShipInformationId).FirstOrDefault();
+                    CargoTankDHOT cargotankDHOT = m_dataQueryAPI.GetCargoTankDHOTs().FirstOrDefault();
                     CargoTank cargoTank = null;
 
                     BulkheadFrameTableModel bhdInfo = intModel.GetBulkheadFrameTableModel();
@@ -406,7 +407,7 @@ namespace Csrs.RuleEngine
                     {
                         loadSet.PlsCalcMethod = loadSet.PlsCalcMethod + ", P_fd";
                     }
-                    if (Csrs.Common.Composite.IntermediateCalc && loadSet.Data_Z_List_For_InternalDynamicPressureType == null)
+                    if (Composite.IntermediateCalc && loadSet.Data_Z_List_For_InternalDynamicPressureType == null)
                     {
                         // Shares the intermediate writer with P2 and is skipped once the Z list
                         // exists.

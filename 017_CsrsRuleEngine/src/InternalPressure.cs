@@ -104,13 +104,13 @@ namespace Csrs.RuleEngine
         public InternalPressureType CargoCarried { get; set; }
 
         /// <summary>
-        /// Builds the shared decision tables of the pieces of this class that are built: the
-        /// bulkhead position by corrugation, the loading condition by filling levels, the cargo
-        /// type by loading condition and the angle of repose by cargo type. The table of pressure
-        /// rules is built by InitInternalPressueDecTable (InternalPressure.2.cs, left out).
+        /// Builds the shared decision tables: the pressure rules by pressure type (InternalPressure.2),
+        /// the bulkhead position by corrugation, the loading condition by filling levels, the cargo
+        /// type by loading condition and the angle of repose by cargo type.
         /// </summary>
         private void SetupDecisionTables()
         {
+            InitInternalPressueDecTable();
             InitXDistanceBHDDecTable();
             InitLoadingCondtionDecTable();
             InitCargoTypeDecTable();

@@ -49,15 +49,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Ls = 529,
         NULL = 530,
         NoForce = 531,
-        P16_DryBulkCargoLoad = 532,
-        P1_UniformLoad = 533,
-        P256_SlammingLoad = 534,
-        P2_DynamicPressure = 535,
-        P32_DryBulkDeepTank = 536,
-        P4_TankTestingLoad = 537,
-        P512_DeepTank = 538,
-        P8_10131FwdAft = 539,
         Sea = 540,
-        St = 541
+        St = 541,
+        // The pressure rules of InternalPressure.2 name the pressure bits by their value (P1 = Pls ... P512 = Pfd).
+        P1_UniformLoad = Pls,
+        P2_DynamicPressure = Pld,
+        P4_TankTestingLoad = Pst,
+        P8_10131FwdAft = Phb,
+        P16_DryBulkCargoLoad = Pbs,
+        P32_DryBulkDeepTank = Pbd,
+        P256_SlammingLoad = Pfs,
+        P512_DeepTank = Pfd
     }
 }

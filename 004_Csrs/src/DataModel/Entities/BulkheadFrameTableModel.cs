@@ -243,5 +243,11 @@ namespace Csrs.DataModel.Entities
             // If ValidateData fails, no bulkhead checks run and no bulkhead error is added here.
             return false;
         }
+
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
+        // the cargo holds foremost first or aftmost first.
+        public BHDFrameType GetBHDFrameDesignation() => BHDFrameType.Value;
+        public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
+        public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }
 }

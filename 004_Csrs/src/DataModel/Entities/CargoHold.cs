@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
 using System;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -110,5 +111,10 @@ namespace Csrs.DataModel.Entities
         public Bulkhead AftBulkhead { get; set; }
         public Bulkhead ForeBulkhead { get; set; }
         public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
+
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the hold's id and
+        // the cargo tank of the hold (CargoTank.HoldId), if any.
+        [JsonIgnore] public string _Id => HoldId.Value;
+        [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);
     }
 }

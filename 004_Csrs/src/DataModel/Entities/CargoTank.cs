@@ -5,6 +5,7 @@ using Csrs.Common.Services;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -191,5 +192,11 @@ namespace Csrs.DataModel.Entities
             // through this call and is not returned to the caller.
             return base.ValidateObject(key, ErrorInfo);
         }
+
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the tank's hold and
+        // the vertical extent (m) of the compartment of the same name.
+        public string KeyCargoHold => HoldId.Value;
+        public double GetZBhpMax() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMax ?? 0;
+        public double GetZBhpMin() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMin ?? 0;
     }
 }

@@ -91,5 +91,7 @@ namespace Csrs.DataModel.Entities
 
             return base.ValidateObject(key, ErrorInfo);
         }
+
+        public ObservableCollectionExtention<CargoTank> CargoTanks() => CargoTankColl;
     }
 }

@@ -1401,5 +1401,18 @@ namespace Csrs.DataModel.Entities
 
         [JsonIgnore]
         public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the type, id and
+        // vertical extent of the compartment (m, from its points; the tank top when it has none).
+        [JsonIgnore] public CompartmentType CType => CompartmentType.Value;
+        [JsonIgnore] public int CompartmentId => CompartmentID.Value;
+        [JsonIgnore] public double ZMax => ThreeDPoints != null && ThreeDPoints.Count > 0 ? ThreeDPoints.Max(p => p.Z.Value) : ZTop.Value;
+        [JsonIgnore] public double ZMin => ThreeDPoints != null && ThreeDPoints.Count > 0 ? ThreeDPoints.Min(p => p.Z.Value) : 0;
+        [JsonIgnore] public double CHei => ZMax - ZMin;
+        public double GetZMax() => ZMax;
+        public double GetZMin() => ZMin;
+        /// <summary>The reference point (highest V_j) a load set's dynamic pressure took.</summary>
+        [JsonIgnore] public Point3D CalculatedReferencePoint { get; private set; }
+        public void SetCalculatedCompartmentInformation(LoadSet loadSet, Point3D referencePoint) => CalculatedReferencePoint = referencePoint;
     }
 }

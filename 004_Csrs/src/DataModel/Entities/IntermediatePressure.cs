@@ -157,5 +157,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>The load calculation point and the assessment, as the pressure calculations read them.</summary>
         public Point3D Location => Lcp;
         public AssessmentType Assessment => Assessement.Value;
+
+        // The load point under the names the internal pressure rules (017 InternalPressure.2) give it.
+        public Point3D LongRefPntVertex => Lcp;
+        public DataAttribute<Point3D> LongitudinalReferenceId => new DataAttribute<Point3D>(Lcp);
+        /// <summary>Set where a hold of a bulk carrier is to take the dry bulk cargo pressures.</summary>
+        public bool IsDryBulk { get; set; }
     }
 }

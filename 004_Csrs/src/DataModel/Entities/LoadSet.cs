@@ -282,6 +282,28 @@ namespace Csrs.DataModel.Entities
         /// The dynamic pressure components of the load set as the results grid shows them.
         /// </summary>
         public LoadSetGridElementData GridElementData { get; set; } = new LoadSetGridElementData();
+
+        // The members the internal pressure rules (017 InternalPressure.2) read and write: the rule
+        // clause of the pressure taken, the adjusted k-factor note, the fullness factors under the
+        // rules' names, the calculation text of the dynamic pressure and the intermediate values.
+        [JsonIgnore] public string PlsCalcMethod { get; set; }
+        [JsonIgnore] public string KAPLS { get; set; }
+        public double FullnessLongitudinalBulkhead => Fulll.Value;
+        public double FullnessTransverseBulkhead => Fullt.Value;
+        [JsonIgnore] public string PressCalculationSentence { get; set; }
+        [JsonIgnore] public List<double> Data_Z_List_For_InternalDynamicPressureType { get; set; }
+        [JsonIgnore] public IntermediateValueList DataQueried_ConstantList { get; } = new IntermediateValueList();
+        /// <summary>The load case the filling was switched to (dry bulk cargo pressures run on the empty filling).</summary>
+        [JsonIgnore] public string FillingLoadCase { get; private set; }
+        /// <summary>The levelling load of the local dynamic pressure (kN/m2).</summary>
+        [JsonIgnore] public double LocalPressureLevelling { get; private set; }
+        public void SetLoadCaseToEmptyFilling(string loadCase) => FillingLoadCase = loadCase;
+        public void SetKAPLSAdjusted(string note) => KAPLS = note;
+        public void SetLocalPressureLevelling(double pressure) => LocalPressureLevelling = pressure;
+        public void SetDataLocalPressureLevelling(double pressure) => LocalPressureLevelling = pressure;
+        /// <summary>Records the slamming symbols of 1-4-6 Table 6 under the method taken.</summary>
+        public void SetTable6SlammingLoad() => DataQueried_ConstantList.Set(PlsCalcMethod, Id, "1-4-6/Table 6", "");
+        public SectionModel GetSectionModel(DataAttribute<int> sectionId) => LongModelinglModel.Instance.GetSection(sectionId.Value);
     }
 }
 
@@ -317,5 +339,17 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> ExternalLpf1 { get; set; } = new DataAttribute<double>(0.0, "Load point factor 1", "-");
         public DataAttribute<double> ExternalLpf2 { get; set; } = new DataAttribute<double>(0.0, "Load point factor 2", "-");
         public DataAttribute<double> AdditionalPw { get; set; } = new DataAttribute<double>(0.0, "Additional wave pressure", "kN/m2");
+    }
+
+    /// <summary>
+    /// The intermediate values a pressure rule records for the report: each entry is the rule
+    /// quantity (or its symbol) with its value, unit and the rule reference it comes from.
+    /// </summary>
+    [Serializable]
+    public class IntermediateValueList : List<Tuple<string, object, string>>
+    {
+        public void Set(LoadSet loadSet, InternalPressureType pressure, string symbol, double value, string unit) => Add(Tuple.Create(pressure + " " + symbol, (object)value, unit));
+        public void Set(LoadSet loadSet, InternalPressureType pressure, IntermediatePressure intermediatePressure, string name) => Add(Tuple.Create(pressure + " " + name, (object)intermediatePressure.Lcp, ""));
+        public void Set(string method, object value, string reference, string note) => Add(Tuple.Create(method, value, reference));
     }
 }
