@@ -53,7 +53,7 @@ namespace Csrs.RuleEngine
 
 				// Symbols are added only when intermediate calculations are on and none exist yet,
 				// so a load set reused across calls gets one symbol list, not duplicates.
-				if (Common.Composite.IntermediateCalc && loadSet.Calculation.Symbols == null)
+				if (Composite.IntermediateCalc && loadSet.Calculation.Symbols == null)
 				{
 					loadSet.Calculation.AddSymbol(compartment.TankTop, "1-4-6/Symbols", "Z top of compartment");
 					loadSet.Calculation.AddSymbol(DataConvert.ConvertDoubleToString(airPipeTop, "Z top of air pipe", "m"), "1-4-6/Symbols", "Z top tank");
@@ -114,7 +114,7 @@ namespace Csrs.RuleEngine
 
 				pBD = intPressure.GetPBDCalc(intermediatePressure, loadSet, compartment, acceleration, hullGirderLoads, loadCase, lcf);
 
-				loadSet.LoadType.Value = InternalDynamicPressureType.INTERNAL_DYNAMIC_PRESSURE_BULKCARGO;
+				loadSet.DynamicLoadReference.Value = InternalDynamicPressureType.INTERNAL_DYNAMIC_PRESSURE_BULKCARGO;
 				loadSet.Calculation.AddReference("1-4-6/2.4.1");
 				loadSet.Calculation.AddReference("1-4-6/2.4.3");
 
@@ -229,7 +229,7 @@ namespace Csrs.RuleEngine
 
 			internal bool IsTankInHold(CargoTank p)
 			{
-				return p.CargoHoldName.Value == _cargoHold.Name.Value;
+				return p.CargoHoldName.Value == _cargoHold.Name;
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace Csrs.RuleEngine
 
 			internal bool IsFilteredTankInHold(CargoTank p)
 			{
-				return p.CargoHoldName.Value == _cargoHold.Name.Value;
+				return p.CargoHoldName.Value == _cargoHold.Name;
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace Csrs.RuleEngine
 			internal bool MatchesAdditionalHold(AdditionalHold a)
 			{
 				// Name comparison uses string Equals, so it is case-sensitive.
-				return a.CargoHoldName.Value.Equals(_cargoHold.Name.Value);
+				return a.CargoHoldName.Value.Equals(_cargoHold.Name);
 			}
 		}
 

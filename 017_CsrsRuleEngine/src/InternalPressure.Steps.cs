@@ -126,6 +126,23 @@ namespace Csrs.RuleEngine
             loadSet.DataQueried_ConstantList.Set(loadSet.PlsCalcMethod, compartment.CalculatedReferencePoint, "1-4-6/1.3.1", "");
         }
 
+        /// <summary>Tank testing pressure P_st (1-4-6/Table 13) under the name the tank testing rules (InternalPressure.13) call.</summary>
+        internal double GetPstPressure(CompartmentType compartmentType, ContentType contentType, double z, double ztop, double zbd, double hair, double ppv, double zh, int connectedCount, out double zst)
+        {
+            return TankTestingPressure_Pst(compartmentType, contentType, z, ztop, zbd, hair, ppv, zh, connectedCount, out zst);
+        }
+
+        /// <summary>Static and dynamic dry bulk cargo pressures P_bs, P_bd under the names InternalPressure.13 calls.</summary>
+        internal double GetPBSCalc(IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment)
+        {
+            return PbMaxCalculator(this, intermediatePressure, loadSet, compartment);
+        }
+
+        internal double GetPBDCalc(IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment, Acceleration acceleration, HullGirderLoads hullGirderLoads, EnumLoadCase loadCase, LoadCombinationFactor lcf)
+        {
+            return PhbCalculator(this, intermediatePressure, loadSet, compartment, acceleration, hullGirderLoads, loadCase, lcf);
+        }
+
         /// <summary>The ship type and the bulkhead frame table of the open project.</summary>
         private sealed class InternalModel
         {
@@ -205,6 +222,25 @@ namespace Csrs.RuleEngine
             return CompartmentInformationModel.Instance.CompInfoColl.Where(c => c.IsConnectedTank.Value && c.ConnectedCompartmentID.Value == compartmentId).ToList();
         }
 
+        /// <summary>The additional holds (load cases) of the cargo hold the section lies in.</summary>
+        public static List<AdditionalHold> GetAdditionalHoldMethod(this IDataQueryAPI api, int sectionId, int compartmentNumber)
+        {
+            int frame = LongModelinglModel.Instance.GetSection(sectionId)?.FrameNo.Value ?? 0;
+            CargoHold hold = BulkheadFrameTableModel.Instance.GetAftCargoHoldComp().FirstOrDefault(h => h.StartFrame.Value <= frame && frame < h.EndFrame.Value);
+            var holds = CargoTankModel.Instance?.CTBCColl?.CHAdditional?.CHColl;
+            if (hold == null || holds == null)
+            {
+                return new List<AdditionalHold>();
+            }
+            return holds.Where(a => a.HoldId.Value == hold.HoldId.Value).ToList();
+        }
+
+        /// <summary>The top of the cargo hold at the section: the deck at side (mm).</summary>
+        public static Point3D GetCargoHoldTop(this IDataQueryAPI api, int sectionId, bool isPort)
+        {
+            return LongModelinglModel.Instance.GetSection(sectionId)?.IntersectPtDeckAndSide ?? new Point3D();
+        }
+
         /// <summary>The double hull oil tanker's cargo tank tables of the project.</summary>
         public static List<CargoTankDHOT> GetCargoTankDHOTs(this IDataQueryAPI api)
         {
@@ -223,6 +259,24 @@ namespace Csrs.RuleEngine
         public const string symbolPls = "P_ls";
 
         public static DataAttribute<double> Write(double value, string description, string unit) => new DataAttribute<double>(value, description, unit);
+    }
+
+    /// <summary>A value with its label and unit as a report symbol.</summary>
+    public static class DataConvert
+    {
+        public static DataAttribute<double> ConvertDoubleToString(double value, string description, string unit) => new DataAttribute<double>(value, description, unit);
+    }
+
+    /// <summary>The trace of the load calculation expressions.</summary>
+    public static class NameValueExpression
+    {
+        public static void AddLoadCalcExpression(string expression, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(expression, category, priority);
+    }
+
+    /// <summary>The method a pressure is calculated by.</summary>
+    public enum CalculationMethod
+    {
+        MARSDEN
     }
 
     public static class IntermediateCalc

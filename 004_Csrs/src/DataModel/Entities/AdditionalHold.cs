@@ -99,5 +99,8 @@ namespace Csrs.DataModel.Entities
                 return m_uniqueID;
             }
         }
+
+        /// <summary>The hold of the additional hold row, as the internal pressure rules match it.</summary>
+        public DataAttribute<string> CargoHoldName => HoldId;
     }
 }

@@ -418,5 +418,11 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<CargoType> LoadedPerCId => HFFilled;
         public NDataAttribute<CargoType> AdjacentBallastedPerCId => APFilled;
         public NDataAttribute<CargoType> AdjacentLoadedPerCId => AFFilled;
+
+        // The same cargo under the names the tank testing rules (017 InternalPressure.13) read.
+        public DataAttribute<CargoType?> AftCargoType => new DataAttribute<CargoType?>(BallastedPerCId.Nvalue);
+        public DataAttribute<CargoType?> FwdCargoType => new DataAttribute<CargoType?>(LoadedPerCId.Nvalue);
+        public DataAttribute<CargoType?> OtherCargoType => new DataAttribute<CargoType?>(AdjacentBallastedPerCId.Nvalue);
+        public DataAttribute<CargoType?> AdjHoldCargoType => new DataAttribute<CargoType?>(AdjacentLoadedPerCId.Nvalue);
     }
 }

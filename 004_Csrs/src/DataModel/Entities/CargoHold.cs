@@ -116,5 +116,8 @@ namespace Csrs.DataModel.Entities
         // the cargo tank of the hold (CargoTank.HoldId), if any.
         [JsonIgnore] public string _Id => HoldId.Value;
         [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);
+        [JsonIgnore] public DataAttribute<int> HoldNumber => CargoID;
+        [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
+        [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
     }
 }

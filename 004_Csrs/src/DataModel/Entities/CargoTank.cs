@@ -198,5 +198,6 @@ namespace Csrs.DataModel.Entities
         public string KeyCargoHold => HoldId.Value;
         public double GetZBhpMax() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMax ?? 0;
         public double GetZBhpMin() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMin ?? 0;
+        public DataAttribute<string> CargoHoldName => HoldId;
     }
 }

@@ -163,5 +163,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<Point3D> LongitudinalReferenceId => new DataAttribute<Point3D>(Lcp);
         /// <summary>Set where a hold of a bulk carrier is to take the dry bulk cargo pressures.</summary>
         public bool IsDryBulk { get; set; }
+        /// <summary>The section of the load point, by which the tank testing rules look up the hold's section.</summary>
+        public DataAttribute<int> CargoHoldNumber => SectionId;
+        public Point3D LoadPoint => Lcp;
     }
 }

@@ -304,6 +304,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>Records the slamming symbols of 1-4-6 Table 6 under the method taken.</summary>
         public void SetTable6SlammingLoad() => DataQueried_ConstantList.Set(PlsCalcMethod, Id, "1-4-6/Table 6", "");
         public SectionModel GetSectionModel(DataAttribute<int> sectionId) => LongModelinglModel.Instance.GetSection(sectionId.Value);
+        /// <summary>The static and dynamic pressure types a tank testing or dry bulk rule took, its calculation record and method.</summary>
+        [JsonIgnore] public DataAttribute<InternalStaticPressureType> LoadReference { get; } = new DataAttribute<InternalStaticPressureType>(InternalStaticPressureType.None);
+        [JsonIgnore] public DataAttribute<InternalDynamicPressureType> DynamicLoadReference { get; } = new DataAttribute<InternalDynamicPressureType>(InternalDynamicPressureType.None);
+        [JsonIgnore] public PressureCalculationRecord Calculation { get; } = new PressureCalculationRecord();
+        [JsonIgnore] public object PressureCalcType { get; private set; }
+        public void SetPressureCalcType(object method) => PressureCalcType = method;
     }
 }
 
@@ -351,5 +357,20 @@ namespace Csrs.DataModel.Entities
         public void Set(LoadSet loadSet, InternalPressureType pressure, string symbol, double value, string unit) => Add(Tuple.Create(pressure + " " + symbol, (object)value, unit));
         public void Set(LoadSet loadSet, InternalPressureType pressure, IntermediatePressure intermediatePressure, string name) => Add(Tuple.Create(pressure + " " + name, (object)intermediatePressure.Lcp, ""));
         public void Set(string method, object value, string reference, string note) => Add(Tuple.Create(method, value, reference));
+    }
+
+    /// <summary>
+    /// The calculation record of a pressure rule: its rule references, description, symbols and
+    /// expression, as the report shows them.
+    /// </summary>
+    [Serializable]
+    public class PressureCalculationRecord
+    {
+        public List<string> References { get; } = new List<string>();
+        public string Description { get; set; } = string.Empty;
+        public List<Tuple<object, string, string>> Symbols { get; private set; }
+        public string Expression { get; set; }
+        public void AddReference(string reference) => References.Add(reference);
+        public void AddSymbol(object symbol, string reference, string name) => (Symbols ?? (Symbols = new List<Tuple<object, string, string>>())).Add(Tuple.Create(symbol, reference, name));
     }
 }

@@ -150,5 +150,11 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> Bj { get; set; } = new DataAttribute<double>(0.0, "Moulded line, left", "mm");
         public DataAttribute<double> NeturalAxisLen_PortSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at port side", "m");
         public DataAttribute<double> NeturalAxisLen_StbSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at starboard side", "m");
+
+        // The section and deck heights as the tank testing rules (017 InternalPressure.13) read them.
+        public static SectionModel GetSectionModel(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
+        public DataAttribute<double> BulkheadDeckZ => DeckHeight;
+        public DataAttribute<double> DeckZ => DeckHeight;
+        public NDataAttribute<int> FrameNumber => FrameNo;
     }
 }
