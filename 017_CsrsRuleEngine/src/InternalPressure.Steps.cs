@@ -198,7 +198,7 @@ namespace Csrs.RuleEngine
         /// <summary>The top points (mm) of the air pipes of the compartments holding the point.</summary>
         public static List<double> GetAirPipeVertexes(IDataQueryAPI api, Point3D point, bool isPort)
         {
-            return CompartmentInformationModel.Instance.CompInfoColl
+            return (CompartmentInformationModel.Instance.CompInfoColl ?? Enumerable.Empty<CompartmentInformation>())
                 .Where(c => c.ZMin <= point.Z.Value && point.Z.Value <= c.ZMax && c.ZtopOfAirPipe.Nvalue.HasValue)
                 .Select(c => c.ZtopOfAirPipe.Value * 1000).ToList();
         }
@@ -219,7 +219,7 @@ namespace Csrs.RuleEngine
         /// <summary>The compartments connected to the compartment (connected tanks share one test head).</summary>
         public static List<CompartmentInformation> GetLSRCT(this IDataQueryAPI api, DataAttribute<int> sectionId, int compartmentId)
         {
-            return CompartmentInformationModel.Instance.CompInfoColl.Where(c => c.IsConnectedTank.Value && c.ConnectedCompartmentID.Value == compartmentId).ToList();
+            return (CompartmentInformationModel.Instance.CompInfoColl ?? Enumerable.Empty<CompartmentInformation>()).Where(c => c.IsConnectedTank.Value && c.ConnectedCompartmentID.Value == compartmentId).ToList();
         }
 
         /// <summary>The additional holds (load cases) of the cargo hold the section lies in.</summary>

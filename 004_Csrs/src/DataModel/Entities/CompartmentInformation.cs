@@ -1414,7 +1414,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The reference point (highest V_j) a load set's dynamic pressure took.</summary>
         [JsonIgnore] public Point3D CalculatedReferencePoint { get; private set; }
         public void SetCalculatedCompartmentInformation(LoadSet loadSet, Point3D referencePoint) => CalculatedReferencePoint = referencePoint;
-        // and under the names the tank testing rules (017 InternalPressure.13) read.
+        // The same under the names the tank testing rules (017 InternalPressure.13) read.
         [JsonIgnore] public DataAttribute<int> CompartmentNumber => CompartmentID;
         [JsonIgnore] public NDataAttribute<double> AirPipeTop => ZtopOfAirPipe;
         [JsonIgnore] public NDataAttribute<double> ReliefValvePressure => Ppv;
