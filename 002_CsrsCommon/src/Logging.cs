@@ -309,6 +309,10 @@ namespace Csrs.Common
 
         public static void LogMethodEntry(Logger logger, [System.Runtime.CompilerServices.CallerMemberName] string method = null) =>
             logger.Log("Entering " + method, EnumCategory.Info, EnumPriority.Low);
+
+        /// <summary>Logs an error met in a rule step (017 InternalPressure.10).</summary>
+        public static void SaveErrorLog(string message, Exception exception, EnumCategory category, EnumPriority priority) =>
+            CsrsFrameworkHelper.Log(message, exception, category, priority);
     }
 }
 

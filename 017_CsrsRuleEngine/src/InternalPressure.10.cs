@@ -6,6 +6,7 @@ using Csrs.Interfaces;
 using Csrs.DataModelModule;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.Common;
 
 
 namespace Csrs.RuleEngine
@@ -91,7 +92,7 @@ namespace Csrs.RuleEngine
                 }
                 // Runs even when no side-tank bands were handled, so it then uses whatever area
                 // values the load set already holds.
-                loadSet.DryBulkCargo.AreaTwdWbtFwd.Value = CalculateTotalArea(loadSet.DryBulkCargo.AreaBhdFwd.Value, loadSet.DryBulkCargo.AreaTwdFwd.Value,
+                loadSet.DryBulkCargo.AreaTwdWbtFwd.Value = InternalLoadsFormula_July2012.CalcAreaBasedOnMidShipCargoHold_s0(loadSet.DryBulkCargo.AreaBhdFwd.Value, loadSet.DryBulkCargo.AreaTwdFwd.Value,
                     loadSet.DryBulkCargo.AreaUpperAft.Value, loadSet.DryBulkCargo.AreaRdwAft.Value, loadSet.DryBulkCargo.AreaWtdAft.Value);
             }
             catch (Exception ex)

@@ -235,6 +235,19 @@ namespace Csrs.RuleEngine
             return holds.Where(a => a.HoldId.Value == hold.HoldId.Value).ToList();
         }
 
+        /// <summary>The section (InternalPressure.10).</summary>
+        public static SectionModel GetSection(this IDataQueryAPI api, int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
+
+        /// <summary>
+        /// Height of the inner bottom at the section (mm): the highest point of its inner bottom
+        /// strakes, from which h_HPU (1-4-6/2.3) is measured.
+        /// </summary>
+        public static double GetMaxWindLine(this IDataQueryAPI api, int sectionId)
+        {
+            var innerBottom = (LongModelinglModel.Instance.GetSection(sectionId)?.StrakeList ?? new List<StrakeModel>()).Where(s => s.StrakeType == StrakeTypes.InnerBottom).ToList();
+            return innerBottom.Count == 0 ? 0 : innerBottom.Max(s => s.MaxZ);
+        }
+
         /// <summary>The top of the cargo hold at the section: the deck at side (mm).</summary>
         public static Point3D GetCargoHoldTop(this IDataQueryAPI api, int sectionId, bool isPort)
         {

@@ -131,6 +131,12 @@ using Microsoft.Practices.Unity;
             // An empty or null key, or a key not found, returns an empty string rather than null.
             return string.Empty;
         }
+
+        /// <summary>The coordinates of the nodes, three per node (x, y, z).</summary>
+        public static double[] GetVertices(System.Collections.Generic.List<Csrs.DataModel.Entities.Node> nodes)
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(nodes, n => new[] { n.X.Value, n.Y.Value, n.Z.Value }));
+        }
         #endregion
     }
 }

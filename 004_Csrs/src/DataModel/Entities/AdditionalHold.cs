@@ -101,6 +101,6 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The hold of the additional hold row, as the internal pressure rules match it.</summary>
-        public DataAttribute<string> CargoHoldName => HoldId;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> CargoHoldName => HoldId;
     }
 }

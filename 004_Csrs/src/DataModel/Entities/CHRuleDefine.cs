@@ -420,9 +420,9 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<CargoType> AdjacentLoadedPerCId => AFFilled;
 
         // The same cargo under the names the tank testing rules (017 InternalPressure.13) read.
-        public DataAttribute<CargoType?> AftCargoType => new DataAttribute<CargoType?>(BallastedPerCId.Nvalue);
-        public DataAttribute<CargoType?> FwdCargoType => new DataAttribute<CargoType?>(LoadedPerCId.Nvalue);
-        public DataAttribute<CargoType?> OtherCargoType => new DataAttribute<CargoType?>(AdjacentBallastedPerCId.Nvalue);
-        public DataAttribute<CargoType?> AdjHoldCargoType => new DataAttribute<CargoType?>(AdjacentLoadedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> AftCargoType => new DataAttribute<CargoType?>(BallastedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> FwdCargoType => new DataAttribute<CargoType?>(LoadedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> OtherCargoType => new DataAttribute<CargoType?>(AdjacentBallastedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> AdjHoldCargoType => new DataAttribute<CargoType?>(AdjacentLoadedPerCId.Nvalue);
     }
 }

@@ -195,9 +195,9 @@ namespace Csrs.DataModel.Entities
 
         // The forms the internal pressure rules (017 InternalPressure.2) read: the tank's hold and
         // the vertical extent (m) of the compartment of the same name.
-        public string KeyCargoHold => HoldId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string KeyCargoHold => HoldId.Value;
         public double GetZBhpMax() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMax ?? 0;
         public double GetZBhpMin() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMin ?? 0;
-        public DataAttribute<string> CargoHoldName => HoldId;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> CargoHoldName => HoldId;
     }
 }

@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -175,5 +176,11 @@ namespace Csrs.DataModel.Entities
         public bool IsCloned { get; set; }
         // Members the modeler reads.
         public bool IsTransverseBhdFlag { get; set; }
+
+        // The geometry's id and nodes (with their height) as the dry bulk cargo rules (017 InternalPressure.10) read them.
+        [Newtonsoft.Json.JsonIgnore] public int GeoId => GeometryID.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => (GeomNodeList ?? new List<int>()).Select(id => LongModelinglModel.Instance.GetSection(SectionID.Value)?.GetNode(id)).Where(n => n != null).ToList();
+        [Newtonsoft.Json.JsonIgnore] public double ZMax => Nodes.Count == 0 ? 0 : Nodes.Max(n => n.Z.Value);
+        [Newtonsoft.Json.JsonIgnore] public double ZMin => Nodes.Count == 0 ? 0 : Nodes.Min(n => n.Z.Value);
     }
 }

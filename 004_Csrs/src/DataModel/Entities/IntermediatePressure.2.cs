@@ -196,6 +196,16 @@ namespace Csrs.DataModel.Entities
             set { m_intersectPt3Z = value; }
         }
        
+
+        // The points and area of the shaded cross-section S0 (1-4-6/2.3) under the names the
+        // area step (017 InternalPressure.10) gives them: the arguments of
+        // InternalLoadsFormula_July2012.CalcAreaBasedOnMidShipCargoHold_s0 in order.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaBhdFwd => IntersectPt1Y;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaTwdFwd => IntersectPt2Y;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaUpperAft => IntersectPt1Z;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaRdwAft => IntersectPt2Z;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaWtdAft => IntersectPt3Z;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaTwdWbtFwd => ShadedArea_So;
     }
     /// <summary> Steel coil Pressure Intermediate data. </summary> 
     public class SteelCoilIntermediate

@@ -159,12 +159,12 @@ namespace Csrs.DataModel.Entities
         public AssessmentType Assessment => Assessement.Value;
 
         // The load point under the names the internal pressure rules (017 InternalPressure.2) give it.
-        public Point3D LongRefPntVertex => Lcp;
-        public DataAttribute<Point3D> LongitudinalReferenceId => new DataAttribute<Point3D>(Lcp);
+        [Newtonsoft.Json.JsonIgnore] public Point3D LongRefPntVertex => Lcp;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Point3D> LongitudinalReferenceId => new DataAttribute<Point3D>(Lcp);
         /// <summary>Set where a hold of a bulk carrier is to take the dry bulk cargo pressures.</summary>
         public bool IsDryBulk { get; set; }
         /// <summary>The section of the load point, by which the tank testing rules look up the hold's section.</summary>
-        public DataAttribute<int> CargoHoldNumber => SectionId;
-        public Point3D LoadPoint => Lcp;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> CargoHoldNumber => SectionId;
+        [Newtonsoft.Json.JsonIgnore] public Point3D LoadPoint => Lcp;
     }
 }

@@ -288,8 +288,8 @@ namespace Csrs.DataModel.Entities
         // rules' names, the calculation text of the dynamic pressure and the intermediate values.
         [JsonIgnore] public string PlsCalcMethod { get; set; }
         [JsonIgnore] public string KAPLS { get; set; }
-        public double FullnessLongitudinalBulkhead => Fulll.Value;
-        public double FullnessTransverseBulkhead => Fullt.Value;
+        [Newtonsoft.Json.JsonIgnore] public double FullnessLongitudinalBulkhead => Fulll.Value;
+        [Newtonsoft.Json.JsonIgnore] public double FullnessTransverseBulkhead => Fullt.Value;
         [JsonIgnore] public string PressCalculationSentence { get; set; }
         [JsonIgnore] public List<double> Data_Z_List_For_InternalDynamicPressureType { get; set; }
         [JsonIgnore] public IntermediateValueList DataQueried_ConstantList { get; } = new IntermediateValueList();

@@ -178,5 +178,6 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The coordinates as the geometry node shows them, which identify the node.</summary>
         public string DisplayCoordinate { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZCoord => Z;
     }
 }

@@ -153,8 +153,10 @@ namespace Csrs.DataModel.Entities
 
         // The section and deck heights as the tank testing rules (017 InternalPressure.13) read them.
         public static SectionModel GetSectionModel(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
-        public DataAttribute<double> BulkheadDeckZ => DeckHeight;
-        public DataAttribute<double> DeckZ => DeckHeight;
-        public NDataAttribute<int> FrameNumber => FrameNo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BulkheadDeckZ => DeckHeight;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> DeckZ => DeckHeight;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNumber => FrameNo;
+        [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> Strakes => StrakeList;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> Geometries => GeometryList;
     }
 }

@@ -656,6 +656,16 @@ namespace Csrs.DataModel.Entities
         public double MaxY => Math.Max(StartY.Value, EndY.Value);
         public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
         public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
+
+        // The strake's heights, its geometry and end points as the dry bulk cargo rules (017
+        // InternalPressure.10) read them: ZMin/ZMax of the strake, GeometryZMin/ZMax of its geometry.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZMax => new DataAttribute<double>(MaxZ);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZMin => new DataAttribute<double>(MinZ);
+        [Newtonsoft.Json.JsonIgnore] public GeometryModel Geometry => (Parent as SectionModel)?.GeometryList?.FirstOrDefault(g => g.GeometryID.Value == GeometryID.Value);
+        [Newtonsoft.Json.JsonIgnore] public List<GeometryModel> Geometries => Geometry == null ? new List<GeometryModel>() : new List<GeometryModel> { Geometry };
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMax => new DataAttribute<double>(Geometry?.ZMax ?? MaxZ);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMin => new DataAttribute<double>(Geometry?.ZMin ?? MinZ);
+        [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => Geometry?.Nodes ?? new List<Node>();
     }
 
 
