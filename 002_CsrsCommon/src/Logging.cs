@@ -153,6 +153,8 @@ namespace Csrs.Common
             CsrsFrameworkHelper.Log(message, category, priority);
         }
 
+        public static void Trace(string message, EnumCategory category, EnumPriority pri) => Log(message, category, pri);
+
         public static void Clear()
         {
             foreach (log4net.Appender.FileAppender appender in log4net.LogManager.GetRepository().GetAppenders().OfType<log4net.Appender.FileAppender>())

@@ -5,6 +5,7 @@ using Csrs.Common.CommonEntities;
 using Csrs.DataModelEntities;
 using Csrs.StiffenerLibrary;
 using Csrs.DataModel.Entities;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {
@@ -44,7 +45,7 @@ namespace Csrs.RuleEngine
 
             // Labels and rule references are added only in intermediate-calculation mode; the
             // numeric results above are computed either way.
-            if (Common.Composite.IntermediateCalc)
+            if (Composite.IntermediateCalc)
             {
                 // Any load type other than Static is labelled as the S+D scenario.
                 if (lCBIntermLdSets.SelectedLCBs.LoadType == LoadType.Static)

@@ -26,6 +26,10 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> DeckSectionShear { get; set; } = new DataAttribute<double>(0.0, "Maximum pressure of the deck section, 3 Pl + Pu", "kN/m2");
         public DataAttribute<double> DeckGovSectionAvgPressure { get; set; } = new DataAttribute<double>(0.0, "Average pressure of the governing section", "kN/m2");
         public DataAttribute<double> DeckCGovSectionAvgPressure { get; set; } = new DataAttribute<double>(0.0, "Upper pressure of the governing section", "kN/m2");
+        // The names the load set's scantling step reads them under: Pi, Pi-max = 3 Pl + Pu, Pavg.
+        public DataAttribute<double> Pi => Pressure;
+        public DataAttribute<double> Pi_max => DeckSectionShear;
+        public DataAttribute<double> Pavg => DeckGovSectionAvgPressure;
         public DataAttribute<double> DeckGovSectionMaxPressure { get; set; } = new DataAttribute<double>(0.0, "Lower pressure of the governing section", "kN/m2");
     }
 }

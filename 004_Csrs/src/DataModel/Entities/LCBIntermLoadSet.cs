@@ -180,5 +180,25 @@ namespace Csrs.DataModel.Entities
             get { return m_loadset; }
             set { m_loadset = value; }
         }
+
+        /// <summary>The load set's own coefficients (Ccb, Cs-cg, Ct-cg) as the scantling's input.</summary>
+        public LCBIntermLoadSet Input => this;
+
+        // The names the load set's scantling step (LCBLocalScantling.LoadSetSpecificCalc) reads them under.
+        public List<LCBIntermLoadCase> BLC => LcbIntermLoadCase;
+        public LoadSet SelectedLCBs => Loadset;
+        public DataAttribute<double> Pi_S_max => Max_Pi;
+        public DataAttribute<double> Ri_ratio => Ri;
+        public DataAttribute<double> LS_Ps_R_ratio => Ccb;
+        public DataAttribute<double> maxPavg => Max_Pavg;
+        public DataAttribute<double> maxPmax => Max_Pmax;
+        public DataAttribute<double> Mcg_i_lower => Mcg_l;
+        public DataAttribute<double> Mcg_i_middle => Mcg_m;
+        public DataAttribute<double> Mcg_i_upper => Mcg_u;
+        public DataAttribute<double> Zcg_i_lower => Zcg_l;
+        public DataAttribute<double> Zcg_i_upper => Zcg_u;
+        public DataAttribute<double> Qcg_i => Qcg;
+        public DataAttribute<double> Cz => Cs_cg_u;
+        public DataAttribute<double> Cq_shr => Ct_cg;
     }
 }

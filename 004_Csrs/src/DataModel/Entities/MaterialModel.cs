@@ -162,6 +162,10 @@ namespace Csrs.DataModel.Entities
             }
         }
         DataAttribute<double> m_taueH;
+
+        /// <summary>The yield stress ReH and shear yield stress Tau_eH under the names the LCB scantling reads.</summary>
+        public NDataAttribute<double> SigmaY => YieldStrength;
+        public DataAttribute<double> TauY => TaueH;
         public DataAttribute<double> TaueH
         {
             get { return m_taueH; }

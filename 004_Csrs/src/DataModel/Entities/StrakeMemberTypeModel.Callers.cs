@@ -13,6 +13,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public DataAttribute<double> Thickness { get; set; } = new DataAttribute<double>();
 
+        /// <summary>The depth of corrugation, dcg (mm): the dimension d.</summary>
+        public DataAttribute<double?> Dcg => DimensionD;
+
         /// <summary>
         /// Whether the member-type row is new; SetDefaultValues marks a new row so.
         /// </summary>
