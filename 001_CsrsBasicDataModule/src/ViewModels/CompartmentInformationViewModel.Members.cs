@@ -95,6 +95,27 @@ namespace Csrs.BasicDataModule.ViewModels
                 args.PastingAction = CellValuePastingEnum.CancelAndContinue;
         }
 
+        /// <summary>The cargo list the holds and tanks name their cargo from.</summary>
+        private ObservableCollectionExtention<Cargos> Cargos => iDList;
+
+        /// <summary>
+        /// The compartment leaves the project: the volume rows of its tank in the global (FE) models go with it,
+        /// and the models' volumes are due again.
+        /// </summary>
+        private void UpdateGMVolumeInComponent(CompartmentInformation compartment)
+        {
+            TankVolumeModel volumes = TankVolumeModel.GetInstance();
+            foreach (TankVolumeData row in volumes.TankVolumeCollection.Where(t => t.TankID == compartment.BusinessObjectID).ToList())
+                TankVolumeModel.RemoveTankVolume(row.ModelID, row.TankID);
+            volumes.IsProjectChanged = true;
+        }
+
+        /// <summary>A point of a removed compartment is deleted: its validation errors go with it.</summary>
+        private void OnMultipleValueDeleted(Point3D point)
+        {
+            point.ClearValidationErrors();
+        }
+
         /// <summary>
         /// Loads the content type choices of the holds, the tanks and the other compartments from the
         /// content types (the first two, the first, third and fourth, the fourth to ninth), before

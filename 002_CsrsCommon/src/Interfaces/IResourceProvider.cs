@@ -60,6 +60,11 @@ namespace Csrs.Common.Interfaces
         public static void SetResource(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
 
         public static object GetResourceValue(this IResourceProvider provider, string key) => provider.Resolve(key) ?? key;
+
+        // The forms the compartment information screen calls.
+        public static void SetEnumFile(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
+
+        public static object GetLocalizeEnumDescription(this IResourceProvider provider, string key) => provider.Resolve(key);
     }
 
     /// <summary>

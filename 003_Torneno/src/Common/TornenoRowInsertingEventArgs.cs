@@ -50,6 +50,12 @@ namespace Csrs.Common
     public bool Cancel { get { return !this.m_canInsert; } set { this.m_canInsert = !value; } }
     public int InsertIndex { get { return this.m_index; } }
     public EnumInsert GridInsertMode { get { return this.m_insertType; } }
+    // The compartment points' names: AllowInsert = CanInsert; Row.CoordinatesWrapper.CoordinateValues = the points of
+    // the row the grid inserts into (its data source).
+    public bool AllowInsert { get { return this.m_canInsert; } set { this.m_canInsert = value; } }
+    public CsrsRowInsertingEventArgs Row { get { return this; } }
+    public CsrsRowInsertingEventArgs CoordinatesWrapper { get { return this; } }
+    public IList CoordinateValues { get { return this.m_dataSourceColl; } }
     #endregion
   }
 }

@@ -413,6 +413,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
         [JsonIgnore] public Point3D ReferencePoint => RefPoint;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;

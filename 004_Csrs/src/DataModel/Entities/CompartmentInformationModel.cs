@@ -77,6 +77,11 @@ namespace Csrs.DataModel.Entities
         public System.Collections.Generic.IEnumerator<CompartmentInformation> GetEnumerator() =>
             (CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>()).GetEnumerator();
 
+        public System.Collections.Generic.List<CompartmentInformation> ToList() =>
+            new System.Collections.Generic.List<CompartmentInformation>(CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>());
+
+        public bool Remove(CompartmentInformation compartment) => CompInfoColl != null && CompInfoColl.Remove(compartment);
+
         /// <summary>Set up: the project's compartments are there.</summary>
         public bool IsInitialized
         {
