@@ -351,6 +351,58 @@ namespace Csrs.LoadsModule.ViewModels
         }
     }
 
+    /// <summary>The project and process master as the OT view's analysis handler reads them.</summary>
+    public static class CurrentModel
+    {
+        public static DACWrapperInstance CurrentProcess
+        {
+            get { return DACWrapperInstance.Instance; }
+        }
+
+        public static CurrentProjectInfo CurrentProject
+        {
+            get { return new CurrentProjectInfo(); }
+        }
+
+        public sealed class CurrentProjectInfo
+        {
+            public CurrentProjectInfo CsrsProject
+            {
+                get { return this; }
+            }
+
+            public ShipType ShipType
+            {
+                get { return ApplicationUtilities.SelectedShipType(CurrentProcess.processMaster); }
+            }
+
+            public HullType HullType
+            {
+                get { return ApplicationUtilities.SelectedHullType(CurrentProcess.processMaster); }
+            }
+
+            /// <summary>The rule version the project applies (July_2020 is 7).</summary>
+            public EnumRuleVersions ConstructionYear
+            {
+                get { return ApplicationUtilities.SelectedSTF4Mod(CurrentProcess.processMaster); }
+            }
+        }
+    }
+
+    public static class StaticMethods
+    {
+        /// <summary>
+        /// Before an analysis' patterns are dropped from the screen, the engine drops them too: the
+        /// patterns of the analysis other than the one kept, when the model holds any.
+        /// </summary>
+        public static void AnalysisTypeCheck(DACProcessMasterData processMaster, LDCSAnalysisType kept, LoadCaseControlModel model)
+        {
+            bool dropStrength = kept == LDCSAnalysisType.Fatigue;
+            if ((dropStrength ? model.LoadPatterns : model.FatigueLoadPatterns).Count > 0)
+                processMaster.DeleteAnalysisTypePatterns(dropStrength ? ModelEnum.AnalysisType.STRENGTH : ModelEnum.AnalysisType.FATIGUE, model);
+        }
+    }
+
     /// <summary>The loads module's navigation state.</summary>
     public static class WindowProperties
     {

@@ -113,7 +113,7 @@ namespace Csrs.LoadsModule.ViewModels
         }
 
         // The OT manual loading options under the names .3 and .4 use.
-        private LoadCaseControlModel LoadCase
+        internal LoadCaseControlModel LoadCase
         {
             get { return LoadCaseControlModel; }
         }
@@ -218,6 +218,39 @@ namespace Csrs.LoadsModule.ViewModels
         public ObservableCollectionExtention<LoadPattern> LoadPatterns
         {
             get { return LoadCaseControlModel.LoadPatterns; }
+        }
+
+        /// <summary>The analysis check boxes' state under the names the OT view's analysis handler uses.</summary>
+        public bool IsStrength
+        {
+            get { return IsStrengthEnabled; }
+            set { IsStrengthEnabled = value; }
+        }
+
+        public bool IsFatigue
+        {
+            get { return IsFatigueEnabled; }
+            set { IsFatigueEnabled = value; }
+        }
+
+        /// <summary>The analysis type follows the ticks again once a box changed (the argument names the other box, whose tick is read with it).</summary>
+        public void UpdateAnalysisType(LDCSAnalysisType otherAnalysis)
+        {
+            ComputeAnalysisType();
+        }
+
+        /// <summary>The project's rule results, stale once the analyses change.</summary>
+        public LoadCaseViewModel MarineProjectViewModel
+        {
+            get { return this; }
+        }
+
+        public bool IsRulePerformed { get; set; }
+
+        /// <summary>The patterns a strength load case may take (the OT case grid's pattern column).</summary>
+        public ObservableCollectionExtention<LoadPattern> LstAvailableLoadPatterns
+        {
+            get { return LoadPatterns; }
         }
 
         public ObservableCollectionExtention<LoadPattern> FatigueLoadPatterns

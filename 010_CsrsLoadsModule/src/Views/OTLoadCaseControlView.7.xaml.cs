@@ -40,7 +40,7 @@ namespace Csrs.LoadsModule.Views
                 }
 
                 v_LC.LoadPattern = v_SelectedLoadPattern.LPShortName;
-                v_LC.LoadCondition = v_SelectedLoadPattern.LoadCondition;
+                v_LC.LoadCondition.Value = v_SelectedLoadPattern.LoadCondition;
                 v_LC.LoadPattern = v_SelectedLoadPattern.LPShortName;
 
                 if (v_SelectedLoadPattern.LoadCondition == "Harbour")
@@ -57,8 +57,8 @@ namespace Csrs.LoadsModule.Views
                 // Rounds to whole numbers with banker's rounding: 12.5 becomes 12, 13.5 becomes
                 // 14.
                 v_LC.DraftMidships = Math.Round(v_SelectedLoadPattern.DefaultIntactLWD, MidpointRounding.ToEven);
-                v_LC.Trim = Math.Round(v_SelectedLoadPattern.Trim, MidpointRounding.ToEven);
-                v_LC.GM = Math.Round(v_SelectedLoadPattern.GM, MidpointRounding.ToEven);
+                v_LC.Trim = Math.Round(v_SelectedLoadPattern.Trim.Value, MidpointRounding.ToEven);
+                v_LC.GM.Value = (float)Math.Round(v_SelectedLoadPattern.GM.Default.Value, MidpointRounding.ToEven);
 
                 // Only default load conditions are flagged as modified.
                 if (v_LC.IsDefaultLoadCondition)

@@ -9,6 +9,9 @@ namespace Csrs.LoadsModule.Views {
 	using Csrs.DataModelEntities.Model;
 	using Csrs.Common.CommonEntities.Enumeration;
 	using Csrs.Common.Base;
+	// This handler names the load case control model LoadCase, and the LDCS analysis types AnalysisType.
+	using LoadCase = Csrs.DataModelEntities.Model.LoadCaseControlModel;
+	using AnalysisType = Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType;
 	/// <summary>
 	/// Interaction logic for OTLoadCaseControlView.xaml
 	/// </summary>
@@ -48,7 +51,7 @@ namespace Csrs.LoadsModule.Views {
 						// 7 or above) decides whether the strength step after TaskItem[1] lives at
 						// index 3 or index 2. This branch hides and disables both 2 and 3 so
 						// neither layout is left showing.
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
@@ -65,14 +68,14 @@ namespace Csrs.LoadsModule.Views {
 						// Visibility and enabling are set in two passes with the same project
 						// condition. Both passes must use the same index or a step ends up visible
 						// but disabled.
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = true;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = true;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = true;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = true;
 						}
 						else {
@@ -91,7 +94,7 @@ namespace Csrs.LoadsModule.Views {
 					if (((loadCaseViewModel.LoadCase as LoadCase).FatigueLoadPattern as IEnumerable<LoadPattern>).Any()) {
 						StaticMethods.AnalysisTypeCheck(CurrentModel.CurrentProcess.processMaster, AnalysisType.Strength, (loadCaseViewModel.LoadCase as LoadCase));
 						(((loadCaseViewModel.LoadCase as LoadCase).FatigueLoadPattern) as System.Collections.ObjectModel.Collection<LoadPattern>).Clear();
-						(((loadCaseViewModel.LoadCase as LoadCase).LoadCase1) as System.Collections.ObjectModel.Collection<LoadCase>).Clear();
+						(((loadCaseViewModel.LoadCase as LoadCase).LoadCase1) as System.Collections.ObjectModel.Collection<Csrs.DataModelEntities.Model.LoadCase>).Clear();
 					}
 					loadCaseViewModel.IsFatigue = false;
 					// The later steps are hidden only when there is no redundancy analysis (None).
@@ -100,14 +103,14 @@ namespace Csrs.LoadsModule.Views {
 					if (((loadCaseViewModel.LoadCase as LoadCase).RedundancyAnalysis.AnalysisType == LDCSAnalysisType.None) && ((((loadCaseViewModel.LoadCase as LoadCase).TaskItem) as System.Collections.ObjectModel.Collection<TaskItem>).Count > 1)) {
 						//Assign related changes to UI
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsVisible = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
 						else {
@@ -123,14 +126,14 @@ namespace Csrs.LoadsModule.Views {
 					if (((loadCaseViewModel.LoadCase as LoadCase).RedundancyAnalysis.AnalysisType == LDCSAnalysisType.PostFailure) && ((((loadCaseViewModel.LoadCase as LoadCase).TaskItem) as System.Collections.ObjectModel.Collection<TaskItem>).Count > 1)) {
 						//Assign related changes to UI
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsVisible = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.All) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.Double) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
 						else {
@@ -140,7 +143,7 @@ namespace Csrs.LoadsModule.Views {
 					//Assgin updates to model
 					StaticMethods.AnalysisTypeCheck(CurrentModel.CurrentProcess.processMaster, AnalysisType.Strength, (loadCaseViewModel.LoadCase as LoadCase));
 					(((loadCaseViewModel.LoadCase as LoadCase).FatigueLoadPattern) as System.Collections.ObjectModel.Collection<LoadPattern>).Clear();
-					(((loadCaseViewModel.LoadCase as LoadCase).LoadCase1) as System.Collections.ObjectModel.Collection<LoadCase>).Clear();
+					(((loadCaseViewModel.LoadCase as LoadCase).LoadCase1) as System.Collections.ObjectModel.Collection<Csrs.DataModelEntities.Model.LoadCase>).Clear();
 					loadCaseViewModel.UpdateAnalysisType(AnalysisType.Strength);
 				}
 			}

@@ -431,3 +431,18 @@ namespace Infragistics.Windows.Editors.Events
         public bool ChangesAccepted { get; private set; }
     }
 }
+
+namespace Infragistics.Windows.Editors
+{
+    /// <summary>Items for combo editors kept in a resource dictionary: the items source seen as a view with a current item.</summary>
+    public class ComboBoxItemsProvider : FrameworkElement
+    {
+        public IEnumerable ItemsSource { get; set; }
+
+        /// <summary>The items with the current one (the default view of ItemsSource).</summary>
+        public System.ComponentModel.ICollectionView Items
+        {
+            get { return System.Windows.Data.CollectionViewSource.GetDefaultView(ItemsSource); }
+        }
+    }
+}

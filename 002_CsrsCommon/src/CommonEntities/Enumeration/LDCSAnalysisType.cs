@@ -37,6 +37,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Load case analyses showing the accepted results with the proposed ones (of one or of both stages).
         AcceptedAndProposed, AcceptedAndBothProposed,
         // The OT acceptance and OT manual analyses (the OT load case control hides the 2020 uneven loading option for them).
-        OTAcceptance, OTManual
+        OTAcceptance, OTManual,
+        // The redundancy analysis after a member's failure (the OT load case control's analysis check boxes ask for it).
+        PostFailure
     }
 }

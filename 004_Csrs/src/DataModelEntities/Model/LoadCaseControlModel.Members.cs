@@ -13,6 +13,45 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadCaseControlModel
     {
+        /// <summary>
+        /// The strength patterns, the OT manual loading options, the fatigue patterns and cases,
+        /// and the redundancy analysis, as the OT load case control's analysis check boxes name them.
+        /// </summary>
+        public ObservableCollectionExtention<LoadPattern> LoadPattern
+        {
+            get { return LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> TaskItem
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> FatigueLoadPattern
+        {
+            get { return FatigueLoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> LoadCase1
+        {
+            get { return FatigueLoadCases; }
+        }
+
+        /// <summary>No redundancy (post failure) analysis is set up on this model: its type stays None.</summary>
+        public RedundancyAnalysisSetting RedundancyAnalysis { get; } = new RedundancyAnalysisSetting();
+
+        /// <summary>The strength load cases hang on the strength patterns: they go first when strength is unticked.</summary>
+        public void RemoveDependency()
+        {
+            LoadCases.Clear();
+        }
+
+        /// <summary>Then the strength patterns themselves are unloaded.</summary>
+        public void UnloadDependency()
+        {
+            LoadPatterns.Clear();
+        }
+
         /// <summary>The analysis type check box items.</summary>
         public ObservableCollectionExtention<TaskItem> TaskItems
         {
@@ -154,5 +193,11 @@ namespace Csrs.DataModelEntities.Model
         {
             get { return FatigueLoadPatterns; }
         }
+    }
+
+    /// <summary>The redundancy analysis of a load case control model (None when there is none).</summary>
+    public class RedundancyAnalysisSetting
+    {
+        public LDCSAnalysisType AnalysisType { get; set; } = LDCSAnalysisType.None;
     }
 }

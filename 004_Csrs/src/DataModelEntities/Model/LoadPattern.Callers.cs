@@ -100,6 +100,13 @@ namespace Csrs.DataModelEntities.Model
         /// </summary>
         [JsonIgnore]
         public string ShortName { get { return LoadPatternID.Value; } }
+
+        /// <summary>The pattern's short name, loading condition and default draught as the OT load case grid reads them.</summary>
+        public string LPShortName { get { return LoadPatternID.Value; } }
+
+        public string LoadCondition { get { return SelLoadCondition.Value; } }
+
+        public double DefaultIntactLWD { get { return Draught.Default.Value; } }
         [JsonIgnore]
         public string LoadPatternId { get { return LoadPatternID.Value; } }
         [JsonIgnore]

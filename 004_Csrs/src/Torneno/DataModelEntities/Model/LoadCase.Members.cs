@@ -21,6 +21,38 @@ namespace Csrs.DataModelEntities.Model
         public bool IsModified
         {
             get { return IsDirty; }
+            set { IsDirty = value; }
+        }
+
+        /// <summary>The case's pattern, tide flag (its wave, EDW), draught and trim as the OT load case grid's pattern column names them.</summary>
+        [JsonIgnore]
+        public string LoadPattern
+        {
+            get { return LoadPatternID.Value; }
+            set { LoadPatternID.Value = value; }
+        }
+
+        [JsonIgnore]
+        public string TideFlag
+        {
+            get { return EDW.Value; }
+            set { EDW.Value = value; }
+        }
+
+        [JsonIgnore]
+        public double DraftMidships
+        {
+            get { return Draught.Value; }
+            set { Draught.Value = (float)value; }
+        }
+
+        public double Trim { get; set; }
+
+        /// <summary>A case of the rule's default conditions (system defined).</summary>
+        [JsonIgnore]
+        public bool IsDefaultLoadCondition
+        {
+            get { return IsSysDefinedPattern.Value; }
         }
 
         /// <summary>Marked for deletion from the LDCS store.</summary>
