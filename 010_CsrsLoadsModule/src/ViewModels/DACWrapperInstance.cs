@@ -59,6 +59,18 @@ namespace Csrs.LoadsModule.ViewModels
         }
 
         #endregion public properties
+
+        /// <summary>Saves the LDCS data (HighLevelDriver), as the OT view's pattern save names it.</summary>
+        public void SaveLDCS(DACProcessMasterData master, ref Csrs.DataModelEntities.Model.LDCSHelper helper, ref List<Csrs.DataModelEntities.Model.LoadCaseData> loadCaseData)
+        {
+            HighLevelDriver.ProcessWriteLdcsData(master, ref helper, ref loadCaseData);
+        }
+
+        /// <summary>Sends a pattern's changed tanks to the engine (its tank pattern update).</summary>
+        public void SaveLDCSTank(DACProcessMasterData master, Csrs.DataModelEntities.Model.ModelEnum.AnalysisType aType, string patternName, ref Dictionary<int, Csrs.DataModelEntities.Model.TankInfo> tanks)
+        {
+            master.CallRuleEngineUpdateTankPattern(aType, patternName, ref tanks);
+        }
         /// <summary>
         /// This function is used to Construct the BC for E.g Gravity BCPatran Call
         /// </summary>

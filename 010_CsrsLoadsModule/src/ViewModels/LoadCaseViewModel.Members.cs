@@ -239,6 +239,13 @@ namespace Csrs.LoadsModule.ViewModels
             ComputeAnalysisType();
         }
 
+        /// <summary>The validity errors shown (cleared before a save).</summary>
+        public IList<string> ErrorModel
+        {
+            get { return ValidityErrors; }
+            set { ValidityErrors = value; }
+        }
+
         /// <summary>The project's rule results, stale once the analyses change.</summary>
         public LoadCaseViewModel MarineProjectViewModel
         {

@@ -9,6 +9,8 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
+// This piece names the process master's holder CSRSModel.
+using CSRSModel = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
 
 namespace Csrs.LoadsModule.Views
@@ -35,7 +37,7 @@ namespace Csrs.LoadsModule.Views
             // count of 3 gives "UA4" or "UB4" and name 4.
             lcm.LoadPatternCount = iLoadPatternNum + 1;
 
-            List<LoadPattern> existingLoadPatterns = lcm.GetLoadCaseStandard().Where(x => x.IsUserDefinedLPID.Value).ToList();
+            List<LoadPattern> existingLoadPatterns = lcm.GetLoadCaseStandard().Where(x => x.IsUserDefined).ToList();
 
             LoadPattern lp = new LoadPattern();
             // The first standard pattern supplies the tank list; an empty standard list throws
@@ -43,17 +45,17 @@ namespace Csrs.LoadsModule.Views
             LoadPattern clonedLp = lcm.GetLoadCaseStandard()[0];
             // New double-hull tankers get the "UA" prefix; every other ship and hull type gets
             // "UB".
-            if ((CSRSModel.Instance.ProcessMaster.GetShipTypeEnum() == ShipType.TANKER) && (CSRSModel.Instance.ProcessMaster.GetHullTypeEnum() == HullType.NEW_DB_HULL))
+            if ((ApplicationUtilities.SelectedShipType(CSRSModel.Instance.processMaster) == ShipType.DHOT) && (ApplicationUtilities.SelectedHullType(CSRSModel.Instance.processMaster) == HullType.DoubleHull))
             {
-                lp.ID.SetValue("UA" + lcm.LoadPatternCount.ToString());
+                lp.LoadPatternID.SetValue("UA" + lcm.LoadPatternCount.ToString());
             }
             else
             {
-                lp.ID.SetValue("UB" + lcm.LoadPatternCount.ToString());
+                lp.LoadPatternID.SetValue("UB" + lcm.LoadPatternCount.ToString());
             }
 
-            lp.Name.SetValue(lcm.LoadPatternCount);
-            lp.IsUserDefinedLPID.SetValue(true);
+            lp.ID.SetValue(lcm.LoadPatternCount);
+            lp.IsUserDefined = true;
 
             lp.LoadType.SetValue("Seagoing");
             lp.UDLFillAndPump.SetValue(false);
@@ -93,7 +95,7 @@ namespace Csrs.LoadsModule.Views
                 cTank.enableCheck.SetValue(false);
                 cTank.enableCheck.InputType = EnumInputType.Default;
                 cTank.loadWeightMasterName = "0";
-                cTank.tankStatus = Convert.ToInt32(ModelEnum.LOADSTATUS.EMPTY);
+                cTank.tankStatus = Convert.ToInt32(ModelEnum.LOADSTATUS.CARGOEMPTY);
                 lp.CargoTanks.Add(cTank);
             }
 
@@ -111,7 +113,7 @@ namespace Csrs.LoadsModule.Views
                 bTank.enableCheck.SetValue(false);
                 bTank.enableCheck.InputType = EnumInputType.Default;
                 bTank.loadWeightMasterName = "0";
-                bTank.tankStatus = Convert.ToInt32(ModelEnum.LOADSTATUS.EMPTY);
+                bTank.tankStatus = Convert.ToInt32(ModelEnum.LOADSTATUS.CARGOEMPTY);
 
                 lp.BallastTanks.Add(bTank);
             }
@@ -171,22 +173,22 @@ namespace Csrs.LoadsModule.Views
             var tankInfo = new Dictionary<int, TankInfo>();
             tankInfo.Add(tank.tankId, tank);
 
-            CSRSModel.Instance.SaveLDCSTank(CSRSModel.Instance.processMaster, ModelEnum.AnalysisType.LDCS, lp.ID.Value, ref tankInfo);
+            CSRSModel.Instance.SaveLDCSTank(CSRSModel.Instance.processMaster, ModelEnum.AnalysisType.STRENGTH, lp.LoadPatternID.Value, ref tankInfo);
 
             // User-defined patterns are saved but never entered in the pattern-to-tank map.
-            if (lp.IsUserDefinedLPID.Value) return;
+            if (lp.IsUserDefined) return;
 
             var lpTankDic = (this.DataContext as LoadCaseViewModel).LoadCaseControlModel.LoadPatternToTankDicGetter();
 
-            if (lpTankDic.Keys.Contains(lp.ID.Value))
+            if (lpTankDic.Keys.Contains(lp.LoadPatternID.Value))
             {
                 // A pattern that is already mapped gets the tank name added only if it is not
                 // there yet.
-                lpTankDic[lp.ID.Value].AddUniqueItem(tank.tankName);
+                lpTankDic[lp.LoadPatternID.Value].AddUniqueItem(tank.tankName);
             }
             else
             {
-                lpTankDic.Add(lp.ID.Value, new List<string>() { tank.tankName });
+                lpTankDic.Add(lp.LoadPatternID.Value, new List<string>() { tank.tankName });
             }
         }
     }

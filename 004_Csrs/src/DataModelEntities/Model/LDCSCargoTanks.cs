@@ -207,5 +207,21 @@ namespace Csrs.DataModelEntities.Model
         public string TypeOfFlow { get; set; }
         public string LoadAssignment { get; set; }
         public double PermissibleLoad { get; set; }
+    
+        /// <summary>The tank's line (its id), name, check box (filled), load weight master and status (filled status) as the OT view's new user pattern copies them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int lineIndex { get { return TankId; } set { TankId = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> tankName { get { return TankName; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> enableCheck { get { return IsFilled; } }
+
+        public string loadWeightMasterName { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int tankStatus { get { return FilledStatus; } set { FilledStatus = value; } }
     }
+
 }

@@ -37,6 +37,39 @@ namespace Csrs.DataModelEntities.Model
             get { return FatigueLoadCases; }
         }
 
+        /// <summary>The number the last user pattern took (at first the user patterns held).</summary>
+        public int LoadPatternCount
+        {
+            get { return m_loadPatternCount ?? LoadPatterns.Count(p => p.IsUserDefined); }
+            set { m_loadPatternCount = value; }
+        }
+
+        private int? m_loadPatternCount;
+
+        /// <summary>The strength patterns the OT view adds a user pattern to.</summary>
+        public ObservableCollectionExtention<LoadPattern> GetLoadCaseStandard()
+        {
+            return LoadPatterns;
+        }
+
+        /// <summary>The edit of the patterns ends with their check: true when a pattern holds an error (the save stops).</summary>
+        public bool EditLastLoadPattern(bool allowNavigate)
+        {
+            return ValidateLoadPatterns(allowNavigate);
+        }
+
+        public List<LoadCaseData> LoadCaseStandardData
+        {
+            get { return LstLoadCaseData; }
+            set { LstLoadCaseData = value; }
+        }
+
+        /// <summary>The tanks the user set per pattern.</summary>
+        public Dictionary<string, List<string>> LoadPatternToTankDicGetter()
+        {
+            return TanksOverrideByUser;
+        }
+
         /// <summary>No redundancy (post failure) analysis is set up on this model: its type stays None.</summary>
         public RedundancyAnalysisSetting RedundancyAnalysis { get; } = new RedundancyAnalysisSetting();
 

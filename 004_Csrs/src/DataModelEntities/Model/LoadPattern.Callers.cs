@@ -224,6 +224,60 @@ namespace Csrs.DataModelEntities.Model
         public HDShearForceData HDShearForce { get; set; } = new HDShearForceData();
         public OtherHydrodynamicForcesData OtherHydrodynamicForces { get; set; } = new OtherHydrodynamicForcesData();
         public System.Collections.Generic.List<string> AssignedShipStateList { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>The pattern's user defined flag, load type (its condition), tanks and settings as the OT view's new user pattern sets them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> LoadType { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> CargoTanks { get { return LstCargoTanks; } }
+
+        [JsonIgnore]
+        public System.Collections.ObjectModel.Collection<LDCSBallastTanks> BallastTanks
+        {
+            get { return LstBallastTanks; }
+            set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
+        }
+
+        public DataAttribute<bool> UDLFillAndPump { get; set; } = new DataAttribute<bool>();
+        public bool NSWCOption { get; set; }
+        public bool TankLPPILLType { get; set; }
+        public DataAttribute<bool> StillWater { get; set; } = new DataAttribute<bool>();
+        public CargoSetting CargoSetting { get; set; }
+        public SeagoingBendingSetting SeagoingBendingSetting { get; set; }
+        public HarbourBendingSetting HarbourBendingSetting { get; set; }
+        public ExportSetting ExportSetting { get; set; }
+    }
+
+    /// <summary>A pattern's cargo settings: custom load line, data source, cargo parcel control and cargo head.</summary>
+    public class CargoSetting
+    {
+        public DataAttribute<bool> IsApplyCustomLGL { get; } = new DataAttribute<bool>();
+        public DataAttribute<string> DataSource { get; } = new DataAttribute<string>();
+        public DataAttribute<bool> IsCargoParcelControlActive { get; } = new DataAttribute<bool>();
+        public DataAttribute<double> CargoHeadToHeight { get; } = new DataAttribute<double>();
+    }
+
+    /// <summary>A pattern's bending settings in one condition (seagoing or harbour).</summary>
+    public class BendingSetting
+    {
+        public DataAttribute<bool> FullLengthHogging { get; } = new DataAttribute<bool>();
+        public DataAttribute<bool> PreSetBendingMoment { get; } = new DataAttribute<bool>();
+        public DataAttribute<bool> UseLocalSectionModulus { get; } = new DataAttribute<bool>();
+        public DataAttribute<double> MultiplicationFactor { get; } = new DataAttribute<double>();
+    }
+
+    public class SeagoingBendingSetting : BendingSetting
+    {
+    }
+
+    public class HarbourBendingSetting : BendingSetting
+    {
+    }
+
+    /// <summary>A pattern's export settings (none are set).</summary>
+    public class ExportSetting
+    {
     }
 
     /// <summary>
