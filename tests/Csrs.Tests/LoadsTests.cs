@@ -809,6 +809,69 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void OTLoadCaseControl_TheEnginesPatternsBecomeTheScreensWithTheirDraughtGmKrAndTanks()
+        {
+            Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LoadCaseViewModel>("LoadCaseViewModel", out dialogs);
+            vm.LoadCaseControlModel = cases;
+            var master = DACWrapperInstance.Instance.processMaster;
+            var rule = new GUILoadPattern { patternName = "A1", condition = "Seagoing", isLMP = 1, draughtDefault = 10f, draughtActual = 9f, draughtEditable = 2, draughtFormula = "TSC",
+                gmDefault = 3f, gmActual = 3f, gmEditable = 1, gmFormula = "LMD otherwise GM1", krDefault = 4f, krActual = 5f, krEditable = 1, krFormula = "LMD otherwise KR1" };
+            rule.lstTankInfo.Add(new TankInfo { tankId = 7, tankName = "COT1", tankDesign = "Cargo", tankContent = "1", loadStatus = ModelEnum.LOADSTATUS.CARGOFULL });
+            rule.lstTankInfo.Add(new TankInfo { tankId = 8, tankName = "WBT1", tankDesign = "Ballast", tankContent = "0", loadStatus = ModelEnum.LOADSTATUS.CARGOBALLAST });
+            var user = new GUILoadPattern { patternName = "U1", condition = "Harbour", isUserDefined = 1, draughtDefault = 8f, draughtActual = 8f, gmEditable = 1, gmFormula = "G", krFormula = "K", draughtFormula = "T" };
+            master.LstGuiLoadPatterns.Add(rule);
+            master.LstGuiLoadPatterns.Add(user);
+            master.LstGuiLoadCases.Add(new GUILoadCase { load_case_id = 1001, pattern_name = "U1", condition = "Harbour", edw_name = "HSM-1", is_user_defined = 1, swbm_adj = "N", swbm_sign = "NULL", swsf_adj = "N", swsf_location = "NA" });
+            try
+            {
+                // An extended analysis keeps the rule patterns apart and leaves the screen's patterns alone.
+                vm.GenerateOT_LoadPatterns(LDCSAnalysisType.ExtendedAnalysis.ToString());
+                vm.GenerateOT_LoadCases(LDCSAnalysisType.ExtendedAnalysis.ToString());
+                Assert.Equal(new[] { "A1" }, cases.AdditionalLoadPatterns.Select(p => p.LoadPatternID.Value));
+                Assert.Empty(cases.AdditionalLoadCases);
+                Assert.Empty(cases.LoadPatterns);
+
+                // The strength run: both patterns become the screen's, in order, with the engine's values.
+                vm.GenerateOT_LoadPatterns(LDCSAnalysisType.Strength.ToString());
+                vm.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
+            }
+            finally
+            {
+                master.LstGuiLoadPatterns.Clear();
+                master.LstGuiLoadCases.Clear();
+            }
+            Assert.Equal(new[] { "A1", "U1" }, cases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Equal(new[] { 1, 2 }, cases.LoadPatterns.Select(p => p.ID.Value));
+            LoadPattern a1 = cases.LoadPatterns[0], u1 = cases.LoadPatterns[1];
+            Assert.True(a1.IsRuleDefined.Value && a1.IsLMP.Value && a1.IsPatternSaved && !a1.IsUserDefined);
+            // A rule pattern shows the rule's draught and the loading manual's where it differs; a minimum draught is shown as such.
+            Assert.Equal(new[] { 10f, 9f, 9f }, new[] { a1.Draught.Default.Value, a1.Draught.FEM.Value, a1.Draught.LM.Value });
+            Assert.Equal("Min", a1.Draught.ExpressionDisplay.Value);
+            // GM equal to the rule's: no acceptable limit; the loading manual's prefix leaves the formula shown.
+            Assert.Equal(-1f, a1.GM.LM.Value);
+            Assert.Equal("GM1", a1.GM.Formula.Value);
+            Assert.Equal("LMD otherwise GM1", a1.GM.OriginalFormula.Value);
+            Assert.Equal(5f, a1.Kr.LM.Value);
+            Assert.Equal("KR1", a1.Kr.Formula.Value);
+            // The tanks by their design: a full cargo tank ticked, an empty ballast tank not, both editable on an LMP pattern.
+            Assert.Equal("COT1", a1.LstCargoTanks.Single().TankName.Value);
+            Assert.True(a1.LstCargoTanks[0].IsFilled.Value && a1.LstCargoTanks[0].IsEditable.Value);
+            Assert.Equal(ModelEnum.LOADSTATUS.CARGOFULL, a1.LstCargoTanks[0].LoadStatus);
+            Assert.Equal("Empty", a1.LstBallastTanks.Single().TankContent);
+            Assert.False(a1.LstBallastTanks[0].IsFilled.Value);
+            // A user pattern has no rule default, and a harbour condition makes GM not editable.
+            Assert.Equal(-1f, u1.Draught.Default.Value);
+            Assert.False(u1.GM.IsEditable.Value);
+            Assert.Equal(new[] { 1001 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+        }
+
+        [Fact]
         public void BCLoadCaseControl_TheEnginesCasesListedAUserPatternSavedToTheStoreAndDeletedASystemOneRefused()
         {
             Root root = ProjectWithLoadCases(new int[0], new int[0]);

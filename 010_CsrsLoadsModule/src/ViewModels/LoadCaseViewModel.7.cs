@@ -9,8 +9,12 @@ using Csrs.Common.StructuralObjects;
 using Csrs.Stage2.Common;
 using Csrs.Common;
 using System.Windows;
-using static Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.CommonEntities.Enumeration;
 using System.Windows.Controls;
+// This piece names the pattern's draught, GM and kr models Draught, GlobalMoment and ShearingForce.
+using Draught = Csrs.DataModelEntities.Model.LDCSDraught;
+using GlobalMoment = Csrs.DataModelEntities.Model.GmLoadModel;
+using ShearingForce = Csrs.DataModelEntities.Model.LoadControlKr;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -38,13 +42,13 @@ namespace Csrs.LoadsModule.ViewModels
 
                 LoadPattern lp = new Csrs.DataModelEntities.Model.LoadPattern();
                 lp.patternName.Value = loadpattern.patternName;
-                lp.isUserDefined.Value = loadpattern.isUserDefined == 1;
+                lp.IsUserDefined = loadpattern.isUserDefined == 1;
                 lp.isStaticNoRule.Value = !(loadpattern.isNoRule == 1);
-                bool editable = lp.isUserDefined.Value || (!(lp.isStaticNoRule.Value));
+                bool editable = lp.IsUserDefined || (!(lp.isStaticNoRule.Value));
                 // count goes up only for patterns that are kept, so the display order stays 1, 2,
                 // 3… with no gaps where user-defined patterns are skipped.
                 lp.DisplayOrder.Value = count;
-                lp.isUserDefined.Value = loadpattern.isUserDefined == 1;
+                lp.IsUserDefined = loadpattern.isUserDefined == 1;
 
                 lp.condition.Value = loadpattern.condition;
 
@@ -153,7 +157,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // Tanks can be edited only on LMP patterns.
                         cargoTank.IsEnable.Value = lp.isLMP.Value;
                         cargoTank.StowageFactor.Value = item.tankContent == "1" ? true : false;
-                        cargoTank.LoadStatus = Convert.ToInt32(item.loadStatus);
+                        cargoTank.LoadStatus = (ModelEnum.LOADSTATUS)Convert.ToInt32(item.loadStatus);
                         cargoTank.TankId = item.tankId;
                         cargoTank.Content = item.tankContent == "1" ? "Full" : "Empty";
                         // The stowage factor expression depends on the pattern built so far, so lp

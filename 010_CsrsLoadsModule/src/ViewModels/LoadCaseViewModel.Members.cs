@@ -239,6 +239,71 @@ namespace Csrs.LoadsModule.ViewModels
             ComputeAnalysisType();
         }
 
+        /// <summary>The process master's holder, the tank input type and the case copy under the names the OT pattern generation (.7) uses.</summary>
+        private DACWrapperInstance AppProcessModel
+        {
+            get { return DACWrapperInstance.Instance; }
+        }
+
+        private EnumInputType GetLMESFForTanks(LoadPattern loadPattern, string tankName)
+        {
+            return GetTankUserInputType(loadPattern, tankName);
+        }
+
+        private LoadCase getOTLoadCases(GUILoadCase dacLoadCase)
+        {
+            return CopyDacLoadCase(dacLoadCase);
+        }
+
+        /// <summary>The patterns and cases the engine computed (the screen's strength ones) and those of an extended analysis.</summary>
+        private LoadsModelSets LoadsModel
+        {
+            get { return new LoadsModelSets(LoadCaseControlModel); }
+        }
+
+        /// <summary>
+        /// Once the computed patterns stand on the screen, LDCS runs again over them (as the BC
+        /// screen does after its strength patterns are generated).
+        /// </summary>
+        private void ExecuteMIDCommand()
+        {
+            SaveLDCS();
+        }
+
+        private sealed class LoadsModelSets
+        {
+            private readonly LoadCaseControlModel m_model;
+
+            public LoadsModelSets(LoadCaseControlModel model)
+            {
+                m_model = model;
+            }
+
+            public ObservableCollectionExtention<LoadPattern> ComputedLoadPatterns
+            {
+                get { return m_model.LoadPatterns; }
+                set { m_model.LoadPatterns = value; }
+            }
+
+            public ObservableCollectionExtention<LoadCase> ComputedLoadCases
+            {
+                get { return m_model.LoadCases; }
+                set { m_model.LoadCases = value; }
+            }
+
+            public ObservableCollectionExtention<LoadPattern> LDCSAdditionalLoadPatterns
+            {
+                get { return m_model.AdditionalLoadPatterns; }
+                set { m_model.AdditionalLoadPatterns = value; }
+            }
+
+            public ObservableCollectionExtention<LoadCase> LDCSAdditionalLoadCases
+            {
+                get { return m_model.AdditionalLoadCases; }
+                set { m_model.AdditionalLoadCases = value; }
+            }
+        }
+
         /// <summary>The validity errors shown (cleared before a save).</summary>
         public IList<string> ErrorModel
         {

@@ -39,6 +39,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The OT acceptance and OT manual analyses (the OT load case control hides the 2020 uneven loading option for them).
         OTAcceptance, OTManual,
         // The redundancy analysis after a member's failure (the OT load case control's analysis check boxes ask for it).
-        PostFailure
+        PostFailure,
+        // The extended analysis: its patterns and cases are kept as additional ones (the OT pattern generation).
+        ExtendedAnalysis
     }
 }

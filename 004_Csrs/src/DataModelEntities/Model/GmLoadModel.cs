@@ -281,5 +281,12 @@ namespace Csrs.DataModelEntities.Model
                 ErrorInfo = new CsrsValidationError(prop.ItemName(), "", strProperty + strFormatDescription, "LDCSModel", false, EnumErrorType.ERROR, EnumErrorCategory.DATAINTEGRITY, "", "", 0);
             }
         }
+    
+        /// <summary>The actual (FEM) value, the acceptable limit (LM) and the full formula texts, as the OT pattern generation names them.</summary>
+        public DataAttribute<float> Actual { get { return FEM; } }
+        public DataAttribute<float> AcceptableLimit { get { return LM; } }
+        public DataAttribute<string> FormulaArg1 { get { return LDMFormula; } }
+        public DataAttribute<string> ExpressionDisplay { get { return OriginalFormula; } }
     }
+
 }

@@ -222,6 +222,17 @@ namespace Csrs.DataModelEntities.Model
 
         [Newtonsoft.Json.JsonIgnore]
         public int tankStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+    
+        /// <summary>The tank's editable flag, its filled flag (stowage factor: its input type tells how it was set) and content, as the OT pattern generation names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> IsEnable { get { return IsEditable; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> StowageFactor { get { return IsFilled; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string Content { get { return TankContent; } set { TankContent = value; } }
     }
+
 
 }

@@ -289,5 +289,13 @@ namespace Csrs.DataModelEntities.Model
                 CsrsFrameworkHelper.AddValidationError(ErrorInfo);
             }
         }
+    
+        /// <summary>The actual (FEM) value, the acceptable limit (LM), and the no-rule flag, editable range and text shown, as the OT pattern generation names them.</summary>
+        public DataAttribute<float> Actual { get { return FEM; } }
+        public DataAttribute<float> AcceptableLimit { get { return LM; } }
+        public DataAttribute<string> FormulaArg1 { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> FormulaArg2 { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> ExpressionDisplay { get; set; } = new DataAttribute<string>();
     }
+
 }

@@ -70,6 +70,11 @@ namespace Csrs.DataModelEntities.Model
             return TanksOverrideByUser;
         }
 
+        /// <summary>The patterns and cases of an extended analysis, kept beside the computed ones.</summary>
+        public ObservableCollectionExtention<LoadPattern> AdditionalLoadPatterns { get; set; } = new ObservableCollectionExtention<LoadPattern>();
+
+        public ObservableCollectionExtention<LoadCase> AdditionalLoadCases { get; set; } = new ObservableCollectionExtention<LoadCase>();
+
         /// <summary>No redundancy (post failure) analysis is set up on this model: its type stays None.</summary>
         public RedundancyAnalysisSetting RedundancyAnalysis { get; } = new RedundancyAnalysisSetting();
 

@@ -286,5 +286,12 @@ namespace Csrs.DataModelEntities.Model
 
         #endregion
 
+    
+        /// <summary>The actual (FEM) value, the acceptable limit (LM) and the full formula texts, as the OT pattern generation names them.</summary>
+        public DataAttribute<float> Actual { get { return FEM; } }
+        public DataAttribute<float> AcceptableLimit { get { return LM; } }
+        public DataAttribute<string> Expression { get { return LDMFormula; } }
+        public DataAttribute<string> FormulaArg1 { get { return OriginalFormula; } }
     }
+
 }

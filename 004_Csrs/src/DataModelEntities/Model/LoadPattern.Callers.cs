@@ -230,7 +230,33 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<string> LoadType { get { return SelLoadCondition; } }
 
         [JsonIgnore]
-        public ObservableCollectionExtention<LDCSCargoTanks> CargoTanks { get { return LstCargoTanks; } }
+        public ObservableCollectionExtention<LDCSCargoTanks> CargoTanks { get { return LstCargoTanks; } set { LstCargoTanks = value; } }
+
+        /// <summary>The pattern's name, rule flag, order, condition, LMP flag, GM and kr, and saved state, as the OT pattern generation names them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> patternName { get { return LoadPatternID; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> isStaticNoRule { get { return IsRuleDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> DisplayOrder { get { return ID; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> condition { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> isLMP { get { return IsLMP; } }
+
+        [JsonIgnore]
+        public GmLoadModel GlobalMoment { get { return GM; } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr ShearingForce { get { return Kr; } set { Kr = value; } }
+
+        /// <summary>Generated from the engine's patterns: they already stand in LDCS (saved).</summary>
+        [JsonIgnore]
+        public bool GeneratedFromAnalytics { get { return IsPatternSaved; } set { IsPatternSaved = value; } }
 
         [JsonIgnore]
         public System.Collections.ObjectModel.Collection<LDCSBallastTanks> BallastTanks
