@@ -100,6 +100,13 @@ namespace Csrs.DataModelEntities.Model
         /// </summary>
         [JsonIgnore]
         public string ShortName { get { return LoadPatternID.Value; } }
+
+        /// <summary>The pattern's short name, loading condition and default draught as the OT load case grid reads them.</summary>
+        public string LPShortName { get { return LoadPatternID.Value; } }
+
+        public string LoadCondition { get { return SelLoadCondition.Value; } }
+
+        public double DefaultIntactLWD { get { return Draught.Default.Value; } }
         [JsonIgnore]
         public string LoadPatternId { get { return LoadPatternID.Value; } }
         [JsonIgnore]
@@ -217,6 +224,86 @@ namespace Csrs.DataModelEntities.Model
         public HDShearForceData HDShearForce { get; set; } = new HDShearForceData();
         public OtherHydrodynamicForcesData OtherHydrodynamicForces { get; set; } = new OtherHydrodynamicForcesData();
         public System.Collections.Generic.List<string> AssignedShipStateList { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>The pattern's user defined flag, load type (its condition), tanks and settings as the OT view's new user pattern sets them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> LoadType { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> CargoTanks { get { return LstCargoTanks; } set { LstCargoTanks = value; } }
+
+        /// <summary>The pattern's name, rule flag, order, condition, LMP flag, GM and kr, and saved state, as the OT pattern generation names them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> patternName { get { return LoadPatternID; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> isStaticNoRule { get { return IsRuleDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> DisplayOrder { get { return ID; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> condition { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> isLMP { get { return IsLMP; } }
+
+        [JsonIgnore]
+        public GmLoadModel GlobalMoment { get { return GM; } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr ShearingForce { get { return Kr; } set { Kr = value; } }
+
+        /// <summary>Generated from the engine's patterns: they already stand in LDCS (saved).</summary>
+        [JsonIgnore]
+        public bool GeneratedFromAnalytics { get { return IsPatternSaved; } set { IsPatternSaved = value; } }
+
+        [JsonIgnore]
+        public System.Collections.ObjectModel.Collection<LDCSBallastTanks> BallastTanks
+        {
+            get { return LstBallastTanks; }
+            set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
+        }
+
+        public DataAttribute<bool> UDLFillAndPump { get; set; } = new DataAttribute<bool>();
+        public bool NSWCOption { get; set; }
+        public bool TankLPPILLType { get; set; }
+        public DataAttribute<bool> StillWater { get; set; } = new DataAttribute<bool>();
+        public CargoSetting CargoSetting { get; set; }
+        public SeagoingBendingSetting SeagoingBendingSetting { get; set; }
+        public HarbourBendingSetting HarbourBendingSetting { get; set; }
+        public ExportSetting ExportSetting { get; set; }
+    }
+
+    /// <summary>A pattern's cargo settings: custom load line, data source, cargo parcel control and cargo head.</summary>
+    public class CargoSetting
+    {
+        public DataAttribute<bool> IsApplyCustomLGL { get; } = new DataAttribute<bool>();
+        public DataAttribute<string> DataSource { get; } = new DataAttribute<string>();
+        public DataAttribute<bool> IsCargoParcelControlActive { get; } = new DataAttribute<bool>();
+        public DataAttribute<double> CargoHeadToHeight { get; } = new DataAttribute<double>();
+    }
+
+    /// <summary>A pattern's bending settings in one condition (seagoing or harbour).</summary>
+    public class BendingSetting
+    {
+        public DataAttribute<bool> FullLengthHogging { get; } = new DataAttribute<bool>();
+        public DataAttribute<bool> PreSetBendingMoment { get; } = new DataAttribute<bool>();
+        public DataAttribute<bool> UseLocalSectionModulus { get; } = new DataAttribute<bool>();
+        public DataAttribute<double> MultiplicationFactor { get; } = new DataAttribute<double>();
+    }
+
+    public class SeagoingBendingSetting : BendingSetting
+    {
+    }
+
+    public class HarbourBendingSetting : BendingSetting
+    {
+    }
+
+    /// <summary>A pattern's export settings (none are set).</summary>
+    public class ExportSetting
+    {
     }
 
     /// <summary>
