@@ -555,7 +555,7 @@ namespace Csrs.RuleEngine
                         else if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes && !isDWPartial && tankModel.CTDHOTColl.TankInformations != null ||
                             DataQueryAPI.GetShip().Type.Value == ShipType.Bulker)
                         {
-                            CargoTank c1 = tankModel.CTDHOTColl.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
+                            CargoTank c1 = tankModel.CTDHOTColl.CargoTanks().FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 
                             if (c1 != null)
                             {
@@ -564,7 +564,7 @@ namespace Csrs.RuleEngine
                         }
                         else if (_checkHoldGrpBHD)
                         {
-                            CargoTank c2 = tankModel.CTDHOTColl.CargoTanks.FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
+                            CargoTank c2 = tankModel.CTDHOTColl.CargoTanks().FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 
                             if (c2 != null)
                             {

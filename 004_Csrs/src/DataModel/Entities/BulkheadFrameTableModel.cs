@@ -254,5 +254,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTableDHOT BHDFrameTwoBHD => BHDDHOTInfo;
         #endregion
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
+        // the cargo holds foremost first or aftmost first.
+        public BHDFrameType GetBHDFrameDesignation() => BHDFrameType.Value;
+        public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
+        public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }
 }

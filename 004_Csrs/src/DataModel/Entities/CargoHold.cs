@@ -2,6 +2,7 @@ using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
 using System;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -116,5 +117,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>The hold the tank records name (HoldId), under the name the stiffener local scantling reads.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankInformationId => HoldId;
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the hold's id and
+        // the cargo tank of the hold (CargoTank.HoldId), if any.
+        [JsonIgnore] public string _Id => HoldId.Value;
+        [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);
+        [JsonIgnore] public DataAttribute<int> HoldNumber => CargoID;
+        [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
+        [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
     }
 }

@@ -5,6 +5,7 @@ using Csrs.Common.Services;
 using Csrs.Common.Validation;
 using Csrs.Common.ValidationRules;
 using Csrs.Interfaces;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -194,5 +195,11 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankInformationId => HoldId;
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the tank's hold and
+        // the vertical extent (m) of the compartment of the same name.
+        [Newtonsoft.Json.JsonIgnore] public string KeyCargoHold => HoldId.Value;
+        public double GetZBhpMax() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMax ?? 0;
+        public double GetZBhpMin() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMin ?? 0;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> CargoHoldName => HoldId;
     }
 }

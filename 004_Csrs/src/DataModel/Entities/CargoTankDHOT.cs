@@ -94,7 +94,6 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TankInformation> TankInformations => TankInfoColl;
-        [Newtonsoft.Json.JsonIgnore]
-        public ObservableCollectionExtention<CargoTank> CargoTanks => CargoTankColl;
+        public ObservableCollectionExtention<CargoTank> CargoTanks() => CargoTankColl;
     }
 }
