@@ -20,14 +20,17 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// Flange coefficient beta of the effective plastic modulus (CSR Pt 1 Ch 3 Sec 7 [1.4.6]): 0.5 for flat
-        /// bars and symmetric flanges, else 10^6 fb l^2 tw / (80 bf^2 hfc hw), not below 0.5.
+        /// Flange coefficient beta of the effective plastic modulus (CSR Pt 1 Ch 3 Sec 7 [1.4.6]): 0.5 (the whole
+        /// flange, gamma 1) for symmetric flanges, else 10^6 fb l^2 tw / (80 bf^2 hfc hw) with the flange and web the
+        /// caller gives, not above 0.5 (gamma = (1 + sqrt(3 + 12 beta)) / 4 stays at most 1).
         /// </summary>
         public static double Beta(StiffenerProfileType profile, bool symmetric, double tw, double fb, double l, double hw, double bf, double hfc)
         {
-            if (symmetric || bf <= 0 || hfc <= 0 || hw <= 0)
+            bool symmetricFlange = symmetric || profile == StiffenerProfileType.FLAT || profile == StiffenerProfileType.FlatBar || profile == StiffenerProfileType.FB
+                || profile == StiffenerProfileType.BTEE || profile == StiffenerProfileType.T || profile == StiffenerProfileType.T_SYMMETRIC;
+            if (symmetricFlange || bf <= 0 || hfc <= 0 || hw <= 0)
                 return 0.5;
-            return Math.Max(0.5, 1e6 * fb * l * l * tw / (80 * bf * bf * hfc * hw));
+            return Math.Min(0.5, 1e6 * fb * l * l * tw / (80 * bf * bf * hfc * hw));
         }
     }
 }
