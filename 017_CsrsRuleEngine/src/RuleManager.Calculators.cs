@@ -11,11 +11,12 @@ namespace Csrs.RuleEngine
     {
         /// <summary>
         /// The local scantling of whole sections: their strakes and stiffeners (SectionCalculator).
-        /// SectionCalculator hands on to the strake and stiffener calculators, which are not built.
+        /// SectionCalculator hands on to the strake and stiffener calculators, which are not built:
+        /// each section's calculation logs that it failed.
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator()
         {
-            throw new NotSupportedException("The section local scantling calculator (SectionCalculator) is not built.");
+            return new SectionCalculator();
         }
 
         /// <summary>

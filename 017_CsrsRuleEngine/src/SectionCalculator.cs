@@ -35,7 +35,7 @@ namespace Csrs.RuleEngine {
                 this.m_stiffenerCalculator = section.BfCalc();
                 // Strakes run in descending order of the text form of ShellIndex, so "9" comes
                 // before "10"; the list is materialised before any strake calculation runs.
-                foreach (var strake in section.Strakes().OrderByDescending(p => p.ShellIndex().ToString()).ToList<StrakeModel>()) {
+                foreach (var strake in section.Strakes.OrderByDescending(p => p.ShellIndex().ToString()).ToList<StrakeModel>()) {
                     strake.DoNonRuleCalculation(this.m_strakeCalculator);
                 }
 
@@ -47,19 +47,18 @@ namespace Csrs.RuleEngine {
                 // added its share, so this loop has to follow the stiffener loop.
                 var average = LocalScantlingResultsModel.Instance;
                 foreach (var group in average.StiffenerGroups) {
-                    // Dividing by the strake count turns the accumulated sum into a mean, e.g.
-                    // 1800 over 3 strakes gives 600. A group with no strake indices is divided by
+                    // Dividing by the stiffener count turns the accumulated sum into a mean, e.g.
+                    // 1800 over 3 stiffeners gives 600. A group with no stiffeners is divided by
                     // zero.
-                    group.TotalPlateSpacing.Value = group.TotalPlateSpacing.Value / group.StrakeIndex.Count();
-                    group.TotalLocalPlateBreadth.Value = 0.9 * group.Pitch.Value;
-                    // The maximum web depth is the larger of the averaged spacing and 0.9 of the
-                    // pitch, e.g. pitch 700 gives 630, so 630 wins over 600.
-                    group.MaximumWebDepth.Value = Math.Max(group.TotalPlateSpacing.Value, group.TotalLocalPlateBreadth.Value);
-                    group.AverageWebPitch.Value = group.AverageWebPitch.Value / group.StrakeIndex.Count();
-                    group.MinTotalWebDepth.Value = 0.9 * group.TotalPlateBreadth;
-                    // The minimum web depth has to be set on the line above, because this value
-                    // takes 0.9 of it.
-                    group.MinRequiredWebThickness.Value = Math.Max(group.AverageWebPitch.Value, 0.9 * group.MinTotalWebDepth.Value);
+                    group.ZGrpAvg.Value = group.ZGrpAvg.Value / group.StiffIds.Count();
+                    group.MaxNetZ.Value = 0.9 * group.ZGrpMax;
+                    // The group's required net section modulus is the larger of the average and 0.9
+                    // of the maximum, e.g. maximum 700 gives 630, so 630 wins over 600.
+                    group.ZGrpNet.Value = Math.Max(group.ZGrpAvg.Value, group.MaxNetZ.Value);
+                    group.TwGrpAvg.Value = group.TwGrpAvg.Value / group.StiffIds.Count();
+                    group.MaxNetTw.Value = 0.9 * group.TwGrpMax.Value;
+                    // The web thickness likewise: the larger of the average and 0.9 of the maximum.
+                    group.TwGrpNet.Value = Math.Max(group.TwGrpAvg.Value, group.MaxNetTw.Value);
                 }
             }
             catch (Exception exception) {

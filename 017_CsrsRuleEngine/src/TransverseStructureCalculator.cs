@@ -18,6 +18,9 @@ namespace Csrs.RuleEngine
         /// This constructor sets no fields, so a failure log from this instance passes a null
         /// section to GetSectionName.
         /// </summary>
+        /// <summary>The calculator of the active section's transverse structures.</summary>
+        public static TransverseStructureCalculator Instance => new TransverseStructureCalculator(LongModelinglModel.Instance.ActiveSectionModel);
+
         public TransverseStructureCalculator() { }
         /// <summary>
         /// The project is loaded once, here, using the instance that is current during

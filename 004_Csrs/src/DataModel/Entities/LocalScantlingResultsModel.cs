@@ -19,5 +19,8 @@ namespace Csrs.DataModel.Entities
         public List<LSStrake> LSStrakes { get; set; } = new List<LSStrake>();
 
         public List<LSStiffener> LSStiffeners { get; set; } = new List<LSStiffener>();
+
+        /// <summary>The stiffener groups, whose required values the section calculation averages.</summary>
+        public List<LSStiffenerGroup> StiffenerGroups { get; set; } = new List<LSStiffenerGroup>();
     }
 }
