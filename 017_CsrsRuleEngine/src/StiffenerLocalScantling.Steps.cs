@@ -292,7 +292,7 @@ namespace Csrs.RuleEngine
 
         private static class MaximumEffectiveBreadthCalculation
         {
-            public static void CalculateMaximumEffectiveBreadth(StiffenerLocalScantling s) => s.LScantlingInputs.DesignBreadth = MomentOfInertiaCalculation.EffectiveBreadth;
+            public static void CalculateMaximumEffectiveBreadth(StiffenerLocalScantling s) => s.m_stiffenerIntermediate.Seff.Value = MomentOfInertiaCalculation.EffectiveBreadth;
         }
     }
 
