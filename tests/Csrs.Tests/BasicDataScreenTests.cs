@@ -459,6 +459,37 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentInformation_APasteTurnsTheTextIntoTheRowsTypes_AndRefusesACalculatedOrExcludedCell()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            var model = new CompartmentInformationModel { CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>() };
+            model.CompInfoColl.Add(new CompartmentInformation { Parent = model });
+            var row = new CompartmentInformation { Parent = model };
+            model.CompInfoColl.Add(row);
+            vm.CompartmentInformationModel = model;
+            row.CompartmentType.Value = CompartmentType.CargoHold;
+
+            Func<string, string, CellValuePastingEnum> paste = (cell, text) =>
+            {
+                var args = new CsrsCellValuePastingArgs(row, 0, 1, cell, cell, null, text, CellValuePastingEnum.Continue);
+                vm.CellValuePasteCommand.Execute(args);
+                return args.PastingAction;
+            };
+            Assert.Equal(CellValuePastingEnum.Continue, paste("CompartmentType", "Cargo tank"));
+            Assert.Equal(CompartmentType.CargoTank, row.CompartmentType.Value);
+            paste("ContentType", "Fresh water");
+            Assert.Equal(ContentType.FreshWater, row.ContentType.Value);
+
+            row.CargoHeat.InputType = EnumInputType.CALCULATED;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("CargoHeat", "40"));
+            row.Capacity.Value = 1200;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("Volume", "1000"));
+            row.CompartmentType.Value = CompartmentType.Void;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("CompartmentType", "Cargo hold"));
+        }
+
+        [Fact]
         public void PrincipalParticulars_TheEnteredOnesGiveRuleLengthAndBlockCoefficient_AndAWrongBreadthItsMessage()
         {
             Root root;

@@ -18,11 +18,11 @@ namespace Csrs.BasicDataModule.ViewModels
 
       // The row's RowIndex is used as the position in CompartmentInformationCollection, so the two
       // must match for the typed values below to land on the pasted row.
-      int l_intRows = ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).RowIndex.Value;
+      int l_intRows = ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).RowIndex;
 
       // POB is blocked only when its input type is NOTAPPLICABLE. Only the first matching branch
       // of this chain runs.
-      if (l_objCellValuePastingArgs.PropertyName == ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).POB.PropertyName && ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).POB.InputType == CommonEntities.Enumeration.EnumInputType.NOTAPPLICABLE)
+      if (l_objCellValuePastingArgs.PropertyName == ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).POB.PropertyName && ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).POB.InputType == CommonEntities.Enumeration.EnumInputType.NA)
       {
         l_objCellValuePastingArgs.IsCancel = CellValuePastingEnum.NO;
       }
@@ -71,12 +71,12 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         // Volume and Capacity rule each other out. Pasting into one is blocked when the other is
         // already defined, so at most one of them is entered by paste.
-        if (((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Capacity.IsDefined)
+        if (((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Capacity.IsDefined())
         {
           l_objCellValuePastingArgs.IsCancel = CellValuePastingEnum.NO;
         }
       }
-      else if (l_objCellValuePastingArgs.PropertyName == ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Capacity.PropertyName && ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Volume.IsDefined)
+      else if (l_objCellValuePastingArgs.PropertyName == ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Capacity.PropertyName && ((Csrs.DataModel.Entities.CompartmentInformation)(l_objCellValuePastingArgs).Row).Volume.IsDefined())
       {
         l_objCellValuePastingArgs.IsCancel = CellValuePastingEnum.NO;
       }
@@ -129,11 +129,11 @@ namespace Csrs.BasicDataModule.ViewModels
             break;
           // Cofferdams, Others and None accept one spelling only.
           case "Cofferdams":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.CofferDam;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.Cofferdam;
             break;
           case "Connected tank":
           case "ConnectedTank":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.ConnectedTanks;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.ConnectedTank;
             break;
           case "Double bottom tanks":
           case "DoubleBottomTanks":
@@ -141,7 +141,7 @@ namespace Csrs.BasicDataModule.ViewModels
             break;
           case "Double side tanks":
           case "DoubleSideTanks":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.DoubleSideTanks;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.DoubleSideTank;
             break;
           case "Duct keel":
           case "DuctKeel":
@@ -154,15 +154,15 @@ namespace Csrs.BasicDataModule.ViewModels
             break;
           case "Hopper side tanks":
           case "HopperSideTanks":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.HopperTanks;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.HopperSideTank;
             break;
           case "Independent tanks":
           case "IndependentTanks":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.IndependentTanks;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.IndependentTank;
             break;
           case "Topside tanks":
           case "TopsideTanks":
-            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.TopsideTanks;
+            m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.TopsideTank;
             break;
           case "Others":
             m_compartmentInformationModel.CompartmentInformationCollection[l_intRows].CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.Others;
@@ -207,7 +207,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // New rows start with ContentType Others and CompartmentType None. With None, a later
         // paste into CompartmentType on this row is blocked by the cargo hold and cargo tank rule
         // above.
-        l_objTankInformation.ContentType.Value = CommonEntities.Enumeration.ContentType.Others; l_objTankInformation.CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.None;
+        l_objTankInformation.ContentType.Value = CommonEntities.Enumeration.ContentType.Other; l_objTankInformation.CompartmentType.Value = CommonEntities.Enumeration.CompartmentType.None;
       }
 
     }

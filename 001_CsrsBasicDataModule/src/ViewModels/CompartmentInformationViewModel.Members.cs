@@ -88,11 +88,20 @@ namespace Csrs.BasicDataModule.ViewModels
                 args.PastingAction = CellValuePastingEnum.CancelAndContinue;
         }
 
-        /// <summary>A value pasted into the PPV column is turned back while the column is disabled.</summary>
-        private void OnCellValuePaste(object param)
+        /// <summary>Whether the grid runs a command on a cell now (the view sets ExecuteCommandName).</summary>
+        private bool HasActiveCell() => !string.IsNullOrEmpty(ExecuteCommandName);
+
+        /// <summary>The command the grid of the screen runs now ("Paste", "Insert" ...).</summary>
+        private static string GetActiveCell(CompartmentInformationViewModel screen) => screen.ExecuteCommandName;
+
+        /// <summary>A row the grid inserts is not being edited: the view model holds no editor.</summary>
+        private bool IsActiveCellInEditMode() => false;
+
+        /// <summary>A compartment's centre of gravity changed: the compartment information holds unsaved changes.</summary>
+        private void COG_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (param is CsrsCellValuePastingArgs args && args.PropertyName == "Ppv" && !EnablePpv)
-                args.PastingAction = CellValuePastingEnum.CancelAndContinue;
+            if (m_compartmentInformationModel != null)
+                m_compartmentInformationModel.IsCompartmentInfoDirty = true;
         }
 
         /// <summary>The cargo list the holds and tanks name their cargo from.</summary>

@@ -17,7 +17,9 @@ namespace Csrs.Common
 		Valid,
 		// The tank detection grid's names: the value is taken, or left out.
 		Accept = Continue,
-		Reject = IgnoreValue
+		Reject = IgnoreValue,
+		// The compartment grid's name: the cell is not pasted, the paste carries on.
+		NO = CancelAndContinue
 	}
 
 

@@ -51,6 +51,9 @@ namespace Csrs.Common
     // The tank detection grid's names of the pasted cell and value.
     public string CellName { get { return this.m_propertyName; } }
     public object Value { get { return this.m_newValue; } }
+    // The compartment grid's names: the pasted row, and what becomes of the cell.
+    public object Row { get { return this.m_dataItem; } }
+    public CellValuePastingEnum IsCancel { get { return this.m_pasteAction; } set { this.m_pasteAction = value; } }
     public string PasteError { get { return this.m_pasteError; } set { this.m_pasteError = value; } }
     public string FullPath { get { return this.m_fullPath; } }
   }

@@ -56,6 +56,9 @@ namespace Csrs.Common
     public CsrsRowInsertingEventArgs Row { get { return this; } }
     public CsrsRowInsertingEventArgs CoordinatesWrapper { get { return this; } }
     public IList CoordinateValues { get { return this.m_dataSourceColl; } }
+    // The compartment grid's names of the new row's place and the row itself.
+    public int RowIndex { get { return this.m_index; } }
+    public object Value { get { return this.m_addedObject; } }
     #endregion
   }
 }

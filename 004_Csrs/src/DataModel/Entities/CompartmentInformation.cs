@@ -414,6 +414,20 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public Point3D ReferencePoint => RefPoint;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
+        /// <summary>The cells the compartment grid's paste checks: heats, hydrostatic balance, time after last use,
+        /// volume and capacity (none mandatory), the row's reference number, its identity and whether it is being edited.</summary>
+        private DataAttribute<double> m_pob, m_cargoHeat, m_ballastHeat, m_hydrostaticBalanced, m_timeAfterLastUse, m_volume, m_capacity;
+        private DataAttribute<int> m_compartmentRefnumber;
+        [JsonIgnore] public DataAttribute<double> POB => m_pob ?? (m_pob = RegisterNewProperty<double>("POB", null, null, false));
+        [JsonIgnore] public DataAttribute<double> CargoHeat => m_cargoHeat ?? (m_cargoHeat = RegisterNewProperty<double>("CargoHeat", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BallastHeat => m_ballastHeat ?? (m_ballastHeat = RegisterNewProperty<double>("BallastHeat", null, null, false));
+        [JsonIgnore] public DataAttribute<double> HydrostaticBalanced => m_hydrostaticBalanced ?? (m_hydrostaticBalanced = RegisterNewProperty<double>("HydrostaticBalanced", null, null, false));
+        [JsonIgnore] public DataAttribute<double> TimeAfterLastUse => m_timeAfterLastUse ?? (m_timeAfterLastUse = RegisterNewProperty<double>("TimeAfterLastUse", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Volume => m_volume ?? (m_volume = RegisterNewProperty<double>("Volume", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Capacity => m_capacity ?? (m_capacity = RegisterNewProperty<double>("Capacity", null, null, false));
+        [JsonIgnore] public DataAttribute<int> CompartmentRefnumber => m_compartmentRefnumber ?? (m_compartmentRefnumber = RegisterNewProperty<int>("CompartmentRefnumber", null, null, false));
+        [JsonIgnore] public int Id { get => BusinessObjectID; set => BusinessObjectID = value; }
+        [JsonIgnore] public bool IsEditMode { get; set; }
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;

@@ -80,6 +80,9 @@ namespace Csrs.DataModel.Entities
         public System.Collections.Generic.List<CompartmentInformation> ToList() =>
             new System.Collections.Generic.List<CompartmentInformation>(CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>());
 
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationCollection => CompInfoColl;
+
         public bool Remove(CompartmentInformation compartment) => CompInfoColl != null && CompInfoColl.Remove(compartment);
 
         /// <summary>Set up: the project's compartments are there.</summary>

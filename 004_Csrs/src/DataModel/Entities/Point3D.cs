@@ -47,6 +47,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>Makes the given item the one that holds the point.</summary>
         public void AddContainer(BaseItem container) => Parent = container;
+        /// <summary>The identity of the row the point belongs to (a compartment's centre of gravity takes its row's).</summary>
+        [Newtonsoft.Json.JsonIgnore] public int Id { get; set; }
 
         /// <summary>The point's X counted from the AP (the compartment screen keeps it beside X).</summary>
         [Newtonsoft.Json.JsonIgnore]
