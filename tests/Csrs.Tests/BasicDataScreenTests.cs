@@ -440,6 +440,45 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void Compartments_OpeningTheScreenShowsTheShipItsFramesAndBulkheadsInPatran_AndTellsItHasLoaded()
+        {
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                Root root;
+                IUnityContainer container = Screens(ShipType.BulkCarrier, socket, out dialogs, out root);
+                EnterFrameTable(container);
+                var holds = container.Resolve<BulkHeadFrameTableViewModel>();
+                holds.LoadView();
+                holds.CargoHoldCount = 1;
+                int[] bulkheads = { 2, 8, 16 };
+                for (int i = 0; i < bulkheads.Length; i++)
+                {
+                    holds.BulkheadCollection[i].FrameNumber.Nvalue = bulkheads[i];
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Frames;
+                container.Resolve<BulkheadInformationViewModel>();
+                var vm = container.Resolve<CompartmentViewModel>();
+                string loaded = null;
+                container.Resolve<IEventAggregator>().GetEvent<Csrs.Common.EventAggregator.ReportNavigationCompleteEvent>().Subscribe(a => loaded = a.ViewName);
+                int mark = FatigueTests.PatranLogLength();
+
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("CompartmentView", UriKind.Relative)));
+                Assert.Equal("CompartmentView", loaded);
+                string[] sent = FatigueTests.PatranReceivedSince(mark, 5);
+                Assert.StartsWith("csrs_comp_utils.construct|", sent[0]);
+                Assert.StartsWith("csrs_comp_utils.load_frames|0,0|1,0.8|", sent[3]);
+                Assert.Equal("csrs_comp_utils.load_bulkheads|1.6,0,0|6.4,0,0|12.8,0,0|", sent[4]);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
         public void CompartmentInformation_TheSelectedRowTitlesItsTables_AndACellChangeNamesEachRowsHold()
         {
             Root root;

@@ -131,16 +131,42 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>
-        /// Opening the screen listens to Patran's compartment selections and shows the ship, its
-        /// frames, bulkheads and compartments there.
+        /// The compartments of both sides shown in Patran over the ship, with its frames and bulkheads.
         /// </summary>
-        public override void OnNavigatedTo(NavigationContext navigationContext)
+        private void AddPortAndStarboardCompartments()
         {
-            m_socketServices.MessageReceived -= m_socketServices_MessageReceived;
-            m_socketServices.MessageReceived += m_socketServices_MessageReceived;
             IntializePatranCompartmentView();
             PlotFrames();
             PlotBulkheads();
+        }
+
+        /// <summary>The screen has loaded: a navigation waiting for it (the report's) hears its view's name.</summary>
+        private void SendLoadingCompleteMessage(NavigationContext navigationContext)
+        {
+            EventAggregator?.GetEvent<Csrs.Common.EventAggregator.ReportNavigationCompleteEvent>().Publish(
+                new Csrs.Common.EventAggregator.ReportNavigationEventArgs { ViewName = navigationContext?.Uri?.OriginalString });
+        }
+
+        private void OnChanged(string propertyName) => OnPropertyChanged(propertyName);
+
+        /// <summary>The first of the rows chosen in the grid becomes the screen's compartment.</summary>
+        private void OnSelChangingCompartmentModel()
+        {
+            if (SelectedGridRows.FirstOrDefault() is CompartmentInformation compartment)
+                m_SelectedComp = compartment;
+        }
+
+        /// <summary>The compartments the sections' spaces were made of.</summary>
+        private int CompartmentModelsCount =>
+            Csrs.DataModelModule.ModelManager.GetLongModelingModel()?.SectionList.Sum(s => s.CompartmentList?.Count ?? 0) ?? 0;
+
+        /// <summary>A row's value changed on the screen (row, column): the row is checked again and the compartments hold changes.</summary>
+        private void ExtendedPropertyChanged(int rowIndex, int column)
+        {
+            if (rowIndex < 0 || rowIndex >= m_compartmentInformationModel.Compartments.Count)
+                return;
+            m_compartmentInformationModel.Compartments[rowIndex].ValidateData();
+            m_compartmentInformationModel.IsCompartmentInfoDirty = true;
         }
     }
 }

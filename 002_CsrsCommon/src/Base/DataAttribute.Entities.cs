@@ -311,6 +311,9 @@ namespace Csrs.Common.Base
         /// <summary>The value, or null when none is set (the compartment points' name).</summary>
         public new T? ModuleValue { get => Nvalue; set => Nvalue = value; }
 
+        /// <summary>Takes the value as it is.</summary>
+        public void AssignRawValue(T value) => Nvalue = value;
+
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()
         {

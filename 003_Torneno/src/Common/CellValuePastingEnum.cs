@@ -19,7 +19,8 @@ namespace Csrs.Common
 		Accept = Continue,
 		Reject = IgnoreValue,
 		// The compartment grid's name: the cell is not pasted, the paste carries on.
-		NO = CancelAndContinue
+		NO = CancelAndContinue,
+		IsInvalid = CancelAndContinue
 	}
 
 

@@ -54,6 +54,15 @@ namespace Csrs.Common
     // The compartment grid's names: the pasted row, and what becomes of the cell.
     public object Row { get { return this.m_dataItem; } }
     public CellValuePastingEnum IsCancel { get { return this.m_pasteAction; } set { this.m_pasteAction = value; } }
+    // The compartment screen's names: the pasted row and column, and the pasted value, which a handler replaces
+    // with a CellValuePastingEnum to refuse the cell.
+    public object RowItem { get { return this.m_dataItem; } }
+    public string Column { get { return this.m_propertyName; } }
+    public object CellValue
+    {
+      get { return this.m_newValue; }
+      set { this.m_newValue = value; if (value is CellValuePastingEnum action) this.m_pasteAction = action; }
+    }
     public string PasteError { get { return this.m_pasteError; } set { this.m_pasteError = value; } }
     public string FullPath { get { return this.m_fullPath; } }
   }

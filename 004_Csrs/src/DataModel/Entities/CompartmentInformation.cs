@@ -428,6 +428,16 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<int> CompartmentRefnumber => m_compartmentRefnumber ?? (m_compartmentRefnumber = RegisterNewProperty<int>("CompartmentRefnumber", null, null, false));
         [JsonIgnore] public int Id { get => BusinessObjectID; set => BusinessObjectID = value; }
         [JsonIgnore] public bool IsEditMode { get; set; }
+        /// <summary>The compartment screen's cells: the row's place, its tank category, its side (port or starboard),
+        /// the compartment of the other side, and whether the user moved its centre of gravity.</summary>
+        private DataAttribute<string> m_tankCategory;
+        private DataAttribute<bool> m_isPort, m_isStarboard;
+        [JsonIgnore] public DataAttribute<int> Index => new DataAttribute<int> { Value = RowIndex };
+        [JsonIgnore] public DataAttribute<string> TankCategory => m_tankCategory ?? (m_tankCategory = RegisterNewProperty<string>("TankCategory", null, null, false));
+        [JsonIgnore] public DataAttribute<bool> IsPort => m_isPort ?? (m_isPort = RegisterNewProperty<bool>("IsPort", null, null, false));
+        [JsonIgnore] public DataAttribute<bool> IsStarboard => m_isStarboard ?? (m_isStarboard = RegisterNewProperty<bool>("IsStarboard", null, null, false));
+        [JsonIgnore] public CompartmentInformation PairedCompartment { get; set; }
+        [JsonIgnore] public bool IsModifiedByUser { get; set; }
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;

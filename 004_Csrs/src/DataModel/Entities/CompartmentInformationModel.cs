@@ -83,6 +83,10 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationCollection => CompInfoColl;
 
+        /// <summary>Set once the compartments' values were calculated.</summary>
+        [JsonIgnore]
+        public bool IsCalculationDone { get; set; }
+
         public bool Remove(CompartmentInformation compartment) => CompInfoColl != null && CompInfoColl.Remove(compartment);
 
         /// <summary>Set up: the project's compartments are there.</summary>

@@ -49,6 +49,9 @@ namespace Csrs.DataModel.Entities
         public void AddContainer(BaseItem container) => Parent = container;
         /// <summary>The identity of the row the point belongs to (a compartment's centre of gravity takes its row's).</summary>
         [Newtonsoft.Json.JsonIgnore] public int Id { get; set; }
+        /// <summary>The row the point belongs to, and its longitudinal place from the fore perpendicular.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BaseItem BaseModel => Parent;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LCF { get; } = new NDataAttribute<double>();
 
         /// <summary>The point's X counted from the AP (the compartment screen keeps it beside X).</summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -255,6 +255,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The ship's length as the report charts' ruler reads it (LPP).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> Length => LengthBetweenPerpendiculars;
+        public DataAttribute<double> LBP => LengthBetweenPerpendiculars;
 
         /// <summary>The project's particulars, as the hull girder targets screen reads them.</summary>
         public static PrincipleParticularsModel GetSingletonModel() => Instance;
