@@ -79,6 +79,9 @@ namespace Csrs.Common
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        // The forms the internal pressure rules call (017 InternalPressure.2).
+        public static void Information(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.General, EnumPriority.Normal);
+        public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
 
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".
@@ -152,6 +155,8 @@ namespace Csrs.Common
         {
             CsrsFrameworkHelper.Log(message, category, priority);
         }
+
+        public static void Trace(string message, EnumCategory category, EnumPriority pri) => Log(message, category, pri);
 
         public static void Clear()
         {
@@ -306,6 +311,10 @@ namespace Csrs.Common
 
         public static void LogMethodEntry(Logger logger, [System.Runtime.CompilerServices.CallerMemberName] string method = null) =>
             logger.Log("Entering " + method, EnumCategory.Info, EnumPriority.Low);
+
+        /// <summary>Logs an error met in a rule step (017 InternalPressure.10).</summary>
+        public static void SaveErrorLog(string message, Exception exception, EnumCategory category, EnumPriority priority) =>
+            CsrsFrameworkHelper.Log(message, exception, category, priority);
     }
 }
 
