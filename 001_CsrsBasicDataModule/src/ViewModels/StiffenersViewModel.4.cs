@@ -229,7 +229,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 }
                 // The attachment distance must be less than the selected stiffener's web depth.
                 // For example, DW 300 with distance 300 is rejected and distance 299 is accepted.
-                if (SelectedStiffener.DW.Value <= pmaCollection.Distance.Value &&
+                if (CurrentStiffener.DW.Value <= pmaCollection.Distance.Value &&
                     pmaCollection.Description.Value != "No Stiffener")
                 {
                     pmaCollection.Distance.SetErrorMessage(GetApplicationResource("GE00238"));
@@ -242,7 +242,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     // too, because a distance error may have been reported against it.
                     SetDataSetModuleInvalid(this, null);
                     pmaCollection.Distance.ClearErrorMessage();
-                    SelectedStiffener.DW.ClearErrorMessage();
+                    CurrentStiffener.DW.ClearErrorMessage();
                     m_pmaCheckForDistance = true;
                 }
             }
@@ -254,7 +254,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     // an emptied row no longer blocks the module.
                     pmaCollection.Distance.Value = 0;
                     pmaCollection.Distance.ClearErrorMessage();
-                    SelectedStiffener.DW.ClearErrorMessage();
+                    CurrentStiffener.DW.ClearErrorMessage();
                     m_pmaCheckForDistance = true;
                 }
                 else

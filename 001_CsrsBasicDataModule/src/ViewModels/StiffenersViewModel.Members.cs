@@ -527,15 +527,38 @@ namespace Csrs.BasicDataModule.ViewModels
         public string B1aErrorMsg { get => m_b1aErrorMsg; set { m_b1aErrorMsg = value; OnPropertyChanged("B1aErrorMsg"); } }
         public string T1ErrorMsg { get => m_t1ErrorMsg; set { m_t1ErrorMsg = value; OnPropertyChanged("T1ErrorMsg"); } }
 
-        /// <summary>One more multi-stiffener uses the web stiffener of the number (an unknown number changes nothing).</summary>
-        private void SetResourceInfoUsinginWebStiff(int iResourceKeyID)
+        /// <summary>The PMA rows and the multi-stiffener's flat bars, as the row checks name them.</summary>
+        private ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelColl => PMAStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> FlatBarCollection => m_MultiStiffenerModel.FlatBarCollection;
+        private MultiStiffenerModel MultiStiffenerModel => m_MultiStiffenerModel;
+
+        /// <summary>The messages that make the screen's data set invalid now (none: rows may be added).</summary>
+        public List<string> ErrorCollection { get; } = new List<string>();
+
+        /// <summary>Whether the screen's data set has finished loading; edits before then mark the task's input.</summary>
+        public bool DataSetLoadComplete { get; set; }
+
+        /// <summary>The structure the screen's task works on, whether its task shows invalid input, and the notes the task bar shows.</summary>
+        public int StructureID { get; set; }
+        public bool IsModuleTaskBarInvalid { get; private set; }
+        public Dictionary<int, string> TaskBarInfo { get; } = new Dictionary<int, string>();
+
+        private void SetModuleTaskBarInvalid() => IsModuleTaskBarInvalid = true;
+
+        private void AddTaskBarInfo(int structureId, string info) => TaskBarInfo[structureId] = info;
+
+        /// <summary>The screen's data set is invalid with the message (a null message makes it valid again).</summary>
+        private void SetDataSetModuleInvalid(StiffenersViewModel screen, string message)
         {
-            StiffenersModel webStiff = WebStiffenersModelEntites.FirstOrDefault(r => r.ResourceID == iResourceKeyID);
-            if (webStiff != null)
-            {
-                webStiff.StiffenerCount = webStiff.StiffenerCount + 1;
-            }
+            screen.ErrorCollection.Clear();
+            if (message != null)
+                screen.ErrorCollection.Add(message);
         }
+
+        private string GetApplicationResource(string key) => GetMessage(key);
+
+        /// <summary>A PMA row breaks the orientation rule (more than one row without an orientation).</summary>
+        private bool NoRulesPMAFrameNumber(StiffenerModelPMA row) => CheckOrientation(row);
 
         /// <summary>The rows whose description was not typed by the user take the generated one again.</summary>
         private void UpdateFileDescription()
@@ -573,5 +596,33 @@ namespace Csrs.BasicDataModule.ViewModels
             public object TFW { get; set; }
             public StiffenersModel Profile { get; set; } = new StiffenersModel();
         }
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>The numbers the stiffener row checks compare with.</summary>
+    internal static class RuleEngineConstants
+    {
+        public const double ZeroDot0 = 0.0;
+        public const int ZeroInt = 0;
+    }
+
+    internal static class StiffenerConstants
+    {
+        /// <summary>A full turn, in degrees: a row's angle stays below it.</summary>
+        public const double ThreeHundredAndSixty = 360.0;
+    }
+
+    /// <summary>The flat bar profiles a multi-stiffener treats apart.</summary>
+    internal enum MultiStiffenerSpecials
+    {
+        [Description("Angular IB")]
+        AngularIB
+    }
+
+    internal static class EnumDescriptionConverter
+    {
+        public static string GetEnumDescription(Enum value) => Csrs.Common.Extensions.GetDescription(value);
     }
 }

@@ -234,6 +234,11 @@ namespace Csrs.Common.Base
             RemoveError();
         }
 
+        /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
+        public void SetErrorMessage(string message) => SetError(message);
+
+        public void ClearErrorMessage() => RemoveError();
+
         /// <summary>The attribute's error (setting it shows it).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public string ErrorMessage { get => m_error; set => SetError(value); }

@@ -48,6 +48,11 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> ProfileTypeName { get; } = new DataAttribute<string>();
         public DataAttribute<string> ResourceTypeName { get; } = new DataAttribute<string>();
         public int ResourceID => StiffProfID.Value;
+        /// <summary>A flat bar row of a multi-stiffener: its web profile (the description), and its resource key.</summary>
+        public string WebProfile => Description.Value;
+        public int ResourceKeyID { get; set; }
+        /// <summary>A new empty flat bar row of a multi-stiffener.</summary>
+        public static StiffenersModel GetNewStiffenerFlat() => new StiffenersModel();
         public int StiffenerCount { get => WebStiffenerCount; set => WebStiffenerCount = value; }
         public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.

@@ -71,6 +71,8 @@ namespace Csrs.DataModelEntities.Model.Resources
         public System.Collections.Generic.IEnumerable<StiffenersModel> PMATypes() => FlatBarCollection;
         public System.Collections.Generic.IEnumerable<StiffenerModelMS> HSTypes() => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> MultiStiffenerModelCollection => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenerModelColl => FlatBarCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelCollMS => WebMultiStiffenerCollection;
 
         #endregion
     }

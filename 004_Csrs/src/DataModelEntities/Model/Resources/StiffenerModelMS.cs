@@ -102,6 +102,8 @@ namespace Csrs.DataModelEntities.Model.Resources
 
         // The row as the stiffener library screen reads it: its designation is the description.
         public StiffenerModelMS Stiffener => this;
+        /// <summary>A new empty web stiffener row of a multi-stiffener.</summary>
+        public static StiffenerModelMS GetNewStiffenerWeb() => new StiffenerModelMS();
         public string Designation => Description.Value;
         public void GetDesignation(string designation) => Description.Value = designation;
         public string StiffenerType => Description.Value;

@@ -105,6 +105,8 @@ namespace Csrs.DataModelEntities.Model.Resources
 
         // The row as the stiffener library screen reads it: its designation is the description.
         public StiffenerModelPMA Stiffener => this;
+        /// <summary>Set on a row that stands for a whole row of stiffeners; it never asks for a new blank row.</summary>
+        public bool IsARow { get; set; }
         public string Designation => Description.Value;
         public void GetDesignation(string designation) => Description.Value = designation;
         public string StiffenerType => Description.Value;
