@@ -234,6 +234,11 @@ namespace Csrs.Common.Base
             RemoveError();
         }
 
+        /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
+        public void SetErrorMessage(string message) => SetError(message);
+
+        public void ClearErrorMessage() => RemoveError();
+
         /// <summary>The attribute's error (setting it shows it).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public string ErrorMessage { get => m_error; set => SetError(value); }
@@ -311,6 +316,9 @@ namespace Csrs.Common.Base
 
         /// <summary>The value, or null when none is set (the compartment points' name).</summary>
         public new T? ModuleValue { get => Nvalue; set => Nvalue = value; }
+
+        /// <summary>Takes the value as it is.</summary>
+        public void AssignRawValue(T value) => Nvalue = value;
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()
