@@ -18,5 +18,7 @@ namespace Csrs.RuleEngine
         public static void Message(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Information(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        /// <summary>Records input as an input of target's calculation (the rule reference and the symbol).</summary>
+        public static void Info(Csrs.Common.Base.DataAttribute<double> target, Csrs.Interfaces.IDataAttribute input, string reference, string note) => target.AddIntermediateCalc(input, reference, note);
     }
 }

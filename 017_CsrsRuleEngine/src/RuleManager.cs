@@ -77,7 +77,7 @@ namespace Csrs.RuleEngine
             // Under BV_2017_01 the base types map to their April2013 subclasses. Resolving a base
             // type with that version name returns the subclass.
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo, BendingMomentInfo_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            // StiffenerLocalScantling_April2013 is not built: it derives from StiffenerLocalScantling (README).
+            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling, StiffenerLocalScantling_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<HullGirderLoads, HullGirderLoads_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             // InternalPressure_April2013 is not built: it overrides InternalPressure.6, whose dry bulk cargo steps rest on obfuscated holders (csproj).
             ContainerConfiguration.Container.RegisterType<Force, Force_April2013>(EnumRuleVersions.BV_2017_01.ToString());

@@ -80,7 +80,7 @@ namespace Csrs.RuleEngine
             public static NDataAttribute<double> Fshr() => new NDataAttribute<double>(StiffenersFormula_July2012.Fshr());
         }
 
-        private static class LateralForceFactorCalculation
+        protected static class LateralForceFactorCalculation
         {
             public static NDataAttribute<double> Fbdg(StiffenerOrientationType orientation) => new NDataAttribute<double>(StiffenersFormula_July2012.Fbdg(orientation));
 
@@ -145,7 +145,7 @@ namespace Csrs.RuleEngine
             public static double StiffenerCsCalculation(double sigmaHg, double reh, double alpha, double beta, double csMax) => StiffenersFormula_July2012.CsSloshing(sigmaHg, reh, alpha, beta, csMax);
         }
 
-        private static class WebThicknessCalculation
+        protected static class WebThicknessCalculation
         {
             public static double StiffenerTw(double fshr, double p, double s, double lshr, double dshr, double si, double ct, double taueH, EnumLoadSetId id, double force) => StiffenersFormula_July2012.NetWebThickness_tw(fshr, p, s, lshr, dshr, si, ct, taueH, id, force);
             /// <summary>Impact web thickness, the Ct of impact being the Si the caller passes (1).</summary>
@@ -154,7 +154,7 @@ namespace Csrs.RuleEngine
             public static double CalculateSlenderness_tw(double cw, double hw, double reh) => StiffenersFormula_July2012.TwSlen(cw, hw, reh);
         }
 
-        private static class SectionModulusCalculation
+        protected static class SectionModulusCalculation
         {
             public static double Z(double p, double s, double lbdg, double fbdg, double si, double cs, double reh, double k3, EnumLoadSetId id, double force) => StiffenersFormula_July2012.SectionModulus_Z(p, s, lbdg, fbdg, si, cs, reh, k3, id, force);
             public static double HatchCoaming_Z(double s, double l, double reh) => StiffenersFormula_July2012.SectionModulus_HatchCoaming_Z(s, l, reh);
@@ -211,7 +211,7 @@ namespace Csrs.RuleEngine
         private void CalcStiffenerBf_Optimized(StiffenerProfileType profile, int fixedEnds) => FwCalculation(profile, fixedEnds);
 
         /// <summary>The profile's flange dimensions (Pt 1 Ch 3 Sec 7 [1.4.6] symbols): h_fc, A_f, b_fc; the web height through HwCalculation.</summary>
-        private static class CrossSectionalAreaCalculation
+        protected static class CrossSectionalAreaCalculation
         {
             public static void CalculateRequiredCrossSectionArea(StiffenerLocalScantling s, StiffenerProfileType profile, double hstf, double tf, double stiffCorr, double plateCorr) => s.HwCalculation(profile, hstf, tf, stiffCorr, plateCorr);
             /// <summary>h_fc: height of the flange's centroid above the attached plate, hstf - tf / 2 (0 for a flat bar).</summary>
@@ -224,7 +224,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>The equivalent angle of a bulb flat of web height h'w and thickness t'w: hw = h'w - h'w/9.2 + 2, tf = h'w/9.2 - 2,
         /// bf = alpha (t'w + h'w/6.7 - 2), alpha = 1.1 + (120 - h'w)^2/3000 up to h'w 120, else 1. Returns bf, tw, hw, tf, hw.</summary>
-        private static class StatisticsLibrary
+        protected static class StatisticsLibrary
         {
             public static double[] Calculate_Web_Height_Bulb_Optimization(double hw, double tw, double bf, double tf, double angle, double[] sectionProp)
             {
@@ -341,13 +341,14 @@ namespace Csrs.RuleEngine
         private ScantlingValue Get(DataAttribute<double> target, [CallerMemberName] string name = null)
         {
             if (!m_values.TryGetValue(name, out ScantlingValue value))
-                m_values[name] = value = new ScantlingValue(target != null ? target.Value : 0.0);
+                m_values[name] = value = new ScantlingValue(target != null ? target.Value : 0.0) { Target = target };
             return value;
         }
 
         private void Set(DataAttribute<double> target, ScantlingValue value, [CallerMemberName] string name = null)
         {
             m_values[name] = value;
+            value.Target = target;
             if (target != null)
                 target.Value = value.Value;
         }
@@ -357,6 +358,15 @@ namespace Csrs.RuleEngine
     public class ScantlingValue : DataAttribute<double>
     {
         public ScantlingValue(double value) : base(value) { }
+
+        /// <summary>The intermediate's attribute that holds the same quantity; a value set here is set there too.</summary>
+        internal DataAttribute<double> Target { get; set; }
+
+        public override double Value
+        {
+            get { return base.Value; }
+            set { base.Value = value; if (Target != null) Target.Value = value; }
+        }
 
         public static implicit operator ScantlingValue(double value) => new ScantlingValue(value);
 

@@ -9,7 +9,7 @@ namespace Csrs.RuleEngine
     /// Extends the <see cref="StiffenerLocalScantling"/> class for CSR compliant
     /// local scantling calculations based on the April 2013 version of 1-3-7.
     /// </summary>
-    public class StiffenerLocalScantling_April2013 : StiffenerLocalScantling
+    public partial class StiffenerLocalScantling_April2013 : StiffenerLocalScantling
     {
         #region methods
 
@@ -49,54 +49,54 @@ namespace Csrs.RuleEngine
             // Angles above 90 degrees are folded back into the 0 to 90 range, so 120 gives 60 and
             // 90 stays 90. Later equations only ever see this acute value.
             phi_w.Value = (stiffener.StiffenerAngle.Value > 90.0) ? 180.0 - stiffener.StiffenerAngle.Value : stiffener.StiffenerAngle.Value;
-            count = Utility.ProfileAreaElementsCount(stiffener.StiffenerProfileType.Value, stiffener.StiffPlateBuilt.Value);
+            count = LateralForceFactorCalculation.StiffenerIsPartofSecondaryMembers(stiffener.ExtentTypeBottomOfStiffener.Value, stiffener.ExtentTypeTopOfStiffener.Value);
 
-            // fb depends only on the number of area elements in the profile, which comes from the
-            // profile type and whether it is built from plate.
-            coeffFb.Value = StiffenerLib.CoeffFb(count);
+            // fb depends only on how many of the stiffener's ends a primary supporting member
+            // holds.
+            coeffFb.Value = LateralForceFactorCalculation.Fbdg(count);
 
             // The whole derivation only runs when m_stiffResr is set. Otherwise the attributes and
             // the return value keep whatever this instance already held.
             if (m_stiffResr != null)
             {
-                double bfctr = m_stiffResr.FlangeWidth.Value;
-                double hfctr = stiffenerOutput.FlangeCentroidHeight.Value;
+                double bfctr = m_stiffResr.flangearea.Value;
+                double hfctr = stiffenerOutput.Hw.Value;
 
-                // For T profiles and DE bulb angles, the flange centroid height and width come
-                // from the section-area calculation instead of the profile inputs. This block must
+                // For bulb profiles the web height and flange thickness come from the bulb's
+                // equivalent angle instead of the profile inputs. This block must
                 // run before Hctr and Bctr are set, because both read hfctr and bfctr.
-                if (m_stiffResr.StiffenerProfileType.Value == StiffenerProfileType.T_profile ||
-                    m_stiffResr.StiffenerProfileType.Value == StiffenerProfileType.DE_bulb_angle)
+                if (m_stiffResr.StiffenerProfile.Value == StiffenerProfileType.OptimizedBulb ||
+                    m_stiffResr.StiffenerProfile.Value == StiffenerProfileType.Bulb)
                 {
                     double[] area = AreaCalcForSimilarSections(
-                                                        m_stiffResr.FlangeThickness.Value,
-                                                        m_stiffResr.WebThickness.Value,
                                                         m_stiffResr.WebHeight.Value,
-                                                        m_stiffResr.FlangeHeight.Value,
-                                                        m_stiffResr.FlangeOffset.Value,
+                                                        m_stiffResr.WebThickness.Value,
+                                                        m_stiffResr.FlangeWidth.Value,
+                                                        m_stiffResr.FlangeThickness.Value,
+                                                        m_stiffResr.Angle.Value,
                                                         sectionProp);
                     hfctr = area[2];
                     bfctr = area[3];
 
-                    // The intermediate flange thickness becomes area[4] plus the width just taken
-                    // from area[3]. Every later use of m_stiffenerIntermediate.FlangeThickness in
-                    // this method sees this sum, not the profile thickness.
-                    m_stiffenerIntermediate.FlangeThickness.Value = area[4] + bfctr;
+                    // The stiffener height becomes area[4] plus the flange thickness just taken
+                    // from area[3]. Every later use of m_stiffenerIntermediate.Hstf in
+                    // this method sees this sum.
+                    m_stiffenerIntermediate.Hstf.Value = area[4] + bfctr;
                 }
-                StiffenerProfileType type = m_stiffResr.StiffenerProfileType.Value;
-                // Only L, T and DE bulb profiles have their height adjusted by the column-buckling
-                // U factor. Every other type takes the flange centroid height from the output
+                StiffenerProfileType type = m_stiffResr.StiffenerProfile.Value;
+                // Only angle bars and bulbs take their design height from the equivalent angle.
+                // Every other type takes the web height from the output
                 // unchanged.
-                Hctr.Value = (type == StiffenerProfileType.L || type == StiffenerProfileType.T_profile ||
-                              type == StiffenerProfileType.DE_bulb_angle)
-                                  ? ExtendOrReduceHeightByUflFactor(type, hfctr, stiffenerOutput.ColumnBuckling_UFactor.Value)
-                                  : stiffenerOutput.FlangeCentroidHeight.Value;
+                Hctr.Value = (type == StiffenerProfileType.L || type == StiffenerProfileType.OptimizedBulb ||
+                              type == StiffenerProfileType.Bulb)
+                                  ? ExtendOrReduceHeightByUflFactor(type, hfctr, stiffenerOutput.Bf.Value)
+                                  : stiffenerOutput.Hw.Value;
 
-                // The same three profile types get an extended flange width. The remaining types
-                // use the flange width from the output as it stands.
-                Bctr.Value = (type == StiffenerProfileType.L || type == StiffenerProfileType.T_profile || type == StiffenerProfileType.DE_bulb_angle)
-                                  ? ExtendFlangeWidth(type, bfctr, stiffenerOutput.ColumnBuckling_UFactor.Value)
-                                  : stiffenerOutput.FlangeWidth.Value;
+                // The same three profile types take their design flange from it too. The remaining types
+                // use the flange area from the output as it stands.
+                Bctr.Value = (type == StiffenerProfileType.L || type == StiffenerProfileType.OptimizedBulb || type == StiffenerProfileType.Bulb)
+                                  ? ExtendFlangeWidth(type, bfctr, stiffenerOutput.Bf.Value)
+                                  : stiffenerOutput.Af.Value;
 
                 // The return value is not used, so this call matters only through what it changes
                 // on this instance. It sits before the plastic modulus and flange factor steps.
@@ -104,22 +104,22 @@ namespace Csrs.RuleEngine
 
                 NetPlasticSectionModulus(
                                     type,
-                                    m_stiffenerIntermediate.FlangeThickness.Value,
+                                    m_stiffenerIntermediate.Hstf.Value,
                                     bfctr,
-                                    stiffenerOutput.ColumnBuckling_UFactor.Value,
+                                    stiffenerOutput.Bf.Value,
                                     plateCorr);
 
                 // The reduced flange thickness is worked out before beta, because beta takes it as
                 // its last argument.
                 FlangeThicknessReduced.Value = FlangeFactorCsrHSnew3(
                                     type,
-                                    m_stiffenerIntermediate.FlangeThickness.Value,
+                                    m_stiffenerIntermediate.Hstf.Value,
                                     bfctr,
                                     Bctr.Value);
 
                 beta.Value = FlangeFactorCSRImpr(type,
                                                  false,
-                                                 stiffenerOutput.WebHeight.Value,
+                                                 stiffenerOutput.TwIn.Value,
                                                  coeffFb.Value,
                                                  lshr,
                                                  Hctr.Value,
@@ -166,8 +166,8 @@ namespace Csrs.RuleEngine
                 // is switched on. The result is the same either way.
                 if (Composite.IntermediateCalc)
                 {
-                    Log.Info(m_stiffenerIntermediate.WebThickness, phi_w, "1-3-7/ 1.4.3", "Eq.3");
-                    Log.Info(m_stiffenerIntermediate.WebThickness, gamma, "1-3-7/1.4.6", "Eq.10");
+                    Log.Info(m_stiffenerIntermediate.Tw, phi_w, "1-3-7/ 1.4.3", "Eq.3");
+                    Log.Info(m_stiffenerIntermediate.Tw, gamma, "1-3-7/1.4.6", "Eq.10");
 
                     // The inputs of an attribute are traced only when it has no reference recorded
                     // yet. This keeps an already referenced value from being traced again.
@@ -179,22 +179,22 @@ namespace Csrs.RuleEngine
                     // When beta is exactly 0.5, its contributing inputs are not traced.
                     if (beta.Reference == null && beta.Value != 0.5)
                     {
-                        Log.Info(beta, stiffenerOutput.WebHeight, "1-3-7/Symbols", "h");
+                        Log.Info(beta, stiffenerOutput.TwIn, "1-3-7/Symbols", "h");
                         Log.Info(beta, coeffFb, "1-3-7/1.4.6", "Eq.4");
                         Log.Info(beta, Hctr, "1-3-7/Symbols", "h '");
                         Log.Info(beta, Bctr, "1-3-7/Symbols", "hstar");
-                        Log.Info(beta, stiffener.Alpha, "1-6-5/Symbols", "Alpha");
+                        Log.Info(beta, LScantlingInputs.Alpha, "1-6-5/Symbols", "Alpha");
                         Log.Info(beta, FlangeThicknessReduced, "1-3-7/1.4.6", "Eq.11");
                     }
 
                     if (FlangeThicknessReduced.Reference == null)
                     {
-                        Log.Info(FlangeThicknessReduced, m_stiffenerIntermediate.FlangeThickness, "1-3-7/Symbols", "tf");
+                        Log.Info(FlangeThicknessReduced, m_stiffResr.FlangeThickness, "1-3-7/Symbols", "tf");
                         Log.Info(FlangeThicknessReduced, Bctr, "1-3-7/Symbols", "ctf");
                         // bfctr is wrapped in a new attribute that borrows the flange width title.
                         // For T and DE bulb profiles, bfctr holds the area-derived value rather
                         // than the profile flange width.
-                        Log.Info(FlangeThicknessReduced, new DataAttribute<double>(bfctr, m_stiffResr.FlangeWidth.Title, "mm"), "1-3-7/1.4.6", "Eq.12");
+                        Log.Info(FlangeThicknessReduced, new DataAttribute<double>(bfctr, m_stiffResr.FlangeWidth.Description, "mm"), "1-3-7/1.4.6", "Eq.12");
                     }
                 }
             }
@@ -205,7 +205,7 @@ namespace Csrs.RuleEngine
                 "\n StiffenerId : {0},\r\n MemberType : {1},\r\n FW :{2} ,\r\n Hw : {3}, \r\n Beta : {4},\r\n Gamma : {5},\r\n Hfctr : {6},\r\n Bfctr : {7},\r\n Angle : {8}, \r\n WebThickness : {9},\r\n FlangeArea : {10} , \r\n" +
                 "\n Offered Plastic section modulus : {11}",
                stiffener.StiffenerID.Value,
-               stiffener.StiffenerType.Value,
+               stiffener.MemberType.Value,
                OfferedWebThickness.Value,
                OfferedWebHeight.Value,
                beta.Value,
@@ -244,17 +244,17 @@ namespace Csrs.RuleEngine
             Csrs.Common.CommonEntities.Enumeration.EnumLoadSetId loadsetId,
             double force)
         {
-            // The effective net web thickness is derived from the gross web thickness and the
-            // corrosion addition. It also uses the shear coefficient held on the intermediate
-            // stiffener. The loadset id and force are passed through to select the load case.
+            // The net web thickness takes the shear force factor and the effective shear depth held
+            // on the intermediate stiffener, and Si and Ct of the load set. The loadset id and force
+            // are passed through to select the load case.
             LateralWebThickness.Value = EffectiveNetWebThickness(
-                                            m_stiffenerIntermediate.ShearCoefficient.Value,
+                                            m_stiffenerIntermediate.Fshr.Value,
                                             p,
                                             s,
                                             lshr,
-                                            m_stiffenerIntermediate.GrossWebThickness.Value,
-                                            CorrosionAddition.Value,
-                                            ShearWebHeight.Value,
+                                            m_stiffenerIntermediate.Dshr.Value,
+                                            LScantlingInputs.Si.Value,
+                                            LScantlingInputs.Ct.Value,
                                             taueH,
                                             loadsetId,
                                             force);
@@ -288,18 +288,18 @@ namespace Csrs.RuleEngine
             Csrs.Common.CommonEntities.Enumeration.EnumLoadSetId loadsetId,
             double force)
         {
-            // This step uses the net web thickness stored on the intermediate stiffener, not the
-            // gross one. The caller's reh and lbdg are passed in the order the callee expects,
-            // which differs from this method's parameter order.
+            // This step uses the bending moment factor stored on the intermediate stiffener and Si,
+            // Cs and k3 of the load set. The caller's reh and lbdg are passed in the order the callee
+            // expects, which differs from this method's parameter order.
             LateralSectionModulus.Value = LateralSectionModulus_Zr(
                                             p,      //pressure
                                             s,      // stiffener spacing
                                             lbdg,   // primary support member girder span
-                                            m_stiffenerIntermediate.NetWebThickness.Value,  // web thickness
-                                            CorrosionAddition.Value, // crrosion for web thcikness
-                                            WebHeight.Value,
+                                            m_stiffenerIntermediate.Fbdg.Value,  // bending moment factor
+                                            LScantlingInputs.Si.Value, // imperfection scaling factor
+                                            LScantlingInputs.Cs.Value,
                                             reh,    // material factor
-                                            FlangeWidth.Value,
+                                            LScantlingInputs.K3.Value,
                                             loadsetId,
                                             force);
 
@@ -321,7 +321,7 @@ namespace Csrs.RuleEngine
             // m_stiffResr set.
             netPlasticSecModulus = NetVerticalPlasticSecModulus(OfferedWebThickness.Value,
                                                                 OfferedWebHeight.Value,
-                                                                stiffenerOutput.WebHeight.Value,
+                                                                stiffenerOutput.TwIn.Value,
                                                                 gamma,
                                                                 FlangeArea.Value,
                                                                 FlangeThicknessReduced.Value,

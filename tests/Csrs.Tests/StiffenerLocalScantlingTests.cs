@@ -34,12 +34,23 @@ namespace Csrs.Tests
             return stiffener;
         }
 
-        private static StiffenerLocalScantling NewScantling()
+        private static StiffenerLocalScantling NewScantling(EnumRuleVersions version = EnumRuleVersions.BV_Common)
         {
             RuleManagerTests.RuleManagerOfTheModule();
-            var scantling = ContainerConfiguration.Container.Resolve<StiffenerLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            var scantling = ContainerConfiguration.Container.Resolve<StiffenerLocalScantling>(version.ToString());
             scantling.InitializeIntermediate(new StiffenerIntermediate());
             return scantling;
+        }
+
+        /// <summary>The load set's coefficients (an operational load set) and the stiffener's geometry steps, plate 12 mm.</summary>
+        private static void Prepare(StiffenerLocalScantling scantling, StiffenerProperty stiffener, EnumLoadSetId loadSetId)
+        {
+            var loadSet = new LoadSet();
+            loadSet.LoadType = LoadType.ACTION;
+            loadSet.Id.Value = loadSetId;
+            loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
+            scantling.CalculateLoadSetDependents(stiffener, loadSet);
+            scantling.Calculate(stiffener, 12);
         }
 
         [Fact]
@@ -48,13 +59,7 @@ namespace Csrs.Tests
             Root root = RuleManagerTests.NewProject();
             StiffenerLocalScantling scantling = NewScantling();
             StiffenerProperty stiffener = NewStiffener(root);
-            var loadSet = new LoadSet();
-            loadSet.LoadType = LoadType.ACTION;
-            loadSet.Id.Value = EnumLoadSetId.Loadcase1;
-            loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
-
-            scantling.CalculateLoadSetDependents(stiffener, loadSet);
-            scantling.Calculate(stiffener, 12);
+            Prepare(scantling, stiffener, EnumLoadSetId.Loadcase1);
             // Cs is the smaller of hogging (stress on the stiffener side: 1 - 100/355) and sagging (Cs-max 0.9).
             scantling.Cscalc(true, 100, -80, 355);
             scantling.SectionModulus_Z(200, 800, 355, 4, EnumLoadSetId.Loadcase1, 0);
@@ -77,6 +82,24 @@ namespace Csrs.Tests
             // Midship bottom (x/L 0.5) lies in neither the slamming nor the bow impact band.
             Assert.Equal(0.0, scantling.ImpactPressureCalc(100, 0.2, 1, 40, 40, compartment, StrakeTypes.Bottom).Value);
             Assert.Equal(0.0, scantling.ImpactPressureCalc(190, 15, 1, 40, 40, compartment, StrakeTypes.Longitudinal).Value);
+        }
+
+        [Fact]
+        public void TheApril2013RulesSizeAStiffenerUnderAConcentratedForceByTheForce()
+        {
+            Root root = RuleManagerTests.NewProject();
+            StiffenerLocalScantling scantling = NewScantling(EnumRuleVersions.BV_2017_01);
+            Assert.IsType<StiffenerLocalScantling_April2013>(scantling);
+            StiffenerProperty stiffener = NewStiffener(root);
+            Prepare(scantling, stiffener, EnumLoadSetId.FrameLs24LastModulz);
+            scantling.Cscalc(true, -50, -80, 355);
+            scantling.K3Calc(1, 2.5, 0);
+            scantling.SectionModulus_Z(200, 800, 355, 4, EnumLoadSetId.FrameLs24LastModulz, 100);
+            scantling.NetThicknessCalc(200, 800, 4, 355 / Math.Sqrt(3), EnumLoadSetId.FrameLs24LastModulz, 100);
+
+            // The force load sets: Z = k3 F 10^3 / (8 Cs ReH), k3 = l for one load; tw = 5 F / (dshr Ct taueH).
+            Assert.Equal(2.5 * 100 * 1000 / (8 * 0.9 * 355), scantling.SectionModulus.Value, 6);
+            Assert.Equal(5 * 100 / (432 * 0.9 * (355 / Math.Sqrt(3))), scantling.NetThickness.Value, 9);
         }
     }
 }

@@ -149,8 +149,15 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Inverted_Jula_Hat,
         // The large angle whose stiffeners a multi-stiffener's panel brackets name.
         LargeAngle,
+        // The stud-stiffened plate the April 2013 stiffener scantling names.
+        StudStiffenedPlate,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
-        OptimizedBulb = HOLB
+        OptimizedBulb = HOLB,
+        // The profiles the April 2013 stiffener scantling names: tee, bulb angle, bulb, the hull girders' flat bar.
+        T_profile = T,
+        DE_bulb_angle = BulbAngle,
+        L_bulb = Bulb,
+        FlatBar_HullGirders = FLAT
     }
 }

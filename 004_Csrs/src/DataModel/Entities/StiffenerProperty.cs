@@ -971,6 +971,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> AngleofAttachment => Angle;
         [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> StiffenerAngle => Angle;
+        [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int?> ExtentTypeBottomOfStiffener => PSM;
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int?> ExtentTypeTopOfStiffener => PSM2;
