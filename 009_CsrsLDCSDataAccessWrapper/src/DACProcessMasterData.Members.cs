@@ -24,6 +24,12 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
+        /// <summary>Runs the engine's patterns for the input given (CallRuleEngine), as the OT view's pattern reset names it.</summary>
+        public void ExecuteLDCSCalculationEngine(ModelEnum.AnalysisType aType, LoadingCaseInput curLdcsInput, ref LoadingCaseInput prevLdcsInput)
+        {
+            CallRuleEngine(aType, curLdcsInput, ref prevLdcsInput);
+        }
+
         /// <summary>The analysis (LDCSAnalysisType) and model kind (ModelType) codes of the process.</summary>
         public int analysisType;
         public int modelType;

@@ -60,6 +60,11 @@ namespace Csrs.LoadsModule.ViewModels
 
         #endregion public properties
 
+        public static DACWrapperInstance GetInstance()
+        {
+            return Instance;
+        }
+
         /// <summary>Saves the LDCS data (HighLevelDriver), as the OT view's pattern save names it.</summary>
         public void SaveLDCS(DACProcessMasterData master, ref Csrs.DataModelEntities.Model.LDCSHelper helper, ref List<Csrs.DataModelEntities.Model.LoadCaseData> loadCaseData)
         {

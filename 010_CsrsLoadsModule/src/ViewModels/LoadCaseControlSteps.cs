@@ -389,6 +389,59 @@ namespace Csrs.LoadsModule.ViewModels
         }
     }
 
+    /// <summary>The LDCS input of a load case control model (its loading case input props, as CallRuleEngine takes them).</summary>
+    public static class LdcsUtil
+    {
+        public static void PopulateLdcsInput(LDCSDataIntegration integration, LoadCaseControlModel model)
+        {
+            integration.GetLoadingCaseInputProps(model);
+        }
+    }
+
+    /// <summary>The oil tanker's rule patterns and cases, generated again from the engine's run.</summary>
+    public static class OilTankerLoadPatternUtil
+    {
+        /// <summary>The load case screen over the model generates the engine's strength patterns and cases.</summary>
+        public static void GenerateRuleLoadPatternLoadCases(LoadCaseControlModel model)
+        {
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            screen.LoadCaseControlModel = model;
+            screen.GenerateOT_LoadPatterns(LDCSAnalysisType.Strength.ToString());
+            screen.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
+        }
+
+        /// <summary>The pressure load case data of the earlier patterns goes.</summary>
+        public static void ClearLoadingCaseInformation(LoadCaseControlModel model)
+        {
+            model.LstLoadCaseData.Clear();
+        }
+
+        /// <summary>A new user case's loading case data.</summary>
+        public static LoadCaseData GetNewExtLoadingCaseObject()
+        {
+            return new LoadCaseData();
+        }
+    }
+
+    public static class CargoProfileCalculationEngine
+    {
+        /// <summary>A new case's shear force adjustment: unset (-1), as for an engine case with none.</summary>
+        public static double GetDefaultValueOfWBSFadj()
+        {
+            return -1.0;
+        }
+    }
+
+    /// <summary>The dialog service's Yes/No box as the OT view asks it: true for Yes, false for No, else null.</summary>
+    public static class DialogServiceForms
+    {
+        public static bool? ShowMessageBox(this Csrs.Common.IDialogService dialogs, string caption, string message, System.Windows.MessageBoxButton button)
+        {
+            var result = dialogs.ShowMessageBox(caption, message, button, System.Windows.MessageBoxImage.Question);
+            return result == System.Windows.MessageBoxResult.Yes ? true : result == System.Windows.MessageBoxResult.No ? (bool?)false : null;
+        }
+    }
+
     public static class StaticMethods
     {
         /// <summary>

@@ -304,6 +304,60 @@ namespace Csrs.LoadsModule.ViewModels
             }
         }
 
+        /// <summary>The user's patterns and cases kept aside while the rule ones are reset.</summary>
+        public List<LoadPattern> UserLoadPatterns { get; set; }
+
+        public List<LoadCase> UserLoadCases { get; set; }
+
+        /// <summary>The checks' messages of the strength patterns or cases, raised again.</summary>
+        public void ReloadLoadPatternMessages(string analysis)
+        {
+            LoadCaseControlModel.ValidateLoadPatterns(false);
+        }
+
+        public void ReloadLoadCaseMessages(string analysis)
+        {
+            LoadCaseControlModel.ValidateLoadCases(false);
+        }
+
+        /// <summary>The strength pattern grid shows the pattern (its selection).</summary>
+        public void RefreshLoadPatternStrengthGrid(LoadPattern loadPattern)
+        {
+            SelectedLoadPattern = loadPattern;
+        }
+
+        /// <summary>The case grid's option lists under the OT view's names.</summary>
+        public List<KeyValuePair<string, string>> EDWSCalculation
+        {
+            get { return LstStrengthEDWS; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMSignOptions
+        {
+            get { return LstSWBMSign; }
+        }
+
+        public List<KeyValuePair<string, string>> SWSFADJCalculation
+        {
+            get { return LstSWSFADJ; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMADJCalculation
+        {
+            get { return LstSWBMADJ; }
+        }
+
+        public ObservableCollection<LoadPattern> UserDefinedLoadPatterns
+        {
+            get { return LstUserDefinedLoadPatterns; }
+        }
+
+        /// <summary>The load case parameters changed: the control model is to be saved.</summary>
+        public void SetIsLoadCaseParametersChangedFlag()
+        {
+            LoadCaseControlModel.IsDirty = true;
+        }
+
         /// <summary>The validity errors shown (cleared before a save).</summary>
         public IList<string> ErrorModel
         {

@@ -17,6 +17,8 @@ namespace Csrs.LoadsModule.Views
     using System.ComponentModel;
     using System.Linq;
     using System.Windows;
+    // This piece names the process master's holder ProcessMasterProps.
+    using ProcessMasterProps = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
     /// <summary>
     /// This class implements all the view code for the Oil Tanker Load Case Control Screen
@@ -47,15 +49,15 @@ namespace Csrs.LoadsModule.Views
             LoadCaseViewModel vm = this.DataContext as LoadCaseViewModel;
             // Only active rule patterns are captured; this list is used both to exclude rule
             // patterns from the user set and to restore patterns into the grid after regeneration.
-            List<LoadPattern> oldRuleLP = vm.LoadCaseControlModel.RuleLoadPattern.Where(lp => lp.IsActive.Value).ToList();
+            List<LoadPattern> oldRuleLP = vm.LoadCaseControlModel.RuleLoadPattern.Where(lp => lp.IsActive).ToList();
             // Rule patterns are excluded here so only user-owned patterns are kept aside; master
             // patterns are excluded as well, so they are not carried over as user patterns.
-            List<LoadPattern> oldUserLP = vm.LoadCaseControlModel.LoadPattern.Where(lp => lp.IsActive.Value && !(lp.IsMaster)).ToList().Except(oldRuleLP).ToList();
+            List<LoadPattern> oldUserLP = vm.LoadCaseControlModel.LoadPattern.Where(lp => lp.IsActive && !(lp.IsMaster)).ToList().Except(oldRuleLP).ToList();
             vm.UserLoadPatterns = oldUserLP;
-            List<LoadCase> oldRuleLC = vm.LoadCaseControlModel.RuleLoadCase.Where(lc => lc.IsActive.Value).ToList();
+            List<LoadCase> oldRuleLC = vm.LoadCaseControlModel.RuleLoadCase.Where(lc => lc.IsActive).ToList();
             // A case counts as the user's when it is not built in or is flagged user defined;
             // active rule cases are removed from this set so the same case is never kept twice.
-            List<LoadCase> oldUserLC = vm.LoadCaseControlModel.LoadCase.Where(lc => lc.IsActive.Value && (!lc.IsBuiltInCase || lc.IsUserDefined)).ToList().Except(oldRuleLC).ToList();
+            List<LoadCase> oldUserLC = vm.LoadCaseControlModel.LoadCase.Where(lc => lc.IsActive && (!lc.IsBuiltInCase || lc.IsUserDefined)).ToList().Except(oldRuleLC).ToList();
             vm.UserLoadCases = oldUserLC;
 
             // The LDCS input must be filled from the current model before the engine runs, because
@@ -63,7 +65,7 @@ namespace Csrs.LoadsModule.Views
             LdcsUtil.PopulateLdcsInput(ProcessMasterProps.GetInstance().processMaster.ldcsDataIntegration, vm.LoadCaseControlModel);
 
             ProcessMasterProps.GetInstance().processMaster.ExecuteLDCSCalculationEngine(
-                                                ModelEnum.AnalysisType.Strength,
+                                                ModelEnum.AnalysisType.STRENGTH,
                                                 ProcessMasterProps.GetInstance().processMaster.ldcsDataIntegration.LdcsInput,
                                                 ref vm.LoadCaseControlModel.PrevLdcsInput);
             // Rule patterns and cases are generated from the engine results, so this call must
@@ -208,15 +210,15 @@ namespace Csrs.LoadsModule.Views
             LoadCase toBeAddedLoadCase = new LoadCase();
             // The running case count is used as the new case number and then advanced by one
             // below, so with 5 cases the new case gets number 5 and the count becomes 6.
-            toBeAddedLoadCase.LoadCaseNumber.Value = vm.LoadCaseControlModel.NoOfLoadCases;
-            toBeAddedLoadCase.IsActive.Value = true;
+            toBeAddedLoadCase.LoadCaseID.Value = vm.LoadCaseControlModel.NoOfLoadCases;
+            toBeAddedLoadCase.IsActive = true;
             toBeAddedLoadCase.LoadPatternID.Value = loadPatternID;
             // First throws if no user pattern has this ID; the only caller here passes an ID taken
             // from that same list.
             LoadPattern LP = vm.UserDefinedLoadPatterns.Where(lp => lp.LoadPatternID.Value == toBeAddedLoadCase.LoadPatternID.Value).First();
             toBeAddedLoadCase.PatternNumber.Value = LP.PatternNumber.Value;
             toBeAddedLoadCase.LoadCaseName.Value = string.Empty;
-            toBeAddedLoadCase.LoadCondition.Value = LP.LoadingCondition.Value;
+            toBeAddedLoadCase.LoadCondition.Value = LP.SelLoadCondition.Value;
             toBeAddedLoadCase.Draught.Value = LP.SwContentInput.Draught.Value;
             toBeAddedLoadCase.Displacement.Value = LP.SwContentInput.Displacement.Value;
             toBeAddedLoadCase.GM.Value = LP.SwContentInput.GM.Value;

@@ -439,6 +439,11 @@ namespace Infragistics.Windows.Editors
     {
         public IEnumerable ItemsSource { get; set; }
 
+        /// <summary>The item's member taken as the value, and the one shown.</summary>
+        public string ValuePath { get; set; }
+
+        public string DisplayMemberPath { get; set; }
+
         /// <summary>The items with the current one (the default view of ItemsSource).</summary>
         public System.ComponentModel.ICollectionView Items
         {

@@ -228,6 +228,9 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<Boolean> IsEnable { get { return IsEditable; } }
 
         [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankLongName { get { return TankName; } }
+
+        [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<Boolean> StowageFactor { get { return IsFilled; } }
 
         [Newtonsoft.Json.JsonIgnore]

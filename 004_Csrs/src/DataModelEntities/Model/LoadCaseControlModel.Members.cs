@@ -75,6 +75,54 @@ namespace Csrs.DataModelEntities.Model
 
         public ObservableCollectionExtention<LoadCase> AdditionalLoadCases { get; set; } = new ObservableCollectionExtention<LoadCase>();
 
+        /// <summary>The rule patterns and cases (not user defined), the count of cases numbered so far and the messages of the checks, as the OT view's reset and case add name them.</summary>
+        public IEnumerable<LoadPattern> RuleLoadPattern
+        {
+            get { return LoadPatterns.Where(p => !p.IsUserDefined); }
+        }
+
+        public IEnumerable<LoadCase> RuleLoadCase
+        {
+            get { return LoadCases.Where(c => !c.IsUserDefined); }
+        }
+
+        public ObservableCollectionExtention<LoadCase> LoadCase
+        {
+            get { return LoadCases; }
+        }
+
+        public int NoOfLoadCases
+        {
+            get { return m_noOfLoadCases ?? (LoadCases.Count == 0 ? 1 : LoadCases.Max(c => c.LoadCaseID.Value) + 1); }
+            set { m_noOfLoadCases = value; }
+        }
+
+        private int? m_noOfLoadCases;
+
+        /// <summary>The checks' messages on the patterns and cases (cleared before they are checked again).</summary>
+        public CheckMessages MessagesList
+        {
+            get { return new CheckMessages(this); }
+        }
+
+        public sealed class CheckMessages
+        {
+            private readonly LoadCaseControlModel m_model;
+
+            public CheckMessages(LoadCaseControlModel model)
+            {
+                m_model = model;
+            }
+
+            public void Clear()
+            {
+                foreach (LoadPattern pattern in m_model.LoadPatterns)
+                    pattern.RemoveAllErrors();
+                foreach (LoadCase loadCase in m_model.LoadCases)
+                    loadCase.RemoveAllErrors();
+            }
+        }
+
         /// <summary>No redundancy (post failure) analysis is set up on this model: its type stays None.</summary>
         public RedundancyAnalysisSetting RedundancyAnalysis { get; } = new RedundancyAnalysisSetting();
 

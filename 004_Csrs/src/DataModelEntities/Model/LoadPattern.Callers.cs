@@ -265,6 +265,34 @@ namespace Csrs.DataModelEntities.Model
             set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
         }
 
+        /// <summary>A master (system defined) pattern, its number (ID), displacement and its still water input (the actual draught and GM).</summary>
+        [JsonIgnore]
+        public bool IsMaster { get { return IsSysDefinedPattern.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> PatternNumber { get { return ID; } }
+
+        public DataAttribute<double> Displacement { get; set; } = new DataAttribute<double>();
+
+        [JsonIgnore]
+        public StillWaterInput SwContentInput { get { return new StillWaterInput(this); } }
+
+        public sealed class StillWaterInput
+        {
+            private readonly LoadPattern m_pattern;
+
+            public StillWaterInput(LoadPattern pattern)
+            {
+                m_pattern = pattern;
+            }
+
+            public DataAttribute<float> Draught { get { return m_pattern.Draught.FEM; } }
+
+            public DataAttribute<double> Displacement { get { return m_pattern.Displacement; } }
+
+            public DataAttribute<float> GM { get { return m_pattern.GM.FEM; } }
+        }
+
         public DataAttribute<bool> UDLFillAndPump { get; set; } = new DataAttribute<bool>();
         public bool NSWCOption { get; set; }
         public bool TankLPPILLType { get; set; }

@@ -48,6 +48,27 @@ namespace Csrs.DataModelEntities.Model
 
         public double Trim { get; set; }
 
+        /// <summary>The case's id, pattern number (LPID), displacement, shear force adjustment (its target, unset -1) and its option, and the loading case data of a new user case, as the OT view's case add names them.</summary>
+        [JsonIgnore]
+        public int LoadCase_ID { get { return LoadCaseID.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> PatternNumber { get { return LPID; } }
+
+        public DataAttribute<double> Displacement { get; set; } = new DataAttribute<double>();
+
+        [JsonIgnore]
+        public double WBSFadj { get { return SWSF.Calculated.Value; } set { SWSF.Calculated.Value = value; } }
+
+        public bool WBSFadjOption { get; set; }
+
+        [JsonIgnore]
+        public object DataObject { get; set; }
+
+        /// <summary>A case built in by the rules (system defined).</summary>
+        [JsonIgnore]
+        public bool IsBuiltInCase { get { return IsSysDefinedPattern.Value; } }
+
         /// <summary>A case of the rule's default conditions (system defined).</summary>
         [JsonIgnore]
         public bool IsDefaultLoadCondition
