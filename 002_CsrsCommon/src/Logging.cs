@@ -79,6 +79,9 @@ namespace Csrs.Common
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        // The forms the internal pressure rules call (017 InternalPressure.2).
+        public static void Information(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.General, EnumPriority.Normal);
+        public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
 
         /// <summary>
         /// Suffix of the log file name: the day the session started, e.g. "20240131".
@@ -152,6 +155,8 @@ namespace Csrs.Common
         {
             CsrsFrameworkHelper.Log(message, category, priority);
         }
+
+        public static void Trace(string message, EnumCategory category, EnumPriority pri) => Log(message, category, pri);
 
         public static void Clear()
         {
