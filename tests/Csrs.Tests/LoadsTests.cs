@@ -825,6 +825,9 @@ namespace Csrs.Tests
             rule.lstTankInfo.Add(new TankInfo { tankId = 7, tankName = "COT1", tankDesign = "Cargo", tankContent = "1", loadStatus = ModelEnum.LOADSTATUS.CARGOFULL });
             rule.lstTankInfo.Add(new TankInfo { tankId = 8, tankName = "WBT1", tankDesign = "Ballast", tankContent = "0", loadStatus = ModelEnum.LOADSTATUS.CARGOBALLAST });
             var user = new GUILoadPattern { patternName = "U1", condition = "Harbour", isUserDefined = 1, draughtDefault = 8f, draughtActual = 8f, gmEditable = 1, gmFormula = "G", krFormula = "K", draughtFormula = "T" };
+            // (The engine's lists hold what an earlier run left.)
+            master.LstGuiLoadPatterns.Clear();
+            master.LstGuiLoadCases.Clear();
             master.LstGuiLoadPatterns.Add(rule);
             master.LstGuiLoadPatterns.Add(user);
             master.LstGuiLoadCases.Add(new GUILoadCase { load_case_id = 1001, pattern_name = "U1", condition = "Harbour", edw_name = "HSM-1", is_user_defined = 1, swbm_adj = "N", swbm_sign = "NULL", swsf_adj = "N", swsf_location = "NA" });

@@ -231,6 +231,60 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The batch's regeneration of the LDCS patterns and cases: the engine's patterns and cases
+        /// become the activated model's, with the load case screen's tank input types; a modified
+        /// analysis keeps them beside the original ones.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_LdcsPatternRegenerationGivesTheActivatedModelTheEnginesPatternsAndCases()
+        {
+            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new DataAttribute<string>("Hold.bdf");
+            AnsweringDialogs dialogs;
+            IUnityContainer screens = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            screens.RegisterInstance<IUnityContainer>(screens);
+            CommonSetup.Container().RegisterInstance<IViewModel>("LoadCaseViewModel", screens.Resolve<Csrs.LoadsModule.ViewModels.LoadCaseViewModel>());
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            var master = Csrs.LoadsModule.ViewModels.DACWrapperInstance.Instance.processMaster;
+            var pattern = new Csrs.DataModelEntities.Model.GUILoadPattern { patternName = "A1", condition = "Harbour", isLMP = 1, draughtDefault = 10f, draughtActual = 9f, draughtEditable = 3, gmEditable = 1, gmDefault = 2f, gmActual = 3f, gmFormula = "G", krEditable = 1, krDefault = 4f, krActual = 4f, krFormula = "LMD otherwise K", draughtFormula = "T" };
+            pattern.lstTankInfo.Add(new Csrs.DataModelEntities.Model.TankInfo { tankId = 5, tankName = "COT2", tankDesign = "Cargo", tankContent = "1" });
+            // (The engine's lists hold what an earlier run left.)
+            master.LstGuiLoadPatterns.Clear();
+            master.LstGuiLoadCases.Clear();
+            master.LstGuiLoadPatterns.Add(pattern);
+            master.LstGuiLoadCases.Add(new Csrs.DataModelEntities.Model.GUILoadCase { load_case_id = 7, pattern_name = "A1", condition = "Harbour", edw_name = "HSM-1", swbm_adj = "N", swbm_sign = "NULL", swsf_adj = "N", swsf_location = "NA" });
+            try
+            {
+                batch.GenerateOT_LoadPatterns(LDCSAnalysisType.Modified.ToString());
+                Assert.Equal(new[] { "A1" }, cases.AdditionalLoadPatterns.Select(p => p.LoadPatternID.Value));
+                Assert.Empty(cases.LoadPatterns);
+
+                batch.GenerateOT_LoadPatterns(LDCSAnalysisType.Strength.ToString());
+                batch.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
+            }
+            finally
+            {
+                master.LstGuiLoadPatterns.Clear();
+                master.LstGuiLoadCases.Clear();
+            }
+            var a1 = cases.LoadPatterns.Single();
+            // A maximum draught shows as such; a harbour pattern's GM and kr are not editable: no result (-1), formula kept whole.
+            Assert.Equal(new[] { 10f, 9f, 9f }, new[] { a1.Draught.Default.Value, a1.Draught.FEM.Value, a1.Draught.LM.Value });
+            Assert.Equal("Max", a1.Draught.FormulaArg2.Value);
+            Assert.False(a1.GM.IsEditable.Value);
+            Assert.Equal(-1f, a1.GM.LM.Value);
+            Assert.Equal("LMD otherwise K", a1.Kr.Formula.Value);
+            Assert.True(a1.IsPatternSaved);
+            // The full cargo tank is ticked, as the design context gives it (the engine's pattern is a system one).
+            Assert.True(a1.LstCargoTanks.Single().IsFilled.Value);
+            Assert.Equal(EnumInputType.DesignContext, a1.LstCargoTanks[0].IsFilled.InputType);
+            Assert.Equal(new[] { 7 }, cases.LoadCases.Select(c => c.LoadCaseID.Value));
+        }
+
+        /// <summary>
         /// The checked hull girder targets and loads and fatigue assessment run, in the tree's order,
         /// through their screens' own commands, each step reported; an unchecked task does not run.
         /// The targets screen refuses to calculate without an analysis chosen, the loads screen to

@@ -210,6 +210,7 @@ namespace Csrs.Common.Base
         public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
         public EnumInputType UserInput { get => InputType; set => InputType = value; }
         public EnumInputType Expression { get => InputType; set => InputType = value; }
+        public EnumInputType SystemValue { get => InputType; set => InputType = value; }
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();

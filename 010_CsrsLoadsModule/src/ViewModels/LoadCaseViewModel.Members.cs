@@ -245,12 +245,12 @@ namespace Csrs.LoadsModule.ViewModels
             get { return DACWrapperInstance.Instance; }
         }
 
-        private EnumInputType GetLMESFForTanks(LoadPattern loadPattern, string tankName)
+        public EnumInputType GetLMESFForTanks(LoadPattern loadPattern, string tankName)
         {
             return GetTankUserInputType(loadPattern, tankName);
         }
 
-        private LoadCase getOTLoadCases(GUILoadCase dacLoadCase)
+        public LoadCase getOTLoadCases(GUILoadCase dacLoadCase)
         {
             return CopyDacLoadCase(dacLoadCase);
         }

@@ -4,6 +4,10 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
 using System;
 using System.Linq;
+// This piece names the pattern's draught, GM and kr models DraughtResult, GMResult and KRResult.
+using DraughtResult = Csrs.DataModelEntities.Model.LDCSDraught;
+using GMResult = Csrs.DataModelEntities.Model.GmLoadModel;
+using KRResult = Csrs.DataModelEntities.Model.LoadControlKr;
 
 namespace Csrs.MiscellaneousModule.ViewModel
 {
@@ -27,14 +31,14 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 //Assign pattern name
                 objLoadPattern.patternName.Value = objGUILoadPattern.patternName;
                 //Assign user defined and no rule flags
-                objLoadPattern.isUserDefined.Value = (objGUILoadPattern.isUserDefined == 1) ? true : false;               
+                objLoadPattern.IsUserDefined = (objGUILoadPattern.isUserDefined == 1) ? true : false;               
                 objLoadPattern.isNoRule.Value = !(objGUILoadPattern.isNoRule == 1) ? true : false;
                 // True for user-defined patterns or when the GUI no-rule flag is 1 (isNoRule was
                 // stored as the negation of that flag just above). Such patterns get -1 as the
                 // default draught, GM and KR.
-                bool blnIsNRLP = objLoadPattern.isUserDefined.Value || !objLoadPattern.isNoRule.Value;
+                bool blnIsNRLP = objLoadPattern.IsUserDefined || !objLoadPattern.isNoRule.Value;
                 objLoadPattern.priority.Value = iPatternPriorityCount;
-                objLoadPattern.isUserDefined.Value = objGUILoadPattern.isUserDefined == 1;
+                objLoadPattern.IsUserDefined = objGUILoadPattern.isUserDefined == 1;
                 objLoadPattern.operationCondition.Value = objGUILoadPattern.condition;
                 objLoadPattern.isLMP.Value = (objGUILoadPattern.isLMP == 1) ? true : false;
                 //Initialize draught

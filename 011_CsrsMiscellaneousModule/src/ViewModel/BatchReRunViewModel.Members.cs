@@ -135,6 +135,41 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateFatigueScreeningAsync() => CalculateFatigueScreening();
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
+        // What the batch's pattern and case regeneration (piece .10) reads: the process master's holder, the load case
+        // screen's tank input type and case copy over the activated model's load case control, and the store it saves to.
+        private static DACWrapperInstance Instance => DACWrapperInstance.Instance;
+
+        private static LoadCaseControlModel ActivatedLoadCaseControl() => ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel());
+
+        private static LoadCaseViewModel LoadCaseScreen()
+        {
+            var screen = Screen<LoadCaseViewModel>("LoadCaseViewModel");
+            screen.LoadCaseControlModel = ActivatedLoadCaseControl();
+            return screen;
+        }
+
+        private static EnumInputType GetSystemBasedTankContent(BatchReRunViewModel batch, LoadPattern loadPattern, string tankName) => LoadCaseScreen().GetLMESFForTanks(loadPattern, tankName);
+
+        private static LoadCase MapGUILoadCaseTOLoadCase(BatchReRunViewModel batch, GUILoadCase guiLoadCase) => LoadCaseScreen().getOTLoadCases(guiLoadCase);
+
+        /// <summary>
+        /// The store of the regenerated patterns and cases: the activated model's load case control (a modified
+        /// analysis keeps them beside the original ones).
+        /// </summary>
+        private sealed class DataAccessXML
+        {
+            private readonly LoadCaseControlModel m_control = ActivatedLoadCaseControl();
+
+            public DataAccessXML(BatchReRunViewModel batch)
+            {
+            }
+
+            public void SaveLoadPatterns(ObservableCollectionExtention<LoadPattern> patterns) => m_control.LoadPatterns = patterns;
+            public void SaveModifiedLoadPatterns(ObservableCollectionExtention<LoadPattern> patterns) => m_control.AdditionalLoadPatterns = patterns;
+            public void SaveLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.LoadCases = cases;
+            public void SaveModifiedLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.AdditionalLoadCases = cases;
+        }
+
         // The steps whose screen's command for them is not in the build: the step stops the run, as the run
         // stops on any step that fails.
         private static void NotBuilt(string step, string screen)

@@ -41,6 +41,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The redundancy analysis after a member's failure (the OT load case control's analysis check boxes ask for it).
         PostFailure,
         // The extended analysis: its patterns and cases are kept as additional ones (the OT pattern generation).
-        ExtendedAnalysis
+        ExtendedAnalysis,
+        // The modified analysis: the batch re-run keeps its regenerated patterns and cases beside the original ones.
+        Modified
     }
 }

@@ -215,7 +215,24 @@ namespace Csrs.DataModelEntities.Model
 
         [Newtonsoft.Json.JsonIgnore]
         public int LoadStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+    
+        /// <summary>The tank's editable flag (the pattern's LMP), filled flag, load status, id and content, as the batch re-run's pattern regeneration names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> ballastResultYesNo { get { return IsEditable; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> fullResultYesNo { get { return IsFilled; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int loadStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int tankId { get { return TankId; } set { TankId = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string fullResult { get { return TankContent; } set { TankContent = value; } }
     }
+
 
 
 }

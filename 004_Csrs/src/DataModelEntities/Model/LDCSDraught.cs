@@ -296,6 +296,15 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<string> FormulaArg1 { get; set; } = new DataAttribute<string>();
         public DataAttribute<string> FormulaArg2 { get; set; } = new DataAttribute<string>();
         public DataAttribute<string> ExpressionDisplay { get; set; } = new DataAttribute<string>();
+    
+        /// <summary>The default, actual (FEM) and result (LM) values, the rule type, the rule applied and its display, as the batch re-run's pattern regeneration names them.</summary>
+        public DataAttribute<float> DefaultValue { get { return Default; } }
+        public DataAttribute<float> ActualValue { get { return FEM; } }
+        public DataAttribute<float> Result { get { return LM; } }
+        public DataAttribute<string> RuleType { get { return FormulaArg1; } }
+        public DataAttribute<string> RuleApplied { get { return ExpressionDisplay; } }
+        public DataAttribute<string> RuleTypeDisplay { get { return FormulaArg2; } }
     }
+
 
 }

@@ -292,6 +292,14 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<float> AcceptableLimit { get { return LM; } }
         public DataAttribute<string> Expression { get { return LDMFormula; } }
         public DataAttribute<string> FormulaArg1 { get { return OriginalFormula; } }
+    
+        /// <summary>The default, actual (FEM) and result (LM) values, the rule applied (the full formula) and its display, as the batch re-run's pattern regeneration names them.</summary>
+        public DataAttribute<float> DefaultValue { get { return Default; } }
+        public DataAttribute<float> ActualValue { get { return FEM; } }
+        public DataAttribute<float> Result { get { return LM; } }
+        public DataAttribute<string> RuleApplied { get { return LDMFormula; } }
+        public DataAttribute<string> RuleTypeDisplay { get { return OriginalFormula; } }
     }
+
 
 }

@@ -242,6 +242,34 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public DataAttribute<int> DisplayOrder { get { return ID; } }
 
+        /// <summary>The rule flag, priority (ID), condition, draught/GM/kr, generated state and tanks, as the batch re-run's pattern regeneration names them.</summary>
+        [JsonIgnore]
+        public DataAttribute<bool> isNoRule { get { return IsRuleDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> priority { get { return ID; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> operationCondition { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public LDCSDraught draught { get { return Draught; } set { Draught = value; } }
+
+        [JsonIgnore]
+        public GmLoadModel gm { get { return GM; } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr kr { get { return Kr; } set { Kr = value; } }
+
+        [JsonIgnore]
+        public bool isGenerated { get { return IsPatternSaved; } set { IsPatternSaved = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> lstLDCSCargoTanks { get { return LstCargoTanks; } set { LstCargoTanks = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> lstLDCSBallastTanks { get { return LstBallastTanks; } set { LstBallastTanks = value; } }
+
         [JsonIgnore]
         public DataAttribute<string> condition { get { return SelLoadCondition; } }
 
