@@ -14,7 +14,7 @@ namespace Csrs.RuleEngine
         private static double CalculateCcb(LoadType loadType) => IsAcceptanceCriteriaS(loadType) ? 0.75 : 0.90;
 
         // CSR Pt 1 Ch 6 Sec 5 corrugations, permissible bending stress coefficient Cs-cg: 0.75 for AC-S, 0.90 for AC-SD.
-        private static double CalculateCs_cg_u(LoadType loadType) => IsAcceptanceCriteriaS(loadType) ? 0.75 : 0.90;
+        internal static double CalculateCs_cg_u(LoadType loadType) => IsAcceptanceCriteriaS(loadType) ? 0.75 : 0.90;
 
         // CSR Pt 1 Ch 6 Sec 5 corrugations, permissible shear stress coefficient Ct-cg: 0.75 for AC-S, 0.90 for AC-SD.
         private static double CalculateCt_cg(LoadType loadType) => IsAcceptanceCriteriaS(loadType) ? 0.75 : 0.90;

@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
         private static double csCoup_VMupper(double mcgMiddle) => 0.75 * mcgMiddle;
 
         /// <summary>Net section modulus Zcg = 1000 Mcg / (Cs-cg ReH).</summary>
-        private static double csCoup_Zcg_i(double mcg, double csCg, double reh) => 1000.0 * mcg / (csCg * reh);
+        private static double csCoup_Zcg_i(double mcg, double csCg, double reh) => LSConversion.ConvertElementsLLCToNondim(mcg, csCg, reh);
 
         /// <summary>
         /// Design shear force at the lower end: the load on the lower half of the span under a
@@ -42,6 +42,49 @@ namespace Csrs.RuleEngine
         private static void ReferToRule(DataAttribute<double> target, IDataAttribute source, string reference, string note) => target.AddInput(source, reference, note);
 
         private static DataAttribute<double> CreateReference(double value, string description, string unit) => new DataAttribute<double>(value, description, unit);
+
+        /// <summary>The bulkhead's results: its design load sets.</summary>
+        private LongCorrBHDIntermediate _hydrostaticResult => m_lngCorrBhdInterm;
+
+        /// <summary>The material constants of the flange: ReH (CPrimeNs) and Young's modulus E (Le1).</summary>
+        private FlangeMaterial FullLoadedBottomFloors => new FlangeMaterial(m_material);
+    }
+
+    public class FlangeMaterial
+    {
+        public FlangeMaterial(MaterialModel material)
+        {
+            CPrimeNs = material.YieldStrength;
+            Le1 = material.YoungsModulus;
+        }
+
+        public NDataAttribute<double> CPrimeNs { get; }
+        public NDataAttribute<double> Le1 { get; }
+    }
+
+    /// <summary>The effective breadth of a corrugation's compression flange (CSR corrugated bulkheads, IACS UR S18).</summary>
+    public static class HelperClass
+    {
+        /// <summary>beta = bf / tf sqrt(ReH / E), bf and tf in mm (the rule's 10^3 bf / tf with bf in m).</summary>
+        public static double CalculateBeta(double bf, double tf, double reh, double e) => bf / tf * System.Math.Sqrt(reh / e);
+
+        /// <summary>Ce = 2.25 / beta - 1.25 / beta² for beta above 1.25, else 1.</summary>
+        public static double CalculateCe(double beta) => beta > 1.25 ? 2.25 / beta - 1.25 / (beta * beta) : 1.0;
+
+        /// <summary>
+        /// Permissible bending stress coefficient at mid-length, where the compression flange
+        /// supported by the webs on both sides counts with its effective breadth: Ce Cs-cg.
+        /// </summary>
+        public static double CalculateTwoSideFixedCornerSupport(Csrs.Common.CommonEntities.Enumeration.LoadType loadType, double ce)
+        {
+            return ce * LCBLocalScantling.CalculateCs_cg_u(loadType);
+        }
+    }
+
+    public static class LSConversion
+    {
+        /// <summary>Net section modulus Zcg = 1000 Mcg / (Cs-cg ReH), cm3.</summary>
+        public static double ConvertElementsLLCToNondim(double mcg, double csCg, double reh) => 1000.0 * mcg / (csCg * reh);
     }
 
     /// <summary>

@@ -12,6 +12,11 @@ namespace Csrs.RuleEngine
         public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
     }
 
+    internal static class BaseMessagePackCreator
+    {
+        public static void WriteDebugMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
     internal static class Log
     {
         public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);

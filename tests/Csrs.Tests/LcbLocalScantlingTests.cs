@@ -27,6 +27,7 @@ namespace Csrs.Tests
             var material = new MaterialModel();
             material.YieldStrength.Value = 315;
             material.TaueH.Value = 180;
+            material.YoungsModulus.Value = 206000;
             var scantling = new LCBLocalScantling { CurrentLCB = lcb, LcbMdl = bulkhead, Material = material };
             var loadSet = new LCBIntermLoadSet { Loadset = new LoadSet { LoadType = LoadType.Static } };
             // Pressures at the load calculation point, aft lower and upper, fore upper and lower.
@@ -57,6 +58,20 @@ namespace Csrs.Tests
             // Qcg = 1000 * 20 * 720 / 8 * 10^-3 = 1800 kN; tw-shr = 1000 * 1800 / (800 * 0.75 * 180) = 16.67 mm.
             Assert.Equal(1800.0, loadSet.Qcg.Value, 9);
             Assert.Equal(1000.0 * 1800.0 / (800.0 * 0.75 * 180.0), loadSet.Tw_shr.Value, 9);
+
+            // The flange (bf 600 mm, tf 15 mm): beta = 40 sqrt(315 / 206000), Ce = 2.25 / beta - 1.25 / beta²;
+            // at mid-length Cs-cg = 0.75 Ce, at the lower end 0.75; the only load set governs both.
+            scantling.LngCorrBhdInterm = new LongCorrBHDIntermediate();
+            scantling.LngCorrBhdInterm.LcbIntermLoadsets.Add(loadSet);
+            var flange = new LCBFlangeParameters();
+            flange.Bf.Value = 600;
+            scantling.CalculateSectionModulus(flange, 15);
+            double beta = 40 * System.Math.Sqrt(315.0 / 206000.0);
+            double ce = 2.25 / beta - 1.25 / (beta * beta);
+            Assert.Equal(ce, flange.Ce.Value, 9);
+            Assert.Equal(1000.0 * 5000.0 / (0.75 * 315.0), loadSet.Zcg_l.Value, 9);
+            Assert.Equal(1000.0 * 2500.0 / (0.75 * ce * 315.0), loadSet.Zcg_m.Value, 9);
+            Assert.Same(loadSet, flange.GoverningLoadSet_m);
         }
 
         [Fact]

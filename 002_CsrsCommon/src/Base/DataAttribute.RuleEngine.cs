@@ -26,6 +26,9 @@ namespace Csrs.Common.Base
         public void Assign(T value) { Value = value; }
         public void SetDataValue(T value) { Value = value; }
         public void SetBaseValue(T value) { Value = value; }
+        /// <summary>The report inputs of the value (its formula); null clears them.</summary>
+        public DataFormula BaseValue { get { return Formula; } }
+        public void SetBaseValue(DataFormula formula) { SetFormula(formula); }
         public void SetDesignValue(T value) { Value = value; }
         public void SetWithDiscardUnit(T value) { Value = value; }
 

@@ -179,6 +179,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Maximum Net section modulus, Zcg-l at flange corresponding to maximum moment at the lower end
         /// </summary>
+        public LCBIntermLoadSet GoverningLoadSet_l { get => Zcg_l_max; set => Zcg_l_max = value; }
+        public LCBIntermLoadSet GoverningLoadSet_m { get => Zcg_m_max; set => Zcg_m_max = value; }
+
         public LCBIntermLoadSet Zcg_l_max
         {
             get { return m_zcg_l_max; }

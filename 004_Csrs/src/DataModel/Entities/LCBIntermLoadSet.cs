@@ -200,5 +200,10 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> Qcg_i => Qcg;
         public DataAttribute<double> Cz => Cs_cg_u;
         public DataAttribute<double> Cq_shr => Ct_cg;
+
+        // The load set's simultaneity as the flange section modulus reads it: its load type and load set.
+        public LCBIntermLoadSet LoadSimultaneity => this;
+        public LoadType LoadType => Loadset.LoadType;
+        public EnumLoadSetId LoadSet => Loadset.Id.Value;
     }
 }

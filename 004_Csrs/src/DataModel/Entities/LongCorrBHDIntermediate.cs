@@ -363,6 +363,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Loadsets to evaluate for LCB calculation
         /// </summary>
+        public List<LCBIntermLoadSet> IntermLoadSets => LcbIntermLoadsets;
+
         public List<LCBIntermLoadSet> LcbIntermLoadsets
         {
             // The setter can replace the list that was created empty in the constructor; if null
