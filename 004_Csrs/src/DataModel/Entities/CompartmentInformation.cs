@@ -413,6 +413,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
         [JsonIgnore] public Point3D ReferencePoint => RefPoint;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;
@@ -1401,5 +1402,24 @@ namespace Csrs.DataModel.Entities
 
         [JsonIgnore]
         public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+
+        // The forms the internal pressure rules (017 InternalPressure.2) read: the type, id and
+        // vertical extent of the compartment (m, from its points; the tank top when it has none).
+        [JsonIgnore] public CompartmentType CType => CompartmentType.Value;
+        [JsonIgnore] public int CompartmentId => CompartmentID.Value;
+        [JsonIgnore] public double ZMax => ThreeDPoints != null && ThreeDPoints.Count > 0 ? ThreeDPoints.Max(p => p.Z.Value) : ZTop.Value;
+        [JsonIgnore] public double ZMin => ThreeDPoints != null && ThreeDPoints.Count > 0 ? ThreeDPoints.Min(p => p.Z.Value) : 0;
+        [JsonIgnore] public double CHei => ZMax - ZMin;
+        public double GetZMax() => ZMax;
+        public double GetZMin() => ZMin;
+        /// <summary>The reference point (highest V_j) a load set's dynamic pressure took.</summary>
+        [JsonIgnore] public Point3D CalculatedReferencePoint { get; private set; }
+        public void SetCalculatedCompartmentInformation(LoadSet loadSet, Point3D referencePoint) => CalculatedReferencePoint = referencePoint;
+        // and under the names the tank testing rules (017 InternalPressure.13) read.
+        [JsonIgnore] public DataAttribute<int> CompartmentNumber => CompartmentID;
+        [JsonIgnore] public NDataAttribute<double> AirPipeTop => ZtopOfAirPipe;
+        [JsonIgnore] public NDataAttribute<double> ReliefValvePressure => Ppv;
+        [JsonIgnore] public DataAttribute<double> TankTop => ZTop;
+        [JsonIgnore] public NDataAttribute<int> CargoHoldNumber => BulkHeadId;
     }
 }
