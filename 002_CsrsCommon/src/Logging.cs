@@ -332,5 +332,10 @@ namespace Csrs.Common.ErrorHandler
         {
             CsrsFrameworkHelper.Log(message, category, priority);
         }
+
+        public static void LogExceptions(string message, Exception exception, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, exception, category, priority);
+        }
     }
 }

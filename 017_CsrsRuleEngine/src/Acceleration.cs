@@ -15,7 +15,7 @@ namespace Csrs.RuleEngine
     /// <summary>
     /// Calculates acceleration independently for Compartment seies of data.
     /// </summary>
-    public class Acceleration
+    public partial class Acceleration
     {
         #region Fields
         /// <summary>

@@ -116,6 +116,8 @@ namespace Csrs.RuleEngine
         /// <param name="loadSet"></param>
         /// <param name="loadCase"></param>
         /// <param name="hgLoads"></param>
+        public void Fill(LoadSet loadSet, EnumLoadCase loadCase, HullGirderLoads hgLoads) => Update(loadSet, loadCase, hgLoads);
+
         public void Update(LoadSet loadSet, EnumLoadCase loadCase, HullGirderLoads hgLoads)
         {
             // All three values are replaced together so that the load set, load case and hull

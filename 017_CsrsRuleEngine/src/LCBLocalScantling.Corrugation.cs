@@ -43,6 +43,12 @@ namespace Csrs.RuleEngine
 
         private static DataAttribute<double> CreateReference(double value, string description, string unit) => new DataAttribute<double>(value, description, unit);
 
+        // The load set calculator's names of the scantling steps: a load set's coefficients, a load
+        // case's pressures at its load points, the load set's bending and shear.
+        public void LcbFillScantlingParameter(LoadSet loadSet, LCBIntermLoadSet lcbIntermLoadSet) => PreLoadSetCalculation(loadSet, lcbIntermLoadSet);
+        public void LcbFillScantlingParameter(LCBIntermLoadCase loadCase, System.Collections.Generic.List<Point3D> lcpPoints) => UpdateLoadCaseSpecific(loadCase, lcpPoints);
+        public void FillComputedValue(LCBIntermLoadSet lcbIntermLoadSet) => LoadSetSpecificCalc(lcbIntermLoadSet);
+
         /// <summary>The bulkhead's results: its design load sets.</summary>
         private LongCorrBHDIntermediate _hydrostaticResult => m_lngCorrBhdInterm;
 

@@ -3,11 +3,14 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities;
 using Microsoft.Practices.Unity;
 using System;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.ErrorHandler;
 using System.Collections.Generic;
 
 namespace Csrs.RuleEngine
 {
-    public class LoadSetLCBCalculator : ADataModelRuleCalculator, ILoadSetCalculator
+    public partial class LoadSetLCBCalculator : ADataModelRuleCalculator, ILoadSetCalculator
     {
         private Pressure m_currentPressure;
         private LoadSetApplicability m_currentLoadSetApplicability;
@@ -28,9 +31,10 @@ namespace Csrs.RuleEngine
         {
             // Hull girder loads and load combination factors are resolved from the container under
             // the same hull girder table name.
-            HGLoads = DataModelContext.ModelContainer.Resolve<HullGirderLoads>(DataModelContext.ModelContainer.GetHGTableName());
-            Lcf = DataModelContext.ModelContainer.Resolve<LoadCombinationFactor>(DataModelContext.ModelContainer.GetHGTableName());
+            HGLoads = UnityInitializer.Resolver.Resolve<HullGirderLoads>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            Lcf = UnityInitializer.Resolver.Resolve<LoadCombinationFactor>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             this.CurrentAcceleration = acceleration;
+            this.CurrentLocalScantling = localScantling;
             this.CurrentLCB = lcb;
             this.CurrentCompartment = compartment;
             this.CurrentPressure = pressure;
@@ -111,7 +115,7 @@ namespace Csrs.RuleEngine
                 // before.
                 this.CurrentLocalScantling.Calculation.CurrentLoadPoint = m_LcbIntermediate.LcbInterPiont[i];
                 BConsoleLog.Write("\r\nPressure Calculation for LCP Point X : " + m_LcbIntermediate.LcbInterPiont[i].X.Value + ", Y : " + m_LcbIntermediate.LcbInterPiont[i].Y.Value + ", Z : " + m_LcbIntermediate.LcbInterPiont[i].Z.Value + " " + "\r\n", EnumCategory.General, EnumPriority.Medium);
-                this.m_staticPressureCalculator = new StaticPressureCalculator(m_intermediateLoadsetInfo, this.Acceleration, this.CurrentLocalScantling);
+                this.m_staticPressureCalculator = new StaticPressureCalculator(m_intermediateLoadsetInfo, this.CurrentCompartment, this.CurrentPressure);
                 this.CurrentLocalScantling.Calculation.AddCalculator(m_staticPressureCalculator);
                 lstLoadSet.Add(m_intermediateLoadsetInfo);
             }
@@ -121,7 +125,7 @@ namespace Csrs.RuleEngine
             // added.
             if (loadSet.LoadType == LoadType.Design)
             {
-                LCBIntermLoadCase intLoadCase = DataModelService.Service.CreateCollection<LCBIntermLoadCase>();
+                LCBIntermLoadCase intLoadCase = new LCBIntermLoadCase();
                 intLoadCase.LoadCase.Add(EnumLoadCase.Intact);
                 intLoadCase.MemberName = CurrentLCB.Name;
                 for (int i = 0; i < 5; i++)
@@ -130,16 +134,16 @@ namespace Csrs.RuleEngine
                     // The pressure tree is built only when intermediate output is on, the load set
                     // has no LoadSetInfo value yet, and there is internal or external pressure to
                     // record.
-                    if (Csrs.Common.Composite.IntermediateCalc && lstLoadSet[i].LoadSetInfo.Value == null && Csrs.Common.Composite.IntermediateCalc)
+                    if (Composite.IntermediateCalc && lstLoadSet[i].LoadSetInfo.Value == null && Composite.IntermediateCalc)
                     {
-                        if (loadSet.InternalPressure != InternalPressureType.None || loadSet.ExternalPressure != ExternalPressureType.None)
+                        if (loadSet.IntPressureFlag != InternalPressureType.None || loadSet.ExtPressureFlag != ExternalPressureType.None)
                         {
                             this.PressureTree(lstLoadSet[i]);
                         }
                     }
                 }
                 m_lcbScantling.LcbFillScantlingParameter(intLoadCase, m_LcbIntermediate.LcbInterPiont);
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Composite.IntermediateCalc)
                 {
                     intermediateLoadSet.InternalLoadSet = intLoadCase.InternalLoadSet;
                     intermediateLoadSet.ExternalLoadSet = intLoadCase.ExternalLoadSet;
@@ -152,7 +156,7 @@ namespace Csrs.RuleEngine
             }
             else
             {
-                PrincipleParticularsModel PPModel = DataModelService.Service.CreateCollection<PrincipleParticularsModel>();
+                PrincipleParticularsModel PPModel = PrincipleParticularsModel.Instance;
                 foreach (EnumLoadCase loadCase in Enum.GetValues(typeof(EnumLoadCase)))
                 {
                     if (loadCase != EnumLoadCase.Intact)
@@ -168,14 +172,14 @@ namespace Csrs.RuleEngine
                             // from the incoming load set, so each one also carries that point's
                             // static results.
                             _loadset = lstLoadSet[i].CloneNewObject();
-                            Acceleration acceleration = CSMCommonUtility.AccelarationFillHGValue(this.CurrentLCB);
-                            this.m_dynamicPressureCalculator = new DynamicPressureCalculator(this.Acceleration, this.CurrentAcceleration, acceleration, this.CurrentLocalScantling);
+                            Acceleration acceleration = this.HGLoads.Acceleration;
+                            this.m_dynamicPressureCalculator = new DynamicPressureCalculator(this.CurrentCompartment, this.Lcf, acceleration, this.CurrentPressure);
                             _loadset.IntPressure2.Description = "Internal dynamic pressure";
                             _loadset.ExtPressure2.Description = "External dynamic pressure";
                             // Dynamic values are cleared on every clone so that a value from a
                             // previous load case cannot be reused for this one.
-                            _loadset.IntPressure2.Value = null;
-                            _loadset.ExtPressure2.Value = null;
+                            _loadset.IntPressure2.Value = 0;
+                            _loadset.ExtPressure2.Value = 0;
                             this.CurrentLocalScantling.Calculation.CurrentLoadPoint = m_LcbIntermediate.LcbInterPiont[i];
                             BConsoleLog.Write("\r\nPressure Calculation for LCP Point X : " + m_LcbIntermediate.LcbInterPiont[i].X.Value + ", Y : " + m_LcbIntermediate.LcbInterPiont[i].Y.Value + ", Z : " + m_LcbIntermediate.LcbInterPiont[i].Z.Value + " " + "\r\n", EnumCategory.General, EnumPriority.Medium);
                             BConsoleLog.Write("\r\nPressure Calculation for LCP Point X : " + m_LcbIntermediate.LcbInterPiont[i].X.Value + ", Y : " + m_LcbIntermediate.LcbInterPiont[i].Y.Value + ", Z : " + m_LcbIntermediate.LcbInterPiont[i].Z.Value + " " + "\r\n", EnumCategory.General, EnumPriority.Medium);
@@ -192,15 +196,15 @@ namespace Csrs.RuleEngine
                         // This copies the hull girder load case into the acceleration record, so
                         // later steps see the load case that was just processed.
                         this.HGLoads.Acceleration.Loadcase.Value = this.HGLoads.LoadCase.Value;
-                        LCBIntermLoadCase intLoadCase = DataModelService.Service.CreateCollection<LCBIntermLoadCase>();
+                        LCBIntermLoadCase intLoadCase = new LCBIntermLoadCase();
                         intLoadCase.LoadCase.Add(loadCase);
                         intLoadCase.MemberName = CurrentLCB.Name;
                         for (int i = 0; i < 5; i++)
                         {
                             intLoadCase.LoadSetList.Add(m_LcbIntermediate.LcbInterPiont[i], Lstloadset1[i]);
-                            if (Csrs.Common.Composite.IntermediateCalc && Lstloadset1[i].LoadSetInfo.Value == null && Csrs.Common.Composite.IntermediateCalc)
+                            if (Composite.IntermediateCalc && Lstloadset1[i].LoadSetInfo.Value == null && Composite.IntermediateCalc)
                             {
-                                if (loadSet.InternalPressure != InternalPressureType.None || loadSet.ExternalPressure != ExternalPressureType.None)
+                                if (loadSet.IntPressureFlag != InternalPressureType.None || loadSet.ExtPressureFlag != ExternalPressureType.None)
                                 {
                                     this.PressureTree(Lstloadset1[i]);
                                 }
@@ -209,7 +213,7 @@ namespace Csrs.RuleEngine
                         }
                         this.m_lcbScantling.LcbFillScantlingParameter(intLoadCase, m_LcbIntermediate.LcbInterPiont);
                         intermediateLoadSet.LCBIntLoadCase.Add(intLoadCase);
-                        if (Csrs.Common.Composite.IntermediateCalc)
+                        if (Composite.IntermediateCalc)
                         {
                             // Each non-intact load case adds its internal, external and dynamic
                             // results under their rule references, so the trees gather one entry
@@ -227,7 +231,7 @@ namespace Csrs.RuleEngine
             // completed intermediate record.
             intermediateLoadSet.LoadSetLCB = loadSet;
             this.m_lcbScantling.FillComputedValue(intermediateLoadSet);
-            if (Csrs.Common.Composite.IntermediateCalc)
+            if (Composite.IntermediateCalc)
             {
                 // These entries record the intermediate load sets under their rule references once
                 // all load cases have run.
@@ -255,7 +259,7 @@ namespace Csrs.RuleEngine
             try
             {
                 //Internal - Static
-                if (_intermediateLoadset.InternalPressure != InternalPressureType.None && _intermediateLoadset.OverallMaxPressurePoint.Value == null)
+                if (_intermediateLoadset.IntPressureFlag != InternalPressureType.None && _intermediateLoadset.OverallMaxPressurePoint.Value == null)
                 {
                     if (_intermediateLoadset.IntPressure1.Value != null)
                     {
@@ -275,14 +279,14 @@ namespace Csrs.RuleEngine
 
                 if (_intermediateLoadset.DesignPressure.Value == null)
                 {
-                    if (_intermediateLoadset.InternalPressure != InternalPressureType.None)
+                    if (_intermediateLoadset.IntPressureFlag != InternalPressureType.None)
                     {
                         // The design pressure takes the overall maximum internal pressure when
                         // internal pressure applies, and the maximum external pressure when
                         // external pressure applies. If both apply, both are added.
                         _intermediateLoadset.DesignPressure.Add(_intermediateLoadset.OverallMaxPressurePoint, "1-4-6/2.4.1", "");
                     }
-                    if (_intermediateLoadset.ExternalPressure != ExternalPressureType.None)
+                    if (_intermediateLoadset.ExtPressureFlag != ExternalPressureType.None)
                     {
                         _intermediateLoadset.DesignPressure.Add(_intermediateLoadset.MaxExternalPressurePoint, "1-4-7/Table 1", "");
                     }

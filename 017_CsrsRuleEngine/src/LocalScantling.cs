@@ -13,6 +13,9 @@ namespace Csrs.RuleEngine
     /// </summary>
     public abstract class LocalScantling
     {
+        /// <summary>The load point the pressure calculators added to the scantling work at.</summary>
+        public IntermediatePressure Calculation { get; } = new IntermediatePressure();
+
         #region Constructor
 
         /// <summary>

@@ -12,6 +12,11 @@ namespace Csrs.RuleEngine
         public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
     }
 
+    internal static class BConsoleLog
+    {
+        public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
     internal static class BaseMessagePackCreator
     {
         public static void WriteDebugMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);

@@ -13,7 +13,7 @@ namespace Csrs.Tests
     public class InternalPressureTests
     {
         /// <summary>A ballast tank from z = 2 m to z = 15 m, 10 m long and 8 m wide.</summary>
-        private static CompartmentInformation BallastTank()
+        internal static CompartmentInformation BallastTank()
         {
             var tank = new CompartmentInformation();
             tank.ContentType.Value = ContentType.Ballast_Water;

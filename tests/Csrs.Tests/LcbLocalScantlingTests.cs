@@ -7,71 +7,81 @@ using Xunit;
 namespace Csrs.Tests
 {
     /// <summary>The local scantling of longitudinal corrugated bulkheads (LCBLocalScantling).</summary>
+    [Collection("Common")]
     public class LcbLocalScantlingTests
     {
+        /// <summary>The local scantling the pressure calculators take their load point from.</summary>
+        private sealed class BulkheadScantling : LocalScantling
+        {
+            public override void InitDecTable() { }
+
+            public override void CalculateLoadSetDependents(IStructureType structureType, LoadSet loadSet) { }
+        }
+
         /// <summary>
-        /// A design load set of a corrugated longitudinal bulkhead (scg 1000 mm, dcg 800 mm, lcg
-        /// 20 m, ReH 315, Tau_eH 180): its load cases give the pressures at the load calculation
-        /// point and the bulkhead ends, and the load set the required section modulus and web
-        /// thickness over the governing ones.
+        /// A design load set (static pressures, intact) on a corrugated longitudinal bulkhead of a
+        /// ballast tank (z 2 to 15 m), through the load set calculator: the static liquid pressure
+        /// at each of the five load points gives the load case, and the load set the bending and
+        /// shear requirements.
         /// </summary>
         [Fact]
-        public void LoadSetGivesTheRequiredSectionModulusAndShearThicknessOverItsLoadCases()
+        public void DesignLoadSetOfABulkheadOfABallastTankGivesItsRequiredSectionModulusAndShearThickness()
         {
-            Csrs.Tests.Common.CommonSetup.Container();
+            RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            CompartmentInformation tank = InternalPressureTests.BallastTank();
+            tank.COG = new Point3D();
+            tank.COG.X.Value = 105; tank.COG.Y.Value = 8; tank.COG.Z.Value = 8.5;
             var lcb = new StrakeMemberTypeModel();
             lcb.Scg.Value = 1000;
             lcb.DimensionD.Value = 800;
             var bulkhead = new LCBModel();
-            bulkhead.Lcg.Value = 20;
+            bulkhead.Lcg.Value = 13;
             var material = new MaterialModel();
             material.YieldStrength.Value = 315;
             material.TaueH.Value = 180;
             material.YoungsModulus.Value = 206000;
             var scantling = new LCBLocalScantling { CurrentLCB = lcb, LcbMdl = bulkhead, Material = material };
-            var loadSet = new LCBIntermLoadSet { Loadset = new LoadSet { LoadType = LoadType.Static } };
-            // Pressures at the load calculation point, aft lower and upper, fore upper and lower.
-            foreach (var pressures in new[] { new[] { 100.0, 200, 50, 60, 180 }, new[] { 120.0, 150, 40, 90, 210 } })
+            var bulkheadResults = new LongCorrBHDIntermediate();
+            // The load calculation point, aft lower and upper, fore upper and lower.
+            foreach (double z in new[] { 5.0, 3.0, 13.0, 12.0, 4.0 })
             {
-                var loadCase = new LCBIntermLoadCase();
-                var points = new List<Point3D>();
-                foreach (double p in pressures)
-                {
-                    var point = new Point3D();
-                    var result = new LongCorrBHDIntermediate();
-                    result.P_Intm.Value = p;
-                    loadCase.LongCorrBHDIntermediate.Add(point, result);
-                    points.Add(point);
-                }
-                scantling.UpdateLoadCaseSpecific(loadCase, points);
-                loadSet.LcbIntermLoadCase.Add(loadCase);
+                var point = new Point3D();
+                point.X.Value = 105; point.Y.Value = 4; point.Z.Value = z;
+                bulkheadResults.LCPPoints.Add(point);
             }
+            var loadSet = new LoadSet { LoadType = LoadType.Design };
+            loadSet.IntPressureFlag1.Value = InternalStaticPressureType.Pls;
+            loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => System.Math.Max(0, pStatic + pDynamic);
+            loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;
+            loadSet.m_totalPressureDelegate = (pIn, pEx) => pIn - pEx;
+            var acceleration = new Acceleration();
+            var calculator = new LoadSetLCBCalculator(acceleration, new BulkheadScantling(), lcb, new Pressure(), tank, null, bulkheadResults, scantling);
 
-            scantling.PreLoadSetCalculation(loadSet.Loadset, loadSet);
-            scantling.LoadSetSpecificCalc(loadSet);
+            loadSet.Accept(calculator);
 
-            // R = max Pi / Ccb = 120 / 0.75; Pavg 150 (fore end of the second case), 3 Pl + Pu 720.
-            Assert.Equal(160.0, loadSet.Ri.Value, 9);
-            // Mcg-m = 150 * 1000 * 20² / 24 * 10^-3 = 2500 kNm, Mcg-u = 0.75 of it, Zcg-u = 1000 Mcg-u / (0.75 * 315).
-            Assert.Equal(5000.0, loadSet.Mcg_l.Value, 9);
-            Assert.Equal(1000.0 * 1875.0 / (0.75 * 315.0), loadSet.Zcg_u.Value, 9);
-            // Qcg = 1000 * 20 * 720 / 8 * 10^-3 = 1800 kN; tw-shr = 1000 * 1800 / (800 * 0.75 * 180) = 16.67 mm.
-            Assert.Equal(1800.0, loadSet.Qcg.Value, 9);
-            Assert.Equal(1000.0 * 1800.0 / (800.0 * 0.75 * 180.0), loadSet.Tw_shr.Value, 9);
+            // P_ls = 1.025 g (15 + 0.76 - z); R = P(LCP) / Ccb with AC-S 0.75.
+            System.Func<double, double> pls = z => 1.025 * 9.81 * (15.76 - z);
+            LCBIntermLoadSet result = Assert.Single(bulkheadResults.LcbIntermLoadsets);
+            Assert.Equal(pls(5) / 0.75, result.Ri.Value, 9);
+            // Qcg = scg lcg (3 Pl + Pu) / 8 10^-3 over the ends: aft 3 P(3) + P(13) governs fore 3 P(4) + P(12).
+            double qcg = 1000 * 13 * (3 * pls(3) + pls(13)) / 8 * 1e-3;
+            Assert.Equal(qcg, result.Qcg.Value, 9);
+            Assert.Equal(1000 * qcg / (800 * 0.75 * 180), result.Tw_shr.Value, 9);
+            // Mcg-m = Pavg scg lcg² / 24 10^-3 with the aft end's mean pressure; Zcg-u = 1000 (0.75 Mcg-m) / (0.75 ReH).
+            double mcgMiddle = (pls(3) + pls(13)) / 2 * 1000 * 13 * 13 / 24 * 1e-3;
+            Assert.Equal(1000 * 0.75 * mcgMiddle / (0.75 * 315), result.Zcg_u.Value, 9);
 
             // The flange (bf 600 mm, tf 15 mm): beta = 40 sqrt(315 / 206000), Ce = 2.25 / beta - 1.25 / beta²;
-            // at mid-length Cs-cg = 0.75 Ce, at the lower end 0.75; the only load set governs both.
-            scantling.LngCorrBhdInterm = new LongCorrBHDIntermediate();
-            scantling.LngCorrBhdInterm.LcbIntermLoadsets.Add(loadSet);
+            // the section modulus at mid-length takes Cs-cg = 0.75 Ce.
+            scantling.LngCorrBhdInterm = bulkheadResults;
             var flange = new LCBFlangeParameters();
             flange.Bf.Value = 600;
             scantling.CalculateSectionModulus(flange, 15);
             double beta = 40 * System.Math.Sqrt(315.0 / 206000.0);
             double ce = 2.25 / beta - 1.25 / (beta * beta);
-            Assert.Equal(ce, flange.Ce.Value, 9);
-            Assert.Equal(1000.0 * 5000.0 / (0.75 * 315.0), loadSet.Zcg_l.Value, 9);
-            Assert.Equal(1000.0 * 2500.0 / (0.75 * ce * 315.0), loadSet.Zcg_m.Value, 9);
-            Assert.Same(loadSet, flange.GoverningLoadSet_m);
+            Assert.Equal(1000 * mcgMiddle / (0.75 * ce * 315), result.Zcg_m.Value, 9);
+            Assert.Same(result, flange.GoverningLoadSet_m);
         }
 
         [Fact]

@@ -102,6 +102,7 @@ namespace Csrs.Common.Base
         public void CreateBySetupCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void Update(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
         public void Update(T value) { Value = value; }
+        public void Add(T value) { Value = value; }
         public void SetValue(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }

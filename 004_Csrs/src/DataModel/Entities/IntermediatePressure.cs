@@ -51,6 +51,12 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The load point a calculator added to this pressure works at (Lcp).</summary>
+        public Point3D CurrentLoadPoint { get => Lcp; set => Lcp = value; }
+
+        /// <summary>Runs a pressure calculator on this load point (Accept).</summary>
+        public void AddCalculator(ADataModelRuleCalculator calculator) => Accept(calculator);
+
         public Point3D Lcp
         {
             get

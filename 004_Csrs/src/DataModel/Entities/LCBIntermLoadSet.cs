@@ -205,5 +205,17 @@ namespace Csrs.DataModel.Entities
         public LCBIntermLoadSet LoadSimultaneity => this;
         public LoadType LoadType => Loadset.LoadType;
         public EnumLoadSetId LoadSet => Loadset.Id.Value;
+
+        // The load set calculator's names: its load cases and load set, and the report nodes of its pressures.
+        public List<LCBIntermLoadCase> LCBIntLoadCase => LcbIntermLoadCase;
+        public LoadSet LoadSetLCB { get => Loadset; set => Loadset = value; }
+        public DataAttribute<double> InternalLoadSet { get; set; } = new DataAttribute<double>(0.0, "Internal pressure", "kN/m2");
+        public DataAttribute<double> ExternalLoadSet { get; set; } = new DataAttribute<double>(0.0, "External pressure", "kN/m2");
+        public DataAttribute<double> DynamicLoadSet { get; set; } = new DataAttribute<double>(0.0, "Dynamic pressure", "kN/m2");
+        public DataAttribute<double> IntactInternalLoadSet { get; set; } = new DataAttribute<double>(0.0, "Intact internal pressure", "kN/m2");
+        public DataAttribute<double> IntactDynamicLoadSet { get; set; } = new DataAttribute<double>(0.0, "Intact dynamic pressure", "kN/m2");
+        public DataAttribute<double> PressureTree1 { get; } = new DataAttribute<double>(0.0, "Internal Pressure ", "kN/m2");
+        public DataAttribute<double> PressureTree2 { get; } = new DataAttribute<double>(0.0, "Maximum pressure ", "kN/m2");
+        public DataAttribute<double> PressureTree3 { get; } = new DataAttribute<double>(0.0, "Average internal pressure ", "kN/m2");
     }
 }

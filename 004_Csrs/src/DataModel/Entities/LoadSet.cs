@@ -226,6 +226,15 @@ namespace Csrs.DataModel.Entities
         public int CompartmentId { get; set; }
         public int Structureline { get; set; }
 
+        /// <summary>A copy with its own pressures (the copy constructor).</summary>
+        public LoadSet CloneNewObject() => new LoadSet(this);
+
+        /// <summary>The pressure report nodes of the load set, and its info: the design pressure's report inputs (null until given) and its id.</summary>
+        public DataAttribute<double> OverallMaxPressurePoint { get; } = new DataAttribute<double>(0.0, "Maximum internal pressure", "kN/m2");
+        public DataAttribute<double> MaxExternalPressurePoint { get; } = new DataAttribute<double>(0.0, "Maximum external pressure", "kN/m2");
+        public DataAttribute<double> DesignPressure { get; } = new DataAttribute<double>(0.0, "Design pressure", "kN/m2");
+        public LoadSetInfoNode LoadSetInfo => new LoadSetInfoNode(DesignPressure.BaseValue, Id.Value);
+
         public LoadSet Clone()
         {
             // This is a shallow copy: every DataAttribute, the list, the cargo objects and the
@@ -373,5 +382,17 @@ namespace Csrs.DataModel.Entities
         public string Expression { get; set; }
         public void AddReference(string reference) => References.Add(reference);
         public void AddSymbol(object symbol, string reference, string name) => (Symbols ?? (Symbols = new List<Tuple<object, string, string>>())).Add(Tuple.Create(symbol, reference, name));
+    }
+
+    public class LoadSetInfoNode
+    {
+        public LoadSetInfoNode(object value, EnumLoadSetId loadSetId)
+        {
+            Value = value;
+            LoadSetID = loadSetId;
+        }
+
+        public object Value { get; }
+        public EnumLoadSetId LoadSetID { get; }
     }
 }

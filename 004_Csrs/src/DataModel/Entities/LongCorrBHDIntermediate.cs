@@ -375,6 +375,16 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Points to evaluate for pressure check
         /// </summary>
+        // The load points and load sets under the names the load set calculator reads them, and
+        // the report nodes it gathers the load sets' pressures under.
+        public List<Point3D> LcbInterPiont => LCPPoints;
+        public List<LCBIntermLoadSet> LCBInterLoadSet { get => LcbIntermLoadsets; set => LcbIntermLoadsets = value; }
+        public DataAttribute<double> CorrugationLength { get; } = new DataAttribute<double>(0.0, "Internal pressure of the load sets", "kN/m2");
+        public DataAttribute<double> LowerMoment { get; } = new DataAttribute<double>(0.0, "Maximum pressure of the load sets", "kN/m2");
+        public DataAttribute<double> MidMoment { get; } = new DataAttribute<double>(0.0, "Average internal pressure of the load sets", "kN/m2");
+        public DataAttribute<double> UpperMoment { get; } = new DataAttribute<double>(0.0, "Intact internal pressure of the load sets", "kN/m2");
+        public DataAttribute<double> ShearForce { get; } = new DataAttribute<double>(0.0, "Intact dynamic pressure of the load sets", "kN/m2");
+
         public List<Point3D> LCPPoints
         {
             // Assigning a new list here drops the starting capacity that the constructor set.

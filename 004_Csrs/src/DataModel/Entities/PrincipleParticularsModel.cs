@@ -249,6 +249,7 @@ namespace Csrs.DataModel.Entities
         /// The project's ship type, as the compartment information screen filters its compartment types by it.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
+        public ShipType TypeOfVessel => VesselTypeEnum;
         public ShipType VesselTypeEnum =>
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
 

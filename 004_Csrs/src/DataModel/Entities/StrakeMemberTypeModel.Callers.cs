@@ -16,6 +16,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The depth of corrugation, dcg (mm): the dimension d.</summary>
         public DataAttribute<double?> Dcg => DimensionD;
 
+        /// <summary>The member's name (its strake's name).</summary>
+        public DataAttribute<string> Name { get; set; } = new DataAttribute<string>(string.Empty);
+
         /// <summary>
         /// Whether the member-type row is new; SetDefaultValues marks a new row so.
         /// </summary>
