@@ -242,6 +242,34 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public DataAttribute<int> DisplayOrder { get { return ID; } }
 
+        /// <summary>The rule flag, priority (ID), condition, draught/GM/kr, generated state and tanks, as the batch re-run's pattern regeneration names them.</summary>
+        [JsonIgnore]
+        public DataAttribute<bool> isNoRule { get { return IsRuleDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> priority { get { return ID; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> operationCondition { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public LDCSDraught draught { get { return Draught; } set { Draught = value; } }
+
+        [JsonIgnore]
+        public GmLoadModel gm { get { return GM; } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr kr { get { return Kr; } set { Kr = value; } }
+
+        [JsonIgnore]
+        public bool isGenerated { get { return IsPatternSaved; } set { IsPatternSaved = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> lstLDCSCargoTanks { get { return LstCargoTanks; } set { LstCargoTanks = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> lstLDCSBallastTanks { get { return LstBallastTanks; } set { LstBallastTanks = value; } }
+
         [JsonIgnore]
         public DataAttribute<string> condition { get { return SelLoadCondition; } }
 
@@ -263,6 +291,34 @@ namespace Csrs.DataModelEntities.Model
         {
             get { return LstBallastTanks; }
             set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
+        }
+
+        /// <summary>A master (system defined) pattern, its number (ID), displacement and its still water input (the actual draught and GM).</summary>
+        [JsonIgnore]
+        public bool IsMaster { get { return IsSysDefinedPattern.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> PatternNumber { get { return ID; } }
+
+        public DataAttribute<double> Displacement { get; set; } = new DataAttribute<double>();
+
+        [JsonIgnore]
+        public StillWaterInput SwContentInput { get { return new StillWaterInput(this); } }
+
+        public sealed class StillWaterInput
+        {
+            private readonly LoadPattern m_pattern;
+
+            public StillWaterInput(LoadPattern pattern)
+            {
+                m_pattern = pattern;
+            }
+
+            public DataAttribute<float> Draught { get { return m_pattern.Draught.FEM; } }
+
+            public DataAttribute<double> Displacement { get { return m_pattern.Displacement; } }
+
+            public DataAttribute<float> GM { get { return m_pattern.GM.FEM; } }
         }
 
         public DataAttribute<bool> UDLFillAndPump { get; set; } = new DataAttribute<bool>();
