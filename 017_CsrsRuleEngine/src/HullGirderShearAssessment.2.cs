@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
 
             List<StrakeModel> strakeList = new List<StrakeModel>();
 
-            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.InnerHull || p.GetStrakeType() == StrakeTypes.InnerHullSlope);
+            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.InnerHull);
 
 
             StrakeModel selectedStrake = null;
@@ -58,7 +58,7 @@ namespace Csrs.RuleEngine
             // Bottom-slope and side-shell strakes count here only when their vertical extent
             // exceeds 0.001. A flat bottom-slope strake fails this test and is picked up by the
             // next group instead, so it is never counted twice.
-            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.TopSlopeSide || (p.GetStrakeType() == StrakeTypes.BottomSlopeSide && !(Math.Abs(p.GetZMax() - p.GetZMin()) <= .001)) || (p.GetStrakeType() == StrakeTypes.SideShell && !(Math.Abs(p.GetMaxZValue() - p.GetMinZValue()) <= .001)));
+            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.TopSide || (p.GetStrakeType() == StrakeTypes.Hopper && !(Math.Abs(p.GetZMax() - p.GetZMin()) <= .001)) || (p.GetStrakeType() == StrakeTypes.SideShell && !(Math.Abs(p.GetMaxZValue() - p.GetMinZValue()) <= .001)));
 
 
 
@@ -80,7 +80,7 @@ namespace Csrs.RuleEngine
             EventLogger.LogEvent("StrakeName\t\t\t\tArea", EnumCategory.Information, EnumPriority.High);
 
             //Innerhall strake.
-            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.BottomSlopeSide && Math.Abs(p.GetZMax() - p.GetZMin()) <= .001);
+            strakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.Hopper && Math.Abs(p.GetZMax() - p.GetZMin()) <= .001);
             foreach (StrakeModel strk in strakeList)
             {
                 double result = m_hullGirderShearAsses.GetAreaofWebPlates(strk.GetAvgZValue(), strk.GetAvgThickness().Value - (strk.GetCorrosionAddition() / 2));
@@ -132,7 +132,7 @@ namespace Csrs.RuleEngine
 
                 EventLogger.LogEvent("Area of Stool Strake", EnumCategory.Information, EnumPriority.High);
                 EventLogger.LogEvent("StrakeName\t\t\t\tArea", EnumCategory.Information, EnumPriority.High);
-                stoolStrk._stoolStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.VerticalBulkHeadBelowLBD);
+                stoolStrk._stoolStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.Stool);
                 foreach (StrakeModel strk in stoolStrk._stoolStrakeList)
                 {
                     double areaDiff = Math.Abs(strk.GetMaxZValue() - strk.GetMinZValue());
@@ -150,7 +150,7 @@ namespace Csrs.RuleEngine
                 }
                 EventLogger.LogEvent("Area of LBD Strake", EnumCategory.Information, EnumPriority.High);
                 EventLogger.LogEvent("StrakeName\t\t\t\tArea", EnumCategory.Information, EnumPriority.High);
-                objCallforPunchings._inputStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.VerticalCenterLineBulkHead);
+                objCallforPunchings._inputStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.LongitudinalBulkhead);
 
                 foreach (StrakeModel strk in objCallforPunchings._inputStrakeList)
                 {
@@ -186,7 +186,7 @@ namespace Csrs.RuleEngine
             {
                 EventLogger.LogEvent("Area of CenterLine Strake", EnumCategory.Information, EnumPriority.High);
                 EventLogger.LogEvent("StrakeName\t\t\t\tArea", EnumCategory.Information, EnumPriority.High);
-                objCallforPunchings._inputStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.InnerBottomCenter || p.GetStrakeType() == StrakeTypes.InnerBottom);
+                objCallforPunchings._inputStrakeList = m_currentSection.GetAllTheStrakes().FindAll(p => p.GetStrakeType() == StrakeTypes.InnerBottom);
 
                 // This filter runs after _inputStrakeList has been filled with the inner-bottom
                 // strakes, so that IsNearFirstInputStrake has a first strake to compare against.

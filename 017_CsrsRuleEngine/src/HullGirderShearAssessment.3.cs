@@ -135,11 +135,11 @@ namespace Csrs.RuleEngine
                 // httk is divided by 1000 before the call, and below the breadth and the fwd and
                 // aft values are divided by 1000.0, which scales them to the unit these formulas
                 // take.
-                stringerList[i].Qstk.Value = m_hullGirderShearAsses.Calculate_Qstk(rhoL, (httk / 1000));
-                // Fstk needs the Qstk value just stored, and Pstk below needs this Fstk, so these
-                // three assignments must stay in this order.
-                stringerList[i].Fstk.Value = m_hullGirderShearAsses.Calculate_Fstk(stringerList[i].Qstk.Value, stringerList[i].Breadth.Value / 1000.0, fwdStk / 1000.0, aftStk / 1000.0);
-                stringerList[i].Pstk.Value = m_hullGirderShearAsses.Calculate_Psk(stringerList[i].Fstk.Value, stringerList[i].Height.Value, m_currentSection.HDept.Value, m_hBlk);
+                stringerList[i].Pstk.Value = m_hullGirderShearAsses.Calculate_Qstk(rhoL, (httk / 1000));
+                // Fstk needs the pressure Pstk just stored, and the shear load Qstk below needs this
+                // Fstk, so these three assignments must stay in this order.
+                stringerList[i].Fstk.Value = m_hullGirderShearAsses.Calculate_Fstk(stringerList[i].Pstk.Value, stringerList[i].Breadth.Value / 1000.0, fwdStk / 1000.0, aftStk / 1000.0);
+                stringerList[i].Qstk.Value = m_hullGirderShearAsses.Calculate_Psk(stringerList[i].Fstk.Value, stringerList[i].Height.Value, m_currentSection.HDept.Value, m_hBlk);
                 stringerList[i].Fwdstk.Value = fwdStk;
                 stringerList[i].Aftstk.Value = aftStk;
                 stringerList[i].Httk.Value = httk;
@@ -159,17 +159,17 @@ namespace Csrs.RuleEngine
             CSRSLogger.LogMessage("Net thickness calculation", EnumCategory.Results, EnumPriority.High);
 
             // For bulk carriers the offered thickness is used as it is.
-            if (GetShip().ShipDetails.ShipType.Value == ShipType.BulkCarrier)
+            if (m_ppmodel.ShipType() == ShipType.BulkCarrier)
             {
                 m_netThickness = tOffrd;
             }
             else
             {
                 // For other ship types the thickness is recalculated only when a center
-                // compartment is set and the strake is CPT, LBT, LBTA or CTT. In every other case
+                // compartment is set and the strake is on a longitudinal bulkhead. In every other case
                 // it falls back to tOffrd.
-                m_netThickness = (m_centerCompartment != null && (currentEpp.StrakeTypeId.Value == StrakeTypes.CPT || currentEpp.StrakeTypeId.Value == StrakeTypes.LBT || currentEpp.StrakeTypeId.Value == StrakeTypes.LBTA || currentEpp.StrakeTypeId.Value == StrakeTypes.CTT)) ?
-                CalculateNetThickness(currentEpp, m_fwdAndAftBulkhead, designLoad, material.CorrosionMarginMaterial.Value, tOffrd) : tOffrd;
+                m_netThickness = (m_centerCompartment != null && IsOnLongitudinalBulkhead(currentEpp.StrakeType.Value)) ?
+                CalcNetTOfPanelOnLBD(currentEpp, m_fwdAndAftBulkhead, designLoad, material.MaterialFactor.Value, tOffrd) : tOffrd;
             }
             CSRSLogger.LogMessage(string.Format("Net thickness : {0}", m_netThickness), EnumCategory.Results, EnumPriority.High);
 

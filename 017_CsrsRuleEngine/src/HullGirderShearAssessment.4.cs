@@ -27,12 +27,12 @@ namespace Csrs.RuleEngine
             double Zp = 0.0;
             // Zp is the lower of the panel's two end heights, whichever order they were modelled
             // in.
-            Zp = currentEpp.CoordinationUpdateModel.EndZ < currentEpp.CoordinationUpdateModel.StartZ ? currentEpp.CoordinationUpdateModel.EndZ : currentEpp.CoordinationUpdateModel.StartZ;
-            m_deltaT = m_hullGirderShearAsses.Calc_ThicknessDeduction(m_shearForceCorrection, m_hBlk, m_tauhPermissible, m_xBlk, ltkCoefficient, Zp, m_currentSection.DockLineLoadBearingSectionModel.Length);
+            Zp = currentEpp.EndZ.Value < currentEpp.StartZ.Value ? currentEpp.EndZ.Value : currentEpp.StartZ.Value;
+            m_deltaT = m_hullGirderShearAsses.Calc_ThicknessDeduction(m_shearForceCorrection, m_hBlk, m_tauhPermissible, m_xBlk, ltkCoefficient, Zp, m_currentSection.Hdb.Value);
             m_tsfi = tOffrd - m_deltaT;
-            RuleEngineLog.Log(string.Format("Zp : {0} \t , StrtZ : {1}\t , EndZ : {2} \n", Zp, currentEpp.CoordinationUpdateModel.StartZ, currentEpp.CoordinationUpdateModel.EndZ));
+            RuleEngineLog.Log(string.Format("Zp : {0} \t , StrtZ : {1}\t , EndZ : {2} \n", Zp, currentEpp.StartZ.Value, currentEpp.EndZ.Value));
             RuleEngineLog.Log(string.Format("ThicknessDeduction : {0}, ShearForceCorrection : {1}  , HBlk : {2}  , TauhPerm : {3}  \n, Xblk : {4} ,Ltk : {5} , Hdb : {6} \n  ",
-                m_deltaT, m_shearForceCorrection, m_hBlk, m_tauhPermissible, m_xBlk, ltkCoefficient, m_currentSection.DockLineLoadBearingSectionModel.Length
+                m_deltaT, m_shearForceCorrection, m_hBlk, m_tauhPermissible, m_xBlk, ltkCoefficient, m_currentSection.Hdb.Value
                 ));
             // Stringers are looked up on the first two bulkheads, so fewer than two entries or a
             // stringer with no Qstk falls back to the plate thickness after the deduction, with no
@@ -49,15 +49,15 @@ namespace Csrs.RuleEngine
 
             // Stringers are scanned lowest first and the loop stops at the first match, so only
             // the nearest stringer above the panel is taken.
-            foreach (Stringer s in bhdList[0].Stringers.OrderBy(p => p.Height))
+            foreach (Stringer s in bhdList[0].Stringers.OrderBy(p => p.Height.Value))
             {
                 // The first stringer in height order also matches any panel from the section's
                 // Length upward to the stringer's height; every later stringer needs the panel
                 // within half its Hk below it. For example, Height 8000 and Hk 2000 match panel
                 // lengths from 7000 to 8000.
-                if (isOrderedFrmtMrchnt && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) >= m_currentSection.DockLineLoadBearingSectionModel.Length * 1000.0 && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) <= s.Height)
+                if (isOrderedFrmtMrchnt && Math.Round(Zp) >= m_currentSection.Hdb.Value * 1000.0 && Math.Round(Zp) <= s.Height)
                     bstk = s;
-                else if (Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) >= s.Height - 0.5 * s.Hk && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) <= s.Height)
+                else if (Math.Round(Zp) >= s.Height - 0.5 * s.Hk && Math.Round(Zp) <= s.Height)
                     bstk = s;
 
                 // Cleared after the first pass, so the wider range on the first stringer is never
@@ -68,12 +68,12 @@ namespace Csrs.RuleEngine
 
             // Reset so that the second bulkhead's lowest stringer also gets the wider range.
             isOrderedFrmtMrchnt = true;
-            foreach (Stringer s in bhdList[1].Stringers.OrderBy(p => p.Height))
+            foreach (Stringer s in bhdList[1].Stringers.OrderBy(p => p.Height.Value))
             {
 
-                if (isOrderedFrmtMrchnt && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) >= m_currentSection.DockLineLoadBearingSectionModel.Length * 1000.0 && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) <= s.Height)
+                if (isOrderedFrmtMrchnt && Math.Round(Zp) >= m_currentSection.Hdb.Value * 1000.0 && Math.Round(Zp) <= s.Height)
                     fstk = s;
-                else if (Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) >= s.Height - 0.5 * s.Hk && Math.Round(currentEpp.CoordinationUpdateModel.Length * 1000.0) <= s.Height)
+                else if (Math.Round(Zp) >= s.Height - 0.5 * s.Hk && Math.Round(Zp) <= s.Height)
                     fstk = s;
 
 
@@ -136,16 +136,16 @@ namespace Csrs.RuleEngine
 
 
             RuleEngineLog.Log(string.Format("TauhStik : {0} , Qstk : {1} , Hk : {2} , Hk1 : {3} ,\n  Pstk : {4} , Fstk : {5} , Bstk : {6}, Zstk : {7} \n K : {8} Lstk : {9},Notation : {10}, Shiptype : {11}",
-                m_tauhStik, m_qstk, hk, hk1, m_pstk, m_fstk, m_bstk, m_zStk, k, m_lstk, ConstructionLine.Instance.General.ShipBasicShape.ShipBasicShapeToKey(), ConstructionLine.Instance.General.ShipType.ShipTypeToString()));
+                m_tauhStik, m_qstk, hk, hk1, m_pstk, m_fstk, m_bstk, m_zStk, k, m_lstk, m_ppmodel.ClassNotation.ToString(), m_ppmodel.ShipType().ToString()));
             return m_tsiN50;
         }
 
         public void CalcPermissibleShearStress(EnumDesignLoadScenario currentLoadScenario, MaterialModel material)
         {
-            m_tauhPermissible = m_hullGirderShearAsses.Calc_PermissibleShearStress(currentLoadScenario, ConstructionLine.Instance.General.ShipType.ShipTypeToString(), ConstructionLine.Instance.General.ShipBasicShape.ShipBasicShapeToKey(), material.MaterialFactor);
+            m_tauhPermissible = m_hullGirderShearAsses.Calc_PermissibleShearStress(currentLoadScenario, m_ppmodel.ShipType().ToString(), m_ppmodel.ClassNotation.ToString(), material.MaterialFactor);
 
             RuleEngineLog.Log(string.Format("\n  tauhPermissible : {0} , ShipType : {1} , BCNotation : {2} , K :{3}",
-                m_tauhPermissible, ConstructionLine.Instance.General.ShipType.ShipTypeToString(), ConstructionLine.Instance.General.ShipBasicShape.ShipBasicShapeToKey(), material.MaterialFactor
+                m_tauhPermissible, m_ppmodel.ShipType().ToString(), m_ppmodel.ClassNotation.ToString(), material.MaterialFactor
                 ));
 
         }
@@ -162,23 +162,22 @@ namespace Csrs.RuleEngine
         /// </summary>
         public void CalcDependentInfo()
         {
-            var dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
+            // The section and the tank's (centre compartment's) aft and forward ends, by their
+            // frames' distances from AP (m).
+            double xSection = ModelManager.GetCurrentSectionXLocation(m_currentSection.FrameNo.Value);
+            double _V1End = ModelManager.GetCurrentSectionXLocation(m_centerCompartment.StartFrame.Value);
+            double _V2End = ModelManager.GetCurrentSectionXLocation(m_centerCompartment.EndFrame.Value);
 
-            // The section start X is divided by 1000 before the lookup, so it is converted from
-            // millimetres to metres.
-            m_currentSection.HullGirderStrength.LongitudinalStrengthCapacityCalculation.LongitudinalSecForCurrentSectionForDomOnPlane = dataQueryAPI.GetLongutudnalStrengthSectionAt(Single.Parse(m_currentSection.ModelerUpdateModel.Start.X.Value.ToString())/1000.0);
+            // xblk: the section's distance from the nearer transverse bulkhead of the tank (m);
+            // hblk: the height of the longitudinal bulkhead (mm).
+            m_xBlk = Math.Min(Math.Abs(xSection - _V1End), Math.Abs(_V2End - xSection));
+            m_hBlk = LongitudinalBulkheadExtent(m_currentSection, 0, false) - LongitudinalBulkheadExtent(m_currentSection, 0, true);
 
-            m_xBlk = Math.Abs(m_nonRuleManager.GetBLKValue(m_currentSection, true) - m_currentSection.DockLineLoadBearingSectionModel.Length);
-            m_hBlk = CommonToolsClass.ConvertToSingle(m_currentSection.ModelerUpdateModel.Depth.Value);
-            double _V1End = m_nonRuleManager.GetTenderForce(m_currentSection, CommonToolsClass.ConvertToDouble(m_centerCompartment.LoadLine.CompartmentLoadLineMappingParameter.H1)
-                , m_centerCompartment.CompartmentLoadLineMappingParameter.UML1Start);
-            double _V2End = m_nonRuleManager.GetTenderForce(m_currentSection, CommonToolsClass.ConvertToDouble(m_centerCompartment.LoadLine.CompartmentLoadLineMappingParameter.H2)
-                , m_centerCompartment.CompartmentLoadLineMappingParameter.UML2End);
-
-            // The coefficient is the size of the difference between the two end forces, so it does
+            // The tank length is the size of the difference between its two ends, so it does
             // not depend on which end is larger. For example, 120 and 80 give 40.
             ltkCoefficient = Math.Abs(_V1End - _V2End);
-            exponent = m_hullGirderShearAsses.Calc_PostiveNegitiveBendingMoment(m_currentSection, m_currentSection.ModelerUpdateModel.Start.Z.Value, m_centerCompartment.CompartmentLoadLineMappingParameter.UML2Start, m_centerCompartment.CompartmentLoadLineMappingParameter.UML2End);
+            // n: the number of floors (transverse web frames) in the tank.
+            exponent = m_centerCompartment.NoOfTWebFrames.Value;
         }
 
         /// <summary>

@@ -78,6 +78,33 @@ namespace Csrs.RuleEngine
 
         /// <summary>The shear area of a side shell strake: its height by its thickness (the form the assessment calls).</summary>
         public double AreaOfSideShellFormula(double height, double thickness) => Area(height, thickness);
+        /// <summary>The shear area of a web plate: its height by its net thickness (the form the inner hull and centre line areas call).</summary>
+        public double GetAreaofWebPlates(double height, double thickness) => Area(height, thickness);
+
+        // The shear force correction and the stringer steps under the names the assessment calls
+        // them by (CSR Pt 1 Ch 5 Sec 1, shear force correction of longitudinal bulkheads).
+        public double CalculateF3(bool centerLineBhd, double a1, double a2, double a3, EnumCompartmentRegion region) => CalcDistributionFactor(centerLineBhd, a1, a2, a3, region);
+        public double Calculate_Fdhp(double wct, double wcwbt, double psw, double b2, double ltk, double tmean, double tsc) => CalcFdbPositive(wct, wcwbt, psw, b2, ltk, tmean, tsc);
+        /// <summary>The caller hands the cargo density third and the sea water density last: each goes to its own term.</summary>
+        public double Calculate_Fdhn(double wct, double wcwbt, double rhoL, double b2, double ltk, double tmean, double tsc, double vct, double psw) => CalcFdbNegative(wct, wcwbt, psw, b2, ltk, tmean, tsc, vct, rhoL);
+        public double CalculateK3(bool centerLineBhd, double n, double f3, double r) => CalcK3(centerLineBhd, n, f3, r);
+        public double Calculate_Shear_Force_Correction(double k3, double fdb) => CalcShearForceCorrection(k3, fdb);
+        public double Calculate_Fstk(double zstk, double zstk_1, double hdb, bool first) => CalcHk(zstk, zstk_1, hdb, first);
+        public double Calculate_Fstk(double zstk, double zstk_1, double hdb, double hblk, bool last) => CalcHk_1(zstk, zstk_1, hdb, hblk, last);
+        public double Calculate_Fstk(double pstk, double bstk, double hk, double hk1) => CalcFstk(pstk, bstk, hk, hk1);
+        public double Calculate_Hhtk(double zstk, double hdb, double hblk, double hk, double hk1) => CalcHttk(zstk, hdb, hblk, hk, hk1);
+        public double Calculate_Qstk(double density, double httk) => CalcPstk(density, httk);
+        public double Calculate_Psk(double fstk, double zstk, double hdb, double hblk) => CalcQstk(fstk, zstk, hdb, hblk);
+        public double Calc_ThicknessDeduction(double deltaq3, double hblk, double tauiper, double xblk, double ltk, double zp, double hdb) => CalcThicknessReduction(deltaq3, hblk, tauiper, xblk, ltk, zp, hdb);
+        public double Calc_tsiFstk(double qstk, double lstk, double tsfin50) => CalcTauSti(qstk, lstk, tsfin50);
+        public double Calc_TsiN50(double tsfin50, double taustik, double tauiperm) => CalcLBDEqNetThicknessPlate(tsfin50, taustik, tauiperm);
+        public double Calc_ShearCapacityOfHull(double tauiperm, double tin50, double qvi) => CalcHullGirderShearCapacity(tauiperm, tin50, qvi);
+        /// <summary>The permissible shear stress for the ship type and class notation the caller names.</summary>
+        public double Calc_PermissibleShearStress(EnumDesignLoadScenario designLoad, string ship, string classNotation, double k)
+        {
+            InitTauhPermDecTable();
+            return CalcTauhPerm(designLoad, (ShipType)Enum.Parse(typeof(ShipType), ship), (EnumClassNotation)Enum.Parse(typeof(EnumClassNotation), classNotation), k);
+        }
 
         public double CalcPstk(double density, double httk)
         {

@@ -295,5 +295,15 @@ namespace Csrs.DataModel.Entities
         public static int GetIdFrameNumber(BHDInformationDHOT info) => info.FrameNumber.Value;
         public static string GetBhdIdentifier(BHDInformationDHOT info) => info.BulkHeadName.Value;
         public static int? GetIdBhdID(BHDInformationDHOT info) => info.BulkHeadID.Value;
+
+        /// <summary>
+        /// The bulkhead's stringers, their number, whether the bulkhead takes part in the analysis
+        /// (selected), and the y (mm) of the longitudinal bulkhead its stringers end on (0: the
+        /// centre line), as the hull girder shear assessment reads them.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<Stringer> Stringers => Stringer;
+        [Newtonsoft.Json.JsonIgnore] public int? NoOfStringer => Stringer?.Count;
+        [Newtonsoft.Json.JsonIgnore] public bool IncludeInAnalysis => IsSelected;
+        [Newtonsoft.Json.JsonIgnore] public double Breadth { get; set; }
 }
 }

@@ -125,5 +125,7 @@ namespace Csrs.DataModel.Entities
             else
                 return false;
         }
+        /// <summary>The transverse bulkheads with their stringers, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<BHDInformationDHOT> BHDList => BhdDHOTInfoColl;
     }
 }

@@ -150,5 +150,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> Bj { get; set; } = new DataAttribute<double>(0.0, "Moulded line, left", "mm");
         public DataAttribute<double> NeturalAxisLen_PortSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at port side", "m");
         public DataAttribute<double> NeturalAxisLen_StbSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at starboard side", "m");
+        /// <summary>The section's frame and its double bottom height (m), as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNumber => FrameNo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> HDept => Hdb;
     }
 }

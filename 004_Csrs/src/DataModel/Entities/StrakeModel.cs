@@ -656,6 +656,10 @@ namespace Csrs.DataModel.Entities
         public double MaxY => Math.Max(StartY.Value, EndY.Value);
         public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
         public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
+
+        /// <summary>The distance (m) from the neutral axis to the deck the hull girder shear assessment gives the section's strakes.</summary>
+        [JsonIgnore]
+        public DataAttribute<double> DistanceFromNeutralAxisToDeck { get; } = new DataAttribute<double>(0.0, "Distance from neutral axis to deck", "m");
     }
 
 

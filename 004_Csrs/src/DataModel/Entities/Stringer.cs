@@ -150,5 +150,18 @@ namespace Csrs.DataModel.Entities
             get { return m_httk; }
             set { m_httk = value; }
         }
+        /// <summary>
+        /// The stringer's values under the names the hull girder shear assessment reads: its height
+        /// above base (mm), load breadth, connection length (its span), the spans above and below it
+        /// (Hk, Hk-1) and its shear load, force, pressure and load height.
+        /// </summary>
+        [JsonIgnore] public NDataAttribute<double> Height => HeightAboveBase;
+        [JsonIgnore] public NDataAttribute<double> Breadth => LoadBreadth;
+        [JsonIgnore] public NDataAttribute<double> Bstk => LoadBreadth;
+        [JsonIgnore] public NDataAttribute<double> Lbstk => ConnLength;
+        [JsonIgnore] public DataAttribute<double> Fwdstk => Hk;
+        [JsonIgnore] public DataAttribute<double> Aftstk => Hk1;
+        [JsonIgnore] public DataAttribute<double> Qstk => QStk;
+        [JsonIgnore] public DataAttribute<double> Htstk => Httk;
     }
 }

@@ -400,5 +400,13 @@ namespace Csrs.DataModel.Entities
             // from it.
             return base.ValidateObject(key, ErrorInfo);
         }
+        /// <summary>
+        /// The centre tank's values under the names the shear force correction reads them by: the
+        /// cargo weight Wct, the ballast weight Wcwbt, the breadth b2 and the volume Vct.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BreadthX => CargoWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> DepthX => BallastWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LengthX => Breadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> FullLoadDraft => VCT;
     }
 }

@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine;
+using Csrs.Tests.Common;
+using Csrs.Tests.Modeler;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 017 hull girder shear assessment: the permissible shear stress, the net thickness and shear
+    /// capacity of a panel, and the stringer loads of a longitudinal bulkhead.
+    /// </summary>
+    [Collection("Common")]
+    public class HullGirderShearAssessmentTests
+    {
+        /// <summary>
+        /// A double hull tanker section (double bottom 2 m high) with a side shell strake and a
+        /// longitudinal bulkhead at Y 5000 from the inner bottom up to Z 12000 (mm).
+        /// </summary>
+        private static SectionModel Section()
+        {
+            ModelerSectionTests.RegisterServices();
+            BasicDataScreenTests.RegisterStiffenerCalculators();
+            if (!CommonSetup.Container().IsRegistered<Csrs.DataModelModule.IDataQueryAPI>("DataQueryAPI"))
+                CommonSetup.Container().RegisterType<Csrs.DataModelModule.IDataQueryAPI, Csrs.DataModelModule.ModelManager>("DataQueryAPI");
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value = ShipType.DHOTWithoutCorr;
+            var section = new SectionModel();
+            section.Hdb.Value = 2;
+            section.StrakeList = new List<StrakeModel>();
+            foreach (var (type, y) in new[] { (StrakeTypes.SideShell, 20000.0), (StrakeTypes.LongitudinalBulkhead, 5000.0) })
+            {
+                var strake = new StrakeModel();
+                strake.MemberType.Value = type;
+                strake.StartY.Value = y; strake.StartZ.Value = type == StrakeTypes.SideShell ? 0 : 2000;
+                strake.EndY.Value = y; strake.EndZ.Value = 12000;
+                section.StrakeList.Add(strake);
+            }
+            return section;
+        }
+
+        private static EPPModel Panel(StrakeTypes type, double fromZ, double toZ)
+        {
+            var epp = new EPPModel();
+            epp.MemberType.Value = type;
+            epp.StartZ.Value = fromZ;
+            epp.EndZ.Value = toZ;
+            return epp;
+        }
+
+        private static MaterialModel Steel(double k)
+        {
+            var material = new MaterialModel();
+            material.MaterialFactor.Value = k;
+            return material;
+        }
+
+        [Fact]
+        public void SideShellPanel_KeepsItsOfferedNetThicknessAndCarriesThePermissibleStressOverItsShearFlow()
+        {
+            var assessment = new HullGirderShearAssessment(Section());
+            assessment.CenterCompartment = new CompartmentInformation();
+
+            assessment.CalcPermissibleShearStress(EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(0.78));
+            assessment.CalcNetThicknessOfPanel(Panel(StrakeTypes.SideShell, 4000, 5000), EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(0.78), 15);
+            assessment.CalcHullGirderShearCapacity(0.02);
+
+            // tau = 120 / k (N/mm2); a side shell panel is on no longitudinal bulkhead: t = t-offered;
+            // Q = tau t / qv (kN, qv per m).
+            Assert.Equal(120 / 0.78, assessment.TauhPermissible, 6);
+            Assert.Equal(15, assessment.NetThickness, 6);
+            Assert.Equal(120 / 0.78 * 1e-3 * 15 / 0.02, assessment.ShearCapacity, 6);
+        }
+
+        /// <summary>
+        /// Two transverse bulkheads, each with stringers at Z 5000 and 9000 (load breadth 4 m,
+        /// connection length 2000 mm), the longitudinal bulkhead 10 m high above the double bottom.
+        /// </summary>
+        private static HullGirderShearAssessment WithStringers(out List<Stringer> lowest)
+        {
+            var assessment = new HullGirderShearAssessment(Section());
+            assessment.HBlk = 10000;
+            var bulkheads = new ObservableCollectionExtention<BHDInformationDHOT>();
+            lowest = new List<Stringer>();
+            for (int b = 0; b < 2; b++)
+            {
+                var bulkhead = new BHDInformationDHOT { IsSelected = true, Stringer = new ObservableCollectionExtention<Stringer>() };
+                foreach (double z in new[] { 9000.0, 5000.0 })
+                {
+                    var stringer = new Stringer();
+                    stringer.HeightAboveBase.Value = z;
+                    stringer.LoadBreadth.Value = 4000;
+                    stringer.ConnLength.Value = 2000;
+                    bulkhead.Stringer.Add(stringer);
+                }
+                lowest.Add(bulkhead.Stringer[1]);
+                bulkheads.Add(bulkhead);
+            }
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BhdDHOTInfoColl = bulkheads;
+            assessment.CalcShearForceOnLBD(1.025);
+            return assessment;
+        }
+
+        [Fact]
+        public void Stringers_CarryThePressureOfTheirLoadHeightAndPassTheShearLoadToTheBulkhead()
+        {
+            WithStringers(out List<Stringer> lowest);
+
+            // The lowest stringer: hk = 0.8 (5000 - 2000) = 2400, hk-1 = 9000 - 5000 = 4000 (mm);
+            // load height 2000 + 10000 - (5000 - 1200 + 5000 + 2000) / 2 = 6600 mm; p = g rho h;
+            // F = p b (hk + hk-1) / 2; Q = 0.8 F (1 - (5000 - 2000) / 10000).
+            Stringer s = lowest[0];
+            double p = 9.81 * 1.025 * 6.6, f = p * 4 * (2.4 + 4.0) / 2;
+            Assert.Equal(2400, s.Hk.Value, 6);
+            Assert.Equal(4000, s.Hk1.Value, 6);
+            Assert.Equal(6600, s.Httk.Value, 6);
+            Assert.Equal(p, s.Pstk.Value, 6);
+            Assert.Equal(f, s.Fstk.Value, 6);
+            Assert.Equal(0.8 * f * 0.7, s.Qstk.Value, 6);
+        }
+
+        [Fact]
+        public void BulkheadPanelBelowAStringer_LosesTheStringersShearStressShareOfItsThickness()
+        {
+            var assessment = WithStringers(out List<Stringer> lowest);
+            assessment.CenterCompartment = new CompartmentInformation();
+            assessment.ShearForceCorrection = 5000;
+            assessment.StiffenerLength = 40;
+            assessment.XBlk = 10;
+            assessment.CalcPermissibleShearStress(EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(1));
+
+            assessment.CalcNetThicknessOfPanel(Panel(StrakeTypes.LongitudinalBulkhead, 4000, 5000), EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(1), 14);
+
+            // The shear force correction 5000 kN takes off dt = dQ 1000 / (hblk tau) (1 - xblk / (ltk / 2))
+            // (2 - 2 (zp - hdb) / hblk) = 4.1667 x 0.5 x 1.6 mm (panel from Z 4000, tank 40 m long, 10 m
+            // from its bulkhead); the stringer above the panel takes tau-stk = Q 1000 / (l t-sfi) of it:
+            // t = t-sfi (1 - tau-stk / 120).
+            double tsfi = 14 - 5000.0 * 1000 / (10000 * 120) * 0.5 * 1.6;
+            double tau = lowest[0].Qstk.Value * 1000 / (2000 * tsfi);
+            Assert.Equal(tsfi, assessment.Tsfi, 6);
+            Assert.True(assessment.IsStringerEffect);
+            Assert.Equal(tau, assessment.TauhStik, 6);
+            Assert.Equal(tsfi * (1 - tau / 120), assessment.NetThickness, 6);
+        }
+    }
+}
