@@ -384,9 +384,9 @@ namespace Csrs.RuleEngine
                     CsrsFrameworkHelper.Log("\r\n\r\n HullGirder Shear Assessment ended", EnumCategory.Other, EnumPriority.Normal);
                 }
 #else
-                // ShearFlowCalculator is not built: its load and EPP calculators hand on to
-                // HullGirderShearAssessment pieces on obfuscated holders (README), so the assessment is
-                // refused and logged as failed.
+                // ShearFlowCalculator is not built: its load and EPP calculators read another data
+                // model and steps defined nowhere (csproj), so the assessment is refused and logged
+                // as failed.
                 throw new NotSupportedException("The hull girder shear flow calculator is not built.");
 #endif
             }

@@ -76,6 +76,35 @@ namespace Csrs.Tests
             Assert.Equal(120 / 0.78 * 1e-3 * 15 / 0.02, assessment.ShearCapacity, 6);
         }
 
+        [Fact]
+        public void ShearForceCorrection_TakesTheCentreTanksLoadRatioOfSwashToLongitudinalBulkheads()
+        {
+            var assessment = new HullGirderShearAssessment(Section());
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel.MaxDensity.Value = 1.025;
+            assessment.A1AtN50 = 0.6; assessment.A2AtN50 = 0.4; assessment.A3AtN50 = 0.5;
+            assessment.NumberOfSupports = 10;
+            assessment.StiffenerLength = 40;
+            var tank = new TankInformation();
+            tank.B80.Value = 20; tank.Aq.Value = 2; tank.Ipsm.Value = 50000; tank.Ns.Value = 1; tank.At.Value = 3;
+            tank.CargoWt.Value = 10000; tank.BallastWt.Value = 500; tank.Breadth.Value = 20; tank.VCT.Value = 12000;
+
+            assessment.CalcShearForceCorrection(tank, false, 0.9);
+
+            // gamma = 1 + 300 B80^2 Aq / Ipsm, R = ((n - ns) / 2 - 1) Aq / gamma,
+            // r = 1 / (A3 / (A1 + A2) + 0.02 B80 (ns + 1) A3 / (ltk (ns At + R))),
+            // K3 = 0.5 n / (1 + n) / (r + 1) - f3, f3 = 0.353 - 0.049 A1 / A2 - 0.095 A2 / A3.
+            double gamma = 1 + 300 * 400 * 2 / 50000.0, big = (4.5 - 1) * 2 / gamma;
+            double r = 1 / (0.5 / 1.0 + 0.02 * 20 * 2 * 0.5 / (40 * (3 + big)));
+            double k3 = 0.5 * 10 / 11.0 / (r + 1) - (0.353 - 0.049 * 1.5 - 0.095 * 0.8);
+            var formula = new HullGirderShearAssessmentFormula_July2012();
+            double fdb = System.Math.Max(formula.CalcFdbPositive(10000, 500, Csrs.NonRuleCalculationsModule.CGD.sm_seaDensity, 20, 40, 0.9 * 1.025, 1.025),
+                formula.CalcFdbNegative(10000, 500, Csrs.NonRuleCalculationsModule.CGD.sm_seaDensity, 20, 40, 0.6 * 1.025, 1.025, 12000, 0.9));
+            Assert.Equal(gamma, assessment.Gamma, 9);
+            Assert.Equal(r, assessment.RatioR, 9);
+            Assert.Equal(k3, assessment.ShearFactorK3, 9);
+            Assert.Equal(0.5 * k3 * fdb, assessment.ShearForceCorrection, 6);
+        }
+
         /// <summary>
         /// Two transverse bulkheads, each with stringers at Z 5000 and 9000 (load breadth 4 m,
         /// connection length 2000 mm), the longitudinal bulkhead 10 m high above the double bottom.
