@@ -121,6 +121,33 @@ namespace Csrs.RuleEngine
             }
         }
 
+        /// <summary>Whether the section has a longitudinal bulkhead on its centre line.</summary>
+        internal bool HasCentreLineBulkhead()
+        {
+            return m_currentSection.StrakeList.Any(p => IsOnLongitudinalBulkhead(p.StrakeType) && Math.Abs(p.MinY) < 1 && Math.Abs(p.MaxY) < 1);
+        }
+
+        /// <summary>The centre compartment (centre tank) of the section, under the name the LBD shear force calculator sets it by.</summary>
+        public CompartmentInformation CompartmentInformation
+        {
+            get { return m_centerCompartment; }
+            set { m_centerCompartment = value; }
+        }
+
+        /// <summary>
+        /// Values the LBD shear force calculator reports and no step of the assessment computes
+        /// (they stay 0).
+        /// </summary>
+        public double Betha_x { get; set; }
+        public double Hbtm { get; set; }
+        public double Hctm { get; set; }
+        public double ACn { get; set; }
+        public double X_m { get; set; }
+        public double Vl { get; set; }
+        public double V_db { get; set; }
+        public double L_m { get; set; }
+        public double Hbd_m { get; set; }
+
         /// <summary>Whether a strake of this type is a longitudinal bulkhead.</summary>
         private static bool IsOnLongitudinalBulkhead(StrakeTypes? strakeType)
         {

@@ -14,7 +14,7 @@ namespace Csrs.RuleEngine
     /// Fills the LBD shear-force results for one section. Every early return leaves LbdResults as a
     /// fresh, empty model.
     /// </summary>
-    internal class LBDShearForceCalculator : ADataModelRuleCalculator
+    internal partial class LBDShearForceCalculator : ADataModelRuleCalculator
     {
         #region Private Memebers
         private IDataQueryAPI m_dataQueryApi;
@@ -50,7 +50,7 @@ namespace Csrs.RuleEngine
             // a failed lookup.
             m_sectionHGResultModel.ShearForceResults.LbdResults = new LbdShearForceResultModel();
 
-            List<EPPModel> EPP = section.EPP.Where(p => p.Strake.StrakeType == StrakeTypes.Lower || p.Strake.StrakeType == StrakeTypes.Bilge || p.Strake.StrakeType == StrakeTypes.Inner).ToList();
+            List<EPPModel> EPP = section.EppList.Where(p => p.StrakeType.Value == StrakeTypes.Bottom || p.StrakeType.Value == StrakeTypes.Bilge || p.StrakeType.Value == StrakeTypes.InnerBottom).ToList();
             // ToList never returns null, so only the empty case can trigger this.
             if (EPP == null || EPP.Count == 0)
             {
@@ -58,13 +58,13 @@ namespace Csrs.RuleEngine
             }
 
             /////Fetch lowest EPP from Lower Bilge Inner strakes
-            var lbdEpp = EPP.OrderBy(p => MathHelper.Abs(p.EPP)).FirstOrDefault();
+            var lbdEpp = EPP.OrderBy(p => Math.Min(p.StartZ.Value, p.EndZ.Value)).FirstOrDefault();
             // Both X values are rounded with Convert.ToInt32, which rounds half to even. For
             // example, 12.5 becomes 12 and 13.5 becomes 14.
-            var attachedCompId = m_dataQueryApi.GetAttachedCompartmentId(Convert.ToInt32(section.XMin), Convert.ToInt32(lbdEpp.XMaximum));
-            CompartmentInformationModel CompartmentInfoForProject = ModelManager.GetCompartmentInformation();
+            var attachedCompId = m_dataQueryApi.GetAttachedStrakeIdsByEppId(section.SectionID.Value, lbdEpp.EPPId.Value).SelectMany(p => m_dataQueryApi.GetAttached3DCompartmentIdStarkeId(section.SectionID.Value, p)).ToList();
+            CompartmentInformationModel CompartmentInfoForProject = ModelManager.GetCompartmentInformationModel();
 
-            List<CompartmentInformation> LBDComp = CompartmentInfoForProject.Compartments.Where(p => attachedCompId.Contains(Convert.ToInt32(p.Id))).ToList();
+            List<CompartmentInformation> LBDComp = CompartmentInfoForProject.Compartments.Where(p => attachedCompId.Contains(p.CompartmentID.Value)).ToList();
             // ToList never yields null. An empty list falls into the else branch, its
             // FirstOrDefault gives null, and the method returns at the null check below.
             if (LBDComp == null)
@@ -81,7 +81,7 @@ namespace Csrs.RuleEngine
                 // Takes the first compartment whose PercentTank is below the strake's ZMaximum
                 // scaled by 1/1000. For example, ZMaximum 2500 gives a limit of 2.5. The order of
                 // Compartments decides which match wins.
-                m_hullGirderShearAssesment.CompartmentInformation = LBDComp.FirstOrDefault(p => MathHelper.Abs(p.Tank.PercentTank) < MathHelper.Abs(lbdEpp.ZMaximum) / 1000d);
+                m_hullGirderShearAssesment.CompartmentInformation = LBDComp.FirstOrDefault(p => MathHelper.Abs(p.COG.Z) < MathHelper.Abs(Math.Max(lbdEpp.StartZ.Value, lbdEpp.EndZ.Value)) / 1000d);
                 // Density is the maximum over all attached compartments, not only the chosen one,
                 // and never falls below 1.025.
                 LBDComp.ForEach(p => density = Math.Max(density, MathHelper.Abs(p.LiquidSpecificGravity)));
@@ -93,27 +93,25 @@ namespace Csrs.RuleEngine
 
             ///---------FETCH BHD FRAME TYPE --------/////////
             BulkheadFrameTableModel bhdTable = ModelManager.GetBulkheadFrameTable();
-            List<CompartmentModel> compModel = ModelManager.GetCompartments(1);
-            CargoTankModel cargoTankTable = ModelManager.GetCargoTankTable();
+            List<CompartmentModel> compModel = section.CompartmentList;
+            CargoTankModel cargoTankTable = ModelManager.GetCargoTankModel();
 
             CargoHold cargoHold = null;
             TankInformation centerTank = null;
 
             // This check runs before the aft-bulkhead check. If both apply, the aft block
-            // overwrites cargoHold and sets isAftBHD, so the aft match wins. If the aft search
-            // finds nothing, cargoHold becomes null even when this block found a hold.
-            if (bhdTable != null && bhdTable.VLD != null && bhdTable.VLD.Bulkhead != null && bhdTable.VLD.Bulkhead.AdjoiningCargoHold != null && bhdTable.BulkheadFrame.FrameType == BHDFrameType.BTK)
+            // overwrites cargoHold and sets isAftBHD, so the aft match wins.
+            if (bhdTable != null && bhdTable.BHDInfo != null && bhdTable.BHDInfo.CHCollection != null)
             {
                 isAftBHD = false;
-                // Frames are compared after integer rounding, so fractional frame numbers that
-                // round to the same value match.
-                cargoHold = bhdTable.VLD.Bulkhead.AdjoiningCargoHold.FirstOrDefault(p => Convert.ToInt32(p.AtFrame) == Convert.ToInt32(m_hullGirderShearAssesment.CompartmentInformation.FrameNo));
+                // The hold whose forward bulkhead stands at the compartment's forward end.
+                cargoHold = bhdTable.GetForwardCargoHoldComp().FirstOrDefault(p => p.EndFrame.Value == m_hullGirderShearAssesment.CompartmentInformation.EndFrame.Value);
             }
-            if (bhdTable != null && bhdTable.AftBulkhead != null && bhdTable.AftBulkhead.AdjoiningCargoHold != null)
+            if (bhdTable != null && bhdTable.BHDInfo != null && bhdTable.BHDInfo.CHCollection != null)
             {
-                if (bhdTable.BulkheadFrame.FrameType == BHDFrameType.SBH_1 || bhdTable.BulkheadFrame.FrameType == BHDFrameType.SBH_2 || bhdTable.BulkheadFrame.FrameType == BHDFrameType.Std)
+                if (bhdTable.GetAftCargoHoldComp().Any(p => p.StartFrame.Value == m_hullGirderShearAssesment.CompartmentInformation.StartFrame.Value))
                 {
-                    cargoHold = bhdTable.AftBulkhead.AdjoiningCargoHold.FirstOrDefault(p => Convert.ToInt32(p.AtFrame) == Convert.ToInt32(m_hullGirderShearAssesment.CompartmentInformation.FrameNo));
+                    cargoHold = bhdTable.GetAftCargoHoldComp().FirstOrDefault(p => p.StartFrame.Value == m_hullGirderShearAssesment.CompartmentInformation.StartFrame.Value);
                     isAftBHD = true;
                 }
             }
@@ -122,11 +120,10 @@ namespace Csrs.RuleEngine
                 return;
             }
 
-            if (cargoTankTable != null && cargoTankTable.CenterTank != null && cargoTankTable.CenterTank.CenterTank != null)
+            if (cargoTankTable != null && cargoTankTable.CTDHOTColl != null && cargoTankTable.CTDHOTColl.TankInfoColl != null)
             {
-                // Links the centre tank to the hold by rounded hold number; the first match is
-                // used.
-                centerTank = cargoTankTable.CenterTank.CenterTank.FirstOrDefault(p => Convert.ToInt32(p.CargoHoldNo) == Convert.ToInt32(cargoHold.HoldNo));
+                // Links the centre tank to the hold by its hold id; the first match is used.
+                centerTank = cargoTankTable.CTDHOTColl.TankInfoColl.FirstOrDefault(p => p.HoldId.Value == cargoHold.HoldId.Value);
             }
 
             if (centerTank == null)
@@ -196,7 +193,7 @@ namespace Csrs.RuleEngine
                 m_sectionHGResultModel.ShearForceResults.LbdResults.L_m.Value = m_hullGirderShearAssesment.L_m;
             }
             m_sectionHGResultModel.ShearForceResults.LbdResults.Hbd_m.Value = m_hullGirderShearAssesment.Hbd_m;
-            m_sectionHGResultModel.ShearForceResults.LbdResults.SectionArea.Value = MathHelper.Abs(section.SectionArea);
+            m_sectionHGResultModel.ShearForceResults.LbdResults.SectionArea.Value = MathHelper.Abs(m_sectionHGResultModel.ShearSectionalProperties.SectionArea);
             m_sectionHGResultModel.ShearForceResults.LbdResults.Vct.Value = MathHelper.Abs(centerTank.Volume);
             // The same density reported here is passed to the tank-density step, so the two always
             // agree.

@@ -408,6 +408,7 @@ namespace Csrs.DataModel.Entities
         /// its number in the list, its content choices, how it was entered, its reference point and corner points.</summary>
         [JsonIgnore] public NDataAttribute<int> FrameLocationAft => StartFrame;
         [JsonIgnore] public NDataAttribute<int> FrameLocationFwd => EndFrame;
+        [JsonIgnore] public NDataAttribute<double> LiquidSpecificGravity => Density;
         [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;

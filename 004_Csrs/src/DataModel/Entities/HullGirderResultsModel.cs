@@ -27,6 +27,8 @@ namespace Csrs.DataModel.Entities
         public Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>> ShearForceBendingMomentResult { get; set; } = new Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();
         /// <summary>The net sectional properties of the section's strakes for the hull girder shear (shear flow procedure).</summary>
         public HGShearSectionalProperties ShearSectionalProperties { get; set; } = new HGShearSectionalProperties();
+        /// <summary>The shear force results the hull girder shear assessment fills (longitudinal bulkheads).</summary>
+        public ShearForceResultsModel ShearForceResults { get; set; } = new ShearForceResultsModel();
         /// <summary>The vertical extents of the higher strength steels at deck and bottom, by row and structure (the bending view shades them).</summary>
         public Dictionary<Tuple<int, StructureType>, HTSMaterials> m_HTSMaterialMap { get; set; } = new Dictionary<Tuple<int, StructureType>, HTSMaterials>();
     }

@@ -408,5 +408,15 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> DepthX => BallastWt;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LengthX => Breadth;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> FullLoadDraft => VCT;
+        /// <summary>The same values under the names the LBD shear force calculator reports them by, and the tank's Fp and breadth at the aft end.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BreadthBaseline => CargoWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> WashbulkheadBreadth => BallastWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> B2 => Breadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ActualArea => At;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> QuarterBreadthArea => Aq;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MomentOfInertia => Ipsm;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Volume => VCT;
+        public NDataAttribute<double> Fp { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BreadthApp { get; set; } = new NDataAttribute<double>();
     }
 }
