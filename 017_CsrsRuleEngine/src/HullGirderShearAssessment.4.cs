@@ -37,7 +37,7 @@ namespace Csrs.RuleEngine
             // Stringers are looked up on the first two bulkheads, so fewer than two entries or a
             // stringer with no Qstk falls back to the plate thickness after the deduction, with no
             // stringer effect.
-            if (bhdList.Count == 0 || (bhdList.Any(p => p.Stringers.Any(q => q.Qstk == null)))  || bhdList[0].Stringers == null || bhdList[1].Stringers == null)
+            if (bhdList.Count < 2 || (bhdList.Any(p => p.Stringers == null || p.Stringers.Any(q => q.Qstk == null)))  || bhdList[0].Stringers == null || bhdList[1].Stringers == null)
             {
                 return m_tsfi;
             }

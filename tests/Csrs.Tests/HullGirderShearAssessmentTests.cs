@@ -175,5 +175,25 @@ namespace Csrs.Tests
             Assert.Equal(tau, assessment.TauhStik, 6);
             Assert.Equal(tsfi * (1 - tau / 120), assessment.NetThickness, 6);
         }
+
+        [Fact]
+        public void BulkheadPanelWithASingleBulkheadWithoutStringers_KeepsTheThicknessAfterTheDeduction()
+        {
+            var assessment = new HullGirderShearAssessment(Section());
+            assessment.HBlk = 10000;
+            var bulkhead = new BHDInformationDHOT { IsSelected = true };
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BulkheadInformationModel.BhdDHOTInfoColl = new ObservableCollectionExtention<BHDInformationDHOT> { bulkhead };
+            assessment.CalcShearForceOnLBD(1.025);
+            assessment.CenterCompartment = new CompartmentInformation();
+            assessment.StiffenerLength = 40;
+            assessment.XBlk = 10;
+            assessment.CalcPermissibleShearStress(EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(1));
+
+            assessment.CalcNetThicknessOfPanel(Panel(StrakeTypes.LongitudinalBulkhead, 4000, 5000), EnumDesignLoadScenario.HSA_FD1_PEAK, Steel(1), 14);
+
+            // Fewer than two bulkheads (and none with stringers): no stringer effect.
+            Assert.False(assessment.IsStringerEffect);
+            Assert.Equal(14, assessment.NetThickness, 6);
+        }
     }
 }
