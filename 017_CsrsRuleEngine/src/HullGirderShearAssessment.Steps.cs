@@ -84,11 +84,11 @@ namespace Csrs.RuleEngine
 
             public void AppendStrakeZPoints(StrakeModel strake) => AddStrakeZPoints(strake);
 
-            /// <summary>A strake, other than the first input strake, with an end on one of its ends.</summary>
+            /// <summary>A vertical strake (a girder) with an end on one of the first input strake's ends.</summary>
             public bool IsNearFirstInputStrake(StrakeModel strake)
             {
                 StrakeModel first = _inputStrakeList.FirstOrDefault();
-                return first != null && strake != first && Touches(first, strake);
+                return first != null && strake != first && IsVertical(strake) && Touches(first, strake);
             }
         }
 
@@ -97,12 +97,14 @@ namespace Csrs.RuleEngine
         {
             public List<StrakeModel> _stoolStrakeList;
 
-            /// <summary>A strake, not itself a stool strake, with an end on one of a stool strake's ends.</summary>
+            /// <summary>A vertical strake (a girder), not itself a stool strake, with an end on one of a stool strake's ends.</summary>
             public bool HasMatchingStoolStrake(StrakeModel strake)
             {
-                return !_stoolStrakeList.Contains(strake) && _stoolStrakeList.Any(stool => Touches(stool, strake));
+                return !_stoolStrakeList.Contains(strake) && IsVertical(strake) && _stoolStrakeList.Any(stool => Touches(stool, strake));
             }
         }
+
+        private static bool IsVertical(StrakeModel strake) => strake.MaxY - strake.MinY < 1 && strake.MaxZ > strake.MinZ;
 
         /// <summary>Whether one end of a strake lies on one end of another (within 1 mm).</summary>
         private static bool Touches(StrakeModel a, StrakeModel b)

@@ -195,5 +195,41 @@ namespace Csrs.Tests
             Assert.False(assessment.IsStringerEffect);
             Assert.Equal(14, assessment.NetThickness, 6);
         }
+
+        private static StrakeModel Strake(StrakeTypes type, double y1, double z1, double y2, double z2, double t, double tc)
+        {
+            var strake = new StrakeModel();
+            strake.MemberType.Value = type;
+            strake.StartY.Value = y1; strake.StartZ.Value = z1;
+            strake.EndY.Value = y2; strake.EndZ.Value = z2;
+            strake.Thickness.Value = t;
+            strake.CorrosionAddition.Value = tc;
+            return strake;
+        }
+
+        [Fact]
+        public void InnerHullAndCentreLineAreas_TakeTheHighestInnerHullTheHopperAndTheCentreGirderUnderTheInnerBottom()
+        {
+            SectionModel section = Section();
+            section.StrakeList = new List<StrakeModel>
+            {
+                Strake(StrakeTypes.InnerHull, 18000, 5000, 18000, 20000, 14, 3),
+                Strake(StrakeTypes.InnerHull, 18000, 2000, 18000, 4000, 14, 3),
+                Strake(StrakeTypes.Hopper, 15000, 2000, 18000, 5000, 15, 3),
+                Strake(StrakeTypes.InnerBottom, 0, 2000, 15000, 2000, 12, 2),
+                Strake(StrakeTypes.Bottom, 0, 0, 20000, 0, 16, 2),
+                Strake(StrakeTypes.WatertightBottomGirder, 0, 0, 0, 2000, 10, 2),
+            };
+            var assessment = new HullGirderShearAssessment(section);
+
+            assessment.AreaOfInnerHull();
+            assessment.AreaOfCentrelineBulkHead();
+
+            // A2: the highest inner hull strake (its mean Z by its net thickness t - tc / 2) and the
+            // hopper's height by its net thickness; A3: the inner bottom and the girder below it
+            // (mean Z by net thickness), not the hopper, which is no girder.
+            Assert.Equal(12500 * 12.5 + 3000 * 13.5, assessment.A2AtN50, 6);
+            Assert.Equal(2000 * 11 + 1000 * 9, assessment.A3AtN50, 6);
+        }
     }
 }
