@@ -210,6 +210,7 @@ namespace Csrs.Common.Base
         public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
         public EnumInputType UserInput { get => InputType; set => InputType = value; }
         public EnumInputType Expression { get => InputType; set => InputType = value; }
+        public EnumInputType SystemValue { get => InputType; set => InputType = value; }
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();
@@ -233,6 +234,11 @@ namespace Csrs.Common.Base
         {
             RemoveError();
         }
+
+        /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
+        public void SetErrorMessage(string message) => SetError(message);
+
+        public void ClearErrorMessage() => RemoveError();
 
         /// <summary>The attribute's error (setting it shows it).</summary>
         [Newtonsoft.Json.JsonIgnore]
@@ -311,6 +317,9 @@ namespace Csrs.Common.Base
 
         /// <summary>The value, or null when none is set (the compartment points' name).</summary>
         public new T? ModuleValue { get => Nvalue; set => Nvalue = value; }
+
+        /// <summary>Takes the value as it is.</summary>
+        public void AssignRawValue(T value) => Nvalue = value;
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()

@@ -26,6 +26,9 @@ namespace Csrs.Common.Base
         public void Assign(T value) { Value = value; }
         public void SetDataValue(T value) { Value = value; }
         public void SetBaseValue(T value) { Value = value; }
+        /// <summary>The report inputs of the value (its formula); null clears them.</summary>
+        public DataFormula BaseValue { get { return Formula; } }
+        public void SetBaseValue(DataFormula formula) { SetFormula(formula); }
         public void SetDesignValue(T value) { Value = value; }
         public void SetWithDiscardUnit(T value) { Value = value; }
 
@@ -99,6 +102,7 @@ namespace Csrs.Common.Base
         public void CreateBySetupCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void Update(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
         public void Update(T value) { Value = value; }
+        public void Add(T value) { Value = value; }
         public void SetValue(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }

@@ -48,6 +48,11 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> ProfileTypeName { get; } = new DataAttribute<string>();
         public DataAttribute<string> ResourceTypeName { get; } = new DataAttribute<string>();
         public int ResourceID => StiffProfID.Value;
+        /// <summary>A flat bar row of a multi-stiffener: its web profile (the description), and its resource key.</summary>
+        public string WebProfile => Description.Value;
+        public int ResourceKeyID { get; set; }
+        /// <summary>A new empty flat bar row of a multi-stiffener.</summary>
+        public static StiffenersModel GetNewStiffenerFlat() => new StiffenersModel();
         public int StiffenerCount { get => WebStiffenerCount; set => WebStiffenerCount = value; }
         public NDataAttribute<double> StiffenerFlangeMaterialThickness => TF;
         // The section properties the screen shows with the drawing.
@@ -128,5 +133,23 @@ namespace Csrs.DataModel.Entities
         private void InitializeDefaultAttributes()
         {
         }
+
+        // The library profile as the stiffener local scantling reads it.
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StiffenerProfile => ProfileType;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> web_height => DW;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> web_thickness => TW;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flange_length => BF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flange_thickness => TF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> flangearea => TF;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> AngleofAttachment => Theta;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> DN_Std => B1F;
     }
 }

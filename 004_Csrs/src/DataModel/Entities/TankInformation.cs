@@ -418,5 +418,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Volume => VCT;
         public NDataAttribute<double> Fp { get; set; } = new NDataAttribute<double>();
         public NDataAttribute<double> BreadthApp { get; set; } = new NDataAttribute<double>();
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
     }
 }
