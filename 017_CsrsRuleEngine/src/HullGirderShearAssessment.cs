@@ -337,7 +337,7 @@ namespace Csrs.RuleEngine
 
             // FindAll returns an empty list, never null, when nothing matches, so the loop simply
             // adds nothing.
-            var lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.Bilgestrake);
+            var lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.Bilge);
             this.Trace("Area of Bilge Strake", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             this.Trace("StrakeName\t\t\t\tArea", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             foreach (StrakeModel strake in lstAreaStrake)
@@ -345,14 +345,12 @@ namespace Csrs.RuleEngine
                 // Math.Abs makes the strake height independent of which end is stored as "from"
                 // and which as "to"; for example from 12.5 and to 9.0 both ways give 3.5.
                 double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
-                // The thickness passed is the gross thickness for this section minus half the net
-                // thickness, since division binds before subtraction; for example gross 18 and net
-                // 12 give 18 - 6 = 12. Find returns null when no gross thickness entry has this
-                // section's number, and reading .Value then throws, so every strake of these types
-                // needs an entry for the section.
+                // The thickness passed is the net thickness: the gross thickness minus half the
+                // corrosion addition, since division binds before subtraction; for example gross 18
+                // and corrosion addition 3 give 18 - 1.5 = 16.5.
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
                     strake.Thickness.Value.GetValueOrDefault() -
-                    strake.NetThickness.Value / 2);
+                    strake.CorrosionAddition.Value / 2);
 
                 // The four strake types are kept in separate lists, so a strake is counted once as
                 // long as it has a single StrakeType.
@@ -360,7 +358,7 @@ namespace Csrs.RuleEngine
                 this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             }
             //For Side Shell Strake
-            lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.SideShellStrake);
+            lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.SideShell);
             this.Trace("Area of SideShell Strake", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             this.Trace("StrakeName\t\t\t\tArea", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             foreach (StrakeModel strake in lstAreaStrake)
@@ -368,7 +366,7 @@ namespace Csrs.RuleEngine
                 double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
                     strake.Thickness.Value.GetValueOrDefault() -
-                    strake.NetThickness.Value / 2);
+                    strake.CorrosionAddition.Value / 2);
                 a1SS = a1SS + areaTmp;
                 this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             }
@@ -381,13 +379,13 @@ namespace Csrs.RuleEngine
                 double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                 double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
                     strake.Thickness.Value.GetValueOrDefault() -
-                    strake.NetThickness.Value / 2);
+                    strake.CorrosionAddition.Value / 2);
                 a1SH = a1SH + areaTmp;
                 this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             }
 
             //For Gunwale Strake
-            lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.GunwaleStrake);
+            lstAreaStrake = m_currentSection.StrakeList.FindAll(p => p.StrakeType == (StrakeTypes)StrakeTypes.Gunwale);
             this.Trace("Area of Gunwale Strake", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             this.Trace("StrakeName\t\t\t\tArea", EnumCategory.HGSFormulaApproval, EnumPriority.Low);
             // FindAll never returns null, so this check never skips the loop; it behaves the same
@@ -399,7 +397,7 @@ namespace Csrs.RuleEngine
                     double tk = Math.Abs(strake.HtoStrake.Value - strake.HFromStrake.Value);
                     double areaTmp = m_hullGirderShearAsses.AreaOfSideShellFormula(tk,
                         strake.Thickness.Value.GetValueOrDefault() -
-                        strake.NetThickness.Value / 2);
+                        strake.CorrosionAddition.Value / 2);
                     a1GW = a1GW + areaTmp;
                     this.Trace(strake.StrakeName + " \t\t\t\t " + areaTmp.ToString(), EnumCategory.HGSFormulaApproval, EnumPriority.Low);
                 }

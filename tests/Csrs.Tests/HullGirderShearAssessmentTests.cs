@@ -208,7 +208,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void InnerHullAndCentreLineAreas_TakeTheHighestInnerHullTheHopperAndTheCentreGirderUnderTheInnerBottom()
+        public void ShearAreas_TakeTheBilgeAndGunwaleTheHighestInnerHullTheHopperAndTheCentreGirderUnderTheInnerBottomAtTheirNetThickness()
         {
             SectionModel section = Section();
             section.StrakeList = new List<StrakeModel>
@@ -220,14 +220,19 @@ namespace Csrs.Tests
                 Strake(StrakeTypes.Bottom, 0, 0, 20000, 0, 16, 2),
                 Strake(StrakeTypes.WatertightBottomGirder, 0, 0, 0, 2000, 10, 2),
             };
+            section.StrakeList.Add(Strake(StrakeTypes.Bilge, 18000, 0, 20000, 2000, 16, 3));
+            section.StrakeList.Add(Strake(StrakeTypes.Gunwale, 20000, 20000, 19000, 21000, 18, 2));
             var assessment = new HullGirderShearAssessment(section);
 
+            assessment.AreaOfSideShell();
             assessment.AreaOfInnerHull();
             assessment.AreaOfCentrelineBulkHead();
 
             // A2: the highest inner hull strake (its mean Z by its net thickness t - tc / 2) and the
             // hopper's height by its net thickness; A3: the inner bottom and the girder below it
             // (mean Z by net thickness), not the hopper, which is no girder.
+            // A1: the bilge's and the gunwale's heights by their net thicknesses.
+            Assert.Equal(2000 * 14.5 + 1000 * 17, assessment.A1AtN50, 6);
             Assert.Equal(12500 * 12.5 + 3000 * 13.5, assessment.A2AtN50, 6);
             Assert.Equal(2000 * 11 + 1000 * 9, assessment.A3AtN50, 6);
         }
