@@ -342,6 +342,37 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BulkheadFrames_LeavingForALaterScreenGivesEachCompartmentTheChangedFramesOfItsHold()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<BulkHeadFrameTableViewModel>();
+            vm.LoadView();
+            vm.CargoHoldCount = 2;
+            var compartment = new CompartmentInformation();
+            compartment.BulkHeadId.Nvalue = 2;
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { compartment };
+            Func<string, bool> leaveFor = view =>
+            {
+                bool moved = false;
+                vm.ConfirmNavigationRequest(new NavigationContext(new RegionNavigationService(), new Uri(view, UriKind.Relative)), ok => moved = ok);
+                return moved;
+            };
+            Assert.True(leaveFor("WebFrameTableView"));
+
+            int[] frames = { 2, 8, 16, 24 };
+            for (int i = 0; i < frames.Length; i++)
+            {
+                vm.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+            }
+            Assert.True(leaveFor("PrincipleParticularsView"));
+            Assert.Null(compartment.StartFrame.Nvalue);
+            Assert.True(leaveFor("WebFrameTableView"));
+            Assert.Equal(new int?[] { 16, 24 }, new[] { compartment.StartFrame.Nvalue, compartment.EndFrame.Nvalue });
+        }
+
+        [Fact]
         public void BulkheadInformation_ALowerStoolFrameOnTheWrongSideOfItsBulkheadIsRefusedWithItsMessage()
         {
             AnsweringDialogs dialogs;

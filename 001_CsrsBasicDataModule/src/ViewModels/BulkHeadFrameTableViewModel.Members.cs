@@ -33,6 +33,32 @@ namespace Csrs.BasicDataModule.ViewModels
             get { return BulkheadFrameTableModel.Instance; }
         }
 
+        /// <summary>The project's bulkhead frame table and compartments, as the navigation piece names them.</summary>
+        private BulkheadFrameTableModel BulkHeadFrameTableModel => FrameTable;
+        private CompartmentInformationModel m_compartmentInformaationModel => CompartmentInformationModel.Instance;
+
+        /// <summary>The confirmation the view shows when the screen asks one.</summary>
+        public object InteractionObject { get; set; } = new Microsoft.Practices.Prism.Interactivity.InteractionRequest.InteractionRequest<Microsoft.Practices.Prism.Interactivity.InteractionRequest.Confirmation>();
+
+        /// <summary>0 while no cell of the tables is being edited.</summary>
+        private int EditModeFlag = 0;
+
+        /// <summary>Set when the holds (of the main table, or of the double hull tables) changed since their frames were last copied to the compartments.</summary>
+        private bool m_collModification, m_collModificationDHOT;
+
+        /// <summary>The view the screen left collapsed when it was left.</summary>
+        public string CollapsedView { get; private set; }
+
+        private void ShowCollapsed(string viewName, object parameter) => CollapsedView = viewName;
+
+        private void BulkHeadFrameTableViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e) => m_collModification = true;
+
+        private void BulkHeadCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e) => m_collModification = true;
+
+        private void BulkHeadDHOTCTCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e) => m_collModificationDHOT = true;
+
+        private void BulkHeadDHOTCollection_ItemChanged(object sender, NotifyCollectionChangeEventArgs e) => m_collModificationDHOT = true;
+
         /// <summary>
         /// Number of cargo holds (tanks). Changing it generates the hold rows and the bulkheads
         /// bounding them for the ship type.

@@ -237,6 +237,10 @@ namespace Csrs.Common.Base
         /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
         public void SetErrorMessage(string message) => SetError(message);
 
+        /// <summary>How the value is entered, under the bulkhead frame table's name.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType EnumInputType { get => InputType; set => InputType = value; }
+
         public void ClearErrorMessage() => RemoveError();
 
         /// <summary>The attribute's error (setting it shows it).</summary>
@@ -319,6 +323,10 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>The value a table copies into the attribute (the bulkhead frame table's frames into a compartment's).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? DefaultValue { get => Nvalue; set => Nvalue = value; }
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()

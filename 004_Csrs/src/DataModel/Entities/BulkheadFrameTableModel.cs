@@ -247,6 +247,13 @@ namespace Csrs.DataModel.Entities
         // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
         // the cargo holds foremost first or aftmost first.
         public BHDFrameType GetBHDFrameDesignation() => BHDFrameType.Value;
+        /// <summary>The bulkhead frame table screen's names: the holds of the main table, of the centre tank and of the
+        /// side (double hull) tank tables of a double hull oil tanker, the table type, and whether the project is being read.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> BulkheaderFrameTableList => BHDInfo?.CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> BulkheaderFrameTableDHOTList => BHDDHOTInfo?.CentreTank?.CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> BulkheaderDHFrameTableList => BHDDHOTInfo?.SideTank?.CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameType EnumBulkType => BHDFrameType.Value;
+        [Newtonsoft.Json.JsonIgnore] public bool IsLoadingData => _onSerializingorDeserializing;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

@@ -438,6 +438,10 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<bool> IsStarboard => m_isStarboard ?? (m_isStarboard = RegisterNewProperty<bool>("IsStarboard", null, null, false));
         [JsonIgnore] public CompartmentInformation PairedCompartment { get; set; }
         [JsonIgnore] public bool IsModifiedByUser { get; set; }
+        /// <summary>The bulkhead frame table's names: the hold the compartment lies in (by its number) and its frames.</summary>
+        [JsonIgnore] public CargoHold CargoHold => new CargoHold { CargoHoldId = CargoID ?? 0 };
+        [JsonIgnore] public NDataAttribute<int> CompartmentStart => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> CompartmentEnd => EndFrame;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;

@@ -83,6 +83,9 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationCollection => CompInfoColl;
 
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationList => CompInfoColl;
+
         /// <summary>Set once the compartments' values were calculated.</summary>
         [JsonIgnore]
         public bool IsCalculationDone { get; set; }
