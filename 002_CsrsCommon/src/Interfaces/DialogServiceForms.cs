@@ -19,6 +19,12 @@ namespace Csrs.Common
         public static bool? Question(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
             => dialogService.IsConfirmed(caption, message, msgButton);
 
+        public static MessageBoxResult DisplayMessageBox(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton, MessageBoxImage msgIcon, Window owner)
+            => dialogService.ShowMessageBox(caption, message, msgButton, msgIcon, owner);
+
+        public static bool? ShowMessageBox(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
+            => dialogService.IsConfirmed(caption, message, msgButton);
+
         public static bool? ConfirmationRibbon(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
             => dialogService.IsConfirmed(caption, message, msgButton);
     }

@@ -432,16 +432,6 @@ namespace Csrs.LoadsModule.ViewModels
         }
     }
 
-    /// <summary>The dialog service's Yes/No box as the OT view asks it: true for Yes, false for No, else null.</summary>
-    public static class DialogServiceForms
-    {
-        public static bool? ShowMessageBox(this Csrs.Common.IDialogService dialogs, string caption, string message, System.Windows.MessageBoxButton button)
-        {
-            var result = dialogs.ShowMessageBox(caption, message, button, System.Windows.MessageBoxImage.Question);
-            return result == System.Windows.MessageBoxResult.Yes ? true : result == System.Windows.MessageBoxResult.No ? (bool?)false : null;
-        }
-    }
-
     public static class StaticMethods
     {
         /// <summary>

@@ -17,6 +17,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows;
+// This piece names the model kinds ModelType.
+using ModelType = Csrs.Common.CommonEntities.Enumeration.EnumModelType;
 
 namespace Csrs.MiscellaneousModule.ViewModel
 {
@@ -212,7 +214,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 // whatever load cases it already holds.
                 if (loadCaseControlModel.LoadCases.Count > 0)
                 {
-                    yieldEvaluation.setloadcase(loadCaseControlModel.LoadCases);
+                    yieldEvaluation.setloadcase(loadCaseControlModel.LoadCases.Select(c => c.LoadCaseID.Value).ToList());
                 }
 
                 // A local fine mesh computes only the local yield utilisation factor; other models

@@ -170,6 +170,62 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public void SaveModifiedLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.AdditionalLoadCases = cases;
         }
 
+        // What the batch's panel, yielding and tank detection steps (piece .5) read: the project's panel definitions,
+        // yielding evaluations, frames and detected tanks, and the activated model (its kind and x range).
+        private const string ROOT = "Root";
+        private static Root CurrentRoot => CsrsFrameworkHelper.ResolveContainerObject<Root>(ROOT);
+        private static ObservableCollectionExtention<PanelDefinitionItem> PanelDefinitions => CurrentRoot.PanelOpeningModel.PanelDefinitionItems;
+        private PanelDefinitionItem ActivePanelDefinition { get; set; }
+        private YieldingEvaluation m_YieldingEvalutation;
+        private static IEnumerable<FrameLocation> FrameLocations => CurrentRoot.FrameTableModel.FLCollection;
+        private ActivatedModel LoadCaseControlModel => new ActivatedModel();
+        private static ObservableCollectionExtention<TankDefinition> GetDisplayedTanks() => CurrentRoot.TankDetectionModel.TankDetectionData;
+
+        /// <summary>A reference point is valid once all its coordinates are given.</summary>
+        private static bool IsValidRefPoints(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) =>
+            reference.RefX.Value.HasValue && reference.RefY.Value.HasValue && reference.RefZ.Value.HasValue;
+
+        /// <summary>Patran's reply to a batch step releases the step waiting on it (piece .6, not built, holds the full handler: drop this one when it comes in).</summary>
+        private void HandleMessageFromPatran(string message) => _HoldTillPatranCallExecute.Set();
+
+        /// <summary>The activated FE model: a local model (below a global one) is a local fine mesh; its x range is the one its results span.</summary>
+        private sealed class ActivatedModel
+        {
+            private static FEDataModel Model => ModelManager.GetActivatedFEModel();
+            public EnumModelType ModelType => Model != null && Model.ParentId.Value.HasValue ? EnumModelType.LocalFineMesh : EnumModelType.Input;
+            public double ModelXMin => RuleEngineDataHelper.XMin;
+            public double ModelXMax => RuleEngineDataHelper.XMax;
+            public double LocalModelXMin => RuleEngineDataHelper.XMin;
+            public double LocalModelXMax => RuleEngineDataHelper.XMax;
+            public IEnumerable<GroupNodeModel> GroupNodeModelCollection => FEModelRepository.Instance.GroupTree.Nodes;
+        }
+
+        /// <summary>What the yielding engine reads before it runs: the activated model's yield results started, the x range of its results, its load cases.</summary>
+        private static class RuleEngineDataHelper
+        {
+            public static double XMin, XMax;
+            public static void WriteModelData() => new TORNENO.RuleEngineWrapper.DAC.DataAccess().CreateYeildData(ModelManager.GetActivatedFEModel().GetDataModelFolder(), false);
+            public static LoadCaseControlModel GetLoadCaseControlModel() => ActivatedLoadCaseControl();
+            public static void WriteLoadCaseData() => new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref XMin, ref XMax);
+        }
+
+        /// <summary>The panel definitions are the project's: a generated one marks the project's panel model changed (saved with it).</summary>
+        private static class PanelDataHelper
+        {
+            public static void SavePanelDefinitions() => CurrentRoot.PanelOpeningModel.IsDirty = true;
+        }
+
+        private static class LoggingHelper
+        {
+            public static void WriteLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        /// <summary>Logs the message of a message code.</summary>
+        private static class ExceptionLoggingHelper
+        {
+            public static void LogMessage(string code) => CsrsFrameworkHelper.Log(CsrsFrameworkHelper.GetErrorMessage(code) ?? code, EnumCategory.Error, EnumPriority.High);
+        }
+
         // The steps whose screen's command for them is not in the build: the step stops the run, as the run
         // stops on any step that fails.
         private static void NotBuilt(string step, string screen)

@@ -14,6 +14,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The yielding screen's range of the members picked in the pre-processor, and its names of
         // the whole model, the frame range and the x range.
         SelectedMembers,
+        // The yield utilisation factor the batch re-run's yielding evaluation selects.
+        Yield_Utilization_Factor,
         ModelLevel = Default, Active = Default, File = Default, Curve = Default,
         FrameRange = ByFrNo, MemberRange = ByFrNo, ElementLevel = ByFrNo, Range = ByFrNo,
         UserInput = ByXLocation, SectionRange = ByXLocation, FrameElement = ByXLocation, Location = ByXLocation

@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FrameLocationInformation,
         Info,
         MODS,
-        SDS
+        SDS,
+        // A local (fine mesh) model below a global one (the batch re-run's yielding takes its own x range).
+        LocalFineMesh
     }
 }

@@ -56,6 +56,8 @@ namespace Csrs.DataModel.Entities
         public int AverageSetNo { get => SetId.Value; set => SetId.Value = value; }
         public string Name => SetName.Value;
         public DataAttribute<bool> IsSelected => UseAverageStress;
+        /// <summary>The set's number as the batch re-run's yielding names it.</summary>
+        public int AverageType { get => SetId.Value; set => SetId.Value = value; }
         public AverageSetType SetType => new AverageSetType(this);
         public int Order { get; set; }
         public int SlaveNode { get; set; }

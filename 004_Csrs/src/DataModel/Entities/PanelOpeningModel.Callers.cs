@@ -32,6 +32,12 @@ namespace Csrs.DataModel.Entities
         }
 
         public DataAttribute<int> ModelId { get; set; } = new DataAttribute<int>(0);
+        /// <summary>The smallest panel sent to Patran's panel construction (none set: 0), and the tolerance and generated state under the batch re-run's names.</summary>
+        public double MinimumPanelWidth { get; set; }
+        public double MinimumPanelHeight { get; set; }
+        public DataAttribute<float> PanelTolerance => Tolerance;
+        public bool IsPanelGenerated { get => ArePanelsGenerated.Value == true; set => ArePanelsGenerated.Value = value; }
+        public DataAttribute<float> GeneratedPanelTolerance { get => ToleranceUsedForGeneration; set => ToleranceUsedForGeneration.Value = value.Value; }
         /// <summary>The tolerance panels are generated with, and the one the current panels were generated with.</summary>
         public DataAttribute<float> Tolerance { get; set; }
         public DataAttribute<float> ToleranceUsedForGeneration { get; set; }

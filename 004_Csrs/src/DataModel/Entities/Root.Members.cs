@@ -177,6 +177,9 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluations { get; set; }
 
+        /// <summary>The yielding evaluations as the batch re-run names them.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluationCollection { get => YieldingEvaluations; set => YieldingEvaluations = value; }
+
         /// <summary>The project (its ProjectModel).</summary>
         [JsonIgnore]
         public ProjectModel Project => ProjectModel;

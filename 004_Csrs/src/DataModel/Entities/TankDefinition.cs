@@ -75,6 +75,8 @@ namespace Csrs.DataModel.Entities
         public bool Is2DDimensionSet { get; set; }
         public bool IsAddRefPointVisible { get; set; }
         public bool HasReference { get; set; }
+        /// <summary>The tank's reference points as the batch re-run's tank check names them.</summary>
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> ReferenceGridCollection => RefPoints;
         public bool IsReferenceVisible { get; set; }
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int> ModelID => m_modelID;

@@ -20,6 +20,16 @@ namespace Csrs.DataModel.Entities
     public class YieldingEvaluation : BaseItem
     {
         #region Constructors
+        /// <summary>The fillet ends the evaluation is made for, and the range shown (its display range), as the batch re-run sets them.</summary>
+        public string Fillet { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.CommonEntities.Enumeration.DisplayRange YieldSelected
+        {
+            get { return DisplayAssessmentRange.Nvalue ?? Csrs.Common.CommonEntities.Enumeration.DisplayRange.Default; }
+            set { DisplayAssessmentRange.Nvalue = value; }
+        }
+
         public YieldingEvaluation()
         {
            
