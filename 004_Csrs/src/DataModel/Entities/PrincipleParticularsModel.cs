@@ -245,16 +245,22 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ship type as the rule classes read it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<ShipType> Type => new DataAttribute<ShipType>(VesselTypeEnum);
+
         /// <summary>
         /// The project's ship type, as the compartment information screen filters its compartment types by it.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
+        public ShipType TypeOfVessel => VesselTypeEnum;
         public ShipType VesselTypeEnum =>
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
 
         /// <summary>The ship's length as the report charts' ruler reads it (LPP).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> Length => LengthBetweenPerpendiculars;
+        public DataAttribute<double> LBP => LengthBetweenPerpendiculars;
 
         /// <summary>The project's particulars, as the hull girder targets screen reads them.</summary>
         public static PrincipleParticularsModel GetSingletonModel() => Instance;
