@@ -211,6 +211,9 @@ namespace Csrs.Common.Base
         public EnumInputType UserInput { get => InputType; set => InputType = value; }
         public EnumInputType Expression { get => InputType; set => InputType = value; }
         public EnumInputType SystemValue { get => InputType; set => InputType = value; }
+        public EnumInputType statustype { get => InputType; set => InputType = value; }
+        /// <summary>Bound cells read the value again.</summary>
+        public void Refresh() => NotifyPropertyChanged("Value");
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();

@@ -432,6 +432,100 @@ namespace Csrs.LoadsModule.ViewModels
         }
     }
 
+    /// <summary>Patran commands of the OT view (to the Stage 1 link).</summary>
+    public static class PatranInterface
+    {
+        public static void SendMessageToPatran(Csrs.Stage2.Common.ViewInterfaces.ISocketServices socket, string message)
+        {
+            Csrs.Stage2.Common.ViewInterfaces.SocketServicesForms.SendMessage2Stage1(socket, message);
+        }
+    }
+
+    /// <summary>A user pattern's tank goes to the engine (its tank pattern update).</summary>
+    public static class StrengthValidationHelper
+    {
+        public static void UpdateBallastTank(object view, LoadPattern loadPattern, TankInfo tankInfo)
+        {
+            var tanks = new Dictionary<int, TankInfo> { { tankInfo.tankId, tankInfo } };
+            DACWrapperInstance.Instance.SaveLDCSTank(DACWrapperInstance.Instance.processMaster, ModelEnum.AnalysisType.STRENGTH, loadPattern.LoadPatternID.Value, ref tanks);
+        }
+    }
+
+    /// <summary>A user pattern whose condition changed is saved again to the LDCS store (the screen's pattern of that name).</summary>
+    public static class IoCContainerHelper
+    {
+        public static void PerformDataSourceMethod(DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, string patternName, string condition)
+        {
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            LoadPattern pattern = screen.LoadPatterns.FirstOrDefault(p => p.LoadPatternID.Value == patternName);
+            if (pattern == null)
+                return;
+            pattern.SelLoadCondition.Value = condition;
+            HighLevelDriver.LoadPatternBuildData(processMaster, aType, pattern);
+        }
+    }
+
+    public static class BallastAndCargoCondition
+    {
+        /// <summary>The engine recalculates the pattern's ballast and cargo condition from its tanks as the screen holds them (its tank pattern update).</summary>
+        public static void CalculateBallastAndCargoCondition(this DACProcessMasterData processMaster, ModelEnum.AnalysisType aType, IEnumerable<LoadCase> loadCases, string patternName)
+        {
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            LoadPattern pattern = screen.LoadPatterns.FirstOrDefault(p => p.LoadPatternID.Value == patternName);
+            if (pattern == null)
+                return;
+            var tanks = new Dictionary<int, TankInfo>();
+            foreach (LDCSCargoTanks tank in pattern.LstCargoTanks)
+                tanks[tank.TankId] = new TankInfo { tankId = tank.TankId, tankName = tank.TankName.Value, tankDesign = "Cargo", tankContent = tank.IsFilled.Value ? "1" : "0", loadStatus = tank.LoadStatus };
+            foreach (LDCSBallastTanks tank in pattern.LstBallastTanks)
+                tanks[tank.TankId] = new TankInfo { tankId = tank.TankId, tankName = tank.TankName.Value, tankDesign = "Ballast", tankContent = tank.IsFilled.Value ? "1" : "0", loadStatus = (ModelEnum.LOADSTATUS)tank.FilledStatus };
+            processMaster.CallRuleEngineUpdateTankPattern(aType, patternName, ref tanks);
+        }
+    }
+
+    public static class AppUtil
+    {
+        public static DACWrapperInstance AppModel()
+        {
+            return DACWrapperInstance.Instance;
+        }
+    }
+
+    /// <summary>The matches the OT view's grid handlers filter by (a case by its name, a pattern of a case, a case of a pattern).</summary>
+    public class LoadCaseFilterContext
+    {
+        public LoadCase lc;
+
+        public bool MatchesCaseName(LoadCase other)
+        {
+            return other.LoadCaseName.Value == lc.LoadCaseName.Value;
+        }
+    }
+
+    public class LoadPatternFilterContext
+    {
+        public LoadCase lc;
+
+        public bool MatchesPatternOfCase(LoadPattern pattern)
+        {
+            return pattern.LoadPatternID.Value == lc.LoadPatternID.Value;
+        }
+    }
+
+    public class FatigueLoadCaseFilterContext : LoadPatternFilterContext
+    {
+    }
+
+    public class LoadCaseMatchesPattern
+    {
+        public LoadPattern lp;
+
+        public bool MatchesCaseOfPattern(LoadCase loadCase)
+        {
+            return loadCase.LoadPatternID.Value == lp.LoadPatternID.Value;
+        }
+    }
+
     public static class StaticMethods
     {
         /// <summary>

@@ -304,6 +304,51 @@ namespace Csrs.LoadsModule.ViewModels
             }
         }
 
+        /// <summary>The load case control model as the OT view's handlers name it.</summary>
+        public new LoadCaseControlModel Model
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        /// <summary>The pattern the grids select.</summary>
+        public void UpdateSelectedLoadPatternAndLastSavedLoadCase(LoadPattern loadPattern)
+        {
+            SelectedLoadPattern = loadPattern;
+        }
+
+        /// <summary>An edited draught of the pattern goes to the engine: with the rule, or without it for a pattern of no rule (the engine gives kr and GM back).</summary>
+        public void KappaRModification(LoadPattern loadPattern)
+        {
+            if (loadPattern.IsRuleDefined.Value)
+                UpdateDraughtRule(loadPattern);
+            else
+                UpdateDraughtNoRule(loadPattern);
+        }
+
+        /// <summary>The pattern's draught is one (IsSingleDraught): its aft draught is the draught.</summary>
+        public void AftDraughtValueModification(LoadPattern loadPattern)
+        {
+            KappaRModification(loadPattern);
+        }
+
+        /// <summary>An edited kr or GM goes to the engine (UpdateKrGm).</summary>
+        public void RunningAftDraughtCalculation(LoadPattern loadPattern, bool isKr)
+        {
+            UpdateKrGm(loadPattern, isKr);
+        }
+
+        /// <summary>A ballast pattern takes a cargo tank filled only while one of its cargo tanks carries ballast (a deep ballast tank).</summary>
+        public bool CaluculateDeepBallastTankPresent(LoadPattern loadPattern)
+        {
+            return loadPattern.LstCargoTanks != null && loadPattern.LstCargoTanks.Any(t => t.LoadStatus == ModelEnum.LOADSTATUS.CARGOBALLAST);
+        }
+
+        /// <summary>Once the engine recalculated the pattern's tanks, its load cases are taken from the engine again.</summary>
+        public void createLoadPattnernJac(LoadPattern loadPattern)
+        {
+            GenerateOT_ExtraLoadCases(loadPattern);
+        }
+
         /// <summary>The user's patterns and cases kept aside while the rule ones are reset.</summary>
         public List<LoadPattern> UserLoadPatterns { get; set; }
 

@@ -14,6 +14,12 @@ namespace Csrs.LoadsModule.Views
     using System.Windows.Media;
     using Infragistics.Windows.DataPresenter.Behaviors;
     using Csrs.DataModelEntities;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.DataModelEntities.Model;
+    using Csrs.LoadsModule.ViewModels;
+    // This piece names the process master's holder Singleton.
+    using Singleton = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
     /// <summary>
     /// Interaction logic for OTLoadCaseControlView.xaml
@@ -47,7 +53,7 @@ namespace Csrs.LoadsModule.Views
             // The columns follow the tank lists of the first fatigue pattern, and First() throws
             // if there is none. Each pattern's LstCargoTanks and LstBallastTanks are bound by
             // index, so other patterns are expected to hold their tanks in the same order.
-            var loadPattern = ((DataContext as LoadCaseViewModel).LoadCases.FatigueLoadPatterns).First();
+            var loadPattern = ((DataContext as LoadCaseViewModel).LoadCaseControlModel.FatigueLoadPatterns).First();
             // Cargo columns start at column 5 and ballast columns at column 16, whatever the
             // number of cargo tanks. Labels run T1..Tn across both lists, so with 3 cargo tanks
             // the first ballast tank is labelled T4.
@@ -145,7 +151,7 @@ namespace Csrs.LoadsModule.Views
             // Draught recalculation applies to system patterns, and to user-defined patterns only
             // when the draught effect is on. Which routine runs depends on the edited field and on
             // single versus split draught.
-            if (!cellArgs.lpDataCntxt.IsUserDefined.Value || cellArgs.lpDataCntxt.EnableDraughtEffect)
+            if (!cellArgs.lpDataCntxt.IsUserDefined || cellArgs.lpDataCntxt.EnableDraughtEffect)
             {
                 if (e.Field.Name == "draught_LM" && cellArgs.lpDataCntxt.IsSingleDraught.Value)
                 {
@@ -273,8 +279,8 @@ namespace Csrs.LoadsModule.Views
         {
             var curViewModel = this.DataContext as LoadCaseViewModel;
             bool isDbfChanged = false;
-            bool isBallastLoadPattern = loadPattern.LoadingCondition.Value.Contains("Ballast");
-            var countFilterdBefore = curViewModel.LoadCases.LoadCaseList.Where(lCase => lCase.LoadPattern.ReferenceId == loadPattern.ReferenceId)
+            bool isBallastLoadPattern = loadPattern.LoadCondition.Value.Contains("Ballast");
+            var countFilterdBefore = curViewModel.LoadCaseControlModel.LoadCases.Where(lCase => lCase.LoadPatternID.Value == loadPattern.LoadPatternID.Value)
                 .Count();
 
             // The deep-ballast check runs only for ballast loading conditions that have fewer than
@@ -295,11 +301,11 @@ namespace Csrs.LoadsModule.Views
             cargoTank.IsFilledAtHOL = isFilled ? "1" : "0";
             cargoTank.EditAbility = Convert.ToInt32(cargoTank.Sequence);
 
-            if (!loadPattern.IsUserDefined.Value)
+            if (!loadPattern.IsUserDefined)
             {
                 // Tanks on system patterns are marked system-derived, which separates them from
                 // user input.
-                cargoTank.IsFilled.InputType = EnumInputType.SystemDerived;
+                cargoTank.IsFilled.InputType = EnumInputType.FromSystem;
             }
             TankInfo tankInfo = new TankInfo();
             tankInfo.tankId = cargoTank.TankId;
@@ -317,7 +323,7 @@ namespace Csrs.LoadsModule.Views
             // when the deep-ballast check ran and passed.
             if (isDbfChanged)
             {
-                Singleton.Instance.processMaster.CalculateBallastAndCargoCondition(ModelEnum.AnalysisType.SelectedLoadCases, curViewModel.LoadCases, loadPattern.Label.Value);
+                Singleton.Instance.processMaster.CalculateBallastAndCargoCondition(ModelEnum.AnalysisType.STRENGTH, curViewModel.LoadCases, loadPattern.Label.Value);
                 curViewModel.createLoadPattnernJac(loadPattern);
             }
             return true;

@@ -38,7 +38,7 @@ namespace Csrs.LoadsModule.Views
             // view of the fill state stays in step.
             ballastTank.IsFilled.Value = isFilled;
             ballastTank.FilledText = isFilled ? "1" : "0";
-            ballastTank.TankContentProperty = Convert.ToInt32(ballastTank.TankContent);
+            ballastTank.TankContentProperty = Convert.ToInt32(ballastTank.IsFilled.Value);
             // A pattern that cannot be edited shows the fill flag as NA, so it is not offered as
             // input.
             if (!loadPattern.IsEditable.Value)
@@ -163,7 +163,7 @@ namespace Csrs.LoadsModule.Views
                     // pattern "P1" gives the title "Load Case ID: 12 EDW: NA Loading Pattern: P1".
                     string edw = string.IsNullOrEmpty(patternFilter.lc.EdwLoadCaseId.Value) ? "NA" : patternFilter.lc.EdwLoadCaseId.Value;
                     StringBuilder msgstr = new StringBuilder("csrs_lc_control.set_title|");
-                    msgstr.Append("Load Case ID: " + patternFilter.lc.LoadCaseId.Value.ToString() + " EDW: " + edw
+                    msgstr.Append("Load Case ID: " + patternFilter.lc.LoadCaseID.Value.ToString() + " EDW: " + edw
                         + " Loading Pattern: " + loadPattern.Name.Value);
                     PatranInterface.SendMessageToPatran(m_SocketService, msgstr.ToString());
                 }
@@ -215,7 +215,7 @@ namespace Csrs.LoadsModule.Views
                     // EDW id.
                     string edw = string.IsNullOrEmpty(patternFilter.lc.EdwLoadCaseId.Value) ? "NA" : patternFilter.lc.EdwLoadCaseId.Value;
                     StringBuilder msgstr = new StringBuilder("csrs_lc_control.set_title|");
-                    msgstr.Append("Load Case ID: " + patternFilter.lc.LoadCaseId.Value.ToString() + " EDW: " + edw
+                    msgstr.Append("Load Case ID: " + patternFilter.lc.LoadCaseID.Value.ToString() + " EDW: " + edw
                         + " Loading Pattern: " + loadPattern.Name.Value);
                     PatranInterface.SendMessageToPatran(m_SocketService, msgstr.ToString());
                 }
@@ -329,7 +329,7 @@ namespace Csrs.LoadsModule.Views
                 if (caseMatch.lp.IsBLCPattern)
                 {
                     string caseName = caseMatch.lp.Name.Value;
-                    IoCContainerHelper.PerformDataSourceMethod(AppUtil.AppModel().processMaster, ModelEnum.AnalysisType.Strength, caseName, caseMatch.lp.LoadCondition.Value);
+                    IoCContainerHelper.PerformDataSourceMethod(AppUtil.AppModel().processMaster, ModelEnum.AnalysisType.STRENGTH, caseName, caseMatch.lp.LoadCondition.Value);
                 }
 
                 // Every load case of the pattern takes the pattern's condition. Under Harbour

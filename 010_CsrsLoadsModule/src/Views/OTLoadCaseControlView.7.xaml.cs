@@ -43,7 +43,7 @@ namespace Csrs.LoadsModule.Views
                 v_LC.LoadCondition.Value = v_SelectedLoadPattern.LoadCondition;
                 v_LC.LoadPattern = v_SelectedLoadPattern.LPShortName;
 
-                if (v_SelectedLoadPattern.LoadCondition == "Harbour")
+                if (v_SelectedLoadPattern.LoadCondition.Value == "Harbour")
                 {
                     v_LC.TideFlag = string.Empty;
                 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
 
 namespace Csrs.LoadsModule.Views
@@ -20,6 +22,35 @@ namespace Csrs.LoadsModule.Views
             InitializeField();
         }
 
+        /// <summary>Patran highlights the pattern's filled tanks (as a clicked tank column's highlight).</summary>
+        private void UpdateFieldsHilighting(LoadPattern loadPattern)
+        {
+            if (loadPattern == null || m_SocketService == null)
+                return;
+            var message = new System.Text.StringBuilder("csrs_lc_control.hilight|");
+            foreach (LDCSCargoTanks tank in loadPattern.LstCargoTanks ?? new Csrs.Common.StructuralObjects.ObservableCollectionExtention<LDCSCargoTanks>())
+                if (tank.IsFilled.Value)
+                    message.Append(tank.TankName.Value + "|");
+            foreach (LDCSBallastTanks tank in loadPattern.LstBallastTanks ?? new Csrs.Common.StructuralObjects.ObservableCollectionExtention<LDCSBallastTanks>())
+                if (tank.IsFilled.Value)
+                    message.Append(tank.TankName.Value + "|");
+            PatranInterface.SendMessageToPatran(m_SocketService, message.ToString());
+        }
+
+        /// <summary>A tank's fill changed: the pattern is to be sent again.</summary>
+        private void TankSelectionChange(LoadPattern loadPattern)
+        {
+            loadPattern.IsPatternChanged = true;
+        }
+
+        /// <summary>The cargo tank's fill goes to its maximum (full).</summary>
+        private void FillBallastTankUnitWeightToMaximum(LoadPattern loadPattern, TankInfo tankInfo)
+        {
+            LDCSCargoTanks tank = loadPattern.LstCargoTanks?.FirstOrDefault(t => t.TankId == tankInfo.tankId);
+            if (tank != null)
+                tank.FillPercentage.Value = 100;
+        }
+
         /// <summary>Saves the changed load cases; true when a case holds an error (the changed flag is then left alone).</summary>
         private static bool FSaveLoadCase(Csrs.DataModelEntities.Model.LoadCaseControlModel model, bool allowNavigate)
         {
@@ -30,15 +61,10 @@ namespace Csrs.LoadsModule.Views
             return false;
         }
 
-        /// <summary>The fatigue pattern grid's tank columns: one per cargo tank of the first fatigue pattern, named for the tank.</summary>
+        /// <summary>The fatigue pattern grid's tank columns (piece .5 builds them).</summary>
         private void GenerateFatigueFields()
         {
-            var fields = xdg_OTFatigueLoadPattern.FieldLayouts[0].Fields;
-            for (int k = fields.Count - 1; k > 0; k--)
-                fields.RemoveAt(k);
-            var tanks = LoadCaseVM.FatigueLoadPatterns[0].LstCargoTanks;
-            for (int x = 0; x < tanks.Count; x++)
-                fields.Add(new Infragistics.Windows.DataPresenter.UnboundField { Name = tanks[x].TankName.Value, Label = tanks[x].TankName.Value, BindingPath = new System.Windows.PropertyPath($"LstCargoTanks[{x}].IsFilled.Value") });
+            InitializeFatigueField();
         }
 
         /// <summary>The fatigue pattern grid shows the model's fatigue patterns again (as .4's RefreshFatiguePatternGrid).</summary>

@@ -593,6 +593,12 @@ namespace Infragistics.Windows.DataPresenter
     /// <summary>The selected records, cells and fields of a grid.</summary>
     public class SelectedItemHolder : IEnumerable, IEnumerable<Infragistics.Windows.Selection.ISelectableItem>
     {
+        /// <summary>The selected records' data items, as a collection of the selection.</summary>
+        public static implicit operator System.Collections.ObjectModel.ObservableCollection<object>(SelectedItemHolder holder)
+        {
+            return new System.Collections.ObjectModel.ObservableCollection<object>(holder.Records.Select(r => r.DataItem));
+        }
+
         internal SelectedItemHolder(DataPresenterBase owner)
         {
             Records = new SelectedRecordCollection(owner);
@@ -1459,5 +1465,14 @@ public AllowFieldFixing AllowFixing { get; set; }
             }
             return true;
         }
+    }
+}
+
+namespace Infragistics.Windows.DataPresenter.Cells
+{
+    /// <summary>The content of an unbound field's cell: its field.</summary>
+    public class UnboundCellContent : System.Windows.Controls.ContentControl
+    {
+        public Infragistics.Windows.DataPresenter.Field Field { get; set; }
     }
 }

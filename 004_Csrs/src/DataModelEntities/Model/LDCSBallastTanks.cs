@@ -215,6 +215,11 @@ namespace Csrs.DataModelEntities.Model
 
         [Newtonsoft.Json.JsonIgnore]
         public int LoadStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+
+        /// <summary>The OT view's ballast tank edit names: the fill as text ("1"/"0") and the content as a number.</summary>
+        public string FilledText { get; set; }
+
+        public int TankContentProperty { get; set; }
     
         /// <summary>The tank's editable flag (the pattern's LMP), filled flag, load status, id and content, as the batch re-run's pattern regeneration names them.</summary>
         [Newtonsoft.Json.JsonIgnore]

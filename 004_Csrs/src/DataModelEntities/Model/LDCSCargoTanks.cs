@@ -230,6 +230,17 @@ namespace Csrs.DataModelEntities.Model
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankLongName { get { return TankName; } }
 
+        /// <summary>The OT view's cargo tank edit names: filled at the loading ("1"/"0"), editability, content (its sequence) and load status (its reference).</summary>
+        public string IsFilledAtHOL { get; set; }
+
+        public int EditAbility { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string Sequence { get { return TankContent; } set { TankContent = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int ReferenceId { get { return (int)LoadStatus; } set { LoadStatus = (ModelEnum.LOADSTATUS)value; } }
+
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<Boolean> StowageFactor { get { return IsFilled; } }
 

@@ -104,7 +104,8 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>The pattern's short name, loading condition and default draught as the OT load case grid reads them.</summary>
         public string LPShortName { get { return LoadPatternID.Value; } }
 
-        public string LoadCondition { get { return SelLoadCondition.Value; } }
+        [JsonIgnore]
+        public DataAttribute<string> LoadCondition { get { return SelLoadCondition; } }
 
         public double DefaultIntactLWD { get { return Draught.Default.Value; } }
         [JsonIgnore]
@@ -293,6 +294,32 @@ namespace Csrs.DataModelEntities.Model
             set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
         }
 
+        /// <summary>
+        /// The OT view's grid names: tanks editable on an LMP pattern (IsEditable), a user pattern's tanks go to
+        /// the engine (IsBLCPattern), the draught is one (IsSingleDraught) and takes effect while editable,
+        /// the pattern's label (its id), its symmetry, and its rated tanks.
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<bool> IsEditable { get { return IsLMP; } }
+
+        [JsonIgnore]
+        public bool IsBLCPattern { get { return IsUserDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> IsSingleDraught { get; } = new DataAttribute<bool>(true);
+
+        [JsonIgnore]
+        public bool EnableDraughtEffect { get { return Draught != null && Draught.IsEditable.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> Label { get { return LoadPatternID; } }
+
+        public DataAttribute<bool> IsSymmetrical { get; set; } = new DataAttribute<bool>(false);
+
+        public RatedTankSetting RatedTank { get; set; } = new RatedTankSetting();
+
+        public RatedBallastTankSetting RatedTankBallastTank1 { get; set; } = new RatedBallastTankSetting();
+
         /// <summary>A master (system defined) pattern, its number (ID), displacement and its still water input (the actual draught and GM).</summary>
         [JsonIgnore]
         public bool IsMaster { get { return IsSysDefinedPattern.Value; } }
@@ -329,6 +356,38 @@ namespace Csrs.DataModelEntities.Model
         public SeagoingBendingSetting SeagoingBendingSetting { get; set; }
         public HarbourBendingSetting HarbourBendingSetting { get; set; }
         public ExportSetting ExportSetting { get; set; }
+    }
+
+    /// <summary>
+    /// A pattern's rated tank entry: its FR, FQ and AQ and the PS and XLBP taken from them. All are unset (-1)
+    /// until given; an entry whose FR, FQ or AQ is unset has no PS or XLBP.
+    /// </summary>
+    public class RatedTankSetting
+    {
+        public DataAttribute<bool> IsEnabled { get; } = new DataAttribute<bool>(true);
+        public DataAttribute<float> FR { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> FQ { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> AQ { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> PS { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> XLBP { get; } = new DataAttribute<float>(-1f);
+
+        public void UpdatePS_XLBP()
+        {
+            if (FR.Value < 0 || FQ.Value < 0 || AQ.Value < 0)
+            {
+                PS.Value = -1f;
+                XLBP.Value = -1f;
+            }
+        }
+    }
+
+    /// <summary>The rated ballast tank entry, under the ballast names.</summary>
+    public class RatedBallastTankSetting : RatedTankSetting
+    {
+        public DataAttribute<bool> IsBallastEnabled => IsEnabled;
+        public DataAttribute<float> BallastFR => FR;
+        public DataAttribute<float> BallastFQ => FQ;
+        public DataAttribute<float> BallastAQ => AQ;
     }
 
     /// <summary>A pattern's cargo settings: custom load line, data source, cargo parcel control and cargo head.</summary>

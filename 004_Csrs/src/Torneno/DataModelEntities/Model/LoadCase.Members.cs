@@ -65,6 +65,19 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public object DataObject { get; set; }
 
+        /// <summary>The case's wave (EDW), its condition, ballast load configurations and strip plate flag, as the OT view's case handlers name them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> EdwLoadCaseId { get { return EDW; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> LoadingPatternIdProperty { get { return LoadCondition; } }
+
+        public DataAttribute<float> LoadSpecConfigBallast { get; set; } = new DataAttribute<float>(-1f);
+
+        public DataAttribute<float> LoadSpecConfigBallast1 { get; set; } = new DataAttribute<float>(-1f);
+
+        public DataAttribute<bool> IsCertifyingStripPlate { get; set; } = new DataAttribute<bool>(false);
+
         /// <summary>A case built in by the rules (system defined).</summary>
         [JsonIgnore]
         public bool IsBuiltInCase { get { return IsSysDefinedPattern.Value; } }
