@@ -650,6 +650,76 @@ namespace Csrs.Tests
             });
         }
 
+        /// <summary>
+        /// The local model "Aft" (id 2) cut from "Hold" (id 1), activated, whose FE data holds
+        /// elements 101 to 103, and the tanks detected in Hold: centre tank P1 (compartment 7,
+        /// bounded by elements 101, 102 and 900) and DB1 (compartment 8, the double bottom below
+        /// it, bounded by 102 and 103). Opening the screen takes both into the local model; the
+        /// search maps their boundary elements onto it.
+        /// </summary>
+        [Fact]
+        public void LocalTankDetection_TheGlobalTanksAreSearchedInTheLocalModelWithTheModesOfTheirElements()
+        {
+            InProject("tdlocal", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel hold;
+                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
+                var aft = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+                aft.ModelName.Value = "Aft";
+                aft.ModelId.Value = 2;
+                aft.ParentId.Value = 1;
+                aft.ModelFolder = new Csrs.Common.Base.DataAttribute<string>("/hold/Aft");
+                aft.IsActivated.Value = true;
+                hold.Children.Add(aft);
+                var compartments = new FolderModel { Name = "Compartments", Children = new ObservableCollection<GroupNodeModel>() };
+                Root root = container.Resolve<Root>("Root");
+                root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation>();
+                foreach (var (id, name, type, elements) in new[] { (7, "P1", Compartmenttype.CENTER_TANK, new[] { 101, 102, 900 }), (8, "DB1", Compartmenttype.DoubleBottomTanks, new[] { 102, 103 }) })
+                {
+                    var compartment = new CompartmentInformation();
+                    compartment.CompartmentID.Value = id;
+                    compartment.CompartmentName.Value = name;
+                    root.CompartmentInformationModel.CompInfoColl.Add(compartment);
+                    compartments.Children.Add(new GroupModel { Name = name, ID = id });
+                    TankDetectionModel.Instance.TankDefinitions.Add(new TankDefinition { CompId = id, TankName = name, CompartmentType = type, ModelId = 1, IsDetected = true,
+                        BoundaryElementsList = elements.Select(e => new BoundaryElements { IntactExtent = new Csrs.Common.Base.DataAttribute<int>(e) }).ToList() });
+                }
+                aft.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { compartments };
+                var fe = new CSRS.DAC.FeData();
+                foreach (int element in new[] { 101, 102, 103 })
+                    fe.ElementTypes.Add(element, 2);
+                string modelFile = aft.ModelLoadPath + aft.FieName + @"\" + "Aft";
+                CSRS.DAC.SharedMemory.FeBlocks[modelFile] = fe;
+                try
+                {
+                    container.RegisterType<IViewModel, TankDetectionLocalViewModel>("TankDetectionLocalViewModel");
+                    var screen = (TankDetectionLocalViewModel)container.Resolve<IViewModel>("TankDetectionLocalViewModel");
+                    screen.OnNavigatedTo(null);
+                    Assert.Equal(new[] { "P1", "DB1" }, screen.FinalGridData.Select(t => t.CompartmentInformation.Description));
+                    Assert.All(screen.FinalGridData, t => Assert.Equal(2, t.ModelId));
+
+                    Assert.Equal(new[] { 7, 8 }, aft.DetectedTankIds);
+
+                    // The search (TankDetection, which TankSearchCommand runs in the progress bar)
+                    // refreshes the tree through Dispatcher.Invoke(Action), which Mono's WindowsBase
+                    // lacks, so the method can't run here: its step below, the mapping of the ticked
+                    // tanks' boundary elements (the global tanks') onto the local model, is run as it
+                    // runs it.
+                    var found = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, int>>();
+                    new TORNENO.RuleEngineWrapper.RuleEngineCommand.TankElementsMapping().searchTank(modelFile, found,
+                        screen.FinalGridData.ToDictionary(t => t.CompId, t => TankDetectionModel.Instance.TankDefinitions.First(g => g.CompId == t.CompId).BoundaryElementsList));
+                    // Element 102 bounds both tanks (the centre tank's tank top): a double panel (2);
+                    // the others bound one (1); 900 is not in the local model.
+                    Assert.Equal(new[] { "7:101:1", "7:102:2", "8:102:2", "8:103:1" }, found.SelectMany(t => t.Value.Select(e => t.Key + ":" + e.Key + ":" + e.Value)));
+                }
+                finally
+                {
+                    CSRS.DAC.SharedMemory.FeBlocks.Remove(modelFile);
+                }
+            });
+        }
+
         [Fact]
         public void LocalModelLoads_ListTheActivatedModelsCasesOfItsAnalysis()
         {

@@ -38,5 +38,21 @@ namespace Csrs.Common.Interfaces
         {
             progressbar.SetIndeterminateProgress(work, cancel, continueWith, message);
         }
+
+        /// <summary>The local model tank detection's names: the message shown, the work run while busy, the bar closed.</summary>
+        public static void SetText(this IProgressbar progressbar, string message)
+        {
+            progressbar.SetProgressMessage(message);
+        }
+
+        public static void Execute(this IProgressbar progressbar, Action work)
+        {
+            progressbar.SetIndeterminateProgress(work);
+        }
+
+        public static void Close(this IProgressbar progressbar)
+        {
+            progressbar.CloseProgressForPatran();
+        }
     }
 }

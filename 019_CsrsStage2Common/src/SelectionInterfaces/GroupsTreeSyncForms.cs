@@ -16,6 +16,13 @@ namespace Csrs.Stage2.Common.SelectionInterfaces
 
         public static void SetGridSync(this IGroupsTreeSync sync, IGridSync grid, GroupTreeContext context) => sync.InitializeGrid(grid, context);
 
+        /// <summary>The local model tank detection's names of the three above.</summary>
+        public static void SetNavigationSelectedItems(this IGroupsTreeSync sync, List<int> groupIds) => sync.SelectGroups(groupIds);
+
+        public static void SelectRowBasedonGroupTree(this IGroupsTreeSync sync) => sync.SelectGridBasedonGroupTree();
+
+        public static void SetSyncDataContext(this IGroupsTreeSync sync, IGridSync grid, GroupTreeContext context) => sync.InitializeGrid(grid, context);
+
         /// <summary>
         /// The tree's nodes of a model after a tank search: the tree shows them from the model itself,
         /// so nothing is kept to refresh.

@@ -10,6 +10,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TankVolume,
 
         FrameProperties,
-        Tank = TankDetection
+        Tank = TankDetection,
+        TankView = TankDetection
     }
 }

@@ -174,6 +174,17 @@ namespace Csrs.DataModel.Entities
         public string CompName => CompartmentName.Value;
         [JsonIgnore]
         public CompartmentTankType CompTankType => CompartmentTankType.Value;
+        /// <summary>The id, name, x range (Lmin, Lmax) and tank type of the compartment as the local model's tank detection reads them.</summary>
+        [JsonIgnore]
+        public int ID => CompartmentID.Value;
+        [JsonIgnore]
+        public string Description => CompartmentName.Value;
+        [JsonIgnore]
+        public double LongitudinalStart => Lmin.Value;
+        [JsonIgnore]
+        public double LongitudinalEnd => Lmax.Value;
+        [JsonIgnore]
+        public CompartmentTankType TankType => CompartmentTankType.Value;
 
         /// <summary>
         /// Gets or sets compartmnent name.

@@ -107,7 +107,9 @@ namespace Csrs.DataModel.Entities
         // edit pending, not evaluated.
         Computed = Processed, OutOfSync = Incomplete, EditPending = InProgress, Undetermined = Normal,
         // The batch re-run's names of a hot spot's failed and passed fatigue life.
-        Red = GroupFailed, Green = GroupSuccess
+        Red = GroupFailed, Green = GroupSuccess,
+        // The local model tank detection's name of a node enabled for selection.
+        POTENTIALLY_INCLUDED_NODE = Enabled
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
@@ -26,6 +28,24 @@ namespace Csrs.DataModel.Entities
         {
             get { return IsGlobalModel ? this : SelectedGlobalModel; }
         }
+
+        /// <summary>
+        /// The local model tank detection's names: the model's file as the rule engine is given it
+        /// (ModelLoadPath + FieName + "\" + ModelName: the project folder, the model's folder, its
+        /// name), the tanks found in it, and its id, set and project (the tank detection shell
+        /// reads the same three in the same place as ModelID, ModelSetID and ProjectID).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string ModelLoadPath => (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ProjectFolder.Value ?? string.Empty) + "\\";
+        [Newtonsoft.Json.JsonIgnore]
+        public string FieName => (ModelFolder?.Value ?? string.Empty).Trim('\\', '/');
+        public List<int> DetectedTankIds { get; set; } = new List<int>();
+        [Newtonsoft.Json.JsonIgnore]
+        public int NumberOfRoles => ModelId.Value;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> NumberOfAft => ModelSetID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> NumberOfForward => ProjectID;
 
         /// <summary>
         /// The global model's patterns of an analysis that a local model takes over: a list of its

@@ -122,6 +122,17 @@ namespace Csrs.DataModel.Entities
             get { return CompartmentInformationModel; }
         }
 
+        /// <summary>The local model tank detection's names: the ship's compartments, and the FE model the screens work on (the activated one).</summary>
+        [JsonIgnore]
+        public ShipStructure ShipStructureInformation => new ShipStructure { Compartments = CompartmentInformationModel.CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>() };
+        [JsonIgnore]
+        public FEDataModel TableData => CaseData.GetCaseData.FEDataModel;
+
+        public class ShipStructure
+        {
+            public ObservableCollectionExtention<CompartmentInformation> Compartments { get; set; }
+        }
+
         /// <summary>
         /// The bulkhead information rows (BulkheadInformationModel.BHDInfoColl).
         /// </summary>

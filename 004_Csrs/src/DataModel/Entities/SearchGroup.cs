@@ -115,6 +115,10 @@ namespace Csrs.DataModel.Entities
             set { this.m_DisplayText.Value = value; }
         }
 
+        /// <summary>The local model tank detection's names of the group's id (Id) and text (Name).</summary>
+        public int SelectedIndex { get => Id; set => Id = value; }
+        public string SearchResult { get => Name; set => Name = value; }
+
         /// <summary>
         /// The draft points found for the group and the tank type it was calibrated to.
         /// </summary>

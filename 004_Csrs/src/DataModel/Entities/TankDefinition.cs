@@ -111,6 +111,26 @@ namespace Csrs.DataModel.Entities
         public bool IsDetected { get; set; }
 
         /// <summary>
+        /// The local model screen's names: ticked for search (IsSelect), detected (IsDetected), its
+        /// reference points (RefPoints), its boundary elements (BoundaryElementsList: element id as
+        /// IntactExtent, mode as DamageExtent) and the model that made it (ModelId); the density
+        /// taken for the tank (the compartment's, MaterialObject, unless one is entered).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTDChecked { get => IsSelect; set => IsSelect = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTankDetectModeChecked { get => IsDetected; set => IsDetected = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> Gridreference => RefPoints;
+        [Newtonsoft.Json.JsonIgnore]
+        public List<BoundaryElements> TankDefinitionpatran => BoundaryElementsList;
+        [Newtonsoft.Json.JsonIgnore]
+        public int CreatedBy => ModelId;
+        public int? ActualDensity { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public TankMaterial MaterialObject => CompartmentInformation == null ? null : new TankMaterial { Density = CompartmentInformation.Density.Nvalue ?? 0 };
+
+        /// <summary>
         /// The stage the definition was made in.
         /// </summary>
         public StageModelType Item { get; set; }
@@ -185,6 +205,12 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The tank counts in the hull girder bending moment (it is active).</summary>
         public bool HasBMSelected() => IsTankActive;
+    }
+
+    /// <summary>The material of a tank's content: its density (t/m3).</summary>
+    public class TankMaterial
+    {
+        public double Density { get; set; }
     }
 
     /// <summary>

@@ -39,6 +39,13 @@ namespace Csrs.DataModel.Entities
         }
         public bool IsTankVisible { get; set; }
         public bool IsPressDChecked { get; set; }
+        /// <summary>The local model screen's names: its tanks (TankDetectionData), the screen shown (IsTankVisible) and the pressure display (IsPressDChecked).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TankDefinition> CreatedTanks { get => TankDetectionData; set => TankDetectionData = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTDEnabled { get => IsTankVisible; set => IsTankVisible = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsPDChecked { get => IsPressDChecked; set => IsPressDChecked = value; }
         public bool IsButtonChangeCommand { get; set; }
         [Newtonsoft.Json.JsonIgnore]
         public bool IsTankDetected => TankDefinitions.Any(t => t.IsDetected);

@@ -234,15 +234,11 @@ namespace Csrs.FEModelModule
 
             Container.RegisterType<IViewModel, FELocalModelLoadsViewModel>("FELocalModelLoadsViewModel");
 
-            // The local model's tank detection screen is out of the build (see the csproj); its registration
-            // waits behind TANK_DETECTION, which nothing defines until it builds.
-#if TANK_DETECTION
             //TankDetectionLocalView
 
             Container.RegisterType<object, TankDetectionLocalView>("TankDetectionLocalView");
 
             Container.RegisterType<IViewModel, TankDetectionLocalViewModel>("TankDetectionLocalViewModel");
-#endif
 
             //New WINDOW for Element Mapping
             Container.RegisterType<object, ElementsMappingView>("ElementsMappingView");

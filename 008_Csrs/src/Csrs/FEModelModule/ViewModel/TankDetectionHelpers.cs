@@ -184,4 +184,91 @@ namespace Csrs.FEModelModule.ViewModel
             Instruction = string.Empty;
         }
     }
+
+    /// <summary>The local model tank detection's name of the project's tank detection model.</summary>
+    public static class RuleDataModel
+    {
+        public static TankDetectionModel Instance => TankDetectionModel.Instance;
+    }
+
+    /// <summary>The local model tank detection's name of the FE model the screens work on.</summary>
+    public static class TableData
+    {
+        public static FEDataModel Instance => CaseData.GetCaseData.FEDataModel;
+    }
+
+    /// <summary>
+    /// The local model tank detection's names of the activated FE model, its group tree's top
+    /// nodes, and the mark of a detected tank's node (tank-dominated, as the shell screen marks it).
+    /// </summary>
+    public static class Globals
+    {
+        public static FEDataModel CurrentModel => CaseData.GetCaseData.FEDataModel;
+
+        public static ObservableCollection<GroupNodeModel> TreeData => CurrentModel.GroupsTree.Items;
+
+        public static void AddRemoveCheckedItem(GroupNodeModel node, bool isChecked)
+        {
+            node.IsTankDominated = isChecked;
+        }
+    }
+
+    /// <summary>
+    /// The tank detection's errors: kept per FE model (the activated one's key), and checked when
+    /// the screen is left (as the shell screen validates on leaving).
+    /// </summary>
+    public static class TDCommon
+    {
+        public static int GetCompartmentId() => CaseData.GetCaseData.FEDataModel.ModelID.Value;
+
+        public static Dictionary<int, List<TankDefinition>> GetValidationErrors() => TankDetectionModel.Instance.ErrorListCollection;
+
+        public static void CalloutScreenLeave()
+        {
+            TankDetectionModel.Instance.ValidateTankDetectionScreen();
+        }
+    }
+
+    /// <summary>The tank detection's checks of its model and its log, and the node status set on the tree.</summary>
+    public static class StatusIndicatorUtilities
+    {
+        public static void Validate(TankDetectionModel model)
+        {
+            model.ValidateTankDetectionScreen();
+        }
+    }
+
+    public static class TBGroupLocalViewModel
+    {
+        public static void Logger(string message)
+        {
+            LogService.LogMessage(message);
+        }
+    }
+
+    public static class MeshCommands
+    {
+        public static void ToggleExcludingSetEnableOrDisable(GroupNodeModel node, GroupTreeNodeStatus status)
+        {
+            node.NodeStatus = status;
+        }
+    }
+
+    /// <summary>A message of Patran (its command language), shown as the shell screen shows Patran's errors.</summary>
+    public class PCLMessage
+    {
+        private readonly string m_message;
+        private readonly object m_details;
+
+        public PCLMessage(string message, object details)
+        {
+            m_message = message;
+            m_details = details;
+        }
+
+        public void Send()
+        {
+            LogService.ShowPatranErrorNotification(NotificationWindowHelper.CreatePatranDataErrorNotificationParametersTankDetection(m_message, m_details));
+        }
+    }
 }

@@ -15,6 +15,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.FEModelModule.Views;
 using Csrs.Interfaces;
@@ -32,7 +33,7 @@ namespace Csrs.FEModelModule.ViewModel
     /// View model for the tank detection screen: keeps the tank grid and the compartment group tree
     /// in step and sends plot, search and group commands over the socket service.
     /// </summary>
-    public class TankDetectionLocalViewModel : BaseViewModel, IGridSync
+    public partial class TankDetectionLocalViewModel : BaseViewModel, IGridSync
 
     {
         private TankDefinition _ActiveRowData;
@@ -379,7 +380,7 @@ namespace Csrs.FEModelModule.ViewModel
                     {
                         TankDefinition item = m_tankDetection.CreatedTanks.FirstOrDefault(p => System.Convert.ToInt32(p.CompartmentInformation.ID) == id);
                         var boundaryElements = item.TankDefinitionpatran;
-                        GroupsTreeViewModel.FillTankData(this.ActiveModelID, id, item, boundaryElements, -1);
+                        ModelManager.AddLocalTankDetection(this.ActiveModelID, id, item, boundaryElements, -1);
                         Globals.CurrentModel.DetectedTankIds.Add(id);
                         TankGroupCreateLst.Add(item);
 
@@ -630,7 +631,7 @@ namespace Csrs.FEModelModule.ViewModel
                         // Only rows created by the active model are matched; a returned tank ID
                         // outside that set makes First throw.
                         TankDefinition tank = FinalGridData.First(x => System.Convert.ToInt32(x.CreatedBy) == this.ActiveModelID && System.Convert.ToInt32(x.CompartmentInformation.ID) == tankID);
-                        GroupsTreeViewModel.AddModes(this.ActiveModelID, tankID, tank, tankmap.Value);
+                        ModelManager.UpdateLocalTankDetection(this.ActiveModelID, tankID, tank, tankmap.Value);
                     }
 
                     // Added to mark selected center tanktop plates as "Double Panel"

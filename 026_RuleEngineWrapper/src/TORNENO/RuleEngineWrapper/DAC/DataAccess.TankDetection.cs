@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CSRS.DAC;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
@@ -12,7 +13,7 @@ namespace TORNENO.RuleEngineWrapper.DAC
     public partial class DataAccess
     {
         /// <summary>
-        /// Each detected tank's number of boundary elements, from its block; false when a detected
+        /// Each detected tank's boundary elements (their ids) and number, from its block; false when a detected
         /// tank's block is missing.
         /// </summary>
         public bool ReadTankBoundaryData(string shmName, ObservableCollectionExtention<TankDefinition> tanks)
@@ -28,6 +29,7 @@ namespace TORNENO.RuleEngineWrapper.DAC
                 if (SharedMemory.ElementLists.TryGetValue(shmName + "." + tank.CompId, out elements))
                 {
                     tank.NoOfElements.Value = elements.Count;
+                    tank.BoundaryElementsList = elements.Select(id => new BoundaryElements { IntactExtent = new Csrs.Common.Base.DataAttribute<int>(id) }).ToList();
                 }
                 else
                 {

@@ -80,6 +80,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             set { m_NoOfBoundaryElements = value; }
         }
 
+        /// <summary>The low pressures at the reference point (both are needed for a complete point).</summary>
+        public double? Pressurelow1 { get; set; }
+        public double? Pressurelow2 { get; set; }
+
         public DataAttribute<double> Vmin
         {
             get { return m_Vmin; }
