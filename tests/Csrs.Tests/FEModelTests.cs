@@ -631,6 +631,8 @@ namespace Csrs.Tests
                 Assert.True(ballast.IsTankDetected);
                 Assert.Equal(new double?[] { 4, 12, -5, 5 }, new[] { ballast.XMin.Value, ballast.XMax.Value, ballast.YMin.Value, ballast.YMax.Value });
                 Assert.Equal(3, ballast.NoOfElements.Value);
+                // The elements themselves are kept: the local model's tank search maps them onto its model.
+                Assert.Equal(new[] { 101, 102, 103 }, ballast.BoundaryElementsList.Select(b => b.IntactExtent.Value));
                 Assert.Equal(new[] { "csrs_tank_detection.free_shared_memory|2|" },
                     FEScreens.PatranReceived("csrs_tank_detection.free_shared_memory|2|", 1));
             });
@@ -651,54 +653,63 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// The local model "Aft" (id 2) cut from "Hold" (id 1), activated, whose FE data holds
-        /// elements 101 to 103, and the tanks detected in Hold: centre tank P1 (compartment 7,
-        /// bounded by elements 101, 102 and 900) and DB1 (compartment 8, the double bottom below
-        /// it, bounded by 102 and 103). Opening the screen takes both into the local model; the
-        /// search maps their boundary elements onto it.
+        /// The local model tank detection screen over "Aft" (id 2), cut from "Hold" (id 1) and
+        /// activated, whose FE data (the block named by its file) holds elements 101 to 103, with
+        /// the tanks detected in Hold: centre tank P1 (compartment 7, bounded by elements 101, 102
+        /// and 900) and DB1 (compartment 8, the double bottom below it, bounded by 102 and 103);
+        /// opened, as the module registers it.
         /// </summary>
+        private static TankDetectionLocalViewModel LocalTankDetectionScreen(IUnityContainer container, string folder, out FEDataModel aft)
+        {
+            FEDataModel hold;
+            ModelTreeViewModel tree = ModelTree(container, folder, out hold);
+            CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
+            aft = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            aft.ModelName.Value = "Aft";
+            aft.ModelId.Value = 2;
+            aft.ParentId.Value = 1;
+            aft.ModelFolder = new Csrs.Common.Base.DataAttribute<string>("/hold/Aft");
+            aft.IsActivated.Value = true;
+            hold.Children.Add(aft);
+            var compartments = new FolderModel { Name = "Compartments", Children = new ObservableCollection<GroupNodeModel>() };
+            Root root = container.Resolve<Root>("Root");
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation>();
+            foreach (var (id, name, type, elements) in new[] { (7, "P1", Compartmenttype.CENTER_TANK, new[] { 101, 102, 900 }), (8, "DB1", Compartmenttype.DoubleBottomTanks, new[] { 102, 103 }) })
+            {
+                var compartment = new CompartmentInformation();
+                compartment.CompartmentID.Value = id;
+                compartment.CompartmentName.Value = name;
+                root.CompartmentInformationModel.CompInfoColl.Add(compartment);
+                compartments.Children.Add(new GroupModel { Name = name, ID = id });
+                TankDetectionModel.Instance.TankDefinitions.Add(new TankDefinition { CompId = id, TankName = name, CompartmentType = type, ModelId = 1, IsDetected = true,
+                    BoundaryElementsList = elements.Select(e => new BoundaryElements { IntactExtent = new Csrs.Common.Base.DataAttribute<int>(e) }).ToList() });
+            }
+            aft.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { compartments };
+            var fe = new CSRS.DAC.FeData();
+            foreach (int element in new[] { 101, 102, 103 })
+                fe.ElementTypes.Add(element, 2);
+            CSRS.DAC.SharedMemory.FeBlocks[LocalModelFile(aft)] = fe;
+            container.RegisterType<IViewModel, TankDetectionLocalViewModel>("TankDetectionLocalViewModel");
+            var screen = (TankDetectionLocalViewModel)container.Resolve<IViewModel>("TankDetectionLocalViewModel");
+            screen.OnNavigatedTo(null);
+            return screen;
+        }
+
+        /// <summary>The local model's file as the screen names it to the rule engine.</summary>
+        private static string LocalModelFile(FEDataModel model) => model.ModelLoadPath + model.FieName + @"\" + model.ModelName;
+
         [Fact]
         public void LocalTankDetection_TheGlobalTanksAreSearchedInTheLocalModelWithTheModesOfTheirElements()
         {
             InProject("tdlocal", (container, socket, dialogs, folder) =>
             {
-                FEDataModel hold;
-                ModelTreeViewModel tree = ModelTree(container, folder, out hold);
-                CommonSetup.Container().RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.IGroupTreeService>("ModelTreeViewModel", tree);
-                var aft = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
-                aft.ModelName.Value = "Aft";
-                aft.ModelId.Value = 2;
-                aft.ParentId.Value = 1;
-                aft.ModelFolder = new Csrs.Common.Base.DataAttribute<string>("/hold/Aft");
-                aft.IsActivated.Value = true;
-                hold.Children.Add(aft);
-                var compartments = new FolderModel { Name = "Compartments", Children = new ObservableCollection<GroupNodeModel>() };
-                Root root = container.Resolve<Root>("Root");
-                root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation>();
-                foreach (var (id, name, type, elements) in new[] { (7, "P1", Compartmenttype.CENTER_TANK, new[] { 101, 102, 900 }), (8, "DB1", Compartmenttype.DoubleBottomTanks, new[] { 102, 103 }) })
-                {
-                    var compartment = new CompartmentInformation();
-                    compartment.CompartmentID.Value = id;
-                    compartment.CompartmentName.Value = name;
-                    root.CompartmentInformationModel.CompInfoColl.Add(compartment);
-                    compartments.Children.Add(new GroupModel { Name = name, ID = id });
-                    TankDetectionModel.Instance.TankDefinitions.Add(new TankDefinition { CompId = id, TankName = name, CompartmentType = type, ModelId = 1, IsDetected = true,
-                        BoundaryElementsList = elements.Select(e => new BoundaryElements { IntactExtent = new Csrs.Common.Base.DataAttribute<int>(e) }).ToList() });
-                }
-                aft.GroupDataInfo.GroupTreeItems = new ObservableCollection<GroupNodeModel> { compartments };
-                var fe = new CSRS.DAC.FeData();
-                foreach (int element in new[] { 101, 102, 103 })
-                    fe.ElementTypes.Add(element, 2);
-                string modelFile = aft.ModelLoadPath + aft.FieName + @"\" + "Aft";
-                CSRS.DAC.SharedMemory.FeBlocks[modelFile] = fe;
+                FEDataModel aft;
+                TankDetectionLocalViewModel screen = LocalTankDetectionScreen(container, folder, out aft);
                 try
                 {
-                    container.RegisterType<IViewModel, TankDetectionLocalViewModel>("TankDetectionLocalViewModel");
-                    var screen = (TankDetectionLocalViewModel)container.Resolve<IViewModel>("TankDetectionLocalViewModel");
-                    screen.OnNavigatedTo(null);
+                    // Opening the screen takes the global model's tanks found in the local model into it.
                     Assert.Equal(new[] { "P1", "DB1" }, screen.FinalGridData.Select(t => t.CompartmentInformation.Description));
                     Assert.All(screen.FinalGridData, t => Assert.Equal(2, t.ModelId));
-
                     Assert.Equal(new[] { 7, 8 }, aft.DetectedTankIds);
 
                     // The search (TankDetection, which TankSearchCommand runs in the progress bar)
@@ -707,7 +718,7 @@ namespace Csrs.Tests
                     // tanks' boundary elements (the global tanks') onto the local model, is run as it
                     // runs it.
                     var found = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.Dictionary<int, int>>();
-                    new TORNENO.RuleEngineWrapper.RuleEngineCommand.TankElementsMapping().searchTank(modelFile, found,
+                    new TORNENO.RuleEngineWrapper.RuleEngineCommand.TankElementsMapping().searchTank(LocalModelFile(aft), found,
                         screen.FinalGridData.ToDictionary(t => t.CompId, t => TankDetectionModel.Instance.TankDefinitions.First(g => g.CompId == t.CompId).BoundaryElementsList));
                     // Element 102 bounds both tanks (the centre tank's tank top): a double panel (2);
                     // the others bound one (1); 900 is not in the local model.
@@ -715,7 +726,36 @@ namespace Csrs.Tests
                 }
                 finally
                 {
-                    CSRS.DAC.SharedMemory.FeBlocks.Remove(modelFile);
+                    CSRS.DAC.SharedMemory.FeBlocks.Remove(LocalModelFile(aft));
+                }
+            });
+        }
+
+        /// <summary>
+        /// Patran's reply to a search has the screen ask it to check the ticked tanks' search
+        /// groups, from the model's search groups (the screen kept none: the reply threw).
+        /// </summary>
+        [Fact]
+        public void LocalTankDetection_PatransReplyToASearchHasTheTickedTanksGroupsChecked()
+        {
+            InProject("tdlocalreply", (container, socket, dialogs, folder) =>
+            {
+                FEDataModel aft;
+                TankDetectionLocalViewModel screen = LocalTankDetectionScreen(container, folder, out aft);
+                try
+                {
+                    screen.FinalGridData[0].IsTDChecked = true;
+                    // Patran's reply reaches the screen through WPF's dispatcher (see PatranReplies);
+                    // the handler ends deferring its tree sync to the dispatcher, which Mono leaves
+                    // unimplemented.
+                    var reply = new Csrs.Stage2.Common.MessageEventArgs("TankSearch|ModelExtents|");
+                    Record.Exception(() => typeof(TankDetectionLocalViewModel).GetMethod("HandleMessageFromPatron", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(screen, new object[] { reply }));
+                    Assert.Equal(new[] { "csrs_tank_detection.destruct|", "csrs_tank_detection.check_groups|7,|" },
+                        FEScreens.PatranReceived("csrs_tank_detection.destruct|", 2));
+                }
+                finally
+                {
+                    CSRS.DAC.SharedMemory.FeBlocks.Remove(LocalModelFile(aft));
                 }
             });
         }

@@ -490,6 +490,8 @@ namespace Csrs.FEModelModule.ViewModel
 
                 m_tankDetection.SearchGroups.Add(this.ActiveModelID, groups);
             }
+            // The screen shows (and asks Patran to check) the model's search groups.
+            this.SearchGroups = m_tankDetection.SearchGroups[this.ActiveModelID];
         }
 
         /// <summary>
