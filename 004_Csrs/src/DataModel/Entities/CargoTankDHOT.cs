@@ -92,6 +92,8 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
 
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<TankInformation> TankInformations => TankInfoColl;
         public ObservableCollectionExtention<CargoTank> CargoTanks() => CargoTankColl;
     }
 }

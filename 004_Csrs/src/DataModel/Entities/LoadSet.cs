@@ -284,6 +284,8 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public LoadSetGridElementData GridElementData { get; set; } = new LoadSetGridElementData();
 
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<LoadType> LoadSetType => new DataAttribute<LoadType>(LoadType);
         // The members the internal pressure rules (017 InternalPressure.2) read and write: the rule
         // clause of the pressure taken, the adjusted k-factor note, the fullness factors under the
         // rules' names, the calculation text of the dynamic pressure and the intermediate values.
