@@ -711,6 +711,8 @@ namespace Csrs.Tests
                     Assert.Equal(new[] { "P1", "DB1" }, screen.FinalGridData.Select(t => t.CompartmentInformation.Description));
                     Assert.All(screen.FinalGridData, t => Assert.Equal(2, t.ModelId));
                     Assert.Equal(new[] { 7, 8 }, aft.DetectedTankIds);
+                    // Patran makes their groups, by the names it knows them by (ID-name, as the search sends them).
+                    Assert.Equal(new[] { "csrs_group.creategroups|0007-P1|0008-DB1|" }, FEScreens.PatranReceived("csrs_group.creategroups|0007-P1|0008-DB1|", 1));
 
                     // The search (TankDetection, which TankSearchCommand runs in the progress bar)
                     // refreshes the tree through Dispatcher.Invoke(Action), which Mono's WindowsBase

@@ -341,7 +341,7 @@ namespace Csrs.FEModelModule.ViewModel
                     StringBuilder socketCommand = new StringBuilder("csrs_group.creategroups|");
                     foreach (GroupNodeModel item in comapartmentNode.Children)
                     {
-                        string grpName = System.Convert.ToString(item);
+                        string grpName = item.ItemIDName;
                         string[] arrGroupName = grpName.Split('-');
                         socketCommand.Append(grpName + "|");
                     }
