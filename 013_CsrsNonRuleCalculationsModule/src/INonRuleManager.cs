@@ -11,6 +11,7 @@ namespace Csrs.NonRuleCalculationsModule
         TCBStoolCalculation TCBCalculation { get; set; }
         LCBCalculationInfo LCBCalculation { get; set; }
         Section2NodesManager Section2NodesManager { get; }
+        ShearForceManager ShearForceManager { get; }
         MProofFactorCalculator MProofFactorCalculator { get; }
         #endregion
     }

@@ -42,6 +42,8 @@ namespace Csrs.NonRuleCalculationsModule
         /// section with.
         /// </summary>
         public Section2NodesManager Section2NodesManager { get; } = new Section2NodesManager();
+        /// <summary>The bulkheads bounding a position for the minimum still water shear force.</summary>
+        public ShearForceManager ShearForceManager => new ShearForceManager(FrameSpaceInfo);
 
         public MProofFactorCalculator MProofFactorCalculator { get; } = new MProofFactorCalculator();
 

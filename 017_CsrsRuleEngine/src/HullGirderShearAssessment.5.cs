@@ -164,7 +164,7 @@ namespace Csrs.RuleEngine
             var bulkheads = new List<Bulkhead>();
             // Bulkhead-based minimum values apply only to ships that are not bulkers. For bulkers,
             // m_qswMinPos and m_qswMinNeg stay at zero and the composite values decide the result.
-            if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BULKER)
+            if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BulkCarrier)
             {
                 var tbhdFrameTableModel = m_ppmodel.BulkheadFrameTableModel;
                 if (tbhdFrameTableModel.BulkheadFrameType.Value == BHDFrameType.TANKER_TRANSVERSE || tbhdFrameTableModel.BulkheadFrameType.Value == BHDFrameType.TANKER_OBLIQUE)
@@ -200,7 +200,7 @@ namespace Csrs.RuleEngine
                 }
                 // The minimum is interpolated between the aft bulkhead (mqswMaxPos2) and the
                 // forward bulkhead (mqswMaxPos1) at the section X.
-                m_qswMinPos.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxPos2.Value, mqswMaxPos1.Value, m_currentSection.X.Value));
+                m_qswMinPos.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxPos2.Value, mqswMaxPos1.Value, m_currentSection.X.Value / m_ppmodel.LengthBetweenPerpendiculars.Value));
 
                 if (QswMinNegValues.ContainsKey(bracket._high.PositionID.Value))
                 {
@@ -211,7 +211,7 @@ namespace Csrs.RuleEngine
                     mqswMaxNeg2 = QswMinNegValues[bracket.LowRange.PositionID.Value];
                 }
                 // The negative minimum uses the same two bulkhead abscissae as the positive one.
-                m_qswMinNeg.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxNeg2.Value, mqswMaxNeg1.Value, m_currentSection.X.Value));
+                m_qswMinNeg.Assign(Convertor.LinearInterpolate(qswMinPosFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, qswMinNegFrameCentreline / m_ppmodel.LengthBetweenPerpendiculars.Value, mqswMaxNeg2.Value, mqswMaxNeg1.Value, m_currentSection.X.Value / m_ppmodel.LengthBetweenPerpendiculars.Value));
             }
             // The permissible positive force is the larger of the interpolated value and the
             // bulkhead minimum.
@@ -227,7 +227,7 @@ namespace Csrs.RuleEngine
                 m_qswNeg.IntermediateUnit = "kN";
                 // Minimum-value explanations are written only for the ship types that computed
                 // them.
-                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BULKER)
+                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BulkCarrier)
                 {
                     m_qswMinPos.IntermediateDescription = "Positive minimum still water shear force in " + wgmode + " going conditions, Qsw-min";
                     m_qswMinPos.IntermediateUnit = "kN";
@@ -244,7 +244,7 @@ namespace Csrs.RuleEngine
                     mqswMaxNeg2.IntermediateUnit = "kN";
                 }
                 m_qswPos.AddSubEquation(qwvPosCompsite, "", "");
-                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BULKER)
+                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BulkCarrier)
                 {
                     // The operation scenario cites clause 2.3.2, and every other scenario cites
                     // 2.3.1.
@@ -258,7 +258,7 @@ namespace Csrs.RuleEngine
                     }
                 }
                 m_qswNeg.AddSubEquation(qwvNegComposite, "", "");
-                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BULKER)
+                if (m_ppmodel.ShipMainParameter.ShipType != ShipType.BulkCarrier)
                 {
                     if (design == EnumDesignLoadScenario.OPERATION)
                     {

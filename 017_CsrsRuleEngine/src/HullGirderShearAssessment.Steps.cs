@@ -150,6 +150,78 @@ namespace Csrs.RuleEngine
         public double L_m { get; set; }
         public double Hbd_m { get; set; }
 
+        /// <summary>The wave generator mode of a design scenario in the explanations (.8's naming).</summary>
+        private string GetWaveGeneratorModeString(EnumDesignLoadScenario design) => LoadScenarioNaming(design);
+
+        /// <summary>
+        /// The minimum still water shear force at each of the bulkheads (CSR Pt 1 Ch 4 Sec 4 [2.3]):
+        /// at a transverse bulkhead, the larger of the values of the cargo tanks aft and forward of
+        /// it (HullGirderLoadsFormula_July2012.StillWaterSF_QswMin from the tank's breadth, length,
+        /// centre and side tank volumes, three tanks abreast where side tanks are tabled, else
+        /// two), kept by the bulkhead's frame in QswMinPosValues / QswMinNegValues.
+        /// </summary>
+        private void DistributeShearForce(EnumDesignLoadScenario design, List<Bulkhead> bulkheads, BulkheadFrameTableModel frameTable)
+        {
+            CargoTankDHOT tanks = m_ppmodel.LoadsModel?.CargoTankModel?.CTDHOTColl;
+            BHDFrameTable centre = frameTable.TankerFrameTable ?? frameTable.BHDInfo;
+            List<CargoHold> sideHolds = frameTable.BHDDHOTInfo?.SideTank?.CHCollection?.ToList() ?? new List<CargoHold>();
+            int tanksAbreast = sideHolds.Count > 0 ? 3 : 2;
+            foreach (Bulkhead bulkhead in bulkheads)
+            {
+                int frame = bulkhead.FrameNumber.Value;
+                double pos = 0, neg = 0;
+                foreach (CargoHold hold in centre?.CHCollection?.Where(p => p.EndFrame.Value == frame || p.StartFrame.Value == frame) ?? Enumerable.Empty<CargoHold>())
+                {
+                    TankInformation tank = tanks?.TankInfoColl?.FirstOrDefault(p => p.TankID.Value == hold.HoldId.Value);
+                    if (tank == null)
+                    {
+                        continue;
+                    }
+                    double vst = sideHolds.Where(p => p.StartFrame.Value >= hold.StartFrame.Value && p.EndFrame.Value <= hold.EndFrame.Value)
+                        .Sum(p => tanks.CargoTankColl?.FirstOrDefault(c => c.HoldId.Value == p.HoldId.Value)?.VST.Value ?? 0);
+                    pos = Math.Max(pos, HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
+                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, true));
+                    neg = Math.Max(neg, HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
+                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, false));
+                }
+                QswMinPosValues[frame] = new Csrs.Common.Base.DataAttribute<double>(pos);
+                QswMinNegValues[frame] = new Csrs.Common.Base.DataAttribute<double>(neg);
+            }
+        }
+
+        /// <summary>
+        /// The two loads stations bracketing the section (LowRange aft, _high forward), whose
+        /// position ids become the frames of the bulkheads bounding it.
+        /// </summary>
+        private class ShearForceBracket
+        {
+            public TotalSFOutput _high;
+            public TotalSFOutput LowRange;
+
+            /// <summary>Whether the bulkhead stands at the aft or the forward bounding bulkhead.</summary>
+            public bool MatchesLowOrHighBulkhead(Bulkhead bulkhead) => bulkhead.FrameNumber.Value == LowRange.PositionID.Value || bulkhead.FrameNumber.Value == _high.PositionID.Value;
+
+            public bool MatchesEitherRangeEnd(Bulkhead bulkhead) => MatchesLowOrHighBulkhead(bulkhead);
+        }
+
+        /// <summary>The station copy as the type asked for (itself when it is one).</summary>
+        private static class ObjectConverter
+        {
+            public static object ChangeType(object value, Type type) => type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type);
+        }
+
+        /// <summary>y at x on the line through (x1, y1) and (x2, y2).</summary>
+        private static class Convertor
+        {
+            public static double LinearInterpolate(double x1, double x2, double y1, double y2, double x) => LinearInterpolation<double, double, double>.LinearInterPolation(x1, x2, y1, y2, x);
+        }
+
+        /// <summary>A message to the program's log.</summary>
+        private static class AppInformation
+        {
+            public static void AddInformation(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
         /// <summary>Whether a strake of this type is a longitudinal bulkhead.</summary>
         private static bool IsOnLongitudinalBulkhead(StrakeTypes? strakeType)
         {
@@ -179,6 +251,15 @@ namespace Csrs.RuleEngine
     /// </summary>
     internal static class HullGirderShearStrakeForms
     {
+        /// <summary>The vertical wave shear force (kN) at x (m) of the ship of length l and breadth b, its block coefficient at the draught (Pt 1 Ch 4 Sec 4 [3.3.1]).</summary>
+        public static double GetWaveShearForce(this ShearForce shearForce, AssessmentType assessmentType, EnumDesignLoadScenario design, double l, double b, double draught, double x, bool positive)
+        {
+            return shearForce.VeriticalWaveSF_Qwv(AssessmentType.Longitudinal, design, l, b, PrincipleParticularsModel.Instance.BlockCoeff.Value, x / l, positive);
+        }
+
+        /// <summary>A loads station's shear forces in the design scenario.</summary>
+        public static TotalSFItem GetByScenario(this Csrs.Common.StructuralObjects.ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> values, EnumDesignLoadScenario design) => values[design];
+
         public static List<StrakeModel> GetAllTheStrakes(this SectionModel section) => section.StrakeList;
         public static StrakeTypes? GetStrakeType(this StrakeModel strake) => strake.StrakeType;
         public static double GetZMax(this StrakeModel strake) => strake.MaxZ;

@@ -236,5 +236,50 @@ namespace Csrs.Tests
             Assert.Equal(12500 * 12.5 + 3000 * 13.5, assessment.A2AtN50, 6);
             Assert.Equal(2000 * 11 + 1000 * 9, assessment.A3AtN50, 6);
         }
+
+        private static TotalSFOutput Station(int frame, double x, EnumDesignLoadScenario design, double qswPos, double qswNeg)
+        {
+            var station = new TotalSFOutput { SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem>() };
+            station.FrameNumber.Value = frame;
+            station.X.Value = x;
+            var item = new TotalSFItem();
+            item.QswFPos.Value = qswPos;
+            item.QswFNeg.Value = qswNeg;
+            station.SFItem.Add(design, item);
+            return station;
+        }
+
+        [Fact]
+        public void LoadsDependent_ABulkCarrierSectionBetweenTwoStationsTakesTheStillWaterShearForcesInterpolatedAtItsX()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var shipType = AppContext.Current.ShipType;
+            AppContext.Current.ShipType = ShipType.BulkCarrier;
+            try
+            {
+                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
+                {
+                    Station(90, 90, EnumDesignLoadScenario.HarbourCdm, 1000, -1000),
+                    Station(110, 110, EnumDesignLoadScenario.HarbourCdm, 2000, -3000),
+                    Station(130, 130, EnumDesignLoadScenario.HarbourCdm, 0, 0),
+                };
+                section.X.Value = 95;
+                section.FrameNo.Value = 95;
+                var assessment = new HullGirderShearAssessment(section);
+
+                assessment.CalcLoadsDependent(EnumDesignLoadScenario.HarbourCdm);
+
+                // A quarter of the way from X 90 to X 110; a bulk carrier has no bulkhead minimum.
+                Assert.Equal(1250, assessment.QswPos.Value, 6);
+                Assert.Equal(-1500, assessment.QswNeg.Value, 6);
+                Assert.Equal(0, assessment.QswMinPos.Value);
+            }
+            finally
+            {
+                AppContext.Current.ShipType = shipType;
+            }
+        }
     }
 }

@@ -211,6 +211,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The frame number of a bulkhead and its place in the bulkhead list (0: the aft peak bulkhead), as the frame viewport reads them.</summary>
         public static int? GetBhdFrameNumber(Bulkhead bulkhead) => bulkhead.FrameNumber.Nvalue;
         public static int GetBhdGreenBook(Bulkhead bulkhead) => bulkhead.RowIndex;
+        /// <summary>The bulkhead's position along the ship, by its frame.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> Position => FrameNumber;
 }
 
 }

@@ -15,6 +15,11 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class BulkheadFrameTableModel : BaseItem
     {
+        /// <summary>The tanker's transverse bulkheads (the centre tanks' table) and the bulker's frame table, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable TankerFrameTable => BHDDHOTInfo?.CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkerFrameModel => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameTable => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<BHDFrameType> BulkheadFrameType => m_bhdFrametype;
         /// <summary>
         /// The BulkheadFrameTableModel of the open project's Root.
         /// </summary>

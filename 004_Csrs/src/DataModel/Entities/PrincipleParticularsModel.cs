@@ -21,6 +21,10 @@ namespace Csrs.DataModel.Entities
         /// The PrincipleParticularsModel of the open project's Root.
         /// </summary>
         public static PrincipleParticularsModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+        /// <summary>The project's loads (its shear force model), main parameters (the ship type) and bulkhead frame table, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Root LoadsModel => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+        [Newtonsoft.Json.JsonIgnore] public ICardmod ShipMainParameter => new Cardmod();
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkheadFrameTableModel => LoadsModel?.BulkheadFrameTableModel;
 
         /// <summary>
         /// Raised with the property name whenever an error of a principal particular is shown

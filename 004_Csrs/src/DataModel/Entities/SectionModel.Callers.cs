@@ -160,5 +160,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> Geometries => GeometryList;
         /// <summary>The section's double bottom height (m), as the hull girder shear assessment reads it.</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> HDept => Hdb;
+        /// <summary>The section's frame and x-coordinate (m) under the names the hull girder shear assessment's loads step reads.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> PositionID => FrameNo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AxialLocation => X;
     }
 }

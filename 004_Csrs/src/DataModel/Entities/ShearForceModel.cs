@@ -75,6 +75,8 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<PermissibleSF> Permissible { get => PSWSF; set => PSWSF = value; }
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TotalSFOutput> TotalSFOutputs { get => TotalSF; set => TotalSF = value; }
+        /// <summary>The still water and wave shear force stations, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<TotalSFOutput> StillWaterAndWaveShearForce => TotalSF;
         /// <summary>While set, the permissible rows raise no collection change.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool SuppressCollectionChanged { get => PSWSF != null && PSWSF.SuppressCollectionChanged; set { if (PSWSF != null) PSWSF.SuppressCollectionChanged = value; } }

@@ -56,5 +56,27 @@ namespace Csrs.DataModel.Entities
         public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> TotalSFItems => SFItem;
         [Newtonsoft.Json.JsonIgnore]
         public double XL => X.Value;
+        private DataAttribute<int> m_positionId;
+        /// <summary>
+        /// The station's position id, as the hull girder shear assessment reads it: the station's
+        /// frame until the assessment sets there the frame of the bulkhead bounding the section.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> PositionID { get => m_positionId ?? (m_positionId = new DataAttribute<int>(FrameNumber.Nvalue ?? 0)); set => m_positionId = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> ShearForceValues => SFItem;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> AxialLocation => X;
+        /// <summary>A copy of the station (its frame, offset, position, values and position id).</summary>
+        public TotalSFOutput GetClone()
+        {
+            TotalSFOutput clone = new TotalSFOutput { SFItem = SFItem };
+            clone.FrameNumber.Nvalue = FrameNumber.Nvalue;
+            clone.Offset.Nvalue = Offset.Nvalue;
+            clone.XLRatio.Nvalue = XLRatio.Nvalue;
+            clone.X.Nvalue = X.Nvalue;
+            clone.PositionID = new DataAttribute<int>(PositionID.Value);
+            return clone;
+        }
 }
 }
