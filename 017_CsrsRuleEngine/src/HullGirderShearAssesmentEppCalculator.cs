@@ -11,7 +11,7 @@ namespace Csrs.RuleEngine
     /// <summary>
     /// Calculator to calcualte shear sssessment for the provided section
     /// </summary>
-    class HullGirderShearAssesmentEppCalculator : ADataModelRuleCalculator
+    partial class HullGirderShearAssesmentEppCalculator : ADataModelRuleCalculator
     {
         #region Fields and Instances
 

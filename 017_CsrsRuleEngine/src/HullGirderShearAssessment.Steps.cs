@@ -150,6 +150,60 @@ namespace Csrs.RuleEngine
         public double L_m { get; set; }
         public double Hbd_m { get; set; }
 
+        /// <summary>The id of the section whose hull girder result the assessment writes.</summary>
+        public int Id => m_currentSection.SectionID.Value;
+
+        /// <summary>The panel calculator's names of the permissible shear stress, net thickness and shear capacity steps and their results.</summary>
+        public void SetEppAttributes(EnumDesignLoadScenario designLoad, MaterialModel material) => CalcPermissibleShearStress(designLoad, material);
+        public void CalculateShearCapacity(double shearFlow) => CalcHullGirderShearCapacity(shearFlow);
+        public double TauCrit => ShearCapacity;
+        public double PlateThicknessC => NetThickness;
+        public double CoeffKs => BucklingFactor;
+
+        /// <summary>The panel's thicknesses (mm), sides a and b (mm), aspect ratio and shear buckling, and the girth (mm) of its strake.</summary>
+        public double RequiredThickness { get; private set; }
+        public double OfferedThickness { get; private set; }
+        public double GrossThickness { get; private set; }
+        public double CorrosionAddition { get; private set; }
+        public double PlateLength { get; private set; }
+        public double PlateBreadth { get; private set; }
+        public double Aspect { get; private set; }
+        public double BucklingFactor { get; private set; }
+        public double ReductionFactor { get; private set; }
+        public double ShearBucklingCapacity { get; private set; }
+        public double DeckStrakeClioseToBilge { get; private set; }
+
+        /// <summary>
+        /// The net thickness of the panel from its offered net thickness (CalcNetThicknessOfPanel),
+        /// then its shear buckling (CSR Pt 1 Ch 8 Sec 5 [2.2], Table 3 case 15): buckling factor
+        /// K = sqrt(3) (5.34 + 4 / alpha^2) for the aspect ratio alpha = a / b, slenderness
+        /// lambda = sqrt(ReH / (K sigmaE)) with sigmaE = 0.9 E (t / b)^2, reduction factor
+        /// C = 1 up to lambda 0.84 and 0.84 / lambda beyond, capacity tau-c = C ReH / sqrt(3); the
+        /// required thickness is the net thickness that keeps C at 1.
+        /// </summary>
+        public void CalculateHGShearAssessment(EPPModel epp, EnumDesignLoadScenario designLoad, MaterialModel material, double tOffrd)
+        {
+            CalcNetThicknessOfPanel(epp, designLoad, material, tOffrd);
+            StrakeModel strake = m_currentSection.StrakeList?.FirstOrDefault(p => epp.StrakeIdList.Contains(p.StrakeID.Value));
+            OfferedThickness = tOffrd;
+            GrossThickness = strake?.Thickness.Value ?? epp.Thickness.Value;
+            CorrosionAddition = strake?.CorrosionAddition.Value ?? 0;
+            DeckStrakeClioseToBilge = strake == null ? 0 : Math.Sqrt(Math.Pow(strake.EndY.Value - strake.StartY.Value, 2) + Math.Pow(strake.EndZ.Value - strake.StartZ.Value, 2));
+            PlateLength = Math.Max(epp.Length.Value, epp.Width.Value);
+            PlateBreadth = Math.Min(epp.Length.Value, epp.Width.Value);
+            Aspect = PlateBreadth > 0 ? PlateLength / PlateBreadth : 0;
+            BucklingFactor = Aspect > 0 ? Math.Sqrt(3) * (5.34 + 4 / (Aspect * Aspect)) : 0;
+            double reH = material.YieldStrength.Value;
+            double sigmaE = PlateBreadth > 0 ? 0.9 * YoungsModulus * Math.Pow(NetThickness / PlateBreadth, 2) : 0;
+            double lambda = BucklingFactor * sigmaE > 0 ? Math.Sqrt(reH / (BucklingFactor * sigmaE)) : 0;
+            ReductionFactor = lambda <= 0.84 ? 1 : 0.84 / lambda;
+            ShearBucklingCapacity = ReductionFactor * reH / Math.Sqrt(3);
+            RequiredThickness = BucklingFactor > 0 ? PlateBreadth * Math.Sqrt(reH / (0.84 * 0.84 * BucklingFactor * 0.9 * YoungsModulus)) : 0;
+        }
+
+        /// <summary>Young's modulus of steel, N/mm2.</summary>
+        private const double YoungsModulus = 206000;
+
         /// <summary>The wave generator mode of a design scenario in the explanations (.8's naming).</summary>
         private string GetWaveGeneratorModeString(EnumDesignLoadScenario design) => LoadScenarioNaming(design);
 
@@ -251,6 +305,12 @@ namespace Csrs.RuleEngine
     /// </summary>
     internal static class HullGirderShearStrakeForms
     {
+        /// <summary>The ids of the strakes the section's panel lies on.</summary>
+        public static List<int> GetStrakeIdsForSectionId(this IDataQueryAPI dataQuery, int sectionId, int eppId)
+        {
+            return SectionModel.GetSectionModel(sectionId)?.EppList?.FirstOrDefault(p => p.EPPId.Value == eppId)?.StrakeIdList ?? new List<int>();
+        }
+
         /// <summary>The vertical wave shear force (kN) at x (m) of the ship of length l and breadth b, its block coefficient at the draught (Pt 1 Ch 4 Sec 4 [3.3.1]).</summary>
         public static double GetWaveShearForce(this ShearForce shearForce, AssessmentType assessmentType, EnumDesignLoadScenario design, double l, double b, double draught, double x, bool positive)
         {
@@ -287,6 +347,20 @@ namespace Csrs.RuleEngine
         public static double GetLongBtmHeight(this INonRuleManager manager, SectionModel section, double breadth, int end, bool start)
         {
             return HullGirderShearAssessment.LongitudinalBulkheadExtent(section, breadth, start) / 1000.0;
+        }
+    }
+
+    /// <summary>The panel calculator's log and material library.</summary>
+    partial class HullGirderShearAssesmentEppCalculator
+    {
+        private static class Logger
+        {
+            public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        private static class LibraryManager
+        {
+            public static MaterialModel GetMaterial(int materialId) => ModelManager.GetMaterial(materialId);
         }
     }
 }

@@ -281,5 +281,61 @@ namespace Csrs.Tests
                 AppContext.Current.ShipType = shipType;
             }
         }
+
+        [Fact]
+        public void PanelCalculator_ABilgePanelGetsItsShearCapacityStressesAndShearBucklingFromItsStrakesMaterialAndShearFlow()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            section.SectionID.Value = 41;
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 3;
+            strake.MaterialID.Value = 9;
+            strake.Thickness.Value = 11;
+            strake.CorrosionAddition.Value = 2;
+            strake.EndZ.Value = 3000;
+            section.StrakeList.Add(strake);
+            var epp = Panel(StrakeTypes.WTDWNSYMMETRICALBILGE, 0, 800);
+            epp.EPPId.Value = 7;
+            epp.StrakeIdList.Add(3);
+            epp.EPPLength.Value = 3.2;
+            epp.EPPBreadth.Value = 800;
+            section.EppList = new List<EPPModel> { epp };
+            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
+            var steel = Steel(0.78);
+            steel.MaterialID.Value = 9;
+            steel.YieldStrength.Value = 315;
+            root.ProjectLibrary.MaterialList = new ObservableCollectionExtention<MaterialModel> { steel };
+            var flow = new ShearInformation();
+            flow.EPPID.Value = 7;
+            flow.StartShear.Value = 10000;
+            flow.EndShear.Value = 20000;
+            flow.MaxShearFlow.Value = -20000;
+            var results = new HullGirderResultsModel();
+            results.ShearForceBendingMomentResult[ShearDistributionType.Maximum] = new ObservableCollectionExtention<ShearInformation> { flow };
+            var assessment = new HullGirderShearAssessment(section);
+            var calculator = (ADataModelRuleCalculator)System.Activator.CreateInstance(typeof(HullGirderShearAssessment).Assembly.GetType("Csrs.RuleEngine.HullGirderShearAssesmentEppCalculator"),
+                section, EnumDesignLoadScenario.HSA_FD1_PEAK, assessment, results);
+
+            calculator.Calculate(epp);
+
+            // Offered net thickness t - tc/2 = 10 mm; Q = tau t / |qv| with tau = 120 / k.
+            var stress = flow.ShearStressModel[EnumDesignLoadScenario.HSA_FD1_PEAK];
+            Assert.Equal(120 / 0.78 * 1e-3 * 10 / 0.02, stress.ShearCapacity.Value, 6);
+            Assert.Equal(1000, stress.StartShearStress.Value, 6);
+            Assert.Equal(-2000, stress.MaxShearStres.Value, 6);
+            Assert.Equal(0.78, stress.K.Value, 6);
+            // 3200 x 800 panel: K = sqrt(3) (5.34 + 4 / 16), lambda = 1.0598 > 0.84, C = 0.84 / lambda.
+            var buckling = flow.DesignLoadDependent[EnumDesignLoadScenario.HSA_FD1_PEAK];
+            Assert.Equal(9.682164, buckling.BucklingFactor.Value, 5);
+            Assert.Equal(0.792638, buckling.ReductionFactor.Value, 5);
+            Assert.Equal(144.15345, buckling.ShearBucklingCapacity.Value, 4);
+            Assert.Equal(12.61609, buckling.RequiredThickness.Value, 4);
+            Assert.Equal(0.8, buckling.DeckStrakeLength.Value, 6);
+            Assert.Equal(3.0, buckling.BilgeKeelStrakeLength.Value, 6);
+            Assert.Equal(0.792638, flow.Psi.Value, 5);
+            Assert.Equal(11, flow.GrossThickness.Value, 6);
+            Assert.Equal(41, flow.HullGirderId);
+        }
     }
 }

@@ -479,6 +479,9 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> EPPType => EPPLabel;
         public DataAttribute<double> Thickness => PlateThkMax;
         public DataAttribute<int> Id => EPPId;
+        /// <summary>The panel's long side a and short side b (mm), as the hull girder shear assessment's panel calculator reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Length => new DataAttribute<double>((EPPLength.Value ?? 0) * 1000);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Width => new DataAttribute<double>(EPPBreadth.Value ?? 0);
         public DataAttribute<int> MaterialId => MaterialID;
         public Point3D StartPoint => EPPPoint1InM;
 

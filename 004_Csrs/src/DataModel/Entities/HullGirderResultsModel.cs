@@ -22,6 +22,9 @@ namespace Csrs.DataModel.Entities
         /// The results of the hull girder bending assessment of the section.
         /// </summary>
         public HullGirderBM BendingAssessment { get; set; } = new HullGirderBM();
+        // The shear results (the panels' shear flows by distribution), as the hull girder shear assessment's panel calculator reads them.
+        [Newtonsoft.Json.JsonIgnore] public HullGirderResultsModel ShearResults => this;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>> Shears => ShearForceBendingMomentResult;
         // Members the modeler reads.
         /// <summary>The shear flows of the section's end-point positions by distribution (the shear flow procedure fills it, the cross-section viewport plots it).</summary>
         public Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>> ShearForceBendingMomentResult { get; set; } = new Dictionary<ShearDistributionType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<ShearInformation>>();

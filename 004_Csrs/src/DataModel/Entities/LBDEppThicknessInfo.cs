@@ -125,6 +125,21 @@ namespace Csrs.DataModel.Entities
         /// registration line, each with the same shared validation, description and unit. The first
         /// argument comes from nameof, so renaming a property keeps its registered name in step.
         /// </summary>
+        #region shear buckling of deck and bilge panels (hull girder shear assessment)
+        public NDataAttribute<double> RequiredThickness { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> OfferedThickness { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GrossThickness { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> NetThickness { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> CorrosionAddition { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> PlateLength { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> PlateBreadth { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> AspectRatio { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BucklingFactor { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> ReductionFactor { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> ShearBucklingCapacity { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> DeckStrakeLength { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BilgeKeelStrakeLength { get; set; } = new NDataAttribute<double>();
+        #endregion
         public LBDEppThicknessInfo()
         {
             #region for N1 15.1.5 E.2 minimum thickness of bulkhead plate(i)

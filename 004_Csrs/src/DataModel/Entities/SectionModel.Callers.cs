@@ -163,5 +163,6 @@ namespace Csrs.DataModel.Entities
         /// <summary>The section's frame and x-coordinate (m) under the names the hull girder shear assessment's loads step reads.</summary>
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> PositionID => FrameNo;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AxialLocation => X;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => SectionID;
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
@@ -319,12 +320,42 @@ namespace Csrs.DataModel.Entities
             get { return m_isStringerEffect; }
             set { m_isStringerEffect =value ; }
         }
+        // Members the hull girder shear assessment's panel calculator writes: the shear flows, the
+        // strake's gross thickness and corrosion addition, the results by load scenario.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> EppId => EPPID;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StartShearFlow => StartShear;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndShearFlow => EndShear;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YNA => GrossThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Datum => Tc;
+        [Newtonsoft.Json.JsonIgnore]
+        public LoadScenarioAttribute<LBDEppThicknessInfo> LoadScenarioThicknessInfo { get => DesignLoadDependent as LoadScenarioAttribute<LBDEppThicknessInfo>; set => DesignLoadDependent = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public LoadScenarioAttribute<ShearStress> LoadScenarioShearStress { get => ShearStressModel as LoadScenarioAttribute<ShearStress>; set => ShearStressModel = value; }
+        /// <summary>Whether the panel's thickness and shear buckling are assessed, and the id of the section whose hull girder result holds them.</summary>
+        public bool Validated { get; set; }
+        public int HullGirderId { get; set; }
+        /// <summary>The panel's shear buckling reduction: its lowest shear buckling capacity over the load scenarios relative to the shear yield stress ReH / sqrt(3) (1 without buckling results).</summary>
+        public NDataAttribute<double> Psi { get; set; } = new NDataAttribute<double>();
+
+        /// <summary>Sets Psi for the yield strength ReH (N/mm2) of the panel's material.</summary>
+        public void UpdatePsiInfo(double yieldStrength)
+        {
+            var capacities = DesignLoadDependent?.Values.Select(p => p.ShearBucklingCapacity.Value).ToList();
+            Psi.Value = capacities == null || capacities.Count == 0 || yieldStrength <= 0 ? 1 : capacities.Min() * System.Math.Sqrt(3) / yieldStrength;
+        }
+
         // Members the modeler reads.
         /// <summary>The opening (perforation) in the plate the shear flows through, when it has one: the plot narrows the flow by its depth.</summary>
         public ShearPerforation PerforationDetail { get; set; }
     }
 
     /// <summary>A perforation of a shear-carrying plate (written from the cross-section viewport's shear-flow plot).</summary>
+    /// <summary>Results by design load scenario; Set puts (or replaces) the scenario's result.</summary>
+    public class LoadScenarioAttribute<T> : ObservableDictionary<EnumDesignLoadScenario, T>
+    {
+        public void Set(EnumDesignLoadScenario scenario, T value) => this[scenario] = value;
+    }
+
     public class ShearPerforation
     {
         public double PerforationDepth { get; set; }

@@ -94,5 +94,12 @@ namespace Csrs.DataModel.Entities
             get { return m_k; }
             set { m_k = value; }
         }
+        // The names the hull girder shear assessment's panel calculator writes: the capacity, the
+        // net thickness, the largest stress, the material factor k and the shear buckling factor.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ShearStressCapacity => ShearCapacity;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> PlateThickness => EffectiveThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaxShearStress => MaxShearStres;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaterialFactor => K;
+        public NDataAttribute<double> KsValue { get; set; } = new NDataAttribute<double>();
     }
 }

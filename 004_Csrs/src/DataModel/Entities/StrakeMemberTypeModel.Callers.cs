@@ -36,5 +36,6 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> Bracket { get; set; }
         public DataAttribute<double?> BracketDepth { get; set; }
         public DataAttribute<double?> BracketOffset { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> MaterialId => MaterialID;
     }
 }

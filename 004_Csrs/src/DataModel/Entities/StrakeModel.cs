@@ -669,6 +669,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMax => new DataAttribute<double>(Geometry?.ZMax ?? MaxZ);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMin => new DataAttribute<double>(Geometry?.ZMin ?? MinZ);
         [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => Geometry?.Nodes ?? new List<Node>();
+        /// <summary>The strake's id, material, member types, gross thickness and corrosion addition, as the hull girder shear assessment's panel calculator reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => StrakeID;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> MaterialId => MaterialID;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StrakeMemberTypeModel> StrakeMemberTypes => LongCorrBulkHeadModel;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> YNA => Thickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Datum => CorrosionAddition;
     }
 
 
