@@ -209,7 +209,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The minimum still water shear force at each of the bulkheads (CSR Pt 1 Ch 4 Sec 4 [2.3]):
-        /// at a transverse bulkhead, the larger of the values of the cargo tanks aft and forward of
+        /// at a transverse bulkhead, the larger (in size) of the values of the cargo tanks aft and forward of
         /// it (HullGirderLoadsFormula_July2012.StillWaterSF_QswMin from the tank's breadth, length,
         /// centre and side tank volumes, three tanks abreast where side tanks are tabled, else
         /// two), kept by the bulkhead's frame in QswMinPosValues / QswMinNegValues.
@@ -235,8 +235,9 @@ namespace Csrs.RuleEngine
                         .Sum(p => tanks.CargoTankColl?.FirstOrDefault(c => c.HoldId.Value == p.HoldId.Value)?.VST.Value ?? 0);
                     pos = Math.Max(pos, HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
                         tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, true));
-                    neg = Math.Max(neg, HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
-                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, false));
+                    double tankNeg = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
+                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, false);
+                    neg = Math.Abs(tankNeg) > Math.Abs(neg) ? tankNeg : neg;
                 }
                 QswMinPosValues[frame] = new Csrs.Common.Base.DataAttribute<double>(pos);
                 QswMinNegValues[frame] = new Csrs.Common.Base.DataAttribute<double>(neg);

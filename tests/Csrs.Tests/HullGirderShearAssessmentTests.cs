@@ -283,6 +283,81 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void LoadsDependent_ATankerSectionTakesTheBulkheadMinimumStillWaterShearForceInterpolatedBetweenItsBoundingBulkheads()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var shipType = AppContext.Current.ShipType;
+            var frames = root.FrameTableModel.FLCollection;
+            var tables = (root.BulkheadFrameTableModel.BHDDHOTInfo, root.BulkheadFrameTableModel.BHDFrameType.Value, root.CargoTankModel.CTDHOTColl);
+            AppContext.Current.ShipType = ShipType.DHOTWithoutCorr;
+            try
+            {
+                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+                root.PrincipleParticularsModel.ScantlingDraught.Value = 15;
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+                foreach (int frame in new[] { 80, 120, 160 })
+                {
+                    var location = new FrameLocation();
+                    location.FrameNumber.Value = frame;
+                    location.DistanceFromAE.Value = frame;
+                    root.FrameTableModel.FLCollection.Add(location);
+                }
+                // Cargo tanks COT1 (frames 80-120, 40 m) and COT2 (120-160, 50 m), 20 m broad, two abreast.
+                var centre = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>(), CHCollection = new ObservableCollectionExtention<CargoHold>() };
+                var tanks = new CargoTankDHOT { TankInfoColl = new ObservableCollectionExtention<TankInformation>(), CTPortSideColl = new ObservableCollectionExtention<CargoTank>() };
+                foreach (var (id, from, to) in new[] { ("COT1", 80, 120), ("COT2", 120, 160) })
+                {
+                    var hold = new CargoHold();
+                    hold.HoldId.Value = id;
+                    hold.StartFrame.Value = from;
+                    hold.EndFrame.Value = to;
+                    centre.CHCollection.Add(hold);
+                    var tank = new TankInformation();
+                    tank.TankID.Value = id;
+                    tank.BLocal.Value = 20;
+                    tank.LC.Value = id == "COT1" ? 40 : 50;
+                    tanks.TankInfoColl.Add(tank);
+                }
+                foreach (int frame in new[] { 80, 120, 160 })
+                {
+                    var bulkhead = new Bulkhead();
+                    bulkhead.FrameNumber.Value = frame;
+                    centre.BHCollection.Add(bulkhead);
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.TANKER_TRANSVERSE;
+                root.BulkheadFrameTableModel.BHDDHOTInfo = new BHDFrameTableDHOT { CentreTank = centre, SideTank = new BHDFrameTable() };
+                root.CargoTankModel.CTDHOTColl = tanks;
+                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
+                {
+                    Station(90, 90, EnumDesignLoadScenario.Ballast, 1000, -1000),
+                    Station(110, 110, EnumDesignLoadScenario.Ballast, 2000, -3000),
+                    Station(130, 130, EnumDesignLoadScenario.Ballast, 0, 0),
+                };
+                section.X.Value = 100;
+                section.FrameNo.Value = 100;
+                var assessment = new HullGirderShearAssessment(section);
+
+                assessment.CalcLoadsDependent(EnumDesignLoadScenario.Ballast);
+
+                // Qsw-min = 0.4 rho g b l T: 48265.2 kN at the aft bulkhead (COT1), the larger
+                // 60331.5 kN at the forward one (COT1 | COT2); the section lies half way.
+                Assert.Equal(54298.35, assessment.QswMinPos.Value, 6);
+                Assert.Equal(-54298.35, assessment.QswMinNeg.Value, 6);
+                Assert.Equal(54298.35, assessment.QswPos.Value, 6);
+                Assert.Equal(-54298.35, assessment.QswNeg.Value, 6);
+            }
+            finally
+            {
+                AppContext.Current.ShipType = shipType;
+                root.FrameTableModel.FLCollection = frames;
+                root.BulkheadFrameTableModel.BHDDHOTInfo = tables.BHDDHOTInfo;
+                root.BulkheadFrameTableModel.BHDFrameType.Value = tables.Value;
+                root.CargoTankModel.CTDHOTColl = tables.CTDHOTColl;
+            }
+        }
+
+        [Fact]
         public void PanelCalculator_ABilgePanelGetsItsShearCapacityStressesAndShearBucklingFromItsStrakesMaterialAndShearFlow()
         {
             var section = Section();
