@@ -345,16 +345,7 @@ namespace Csrs.Tests.Modeler
             table.FSCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.FrameSpacing> { Row(0, 20, 800), Row(20, 40, 700) };
             Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").FrameTableModel = table;
 
-            var viewport = (TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TwoDimFrameViewport));
-            void Set(string field, object value) =>
-                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
-            var view = new LongFrame2DView();
-            var ruler = new devDept.Eyeshot.Layer("RulerLayer");
-            Set("m_frame2dView", view);
-            Set("rulerLayer", ruler);
-            Set("_rulerLabels", new devDept.Eyeshot.Labels.LabelList());
-            Set("_textonlyFont", new System.Drawing.Font("Tahoma", 8));
-            Set("m_frameRows", new Dictionary<int, System.Tuple<int, int>>());
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
             ((Csrs.Modeler.IFrameSketcher)viewport).CreateRuler(table.FSCollection);
 
             // One tick a frame, frame 0 at 60 m, then 0.8 m a frame up to frame 20 and 0.7 m a frame beyond.
@@ -366,6 +357,25 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(90, ticks[40], 6);
             // Every tenth frame is numbered under its tick.
             Assert.Equal(new[] { "0", "10", "20", "30", "40" }, view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>().Select(l => l.Text));
+        }
+
+        /// <summary>
+        /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
+        /// its Eyeshot view, the ruler layer and the ruler's labels and font.
+        /// </summary>
+        internal static TwoDimFrameViewport FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler)
+        {
+            var viewport = (TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TwoDimFrameViewport));
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            view = new LongFrame2DView();
+            ruler = new devDept.Eyeshot.Layer("RulerLayer");
+            Set("m_frame2dView", view);
+            Set("rulerLayer", ruler);
+            Set("_rulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            Set("_textonlyFont", new System.Drawing.Font("Tahoma", 8));
+            Set("m_frameRows", new Dictionary<int, System.Tuple<int, int>>());
+            return viewport;
         }
 
         /// <summary>

@@ -286,5 +286,70 @@ namespace Csrs.Tests
                     System.IO.Directory.Delete(dir, true);
             }
         }
+    
+        [Fact]
+        public void ReportGraphicsDrawTheMidshipSectionWithTheShipsOutlineAndTheFramesAndSaveBothBesideTheProject()
+        {
+            // The viewports as their views set them up (this registers a root of its own, so first).
+            var viewport = Csrs.Tests.Modeler.ModelerTests.Viewport();
+            SectionModel midship = Csrs.Tests.Modeler.ModelerSectionTests.LSection();
+            midship.IsMidShipSection.Value = true;
+            var frameViewport = Csrs.Tests.Modeler.ModelerTests.FrameViewport(out Csrs.Modeler.LongFrame2DView frameView, out devDept.Eyeshot.Layer ruler);
+
+            var root = new Root();
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "graphics" + System.Guid.NewGuid().ToString("N"));
+            root.ProjectModel.ProjectFolder.Value = folder;
+            root.ProjectModel.ProjectName.Value = "Ship";
+            root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
+            root.PrincipleParticularsModel.MouldedDepth.Value = 20;
+            var aft = new SectionModel { StrakeList = new List<StrakeModel>(), GeometryList = new ObservableCollectionExtention<GeometryModel>() };
+            aft.SectionID.Value = 2;
+            root.LongModelinglModel.SectionList.Add(aft);
+            root.LongModelinglModel.SectionList.Add(midship);
+            var spacing = new FrameSpacing();
+            spacing.StartFrame.Value = 0;
+            spacing.EndFrame.Value = 10;
+            spacing.Spacing.Value = 800;
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { spacing };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<GraphicsViewModel>("GraphicsViewModel", new ContainerControlledLifetimeManager());
+            var graphics = container.Resolve<GraphicsViewModel>("GraphicsViewModel");
+            try
+            {
+                // The section viewport's steps as the view takes them: the midship section, then the
+                // contact diagram's unit drawing of the ship (breadth x depth in mm) on its sketcher.
+                graphics.Render3D(viewport);
+                Assert.Same(midship, viewport.SelectedSection);
+                Assert.Equal(2, Csrs.Modeler.SectionGeometry.CurrentLayout.m_geomList[1].CurveList.Count);
+                Assert.True(ReportUIModule.ReportConversionFunctions.ConvertToMM(root.PrincipleParticularsModel.Breadth, "mm", out double breadth));
+                Assert.True(ReportUIModule.ReportConversionFunctions.ConvertToMM(root.PrincipleParticularsModel.Depth, "mm", out double depth));
+                Csrs.Modeler.ISketcher sketcher = ReportUIModule.View.Graphics.Sketcher;
+                Assert.Same(viewport, sketcher);
+                sketcher.CreateContactUnitDrawing(depth, breadth);
+                sketcher.BuildUnitDrawing(true);
+                var view = Csrs.Modeler.SectionGeometry.CurrentLayout.m_viewPort;
+                var drawing = view.Entities.Where(e => e.LayerName == "UnitDrawing").ToList();
+                Assert.Equal(new[] { 32000.0, 20000 }, drawing.OfType<devDept.Eyeshot.Entities.LinearDim>().Select(d => System.Math.Round(d.Distance, 6)));
+                var outline = drawing.OfType<devDept.Eyeshot.Entities.Line>().ToList();
+                Assert.Equal(4, outline.Count);
+                Assert.Equal(-16000, outline.Min(l => l.StartPoint.Y), 6);
+                Assert.Equal(20000, outline.Max(l => l.StartPoint.Z), 6);
+
+                // The frame viewport gets the frame table's frames on its ruler.
+                graphics.Render2D(frameViewport);
+                Assert.Equal(11, frameView.Entities.Count(e => e.LayerIndex == frameView.Layers.IndexOf(ruler)));
+
+                // Once shown, both drawings are saved for the report beside the project.
+                graphics.ContentRendered();
+                string saved = System.IO.Path.Combine(folder, "Reports", "Graphics");
+                foreach (string image in new[] { "Section.jpeg", "Frames.jpeg" })
+                    Assert.Equal(new byte[] { 0xFF, 0xD8 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(saved, image)).Take(2).ToArray());
+            }
+            finally
+            {
+                if (System.IO.Directory.Exists(folder))
+                    System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -391,6 +391,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         ///     The Moulded breadth, BMLD
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Breadth => MouldedBreadth;
         public DataAttribute<double> MouldedBreadth
         {
             get => m_mouldedBreadth;

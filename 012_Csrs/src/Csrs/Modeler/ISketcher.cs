@@ -310,6 +310,10 @@ namespace Csrs.Modeler
 
         void ClearViewPort();
         void HideCoordinates(bool visible);
+
+        /// <summary>The report's contact diagram: the unit drawing of the ship (depth and breadth in mm) is made, then put on the view.</summary>
+        void CreateContactUnitDrawing(double depth, double breadth);
+        void BuildUnitDrawing(bool regen);
     }
 
     /// <summary>

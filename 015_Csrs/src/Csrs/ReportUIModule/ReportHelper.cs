@@ -22,6 +22,8 @@ namespace Csrs.ReportUIModule
 
         public static FrameTableModel GetFrameTableModel() => Project?.FrameTableModel;
 
+        public static LongModelinglModel GetLongModelingModel() => Project?.LongModelinglModel;
+
         public static PrincipleParticularsModel GetPrincipleParticularsModel() => Project?.PrincipleParticularsModel;
 
         public static ProjectModel GetCurrentActiveProject() => Project?.ProjectModel;
@@ -31,5 +33,16 @@ namespace Csrs.ReportUIModule
         /// <summary>The kind of loads (0 strength, 1 fatigue) of the activated model's hull girder load item, if it has one.</summary>
         public static int? GetCurrentHullGirderLoadType() =>
             GetAllHullGirderLoadData()?.HullGirderLoadItems?.FirstOrDefault(i => i.ModelId.Value == AppContext.Current.ModelID)?.LoadType;
+    }
+
+    /// <summary>The unit conversions of the report graphics (written from their call).</summary>
+    internal static class ReportConversionFunctions
+    {
+        /// <summary>The attribute's value in the given length unit (mm); false when it has no unit it converts from.</summary>
+        public static bool ConvertToMM(Csrs.Common.Base.DataAttribute<double> value, string unit, out double result)
+        {
+            result = 0;
+            return value != null && value.TryGetValueAs(unit, out result);
+        }
     }
 }

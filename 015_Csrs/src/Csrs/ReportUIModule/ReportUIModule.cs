@@ -200,12 +200,9 @@ namespace Csrs.ReportUIModule
             container.RegisterType<ReportProgressModel>("ReportProgressModel", new ContainerControlledLifetimeManager());
 
             //Graphics
-            // The graphics screen is out of the build (see the csproj); it waits behind REPORT_CHARTS.
-#if REPORT_CHARTS
             container.RegisterType<object, Graphics>("Graphics");
             container.RegisterType<GraphicsViewModel>("GraphicsViewModel", new ContainerControlledLifetimeManager());
             container.RegisterType<IViewModel, GraphicsViewModel>("GraphicsViewModel");
-#endif
             // The three chart views are keyed by name, and several of those keys differ from the
             // type names (for example ChartSF is registered as "ChartSFView").
             container.RegisterType<object, ChartSF>("ChartSFView");

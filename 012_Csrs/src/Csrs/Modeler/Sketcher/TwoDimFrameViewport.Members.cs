@@ -865,6 +865,8 @@ namespace Csrs.Modeler.Sketcher
         public void InitializeView() => UpdateWebFrameScreenSelected(string.Empty);
         public void ApplyViewSettings(string viewName) => UpdateWebFrameScreenSelected(viewName);
         public void ZoomFitAll() => m_frame2dView.ZoomFit();
+        /// <summary>The report graphics' view of the frames: the whole drawing fitted.</summary>
+        public void SetDefaultViews() => ZoomFitAll();
 
         /// <summary>The camera's zoom factor (the graphics region view applies the layout's image scale).</summary>
         public double ZoomValue { get => m_frame2dView.Camera.ZoomFactor; set => m_frame2dView.Camera.ZoomFactor = value; }

@@ -296,5 +296,47 @@ namespace Csrs.Modeler.Sketcher
         public void CreateArrowsForSelectedSection(List<Dictionary<Csrs.Common.CommonEntities.Enumeration.DeckLoadType, List<Point3D>>> points, List<int> highlighted, int geomId) =>
             ((ISketcher)this).AddVerticalArrow(points, highlighted, geomId);
         double IKernel.GetSKUPDValueFromMLdataSOC(int geomId, double yCoord, bool fromModel) => ((IKernel)this).GetZInterSectionCoord(geomId, yCoord) ?? 0;
+
+        // The steps the report graphics (015 Graphics) take: the view its factory makes, the
+        // report's view settings, and the contact diagram's unit drawing of the ship.
+        public void LoadModelerFactory(AbsractModelerFactory factory, EViews type) => Init2DView(factory, type);
+
+        /// <summary>The report's view of the section: display only, without the sketcher's grid and origin symbol.</summary>
+        public void SetDefaultViews()
+        {
+            SelectionModeMulti = SelectionModeType.Display;
+            ((ISketcher)this).ShowGrid(false);
+            ((ISketcher)this).ShowOrigin(false);
+        }
+
+        /// <summary>The unit drawing made and not yet (or already) on the view.</summary>
+        private List<devDept.Eyeshot.Entities.Entity> m_unitDrawing;
+
+        /// <summary>
+        /// Makes the contact diagram's unit drawing (sizes in mm): the ship's moulded breadth x depth
+        /// outline about the centreline, with the breadth dimensioned under the base line and the
+        /// depth beside the side; a drawing made before is taken off the view.
+        /// </summary>
+        void ISketcher.CreateContactUnitDrawing(double depth, double breadth)
+        {
+            m_unitDrawing?.ForEach(entity => m_modeler2dView.Entities.Remove(entity));
+            m_unitDrawing = new List<devDept.Eyeshot.Entities.Entity>();
+            double half = breadth / 2, offset = 0.05 * Math.Max(depth, breadth);
+            var corners = new[] { new devDept.Geometry.Point3D(0, -half, 0), new devDept.Geometry.Point3D(0, half, 0), new devDept.Geometry.Point3D(0, half, depth), new devDept.Geometry.Point3D(0, -half, depth) };
+            for (int i = 0; i < corners.Length; i++)
+                m_unitDrawing.Add(new devDept.Eyeshot.Entities.Line(corners[i], corners[(i + 1) % corners.Length]));
+            m_unitDrawing.Add(new devDept.Eyeshot.Entities.LinearDim(devDept.Geometry.Plane.YZ, corners[0], corners[1], new devDept.Geometry.Point3D(0, 0, -offset), offset / 2));
+            m_unitDrawing.Add(new devDept.Eyeshot.Entities.LinearDim(devDept.Geometry.Plane.YZ, corners[1], corners[2], new devDept.Geometry.Point3D(0, half + offset, depth / 2), offset / 2));
+        }
+
+        /// <summary>Puts the unit drawing made on the view, on its own layer; with regen the entities are regenerated before it is drawn.</summary>
+        void ISketcher.BuildUnitDrawing(bool regen)
+        {
+            if (m_modeler2dView.Layers.IndexOf("UnitDrawing") < 0)
+                m_modeler2dView.Layers.Add(new devDept.Eyeshot.Layer("UnitDrawing", System.Drawing.Color.Black));
+            foreach (var entity in (m_unitDrawing ?? new List<devDept.Eyeshot.Entities.Entity>()).Where(e => !m_modeler2dView.Entities.Contains(e)))
+                m_modeler2dView.Entities.Add(entity, "UnitDrawing");
+            RefreshView(regen);
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Csrs.ReportUIModule.View
         /// set up before this view is created.
         /// </summary>
         private Microsoft.Practices.Prism.Events.IEventAggregator m_eventAggregator =
-                    Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<Microsoft.Practices.Prism.Events.IEventAggregator>();
+                    ServiceLocator.Current.GetInstance<Microsoft.Practices.Prism.Events.IEventAggregator>();
 
         TwoDimModelerViewport m_viewport;
 
@@ -94,7 +94,7 @@ namespace Csrs.ReportUIModule.View
                 double depth, breadth;
                 // Depth and breadth are converted to millimetres; on a failed conversion the
                 // fallbacks are 30000 for depth and 33000 for breadth.
-                PrincipleParticularsModel PPModel = CommonFunctions.GetPrincipleParticularsModel();
+                PrincipleParticularsModel PPModel = ReportHelper.GetPrincipleParticularsModel();
                 if (!ReportConversionFunctions.ConvertToMM(PPModel.Depth, "mm", out depth)) depth = 30000;
                 if (!ReportConversionFunctions.ConvertToMM(PPModel.Breadth, "mm", out breadth)) breadth = 33000;
 
