@@ -211,6 +211,9 @@ namespace Csrs.Common.Base
         public EnumInputType UserInput { get => InputType; set => InputType = value; }
         public EnumInputType Expression { get => InputType; set => InputType = value; }
         public EnumInputType SystemValue { get => InputType; set => InputType = value; }
+        public EnumInputType statustype { get => InputType; set => InputType = value; }
+        /// <summary>Bound cells read the value again.</summary>
+        public void Refresh() => NotifyPropertyChanged("Value");
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();
@@ -237,6 +240,10 @@ namespace Csrs.Common.Base
 
         /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
         public void SetErrorMessage(string message) => SetError(message);
+
+        /// <summary>How the value is entered, under the bulkhead frame table's name.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType EnumInputType { get => InputType; set => InputType = value; }
 
         public void ClearErrorMessage() => RemoveError();
 
@@ -320,6 +327,10 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>The value a table copies into the attribute (the bulkhead frame table's frames into a compartment's).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? DefaultValue { get => Nvalue; set => Nvalue = value; }
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()
