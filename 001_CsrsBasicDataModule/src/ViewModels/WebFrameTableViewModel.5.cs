@@ -71,7 +71,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ValuesChange(m_webFrameSpacings.Attributes);
             ValuesChange(webFrameTableWorker.GetConstraintType());
 
-            ValidateOnDelete(WebFrameSpacings, recordIndex, FrameType.WEBFRAME);
+            ValidateOnDelete(WebFrameSpacings, recordIndex, FrameType.AftForeSide);
         }
 
         private void ValidateOnDelete(ObservableCollectionExtention<WebFrameSpacing> _frameSpacing, int p_intRecordIndex, FrameType _fType)

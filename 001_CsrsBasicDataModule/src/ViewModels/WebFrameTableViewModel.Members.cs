@@ -36,6 +36,51 @@ namespace Csrs.BasicDataModule.ViewModels
             FrameType.AftForeDeck, FrameType.AftForeSide
         };
 
+        /// <summary>The grid command running on the aft/fore side spacing tab ("Paste", "Insert" ...), as the view sets it.</summary>
+        public string Webframespacingtabselectedindex { get; set; }
+
+        /// <summary>The spacing rows of the aft and fore side zone.</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> WebFrameSpacings =>
+            m_webFrameTableModel?.WebFSCollection != null && m_webFrameTableModel.WebFSCollection.ContainsKey(FrameType.AftForeSide) ? m_webFrameTableModel.WebFSCollection[FrameType.AftForeSide] : null;
+
+        private WebFrameTableWorker webFrameTableWorker => new WebFrameTableWorker(m_webFrameTableModel);
+
+        /// <summary>Values of the web frame table changed (a row's frames or cells, or the web frame locations): its update
+        /// time moves on, and a frame given an input type is marked so.</summary>
+        private void ValuesChange(object changed, EnumInputType? inputType = null)
+        {
+            if (inputType.HasValue && changed is Csrs.Interfaces.IDataAttribute attribute)
+                attribute.InputType = inputType.Value;
+            m_webFrameTableModel.LastUpdateTS = System.DateTime.Now;
+        }
+
+        /// <summary>The steps on the aft and fore side zone's rows: a new row, its values, and the zone's constraining locations.</summary>
+        private sealed class WebFrameTableWorker
+        {
+            private readonly WebFrameTableModel m_model;
+
+            public WebFrameTableWorker(WebFrameTableModel model)
+            {
+                m_model = model;
+            }
+
+            public WebFrameSpacing AddWebFrame() => new WebFrameSpacing();
+
+            /// <summary>A new row belongs to the aft and fore side zone.</summary>
+            public void InsertValues(WebFrameSpacing row, WebFrameTableModel model)
+            {
+                row.FrameType.Value = FrameType.AftForeSide;
+            }
+
+            public void SetAttributesValues(IEnumerable<Csrs.Common.Base.NDataAttribute<int>> attributes, int value)
+            {
+                foreach (var attribute in attributes)
+                    attribute.Nvalue = value;
+            }
+
+            public ObservableCollectionExtention<WebFrameLocation> GetConstraintType() => m_model.GetConstraintType(FrameType.AftForeSide);
+        }
+
         /// <summary>
         /// Start frame, end frame and spacing edits of a row go to their handlers.
         /// </summary>

@@ -324,6 +324,13 @@ namespace Csrs.Common.Base
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
 
+        /// <summary>A frame cell as the web frame table reads it: its number, or null when none is set.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? FrameNum => Nvalue;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public T FrameNumber => Value;
+
         /// <summary>The value a table copies into the attribute (the bulkhead frame table's frames into a compartment's).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public T? DefaultValue { get => Nvalue; set => Nvalue = value; }

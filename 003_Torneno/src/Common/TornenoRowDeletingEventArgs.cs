@@ -50,6 +50,9 @@ namespace Csrs.Common
     /// <summary>The selected rows and the row this call is for, as the load case control names them.</summary>
     public IList DataItems { get { return this.m_selectedRecords; } }
     public object DataItem { get { return this.m_delObject; } }
+    // The web frame table's names of the deleted row and its place.
+    public object Record { get { return this.m_delObject; } }
+    public int TargetRowIndex { get { return this.m_index; } }
     /// <summary>
     /// CanDelete as the load case control names it: left true the grid removes the row; set
     /// false where the screen removes the rows itself or refuses.

@@ -114,6 +114,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // A value left unset that the compartment screen shows as missing.
         Empty,
         // The tank detection grid's names: a field shown only, and one the user edits.
+        // How the web frame table marks the aft frame of a zone's default row.
+        HARDENEDBATH,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         View = ReadOnly,

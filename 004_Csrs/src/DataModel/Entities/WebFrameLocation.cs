@@ -31,6 +31,10 @@ namespace Csrs.DataModel.Entities
             m_xDistanceFromAE = base.RegisterNewProperty<double>("XDistanceFromAE", this.ValidateData, "X Distance From AE");
         }
 
+        /// <summary>How many spacing rows bounding this location were deleted.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int DeleteCount { get; set; }
+
         public DataAttribute<int> WebFrameSpaceID
         {
             get { return m_webFrameSpaceID; }

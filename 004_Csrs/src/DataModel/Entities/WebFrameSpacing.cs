@@ -137,6 +137,11 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         // Members the modeler reads.
+        /// <summary>The web frame table's names: the row's aft (start) and fore (end) frames, and their cells.</summary>
+        [JsonIgnore] public NDataAttribute<int> m_ftFrameAft => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> m_ftFrameFore => EndFrame;
+        [JsonIgnore] public NDataAttribute<int>[] AftFrameAttributes => new[] { StartFrame };
+        [JsonIgnore] public NDataAttribute<int>[] ForeFrameAttributes => new[] { EndFrame };
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
     }

@@ -127,6 +127,14 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public string SelectedRegion { get; set; }
 
+        /// <summary>The web frame locations that constrain a zone's rows: whether a zone has them, and which they are.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public WebFrameTableModel WebFrameConstraint => this;
+
+        public bool ConstraintInfo(FrameType frameType) => WebFLCollection != null && WebFLCollection.ContainsKey(frameType);
+
+        public ObservableCollectionExtention<WebFrameLocation> GetConstraintType(FrameType frameType) => ConstraintInfo(frameType) ? WebFLCollection[frameType] : null;
+
         /// <summary>
         /// Create the validation rules for this model
         /// </summary>
