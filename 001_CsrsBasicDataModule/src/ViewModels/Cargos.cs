@@ -20,6 +20,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public int COID => Id;
 
         public string CAName => CargoTank;
+        public string CargoName => CargoTank;
 
         /// <summary>The hold's number and name, and its first and last frames, as the frame checks name them.</summary>
         public int ID => Id;

@@ -41,10 +41,10 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // A cleared content type is reset to Other and its density is cleared, so the row
                 // never keeps a density for a type it no longer has.
-                if (!m_compartmentInformationModel[e.RowIndex].ContentType.Value.HasValue)
+                if (!m_compartmentInformationModel[e.RowIndex].ContentType.Nvalue.HasValue)
                 {
                     m_compartmentInformationModel[e.RowIndex].ContentType.Value = ContentType.Other;
-                    m_compartmentInformationModel[e.RowIndex].Density.Value = null;
+                    m_compartmentInformationModel[e.RowIndex].Density.Nvalue = null;
                 }
 
                 // The row is normalised first, then the content handler and the cell handler run,
@@ -58,12 +58,12 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 var oCompInfo = m_compartmentInformationModel[e.RowIndex];
 
-                if (!oCompInfo.CompartmentType.Value.HasValue)
+                if (!oCompInfo.CompartmentType.Nvalue.HasValue)
                 {
                     // A cleared compartment type falls back to Ballast, and every input field of
                     // the row is marked Predefined again.
                     m_compartmentInformationModel[e.RowIndex].CompartmentType.Value = CompartmentType.Ballast;
-                    m_compartmentInformationModel[e.RowIndex].Density.Value = null;
+                    m_compartmentInformationModel[e.RowIndex].Density.Nvalue = null;
                     m_compartmentInformationModel[e.RowIndex].DensityInputData.InputDataType = EnumInputType.Predefined;
                     m_compartmentInformationModel[e.RowIndex].ContentTypeInputData.InputDataType = EnumInputType.Predefined;
                     m_compartmentInformationModel[e.RowIndex].CompartmentTypeInputData.InputDataType = EnumInputType.Predefined;

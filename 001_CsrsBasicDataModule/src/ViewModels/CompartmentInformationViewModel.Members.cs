@@ -104,6 +104,26 @@ namespace Csrs.BasicDataModule.ViewModels
                 m_compartmentInformationModel.IsCompartmentInfoDirty = true;
         }
 
+        /// <summary>The grid row chosen, and the titles of its tank top and sloshing tables, as the row handler names them.</summary>
+        private int SelectedCompartmentIndex => SelectedInd;
+        private string TankTopTableHeader { get => TankTopText; set => TankTopText = value; }
+        private string SloshingDataHeader { get => AuxilaryTitle; set => AuxilaryTitle = value; }
+
+        /// <summary>A row's cell changed (the screen, the row): the view hears which kind of cell it was.</summary>
+        public event System.Action<object, int> BulkHeadCellChanged = delegate { };
+        public event System.Action<object, int> CompartmentInfoColl_CellChanged = delegate { };
+        public event System.Action<object, int> CellChanged = delegate { };
+        public event System.Action<object, int> StartFrameCellChanged = delegate { };
+        public event System.Action<object, int> EndFrameCellChanged = delegate { };
+        public event System.Action<object, int, object> CompartmentTypeChange = delegate { };
+
+        /// <summary>The project's frames, where a compartment's frame cell takes the place of a frame from.</summary>
+        private static class ModelCache
+        {
+            public static IEnumerable<FrameLocation> FrameLocationCollections =>
+                (IEnumerable<FrameLocation>)FrameTableModel.Instance?.FLCollection ?? new FrameLocation[0];
+        }
+
         /// <summary>The cargo list the holds and tanks name their cargo from.</summary>
         private ObservableCollectionExtention<Cargos> Cargos => iDList;
 

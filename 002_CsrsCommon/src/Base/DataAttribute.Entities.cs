@@ -241,6 +241,13 @@ namespace Csrs.Common.Base
         [Newtonsoft.Json.JsonIgnore]
         public EnumInputType EnumInputType { get => InputType; set => InputType = value; }
 
+        /// <summary>The compartment grid's names: the value chosen in the cell's list, and how it was entered.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T SelectedValue { get => Value; set => Value = value; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType InputDataType { get => InputType; set => InputType = value; }
+
         public void ClearErrorMessage() => RemoveError();
 
         /// <summary>The attribute's error (setting it shows it).</summary>
@@ -323,6 +330,10 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>How a compartment's frame cell is given: 0 by the hold list, else by a frame of the frame table.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int FrameType { get; set; }
 
         /// <summary>A frame cell as the web frame table reads it: its number, or null when none is set.</summary>
         [Newtonsoft.Json.JsonIgnore]

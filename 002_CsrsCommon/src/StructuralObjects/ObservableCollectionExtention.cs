@@ -67,7 +67,8 @@ namespace Csrs.Common.StructuralObjects
             var changedItem = sender as T;
             // IndexOf gives the first occurrence, so with duplicate instances the reported index
             // is the first one.
-            OnItemChanged(this.IndexOf(changedItem), e.PropertyName);
+            if (ItemChanged != null)
+                ItemChanged(this, new NotifyCollectionChangeEventArgs(this.IndexOf(changedItem), e.PropertyName) { Item = changedItem });
         }
         private void OnItemChanged(int index, string propertyName)
         {

@@ -216,6 +216,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the rule engine's pressure formulas use.
         [Localize("None")] LiquidLngMembrane,
         // Contents the compartment screen's specific gravity defaults name.
-        [Localize("None")] Vapour, [Localize("None")] GasesInert
+        [Localize("None")] Vapour, [Localize("None")] GasesInert,
+        // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
+        CARGO_OIL_TANK = Cargo, ID_TANK = None
     }
 }

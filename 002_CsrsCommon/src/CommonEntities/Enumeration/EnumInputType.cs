@@ -118,6 +118,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HARDENEDBATH,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
+        // A value the compartment screen gives by itself (its default).
+        Predefined = Default,
         View = ReadOnly,
         Edit = Editable
     }

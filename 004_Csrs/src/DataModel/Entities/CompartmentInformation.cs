@@ -440,6 +440,14 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public bool IsModifiedByUser { get; set; }
         /// <summary>The bulkhead frame table's names: the hold the compartment lies in (by its number) and its frames.</summary>
         [JsonIgnore] public CargoHold CargoHold => new CargoHold { CargoHoldId = CargoID ?? 0 };
+        /// <summary>The compartment grid's names: the cells whose input kind it resets, the content choices of the row, and
+        /// whether the compartment lies on the hull's boundary (not mandatory).</summary>
+        private DataAttribute<bool> m_onBoundary;
+        [JsonIgnore] public NDataAttribute<double> DensityInputData => Density;
+        [JsonIgnore] public NDataAttribute<ContentType> ContentTypeInputData => ContentType;
+        [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentTypeInputData => CompartmentType;
+        [JsonIgnore] public DataAttribute<bool> OnBoundaryInputData => m_onBoundary ?? (m_onBoundary = RegisterNewProperty<bool>("OnBoundary", null, null, false));
+        [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> ContentTypeItemsSource { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public NDataAttribute<int> CompartmentStart => StartFrame;
         [JsonIgnore] public NDataAttribute<int> CompartmentEnd => EndFrame;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density

@@ -88,6 +88,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The frame's X (from the AP), as the compartment points compare theirs with it.</summary>
         [JsonIgnore]
         public DataAttribute<double> FrameLocationAdjusted => DistanceFromAP;
+        /// <summary>The compartment grid's names: the frame's number and its longitudinal place.</summary>
+        [Newtonsoft.Json.JsonIgnore] public int FrameID => FrameNumber.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> X => DistanceFromAP;
 
         public DataAttribute<double> DistanceFromAP
         {
