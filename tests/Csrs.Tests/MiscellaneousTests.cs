@@ -285,6 +285,52 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The batch's regeneration of a bulk carrier's LDCS patterns: outside block loading a pattern
+        /// with a hold of the block loading formula is hidden; the others get the engine's draught, GM
+        /// (editable unless in harbour, its formula shown without the loading manual prefix), kr and
+        /// holds (a part loaded hold's mass marked p).
+        /// </summary>
+        [Fact]
+        public void BatchReRun_BcPatternRegenerationHidesBlockLoadingPatternsAndTakesTheEnginesValues()
+        {
+            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            // (The process master reads the open project once, when first used.)
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new DataAttribute<string>("Hold.bdf");
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            var master = Csrs.LoadsModule.ViewModels.DACWrapperInstance.Instance.processMaster;
+            master.LstGuiLoadPatterns.Clear();
+            var loaded = new Csrs.DataModelEntities.Model.GUILoadPattern { patternName = "S1", condition = "Seagoing", draughtDefault = 12f, draughtActual = 11f, draughtEditable = 2, gmEditable = 1, gmDefault = 2f, gmActual = 2f, gmFormula = "LMD otherwise GM0", krEditable = 1, krFormula = "K" };
+            loaded.lstTankInfo.Add(new Csrs.DataModelEntities.Model.TankInfo { tankId = 3, tankName = "H3", tankDesign = "Cargo", tankContent = "MHD+0.1*MH", loadStatus = Csrs.DataModelEntities.Model.ModelEnum.LOADSTATUS.CARGOPARTIAL });
+            loaded.lstTankInfo.Add(new Csrs.DataModelEntities.Model.TankInfo { tankId = 9, tankName = "WB1", tankDesign = "Ballast", tankContent = "1" });
+            var block = new Csrs.DataModelEntities.Model.GUILoadPattern { patternName = "B1", condition = "Harbour", gmFormula = "G", krFormula = "K", draughtFormula = "T" };
+            block.lstTankInfo.Add(new Csrs.DataModelEntities.Model.TankInfo { tankId = 4, tankName = "H4", tankDesign = "Cargo", tankContent = Csrs.DataModelEntities.Model.CargoMassHoldDD.BC_FORMULA1 });
+            master.LstGuiLoadPatterns.Add(loaded);
+            master.LstGuiLoadPatterns.Add(block);
+            try
+            {
+                batch.GenerateBC_LoadPatterns(LDCSAnalysisType.Strength.ToString());
+            }
+            finally
+            {
+                master.LstGuiLoadPatterns.Clear();
+            }
+            Assert.Equal(new[] { "S1" }, cases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Contains("B1", cases.LstHidePattern);
+            var s1 = cases.LoadPatterns[0];
+            Assert.Equal(new[] { 12f, 11f, 11f }, new[] { s1.Draught.Default.Value, s1.Draught.FEM.Value, s1.Draught.LM.Value });
+            Assert.Equal("2", s1.Draught.LDMState.Value);
+            Assert.True(s1.GM.IsEditable.Value);
+            Assert.Equal(-1f, s1.GM.LM.Value);
+            Assert.Equal("GM0", s1.GM.Formula.Value);
+            Assert.Equal("(MHD+0.1*MH)p", s1.LstCargoHolds.Single().MassContent.Value);
+            Assert.True(s1.LstBallastTanks.Single().IsFilled.Value);
+        }
+
+        /// <summary>
         /// The checked hull girder targets and loads and fatigue assessment run, in the tree's order,
         /// through their screens' own commands, each step reported; an unchecked task does not run.
         /// The targets screen refuses to calculate without an analysis chosen, the loads screen to

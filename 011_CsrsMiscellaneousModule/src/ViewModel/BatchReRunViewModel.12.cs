@@ -66,28 +66,28 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     #region [Load Pattern]
 
                     LoadPattern lstLoadPattern = new LoadPattern();
-                    lstLoadPattern.patternName = loadPattern.patternName;
-                    lstLoadPattern.isUserDefined = (loadPattern.isUserDefined == 1);
+                    lstLoadPattern.patternName.Value = loadPattern.patternName;
+                    lstLoadPattern.IsUserDefined = (loadPattern.isUserDefined == 1);
                     lstLoadPattern.isRuleCheckRef = (loadPattern.isNoRule != 1);
                     // User-defined or no-rule patterns get -1 as every default, so any actual
                     // value other than -1 is displayed.
-                    bool isTrimCondition = ((lstLoadPattern.isUserDefined) || !(lstLoadPattern.isRuleCheckRef));
+                    bool isTrimCondition = ((lstLoadPattern.IsUserDefined) || !(lstLoadPattern.isRuleCheckRef));
                     lstLoadPattern.patternId = LoadPatternId;
-                    lstLoadPattern.condition = loadPattern.condition;
+                    lstLoadPattern.condition.Value = loadPattern.condition;
                     lstLoadPattern.isLMDSource = loadPattern.isLMP == 1;
                     lstLoadPattern.isContainerCondition = ProcessMaster.Current.IsContainerCondition;
-                    lstLoadPattern.Draft.defaultValue = isTrimCondition ? -1 : loadPattern.draughtDefault;
-                    lstLoadPattern.Draft.actualValue = loadPattern.draughtActual;
+                    lstLoadPattern.draught.defaultValue = isTrimCondition ? -1 : loadPattern.draughtDefault;
+                    lstLoadPattern.draught.actualValue = loadPattern.draughtActual;
                     // -1 marks "shows the default". With default 12.5 and actual 12.5 the display
                     // is -1. With a trim default of -1 and actual 10 it is 10.
-                    lstLoadPattern.Draft.displayValue =
-                        (lstLoadPattern.Draft.defaultValue.Equals(lstLoadPattern.Draft.actualValue) ? -1 : lstLoadPattern.Draft.actualValue);
-                    lstLoadPattern.Draft.CanEditable = (loadPattern.draughtEditable > 0);
-                    lstLoadPattern.Draft.originalFormula = loadPattern.draughtFormula;
+                    lstLoadPattern.draught.displayValue =
+                        (lstLoadPattern.draught.defaultValue.Equals(lstLoadPattern.draught.actualValue) ? -1 : lstLoadPattern.draught.actualValue);
+                    lstLoadPattern.draught.CanEditable.Value = (loadPattern.draughtEditable > 0);
+                    lstLoadPattern.draught.originalFormula = loadPattern.draughtFormula;
                     // Editable value 2 gives mode "2". Every other value, including 0, gives "3",
                     // while CanEditable above is true for any value above 0.
-                    lstLoadPattern.Draft.textBoxMode = loadPattern.draughtEditable == 2 ? "2" : "3";
-                    lstLoadPattern.Draft.humanReadableString = loadPattern.draughtFormula;
+                    lstLoadPattern.draught.textBoxMode = loadPattern.draughtEditable == 2 ? "2" : "3";
+                    lstLoadPattern.draught.humanReadableString = loadPattern.draughtFormula;
                     string LMDPart = @"LMD otherwise ";
                     lstLoadPattern.TankInformation = ProcessMaster.Current.TankInformation;
                     lstLoadPattern.MeanDraft.defaultValue = isTrimCondition ? -1 : loadPattern.gmDefault;
@@ -153,14 +153,14 @@ namespace Csrs.MiscellaneousModule.ViewModel
                         {
                             LDCSCargoHolds oCargoHold = new LDCSCargoHolds();
                             oCargoHold.HoldId = oGUITankInfo.tankId;
-                            oCargoHold.HoldName = oGUITankInfo.tankName;
+                            oCargoHold.HoldName.Value = oGUITankInfo.tankName;
                             // Only this content gets a partial or full suffix. Any other load
                             // status keeps the raw text.
-                            if ((oGUITankInfo.tankContent == "MHD+0.1*MH") && (oGUITankInfo.loadStatus == LOADSTATUS.PARTIAL))
+                            if ((oGUITankInfo.tankContent == "MHD+0.1*MH") && (oGUITankInfo.loadStatus == LOADSTATUS.CARGOPARTIAL))
                             {
                                 oCargoHold.HoldFormula = "(MHD+0.1*MH)p";
                             }
-                            else if ((oGUITankInfo.tankContent == "MHD+0.1*MH") && (oGUITankInfo.loadStatus == LOADSTATUS.FULL))
+                            else if ((oGUITankInfo.tankContent == "MHD+0.1*MH") && (oGUITankInfo.loadStatus == LOADSTATUS.CARGOFULL))
                             {
                                 oCargoHold.HoldFormula = "(MHD+0.1*MH)f";
                             }

@@ -148,6 +148,37 @@ namespace Csrs.MiscellaneousModule.ViewModel
             return screen;
         }
 
+        // What the batch's BC pattern regeneration (piece .12) reads: the process master, and the activated model's load case
+        // control as its process (block loading is the ballast condition; the hidden patterns; the patterns it keeps).
+        private static class DataModelProcessFacade
+        {
+            public static DACWrapperInstance Current => DACWrapperInstance.Instance;
+        }
+
+        private sealed class ProcessMaster
+        {
+            private readonly LoadCaseControlModel m_control = ActivatedLoadCaseControl();
+
+            public static ProcessMaster Current => new ProcessMaster();
+
+            public string PreLoadCondition => m_control.BCManualLoading.Value != BCLoadingManual.None ? LDCSAnalysisType.BalasCondition.ToString() : string.Empty;
+
+            public ProcessMaster HoldBC_LoadPatterns => this;
+
+            public List<string> LstHidePattern => m_control.LstHidePattern;
+
+            public ObservableCollectionExtention<LoadPattern> LstLoadPatterns => m_control.LoadPatterns;
+
+            public ObservableCollectionExtention<LoadPattern> LoadPatterns { set { m_control.LoadPatterns = value; } }
+
+            /// <summary>A bulk carrier's condition is no container one; the tanks and trim are the engine's per pattern (none kept here).</summary>
+            public bool IsContainerCondition => false;
+
+            public List<TankInfo> TankInformation => null;
+
+            public double TrimAngle => 0;
+        }
+
         private static EnumInputType GetSystemBasedTankContent(BatchReRunViewModel batch, LoadPattern loadPattern, string tankName) => LoadCaseScreen().GetLMESFForTanks(loadPattern, tankName);
 
         private static LoadCase MapGUILoadCaseTOLoadCase(BatchReRunViewModel batch, GUILoadCase guiLoadCase) => LoadCaseScreen().getOTLoadCases(guiLoadCase);

@@ -43,6 +43,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The extended analysis: its patterns and cases are kept as additional ones (the OT pattern generation).
         ExtendedAnalysis,
         // The modified analysis: the batch re-run keeps its regenerated patterns and cases beside the original ones.
-        Modified
+        Modified,
+        // The bulk carrier's block loading (ballast) condition the batch re-run regenerates its patterns for.
+        BalasCondition
     }
 }

@@ -219,6 +219,22 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>The OT view's ballast tank edit names: the fill as text ("1"/"0") and the content as a number.</summary>
         public string FilledText { get; set; }
 
+        /// <summary>The batch re-run's BC pattern regeneration names: name, status, full flag, id, content.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string BallastTankName { get { return TankName.Value; } set { TankName.Value = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int BallastTankStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsBallastTankfull { get { return IsFilled.Value; } set { IsFilled.Value = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int BallastTankId { get { return TankId; } set { TankId = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string BallastTankStatusInString { get { return TankContent; } set { TankContent = value; } }
+
         public int TankContentProperty { get; set; }
     
         /// <summary>The tank's editable flag (the pattern's LMP), filled flag, load status, id and content, as the batch re-run's pattern regeneration names them.</summary>

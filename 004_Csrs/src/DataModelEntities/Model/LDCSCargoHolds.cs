@@ -150,5 +150,16 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<string> Description { get; set; } = new DataAttribute<string>();
         public double Density { get; set; }
         public int FillPercentage { get; set; }
+    
+        /// <summary>The batch re-run's BC pattern regeneration names: id, mass formula (its mass content), load status.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int HoldId { get { return TankId; } set { TankId = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string HoldFormula { get { return MassContent.Value; } set { MassContent.Value = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int HoldStatus { get { return FilledStatus; } set { FilledStatus = value; } }
     }
+
 }

@@ -299,7 +299,17 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<float> Result { get { return LM; } }
         public DataAttribute<string> RuleApplied { get { return LDMFormula; } }
         public DataAttribute<string> RuleTypeDisplay { get { return OriginalFormula; } }
+    
+        /// <summary>The batch re-run's BC pattern regeneration names: default, actual (FEM), display (LM) values, editable flag, full formula (LDM), shown formula.</summary>
+        public float defaultValue { get { return Default.Value; } set { Default.Value = value; } }
+        public float actualValue { get { return FEM.Value; } set { FEM.Value = value; } }
+        public float displayValue { get { return LM.Value; } set { LM.Value = value; } }
+        public DataAttribute<bool> CanEditable { get { return IsEditable; } }
+        public string originalFormula { get { return LDMFormula.Value; } set { LDMFormula.Value = value; } }
+        public string humanReadableString { get { return Formula.Value; } set { Formula.Value = value; } }
+        public string CalculateOn { get { return OriginalFormula.Value; } set { OriginalFormula.Value = value; } }
     }
+
 
 
 }

@@ -62,6 +62,7 @@ namespace Csrs.DataModelEntities.Model
         public bool IsModified
         {
             get { return IsDirty; }
+            set { IsDirty = value; }
         }
 
         /// <summary>Marked for deletion from the LDCS store.</summary>
@@ -250,11 +251,39 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public DataAttribute<int> priority { get { return ID; } }
 
+        /// <summary>The batch re-run's BC pattern regeneration names: rule flag, id, LMP flag, draught/GM/kr (MeanDraft = GM, KyRatio = kr), holds, the container condition, tank information and trim angle.</summary>
+        [JsonIgnore]
+        public bool isRuleCheckRef { get { return IsRuleDefined.Value; } set { IsRuleDefined.Value = value; } }
+
+        [JsonIgnore]
+        public int patternId { get { return ID.Value; } set { ID.Value = value; } }
+
+        [JsonIgnore]
+        public bool isLMDSource { get { return IsLMP.Value; } set { IsLMP.Value = value; } }
+
+        public bool isContainerCondition { get; set; }
+
+        [JsonIgnore]
+        public GmLoadModel MeanDraft { get { return GM ?? (GM = new GmLoadModel()); } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr KyRatio { get { return Kr ?? (Kr = new LoadControlKr()); } set { Kr = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoHolds> lstLDCSCargoHolds { get { return LstCargoHolds; } set { LstCargoHolds = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> LstLDCSBallastTanks { get { return LstBallastTanks; } set { LstBallastTanks = value; } }
+
+        public System.Collections.Generic.List<TankInfo> TankInformation { get; set; }
+
+        public double TrimAngle { get; set; }
+
         [JsonIgnore]
         public DataAttribute<string> operationCondition { get { return SelLoadCondition; } }
 
         [JsonIgnore]
-        public LDCSDraught draught { get { return Draught; } set { Draught = value; } }
+        public LDCSDraught draught { get { return Draught ?? (Draught = new LDCSDraught()); } set { Draught = value; } }
 
         [JsonIgnore]
         public GmLoadModel gm { get { return GM; } set { GM = value; } }
