@@ -400,6 +400,24 @@ namespace Csrs.DataModel.Entities
             // from it.
             return base.ValidateObject(key, ErrorInfo);
         }
+        /// <summary>
+        /// The centre tank's values under the names the shear force correction reads them by: the
+        /// cargo weight Wct, the ballast weight Wcwbt, the breadth b2 and the volume Vct.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BreadthX => CargoWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> DepthX => BallastWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LengthX => Breadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> FullLoadDraft => VCT;
+        /// <summary>The same values under the names the LBD shear force calculator reports them by, and the tank's Fp and breadth at the aft end.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BreadthBaseline => CargoWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> WashbulkheadBreadth => BallastWt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> B2 => Breadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ActualArea => At;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> QuarterBreadthArea => Aq;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MomentOfInertia => Ipsm;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Volume => VCT;
+        public NDataAttribute<double> Fp { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BreadthApp { get; set; } = new NDataAttribute<double>();
 
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankInformationId => HoldId;
