@@ -25,6 +25,8 @@ namespace Csrs.Common
             return category == EnumCategory.Error ? Category.Exception : Category.Info;
         }
 
+        public static void Debug(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
+
         public void WritetoFile(string message)
         {
             m_log.Info(message);
@@ -78,6 +80,7 @@ namespace Csrs.Common
         public static void Log(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
         /// <summary>

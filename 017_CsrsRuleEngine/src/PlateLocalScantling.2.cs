@@ -39,12 +39,12 @@ namespace Csrs.RuleEngine
             double dbfp_ef = 0;
             double dbfp_ft = 0;
 
-            DataAttribute<double> tsc = DataAttribute(0.0);
+            DataAttribute<double> tsc = new DataAttribute<double>(0.0);
             var tSBDS = BaseRuleSetFactory.DefaultInstance.CreateDataAttr(0.0, "Required net thickness due to bottom slamming, t-impact", "mm");
 
 
             DraughtModel draught = ProjectRepository.GetDraught();
-            CompartmentInfo compInfo = new CompartmentInfo();
+            CompartmentInformation compInfo = new CompartmentInformation();
             // A compartment whose info is missing, or any compartment when no draught model
             // exists, is skipped without raising an error.
             foreach (int compid in compartmentId)
@@ -95,7 +95,7 @@ namespace Csrs.RuleEngine
                             double dbp = tSBCalc.CalculatePressure(x, compInfo, dbfp_ft, dbfp_ef, strakeType, sectionId, lcpz, out tsc);
                             // Intermediates are attached only once, on the first qualifying
                             // compartment, because the null check fails after they have been set.
-                            if (Common.Composite.IntermediateCalc && tSBDS.GetIntermediates() == null)
+                            if (Composite.IntermediateCalc && tSBDS.GetIntermediates() == null)
                             {
                                 if (tsc.GetIntermediates() != null)
                                 {

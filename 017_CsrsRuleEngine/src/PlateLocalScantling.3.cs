@@ -22,12 +22,12 @@ namespace Csrs.RuleEngine
         {
             // The cast throws InvalidCastException when the structure type is not an EPPModel.
             var eppModel = (EPPModel)structureType;
-            ExternalLoadCalc(loadSet.Id, structureType.Length.Value, eppModel.EppType.Value);
-            InternalLoadCalc(loadSet.Id, structureType.Length.Value, eppModel.EppType.Value);
-            SloshingLoadCalc(loadSet.Id, structureType.Length.Value, eppModel.EppType.Value);
+            AlphaCalc(loadSet.LoadType, eppModel.BendingCapacity.Value, eppModel.EPPFrameSystem.Value);
+            BetaCalc(loadSet.LoadType, eppModel.BendingCapacity.Value, eppModel.EPPFrameSystem.Value);
+            CaMaxCalc(loadSet.LoadType, eppModel.BendingCapacity.Value, eppModel.EPPFrameSystem.Value);
             // Surface loads take the whole load set and the load point height, while the three
             // calls above use only the load set id, rule length and EPP type.
-            SurfaceLoadCalc(loadSet, structureType.LoadPoint.Z, RuleSettings.Instance.ShipType);
+            SiCalc(loadSet, eppModel.MemberType.Value, DataQueryAPIs.GetShipType());
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Csrs.RuleEngine
 
                 // The compartment and content type lists are built in the same loop, so index i of
                 // each refers to the same attached compartment.
-                tmin = PlateRequirements.CalculateMinThickness(shipType, compType, strake.StrakeType.StrakeType1, region, contType, l, s, strake.Thickness.Value, strake.ELongitudinalStrength.Value, IsSameCompartment);
+                tmin = MinimumThicknessFormula_July2012.MinimumNetThicknessPlating(shipType, compType, strake.StrakeType, region, contType, l, s, strake.StartY.Value, strake.EndY.Value, IsSameCompartment);
             }
 
             return tmin;

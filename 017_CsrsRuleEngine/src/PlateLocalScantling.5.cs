@@ -109,7 +109,7 @@ namespace Csrs.RuleEngine
                         Common.Logger.log(String.Format("\r\nCa:{0}, Steel Coil Treq:{1}", this.CoefficientCa().DisplayValue, reht), EnumCategory.Backend, EnumPriority.Medium);
 
                         //Create Intermediate steps only if the checkbox is checked
-                        if (Common.Composite.IntermediateCalc)
+                        if (Composite.IntermediateCalc)
                         {
                             // Descriptions are added only when none exist yet, so repeated frames
                             // or calls do not duplicate them. They record the l, s and llp values

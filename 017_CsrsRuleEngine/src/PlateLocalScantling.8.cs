@@ -330,7 +330,7 @@ namespace Csrs.RuleEngine
                                 }
                             }
                         }
-                        if (Common.Composite.IntermediateCalc)
+                        if (Composite.IntermediateCalc)
                         {
                             // Body is cleared just before the check, so the following block always
                             // runs when intermediate output is enabled.
@@ -403,7 +403,7 @@ namespace Csrs.RuleEngine
                         // Outside midship, or with no EPP, only the position and the attached
                         // strakes' stiffness values are recorded, under labels that say required
                         // net thickness.
-                        if (Common.Composite.IntermediateCalc)
+                        if (Composite.IntermediateCalc)
                         {
                             _Splthickness.Body = null; // default value
 

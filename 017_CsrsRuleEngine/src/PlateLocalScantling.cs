@@ -51,11 +51,11 @@ namespace Csrs.RuleEngine
             // The pressure calculators are resolved by the name of the current scantling
             // evaluation. The constructor needs a resolvable model manager and container before
             // any calculation runs.
-            this.m_sloshingpressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<Sloshingpressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
-            this.m_extPressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<ExternalPressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
+            this.m_sloshingpressure = UnityInitializer.Resolver.Resolve<Sloshingpressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            this.m_extPressure = UnityInitializer.Resolver.Resolve<ExternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             this.DataQueryAPIs = ModelManager.DataQueryAPI;
             this.m_nonRuleManager = new NonRuleManager();
-            this.m_intPressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<InternalPressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
+            this.m_intPressure = UnityInitializer.Resolver.Resolve<InternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             // Rule length, beam and block coefficient are read once here. Later changes to the
             // principal dimensions are not seen by this instance.
             this.m_ruleLength = m_ModelManager.GetPrincipalDimensions().RuleLength.Value;

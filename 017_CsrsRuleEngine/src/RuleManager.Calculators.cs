@@ -19,8 +19,8 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the strakes (plates) of a section (StrakeCalculator). It works
-        /// through PlateLocalScantling, whose pieces .2 and .5 hand on to steps defined nowhere; it is not built.
+        /// The local scantling of the strakes (plates) of a section (StrakeCalculator). Its EPP
+        /// calculator (EPPCalculator) and corrugated bulkhead calculator are not built, so neither is it.
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {

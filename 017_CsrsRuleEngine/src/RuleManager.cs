@@ -49,7 +49,7 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<CorrosionAddition>(EnumRuleVersions.BV_Common.ToString());
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
-            // PlateLocalScantling is not built: its pieces .2 and .5, which PlateLocalScantling.cs needs, hand on to steps defined nowhere (README).
+            ContainerConfiguration.Container.RegisterType<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
             // StiffenerLocalScantling is not built: its sloshing section modulus and bracket steps are defined nowhere (README).
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());

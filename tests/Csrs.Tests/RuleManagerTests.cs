@@ -304,5 +304,36 @@ namespace Csrs.Tests
             // A water ballast tank to the higher of its top plus the air pipe and the bulkhead deck.
             Assert.Equal(180.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeWaterBallast, ContentType.ContentTypeWaterBallast, 2, 15, 20, 3, 25, 0, 1, out zst), 9);
         }
+
+        [Fact]
+        public void PlateLocalScantling_TheRequiredNetThicknessOfALoadSet()
+        {
+            var root = NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerOfTheModule();
+            // The plate rules as the strake and EPP calculators resolve them: registered by the
+            // rule manager under the rule version.
+            var plate = Csrs.Tests.Common.CommonSetup.Container().Resolve<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPBreadth.Value = 800;
+            epp.EPPLength.Value = 4;
+            epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Longitudinal;
+            epp.BendingCapacity.Value = 100;
+            epp.MemberType.Value = StrakeTypes.INNER_BOTTOM;
+            var loadSet = new Csrs.DataModel.Entities.LoadSet { LoadType = LoadType.Static };
+            loadSet.Id.Value = EnumLoadSetId.SEA_1;
+
+            plate.AlpaPCalc(800, 4);
+            plate.CalculateLoadSetDependents(epp, loadSet);
+            plate.Cacalc(100, 235);
+            plate.NetThicknessCalc(200, 800, 235);
+
+            // alpha_p = min(1, 1.2 - b / 2100 a) = 1; a longitudinally stiffened strength member
+            // under AC-S: Ca = 0.9 - 0.5 |sigma_hg| / ReH (at most 0.8); chi = 1 for inner bottom;
+            // t = 0.0158 alpha_p b sqrt(P / (chi Ca ReH)).
+            double ca = 0.9 - 0.5 * 100 / 235.0;
+            Assert.Equal(ca, plate.PerBendingStressCoeff.Value, 9);
+            Assert.Equal(0.0158 * 800 * Math.Sqrt(200 / (ca * 235)), plate.NetThickness.Value, 9);
+        }
     }
 }

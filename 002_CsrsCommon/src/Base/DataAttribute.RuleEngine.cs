@@ -28,6 +28,7 @@ namespace Csrs.Common.Base
         public void SetBaseValue(T value) { Value = value; }
         public void SetDesignValue(T value) { Value = value; }
         public void SetWithDiscardUnit(T value) { Value = value; }
+        public void setValue(T value) { Value = value; }
 
         public string Description { get { return DisplayName; } set { DisplayName = value; } }
         public string IntermediateDescription { get { return DisplayName; } set { DisplayName = value; } }
@@ -37,7 +38,8 @@ namespace Csrs.Common.Base
         public void SetActivity(string description) { DisplayName = description; }
         public string Units { get { return Unit; } set { Unit = value; } }
         public string IntermediateUnit { get { return Unit; } set { Unit = value; } }
-        public string DisplayUnit { get { return Unit; } }
+        public string DisplayUnit { get { return Unit; } set { Unit = value; } }
+        public void GetValueIn(string unit, ref double result) { double converted; if (TryGetValueAs(unit, out converted)) result = converted; }
         public void AddUnit(string unit) { Unit = unit; }
 
         /// <summary>
@@ -53,6 +55,8 @@ namespace Csrs.Common.Base
         public void Source(string reference) { Reference = reference; }
 
         public DataFormula Explain { get { return Formula; } set { Formula = value; } }
+        public DataFormula Body { get { return Formula; } set { Formula = value; } }
+        public string Comments { get { return Reference; } set { Reference = value; } }
         public DataFormula GetCompositeAttribute() { return Formula; }
         public DataFormula GetIntermediates() { return Formula; }
         public void SetIntermediates(DataFormula formula) { Formula = formula; }
@@ -87,6 +91,8 @@ namespace Csrs.Common.Base
         public void AddDependency(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddSubEquation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediate(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void AddDescription(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void AddCalculation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateValue(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddOutput(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
