@@ -150,5 +150,13 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> Bj { get; set; } = new DataAttribute<double>(0.0, "Moulded line, left", "mm");
         public DataAttribute<double> NeturalAxisLen_PortSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at port side", "m");
         public DataAttribute<double> NeturalAxisLen_StbSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at starboard side", "m");
+
+        // The section and deck heights as the tank testing rules (017 InternalPressure.13) read them.
+        public static SectionModel GetSectionModel(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BulkheadDeckZ => DeckHeight;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> DeckZ => DeckHeight;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNumber => FrameNo;
+        [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> Strakes => StrakeList;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> Geometries => GeometryList;
     }
 }

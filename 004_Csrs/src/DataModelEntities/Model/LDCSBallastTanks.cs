@@ -187,5 +187,35 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<double> Density { get; set; } = new DataAttribute<double>();
         public string Color { get; set; }
         public string TypeOfFlow { get; set; }
+    
+        /// <summary>The tank's line (its id), name, check box (filled), load weight master and status (filled status) as the OT view's new user pattern copies them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int lineIndex { get { return TankId; } set { TankId = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> tankName { get { return TankName; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> enableCheck { get { return IsFilled; } }
+
+        public string loadWeightMasterName { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int tankStatus { get { return FilledStatus; } set { FilledStatus = value; } }
+    
+        /// <summary>The tank's editable flag, its filled flag (stowage factor: its input type tells how it was set) and content, as the OT pattern generation names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> IsEnable { get { return IsEditable; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<Boolean> StowageFactor { get { return IsFilled; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string Content { get { return TankContent; } set { TankContent = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int LoadStatus { get { return FilledStatus; } set { FilledStatus = value; } }
     }
+
+
 }
