@@ -63,6 +63,8 @@ namespace Csrs.RuleEngine
             this._cb = m_ModelManager.GetPrincipalDimensions().BlockCoefficient.Value;
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K2", "-"));
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K1", "-"));
+            // The special requirement, impact and steel coil tables the steps look up (nothing else builds them).
+            this.InitDecTable();
         }
 
         public DataAttribute<double> AlphaP

@@ -23,8 +23,8 @@ namespace Csrs.RuleEngine
         private ICollection<LSStrake> m_strakeResults;
         private int m_sectionID;
         /// <summary>
-        /// The strake results list comes from a fresh results model, so Calculate only finds
-        /// strakes that model already holds.
+        /// The strake results are the project's, which the results model's list holds, so
+        /// Calculate finds the strakes the assessment has filled.
         /// </summary>
         public SpecialRequirementsCalculator(int sectionId)
             : base()

@@ -335,5 +335,42 @@ namespace Csrs.Tests
             Assert.Equal(ca, plate.PerBendingStressCoeff.Value, 9);
             Assert.Equal(0.0158 * 800 * Math.Sqrt(200 / (ca * 235)), plate.NetThickness.Value, 9);
         }
+
+        [Fact]
+        public void SpecialRequirements_TheKeelTakesTheOfferedThicknessOfTheBottomBesideIt()
+        {
+            var root = NewProject();
+            RuleManagerOfTheModule();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 3;
+            section.X.Value = 100;
+            var keel = Strake(StrakeTypes.Keel, 0, 1000, 0, 0);
+            keel.StrakeID.Value = 1;
+            keel.StrakeName.Value = "K";
+            var bottom = Strake(StrakeTypes.Bottom, 1000, 8000, 0, 0);
+            bottom.StrakeID.Value = 2;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { keel, bottom, Strake(StrakeTypes.SideShell, 16000, 16000, 2000, 18000) };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var keelResult = new Csrs.DataModel.Entities.LSStrake();
+            keelResult.StrakeID.Value = 1;
+            keelResult.CorrosionAddition.Value = 1.5;
+            var panel = new Csrs.DataModel.Entities.StrakeIntermediate();
+            panel.Treq.Value = 12;
+            panel.Treqspl.Value = 10;
+            keelResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.StrakeIntermediate> { panel };
+            var bottomResult = new Csrs.DataModel.Entities.LSStrake();
+            bottomResult.StrakeID.Value = 2;
+            bottomResult.TnetOff.Value = 14;
+            Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes = new System.Collections.Generic.List<Csrs.DataModel.Entities.LSStrake> { keelResult, bottomResult };
+
+            keel.Accept(new SpecialRequirementsCalculator(3));
+
+            // The keel's special net thickness is the larger offered net thickness of the bottom
+            // strakes beside it (14 > its panel's 12); its gross adds the corrosion addition.
+            Assert.False(keelResult.IsAssessmentFailed.Value);
+            Assert.Equal(14, panel.Treqspl.Value, 9);
+            Assert.Equal(14, keelResult.TnetReq.Value, 9);
+            Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
+        }
     }
 }

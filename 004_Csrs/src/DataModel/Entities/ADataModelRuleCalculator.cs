@@ -25,6 +25,12 @@ namespace Csrs.DataModel.Entities
         }
         #endregion
 
+        /// <summary>Logs a calculation that failed, with where it stood (the form the calculators call).</summary>
+        protected void AddErrorLog(string message, string parameters, string location, string source, string detail, string context)
+        {
+            CsrsFrameworkHelper.Log(string.Format("{0} [{1}] {2} ({3})", message, parameters, location, source), EnumCategory.Error, EnumPriority.High);
+        }
+
         #region Public Methods
 
         /// <summary>
