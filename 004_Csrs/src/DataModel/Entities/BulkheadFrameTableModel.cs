@@ -244,6 +244,16 @@ namespace Csrs.DataModel.Entities
             return false;
         }
 
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<BHDFrameType> BulkHeadFrameType => BHDFrameType;
+        /// <summary>The bulkhead frame table of one bulkhead row (its cargo holds).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable BHDFrameOneBHD => BHDInfo;
+        /// <summary>The table of the two rows: centre tanks (CargoHold) and side tanks (PartialCargoHold).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTableDHOT BHDFrameTwoBHD => BHDDHOTInfo;
+        #endregion
         // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
         // the cargo holds foremost first or aftmost first.
         public BHDFrameType GetBHDFrameDesignation() => BHDFrameType.Value;

@@ -193,6 +193,8 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
 
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
         // The forms the internal pressure rules (017 InternalPressure.2) read: the tank's hold and
         // the vertical extent (m) of the compartment of the same name.
         [Newtonsoft.Json.JsonIgnore] public string KeyCargoHold => HoldId.Value;
