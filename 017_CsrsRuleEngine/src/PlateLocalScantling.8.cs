@@ -433,7 +433,7 @@ namespace Csrs.RuleEngine
                 // ilsBilge is dereferenced here on every path, so it must be non-null by this
                 // point: when no result matches the current strake, or no intermediate strake
                 // matches the chosen EPP, this line throws.
-                _Splthickness.Value = CalculateSpecialNetThickness(StrakeTypes.Bilge, transperRatio, sideT,
+                _Splthickness.Value = CalculateSpecialNetThickness(StrakeTypes.SpecialStrengthendBottom, transperRatio, sideT,
                     btmT, sideS, bottomS, deltaS1, deltaS2, stiffness, BilgeRadius, Sb, 0, 0, 0,
                     Convert.ToDouble(ilsBilge.PlateThickRequired.Value), transverselyFramedStiff);
 

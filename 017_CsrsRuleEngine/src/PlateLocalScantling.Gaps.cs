@@ -401,8 +401,8 @@ namespace Csrs.RuleEngine
         extension(LSStrake strake)
         {
             internal NDataAttribute<double> thickness => strake.TnetOff;
-            /// <summary>The stiffener spacing of the strake's plating.</summary>
-            internal NDataAttribute<double> stiffness => strake.StrakeIM.FirstOrDefault()?.Spacing ?? new NDataAttribute<double>();
+            /// <summary>The strake's required net thickness (the bilge step's trace: "Required net thickness of attached strake").</summary>
+            internal NDataAttribute<double> stiffness => strake.TnetReq;
             internal ObservableCollectionExtention<StrakeIntermediate> IntermediateStrake => strake.StrakeIM;
             internal int StrakeId => strake.StrakeID.Value;
             internal ObservableCollectionExtention<StrakeIntermediate> Intermediates => strake.StrakeIM;
@@ -418,7 +418,8 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double?> StiffSectMdlCalc => new DataAttribute<double?>(null);
             internal DataAttribute<double?> StiffPLWebCalc => new DataAttribute<double?>(null);
             internal DataAttribute<double?> ReqdWebThkCalc => new DataAttribute<double?>(null);
-            internal DataAttribute<double?> PlateThickRequired => new DataAttribute<double?>(null);
+            /// <summary>The EPP's required plate thickness (cleared on a transversely framed bilge EPP).</summary>
+            internal NullableValue PlateThickRequired => new NullableValue(intermediate.Treq);
             internal int IntermediateId => intermediate.EppID.Value;
             internal NDataAttribute<double> ReqT => intermediate.Treq;
         }
@@ -467,6 +468,23 @@ namespace Csrs.RuleEngine
         {
             /// <summary>The distance between the outermost dunnages of the steel coils per frame (llp).</summary>
             internal Dictionary<int, double> FrameMinMaxSectionModulus => hullGirderLoads.Llp;
+        }
+    }
+}
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>A result attribute's value that the steps may clear (null writes 0).</summary>
+    internal sealed class NullableValue
+    {
+        private readonly NDataAttribute<double> m_attribute;
+
+        internal NullableValue(NDataAttribute<double> attribute) { m_attribute = attribute; }
+
+        public double? Value
+        {
+            get { return m_attribute?.Value; }
+            set { if (m_attribute != null) m_attribute.Value = value ?? 0; }
         }
     }
 }

@@ -372,5 +372,50 @@ namespace Csrs.Tests
             Assert.Equal(14, keelResult.TnetReq.Value, 9);
             Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
         }
+
+        [Fact]
+        public void SpecialRequirements_TheBilgePlateOfTheMidshipRegionTakesTheBilgeRule()
+        {
+            var root = NewProject();
+            RuleManagerOfTheModule();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 4;
+            section.X.Value = 100;
+            section.StiffenersList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StiffenerProperty>();
+            var bilge = Strake(StrakeTypes.Bottom, 6000, 8000, 0, 0);
+            bilge.StrakeID.Value = 1;
+            bilge.StrakeName.Value = "B";
+            bilge.Radius.Value = 2000;
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPBreadth.Value = 800;
+            bilge.EppList = new System.Collections.Generic.List<Csrs.DataModel.Entities.EPPModel> { epp };
+            var side = Strake(StrakeTypes.SideShell, 8000, 8000, 2000, 18000);
+            side.StrakeID.Value = 2;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { bilge, side };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var sea1 = new Csrs.DataModel.Entities.LoadSet();
+            sea1.Id.Value = EnumLoadSetId.SEA_1;
+            sea1.ExternalPressure.Value = 150;
+            var panel = new Csrs.DataModel.Entities.StrakeIntermediate();
+            panel.EppID.Value = epp.EPPId.Value;
+            panel.Treq.Value = 20;
+            panel.IntermediateLoadSetList = new System.Collections.Generic.List<Csrs.DataModel.Entities.IntermediateLoadSet> { new Csrs.DataModel.Entities.IntermediateLoadSet { CurrentLoadSet = sea1 } };
+            var bilgeResult = new Csrs.DataModel.Entities.LSStrake();
+            bilgeResult.StrakeID.Value = 1;
+            bilgeResult.TnetOff.Value = 13;
+            bilgeResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.StrakeIntermediate> { panel };
+            var sideResult = new Csrs.DataModel.Entities.LSStrake();
+            sideResult.StrakeID.Value = 2;
+            sideResult.TnetOff.Value = 12;
+            Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes = new System.Collections.Generic.List<Csrs.DataModel.Entities.LSStrake> { bilgeResult, sideResult };
+
+            bilge.Accept(new SpecialRequirementsCalculator(4));
+
+            // In the midship region (x/L = 0.5) the bilge plate of a longitudinally framed bilge is
+            // the larger of the bilge formula (radius 2000, spacing 800, SEA-1 pressure 150) and
+            // the offered net thicknesses of the strakes beside it (13), at most its own required 20.
+            Assert.False(bilgeResult.IsAssessmentFailed.Value);
+            Assert.Equal(13, panel.Treqspl.Value, 9);
+        }
     }
 }
