@@ -213,14 +213,16 @@ namespace Csrs.RuleEngine
         private Dictionary<int, int> GetSectionFrames(HullGirderLoads hullGirderLoads) { return hullGirderLoads.NumberOfLoadPoints; }
 
         /// <summary>
-        /// Net web thickness of a double bottom girder for the shear force of the pressure p over its
-        /// spacing s and the span between d0 and d1 (CSR Pt 1 Ch 6 Sec 6: t = 1000 Q / (d_shr Ct tau_eH)).
+        /// Net web thickness t1 of a double bottom girder (the step PlateLocalScantling.6 holds as
+        /// CalcT1ShearBC, left out): the shear Q = 0.5 p s l of the pressure p over the spacing s and
+        /// the floor spacing l, carried by the web depth d0 - d1 beside the opening at Ct tau_eH:
+        /// t = Q / ((d0 - d1) Ct tau_eH) (p kN/m2, s, l, d0, d1 m, t mm).
         /// </summary>
         private DataAttribute<double> InternalTshr50(int sectionID, StrakeModel strake, double p, double s, double d0, double d1, double ctpr, double toueh, double reh)
         {
-            double q = 0.5 * Math.Abs(p) * s / 1000 * Math.Abs(d1 - d0);
-            double dshr = Math.Abs(Lshr(sectionID));
-            double t = dshr > 0 ? 1000 * q / (dshr * ctpr * toueh) : 0;
+            double l = LongModelinglModel.Instance.GetSection(sectionID)?.DistanceBetweenFloors.Value ?? 0;
+            double q = 0.5 * Math.Abs(p) * s * l;
+            double t = (d0 - d1) > 0 && ctpr > 0 && toueh > 0 ? q / ((d0 - d1) * ctpr * toueh) : 0;
             return new DataAttribute<double>(t, "Net thickness of girders in double bottom,t1", "mm");
         }
 
