@@ -77,7 +77,7 @@ namespace Csrs.RuleEngine
             // Under BV_2017_01 the base types map to their April2013 subclasses. Resolving a base
             // type with that version name returns the subclass.
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo, BendingMomentInfo_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            // StiffenerLocalScantling_April2013 is not built: it derives from StiffenerLocalScantling (README).
+            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling, StiffenerLocalScantling_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<HullGirderLoads, HullGirderLoads_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             // InternalPressure_April2013 is not built: it overrides InternalPressure.6, whose dry bulk cargo steps rest on obfuscated holders (csproj).
             ContainerConfiguration.Container.RegisterType<Force, Force_April2013>(EnumRuleVersions.BV_2017_01.ToString());
@@ -384,9 +384,9 @@ namespace Csrs.RuleEngine
                     CsrsFrameworkHelper.Log("\r\n\r\n HullGirder Shear Assessment ended", EnumCategory.Other, EnumPriority.Normal);
                 }
 #else
-                // ShearFlowCalculator is not built: its load and EPP calculators hand on to
-                // HullGirderShearAssessment pieces on obfuscated holders (README), so the assessment is
-                // refused and logged as failed.
+                // ShearFlowCalculator is not built: its load and EPP calculators read another data
+                // model and steps defined nowhere (csproj), so the assessment is refused and logged
+                // as failed.
                 throw new NotSupportedException("The hull girder shear flow calculator is not built.");
 #endif
             }
