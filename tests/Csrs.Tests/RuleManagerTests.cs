@@ -319,7 +319,7 @@ namespace Csrs.Tests
             epp.EPPLength.Value = 4;
             epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Longitudinal;
             epp.BendingCapacity.Value = 100;
-            epp.MemberType.Value = StrakeTypes.INNER_BOTTOM;
+            epp.MemberType.Value = StrakeTypes.InnerBottom;
             var loadSet = new Csrs.DataModel.Entities.LoadSet { LoadType = LoadType.Static };
             loadSet.Id.Value = EnumLoadSetId.SEA_1;
 

@@ -393,8 +393,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         SIDE_SHELL_PLATING_STIFFENER,
         [Localize("None")]
-        INNER_BOTTOM,
-        [Localize("None")]
         STRENGTH_DECK_PLATING,
         [Localize("None")]
         STRENGTH_DECK_PLATING_STIFFENER,
@@ -707,6 +705,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         VerticalCorrugatedBhdBulkheadFrame = 415,
         // The moulded line of a section (the deck loading screen draws its arrows on it).
-        MLINE
+        MLINE,
+        // The inner bottom under the name the plate coefficient table and the modeler's section split read.
+        INNER_BOTTOM = InnerBottom
     }
 }
