@@ -381,19 +381,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Bilgestrake,
         [Localize("None")]
-        BOTTOM_SHELL_PLATING,
-        [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER,
         [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER_BULK_CARRIER,
         [Localize("None")]
         BOTTOM_SHELL_LONGL,
         [Localize("None")]
-        SIDE_SHELL_PLATING,
-        [Localize("None")]
         SIDE_SHELL_PLATING_STIFFENER,
-        [Localize("None")]
-        STRENGTH_DECK_PLATING,
         [Localize("None")]
         STRENGTH_DECK_PLATING_STIFFENER,
         [Localize("None")]
@@ -706,7 +700,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VerticalCorrugatedBhdBulkheadFrame = 415,
         // The moulded line of a section (the deck loading screen draws its arrows on it).
         MLINE,
-        // The inner bottom under the name the plate coefficient table and the modeler's section split read.
-        INNER_BOTTOM = InnerBottom
+        // The plates under the names the plate coefficient table (Si) and the modeler's section split read.
+        INNER_BOTTOM = InnerBottom,
+        BOTTOM_SHELL_PLATING = Bottom,
+        SIDE_SHELL_PLATING = SideShell,
+        STRENGTH_DECK_PLATING = Deck
     }
 }
