@@ -174,6 +174,17 @@ namespace Csrs.DataModel.Entities
         public string CompName => CompartmentName.Value;
         [JsonIgnore]
         public CompartmentTankType CompTankType => CompartmentTankType.Value;
+        /// <summary>The id, name, x range (Lmin, Lmax) and tank type of the compartment as the local model's tank detection reads them.</summary>
+        [JsonIgnore]
+        public int ID => CompartmentID.Value;
+        [JsonIgnore]
+        public string Description => CompartmentName.Value;
+        [JsonIgnore]
+        public double LongitudinalStart => Lmin.Value;
+        [JsonIgnore]
+        public double LongitudinalEnd => Lmax.Value;
+        [JsonIgnore]
+        public CompartmentTankType TankType => CompartmentTankType.Value;
 
         /// <summary>
         /// Gets or sets compartmnent name.
@@ -439,6 +450,10 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<bool> IsStarboard => m_isStarboard ?? (m_isStarboard = RegisterNewProperty<bool>("IsStarboard", null, null, false));
         [JsonIgnore] public CompartmentInformation PairedCompartment { get; set; }
         [JsonIgnore] public bool IsModifiedByUser { get; set; }
+        /// <summary>The bulkhead frame table's names: the hold the compartment lies in (by its number) and its frames.</summary>
+        [JsonIgnore] public CargoHold CargoHold => new CargoHold { CargoHoldId = CargoID ?? 0 };
+        [JsonIgnore] public NDataAttribute<int> CompartmentStart => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> CompartmentEnd => EndFrame;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;

@@ -122,6 +122,17 @@ namespace Csrs.DataModel.Entities
             get { return CompartmentInformationModel; }
         }
 
+        /// <summary>The local model tank detection's names: the ship's compartments, and the FE model the screens work on (the activated one).</summary>
+        [JsonIgnore]
+        public ShipStructure ShipStructureInformation => new ShipStructure { Compartments = CompartmentInformationModel.CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>() };
+        [JsonIgnore]
+        public FEDataModel TableData => CaseData.GetCaseData.FEDataModel;
+
+        public class ShipStructure
+        {
+            public ObservableCollectionExtention<CompartmentInformation> Compartments { get; set; }
+        }
+
         /// <summary>
         /// The bulkhead information rows (BulkheadInformationModel.BHDInfoColl).
         /// </summary>
@@ -176,6 +187,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The yielding evaluations of the project (one per evaluation id).</summary>
         [JsonIgnore]
         public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluations { get; set; }
+
+        /// <summary>The yielding evaluations as the batch re-run names them.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<YieldingEvaluation> YieldingEvaluationCollection { get => YieldingEvaluations; set => YieldingEvaluations = value; }
 
         /// <summary>The project (its ProjectModel).</summary>
         [JsonIgnore]
