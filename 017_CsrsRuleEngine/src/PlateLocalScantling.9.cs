@@ -171,17 +171,17 @@ namespace Csrs.RuleEngine
 
             internal bool MatchesTankCargoHold(TankInformation o)
             {
-                return o.CargoHoldName.Value == _ch.CargoHoldName.Value;
+                return o.CargoHoldName.Value == _ch.CargoHoldName;
             }
 
             internal bool MatchesCargoTank(CargoTank o)
             {
-                return o.CargoHoldName.Value == _ch.CargoHoldName.Value;
+                return o.CargoHoldName.Value == _ch.CargoHoldName;
             }
 
             internal bool MatchesCargoTankId(CargoTank o)
             {
-                return o.CargoHoldName.Value == _ch.CargoHoldName.Value;
+                return o.CargoHoldName.Value == _ch.CargoHoldName;
             }
         }
 

@@ -435,12 +435,6 @@ namespace Csrs.RuleEngine
         extension(CargoHold hold)
         {
             internal DataAttribute<int> CompartmentID => hold.CargoID;
-            internal DataAttribute<string> CargoHoldName => hold.HoldId;
-        }
-
-        extension(CargoTank tank)
-        {
-            internal DataAttribute<string> CargoHoldName => tank.HoldId;
         }
 
         extension(TankInformation tank)
