@@ -348,7 +348,6 @@ namespace Csrs.RuleEngine
             /// <summary>x / L of the section.</summary>
             internal double LongitudinalRatio => PrincipleParticularsModel.Instance.RuleLength.Value == 0 ? 0 : section.X.Value / PrincipleParticularsModel.Instance.RuleLength.Value;
             internal DataAttribute<StiffenerPlatingTypes> MaterialFactor => section.StiffPlatingType;
-            internal List<StrakeModel> Strakes => section.StrakeList;
             internal DataAttribute<int> ID => section.SectionID;
         }
 
@@ -456,7 +455,6 @@ namespace Csrs.RuleEngine
 
         extension(LoadSet loadSet)
         {
-            internal EnumLoadSetId LoadSetId => loadSet.Id.Value;
             internal double PressureInterpolated1 => loadSet.ExternalPressure.Value;
         }
 
