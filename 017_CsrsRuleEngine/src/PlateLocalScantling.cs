@@ -47,7 +47,7 @@ namespace Csrs.RuleEngine
         public PlateLocalScantling()
         {
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Correction factor for the panel aspect ratio, Alpha_p", "-"));
-            this.ModelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("Model Manager");
+            this.ModelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             // The pressure calculators are resolved by the name of the current scantling
             // evaluation. The constructor needs a resolvable model manager and container before
             // any calculation runs.
