@@ -212,6 +212,7 @@ namespace Csrs.Common.Base
         public EnumInputType Expression { get => InputType; set => InputType = value; }
         public EnumInputType SystemValue { get => InputType; set => InputType = value; }
         public EnumInputType statustype { get => InputType; set => InputType = value; }
+        public EnumInputType IsInputPopulated { get => InputType; set => InputType = value; }
         /// <summary>Bound cells read the value again.</summary>
         public void Refresh() => NotifyPropertyChanged("Value");
         public T ModuleValue { get => Value; set => Value = value; }

@@ -120,8 +120,8 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 // category, are kept for the calculation.
                 var items = LDCSDataAccess.CompartmentData(CurrentVessel).Where(item => (item.TankModuleEnable || !item.IsTankComplete));
                 var items1 = items
-                    .Where(item => (item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Orderable ||
-                    item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Ordered));
+                    .Where(item => (item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.InternalTank ||
+                    item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Default));
                 var ExternalTanks = items1.FirstOrDefault(item => item.CommonTankDefinition.TankType.Name == "ExternalShell");
                 DisptableCompartments.AddRange(items1);
             }
@@ -131,8 +131,8 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 IsTankComplete = Stage2AppManager.Instance.CreateNewVesselBeingWorkedOn.IsTankComplete;
                 var items = LDCSDataAccess.CompartmentData(CurrentVessel).Where(item => (item.TankModuleEnable || !item.IsTankComplete));
                 var items1 = items
-                   .Where(item => (item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Orderable
-                   || item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Ordered));
+                   .Where(item => (item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.InternalTank
+                   || item.CommonTankDefinition.TankCategory.CompartmentTankType == CompartmentTankType.Default));
                 var ExternalTanks = items1.FirstOrDefault(item => item.CommonTankDefinition.TankType.Name == "ExternalShell");
                 DisptableCompartments = new ObservableCollection<TankDefinition>();
                 DisptableCompartments.AddRange(items1);
@@ -225,7 +225,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             {
                 if (tank.DTSTankData != null && tank.DTSTankData.Count > 0)
                 {
-                    foreach (DTSTankData itemTank in tank.DTSTankData)
+                    foreach (var itemTank in tank.DTSTankData)
                     {
                         if ((itemTank.ShapeDef != null) && (itemTank.ShapeDef.ID != 0))
                         {

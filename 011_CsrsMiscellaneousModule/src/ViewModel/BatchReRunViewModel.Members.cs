@@ -148,6 +148,50 @@ namespace Csrs.MiscellaneousModule.ViewModel
             return screen;
         }
 
+        // What the batch's tank volume (piece .7) reads: the activated model's tanks (as the tank volume screen lists them),
+        // its volume rows, the shapes, the ship type the engine takes, and the tank detection's state.
+        private ObservableCollection<TankDefinition> DisptableCompartments { get; set; }
+        private ObservableCollection<TankVolumeData> TankVolume { get; set; }
+        private ShapeDefinitionModel m_ShapeDefinitionModel;
+        private static TankVolumeModel m_tankVolumeModel => TankVolumeModel.GetInstance();
+        private int m_iModelID => ModelManager.GetActivatedFEModel()?.ModelId.Value ?? 0;
+        private IEnumerable<TankDefinition> LiquidTanks => CurrentRoot.TankDetectionModel.TankDefinitions;
+        private bool IsPressureTank { get; set; }
+        private bool IsTankComplete { get; set; }
+        private int CurrentVessel => m_iModelID;
+        private ShipType VesselBeingWorkedOn => CurrentRoot.ProjectModel.GetShipType();
+
+        private static class DataModelRequests
+        {
+            public static ShapeDefinitionModel GetShapeDefinitionModel => ShapeDefinitionModel.GetInstance();
+            public static ObservableCollection<TankVolumeData> CreateTankVolumeData => new ObservableCollection<TankVolumeData>();
+        }
+
+        private static class LDCSDataAccess
+        {
+            public static void WriteEventLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+            /// <summary>The model's tanks (the tank detection's definitions of that model).</summary>
+            public static IEnumerable<TankDefinition> CompartmentData(int modelId) => CurrentRoot.TankDetectionModel.TankDefinitions.Where(t => t.ModelId == modelId);
+        }
+
+        /// <summary>The tank detection as the vessel worked on: its tanks are complete once detected.</summary>
+        private sealed class Stage2AppManager
+        {
+            public static Stage2AppManager Instance => new Stage2AppManager();
+            public Stage2AppManager CreateNewVesselBeingWorkedOn => this;
+            public bool IsTankComplete => CurrentRoot.TankDetectionModel.IsTankDetected;
+        }
+
+        /// <summary>A volume row takes the tank's values the engine worked out.</summary>
+        private static void UpdateTankVolumeData(TankVolumeData volumeData, TankDefinition tank)
+        {
+            volumeData.VFull.Value = tank.VFull.Value;
+            volumeData.VHC.Value = tank.VHC.Value;
+            volumeData.COGX.Value = tank.COGX.Value;
+            volumeData.COGY.Value = tank.COGY.Value;
+            volumeData.COGZ.Value = tank.COGZ.Value;
+        }
+
         // What the batch's BC pattern regeneration (piece .12) reads: the process master, and the activated model's load case
         // control as its process (block loading is the ballast condition; the hidden patterns; the patterns it keeps).
         private static class DataModelProcessFacade

@@ -76,6 +76,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] SLOP_CARGO, [Localize("None")] K_TANK_CARGO, [Localize("None")] CENTER_TANK, [Localize("None")] DHOC, [Localize("None")] DOUBLE_BOTOM_PORT, [Localize("None")] DHOC_PORT, [Localize("None")] SIDE_TANK_PORT, [Localize("None")] WING_TANK_PORT, [Localize("None")] HOPPER_TANK_PORT, [Localize("None")] DOUBLE_BOTOM_STBD, [Localize("None")] DHOC_STBD, [Localize("None")] DIRTY_BALLAST,
         // The oil cargo tanks the local model's tank detection lists first.
         [Localize("None")] OilCargo,
+        // A compartment only estimated (no volume row in the batch re-run's tank volume).
+        [Localize("None")] Estimated,
         // The tank detection's name of the external tank (the shell, compartment 1).
         ExternalShell = ExternalTank
     }

@@ -24,6 +24,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>Other name of ShapeDefinitions (the shape library).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<ShapeDefinition> ShapeLibrary => ShapeDefinitions;
+        public ObservableCollection<ShapeDefinition> ShapeDefinition => ShapeDefinitions;
 
         /// <summary>
         /// Keeps the shape: a shape not held yet is added (with the next free id when it has none);

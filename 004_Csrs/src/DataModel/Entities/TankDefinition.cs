@@ -75,6 +75,37 @@ namespace Csrs.DataModel.Entities
         public bool Is2DDimensionSet { get; set; }
         public bool IsAddRefPointVisible { get; set; }
         public bool HasReference { get; set; }
+        /// <summary>
+        /// The batch re-run's tank volume names: shown tanks (TankModuleEnable/IsTankComplete as ShowReadOnly/HideReadOnly),
+        /// the tank's kind, its shape associations (DTSTankData), the values kept (levels) and those calculated.
+        /// </summary>
+        public bool TankModuleEnable { get => ShowReadOnly; set => ShowReadOnly = value; }
+        public bool IsTankComplete { get => HideReadOnly; set => HideReadOnly = value; }
+        public TankKind CommonTankDefinition => new TankKind(this);
+        public List<TankShapeAssociation> DTSTankData => TankAssociatedShapes;
+        public DataAttribute<double?> TankLevel => SetVFull;
+        public DataAttribute<double?> TankPercentFull => SetVHC;
+        public DataAttribute<double?> TankLCGLevel => SetCOGX;
+        public DataAttribute<double?> TankTCGLevel => SetCOGY;
+        public DataAttribute<double?> TankVCGLevel => SetCOGZ;
+        public DataAttribute<double?> TankHeightBeryl => VFull;
+        public DataAttribute<double?> PercentFullBeryl => VHC;
+        public DataAttribute<double?> LCGBeryl => COGX;
+        public DataAttribute<double?> TCGBeryl => COGY;
+        public DataAttribute<double?> VCGBeryl => COGZ;
+
+        /// <summary>A tank's category, limit type and type as the batch re-run's tank volume reads them.</summary>
+        public sealed class TankKind
+        {
+            private readonly TankDefinition m_tank;
+            public TankKind(TankDefinition tank) { m_tank = tank; }
+            public TankKind TankCategory => this;
+            public TankKind TankLimitType => this;
+            public TankKind TankType => this;
+            public CompartmentTankType CompartmentTankType => m_tank.CompartmentTankType;
+            public Compartmenttype CompartmentType => m_tank.CompartmentType;
+            public string Name => m_tank.TankType.Value.ToString();
+        }
         /// <summary>The tank's reference points as the batch re-run's tank check names them.</summary>
         public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> ReferenceGridCollection => RefPoints;
         public bool IsReferenceVisible { get; set; }

@@ -18,5 +18,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>Set while the row's values are cleared, so the grid takes no edit from them.</summary>
         public bool IsReadOnly { get; set; }
 
+        /// <summary>The row's values under the batch re-run's tank volume names (their input types follow the engine's run).</summary>
+        public DataAttribute<double?> InputType_Default => VFull;
+        public DataAttribute<double?> InputType_Ballast_Water => VHC;
+        public DataAttribute<double?> InputType_Foam => COGX;
+        public DataAttribute<double?> InputType_DiffMass => COGY;
+        public DataAttribute<double?> InputType_VOF => COGZ;
+
     }
 }

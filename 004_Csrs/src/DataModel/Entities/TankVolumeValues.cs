@@ -65,5 +65,10 @@ namespace Csrs.DataModel.Entities
         public ShapeDefinition AssociatedShapeOperation2 { get; set; }
         public ShapeDefinition FirstAssociatedShape { get; set; }
         public ShapeDefinition SecondAssociatedShape { get; set; }
+        /// <summary>The shapes under the batch re-run's tank volume names.</summary>
+        public ShapeDefinition ShapeDef => AssociatedShapeOperation;
+        public ShapeDefinition SecondaryShapeDef => AssociatedShapeOperation2;
+        public ShapeDefinition ShapeDefinition { get => FirstAssociatedShape; set => FirstAssociatedShape = value; }
+        public ShapeDefinition SecondaryShapeDefinition { get => SecondAssociatedShape; set => SecondAssociatedShape = value; }
     }
 }

@@ -202,6 +202,12 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             isBc_ = shipType == ShipType.BulkCarrier;
         }
 
+        /// <summary>The same, for compartments the batch re-run lists in a plain collection.</summary>
+        public void setCompartments(System.Collections.Generic.IEnumerable<TankDefinition> compartments, ShipType shipType)
+        {
+            setCompartments(new ObservableCollectionExtention<TankDefinition>(compartments), shipType);
+        }
+
         /// <summary>Hands the compartments and run settings to the engine's tank volume command, made on first use.</summary>
         public override unsafe int Execute()
         {
