@@ -1,4 +1,6 @@
 using System.Linq;
+using Csrs.Common.CommonEntities;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
@@ -133,6 +135,87 @@ namespace Csrs.BasicDataModule.ViewModels
         private string GetLocalizedText(string key)
         {
             return CsrsFrameworkHelper.GetLocalizedDescription(key, "Csrs.Resources.BulkHeadFrameTable");
+        }
+
+        private string GetLocalizedString(string key) => GetLocalizedText(key);
+
+        /// <summary>The names the hold-list piece gives the rows: "Cargo Tank " or "Cargo Hold " and the number, with the
+        /// sides the row stands for (port and starboard, or port, starboard and centre).</summary>
+        private string m_NameforCargoType => CommonModuleData.GetInstance().ShipType == ShipType.Tanker ? "Cargo Tank " : "Cargo Hold ";
+        private const string m_PandS = " (P&S)";
+        private const string m_PSC = " (P/S/C)";
+
+        /// <summary>A hold row of the given name and number.</summary>
+        private static CargoHold CreateChildBHT(string name, int number)
+        {
+            var hold = new CargoHold();
+            hold.HoldId.Value = number.ToString();
+            hold.CargoID.Value = number;
+            hold.CargoName.Value = name;
+            return hold;
+        }
+
+        /// <summary>The rows the fore and aft double hull tables (B: the side tanks', C: the centre tanks') hold.</summary>
+        private int GetForeAftDoubleHullofBLength() => GetDataModel().DoubleHull._cargoHoldsCollectionB._cargoHolds.Count;
+
+        private int GetForeAftDoubleHullofCLength() => GetDataModel().DoubleHull._cargoHoldsCollectionC._cargoHolds.Count;
+
+        /// <summary>
+        /// The bulkhead frame table as the hold-list piece reads it: the main table's holds with the hold count (now and
+        /// before its last change), the double hull tables and the table's frame type.
+        /// </summary>
+        private BulkheadTableData GetDataModel()
+        {
+            BulkheadFrameTableModel table = FrameTable;
+            return new BulkheadTableData
+            {
+                _cargoHoldsCollection = new HoldTable(table.BHDInfo?.CHCollection, CargoHoldCount, m_previousCargoHoldCount),
+                DoubleHull = new DoubleHullTables
+                {
+                    _cargoHoldsCollectionB = HoldTable.Of(table.BHDDHOTInfo?.SideTank?.CHCollection),
+                    _cargoHoldsCollectionC = HoldTable.Of(table.BHDDHOTInfo?.CentreTank?.CHCollection)
+                },
+                UiData = new BulkheadTableUi { DHFrameType = table.BHDFrameType.Value }
+            };
+        }
+
+        private sealed class BulkheadTableData
+        {
+            public HoldTable _cargoHoldsCollection;
+            public DoubleHullTables DoubleHull;
+            public BulkheadTableUi UiData;
+        }
+
+        private sealed class DoubleHullTables
+        {
+            public HoldTable _cargoHoldsCollectionB;
+            public HoldTable _cargoHoldsCollectionC;
+        }
+
+        private sealed class BulkheadTableUi
+        {
+            public BHDFrameType DHFrameType;
+        }
+
+        private sealed class HoldTable
+        {
+            public HoldTable(System.Collections.Generic.IList<CargoHold> holds, int count, int previousCount)
+            {
+                _cargoHolds = holds ?? new System.Collections.Generic.List<CargoHold>();
+                Settings = new HoldCount { NoOfItems = count, PreviousNoOfItems = previousCount };
+            }
+
+            /// <summary>A table whose count is the rows it holds.</summary>
+            public static HoldTable Of(System.Collections.Generic.IList<CargoHold> holds) => new HoldTable(holds, holds?.Count ?? 0, holds?.Count ?? 0);
+
+            public System.Collections.Generic.IList<CargoHold> _cargoHolds;
+            public HoldCount Settings;
+        }
+
+        private sealed class HoldCount
+        {
+            public int NoOfItems;
+            public int PreviousNoOfItems;
         }
 
         /// <summary>

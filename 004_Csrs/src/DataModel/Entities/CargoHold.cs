@@ -122,6 +122,9 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public string CargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public int? StartSbFr => StartFrame.Value;
         [JsonIgnore] public int? EndSbFr => EndFrame.Value;
+        /// <summary>The hold-list piece's names: the hold as its frame row, and the row's name.</summary>
+        [JsonIgnore] public CargoHold Frame => this;
+        [JsonIgnore] public string BHDFrameNumber { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
         [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
     }

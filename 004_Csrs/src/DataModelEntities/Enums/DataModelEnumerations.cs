@@ -307,7 +307,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         K3BHDFrames,
         // Members the cargo tank screen compares with.
         K,
-        ThreeBHD
+        ThreeBHD,
+        // A double hull whose port and starboard tanks a partition bulkhead divides (the hold list names them so).
+        PandSPartitionBHD
     }
 
     public enum ConstraintType
