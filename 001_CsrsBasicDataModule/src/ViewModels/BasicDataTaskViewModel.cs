@@ -475,25 +475,19 @@ namespace Csrs.BasicDataModule.ViewModels
                         // its data. One that has not yet loaded only runs the weight and buoyancy
                         // check, with true.
                         Navigate(arg);
-                        // RefreshData and CheckIfWeightBuoyancySaveIsRequired are known nowhere: the bending moment view model has neither, and nothing tells what they do.
-#if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").IsLoaded)
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").RefreshData();
                         else
                             Container.Resolve<BendingMomentViewModel>("BendingMomentViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
-#endif
                         SetRibbonMenuVisibility(false);
                         break;
                     case "SF":
                         SetImportVisibility(false);
                         Navigate(arg);
-                        // RefreshData and CheckIfWeightBuoyancySaveIsRequired are known nowhere: the shear force view model has neither, and nothing tells what they do.
-#if BENDING_MOMENT_SHEAR_FORCE
                         if (Container.Resolve<ShearForceViewModel>("ShearForceViewModel").IsLoaded)
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").RefreshData();
                         else
                             Container.Resolve<ShearForceViewModel>("ShearForceViewModel").CheckIfWeightBuoyancySaveIsRequired(true);
-#endif
                         SetRibbonMenuVisibility(false);
                         break;
                     case "ST":

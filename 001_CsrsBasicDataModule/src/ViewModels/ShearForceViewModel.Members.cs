@@ -71,5 +71,25 @@ namespace Csrs.BasicDataModule.ViewModels
             LoadTotalShearForce();
             CreateTSFItems();
         }
+
+        /// <summary>The task opens the screen already loaded: it takes what the earlier screens changed.</summary>
+        public void RefreshData()
+        {
+            AutoPropogate();
+        }
+
+        /// <summary>
+        /// The task opens the screen not yet loaded. The still water shear forces rest on the ship's weight and buoyancy
+        /// along the frame table: for a load screen (true) that holds no totals yet while the frame table has frames,
+        /// they are worked out, and the screen is left unsaved so that the project saves them.
+        /// </summary>
+        public void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen)
+        {
+            if (isLoadScreen && TSFItems.Count == 0 && FMModel?.FrameLocation?.Count > 0)
+            {
+                AutoPropogate();
+                IsDirty = true;
+            }
+        }
     }
 }
