@@ -25,6 +25,8 @@ namespace Csrs.Common
             return category == EnumCategory.Error ? Category.Exception : Category.Info;
         }
 
+        public static void Debug(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
+
         public void WritetoFile(string message)
         {
             m_log.Info(message);
@@ -78,6 +80,7 @@ namespace Csrs.Common
         public static void Log(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         // The forms the internal pressure rules call (017 InternalPressure.2).
         public static void Information(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.General, EnumPriority.Normal);
@@ -335,6 +338,11 @@ namespace Csrs.Common.ErrorHandler
         public void AddError(string message, EnumCategory category, EnumPriority priority)
         {
             CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        public static void LogExceptions(string message, Exception exception, EnumCategory category, EnumPriority priority)
+        {
+            CsrsFrameworkHelper.Log(message, exception, category, priority);
         }
     }
 }

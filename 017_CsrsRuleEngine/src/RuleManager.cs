@@ -49,8 +49,8 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<CorrosionAddition>(EnumRuleVersions.BV_Common.ToString());
 
             ContainerConfiguration.Container.RegisterType<Acceleration>(EnumRuleVersions.BV_Common.ToString());
-            // PlateLocalScantling is not built: its pieces .2 and .5, which PlateLocalScantling.cs needs, hand on to steps defined nowhere (README).
-            // StiffenerLocalScantling is not built: its sloshing section modulus and bracket steps are defined nowhere (README).
+            ContainerConfiguration.Container.RegisterType<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<ShearForce>(EnumRuleVersions.BV_Common.ToString());
             ContainerConfiguration.Container.RegisterType<Sloshingpressure>(EnumRuleVersions.BV_Common.ToString());
@@ -77,7 +77,7 @@ namespace Csrs.RuleEngine
             // Under BV_2017_01 the base types map to their April2013 subclasses. Resolving a base
             // type with that version name returns the subclass.
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo, BendingMomentInfo_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            // StiffenerLocalScantling_April2013 is not built: it derives from StiffenerLocalScantling (README).
+            ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling, StiffenerLocalScantling_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<HullGirderLoads, HullGirderLoads_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             // InternalPressure_April2013 is not built: it overrides InternalPressure.6, whose dry bulk cargo steps rest on obfuscated holders (csproj).
             ContainerConfiguration.Container.RegisterType<Force, Force_April2013>(EnumRuleVersions.BV_2017_01.ToString());
@@ -384,9 +384,9 @@ namespace Csrs.RuleEngine
                     CsrsFrameworkHelper.Log("\r\n\r\n HullGirder Shear Assessment ended", EnumCategory.Other, EnumPriority.Normal);
                 }
 #else
-                // ShearFlowCalculator is not built: its load and EPP calculators hand on to
-                // HullGirderShearAssessment pieces on obfuscated holders (README), so the assessment is
-                // refused and logged as failed.
+                // ShearFlowCalculator is not built: its load and EPP calculators read another data
+                // model and steps defined nowhere (csproj), so the assessment is refused and logged
+                // as failed.
                 throw new NotSupportedException("The hull girder shear flow calculator is not built.");
 #endif
             }

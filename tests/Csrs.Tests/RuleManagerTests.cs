@@ -304,5 +304,118 @@ namespace Csrs.Tests
             // A water ballast tank to the higher of its top plus the air pipe and the bulkhead deck.
             Assert.Equal(180.0, tank.TankTestingPressure_Pst(CompartmentType.CompartmentTypeWaterBallast, ContentType.ContentTypeWaterBallast, 2, 15, 20, 3, 25, 0, 1, out zst), 9);
         }
+
+        [Fact]
+        public void PlateLocalScantling_TheRequiredNetThicknessOfALoadSet()
+        {
+            var root = NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerOfTheModule();
+            // The plate rules as the strake and EPP calculators resolve them: registered by the
+            // rule manager under the rule version.
+            var plate = Csrs.Tests.Common.CommonSetup.Container().Resolve<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPBreadth.Value = 800;
+            epp.EPPLength.Value = 4;
+            epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Longitudinal;
+            epp.BendingCapacity.Value = 100;
+            epp.MemberType.Value = StrakeTypes.InnerBottom;
+            var loadSet = new Csrs.DataModel.Entities.LoadSet { LoadType = LoadType.Static };
+            loadSet.Id.Value = EnumLoadSetId.SEA_1;
+
+            plate.AlpaPCalc(800, 4);
+            plate.CalculateLoadSetDependents(epp, loadSet);
+            plate.Cacalc(100, 235);
+            plate.NetThicknessCalc(200, 800, 235);
+
+            // alpha_p = min(1, 1.2 - b / 2100 a) = 1; a longitudinally stiffened strength member
+            // under AC-S: Ca = 0.9 - 0.5 |sigma_hg| / ReH (at most 0.8); chi = 1 for inner bottom;
+            // t = 0.0158 alpha_p b sqrt(P / (chi Ca ReH)).
+            double ca = 0.9 - 0.5 * 100 / 235.0;
+            Assert.Equal(ca, plate.PerBendingStressCoeff.Value, 9);
+            Assert.Equal(0.0158 * 800 * Math.Sqrt(200 / (ca * 235)), plate.NetThickness.Value, 9);
+        }
+
+        [Fact]
+        public void SpecialRequirements_TheKeelTakesTheOfferedThicknessOfTheBottomBesideIt()
+        {
+            var root = NewProject();
+            RuleManagerOfTheModule();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 3;
+            section.X.Value = 100;
+            var keel = Strake(StrakeTypes.Keel, 0, 1000, 0, 0);
+            keel.StrakeID.Value = 1;
+            keel.StrakeName.Value = "K";
+            var bottom = Strake(StrakeTypes.Bottom, 1000, 8000, 0, 0);
+            bottom.StrakeID.Value = 2;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { keel, bottom, Strake(StrakeTypes.SideShell, 16000, 16000, 2000, 18000) };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var keelResult = new Csrs.DataModel.Entities.LSStrake();
+            keelResult.StrakeID.Value = 1;
+            keelResult.CorrosionAddition.Value = 1.5;
+            var panel = new Csrs.DataModel.Entities.StrakeIntermediate();
+            panel.Treq.Value = 12;
+            panel.Treqspl.Value = 10;
+            keelResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.StrakeIntermediate> { panel };
+            var bottomResult = new Csrs.DataModel.Entities.LSStrake();
+            bottomResult.StrakeID.Value = 2;
+            bottomResult.TnetOff.Value = 14;
+            Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes = new System.Collections.Generic.List<Csrs.DataModel.Entities.LSStrake> { keelResult, bottomResult };
+
+            keel.Accept(new SpecialRequirementsCalculator(3));
+
+            // The keel's special net thickness is the larger offered net thickness of the bottom
+            // strakes beside it (14 > its panel's 12); its gross adds the corrosion addition.
+            Assert.False(keelResult.IsAssessmentFailed.Value);
+            Assert.Equal(14, panel.Treqspl.Value, 9);
+            Assert.Equal(14, keelResult.TnetReq.Value, 9);
+            Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
+        }
+
+        [Fact]
+        public void SpecialRequirements_TheBilgePlateOfTheMidshipRegionTakesTheBilgeRule()
+        {
+            var root = NewProject();
+            RuleManagerOfTheModule();
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 4;
+            section.X.Value = 100;
+            section.StiffenersList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StiffenerProperty>();
+            var bilge = Strake(StrakeTypes.Bottom, 6000, 8000, 0, 0);
+            bilge.StrakeID.Value = 1;
+            bilge.StrakeName.Value = "B";
+            bilge.Radius.Value = 2000;
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPBreadth.Value = 800;
+            bilge.EppList = new System.Collections.Generic.List<Csrs.DataModel.Entities.EPPModel> { epp };
+            var side = Strake(StrakeTypes.SideShell, 8000, 8000, 2000, 18000);
+            side.StrakeID.Value = 2;
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { bilge, side };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            var sea1 = new Csrs.DataModel.Entities.LoadSet();
+            sea1.Id.Value = EnumLoadSetId.SEA_1;
+            sea1.ExternalPressure.Value = 150;
+            var panel = new Csrs.DataModel.Entities.StrakeIntermediate();
+            panel.EppID.Value = epp.EPPId.Value;
+            panel.Treq.Value = 20;
+            panel.IntermediateLoadSetList = new System.Collections.Generic.List<Csrs.DataModel.Entities.IntermediateLoadSet> { new Csrs.DataModel.Entities.IntermediateLoadSet { CurrentLoadSet = sea1 } };
+            var bilgeResult = new Csrs.DataModel.Entities.LSStrake();
+            bilgeResult.StrakeID.Value = 1;
+            bilgeResult.TnetOff.Value = 13;
+            bilgeResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.StrakeIntermediate> { panel };
+            var sideResult = new Csrs.DataModel.Entities.LSStrake();
+            sideResult.StrakeID.Value = 2;
+            sideResult.TnetOff.Value = 12;
+            Csrs.DataModel.Entities.LocalScantlingResultsModel.Instance.LSStrakes = new System.Collections.Generic.List<Csrs.DataModel.Entities.LSStrake> { bilgeResult, sideResult };
+
+            bilge.Accept(new SpecialRequirementsCalculator(4));
+
+            // In the midship region (x/L = 0.5) the bilge plate of a longitudinally framed bilge is
+            // the larger of the bilge formula (radius 2000, spacing 800, SEA-1 pressure 150) and
+            // the offered net thicknesses of the strakes beside it (13), at most its own required 20.
+            Assert.False(bilgeResult.IsAssessmentFailed.Value);
+            Assert.Equal(13, panel.Treqspl.Value, 9);
+        }
     }
 }

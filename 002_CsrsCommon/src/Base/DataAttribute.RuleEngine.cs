@@ -26,8 +26,12 @@ namespace Csrs.Common.Base
         public void Assign(T value) { Value = value; }
         public void SetDataValue(T value) { Value = value; }
         public void SetBaseValue(T value) { Value = value; }
+        /// <summary>The report inputs of the value (its formula); null clears them.</summary>
+        public DataFormula BaseValue { get { return Formula; } }
+        public void SetBaseValue(DataFormula formula) { SetFormula(formula); }
         public void SetDesignValue(T value) { Value = value; }
         public void SetWithDiscardUnit(T value) { Value = value; }
+        public void setValue(T value) { Value = value; }
 
         public string Description { get { return DisplayName; } set { DisplayName = value; } }
         public string IntermediateDescription { get { return DisplayName; } set { DisplayName = value; } }
@@ -37,7 +41,8 @@ namespace Csrs.Common.Base
         public void SetActivity(string description) { DisplayName = description; }
         public string Units { get { return Unit; } set { Unit = value; } }
         public string IntermediateUnit { get { return Unit; } set { Unit = value; } }
-        public string DisplayUnit { get { return Unit; } }
+        public string DisplayUnit { get { return Unit; } set { Unit = value; } }
+        public void GetValueIn(string unit, ref double result) { double converted; if (TryGetValueAs(unit, out converted)) result = converted; }
         public void AddUnit(string unit) { Unit = unit; }
 
         /// <summary>
@@ -53,6 +58,8 @@ namespace Csrs.Common.Base
         public void Source(string reference) { Reference = reference; }
 
         public DataFormula Explain { get { return Formula; } set { Formula = value; } }
+        public DataFormula Body { get { return Formula; } set { Formula = value; } }
+        public string Comments { get { return Reference; } set { Reference = value; } }
         public DataFormula GetCompositeAttribute() { return Formula; }
         public DataFormula GetIntermediates() { return Formula; }
         public void SetIntermediates(DataFormula formula) { Formula = formula; }
@@ -87,6 +94,8 @@ namespace Csrs.Common.Base
         public void AddDependency(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddSubEquation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediate(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void AddDescription(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void AddCalculation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddIntermediateValue(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddOutput(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
@@ -99,6 +108,7 @@ namespace Csrs.Common.Base
         public void CreateBySetupCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void Update(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
         public void Update(T value) { Value = value; }
+        public void Add(T value) { Value = value; }
         public void SetValue(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }

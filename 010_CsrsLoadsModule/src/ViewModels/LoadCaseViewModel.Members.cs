@@ -245,12 +245,12 @@ namespace Csrs.LoadsModule.ViewModels
             get { return DACWrapperInstance.Instance; }
         }
 
-        private EnumInputType GetLMESFForTanks(LoadPattern loadPattern, string tankName)
+        public EnumInputType GetLMESFForTanks(LoadPattern loadPattern, string tankName)
         {
             return GetTankUserInputType(loadPattern, tankName);
         }
 
-        private LoadCase getOTLoadCases(GUILoadCase dacLoadCase)
+        public LoadCase getOTLoadCases(GUILoadCase dacLoadCase)
         {
             return CopyDacLoadCase(dacLoadCase);
         }
@@ -302,6 +302,105 @@ namespace Csrs.LoadsModule.ViewModels
                 get { return m_model.AdditionalLoadCases; }
                 set { m_model.AdditionalLoadCases = value; }
             }
+        }
+
+        /// <summary>The load case control model as the OT view's handlers name it.</summary>
+        public new LoadCaseControlModel Model
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        /// <summary>The pattern the grids select.</summary>
+        public void UpdateSelectedLoadPatternAndLastSavedLoadCase(LoadPattern loadPattern)
+        {
+            SelectedLoadPattern = loadPattern;
+        }
+
+        /// <summary>An edited draught of the pattern goes to the engine: with the rule, or without it for a pattern of no rule (the engine gives kr and GM back).</summary>
+        public void KappaRModification(LoadPattern loadPattern)
+        {
+            if (loadPattern.IsRuleDefined.Value)
+                UpdateDraughtRule(loadPattern);
+            else
+                UpdateDraughtNoRule(loadPattern);
+        }
+
+        /// <summary>The pattern's draught is one (IsSingleDraught): its aft draught is the draught.</summary>
+        public void AftDraughtValueModification(LoadPattern loadPattern)
+        {
+            KappaRModification(loadPattern);
+        }
+
+        /// <summary>An edited kr or GM goes to the engine (UpdateKrGm).</summary>
+        public void RunningAftDraughtCalculation(LoadPattern loadPattern, bool isKr)
+        {
+            UpdateKrGm(loadPattern, isKr);
+        }
+
+        /// <summary>A ballast pattern takes a cargo tank filled only while one of its cargo tanks carries ballast (a deep ballast tank).</summary>
+        public bool CaluculateDeepBallastTankPresent(LoadPattern loadPattern)
+        {
+            return loadPattern.LstCargoTanks != null && loadPattern.LstCargoTanks.Any(t => t.LoadStatus == ModelEnum.LOADSTATUS.CARGOBALLAST);
+        }
+
+        /// <summary>Once the engine recalculated the pattern's tanks, its load cases are taken from the engine again.</summary>
+        public void createLoadPattnernJac(LoadPattern loadPattern)
+        {
+            GenerateOT_ExtraLoadCases(loadPattern);
+        }
+
+        /// <summary>The user's patterns and cases kept aside while the rule ones are reset.</summary>
+        public List<LoadPattern> UserLoadPatterns { get; set; }
+
+        public List<LoadCase> UserLoadCases { get; set; }
+
+        /// <summary>The checks' messages of the strength patterns or cases, raised again.</summary>
+        public void ReloadLoadPatternMessages(string analysis)
+        {
+            LoadCaseControlModel.ValidateLoadPatterns(false);
+        }
+
+        public void ReloadLoadCaseMessages(string analysis)
+        {
+            LoadCaseControlModel.ValidateLoadCases(false);
+        }
+
+        /// <summary>The strength pattern grid shows the pattern (its selection).</summary>
+        public void RefreshLoadPatternStrengthGrid(LoadPattern loadPattern)
+        {
+            SelectedLoadPattern = loadPattern;
+        }
+
+        /// <summary>The case grid's option lists under the OT view's names.</summary>
+        public List<KeyValuePair<string, string>> EDWSCalculation
+        {
+            get { return LstStrengthEDWS; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMSignOptions
+        {
+            get { return LstSWBMSign; }
+        }
+
+        public List<KeyValuePair<string, string>> SWSFADJCalculation
+        {
+            get { return LstSWSFADJ; }
+        }
+
+        public List<KeyValuePair<string, string>> SWBMADJCalculation
+        {
+            get { return LstSWBMADJ; }
+        }
+
+        public ObservableCollection<LoadPattern> UserDefinedLoadPatterns
+        {
+            get { return LstUserDefinedLoadPatterns; }
+        }
+
+        /// <summary>The load case parameters changed: the control model is to be saved.</summary>
+        public void SetIsLoadCaseParametersChangedFlag()
+        {
+            LoadCaseControlModel.IsDirty = true;
         }
 
         /// <summary>The validity errors shown (cleared before a save).</summary>

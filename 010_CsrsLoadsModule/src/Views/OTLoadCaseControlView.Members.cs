@@ -1,3 +1,5 @@
+using System.Linq;
+using Csrs.DataModelEntities.Model;
 using Csrs.LoadsModule.ViewModels;
 
 namespace Csrs.LoadsModule.Views
@@ -18,6 +20,51 @@ namespace Csrs.LoadsModule.Views
         private void LimitLoadPatternGridHeight()
         {
             InitializeField();
+        }
+
+        /// <summary>Patran highlights the pattern's filled tanks (as a clicked tank column's highlight).</summary>
+        private void UpdateFieldsHilighting(LoadPattern loadPattern)
+        {
+            if (loadPattern == null || m_SocketService == null)
+                return;
+            var message = new System.Text.StringBuilder("csrs_lc_control.hilight|");
+            foreach (LDCSCargoTanks tank in loadPattern.LstCargoTanks ?? new Csrs.Common.StructuralObjects.ObservableCollectionExtention<LDCSCargoTanks>())
+                if (tank.IsFilled.Value)
+                    message.Append(tank.TankName.Value + "|");
+            foreach (LDCSBallastTanks tank in loadPattern.LstBallastTanks ?? new Csrs.Common.StructuralObjects.ObservableCollectionExtention<LDCSBallastTanks>())
+                if (tank.IsFilled.Value)
+                    message.Append(tank.TankName.Value + "|");
+            PatranInterface.SendMessageToPatran(m_SocketService, message.ToString());
+        }
+
+        /// <summary>A tank's fill changed: the pattern is to be sent again.</summary>
+        private void TankSelectionChange(LoadPattern loadPattern)
+        {
+            loadPattern.IsPatternChanged = true;
+        }
+
+        /// <summary>The cargo tank's fill goes to its maximum (full).</summary>
+        private void FillBallastTankUnitWeightToMaximum(LoadPattern loadPattern, TankInfo tankInfo)
+        {
+            LDCSCargoTanks tank = loadPattern.LstCargoTanks?.FirstOrDefault(t => t.TankId == tankInfo.tankId);
+            if (tank != null)
+                tank.FillPercentage.Value = 100;
+        }
+
+        /// <summary>Saves the changed load cases; true when a case holds an error (the changed flag is then left alone).</summary>
+        private static bool FSaveLoadCase(Csrs.DataModelEntities.Model.LoadCaseControlModel model, bool allowNavigate)
+        {
+            if (model.ValidateLoadCases(allowNavigate))
+                return true;
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            screen.SaveLoadCases();
+            return false;
+        }
+
+        /// <summary>The fatigue pattern grid's tank columns (piece .5 builds them).</summary>
+        private void GenerateFatigueFields()
+        {
+            InitializeFatigueField();
         }
 
         /// <summary>The fatigue pattern grid shows the model's fatigue patterns again (as .4's RefreshFatiguePatternGrid).</summary>

@@ -112,6 +112,11 @@ namespace Csrs.DataModel.Entities
         public Bulkhead ForeBulkhead { get; set; }
         public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
 
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CargoID;
+        /// <summary>The hold the tank records name (HoldId), under the name the stiffener local scantling reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
         // The forms the internal pressure rules (017 InternalPressure.2) read: the hold's id and
         // the cargo tank of the hold (CargoTank.HoldId), if any.
         [JsonIgnore] public string _Id => HoldId.Value;

@@ -174,6 +174,17 @@ namespace Csrs.DataModel.Entities
         public string CompName => CompartmentName.Value;
         [JsonIgnore]
         public CompartmentTankType CompTankType => CompartmentTankType.Value;
+        /// <summary>The id, name, x range (Lmin, Lmax) and tank type of the compartment as the local model's tank detection reads them.</summary>
+        [JsonIgnore]
+        public int ID => CompartmentID.Value;
+        [JsonIgnore]
+        public string Description => CompartmentName.Value;
+        [JsonIgnore]
+        public double LongitudinalStart => Lmin.Value;
+        [JsonIgnore]
+        public double LongitudinalEnd => Lmax.Value;
+        [JsonIgnore]
+        public CompartmentTankType TankType => CompartmentTankType.Value;
 
         /// <summary>
         /// Gets or sets compartmnent name.
@@ -408,6 +419,7 @@ namespace Csrs.DataModel.Entities
         /// its number in the list, its content choices, how it was entered, its reference point and corner points.</summary>
         [JsonIgnore] public NDataAttribute<int> FrameLocationAft => StartFrame;
         [JsonIgnore] public NDataAttribute<int> FrameLocationFwd => EndFrame;
+        [JsonIgnore] public NDataAttribute<double> LiquidSpecificGravity => Density;
         [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
@@ -1439,6 +1451,18 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
 
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CompartmentID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> CargoHoldId => new DataAttribute<int>(CargoID ?? 0);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> IsCargoTank => new DataAttribute<bool>(ContentType.Value == Csrs.Common.CommonEntities.Enumeration.ContentType.CargoTank);
+        [Newtonsoft.Json.JsonIgnore]
+        public Point3D StartRText => ReferencePoint;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> SlammingAuditId => CompartmentName;
+        #endregion
         // The forms the internal pressure rules (017 InternalPressure.2) read: the type, id and
         // vertical extent of the compartment (m, from its points; the tank top when it has none).
         [JsonIgnore] public CompartmentType CType => CompartmentType.Value;

@@ -245,10 +245,15 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The ship type as the rule classes read it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<ShipType> Type => new DataAttribute<ShipType>(VesselTypeEnum);
+
         /// <summary>
         /// The project's ship type, as the compartment information screen filters its compartment types by it.
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
+        public ShipType TypeOfVessel => VesselTypeEnum;
         public ShipType VesselTypeEnum =>
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
 
@@ -386,6 +391,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         ///     The Moulded breadth, BMLD
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Breadth => MouldedBreadth;
         public DataAttribute<double> MouldedBreadth
         {
             get => m_mouldedBreadth;

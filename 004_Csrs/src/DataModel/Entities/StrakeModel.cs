@@ -657,6 +657,9 @@ namespace Csrs.DataModel.Entities
         public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
         public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
 
+        /// <summary>The distance (m) from the neutral axis to the deck the hull girder shear assessment gives the section's strakes.</summary>
+        [JsonIgnore]
+        public DataAttribute<double> DistanceFromNeutralAxisToDeck { get; } = new DataAttribute<double>(0.0, "Distance from neutral axis to deck", "m");
         // The strake's heights, its geometry and end points as the dry bulk cargo rules (017
         // InternalPressure.10) read them: ZMin/ZMax of the strake, GeometryZMin/ZMax of its geometry.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZMax => new DataAttribute<double>(MaxZ);

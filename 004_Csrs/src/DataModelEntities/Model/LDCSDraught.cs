@@ -296,6 +296,25 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<string> FormulaArg1 { get; set; } = new DataAttribute<string>();
         public DataAttribute<string> FormulaArg2 { get; set; } = new DataAttribute<string>();
         public DataAttribute<string> ExpressionDisplay { get; set; } = new DataAttribute<string>();
+    
+        /// <summary>The default, actual (FEM) and result (LM) values, the rule type, the rule applied and its display, as the batch re-run's pattern regeneration names them.</summary>
+        public DataAttribute<float> DefaultValue { get { return Default; } }
+        public DataAttribute<float> ActualValue { get { return FEM; } }
+        public DataAttribute<float> Result { get { return LM; } }
+        public DataAttribute<string> RuleType { get { return FormulaArg1; } }
+        public DataAttribute<string> RuleApplied { get { return ExpressionDisplay; } }
+        public DataAttribute<string> RuleTypeDisplay { get { return FormulaArg2; } }
+    
+        /// <summary>The batch re-run's BC pattern regeneration names: default, actual (FEM), display (LM) values, editable flag, full formula (LDM), shown formula.</summary>
+        public float defaultValue { get { return Default.Value; } set { Default.Value = value; } }
+        public float actualValue { get { return FEM.Value; } set { FEM.Value = value; } }
+        public float displayValue { get { return LM.Value; } set { LM.Value = value; } }
+        public DataAttribute<bool> CanEditable { get { return IsEditable; } }
+        public string originalFormula { get { return LDMFormula.Value; } set { LDMFormula.Value = value; } }
+        public string humanReadableString { get { return Formula.Value; } set { Formula.Value = value; } }
+        public string textBoxMode { get { return LDMState.Value; } set { LDMState.Value = value; } }
     }
+
+
 
 }

@@ -62,6 +62,7 @@ namespace Csrs.DataModelEntities.Model
         public bool IsModified
         {
             get { return IsDirty; }
+            set { IsDirty = value; }
         }
 
         /// <summary>Marked for deletion from the LDCS store.</summary>
@@ -104,7 +105,8 @@ namespace Csrs.DataModelEntities.Model
         /// <summary>The pattern's short name, loading condition and default draught as the OT load case grid reads them.</summary>
         public string LPShortName { get { return LoadPatternID.Value; } }
 
-        public string LoadCondition { get { return SelLoadCondition.Value; } }
+        [JsonIgnore]
+        public DataAttribute<string> LoadCondition { get { return SelLoadCondition; } }
 
         public double DefaultIntactLWD { get { return Draught.Default.Value; } }
         [JsonIgnore]
@@ -242,6 +244,62 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore]
         public DataAttribute<int> DisplayOrder { get { return ID; } }
 
+        /// <summary>The rule flag, priority (ID), condition, draught/GM/kr, generated state and tanks, as the batch re-run's pattern regeneration names them.</summary>
+        [JsonIgnore]
+        public DataAttribute<bool> isNoRule { get { return IsRuleDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> priority { get { return ID; } }
+
+        /// <summary>The batch re-run's BC pattern regeneration names: rule flag, id, LMP flag, draught/GM/kr (MeanDraft = GM, KyRatio = kr), holds, the container condition, tank information and trim angle.</summary>
+        [JsonIgnore]
+        public bool isRuleCheckRef { get { return IsRuleDefined.Value; } set { IsRuleDefined.Value = value; } }
+
+        [JsonIgnore]
+        public int patternId { get { return ID.Value; } set { ID.Value = value; } }
+
+        [JsonIgnore]
+        public bool isLMDSource { get { return IsLMP.Value; } set { IsLMP.Value = value; } }
+
+        public bool isContainerCondition { get; set; }
+
+        [JsonIgnore]
+        public GmLoadModel MeanDraft { get { return GM ?? (GM = new GmLoadModel()); } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr KyRatio { get { return Kr ?? (Kr = new LoadControlKr()); } set { Kr = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoHolds> lstLDCSCargoHolds { get { return LstCargoHolds; } set { LstCargoHolds = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> LstLDCSBallastTanks { get { return LstBallastTanks; } set { LstBallastTanks = value; } }
+
+        public System.Collections.Generic.List<TankInfo> TankInformation { get; set; }
+
+        public double TrimAngle { get; set; }
+
+        [JsonIgnore]
+        public DataAttribute<string> operationCondition { get { return SelLoadCondition; } }
+
+        [JsonIgnore]
+        public LDCSDraught draught { get { return Draught ?? (Draught = new LDCSDraught()); } set { Draught = value; } }
+
+        [JsonIgnore]
+        public GmLoadModel gm { get { return GM; } set { GM = value; } }
+
+        [JsonIgnore]
+        public LoadControlKr kr { get { return Kr; } set { Kr = value; } }
+
+        [JsonIgnore]
+        public bool isGenerated { get { return IsPatternSaved; } set { IsPatternSaved = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSCargoTanks> lstLDCSCargoTanks { get { return LstCargoTanks; } set { LstCargoTanks = value; } }
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<LDCSBallastTanks> lstLDCSBallastTanks { get { return LstBallastTanks; } set { LstBallastTanks = value; } }
+
         [JsonIgnore]
         public DataAttribute<string> condition { get { return SelLoadCondition; } }
 
@@ -265,6 +323,60 @@ namespace Csrs.DataModelEntities.Model
             set { LstBallastTanks = new ObservableCollectionExtention<LDCSBallastTanks>(value); }
         }
 
+        /// <summary>
+        /// The OT view's grid names: tanks editable on an LMP pattern (IsEditable), a user pattern's tanks go to
+        /// the engine (IsBLCPattern), the draught is one (IsSingleDraught) and takes effect while editable,
+        /// the pattern's label (its id), its symmetry, and its rated tanks.
+        /// </summary>
+        [JsonIgnore]
+        public DataAttribute<bool> IsEditable { get { return IsLMP; } }
+
+        [JsonIgnore]
+        public bool IsBLCPattern { get { return IsUserDefined; } }
+
+        [JsonIgnore]
+        public DataAttribute<bool> IsSingleDraught { get; } = new DataAttribute<bool>(true);
+
+        [JsonIgnore]
+        public bool EnableDraughtEffect { get { return Draught != null && Draught.IsEditable.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> Label { get { return LoadPatternID; } }
+
+        public DataAttribute<bool> IsSymmetrical { get; set; } = new DataAttribute<bool>(false);
+
+        public RatedTankSetting RatedTank { get; set; } = new RatedTankSetting();
+
+        public RatedBallastTankSetting RatedTankBallastTank1 { get; set; } = new RatedBallastTankSetting();
+
+        /// <summary>A master (system defined) pattern, its number (ID), displacement and its still water input (the actual draught and GM).</summary>
+        [JsonIgnore]
+        public bool IsMaster { get { return IsSysDefinedPattern.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> PatternNumber { get { return ID; } }
+
+        public DataAttribute<double> Displacement { get; set; } = new DataAttribute<double>();
+
+        [JsonIgnore]
+        public StillWaterInput SwContentInput { get { return new StillWaterInput(this); } }
+
+        public sealed class StillWaterInput
+        {
+            private readonly LoadPattern m_pattern;
+
+            public StillWaterInput(LoadPattern pattern)
+            {
+                m_pattern = pattern;
+            }
+
+            public DataAttribute<float> Draught { get { return m_pattern.Draught.FEM; } }
+
+            public DataAttribute<double> Displacement { get { return m_pattern.Displacement; } }
+
+            public DataAttribute<float> GM { get { return m_pattern.GM.FEM; } }
+        }
+
         public DataAttribute<bool> UDLFillAndPump { get; set; } = new DataAttribute<bool>();
         public bool NSWCOption { get; set; }
         public bool TankLPPILLType { get; set; }
@@ -273,6 +385,38 @@ namespace Csrs.DataModelEntities.Model
         public SeagoingBendingSetting SeagoingBendingSetting { get; set; }
         public HarbourBendingSetting HarbourBendingSetting { get; set; }
         public ExportSetting ExportSetting { get; set; }
+    }
+
+    /// <summary>
+    /// A pattern's rated tank entry: its FR, FQ and AQ and the PS and XLBP taken from them. All are unset (-1)
+    /// until given; an entry whose FR, FQ or AQ is unset has no PS or XLBP.
+    /// </summary>
+    public class RatedTankSetting
+    {
+        public DataAttribute<bool> IsEnabled { get; } = new DataAttribute<bool>(true);
+        public DataAttribute<float> FR { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> FQ { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> AQ { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> PS { get; } = new DataAttribute<float>(-1f);
+        public DataAttribute<float> XLBP { get; } = new DataAttribute<float>(-1f);
+
+        public void UpdatePS_XLBP()
+        {
+            if (FR.Value < 0 || FQ.Value < 0 || AQ.Value < 0)
+            {
+                PS.Value = -1f;
+                XLBP.Value = -1f;
+            }
+        }
+    }
+
+    /// <summary>The rated ballast tank entry, under the ballast names.</summary>
+    public class RatedBallastTankSetting : RatedTankSetting
+    {
+        public DataAttribute<bool> IsBallastEnabled => IsEnabled;
+        public DataAttribute<float> BallastFR => FR;
+        public DataAttribute<float> BallastFQ => FQ;
+        public DataAttribute<float> BallastAQ => AQ;
     }
 
     /// <summary>A pattern's cargo settings: custom load line, data source, cargo parcel control and cargo head.</summary>
