@@ -92,14 +92,14 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (_fsgroup.WebLength.Value == null || _fsgroup.WebLength.Value == 0 || _fsgroup.StartFrame.Value == null)
             {
-                _fsgroup.StartFrame.Value = _startframe;
+                _fsgroup.StartFrame.Nvalue = _startframe;
                 _fsgroup.StartFrame.InputType = EnumInputType.Manual;
                 _fsgroup.WebLength.Value = 0;
             }
 
             if (_fsgroup.WebLength.Value == null || _fsgroup.WebLength.Value == 0 || _fsgroup.EndFrame.Value == null)
             {
-                _fsgroup.EndFrame.Value = _endframe;
+                _fsgroup.EndFrame.Nvalue = _endframe;
                 _fsgroup.EndFrame.InputType = EnumInputType.Manual;
                 _fsgroup.WebLength.Value = 0;
             }
@@ -110,9 +110,9 @@ namespace Csrs.BasicDataModule.ViewModels
             if (_fsgroup.WebLength.Value != null &&
                 _fsgroup.StartFrame.InputType == EnumInputType.Manual && _fsgroup.EndFrame.InputType == EnumInputType.Manual)
             {
-                _fsgroup.StartFrame.Value = _startframe;
+                _fsgroup.StartFrame.Nvalue = _startframe;
                 _fsgroup.StartFrame.InputType = EnumInputType.Manual;
-                _fsgroup.EndFrame.Value = _endframe;
+                _fsgroup.EndFrame.Nvalue = _endframe;
                 _fsgroup.EndFrame.InputType = EnumInputType.Manual;
             }
         }

@@ -40,8 +40,32 @@ namespace Csrs.BasicDataModule.ViewModels
         public string Webframespacingtabselectedindex { get; set; }
 
         /// <summary>The spacing rows of the aft and fore side zone.</summary>
-        private ObservableCollectionExtention<WebFrameSpacing> WebFrameSpacings =>
-            m_webFrameTableModel?.WebFSCollection != null && m_webFrameTableModel.WebFSCollection.ContainsKey(FrameType.AftForeSide) ? m_webFrameTableModel.WebFSCollection[FrameType.AftForeSide] : null;
+        private ObservableCollectionExtention<WebFrameSpacing> WebFrameSpacings => ZoneRows(FrameType.AftForeSide);
+
+        /// <summary>The spacing rows of a zone (null before the table has them).</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> ZoneRows(FrameType zone) =>
+            m_webFrameTableModel?.WebFSCollection != null && m_webFrameTableModel.WebFSCollection.ContainsKey(zone) ? m_webFrameTableModel.WebFSCollection[zone] : null;
+
+        /// <summary>The zones' rows as the default-row piece names them: aft and fore of the cargo region at the side and
+        /// at the deck, the floors, and the hoppers.</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> AftForeFrameSpacingColln => ZoneRows(FrameType.AftForeSide);
+        private ObservableCollectionExtention<WebFrameSpacing> bulkHeadFrameSpacingColln => ZoneRows(FrameType.AftForeDeck);
+        private ObservableCollectionExtention<WebFrameSpacing> FloorFrameSpacingColln => ZoneRows(FrameType.Floor);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingColln => ZoneRows(FrameType.Hopper);
+
+        /// <summary>The project.</summary>
+        private static Root Project => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+        /// <summary>Which of the view's tables and groups show ("Visible") or not ("Collapsed") for the ship type.</summary>
+        public string DoubleBottom { get; set; }
+        public string IsDoubleBottom { get; set; }
+        public string ContainerVisible { get; set; }
+        public string IsBulkHead { get; set; }
+        public string IsDataGridVisible { get; set; }
+        public string IsTankerVisibdle { get; set; }
+        public string IsGirderLWTUpToFrVisible { get; set; }
+        public string IsBulkHeadDataGridVisible { get; set; }
+        public string IsGirderLWTFwdOfAPVisible { get; set; }
 
         private WebFrameTableWorker webFrameTableWorker => new WebFrameTableWorker(m_webFrameTableModel);
 

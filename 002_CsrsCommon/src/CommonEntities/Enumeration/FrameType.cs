@@ -77,6 +77,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FrameOnly,
         BuildMouldOnly,
         FrameAndBuildMould,
-        ProfileByConstruct
+        ProfileByConstruct,
+        // A zone's default web frame row, as the web frame table names it.
+        Web
     }
 }

@@ -168,6 +168,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] ConventionalGas, [Localize("None")] ModenGas, [Localize("None")] TBarge, [Localize("None")] BargeDeck, [Localize("None")] Crude, [Localize("None")] ProductLPG,
         // The ship types the frame viewport compares with.
         [Localize("None")] AST, [Localize("None")] ASTBulk, [Localize("None")] Bbk, [Localize("None")] CargoTank, [Localize("None")] Tank, [Localize("None")] MPSV,
+        // The ship type the web frame table shows its bulkhead tables for, as a tanker's.
+        [Localize("None")] PaxRoRo,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -69,6 +69,10 @@ namespace Csrs.DataModel.Entities
         }
 
 
+        /// <summary>The bulkheads, as the web frame table names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<Bulkhead> Bulkheads => BHCollection;
+
         public ObservableCollectionExtention<Bulkhead> BHCollection
         {
             get { return m_bulkheadColl; }

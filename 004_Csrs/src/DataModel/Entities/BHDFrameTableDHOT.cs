@@ -17,6 +17,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// BHDFrameTable Constructor.
         /// </summary>
+        /// <summary>The centre tank table, as the web frame table names the girder bulkheads' table.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable BulkHead => CentreTank;
+
         public BHDFrameTableDHOT()
         {
             m_centreTank = null;

@@ -210,6 +210,8 @@ namespace Csrs.DataModel.Entities
     
         /// <summary>The frame number of a bulkhead and its place in the bulkhead list (0: the aft peak bulkhead), as the frame viewport reads them.</summary>
         public static int? GetBhdFrameNumber(Bulkhead bulkhead) => bulkhead.FrameNumber.Nvalue;
+        /// <summary>The frame the bulkhead stands on, as the web frame table names it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNoToUse => FrameNumber;
         public static int GetBhdGreenBook(Bulkhead bulkhead) => bulkhead.RowIndex;
 }
 

@@ -264,6 +264,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> BulkheaderDHFrameTableList => BHDDHOTInfo?.SideTank?.CHCollection;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameType EnumBulkType => BHDFrameType.Value;
         [Newtonsoft.Json.JsonIgnore] public bool IsLoadingData => _onSerializingorDeserializing;
+        /// <summary>The web frame table's names: the cargo bulkheads (the main table's), the girder ones (the centre tank
+        /// table's of a double hull oil tanker), and the table's frame type.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable AftBulkHead => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

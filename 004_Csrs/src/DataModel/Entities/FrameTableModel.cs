@@ -114,6 +114,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The shear force view's names (BasicData) of the frame spacing rows and frame locations.</summary>
         [JsonIgnore]
         public ObservableCollectionExtention<FrameSpacing> FrameSpacingCollection => FSCollection;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacings => FSCollection;
         [JsonIgnore]
         public ObservableCollectionExtention<FrameLocation> FrameLocationCollection => FLCollection;
 

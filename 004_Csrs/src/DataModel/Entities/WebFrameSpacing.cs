@@ -142,6 +142,12 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<int> m_ftFrameFore => EndFrame;
         [JsonIgnore] public NDataAttribute<int>[] AftFrameAttributes => new[] { StartFrame };
         [JsonIgnore] public NDataAttribute<int>[] ForeFrameAttributes => new[] { EndFrame };
+        /// <summary>The web frame table's names: the table the row belongs to, its web length (not mandatory) and its
+        /// frame spacings between web frames.</summary>
+        private DataAttribute<int?> m_webLength;
+        [JsonIgnore] public WebFrameTableModel WebFrameTable { get; set; }
+        [JsonIgnore] public DataAttribute<int?> WebLength => m_webLength ?? (m_webLength = RegisterNewProperty<int?>("WebLength", null, null, false));
+        [JsonIgnore] public NDataAttribute<double> FrameSpacing => NoOfFSBtwnWF;
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
     }
