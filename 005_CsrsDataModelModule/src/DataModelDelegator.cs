@@ -33,5 +33,24 @@ namespace Csrs.DataModelModule
     public static class CSRSModel
     {
         public static ModelType GetModelType(ModelType type) => type;
+
+        /// <summary>The model's shared data: its data context.</summary>
+        public static CSRSModelData Instance { get; } = new CSRSModelData();
+    }
+
+    public class CSRSModelData
+    {
+        public ModelDataContext DataContext { get; } = new ModelDataContext();
+    }
+
+    /// <summary>
+    /// The model's data context as the web frame table names it: a row is known by its table name (its unique id), and a
+    /// removed row's entry (its error) leaves the project's error list.
+    /// </summary>
+    public class ModelDataContext
+    {
+        public string GetTableName(Csrs.Common.Base.BaseItem row) => row.UniqueID;
+
+        public void Remove(string tableName) => Csrs.Common.Validation.ValidationManager.RemoveError(tableName);
     }
 }

@@ -2,6 +2,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

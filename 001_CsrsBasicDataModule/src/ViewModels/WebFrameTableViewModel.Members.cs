@@ -53,6 +53,35 @@ namespace Csrs.BasicDataModule.ViewModels
         private ObservableCollectionExtention<WebFrameSpacing> FloorFrameSpacingColln => ZoneRows(FrameType.Floor);
         private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingColln => ZoneRows(FrameType.Hopper);
 
+        private ObservableCollectionExtention<WebFrameSpacing> SideShell => ZoneRows(FrameType.SideShell);
+        private ObservableCollectionExtention<WebFrameSpacing> TopSide => ZoneRows(FrameType.TopSide);
+        private ObservableCollectionExtention<WebFrameSpacing> SideKeel => ZoneRows(FrameType.DuctKeel);
+        private ObservableCollectionExtention<WebFrameSpacing> SideTransverse => ZoneRows(FrameType.SideTransverse);
+
+        /// <summary>The grid command running on a zone's spacing table ("Paste", "Insert" ...), as the view sets it.</summary>
+        public string OptionType { get; set; }
+
+        /// <summary>Where a row after the given one starts by default: the given row's end frame (0 while it has none).</summary>
+        private static double GetDefaultPosition(WebFrameSpacing row) => row.EndFrame.Nvalue ?? 0;
+
+        /// <summary>
+        /// After a row of a zone was deleted: from its place on, each row starts by default where the row before it ends
+        /// (and starts there when its start was not given), and the zone's web frame locations are worked out again.
+        /// </summary>
+        private void UpdateWebFrame(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
+        {
+            if (rows == null)
+                return;
+            for (int i = System.Math.Max(index, 0); i < rows.Count; i++)
+            {
+                rows[i].DefaultPosition = i == 0 ? 0 : GetDefaultPosition(rows[i - 1]);
+                if (rows[i].Input == EnumInputType.Default)
+                    rows[i].ActualPosition = rows[i].DefaultPosition;
+            }
+            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
+            OnSpacingChange(index, rows, zone);
+        }
+
         /// <summary>The project.</summary>
         private static Root Project => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 

@@ -52,6 +52,8 @@ namespace Csrs.Common
     public object DataItem { get { return this.m_delObject; } }
     // The web frame table's names of the deleted row and its place.
     public object Record { get { return this.m_delObject; } }
+    public object NewRow { get { return this.m_delObject; } }
+    public int RowIndex { get { return this.m_index; } }
     public int TargetRowIndex { get { return this.m_index; } }
     /// <summary>
     /// CanDelete as the load case control names it: left true the grid removes the row; set

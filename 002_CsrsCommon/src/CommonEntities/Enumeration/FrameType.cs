@@ -79,6 +79,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FrameAndBuildMould,
         ProfileByConstruct,
         // A zone's default web frame row, as the web frame table names it.
-        Web
+        Web,
+        // The kinds of transverse web whose rows the web frame table renumbers after a delete.
+        TransverseTankTopSide,
+        SideTransverseTopSide,
+        SideTransverseLongitudinalBulkhead
     }
 }

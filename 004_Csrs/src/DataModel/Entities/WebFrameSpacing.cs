@@ -148,6 +148,12 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public WebFrameTableModel WebFrameTable { get; set; }
         [JsonIgnore] public DataAttribute<int?> WebLength => m_webLength ?? (m_webLength = RegisterNewProperty<int?>("WebLength", null, null, false));
         [JsonIgnore] public NDataAttribute<double> FrameSpacing => NoOfFSBtwnWF;
+        /// <summary>Where a row starts in its zone by default (the end frame of the row before it), where it starts, how that
+        /// was given, and the web frame it stands for.</summary>
+        [JsonIgnore] public double DefaultPosition { get; set; }
+        [JsonIgnore] public double ActualPosition { get; set; }
+        [JsonIgnore] public EnumInputType Input { get; set; }
+        [JsonIgnore] public object WebFrame { get; set; }
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
     }

@@ -131,6 +131,22 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public WebFrameTableModel WebFrameConstraint => this;
 
+        /// <summary>The spacing rows of every zone, as one list a row is removed from.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public WebFrameSpacingRows WebFrameSpacings => new WebFrameSpacingRows(this);
+
+        public sealed class WebFrameSpacingRows
+        {
+            private readonly WebFrameTableModel m_table;
+
+            public WebFrameSpacingRows(WebFrameTableModel table)
+            {
+                m_table = table;
+            }
+
+            public bool Remove(WebFrameSpacing row) => m_table.WebFSCollection != null && m_table.WebFSCollection.Values.Any(rows => rows.Remove(row));
+        }
+
         public bool ConstraintInfo(FrameType frameType) => WebFLCollection != null && WebFLCollection.ContainsKey(frameType);
 
         public ObservableCollectionExtention<WebFrameLocation> GetConstraintType(FrameType frameType) => ConstraintInfo(frameType) ? WebFLCollection[frameType] : null;
