@@ -206,7 +206,5 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
-        [Newtonsoft.Json.JsonIgnore]
-        public ObservableCollectionExtention<Bulkhead> Bulkheads => BHCollection;
     }
 }
