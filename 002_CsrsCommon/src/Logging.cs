@@ -34,6 +34,9 @@ namespace Csrs.Common
         {
             Log(message, category, priority);
         }
+        public static void SaveResultsInformation(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Results, EnumPriority.Low);
+        public static void SaveResultsInformation(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void SaveLogInformation(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
     }
 
     /// <summary>
@@ -120,6 +123,7 @@ namespace Csrs.Common
                 CsrsFrameworkHelper.Log(message, category, priority);
             }
         }
+        public static void Log(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception, category, priority);
     }
 
     /// <summary>
@@ -306,6 +310,7 @@ namespace Csrs.Common
 
         public static void LogMethodEntry(Logger logger, [System.Runtime.CompilerServices.CallerMemberName] string method = null) =>
             logger.Log("Entering " + method, EnumCategory.Info, EnumPriority.Low);
+        public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
     }
 }
 

@@ -128,5 +128,8 @@ namespace Csrs.NonRuleCalculationsModule
             return result;
         }
 
+
+        /// <summary>Adds a point (x, y) to the table, as the ultimate strength's minimum still water moment table is built.</summary>
+        public void AddMinMaxXY(double x, double y) => SetXYValue(x, y);
     }
 }

@@ -56,7 +56,7 @@ namespace Csrs.RuleEngine
                         increaseNetThicknessByStatuatoryReq = strakeModelDetail.StrakeAssessmentInformation.IncreaseNetThicknessByStatuatoryReq;
                     }
 
-                    var panelNetAreaOutput = m_stiffenerSectionModulusInfo.CalculateSectionalPropertyInfo(strakeNetAreaOutPut, corners, increaseNetThicknessByStatuatoryReq);
+                    var panelNetAreaOutput = m_stiffenerSectionModulusInfo.CalculateUltimateSectionalProperties(strakeNetAreaOutPut, corners, increaseNetThicknessByStatuatoryReq);
                     if (panelNetAreaOutput != null)
                     {
                         plateDetail.panelPlateDetail.FlangePlateSectionalProperty = panelNetAreaOutput;
@@ -104,9 +104,9 @@ namespace Csrs.RuleEngine
         public void CalculateUltimateCapcity()
         {
             /* fig 3.2.1b_FLANGE PANEL */
-            this.CalculateHardCornerPlateSectionalProperty();
+            this.HardCornerSectionalPropertyCalculation();
             // Hard-corner properties are calculated before stiffened-plate properties.
-            this.CalculateStiffenedPlateSectionalProperty();
+            this.StiffenedPlateSectionalPropertyCalculation();
         }
 
         /// <summary>
@@ -123,9 +123,9 @@ namespace Csrs.RuleEngine
             // These steps run in a fixed order; each later identification works on the ranges and
             // stiffeners set up by the calls before it.
             this.OrdinaryStiffenerIdentification();
-            this.ElementIdentificationForOrdinaryStiffeners();
-            this.ElementIdentificationForHardCornerStiffeners();
-            this.ElementIdentificationForStiffPlateStiffeners();
+            this.StiffenerElementIdentification();
+            this.HardCornerElementIdentification();
+            this.StiffenedPlateElementIdentification();
             RuleEngineLog(
                 string.Format(
                 "Total Identified element details, Stiffener element: {0}, Hard Corner: {1}, Stiffened Plate: {2} ",

@@ -2,6 +2,7 @@ using Csrs.Common;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,7 +128,7 @@ namespace Csrs.RuleEngine
                         // coincident stiffeners, coincident plate points, or a GTM020 strake.
                         // Without the kernel, the point always falls through to the plain
                         // end-point branch.
-                        if (m_IEyeshotKernel != null && (sameStiffeners.Count == 2 || sameEPPs.Count >= 2 || epp.StrakeType == StrakeTypes.GTM020))
+                        if (m_IEyeshotKernel != null && (sameStiffeners.Count == 2 || sameEPPs.Count >= 2 || epp.StrakeType.Value == StrakeTypes.GTM020))
                         {
                             EPPModel attachedEPP = null;
                             // For a stiffener plate point whose other side is plating, look for a
@@ -192,7 +193,7 @@ namespace Csrs.RuleEngine
                             // For a lone GTM020 plate point whose upper Z is not at Cl, the far
                             // end point is used instead of the computed relation. The first entry
                             // for a key wins.
-                            if (sameEPPs.Count == 1 && epp.StrakeType == StrakeTypes.GTM020 && sameStiffeners.Count == 1 && Math.Max(startZ, endZ) != cl)
+                            if (sameEPPs.Count == 1 && epp.StrakeType.Value == StrakeTypes.GTM020 && sameStiffeners.Count == 1 && Math.Max(startZ, endZ) != cl)
                             {
                                 if (atStart)
                                 {
@@ -338,7 +339,7 @@ namespace Csrs.RuleEngine
                 }
                 // AddData is called even when no plate point added anything, so the list and
                 // dictionary may be empty.
-                i = AddData(list, stiffener, dictionary, i);
+                i = StoreStiffenerElement(list, stiffener, dictionary, i);
             }
         }
 

@@ -32,7 +32,7 @@ namespace Csrs.RuleEngine
                                 // Deck and inner bottom strakes use their own routine, which
                                 // returns the next free element ID. Their EPPs are not walked
                                 // below.
-                                elementID = ProcessDeckInnerBottom(strake, elementID);
+                                elementID = HardCornerForBilgeGunwale(strake, elementID);
                                 continue;
                             }
                             foreach (EPPModel epp in strake.GetHardCornerEPPs())
@@ -76,7 +76,7 @@ namespace Csrs.RuleEngine
                                     List<EPPModel> eppAtAdjacentStrake = m_sectionModel.GetEPPs().FindAll(p => p.IsStrakeConnectedAtEPP(epp));
                                     // This fills plateCoordinates and elementInfo, and sets
                                     // isConnectedAtStart and isConnectedEPPID for use below.
-                                    double[] hardCornerCoordinate = GetHardCornerCoordinates(strake, epp, eppAtAdjacentStrake, plateCoordinates, out isConnectedAtStart, out isConnectedEPPID, elementInfo);
+                                    double[] hardCornerCoordinate = LoopAttachedEPP(strake, epp, eppAtAdjacentStrake, plateCoordinates, out isConnectedAtStart, out isConnectedEPPID, elementInfo);
                                     if (plateCoordinates != null && plateCoordinates.Count > 0)
                                     {
                                         LSStrake lsStrake = m_localScantlingResults.LSStrakes.SingleOrDefault(p => p.__id == strake.EID);
@@ -121,19 +121,19 @@ namespace Csrs.RuleEngine
                                                     // start.
                                                     if (!isConnectedAtStart)
                                                     {
-                                                        loPoint.x = 0;
-                                                        loPoint.y = epp.EPPCoordinates[1];
-                                                        loPoint.z = epp.EPPCoordinates[2];
+                                                        loPoint.SetX(0);
+                                                        loPoint.SetY(epp.EPPCoordinates[1]);
+                                                        loPoint.SetZ(epp.EPPCoordinates[2]);
                                                     }
                                                     else
                                                     {
-                                                        loPoint.x = 0;
-                                                        loPoint.y = epp.HKCCoordinatesAfter[1];
-                                                        loPoint.z = epp.HKCCoordinatesAfter[2];
+                                                        loPoint.SetX(0);
+                                                        loPoint.SetY(epp.HKCCoordinatesAfter[1]);
+                                                        loPoint.SetZ(epp.HKCCoordinatesAfter[2]);
                                                     }
                                                     plateCoordinates.Add(loPoint);
-                                                    HCPoint.y = hardCornerCoordinate[1];
-                                                    HCPoint.z = hardCornerCoordinate[2];
+                                                    HCPoint.SetY(hardCornerCoordinate[1]);
+                                                    HCPoint.SetZ(hardCornerCoordinate[2]);
                                                 }
                                             }
                                         }
@@ -176,7 +176,7 @@ namespace Csrs.RuleEngine
             }
             // The count is logged once, after all strakes, including those whose processing
             // failed.
-            LogHardCornerElementCount();
+            RemoveDuplicateHardCornerElements();
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace Csrs.RuleEngine
                 hardCornerCoordinate[1] = epp.HKCCoordinatesAfter[1];
                 hardCornerCoordinate[2] = epp.HKCCoordinatesAfter[2];
             }
-            Point3D nodes = GetAdjustedPoint(epp, isConenctedAtStart, thickness, hardCornerCoordinate);
+            Point3D nodes = GetHardCornerCoordinate(epp, isConenctedAtStart, thickness, hardCornerCoordinate);
             // A point already in the list is not added again. In that case HCPoint keeps its
             // default y and z.
             if (nodes != null && !plateCoordinate.Contains(nodes))
@@ -208,13 +208,13 @@ namespace Csrs.RuleEngine
                 plateCoordinate.Add(nodes);
                 if (isConenctedAtStart)
                 {
-                    HCPoint.y = epp.EPPCoordinates[1];
-                    HCPoint.z = epp.EPPCoordinates[2];
+                    HCPoint.SetY(epp.EPPCoordinates[1]);
+                    HCPoint.SetZ(epp.EPPCoordinates[2]);
                 }
                 else
                 {
-                    HCPoint.y = epp.HKCCoordinatesAfter[1];
-                    HCPoint.z = epp.HKCCoordinatesAfter[2];
+                    HCPoint.SetY(epp.HKCCoordinatesAfter[1]);
+                    HCPoint.SetZ(epp.HKCCoordinatesAfter[2]);
                 }
             }
             return plateCoordinate;

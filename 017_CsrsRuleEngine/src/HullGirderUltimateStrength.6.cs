@@ -49,8 +49,8 @@ namespace Csrs.RuleEngine
                         if (result != null)
                         {
                             Point3D p1 = new Point3D();
-                            p1.X = result.UltCriticalLateral;
-                            p1.Z = result.UltCriticalBiaxial;
+                            p1.X.Value = result.UltCriticalLateral;
+                            p1.Z.Value = result.UltCriticalBiaxial;
                             // Point3D values are compared with Contains, so a stiffener whose
                             // critical and total pairs match, or two stiffeners with equal pairs,
                             // add only one point; the count checks below are counts of distinct
@@ -61,8 +61,8 @@ namespace Csrs.RuleEngine
                             }
 
                             Point3D p2 = new Point3D();
-                            p2.X = result.UltTotalLateral;
-                            p2.Z = result.UltTotalBiaxial;
+                            p2.X.Value = result.UltTotalLateral;
+                            p2.Z.Value = result.UltTotalBiaxial;
                             if (!pointList.Contains(p2))
                             {
                                 pointList.Add(p2);
@@ -91,7 +91,7 @@ namespace Csrs.RuleEngine
                         // Plating orders the points by the lateral value, other strake types by
                         // the biaxial value; the second point gives the X pair and the third gives
                         // the Y pair.
-                        if (strake.StrakeType == (int)StrakeTypes.Plating)
+                        if (strake.StrakeType == StrakeTypes.Plating)
                         {
                             dblStressX[1] = pointList.OrderBy(p => p.X).ElementAt(1).X;
                             dblStressX[2] = pointList.OrderBy(p => p.X).ElementAt(1).Z;
@@ -139,7 +139,7 @@ namespace Csrs.RuleEngine
                     {
                         StiffenerProperty _stiff = null;
 
-                        if (strake.StrakeType == (int)StrakeTypes.Plating)
+                        if (strake.StrakeType == StrakeTypes.Plating)
                         {
                             // The stiffener with the largest area is searched across the whole
                             // section model, not only this plate.
@@ -176,7 +176,7 @@ namespace Csrs.RuleEngine
 
                         // is it side shell?
                         StiffenerProperty _stiffSideshell = null;
-                        if (strake.StrakeType == (int)StrakeTypes.Plating)
+                        if (strake.StrakeType == StrakeTypes.Plating)
                         {
                             // Plating takes the lowest GlobalGeomStiffeners among other
                             // stiffeners; other strake types take the highest, preferring side
@@ -222,13 +222,13 @@ namespace Csrs.RuleEngine
                     if (dblStressY[1] == 0.0 && dblStressY[2] == 0.0 && dblStressX[1] == 0.0 && dblStressX[2] == 0.0)
                     {
                         // no stresses were found for this plate
-                        Sno = AddHardCornerFormToUltimateStrengthStatusModel(epp, null, null, false, Sno);
+                        Sno = StoreHardCornerBilgeGunwale(epp, null, null, false, Sno);
                     }
                     else
                     {
                         // The serial number returned by each call is threaded into the next, so
                         // entries stay numbered in plate order.
-                        Sno = AddHardCornerFormToUltimateStrengthStatusModel(epp, dblStressX, dblStressY, true, Sno);
+                        Sno = StoreHardCornerBilgeGunwale(epp, dblStressX, dblStressY, true, Sno);
                     }
                 }
                 catch (Exception ex)

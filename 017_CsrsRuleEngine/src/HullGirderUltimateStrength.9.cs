@@ -65,7 +65,7 @@ namespace Csrs.RuleEngine
                     if (epp.LongIDLabel.Contains("-") && !processedSpan.Contains(epp.LongIDLabel.Split('-')[0]))
                     {
                         processedSpan.Add(epp.LongIDLabel.Split('-')[0]);
-                        if (epp.StrakeType != (short)StrakeTypes.ISMS || epp.StrakeType != (short)StrakeTypes.ISM)
+                        if (epp.StrakeType.Value != StrakeTypes.ISMS || epp.StrakeType.Value != StrakeTypes.ISM)
                         {
                             // The neighbour's stiffeners are only added when the strake lies at
                             // PositionX <= 0.
@@ -91,7 +91,7 @@ namespace Csrs.RuleEngine
                                     // are added only when that strake also has PositionX <= 0; a
                                     // neighbour of any other strake type is added without that
                                     // check.
-                                    if (nextEPP.StrakeType == (short)StrakeTypes.ISM || nextEPP.StrakeType == (short)StrakeTypes.ISMS)
+                                    if (nextEPP.StrakeType.Value == StrakeTypes.ISM || nextEPP.StrakeType.Value == StrakeTypes.ISMS)
                                     {
                                         SameLabelStrakeFilter findByStripId = new SameLabelStrakeFilter();
                                         findByStripId._sameLblStrakeID = m_queryAPI.GetStrakeID(m_sectionModel.EPP, nextEPP.LongIDLabel).FirstOrDefault();
@@ -124,22 +124,22 @@ namespace Csrs.RuleEngine
                     if (LongOrdStiffElement.Count == 2)
                     {
                         // For 2 Virtual longitudinals                                        
-                        if (Long.StrakeType != (short)StrakeTypes.ISMS && Long.StrakeType != (short)StrakeTypes.ISM)
+                        if (Long.StrakeType != StrakeTypes.ISMS && Long.StrakeType != StrakeTypes.ISM)
                         {
                             // Two stiffeners were found on the panel. Their sizes are read from
                             // the ordinary stiffener elements and are recorded only when the
                             // strake is not ISM/ISMS.
                             double stiffnerWeb1 = 0, stiffnerFlange1 = 0, stiffnerWeb2 = 0, stiffnerFlange2 = 0;
 
-                            GetFloatStiffenerSizes(epp, LongOrdStiffElement[0], out stiffnerWeb1, out stiffnerFlange1);
-                            GetFloatStiffenerSizes(epp, LongOrdStiffElement[1], out stiffnerWeb2, out stiffnerFlange2);
+                            GetYZFallsInsideEPPStiffenerElement(epp, LongOrdStiffElement[0], out stiffnerWeb1, out stiffnerFlange1);
+                            GetYZFallsInsideEPPStiffenerElement(epp, LongOrdStiffElement[1], out stiffnerWeb2, out stiffnerFlange2);
 
                             if (!spStiffQty.ContainsKey(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString()))
                             {
                                 spStiffQty.Add(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString(), new List<double> { stiffnerWeb1, stiffnerFlange1, stiffnerWeb2, stiffnerFlange2 });
                             }
 
-                            HGCounter  = SPHStiffArrayData(stiffnerWeb1, stiffnerFlange1, stiffnerWeb2, stiffnerFlange2, HGCounter, spStiffQty);
+                            HGCounter  = StoreStiffenedPlateElement(stiffnerWeb1, stiffnerFlange1, stiffnerWeb2, stiffnerFlange2, HGCounter, spStiffQty);
                         }                       
                     }
                     // For 1 Virtual and 1 Real longitudinals
@@ -149,9 +149,9 @@ namespace Csrs.RuleEngine
                         // the nearest attached or similar stiffener.
                         string stiffType = string.Empty;                        
                         double stiffnerWeb2 = 0, stiffnerFlange2 = 0, stiffnerWeb3 = 0, stiffnerFlange3 = 0;
-                        GetFloatStiffenerSizes(epp, LongOrdStiffElement[0], out stiffnerWeb2, out stiffnerFlange2);
+                        GetYZFallsInsideEPPStiffenerElement(epp, LongOrdStiffElement[0], out stiffnerWeb2, out stiffnerFlange2);
 
-                        HardCornerElement findNextStiffener = GetNearestAttachedORSimilarStiffParamters(epp.LongIDLabel, out stiffType, "-1");
+                        HardCornerElement findNextStiffener = CheckForHardCorner(epp.LongIDLabel, out stiffType, "-1");
                         EPPModel eppWithLargeSpacingStiffener = null;
 
                         // If nothing is attached to this panel, the neighbouring panel is used
@@ -182,13 +182,13 @@ namespace Csrs.RuleEngine
 
                             if (eppWithLargeSpacingStiffener != null)
                             {
-                                findNextStiffener = GetNearestAttachedORSimilarStiffParamters(eppWithLargeSpacingStiffener.LongIDLabel, out stiffType, "-1");
+                                findNextStiffener = CheckForHardCorner(eppWithLargeSpacingStiffener.LongIDLabel, out stiffType, "-1");
                             }
                         }
                         // This is called even when findNextStiffener is null, so that overload has
                         // to handle a null element. Sizes are stored and passed on only when a
                         // stiffener was found.
-                        GetFloatStiffenerSizes(findNextStiffener, stiffType, out stiffnerWeb3, out stiffnerFlange3);
+                        GetYZForStiffenedPlateElement(findNextStiffener, stiffType, out stiffnerWeb3, out stiffnerFlange3);
 
                         if (findNextStiffener != null) // if stiffener is attached
                         {
@@ -211,7 +211,7 @@ namespace Csrs.RuleEngine
                                 spStiffQty.Add(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString(), new List<double> { stiffnerWeb2, stiffnerFlange2, stiffnerWeb3, stiffnerFlange3 });
                             }
 
-                            HGCounter = SPHStiffArrayData(stiffnerWeb2, stiffnerFlange2, stiffnerWeb3, stiffnerFlange3, HGCounter, spStiffQty);
+                            HGCounter = StoreStiffenedPlateElement(stiffnerWeb2, stiffnerFlange2, stiffnerWeb3, stiffnerFlange3, HGCounter, spStiffQty);
                         }                        
                     }
                     #endregion
@@ -222,10 +222,10 @@ namespace Csrs.RuleEngine
                     {
                         double stiffnerWeb2 = 0, stiffnerFlange2 = 0, stiffnerWeb3 = 0, stiffnerFlange3 = 0;
                         string stiffType = String.Empty;
-                        HardCornerElement nextStiff = GetNearestAttachedORSimilarStiffParamters(epp.LongIDLabel, out stiffType, "-1");
+                        HardCornerElement nextStiff = CheckForHardCorner(epp.LongIDLabel, out stiffType, "-1");
                         if (nextStiff != null)
                         {
-                            GetFloatStiffenerSizes(nextStiff, stiffType, out stiffnerWeb2, out stiffnerFlange2);
+                            GetYZForStiffenedPlateElement(nextStiff, stiffType, out stiffnerWeb2, out stiffnerFlange2);
 
                             if (!spStiffQty.ContainsKey(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString()))
                             {
@@ -245,8 +245,8 @@ namespace Csrs.RuleEngine
 
                             if (eppWithLargeSpacingStiffener != null)
                             {
-                                nextStiff = GetNearestAttachedORSimilarStiffParamters(eppWithLargeSpacingStiffener.LongIDLabel, out stiffType, "-1");
-                                GetFloatStiffenerSizes(nextStiff, stiffType, out stiffnerWeb3, out stiffnerFlange3);
+                                nextStiff = CheckForHardCorner(eppWithLargeSpacingStiffener.LongIDLabel, out stiffType, "-1");
+                                GetYZForStiffenedPlateElement(nextStiff, stiffType, out stiffnerWeb3, out stiffnerFlange3);
 
                                 if (!spStiffQty.ContainsKey(eppWithLargeSpacingStiffener.SubStructure.ToString() + "-" + eppWithLargeSpacingStiffener.LongIDLabel.ToString()))
                                 {
@@ -259,8 +259,8 @@ namespace Csrs.RuleEngine
                                 // using the first stiffener's SubStructure in place of "-1". The
                                 // entry for this panel is then replaced with all four values,
                                 // web2/flange2 followed by web3/flange3.
-                                nextStiff = GetNearestAttachedORSimilarStiffParamters(epp.LongIDLabel.ToString(), out stiffType, nextStiff.SubStructure.ToString());
-                                GetFloatStiffenerSizes(nextStiff, stiffType, out stiffnerWeb3, out stiffnerFlange3);
+                                nextStiff = CheckForHardCorner(epp.LongIDLabel.ToString(), out stiffType, nextStiff.SubStructure.ToString());
+                                GetYZForStiffenedPlateElement(nextStiff, stiffType, out stiffnerWeb3, out stiffnerFlange3);
                                 if (!spStiffQty.ContainsKey(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString()))
                                 {
                                     spStiffQty.Add(epp.SubStructure.ToString() + "-" + epp.LongIDLabel.ToString(), new List<double> { stiffnerWeb3, stiffnerFlange3 });
@@ -272,7 +272,7 @@ namespace Csrs.RuleEngine
                                 }
                             }
 
-                            HGCounter = SPHStiffArrayData(stiffnerWeb2, stiffnerFlange2, stiffnerWeb3, stiffnerFlange3, HGCounter, spStiffQty);
+                            HGCounter = StoreStiffenedPlateElement(stiffnerWeb2, stiffnerFlange2, stiffnerWeb3, stiffnerFlange3, HGCounter, spStiffQty);
                         }
                     }
                 }

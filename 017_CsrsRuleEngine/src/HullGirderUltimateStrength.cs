@@ -10,6 +10,7 @@ using Microsoft.Practices.Unity;
 using Csrs.StiffenerLibrary;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
 
 
 namespace Csrs.RuleEngine
@@ -105,7 +106,7 @@ namespace Csrs.RuleEngine
             var stiffenerAPI = CsrsFrameworkHelper.ResolveContainerObject<IInternalApplicationInterface>("StiffenerCalculatorAPI");
 
             //calculations for stiffeners
-            m_stiffenerSectionModulusInfo = new StiffenerSectionModulusInfo(sectionModel.SectionId.Value, stiffenerAPI);
+            m_stiffenerSectionModulusInfo = new StiffenerSectionModulusInfo(sectionModel.SectionID.Value, stiffenerAPI);
 
             //get model manager 
             m_queryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
@@ -114,13 +115,13 @@ namespace Csrs.RuleEngine
             m_localScantlingResults = new LocalScantlingResultsModel();
 
             //get principle model
-            m_principleParticulars = ModelManager.GetObjectData<PrincipleParticularsModel>();
+            m_principleParticulars = ModelManager.GetModel<PrincipleParticularsModel>();
 
             //get project library
-            m_projectLibrary = ModelManager.GetObjectData<ProjectLibrary>();
+            m_projectLibrary = ModelManager.GetModel<ProjectLibrary>();
 
             //initialize the ultimate residual
-            InitializeUltimateResidual(sectionModel.SectionId.Value);
+            InitializeUltimateResidual(sectionModel.SectionID.Value);
 
             //initialize bending moment decision table.
             InitializeBendingMomentDecisionTable(sectionModel);
@@ -143,30 +144,30 @@ namespace Csrs.RuleEngine
         private void InitializeBendingMomentDecisionTable(SectionModel section)
         {
             // Loaded before the results model check because the interpolation step below needs it.
-            this.m_bendingMoment = ModelManager.GetObjectData<BendingMomentModel>();
+            this.m_bendingMoment = ModelManager.GetModel<BendingMomentModel>();
 
             // The interpolation is rebuilt only when still water moments exist; otherwise the
             // static instance keeps the one from any earlier object.
-            if (this.m_bendingMoment != null && this.m_bendingMoment.MaxStillWaterBMForUs != null)
+            if (this.m_bendingMoment != null && this.m_bendingMoment.SWBMForUS != null)
             {
                 // Create a linear interpolation for the each operating condition using bending
                 // moment value.
                 sm_minimumStillWaterLinearInterpolation = new LinearInterpolation();
 
                 //to create a linear interpolation for each operating condition using still water bending moment value.
-                foreach (MaxSWBMForUS maxSWBMForUs in this.m_bendingMoment.MaxStillWaterBMForUs)
+                foreach (MaxSWBMForUS maxSWBMForUs in this.m_bendingMoment.SWBMForUS)
                 {
                     // Adds one point per operating condition, keyed by condition id, with its
                     // maximum still water bending moment.
-                    this.MaxBMLinearInterpolation(maxSWBMForUs.OperatingConditionID.Value, maxSWBMForUs.Bending_Moment.Value);
+                    this.initMswForBscenario(maxSWBMForUs.FrameNo.Value, maxSWBMForUs.Msw.Value);
                 }
             }
-            var m_hullGirderModel = ModelManager.GetObjectData<HullGirderResultsModel>();
+            var m_hullGirderModel = ModelManager.GetModel<HullGirderResultsModel>();
             // Stored hull girder moments are used only when a total moment list exists and is
             // non-empty; otherwise they are computed for this section.
-            if (m_hullGirderModel != null && m_hullGirderModel.HullGirderBM != null && m_hullGirderModel.HullGirderBM.TotalBM != null && m_hullGirderModel.HullGirderBM.TotalBM.Count > 0)
+            if (m_hullGirderModel != null && m_hullGirderModel.BendingAssessment != null && m_hullGirderModel.BendingAssessment.TotalBM != null && m_hullGirderModel.BendingAssessment.TotalBM.Count > 0)
             {
-                m_hullGirderBM = m_hullGirderModel.HullGirderBM;
+                m_hullGirderBM = m_hullGirderModel.BendingAssessment;
 
             }
             else
@@ -181,25 +182,25 @@ namespace Csrs.RuleEngine
         /// <param name="sectionID"></param>
         private void InitializeUltimateResidual(int sectionID)
         {
-            this.m_ultimateResidual = ModelManager.GetObjectData<UltimateResidualModel>(); ;
-            if (this.m_ultimateResidual != null && this.m_ultimateResidual.strakes != null && this.m_ultimateResidual.stiffeners != null && this.m_ultimateResidual.HardCornerElements != null && this.m_ultimateResidual.stsumdict != null)
+            this.m_ultimateResidual = ModelManager.GetModel<UltimateResidualModel>(); ;
+            if (this.m_ultimateResidual != null && this.m_ultimateResidual.StiffPlateEleList != null && this.m_ultimateResidual.OrdStiffEleList != null && this.m_ultimateResidual.HardCornerStiffEleList != null && this.m_ultimateResidual.Summary != null)
             {
                 // Reusing the model clears all four collections so results from an earlier section
                 // do not mix with this section's elements.
-                this.m_ultimateResidual.strakes.Clear();
-                this.m_ultimateResidual.stiffeners.Clear();
-                this.m_ultimateResidual.HardCornerElements.Clear();
-                this.m_ultimateResidual.stsumdict.Clear();
+                this.m_ultimateResidual.StiffPlateEleList.Clear();
+                this.m_ultimateResidual.OrdStiffEleList.Clear();
+                this.m_ultimateResidual.HardCornerStiffEleList.Clear();
+                this.m_ultimateResidual.Summary.Clear();
             }
             else
             {
                 // Entered when the model itself is null as well as when a collection is null; in
                 // the null-model case these assignments dereference it, so this branch assumes
                 // GetObjectData returned an object.
-                this.m_ultimateResidual.strakes = new Collection<StiffPlateElementModel>();
-                this.m_ultimateResidual.stiffeners = new Collection<OrdStiffElementModel>();
-                this.m_ultimateResidual.HardCornerElements = new Collection<HardCornerElement>();
-                this.m_ultimateResidual.stsumdict = new Dictionary<EnumDesignLoadScenario, UltimateResidualSummary>();
+                this.m_ultimateResidual.StiffPlateEleList = new ObservableCollectionExtention<StiffPlateElementModel>();
+                this.m_ultimateResidual.OrdStiffEleList = new ObservableCollectionExtention<OrdStiffElementModel>();
+                this.m_ultimateResidual.HardCornerStiffEleList = new ObservableCollectionExtention<HardCornerElement>();
+                this.m_ultimateResidual.Summary = new Dictionary<EnumDesignLoadScenario, UltimateResidualSummary>();
             }
         }
 
@@ -209,7 +210,7 @@ namespace Csrs.RuleEngine
         private void InitializeNetSectionalProperties()
         {
             //calculate the section modulus properties
-            m_stiffenerSectionModulusInfo.GetSectionModulusSectionalPropertyInfo(true);
+            m_stiffenerSectionModulusInfo.CalculateNetSectionalProperties(true);
 
             //get the strake net sectional properties from the stiffener section modulus
             this.m_strakesNetSectionalProperty = this.m_stiffenerSectionModulusInfo.NetSPEyeshotByStrakeID;
@@ -230,7 +231,7 @@ namespace Csrs.RuleEngine
             IRuleEngineSketcher sketcher = kernel;
             // Initialisation runs before the kernel is stored, so the field is never set to an
             // uninitialised kernel.
-            sketcher.Initialize();
+            sketcher.LoadSection();
 
 
             m_IEyeshotKernel = kernel;
@@ -265,7 +266,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         private void StiffenerElementSectionalPropertyCalculation()
         {
-            foreach (OrdStiffElementModel ordStiffElementModel in this.m_ultimateResidual.stiffeners)
+            foreach (OrdStiffElementModel ordStiffElementModel in this.m_ultimateResidual.OrdStiffEleList)
             {
                 // Stiffeners with no entry in the section modulus dictionary are skipped and keep
                 // whatever area and centroid values they already had.
@@ -274,7 +275,7 @@ namespace Csrs.RuleEngine
                     // Get original sectional property of stiffener
                     SectionalProperties gstSP = this.m_stiffenersNetSectionalProperty[Convert.ToInt32(ordStiffElementModel.StiffenerId.Value)];
 
-                    SectionalProperties netSP = GetPlateSectionalProperties(ordStiffElementModel.StiffenerInfo);
+                    SectionalProperties netSP = CalculateElementSectionalProperty(ordStiffElementModel.PlateDetails);
 
                     // Both property sets must be present; otherwise the element is left unchanged.
                     if (gstSP != null && netSP != null)
@@ -287,24 +288,24 @@ namespace Csrs.RuleEngine
                         // becomes 800.
                         if (ordStiffElementModel.LocalStrakeThickAdjust.Value < 0 || ordStiffElementModel.FieldStrakeThickAdjust.Value < 0)
                         {
-                            ordStiffElementModel.PlateArea.Value = (netSP.m_Area) * 2;
+                            ordStiffElementModel.AreaPn50.Value = (netSP.m_Area) * 2;
                         }
                         else
-                            ordStiffElementModel.PlateArea.Value = netSP.m_Area;
+                            ordStiffElementModel.AreaPn50.Value = netSP.m_Area;
 
-                        ordStiffElementModel.StiffenerArea.Value = stiffArea;
-                        ordStiffElementModel.TotalArea.Value = (ordStiffElementModel.PlateArea.Value + stiffArea);
+                        ordStiffElementModel.AreaSn50.Value = stiffArea;
+                        ordStiffElementModel.Area.Value = (ordStiffElementModel.AreaPn50.Value + stiffArea);
 
                         //centriod of the plate
-                        ordStiffElementModel.CenroidY.Value = ((netSP.m_NAy * ordStiffElementModel.PlateArea.Value) +
-                            (gstSP.m_NAy * 1000 * stiffArea)) / (ordStiffElementModel.PlateArea.Value + stiffArea);
+                        ordStiffElementModel.CentroidY.Value = ((netSP.m_NAy * ordStiffElementModel.AreaPn50.Value) +
+                            (gstSP.m_NAy * 1000 * stiffArea)) / (ordStiffElementModel.AreaPn50.Value + stiffArea);
 
                         // Same weighting as the Y centroid, so a zero total area gives a
                         // non-finite centroid rather than an exception.
-                        ordStiffElementModel.CenroidZ.Value = ((netSP.m_NAz * ordStiffElementModel.PlateArea.Value) +
-                            (gstSP.m_NAz * 1000 * stiffArea)) / (ordStiffElementModel.PlateArea.Value + stiffArea);
+                        ordStiffElementModel.CentroidZ.Value = ((netSP.m_NAz * ordStiffElementModel.AreaPn50.Value) +
+                            (gstSP.m_NAz * 1000 * stiffArea)) / (ordStiffElementModel.AreaPn50.Value + stiffArea);
 
-                        Log.Message(string.Format("plate area {0} ,stiff area{1}, centriod y{2}, z {3}, stiffener ID{4}", ordStiffElementModel.PlateArea.Value, stiffArea, ordStiffElementModel.CenroidY.Value, ordStiffElementModel.CenroidZ.Value, ordStiffElementModel.StiffElementName.Value), EnumCategory.Debug, EnumPriority.High);
+                        Log.Message(string.Format("plate area {0} ,stiff area{1}, centriod y{2}, z {3}, stiffener ID{4}", ordStiffElementModel.AreaPn50.Value, stiffArea, ordStiffElementModel.CentroidY.Value, ordStiffElementModel.CentroidZ.Value, ordStiffElementModel.StiffId.Value), EnumCategory.Debug, EnumPriority.High);
                     }
                 }
             }
@@ -316,33 +317,33 @@ namespace Csrs.RuleEngine
         private void HardCornerSectionalPropertyCalculation()
         {
 
-            foreach (HardCornerElement hardCornerElement in this.m_ultimateResidual.HardCornerElements)
+            foreach (HardCornerElement hardCornerElement in this.m_ultimateResidual.HardCornerStiffEleList)
             {
-                SectionalProperties sp1 = this.GetPlateSectionalProperties(hardCornerElement.ArrangementSectionMemberId);
-                SectionalProperties sp2 = this.GetPlateSectionalProperties(hardCornerElement.AdjacentSectionMemberId);
+                SectionalProperties sp1 = this.CalculateElementSectionalProperty(hardCornerElement.Plate1Details);
+                SectionalProperties sp2 = this.CalculateElementSectionalProperty(hardCornerElement.Plate2Details);
                 // Called even when the third member id is null; its result is only read inside the
                 // null check below.
-                SectionalProperties sp3 = this.GetPlateSectionalProperties(hardCornerElement.AdjacentSectionMemberId3);
+                SectionalProperties sp3 = this.CalculateElementSectionalProperty(hardCornerElement.Plate3Details);
 
-                hardCornerElement.AreaOne.Value = sp1.m_Area;
-                hardCornerElement.AreaTwo.Value = sp2.m_Area;
+                hardCornerElement.Area1.Value = sp1.m_Area;
+                hardCornerElement.Area2.Value = sp2.m_Area;
                 // The first member's centroid is stored in the "Two" fields and the second
                 // member's in the "Three" fields, one index above the area names.
-                hardCornerElement.CentriodTwoY.Value = sp1.m_NAy;
-                hardCornerElement.CentriodTwoZ.Value = sp1.m_NAz;
-                hardCornerElement.CentriodThreeY.Value = sp2.m_NAy;
-                hardCornerElement.CentriodThreeZ.Value = sp2.m_NAz;
+                hardCornerElement.CentroidY1.Value = sp1.m_NAy;
+                hardCornerElement.CentroidZ1.Value = sp1.m_NAz;
+                hardCornerElement.CentroidY2.Value = sp2.m_NAy;
+                hardCornerElement.CentroidZ2.Value = sp2.m_NAz;
 
                 // The third member is optional; when absent, its area and centroid keep their
                 // prior values, which the log line below still prints.
-                if (hardCornerElement.AdjacentSectionMemberId3 != null)
+                if (hardCornerElement.Plate3Details != null)
                 {
-                    hardCornerElement.AreaThree.Value = sp3.m_Area;
-                    hardCornerElement.CentriodFourY.Value = sp3.m_NAy;
-                    hardCornerElement.CentriodFourZ.Value = sp3.m_NAz;
+                    hardCornerElement.Area3.Value = sp3.m_Area;
+                    hardCornerElement.CentroidY3.Value = sp3.m_NAy;
+                    hardCornerElement.CentroidZ3.Value = sp3.m_NAz;
                 }
 
-                Log.Message(string.Format("area 1: {0} ,area 2: {1},  area3: {2}, centriod: y1: {3}, z1:{4}, y2: {5}, z2: {6}, y2: {7}, z2: {8}, hc ID{9}", hardCornerElement.AreaOne.Value, hardCornerElement.AreaTwo.Value, hardCornerElement.AreaThree.Value, hardCornerElement.CentriodTwoY.Value, hardCornerElement.CentriodTwoZ.Value, hardCornerElement.CentriodThreeY.Value, hardCornerElement.CentriodThreeZ.Value, hardCornerElement.CentriodFourY.Value, hardCornerElement.CentriodFourZ.Value, hardCornerElement.HardCornerId.Value), EnumCategory.Debug, EnumPriority.High); ;
+                Log.Message(string.Format("area 1: {0} ,area 2: {1},  area3: {2}, centriod: y1: {3}, z1:{4}, y2: {5}, z2: {6}, y2: {7}, z2: {8}, hc ID{9}", hardCornerElement.Area1.Value, hardCornerElement.Area2.Value, hardCornerElement.Area3.Value, hardCornerElement.CentroidY1.Value, hardCornerElement.CentroidZ1.Value, hardCornerElement.CentroidY2.Value, hardCornerElement.CentroidZ2.Value, hardCornerElement.CentroidY3.Value, hardCornerElement.CentroidZ3.Value, hardCornerElement.StiffId.Value), EnumCategory.Debug, EnumPriority.High); ;
             }
         }
 
@@ -352,15 +353,15 @@ namespace Csrs.RuleEngine
         private void StiffenedPlateSectionalPropertyCalculation()
         {
 
-            foreach (StiffPlateElementModel strake in this.m_ultimateResidual.strakes)
+            foreach (StiffPlateElementModel strake in this.m_ultimateResidual.StiffPlateEleList)
             {
-                SectionalProperties sp1 = this.GetPlateSectionalProperties(strake.SectionMemberInfo);
+                SectionalProperties sp1 = this.CalculateElementSectionalProperty(strake.PlateDetails);
 
-                strake.PlateArea.Value = sp1.m_Area;
-                strake.CentriodTwoY.Value = sp1.m_NAy;
-                strake.CentriodTwoZ.Value = sp1.m_NAz;
+                strake.Area.Value = sp1.m_Area;
+                strake.CentroidY.Value = sp1.m_NAy;
+                strake.CentroidZ.Value = sp1.m_NAz;
 
-                Log.Message(string.Format("area : {0}, centriod y{1}, z {2}, sp id: {3}", sp1.m_Area, sp1.m_NAy, sp1.m_NAz, strake.StrakeId.Value), EnumCategory.Debug, EnumPriority.High); ;
+                Log.Message(string.Format("area : {0}, centriod y{1}, z {2}, sp id: {3}", sp1.m_Area, sp1.m_NAy, sp1.m_NAz, strake.StiffId.Value), EnumCategory.Debug, EnumPriority.High); ;
             }
         }
 

@@ -45,10 +45,10 @@ namespace Csrs.RuleEngine
                 if (!(Math.Abs(_y - _y1) <= 0.001 && Math.Abs(_z - _z1) <= 0.001))
                 {
                     var stiffenedPlateElementModel = new StiffPlateElementModel();
-                    stiffenedPlateElementModel.StartY = Convert.ToDouble(_y);
-                    stiffenedPlateElementModel.StartZ = Convert.ToDouble(_z);
-                    stiffenedPlateElementModel.EndY = Convert.ToDouble(_y1);
-                    stiffenedPlateElementModel.EndZ = Convert.ToDouble(_z1);
+                    stiffenedPlateElementModel.StartY.Value = Convert.ToDouble(_y);
+                    stiffenedPlateElementModel.StartZ.Value = Convert.ToDouble(_z);
+                    stiffenedPlateElementModel.EndY.Value = Convert.ToDouble(_y1);
+                    stiffenedPlateElementModel.EndZ.Value = Convert.ToDouble(_z1);
                     stiffenedPlateElementModel.ElementId = i.ToString();
                     stiffenedPlateElementModel.Characteristics(elementInfo);
 
@@ -73,7 +73,7 @@ namespace Csrs.RuleEngine
         /// eppID. Returns null if none does. plateID stays empty when the list has no candidates
         /// and is "-1" when candidates exist but none match.
         /// </summary>
-        private HardCornerElement CheckForHardCorner(int eppID, out string plateID, string hardcornerID = "-1")
+        private HardCornerElement CheckForHardCorner(string eppID, out string plateID, string hardcornerID = "-1")
         {
             plateID = string.Empty;
             HardCornerElement returnElement = null;
@@ -145,10 +145,10 @@ namespace Csrs.RuleEngine
                 EPPModel firstEPP = lstEpp.OrderBy(p => Conversion.ConvertToString(p.EppId).Split('-')[1]).FirstOrDefault();
                 EPPModel lastEPP = lstEpp.OrderBy(p => Conversion.ConvertToString(p.EppId).Split('-')[1]).LastOrDefault();
 
-                tmpEppInput.StartY = Conversion.ConvertToDouble(firstEPP.StartY);
-                tmpEppInput.StartZ = Conversion.ConvertToDouble(firstEPP.StartZ);
-                tmpEppInput.EndY = Conversion.ConvertToDouble(lastEPP.EndY);
-                tmpEppInput.EndZ = Conversion.ConvertToDouble(lastEPP.EndZ);
+                tmpEppInput.StartY.Value = Conversion.ConvertToDouble(firstEPP.StartY);
+                tmpEppInput.StartZ.Value = Conversion.ConvertToDouble(firstEPP.StartZ);
+                tmpEppInput.EndY.Value = Conversion.ConvertToDouble(lastEPP.EndY);
+                tmpEppInput.EndZ.Value = Conversion.ConvertToDouble(lastEPP.EndZ);
             }
             else
             {

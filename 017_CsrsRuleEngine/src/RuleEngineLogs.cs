@@ -17,5 +17,56 @@ namespace Csrs.RuleEngine
         public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
         public static void Message(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void Write(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
+        public static void Message(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+
+    internal static class ErrorLogging
+    {
+        public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class ErrorLogger
+    {
+        public static void SaveLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class SCNTLogger_API
+    {
+        internal static class LogManager
+        {
+            public static void AddLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+
+    internal static class Project
+    {
+        public static void LogNotification(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void LogException(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+
+    internal static class ProcessingStatusEvent
+    {
+        public static void DispatchMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void DispatchMessage(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+}
+
+namespace Csrs.RuleEngine.CSRS
+{
+    internal static class LogService
+    {
+        public static void WriteLog(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+}
+
+namespace Csrs.DataModel
+{
+    /// <summary>The data-model log the ultimate strength's hard corner identification writes to: the program's log.</summary>
+    internal class DataLogger
+    {
+        public static DataLogger Instance { get; } = new DataLogger();
+        public void LogEvent(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public void LogError(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
     }
 }

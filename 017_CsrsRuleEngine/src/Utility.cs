@@ -131,6 +131,13 @@ using Microsoft.Practices.Unity;
             // An empty or null key, or a key not found, returns an empty string rather than null.
             return string.Empty;
         }
+
+        /// <summary>The EPPs the stiffener of the section is attached to.</summary>
+        public static System.Collections.Generic.List<int> GetAttachedEPPIDs(int sectionId, int stiffenerId)
+        {
+            var section = Csrs.DataModelModule.ModelManager.GetSection(sectionId);
+            return section?.EppListForStiffenerID != null && section.EppListForStiffenerID.TryGetValue(stiffenerId, out var eppIds) ? eppIds : null;
+        }
         #endregion
     }
 }

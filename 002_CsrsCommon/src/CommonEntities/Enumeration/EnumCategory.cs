@@ -107,6 +107,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Systems = 73,
         Technical = 74,
         // The rule engine's internal trace (plate buckling).
-        Internal = 75
+        Internal = 75,
+        // The ultimate strength's messages about the model the user built.
+        USER_INTERACTION = User
     }
 }

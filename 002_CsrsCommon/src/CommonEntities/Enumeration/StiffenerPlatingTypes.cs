@@ -30,6 +30,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING,
         // The unstiffened (flat) plating the plate buckling check tells apart.
-        [Localize("None")] Flat
+        [Localize("None")] Flat,
+        // The panel kind the ultimate strength identifies stiffened plates on (plate with stiffeners).
+        [Localize("None")] PSP
     }
 }

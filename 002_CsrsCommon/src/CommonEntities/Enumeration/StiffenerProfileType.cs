@@ -148,6 +148,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ExtrudedHatSection,
         Inverted_Jula_Hat,
         // The large angle whose stiffeners a multi-stiffener's panel brackets name.
-        LargeAngle
+        LargeAngle,
+        // The profile kinds the ultimate strength's net web and flange read.
+        ANGLE_AND_HP,
+        PROJECTING_ANGLE,
+        PROJECTING_T,
+        PROJECTING_FB
     }
 }

@@ -707,6 +707,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         VerticalCorrugatedBhdBulkheadFrame = 415,
         // The moulded line of a section (the deck loading screen draws its arrows on it).
-        MLINE
+        MLINE,
+        // Members the hull girder ultimate strength pieces use: other stiffeners, inner-course strakes, girder type GTM020.
+        OtherStiffeners,
+        IC,
+        GTM020
     }
 }

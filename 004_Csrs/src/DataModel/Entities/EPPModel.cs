@@ -2,7 +2,9 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Newtonsoft.Json;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Csrs.DataModel.Entities
 {
@@ -489,5 +491,65 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<int> BdryPolyU { get; set; } = new DataAttribute<int>();
         public DataAttribute<string> FrameRefName { get; set; } = new DataAttribute<string>();
         public Point3D PillarPosition { get; set; }
+
+        // The names the hull girder ultimate strength pieces (017) read an EPP under: its id, its label
+        // ("7-1" for the first part of a split EPP), its two ends (start y,z = GL y,z; end = GL w,v).
+        [Newtonsoft.Json.JsonIgnore] public int ObjectID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int EID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int LocalID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int EPPID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int __panelid => StrakeIndex.Value;
+        [Newtonsoft.Json.JsonIgnore] public string SubType => EPPLabel.Value;
+        [Newtonsoft.Json.JsonIgnore] public string LongIDLabel => EPPLabel.Value;
+        [Newtonsoft.Json.JsonIgnore] public string EppId => EPPLabel.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Name => EPPLabel;
+        public string GetID() => EPPLabel.Value;
+        public string GetDPOptions() => EPPLabel.Value;
+        public int GetGLx() => ID.Value;
+        public double GetGLy() => StartY.Value;
+        public double GetGLz() => StartZ.Value;
+        public double GetGLw() => EndY.Value;
+        public double GetGLv() => EndZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Y1 => StartY;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Z1 => StartZ;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Y2 => EndY;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Z2 => EndZ;
+        [Newtonsoft.Json.JsonIgnore] public double PositionY => StartY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double PositionZ => StartZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndPositionY => EndY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndPositionZ => EndZ.Value;
+        /// <summary>The EPP's start and end as (x, y, z), x = 0 in the section plane.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double[] EPPCoordinates => new[] { 0.0, StartY.Value, StartZ.Value };
+        [Newtonsoft.Json.JsonIgnore] public double[] HKCCoordinatesAfter => new[] { 0.0, EndY.Value, EndZ.Value };
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes SubStructure => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public StiffenerPlatingTypes StiffPlateType => PlatingType;
+        [Newtonsoft.Json.JsonIgnore] public short StiffenerPlatingType => (short)PlatingType;
+        /// <summary>The EPP that comes before this one at its start (the id the split parts key on).</summary>
+        public int BeginEPPConnectionID { get; set; }
+        public int GetDeckHouseId() => (int)DeckLocation.Value;
+        /// <summary>True when the other EPP meets this one at one of its ends.</summary>
+        public bool IsStrakeConnectedAtEPP(EPPModel other) =>
+            other != null && other != this && new[] { other.StartY.Value, other.EndY.Value }.Zip(new[] { other.StartZ.Value, other.EndZ.Value }, (y, z) => new[] { y, z })
+                .Any(p => (Math.Abs(p[0] - StartY.Value) <= 0.001 && Math.Abs(p[1] - StartZ.Value) <= 0.001) || (Math.Abs(p[0] - EndY.Value) <= 0.001 && Math.Abs(p[1] - EndZ.Value) <= 0.001));
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Index => StrakeIndex;
+        /// <summary>The heights of the EPP's two ends.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double HeightOfEnd1 => StartZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double HeightOfEnd2 => EndZ.Value;
+        /// <summary>The higher and the lower stress on the plate (its hard corner form's sigmas), as the hull girder assessment leaves them.</summary>
+        public double HighSigma { get; set; }
+        public double LowSigma { get; set; }
+        public double GetHighSigma() => HighSigma;
+        public double GetLowSigma() => LowSigma;
+        /// <summary>True when the strake holds this EPP.</summary>
+        public bool IsStrakePosition(StrakeModel strake) => strake != null && strake.EppList != null && strake.EppList.Any(e => e.ID.Value == ID.Value);
+        /// <summary>The EPP's kind: the edge of a large opening or a plate.</summary>
+        public EdgeProcessingType GetEPPType() => EPPType.Value == "LargeOpening" ? EdgeProcessingType.LargeOpeningEPP : EdgeProcessingType.Plate;
+    }
+
+    /// <summary>The kinds of EPP the ultimate strength's hard corner identification tells apart.</summary>
+    public enum EdgeProcessingType
+    {
+        Plate,
+        LargeOpeningEPP
     }
 }

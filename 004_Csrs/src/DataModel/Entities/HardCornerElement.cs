@@ -617,5 +617,39 @@ namespace Csrs.DataModel.Entities
         #endregion
 
         #endregion
+
+        // The names the hull girder ultimate strength pieces (017) give a hard corner: its id (the
+        // EPP ids joined by '/'), the corner point (node 4, "EPP1 start") and the far ends of its
+        // plates 1 to 3 (nodes 1 to 3, "EPP0", "EPP1", "EPP2").
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Name => StiffId;
+        [Newtonsoft.Json.JsonIgnore] public string HardCornerId => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string SubStructure => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string connectedEPP { get => StiffId.Value; set => StiffId.Value = value; }
+        public string elementID { get; set; }
+        public DataAttribute<string> PanelOrder { get; set; } = new DataAttribute<string>();
+        public Dictionary<string, List<double>> HardcornerMesh { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> boundaryValues { get => ElementInfo; set => ElementInfo = value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0StartY => Plate1EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0EndY => Plate1EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1Start_Y => Y;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1Start_Z => Z;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1StartY => Plate2EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1EndY => Plate2EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StartY => Plate3EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2EndY => Plate3EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPPStiffenerY1 => Plate1EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPPStiffenerZ1 => Plate1EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StiffenerY1 => Plate2EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StiffenerZ1 => Plate2EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP3StiffenerY1 => Plate3EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP3StiffenerZ1 => Plate3EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node1x { get => Plate1EndingY; set => Plate1EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node1y { get => Plate1EndingZ; set => Plate1EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node2x { get => Plate2EndingY; set => Plate2EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node2y { get => Plate2EndingZ; set => Plate2EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3x { get => Plate3EndingY; set => Plate3EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3y { get => Plate3EndingZ; set => Plate3EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4x { get => Y; set => Y.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4y { get => Z; set => Z.Value = value.Value; }
     }
 }

@@ -1,3 +1,4 @@
+using Csrs.Common.CommonEntities.Enumeration;
 using System;
 using Csrs.Common.Base;
 
@@ -13,5 +14,9 @@ namespace Csrs.DataModel.Entities
         {
             calculator.Calculate(this);
         }
+
+        /// <summary>The section's total (still water + wave) bending moments per design load scenario.</summary>
+        public System.Collections.Generic.Dictionary<EnumDesignLoadScenario, TotalBMItem> TotalBMCollection { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public System.Collections.Generic.ICollection<TotalBMItem> TotalBM => TotalBMCollection?.Values;
     }
 }

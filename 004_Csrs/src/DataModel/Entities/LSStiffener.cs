@@ -541,5 +541,6 @@ namespace Csrs.DataModel.Entities
         public void SetDeckShearFlowWithStiffener(double flow) { m_dSFWithStfnr = flow; }
         public void SetMeanShearFlow(double flow) { m_meanShearFlow = flow; }
         #endregion Properties
+        [Newtonsoft.Json.JsonIgnore] public int Id => StiffenerID.Value;
     }
 }

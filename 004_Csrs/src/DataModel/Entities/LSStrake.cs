@@ -467,5 +467,13 @@ namespace Csrs.DataModel.Entities
 
         #endregion Properties
 
+
+        // The names the hull girder ultimate strength pieces (017) read a strake's result under.
+        [JsonIgnore] public int ID => StrakeID.Value;
+        [JsonIgnore] public int Id => StrakeID.Value;
+        [JsonIgnore] public int __id => StrakeID.Value;
+        [JsonIgnore] public double Thickness => TgrsOff.Value;
+        public double ActualThickness() => TgrsOff.Value;
+        [JsonIgnore] public double __gamma_UC_EPP => CorrosionAddition.Value;
     }
 }

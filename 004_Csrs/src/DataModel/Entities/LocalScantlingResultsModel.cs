@@ -19,5 +19,8 @@ namespace Csrs.DataModel.Entities
         public List<LSStrake> LSStrakes { get; set; } = new List<LSStrake>();
 
         public List<LSStiffener> LSStiffeners { get; set; } = new List<LSStiffener>();
+
+        [Newtonsoft.Json.JsonIgnore] public List<LSStrake> Strakes => LSStrakes;
+        [Newtonsoft.Json.JsonIgnore] public List<LSStiffener> Stiffeners => LSStiffeners;
     }
 }

@@ -257,5 +257,7 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         
+
+        [Newtonsoft.Json.JsonIgnore] public double Yield => YieldStrength.Value;
     }
 }

@@ -317,5 +317,41 @@ namespace Csrs.DataModel.Entities
             get { return m_areaFlangen50; }
             set { m_areaFlangen50 = value; }
         }
+
+        // The names the hull girder ultimate strength pieces (017) give an ordinary stiffener element:
+        // its stiffener's id (the key of the net sectional properties), the two far ends of its
+        // attached plating, the stiffener's position and the net web and flange of its profile.
+        [Newtonsoft.Json.JsonIgnore] public string AttachPlateNoId { get => StiffenerId.Value; set => StiffenerId.Value = value; }
+        public string Id { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public int StiffenerID => int.TryParse(StiffenerId.Value, out int id) ? id : 0;
+        [Newtonsoft.Json.JsonIgnore] public double YValue1 { get => AttachedPlatingStartingY.Value; set => AttachedPlatingStartingY.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double ZValue1 { get => AttachedPlatingStartingZ.Value; set => AttachedPlatingStartingZ.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double YValue2 { get => AttachedPlatingEndingY.Value; set => AttachedPlatingEndingY.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double ZValue2 { get => AttachedPlatingEndingZ.Value; set => AttachedPlatingEndingZ.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StartY => AttachedPlatingStartingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartZ => AttachedPlatingStartingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndY => AttachedPlatingEndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndZ => AttachedPlatingEndingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double PositionY => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double PositionZ => Z.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerLength { get => Span.Value; set => Span.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing { get => PlateBreadth.Value; set => PlateBreadth.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerYield { get => StiffYieldStress.Value; set => StiffYieldStress.Value = value; }
+        public double StiffenerAngle { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> UserInputInfo { get => ElementInfo; set => ElementInfo = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetWebArea { get => AreaWebn50.Value; set => AreaWebn50.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetFlangeArea { get => AreaFlangen50.Value; set => AreaFlangen50.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetWebHeight { get => WebHeight.Value; set => WebHeight.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetFlangeHeight { get => FlangeBreadth.Value; set => FlangeBreadth.Value = value; }
+        public double ShearAreaOfWeb { get; set; }
+        public double ShearAreaOfFlange { get; set; }
+        /// <summary>The thickness adjustments of the local and the field strake the stiffener sits on (a negative one doubles the plate area).</summary>
+        public DataAttribute<double> LocalStrakeThickAdjust { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> FieldStrakeThickAdjust { get; set; } = new DataAttribute<double>();
+        /// <summary>The element's ultimate stresses: the critical and the total, under lateral and biaxial load (017's hard corner forms).</summary>
+        public double UltCriticalLateral { get; set; }
+        public double UltCriticalBiaxial { get; set; }
+        public double UltTotalLateral { get; set; }
+        public double UltTotalBiaxial { get; set; }
     }
 }

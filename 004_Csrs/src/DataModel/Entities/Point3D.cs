@@ -243,5 +243,9 @@ namespace Csrs.DataModel.Entities
         public bool IsEqual(DataAttribute<double> y, DataAttribute<double> z) => System.Math.Abs(Y.Value - y.Value) <= 0.001 && System.Math.Abs(Z.Value - z.Value) <= 0.001;
         public NDataAttribute<double> y => Y;
         public NDataAttribute<double> z => Z;
+
+        public void SetX(double x) => X.Value = x;
+        public void SetY(double y) => Y.Value = y;
+        public void SetZ(double z) => Z.Value = z;
     }
 }

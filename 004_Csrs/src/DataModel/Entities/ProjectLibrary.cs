@@ -115,5 +115,7 @@ namespace Csrs.DataModel.Entities
         {
             return true;
         }
+
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> StiffenerList => StiffenersList;
     }
 }

@@ -204,5 +204,10 @@ namespace Csrs.DataModel.Entities
             set { m_failureMode = value; }
         }
         #endregion
+
+        // The names the hull girder ultimate strength pieces (017) give a stiffened plate element.
+        [Newtonsoft.Json.JsonIgnore] public string ElementId { get => StiffId.Value; set => StiffId.Value = value; }
+        /// <summary>Keeps the plate points the element was identified from.</summary>
+        public void Characteristics(Dictionary<string, List<double>> elementInfo) => ElementInfo = elementInfo;
     }
 }

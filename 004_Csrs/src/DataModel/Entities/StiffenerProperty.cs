@@ -962,5 +962,27 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         public double Web_Height { get; set; }
         public double Flange_Length { get; set; }
+
+        // The names the hull girder ultimate strength pieces (017) read a stiffener under: its id,
+        // its position (Cn, Cl = y, z; a stiffener is a point, so its start and end are that point),
+        // its member type and its profile's span, spacing, angle and area.
+        [Newtonsoft.Json.JsonIgnore] public int BaseId => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int ObjectID => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int IdGlobal => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string DisplayId => StiffDisplayID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cn => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cl => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes StrakeType => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes StiffenerMemberType => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public int GlobalGeomStiffeners => GeometryID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerLength => TotalSpan.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing => SecondaryStiffSpacing.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerAngle => Angle.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerArea => Web_Height * WebThickness.Value + Flange_Length * FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyName => StiffProfile.Value.ToString();
     }
 }

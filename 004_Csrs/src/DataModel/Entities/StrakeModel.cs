@@ -656,6 +656,22 @@ namespace Csrs.DataModel.Entities
         public double MaxY => Math.Max(StartY.Value, EndY.Value);
         public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
         public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
+
+        // The names the hull girder ultimate strength pieces (017) read a strake under.
+        [Newtonsoft.Json.JsonIgnore] public int ID => StrakeID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int Id => StrakeID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int EID => StrakeID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int PlateNumber => StrakeID.Value;
+        /// <summary>The curved (bilge, gunwale) strake's radius: none (0) for a flat strake.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double LowerSigma => Radius.Value;
+        /// <summary>The strake's horizontal position (its start y).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double PositionX => StartY.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> SubStrakes => SubStrake;
+        public List<EPPModel> GetHardCornerEPPs() => EppList;
+        public StrakeTypes GetStrakeType() => MemberType.Value ?? StrakeTypes.None;
+        /// <summary>The points of the strake's curve that the statutory requirement's thickness increase applies over (none: no increase).</summary>
+        public double[] IncreaseNetThicknessByStatuatoryReq { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public StrakeModel StrakeAssessmentInformation => this;
     }
 
 

@@ -103,6 +103,15 @@ namespace Csrs.DataModel.Entities
         {
             calculator.Visit(this);
         }
+
+        // The names the hull girder ultimate strength pieces (017) give the three element lists.
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> OrdStiffElements => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffenerElements => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffElementModels => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffPlateElements => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffenedPlateElementList => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> HardCornerElements => HardCornerStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> HardCornerList { get => HardCornerStiffEleList; set => HardCornerStiffEleList = value; }
         #endregion " Public Methods"
 
     }
@@ -114,6 +123,21 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PlateDetails: BaseItem
     {
+        /// <summary>The plate as the ultimate strength's sectional properties read it: its EPP, its two ends and its flange panel properties.</summary>
+        [Newtonsoft.Json.JsonIgnore] public PanelPlate panelPlateDetail => new PanelPlate(this);
+
+        public class PanelPlate
+        {
+            readonly PlateDetails m_plate;
+            public PanelPlate(PlateDetails plate) { m_plate = plate; }
+            public int PlateID => m_plate.EppId.Value;
+            public double StartY => m_plate.StartY.Value;
+            public double StartZ => m_plate.StartZ.Value;
+            public double EndY => m_plate.EndY.Value;
+            public double EndZ => m_plate.EndZ.Value;
+            public SectionalProperties FlangePlateSectionalProperty { get => m_plate.SectionalProperty; set => m_plate.SectionalProperty = value; }
+        }
+
         #region Members
 
         private DataAttribute<int> m_eppId;

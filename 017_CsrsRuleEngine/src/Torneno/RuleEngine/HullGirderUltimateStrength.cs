@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.DataModel.Entities;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {
@@ -91,7 +92,7 @@ namespace Csrs.RuleEngine
                                     // The offset is plate thickness minus half the core thickness
                                     // of the attached strake. X of the joint point is always 0, so
                                     // corners lie in the section plane.
-                                    _hardCornerCoordinate = GetHardCornerCoordinate(attachedEPP, currentEPP,
+                                    _hardCornerCoordinate = FindHardCorner(attachedEPP, currentEPP,
                                         DMA.AtomicHelper.GetThickness(_attachedStrakeResults) - 0.5 * DMA.AtomicHelper.GetCoreThickness(_attachedStrakeResults), _startEndCoordinate);
                                     if (_hardCornerCoordinate != null)
                                     {
@@ -172,7 +173,7 @@ namespace Csrs.RuleEngine
                         // The offset passed in is plate thickness minus half the core thickness of
                         // the attached strake, from the current scantling results. For example,
                         // thickness 20 and core 10 give 20 - 5 = 15.
-                        plateCoordinate = AddHardCornerForEndAttachedEPP(plateCoordinate, __attachedEPP, isConnenctedAtStart, DMA.AtomicHelper.GetThickness(_attachedStrakeResults) - 0.5 * DMA.AtomicHelper.GetCoreThickness(_attachedStrakeResults), out hardCornerEnd);
+                        plateCoordinate = GetHardCorner(plateCoordinate, __attachedEPP, isConnenctedAtStart, DMA.AtomicHelper.GetThickness(_attachedStrakeResults) - 0.5 * DMA.AtomicHelper.GetCoreThickness(_attachedStrakeResults), out hardCornerEnd);
 
                         if (!elementInfo.ContainsKey(DMA.AtomicHelper.GetSectionModelID(__attachedEPP).ToString() + "-" + DMA.AtomicHelper.GetEPPModelID(__attachedEPP).ToString()))
                         {

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.Base;
+using Csrs.Interfaces;
+using Csrs.DataModel.Entities;
+using Csrs.DataModelModule;
+using Csrs.Modeler;
+using Csrs.NonRuleCalculationsModule;
+using Csrs.Common.CommonEntities.Enumeration;
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>
+    /// The value conversions the hull girder ultimate strength pieces call: a data attribute gives its
+    /// value, anything else is converted as it stands.
+    /// </summary>
+    internal static class Conversion
+    {
+        public static double ConvertToDouble(object value) => Convert.ToDouble(value is IDataAttribute attribute ? attribute.GetValue : value);
+        public static string ConvertToString(object value) => Convert.ToString(value is IDataAttribute attribute ? attribute.GetValue : value);
+    }
+
+    namespace DMA
+    {
+        /// <summary>
+        /// The accessors the ultimate strength's hard corner walk (Torneno piece) reads the model through:
+        /// ids, labels and end points of the EPPs and strakes, and the plate thickness of a strake's
+        /// local scantling result.
+        /// </summary>
+        internal static class AtomicHelper
+        {
+            public static int GetSectionModelID(SectionModel section) => section.SectionID.Value;
+            public static int GetSectionModelID(StrakeModel strake) => strake.SectionID.Value;
+            public static int GetSectionModelID(EPPModel epp) => epp.SectionID.Value;
+            public static int GetEPPModelID(EPPModel epp) => epp.ID.Value;
+            public static string GetName(EPPModel epp) => epp.EPPLabel.Value ?? string.Empty;
+            public static double GetStart_Y(EPPModel epp) => epp.StartY.Value;
+            public static double GetStart_Z(EPPModel epp) => epp.StartZ.Value;
+            public static double GetEnd_Y(EPPModel epp) => epp.EndY.Value;
+            public static double GetEnd_Z(EPPModel epp) => epp.EndZ.Value;
+            /// <summary>The horizontal (y) and vertical (z) coordinates of a point of the section plane.</summary>
+            public static double GetX(Point3D point) => point.Y.Value;
+            public static double GetZ(Point3D point) => point.Z.Value;
+            /// <summary>The strake's offered gross thickness and its corrosion addition (the core the offset halves).</summary>
+            public static double GetThickness(LSStrake strake) => strake.TgrsOff.Value;
+            public static double GetCoreThickness(LSStrake strake) => strake.CorrosionAddition.Value;
+            /// <summary>The strakes of the section that hold the EPP.</summary>
+            public static List<int> GetCorrespondingStrake(IDataQueryAPI queryAPI, int sectionId, int eppId) =>
+                queryAPI.GetStrakeIdBySectionId(sectionId).Where(strakeId => queryAPI.GetAttachedEppIdsByStrakeId(sectionId, strakeId).Contains(eppId)).ToList();
+        }
+    }
+}
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>The fixed numbers the hull girder ultimate strength pieces name.</summary>
+    internal static class Constants
+    {
+        public const int StandardNumberTwo = 2;
+        public const int StandardNumberThree = 3;
+    }
+
+    /// <summary>
+    /// The model queries the hull girder ultimate strength pieces call on the query interface, over
+    /// the section's own maps (EPPs of each strake, EPPs of each stiffener).
+    /// </summary>
+    internal static class UltimateStrengthQueries
+    {
+        /// <summary>The strakes of the section that hold the EPP.</summary>
+        public static List<int> GetStrakeIDsOfEPP(this IDataQueryAPI queryAPI, int sectionId, int eppId) => StrakesOfEpp(ModelManager.GetSection(sectionId), eppId);
+        public static List<int> GetMemberIDs(this IDataQueryAPI queryAPI, int sectionId, int eppId) => StrakesOfEpp(ModelManager.GetSection(sectionId), eppId);
+
+        /// <summary>The strakes holding the EPP(s) of the label.</summary>
+        public static List<int> GetStrakeID(this IDataQueryAPI queryAPI, List<EPPModel> epps, string label) =>
+            epps.Where(e => e.EPPLabel.Value == label).SelectMany(e => StrakesOfEpp(ModelManager.GetSection(e.SectionID.Value), e.ID.Value)).Distinct().ToList();
+
+        /// <summary>The stiffeners on the EPP(s) of the label.</summary>
+        public static List<int> GetStiffIDs(this IDataQueryAPI queryAPI, List<EPPModel> epps, string label)
+        {
+            var labelled = epps.Where(e => e.EPPLabel.Value == label).ToList();
+            var section = labelled.Select(e => ModelManager.GetSection(e.SectionID.Value)).FirstOrDefault(s => s != null);
+            if (section == null || section.EppListForStiffenerID == null)
+                return new List<int>();
+            return section.EppListForStiffenerID.Where(kv => kv.Value.Any(id => labelled.Any(e => e.ID.Value == id))).Select(kv => kv.Key).ToList();
+        }
+
+        /// <summary>The ordinary stiffeners of the strake (plate) that sit on the EPP.</summary>
+        public static List<int> GetOrdinaryStiffenersInPlate(this IDataQueryAPI queryAPI, int strakeId, int eppId)
+        {
+            var section = SectionOfStrake(strakeId);
+            if (section == null || section.EppListForStiffenerID == null)
+                return new List<int>();
+            return section.EppListForStiffenerID.Where(kv => kv.Value.Contains(eppId)).Select(kv => kv.Key).ToList();
+        }
+
+        /// <summary>The transversely framed EPPs that meet the EPP of the strake at one of its ends (its transverse nodes).</summary>
+        public static List<int> GetTransverseEPPNodeIDs(this IDataQueryAPI queryAPI, int strakeId, int eppId)
+        {
+            var section = SectionOfStrake(strakeId);
+            var epp = section?.EppList.FirstOrDefault(e => e.ID.Value == eppId);
+            if (epp == null)
+                return new List<int>();
+            return section.EppList.Where(e => e != epp && e.EPPFrameSystem.Value == StiffenerPlatingTypes.Transverse && epp.IsStrakeConnectedAtEPP(e)).Select(e => e.ID.Value).ToList();
+        }
+
+        /// <summary>The EPP and its counterpart on the other side of the centre line (the same line mirrored in y), when the section has one.</summary>
+        public static List<int> GetPortGL(this IDataQueryAPI queryAPI, int sectionId, int eppId)
+        {
+            var section = ModelManager.GetSection(sectionId);
+            var epp = section?.EppList.FirstOrDefault(e => e.ID.Value == eppId);
+            if (epp == null)
+                return new List<int>();
+            return section.EppList.Where(e => e == epp || (e.StartZ.Value == epp.StartZ.Value && e.EndZ.Value == epp.EndZ.Value && e.StartY.Value == -epp.StartY.Value && e.EndY.Value == -epp.EndY.Value && epp.StartY.Value != 0))
+                .Select(e => e.ID.Value).ToList();
+        }
+
+        static List<int> StrakesOfEpp(SectionModel section, int eppId) =>
+            section?.EppIDlistForStrakeID == null ? new List<int>() : section.EppIDlistForStrakeID.Where(kv => kv.Value.Contains(eppId)).Select(kv => kv.Key).ToList();
+
+        static SectionModel SectionOfStrake(int strakeId) =>
+            ModelManager.GetLongModelingModel()?.SectionList.FirstOrDefault(s => s.StrakeList.Any(st => st.StrakeID.Value == strakeId));
+
+        /// <summary>The stiffener's material (its yield stress) from the project library.</summary>
+        public static MaterialModel GetMaterial(this StiffenerProperty stiffener) =>
+            ModelManager.GetModel<ProjectLibrary>()?.MaterialList.FirstOrDefault(m => m.MaterialID.Value == stiffener.MaterialID.Value);
+
+        /// <summary>The kernel's geometry under the names the ultimate strength pieces call it.</summary>
+        public static double GetPolygonAngle(this IRuleEngineKernel kernel, int eppID1, int eppID2) => kernel.AngleBetweenEPP(eppID1, eppID2);
+        public static double[] FindUnconnectedPoint(this IRuleEngineKernel kernel, EPPModel epp, EPPModel eppOtherSide, double thickness, double[] hardCornerPoint) =>
+            kernel.GetHardCornerCoordinate(epp, eppOtherSide, thickness, hardCornerPoint);
+
+        /// <summary>The section moduli of the stiffener with its attached strake: fills the net web and flange areas by stiffener id.</summary>
+        public static double[] GetNetSectModuliForStiffener(this StiffenerSectionModulusInfo info, StiffenerProperty stiffener, double width, double[] sectionalProperties, double avgThickness)
+        {
+            var section = ModelManager.GetSection(stiffener.SectionID.Value);
+            var strake = section?.StrakeList.FirstOrDefault(s => section.StiffenerIDListForStrakeID != null && section.StiffenerIDListForStrakeID.TryGetValue(s.StrakeID.Value, out var ids) && ids.Contains(stiffener.StiffenerID.Value));
+            return info.CalcSectionalPropertyByWidth_AvgThickness(stiffener, width, strake, avgThickness, new List<double>());
+        }
+    }
+}
+
+namespace Csrs.NonRuleCalculationsModule.GeometryModule.Plate
+{
+    /// <summary>The plate geometry the ultimate strength's stiffener identification asks for: the kernel's attached plate points of a stiffener.</summary>
+    internal static class Geometry
+    {
+        public static double[] GetEPPRelations(IRuleEngineKernel kernel, EPPModel epp, EPPModel attachedEpp, double[] stiffenerRoot, int longEPPAttachedtoCurrentEPPID) =>
+            kernel.GetStifffenerAttachedPlatePoints(epp, attachedEpp, stiffenerRoot, longEPPAttachedtoCurrentEPPID);
+    }
+}
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>
+    /// The filters the stiffened plate identification (HullGirderUltimateStrength.9) searches the EPPs,
+    /// strakes and stiffener elements with.
+    /// </summary>
+    internal sealed class EppIdMatcher2
+    {
+        public EPPModel Epp;
+
+        /// <summary>Another part of the same split EPP: its label has the same prefix before '-'.</summary>
+        bool HasSamePrefix(EPPModel p) =>
+            p != Epp && !string.IsNullOrEmpty(p.LongIDLabel) && p.LongIDLabel.Contains("-") && p.LongIDLabel.Split('-')[0] == Epp.LongIDLabel.Split('-')[0];
+        public bool HasSamePrefixA(EPPModel p) => HasSamePrefix(p);
+        public bool HasSamePrefixB(EPPModel p) => HasSamePrefix(p);
+        public bool HasSamePrefixC(EPPModel p) => HasSamePrefix(p);
+        public bool HasSamePrefixD(EPPModel p) => HasSamePrefix(p);
+    }
+
+    internal sealed class StrakeIdFilter2
+    {
+        public int _strakeID;
+        public bool MatchesStrake(StrakeModel s) => s.StrakeID.Value == _strakeID;
+    }
+
+    internal sealed class SameLabelStrakeFilter
+    {
+        public int _sameLblStrakeID;
+        public bool MatchesSameLabelStrake(StrakeModel s) => s.StrakeID.Value == _sameLblStrakeID;
+    }
+
+    internal sealed class StiffIdFilter
+    {
+        public int stiffID;
+        public bool MatchesStiff(OrdStiffElementModel e) => e.StiffenerID == stiffID;
+    }
+
+    /// <summary>The EPP that starts or ends at the attachment point (y, z).</summary>
+    internal sealed class AttachedPosition
+    {
+        public double _attachedY;
+        public double _attachedZ;
+        public bool MatchesAttachmentPosition(EPPModel p) =>
+            (Math.Abs(p.PositionY - _attachedY) <= 0.001 && Math.Abs(p.PositionZ - _attachedZ) <= 0.001)
+            || (Math.Abs(p.EndPositionY - _attachedY) <= 0.001 && Math.Abs(p.EndPositionZ - _attachedZ) <= 0.001);
+    }
+}
