@@ -17,6 +17,7 @@ namespace Csrs.RuleEngine
         public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
         public static void Message(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void Information(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
         public static void Message(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
     }

@@ -138,6 +138,12 @@ using Microsoft.Practices.Unity;
             var section = Csrs.DataModelModule.ModelManager.GetSection(sectionId);
             return section?.EppListForStiffenerID != null && section.EppListForStiffenerID.TryGetValue(stiffenerId, out var eppIds) ? eppIds : null;
         }
+
+        /// <summary>The coordinates of the nodes, three per node (x, y, z).</summary>
+        public static double[] GetVertices(System.Collections.Generic.List<Csrs.DataModel.Entities.Node> nodes)
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.SelectMany(nodes, n => new[] { n.X.Value, n.Y.Value, n.Z.Value }));
+        }
         #endregion
     }
 }

@@ -418,5 +418,11 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<CargoType> LoadedPerCId => HFFilled;
         public NDataAttribute<CargoType> AdjacentBallastedPerCId => APFilled;
         public NDataAttribute<CargoType> AdjacentLoadedPerCId => AFFilled;
+
+        // The same cargo under the names the tank testing rules (017 InternalPressure.13) read.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> AftCargoType => new DataAttribute<CargoType?>(BallastedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> FwdCargoType => new DataAttribute<CargoType?>(LoadedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> OtherCargoType => new DataAttribute<CargoType?>(AdjacentBallastedPerCId.Nvalue);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> AdjHoldCargoType => new DataAttribute<CargoType?>(AdjacentLoadedPerCId.Nvalue);
     }
 }

@@ -19,7 +19,6 @@ namespace Csrs.DataModel.Entities
         public List<EPPModel> FindAll(Predicate<EPPModel> match) => EppList.FindAll(match);
         public EPPModel FirstOrDefault(Func<EPPModel, bool> match) => EppList.FirstOrDefault(match);
 
-        [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> Strakes => StrakeList;
         [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> StrakeModels => StrakeList;
         public List<StrakeModel> GetStrakes() => StrakeList;
         public List<StrakeModel> GetStrakeModels() => StrakeList;

@@ -13,6 +13,83 @@ namespace Csrs.DataModelEntities.Model
     /// </summary>
     public partial class LoadCaseControlModel
     {
+        /// <summary>
+        /// The strength patterns, the OT manual loading options, the fatigue patterns and cases,
+        /// and the redundancy analysis, as the OT load case control's analysis check boxes name them.
+        /// </summary>
+        public ObservableCollectionExtention<LoadPattern> LoadPattern
+        {
+            get { return LoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<TaskItem> TaskItem
+        {
+            get { return lstOTManualLoadingCondtn; }
+        }
+
+        public ObservableCollectionExtention<LoadPattern> FatigueLoadPattern
+        {
+            get { return FatigueLoadPatterns; }
+        }
+
+        public ObservableCollectionExtention<LoadCase> LoadCase1
+        {
+            get { return FatigueLoadCases; }
+        }
+
+        /// <summary>The number the last user pattern took (at first the user patterns held).</summary>
+        public int LoadPatternCount
+        {
+            get { return m_loadPatternCount ?? LoadPatterns.Count(p => p.IsUserDefined); }
+            set { m_loadPatternCount = value; }
+        }
+
+        private int? m_loadPatternCount;
+
+        /// <summary>The strength patterns the OT view adds a user pattern to.</summary>
+        public ObservableCollectionExtention<LoadPattern> GetLoadCaseStandard()
+        {
+            return LoadPatterns;
+        }
+
+        /// <summary>The edit of the patterns ends with their check: true when a pattern holds an error (the save stops).</summary>
+        public bool EditLastLoadPattern(bool allowNavigate)
+        {
+            return ValidateLoadPatterns(allowNavigate);
+        }
+
+        public List<LoadCaseData> LoadCaseStandardData
+        {
+            get { return LstLoadCaseData; }
+            set { LstLoadCaseData = value; }
+        }
+
+        /// <summary>The tanks the user set per pattern.</summary>
+        public Dictionary<string, List<string>> LoadPatternToTankDicGetter()
+        {
+            return TanksOverrideByUser;
+        }
+
+        /// <summary>The patterns and cases of an extended analysis, kept beside the computed ones.</summary>
+        public ObservableCollectionExtention<LoadPattern> AdditionalLoadPatterns { get; set; } = new ObservableCollectionExtention<LoadPattern>();
+
+        public ObservableCollectionExtention<LoadCase> AdditionalLoadCases { get; set; } = new ObservableCollectionExtention<LoadCase>();
+
+        /// <summary>No redundancy (post failure) analysis is set up on this model: its type stays None.</summary>
+        public RedundancyAnalysisSetting RedundancyAnalysis { get; } = new RedundancyAnalysisSetting();
+
+        /// <summary>The strength load cases hang on the strength patterns: they go first when strength is unticked.</summary>
+        public void RemoveDependency()
+        {
+            LoadCases.Clear();
+        }
+
+        /// <summary>Then the strength patterns themselves are unloaded.</summary>
+        public void UnloadDependency()
+        {
+            LoadPatterns.Clear();
+        }
+
         /// <summary>The analysis type check box items.</summary>
         public ObservableCollectionExtention<TaskItem> TaskItems
         {
@@ -154,5 +231,11 @@ namespace Csrs.DataModelEntities.Model
         {
             get { return FatigueLoadPatterns; }
         }
+    }
+
+    /// <summary>The redundancy analysis of a load case control model (None when there is none).</summary>
+    public class RedundancyAnalysisSetting
+    {
+        public LDCSAnalysisType AnalysisType { get; set; } = LDCSAnalysisType.None;
     }
 }
