@@ -110,7 +110,7 @@ namespace Csrs.RuleEngine
 			// Rehp2 and Rehp3 keep whatever values they already had when fewer strakes are
 			// attached; they are not reset here.
 			double rehA_average = Math.Round( HelperEll.GetRehA_HardCorner((double)_hc.Rehp1, (double)_hc.Rehp2, (double)_hc.Rehp3, (double)_hc.Area1, (double)_hc.Area2, (double)_hc.Area3) , 2);
-			_hc.RehA = rehA_average;
+			_hc.RehA.Value = rehA_average;
 			HelperEll.ShowStatusBarMessage(string.Format("RehA :{0}", _hc.RehA), EnumCategory.Calculation, EnumPriority.Normal);
 
 		}

@@ -17,7 +17,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         private void PlateDetailsforStiffener(OrdStiffElementModel stiffEle)
         {
-            stiffEle.CriticalBendingStress = ForCriticalBucklingBendingStress(stiffEle.WidthFromParent, stiffEle.ThicknessFromParent, stiffEle.WidthFromNDim, stiffEle.ThicknessFromNDim);
+            stiffEle.CriticalBendingStress = FindDistance(stiffEle.WidthFromParent, stiffEle.ThicknessFromParent, stiffEle.WidthFromNDim, stiffEle.ThicknessFromNDim);
             // The list is replaced before the try, so a failure leaves a partial list rather than
             // the list from an earlier call.
             stiffEle.PlateDetails = new List<PlateDetails>();
@@ -32,7 +32,7 @@ namespace Csrs.RuleEngine
                     // SingleOrDefault throws if two locations match the id; if none match, _epp is
                     // null and the next access throws.
                     hullgirdercalculationHelper._epp = m_sectionModel.EPPLocations.SingleOrDefault(hullgirdercalculationHelper.HasEppIdMatch);
-                    double totalforcurrent = ForCriticalBucklingBendingStress(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, eleplate.Value[0], eleplate.Value[1]);
+                    double totalforcurrent = FindDistance(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, eleplate.Value[0], eleplate.Value[1]);
                     double totalforothers = 0;
                     if (hullgirdercalculationHelper._epp.EPPLocation.Contains('-'))
                     {
@@ -62,16 +62,16 @@ namespace Csrs.RuleEngine
                                 if (Math.Abs(Math.Round(stiffEle.WidthofStiffenedPlate, 2) - Math.Round(epp.SectionBreakWidth, 2)) <= 0.001 &&
                                     Math.Abs(Math.Round(stiffEle.ThicknessofStiffenedPlating, 2) - Math.Round(epp.SectionBreakThickness, 2)) <= 0.001)
                                 {
-                                    totalforothers = ForCriticalBucklingBendingStress(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.NewPlateWidth, epp.NewPlateThickness);
-                                    unProPlate.X = epp.NewPlateWidth;
-                                    unProPlate.Z = epp.NewPlateThickness;
+                                    totalforothers = FindDistance(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.NewPlateWidth, epp.NewPlateThickness);
+                                    unProPlate.X.Value = epp.NewPlateWidth;
+                                    unProPlate.Z.Value = epp.NewPlateThickness;
                                     plateTest1 = _condition2ForStiffener(epp, stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.NewPlateWidth, epp.NewPlateThickness);
                                 }
                                 else
                                 {
-                                    totalforothers = ForCriticalBucklingBendingStress(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.SectionBreakWidth, epp.SectionBreakThickness);
-                                    unProPlate.X = epp.SectionBreakWidth;
-                                    unProPlate.Z = epp.SectionBreakThickness;
+                                    totalforothers = FindDistance(stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.SectionBreakWidth, epp.SectionBreakThickness);
+                                    unProPlate.X.Value = epp.SectionBreakWidth;
+                                    unProPlate.Z.Value = epp.SectionBreakThickness;
                                     plateTest1 = _condition2ForStiffener(epp, stiffEle.WidthofStiffenedPlate, stiffEle.ThicknessofStiffenedPlating, epp.SectionBreakWidth, epp.SectionBreakThickness);
                                 }
                                 // If the neighbour's stress is lower at 2 decimals, its plate is
@@ -92,27 +92,27 @@ namespace Csrs.RuleEngine
                                 // Stresses of the following segments are summed. The walk stops
                                 // once the running total exceeds the current segment's stress at 3
                                 // decimals.
-                                double value = ForCriticalBucklingBendingStress(epp.SectionBreakWidth, epp.SectionBreakThickness, epp.NewPlateWidth, epp.NewPlateThickness);
+                                double value = FindDistance(epp.SectionBreakWidth, epp.SectionBreakThickness, epp.NewPlateWidth, epp.NewPlateThickness);
                                 totalforothers += value;
                                 if (Math.Round(totalforothers, 3) > Math.Round(totalforcurrent, 3))
                                 {
                                     // On stopping, the plate carried in unProPlate is paired with
                                     // the current segment's own width and thickness.
-                                    stiffEle.PlateDetails.Add(_condition2ForStiffener(epp, unProPlate.X, unProPlate.Z, eleplate.Value[0], eleplate.Value[1]));
+                                    stiffEle.PlateDetails.Add(_condition2ForStiffener(epp, unProPlate.X.Value, unProPlate.Z.Value, eleplate.Value[0], eleplate.Value[1]));
                                     break;
                                 }
                                 stiffEle.PlateDetails.Add(_condition2ForStiffener(epp, epp.SectionBreakWidth, epp.SectionBreakThickness, epp.NewPlateWidth, epp.NewPlateThickness));
                                 // unProPlate switches to whichever side of this break it was not
                                 // already on, so it tracks the far plate as the walk proceeds.
-                                if (Math.Round(unProPlate.X, 2) == Math.Round(epp.SectionBreakWidth, 2) && Math.Round(unProPlate.Z, 2) == Math.Round(epp.SectionBreakThickness, 2))
+                                if (Math.Round(unProPlate.X.Value, 2) == Math.Round(epp.SectionBreakWidth, 2) && Math.Round(unProPlate.Z.Value, 2) == Math.Round(epp.SectionBreakThickness, 2))
                                 {
-                                    unProPlate.X = epp.NewPlateWidth;
-                                    unProPlate.Z = epp.NewPlateThickness;
+                                    unProPlate.X.Value = epp.NewPlateWidth;
+                                    unProPlate.Z.Value = epp.NewPlateThickness;
                                 }
                                 else
                                 {
-                                    unProPlate.X = epp.SectionBreakWidth;
-                                    unProPlate.Z = epp.SectionBreakThickness;
+                                    unProPlate.X.Value = epp.SectionBreakWidth;
+                                    unProPlate.Z.Value = epp.SectionBreakThickness;
                                 }
                             }
                         }

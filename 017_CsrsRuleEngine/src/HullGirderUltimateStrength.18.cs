@@ -23,7 +23,7 @@ namespace Csrs.RuleEngine
                 stiffPl.PlateDetails = new List<PlateDetails>();
                 // Reference span between the stiffener's two ends; every partial and accumulated
                 // plate span below is compared against it.
-                var dMaxRHA = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, stiffPl.Y1.Value, stiffPl.Z1.Value, stiffPl.Y2.Value, stiffPl.Z2.Value);
+                var dMaxRHA = FindDistance(stiffPl.Y1.Value, stiffPl.Z1.Value, stiffPl.Y2.Value, stiffPl.Z2.Value);
                 double dResHAValue = 0;
 
                 //Getting the EPP value for Stiff Plate
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
                                 //calculate RHeA for Attached Plate (i)
                                 if (objEPPModel.Label.Name.Split('-')[1] == "1" && listEPPModel[i].Label.Name.Split('-')[1] == "1")
                                 {
-                                    dResHAValue = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, stiffPl.Y1.Value, stiffPl.Z1.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
+                                    dResHAValue = FindDistance(stiffPl.Y1.Value, stiffPl.Z1.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
                                     // Records the far end of this first plate so the next plate in
                                     // the chain can be checked against it for continuity.
                                     lastPoint.Y.Value = listEPPModel[i].Y2.Value;
@@ -76,7 +76,7 @@ namespace Csrs.RuleEngine
                                 }
                                 else
                                 {
-                                    dResHAValue = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, stiffPl.Y1.Value, stiffPl.Z1.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
+                                    dResHAValue = FindDistance(stiffPl.Y1.Value, stiffPl.Z1.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
                                     lastPoint.Y.Value = listEPPModel[i].Y1.Value;
                                     lastPoint.Z.Value = listEPPModel[i].Z1.Value;
                                     plateDetails = HullGirderSectionLongitudinalUltimateStrength.GettingPlateDetails(this, listEPPModel[i], stiffPl.Y1.Value, stiffPl.Z1.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
@@ -103,14 +103,14 @@ namespace Csrs.RuleEngine
                                 //calculate RHeA for Attached Plate (i)
                                 if (objEPPModel.Label.Name.Split('-')[1] == "1" && listEPPModel[i].Label.Name.Split('-')[1] == "1")
                                 {
-                                    dResHAValue = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
+                                    dResHAValue = FindDistance(stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
                                     lastPoint.Y.Value = listEPPModel[i].Y2.Value;
                                     lastPoint.Z.Value = listEPPModel[i].Z2.Value;
                                     plateDetails = HullGirderSectionLongitudinalUltimateStrength.GettingPlateDetails(this, listEPPModel[i], stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
                                 }
                                 else
                                 {
-                                    dResHAValue = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
+                                    dResHAValue = FindDistance(stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
                                     lastPoint.Y.Value = listEPPModel[i].Y1.Value;
                                     lastPoint.Z.Value = listEPPModel[i].Z1.Value;
                                     plateDetails = HullGirderSectionLongitudinalUltimateStrength.GettingPlateDetails(this, listEPPModel[i], stiffPl.Y2.Value, stiffPl.Z2.Value, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value);
@@ -135,7 +135,7 @@ namespace Csrs.RuleEngine
                             // Each following plate adds its full ReHA span to the running total
                             // started by the first partial plate, so the chain of plates is summed
                             // until it covers the stiffener's span.
-                            double dRehaValue = HullGirderSectionLongitudinalUltimateStrength.ReHAmaxDifference(this, listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
+                            double dRehaValue = FindDistance(listEPPModel[i].Y1.Value, listEPPModel[i].Z1.Value, listEPPModel[i].Y2.Value, listEPPModel[i].Z2.Value);
                             dResHAValue += dRehaValue;
                             // Once the running total exceeds the stiffener's span, this plate
                             // holds the stiffener's other end, so only the part from the last

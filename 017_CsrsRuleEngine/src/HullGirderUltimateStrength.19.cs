@@ -83,7 +83,7 @@ namespace Csrs.RuleEngine
         private List<PlateDetails> PlateDetailsForHCPlate(string key, double starty, double startz, double endy, double endz)
         {
             List<PlateDetails> plateDetails = new List<PlateDetails>();
-            double length = LineManager(starty, startz, endy, endz);
+            double length = FindDistance(starty, startz, endy, endz);
             double offset = 0.0;
             double eppLength = 0.0;
             // The key is expected to be "<text>-<EPP id>"; a key without a dash or a non-numeric
@@ -128,17 +128,17 @@ namespace Csrs.RuleEngine
                             // walks the other way and meets at its begin point.
                             if (UIBinders.GetAbbreviation(currentEpp.EPPStructuralDetails.LocationCode).Split(new Char[] { '-' })[1] == "1")
                             {
-                                offset = LineManager(starty, startz, epp.EppLocation.epp._eppPos._ye, epp.EppLocation.epp._eppPos._ze);
-                                structLocation.Y = epp.EppLocation.epp._eppPos._ye;
-                                structLocation.Z = epp.EppLocation.epp._eppPos._ze;
+                                offset = FindDistance(starty, startz, epp.EppLocation.epp._eppPos._ye, epp.EppLocation.epp._eppPos._ze);
+                                structLocation.Y.Value = epp.EppLocation.epp._eppPos._ye;
+                                structLocation.Z.Value = epp.EppLocation.epp._eppPos._ze;
                                 plateDetail = CreatePlateDetails(epp, starty, startz, epp.EppLocation.epp._eppPos._ye, epp.EppLocation.epp._eppPos._ze);
 
                             }
                             else
                             {
-                                offset = LineManager(starty, startz, epp.EppLocation.epp._eppPos._yb, epp.EppLocation.epp._eppPos._zb);
-                                structLocation.Y = epp.EppLocation.epp._eppPos._yb;
-                                structLocation.Z = epp.EppLocation.epp._eppPos._zb;
+                                offset = FindDistance(starty, startz, epp.EppLocation.epp._eppPos._yb, epp.EppLocation.epp._eppPos._zb);
+                                structLocation.Y.Value = epp.EppLocation.epp._eppPos._yb;
+                                structLocation.Z.Value = epp.EppLocation.epp._eppPos._zb;
                                 plateDetail = CreatePlateDetails(epp, starty, startz, epp.EppLocation.epp._eppPos._yb, epp.EppLocation.epp._eppPos._zb);
                             }
 
@@ -155,7 +155,7 @@ namespace Csrs.RuleEngine
                             }
                         }
 
-                        eppLength = LineManager((double)epp.EppLocation.epp._eppPos._yb, (double)epp.EppLocation.epp._eppPos._zb, (double)epp.EppLocation.epp._eppPos._ye, (double)epp.EppLocation.epp._eppPos._ze);
+                        eppLength = FindDistance((double)epp.EppLocation.epp._eppPos._yb, (double)epp.EppLocation.epp._eppPos._zb, (double)epp.EppLocation.epp._eppPos._ye, (double)epp.EppLocation.epp._eppPos._ze);
                         offset += eppLength;
 
                         // The first piece already added its length from the corner start, so
@@ -164,22 +164,22 @@ namespace Csrs.RuleEngine
                         // end.
                         if (Math.Round(offset, 3) > Math.Round(length, 3))
                         {
-                            plateDetails.Add(CreatePlateDetails(epp, structLocation.Y, structLocation.Z, endy, endz));
+                            plateDetails.Add(CreatePlateDetails(epp, structLocation.Y.Value, structLocation.Z.Value, endy, endz));
                             break;
                         }
                         plateDetails.Add(CreatePlateDetails(epp, epp.EppLocation.epp._eppPos._yb, epp.EppLocation.epp._eppPos._zb, epp.EppLocation.epp._eppPos._ye, epp.EppLocation.epp._eppPos._ze));
                         // structLocation tracks the joint where the next piece should start: when
                         // this piece starts at the current joint (within 0.01), the next joint is
                         // its end point, otherwise its begin point.
-                        if (Math.Round(structLocation.Y, 2) == Math.Round(epp.EppLocation.epp._eppPos._yb, 2) && Math.Round(structLocation.Z, 2) == Math.Round(epp.EppLocation.epp._eppPos._zb, 2))
+                        if (Math.Round(structLocation.Y.Value, 2) == Math.Round(epp.EppLocation.epp._eppPos._yb, 2) && Math.Round(structLocation.Z.Value, 2) == Math.Round(epp.EppLocation.epp._eppPos._zb, 2))
                         {
-                            structLocation.Y = epp.EppLocation.epp._eppPos._ye;
-                            structLocation.Z = epp.EppLocation.epp._eppPos._ze;
+                            structLocation.Y.Value = epp.EppLocation.epp._eppPos._ye;
+                            structLocation.Z.Value = epp.EppLocation.epp._eppPos._ze;
                         }
                         else
                         {
-                            structLocation.Y = epp.EppLocation.epp._eppPos._yb;
-                            structLocation.Z = epp.EppLocation.epp._eppPos._zb;
+                            structLocation.Y.Value = epp.EppLocation.epp._eppPos._yb;
+                            structLocation.Z.Value = epp.EppLocation.epp._eppPos._zb;
                         }
                     }
                 }
@@ -210,11 +210,11 @@ namespace Csrs.RuleEngine
 
             plateDetail.EPPID = Convert.ToInt32(epp.ID);
             plateDetail.Plate = MaterialGroupFactor(Convert.ToInt32(epp.ID));
-            plateDetail.Length = LineManager(startY, startZ, endY, endZ);
-            plateDetail.StartY = startY; plateDetail.StartZ = startZ; plateDetail.EndY = endY; plateDetail.EndZ = endZ;
+            plateDetail.Length = FindDistance(startY, startZ, endY, endZ);
+            plateDetail.StartY.Value = startY; plateDetail.StartZ.Value = startZ; plateDetail.EndY.Value = endY; plateDetail.EndZ.Value = endZ;
             // A missing material yields thickness 0 rather than an error; thickness is rounded to
             // 2 decimals, e.g. 12.345 gives 12.35.
-            plateDetail.Thickness = material == null ? 0.0 : Math.Round(material.Thickness, 2);
+            plateDetail.Thickness.Value = material == null ? 0.0 : Math.Round(material.Thickness, 2);
             return plateDetail;
         }
     }

@@ -59,6 +59,9 @@ namespace Csrs.RuleEngine
     {
         public const int StandardNumberTwo = 2;
         public const int StandardNumberThree = 3;
+        // The axis keys of a hard corner's plates: plate 1 ("YZ") and plate 2 ("Z").
+        public const string YZAXIS = "YZ";
+        public const string ZCOORDINATE = "Z";
     }
 
     /// <summary>
@@ -130,6 +133,12 @@ namespace Csrs.RuleEngine
         public static double[] FindUnconnectedPoint(this IRuleEngineKernel kernel, EPPModel epp, EPPModel eppOtherSide, double thickness, double[] hardCornerPoint) =>
             kernel.GetHardCornerCoordinate(epp, eppOtherSide, thickness, hardCornerPoint);
 
+        public static int FetchAttachedSubStrakeId(this IDataQueryAPI queryAPI, int sectionId, int stiffenerId) => queryAPI.GetAttachedStrakeIdByStiffenerId(sectionId, stiffenerId);
+
+        /// <summary>The stiffener's sectional properties with its attached plate of the width and thickness; the list gets the ends of its buckling lengths.</summary>
+        public static double[] GetStiffenerStats(this StiffenerSectionModulusInfo info, StiffenerProperty stiffener, double width, StrakeModel strake, double thickness, List<double> bucklingLengthPoints) =>
+            info.CalcSectionalPropertyByWidth_AvgThickness(stiffener, width, strake, thickness, bucklingLengthPoints);
+
         /// <summary>The section moduli of the stiffener with its attached strake: fills the net web and flange areas by stiffener id.</summary>
         public static double[] GetNetSectModuliForStiffener(this StiffenerSectionModulusInfo info, StiffenerProperty stiffener, double width, double[] sectionalProperties, double avgThickness)
         {
@@ -195,5 +204,93 @@ namespace Csrs.RuleEngine
         public bool MatchesAttachmentPosition(EPPModel p) =>
             (Math.Abs(p.PositionY - _attachedY) <= 0.001 && Math.Abs(p.PositionZ - _attachedZ) <= 0.001)
             || (Math.Abs(p.EndPositionY - _attachedY) <= 0.001 && Math.Abs(p.EndPositionZ - _attachedZ) <= 0.001);
+    }
+}
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>
+    /// The averaging of a stiffened plate's plates (CSR Pt 1 Ch 5 App 1, 2.1: an element of plates of
+    /// different thickness or yield stress takes their breadth-weighted mean thickness, and the
+    /// thickness- and breadth-weighted mean yield stress ReHA), and the status messages of the plate
+    /// details.
+    /// </summary>
+    internal static class HelperEll
+    {
+        /// <summary>Mean thickness: sum of t b over sum of b.</summary>
+        public static double GetStiffenedPlateAverageThickness(List<double> thicknesses, List<double> breadths, int count)
+        {
+            double sumB = breadths.Take(count).Sum();
+            return sumB > 0 ? thicknesses.Take(count).Zip(breadths, (t, b) => t * b).Sum() / sumB : 0.0;
+        }
+
+        /// <summary>Mean yield stress: sum of ReH t b over the mean thickness times the sum of b.</summary>
+        public static double GetRehA(List<double> yieldStresses, List<double> thicknesses, List<double> breadths, double averageThickness, int count)
+        {
+            double denominator = averageThickness * breadths.Take(count).Sum();
+            double sum = 0;
+            for (int i = 0; i < count; i++)
+                sum += yieldStresses[i] * thicknesses[i] * breadths[i];
+            return denominator > 0 ? sum / denominator : 0.0;
+        }
+
+        /// <summary>The stiffener element's yield stress: the area-weighted mean of its plate's (ReHp, Ap) and its stiffener's (ReHs, As).</summary>
+        public static double GetReHc_Stiffener(double rehPlate, double rehStiffener, double stiffenerArea, double plateArea) =>
+            stiffenerArea + plateArea > 0 ? (rehPlate * plateArea + rehStiffener * stiffenerArea) / (stiffenerArea + plateArea) : 0.0;
+
+        /// <summary>The hard corner's yield stress: the area-weighted mean of its plates'.</summary>
+        public static double GetRehA_HardCorner(double reh1, double reh2, double reh3, double area1, double area2, double area3) =>
+            area1 + area2 + area3 > 0 ? (reh1 * area1 + reh2 * area2 + reh3 * area3) / (area1 + area2 + area3) : 0.0;
+
+        /// <summary>The material of the project library by id.</summary>
+        public static MaterialModel GetMaterialProperty(int materialId) =>
+            ModelManager.GetModel<ProjectLibrary>()?.MaterialList.FirstOrDefault(m => m.MaterialID.Value == materialId);
+
+        public static void ShowStatusBarMessage(string message, EnumCategory category, EnumPriority priority) => Csrs.Common.CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class HGUltimateHelper
+    {
+        /// <summary>The strakes of the section that hold the EPP (the hard corner's or stiffened plate's).</summary>
+        public static List<int> GetStrakeIDForHCStiffPlComb(IDataQueryAPI queryAPI, int sectionId, int eppId) => queryAPI.GetStrakeIDsOfEPP(sectionId, eppId);
+    }
+
+    /// <summary>The abbreviation of a location code: the EPP's label itself.</summary>
+    internal static class UIBinders
+    {
+        public static string GetAbbreviation(string locationCode) => locationCode ?? string.Empty;
+    }
+
+    /// <summary>The plate of an EPP (its thickness) by the key of its structural record (the EPP id).</summary>
+    internal static class MaterialUnitOfWork
+    {
+        public static PlateMaterial GetEntityBy(int eppId)
+        {
+            var epp = ModelManager.GetLongModelingModel()?.SectionList.SelectMany(s => s.EppList).FirstOrDefault(e => e.ID.Value == eppId);
+            return epp == null ? null : new PlateMaterial { Thickness = epp.Thickness.Value };
+        }
+
+        internal class PlateMaterial
+        {
+            public double Thickness { get; set; }
+        }
+    }
+
+    /// <summary>The plate walk's search of the EPPs (HullGirderUltimateStrength.17): the EPP of the id, and the other parts of its split group.</summary>
+    internal sealed class EppContext4
+    {
+        public int _eppID;
+        public EPPModel _epp;
+        public bool HasEppIdMatch(EPPModel p) => p.ID.Value == _eppID;
+        bool HasSamePrefix(EPPModel p) => p.EPPLocation.Contains("-") && p.EPPLocation.Split('-')[0] == _epp.EPPLocation.Split('-')[0];
+        public bool HasSameEppPrefixAsInput(EPPModel p) => HasSamePrefix(p);
+        public bool HasSameEppPrefixAsEpp(EPPModel p) => HasSamePrefix(p);
+    }
+
+    /// <summary>The plate details step the stiffened plate walk (HullGirderUltimateStrength.18) calls: the details of an EPP's plate between two points.</summary>
+    internal static class HullGirderSectionLongitudinalUltimateStrength
+    {
+        public static PlateDetails GettingPlateDetails(HullGirderUltimateStrength strength, EPPModel epp, double startY, double startZ, double endY, double endZ) =>
+            strength.PlateDetailsOfEpp(epp, startY, startZ, endY, endZ);
     }
 }

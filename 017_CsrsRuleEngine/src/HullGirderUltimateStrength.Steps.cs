@@ -17,6 +17,19 @@ namespace Csrs.RuleEngine
     {
         /// <summary>Writes a line of the ultimate strength's log.</summary>
         private static void RuleEngineLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        private static void LogMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+
+        /// <summary>The details of the EPP's plate between two points (the plate walks of .17 and .18 call this step under two names).</summary>
+        private PlateDetails _condition2ForStiffener(EPPModel epp, double startY, double startZ, double endY, double endZ) => CreatePlateDetails(epp, startY, startZ, endY, endZ);
+        internal PlateDetails PlateDetailsOfEpp(EPPModel epp, double startY, double startZ, double endY, double endZ) => CreatePlateDetails(epp, startY, startZ, endY, endZ);
+
+        /// <summary>The yield stress ReH of the EPP's material (its material group, CSR Pt 1 Ch 3 Sec 1).</summary>
+        private double MaterialGroupFactor(int eppId)
+        {
+            var epp = m_sectionModel.EppList.FirstOrDefault(e => e.ID.Value == eppId);
+            var material = epp == null ? null : HelperEll.GetMaterialProperty(epp.MaterialID.Value);
+            return material == null ? 0.0 : material.YieldStrength.Value;
+        }
 
         /// <summary>
         /// The hull girder bending moments of the section when no stored bending assessment holds them:

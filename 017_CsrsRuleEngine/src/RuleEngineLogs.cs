@@ -20,6 +20,26 @@ namespace Csrs.RuleEngine
         public static void Information(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
         public static void Message(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+        public static void AddUserLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static Tracker Instance { get; } = new Tracker();
+
+        /// <summary>The log's tracker (the ultimate strength's summary and plate details write through it).</summary>
+        internal class Tracker
+        {
+            public void Track(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
+            public void Track(string message, Exception exception, EnumCategory category) => CsrsFrameworkHelper.Log(message, exception, category, EnumPriority.High);
+            public void LogError(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        }
+    }
+
+    internal static class LogManager
+    {
+        public static Log.Tracker Instance => Log.Instance;
+    }
+
+    internal static class ExceptionData
+    {
+        public static void WriteErrorLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
     }
 
     internal static class ErrorLogging

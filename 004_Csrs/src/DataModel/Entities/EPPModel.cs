@@ -544,6 +544,48 @@ namespace Csrs.DataModel.Entities
         public bool IsStrakePosition(StrakeModel strake) => strake != null && strake.EppList != null && strake.EppList.Any(e => e.ID.Value == ID.Value);
         /// <summary>The EPP's kind: the edge of a large opening or a plate.</summary>
         public EdgeProcessingType GetEPPType() => EPPType.Value == "LargeOpening" ? EdgeProcessingType.LargeOpeningEPP : EdgeProcessingType.Plate;
+        // The names the ultimate strength's plate details (017 .17-.19) read an EPP under: its label
+        // (location), the split group it belongs to (tag), its ends and its sequence in the group.
+        [Newtonsoft.Json.JsonIgnore] public int EppID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string EPPLocation => EPPLabel.Value ?? string.Empty;
+        [Newtonsoft.Json.JsonIgnore] public string EppTag => (EPPLabel.Value ?? string.Empty).Split('-')[0];
+        [Newtonsoft.Json.JsonIgnore] public EppLabelInfo Label => new EppLabelInfo { Name = EPPLabel.Value ?? string.Empty, Number = StrakeIndex.Value };
+        [Newtonsoft.Json.JsonIgnore] public EppLabelInfo Sequence => Label;
+        [Newtonsoft.Json.JsonIgnore] public double SectionBreakWidth => StartY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double SectionBreakThickness => StartZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double NewPlateWidth => EndY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double NewPlateThickness => EndZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public EppLocationInfo EppLocation => new EppLocationInfo(this);
+        [Newtonsoft.Json.JsonIgnore] public EppStructure EPPStructuralDetails => new EppStructure { MaterialId = ID.Value, LocationCode = EPPLabel.Value ?? string.Empty };
+
+        public class EppLabelInfo
+        {
+            public string Name { get; set; }
+            public int Number { get; set; }
+        }
+
+        /// <summary>The EPP's position: begin (yb, zb) and end (ye, ze).</summary>
+        public class EppLocationInfo
+        {
+            public EppLocationInfo(EPPModel epp) { _eppPos = new EppPosition { _yb = epp.StartY.Value, _zb = epp.StartZ.Value, _ye = epp.EndY.Value, _ze = epp.EndZ.Value }; }
+            public EppLocationInfo epp => this;
+            public EppPosition _eppPos { get; }
+        }
+
+        public class EppPosition
+        {
+            public double _yb, _zb, _ye, _ze;
+        }
+
+        /// <summary>The EPP's structural record: the key of its plate (the EPP id) and its location code (label).</summary>
+        public class EppStructure
+        {
+            public int MaterialId { get; set; }
+            public string LocationCode { get; set; }
+        }
+        /// <summary>The plate's stiffener spacing (mm) and its span (m): the sides s and l of the stiffened plate's buckling panel.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WobbleAngle => SecondaryStiffSpacing;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AxialAngle => new DataAttribute<double>((Span.Value ?? 0.0) / 1000d);
     }
 
     /// <summary>The kinds of EPP the ultimate strength's hard corner identification tells apart.</summary>

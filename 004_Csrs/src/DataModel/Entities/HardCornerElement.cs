@@ -651,5 +651,63 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3y { get => Plate3EndingZ; set => Plate3EndingZ.Value = value.Value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4x { get => Y; set => Y.Value = value.Value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4y { get => Z; set => Z.Value = value.Value; }
+        // The names the ultimate strength's plate details (017 .14, .19) read a hard corner under: its
+        // plates' points by "text-EPP id" (its element info), the plate details of plates 1 to 3 (by
+        // axis: YZ = plate 1, Z = plate 2), and its plates' mean thicknesses and yield stresses.
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> Plates => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> PlateRegionPlates => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public string Axis1Axis2Location => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails1 => Plate1Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails2 => Plate2Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails3 => Plate3Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> AdditionalPlatesDetails { get => Plate3Details; set => Plate3Details = value; }
+        [Newtonsoft.Json.JsonIgnore] public PlatesByAxis PlatesDetails => new PlatesByAxis(this);
+        /// <summary>The corner's plates as segments: from the corner (Axis1Axis2 YZ end, Z end = plate 3's far end) and toward it (Axis2Axis1 YZ start = plate 1's far end, Z start = plate 2's far end).</summary>
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, Segment> Axis1Axis2PlatesDetails => new Dictionary<string, Segment>
+        {
+            ["YZ"] = new Segment(Y.Value, Z.Value, Y.Value, Z.Value),
+            ["Z"] = new Segment(Y.Value, Z.Value, Plate3EndingY.Value, Plate3EndingZ.Value)
+        };
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, Segment> Axis2Axis1PlatesDetails => new Dictionary<string, Segment>
+        {
+            ["YZ"] = new Segment(Plate1EndingY.Value, Plate1EndingZ.Value, Y.Value, Z.Value),
+            ["Z"] = new Segment(Plate2EndingY.Value, Plate2EndingZ.Value, Y.Value, Z.Value)
+        };
+        [Newtonsoft.Json.JsonIgnore] public double? t1 { get => AverageThickness.Value; set => AverageThickness.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? t2 { get => AverageThickness2.Value; set => AverageThickness2.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? t3 { get => AverageThickness3.Value; set => AverageThickness3.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp1 { get => YieldStress1.Value; set => YieldStress1.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp2 { get => YieldStress2.Value; set => YieldStress2.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp3 { get => YieldStress3.Value; set => YieldStress3.Value = value ?? 0.0; }
+
+        /// <summary>Plate 1 ("YZ") and plate 2 ("Z") details of a hard corner by axis key.</summary>
+        public class PlatesByAxis
+        {
+            readonly HardCornerElement m_corner;
+            public PlatesByAxis(HardCornerElement corner) { m_corner = corner; }
+            public List<PlateDetails> this[string axis]
+            {
+                get => axis == "YZ" ? m_corner.Plate1Details : m_corner.Plate2Details;
+                set { if (axis == "YZ") m_corner.Plate1Details = value; else m_corner.Plate2Details = value; }
+            }
+        }
+
+        /// <summary>A straight plate segment between two section points (y, z).</summary>
+        public class Segment
+        {
+            public Segment(double startY, double startZ, double endY, double endZ)
+            {
+                StartPoint = new SectionPoint { Y = startY, Z = startZ };
+                EndPoint = new SectionPoint { Y = endY, Z = endZ };
+            }
+            public SectionPoint StartPoint { get; }
+            public SectionPoint EndPoint { get; }
+        }
+
+        public class SectionPoint
+        {
+            public double Y { get; set; }
+            public double Z { get; set; }
+        }
     }
 }

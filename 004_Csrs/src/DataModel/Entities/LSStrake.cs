@@ -475,5 +475,8 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public double Thickness => TgrsOff.Value;
         public double ActualThickness() => TgrsOff.Value;
         [JsonIgnore] public double __gamma_UC_EPP => CorrosionAddition.Value;
+        [JsonIgnore] public int StrakeId => StrakeID.Value;
+        [JsonIgnore] public double? tnet => TnetOff.Value;
+        [JsonIgnore] public double? tCorr1 => Tc1.Value;
     }
 }

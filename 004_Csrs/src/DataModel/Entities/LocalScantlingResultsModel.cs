@@ -22,5 +22,6 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore] public List<LSStrake> Strakes => LSStrakes;
         [Newtonsoft.Json.JsonIgnore] public List<LSStiffener> Stiffeners => LSStiffeners;
+        [Newtonsoft.Json.JsonIgnore] public List<LSStrake> LSStrake => LSStrakes;
     }
 }

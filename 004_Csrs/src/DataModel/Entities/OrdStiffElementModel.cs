@@ -353,5 +353,37 @@ namespace Csrs.DataModel.Entities
         public double UltCriticalBiaxial { get; set; }
         public double UltTotalLateral { get; set; }
         public double UltTotalBiaxial { get; set; }
+        // The names the ultimate strength's buckling curves (017 .12) and plate walk (.17) read the
+        // element under: the stiffener's web, flange, span, areas (mm2) and yield stresses, its
+        // position (the root of the attached plating) and the attached plating's ends.
+        [Newtonsoft.Json.JsonIgnore] public double? HWEff => WebHeight.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WebHeightNet => FlangeBreadth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? FlangeWidth => FlangeBreadth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? FlangeThickness2 => FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? MomentOfInertia { get => IE_n50.Value; set => IE_n50.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? PlateThickness => AttachedPlatingThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? PlateYieldStrength => AttachedPlateYieldStress.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? YieldStrength => StiffYieldStress.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? SpanLength => Span.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WaspHoleHeight => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WaspHoleToe => AreaPn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerName => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string ElementIdentifier => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthofStiffenedPlate => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessofStiffenedPlating => Z.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthFromParent => AttachedPlatingStartingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessFromParent => AttachedPlatingStartingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthFromNDim => AttachedPlatingEndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessFromNDim => AttachedPlatingEndingZ.Value;
+        /// <summary>The breadth of the attached plating (the distance between its two ends).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double CriticalBendingStress { get => PlateBreadth.Value; set => PlateBreadth.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> EleThickPlateAndWidthFromParentAndNDim => ElementInfo;
+        /// <summary>The attached plating's mean thickness and yield stress, and the element's yield stress, as the plate details give them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double? AvgThicknessValue { get => AttachedPlatingThickness.Value; set => AttachedPlatingThickness.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? RehAValue { get => AttachedPlateYieldStress.Value; set => AttachedPlateYieldStress.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? ReHc { get => RehA.Value; set => RehA.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? StiffenerArea => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? PlateArea => AreaPn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerId.Value;
     }
 }

@@ -44,5 +44,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public StrakeModel TopStrake => StrakeList.OrderByDescending(s => Math.Max(s.StartZ.Value, s.EndZ.Value)).FirstOrDefault();
         [Newtonsoft.Json.JsonIgnore] public StrakeModel BottomStrake => StrakeList.OrderBy(s => Math.Max(s.StartZ.Value, s.EndZ.Value)).FirstOrDefault();
         [Newtonsoft.Json.JsonIgnore] public int BeamStrakeID => TopStrake?.StrakeID.Value ?? 0;
+        [Newtonsoft.Json.JsonIgnore] public int Cid => SectionID.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<EPPModel> EPPModel => EppList;
+        [Newtonsoft.Json.JsonIgnore] public List<StiffenerProperty> StiffenerProperty => StiffenersList;
+        [Newtonsoft.Json.JsonIgnore] public List<StiffenerProperty> stiffenerPropertyList => StiffenersList;
     }
 }

@@ -209,5 +209,23 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string ElementId { get => StiffId.Value; set => StiffId.Value = value; }
         /// <summary>Keeps the plate points the element was identified from.</summary>
         public void Characteristics(Dictionary<string, List<double>> elementInfo) => ElementInfo = elementInfo;
+        // The names the ultimate strength's buckling curve (017 .12) and plate walk (.18) read the
+        // stiffened plate element under.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Y1 => StartY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Z1 => StartZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Y2 => EndY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Z2 => EndZ;
+        [Newtonsoft.Json.JsonIgnore] public double? PlateThickness => AverageThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? YieldStrength => YieldStress.Value;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, double> StressStrain { get => BucklingStressStrain; set => BucklingStressStrain = value; }
+        [Newtonsoft.Json.JsonIgnore] public double TEta { get => PlateSpacing.Value; set => PlateSpacing.Value = value; }
+        /// <summary>The plate's span (the element length the buckling curve uses), mm.</summary>
+        public double BetaEff { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> BetaEWEff => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> AssociatedLoadCaseId => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Label => StiffId;
+        [Newtonsoft.Json.JsonIgnore] public double? AvgThicknessValue { get => AverageThickness.Value; set => AverageThickness.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? RehAValue { get => RehA.Value; set => RehA.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? ReHc { get => YieldStress.Value; set => YieldStress.Value = value ?? 0.0; }
     }
 }

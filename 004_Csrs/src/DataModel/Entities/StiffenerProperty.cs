@@ -984,5 +984,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double StiffenerAngle => Angle.Value;
         [Newtonsoft.Json.JsonIgnore] public double StiffenerArea => Web_Height * WebThickness.Value + Flange_Length * FlangeThickness.Value;
         [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Name => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public int MaterialId => MaterialID.Value;
     }
 }

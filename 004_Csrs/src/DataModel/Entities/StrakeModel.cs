@@ -681,6 +681,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMax => new DataAttribute<double>(Geometry?.ZMax ?? MaxZ);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMin => new DataAttribute<double>(Geometry?.ZMin ?? MinZ);
         [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => Geometry?.Nodes ?? new List<Node>();
+        [Newtonsoft.Json.JsonIgnore] public int Strake => StrakeID.Value;
     }
 
 

@@ -125,6 +125,12 @@ namespace Csrs.DataModel.Entities
     {
         /// <summary>The plate as the ultimate strength's sectional properties read it: its EPP, its two ends and its flange panel properties.</summary>
         [Newtonsoft.Json.JsonIgnore] public PanelPlate panelPlateDetail => new PanelPlate(this);
+        // The names the ultimate strength's plate details (017 .14, .19) give the plate: its EPP, length (its breadth S), yield stress and thickness.
+        [Newtonsoft.Json.JsonIgnore] public int EPPID { get => EppId.Value; set => EppId.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Length { get => S.Value; set => S.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double PlateWidth => S.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Distance => Thickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Plate { get => Reh.Value; set => Reh.Value = value; }
 
         public class PanelPlate
         {
