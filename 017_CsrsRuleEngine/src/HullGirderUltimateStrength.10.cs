@@ -5,6 +5,8 @@ using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel.Entities;
 using Csrs.Interfaces;
+using Csrs.Common.CommonEntities.Enumeration;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {
@@ -27,7 +29,7 @@ namespace Csrs.RuleEngine
                 //OK EHSL shall be 1.1 for tanker and BC
                 double gammaW_EHSL_HSM = 1.1;
                 var gammaW = 0.00;
-                var shipType = m_principleParticulars.ShipType.ToShipType();
+                var shipType = m_principleParticulars.ShipType().ToShipType();
                 IEnumerable scenarios = null;
                 if (shipType == ShipType.Tanker)
                 {

@@ -294,3 +294,65 @@ namespace Csrs.RuleEngine
             strength.PlateDetailsOfEpp(epp, startY, startZ, endY, endZ);
     }
 }
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>The design load scenarios the ultimate strength summarises for a tanker and for a bulk carrier.</summary>
+    internal enum TankerLoadingScenario4 : ulong
+    {
+        ExtremeSeaLoad = EnumDesignLoadScenario.ExtremeSeaLoad,
+        BWE = EnumDesignLoadScenario.BWE,
+        HarbourAndTesting = EnumDesignLoadScenario.HarbourAndTesting,
+        AccFloodedAtSea = EnumDesignLoadScenario.AccFloodedAtSea
+    }
+
+    internal enum BCLoadingScenario8 : ulong
+    {
+        ExtremeSeaLoad = EnumDesignLoadScenario.ExtremeSeaLoad,
+        BWE = EnumDesignLoadScenario.BWE,
+        HarbourAndTesting = EnumDesignLoadScenario.HarbourAndTesting,
+        AccFloodedAtHarbour = EnumDesignLoadScenario.AccFloodedAtHarbour,
+        AccFloodedAtSea = EnumDesignLoadScenario.AccFloodedAtSea
+    }
+
+    internal static class EnumExtension
+    {
+        /// <summary>The design load scenarios of the scenario set T.</summary>
+        public static IEnumerable<EnumDesignLoadScenario> GetValues<T>(object owner) where T : struct =>
+            Enum.GetValues(typeof(T)).Cast<object>().Select(v => (EnumDesignLoadScenario)Convert.ToUInt64(v)).ToList();
+
+        /// <summary>The ship type as the ultimate strength tells it: the oil tanker kinds are the tanker.</summary>
+        public static ShipType ToShipType(this ShipType shipType) =>
+            shipType == ShipType.DHOT || shipType == ShipType.DHOTWithCorr || shipType == ShipType.DHOTWithoutCorr || shipType == ShipType.DoubleSkinOilTank ? ShipType.Tanker : shipType;
+    }
+
+    /// <summary>The partial safety factor of the vertical wave bending moment (CSR Pt 1 Ch 5 Sec 2, Table 1): 1.2 in the seagoing (S+D), 0.67 in the flooded (A) design load scenarios.</summary>
+    internal static class GammaW
+    {
+        public static double Calculate(ShipType shipType, EnumDesignLoadScenario scenario) =>
+            scenario == EnumDesignLoadScenario.AccFloodedAtSea || scenario == EnumDesignLoadScenario.AccFloodedAtHarbour ? 0.67 : 1.2;
+    }
+
+    /// <summary>The double bottom partial safety factor (CSR Pt 1 Ch 5 Sec 2, 2.1.1): 1.15 in hogging for a ship with a double bottom, else 1.0.</summary>
+    internal static class CalculatedResultsForTanker
+    {
+        public static double CalcGammaR(bool hogging, double doubleBottomHeight) => hogging && doubleBottomHeight > 0 ? 1.15 : 1.0;
+    }
+
+    /// <summary>The design moment and the partial safety factor of the ultimate capacity (CSR Pt 1 Ch 5 Sec 2, 2.1.1).</summary>
+    internal static class UltimateResidual
+    {
+        /// <summary>M = gammaS Msw + gammaW Mwv.</summary>
+        public static double CalculatedMh(double gammaS, double gammaW, double msw, double mwv) => gammaS * msw + gammaW * mwv;
+
+        /// <summary>gammaR = gammaM gammaDB.</summary>
+        public static double CalculatedGammaR(double gammaM, double gammaDB) => gammaM * gammaDB;
+
+        /// <summary>A bulk carrier's summaries take the seagoing wave factor also for the harmonised (HSM) load cases.</summary>
+        public static void CalculateGammaW_BC_HSM(HullGirderUltimateStrength strength)
+        {
+            foreach (var summary in strength.UltimateResidualResults.Summary)
+                summary.Value.GammaW_BC_HSM = GammaW.Calculate(ShipType.BulkCarrier, EnumDesignLoadScenario.ExtremeSeaLoad);
+        }
+    }
+}

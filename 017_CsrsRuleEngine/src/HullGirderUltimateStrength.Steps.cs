@@ -17,6 +17,8 @@ namespace Csrs.RuleEngine
     {
         /// <summary>Writes a line of the ultimate strength's log.</summary>
         private static void RuleEngineLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        /// <summary>The section's ultimate strength results (elements, moment-curvature curve, summaries).</summary>
+        internal UltimateResidualModel UltimateResidualResults => m_ultimateResidual;
         private static void LogMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
         /// <summary>The details of the EPP's plate between two points (the plate walks of .17 and .18 call this step under two names).</summary>

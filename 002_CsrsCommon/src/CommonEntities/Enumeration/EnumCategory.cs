@@ -109,6 +109,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The rule engine's internal trace (plate buckling).
         Internal = 75,
         // The ultimate strength's messages about the model the user built.
-        USER_INTERACTION = User
+        USER_INTERACTION = User,
+        // The phases of the ultimate strength summary.
+        Phase = Process
     }
 }

@@ -1875,6 +1875,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The place the compartment points' X from the AP is counted from: the AP (as AftPerpendicular).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
+        /// <summary>The double bottom height (the ultimate strength's double bottom factor reads it).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double Ds => DoubleBottomHeight.Value;
     }
 
     /// <summary>

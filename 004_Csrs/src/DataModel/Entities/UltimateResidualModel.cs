@@ -114,6 +114,20 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> HardCornerList { get => HardCornerStiffEleList; set => HardCornerStiffEleList = value; }
         #endregion " Public Methods"
 
+
+        /// <summary>
+        /// The hull girder's moment-curvature curve of the incremental-iterative method: the vertical
+        /// bending moment at each curvature (the ultimate/residual chart). Hogging moments are positive.
+        /// </summary>
+        public Dictionary<double, double> Residual { get; set; } = new Dictionary<double, double>();
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, double> curvatureUMD => Residual;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, double> UltimateMomentByCurvature => Residual;
+        public void setUltimteResidualdata(Dictionary<double, double> data) => Residual = data;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffenerList => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> ordStiffElementModel => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffenedPanelList => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> stiffPlateElementModel => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> hardCorner => HardCornerStiffEleList;
     }
 
     /// <summary>
@@ -598,5 +612,30 @@ namespace Csrs.DataModel.Entities
 
 
 
+
+        // The names the ultimate strength's summary (017 .10) gives the scenario's quantities: the
+        // partial safety factors, the still water and wave moments, the design moments, the ultimate
+        // moments, the curvature at them and the moments over gammaR, hogging and sagging.
+        [Newtonsoft.Json.JsonIgnore] public double GammaS { get => YGammaS.Value; set => YGammaS.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaM { get => YGammaM.Value; set => YGammaM.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_Tanker { get => YGammaW.Value; set => YGammaW.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_BC { get => YGammaW.Value; set => YGammaW.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_BC_HSM { get => YWHog.Value; set => YWHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaDB_Hogging { get => YDBHog.Value; set => YDBHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaDB_Sagging { get => YDBSag.Value; set => YDBSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaR_Hogging { get => YRHog.Value; set => YRHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaR_Sagging { get => YRSag.Value; set => YRSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Msw_U_Hogging { get => MSWBMHog.Value; set => MSWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Msw_U_Sagging { get => MSWBMSag.Value; set => MSWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mwv_h_Hogging { get => VerticalWBMHog.Value; set => VerticalWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mwv_s_Sagging { get => VerticalWBMSag.Value; set => VerticalWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mh_Hogging { get => VWBMHog.Value; set => VWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Ms_Sagging { get => VWBMSag.Value; set => VWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double MU_Max_Hogging { get => VerticalHullUltiBendiCapHog.Value; set => VerticalHullUltiBendiCapHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double MU_Max_Sagging { get => VerticalHullUltiBendiCapSag.Value; set => VerticalHullUltiBendiCapSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double curvature_at_ultimateMoment_I_Hogging { get => HullCurvatureatUltimateHog.Value; set => HullCurvatureatUltimateHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double curvature_at_ultimateMoment_I_Sagging { get => HullCurvatureatUltimateSag.Value; set => HullCurvatureatUltimateSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Hogging { get => MuYHog.Value; set => MuYHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Sagging { get => MuYSag.Value; set => MuYSag.Value = value; }
     }
 }
