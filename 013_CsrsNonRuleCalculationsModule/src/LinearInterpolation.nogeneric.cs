@@ -131,5 +131,6 @@ namespace Csrs.NonRuleCalculationsModule
 
         /// <summary>Adds a point (x, y) to the table, as the ultimate strength's minimum still water moment table is built.</summary>
         public void AddMinMaxXY(double x, double y) => SetXYValue(x, y);
+        public double Calculate(double x) => LookUp(x);
     }
 }

@@ -69,32 +69,6 @@ namespace Csrs.RuleEngine
             }
         }
 
-        /// <summary>
-        /// Calculate hull girder bending moments for the section.
-        /// </summary>
-        void CalcHullGirderBM(SectionModel section)
-        {
-            try
-            {
-                ADataModelRuleCalculator cal = DataModelRuleCalFactory.GetHullGirderBMCalculater(section);
-                m_hullGirderBM = new HullGirderBM();
-                // Creates a fresh, empty collection for each section; CalculateHullGirderBM fills
-                // it, and CalcScenarioB reads Scenario B from it.
-                m_hullGirderBM.TotalBMCollection = new Dictionary<EnumDesignLoadScenario, TotalBMItem>();
-
-                // The assessment is resolved by the string value of the class notation, so each
-                // notation needs a matching named Unity registration.
-                var assessment = UnityInstance.Resolver.Resolve<HullGirderBendingAssessment>(RuleUtility.GetClassNotation().GetStringValue());
-
-                //Prepare hull girder BM model
-                assessment.CalculateHullGirderBM(m_hullGirderBM, section.IsWetDeckVessel.Value);
-            }
-            catch (Exception ex)
-            {
-                CsrsLogger.SaveLogInformation("Calculating hull girder Bending moment for Ultimate summary tab error", ex, EnumCategory.APPLICATION, EnumPriority.HIGH);
-            }
-        }
-
         void StressStrainforStiffenerByBucklingMode(OrdStiffElementModel stiffElementModel)
         {
             stiffElementModel.SigmaCR1 = new Dictionary<double, List<double>>();
@@ -127,12 +101,12 @@ namespace Csrs.RuleEngine
                 // gives 0.8.
                 double ratioA = stiffElementModel.PlatePressureSpacing.Value / 1000.0;
                 double beta = RuleBeamAlgo.BetaRatio(ratioA, stiffElementModel.LoadedPlateThickness.Value, StrainOnPlateStart, stiffElementModel.YoungsModulus.Value, m_YoungsModE);
-                double ratioCR1 = RuleUtility.ConvertToPreferredUnit(BeamColumnBuckling(stiffElementModel, StrainOnPlateStart, beta, phi), "Beam Column buckling_ CR1");
-                double ratioCR2 = RuleUtility.ConvertToPreferredUnit(TorsionalBuckling(stiffElementModel, StrainOnPlateStart, beta, phi, stiffenerProfile), "Torsional_Buckling_CR2");
+                double ratioCR1 = RuleUtility.ConvertToPreferredUnit(BeamColumn_Buckling_CR1(stiffElementModel, StrainOnPlateStart, beta, phi), "Beam Column buckling_ CR1");
+                double ratioCR2 = RuleUtility.ConvertToPreferredUnit(Torsional_Buckling_CR2(stiffElementModel, StrainOnPlateStart, beta, phi, stiffenerProfile), "Torsional_Buckling_CR2");
                 if (stiffenerProfile == StiffenerProfileType.FlatBar)
                     SigmaCR4 = RuleUtility.ConvertToPreferredUnit(Web_Buckling_Flat_CR4(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flat_CR4");
                 else
-                    SigmaCR3 = RuleUtility.ConvertToPreferredUnit(WebBucklingFlangedProfile(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flanged_CR3");
+                    SigmaCR3 = RuleUtility.ConvertToPreferredUnit(Web_Buckling_Flanged_CR3(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flanged_CR3");
 
                 CsrsLogger.SaveResultsInformation(string.Format("Buckling Mode Sigma CR1:{0}, CR2: {1}, CR3: {2}, CR4: {3}, Relative Strain: {4} ", ratioCR1, ratioCR2, SigmaCR3, SigmaCR4, StrainOnPlateStart));
                 // Only the first result for a given strain is stored; a repeated key would make

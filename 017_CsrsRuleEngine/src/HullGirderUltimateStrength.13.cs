@@ -432,7 +432,7 @@ namespace Csrs.RuleEngine
                 if (stiffProf == null)
                     Log.Save("HG Ultimate stiffener missing", EnumCategory.Error, EnumPriority.VeryHigh);
                 StressStrainforStiffenerByElasto(stiffEle);
-                StressStrainforStiffenerByBuckling(stiffEle);
+                StressStrainforStiffenerByBucklingMode(stiffEle);
                 StressStrainforStiffenerByFabrication(stiffEle);
 
                 // Picks the strain entry whose largest mode stress is the highest of all entries.
@@ -463,7 +463,7 @@ namespace Csrs.RuleEngine
             foreach (var sp in m_ultimateResidual.StiffenedPanelList)
             {
                 StressStrainforStiffPlateByElasto(sp);
-                StressStrainforStiffPlateByBuckling(sp);
+                StressStrainforStiffPlateByBucklingMode(sp);
                 StressStrainforStiffPlateByFabrication(sp);
                 // For stiffened panels each strain maps to a single stress, and the highest one is
                 // taken as the failure stress.

@@ -121,7 +121,7 @@ namespace Csrs.RuleEngine
                 Point3D _pNeut = m_queryAPI.getD3DLCGPoint( m_sectionModel.D3dLCGPoints().NeutralAxisPoint(),false);
                 // The neutral axis point z is divided by 1000, so 12000 becomes 12. With no point,
                 // hKeel is 0.
-                double hKeel = _pNeut != null ? _pNeut.z() / 1000d: 0;
+                double hKeel = _pNeut != null ? _pNeut.Z.Value / 1000d: 0;
 
                 // The target stress comes from the principal particulars' ReH, not from the deck
                 // or bottom zone values.

@@ -59,7 +59,7 @@ namespace Csrs.RuleEngine
                         isPositivePlate = false;
                     }
 
-                    curStress = CalculateStress(stiffEle, curvatureK, zncur);
+                    curStress = CalcStressForStiffener(stiffEle, curvatureK, zncur);
 
                     // The effective height defaults to the element's z_top. It is lowered by
                     // extrusion_dim for extrusion properties that have no web thickness or that
@@ -120,7 +120,7 @@ namespace Csrs.RuleEngine
                         isPositivePlate = false;
                     }
 
-                    curStress = CalculateStress(item, curvatureK, zncur);
+                    curStress = CalcStressForStiffenedPanel(item, curvatureK, zncur);
                     plateForce = CommonCalculations.CalculateForceOnPlate(curStress, item.effPlateThick, isPositivePlate);
                     elementMomentOfInertia = CommonCalculations.CalculateMomentOfInertiaofPlate(curStress, item.effPlateThick,
                         item.z_cg, zncur, isPositivePlate);
@@ -145,7 +145,7 @@ namespace Csrs.RuleEngine
                     curStress = 0.0;
                     ElementForce = 0.0;
                     webMomentOfInertia = 0.0;
-                    forces = CalculateUltimateStrengthYieldStress(item, curvatureK, zncur);
+                    forces = CalcStressForHardCornerElement(item, curvatureK, zncur);
 
                     if (item.z_top == 0.0 && item.z_btm == 0.0)
                     {
@@ -429,17 +429,17 @@ namespace Csrs.RuleEngine
         {
             foreach (OrdStiffElementModel stiffEle in m_ultimateResidual.ordStiffElementModel)
             {
-                CalculatePlateDtlsForStiffEle(stiffEle);
+                PlateDetailsforStiffener(stiffEle);
             }
 
             foreach (StiffPlateElementModel stiffPlate in m_ultimateResidual.stiffPlateElementModel)
             {
-                CalculatePlateDtlsForSPlateEle(stiffPlate);
+                PlateDetailsforStiffPlate(stiffPlate);
             }
 
             foreach (HardCornerElement hCorner in m_ultimateResidual.hardCorner)
             {
-                CalculatePlateDtlsForHCornerEle(hCorner);
+                PlateDetailsForHardCorner(hCorner);
             }
         }
 

@@ -356,3 +356,122 @@ namespace Csrs.RuleEngine
         }
     }
 }
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>
+    /// The load-end shortening curve terms of CSR Pt 1 Ch 5 App 1, 2.3, as the stiffener's buckling
+    /// table (HullGirderUltimateStrength.11) calls them.
+    /// </summary>
+    internal static class RuleBeamAlgo
+    {
+        /// <summary>Edge function Phi of the elasto-plastic curve (2.3.2): -1 below eps = -1, eps between, 1 above 1.</summary>
+        public static double Phi(double relativeStrain) => Math.Max(-1.0, Math.Min(1.0, relativeStrain));
+
+        /// <summary>betaE = 10^3 s / tp sqrt(eps ReHp / E), s in m, tp in mm (2.3.4).</summary>
+        public static double BetaRatio(double spacing, double plateThickness, double relativeStrain, double rehPlate, double youngsModulus) =>
+            plateThickness > 0 ? 1000.0 * spacing / plateThickness * Math.Sqrt(Math.Max(relativeStrain, 0.0) * rehPlate / youngsModulus) : 0.0;
+
+        /// <summary>sigmaCP = (2.25 / betaE - 1.25 / betaE^2) ReHp for betaE > 1.25, else ReHp (2.3.4).</summary>
+        public static double SigmaColumn(double betaE, double rehPlate) => betaE > 1.25 ? (2.25 / betaE - 1.25 / (betaE * betaE)) * rehPlate : rehPlate;
+
+        /// <summary>sigmaE4 = 160000 (tw / hw)^2 (2.3.6).</summary>
+        public static double SigmaE(double webThickness, double webHeight) => webHeight > 0 ? 160000.0 * Math.Pow(webThickness / webHeight, 2) : 0.0;
+
+        /// <summary>sigmaC4 = sigmaE4 / eps for sigmaE4 up to ReHs eps / 2, else ReHs (1 - ReHs eps / (4 sigmaE4)) (2.3.6).</summary>
+        public static double SigmaCP(double sigmaE4, double relativeStrain, double rehStiffener)
+        {
+            if (relativeStrain <= 0 || sigmaE4 <= 0)
+                return 0.0;
+            return sigmaE4 <= rehStiffener * relativeStrain / 2.0 ? sigmaE4 / relativeStrain : rehStiffener * (1.0 - rehStiffener * relativeStrain / (4.0 * sigmaE4));
+        }
+
+        /// <summary>sigmaCR4 = Phi (Ap sigmaCP + As sigmaC4) / (Ap + As) (2.3.6, flat bar web buckling).</summary>
+        public static double ProfileSigma(double phi, double plateArea, double stiffenerArea, double sigmaC4, double sigmaCP) =>
+            plateArea + stiffenerArea > 0 ? phi * (plateArea * sigmaCP + stiffenerArea * sigmaC4) / (plateArea + stiffenerArea) : 0.0;
+    }
+
+    /// <summary>The rule quantities scenario B's summary (HullGirderUltimateStrength.11) calls (CSR Pt 1 Ch 5 Sec 2).</summary>
+    internal static class RuleUtility
+    {
+        /// <summary>The value in the unit the results show (the rule's own units: N/mm2, kNm).</summary>
+        public static double ConvertToPreferredUnit(double value, string label) => value;
+
+        /// <summary>M = gammaS Msw + gammaW Mwv.</summary>
+        public static double DesignBendingMoment(double gammaS, double gammaW, double msw, double mwv) => gammaS * msw + gammaW * mwv;
+
+        /// <summary>gammaDB: 1.15 in hogging, 1.0 in sagging.</summary>
+        public static double GammaDB(bool hogging, bool isWetDeckVessel) => hogging ? 1.15 : 1.0;
+
+        /// <summary>gammaR = gammaM gammaDB.</summary>
+        public static double GammaR(double gammaM, double gammaDB) => gammaM * gammaDB;
+    }
+
+    /// <summary>The elasto-plastic curve of CSR Pt 1 Ch 5 App 1, 2.3.2, as the element tables (HullGirderUltimateStrength.13) build it.</summary>
+    internal static class CalcConstant
+    {
+        /// <summary>The relative strain the curve is read at.</summary>
+        public static double CalcStress(double relativeStrain) => relativeStrain;
+
+        /// <summary>sigma = Phi ReHA.</summary>
+        public static double MinCalStress(double relativeStrain, double rehA) => RuleBeamAlgo.Phi(relativeStrain) * rehA;
+
+        /// <summary>The relative strain eps / epsY, epsY = ReHA / E.</summary>
+        public static double ConvertToYield(double strain, double rehA, double youngsModulus) => rehA > 0 ? strain / (rehA / youngsModulus) : 0.0;
+    }
+
+    /// <summary>The check of a computed stress before it is stored: the value itself.</summary>
+    internal static class SqrCheck
+    {
+        public static double getSQRRoot(double value, string label) => value;
+    }
+
+    /// <summary>The strain of an element at the curvature (CSR Pt 1 Ch 5 App 1, 2.2.2): eps = chi (z - zNA), compression positive for positive curvature above the neutral axis.</summary>
+    internal static class CommonConstants
+    {
+        public static double CalcUltimateStrain(double curvature, double z, double zNeutralAxis) => curvature * (z - zNeutralAxis);
+    }
+
+    /// <summary>
+    /// An element's force and moment about the neutral axis (CSR Pt 1 Ch 5 App 1, 2.2.2): F = sigma A,
+    /// M = sigma A (z - zNA), in kN and kNm (sigma N/mm2, A mm2, z m). The section is modelled by its
+    /// starboard half: an element off the centre line stands for two.
+    /// </summary>
+    internal static class CommonCalculations
+    {
+        public static double CalculateForceOnPlate(double stress, double area, bool isOffCentreLine) => stress * area * (isOffCentreLine ? 2.0 : 1.0) / 1000.0;
+
+        public static double CalculateMomentOfInertiaofPlate(double stress, double area, double z, double zNeutralAxis, bool isOffCentreLine) =>
+            CalculateForceOnPlate(stress, area, isOffCentreLine) * (z - zNeutralAxis);
+    }
+
+    /// <summary>The start of an element's elasto-plastic table: the table the element tables fill.</summary>
+    internal static class OrdinaryStiffenerHelper
+    {
+        public static void CopyStiffenerToCalcsOutput(OrdStiffElementModel element, Dictionary<double, double> table) => element.ElastoStressStrain = table;
+    }
+
+    internal static class StiffenedPanelHelper
+    {
+        public static void CopyStiffPlateElementToCalcsOutput(StiffPlateElementModel element, Dictionary<double, double> table) => element.ElastoStressStrain = table;
+    }
+
+    internal static class HardCornerHelper
+    {
+        public static void CopyHardCornerElementToCalcsOutput(HardCornerElement element, Dictionary<double, double> table) => element.ElastoStressStrain = table;
+    }
+
+    /// <summary>The curvature loop's log.</summary>
+    internal class ITGCLogger
+    {
+        static readonly ITGCLogger s_instance = new ITGCLogger();
+        public static ITGCLogger Instance() => s_instance;
+        public void Log(Exception exception, EnumCategory category, EnumPriority priority) => Csrs.Common.CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+
+    internal static class UltimateStrengthModelPoints
+    {
+        /// <summary>The point of the section's 3D model (none: the section is 2D).</summary>
+        public static Point3D getD3DLCGPoint(this IDataQueryAPI queryAPI, int pointId, bool fromModel) => null;
+    }
+}

@@ -20,6 +20,8 @@ namespace Csrs.RuleEngine
         public static void Information(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Write(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
         public static void Message(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+        public static void Save(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void Save(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
         public static void AddUserLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
         public static Tracker Instance { get; } = new Tracker();
 

@@ -64,13 +64,10 @@ namespace Csrs.RuleEngine
         }
 #endif
 
-        /// <summary>
-        /// The ultimate strength assessment (HullGirderUltimateCalculator). Its hogging and
-        /// sagging steps are defined nowhere; it is not built.
-        /// </summary>
+        /// <summary>The ultimate strength assessment of a section (HullGirderUltimateCalculator).</summary>
         private ADataModelRuleCalculator GetHullGirderUltimateCalculator()
         {
-            throw new NotSupportedException("The hull girder ultimate strength calculator (HullGirderUltimateCalculator) is not built.");
+            return new HullGirderUltimateCalculator();
         }
 
         private static SectionModel GetSectionById(int sectionID)

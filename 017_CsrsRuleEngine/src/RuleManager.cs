@@ -70,7 +70,7 @@ namespace Csrs.RuleEngine
             // These two types are registered only under their own version names. Resolving them
             // under BV_Common finds no named mapping.
             ContainerConfiguration.Container.RegisterType<TrippingBracketProcedure>(EnumRuleVersions.BV_2016.ToString());
-            // HullGirderUltimateStrength is not built: its bending moment step (.11) resolves HullGirderBendingAssessment, which rests on obfuscated holders, and .15's curvature steps are defined nowhere (README).
+            ContainerConfiguration.Container.RegisterType<HullGirderUltimateStrength>(EnumRuleVersions.BV_2017_01.ToString());
 
             ContainerConfiguration.Container.RegisterType<PrincipalParticular>(EnumRuleVersions.BV_Common.ToString());
 

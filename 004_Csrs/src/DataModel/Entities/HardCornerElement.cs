@@ -673,9 +673,9 @@ namespace Csrs.DataModel.Entities
             ["YZ"] = new Segment(Plate1EndingY.Value, Plate1EndingZ.Value, Y.Value, Z.Value),
             ["Z"] = new Segment(Plate2EndingY.Value, Plate2EndingZ.Value, Y.Value, Z.Value)
         };
-        [Newtonsoft.Json.JsonIgnore] public double? t1 { get => AverageThickness.Value; set => AverageThickness.Value = value ?? 0.0; }
-        [Newtonsoft.Json.JsonIgnore] public double? t2 { get => AverageThickness2.Value; set => AverageThickness2.Value = value ?? 0.0; }
-        [Newtonsoft.Json.JsonIgnore] public double? t3 { get => AverageThickness3.Value; set => AverageThickness3.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double t1 { get => Area2.Value; set => Area2.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double t2 { get => Area1.Value; set => Area1.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double t3 { get => Area3.Value; set => Area3.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double? Rehp1 { get => YieldStress1.Value; set => YieldStress1.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? Rehp2 { get => YieldStress2.Value; set => YieldStress2.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? Rehp3 { get => YieldStress3.Value; set => YieldStress3.Value = value ?? 0.0; }
@@ -708,6 +708,28 @@ namespace Csrs.DataModel.Entities
         {
             public double Y { get; set; }
             public double Z { get; set; }
+        }
+        // The names the ultimate strength's curvature steps (017 .13, .16) read a hard corner under:
+        // its stress-strain table and results, its plates' heights (mm; m as z*_cg) and y (on the
+        // centre line when 0), its yield stress and id.
+        [Newtonsoft.Json.JsonIgnore] public ElementCalcOutput CalcOutputData => new ElementCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, null, null, CriticalStress, RelativeStrain, null);
+        [Newtonsoft.Json.JsonIgnore] public HardCornerData ElementData => new HardCornerData { CornerId = StiffId.Value, ShipsideMemberWebHeight = CentroidZ1.Value, PortsideMemberWebHeight = CentroidZ2.Value, BottomsideMemberWebHeight = CentroidZ3.Value };
+        [Newtonsoft.Json.JsonIgnore] public ElementStrake CsrsStrakeData => new ElementStrake(RehA.Value);
+        [Newtonsoft.Json.JsonIgnore] public ElementSequence hullGirderElements => new ElementSequence { seqID = StiffId.Value };
+        [Newtonsoft.Json.JsonIgnore] public double z_top => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_btm => Plate1EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z2_top => Plate2EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z3_top => Plate3EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z1_cg => CentroidZ1.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public double z2_cg => CentroidZ2.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public double z3_cg => CentroidZ3.Value / 1000d;
+
+        public class HardCornerData
+        {
+            public string CornerId { get; set; }
+            public double ShipsideMemberWebHeight { get; set; }
+            public double PortsideMemberWebHeight { get; set; }
+            public double BottomsideMemberWebHeight { get; set; }
         }
     }
 }

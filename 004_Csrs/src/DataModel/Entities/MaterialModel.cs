@@ -264,5 +264,6 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore] public double Yield => YieldStrength.Value;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YieldStress => YieldStrength;
+        public double ReH() => YieldStrength.Value;
     }
 }

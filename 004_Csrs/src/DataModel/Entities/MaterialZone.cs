@@ -107,6 +107,21 @@ namespace Csrs.DataModel.Entities
             AddGroupOfDependents(new string[] { "MaterialID" });
 
         }
+
+        // The zone's location ("Bottom", "Deck") and material as the ultimate strength reads them.
+        public ZoneRef zoneLocation() => new ZoneRef(Zone.Value, Material);
+        public ZoneRef Span() => new ZoneRef(Zone.Value, Material);
+
+        public class ZoneRef
+        {
+            readonly string m_zone;
+            readonly MaterialModel m_material;
+            public ZoneRef(string zone, MaterialModel material) { m_zone = zone; m_material = material; }
+            public string zoneLocation() => m_zone;
+            public ZoneRef startPoint() => this;
+            public ZoneRef material() => this;
+            public MaterialModel as_MatedFromSrc() => m_material;
+        }
     }
 
 

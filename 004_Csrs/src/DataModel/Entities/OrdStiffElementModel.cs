@@ -385,5 +385,30 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double? StiffenerArea => AreaSn50.Value;
         [Newtonsoft.Json.JsonIgnore] public double? PlateArea => AreaPn50.Value;
         [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerId.Value;
+        // The names the ultimate strength's curvature steps (017 .11, .13, .16) read the element under:
+        // its tables and results, its height (mm; m as eff_plate_thick), its area (z_top; the
+        // stiffener's part extrusion_dim), its y (on the centre line when 0) and its buckling inputs.
+        [Newtonsoft.Json.JsonIgnore] public StiffenerCalcOutput CalcOutputData => new StiffenerCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, () => BucklingStressStrain, CriticalStress, RelativeStrain, FailureMode);
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, List<double>> SigmaCR1 { get => BucklingStressStrain; set => BucklingStressStrain = value; }
+        [Newtonsoft.Json.JsonIgnore] public ElementStrake.ElementMaterial Material => new ElementStrake(RehA.Value).Material;
+        [Newtonsoft.Json.JsonIgnore] public ElementHeight PltBucklingData => new ElementHeight { HWeb = CentroidZ.Value };
+        [Newtonsoft.Json.JsonIgnore] public ElementStiffener StiffenerInfo => new ElementStiffener { StiffenerId = StiffenerID };
+        [Newtonsoft.Json.JsonIgnore] public ElementSequence hullGirderElements => new ElementSequence { seqID = StiffId.Value };
+        [Newtonsoft.Json.JsonIgnore] public double z_top => Area.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_btm => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double extrusion_dim => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double eff_plate_thick => CentroidZ.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public string propertyID => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string Zone => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> PlatePressureSpacing => PlateBreadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LoadedPlateThickness => AttachedPlatingThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YoungsModulus => AttachedPlateYieldStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> NetWebThickness => WebThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StiffenerGrade => StiffYieldStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> AlphaP => AreaPn50;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BetaP => AreaSn50;
+
+        public class ElementHeight { public double HWeb { get; set; } }
+        public class ElementStiffener { public int StiffenerId { get; set; } }
     }
 }

@@ -1877,6 +1877,11 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
         /// <summary>The double bottom height (the ultimate strength's double bottom factor reads it).</summary>
         [Newtonsoft.Json.JsonIgnore] public double Ds => DoubleBottomHeight.Value;
+        /// <summary>The moulded depth D (m), the ultimate strength's neutral axis search steps by D / 20.</summary>
+        public double ReH() => MouldedDepth.Value;
+        [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel PrincipleProperties => this;
+        /// <summary>Whether the ship is a wet deck vessel (its double bottom factor differs); not unless set.</summary>
+        public bool IsWetDeckVessel { get; set; }
     }
 
     /// <summary>

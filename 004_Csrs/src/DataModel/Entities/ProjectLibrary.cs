@@ -117,5 +117,6 @@ namespace Csrs.DataModel.Entities
         }
 
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> StiffenerList => StiffenersList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> Stiffeners => StiffenersList;
     }
 }

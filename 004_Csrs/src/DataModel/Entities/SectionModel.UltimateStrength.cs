@@ -1,4 +1,5 @@
 using System;
+using Csrs.Common.Base;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -48,5 +49,30 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public List<EPPModel> EPPModel => EppList;
         [Newtonsoft.Json.JsonIgnore] public List<StiffenerProperty> StiffenerProperty => StiffenersList;
         [Newtonsoft.Json.JsonIgnore] public List<StiffenerProperty> stiffenerPropertyList => StiffenersList;
+
+        /// <summary>The vertical neutral axis (m) of the section's net properties: the ultimate strength's starting neutral axis.</summary>
+        public SectionalProperties MidShipDepthModel() => SectProp_Net ?? SectProp_Grs ?? new SectionalProperties();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> YNA => new DataAttribute<double>(MidShipDepthModel().m_NAz);
+        /// <summary>The material zones of the section (bottom, deck ...).</summary>
+        public List<MaterialZone> MaterialZones() => MaterialZone?.ToList() ?? new List<MaterialZone>();
+        /// <summary>A maximum curvature and strain limits given for the section (none unless set): the ultimate strength then starts from them.</summary>
+        public MaxCurvatureInfo MaxCurvature { get; set; }
+        public MaxCurvatureInfo MaxCurvatureModel() => MaxCurvature;
+        /// <summary>The points of the section's 3D model (none: the section is 2D).</summary>
+        public SectionPoints D3dLCGPoints() => new SectionPoints();
+
+        public class MaxCurvatureInfo
+        {
+            public Dictionary<Csrs.Common.CommonEntities.Enumeration.StructureType, double> MaxStrains { get; set; }
+            public double? Curvature { get; set; }
+            public MaxCurvatureInfo maxCurvatureAndDisplacements() => this;
+            public Dictionary<Csrs.Common.CommonEntities.Enumeration.StructureType, double> restoreMaxStrainVal() => MaxStrains;
+            public DataAttribute<double> restoreMaxCurvatureVal() => Curvature.HasValue ? new DataAttribute<double>(Curvature.Value) : null;
+        }
+
+        public class SectionPoints
+        {
+            public int NeutralAxisPoint() => 0;
+        }
     }
 }

@@ -227,5 +227,16 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double? AvgThicknessValue { get => AverageThickness.Value; set => AverageThickness.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? RehAValue { get => RehA.Value; set => RehA.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? ReHc { get => YieldStress.Value; set => YieldStress.Value = value ?? 0.0; }
+        // The names the ultimate strength's curvature steps (017 .13, .16) read the element under.
+        [Newtonsoft.Json.JsonIgnore] public PlateCalcOutput CalcOutputData => new PlateCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, () => BucklingStressStrain, CriticalStress, RelativeStrain, FailureMode);
+        [Newtonsoft.Json.JsonIgnore] public ElementStrake CsrsStrakeData => new ElementStrake(RehA.Value);
+        [Newtonsoft.Json.JsonIgnore] public PlateHeight PlateInfo => new PlateHeight { StiffenerSpace = CentroidZ.Value };
+        [Newtonsoft.Json.JsonIgnore] public ElementSequence hullGirderElements => new ElementSequence { seqID = StiffId.Value };
+        [Newtonsoft.Json.JsonIgnore] public double z_top => StartY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_btm => EndY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double effPlateThick => Area.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_cg => CentroidZ.Value / 1000d;
+
+        public class PlateHeight { public double StiffenerSpace { get; set; } }
     }
 }

@@ -987,5 +987,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string Name => StiffenerID.Value.ToString();
         [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerID.Value.ToString();
         [Newtonsoft.Json.JsonIgnore] public int MaterialId => MaterialID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string code => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Identifier => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string PropName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public double web_thick => WebThickness.Value;
+        /// <summary>The extrusion markers of a profile's web at its top (-1: the web is not extruded there); none by default.</summary>
+        public DataAttribute<double> toweb_lefttop { get; set; }
+        public DataAttribute<double> toweb_righttop { get; set; }
     }
 }

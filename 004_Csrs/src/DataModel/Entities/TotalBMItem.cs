@@ -88,5 +88,6 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> Mwvs => new DataAttribute<double?>(MwvSag.HasValue ? MwvSag.Value : (double?)null);
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double?> MTotalS => new DataAttribute<double?>(MTotalSag.HasValue ? MTotalSag.Value : (double?)null);
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MWaveHogging => MwvHog;
 }
 }

@@ -128,6 +128,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffenedPanelList => StiffPlateEleList;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> stiffPlateElementModel => StiffPlateEleList;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> hardCorner => HardCornerStiffEleList;
+        /// <summary>The summary of design load scenario B (the seagoing ultimate strength check).</summary>
+        public UltimateScenarioItem ScenarioB { get; set; }
     }
 
     /// <summary>
@@ -637,5 +639,84 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double curvature_at_ultimateMoment_I_Sagging { get => HullCurvatureatUltimateSag.Value; set => HullCurvatureatUltimateSag.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Hogging { get => MuYHog.Value; set => MuYHog.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Sagging { get => MuYSag.Value; set => MuYSag.Value = value; }
+    }
+
+    /// <summary>
+    /// An ultimate strength element's stress-strain results as the curvature steps (017 .13) read
+    /// them: the elasto-plastic table, the buckling (failure mode) table, the critical stress, the
+    /// relative strain at it and the failure mode.
+    /// </summary>
+    public class ElementCalcOutput
+    {
+        readonly Func<Dictionary<double, double>> m_getElasto;
+        readonly Action<Dictionary<double, double>> m_setElasto;
+        readonly NDataAttribute<double> m_sigma;
+        readonly NDataAttribute<double> m_strain;
+        readonly DataAttribute<string> m_failureMode;
+
+        public ElementCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, List<double>>> getBuckling,
+            Func<Dictionary<double, double>> getPlateBuckling, NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+        {
+            m_getElasto = getElasto; m_setElasto = setElasto; m_sigma = sigma; m_strain = strain; m_failureMode = failureMode;
+            GetBuckling = getBuckling; GetPlateBuckling = getPlateBuckling;
+        }
+
+        internal Func<Dictionary<double, List<double>>> GetBuckling { get; }
+        internal Func<Dictionary<double, double>> GetPlateBuckling { get; }
+        public Dictionary<double, double> RelativeStrainStressDictionary
+        {
+            get { if (m_getElasto() == null) m_setElasto(new Dictionary<double, double>()); return m_getElasto(); }
+        }
+        public double SigmaE { get => m_sigma.Value; set => m_sigma.Value = value; }
+        public double MaxYD { get => m_strain.Value; set => m_strain.Value = value; }
+        public string FailureMode { get => m_failureMode?.Value; set { if (m_failureMode != null) m_failureMode.Value = value; } }
+    }
+
+    /// <summary>The stiffener element's results with its buckling table (CR1 to CR4 by relative strain).</summary>
+    public class StiffenerCalcOutput : ElementCalcOutput
+    {
+        public StiffenerCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, List<double>>> getBuckling,
+            NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+            : base(getElasto, setElasto, getBuckling, null, sigma, strain, failureMode) { }
+        public Dictionary<double, List<double>> FabricationFailureMode => GetBuckling() ?? new Dictionary<double, List<double>>();
+    }
+
+    /// <summary>The stiffened plate element's results with its buckling table (CR5 by relative strain).</summary>
+    public class PlateCalcOutput : ElementCalcOutput
+    {
+        public PlateCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, double>> getBuckling,
+            NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+            : base(getElasto, setElasto, null, getBuckling, sigma, strain, failureMode) { }
+        public Dictionary<double, double> FabricationFailureMode => GetPlateBuckling() ?? new Dictionary<double, double>();
+    }
+
+    /// <summary>The yield stress of an element's material (RehA), as the curvature steps read it.</summary>
+    public class ElementStrake
+    {
+        public ElementStrake(double rehA) { Material = new ElementMaterial { RehA = rehA }; }
+        public ElementMaterial Material { get; }
+        public class ElementMaterial { public double RehA { get; set; } }
+    }
+
+    /// <summary>An element's id in the log lines of the curvature loop.</summary>
+    public class ElementSequence
+    {
+        public string seqID { get; set; }
+    }
+
+    /// <summary>The quantities of one design load scenario of the ultimate strength check (017 .11's scenario B).</summary>
+    public class UltimateScenarioItem
+    {
+        public NDataAttribute<double> GammaW { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaS { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaM { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaDB { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaR { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Msw_U { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Mwv_hog { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Ms { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MU { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MU_R { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Curvature { get; } = new NDataAttribute<double>();
     }
 }
