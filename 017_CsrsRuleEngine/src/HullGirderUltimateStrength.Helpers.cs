@@ -46,8 +46,7 @@ namespace Csrs.RuleEngine
             public static double GetThickness(LSStrake strake) => strake.TgrsOff.Value;
             public static double GetCoreThickness(LSStrake strake) => strake.CorrosionAddition.Value;
             /// <summary>The strakes of the section that hold the EPP.</summary>
-            public static List<int> GetCorrespondingStrake(IDataQueryAPI queryAPI, int sectionId, int eppId) =>
-                queryAPI.GetStrakeIdBySectionId(sectionId).Where(strakeId => queryAPI.GetAttachedEppIdsByStrakeId(sectionId, strakeId).Contains(eppId)).ToList();
+            public static List<int> GetCorrespondingStrake(IDataQueryAPI queryAPI, int sectionId, int eppId) => queryAPI.GetStrakeIDsOfEPP(sectionId, eppId);
         }
     }
 }
@@ -125,8 +124,7 @@ namespace Csrs.RuleEngine
             ModelManager.GetLongModelingModel()?.SectionList.FirstOrDefault(s => s.StrakeList.Any(st => st.StrakeID.Value == strakeId));
 
         /// <summary>The stiffener's material (its yield stress) from the project library.</summary>
-        public static MaterialModel GetMaterial(this StiffenerProperty stiffener) =>
-            ModelManager.GetModel<ProjectLibrary>()?.MaterialList.FirstOrDefault(m => m.MaterialID.Value == stiffener.MaterialID.Value);
+        public static MaterialModel GetMaterial(this StiffenerProperty stiffener) => HelperEll.GetMaterialProperty(stiffener.MaterialID.Value);
 
         /// <summary>The kernel's geometry under the names the ultimate strength pieces call it.</summary>
         public static double GetPolygonAngle(this IRuleEngineKernel kernel, int eppID1, int eppID2) => kernel.AngleBetweenEPP(eppID1, eppID2);
@@ -244,7 +242,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>The material of the project library by id.</summary>
         public static MaterialModel GetMaterialProperty(int materialId) =>
-            ModelManager.GetModel<ProjectLibrary>()?.MaterialList.FirstOrDefault(m => m.MaterialID.Value == materialId);
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.ProjectLibrary?.MaterialList?.FirstOrDefault(m => m.MaterialID.Value == materialId);
 
         public static void ShowStatusBarMessage(string message, EnumCategory category, EnumPriority priority) => Csrs.Common.CsrsFrameworkHelper.Log(message, category, priority);
     }

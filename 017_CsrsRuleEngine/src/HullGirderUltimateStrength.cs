@@ -112,7 +112,7 @@ namespace Csrs.RuleEngine
             m_queryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
 
             //localscantling results Model
-            m_localScantlingResults = new LocalScantlingResultsModel();
+            m_localScantlingResults = LocalScantlingResultsModel.Instance;
 
             //get principle model
             m_principleParticulars = ModelManager.GetModel<PrincipleParticularsModel>();

@@ -31,7 +31,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING,
         // The unstiffened (flat) plating the plate buckling check tells apart.
         [Localize("None")] Flat,
-        // The panel kind the ultimate strength identifies stiffened plates on (plate with stiffeners).
-        [Localize("None")] PSP
+        // The ultimate strength's name for the longitudinally stiffened panels it identifies stiffened plates on.
+        PSP = Longitudinal
     }
 }

@@ -627,7 +627,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string connectedEPP { get => StiffId.Value; set => StiffId.Value = value; }
         public string elementID { get; set; }
         public DataAttribute<string> PanelOrder { get; set; } = new DataAttribute<string>();
-        public Dictionary<string, List<double>> HardcornerMesh { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> HardcornerMesh { get => ElementInfo; set => ElementInfo = value; }
         [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> boundaryValues { get => ElementInfo; set => ElementInfo = value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0StartY => Plate1EndingY;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0EndY => Plate1EndingZ;

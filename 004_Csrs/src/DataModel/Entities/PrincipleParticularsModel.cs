@@ -1877,8 +1877,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
         /// <summary>The double bottom height (the ultimate strength's double bottom factor reads it).</summary>
         [Newtonsoft.Json.JsonIgnore] public double Ds => DoubleBottomHeight.Value;
-        /// <summary>The moulded depth D (m), the ultimate strength's neutral axis search steps by D / 20.</summary>
-        public double ReH() => MouldedDepth.Value;
+        /// <summary>The moulded depth D (m; the project's when this copy holds none), the ultimate strength's neutral axis search steps by D / 20.</summary>
+        public double ReH() => MouldedDepth.Value > 0 ? MouldedDepth.Value : CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.PrincipleParticularsModel?.MouldedDepth.Value ?? 0.0;
         [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel PrincipleProperties => this;
         /// <summary>Whether the ship is a wet deck vessel (its double bottom factor differs); not unless set.</summary>
         public bool IsWetDeckVessel { get; set; }
