@@ -342,6 +342,37 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BulkheadFrames_LeavingForALaterScreenGivesEachCompartmentTheChangedFramesOfItsHold()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            var vm = container.Resolve<BulkHeadFrameTableViewModel>();
+            vm.LoadView();
+            vm.CargoHoldCount = 2;
+            var compartment = new CompartmentInformation();
+            compartment.BulkHeadId.Nvalue = 2;
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { compartment };
+            Func<string, bool> leaveFor = view =>
+            {
+                bool moved = false;
+                vm.ConfirmNavigationRequest(new NavigationContext(new RegionNavigationService(), new Uri(view, UriKind.Relative)), ok => moved = ok);
+                return moved;
+            };
+            Assert.True(leaveFor("WebFrameTableView"));
+
+            int[] frames = { 2, 8, 16, 24 };
+            for (int i = 0; i < frames.Length; i++)
+            {
+                vm.BulkheadCollection[i].FrameNumber.Nvalue = frames[i];
+            }
+            Assert.True(leaveFor("PrincipleParticularsView"));
+            Assert.Null(compartment.StartFrame.Nvalue);
+            Assert.True(leaveFor("WebFrameTableView"));
+            Assert.Equal(new int?[] { 16, 24 }, new[] { compartment.StartFrame.Nvalue, compartment.EndFrame.Nvalue });
+        }
+
+        [Fact]
         public void BulkheadInformation_ALowerStoolFrameOnTheWrongSideOfItsBulkheadIsRefusedWithItsMessage()
         {
             AnsweringDialogs dialogs;
@@ -440,6 +471,45 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void Compartments_OpeningTheScreenShowsTheShipItsFramesAndBulkheadsInPatran_AndTellsItHasLoaded()
+        {
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                AnsweringDialogs dialogs;
+                Root root;
+                IUnityContainer container = Screens(ShipType.BulkCarrier, socket, out dialogs, out root);
+                EnterFrameTable(container);
+                var holds = container.Resolve<BulkHeadFrameTableViewModel>();
+                holds.LoadView();
+                holds.CargoHoldCount = 1;
+                int[] bulkheads = { 2, 8, 16 };
+                for (int i = 0; i < bulkheads.Length; i++)
+                {
+                    holds.BulkheadCollection[i].FrameNumber.Nvalue = bulkheads[i];
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.Frames;
+                container.Resolve<BulkheadInformationViewModel>();
+                var vm = container.Resolve<CompartmentViewModel>();
+                string loaded = null;
+                container.Resolve<IEventAggregator>().GetEvent<Csrs.Common.EventAggregator.ReportNavigationCompleteEvent>().Subscribe(a => loaded = a.ViewName);
+                int mark = FatigueTests.PatranLogLength();
+
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("CompartmentView", UriKind.Relative)));
+                Assert.Equal("CompartmentView", loaded);
+                string[] sent = FatigueTests.PatranReceivedSince(mark, 5);
+                Assert.StartsWith("csrs_comp_utils.construct|", sent[0]);
+                Assert.StartsWith("csrs_comp_utils.load_frames|0,0|1,0.8|", sent[3]);
+                Assert.Equal("csrs_comp_utils.load_bulkheads|1.6,0,0|6.4,0,0|12.8,0,0|", sent[4]);
+            }
+            finally
+            {
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
         public void CompartmentInformation_TheSelectedRowTitlesItsTables_AndACellChangeNamesEachRowsHold()
         {
             Root root;
@@ -456,6 +526,37 @@ namespace Csrs.Tests
 
             vm.CellValueCmpCommand.Execute(null);
             Assert.Equal("Hold 2", hold.BulkHeadName);
+        }
+
+        [Fact]
+        public void CompartmentInformation_APasteTurnsTheTextIntoTheRowsTypes_AndRefusesACalculatedOrExcludedCell()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            var model = new CompartmentInformationModel { CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>() };
+            model.CompInfoColl.Add(new CompartmentInformation { Parent = model });
+            var row = new CompartmentInformation { Parent = model };
+            model.CompInfoColl.Add(row);
+            vm.CompartmentInformationModel = model;
+            row.CompartmentType.Value = CompartmentType.CargoHold;
+
+            Func<string, string, CellValuePastingEnum> paste = (cell, text) =>
+            {
+                var args = new CsrsCellValuePastingArgs(row, 0, 1, cell, cell, null, text, CellValuePastingEnum.Continue);
+                vm.CellValuePasteCommand.Execute(args);
+                return args.PastingAction;
+            };
+            Assert.Equal(CellValuePastingEnum.Continue, paste("CompartmentType", "Cargo tank"));
+            Assert.Equal(CompartmentType.CargoTank, row.CompartmentType.Value);
+            paste("ContentType", "Fresh water");
+            Assert.Equal(ContentType.FreshWater, row.ContentType.Value);
+
+            row.CargoHeat.InputType = EnumInputType.CALCULATED;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("CargoHeat", "40"));
+            row.Capacity.Value = 1200;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("Volume", "1000"));
+            row.CompartmentType.Value = CompartmentType.Void;
+            Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("CompartmentType", "Cargo hold"));
         }
 
         [Fact]

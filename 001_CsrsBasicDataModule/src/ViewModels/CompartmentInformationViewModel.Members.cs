@@ -88,11 +88,40 @@ namespace Csrs.BasicDataModule.ViewModels
                 args.PastingAction = CellValuePastingEnum.CancelAndContinue;
         }
 
-        /// <summary>A value pasted into the PPV column is turned back while the column is disabled.</summary>
-        private void OnCellValuePaste(object param)
+        /// <summary>Whether the grid runs a command on a cell now (the view sets ExecuteCommandName).</summary>
+        private bool HasActiveCell() => !string.IsNullOrEmpty(ExecuteCommandName);
+
+        /// <summary>The command the grid of the screen runs now ("Paste", "Insert" ...).</summary>
+        private static string GetActiveCell(CompartmentInformationViewModel screen) => screen.ExecuteCommandName;
+
+        /// <summary>A row the grid inserts is not being edited: the view model holds no editor.</summary>
+        private bool IsActiveCellInEditMode() => false;
+
+        /// <summary>A compartment's centre of gravity changed: the compartment information holds unsaved changes.</summary>
+        private void COG_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (param is CsrsCellValuePastingArgs args && args.PropertyName == "Ppv" && !EnablePpv)
-                args.PastingAction = CellValuePastingEnum.CancelAndContinue;
+            if (m_compartmentInformationModel != null)
+                m_compartmentInformationModel.IsCompartmentInfoDirty = true;
+        }
+
+        /// <summary>The grid row chosen, and the titles of its tank top and sloshing tables, as the row handler names them.</summary>
+        private int SelectedCompartmentIndex => SelectedInd;
+        private string TankTopTableHeader { get => TankTopText; set => TankTopText = value; }
+        private string SloshingDataHeader { get => AuxilaryTitle; set => AuxilaryTitle = value; }
+
+        /// <summary>A row's cell changed (the screen, the row): the view hears which kind of cell it was.</summary>
+        public event System.Action<object, int> BulkHeadCellChanged = delegate { };
+        public event System.Action<object, int> CompartmentInfoColl_CellChanged = delegate { };
+        public event System.Action<object, int> CellChanged = delegate { };
+        public event System.Action<object, int> StartFrameCellChanged = delegate { };
+        public event System.Action<object, int> EndFrameCellChanged = delegate { };
+        public event System.Action<object, int, object> CompartmentTypeChange = delegate { };
+
+        /// <summary>The project's frames, where a compartment's frame cell takes the place of a frame from.</summary>
+        private static class ModelCache
+        {
+            public static IEnumerable<FrameLocation> FrameLocationCollections =>
+                (IEnumerable<FrameLocation>)FrameTableModel.Instance?.FLCollection ?? new FrameLocation[0];
         }
 
         /// <summary>The cargo list the holds and tanks name their cargo from.</summary>

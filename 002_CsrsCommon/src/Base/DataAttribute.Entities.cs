@@ -210,6 +210,11 @@ namespace Csrs.Common.Base
         public EnumInputType IsCalculated { get => InputType; set => InputType = value; }
         public EnumInputType UserInput { get => InputType; set => InputType = value; }
         public EnumInputType Expression { get => InputType; set => InputType = value; }
+        public EnumInputType SystemValue { get => InputType; set => InputType = value; }
+        public EnumInputType statustype { get => InputType; set => InputType = value; }
+        public EnumInputType IsInputPopulated { get => InputType; set => InputType = value; }
+        /// <summary>Bound cells read the value again.</summary>
+        public void Refresh() => NotifyPropertyChanged("Value");
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();
@@ -233,6 +238,22 @@ namespace Csrs.Common.Base
         {
             RemoveError();
         }
+
+        /// <summary>The stiffener grids' names: the attribute's error shown, and removed.</summary>
+        public void SetErrorMessage(string message) => SetError(message);
+
+        /// <summary>How the value is entered, under the bulkhead frame table's name.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType EnumInputType { get => InputType; set => InputType = value; }
+
+        /// <summary>The compartment grid's names: the value chosen in the cell's list, and how it was entered.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T SelectedValue { get => Value; set => Value = value; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType InputDataType { get => InputType; set => InputType = value; }
+
+        public void ClearErrorMessage() => RemoveError();
 
         /// <summary>The attribute's error (setting it shows it).</summary>
         [Newtonsoft.Json.JsonIgnore]
@@ -311,6 +332,24 @@ namespace Csrs.Common.Base
 
         /// <summary>The value, or null when none is set (the compartment points' name).</summary>
         public new T? ModuleValue { get => Nvalue; set => Nvalue = value; }
+
+        /// <summary>Takes the value as it is.</summary>
+        public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>How a compartment's frame cell is given: 0 by the hold list, else by a frame of the frame table.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int FrameType { get; set; }
+
+        /// <summary>A frame cell as the web frame table reads it: its number, or null when none is set.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? FrameNum => Nvalue;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public T FrameNumber => Value;
+
+        /// <summary>The value a table copies into the attribute (the bulkhead frame table's frames into a compartment's).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? DefaultValue { get => Nvalue; set => Nvalue = value; }
 
         /// <summary>Puts back the value the attribute held before its last change.</summary>
         public void ResetEditableValue()

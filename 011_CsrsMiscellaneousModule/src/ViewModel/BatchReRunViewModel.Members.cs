@@ -135,6 +135,172 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateFatigueScreeningAsync() => CalculateFatigueScreening();
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
+        // What the batch's pattern and case regeneration (piece .10) reads: the process master's holder, the load case
+        // screen's tank input type and case copy over the activated model's load case control, and the store it saves to.
+        private static DACWrapperInstance Instance => DACWrapperInstance.Instance;
+
+        private static LoadCaseControlModel ActivatedLoadCaseControl() => ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel());
+
+        private static LoadCaseViewModel LoadCaseScreen()
+        {
+            var screen = Screen<LoadCaseViewModel>("LoadCaseViewModel");
+            screen.LoadCaseControlModel = ActivatedLoadCaseControl();
+            return screen;
+        }
+
+        // What the batch's tank volume (piece .7) reads: the activated model's tanks (as the tank volume screen lists them),
+        // its volume rows, the shapes, the ship type the engine takes, and the tank detection's state.
+        private ObservableCollection<TankDefinition> DisptableCompartments { get; set; }
+        private ObservableCollection<TankVolumeData> TankVolume { get; set; }
+        private ShapeDefinitionModel m_ShapeDefinitionModel;
+        private static TankVolumeModel m_tankVolumeModel => TankVolumeModel.GetInstance();
+        private int m_iModelID => ModelManager.GetActivatedFEModel()?.ModelId.Value ?? 0;
+        private IEnumerable<TankDefinition> LiquidTanks => CurrentRoot.TankDetectionModel.TankDefinitions;
+        private bool IsPressureTank { get; set; }
+        private bool IsTankComplete { get; set; }
+        private int CurrentVessel => m_iModelID;
+        private ShipType VesselBeingWorkedOn => CurrentRoot.ProjectModel.GetShipType();
+
+        private static class DataModelRequests
+        {
+            public static ShapeDefinitionModel GetShapeDefinitionModel => ShapeDefinitionModel.GetInstance();
+            public static ObservableCollection<TankVolumeData> CreateTankVolumeData => new ObservableCollection<TankVolumeData>();
+        }
+
+        private static class LDCSDataAccess
+        {
+            public static void WriteEventLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+            /// <summary>The model's tanks (the tank detection's definitions of that model).</summary>
+            public static IEnumerable<TankDefinition> CompartmentData(int modelId) => CurrentRoot.TankDetectionModel.TankDefinitions.Where(t => t.ModelId == modelId);
+        }
+
+        /// <summary>The tank detection as the vessel worked on: its tanks are complete once detected.</summary>
+        private sealed class Stage2AppManager
+        {
+            public static Stage2AppManager Instance => new Stage2AppManager();
+            public Stage2AppManager CreateNewVesselBeingWorkedOn => this;
+            public bool IsTankComplete => CurrentRoot.TankDetectionModel.IsTankDetected;
+        }
+
+        /// <summary>A volume row takes the tank's values the engine worked out.</summary>
+        private static void UpdateTankVolumeData(TankVolumeData volumeData, TankDefinition tank)
+        {
+            volumeData.VFull.Value = tank.VFull.Value;
+            volumeData.VHC.Value = tank.VHC.Value;
+            volumeData.COGX.Value = tank.COGX.Value;
+            volumeData.COGY.Value = tank.COGY.Value;
+            volumeData.COGZ.Value = tank.COGZ.Value;
+        }
+
+        // What the batch's BC pattern regeneration (piece .12) reads: the process master, and the activated model's load case
+        // control as its process (block loading is the ballast condition; the hidden patterns; the patterns it keeps).
+        private static class DataModelProcessFacade
+        {
+            public static DACWrapperInstance Current => DACWrapperInstance.Instance;
+        }
+
+        private sealed class ProcessMaster
+        {
+            private readonly LoadCaseControlModel m_control = ActivatedLoadCaseControl();
+
+            public static ProcessMaster Current => new ProcessMaster();
+
+            public string PreLoadCondition => m_control.BCManualLoading.Value != BCLoadingManual.None ? LDCSAnalysisType.BalasCondition.ToString() : string.Empty;
+
+            public ProcessMaster HoldBC_LoadPatterns => this;
+
+            public List<string> LstHidePattern => m_control.LstHidePattern;
+
+            public ObservableCollectionExtention<LoadPattern> LstLoadPatterns => m_control.LoadPatterns;
+
+            public ObservableCollectionExtention<LoadPattern> LoadPatterns { set { m_control.LoadPatterns = value; } }
+
+            /// <summary>A bulk carrier's condition is no container one; the tanks and trim are the engine's per pattern (none kept here).</summary>
+            public bool IsContainerCondition => false;
+
+            public List<TankInfo> TankInformation => null;
+
+            public double TrimAngle => 0;
+        }
+
+        private static EnumInputType GetSystemBasedTankContent(BatchReRunViewModel batch, LoadPattern loadPattern, string tankName) => LoadCaseScreen().GetLMESFForTanks(loadPattern, tankName);
+
+        private static LoadCase MapGUILoadCaseTOLoadCase(BatchReRunViewModel batch, GUILoadCase guiLoadCase) => LoadCaseScreen().getOTLoadCases(guiLoadCase);
+
+        /// <summary>
+        /// The store of the regenerated patterns and cases: the activated model's load case control (a modified
+        /// analysis keeps them beside the original ones).
+        /// </summary>
+        private sealed class DataAccessXML
+        {
+            private readonly LoadCaseControlModel m_control = ActivatedLoadCaseControl();
+
+            public DataAccessXML(BatchReRunViewModel batch)
+            {
+            }
+
+            public void SaveLoadPatterns(ObservableCollectionExtention<LoadPattern> patterns) => m_control.LoadPatterns = patterns;
+            public void SaveModifiedLoadPatterns(ObservableCollectionExtention<LoadPattern> patterns) => m_control.AdditionalLoadPatterns = patterns;
+            public void SaveLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.LoadCases = cases;
+            public void SaveModifiedLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.AdditionalLoadCases = cases;
+        }
+
+        // What the batch's panel, yielding and tank detection steps (piece .5) read: the project's panel definitions,
+        // yielding evaluations, frames and detected tanks, and the activated model (its kind and x range).
+        private const string ROOT = "Root";
+        private static Root CurrentRoot => CsrsFrameworkHelper.ResolveContainerObject<Root>(ROOT);
+        private static ObservableCollectionExtention<PanelDefinitionItem> PanelDefinitions => CurrentRoot.PanelOpeningModel.PanelDefinitionItems;
+        private PanelDefinitionItem ActivePanelDefinition { get; set; }
+        private YieldingEvaluation m_YieldingEvalutation;
+        private static IEnumerable<FrameLocation> FrameLocations => CurrentRoot.FrameTableModel.FLCollection;
+        private ActivatedModel LoadCaseControlModel => new ActivatedModel();
+        private static ObservableCollectionExtention<TankDefinition> GetDisplayedTanks() => CurrentRoot.TankDetectionModel.TankDetectionData;
+
+        /// <summary>A reference point is valid once all its coordinates are given.</summary>
+        private static bool IsValidRefPoints(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) =>
+            reference.RefX.Value.HasValue && reference.RefY.Value.HasValue && reference.RefZ.Value.HasValue;
+
+        /// <summary>Patran's reply to a batch step releases the step waiting on it (piece .6, not built, holds the full handler: drop this one when it comes in).</summary>
+        private void HandleMessageFromPatran(string message) => _HoldTillPatranCallExecute.Set();
+
+        /// <summary>The activated FE model: a local model (below a global one) is a local fine mesh; its x range is the one its results span.</summary>
+        private sealed class ActivatedModel
+        {
+            private static FEDataModel Model => ModelManager.GetActivatedFEModel();
+            public EnumModelType ModelType => Model != null && Model.ParentId.Value.HasValue ? EnumModelType.LocalFineMesh : EnumModelType.Input;
+            public double ModelXMin => RuleEngineDataHelper.XMin;
+            public double ModelXMax => RuleEngineDataHelper.XMax;
+            public double LocalModelXMin => RuleEngineDataHelper.XMin;
+            public double LocalModelXMax => RuleEngineDataHelper.XMax;
+            public IEnumerable<GroupNodeModel> GroupNodeModelCollection => FEModelRepository.Instance.GroupTree.Nodes;
+        }
+
+        /// <summary>What the yielding engine reads before it runs: the activated model's yield results started, the x range of its results, its load cases.</summary>
+        private static class RuleEngineDataHelper
+        {
+            public static double XMin, XMax;
+            public static void WriteModelData() => new TORNENO.RuleEngineWrapper.DAC.DataAccess().CreateYeildData(ModelManager.GetActivatedFEModel().GetDataModelFolder(), false);
+            public static LoadCaseControlModel GetLoadCaseControlModel() => ActivatedLoadCaseControl();
+            public static void WriteLoadCaseData() => new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref XMin, ref XMax);
+        }
+
+        /// <summary>The panel definitions are the project's: a generated one marks the project's panel model changed (saved with it).</summary>
+        private static class PanelDataHelper
+        {
+            public static void SavePanelDefinitions() => CurrentRoot.PanelOpeningModel.IsDirty = true;
+        }
+
+        private static class LoggingHelper
+        {
+            public static void WriteLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        /// <summary>Logs the message of a message code.</summary>
+        private static class ExceptionLoggingHelper
+        {
+            public static void LogMessage(string code) => CsrsFrameworkHelper.Log(CsrsFrameworkHelper.GetErrorMessage(code) ?? code, EnumCategory.Error, EnumPriority.High);
+        }
+
         // The steps whose screen's command for them is not in the build: the step stops the run, as the run
         // stops on any step that fails.
         private static void NotBuilt(string step, string screen)

@@ -153,6 +153,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ANGLE_AND_HP,
         PROJECTING_ANGLE,
         PROJECTING_T,
-        PROJECTING_FB
+        PROJECTING_FB,
+        // The stud-stiffened plate the April 2013 stiffener scantling names.
+        StudStiffenedPlate,
+        // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
+        AngleBar = L,
+        OptimizedBulb = HOLB,
+        // The profiles the April 2013 stiffener scantling names: tee, bulb angle, bulb, the hull girders' flat bar.
+        T_profile = T,
+        DE_bulb_angle = BulbAngle,
+        L_bulb = Bulb,
+        FlatBar_HullGirders = FLAT
     }
 }

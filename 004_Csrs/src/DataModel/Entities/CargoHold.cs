@@ -112,11 +112,24 @@ namespace Csrs.DataModel.Entities
         public Bulkhead ForeBulkhead { get; set; }
         public NDataAttribute<int> LayerCount { get; } = new NDataAttribute<int>();
 
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CargoID;
+        /// <summary>The hold the tank records name (HoldId), under the name the stiffener local scantling reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> TankInformationId => HoldId;
         // The forms the internal pressure rules (017 InternalPressure.2) read: the hold's id and
         // the cargo tank of the hold (CargoTank.HoldId), if any.
         [JsonIgnore] public string _Id => HoldId.Value;
         [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);
         [JsonIgnore] public DataAttribute<int> HoldNumber => CargoID;
+        /// <summary>The bulkhead frame table's names of the hold's number (its id) and name, and of its frames.</summary>
+        [JsonIgnore] public int CargoHoldId { get => int.TryParse(HoldId.Value, out int number) ? number : 0; set => HoldId.Value = value.ToString(); }
+        [JsonIgnore] public string CargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
+        [JsonIgnore] public int? StartSbFr => StartFrame.Value;
+        [JsonIgnore] public int? EndSbFr => EndFrame.Value;
+        /// <summary>The hold-list piece's names: the hold as its frame row, and the row's name.</summary>
+        [JsonIgnore] public CargoHold Frame => this;
+        [JsonIgnore] public string BHDFrameNumber { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
         [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
     }

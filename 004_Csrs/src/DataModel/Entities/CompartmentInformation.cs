@@ -174,6 +174,17 @@ namespace Csrs.DataModel.Entities
         public string CompName => CompartmentName.Value;
         [JsonIgnore]
         public CompartmentTankType CompTankType => CompartmentTankType.Value;
+        /// <summary>The id, name, x range (Lmin, Lmax) and tank type of the compartment as the local model's tank detection reads them.</summary>
+        [JsonIgnore]
+        public int ID => CompartmentID.Value;
+        [JsonIgnore]
+        public string Description => CompartmentName.Value;
+        [JsonIgnore]
+        public double LongitudinalStart => Lmin.Value;
+        [JsonIgnore]
+        public double LongitudinalEnd => Lmax.Value;
+        [JsonIgnore]
+        public CompartmentTankType TankType => CompartmentTankType.Value;
 
         /// <summary>
         /// Gets or sets compartmnent name.
@@ -408,12 +419,49 @@ namespace Csrs.DataModel.Entities
         /// its number in the list, its content choices, how it was entered, its reference point and corner points.</summary>
         [JsonIgnore] public NDataAttribute<int> FrameLocationAft => StartFrame;
         [JsonIgnore] public NDataAttribute<int> FrameLocationFwd => EndFrame;
+        [JsonIgnore] public NDataAttribute<double> LiquidSpecificGravity => Density;
         [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
         [JsonIgnore] public Point3D ReferencePoint => RefPoint;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
+        /// <summary>The cells the compartment grid's paste checks: heats, hydrostatic balance, time after last use,
+        /// volume and capacity (none mandatory), the row's reference number, its identity and whether it is being edited.</summary>
+        private DataAttribute<double> m_pob, m_cargoHeat, m_ballastHeat, m_hydrostaticBalanced, m_timeAfterLastUse, m_volume, m_capacity;
+        private DataAttribute<int> m_compartmentRefnumber;
+        [JsonIgnore] public DataAttribute<double> POB => m_pob ?? (m_pob = RegisterNewProperty<double>("POB", null, null, false));
+        [JsonIgnore] public DataAttribute<double> CargoHeat => m_cargoHeat ?? (m_cargoHeat = RegisterNewProperty<double>("CargoHeat", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BallastHeat => m_ballastHeat ?? (m_ballastHeat = RegisterNewProperty<double>("BallastHeat", null, null, false));
+        [JsonIgnore] public DataAttribute<double> HydrostaticBalanced => m_hydrostaticBalanced ?? (m_hydrostaticBalanced = RegisterNewProperty<double>("HydrostaticBalanced", null, null, false));
+        [JsonIgnore] public DataAttribute<double> TimeAfterLastUse => m_timeAfterLastUse ?? (m_timeAfterLastUse = RegisterNewProperty<double>("TimeAfterLastUse", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Volume => m_volume ?? (m_volume = RegisterNewProperty<double>("Volume", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Capacity => m_capacity ?? (m_capacity = RegisterNewProperty<double>("Capacity", null, null, false));
+        [JsonIgnore] public DataAttribute<int> CompartmentRefnumber => m_compartmentRefnumber ?? (m_compartmentRefnumber = RegisterNewProperty<int>("CompartmentRefnumber", null, null, false));
+        [JsonIgnore] public int Id { get => BusinessObjectID; set => BusinessObjectID = value; }
+        [JsonIgnore] public bool IsEditMode { get; set; }
+        /// <summary>The compartment screen's cells: the row's place, its tank category, its side (port or starboard),
+        /// the compartment of the other side, and whether the user moved its centre of gravity.</summary>
+        private DataAttribute<string> m_tankCategory;
+        private DataAttribute<bool> m_isPort, m_isStarboard;
+        [JsonIgnore] public DataAttribute<int> Index => new DataAttribute<int> { Value = RowIndex };
+        [JsonIgnore] public DataAttribute<string> TankCategory => m_tankCategory ?? (m_tankCategory = RegisterNewProperty<string>("TankCategory", null, null, false));
+        [JsonIgnore] public DataAttribute<bool> IsPort => m_isPort ?? (m_isPort = RegisterNewProperty<bool>("IsPort", null, null, false));
+        [JsonIgnore] public DataAttribute<bool> IsStarboard => m_isStarboard ?? (m_isStarboard = RegisterNewProperty<bool>("IsStarboard", null, null, false));
+        [JsonIgnore] public CompartmentInformation PairedCompartment { get; set; }
+        [JsonIgnore] public bool IsModifiedByUser { get; set; }
+        /// <summary>The bulkhead frame table's names: the hold the compartment lies in (by its number) and its frames.</summary>
+        [JsonIgnore] public CargoHold CargoHold => new CargoHold { CargoHoldId = CargoID ?? 0 };
+        /// <summary>The compartment grid's names: the cells whose input kind it resets, the content choices of the row, and
+        /// whether the compartment lies on the hull's boundary (not mandatory).</summary>
+        private DataAttribute<bool> m_onBoundary;
+        [JsonIgnore] public NDataAttribute<double> DensityInputData => Density;
+        [JsonIgnore] public NDataAttribute<ContentType> ContentTypeInputData => ContentType;
+        [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentTypeInputData => CompartmentType;
+        [JsonIgnore] public DataAttribute<bool> OnBoundaryInputData => m_onBoundary ?? (m_onBoundary = RegisterNewProperty<bool>("OnBoundary", null, null, false));
+        [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> ContentTypeItemsSource { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        [JsonIgnore] public NDataAttribute<int> CompartmentStart => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> CompartmentEnd => EndFrame;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density
         /// (the specific gravity) with where that came from.</summary>
         [JsonIgnore] public CompartmentInformation Content => this;
@@ -1403,6 +1451,18 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollection<KeyValuePair<ContentType, string>> TypeOptionList { get => ContentTypebyComp; set => ContentTypebyComp = value; }
 
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ContainerId => CompartmentID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> CargoHoldId => new DataAttribute<int>(CargoID ?? 0);
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<bool> IsCargoTank => new DataAttribute<bool>(ContentType.Value == Csrs.Common.CommonEntities.Enumeration.ContentType.CargoTank);
+        [Newtonsoft.Json.JsonIgnore]
+        public Point3D StartRText => ReferencePoint;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<string> SlammingAuditId => CompartmentName;
+        #endregion
         // The forms the internal pressure rules (017 InternalPressure.2) read: the type, id and
         // vertical extent of the compartment (m, from its points; the tank top when it has none).
         [JsonIgnore] public CompartmentType CType => CompartmentType.Value;

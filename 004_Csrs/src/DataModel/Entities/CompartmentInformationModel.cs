@@ -80,6 +80,16 @@ namespace Csrs.DataModel.Entities
         public System.Collections.Generic.List<CompartmentInformation> ToList() =>
             new System.Collections.Generic.List<CompartmentInformation>(CompInfoColl ?? new ObservableCollectionExtention<CompartmentInformation>());
 
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationCollection => CompInfoColl;
+
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationList => CompInfoColl;
+
+        /// <summary>Set once the compartments' values were calculated.</summary>
+        [JsonIgnore]
+        public bool IsCalculationDone { get; set; }
+
         public bool Remove(CompartmentInformation compartment) => CompInfoColl != null && CompInfoColl.Remove(compartment);
 
         /// <summary>Set up: the project's compartments are there.</summary>

@@ -546,7 +546,7 @@ namespace Csrs.DataModel.Entities
         public EdgeProcessingType GetEPPType() => EPPType.Value == "LargeOpening" ? EdgeProcessingType.LargeOpeningEPP : EdgeProcessingType.Plate;
         // The names the ultimate strength's plate details (017 .17-.19) read an EPP under: its label
         // (location), the split group it belongs to (tag), its ends and its sequence in the group.
-        [Newtonsoft.Json.JsonIgnore] public int EppID => ID.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> EppID => EPPId;
         [Newtonsoft.Json.JsonIgnore] public string EPPLocation => EPPLabel.Value ?? string.Empty;
         [Newtonsoft.Json.JsonIgnore] public string EppTag => (EPPLabel.Value ?? string.Empty).Split('-')[0];
         [Newtonsoft.Json.JsonIgnore] public EppLabelInfo Label => new EppLabelInfo { Name = EPPLabel.Value ?? string.Empty, Number = StrakeIndex.Value };

@@ -23,5 +23,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public List<LSStrake> Strakes => LSStrakes;
         [Newtonsoft.Json.JsonIgnore] public List<LSStiffener> Stiffeners => LSStiffeners;
         [Newtonsoft.Json.JsonIgnore] public List<LSStrake> LSStrake => LSStrakes;
+        /// <summary>The stiffener groups, whose required values the section calculation averages.</summary>
+        public List<LSStiffenerGroup> StiffenerGroups { get; set; } = new List<LSStiffenerGroup>();
     }
 }

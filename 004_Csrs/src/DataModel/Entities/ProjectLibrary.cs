@@ -118,5 +118,7 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> StiffenerList => StiffenersList;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> Stiffeners => StiffenersList;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<StiffenersModel> StiffenersModel => StiffenersList;
     }
 }

@@ -158,5 +158,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNumber => FrameNo;
         [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> Strakes => StrakeList;
         [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> Geometries => GeometryList;
+        /// <summary>The section's double bottom height (m), as the hull girder shear assessment reads it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> HDept => Hdb;
     }
 }

@@ -981,7 +981,6 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public int GlobalGeomStiffeners => GeometryID.Value;
         [Newtonsoft.Json.JsonIgnore] public double StiffenerLength => TotalSpan.Value;
         [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing => SecondaryStiffSpacing.Value;
-        [Newtonsoft.Json.JsonIgnore] public double StiffenerAngle => Angle.Value;
         [Newtonsoft.Json.JsonIgnore] public double StiffenerArea => Web_Height * WebThickness.Value + Flange_Length * FlangeThickness.Value;
         [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyName => StiffProfile.Value.ToString();
         [Newtonsoft.Json.JsonIgnore] public string Name => StiffenerID.Value.ToString();
@@ -994,5 +993,21 @@ namespace Csrs.DataModel.Entities
         /// <summary>The extrusion markers of a profile's web at its top (-1: the web is not extruded there); none by default.</summary>
         public DataAttribute<double> toweb_lefttop { get; set; }
         public DataAttribute<double> toweb_righttop { get; set; }
+        #region Names the stiffener local scantling reads
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> SectionId => SectionID;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> LibraryStiffenerId => StiffProfile;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> AngleofAttachment => Angle;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double> StiffenerAngle => Angle;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> ExtentTypeBottomOfStiffener => PSM;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int?> ExtentTypeTopOfStiffener => PSM2;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> Spacing => SecondaryStiffSpacing;
+        #endregion
     }
 }

@@ -48,6 +48,40 @@ namespace Csrs.DataModelEntities.Model
 
         public double Trim { get; set; }
 
+        /// <summary>The case's id, pattern number (LPID), displacement, shear force adjustment (its target, unset -1) and its option, and the loading case data of a new user case, as the OT view's case add names them.</summary>
+        [JsonIgnore]
+        public int LoadCase_ID { get { return LoadCaseID.Value; } }
+
+        [JsonIgnore]
+        public DataAttribute<int> PatternNumber { get { return LPID; } }
+
+        public DataAttribute<double> Displacement { get; set; } = new DataAttribute<double>();
+
+        [JsonIgnore]
+        public double WBSFadj { get { return SWSF.Calculated.Value; } set { SWSF.Calculated.Value = value; } }
+
+        public bool WBSFadjOption { get; set; }
+
+        [JsonIgnore]
+        public object DataObject { get; set; }
+
+        /// <summary>The case's wave (EDW), its condition, ballast load configurations and strip plate flag, as the OT view's case handlers name them.</summary>
+        [JsonIgnore]
+        public DataAttribute<string> EdwLoadCaseId { get { return EDW; } }
+
+        [JsonIgnore]
+        public DataAttribute<string> LoadingPatternIdProperty { get { return LoadCondition; } }
+
+        public DataAttribute<float> LoadSpecConfigBallast { get; set; } = new DataAttribute<float>(-1f);
+
+        public DataAttribute<float> LoadSpecConfigBallast1 { get; set; } = new DataAttribute<float>(-1f);
+
+        public DataAttribute<bool> IsCertifyingStripPlate { get; set; } = new DataAttribute<bool>(false);
+
+        /// <summary>A case built in by the rules (system defined).</summary>
+        [JsonIgnore]
+        public bool IsBuiltInCase { get { return IsSysDefinedPattern.Value; } }
+
         /// <summary>A case of the rule's default conditions (system defined).</summary>
         [JsonIgnore]
         public bool IsDefaultLoadCondition
