@@ -669,8 +669,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> SubStrakes => SubStrake;
         public List<EPPModel> GetHardCornerEPPs() => EppList;
         public StrakeTypes GetStrakeType() => MemberType.Value ?? StrakeTypes.None;
-        /// <summary>The points of the strake's curve that the statutory requirement's thickness increase applies over (none: no increase).</summary>
-        public double[] IncreaseNetThicknessByStatuatoryReq { get; set; }
+        /// <summary>The points of the strake's curve (its reference path, along which the ultimate strength cuts its plates' net sections).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double[] IncreaseNetThicknessByStatuatoryReq => StrakeCurvePts.Value;
         [Newtonsoft.Json.JsonIgnore] public StrakeModel StrakeAssessmentInformation => this;
         /// <summary>The distance (m) from the neutral axis to the deck the hull girder shear assessment gives the section's strakes.</summary>
         [JsonIgnore]
