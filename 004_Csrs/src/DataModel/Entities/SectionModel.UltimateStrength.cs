@@ -38,7 +38,6 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public IEnumerable<double> CoOrdinateZ => StrakeList.SelectMany(s => new[] { s.StartZ.Value, s.EndZ.Value });
 
         /// <summary>The section's id under the names the ultimate strength pieces pass to the model queries.</summary>
-        [Newtonsoft.Json.JsonIgnore] public int Id => SectionID.Value;
         [Newtonsoft.Json.JsonIgnore] public int Blockid => SectionID.Value;
 
         /// <summary>The highest and the lowest strake of the section (by their higher end), and the id of the top one (the beam strake).</summary>

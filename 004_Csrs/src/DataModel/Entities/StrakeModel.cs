@@ -659,7 +659,6 @@ namespace Csrs.DataModel.Entities
 
         // The names the hull girder ultimate strength pieces (017) read a strake under.
         [Newtonsoft.Json.JsonIgnore] public int ID => StrakeID.Value;
-        [Newtonsoft.Json.JsonIgnore] public int Id => StrakeID.Value;
         [Newtonsoft.Json.JsonIgnore] public int EID => StrakeID.Value;
         [Newtonsoft.Json.JsonIgnore] public int PlateNumber => StrakeID.Value;
         /// <summary>The curved (bilge, gunwale) strake's radius: none (0) for a flat strake.</summary>
@@ -685,6 +684,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMin => new DataAttribute<double>(Geometry?.ZMin ?? MinZ);
         [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => Geometry?.Nodes ?? new List<Node>();
         [Newtonsoft.Json.JsonIgnore] public int Strake => StrakeID.Value;
+        /// <summary>The strake's id, material, member types, gross thickness and corrosion addition, as the hull girder shear assessment's panel calculator reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => StrakeID;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> MaterialId => MaterialID;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StrakeMemberTypeModel> StrakeMemberTypes => LongCorrBulkHeadModel;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> YNA => Thickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Datum => CorrosionAddition;
     }
 
 
