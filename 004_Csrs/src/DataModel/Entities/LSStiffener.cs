@@ -541,6 +541,7 @@ namespace Csrs.DataModel.Entities
         public void SetDeckShearFlowWithStiffener(double flow) { m_dSFWithStfnr = flow; }
         public void SetMeanShearFlow(double flow) { m_meanShearFlow = flow; }
         #endregion Properties
+        [Newtonsoft.Json.JsonIgnore] public int Id => StiffenerID.Value;
 
         /// <summary>Offered net web thickness and flange breadth under the names the stiffener local scantling reads.</summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -657,6 +657,20 @@ namespace Csrs.DataModel.Entities
         public double MinZ => Math.Min(StartZ.Value, EndZ.Value);
         public double MaxZ => Math.Max(StartZ.Value, EndZ.Value);
 
+        // The names the hull girder ultimate strength pieces (017) read a strake under.
+        [Newtonsoft.Json.JsonIgnore] public int ID => StrakeID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int EID => StrakeID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int PlateNumber => StrakeID.Value;
+        /// <summary>The curved (bilge, gunwale) strake's radius: none (0) for a flat strake.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double LowerSigma => Radius.Value;
+        /// <summary>The strake's horizontal position (its start y).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double PositionX => StartY.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> SubStrakes => SubStrake;
+        public List<EPPModel> GetHardCornerEPPs() => EppList;
+        public StrakeTypes GetStrakeType() => MemberType.Value ?? StrakeTypes.None;
+        /// <summary>The points of the strake's curve (its reference path, along which the ultimate strength cuts its plates' net sections).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double[] IncreaseNetThicknessByStatuatoryReq => StrakeCurvePts.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeModel StrakeAssessmentInformation => this;
         /// <summary>The distance (m) from the neutral axis to the deck the hull girder shear assessment gives the section's strakes.</summary>
         [JsonIgnore]
         public DataAttribute<double> DistanceFromNeutralAxisToDeck { get; } = new DataAttribute<double>(0.0, "Distance from neutral axis to deck", "m");
@@ -669,6 +683,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMax => new DataAttribute<double>(Geometry?.ZMax ?? MaxZ);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> GeometryZMin => new DataAttribute<double>(Geometry?.ZMin ?? MinZ);
         [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => Geometry?.Nodes ?? new List<Node>();
+        [Newtonsoft.Json.JsonIgnore] public int Strake => StrakeID.Value;
         /// <summary>The strake's id, material, member types, gross thickness and corrosion addition, as the hull girder shear assessment's panel calculator reads them.</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => StrakeID;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> MaterialId => MaterialID;
