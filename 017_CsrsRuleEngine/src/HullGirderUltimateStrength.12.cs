@@ -201,7 +201,7 @@ namespace Csrs.RuleEngine
                 phi = CalculateEquation28(relativeStrain);
                 betaE = CalculateEquation26(TetaCRairy, (stiffenedPlateElement.YieldStrength ?? 0), relativeStrain, (stiffenedPlateElement.PlateThickness ?? 0), m_YoungsModE);
 
-                SigmaCR5 = CalculateEquation9(CalculateEquation3(phi, hwEffectBeam, (stiffenedPlateElement.PlateThickness ?? 0), TetaCRairy, betaE), "HG Ultimate -CR5");
+                SigmaCR5 = CalculateEquation9(CalculateEquation3(phi, hwEffectBeam, (stiffenedPlateElement.PlateThickness ?? 0), TetaCRairy, betaE) * (stiffenedPlateElement.YieldStrength ?? 0), "HG Ultimate -CR5");
 
                 LogMessage($"Buckling Mode Sigma CR5: {SigmaCR5}, Relative Strain: {relativeStrain}, phi: {phi}, BetaE: {betaE}  ", EnumCategory.General, EnumPriority.Low);
 
@@ -384,7 +384,7 @@ namespace Csrs.RuleEngine
                 / (1000d * plateBreadth * plateThickness + webHeight * webThickness + flangeBreadth * flangeThickness);
         }
 
-        // Plate buckling sigmaCR5 / ReHp = Phi min(1, s / l (2.25 / betaE - 1.25 / betaE^2) + 0.1 (1 - s / l) (1 + 1 / betaE^2)^2) (CSR Pt 1 Ch 5 App 1, 2.3.7); the caller passes no yield stress.
+        // Plate buckling sigmaCR5 / ReHp = Phi min(1, s / l (2.25 / betaE - 1.25 / betaE^2) + 0.1 (1 - s / l) (1 + 1 / betaE^2)^2) (CSR Pt 1 Ch 5 App 1, 2.3.7); the caller multiplies by ReHp.
         private double CalculateEquation3(double phi, double plateLength, double plateThickness, double plateBreadth, double betaE)
         {
             double ratio = plateLength > 0 ? plateBreadth / plateLength : 1;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csrs.Common;
@@ -17,7 +18,8 @@ namespace Csrs.Tests
     {
         /// <summary>
         /// The starboard half of a box girder 8 m wide and 6 m deep of 20 mm plate (ReH 235): bottom
-        /// and deck from the centre line to the side, the side shell (Y, Z in mm); one EPP a strake.
+        /// and (strength) deck from the centre line to the side, the side shell (Y, Z in mm); one EPP
+        /// a strake; bottom and deck material zones, the net neutral axis at mid depth (3 m).
         /// </summary>
         internal static SectionModel HalfBox(Root root)
         {
@@ -33,7 +35,7 @@ namespace Csrs.Tests
             section.EppIDlistForStrakeID = new Dictionary<int, List<int>>();
             section.EppListForStiffenerID = new Dictionary<int, List<int>>();
             var sides = new[] { new double[] { 0, 0, 4000, 0 }, new double[] { 4000, 0, 4000, 6000 }, new double[] { 4000, 6000, 0, 6000 } };
-            var types = new[] { StrakeTypes.Bottom, StrakeTypes.SideShell, StrakeTypes.Deck };
+            var types = new[] { StrakeTypes.Bottom, StrakeTypes.SideShell, StrakeTypes.StrengthDeck };
             section.GlobalNodeList = new List<Node>();
             section.GlobalEdgeList = new List<Edge>();
             section.GeometryList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel>();
@@ -83,6 +85,17 @@ namespace Csrs.Tests
                 section.EppList.Add(epp);
                 section.EppIDlistForStrakeID[id] = new List<int> { id };
             }
+            root.PrincipleParticularsModel.MouldedDepth.Value = 6;
+            section.SectProp_Net = new SectionalProperties();
+            section.SectProp_Net.m_NAz = 3;
+            section.MaterialZone = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialZone>();
+            foreach (var name in new[] { "Bottom", "Deck" })
+            {
+                var zone = new MaterialZone();
+                zone.Zone.Value = name;
+                zone.Material = material;
+                section.MaterialZone.Add(zone);
+            }
             root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
             // The local scantling results the assessment reads: each strake's offered 20 mm, no corrosion addition.
             LocalScantlingResultsModel.Instance = new LocalScantlingResultsModel();
@@ -97,8 +110,8 @@ namespace Csrs.Tests
             return section;
         }
 
-        [Fact]
-        public void BoxGirder_TheHardCornerAtTheBilgeTakesTwentyPlateThicknessesOfTheBottom()
+        /// <summary>Runs RuleManager's ultimate strength calculator on the half box and returns its results.</summary>
+        static UltimateResidualModel UltimateStrengthOfHalfBox()
         {
             Csrs.Tests.Modeler.ModelerSectionTests.PlaceCursors();
             Csrs.Tests.Modeler.ModelerSectionTests.RegisterServices();
@@ -111,7 +124,46 @@ namespace Csrs.Tests
             section.Accept(calculator);
 
             var strength = (HullGirderUltimateStrength)typeof(HullGirderUltimateCalculator).GetField("m_hullGirderUltimateStrength", flags).GetValue(calculator);
-            var results = (UltimateResidualModel)typeof(HullGirderUltimateStrength).GetProperty("UltimateResidualResults", flags).GetValue(strength);
+            return (UltimateResidualModel)typeof(HullGirderUltimateStrength).GetProperty("UltimateResidualResults", flags).GetValue(strength);
+        }
+
+        [Fact]
+        public void BoxGirder_HoggingAndSaggingUltimateMomentsAreNearTheFirstYieldMoment()
+        {
+            var results = UltimateStrengthOfHalfBox();
+
+            // The moment-curvature curve runs from 3 chiY down in both directions; the hogging
+            // capacity is its maximum, the sagging one its minimum (CSR Pt 1 Ch 5 App 1, 2.2).
+            var summary = results.Summary.Values.First();
+            double hogging = summary.MU_Max_Hogging, sagging = -summary.MU_Max_Sagging;
+            Assert.True(hogging > 0 && sagging > 0, hogging + " / " + sagging);
+            // The whole box (the half model counts twice off the centre line): I = 2 (8 x 0.02 x 3^2)
+            // + 2 x 0.02 x 6^3 / 12 = 3.6 m4, Z = I / 3 = 1.2 m3, Z ReH = 282000 kNm. The flanges
+            // yield fully (deck and bottom at the hard corners' ReH), the side shell element sits
+            // on the neutral axis: MU about 0.9 Z ReH.
+            double firstYield = 1.2 * 235e3;
+            Assert.InRange(hogging / firstYield, 0.8, 1.1);
+            Assert.InRange(sagging / firstYield, 0.8, 1.1);
+        }
+
+        [Fact]
+        public void BoxGirder_TheSideShellPlateCarriesItsYieldStressInCompression()
+        {
+            var results = UltimateStrengthOfHalfBox();
+
+            // The side shell between the two hard corners is a stiffened plate element; a stocky
+            // plate's buckling curve reaches sigmaCR5 = Phi ReHp (CSR Pt 1 Ch 5 App 1, 2.3.7).
+            // (Mended: the curve held sigmaCR5 / ReHp, a ratio, which the stress lookup read as
+            // N/mm2, so the plate failed at 1 N/mm2.)
+            var side = results.StiffPlateEleList.Single();
+            Assert.Equal(235, side.BucklingStressStrain.Values.Max(), 6);
+            Assert.Equal(235, Math.Abs(side.CalcOutputData.SigmaE), 6);
+        }
+
+        [Fact]
+        public void BoxGirder_TheHardCornerAtTheBilgeTakesTwentyPlateThicknessesOfTheBottom()
+        {
+            var results = UltimateStrengthOfHalfBox();
             // The corner where bottom and side shell meet (Y 4000, Z 0) is a hard corner: the side
             // shell's plate up to 20 t = 400 mm from it (CSR Pt 1 Ch 5 App 1), 400 x 20 mm2 of
             // ReH 235. (Mended: the assessment read a new, empty local scantling results model, so
