@@ -60,6 +60,18 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The grid command running on a zone's spacing table ("Paste", "Insert" ...), as the view sets it.</summary>
         public string OptionType { get; set; }
+        public string CellEditValidationMode { get; set; }
+
+        private ObservableCollectionExtention<WebFrameSpacing> DeckTransverse => ZoneRows(FrameType.DeckTransverse);
+        private ObservableCollectionExtention<WebFrameSpacing> UpperStool => ZoneRows(FrameType.UpperStool);
+        private ObservableCollectionExtention<WebFrameSpacing> LowerStool => ZoneRows(FrameType.LowerStool);
+        private ObservableCollectionExtention<WebFrameSpacing> AftForeDeck => ZoneRows(FrameType.AftForeDeck);
+
+        /// <summary>After a row of a zone was deleted, the rows after it take their places again (as UpdateWebFrame).</summary>
+        private void CopyAndEditDataOnDelete(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
+        {
+            UpdateWebFrame(rows, index, webFrameType);
+        }
 
         /// <summary>Where a row after the given one starts by default: the given row's end frame (0 while it has none).</summary>
         private static double GetDefaultPosition(WebFrameSpacing row) => row.EndFrame.Nvalue ?? 0;
@@ -259,5 +271,14 @@ namespace Csrs.BasicDataModule.ViewModels
                 FrameSpacingCollection[i].RowID.Value = i + 1;
             }
         }
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    /// <summary>The web frame table's rule checks, run again after a row is deleted.</summary>
+    internal class RuleHandler
+    {
+        public bool CheckWebFrames() => WebFrameTableModel.Instance?.IsValid() ?? true;
     }
 }

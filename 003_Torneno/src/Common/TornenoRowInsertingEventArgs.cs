@@ -63,6 +63,9 @@ namespace Csrs.Common
     public int TargetRowIndex { get { return this.m_index; } }
     public EnumInsert Position { get { return this.m_insertType; } }
     public object NewRow { get { return this.m_addedObject; } }
+    public int AssociatedIndex { get { return this.m_index; } }
+    public EnumInsert EnumInsert { get { return this.m_insertType; } }
+    public object DataItem { get { return this.m_addedObject; } }
     #endregion
   }
 }

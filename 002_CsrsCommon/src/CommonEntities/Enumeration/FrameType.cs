@@ -83,6 +83,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The kinds of transverse web whose rows the web frame table renumbers after a delete.
         TransverseTankTopSide,
         SideTransverseTopSide,
-        SideTransverseLongitudinalBulkhead
+        SideTransverseLongitudinalBulkhead,
+        DeckTransverseFrame,
+        UpperStoolFrame,
+        LowerStoolFrame,
+        AftForeDeckFrame
     }
 }

@@ -154,7 +154,37 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public double ActualPosition { get; set; }
         [JsonIgnore] public EnumInputType Input { get; set; }
         [JsonIgnore] public object WebFrame { get; set; }
+
+        /// <summary>The row joins the web frame table.</summary>
+        public void SetParentEntity(WebFrameTableModel table) => WebFrameTable = table;
+
+        /// <summary>How many web spacings the row repeats (its loop count), and the options the vessel and the required
+        /// deadweight give for it.</summary>
+        [JsonIgnore] public WebLoopOption WebSpacingLoopCount { get; } = new WebLoopOption();
+        [JsonIgnore] public WebLoopOption WebLoopOptionVessel { get; } = new WebLoopOption();
+        [JsonIgnore] public WebLoopOption WebLoopReguiredDWT { get; } = new WebLoopOption();
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
+    }
+
+    /// <summary>A loop count of a web frame spacing row: its number, how it was given, and who listens to its changes.</summary>
+    public class WebLoopOption
+    {
+        private int m_number;
+
+        public event EventHandler Changed;
+
+        public int WebLoopOptionNumber
+        {
+            get { return m_number; }
+            set { m_number = value; Changed?.Invoke(this, EventArgs.Empty); }
+        }
+
+        public EnumInputType NaMeta { get; set; }
+
+        /// <summary>The most repetitions the option allows: its number.</summary>
+        public int CalculateMaximumIterationAllowed() => m_number;
+
+        public void RemoveSubscription() => Changed = null;
     }
 }
