@@ -399,5 +399,57 @@ namespace Csrs.Tests
                 Assert.Equal(30.0, hotSpot.ResultsSummary.Single().FatigueLife.Value);
             });
         }
+            /// <summary>
+        /// The batch's element attributes and frame properties over the FE model (a closed box of 10 mm plates, 2 m wide
+        /// and high, with a 20 cm2 deck stiffener, from x 0 to 10): the engine lists each element of the model's range, and
+        /// the frame at x 5 gets its section's areas, neutral axis and moduli, kept as its initial values too.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_ElementAttributesAndFramePropertiesWorkOnTheFEModel()
+        {
+            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            var frame = new FramePropertyDataModel { FrameNumber = 10, FrameDistance = 5 };
+            root.FramePropertyModel.FramePropertyDataModels = new System.Collections.ObjectModel.ObservableCollection<FramePropertyDataModel> { frame };
+            root.PrincipleParticularsModel.MouldedDepth.Value = 2;
+            FeData fe = FeData.Current;
+            fe.Clear();
+            double[][] corners = { new double[] { -1, 0 }, new double[] { 1, 0 }, new double[] { 1, 2 }, new double[] { -1, 2 } };
+            for (int n = 0; n < 4; n++)
+            {
+                fe.NodeCoordinates[n + 1] = new[] { 0, corners[n][0], corners[n][1] };
+                fe.NodeCoordinates[n + 11] = new[] { 10, corners[n][0], corners[n][1] };
+                fe.ElementNodes[n + 101] = new[] { n + 1, (n + 1) % 4 + 1, (n + 1) % 4 + 11, n + 11 };
+                fe.ElementTypes[n + 101] = 4;
+                fe.Thickness[n + 101] = 10;
+            }
+            fe.NodeCoordinates[21] = new double[] { 0, 0, 2 };
+            fe.NodeCoordinates[22] = new double[] { 10, 0, 2 };
+            fe.ElementNodes[201] = new[] { 21, 22 };
+            fe.ElementTypes[201] = 1;
+            fe.BeamAreas[201] = 20;
+            try
+            {
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                foreach (ReportTaskNodeModel task in batch.Reports.First().ReportTasks.Where(t => t.TaskId == "ElementAttributes" || t.TaskId == "FrameProperties"))
+                    task.IsChecked = true;
+                batch.BatchReRunRptClicked.Execute();
+
+                Assert.Equal(new[] { 101, 102, 103, 104 }, ElemAttrInterface.Tables["PlateGross"].Rows.Select(r => (int)r[0]));
+                Assert.Equal(201, (int)ElemAttrInterface.Tables["StiffenerNet"].Rows.Single()[0]);
+                Assert.Equal(0.002, frame.TotalStiffenerSectionArea.Value, 9);
+                Assert.Equal(0.08, frame.TotalPlateSectionArea.Value, 9);
+                Assert.Equal(0.082, frame.InitialTotalSectionArea.Value, 9);
+                double naZ = 0.084 / 0.082, iy = 0.02 * naZ * naZ + 0.022 * (2 - naZ) * (2 - naZ) + 2 * (0.02 * 4 / 12 + 0.02 * (1 - naZ) * (1 - naZ));
+                Assert.Equal(naZ, frame.NeutralAxisZ.Value, 9);
+                Assert.Equal(0, frame.NeutralAxisY.Value, 9);
+                Assert.Equal(iy / (2 - naZ), frame.SectionModulusAtDeck.Value, 9);
+                Assert.Equal(iy / naZ, frame.InitialSectionModulusAtBottom.Value, 9);
+            }
+            finally
+            {
+                fe.Clear();
+            }
+        }
     }
 }

@@ -32,7 +32,9 @@ namespace Csrs.Common.CommonEntities
         // The model kind the project set-up shows its SDCD fields for.
         SDCD,
         // The kinds of model the framework works on: the project itself, a global FE model, a local one.
-        Project, GlobalModel, LocalModel
+        Project, GlobalModel, LocalModel,
+        // The batch re-run's name of a local model (a sub model of a global one).
+        SubModel = LocalModel
     }
 
     /// <summary>

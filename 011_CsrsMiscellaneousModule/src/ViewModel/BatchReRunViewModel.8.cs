@@ -8,6 +8,8 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
+using Csrs.Stage2.Common.ViewInterfaces;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.MiscellaneousModule.ViewModel
 {

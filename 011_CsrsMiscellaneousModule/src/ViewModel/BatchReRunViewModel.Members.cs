@@ -273,6 +273,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public double LocalModelXMin => RuleEngineDataHelper.XMin;
             public double LocalModelXMax => RuleEngineDataHelper.XMax;
             public IEnumerable<GroupNodeModel> GroupNodeModelCollection => FEModelRepository.Instance.GroupTree.Nodes;
+            // Piece .8's names: the model's load case control, whose load cases the local pressures take.
+            public ActivatedModel GetInstance() => this;
+            public ObservableCollectionExtention<LoadCase> IcsLCControlModel => ActivatedLoadCaseControl()?.LoadCases ?? new ObservableCollectionExtention<LoadCase>();
         }
 
         /// <summary>What the yielding engine reads before it runs: the activated model's yield results started, the x range of its results, its load cases.</summary>
@@ -311,8 +314,13 @@ namespace Csrs.MiscellaneousModule.ViewModel
         // Tank detection waits for Patran's tank extents, which the batch's own Patran handler (not built) signals.
         private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "the batch's Patran handler");
         private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "the batch's Patran handler");
-        private void PrepareAttributes() => NotBuilt("Element attributes", "the element attributes calculation");
-        private void CalculateFrameProperties() => NotBuilt("Frame properties", "the frame properties calculation");
+        // The batch's own element attributes and frame properties (piece .8): the frame sections asked of Patran, then calculated.
+        private void PrepareAttributes() => CalculateCorrosion();
+        private void CalculateFrameProperties()
+        {
+            MatserResetFrameProperties();
+            ResetFrameproperty();
+        }
         private void MarkLoadLineUsage() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
         private void GetAxialBoundaryConditions() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
         private object PrepareInputForCLCEvaluation() { NotBuilt("Load cases", "LoadCaseViewModel"); return null; }
@@ -468,6 +476,126 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private sealed class ReductionFactors
         {
             public double Koa { get; set; }
+        }
+
+        // What the batch's element attributes, frame properties and local loads (piece .8) read: the project, its principal
+        // particulars and permissible moments, the activated model (its frames, bulkheads, tanks, frame properties, x range).
+        private ObservableCollection<FramePropertyDataModel> FramePropertyData { get; set; }
+        private ObservableCollection<TankVolumeData> TankVolumeData => TankVolume ?? new ObservableCollection<TankVolumeData>();
+        private static string ModelSelectedPath => ModelManager.GetActivatedFEModel().GetDataModelFolder();
+        private void NotifyPropertyChaged(string propertyName) => RaisePropertyChanged(propertyName);
+
+        private static class LogHandler
+        {
+            public static void LogExceptionMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        private static class ProjectManager
+        {
+            public static ActiveProject ActiveProjectItem => new ActiveProject();
+        }
+
+        /// <summary>The project: its hull girder section count (none stored: the run takes 4), its ship type (a DHOT is an oil tanker), its name.</summary>
+        private sealed class ActiveProject
+        {
+            public int? SectionCount => null;
+            public ShipType ShipType => CurrentProject().GetShipType() == ShipType.DHOTWithCorr || CurrentProject().GetShipType() == ShipType.DHOTWithoutCorr ? ShipType.OilTanker : CurrentProject().GetShipType();
+            public string UniqueProjectName => CurrentProject().ProjectName.Value;
+            public static implicit operator Csrs.DataModel.Entities.ProjectModel(ActiveProject project) => CurrentProject();
+        }
+
+        /// <summary>The principal particulars: depth amidships, the fore and aft perpendiculars, the scantling draught, the rule length.</summary>
+        private class PrinciplePaticularsModel
+        {
+            protected static PrincipleParticularsModel Model => ModelManager.GetPrincipleParticularsModel();
+            public double LengthAmidShip_BL_BP => Model.MouldedDepth.Value;
+            public double LFWD => Model.ForePerpendicular;
+            public double LAFT => Model.AftPerpendicular;
+            public double MaxDraftAmidships => Model.ScantlingDraught.Value;
+            public double Ls => Model.RuleLength.Value;
+            public static implicit operator PrincipleParticularsModel(PrinciplePaticularsModel particulars) => Model;
+        }
+
+        private sealed class PrinciplePaticulars : PrinciplePaticularsModel
+        {
+            public static PrinciplePaticulars GetInstance() => new PrinciplePaticulars();
+            public PrinciplePaticularsModel GetData() => this;
+        }
+
+        /// <summary>A project has no wave loads until they are transferred: the activated model's load cases (the wave loads come with them).</summary>
+        private sealed class WaveLoads
+        {
+            public static WaveLoads GetInstance() => new WaveLoads();
+            public bool IsProjectWithNoWaveLoad(bool isWaveLoadTransfered) => !isWaveLoadTransfered;
+        }
+
+        private sealed class TSM
+        {
+            public static TSM GetInstance() => new TSM();
+            public TSM TSMModel => this;
+            public bool IsWaveLoadTransfered => ActivatedLoadCaseControl()?.LoadCases?.Count > 0;
+        }
+
+        /// <summary>The engine holds the corrosion additions itself: there are no constants of the project to set up first.</summary>
+        private sealed class PCM
+        {
+            public static PCM GetInstance() => new PCM();
+            public void InitializeCorrosionConstants() { }
+        }
+
+        private sealed class ModelController
+        {
+            public static ModelController GetInstance() => new ModelController();
+            public FEDataModel ActiveModel => ModelManager.GetActivatedFEModel();
+        }
+
+        /// <summary>The activated model's tanks and the project's frame properties.</summary>
+        private sealed class FrameController
+        {
+            public static FrameController GetInstance() => new FrameController();
+            public IEnumerable<TankDefinition> TankDefinitions => CurrentRoot.TankDetectionModel.TankDefinitions.Where(t => t.ModelId == ModelManager.GetActivatedFEModel().ModelId.Value);
+            public IEnumerable<FramePropertyDataModel> FramePropertyData => CurrentRoot.FramePropertyModel.FramePropertyDataModels ?? new ObservableCollection<FramePropertyDataModel>();
+        }
+
+        /// <summary>The activated model's x range (its FE nodes'), its aftmost and foremost watertight bulkheads within it (else its ends).</summary>
+        private sealed class XMinMax
+        {
+            public static XMinMax GetInstance() => new XMinMax();
+            public XMinMax activeFEModel => this;
+            private readonly float m_xMin, m_xMax, m_xAftBhd, m_xFwdBhd;
+
+            private XMinMax()
+            {
+                double xMin = 0, xMax = 0;
+                new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref xMin, ref xMax);
+                FEDataModel model = ModelManager.GetActivatedFEModel();
+                List<double> bulkheads = model.FrameLocationModel.Where(f => model.BHDList.Contains(f.FrameNumber.Value)).Select(f => f.DistanceFromAP.Value)
+                    .Where(x => x >= xMin && x <= xMax).ToList();
+                m_xMin = (float)xMin;
+                m_xMax = (float)xMax;
+                m_xAftBhd = (float)(bulkheads.Count > 0 ? bulkheads.Min() : xMin);
+                m_xFwdBhd = (float)(bulkheads.Count > 0 ? bulkheads.Max() : xMax);
+            }
+
+            public float xMinModelLL => m_xMin;
+            public float xMinBHD => m_xAftBhd;
+            public float xMaxBHD => m_xFwdBhd;
+        }
+
+        /// <summary>The project's permissible still water bending moments, by input.</summary>
+        private sealed class AppPMS
+        {
+            public static AppPMS GetInstance() => new AppPMS();
+            public ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>> getPmsData() => CurrentRoot.BendingMomentModel.PSWBM;
+            public ObservableCollectionExtention<PermissibleBM> GetPermissibleBM(ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>> data, BMInputType type) =>
+                data != null && data.ContainsKey(type) ? data[type] : new ObservableCollectionExtention<PermissibleBM>();
+        }
+
+        /// <summary>New tank pressures leave the frames' stored shear flow results out of date: they are cleared for the shear flow to work out again.</summary>
+        private sealed class ProcessedDataModel
+        {
+            public static ProcessedDataModel GetInstance() => new ProcessedDataModel();
+            public void UpdateFrameShearFlow() => ModelManager.ResetFramesCalculations(FrameController.GetInstance().FramePropertyData, true, false);
         }
     }
 

@@ -53,7 +53,16 @@ namespace TORNENO.RuleEngine.RuleEngineCommand
     public struct ElemAttrCommand
     {
         public float modelXMin, modelXMax;
-        public byte grossCorrosion;
+        public byte grossCorrosion, noWaveLoad;
+        public int shipType, modelType, sectionCount, tankCount, frameCount, bhdCount;
+    }
+
+    /// <summary>Frame property command: the ship's depth and its fore and aft ends, the frames and permissible moments given, the 2D frame views open, the pass (first or recalculation).</summary>
+    public struct FramePropCommand
+    {
+        public float depth, fwdEnd, aftEnd;
+        public int frameCount, permissibleCount, framesOpen;
+        public byte initialPass;
     }
 
     public struct YieldEvalCommand { public float modelXMin, modelXMax; }
@@ -190,9 +199,51 @@ public static unsafe class ElemAttrInterface
         cmd->modelXMax = xMax;
     }
 
+    /// <summary>
+    /// Works out the element attributes of the FE data within the model's x range: a plate row (element, thickness mm,
+    /// x of its centre) of each shell element, a stiffener row (element, x) of each beam; both scantlings get the rows.
+    /// 1: no ship data set.
+    /// </summary>
+    public static int ElemAttrCommand_Execute(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd)
+    {
+        if (cmd->sectionCount <= 0)
+            return 1;
+        CSRS.DAC.FeData fe = CSRS.DAC.FeData.Current;
+        var plates = new TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable { Columns = new[] { "Element", "Thickness", "X" } };
+        var stiffeners = new TORNENO.RuleEngine.RuleEngineCommand.ElemAttrTable { Columns = new[] { "Element", "X" } };
+        foreach (KeyValuePair<int, int> element in fe.ElementTypes)
+        {
+            double x = CSRS.DAC.FrameSectionCalc.CentreX(fe, element.Key);
+            if (!double.IsNaN(x) && cmd->modelXMax > cmd->modelXMin && (x < cmd->modelXMin || x > cmd->modelXMax))
+                continue;
+            if (element.Value == 1)
+                stiffeners.Rows.Add(new object[] { element.Key, x });
+            else if (element.Value > 1)
+                plates.Rows.Add(new object[] { element.Key, fe.Thickness.TryGetValue(element.Key, out float t) ? t : 0f, x });
+        }
+        foreach (string scantling in new[] { "Gross", "Net" })
+        {
+            Tables["Plate" + scantling] = plates;
+            Tables["Stiffener" + scantling] = stiffeners;
+        }
+        return 0;
+    }
+
     public static int ElemAttrCommand_ExportCorrosion(TORNENO.RuleEngine.RuleEngineCommand.ElemAttrCommand* cmd, bool isGross)
     {
         cmd->grossCorrosion = (byte)(isGross ? 1 : 0);
         return 0;
+    }
+}
+
+/// <summary>Frame property entry points (free functions of the native engine).</summary>
+public static unsafe class FramePropInterface
+{
+    /// <summary>The section properties of the FE data cut at x (see FrameSectionCalc.Section), the deck at the ship's depth when given; null when the plane cuts nothing or the frame lies off the ship.</summary>
+    public static double[] FramePropCommand_Section(TORNENO.RuleEngine.RuleEngineCommand.FramePropCommand* cmd, double x)
+    {
+        if (cmd->fwdEnd > cmd->aftEnd && (x < cmd->aftEnd || x > cmd->fwdEnd))
+            return null;
+        return CSRS.DAC.FrameSectionCalc.Section(CSRS.DAC.FeData.Current, x, cmd->depth);
     }
 }

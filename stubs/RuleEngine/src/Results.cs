@@ -59,6 +59,8 @@ namespace CSRS.DAC
         public readonly Dictionary<int, double[]> NodeCoordinates = new Dictionary<int, double[]>();
         /// <summary>The nodes of each element that has them.</summary>
         public readonly Dictionary<int, int[]> ElementNodes = new Dictionary<int, int[]>();
+        /// <summary>The cross-section area of the beams that have one (cm2).</summary>
+        public readonly Dictionary<int, float> BeamAreas = new Dictionary<int, float>();
 
         public void Clear()
         {
@@ -68,6 +70,7 @@ namespace CSRS.DAC
             ElementNodes.Clear();
             Thickness.Clear();
             YieldStress.Clear();
+            BeamAreas.Clear();
         }
 
         /// <summary>Takes the other's data in place of its own.</summary>
@@ -80,6 +83,7 @@ namespace CSRS.DAC
             foreach (KeyValuePair<int, int[]> e in other.ElementNodes) ElementNodes.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.Thickness) Thickness.Add(e.Key, e.Value);
             foreach (KeyValuePair<int, float> e in other.YieldStress) YieldStress.Add(e.Key, e.Value);
+            foreach (KeyValuePair<int, float> e in other.BeamAreas) BeamAreas.Add(e.Key, e.Value);
         }
     }
 

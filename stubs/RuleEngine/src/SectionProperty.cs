@@ -73,4 +73,76 @@ namespace CSRS.DAC
             };
         }
     }
+    /// <summary>
+    /// The hull girder section of the FE data at a frame: the plane x = const cuts each shell element along a line
+    /// (its plate: thickness x cut length) and each beam at a point (its area); coordinates in m, thickness in mm,
+    /// beam areas in cm2.
+    /// </summary>
+    public static class FrameSectionCalc
+    {
+        /// <summary>The mean x of the element's nodes (NaN when the FE data has none of them).</summary>
+        public static double CentreX(FeData fe, int elementId)
+        {
+            List<double> xs = fe.ElementNodes.TryGetValue(elementId, out int[] nodes)
+                ? nodes.Where(fe.NodeCoordinates.ContainsKey).Select(n => fe.NodeCoordinates[n][0]).ToList() : new List<double>();
+            return xs.Count == 0 ? double.NaN : xs.Average();
+        }
+
+        /// <summary>
+        /// Section modulus at deck and at bottom (m3), moments of inertia about the horizontal and vertical neutral
+        /// axes (m4), the vertical axis' y and the horizontal axis' z (m), stiffener, plate and total area (m2); the deck
+        /// at the given depth (else the section's top). Null when the plane cuts nothing.
+        /// </summary>
+        public static double[] Section(FeData fe, double x, double depth)
+        {
+            // Parts of the section as (area, y, z, local inertia about horizontal, local inertia about vertical).
+            var parts = new List<double[]>();
+            double plateArea = 0, stiffenerArea = 0, zMin = double.MaxValue, zMax = double.MinValue;
+            foreach (KeyValuePair<int, int[]> element in fe.ElementNodes)
+            {
+                double[][] p = element.Value.Where(fe.NodeCoordinates.ContainsKey).Select(n => fe.NodeCoordinates[n]).ToArray();
+                if (p.Length < 2)
+                    continue;
+                var cuts = new List<double[]>();
+                int edges = p.Length == 2 ? 1 : p.Length;
+                for (int i = 0; i < edges; i++)
+                {
+                    double[] a = p[i], b = p[(i + 1) % p.Length];
+                    if ((a[0] - x) * (b[0] - x) > 0 || a[0] == b[0])
+                        continue;
+                    double f = (x - a[0]) / (b[0] - a[0]);
+                    double[] c = { a[1] + f * (b[1] - a[1]), a[2] + f * (b[2] - a[2]) };
+                    if (!cuts.Any(q => Math.Abs(q[0] - c[0]) < 1e-9 && Math.Abs(q[1] - c[1]) < 1e-9))
+                        cuts.Add(c);
+                }
+                if (cuts.Count == 0)
+                    continue;
+                if (fe.ElementTypes.TryGetValue(element.Key, out int type) && type == 1)
+                {
+                    double area = fe.BeamAreas.TryGetValue(element.Key, out float cm2) ? cm2 / 1e4 : 0;
+                    stiffenerArea += area;
+                    parts.Add(new[] { area, cuts[0][0], cuts[0][1], 0, 0 });
+                }
+                else if (cuts.Count >= 2 && fe.Thickness.TryGetValue(element.Key, out float t))
+                {
+                    double dy = cuts[1][0] - cuts[0][0], dz = cuts[1][1] - cuts[0][1];
+                    double area = Math.Sqrt(dy * dy + dz * dz) * t / 1000;
+                    plateArea += area;
+                    parts.Add(new[] { area, (cuts[0][0] + cuts[1][0]) / 2, (cuts[0][1] + cuts[1][1]) / 2, area * dz * dz / 12, area * dy * dy / 12 });
+                }
+                else
+                    continue;
+                zMin = Math.Min(zMin, cuts.Min(c => c[1]));
+                zMax = Math.Max(zMax, cuts.Max(c => c[1]));
+            }
+            double total = plateArea + stiffenerArea;
+            if (total <= 0)
+                return null;
+            double naY = parts.Sum(q => q[0] * q[1]) / total, naZ = parts.Sum(q => q[0] * q[2]) / total;
+            double iy = parts.Sum(q => q[3] + q[0] * (q[2] - naZ) * (q[2] - naZ));
+            double iz = parts.Sum(q => q[4] + q[0] * (q[1] - naY) * (q[1] - naY));
+            double deck = depth > 0 ? depth : zMax;
+            return new[] { iy / (deck - naZ), iy / (naZ - zMin), iy, iz, naY, naZ, stiffenerArea, plateArea, total };
+        }
+    }
 }

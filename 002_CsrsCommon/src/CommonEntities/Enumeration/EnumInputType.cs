@@ -121,6 +121,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // A value the compartment screen gives by itself (its default).
         Predefined = Default,
         View = ReadOnly,
-        Edit = Editable
+        Edit = Editable,
+        // The batch re-run's name of a value the user overrode.
+        Override = Overriden
     }
 }

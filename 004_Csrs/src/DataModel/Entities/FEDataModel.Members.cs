@@ -47,6 +47,15 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int> NumberOfForward => ProjectID;
 
+        /// <summary>The batch re-run's names: a model below a global one is a sub model (local), else the global one;
+        /// the frame table's frames; the frames of the model's watertight bulkheads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.CommonEntities.ModelType Type => ParentId?.Value != null ? Csrs.Common.CommonEntities.ModelType.LocalModel : Csrs.Common.CommonEntities.ModelType.GlobalModel;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<FrameLocation> FrameLocationModel => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection;
+        [Newtonsoft.Json.JsonIgnore]
+        public List<int> BHDList => FEFrameNumbersWatertight;
+
         /// <summary>
         /// The global model's patterns of an analysis that a local model takes over: a list of its
         /// own holding the same patterns.

@@ -69,5 +69,33 @@ namespace Csrs.DataModel.Entities
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FramePropertyModel.FramePropertyDataModels ?? new ObservableCollection<FramePropertyDataModel>();
 
         public bool IsCalculateFrameProperty() => IsApplicable;
+
+        /// <summary>The frame's id, as the frame section request names it: its frame number.</summary>
+        public int Id => FrameNumber;
+
+        /// <summary>
+        /// The frame section's properties as the frame property calculation gives them: section moduli at deck and
+        /// bottom (m3), moments of inertia about the horizontal (Y) and vertical (Z) neutral axes (m4), the neutral
+        /// axes' heights above base and distances off centreline (m), stiffener, plate and total areas (m2); each with
+        /// the value its first calculation gave (Initial*), which a recalculation starts from.
+        /// </summary>
+        public DataAttribute<double> SectionModulusAtDeck { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> SectionModulusAtBottom { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> MomentInertiaYNeutral { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> MomentInertiaZNeutral { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> NeutralAxisY { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> NeutralAxisZ { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> TotalStiffenerSectionArea { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> TotalPlateSectionArea { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> TotalSectionArea { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialSectionModulusAtDeck { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialSectionModulusAtBottom { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialMomentInertiaYNeutral { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialMomentInertiaZNeutral { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialNeutralAxisY { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialNeutralAxisZ { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialTotalStiffenerSectionArea { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialTotalPlateSectionArea { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> InitialTotalSectionArea { get; set; } = new DataAttribute<double>();
 }
 }

@@ -55,6 +55,11 @@ namespace Csrs.DataModel.Entities
         /// <summary>The tank detection's values of the tank: selected for search, detected, its spaces and their reference points.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool IsTankDetected { get => IsDetected; set => IsDetected = value; }
+        /// <summary>The engine's pressure and corrosion steps take a tank once its extents are known (detected): of a full model, and of a sub model.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsConversionTranformApplicable => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public bool WithinSubModel => IsDetected;
         public bool IsSelect { get; set; }
         public bool IsTankDetectionSet { get; set; }
         public DataAttribute<int?> NSpaces { get; set; } = new DataAttribute<int?>(1);

@@ -25,5 +25,12 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> InputType_DiffMass => COGY;
         public DataAttribute<double?> InputType_VOF => COGZ;
 
+        /// <summary>How the row's centre of gravity, volume and sounding pipe length were given (an Override is the user's own value).</summary>
+        public Csrs.Common.CommonEntities.Enumeration.EnumInputType X_CG_Type => COGX.InputType;
+        public Csrs.Common.CommonEntities.Enumeration.EnumInputType Y_CG_Type => COGY.InputType;
+        public Csrs.Common.CommonEntities.Enumeration.EnumInputType Z_CG_Type => COGZ.InputType;
+        public Csrs.Common.CommonEntities.Enumeration.EnumInputType VOLUME_Type => VFull.InputType;
+        public Csrs.Common.CommonEntities.Enumeration.EnumInputType SOUNDING_PIPE_LENGTH_Type { get; set; }
+
     }
 }

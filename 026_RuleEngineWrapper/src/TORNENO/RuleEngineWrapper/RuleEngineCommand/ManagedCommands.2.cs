@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -37,6 +38,9 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             exceptionCmd = new TORNENO.RuleEngineWrapper.Exception.RuleEngineException();
             unsafe { pressureCmd = (RuleEngine.RuleEngineCommand.PressureCommand*)Module1.@new((ulong)sizeof(RuleEngine.RuleEngineCommand.PressureCommand)); }
         }
+
+        /// <summary>The frames of the frame table, by number.</summary>
+        public void setFrames(IEnumerable<FrameLocation> frames) => setFrames(frames.Select(f => f.FrameNumber.Value).ToList());
 
         private unsafe void DestroyPressureCommand()
         {

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.DataModel.Entities;
 using Infragistics.Documents.Excel;
 using TORNENO.RuleEngine.RuleEngineCommand;
 
@@ -18,6 +22,47 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         {
             Module1.delete(ElemAttrCmd, (ulong)sizeof(ElemAttrCommand));
             ElemAttrCmd = null;
+        }
+
+        /// <summary>Hands the engine the ship: its type, the FE model's kind, the hull girder sections, whether the project has no wave loads.</summary>
+        public unsafe void setShipData(PrincipleParticularsModel pp, ProjectModel proj, bool isProjectWithNoWaveLoad, int modelType, int sectionCount)
+        {
+            AEToAPDist = (float)pp.AEToAPDist.Value;
+            ElemAttrCmd->shipType = (int)proj.GetShipType();
+            ElemAttrCmd->noWaveLoad = (byte)(isProjectWithNoWaveLoad ? 1 : 0);
+            ElemAttrCmd->modelType = modelType;
+            ElemAttrCmd->sectionCount = sectionCount;
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void setCompartmentData(int shipType, List<TankDefinition> tanks)
+        {
+            ElemAttrCmd->shipType = shipType;
+            ElemAttrCmd->tankCount = tanks.Count;
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void setFrames(IEnumerable<FrameLocation> frames)
+        {
+            ElemAttrCmd->frameCount = frames.Count();
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>The bulkheads' frames (an oil tanker's by the DHOT routine: the same frames).</summary>
+        public unsafe void setBhdFrames(List<int> bulkheadFrames)
+        {
+            ElemAttrCmd->bhdCount = bulkheadFrames.Count;
+            GC.KeepAlive(this);
+        }
+
+        public void setBhdFramesDHOT(List<int> bulkheadFrames) => setBhdFrames(bulkheadFrames);
+
+        /// <summary>Works out the element attributes of the elements within the model's range; 0 on success, else the error code.</summary>
+        public override unsafe int Execute()
+        {
+            errCode = ElemAttrInterface.ElemAttrCommand_Execute(ElemAttrCmd);
+            GC.KeepAlive(this);
+            return errCode;
         }
 
         private unsafe void ReadExcelPlatefile(bool isGross)
