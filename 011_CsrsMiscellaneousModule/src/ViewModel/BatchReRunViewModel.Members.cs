@@ -55,6 +55,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             m_UnityContainer = CsrsFrameworkHelper.Container;
             m_dialogService = m_UnityContainer.IsRegistered<IDialogService>() ? m_UnityContainer.Resolve<IDialogService>() : null;
             m_SocketServices = m_UnityContainer.IsRegistered<ISocketServices>() ? m_UnityContainer.Resolve<ISocketServices>() : null;
+            // Patran's replies reach the batch's handler (piece .6) through the socket's messages.
+            if (m_SocketServices != null)
+                m_SocketServices.MessageReceived += m_socketService_MessageReceived;
             GetReRunDetails();
         }
 
@@ -259,9 +262,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
         /// <summary>A reference point is valid once all its coordinates are given.</summary>
         private static bool IsValidRefPoints(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) =>
             reference.RefX.Value.HasValue && reference.RefY.Value.HasValue && reference.RefZ.Value.HasValue;
-
-        /// <summary>Patran's reply to a batch step releases the step waiting on it (piece .6, not built, holds the full handler: drop this one when it comes in).</summary>
-        private void HandleMessageFromPatran(string message) => _HoldTillPatranCallExecute.Set();
 
         /// <summary>The activated FE model: a local model (below a global one) is a local fine mesh; its x range is the one its results span.</summary>
         private sealed class ActivatedModel
@@ -597,6 +597,81 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public static ProcessedDataModel GetInstance() => new ProcessedDataModel();
             public void UpdateFrameShearFlow() => ModelManager.ResetFramesCalculations(FrameController.GetInstance().FramePropertyData, true, false);
         }
+
+        // What the batch's Patran reply handler (piece .6) reads: the tanks of the tank detection and their hole studies, the
+        // ends' boundary constraints of the main tank with the model's largest ids, the shared option objects, the folders.
+        private enum BrType { Start, End }
+        private enum XdbMessage { TankDetection, CalculateComplete }
+        private enum ErrorDocumentType { NGF }
+        private ObservableCollectionExtention<TankDefinition> TDBoundaryTankGroupsEntity { get; set; }
+        private readonly Dictionary<BrType, BoundaryConstraints> BoundaryConstraint = new Dictionary<BrType, BoundaryConstraints> { { BrType.Start, new BoundaryConstraints() }, { BrType.End, new BoundaryConstraints() } };
+        /// <summary>The tank whose boundary constraints are applied: the first of the tank detection's tanks.</summary>
+        private TankDefinition mainActiveTank => TDBoundaryTankGroupsEntity?.FirstOrDefault();
+        private readonly List<TankDefinition> errorList = new List<TankDefinition>();
+        private readonly List<Dictionary<int, int>> RunningHolestudyTanks = new List<Dictionary<int, int>>();
+        private int? maxNodeId;
+        private int MaxFinIds, MaxPanelIds;
+        private int Process_runing;
+        private bool m_IsApplyInProgress;
+        private string SelectedTankOption { get; set; } = string.Empty;
+        private object firstTank;
+        private IDialogService dialogService => m_dialogService;
+        private BatchReRunViewModel commonDialogService => this;
+        private static string StrengthAssessmentPath => GetDirectoryPath();
+        private static string InputFatigueVariablesFileName => ModelManager.GetActivatedFEModel().ModelName.Value;
+        private const string NastranFileExtension = ".bdf";
+
+        /// <summary>The step Patran answered is over: the link is shut.</summary>
+        private void DisconnectPatran() => m_SocketServices?.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+        // A tank Patran reports for the relative displacement is calculated as the batch's own step does it (piece .2).
+        private void CalculateRelevelForRunningTanks(string value) => OnRelDispCalc(value);
+        private void CallReleveInRuleEngine() => CalRelativeDisplacement();
+        private bool TryFindGridIDInGroup(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) => IsValidRefPoints(reference);
+
+        /// <summary>Shows the message with its document type on the batch's dialogs.</summary>
+        private void ShowCustomMessageBox(BatchReRunViewModel owner, IDialogService dialogs, string message, string documentType, object args) =>
+            dialogs.ShowMessageBox(documentType, message, MessageBoxButton.OK, MessageBoxImage.Warning);
+
+        private static class DisplayMessageHandler
+        {
+            public static string LoadDisplayMessage(string code) => StringResources.GetString(code);
+        }
+
+        private static class CSRSConstants
+        {
+            public const string TankDetectionState = "TankDetectionState";
+            public static string ModelLanuageModelFolderPath => GetDirectoryPath();
+        }
+
+        private static class CSRSConfiguration
+        {
+            public const string ModelRootMeasureName = "Root";
+        }
+
+        /// <summary>The objects the screens share by name.</summary>
+        private static class GlobalReferenceToDerived
+        {
+            public static readonly Dictionary<string, object> OptionObjects = new Dictionary<string, object>();
+        }
+
+        /// <summary>The tanks of the tank detection of the activated model.</summary>
+        private static class TankDefinitionHelper
+        {
+            public static ObservableCollectionExtention<TankDefinition> GetTankDefinitions(string option) =>
+                new ObservableCollectionExtention<TankDefinition>(FrameController.GetInstance().TankDefinitions);
+        }
+
+        private static class NetPropertiesHelper
+        {
+            public static void NetPropertiesFormula(StiffenerNetProperties netProperties) => StiffenerNetPropertyCalculator.GetStiffenerNetProperties(netProperties);
+        }
+
+        private sealed class FEModelManager
+        {
+            public static FEModelManager Instance { get; } = new FEModelManager();
+            public FEModelManager FEModel => this;
+            public IEnumerable<GroupNodeModel> Groups => FEModelRepository.Instance.GroupTree.Nodes;
+        }
     }
 
     /// <summary>The batch re-run's names of the progress bar's and the dialogs' members.</summary>
@@ -605,6 +680,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         public static void UpdateProgress(this IProgressbar progressbar, string message) => progressbar.SetProgressMessage(message);
         public static void OpenProgressBar(this IProgressbar progressbar, string title, string message) => progressbar.SetProgressForPatran_Batchrerun(message);
         public static void CloseProgressBar(this IProgressbar progressbar, string message = "") => progressbar.CloseProgressForPatran();
+
+        public static void ShowNotification(this IDialogService dialogs, string message) =>
+            dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], message, MessageBoxButton.OK, MessageBoxImage.Information);
 
         public static void AlertShow(this IDialogService dialogs, string caption, string message, MessageBoxButton button, MessageBoxImage image)
         {
@@ -618,4 +696,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], detail == null ? text : text + "\n" + detail, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
+}
+
+// The namespace piece .6 names its (unused) LDCS data alias after; the LDCS data access wrapper is Csrs.LDCSDataAccessWrapper.
+namespace CSRS.LDCSDataAccessWrapper.Data
+{
 }

@@ -201,6 +201,12 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public bool IsBCTabModified { get; set; }
 
+        /// <summary>The batch re-run's names: whether the end's neutral axis lies forward of the centreline, and whether its computation is saved.</summary>
+        [JsonIgnore]
+        public bool IsForwardOfCenterline { get; set; }
+        [JsonIgnore]
+        public bool IsComputationSaved { get; set; }
+
         [JsonIgnore]
         public BoundaryConditionsState CurrentState
         {

@@ -60,6 +60,20 @@ namespace Csrs.DataModel.Entities
         public bool IsConversionTranformApplicable => IsDetected;
         [Newtonsoft.Json.JsonIgnore]
         public bool WithinSubModel => IsDetected;
+        /// <summary>The batch re-run's tank detection's names: detected, the tank's id in the model, its search group, its
+        /// reference points, its unique id, and the model's largest node and entity ids when its search was sent.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTDCompleted => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public int ModelTankId => TankID;
+        [Newtonsoft.Json.JsonIgnore]
+        public int TDGroupID => SearchGroupId;
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> TDReferenceGridPointInfo => RefPoints;
+        [Newtonsoft.Json.JsonIgnore]
+        public string UniqueTankID => UID;
+        public int MaxNodeID { get; set; }
+        public int MaxEntityID { get; set; }
         public bool IsSelect { get; set; }
         public bool IsTankDetectionSet { get; set; }
         public DataAttribute<int?> NSpaces { get; set; } = new DataAttribute<int?>(1);

@@ -54,6 +54,9 @@ namespace TORNENO.RuleEngineWrapper.DAC
         }
 
         /// <summary>Writes the given net properties back over the model's own, matched by profile name.</summary>
+        /// <summary>The net properties of the named measure: the model root's are the profiles' own (unmapped).</summary>
+        public bool getNetPropList(List<StiffenerNetProperties> netList, string measureName) => getNetPropList(netList, false);
+
         public bool updateNetPropList(List<StiffenerNetProperties> netList)
         {
             fillErrMsg(0);

@@ -33,6 +33,15 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         {
         }
 
+        /// <summary>The batch re-run's form: the ends' frames with whether their neutral axes lie forward of the centreline.</summary>
+        public void FrameNumbers(int fwdFrame, int aftFrame, bool aftForwardOfCentreline, bool fwdForwardOfCentreline)
+        {
+        }
+
+        /// <summary>The batch re-run's form: the largest node, fin and panel ids; the file goes to the activated model's folder.</summary>
+        public int MaxIDs(int maxNodeId, int maxFinId, int maxPanelId) =>
+            MaxIDs(Csrs.DataModelModule.ModelManager.GetActivatedFEModel()?.GetDataModelFolder(), maxNodeId, Math.Max(maxFinId, maxPanelId));
+
         /// <summary>The folder the file is written to, and the model's largest node and element ids.</summary>
         public int MaxIDs(string dataPath, int maxNodeId, int maxElementId)
         {

@@ -58,6 +58,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public string RefPointName { get => m_CompartmentName; set => m_CompartmentName = value; }
         public int Index { get => m_SpaceId; set => m_SpaceId = value; }
 
+        /// <summary>The batch re-run's names of the point: its x, and its y and z.</summary>
+        public double? XRefGridPoint => RefX.Value;
+        public (double? Y, double? Z) Gridlocation => (RefY.Value, RefZ.Value);
+
         public DataAttribute<double?> RefX
         {
             get { return m_RefX; }
