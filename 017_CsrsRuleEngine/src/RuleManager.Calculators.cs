@@ -11,8 +11,8 @@ namespace Csrs.RuleEngine
     {
         /// <summary>
         /// The local scantling of whole sections: their strakes and stiffeners (SectionCalculator).
-        /// SectionCalculator hands on to the strake and stiffener calculators, which are not built:
-        /// each section's calculation logs that it failed.
+        /// SectionCalculator hands on to the strake and stiffener calculators; the strake calculator is
+        /// not built: each section's strake calculation logs that it failed.
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator()
         {
@@ -29,12 +29,11 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the stiffeners of a section (StiffenerCalculator). It works
-        /// through StiffenerLocalScantling, which is not finished (see its csproj line); it is not built.
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator).
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
-            throw new NotSupportedException("The stiffener local scantling calculator (StiffenerCalculator) is not built.");
+            return new StiffenerCalculator(section);
         }
 
         /// <summary>

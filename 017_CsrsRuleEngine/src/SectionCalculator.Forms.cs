@@ -16,9 +16,8 @@ namespace Csrs.RuleEngine
         public static ADataModelRuleCalculator RcCalc(this SectionModel section) =>
             throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
 
-        /// <summary>The stiffener local scantling calculator of the section (StiffenerCalculator, not built).</summary>
-        public static ADataModelRuleCalculator BfCalc(this SectionModel section) =>
-            throw new NotSupportedException("The stiffener local scantling calculator (StiffenerCalculator) is not built.");
+        /// <summary>The stiffener local scantling calculator of the section.</summary>
+        public static ADataModelRuleCalculator BfCalc(this SectionModel section) => new StiffenerCalculator(section);
 
         public static List<StiffenerProperty> Stiffeners(this SectionModel section) => section.StiffenersList;
 

@@ -3,6 +3,7 @@ using Csrs.Interfaces;
 using Microsoft.Practices.Unity;
 using Csrs.NonRuleCalculationsModule;
 using Csrs.DataModelModule;
+using Csrs.Common;
 
 namespace Csrs.RuleEngine
 {

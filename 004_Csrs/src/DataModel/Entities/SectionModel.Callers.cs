@@ -18,6 +18,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The section's id and name, as the deck loading screen's list shows them.</summary>
         [Newtonsoft.Json.JsonIgnore] public int SecID => SectionID.Value;
         [Newtonsoft.Json.JsonIgnore] public string StructuralSectionNumber => SectionName.Value;
+        /// <summary>The section as a model item, by its id (StiffenerCalculator asks the geometry for its curvature).</summary>
+        [Newtonsoft.Json.JsonIgnore] public int ItemId => SectionID.Value;
         /// <summary>The shear flow spaces (cells) of the section, as the shear flow procedure names them.</summary>
         [Newtonsoft.Json.JsonIgnore] public List<ShearSpaceModel> SpaceList => LongShearFlowModel.ShearSpaceList;
 
