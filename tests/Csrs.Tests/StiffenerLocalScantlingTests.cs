@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Csrs.Common;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
@@ -51,6 +52,34 @@ namespace Csrs.Tests
             loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
             scantling.CalculateLoadSetDependents(stiffener, loadSet);
             scantling.Calculate(stiffener, 12);
+        }
+
+        [Fact]
+        public void TheRuleManagerHandsAStiffenerOfASectionToTheStiffenerCalculator()
+        {
+            Root root = RuleManagerTests.NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerTests.RuleManagerOfTheModule();
+            StiffenerProperty stiffener = NewStiffener(root);
+            stiffener.StiffenerID.Value = 3;
+            var section = new SectionModel();
+            section.StiffenersList = new System.Collections.Generic.List<StiffenerProperty> { stiffener };
+            var result = new LSStiffener();
+            result.StiffenerID.Value = 3;
+            result.SMnetReq.Value = 250;
+            result.TwnetReq.Value = 11;
+            LocalScantlingResultsModel.Instance.LSStiffeners.Add(result);
+            try
+            {
+                manager.Process(stiffener, section);
+                // The calculator's constructor takes the section's stiffener results under its own Id.
+                int id = SectionModulusModel.RequiredSectionModulus.Keys.Max();
+                Assert.Equal(250, SectionModulusModel.RequiredSectionModulus[id]);
+                Assert.Equal(11, RequiredThicknessModel.RequiredThickness[id]);
+            }
+            finally
+            {
+                LocalScantlingResultsModel.Instance.LSStiffeners.Remove(result);
+            }
         }
 
         [Fact]
