@@ -5,6 +5,7 @@ using Csrs.DataModel.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Composite = Csrs.Interfaces.IDataAttribute;
 
 namespace Csrs.RuleEngine
 {
@@ -28,7 +29,7 @@ namespace Csrs.RuleEngine
                 DataAttribute<double> LoadSetIDreqThickness = new DataAttribute<double>(0);
                 DataAttribute<double> tmax = new DataAttribute<double>(0);
                 // get the distinct loadingconditions from Loadset under Stiffenerintermediate
-                List<DataAttribute<EnumLoadingCondition>> listOflc = stiffenerIM.LoadSets.Select(x => x.LoadCase.Condition).Distinct().ToList();
+                List<DataAttribute<EnumLoadingCondition>> listOflc = stiffenerIM.LoadSets.Select(x => x.LoadCondition).Distinct().ToList();
                 //if load scenario, rearranging the order in such a way the lc=FLS should be first in Iteration. 
                 if (listOflc.Find(p => (long)p.Value == 256) != null)
                 {
@@ -84,9 +85,9 @@ namespace Csrs.RuleEngine
                                     this.DynamicMaxThickness(id, ref LoadSetIDreqThickness, stiffenerProp);
                                     lstreqThickness.Add(LoadSetIDreqThickness.Value);
                                 }
-                                if (id.Tags.Count == 1 && id.Tags[0].ItemName.StartsWith("Required net thickness"))
+                                if (id.Tags.Count == 1 && id.Tags[0].DisplayName.StartsWith("Required net thickness"))
                                 {
-                                    LoadSetIDreqThickness.ItemName = LoadSetIDreqThickness.ItemName + " (S load scenario)";
+                                    LoadSetIDreqThickness.DisplayName = LoadSetIDreqThickness.DisplayName + " (S load scenario)";
                                     if (id.Tags[0].Tags != null)
                                     {
                                         LoadSetIDreqThickness.Tags = id.Tags[0].Tags;
@@ -161,7 +162,7 @@ namespace Csrs.RuleEngine
             // Gathers the load case results of one S+D load set into LoadSetIDreqThickness and
             // sets its value to their maximum.
             List<double> lstreqThickness = new List<double>();
-            LoadSetIDreqThickness.ItemName = LoadSetIDreqThickness.ItemName + " (S+D load scenario)";
+            LoadSetIDreqThickness.DisplayName = LoadSetIDreqThickness.DisplayName + " (S+D load scenario)";
             lstreqThickness = new List<double>();
             // get t tmax for each load set
             foreach (Composite tagVal in id.Tags)
@@ -170,7 +171,7 @@ namespace Csrs.RuleEngine
                 LoadSetIDreqThickness.AddTag(tagVal, "", "");
                 // Only children named "Required net thickness in Load case..." feed the maximum.
                 // Their ID string is parsed as the thickness in mm.
-                if (tagVal.ItemName.StartsWith("Required net thickness in Load case"))
+                if (tagVal.DisplayName.StartsWith("Required net thickness in Load case"))
                 {
                     lstreqThickness.Add(Convert.ToDouble(tagVal.ID));
                 }
@@ -219,7 +220,7 @@ namespace Csrs.RuleEngine
                 DataAttribute<double> tmax = new DataAttribute<double>(0);
 
                 // get the distinct loadingconditions from Loadset under Stiffenerintermediate
-                List<DataAttribute<EnumLoadingCondition>> listOflc = stiffenerIM.LoadSets.Select(x => x.LoadCase.Condition).Distinct().ToList();
+                List<DataAttribute<EnumLoadingCondition>> listOflc = stiffenerIM.LoadSets.Select(x => x.LoadCondition).Distinct().ToList();
                 //if load scenario, rearranging the order in such a way the lc=FLS should be first in Iteration. 
                 if (listOflc.Find(p => (long)p.Value == 256) != null)
                 {
@@ -284,9 +285,9 @@ namespace Csrs.RuleEngine
                                 }
                                 // A single child whose name starts with "Required net modulus" is
                                 // the S scenario. Its ID string is parsed as the modulus in cm3.
-                                if (id.Tags.Count == 1 && id.Tags[0].ItemName.StartsWith("Required net modulus"))
+                                if (id.Tags.Count == 1 && id.Tags[0].DisplayName.StartsWith("Required net modulus"))
                                 {
-                                    LoadSetIDreqThickness.ItemName = LoadSetIDreqThickness.ItemName + " (S load scenario)";
+                                    LoadSetIDreqThickness.DisplayName = LoadSetIDreqThickness.DisplayName + " (S load scenario)";
                                     if (id.Tags[0].Tags != null)
                                     {
                                         LoadSetIDreqThickness.Tags = id.Tags[0].Tags;

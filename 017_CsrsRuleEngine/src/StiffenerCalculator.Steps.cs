@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
+using Csrs.Interfaces;
 
 namespace Csrs.RuleEngine
 {
@@ -11,6 +13,27 @@ namespace Csrs.RuleEngine
 
         /// <summary>The calculator's own number, under which its constructor's section steps keep their results.</summary>
         public int Id { get; } = Interlocked.Increment(ref s_lastId);
+
+        /// <summary>The display text of a loading condition's name.</summary>
+        private string GetDisplayName(string key) => Csrs.Common.CsrsFrameworkHelper.GetDisplayName(key);
+
+        /// <summary>
+        /// The required net modulus of an S+D load set: the largest of its load cases' ("Required net modulus
+        /// in Load case ..."), each load case listed under it (as DynamicMaxThickness does for the thickness).
+        /// </summary>
+        private void MaxSectionModulus(IDataAttribute loadSet, ref DataAttribute<double> loadSetModulus)
+        {
+            loadSetModulus.DisplayName = loadSetModulus.DisplayName + " (S+D load scenario)";
+            var moduli = new List<double>();
+            foreach (IDataAttribute loadCase in loadSet.Tags)
+            {
+                loadSetModulus.AddTag(loadCase, "", "");
+                if (loadCase.DisplayName.StartsWith("Required net modulus in Load case"))
+                    moduli.Add(System.Convert.ToDouble(loadCase.ID));
+            }
+            if (moduli.Count > 0)
+                loadSetModulus.Value = moduli.Max();
+        }
     }
 
     /// <summary>

@@ -52,6 +52,8 @@ namespace Csrs.Common.Base
             set { (Formula ?? (Formula = new DataFormula())).Reference = value; }
         }
         public void SetReference(string reference) { Reference = reference; }
+        public string Code { get { return Reference; } set { Reference = value; } }
+        public void RemoveTag(IDataAttribute input) { Formula?.Variables.Remove(input); }
         public void SetMetaData(string reference) { Reference = reference; }
         public void Source(string reference) { Reference = reference; }
 
@@ -68,7 +70,17 @@ namespace Csrs.Common.Base
         public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } }
         public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
-        public List<IDataAttribute> Tags { get { return Formula?.Variables; } }
+        public List<IDataAttribute> Tags
+        {
+            get { return Formula?.Variables; }
+            set
+            {
+                var variables = (Formula ?? (Formula = new DataFormula())).Variables;
+                if (ReferenceEquals(value, variables)) return;
+                variables.Clear();
+                if (value != null) variables.AddRange(value);
+            }
+        }
         public List<IDataAttribute> X1 { get { return Formula?.Variables; } }
         public List<IDataAttribute> TreeChild { get { return Formula?.Variables; } }
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }

@@ -49,5 +49,12 @@ namespace Csrs.Interfaces
         /// False once a check has marked the value invalid.
         /// </summary>
         bool IsValid { get; set; }
+
+        /// <summary>The node's id, its inputs (tags) and its rule reference, as the result trees read them.</summary>
+        string ID { get; set; }
+
+        System.Collections.Generic.List<IDataAttribute> Tags { get; }
+
+        string Code { get; set; }
     }
 }

@@ -424,6 +424,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Gets or sets the load case.
         /// </summary>
+        /// <summary>The loading condition of the load set.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<EnumLoadingCondition> LoadCondition => m_loadSet?.LoadCondition;
         public DataAttribute<EnumLoadCase> LoadCase { get; set; }
 
         /// <summary>

@@ -543,5 +543,11 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> SlendernessCoefficent { get => CSlendrnes; set => CSlendrnes = value; }
+
+        /// <summary>The load sets, required net web thickness, required net section modulus and net section modulus under the names the stiffener calculator gives them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public List<IntermediateLoadSet> LoadSets { get => IntermediateLoadSetList; set => IntermediateLoadSetList = value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> RequiredNetThickness => TwNetReq;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> RequiredSectionModulus => ZNet;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> DesignNetModulus => Z;
     }
 }

@@ -525,6 +525,9 @@ namespace Csrs.DataModel.Entities
         }
 
         [CompareIgnore]
+        /// <summary>The member type, as the stiffener calculator names it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<StrakeTypes> StrakeType => MemberType;
+
         public DataAttribute<StrakeTypes> MemberType
         {
             get
