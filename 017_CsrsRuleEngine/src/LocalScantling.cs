@@ -107,6 +107,8 @@ namespace Csrs.RuleEngine
         public DataAttribute<double> K3 { get { return LocalScantlingIntermediate.K3; } set { LocalScantlingIntermediate.K3 = value; } }
         public DataAttribute<double> Hfctr { get { return LocalScantlingIntermediate.Hfctr; } set { LocalScantlingIntermediate.Hfctr = value; } }
         public DataAttribute<double> Bfctr { get { return LocalScantlingIntermediate.Bfctr; } set { LocalScantlingIntermediate.Bfctr = value; } }
+        /// <summary>The sloshing value of the adjacent compartment, as the stiffener's sloshing tree lists it.</summary>
+        public DataAttribute<double> SloshingAdjancentValue { get; set; } = new DataAttribute<double>(0, "Sloshing pressure of the adjacent compartment", "kN/m2");
         public DataAttribute<double> SigmaHgSloshing { get { return LocalScantlingIntermediate.SigmaHgSloshing; } set { LocalScantlingIntermediate.SigmaHgSloshing = value; } }
         public DataAttribute<double> ImpactPressure { get { return LocalScantlingIntermediate.ImpactPressure; } set { LocalScantlingIntermediate.ImpactPressure = value; } }
         public DataAttribute<double> PerShearStressCoeff { get { return LocalScantlingIntermediate.PerShearStressCoeff; } set { LocalScantlingIntermediate.PerShearStressCoeff = value; } }

@@ -79,7 +79,7 @@ namespace Csrs.RuleEngine
             {
                 foreach (IntermediateCompartmentInformation pmscomp in stiffIM.SloshingPrecals)
                 {
-                    foreach (Csrs.Common.Composite comp in pmscomp.LoadLines.Children)
+                    foreach (Csrs.Interfaces.IDataAttribute comp in pmscomp.LoadLines.Children)
                     {
                         stiffIM.Sloshing.AddOutput(comp, "1-10-4/2.2.1", "");
                     }
@@ -98,7 +98,7 @@ namespace Csrs.RuleEngine
         {
             try
             {
-                var compID = m_queryAPI.GetCompartmentId(m_sectionModelingModel.Section.Identifier, lsStiffener.BoundingPanel.Identifier);
+                var compID = m_queryAPI.GetAttached3DCompartmentIdByStiffenerId(m_sectionModelingModel.SectionID.Value, lsStiffener.StiffenerID.Value);
                 ContentType contentType = ContentType.Default;
                 // Only positive ids are looked up. Zero or negative means the bounding panel has
                 // no compartment and the content type stays Default.

@@ -103,4 +103,20 @@ namespace Csrs.RuleEngine
             StructuralResponseModel.Largest(id, RequiredSectionModulus, s => s.SMnetReq.Value);
         }
     }
+
+    /// <summary>A value as a node of a result tree.</summary>
+    internal static class AttributeCreation
+    {
+        public static DataAttribute<T> CreateAttribute<T>(this T value, string description, string unit) => new DataAttribute<T>(value, description, unit);
+    }
+}
+
+namespace Csrs.Log
+{
+    /// <summary>The rule engine's log entries, in the program's log.</summary>
+    internal static class CsrsLogger
+    {
+        public static void AddLogEntry(string message, System.Exception exception, Csrs.Common.CommonEntities.Enumeration.EnumCategory category, Csrs.Common.CommonEntities.Enumeration.EnumPriority priority) =>
+            Csrs.Common.CsrsFrameworkHelper.Log(message, exception, category, priority);
+    }
 }

@@ -66,21 +66,20 @@ namespace Csrs.Common.Base
         /// The inputs of the formula of the value; null until the first input is recorded.
         /// </summary>
         public List<IDataAttribute> References { get { return Formula?.Variables; } }
-        public List<IDataAttribute> Children { get { return Formula?.Variables; } }
+        public List<IDataAttribute> Children { get { return Formula?.Variables; } set { SetInputs(value); } }
+
+        /// <summary>Makes the inputs of the formula of the value those given.</summary>
+        private void SetInputs(List<IDataAttribute> inputs)
+        {
+            var variables = (Formula ?? (Formula = new DataFormula())).Variables;
+            if (ReferenceEquals(inputs, variables)) return;
+            variables.Clear();
+            if (inputs != null) variables.AddRange(inputs);
+        }
         public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } }
         public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
-        public List<IDataAttribute> Tags
-        {
-            get { return Formula?.Variables; }
-            set
-            {
-                var variables = (Formula ?? (Formula = new DataFormula())).Variables;
-                if (ReferenceEquals(value, variables)) return;
-                variables.Clear();
-                if (value != null) variables.AddRange(value);
-            }
-        }
+        public List<IDataAttribute> Tags { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> X1 { get { return Formula?.Variables; } }
         public List<IDataAttribute> TreeChild { get { return Formula?.Variables; } }
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }

@@ -177,6 +177,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The id, name, x range (Lmin, Lmax) and tank type of the compartment as the local model's tank detection reads them.</summary>
         [JsonIgnore]
         public int ID => CompartmentID.Value;
+        [JsonIgnore] public int Identifier => CompartmentID.Value;
         [JsonIgnore]
         public string Description => CompartmentName.Value;
         [JsonIgnore]

@@ -170,6 +170,8 @@ namespace Csrs.DataModel.Entities
             get { return m_minimumSloshingPressure; }
             set { m_minimumSloshingPressure = value; }
         }
+        /// <summary>The compartment's sloshing load lines (output tree node).</summary>
+        public DataAttribute<string> LoadLines { get; set; } = new DataAttribute<string>("", "Load lines", "");
         /// <summary> Maximum permissible filling level,h-max </summary> 
         public DataAttribute<double> HMax
         {

@@ -466,6 +466,7 @@ namespace Csrs.DataModel.Entities
 
         }
 
+        [Newtonsoft.Json.JsonIgnore] public StiffenerIntermediate Intermediate => StiffenerIM;
         /// <summary>
         /// Excluded from JSON, so a deserialized stiffener has StiffenerIM null until it is
         /// recomputed.

@@ -377,6 +377,9 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The content types of the strake's two sides (tc1, tc2), as the corrosion tree names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<ContentType> ContentType => Tc1ContentType;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<ContentType> DryCoatingZone => TC2ContentType;
         public NDataAttribute<ContentType> Tc1ContentType
         {
             get

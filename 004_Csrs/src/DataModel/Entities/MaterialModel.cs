@@ -113,6 +113,9 @@ namespace Csrs.DataModel.Entities
             }
         }
         NDataAttribute<double> m_yieldStrength;
+        /// <summary>The grade (the material's name) and its yield stress, as the output trees name them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<String> Grade => MaterialName;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YieldStress => YieldStrength;
         public NDataAttribute<double> YieldStrength
         {
             get { return m_yieldStrength; }

@@ -20,6 +20,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string StructuralSectionNumber => SectionName.Value;
         /// <summary>The section as a model item, by its id (StiffenerCalculator asks the geometry for its curvature).</summary>
         [Newtonsoft.Json.JsonIgnore] public int ItemId => SectionID.Value;
+        /// <summary>The active section, and the project's compartments (as the stiffener corrosion tree looks them up).</summary>
+        public static SectionModel Current => LongModelinglModel.Instance.ActiveSectionModel;
+        [Newtonsoft.Json.JsonIgnore] public IEnumerable<CompartmentInformation> Compartments => (IEnumerable<CompartmentInformation>)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.CompartmentInformationModel?.Compartments ?? new List<CompartmentInformation>();
         /// <summary>The shear flow spaces (cells) of the section, as the shear flow procedure names them.</summary>
         [Newtonsoft.Json.JsonIgnore] public List<ShearSpaceModel> SpaceList => LongShearFlowModel.ShearSpaceList;
 

@@ -544,6 +544,19 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> SlendernessCoefficent { get => CSlendrnes; set => CSlendrnes = value; }
 
+        /// <summary>The nodes of the stiffener's output tree: the load calculation point with its pressure and
+        /// allowable stress inputs, and the sloshing branch with its breadth and height.</summary>
+        public DataAttribute<string> OutputNode { get; set; } = new DataAttribute<string>("", "Stiffener", "");
+        public DataAttribute<string> CalculationPoint { get; set; } = new DataAttribute<string>("", "Load calculation point", "");
+        public DataAttribute<double> Pressure { get; set; } = new DataAttribute<double>(0, "Pressure, P", "kN/m2");
+        public DataAttribute<double> SigmaAllow { get; set; } = new DataAttribute<double>(0, "Permissible bending stress, sigma_allow", "N/mm2");
+        public DataAttribute<double> DistributedLoad { get; set; } = new DataAttribute<double>(0, "Distributed load", "kN/m");
+        public DataAttribute<double> MaximumLoadHeight { get; set; } = new DataAttribute<double>(0, "Maximum load height", "m");
+        public DataAttribute<string> Sloshing { get; set; } = new DataAttribute<string>("", "Sloshing", "");
+        public DataAttribute<double> SloshingWidth { get; set; } = new DataAttribute<double>(0, "Sloshing breadth", "m");
+        public DataAttribute<double> SloshingHeight { get; set; } = new DataAttribute<double>(0, "Sloshing height", "m");
+        [Newtonsoft.Json.JsonIgnore] public List<IntermediateCompartmentInformation> SloshingPrecals => CompartmentInfo;
+
         /// <summary>The load sets, required net web thickness, required net section modulus and net section modulus under the names the stiffener calculator gives them.</summary>
         [Newtonsoft.Json.JsonIgnore] public List<IntermediateLoadSet> LoadSets { get => IntermediateLoadSetList; set => IntermediateLoadSetList = value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> RequiredNetThickness => TwNetReq;

@@ -525,6 +525,15 @@ namespace Csrs.DataModel.Entities
         }
 
         [CompareIgnore]
+        /// <summary>The load calculation point, yield stress, web angle and content type node as the stiffener calculator's output tree names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Point3D LoadCalculationPoint => Lcp;
+        public DataAttribute<double> YieldStress { get; set; } = new DataAttribute<double>(0, "Specified minimum yield stress, ReH", "N/mm2");
+        public DataAttribute<double> Sigma_1 { get; set; } = new DataAttribute<double>(0, "Hull girder bending stress, sigma_1", "N/mm2");
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> PlateInclination => Angle;
+        public DataAttribute<string> Degree { get; set; } = new DataAttribute<string>("", "Content type", "");
+        /// <summary>The compartments of the primary supporting members the stiffener spans (sloshing).</summary>
+        public List<IntermediateCompartmentInformation> PSMCompartmentInformation { get; set; }
+
         /// <summary>The member type, as the stiffener calculator names it.</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<StrakeTypes> StrakeType => MemberType;
 
