@@ -47,15 +47,15 @@ namespace Csrs.RuleEngine
         public PlateLocalScantling()
         {
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Correction factor for the panel aspect ratio, Alpha_p", "-"));
-            this.ModelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("Model Manager");
+            this.ModelManager = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             // The pressure calculators are resolved by the name of the current scantling
             // evaluation. The constructor needs a resolvable model manager and container before
             // any calculation runs.
-            this.m_sloshingpressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<Sloshingpressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
-            this.m_extPressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<ExternalPressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
+            this.m_sloshingpressure = UnityInitializer.Resolver.Resolve<Sloshingpressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
+            this.m_extPressure = UnityInitializer.Resolver.Resolve<ExternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             this.DataQueryAPIs = ModelManager.DataQueryAPI;
             this.m_nonRuleManager = new NonRuleManager();
-            this.m_intPressure = Csrs.Common.CsrsFramework.Instance.CsrsUnityContainer.Resolve<InternalPressure>(CsrsFrameworkHelper.GetAttribute<ScantlingEvaluation>(m_DataQueryAPIs).ToString());
+            this.m_intPressure = UnityInitializer.Resolver.Resolve<InternalPressure>(Csrs.Common.AppContext.Instance.RuleVersion.ToString());
             // Rule length, beam and block coefficient are read once here. Later changes to the
             // principal dimensions are not seen by this instance.
             this.m_ruleLength = m_ModelManager.GetPrincipalDimensions().RuleLength.Value;
@@ -63,6 +63,8 @@ namespace Csrs.RuleEngine
             this._cb = m_ModelManager.GetPrincipalDimensions().BlockCoefficient.Value;
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K2", "-"));
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K1", "-"));
+            // The special requirement, impact and steel coil tables the steps look up (nothing else builds them).
+            this.InitDecTable();
         }
 
         public DataAttribute<double> AlphaP

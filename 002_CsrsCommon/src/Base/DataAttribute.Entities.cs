@@ -212,6 +212,7 @@ namespace Csrs.Common.Base
         public EnumInputType Expression { get => InputType; set => InputType = value; }
         public EnumInputType SystemValue { get => InputType; set => InputType = value; }
         public EnumInputType statustype { get => InputType; set => InputType = value; }
+        public EnumInputType IsInputPopulated { get => InputType; set => InputType = value; }
         /// <summary>Bound cells read the value again.</summary>
         public void Refresh() => NotifyPropertyChanged("Value");
         public T ModuleValue { get => Value; set => Value = value; }
@@ -244,6 +245,13 @@ namespace Csrs.Common.Base
         /// <summary>How the value is entered, under the bulkhead frame table's name.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public EnumInputType EnumInputType { get => InputType; set => InputType = value; }
+
+        /// <summary>The compartment grid's names: the value chosen in the cell's list, and how it was entered.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T SelectedValue { get => Value; set => Value = value; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType InputDataType { get => InputType; set => InputType = value; }
 
         public void ClearErrorMessage() => RemoveError();
 
@@ -327,6 +335,17 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>How a compartment's frame cell is given: 0 by the hold list, else by a frame of the frame table.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int FrameType { get; set; }
+
+        /// <summary>A frame cell as the web frame table reads it: its number, or null when none is set.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T? FrameNum => Nvalue;
+
+        [Newtonsoft.Json.JsonIgnore]
+        public T FrameNumber => Value;
 
         /// <summary>The value a table copies into the attribute (the bulkhead frame table's frames into a compartment's).</summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -381,21 +381,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Bilgestrake,
         [Localize("None")]
-        BOTTOM_SHELL_PLATING,
-        [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER,
         [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER_BULK_CARRIER,
         [Localize("None")]
         BOTTOM_SHELL_LONGL,
         [Localize("None")]
-        SIDE_SHELL_PLATING,
-        [Localize("None")]
         SIDE_SHELL_PLATING_STIFFENER,
-        [Localize("None")]
-        INNER_BOTTOM,
-        [Localize("None")]
-        STRENGTH_DECK_PLATING,
         [Localize("None")]
         STRENGTH_DECK_PLATING_STIFFENER,
         [Localize("None")]
@@ -707,6 +699,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         VerticalCorrugatedBhdBulkheadFrame = 415,
         // The moulded line of a section (the deck loading screen draws its arrows on it).
-        MLINE
+        MLINE,
+        // The plates under the names the plate coefficient table (Si) and the modeler's section split read.
+        INNER_BOTTOM = InnerBottom,
+        BOTTOM_SHELL_PLATING = Bottom,
+        SIDE_SHELL_PLATING = SideShell,
+        STRENGTH_DECK_PLATING = Deck
     }
 }
