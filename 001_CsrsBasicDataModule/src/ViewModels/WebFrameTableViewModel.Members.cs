@@ -40,8 +40,61 @@ namespace Csrs.BasicDataModule.ViewModels
         public string Webframespacingtabselectedindex { get; set; }
 
         /// <summary>The spacing rows of the aft and fore side zone.</summary>
-        private ObservableCollectionExtention<WebFrameSpacing> WebFrameSpacings =>
-            m_webFrameTableModel?.WebFSCollection != null && m_webFrameTableModel.WebFSCollection.ContainsKey(FrameType.AftForeSide) ? m_webFrameTableModel.WebFSCollection[FrameType.AftForeSide] : null;
+        private ObservableCollectionExtention<WebFrameSpacing> WebFrameSpacings => ZoneRows(FrameType.AftForeSide);
+
+        /// <summary>The spacing rows of a zone (null before the table has them).</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> ZoneRows(FrameType zone) =>
+            m_webFrameTableModel?.WebFSCollection != null && m_webFrameTableModel.WebFSCollection.ContainsKey(zone) ? m_webFrameTableModel.WebFSCollection[zone] : null;
+
+        /// <summary>The zones' rows as the default-row piece names them: aft and fore of the cargo region at the side and
+        /// at the deck, the floors, and the hoppers.</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> AftForeFrameSpacingColln => ZoneRows(FrameType.AftForeSide);
+        private ObservableCollectionExtention<WebFrameSpacing> bulkHeadFrameSpacingColln => ZoneRows(FrameType.AftForeDeck);
+        private ObservableCollectionExtention<WebFrameSpacing> FloorFrameSpacingColln => ZoneRows(FrameType.Floor);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingColln => ZoneRows(FrameType.Hopper);
+
+        private ObservableCollectionExtention<WebFrameSpacing> SideShell => ZoneRows(FrameType.SideShell);
+        private ObservableCollectionExtention<WebFrameSpacing> TopSide => ZoneRows(FrameType.TopSide);
+        private ObservableCollectionExtention<WebFrameSpacing> SideKeel => ZoneRows(FrameType.DuctKeel);
+        private ObservableCollectionExtention<WebFrameSpacing> SideTransverse => ZoneRows(FrameType.SideTransverse);
+
+        /// <summary>The grid command running on a zone's spacing table ("Paste", "Insert" ...), as the view sets it.</summary>
+        public string OptionType { get; set; }
+
+        /// <summary>Where a row after the given one starts by default: the given row's end frame (0 while it has none).</summary>
+        private static double GetDefaultPosition(WebFrameSpacing row) => row.EndFrame.Nvalue ?? 0;
+
+        /// <summary>
+        /// After a row of a zone was deleted: from its place on, each row starts by default where the row before it ends
+        /// (and starts there when its start was not given), and the zone's web frame locations are worked out again.
+        /// </summary>
+        private void UpdateWebFrame(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
+        {
+            if (rows == null)
+                return;
+            for (int i = System.Math.Max(index, 0); i < rows.Count; i++)
+            {
+                rows[i].DefaultPosition = i == 0 ? 0 : GetDefaultPosition(rows[i - 1]);
+                if (rows[i].Input == EnumInputType.Default)
+                    rows[i].ActualPosition = rows[i].DefaultPosition;
+            }
+            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
+            OnSpacingChange(index, rows, zone);
+        }
+
+        /// <summary>The project.</summary>
+        private static Root Project => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+
+        /// <summary>Which of the view's tables and groups show ("Visible") or not ("Collapsed") for the ship type.</summary>
+        public string DoubleBottom { get; set; }
+        public string IsDoubleBottom { get; set; }
+        public string ContainerVisible { get; set; }
+        public string IsBulkHead { get; set; }
+        public string IsDataGridVisible { get; set; }
+        public string IsTankerVisibdle { get; set; }
+        public string IsGirderLWTUpToFrVisible { get; set; }
+        public string IsBulkHeadDataGridVisible { get; set; }
+        public string IsGirderLWTFwdOfAPVisible { get; set; }
 
         private WebFrameTableWorker webFrameTableWorker => new WebFrameTableWorker(m_webFrameTableModel);
 

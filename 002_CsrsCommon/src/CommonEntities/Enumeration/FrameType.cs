@@ -77,6 +77,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FrameOnly,
         BuildMouldOnly,
         FrameAndBuildMould,
-        ProfileByConstruct
+        ProfileByConstruct,
+        // A zone's default web frame row, as the web frame table names it.
+        Web,
+        // The kinds of transverse web whose rows the web frame table renumbers after a delete.
+        TransverseTankTopSide,
+        SideTransverseTopSide,
+        SideTransverseLongitudinalBulkhead
     }
 }
