@@ -8,7 +8,7 @@ namespace Csrs.RuleEngine
     /// <summary>
     /// This calculator is for EPP On Deck and EPP Under Deck.
     /// </summary>
-    public class LocalScantlingEppCalculator : ADataModelRuleCalculator, ILocalScantlingCalculator
+    public partial class LocalScantlingEppCalculator : ADataModelRuleCalculator, ILocalScantlingCalculator
     {
         private LocalScantling m_currentLocalScantling;
         private HullGirderLoads m_hGLoads;
@@ -60,7 +60,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         public override void Calculate(IntermediateLocalScantling intermediateLocalScantling)
         {
-            MaterialModel currentmaterial = CurrentEpp.Strake.Section.Material;
+            MaterialModel currentmaterial = CurrentEpp.Strake.StrakeMaterial;
             this.CallStiffenerTceTable(currentmaterial, intermediateLocalScantling);
 
             // Stiffeners branch on the load set: the two extreme scantling cases use the full
@@ -73,7 +73,7 @@ namespace Csrs.RuleEngine
                     this.CalculateMinimumFlangeBreadth(
                             CurrentLocalScantling,
                             CurrentLoadSet.Load.Id,
-                            CurrentEpp.Strake.Section.Material,
+                            CurrentEpp.Strake.StrakeMaterial,
                             CurrentEpp.Strake.Section,
                             CurrentEpp.IntermediateShearAreas.MinimumEffectiveShearAreaOfPlating_cm2,
                             CurrentEpp.CouplingIsAvailable,

@@ -11,7 +11,7 @@ namespace Csrs.Tests
     public class LcbLocalScantlingTests
     {
         /// <summary>The local scantling the pressure calculators take their load point from.</summary>
-        private sealed class BulkheadScantling : LocalScantling
+        internal sealed class BulkheadScantling : LocalScantling
         {
             public override void InitDecTable() { }
 

@@ -489,5 +489,9 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<int> BdryPolyU { get; set; } = new DataAttribute<int>();
         public DataAttribute<string> FrameRefName { get; set; } = new DataAttribute<string>();
         public Point3D PillarPosition { get; set; }
+
+        /// <summary>What the plate panel calculator reads of a stiffener on the panel: whether it is coupled (joined to a member across the plating) and its web depth set beforehand (mm).</summary>
+        public bool CouplingIsAvailable { get; set; }
+        public double PrecalculatedWebDepth_mm { get; set; }
     }
 }

@@ -655,6 +655,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public DataAttribute<double> MaterialFactor { get; set; } = new DataAttribute<double>(0.0);
 
+        /// <summary>The corrosion addition t_c of the stiffener (mm) the plate panel calculator takes from the compartment's table.</summary>
+        public DataAttribute<double> CorrosionAddition { get; set; } = new DataAttribute<double>(0.0, "Corrosion addition, tc", "mm");
+
         /// <summary>
         /// Visitor entry point: the calculator receives this instance through
         /// VisitStiffenerProperties. The type carries no logic of its own; each calculator decides
