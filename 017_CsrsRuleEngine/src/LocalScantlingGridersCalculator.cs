@@ -11,7 +11,7 @@ namespace Csrs.RuleEngine
     /// Sizes girders, frames and longitudinal bulkheads for one strake's section, using span,
     /// draft, ship length and ship type from the model manager and the non-rule manager.
     /// </summary>
-    public class LocalScantlingGridersCalculator : ADataModelRuleCalculator
+    public partial class LocalScantlingGridersCalculator : ADataModelRuleCalculator
     {
         
         private LoadSet m_currentLoadSet;

@@ -89,5 +89,36 @@ namespace Csrs.Tests
             Assert.Equal(6.5, scantling.NetThickness.Value, 9);
             Assert.Equal(0, scantling.NetFlangeBreadth.Value, 9);
         }
-    }
+    
+        /// <summary>
+        /// The girder check of a section 60 m aft of amidships with a longitudinal bulkhead: a bulk
+        /// carrier's vertical webs span keel to scantling draught (12 m), so web depth 0.2 x 12 m and
+        /// net web thickness 5.0 + 0.015 L2; a floating installation sizes frames only at amidships.
+        /// </summary>
+        [Fact]
+        public void GirderCheckGivesTheMinimumWebOfPrimaryMembersAndAFloatingInstallationOnlyAmidships()
+        {
+            foreach (ShipType ship in new[] { ShipType.BulkCarrier, ShipType.Floating_installation })
+            {
+                Root root = RuleManagerTests.NewProject();
+                RuleManagerTests.RuleManagerOfTheModule();
+                root.ProjectModel.ShipType.Value = ship;
+                var section = new SectionModel();
+                section.SectionID.Value = 4;
+                section.X.Value = 40;
+                var bulkhead = new StrakeModel { Section = section };
+                bulkhead.MemberType.Value = StrakeTypes.LongitudinalBulkhead;
+                bulkhead.StartY.Value = -6000;
+                section.StrakeList = new System.Collections.Generic.List<StrakeModel> { bulkhead };
+                root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+                root.WebFrameTableModel.WebFLCollection = new Csrs.Common.StructuralObjects.ObservableDictionary<FrameType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<WebFrameLocation>>();
+                var scantling = new LcbLocalScantlingTests.BulkheadScantling();
+
+                new IntermediateLocalScantling().Accept(new LocalScantlingGridersCalculator(new LoadSet(), bulkhead, scantling));
+
+                Assert.Equal(ship == ShipType.BulkCarrier ? 2400 : 0, scantling.Hw.Value, 9);
+                Assert.Equal(ship == ShipType.BulkCarrier ? 8.0 : 0, scantling.MinWebThickness.Value, 9);
+            }
+        }
+}
 }
