@@ -99,7 +99,6 @@ namespace Csrs.RuleEngine
             /// <summary>The strake the panel lies on (the first of its strake ids, in its section).</summary>
             internal StrakeModel Strake => epp.Parent as StrakeModel
                 ?? ModelManager.GetSection(epp.SectionID.Value)?.StrakeList?.FirstOrDefault(s => s.StrakeID.Value == epp.StrakeIdList.FirstOrDefault());
-            internal StiffenerPlatingTypes StiffenerPlatingType => epp.PlatingType;
             internal double ShellThickness_mm => epp.PlateThkMax.Value;
             /// <summary>The plating's shear area (cm²): breadth times thickness.</summary>
             internal (double MinimumEffectiveShearAreaOfPlating_cm2, double Breadth_mm) IntermediateShearAreas => ((epp.EPPBreadth.Value ?? 0) * epp.PlateThkMax.Value / 100, epp.EPPBreadth.Value ?? 0);

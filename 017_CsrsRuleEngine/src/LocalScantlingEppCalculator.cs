@@ -66,7 +66,7 @@ namespace Csrs.RuleEngine
             // Stiffeners branch on the load set: the two extreme scantling cases use the full
             // flange breadth check with shear area, web depth and shell thickness, while every
             // other load set uses the reduced check.
-            if (CurrentEpp.StiffenerPlatingType == StiffenerPlatingTypes.Stiffener)
+            if (CurrentEpp.PlatingType == StiffenerPlatingTypes.Stiffener)
             {
                 if (CurrentLoadSet.Load.Id == (int)EnumLoadSetId.ExtremeScantling || CurrentLoadSet.Load.Id == (int)EnumLoadSetId.ExtremeScantlingAllDepthsGTTo15MetersGTTo0_05DPlusPointEightyGT)
                 {
@@ -94,7 +94,7 @@ namespace Csrs.RuleEngine
             }
             // Shell plating on a deck sheer strake gets no deck plating thickness from this
             // calculator.
-            if (CurrentEpp.StiffenerPlatingType == StiffenerPlatingTypes.ShellPlating && CurrentEpp.Strake.StrakeType != StrakeTypes.DeckSheer)
+            if (CurrentEpp.PlatingType == StiffenerPlatingTypes.ShellPlating && CurrentEpp.Strake.StrakeType != StrakeTypes.DeckSheer)
             {
                 this.CalculateMinimumDeckPlatingThickness(
                     CurrentLocalScantling,

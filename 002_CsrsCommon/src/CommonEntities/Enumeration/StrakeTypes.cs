@@ -700,6 +700,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VerticalCorrugatedBhdBulkheadFrame = 415,
         // The moulded line of a section (the deck loading screen draws its arrows on it).
         MLINE,
+        // Members the hull girder ultimate strength pieces use: other stiffeners, inner-course strakes, girder type GTM020.
+        OtherStiffeners,
+        IC,
+        GTM020,
         // The plates under the names the plate coefficient table (Si) and the modeler's section split read.
         INNER_BOTTOM = InnerBottom,
         BOTTOM_SHELL_PLATING = Bottom,

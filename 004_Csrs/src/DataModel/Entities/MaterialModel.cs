@@ -261,5 +261,9 @@ namespace Csrs.DataModel.Entities
             return base.ValidateObject(key, ErrorInfo);
         }
         
+
+        [Newtonsoft.Json.JsonIgnore] public double Yield => YieldStrength.Value;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YieldStress => YieldStrength;
+        public double ReH() => YieldStrength.Value;
     }
 }

@@ -55,6 +55,25 @@ namespace Csrs.DataModel.Entities
         /// <summary>The tank detection's values of the tank: selected for search, detected, its spaces and their reference points.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool IsTankDetected { get => IsDetected; set => IsDetected = value; }
+        /// <summary>The engine's pressure and corrosion steps take a tank once its extents are known (detected): of a full model, and of a sub model.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsConversionTranformApplicable => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public bool WithinSubModel => IsDetected;
+        /// <summary>The batch re-run's tank detection's names: detected, the tank's id in the model, its search group, its
+        /// reference points, its unique id, and the model's largest node and entity ids when its search was sent.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTDCompleted => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public int ModelTankId => TankID;
+        [Newtonsoft.Json.JsonIgnore]
+        public int TDGroupID => SearchGroupId;
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> TDReferenceGridPointInfo => RefPoints;
+        [Newtonsoft.Json.JsonIgnore]
+        public string UniqueTankID => UID;
+        public int MaxNodeID { get; set; }
+        public int MaxEntityID { get; set; }
         public bool IsSelect { get; set; }
         public bool IsTankDetectionSet { get; set; }
         public DataAttribute<int?> NSpaces { get; set; } = new DataAttribute<int?>(1);
@@ -75,6 +94,37 @@ namespace Csrs.DataModel.Entities
         public bool Is2DDimensionSet { get; set; }
         public bool IsAddRefPointVisible { get; set; }
         public bool HasReference { get; set; }
+        /// <summary>
+        /// The batch re-run's tank volume names: shown tanks (TankModuleEnable/IsTankComplete as ShowReadOnly/HideReadOnly),
+        /// the tank's kind, its shape associations (DTSTankData), the values kept (levels) and those calculated.
+        /// </summary>
+        public bool TankModuleEnable { get => ShowReadOnly; set => ShowReadOnly = value; }
+        public bool IsTankComplete { get => HideReadOnly; set => HideReadOnly = value; }
+        public TankKind CommonTankDefinition => new TankKind(this);
+        public List<TankShapeAssociation> DTSTankData => TankAssociatedShapes;
+        public DataAttribute<double?> TankLevel => SetVFull;
+        public DataAttribute<double?> TankPercentFull => SetVHC;
+        public DataAttribute<double?> TankLCGLevel => SetCOGX;
+        public DataAttribute<double?> TankTCGLevel => SetCOGY;
+        public DataAttribute<double?> TankVCGLevel => SetCOGZ;
+        public DataAttribute<double?> TankHeightBeryl => VFull;
+        public DataAttribute<double?> PercentFullBeryl => VHC;
+        public DataAttribute<double?> LCGBeryl => COGX;
+        public DataAttribute<double?> TCGBeryl => COGY;
+        public DataAttribute<double?> VCGBeryl => COGZ;
+
+        /// <summary>A tank's category, limit type and type as the batch re-run's tank volume reads them.</summary>
+        public sealed class TankKind
+        {
+            private readonly TankDefinition m_tank;
+            public TankKind(TankDefinition tank) { m_tank = tank; }
+            public TankKind TankCategory => this;
+            public TankKind TankLimitType => this;
+            public TankKind TankType => this;
+            public CompartmentTankType CompartmentTankType => m_tank.CompartmentTankType;
+            public Compartmenttype CompartmentType => m_tank.CompartmentType;
+            public string Name => m_tank.TankType.Value.ToString();
+        }
         /// <summary>The tank's reference points as the batch re-run's tank check names them.</summary>
         public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> ReferenceGridCollection => RefPoints;
         public bool IsReferenceVisible { get; set; }

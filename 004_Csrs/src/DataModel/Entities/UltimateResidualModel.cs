@@ -103,8 +103,33 @@ namespace Csrs.DataModel.Entities
         {
             calculator.Visit(this);
         }
+
+        // The names the hull girder ultimate strength pieces (017) give the three element lists.
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> OrdStiffElements => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffenerElements => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffElementModels => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffPlateElements => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffenedPlateElementList => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> HardCornerElements => HardCornerStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> HardCornerList { get => HardCornerStiffEleList; set => HardCornerStiffEleList = value; }
         #endregion " Public Methods"
 
+
+        /// <summary>
+        /// The hull girder's moment-curvature curve of the incremental-iterative method: the vertical
+        /// bending moment at each curvature (the ultimate/residual chart). Hogging moments are positive.
+        /// </summary>
+        public Dictionary<double, double> Residual { get; set; } = new Dictionary<double, double>();
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, double> curvatureUMD => Residual;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, double> UltimateMomentByCurvature => Residual;
+        public void setUltimteResidualdata(Dictionary<double, double> data) => Residual = data;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> StiffenerList => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<OrdStiffElementModel> ordStiffElementModel => OrdStiffEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> StiffenedPanelList => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffPlateElementModel> stiffPlateElementModel => StiffPlateEleList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<HardCornerElement> hardCorner => HardCornerStiffEleList;
+        /// <summary>The summary of design load scenario B (the seagoing ultimate strength check).</summary>
+        public UltimateScenarioItem ScenarioB { get; set; }
     }
 
     /// <summary>
@@ -114,6 +139,27 @@ namespace Csrs.DataModel.Entities
     [Serializable]
     public class PlateDetails: BaseItem
     {
+        /// <summary>The plate as the ultimate strength's sectional properties read it: its EPP, its two ends and its flange panel properties.</summary>
+        [Newtonsoft.Json.JsonIgnore] public PanelPlate panelPlateDetail => new PanelPlate(this);
+        // The names the ultimate strength's plate details (017 .14, .19) give the plate: its EPP, length (its breadth S), yield stress and thickness.
+        [Newtonsoft.Json.JsonIgnore] public int EPPID { get => EppId.Value; set => EppId.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Length { get => S.Value; set => S.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double PlateWidth => S.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Distance => Thickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Plate { get => Reh.Value; set => Reh.Value = value; }
+
+        public class PanelPlate
+        {
+            readonly PlateDetails m_plate;
+            public PanelPlate(PlateDetails plate) { m_plate = plate; }
+            public int PlateID => m_plate.EppId.Value;
+            public double StartY => m_plate.StartY.Value;
+            public double StartZ => m_plate.StartZ.Value;
+            public double EndY => m_plate.EndY.Value;
+            public double EndZ => m_plate.EndZ.Value;
+            public SectionalProperties FlangePlateSectionalProperty { get => m_plate.SectionalProperty; set => m_plate.SectionalProperty = value; }
+        }
+
         #region Members
 
         private DataAttribute<int> m_eppId;
@@ -568,5 +614,109 @@ namespace Csrs.DataModel.Entities
 
 
 
+
+        // The names the ultimate strength's summary (017 .10) gives the scenario's quantities: the
+        // partial safety factors, the still water and wave moments, the design moments, the ultimate
+        // moments, the curvature at them and the moments over gammaR, hogging and sagging.
+        [Newtonsoft.Json.JsonIgnore] public double GammaS { get => YGammaS.Value; set => YGammaS.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaM { get => YGammaM.Value; set => YGammaM.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_Tanker { get => YGammaW.Value; set => YGammaW.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_BC { get => YGammaW.Value; set => YGammaW.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaW_BC_HSM { get => YWHog.Value; set => YWHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaDB_Hogging { get => YDBHog.Value; set => YDBHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaDB_Sagging { get => YDBSag.Value; set => YDBSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaR_Hogging { get => YRHog.Value; set => YRHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double GammaR_Sagging { get => YRSag.Value; set => YRSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Msw_U_Hogging { get => MSWBMHog.Value; set => MSWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Msw_U_Sagging { get => MSWBMSag.Value; set => MSWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mwv_h_Hogging { get => VerticalWBMHog.Value; set => VerticalWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mwv_s_Sagging { get => VerticalWBMSag.Value; set => VerticalWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Mh_Hogging { get => VWBMHog.Value; set => VWBMHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double Ms_Sagging { get => VWBMSag.Value; set => VWBMSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double MU_Max_Hogging { get => VerticalHullUltiBendiCapHog.Value; set => VerticalHullUltiBendiCapHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double MU_Max_Sagging { get => VerticalHullUltiBendiCapSag.Value; set => VerticalHullUltiBendiCapSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double curvature_at_ultimateMoment_I_Hogging { get => HullCurvatureatUltimateHog.Value; set => HullCurvatureatUltimateHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double curvature_at_ultimateMoment_I_Sagging { get => HullCurvatureatUltimateSag.Value; set => HullCurvatureatUltimateSag.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Hogging { get => MuYHog.Value; set => MuYHog.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double M_UbyR_Sagging { get => MuYSag.Value; set => MuYSag.Value = value; }
+    }
+
+    /// <summary>
+    /// An ultimate strength element's stress-strain results as the curvature steps (017 .13) read
+    /// them: the elasto-plastic table, the buckling (failure mode) table, the critical stress, the
+    /// relative strain at it and the failure mode.
+    /// </summary>
+    public class ElementCalcOutput
+    {
+        readonly Func<Dictionary<double, double>> m_getElasto;
+        readonly Action<Dictionary<double, double>> m_setElasto;
+        readonly NDataAttribute<double> m_sigma;
+        readonly NDataAttribute<double> m_strain;
+        readonly DataAttribute<string> m_failureMode;
+
+        public ElementCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, List<double>>> getBuckling,
+            Func<Dictionary<double, double>> getPlateBuckling, NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+        {
+            m_getElasto = getElasto; m_setElasto = setElasto; m_sigma = sigma; m_strain = strain; m_failureMode = failureMode;
+            GetBuckling = getBuckling; GetPlateBuckling = getPlateBuckling;
+        }
+
+        internal Func<Dictionary<double, List<double>>> GetBuckling { get; }
+        internal Func<Dictionary<double, double>> GetPlateBuckling { get; }
+        public Dictionary<double, double> RelativeStrainStressDictionary
+        {
+            get { if (m_getElasto() == null) m_setElasto(new Dictionary<double, double>()); return m_getElasto(); }
+        }
+        public double SigmaE { get => m_sigma.Value; set => m_sigma.Value = value; }
+        public double MaxYD { get => m_strain.Value; set => m_strain.Value = value; }
+        public string FailureMode { get => m_failureMode?.Value; set { if (m_failureMode != null) m_failureMode.Value = value; } }
+    }
+
+    /// <summary>The stiffener element's results with its buckling table (CR1 to CR4 by relative strain).</summary>
+    public class StiffenerCalcOutput : ElementCalcOutput
+    {
+        public StiffenerCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, List<double>>> getBuckling,
+            NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+            : base(getElasto, setElasto, getBuckling, null, sigma, strain, failureMode) { }
+        public Dictionary<double, List<double>> FabricationFailureMode => GetBuckling() ?? new Dictionary<double, List<double>>();
+    }
+
+    /// <summary>The stiffened plate element's results with its buckling table (CR5 by relative strain).</summary>
+    public class PlateCalcOutput : ElementCalcOutput
+    {
+        public PlateCalcOutput(Func<Dictionary<double, double>> getElasto, Action<Dictionary<double, double>> setElasto, Func<Dictionary<double, double>> getBuckling,
+            NDataAttribute<double> sigma, NDataAttribute<double> strain, DataAttribute<string> failureMode)
+            : base(getElasto, setElasto, null, getBuckling, sigma, strain, failureMode) { }
+        public Dictionary<double, double> FabricationFailureMode => GetPlateBuckling() ?? new Dictionary<double, double>();
+    }
+
+    /// <summary>The yield stress of an element's material (RehA), as the curvature steps read it.</summary>
+    public class ElementStrake
+    {
+        public ElementStrake(double rehA) { Material = new ElementMaterial { RehA = rehA }; }
+        public ElementMaterial Material { get; }
+        public class ElementMaterial { public double RehA { get; set; } }
+    }
+
+    /// <summary>An element's id in the log lines of the curvature loop.</summary>
+    public class ElementSequence
+    {
+        public string seqID { get; set; }
+    }
+
+    /// <summary>The quantities of one design load scenario of the ultimate strength check (017 .11's scenario B).</summary>
+    public class UltimateScenarioItem
+    {
+        public NDataAttribute<double> GammaW { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaS { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaM { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaDB { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> GammaR { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Msw_U { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Mwv_hog { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Ms { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MU { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> MU_R { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Curvature { get; } = new NDataAttribute<double>();
     }
 }
