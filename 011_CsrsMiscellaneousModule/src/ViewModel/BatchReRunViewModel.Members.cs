@@ -55,6 +55,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             m_UnityContainer = CsrsFrameworkHelper.Container;
             m_dialogService = m_UnityContainer.IsRegistered<IDialogService>() ? m_UnityContainer.Resolve<IDialogService>() : null;
             m_SocketServices = m_UnityContainer.IsRegistered<ISocketServices>() ? m_UnityContainer.Resolve<ISocketServices>() : null;
+            // Patran's replies reach the batch's handler (piece .6) through the socket's messages.
+            if (m_SocketServices != null)
+                m_SocketServices.MessageReceived += m_socketService_MessageReceived;
             GetReRunDetails();
         }
 
@@ -260,9 +263,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private static bool IsValidRefPoints(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) =>
             reference.RefX.Value.HasValue && reference.RefY.Value.HasValue && reference.RefZ.Value.HasValue;
 
-        /// <summary>Patran's reply to a batch step releases the step waiting on it (piece .6, not built, holds the full handler: drop this one when it comes in).</summary>
-        private void HandleMessageFromPatran(string message) => _HoldTillPatranCallExecute.Set();
-
         /// <summary>The activated FE model: a local model (below a global one) is a local fine mesh; its x range is the one its results span.</summary>
         private sealed class ActivatedModel
         {
@@ -273,6 +273,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public double LocalModelXMin => RuleEngineDataHelper.XMin;
             public double LocalModelXMax => RuleEngineDataHelper.XMax;
             public IEnumerable<GroupNodeModel> GroupNodeModelCollection => FEModelRepository.Instance.GroupTree.Nodes;
+            // Piece .8's names: the model's load case control, whose load cases the local pressures take.
+            public ActivatedModel GetInstance() => this;
+            public ObservableCollectionExtention<LoadCase> IcsLCControlModel => ActivatedLoadCaseControl()?.LoadCases ?? new ObservableCollectionExtention<LoadCase>();
         }
 
         /// <summary>What the yielding engine reads before it runs: the activated model's yield results started, the x range of its results, its load cases.</summary>
@@ -311,8 +314,13 @@ namespace Csrs.MiscellaneousModule.ViewModel
         // Tank detection waits for Patran's tank extents, which the batch's own Patran handler (not built) signals.
         private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "the batch's Patran handler");
         private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "the batch's Patran handler");
-        private void PrepareAttributes() => NotBuilt("Element attributes", "the element attributes calculation");
-        private void CalculateFrameProperties() => NotBuilt("Frame properties", "the frame properties calculation");
+        // The batch's own element attributes and frame properties (piece .8): the frame sections asked of Patran, then calculated.
+        private void PrepareAttributes() => CalculateCorrosion();
+        private void CalculateFrameProperties()
+        {
+            MatserResetFrameProperties();
+            ResetFrameproperty();
+        }
         private void MarkLoadLineUsage() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
         private void GetAxialBoundaryConditions() => NotBuilt("Boundary conditions", "the boundary conditions calculation");
         private object PrepareInputForCLCEvaluation() { NotBuilt("Load cases", "LoadCaseViewModel"); return null; }
@@ -469,6 +477,201 @@ namespace Csrs.MiscellaneousModule.ViewModel
         {
             public double Koa { get; set; }
         }
+
+        // What the batch's element attributes, frame properties and local loads (piece .8) read: the project, its principal
+        // particulars and permissible moments, the activated model (its frames, bulkheads, tanks, frame properties, x range).
+        private ObservableCollection<FramePropertyDataModel> FramePropertyData { get; set; }
+        private ObservableCollection<TankVolumeData> TankVolumeData => TankVolume ?? new ObservableCollection<TankVolumeData>();
+        private static string ModelSelectedPath => ModelManager.GetActivatedFEModel().GetDataModelFolder();
+        private void NotifyPropertyChaged(string propertyName) => RaisePropertyChanged(propertyName);
+
+        private static class LogHandler
+        {
+            public static void LogExceptionMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        private static class ProjectManager
+        {
+            public static ActiveProject ActiveProjectItem => new ActiveProject();
+        }
+
+        /// <summary>The project: its hull girder section count (none stored: the run takes 4), its ship type (a DHOT is an oil tanker), its name.</summary>
+        private sealed class ActiveProject
+        {
+            public int? SectionCount => null;
+            public ShipType ShipType => CurrentProject().GetShipType() == ShipType.DHOTWithCorr || CurrentProject().GetShipType() == ShipType.DHOTWithoutCorr ? ShipType.OilTanker : CurrentProject().GetShipType();
+            public string UniqueProjectName => CurrentProject().ProjectName.Value;
+            public static implicit operator Csrs.DataModel.Entities.ProjectModel(ActiveProject project) => CurrentProject();
+        }
+
+        /// <summary>The principal particulars: depth amidships, the fore and aft perpendiculars, the scantling draught, the rule length.</summary>
+        private class PrinciplePaticularsModel
+        {
+            protected static PrincipleParticularsModel Model => ModelManager.GetPrincipleParticularsModel();
+            public double LengthAmidShip_BL_BP => Model.MouldedDepth.Value;
+            public double LFWD => Model.ForePerpendicular;
+            public double LAFT => Model.AftPerpendicular;
+            public double MaxDraftAmidships => Model.ScantlingDraught.Value;
+            public double Ls => Model.RuleLength.Value;
+            public static implicit operator PrincipleParticularsModel(PrinciplePaticularsModel particulars) => Model;
+        }
+
+        private sealed class PrinciplePaticulars : PrinciplePaticularsModel
+        {
+            public static PrinciplePaticulars GetInstance() => new PrinciplePaticulars();
+            public PrinciplePaticularsModel GetData() => this;
+        }
+
+        /// <summary>A project has no wave loads until they are transferred: the activated model's load cases (the wave loads come with them).</summary>
+        private sealed class WaveLoads
+        {
+            public static WaveLoads GetInstance() => new WaveLoads();
+            public bool IsProjectWithNoWaveLoad(bool isWaveLoadTransfered) => !isWaveLoadTransfered;
+        }
+
+        private sealed class TSM
+        {
+            public static TSM GetInstance() => new TSM();
+            public TSM TSMModel => this;
+            public bool IsWaveLoadTransfered => ActivatedLoadCaseControl()?.LoadCases?.Count > 0;
+        }
+
+        /// <summary>The engine holds the corrosion additions itself: there are no constants of the project to set up first.</summary>
+        private sealed class PCM
+        {
+            public static PCM GetInstance() => new PCM();
+            public void InitializeCorrosionConstants() { }
+        }
+
+        private sealed class ModelController
+        {
+            public static ModelController GetInstance() => new ModelController();
+            public FEDataModel ActiveModel => ModelManager.GetActivatedFEModel();
+        }
+
+        /// <summary>The activated model's tanks and the project's frame properties.</summary>
+        private sealed class FrameController
+        {
+            public static FrameController GetInstance() => new FrameController();
+            public IEnumerable<TankDefinition> TankDefinitions => CurrentRoot.TankDetectionModel.TankDefinitions.Where(t => t.ModelId == ModelManager.GetActivatedFEModel().ModelId.Value);
+            public IEnumerable<FramePropertyDataModel> FramePropertyData => CurrentRoot.FramePropertyModel.FramePropertyDataModels ?? new ObservableCollection<FramePropertyDataModel>();
+        }
+
+        /// <summary>The activated model's x range (its FE nodes'), its aftmost and foremost watertight bulkheads within it (else its ends).</summary>
+        private sealed class XMinMax
+        {
+            public static XMinMax GetInstance() => new XMinMax();
+            public XMinMax activeFEModel => this;
+            private readonly float m_xMin, m_xMax, m_xAftBhd, m_xFwdBhd;
+
+            private XMinMax()
+            {
+                double xMin = 0, xMax = 0;
+                new TORNENO.RuleEngineWrapper.DAC.DataAccess().GetModelXRange(ref xMin, ref xMax);
+                FEDataModel model = ModelManager.GetActivatedFEModel();
+                List<double> bulkheads = model.FrameLocationModel.Where(f => model.BHDList.Contains(f.FrameNumber.Value)).Select(f => f.DistanceFromAP.Value)
+                    .Where(x => x >= xMin && x <= xMax).ToList();
+                m_xMin = (float)xMin;
+                m_xMax = (float)xMax;
+                m_xAftBhd = (float)(bulkheads.Count > 0 ? bulkheads.Min() : xMin);
+                m_xFwdBhd = (float)(bulkheads.Count > 0 ? bulkheads.Max() : xMax);
+            }
+
+            public float xMinModelLL => m_xMin;
+            public float xMinBHD => m_xAftBhd;
+            public float xMaxBHD => m_xFwdBhd;
+        }
+
+        /// <summary>The project's permissible still water bending moments, by input.</summary>
+        private sealed class AppPMS
+        {
+            public static AppPMS GetInstance() => new AppPMS();
+            public ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>> getPmsData() => CurrentRoot.BendingMomentModel.PSWBM;
+            public ObservableCollectionExtention<PermissibleBM> GetPermissibleBM(ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>> data, BMInputType type) =>
+                data != null && data.ContainsKey(type) ? data[type] : new ObservableCollectionExtention<PermissibleBM>();
+        }
+
+        /// <summary>New tank pressures leave the frames' stored shear flow results out of date: they are cleared for the shear flow to work out again.</summary>
+        private sealed class ProcessedDataModel
+        {
+            public static ProcessedDataModel GetInstance() => new ProcessedDataModel();
+            public void UpdateFrameShearFlow() => ModelManager.ResetFramesCalculations(FrameController.GetInstance().FramePropertyData, true, false);
+        }
+
+        // What the batch's Patran reply handler (piece .6) reads: the tanks of the tank detection and their hole studies, the
+        // ends' boundary constraints of the main tank with the model's largest ids, the shared option objects, the folders.
+        private enum BrType { Start, End }
+        private enum XdbMessage { TankDetection, CalculateComplete }
+        private enum ErrorDocumentType { NGF }
+        private ObservableCollectionExtention<TankDefinition> TDBoundaryTankGroupsEntity { get; set; }
+        private readonly Dictionary<BrType, BoundaryConstraints> BoundaryConstraint = new Dictionary<BrType, BoundaryConstraints> { { BrType.Start, new BoundaryConstraints() }, { BrType.End, new BoundaryConstraints() } };
+        /// <summary>The tank whose boundary constraints are applied: the first of the tank detection's tanks.</summary>
+        private TankDefinition mainActiveTank => TDBoundaryTankGroupsEntity?.FirstOrDefault();
+        private readonly List<TankDefinition> errorList = new List<TankDefinition>();
+        private readonly List<Dictionary<int, int>> RunningHolestudyTanks = new List<Dictionary<int, int>>();
+        private int? maxNodeId;
+        private int MaxFinIds, MaxPanelIds;
+        private int Process_runing;
+        private bool m_IsApplyInProgress;
+        private string SelectedTankOption { get; set; } = string.Empty;
+        private object firstTank;
+        private IDialogService dialogService => m_dialogService;
+        private BatchReRunViewModel commonDialogService => this;
+        private static string StrengthAssessmentPath => GetDirectoryPath();
+        private static string InputFatigueVariablesFileName => ModelManager.GetActivatedFEModel().ModelName.Value;
+        private const string NastranFileExtension = ".bdf";
+
+        /// <summary>The step Patran answered is over: the link is shut.</summary>
+        private void DisconnectPatran() => m_SocketServices?.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+        // A tank Patran reports for the relative displacement is calculated as the batch's own step does it (piece .2).
+        private void CalculateRelevelForRunningTanks(string value) => OnRelDispCalc(value);
+        private void CallReleveInRuleEngine() => CalRelativeDisplacement();
+        private bool TryFindGridIDInGroup(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) => IsValidRefPoints(reference);
+
+        /// <summary>Shows the message with its document type on the batch's dialogs.</summary>
+        private void ShowCustomMessageBox(BatchReRunViewModel owner, IDialogService dialogs, string message, string documentType, object args) =>
+            dialogs.ShowMessageBox(documentType, message, MessageBoxButton.OK, MessageBoxImage.Warning);
+
+        private static class DisplayMessageHandler
+        {
+            public static string LoadDisplayMessage(string code) => StringResources.GetString(code);
+        }
+
+        private static class CSRSConstants
+        {
+            public const string TankDetectionState = "TankDetectionState";
+            public static string ModelLanuageModelFolderPath => GetDirectoryPath();
+        }
+
+        private static class CSRSConfiguration
+        {
+            public const string ModelRootMeasureName = "Root";
+        }
+
+        /// <summary>The objects the screens share by name.</summary>
+        private static class GlobalReferenceToDerived
+        {
+            public static readonly Dictionary<string, object> OptionObjects = new Dictionary<string, object>();
+        }
+
+        /// <summary>The tanks of the tank detection of the activated model.</summary>
+        private static class TankDefinitionHelper
+        {
+            public static ObservableCollectionExtention<TankDefinition> GetTankDefinitions(string option) =>
+                new ObservableCollectionExtention<TankDefinition>(FrameController.GetInstance().TankDefinitions);
+        }
+
+        private static class NetPropertiesHelper
+        {
+            public static void NetPropertiesFormula(StiffenerNetProperties netProperties) => StiffenerNetPropertyCalculator.GetStiffenerNetProperties(netProperties);
+        }
+
+        private sealed class FEModelManager
+        {
+            public static FEModelManager Instance { get; } = new FEModelManager();
+            public FEModelManager FEModel => this;
+            public IEnumerable<GroupNodeModel> Groups => FEModelRepository.Instance.GroupTree.Nodes;
+        }
     }
 
     /// <summary>The batch re-run's names of the progress bar's and the dialogs' members.</summary>
@@ -477,6 +680,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
         public static void UpdateProgress(this IProgressbar progressbar, string message) => progressbar.SetProgressMessage(message);
         public static void OpenProgressBar(this IProgressbar progressbar, string title, string message) => progressbar.SetProgressForPatran_Batchrerun(message);
         public static void CloseProgressBar(this IProgressbar progressbar, string message = "") => progressbar.CloseProgressForPatran();
+
+        public static void ShowNotification(this IDialogService dialogs, string message) =>
+            dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], message, MessageBoxButton.OK, MessageBoxImage.Information);
 
         public static void AlertShow(this IDialogService dialogs, string caption, string message, MessageBoxButton button, MessageBoxImage image)
         {
@@ -490,4 +696,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
             dialogs.ShowMessageBox(System.Configuration.ConfigurationManager.AppSettings["ApplicationName"], detail == null ? text : text + "\n" + detail, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
+}
+
+// The namespace piece .6 names its (unused) LDCS data alias after; the LDCS data access wrapper is Csrs.LDCSDataAccessWrapper.
+namespace CSRS.LDCSDataAccessWrapper.Data
+{
 }
