@@ -492,10 +492,14 @@ namespace Csrs.Tests
                 var dialogs = new AnsweringDialogs();
                 var vm = new QuickBucklingViewModel(new RegionManager(), new EventAggregator(), container, container.Resolve<ILoggerFacade>(), dialogs, socket);
                 vm.OnNavigatedTo(new NavigationContext(null, new Uri("QuickBucklingView", UriKind.Relative)));
+                // Patran's answer binds the workbook on the socket's thread: the name first, then the
+                // workbook loaded from it, then its short name, the step's last change.
+                var bound = new System.Threading.ManualResetEventSlim();
+                vm.PropertyChanged += (s, e) => { if (e.PropertyName == "FileNameWithoutExtension" && vm.FileName != null) bound.Set(); };
 
                 vm.EvaluateCommand.Execute();
                 string book = System.IO.Path.Combine(folder, "TB_LogFiles", "TB_Bulk_EPP.xlsx");
-                Assert.True(System.Threading.SpinWait.SpinUntil(() => vm.FileName != null && vm.Workbook != null, 15000), "no workbook");
+                Assert.True(bound.Wait(15000), "no workbook");
                 Assert.Equal(System.IO.Path.GetFullPath(book), System.IO.Path.GetFullPath(vm.FileName));
                 Infragistics.Documents.Excel.Worksheet sheet = vm.Workbook.Worksheets["EPP"];
                 Assert.Equal("201", sheet.Rows[3].Cells[1].Value?.ToString());
