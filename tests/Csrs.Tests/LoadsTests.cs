@@ -690,6 +690,50 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void OTLocalLoadCases_ArrivalOffersStrengthAndFatigueAndCopiedCasesKeepTheirOwnAdjustments()
+        {
+            Root root = ProjectWithLoadCases(new[] { 21 }, new int[0]);
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
+            root.ProjectModel.RuleVersionApplied.Value = EnumRuleVersions.July_2020;
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            // The OT load case control lists the tanker's manual loading options before its local screen opens.
+            cases.lstOTManualLoadingCondtn = new ObservableCollectionExtention<TaskItem>(
+                new[] { OTLoadingManual.EOTLMD, OTLoadingManual.COTLMD, OTLoadingManual.AOTLMD, OTLoadingManual.AOTLMD2020 }.Select(o => new TaskItem { Value = (int)o }));
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LocalLoadCaseViewModel>("LocalLoadCaseViewModel", out dialogs);
+
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("OTLoadCaseLocalView", UriKind.Relative)));
+            Assert.Same(cases, vm.LoadCaseControlModel);
+            // Strength and Fatigue to tick (mended: the loop ran to the enum's last member, offering
+            // every analysis appended after Both); ticking both gives Both.
+            Assert.Equal(new[] { "Strength", "Fatigue" }, vm.lstAnalysisType.Select(t => t.DisplayName));
+            foreach (TaskItem analysis in vm.lstAnalysisType)
+                analysis.Selected = true;
+            Assert.Equal(LDCSAnalysisType.Both, cases.AnalysisType.Value);
+            // A double hull tanker under the 2020 rules shows the 2020 uneven loading option alone.
+            Assert.True(vm.IsFatigueButtonVisible);
+            Assert.Equal(new[] { false, false, false, true }, cases.lstOTManualLoadingCondtn.Select(o => o.IsVisible));
+            Assert.Equal(System.Windows.Visibility.Visible, vm.IsRuleYearVer2020);
+
+            // The global model's cases are copied with their bending moment and shear force settings,
+            // which the copies then hold apart from the originals.
+            LoadCase engineCase = cases.LoadCases[0];
+            engineCase.SWBM = new ClsSWBM();
+            engineCase.SWSF = new ClsSWSF();
+            engineCase.SWBM.Sign.Value = "SAG";
+            engineCase.SWSF.TargetLoaction.Value = "AFT";
+            vm.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
+            LoadCase copy = cases.LoadCases.Single();
+            Assert.NotSame(engineCase, copy);
+            Assert.Equal("SAG", copy.SWBM.Sign.Value);
+            Assert.Equal("AFT", copy.SWSF.TargetLoaction.Value);
+            copy.Swbm.Sign.Value = "HOG";
+            Assert.Equal("SAG", engineCase.SWBM.Sign.Value);
+        }
+
+        [Fact]
         public void OTLoadCaseControl_TickedManualLoadingOptionsGiveTheLoadingManual()
         {
             Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);

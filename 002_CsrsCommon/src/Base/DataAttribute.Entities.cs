@@ -143,6 +143,7 @@ namespace Csrs.Common.Base
         public bool IsEnabled
         {
             get { return IsApplicable; }
+            set { IsApplicable = value; }
         }
 
         /// <summary>

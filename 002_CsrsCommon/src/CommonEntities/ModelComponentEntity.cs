@@ -32,7 +32,10 @@ namespace Csrs.Common.CommonEntities
         // The model kind the project set-up shows its SDCD fields for.
         SDCD,
         // The kinds of model the framework works on: the project itself, a global FE model, a local one.
-        Project, GlobalModel, LocalModel
+        Project, GlobalModel, LocalModel,
+        // The OT local load case screen's model kinds: a fatigue (embedded ballast) model and a
+        // cargo tank model of the CCP (its shear force targets add the machinery room and slop tank).
+        LDSF, LDCC
     }
 
     /// <summary>

@@ -386,6 +386,17 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 get { return ApplicationUtilities.SelectedSTF4Mod(CurrentProcess.processMaster); }
             }
+
+            // The OT local load case screen's names for the hull type and the rule version.
+            public HullType HullForm
+            {
+                get { return HullType; }
+            }
+
+            public EnumRuleVersions RuleYear
+            {
+                get { return ConstructionYear; }
+            }
         }
     }
 
@@ -404,10 +415,8 @@ namespace Csrs.LoadsModule.ViewModels
         /// <summary>The load case screen over the model generates the engine's strength patterns and cases.</summary>
         public static void GenerateRuleLoadPatternLoadCases(LoadCaseControlModel model)
         {
-            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
-            screen.LoadCaseControlModel = model;
-            screen.GenerateOT_LoadPatterns(LDCSAnalysisType.Strength.ToString());
-            screen.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
+            model.GenerateOT_LoadPatterns();
+            model.GenerateOT_LoadCases();
         }
 
         /// <summary>The pressure load case data of the earlier patterns goes.</summary>
@@ -547,6 +556,137 @@ namespace Csrs.LoadsModule.ViewModels
         public static void DesactivateNavigationButton(DACProcessMasterData processMaster)
         {
             Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.INavigation>("LoadsModuleTaskNavigation").UnSelect();
+        }
+    }
+}
+
+namespace Csrs.LoadsModule.ViewModels
+{
+    /// <summary>
+    /// The activated model as the OT local load case screen reaches it (its "modeling controller"):
+    /// the process master, the load case control models, the global FE model and the project's ship.
+    /// </summary>
+    public static class ModelingController
+    {
+        public static ModelInstance GetModelInstance()
+        {
+            return new ModelInstance();
+        }
+
+        public static System.Collections.ObjectModel.ObservableCollection<LoadCaseControlModel> LoadCaseControlModels
+        {
+            get { return Csrs.DataModel.DataModelService.LoadCaseControlModel; }
+        }
+
+        public sealed class ModelInstance
+        {
+            public DACProcessMasterData processMaster
+            {
+                get { return DACWrapperInstance.Instance.processMaster; }
+            }
+
+            public LoadCaseControlModel LoadCaseControlModel
+            {
+                get { return Csrs.DataModel.DataModelService.CurrentLoadCaseControlModel; }
+            }
+
+            public Csrs.DataModel.Entities.FEDataModel GlobalModel
+            {
+                get { return Csrs.DataModel.DataModelService.FEDataModel.GlobalModel; }
+            }
+
+            /// <summary>The kind of the model the application has selected (as DataAccessCommonUtil.GetModelSource).</summary>
+            public Csrs.Common.Base.DataAttribute<Csrs.Common.CommonEntities.ModelType> ModelType
+            {
+                get { return new Csrs.Common.Base.DataAttribute<Csrs.Common.CommonEntities.ModelType>(ModelComponentEntity.GetInstance().SelectedModel.ModelType); }
+            }
+
+            public CurrentModel.CurrentProjectInfo GlobalSessionInfoData
+            {
+                get { return CurrentModel.CurrentProject; }
+            }
+
+            /// <summary>The modeler's command line for the OT load case control (the OT Patran call).</summary>
+            public string GetModelerInputString()
+            {
+                return DACWrapperInstance.Instance.ConstructOTPatranCall();
+            }
+        }
+    }
+
+    /// <summary>The session's analysis as the OT local load case screen asks it: fatigue when the activated model's analysis includes it.</summary>
+    public sealed class SessionInfo
+    {
+        public static SessionInfo Instance { get; } = new SessionInfo();
+
+        public Csrs.Common.Base.DataAttribute<bool> IsFatigue
+        {
+            get
+            {
+                LDCSAnalysisType type = Csrs.DataModel.DataModelService.CurrentLoadCaseControlModel.AnalysisType.Value;
+                return new Csrs.Common.Base.DataAttribute<bool>(type == LDCSAnalysisType.Fatigue || type == LDCSAnalysisType.Both);
+            }
+        }
+    }
+
+    /// <summary>The LDCS system configuration the OT local load case screen reads on arrival.</summary>
+    public sealed class SystemConfigurationManager
+    {
+        public static SystemConfigurationManager Instance { get; } = new SystemConfigurationManager();
+
+        public SystemConfigurationManager systemConfigurationOperationWrapper
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// Fills the control model's loading case input from the process master (as the BC screen's
+        /// arrival does) and tells whether the project is configured as an oil tanker (Patran's
+        /// OilTankerA: any ship but a bulk carrier, see SocketServicesForms.IsPatranShipType).
+        /// </summary>
+        public void LDCSSystemConfigurationIsOilTankerALDCS(DACProcessMasterData processMaster, LoadCaseControlModel model, ref bool isOilTankerA)
+        {
+            processMaster.ldcsDataIntegration.GetLoadingCaseInputProps(model);
+            isOilTankerA = ApplicationUtilities.SelectedShipType(processMaster) != ShipType.BulkCarrier;
+        }
+    }
+
+    /// <summary>The LDCS input writes the OT local load case screen makes when it is left (those of the BC screen).</summary>
+    public sealed class LDCSInputWrapper
+    {
+        public static LDCSInputWrapper Instance { get; } = new LDCSInputWrapper();
+
+        public void UpdateLoadCases(DACProcessMasterData processMaster, ref List<LoadCaseData> loadCaseData)
+        {
+            UpdatePatterns.InitUpdate(processMaster, ref loadCaseData);
+        }
+
+        public void InsertOrReplaceLoadCaseData(DACProcessMasterData processMaster, ref List<LoadCaseData> loadCaseData)
+        {
+            UploadPatterns.InitUpload(processMaster, ref loadCaseData);
+        }
+    }
+}
+
+namespace Csrs.LoadsModule.ViewModels
+{
+    /// <summary>The OT pattern and case generation as the OT local load case screen asks its control model for it.</summary>
+    public static class LoadCaseControlModelGeneration
+    {
+        /// <summary>The model's strength patterns become the engine's OT patterns (the OT load case screen's generator).</summary>
+        public static void GenerateOT_LoadPatterns(this LoadCaseControlModel model)
+        {
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            screen.LoadCaseControlModel = model;
+            screen.GenerateOT_LoadPatterns(LDCSAnalysisType.Strength.ToString());
+        }
+
+        /// <summary>The model's strength cases become the engine's OT cases.</summary>
+        public static void GenerateOT_LoadCases(this LoadCaseControlModel model)
+        {
+            var screen = (LoadCaseViewModel)Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.Common.Interfaces.IViewModel>("LoadCaseViewModel");
+            screen.LoadCaseControlModel = model;
+            screen.GenerateOT_LoadCases(LDCSAnalysisType.Strength.ToString());
         }
     }
 }

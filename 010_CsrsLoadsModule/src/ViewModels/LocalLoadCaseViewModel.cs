@@ -25,10 +25,12 @@ using Csrs.Common;
 using Csrs.LDCSDataAccessWrapper;
 using Csrs.Interfaces;
 using static Csrs.Stage2.Common.ViewInterfaces.SocketServices;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
+using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
-    public class LocalLoadCaseViewModel : BaseViewModel
+    public partial class LocalLoadCaseViewModel : BaseViewModel
     {        
         private ISocketServices m_SocketService;
         LoadCaseControlModel m_LoadCaseControlModel = new LoadCaseControlModel();
@@ -52,7 +54,7 @@ namespace Csrs.LoadsModule.ViewModels
         List<KeyValuePair<string, string>> m_lstSWBMADJ = new List<KeyValuePair<string, string>>();
         ObservableCollectionExtention<TaskItem> m_lstAnalysisType = new ObservableCollectionExtention<TaskItem>();
         ObservableCollectionExtention<TaskItem> m_lstOTManualLoadingCondtn = new ObservableCollectionExtention<TaskItem>();
-        OTLoadingManual parentOTManualLoading = OTLoadingManual.ONLY_PILOT;
+        OTLoadingManual parentOTManualLoading = OTLoadingManual.NAOTLMD;
         private delegate void PropChngDelagte(NotifyCollectionChangeEventArgs e);
         Dictionary<string, PropChngDelagte> m_PropertyChangedDecisions = new Dictionary<string, PropChngDelagte>();
 
@@ -278,10 +280,10 @@ namespace Csrs.LoadsModule.ViewModels
                 this.m_lstAnalysisType.Clear();
                 LoadCaseControlModel.AnalysisTypes.Clear();
                 Array arr = Enum.GetValues(typeof(LDCSAnalysisType));
-                // Skips the first and last values of LDCSAnalysisType, so only the ones between
-                // them are offered. LDCSEnumValue takes the loop index, so each option's enum
-                // value is taken to be its position in the enum.
-                for (int i = 1; i < arr.Length - 1; i++)
+                // Starts after None and stops before Both, so Strength and Fatigue are offered
+                // (ticking both gives Both). LDCSEnumValue takes the loop index, so each option's
+                // enum value is taken to be its position in the enum.
+                for (int i = 1; i < (int)LDCSAnalysisType.Both; i++)
                 {
                     var loadTyp = new TaskItem()
                     {
@@ -340,19 +342,19 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void PopulateOTManualLoadingOptions()
         {
-            if (ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.OIL_TANKER &&
-                ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm == HullType.ClosedAftAndForward)
+            if (ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.DHOT &&
+                ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm == HullType.DoubleHull)
             {
                 IsFatigueButtonVisible = true;
 
                 // The user-defined option is added only once per model, so repeated navigation
                 // does not add it again.
-                if (!LoadCaseControlModel.OTManualLoadingConditions.Any(x => x.LDCSEnumValue.Equals((int)OTLoadingManual.USER_DEFINED)))
+                if (!LoadCaseControlModel.OTManualLoadingConditions.Any(x => x.LDCSEnumValue.Equals((int)OTLoadingManual.AOTLMD2020)))
                 {
                     TaskItem loadTyp = new TaskItem()
                     {
                         DisplayName = ((LocalizeAttribute)(Enum.GetValues(typeof(OTLoadingManual)).GetValue(4).GetType().GetField(Enum.GetValues(typeof(OTLoadingManual)).GetValue(4).ToString()).GetCustomAttributes(typeof(LocalizeAttribute), false))[0]).text,
-                        LDCSEnumValue = (int)OTLoadingManual.USER_DEFINED,
+                        LDCSEnumValue = (int)OTLoadingManual.AOTLMD2020,
                     };
                     loadTyp.PropertyChanged += new PropertyChangedEventHandler(OTManualOptionChanged);
                     m_lstOTManualLoadingCondtn.Add(loadTyp);
@@ -362,14 +364,14 @@ namespace Csrs.LoadsModule.ViewModels
                 // From the 2020 rule year onward, options 1 and 2 are hidden and option 3 is
                 // shown. Before that year it is the other way round. The list must hold at least
                 // four items for this indexing to work.
-                if ((int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= (int)RuleYear.RuleYearVer2020)
+                if ((int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= (int)EnumRuleVersions.July_2020)
                 {
                     LoadCaseControlModel.OTManualLoadingConditions[1].IsVisible = false;
                     LoadCaseControlModel.OTManualLoadingConditions[2].IsVisible = false;
                     LoadCaseControlModel.OTManualLoadingConditions[3].IsVisible = true;
                     // Option 3 was set visible just above, so this condition is false here and the
                     // deselect never runs.
-                    if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.FATIGUE && !LoadCaseControlModel.OTManualLoadingConditions[3].IsVisible)
+                    if (LoadCaseControlModel.AnalysisType.Value == LDCSAnalysisType.Fatigue && !LoadCaseControlModel.OTManualLoadingConditions[3].IsVisible)
                     {
                         LoadCaseControlModel.OTManualLoadingConditions[3].Selected = false;
                     }
@@ -479,10 +481,10 @@ namespace Csrs.LoadsModule.ViewModels
         {
             bool isPattern = LoadCaseControlModel.LoadPattern.Any();
             bool isBallastPattern = LoadCaseControlModel.LoadPatternForFatigue.Any();
-            bool isAnaAll = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.STRENGTH) ||
-                LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.FATIGUE_AND_STRENGTH);
-            bool isBothAnaAndBallast = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.FATIGUE)
-                || LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.FATIGUE_AND_STRENGTH);
+            bool isAnaAll = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Strength) ||
+                LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Both);
+            bool isBothAnaAndBallast = LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Fatigue)
+                || LoadCaseControlModel.AnalysisType.Value.Equals(LDCSAnalysisType.Both);
             // Strength controls need a strength-type analysis and at least one strength pattern.
             // Fatigue controls need a fatigue-type analysis and at least one fatigue pattern.
             IsStrengthEnabled = isAnaAll & isPattern;
@@ -492,9 +494,9 @@ namespace Csrs.LoadsModule.ViewModels
             // The 2020 panel is shown only for closed aft-and-forward oil tankers with a rule year
             // value of 7 or more. PopulateOTManualLoadingOptions uses RuleYearVer2020 for its own
             // comparison.
-            if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.OIL_TANKER &&
+            if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.DHOT &&
                 ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm == 
-                            HullType.ClosedAftAndForward) &&
+                            HullType.DoubleHull) &&
                                 (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= 7)
             {
                 IsRuleYearVer2020 = Visibility.Visible;
@@ -514,17 +516,17 @@ namespace Csrs.LoadsModule.ViewModels
         public void GeneratePatterns(AnalysisType aType)
         {
             var _analysistype = "";
-            if (aType == AnalysisType.TANKER)
+            if (aType == AnalysisType.STRENGTH)
             {
                 LoadCaseControlModel.GenerateOT_LoadPatterns();
                 LoadCaseControlModel.GenerateOT_LoadCases();
-                _analysistype = LDCSAnalysisType.STRENGTH.ToString();
+                _analysistype = LDCSAnalysisType.Strength.ToString();
 
             }
-            else if (aType == AnalysisType.BULK_CARRIER)
+            else if (aType == AnalysisType.FATIGUE)
             {
 
-                _analysistype = LDCSAnalysisType.FATIGUE.ToString();
+                _analysistype = LDCSAnalysisType.Fatigue.ToString();
                 IsFatigueEnabled = true;
             }
 
@@ -533,11 +535,11 @@ namespace Csrs.LoadsModule.ViewModels
             ActionType = _analysistype;
           
             
-            if (aType == AnalysisType.TANKER)
+            if (aType == AnalysisType.STRENGTH)
             {
                 IsStrengthEnabled = true;
             }
-            else if (aType == AnalysisType.BULK_CARRIER)
+            else if (aType == AnalysisType.FATIGUE)
             {
                 IsFatigueEnabled = true;
             }
@@ -570,7 +572,7 @@ namespace Csrs.LoadsModule.ViewModels
             if (this.LoadCaseControlModel.LoadCaseList == null ||  this.LoadCaseControlModel.LoadCaseList.Count == 0)
             {               
                 // With no saved load cases, the previous input kind is reset to NONE.
-                LoadCaseControlModel.PrevLdcsInput.Value = AnalysisType.NONE;
+                LoadCaseControlModel.PrevLdcsInput.Value = AnalysisType.ANULL;
             }
           
             PopulateLoadCaseOptions();
@@ -580,9 +582,9 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Same visibility rule as in RefreshIsEnabled. It is set again after that call with
             // the same result.
-            if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.OIL_TANKER &&
+            if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.DHOT &&
                 ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm ==
-                            HullType.ClosedAftAndForward) &&
+                            HullType.DoubleHull) &&
                                 (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= 7)
             {
                 IsRuleYearVer2020 = Visibility.Visible;
@@ -617,7 +619,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Only the STRENGTH name selects the strength patterns. Any other text, including an
             // empty string, selects the fatigue patterns.
-            if (Analysis == LDCSAnalysisType.STRENGTH.ToString())
+            if (Analysis == LDCSAnalysisType.Strength.ToString())
             {
                 DacLoadPatterns = loadPatternList.LoadPattern;
             }
@@ -640,7 +642,7 @@ namespace Csrs.LoadsModule.ViewModels
                 lpttern.Selected.Value = dacLoadPattern.Selected.Value;
                 lpttern.UserDefinedPattern.Value = dacLoadPattern.UserDefinedPattern.Value;
                 lpttern.Sequence.Value = dacLoadPattern.Sequence.Value;
-                lpttern.LoadingCondition.Value = dacLoadPattern.LoadingCondition.Value;
+                lpttern.SelLoadCondition.Value = dacLoadPattern.SelLoadCondition.Value;
                 lpttern.EnableTag.Value = dacLoadPattern.EnableTag.Value;
 
                 lpttern.SeagoingCondition = new SeagoingCondition();
@@ -710,7 +712,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The reverse test from the source choice: only the FATIGUE name writes to the fatigue
             // list. A third value would read the fatigue patterns but overwrite the strength ones.
-            if (Analysis == LDCSAnalysisType.FATIGUE.ToString())
+            if (Analysis == LDCSAnalysisType.Fatigue.ToString())
             {
                 LoadCaseControlModel.LoadPatternForFatigue = UserLoadPatterns;
             }
@@ -729,7 +731,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             ObservableCollectionExtention<LoadCase> DacLoadCases = new ObservableCollectionExtention<LoadCase>();
 
-            if (Analysis == LDCSAnalysisType.STRENGTH.ToString())
+            if (Analysis == LDCSAnalysisType.Strength.ToString())
             {
                 DacLoadCases = loadCaseList.LdcsLoadCases;
             }
@@ -750,7 +752,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // Same asymmetry as for patterns. Any value other than STRENGTH or FATIGUE reads the
             // fatigue cases and stores them as strength cases.
-            if (Analysis == LDCSAnalysisType.FATIGUE.ToString())
+            if (Analysis == LDCSAnalysisType.Fatigue.ToString())
             {
                 LoadCaseControlModel.LdcsFatigueLoadCases = UserLoadCases;
             }

@@ -35,6 +35,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         /// <summary>The text under the name the yielding screen reads it by.</summary>
         public string Key => Description;
         public string Value => Description;
+        public string text => Description;
 
         public static implicit operator string(LocalizeAttribute attribute)
         {

@@ -252,7 +252,15 @@ namespace Csrs.DataModelEntities.Model
 
         [Newtonsoft.Json.JsonIgnore]
         public string fullResult { get { return TankContent; } set { TankContent = value; } }
-    }
+    
+        // The OT local load case screen's names: contents defined (filled), fill at sea (the tank's
+        // fill) and in harbour, volume capacity, and whether the payload is symmetric.
+        public DataAttribute<Boolean> IsContentsDefined { get { return IsFilled; } }
+        public DataAttribute<double> SeagoingFill { get { return FillPercentage; } set { FillPercentage = value; } }
+        public DataAttribute<double> HarborFill { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> VolCapacity { get; set; } = new DataAttribute<double>();
+        public DataAttribute<Boolean> IsPayloadLeftRightSymmetric { get; } = new DataAttribute<Boolean>(true);
+}
 
 
 

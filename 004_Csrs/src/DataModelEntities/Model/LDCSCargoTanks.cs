@@ -262,7 +262,15 @@ namespace Csrs.DataModelEntities.Model
 
         [Newtonsoft.Json.JsonIgnore]
         public string fullResult { get { return TankContent; } set { TankContent = value; } }
-    }
+    
+        // The OT local load case screen's names: contents defined (filled), densities at sea (the
+        // tank's density), in harbour and the payload's maximum, and whether the payload is symmetric.
+        public DataAttribute<Boolean> isContentsDefined { get { return IsFilled; } }
+        public DataAttribute<double> SeagoingDensity { get { return Density; } set { Density = value; } }
+        public DataAttribute<double> HarborDensity { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> MaximumAllowablePayloadDensity { get; set; } = new DataAttribute<double>();
+        public DataAttribute<Boolean> IsPayloadLeftRightSymmetric { get; } = new DataAttribute<Boolean>(true);
+}
 
 
 

@@ -20,6 +20,7 @@ namespace Csrs.DataModelEntities.Model
         public ObservableCollectionExtention<LoadPattern> LoadPattern
         {
             get { return LoadPatterns; }
+            set { LoadPatterns = value; }
         }
 
         public ObservableCollectionExtention<TaskItem> TaskItem

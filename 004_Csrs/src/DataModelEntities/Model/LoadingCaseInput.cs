@@ -40,6 +40,8 @@ namespace Csrs.DataModelEntities.Model {
 
         /// <summary>The analysis type, as the load case control screens name it.</summary>
         public ModelEnum.AnalysisType AType { get { return Analysistype; } set { Analysistype = value; } }
+        /// <summary>The analysis type of the input, as the OT local load case screen resets it (PrevLdcsInput.Value).</summary>
+        public ModelEnum.AnalysisType Value { get { return Analysistype; } set { Analysistype = value; } }
 
         /// <summary>The analysis type the user ticked on the load case control screen.</summary>
         public Csrs.Common.CommonEntities.Enumeration.LDCSAnalysisType LDCSAnalysisType { get; set; }

@@ -138,5 +138,11 @@ namespace Csrs.DataModelEntities.Model
         public string AbrevText { get; set; }
         public bool IncludeRestoringForce { get; set; }
         public string ClassNotation { get; set; }
-    }
+    
+        // The OT local load case screen's names: the option's label, its tick and its enum value.
+        public string DisplayName { get { return Name; } set { Name = value; } }
+        public bool Selected { get { return IsSet; } set { IsSet = value; } }
+        public int LDCSEnumValue { get { return Value; } set { Value = value; } }
+        public bool IsEnable { get { return IsEnabled; } set { IsEnabled = value; } }
+}
 }
