@@ -56,13 +56,14 @@ namespace Csrs.LoadsModule
             // name alone. The name string must match the one used to ask for the view.
             // ContainerControlledLifetimeManager keeps one instance per container, so the view
             // keeps its state between visits.
-            // The BC load case control view and the OT local load case view are out of the build (the csproj gives why); their registrations wait behind LOADS_SCREENS_OUT, which nothing defines until they build.
+            // The BC load case control view is out of the build (the csproj gives why); its registration waits behind LOADS_SCREENS_OUT, which nothing defines until it builds.
             Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BCLoadCaseViewModel>("BCLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, BCLoadCaseLocalView>("BCLoadCaseLocalView");
             Container.RegisterType<object, OTLoadCaseControlView>("OTLoadCaseControlView");
             Container.RegisterType<IViewModel, LocalLoadCaseViewModel>("LocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
+            Container.RegisterType<object, OTLoadCaseLocalView>("OTLoadCaseLocalView");
             Container.RegisterType<IViewModel, CargoTankViewModel>("CargoTankViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
@@ -71,7 +72,6 @@ namespace Csrs.LoadsModule
             // model above stays a single instance.
             Container.RegisterType<object, BCLoadCaseControlView>("BCLoadCaseControlView");
 
-            Container.RegisterType<object, OTLoadCaseLocalView>("OTLoadCaseLocalView");
 #endif
             Container.RegisterType<IViewModel, LocalLoadsViewModel>("LocalLoadsViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, LocalLoadsView>("LocalLoadsView", new ContainerControlledLifetimeManager());

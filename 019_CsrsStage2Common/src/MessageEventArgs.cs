@@ -25,6 +25,7 @@ namespace Csrs.Stage2.Common
 
         public string MessageText => Message;
         public string Data => Message;
+        public string Messages => Message;
         // implemented to add reply ability after event has raised
         public string Reply { get; set; }
 

@@ -731,6 +731,12 @@ namespace Csrs.Tests
             Assert.Equal("AFT", copy.SWSF.TargetLoaction.Value);
             copy.Swbm.Sign.Value = "HOG";
             Assert.Equal("SAG", engineCase.SWBM.Sign.Value);
+
+            // The view's Fatigue check box sets the analysis: the fatigue section opens for it.
+            vm.IsFatigueEnabled = false;
+            vm.AnalysisType = ModelEnum.AnalysisType.FATIGUE;
+            Assert.True(vm.IsFatigueEnabled);
+            Assert.Equal("Fatigue", vm.ActionType);
         }
 
         [Fact]

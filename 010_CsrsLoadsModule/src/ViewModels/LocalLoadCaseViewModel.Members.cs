@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Windows;
+using System.Collections.Generic;
+using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model;
+using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -56,5 +59,47 @@ namespace Csrs.LoadsModule.ViewModels
                 LstUserDefinedLoadPatterns.Add(pattern);
             }
         }
-    }
+    
+        // The OT local load case view's names: the control model, the pattern selected in its grids
+        // and whether a strength / fatigue pattern is, the trial states of the two analyses, the
+        // strength patterns and the design wave options of the case grid.
+        public LoadCaseControlModel LoadCaseControl
+        {
+            get { return LoadCaseControlModel; }
+        }
+
+        public LoadPattern SelectedLoadPattern
+        {
+            get { return SelLoadPattern; }
+            set { SelLoadPattern = value; }
+        }
+
+        public bool SelectLoadPattern { get; set; }
+        public bool SelectFatigueLoadPattern { get; set; }
+        public bool IsTrialStatus { get; set; }
+        public bool IsFatigueTrialStatus { get; set; }
+
+        public ObservableCollectionExtention<LoadPattern> LstLoadPattern
+        {
+            get { return LoadCaseControlModel.LoadPatterns; }
+        }
+
+        public List<KeyValuePair<string, string>> LstLoadCondn
+        {
+            get { return LstStrengthEDWS; }
+        }
+
+        private AnalysisType m_AnalysisType;
+
+        /// <summary>The analysis the view's check box chose: its patterns are generated (GeneratePatterns).</summary>
+        public AnalysisType AnalysisType
+        {
+            get { return m_AnalysisType; }
+            set
+            {
+                m_AnalysisType = value;
+                GeneratePatterns(value);
+            }
+        }
+}
 }

@@ -25,6 +25,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
+using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
 
 namespace Csrs.LoadsModule.Views
 {
@@ -142,13 +143,13 @@ namespace Csrs.LoadsModule.Views
             // Stays 0 for the whole method, so the count field in the cargo block is always "0".
             int _tempTankNo = 0;
 
-            // IsActive.Value is read directly, so each tank needs a non-null IsActive wrapper
+            // IsFilled.Value is read directly, so each tank needs a non-null IsActive wrapper
             // before this message can be built.
-            if (lp.LstCargoTanks.Any(x => x.IsActive.Value))
+            if (lp.LstCargoTanks.Any(x => x.IsFilled.Value))
             {
                 foreach (LDCSCargoTanks csrsTank in lp.LstCargoTanks)
                 {
-                    if (csrsTank.IsActive.Value)
+                    if (csrsTank.IsFilled.Value)
                     {
                         // The cargo header goes out once, before the first active tank only.
                         // Example: active cargo tanks A and B give "1|0|A,1|B,1|".
@@ -170,12 +171,12 @@ namespace Csrs.LoadsModule.Views
                 _socketMessages.Append("|");
                 _socketMessages.Append(_tempTankNo.ToString() + "|");
             }
-            if (lp.LstBallastTanks.Any(x => x.IsActive.Value))
+            if (lp.LstBallastTanks.Any(x => x.IsFilled.Value))
             {
 
                 foreach (LDCSBallastTanks bt in lp.LstBallastTanks)
                 {
-                    if (cnt <= MaxNoOfTypToShow && bt.IsActive.Value)
+                    if (cnt <= MaxNoOfTypToShow && bt.IsFilled.Value)
                     {
                         // Unlike the cargo block, each active ballast tank repeats its own "1|"
                         // flag. Example: ballast tanks 3 and 5 give "1|3,2|1|5,2|".
@@ -303,7 +304,7 @@ namespace Csrs.LoadsModule.Views
             // A LoadingManual whose numeric value is 0 is treated as unset and defaults to HA each
             // time any tab is selected.
             if (Convert.ToInt32(vm.LoadCaseControl.LoadingManualOption.LoadingManual) == 0)
-                vm.LoadCaseControl.LoadingManualOption.LoadingManual = OTLoadingManual.HA;
+                vm.LoadCaseControl.LoadingManualOption.LoadingManual = OTLoadingManual.NAOTLMD;
         }
         /// <summary>
         /// Blocks only moves into "Strength Load Cases ", and only while IsLoadCaseDirty(false) is
@@ -591,7 +592,7 @@ namespace Csrs.LoadsModule.Views
             // this is the only place that assigns them.
             newLoadCase.LoadingCombinationID.Value = vm.LoadCaseControl.NextLoadCaseID;
 
-            newLoadCase.IsUserDefined.Value = true;
+            newLoadCase.IsUserDefined = true;
             newLoadCase.LoadPatternID.Value = loadPatternID;
 
             // Reads vm.LstLoadPattern, not LoadCaseControl.LstLoadPattern. First() throws if no
@@ -745,7 +746,7 @@ namespace Csrs.LoadsModule.Views
         {
             var vm = base.DataContext as LocalLoadCaseViewModel;
 
-            ObservableCollection<object> itemsCollection = ((CsrsXamDataGrid)sender).SelectedDataItems;
+            ObservableCollection<object> itemsCollection = (ObservableCollection<object>)((CsrsXamDataGrid)sender).SelectedDataItems;
             if (itemsCollection.Count > 0)
             {
                 // Assumes the selected item is a LoadPattern. Any other item gives null, and the
@@ -762,7 +763,7 @@ namespace Csrs.LoadsModule.Views
         private void xdg_OilTankerStrengthLoadCases_SelectedItemsChanged(object sender, Infragistics.Windows.DataPresenter.Events.SelectedItemsChangedEventArgs e)
         {
             var vm = base.DataContext as LocalLoadCaseViewModel;
-            ObservableCollection<object> itemsCollection = ((CsrsXamDataGrid)sender).SelectedDataItems;
+            ObservableCollection<object> itemsCollection = (ObservableCollection<object>)((CsrsXamDataGrid)sender).SelectedDataItems;
             if (itemsCollection.Count > 0)
             {
                 LoadCase loadCase = itemsCollection.FirstOrDefault() as LoadCase;
@@ -789,7 +790,7 @@ namespace Csrs.LoadsModule.Views
         {
             var vm = base.DataContext as LocalLoadCaseViewModel;
 
-            ObservableCollection<object> itemsCollection = ((CsrsXamDataGrid)sender).SelectedDataItems;
+            ObservableCollection<object> itemsCollection = (ObservableCollection<object>)((CsrsXamDataGrid)sender).SelectedDataItems;
             if (itemsCollection.Count > 0)
             {
                 LoadPattern loadPattern = itemsCollection.FirstOrDefault() as LoadPattern;
@@ -804,7 +805,7 @@ namespace Csrs.LoadsModule.Views
         private void xdg_OTFatigueLoadCases_SelectedItemsChanged(object sender, Infragistics.Windows.DataPresenter.Events.SelectedItemsChangedEventArgs e)
         {
             var vm = base.DataContext as LocalLoadCaseViewModel;
-            ObservableCollection<object> itemsCollection = ((CsrsXamDataGrid)sender).SelectedDataItems;
+            ObservableCollection<object> itemsCollection = (ObservableCollection<object>)((CsrsXamDataGrid)sender).SelectedDataItems;
             if (itemsCollection.Count > 0)
             {
                 LoadCase loadCase = itemsCollection.FirstOrDefault() as LoadCase;
@@ -847,7 +848,7 @@ namespace Csrs.LoadsModule.Views
                 cb.IsChecked = false;
                 isValid = false;
             }
-            else if (scale.ToString() == LDCSAnalysisType.STRENGTH.ToString())
+            else if (scale.ToString() == LDCSAnalysisType.Strength.ToString())
             {
                 // A strength global model rejects any toggle while a strength trial is running,
                 // and rejects checking Fatigue.
@@ -857,7 +858,7 @@ namespace Csrs.LoadsModule.Views
                     isValid = false;
                 }
             }
-            else if (scale.ToString() == LDCSAnalysisType.FATIGUE.ToString())
+            else if (scale.ToString() == LDCSAnalysisType.Fatigue.ToString())
             {
                 if (vm.IsFatigueTrialStatus || (cb.IsChecked == true && cb.Content.ToString() == "Strength"))
                 {
@@ -865,7 +866,7 @@ namespace Csrs.LoadsModule.Views
                     isValid = false;
                 }
             }
-            else if (scale.ToString() == LDCSAnalysisType.NONE.ToString())
+            else if (scale.ToString() == LDCSAnalysisType.None.ToString())
             {
 
                 // A NONE global model rejects every toggle of Strength or Fatigue.
@@ -901,7 +902,7 @@ namespace Csrs.LoadsModule.Views
                     {
                         vm.LoadCaseControl.LstTasks[1].IsVisible = false;
                         vm.LoadCaseControl.LstTasks[2].IsVisible = false;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                             vm.LoadCaseControl.LstTasks[3].IsVisible = false;
                     }
                 }
@@ -916,7 +917,7 @@ namespace Csrs.LoadsModule.Views
                         bool task2Visible = PathManager.LoadCaseControlModel.Where(x => x.ID.Value == parent.ID.Value).FirstOrDefault().LstTasks[2].IsVisible;
                         vm.LoadCaseControl.LstTasks[1].IsVisible = task1Visible;
                         vm.LoadCaseControl.LstTasks[2].IsVisible = task2Visible;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                         {
                             bool task3Visible = PathManager.LoadCaseControlModel.Where(x => x.ID.Value == parent.ID.Value).FirstOrDefault().LstTasks[3].IsVisible;
                             vm.LoadCaseControl.LstTasks[3].IsVisible = task3Visible;
@@ -942,16 +943,16 @@ namespace Csrs.LoadsModule.Views
 
                     // Unchecking fatigue hides and disables the tasks only when the parent
                     // analysis type is NONE.
-                    if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.NONE && vm.LoadCaseControl.LstTasks.Count > 1)
+                    if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.None && vm.LoadCaseControl.LstTasks.Count > 1)
                     {
                         vm.LoadCaseControl.LstTasks[1].IsVisible = false;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                             vm.LoadCaseControl.LstTasks[3].IsVisible = false;
                         else
                             vm.LoadCaseControl.LstTasks[2].IsVisible = false;
 
                         vm.LoadCaseControl.LstTasks[1].IsEnabled = false;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                             vm.LoadCaseControl.LstTasks[3].IsEnabled = false;
                         else
                             vm.LoadCaseControl.LstTasks[2].IsEnabled = false;
@@ -959,16 +960,16 @@ namespace Csrs.LoadsModule.Views
                 }
                 if (cb.IsChecked.Value)
                 {
-                    if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.FATIGUE && vm.LoadCaseControl.LstTasks.Count > 1)
+                    if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.Fatigue && vm.LoadCaseControl.LstTasks.Count > 1)
                     {
                         vm.LoadCaseControl.LstTasks[1].IsVisible = false;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                             vm.LoadCaseControl.LstTasks[3].IsVisible = false;
                         else
                             vm.LoadCaseControl.LstTasks[2].IsVisible = false;
 
                         vm.LoadCaseControl.LstTasks[1].IsEnabled = false;
-                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.OIL_TANKER && PathManager.ActiveShip.HullInfo.HullType == HullType.DOUBLE_HULL && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.INTEGRAL_ASYM_DBL_BOTTOM)
+                        if (PathManager.ActiveShip.ShipInfo.ShipType == ShipType.DHOT && PathManager.ActiveShip.HullInfo.HullType == HullType.DoubleHull && Utility.GetEnumValue<HullType>(PathManager.ActiveShip.HullTypeName) >= HullType.DoubleHull)
                             vm.LoadCaseControl.LstTasks[3].IsEnabled = false;
                         else
                             vm.LoadCaseControl.LstTasks[2].IsEnabled = false;
@@ -983,7 +984,7 @@ namespace Csrs.LoadsModule.Views
             var globalLoadCaseControl = PathManager.LoadCaseControlModel.Where(x => x.ID.Value == globalModel.ID.Value).FirstOrDefault();
             // Strength keeps only load data of type 2, and every other type keeps type 1. BOTH
             // then replaces that result with the unfiltered list.
-            if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.STRENGTH)
+            if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.Strength)
             {
                 vm.LoadCaseControl.LstLoadCaseData = LoadCaseDataProvider.GetLoadCaseData(vm.LoadCaseControl.ParentFE.AnalaysisType.ToString(), globalLoadCaseControl.LstLoadCaseData.Where(x => x.LoadType == 2).ToList());
             }
@@ -991,7 +992,7 @@ namespace Csrs.LoadsModule.Views
             {
                 vm.LoadCaseControl.LstLoadCaseData = LoadCaseDataProvider.GetLoadCaseData(vm.LoadCaseControl.ParentFE.AnalaysisType.ToString(), globalLoadCaseControl.LstLoadCaseData.Where(x => x.LoadType == 1).ToList());
             }
-            if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.BOTH)
+            if (vm.LoadCaseControl.ParentFE.AnalaysisType == LDCSAnalysisType.Both)
             {
                 vm.LoadCaseControl.LstLoadCaseData = LoadCaseDataProvider.GetLoadCaseData(vm.LoadCaseControl.ParentFE.AnalaysisType.ToString(), globalLoadCaseControl.LstLoadCaseData).ToList();
             }

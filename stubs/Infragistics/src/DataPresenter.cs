@@ -1060,6 +1060,7 @@ public AllowFieldFixing AllowFixing { get; set; }
     public struct FieldLength
     {
         public FieldLength(double value) { Value = value; }
+        public FieldLength(FieldLength length) { Value = length.Value; IsAuto = length.IsAuto; }
         public double Value { get; private set; }
 
         /// <summary>Sized to the content: no fixed size.</summary>
@@ -1106,6 +1107,11 @@ public AllowFieldFixing AllowFixing { get; set; }
     /// <summary>Whether the record filters look at all records or only the ones in view.</summary>
     public enum FilterEvaluationMode { Auto, AllRecords, UseCollectionView }
 
+}
+
+// The record filter conditions, in the controls namespace where callers name them.
+namespace Infragistics.Windows.Controls
+{
     public enum ComparisonOperator { Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Contains, DoesNotContain, StartsWith, EndsWith, Like }
 
     /// <summary>A condition a record filter holds.</summary>
@@ -1126,6 +1132,12 @@ public AllowFieldFixing AllowFixing { get; set; }
 
         public object Value { get; private set; }
     }
+
+}
+
+namespace Infragistics.Windows.DataPresenter
+{
+    using Infragistics.Windows.Controls;
 
     /// <summary>The conditions a field's values are filtered by.</summary>
     public class RecordFilter

@@ -47,6 +47,14 @@ namespace System.Windows.Input
     public class MouseButtonEventArgs : MouseEventArgs
     {
     }
+
+    /// <summary>Asks the commands to re-check whether they can run; the tests bind no command source.</summary>
+    public static class CommandManager
+    {
+        public static void InvalidateRequerySuggested()
+        {
+        }
+    }
 }
 
 namespace System.Windows

@@ -17,6 +17,13 @@ namespace Csrs.DataModel.Entities
             get { return ModelId.Value; }
         }
 
+        /// <summary>The model's id as the OT local load case view names it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<int> ID
+        {
+            get { return ModelId; }
+        }
+
         /// <summary>The model's kind.</summary>
         public DataAttribute<Csrs.Common.CommonEntities.Enumeration.ModelType> ModelType
         {

@@ -260,6 +260,7 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<double> HarborFill { get; set; } = new DataAttribute<double>();
         public DataAttribute<double> VolCapacity { get; set; } = new DataAttribute<double>();
         public DataAttribute<Boolean> IsPayloadLeftRightSymmetric { get; } = new DataAttribute<Boolean>(true);
+        public DataAttribute<string> TankNumber { get { return TankName; } }
 }
 
 

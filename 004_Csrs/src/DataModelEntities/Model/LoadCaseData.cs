@@ -338,6 +338,12 @@ namespace Csrs.DataModelEntities.Model
             get { return AnalysisType; }
         }
 
+        /// <summary>The stage under the OT local load case view's name.</summary>
+        public int LoadType
+        {
+            get { return Stage; }
+        }
+
         /// <summary>The plates the case's data applies to: net for a fatigue case (stage 1), gross for a strength case.</summary>
         public Csrs.Common.CommonEntities.Enumeration.ApplicationType ApplicationType
         {

@@ -20,6 +20,26 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore] public ObservableCollectionExtention<LoadPattern> LoadPatternForFatigue { get { return FatigueLoadPatterns; } set { FatigueLoadPatterns = value; } }
         [JsonIgnore] public ObservableCollectionExtention<LoadCase> LdcsLoadCases { get { return LoadCases; } set { LoadCases = value; } }
         [JsonIgnore] public ObservableCollectionExtention<LoadCase> LdcsFatigueLoadCases { get { return FatigueLoadCases; } set { FatigueLoadCases = value; } }
+
+        // The OT local load case view's names: the manual loading options (its tasks), the patterns
+        // and cases, the model's id, its analysis (that of its FE model), the next user case's id,
+        // the loading manual chosen, and the checks and clears of its patterns and cases.
+        [JsonIgnore] public ObservableCollectionExtention<TaskItem> LstTasks { get { return lstOTManualLoadingCondtn; } }
+        [JsonIgnore] public ObservableCollectionExtention<LoadPattern> LstLoadPattern { get { return LoadPatterns; } }
+        [JsonIgnore] public ObservableCollectionExtention<LoadCase> LstLoadCase { get { return LoadCases; } }
+        [JsonIgnore] public ObservableCollectionExtention<LoadPattern> LstFatigueLoadPattern { get { return FatigueLoadPatterns; } }
+        [JsonIgnore] public ObservableCollectionExtention<LoadCase> LstFatigueLoadCase { get { return FatigueLoadCases; } }
+        [JsonIgnore] public DataAttribute<int> ID { get { return ModelId; } }
+        [JsonIgnore] public LoadCaseControlModel ParentFE { get { return this; } }
+        [JsonIgnore] public LDCSAnalysisType AnalaysisType { get { return AnalysisType.Value; } }
+        [JsonIgnore] public int NextLoadCaseID { get { return MaxUserLoadCaseID + 1; } set { MaxUserLoadCaseID = value - 1; } }
+        [JsonIgnore] public LoadCaseControlModel LoadingManualOption { get { return this; } }
+        [JsonIgnore] public OTLoadingManual LoadingManual { get { return OTManualLoading.Value; } set { OTManualLoading.Value = value; } }
+
+        /// <summary>True when a load case is in error (ValidateLoadCases' sense).</summary>
+        public bool IsLoadCaseDirty(bool allowNavigate) { return ValidateLoadCases(allowNavigate); }
+
+        public void ClearLoadPatterns() { ClearPatterns(); }
     }
 
     /// <summary>
@@ -30,13 +50,33 @@ namespace Csrs.DataModelEntities.Model
     {
         [JsonIgnore] public DataAttribute<string> DisplayName { get { return LoadPatternID; } }
         [JsonIgnore] public DataAttribute<int> Sequence { get { return ID; } }
-        public DataAttribute<bool> Selected { get; } = new DataAttribute<bool>(false);
+        [JsonIgnore] public DataAttribute<string> LoadingPattern { get { return LoadPatternID; } }
+        [JsonIgnore] public DataAttribute<bool> Selected { get { return IsRuleDefined; } }
+        [JsonIgnore] public DataAttribute<bool> IsSelected { get { return IsRuleDefined; } }
+        [JsonIgnore] public bool IsVisible { get { return !IsHidden; } }
+        [JsonIgnore] public DataAttribute<float> LoadingPatternDraft { get { return Draught.FEM; } }
+        public DataAttribute<string> ContentType { get; } = new DataAttribute<string>();
+        public PatternHeading Heading { get; } = new PatternHeading();
+        public HullGirderLoadFactor BendingMoment { get; } = new HullGirderLoadFactor();
+        public HullGirderLoadFactor ShearForce { get; } = new HullGirderLoadFactor();
         public DataAttribute<bool> UserDefinedPattern { get; } = new DataAttribute<bool>(false);
         public DataAttribute<bool> EnableTag { get; } = new DataAttribute<bool>(true);
         public bool IsHidden { get; set; }
         public SeagoingCondition SeagoingCondition { get; set; } = new SeagoingCondition();
         public HarbourCondition HarbourCondition { get; set; } = new HarbourCondition();
         public HullGirderTargets HullGirderTargets { get; set; } = new HullGirderTargets();
+    }
+
+    /// <summary>The wave heading of a pattern's loads.</summary>
+    public class PatternHeading
+    {
+        public DataAttribute<double> Angle { get; } = new DataAttribute<double>();
+    }
+
+    /// <summary>The factor a pattern applies to a hull girder load (bending moment or shear force).</summary>
+    public class HullGirderLoadFactor
+    {
+        public DataAttribute<double> Factor { get; } = new DataAttribute<double>(1.0);
     }
 
     /// <summary>A pattern's loading condition: its stability values, tank contents and remarks.</summary>
@@ -82,6 +122,15 @@ namespace Csrs.DataModelEntities.Model
         [JsonIgnore] public DataAttribute<string> DisplayName { get { return LoadCaseName; } }
         [JsonIgnore] public DataAttribute<int> HoldNo { get { return HoldID; } }
         [JsonIgnore] public DataAttribute<LDCSAnalysisType> ActionType { get { return AnalysisType; } }
+        [JsonIgnore] public DataAttribute<int> LoadingCombinationID { get { return LoadCaseID; } }
+        [JsonIgnore] public DataAttribute<float> LoadingPatternDraft { get { return Draught; } }
+        public DataAttribute<string> TankContent { get; } = new DataAttribute<string>();
+        public DataAttribute<double> LoadHeading { get; } = new DataAttribute<double>();
+        public DataAttribute<double> HullGirderBM { get; } = new DataAttribute<double>();
+        public DataAttribute<double> HullGirderSF { get; } = new DataAttribute<double>();
+        public MultiplicationFactors MultiplicationFactors { get; set; } = new MultiplicationFactors();
+        public bool IsMirrorPlaneSymmetricLC { get; set; }
+        public LoadingConditionItem SelLoadingCondition { get; set; } = new LoadingConditionItem();
         public DataAttribute<bool> Selected { get; } = new DataAttribute<bool>(false);
         public DataAttribute<string> AppliedHold { get; } = new DataAttribute<string>();
         public DataAttribute<double> BendMoment { get; } = new DataAttribute<double>();
@@ -113,5 +162,15 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<double> Target { get { return ShearForce.Calculated; } }
         public DataAttribute<string> AdjReqd { get { return ShearForce.ADJ; } }
         public DataAttribute<string> TargetLocation { get { return ShearForce.TargetLoaction; } }
+    }
+
+    /// <summary>A user case's load multiplication factors (a new case is given an empty set; nothing reads them).</summary>
+    public class MultiplicationFactors
+    {
+    }
+
+    /// <summary>The loading condition a user case is given (a new case gets an empty one; nothing reads it).</summary>
+    public class LoadingConditionItem
+    {
     }
 }

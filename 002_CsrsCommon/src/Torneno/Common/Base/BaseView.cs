@@ -58,6 +58,12 @@ namespace Csrs.Common.Base
             this.Unloaded += ViewBase_UnLoaded;
             this.GotFocus += BaseView_GotFocus;
         }
+
+        /// <summary>The form the views given their container, navigation mediator and event aggregator call (none of the three is kept).</summary>
+        public BaseView(IUnityContainer container, INavigationMediator navMediator, Microsoft.Practices.Prism.Events.IEventAggregator eventAggregator)
+            : this()
+        {
+        }
         #endregion Contructors
 
         public static double DefaultWidthPercent
