@@ -30,6 +30,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] Bar, [Localize("None")] Plating, [Localize("None")] INNERPLATING,
         // The unstiffened (flat) plating the plate buckling check tells apart.
-        [Localize("None")] Flat
+        [Localize("None")] Flat,
+        // The ultimate strength's name for the longitudinally stiffened panels it identifies stiffened plates on.
+        PSP = Longitudinal
     }
 }

@@ -15,6 +15,11 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class BulkheadFrameTableModel : BaseItem
     {
+        /// <summary>The tanker's transverse bulkheads (the centre tanks' table) and the bulker's frame table, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable TankerFrameTable => BHDDHOTInfo?.CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkerFrameModel => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameTable => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<BHDFrameType> BulkheadFrameType => m_bhdFrametype;
         /// <summary>
         /// The BulkheadFrameTableModel of the open project's Root.
         /// </summary>
@@ -264,6 +269,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> BulkheaderDHFrameTableList => BHDDHOTInfo?.SideTank?.CHCollection;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameType EnumBulkType => BHDFrameType.Value;
         [Newtonsoft.Json.JsonIgnore] public bool IsLoadingData => _onSerializingorDeserializing;
+        /// <summary>The web frame table's names: the cargo bulkheads (the main table's), the girder ones (the centre tank
+        /// table's of a double hull oil tanker), and the table's frame type.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable AftBulkHead => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

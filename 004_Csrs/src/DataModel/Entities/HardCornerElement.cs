@@ -617,5 +617,119 @@ namespace Csrs.DataModel.Entities
         #endregion
 
         #endregion
+
+        // The names the hull girder ultimate strength pieces (017) give a hard corner: its id (the
+        // EPP ids joined by '/'), the corner point (node 4, "EPP1 start") and the far ends of its
+        // plates 1 to 3 (nodes 1 to 3, "EPP0", "EPP1", "EPP2").
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Name => StiffId;
+        [Newtonsoft.Json.JsonIgnore] public string HardCornerId => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string SubStructure => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string connectedEPP { get => StiffId.Value; set => StiffId.Value = value; }
+        public string elementID { get; set; }
+        public DataAttribute<string> PanelOrder { get; set; } = new DataAttribute<string>();
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> HardcornerMesh { get => ElementInfo; set => ElementInfo = value; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> boundaryValues { get => ElementInfo; set => ElementInfo = value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0StartY => Plate1EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP0EndY => Plate1EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1Start_Y => Y;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1Start_Z => Z;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1StartY => Plate2EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP1EndY => Plate2EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StartY => Plate3EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2EndY => Plate3EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPPStiffenerY1 => Plate1EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPPStiffenerZ1 => Plate1EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StiffenerY1 => Plate2EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP2StiffenerZ1 => Plate2EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP3StiffenerY1 => Plate3EndingY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EPP3StiffenerZ1 => Plate3EndingZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node1x { get => Plate1EndingY; set => Plate1EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node1y { get => Plate1EndingZ; set => Plate1EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node2x { get => Plate2EndingY; set => Plate2EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node2y { get => Plate2EndingZ; set => Plate2EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3x { get => Plate3EndingY; set => Plate3EndingY.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3y { get => Plate3EndingZ; set => Plate3EndingZ.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4x { get => Y; set => Y.Value = value.Value; }
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4y { get => Z; set => Z.Value = value.Value; }
+        // The names the ultimate strength's plate details (017 .14, .19) read a hard corner under: its
+        // plates' points by "text-EPP id" (its element info), the plate details of plates 1 to 3 (by
+        // axis: YZ = plate 1, Z = plate 2), and its plates' mean thicknesses and yield stresses.
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> Plates => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> PlateRegionPlates => ElementInfo;
+        [Newtonsoft.Json.JsonIgnore] public string Axis1Axis2Location => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails1 => Plate1Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails2 => Plate2Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> PlateDetails3 => Plate3Details;
+        [Newtonsoft.Json.JsonIgnore] public List<PlateDetails> AdditionalPlatesDetails { get => Plate3Details; set => Plate3Details = value; }
+        [Newtonsoft.Json.JsonIgnore] public PlatesByAxis PlatesDetails => new PlatesByAxis(this);
+        /// <summary>The corner's plates as segments: from the corner (Axis1Axis2 YZ end, Z end = plate 3's far end) and toward it (Axis2Axis1 YZ start = plate 1's far end, Z start = plate 2's far end).</summary>
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, Segment> Axis1Axis2PlatesDetails => new Dictionary<string, Segment>
+        {
+            ["YZ"] = new Segment(Y.Value, Z.Value, Y.Value, Z.Value),
+            ["Z"] = new Segment(Y.Value, Z.Value, Plate3EndingY.Value, Plate3EndingZ.Value)
+        };
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, Segment> Axis2Axis1PlatesDetails => new Dictionary<string, Segment>
+        {
+            ["YZ"] = new Segment(Plate1EndingY.Value, Plate1EndingZ.Value, Y.Value, Z.Value),
+            ["Z"] = new Segment(Plate2EndingY.Value, Plate2EndingZ.Value, Y.Value, Z.Value)
+        };
+        [Newtonsoft.Json.JsonIgnore] public double t1 { get => Area2.Value; set => Area2.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double t2 { get => Area1.Value; set => Area1.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double t3 { get => Area3.Value; set => Area3.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp1 { get => YieldStress1.Value; set => YieldStress1.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp2 { get => YieldStress2.Value; set => YieldStress2.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? Rehp3 { get => YieldStress3.Value; set => YieldStress3.Value = value ?? 0.0; }
+
+        /// <summary>Plate 1 ("YZ") and plate 2 ("Z") details of a hard corner by axis key.</summary>
+        public class PlatesByAxis
+        {
+            readonly HardCornerElement m_corner;
+            public PlatesByAxis(HardCornerElement corner) { m_corner = corner; }
+            public List<PlateDetails> this[string axis]
+            {
+                get => axis == "YZ" ? m_corner.Plate1Details : m_corner.Plate2Details;
+                set { if (axis == "YZ") m_corner.Plate1Details = value; else m_corner.Plate2Details = value; }
+            }
+        }
+
+        /// <summary>A straight plate segment between two section points (y, z).</summary>
+        public class Segment
+        {
+            public Segment(double startY, double startZ, double endY, double endZ)
+            {
+                StartPoint = new SectionPoint { Y = startY, Z = startZ };
+                EndPoint = new SectionPoint { Y = endY, Z = endZ };
+            }
+            public SectionPoint StartPoint { get; }
+            public SectionPoint EndPoint { get; }
+        }
+
+        public class SectionPoint
+        {
+            public double Y { get; set; }
+            public double Z { get; set; }
+        }
+        // The names the ultimate strength's curvature steps (017 .13, .16) read a hard corner under:
+        // its stress-strain table and results, its plates' heights (mm; m as z*_cg) and y (on the
+        // centre line when 0), its yield stress and id.
+        [Newtonsoft.Json.JsonIgnore] public ElementCalcOutput CalcOutputData => new ElementCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, null, null, CriticalStress, RelativeStrain, null);
+        [Newtonsoft.Json.JsonIgnore] public HardCornerData ElementData => new HardCornerData { CornerId = StiffId.Value, ShipsideMemberWebHeight = CentroidZ1.Value, PortsideMemberWebHeight = CentroidZ2.Value, BottomsideMemberWebHeight = CentroidZ3.Value };
+        [Newtonsoft.Json.JsonIgnore] public ElementStrake CsrsStrakeData => new ElementStrake(RehA.Value);
+        [Newtonsoft.Json.JsonIgnore] public ElementSequence hullGirderElements => new ElementSequence { seqID = StiffId.Value };
+        [Newtonsoft.Json.JsonIgnore] public double z_top => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_btm => Plate1EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z2_top => Plate2EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z3_top => Plate3EndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z1_cg => CentroidZ1.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public double z2_cg => CentroidZ2.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public double z3_cg => CentroidZ3.Value / 1000d;
+
+        public class HardCornerData
+        {
+            public string CornerId { get; set; }
+            public double ShipsideMemberWebHeight { get; set; }
+            public double PortsideMemberWebHeight { get; set; }
+            public double BottomsideMemberWebHeight { get; set; }
+        }
     }
 }

@@ -466,6 +466,7 @@ namespace Csrs.DataModel.Entities
 
         }
 
+        [Newtonsoft.Json.JsonIgnore] public StiffenerIntermediate Intermediate => StiffenerIM;
         /// <summary>
         /// Excluded from JSON, so a deserialized stiffener has StiffenerIM null until it is
         /// recomputed.
@@ -541,6 +542,7 @@ namespace Csrs.DataModel.Entities
         public void SetDeckShearFlowWithStiffener(double flow) { m_dSFWithStfnr = flow; }
         public void SetMeanShearFlow(double flow) { m_meanShearFlow = flow; }
         #endregion Properties
+        [Newtonsoft.Json.JsonIgnore] public int Id => StiffenerID.Value;
 
         /// <summary>Offered net web thickness and flange breadth under the names the stiffener local scantling reads.</summary>
         [Newtonsoft.Json.JsonIgnore]

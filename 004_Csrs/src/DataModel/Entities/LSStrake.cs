@@ -377,6 +377,9 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        /// <summary>The content types of the strake's two sides (tc1, tc2), as the corrosion tree names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<ContentType> ContentType => Tc1ContentType;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<ContentType> DryCoatingZone => TC2ContentType;
         public NDataAttribute<ContentType> Tc1ContentType
         {
             get
@@ -467,5 +470,16 @@ namespace Csrs.DataModel.Entities
 
         #endregion Properties
 
+
+        // The names the hull girder ultimate strength pieces (017) read a strake's result under.
+        [JsonIgnore] public int ID => StrakeID.Value;
+        [JsonIgnore] public int Id => StrakeID.Value;
+        [JsonIgnore] public int __id => StrakeID.Value;
+        [JsonIgnore] public double Thickness => TgrsOff.Value;
+        public double ActualThickness() => TgrsOff.Value;
+        [JsonIgnore] public double __gamma_UC_EPP => CorrosionAddition.Value;
+        [JsonIgnore] public int StrakeId => StrakeID.Value;
+        [JsonIgnore] public double? tnet => TnetOff.Value;
+        [JsonIgnore] public double? tCorr1 => Tc1.Value;
     }
 }

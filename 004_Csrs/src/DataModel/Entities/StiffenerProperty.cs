@@ -525,6 +525,18 @@ namespace Csrs.DataModel.Entities
         }
 
         [CompareIgnore]
+        /// <summary>The load calculation point, yield stress, web angle and content type node as the stiffener calculator's output tree names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Point3D LoadCalculationPoint => Lcp;
+        public DataAttribute<double> YieldStress { get; set; } = new DataAttribute<double>(0, "Specified minimum yield stress, ReH", "N/mm2");
+        public DataAttribute<double> Sigma_1 { get; set; } = new DataAttribute<double>(0, "Hull girder bending stress, sigma_1", "N/mm2");
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> PlateInclination => Angle;
+        public DataAttribute<string> Degree { get; set; } = new DataAttribute<string>("", "Content type", "");
+        /// <summary>The compartments of the primary supporting members the stiffener spans (sloshing).</summary>
+        public List<IntermediateCompartmentInformation> PSMCompartmentInformation { get; set; }
+
+        /// <summary>The member type, as the stiffener calculator names it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<StrakeTypes> StrakeType => MemberType;
+
         public DataAttribute<StrakeTypes> MemberType
         {
             get
@@ -963,6 +975,35 @@ namespace Csrs.DataModel.Entities
         public double Web_Height { get; set; }
         public double Flange_Length { get; set; }
 
+        // The names the hull girder ultimate strength pieces (017) read a stiffener under: its id,
+        // its position (Cn, Cl = y, z; a stiffener is a point, so its start and end are that point),
+        // its member type and its profile's span, spacing, angle and area.
+        [Newtonsoft.Json.JsonIgnore] public int BaseId => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int ObjectID => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int IdGlobal => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string DisplayId => StiffDisplayID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cn => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cl => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes StiffenerMemberType => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public int GlobalGeomStiffeners => GeometryID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerLength => TotalSpan.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing => SecondaryStiffSpacing.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerArea => Web_Height * WebThickness.Value + Flange_Length * FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Name => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public int MaterialId => MaterialID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string code => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Identifier => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string PropName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public double web_thick => WebThickness.Value;
+        /// <summary>The extrusion markers of a profile's web at its top (-1: the web is not extruded there); none by default.</summary>
+        public DataAttribute<double> toweb_lefttop { get; set; }
+        public DataAttribute<double> toweb_righttop { get; set; }
         #region Names the stiffener local scantling reads
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int> SectionId => SectionID;

@@ -142,7 +142,49 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<int> m_ftFrameFore => EndFrame;
         [JsonIgnore] public NDataAttribute<int>[] AftFrameAttributes => new[] { StartFrame };
         [JsonIgnore] public NDataAttribute<int>[] ForeFrameAttributes => new[] { EndFrame };
+        /// <summary>The web frame table's names: the table the row belongs to, its web length (not mandatory) and its
+        /// frame spacings between web frames.</summary>
+        private DataAttribute<int?> m_webLength;
+        [JsonIgnore] public WebFrameTableModel WebFrameTable { get; set; }
+        [JsonIgnore] public DataAttribute<int?> WebLength => m_webLength ?? (m_webLength = RegisterNewProperty<int?>("WebLength", null, null, false));
+        [JsonIgnore] public NDataAttribute<double> FrameSpacing => NoOfFSBtwnWF;
+        /// <summary>Where a row starts in its zone by default (the end frame of the row before it), where it starts, how that
+        /// was given, and the web frame it stands for.</summary>
+        [JsonIgnore] public double DefaultPosition { get; set; }
+        [JsonIgnore] public double ActualPosition { get; set; }
+        [JsonIgnore] public EnumInputType Input { get; set; }
+        [JsonIgnore] public object WebFrame { get; set; }
+
+        /// <summary>The row joins the web frame table.</summary>
+        public void SetParentEntity(WebFrameTableModel table) => WebFrameTable = table;
+
+        /// <summary>How many web spacings the row repeats (its loop count), and the options the vessel and the required
+        /// deadweight give for it.</summary>
+        [JsonIgnore] public WebLoopOption WebSpacingLoopCount { get; } = new WebLoopOption();
+        [JsonIgnore] public WebLoopOption WebLoopOptionVessel { get; } = new WebLoopOption();
+        [JsonIgnore] public WebLoopOption WebLoopReguiredDWT { get; } = new WebLoopOption();
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
+    }
+
+    /// <summary>A loop count of a web frame spacing row: its number, how it was given, and who listens to its changes.</summary>
+    public class WebLoopOption
+    {
+        private int m_number;
+
+        public event EventHandler Changed;
+
+        public int WebLoopOptionNumber
+        {
+            get { return m_number; }
+            set { m_number = value; Changed?.Invoke(this, EventArgs.Empty); }
+        }
+
+        public EnumInputType NaMeta { get; set; }
+
+        /// <summary>The most repetitions the option allows: its number.</summary>
+        public int CalculateMaximumIterationAllowed() => m_number;
+
+        public void RemoveSubscription() => Changed = null;
     }
 }

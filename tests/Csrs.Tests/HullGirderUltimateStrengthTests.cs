@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 017 hull girder ultimate strength: the vertical bending capacity of a section by the
+    /// incremental-iterative method (CSR Pt 1 Ch 5 App 1), run as the assessment runs it.
+    /// </summary>
+    [Collection("Common")]
+    public class HullGirderUltimateStrengthTests
+    {
+        /// <summary>
+        /// The starboard half of a box girder 8 m wide and 6 m deep of 20 mm plate (ReH 235): bottom
+        /// and (strength) deck from the centre line to the side, the side shell (Y, Z in mm); one EPP
+        /// a strake; bottom and deck material zones, the net neutral axis at mid depth (3 m).
+        /// </summary>
+        internal static SectionModel HalfBox(Root root)
+        {
+            var material = new MaterialModel();
+            material.MaterialID.Value = 1;
+            material.YieldStrength.Value = 235;
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { material };
+            var section = new SectionModel();
+            section.SectionID.Value = 7;
+            section.StrakeList = new List<StrakeModel>();
+            section.EppList = new List<EPPModel>();
+            section.StiffenersList = new List<StiffenerProperty>();
+            section.EppIDlistForStrakeID = new Dictionary<int, List<int>>();
+            section.EppListForStiffenerID = new Dictionary<int, List<int>>();
+            var sides = new[] { new double[] { 0, 0, 4000, 0 }, new double[] { 4000, 0, 4000, 6000 }, new double[] { 4000, 6000, 0, 6000 } };
+            var types = new[] { StrakeTypes.Bottom, StrakeTypes.SideShell, StrakeTypes.StrengthDeck };
+            section.GlobalNodeList = new List<Node>();
+            section.GlobalEdgeList = new List<Edge>();
+            section.GeometryList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel>();
+            for (int i = 0; i < sides.Length; i++)
+            {
+                int id = i + 1;
+                for (int end = 0; end < 2; end++)
+                {
+                    var node = new Node();
+                    node.NodeID.Value = 2 * id - 1 + end;
+                    node.X.Value = 0; node.Y.Value = sides[i][2 * end]; node.Z.Value = sides[i][2 * end + 1];
+                    section.GlobalNodeList.Add(node);
+                }
+                var edge = new Edge();
+                edge.EdgeID.Value = id;
+                edge.StartNodeID.Value = 2 * id - 1;
+                edge.EndNodeID.Value = 2 * id;
+                edge.ConnectionType.Value = ConnectionType.Line;
+                section.GlobalEdgeList.Add(edge);
+                var geometry = new GeometryModel();
+                geometry.GeometryID.Value = id;
+                geometry.EdgeList = new List<int> { id };
+                section.GeometryList.Add(geometry);
+                var strake = new StrakeModel();
+                strake.StrakeID.Value = id;
+                strake.GeometryID.Value = id;
+                strake.StrakeCurvePts.Value = new double[] { 0, sides[i][0], sides[i][1], 0, sides[i][2], sides[i][3] };
+                strake.StrakePts.Value = strake.StrakeCurvePts.Value;
+                strake.SectionID.Value = 7;
+                strake.MemberType.Value = types[i];
+                strake.StartY.Value = sides[i][0]; strake.StartZ.Value = sides[i][1];
+                strake.EndY.Value = sides[i][2]; strake.EndZ.Value = sides[i][3];
+                strake.Thickness.Value = 20;
+                strake.MaterialID.Value = 1;
+                var epp = new EPPModel();
+                epp.ID.Value = id;
+                epp.RefGeomID.Value = id;
+                epp.SectionID = new Csrs.Common.Base.DataAttribute<int>(7);
+                epp.EPPLabel.Value = id.ToString();
+                epp.PlatingType = StiffenerPlatingTypes.Longitudinal;
+                epp.StartY.Value = sides[i][0]; epp.StartZ.Value = sides[i][1];
+                epp.EndY.Value = sides[i][2]; epp.EndZ.Value = sides[i][3];
+                epp.PlateThkMax = new Csrs.Common.Base.DataAttribute<double>(20);
+                epp.MaterialID.Value = 1;
+                strake.EppList = new List<EPPModel> { epp };
+                section.StrakeList.Add(strake);
+                section.EppList.Add(epp);
+                section.EppIDlistForStrakeID[id] = new List<int> { id };
+            }
+            root.PrincipleParticularsModel.MouldedDepth.Value = 6;
+            section.SectProp_Net = new SectionalProperties();
+            section.SectProp_Net.m_NAz = 3;
+            section.MaterialZone = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialZone>();
+            foreach (var name in new[] { "Bottom", "Deck" })
+            {
+                var zone = new MaterialZone();
+                zone.Zone.Value = name;
+                zone.Material = material;
+                section.MaterialZone.Add(zone);
+            }
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            // The local scantling results the assessment reads: each strake's offered 20 mm, no corrosion addition.
+            LocalScantlingResultsModel.Instance = new LocalScantlingResultsModel();
+            foreach (var strake in section.StrakeList)
+            {
+                var result = new LSStrake();
+                result.StrakeID.Value = strake.StrakeID.Value;
+                result.TgrsOff.Value = 20;
+                result.CorrosionAddition.Value = 0;
+                LocalScantlingResultsModel.Instance.LSStrakes.Add(result);
+            }
+            return section;
+        }
+
+        /// <summary>Runs RuleManager's ultimate strength calculator on the half box and returns its results.</summary>
+        static UltimateResidualModel UltimateStrengthOfHalfBox()
+        {
+            Csrs.Tests.Modeler.ModelerSectionTests.PlaceCursors();
+            Csrs.Tests.Modeler.ModelerSectionTests.RegisterServices();
+            Root root = RuleManagerTests.NewProject();
+            SectionModel section = HalfBox(root);
+            var manager = (RuleManager)RuleManagerTests.RuleManagerOfTheModule();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var calculator = (HullGirderUltimateCalculator)typeof(RuleManager).GetMethod("GetHullGirderUltimateCalculator", flags).Invoke(manager, null);
+
+            section.Accept(calculator);
+
+            var strength = (HullGirderUltimateStrength)typeof(HullGirderUltimateCalculator).GetField("m_hullGirderUltimateStrength", flags).GetValue(calculator);
+            return (UltimateResidualModel)typeof(HullGirderUltimateStrength).GetProperty("UltimateResidualResults", flags).GetValue(strength);
+        }
+
+        [Fact]
+        public void BoxGirder_HoggingAndSaggingUltimateMomentsAreNearTheFirstYieldMoment()
+        {
+            var results = UltimateStrengthOfHalfBox();
+
+            // The moment-curvature curve runs from 3 chiY down in both directions; the hogging
+            // capacity is its maximum, the sagging one its minimum (CSR Pt 1 Ch 5 App 1, 2.2).
+            var summary = results.Summary.Values.First();
+            double hogging = summary.MU_Max_Hogging, sagging = -summary.MU_Max_Sagging;
+            Assert.True(hogging > 0 && sagging > 0, hogging + " / " + sagging);
+            // The whole box (the half model counts twice off the centre line): I = 2 (8 x 0.02 x 3^2)
+            // + 2 x 0.02 x 6^3 / 12 = 3.6 m4, Z = I / 3 = 1.2 m3, Z ReH = 282000 kNm. The flanges
+            // yield fully (deck and bottom at the hard corners' ReH), the side shell element sits
+            // on the neutral axis: MU about 0.9 Z ReH.
+            double firstYield = 1.2 * 235e3;
+            Assert.InRange(hogging / firstYield, 0.8, 1.1);
+            Assert.InRange(sagging / firstYield, 0.8, 1.1);
+        }
+
+        [Fact]
+        public void BoxGirder_TheSideShellPlateCarriesItsYieldStressInCompression()
+        {
+            var results = UltimateStrengthOfHalfBox();
+
+            // The side shell between the two hard corners is a stiffened plate element; a stocky
+            // plate's buckling curve reaches sigmaCR5 = Phi ReHp (CSR Pt 1 Ch 5 App 1, 2.3.7).
+            // (Mended: the curve held sigmaCR5 / ReHp, a ratio, which the stress lookup read as
+            // N/mm2, so the plate failed at 1 N/mm2.)
+            var side = results.StiffPlateEleList.Single();
+            Assert.Equal(235, side.BucklingStressStrain.Values.Max(), 6);
+            Assert.Equal(235, Math.Abs(side.CalcOutputData.SigmaE), 6);
+        }
+
+        [Fact]
+        public void BoxGirder_TheHardCornerAtTheBilgeTakesTwentyPlateThicknessesOfTheBottom()
+        {
+            var results = UltimateStrengthOfHalfBox();
+            // The corner where bottom and side shell meet (Y 4000, Z 0) is a hard corner: the side
+            // shell's plate up to 20 t = 400 mm from it (CSR Pt 1 Ch 5 App 1), 400 x 20 mm2 of
+            // ReH 235. (Mended: the assessment read a new, empty local scantling results model, so
+            // no strake had its thickness and no hard corner was found; and the corners the
+            // identification found were dropped for want of their mesh.)
+            var corner = results.HardCornerStiffEleList.Single(c => c.Y.Value == 4000 && c.Z.Value == 0);
+            Assert.Equal(400 * 20, corner.Area1.Value, 6);
+            Assert.Equal(200, corner.CentroidZ1.Value, 6);
+            Assert.Equal(235, corner.RehA.Value, 6);
+        }
+    }
+}
