@@ -230,6 +230,16 @@ namespace Csrs.Tests
             Assert.Equal("Re-Run Completed", progress.Completed);
         }
 
+        /// <summary>An open project whose activated model has a load case control (the process master reads the project once, when first used).</summary>
+        private static Csrs.DataModelEntities.Model.LoadCaseControlModel LdcsProject()
+        {
+            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new DataAttribute<string>("Hold.bdf");
+            return root.LDCSModel.LoadCaseControlDataModels[0];
+        }
+
         /// <summary>
         /// The batch's regeneration of the LDCS patterns and cases: the engine's patterns and cases
         /// become the activated model's, with the load case screen's tank input types; a modified
@@ -238,11 +248,7 @@ namespace Csrs.Tests
         [Fact]
         public void BatchReRun_LdcsPatternRegenerationGivesTheActivatedModelTheEnginesPatternsAndCases()
         {
-            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
-            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
-            if (root.FrameTableModel.FLCollection == null)
-                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
-            root.FEModel.FEDataModels[0].ModelFileName = new DataAttribute<string>("Hold.bdf");
+            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = LdcsProject();
             AnsweringDialogs dialogs;
             IUnityContainer screens = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
             screens.RegisterInstance<IUnityContainer>(screens);
@@ -293,12 +299,7 @@ namespace Csrs.Tests
         [Fact]
         public void BatchReRun_BcPatternRegenerationHidesBlockLoadingPatternsAndTakesTheEnginesValues()
         {
-            Root root = LoadsTests.ProjectWithLoadCases(new[] { 11 }, new int[0]);
-            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
-            // (The process master reads the open project once, when first used.)
-            if (root.FrameTableModel.FLCollection == null)
-                root.FrameTableModel.FLCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<FrameLocation>();
-            root.FEModel.FEDataModels[0].ModelFileName = new DataAttribute<string>("Hold.bdf");
+            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = LdcsProject();
             CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
             var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
             var master = Csrs.LoadsModule.ViewModels.DACWrapperInstance.Instance.processMaster;
@@ -328,6 +329,42 @@ namespace Csrs.Tests
             Assert.Equal("GM0", s1.GM.Formula.Value);
             Assert.Equal("(MHD+0.1*MH)p", s1.LstCargoHolds.Single().MassContent.Value);
             Assert.True(s1.LstBallastTanks.Single().IsFilled.Value);
+        }
+
+        /// <summary>
+        /// The batch's regeneration of a bulk carrier's LDCS cases: a case of a hidden pattern is left out; a harbour case
+        /// has no design wave; an unadjusted user-defined case's bending moment percentage is not applicable (-1), a shear
+        /// force ratio becomes its percentage without sign; a preliminary analysis' cases are kept beside the others.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_BcCaseRegenerationTakesTheEnginesCasesOfTheShownPatterns()
+        {
+            Csrs.DataModelEntities.Model.LoadCaseControlModel cases = LdcsProject();
+            cases.LstHidePattern.Add("B1");
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+            var master = Csrs.LoadsModule.ViewModels.DACWrapperInstance.Instance.processMaster;
+            master.LstGuiLoadCases.Clear();
+            master.LstGuiLoadCases.Add(new Csrs.DataModelEntities.Model.GUILoadCase { load_case_id = 7, pattern_name = "S1", condition = "Harbour", edw_name = "HSM-1", is_user_defined = 1, swbm_adj = "N", swbm_sign = "NULL", swbm_cbmlc = 0.5f, swsf_adj = "A", swsf_csflc = -0.4f, swsf_location = "NA", max_cflc = "F" });
+            master.LstGuiLoadCases.Add(new Csrs.DataModelEntities.Model.GUILoadCase { load_case_id = 8, pattern_name = "B1", condition = "Seagoing", swbm_adj = "N", swsf_adj = "N" });
+            try
+            {
+                batch.GenerateBC_LoadCases(LDCSAnalysisType.Strength.ToString());
+                batch.GenerateBC_LoadCases(LDCSAnalysisType.PRELIMINARY.ToString());
+            }
+            finally
+            {
+                master.LstGuiLoadCases.Clear();
+            }
+            Csrs.DataModelEntities.Model.LoadCase c7 = cases.LoadCases.Single();
+            Assert.Equal(new[] { 7 }, cases.AdditionalLoadCases.Select(c => c.LoadCaseID.Value));
+            Assert.Equal("S1", c7.LoadPatternID.Value);
+            Assert.Equal(string.Empty, c7.EDW.Value);
+            Assert.Equal(-1, c7.SWBMAdjustment.TargetValueForSWBM, 6);
+            Assert.Equal(string.Empty, c7.SWBMAdjustment.ShearForceOrBendingMoment);
+            Assert.Equal(40, c7.SWSFAdjustment.ShearForce, 4);
+            Assert.Equal(string.Empty, c7.SWSFAdjustment.SWSFAdjLocation);
+            Assert.Equal("F", c7.SWSFAdjustment.MaxLocationForSWSF);
         }
 
         /// <summary>

@@ -31,9 +31,9 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 if (!ObjectInstance.LstHidePattern.Contains(item.pattern_name))
                 {
                     loadCase.LoadCaseID.Value = item.load_case_id;
-                    loadCase.LoadCondition.Value = item.pattern_name;
+                    loadCase.LoadPatternID.Value = item.pattern_name;
                     loadCase.LoadingConditionType.Value = item.condition;
-                    loadCase.IsUserDefined.Value = item.is_user_defined == 1;
+                    loadCase.IsUserDefined = item.is_user_defined == 1;
                     loadCase.PatternID.Value = item.pattern_id;
                     // Harbour conditions never carry an end state, so the edw name is dropped when
                     // the condition text contains "harbour", in any case.
@@ -56,7 +56,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // case is user defined or its percentage is zero.
                     if (loadCase.HvSLC.GlobalHullGirderBMAdj.Value.Equals("N"))
                     {
-                        if (loadCase.IsUserDefined.Value || loadCase.HvSLC.GlobalHullGirderBMPercentage.Value.Equals(0.0))
+                        if (loadCase.IsUserDefined || loadCase.HvSLC.GlobalHullGirderBMPercentage.Value.Equals(0.0))
                         {
                             loadCase.HvSLC.GlobalHullGirderBMPercentage.Value = -1;
                         }
@@ -74,7 +74,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // -1.
                     if (loadCase.HvSLCShearForce.GlobalHullGirderSFAdj.Value.Equals("N"))
                     {
-                        if (loadCase.IsUserDefined.Value || loadCase.HvSLCShearForce.GlobalHullGirderSFPercentage.Value.Equals(0.0))
+                        if (loadCase.IsUserDefined || loadCase.HvSLCShearForce.GlobalHullGirderSFPercentage.Value.Equals(0.0))
                         {
                             loadCase.HvSLCShearForce.GlobalHullGirderSFPercentage.Value = -1;
                         }

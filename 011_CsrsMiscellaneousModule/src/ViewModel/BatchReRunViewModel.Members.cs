@@ -672,6 +672,109 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public FEModelManager FEModel => this;
             public IEnumerable<GroupNodeModel> Groups => FEModelRepository.Instance.GroupTree.Nodes;
         }
+
+        // What the batch's BC case regeneration and boundary conditions (piece .13) read: the process master, the activated
+        // model's load case control (a preliminary analysis' cases kept beside the others), the model's frames and web frames,
+        // the frame properties, and the batch's aft end constraints (the old and the new) with their reset states.
+        private enum AnalysisType { LDP, PDA }
+
+        /// <summary>The HvSLC (still water bending moment and shear force) cases of the analysis: the engine's, regenerated.</summary>
+        private void CalculateHvSLCLoadcase(AnalysisType analysis) => GenerateBC_LoadCases(analysis.ToString());
+
+        private static ActivatedControl ObjectInstance => new ActivatedControl();
+
+        private sealed class ActivatedControl
+        {
+            private readonly LoadCaseControlModel m_control = ActivatedLoadCaseControl();
+            public List<string> LstHidePattern => m_control.LstHidePattern;
+            public ObservableCollectionExtention<LoadCase> PrependLoadCases { set { m_control.AdditionalLoadCases = value; } }
+            public ObservableCollectionExtention<LoadCase> AllLoadCases { set { m_control.LoadCases = value; } }
+        }
+
+        private static class AppManager
+        {
+            public static DACWrapperInstance Instance => DACWrapperInstance.Instance;
+            public static StructureDocumentFrames StructureDocument { get; } = new StructureDocumentFrames();
+        }
+
+        /// <summary>The frame table's frames: the web frames are those the frame properties mark whole web frames.</summary>
+        private sealed class StructureDocumentFrames
+        {
+            public IEnumerable<FrameLocation> WebFrameLocation => CurrentRoot.FrameTableModel.FLCollection ?? new ObservableCollectionExtention<FrameLocation>();
+        }
+
+        private static class DataModelFunctions
+        {
+            public static IEnumerable<FrameLocation> GetFrameList(IEnumerable<FrameLocation> frames, FrameType type) =>
+                frames.Where(f => type == FrameType.WEB && FrameController.GetInstance().FramePropertyData.Any(p => p.FrameNumber == f.FrameNumber.Value && p.IsWebFrame && !p.IsFractional));
+        }
+
+        /// <summary>The activated model: its frames, aft to fore.</summary>
+        private sealed class DataSingletonProcessor
+        {
+            public static DataSingletonProcessor Instance() => new DataSingletonProcessor();
+            public IEnumerable<int> FrameNumbers => (ModelManager.GetActivatedFEModel().FrameIds ?? new List<int>()).OrderBy(f => f);
+        }
+
+        private static class MODGUIFunctions
+        {
+            public static string GET_WHOLE_FILE_PATH(DataSingletonProcessor model) =>
+                System.IO.Path.Combine(GetDirectoryPath(), ModelManager.GetActivatedFEModel().ModelFileName?.Value ?? string.Empty);
+        }
+
+        /// <summary>A frame's section as the aft end's values take it (as the boundary conditions screen reads the frame's properties):
+        /// the section at the model's aft web frame.</summary>
+        private sealed class SectionProperty
+        {
+            public SectionProperty(FramePropertyDataModel frame, double aftWebFrameX)
+            {
+                FramePosition = frame.FrameDistance;
+                StructureLocation = aftWebFrameX;
+                NADhorizontalVShearForCompoundLoad = NADhorizontalHShearForCompoundLoad = new DataAttribute<double>(frame.FWEBTHICK);
+                NADhorizontalTShearForCompoundLoad = new DataAttribute<double>(frame.FWEBHT);
+                NADcoefficientOfFineness = new DataAttribute<double>(frame.FFLANGEWIDTH);
+            }
+
+            public double FramePosition { get; }
+            public double StructureLocation { get; }
+            public DataAttribute<double> NADhorizontalVShearForCompoundLoad { get; }
+            public DataAttribute<double> NADhorizontalHShearForCompoundLoad { get; }
+            public DataAttribute<double> NADhorizontalTShearForCompoundLoad { get; }
+            public DataAttribute<double> NADcoefficientOfFineness { get; }
+        }
+
+        private static class PHM
+        {
+            public static IEnumerable<SectionProperty> FramePropertyDataCollection
+            {
+                get
+                {
+                    IEnumerable<int> webFrames = DataModelFunctions.GetFrameList(AppManager.StructureDocument.WebFrameLocation, FrameType.WEB).Select(f => f.FrameNumber.Value);
+                    int aft = DataSingletonProcessor.Instance().FrameNumbers.FirstOrDefault(webFrames.Contains);
+                    double aftX = FrameController.GetInstance().FramePropertyData.Where(f => f.FrameNumber == aft).Select(f => f.FrameDistance).FirstOrDefault();
+                    return FrameController.GetInstance().FramePropertyData.Select(f => new SectionProperty(f, aftX)).ToList();
+                }
+            }
+        }
+
+        private static class BoundaryConditionsData
+        {
+            public static BoundaryConstraints BoundaryConditions { get; } = new BoundaryConstraints();
+            public static BoundaryConstraints BoundaryConditions_New { get; } = new BoundaryConstraints();
+        }
+
+        private BoundaryConditionsState BoundaryConditionsResetState { get; set; }
+        private BoundaryConditionsState BoundaryConditionsNewResetState { get; set; }
+        /// <summary>The forward frame keyed in (none).</summary>
+        private int? KeyInFrame { get; set; }
+
+        /// <summary>The aft end's values just set become its reset (initial) state, as the boundary conditions screen's aft reset does.</summary>
+        private void LoadTheInitialAFTValues() => BoundaryConditionsResetState = BoundaryConditionsData.BoundaryConditions.CurrentState;
+
+        private static class ExceptionManager
+        {
+            public static void LogAndPublish(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
     }
 
     /// <summary>The batch re-run's names of the progress bar's and the dialogs' members.</summary>

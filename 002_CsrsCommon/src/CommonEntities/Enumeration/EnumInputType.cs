@@ -116,6 +116,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The tank detection grid's names: a field shown only, and one the user edits.
         // How the web frame table marks the aft frame of a zone's default row.
         HARDENEDBATH,
+        // A boundary condition value as its reset state gives it (explicit), or another (from the hull structure).
+        EXPLICIT, HS,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

@@ -45,6 +45,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The modified analysis: the batch re-run keeps its regenerated patterns and cases beside the original ones.
         Modified,
         // The bulk carrier's block loading (ballast) condition the batch re-run regenerates its patterns for.
-        BalasCondition
+        BalasCondition,
+        // The preliminary analysis: the batch re-run keeps its regenerated cases ahead of the others.
+        PRELIMINARY
     }
 }

@@ -38,6 +38,13 @@ namespace Csrs.DataModel.Entities
 		/// <summary>
 		/// Every field is a value type, so the copy shares nothing with the original.
 		/// </summary>
+		public int AftFrameNo => FrameNumber;
+		/// <summary>The other end's frame (the batch re-run's reset state keeps it).</summary>
+		public int FwdFrameNo { get; set; }
+		public double HShearVals => NeutralAxisHeight;
+		public double MytN => ShearArea;
+		public double VerticalWTForce => MomentOfInertia;
+
 		public BoundaryConditionsState Copy()
 		{
 			return new BoundaryConditionsState(FrameNumber, NodeId, NeutralAxisHeight, MomentOfInertia, ShearArea);

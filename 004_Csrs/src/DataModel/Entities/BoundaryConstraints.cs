@@ -206,6 +206,20 @@ namespace Csrs.DataModel.Entities
         public bool IsForwardOfCenterline { get; set; }
         [JsonIgnore]
         public bool IsComputationSaved { get; set; }
+        /// <summary>The batch re-run's names of the end (an aft end): its frame and the other end's, its neutral axis height
+        /// (the horizontal shear value), shear area (torsion), moment of inertia (vertical force), and its vertical shear.</summary>
+        [JsonIgnore]
+        public NDataAttribute<Int32> AftFrameNo => FrameNumber;
+        [JsonIgnore]
+        public NDataAttribute<Int32> FwdFrameNo => PairedFrameNumber;
+        [JsonIgnore]
+        public NDataAttribute<Double> HShearVals => NeutralAxisHeight;
+        [JsonIgnore]
+        public NDataAttribute<Double> MytN => ShearArea;
+        [JsonIgnore]
+        public NDataAttribute<Double> VerticalWTForce => MomentOfInertia;
+        [JsonIgnore]
+        public DataAttribute<Double> VShear { get; } = new DataAttribute<Double>();
 
         [JsonIgnore]
         public BoundaryConditionsState CurrentState

@@ -127,6 +127,33 @@ namespace Csrs.DataModelEntities.Model
             set { SWBM = value.BendingMoment; }
         }
 
+        /// <summary>The batch re-run's names: the condition, the pattern's id, the design wave, draught, GM, kr, and the
+        /// still water bending moment and shear force adjustments (views of SWBM and SWSF).</summary>
+        [JsonIgnore]
+        public DataAttribute<string> LoadingConditionType => LoadCondition;
+        [JsonIgnore]
+        public DataAttribute<int> PatternID => LPID;
+        [JsonIgnore]
+        public DataAttribute<string> EndState => EDW;
+        [JsonIgnore]
+        public DataAttribute<float> Draft => Draught;
+        [JsonIgnore]
+        public DataAttribute<float> Gm => GM;
+        [JsonIgnore]
+        public DataAttribute<float> Kr => KR;
+        [JsonIgnore]
+        public HvSLCBendingMoment HvSLC
+        {
+            get { return new HvSLCBendingMoment(SWBM); }
+            set { SWBM = value.BendingMoment; }
+        }
+        [JsonIgnore]
+        public HvSLCShearForce HvSLCShearForce
+        {
+            get { return new HvSLCShearForce(SWSF); }
+            set { SWSF = value.ShearForceData; }
+        }
+
         /// <summary>The still water shear force adjustment: a view of SWSF.</summary>
         [JsonIgnore]
         public SWSFAdjustment SWSFAdjustment
@@ -205,5 +232,30 @@ namespace Csrs.DataModelEntities.Model
             get { return ShearForceData.TargetLoaction.Value; }
             set { ShearForceData.TargetLoaction.Value = value; }
         }
+    }
+
+    /// <summary>A still water bending moment (ClsSWBM) under the batch re-run's names: adjustment, sign, percentage.</summary>
+    public class HvSLCBendingMoment : SWBMAdjustment
+    {
+        public HvSLCBendingMoment() { }
+
+        public HvSLCBendingMoment(ClsSWBM bendingMoment) : base(bendingMoment) { }
+
+        public DataAttribute<string> GlobalHullGirderBMAdj => BendingMoment.ADJ;
+        public DataAttribute<string> GlobalHullGirderBMSign => BendingMoment.Sign;
+        public DataAttribute<double> GlobalHullGirderBMPercentage => BendingMoment.Calculated;
+    }
+
+    /// <summary>A still water shear force (ClsSWSF) under the batch re-run's names: adjustment, percentage, location of the maximum, target location.</summary>
+    public class HvSLCShearForce : SWSFAdjustment
+    {
+        public HvSLCShearForce() { }
+
+        public HvSLCShearForce(ClsSWSF shearForce) : base(shearForce) { }
+
+        public DataAttribute<string> GlobalHullGirderSFAdj => ShearForceData.ADJ;
+        public DataAttribute<double> GlobalHullGirderSFPercentage => ShearForceData.Calculated;
+        public DataAttribute<string> CFLC => ShearForceData.MaxSFLC;
+        public DataAttribute<string> GlobalHullGirderSFLocation => ShearForceData.TargetLoaction;
     }
 }
