@@ -30,5 +30,78 @@ namespace Csrs.RuleEngine
         public static void Information(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         /// <summary>Records input as an input of target's calculation (the rule reference and the symbol).</summary>
         public static void Info(Csrs.Common.Base.DataAttribute<double> target, Csrs.Interfaces.IDataAttribute input, string reference, string note) => target.AddIntermediateCalc(input, reference, note);
+        public static void Write(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
+        public static void Message(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+        public static void Save(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void Save(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static void AddUserLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static Tracker Instance { get; } = new Tracker();
+
+        /// <summary>The log's tracker (the ultimate strength's summary and plate details write through it).</summary>
+        internal class Tracker
+        {
+            public void Track(string message, EnumCategory category) => CsrsFrameworkHelper.Log(message, category, EnumPriority.Low);
+            public void Track(string message, Exception exception, EnumCategory category) => CsrsFrameworkHelper.Log(message, exception, category, EnumPriority.High);
+            public void LogError(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        }
+    }
+
+    internal static class LogManager
+    {
+        public static Log.Tracker Instance => Log.Instance;
+    }
+
+    internal static class ExceptionData
+    {
+        public static void WriteErrorLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+    }
+
+    internal static class ErrorLogging
+    {
+        public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class ErrorLogger
+    {
+        public static void SaveLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    internal static class SCNTLogger_API
+    {
+        internal static class LogManager
+        {
+            public static void AddLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+    }
+
+    internal static class Project
+    {
+        public static void LogNotification(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void LogException(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+
+    internal static class ProcessingStatusEvent
+    {
+        public static void DispatchMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void DispatchMessage(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+}
+
+namespace Csrs.RuleEngine.CSRS
+{
+    internal static class LogService
+    {
+        public static void WriteLog(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
+    }
+}
+
+namespace Csrs.DataModel
+{
+    /// <summary>The data-model log the ultimate strength's hard corner identification writes to: the program's log.</summary>
+    internal class DataLogger
+    {
+        public static DataLogger Instance { get; } = new DataLogger();
+        public void LogEvent(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public void LogError(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
     }
 }

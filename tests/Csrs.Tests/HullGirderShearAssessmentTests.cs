@@ -236,5 +236,181 @@ namespace Csrs.Tests
             Assert.Equal(12500 * 12.5 + 3000 * 13.5, assessment.A2AtN50, 6);
             Assert.Equal(2000 * 11 + 1000 * 9, assessment.A3AtN50, 6);
         }
+
+        private static TotalSFOutput Station(int frame, double x, EnumDesignLoadScenario design, double qswPos, double qswNeg)
+        {
+            var station = new TotalSFOutput { SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem>() };
+            station.FrameNumber.Value = frame;
+            station.X.Value = x;
+            var item = new TotalSFItem();
+            item.QswFPos.Value = qswPos;
+            item.QswFNeg.Value = qswNeg;
+            station.SFItem.Add(design, item);
+            return station;
+        }
+
+        [Fact]
+        public void LoadsDependent_ABulkCarrierSectionBetweenTwoStationsTakesTheStillWaterShearForcesInterpolatedAtItsX()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var shipType = AppContext.Current.ShipType;
+            AppContext.Current.ShipType = ShipType.BulkCarrier;
+            try
+            {
+                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
+                {
+                    Station(90, 90, EnumDesignLoadScenario.HarbourCdm, 1000, -1000),
+                    Station(110, 110, EnumDesignLoadScenario.HarbourCdm, 2000, -3000),
+                    Station(130, 130, EnumDesignLoadScenario.HarbourCdm, 0, 0),
+                };
+                section.X.Value = 95;
+                section.FrameNo.Value = 95;
+                var assessment = new HullGirderShearAssessment(section);
+
+                assessment.CalcLoadsDependent(EnumDesignLoadScenario.HarbourCdm);
+
+                // A quarter of the way from X 90 to X 110; a bulk carrier has no bulkhead minimum.
+                Assert.Equal(1250, assessment.QswPos.Value, 6);
+                Assert.Equal(-1500, assessment.QswNeg.Value, 6);
+                Assert.Equal(0, assessment.QswMinPos.Value);
+            }
+            finally
+            {
+                AppContext.Current.ShipType = shipType;
+            }
+        }
+
+        [Fact]
+        public void LoadsDependent_ATankerSectionTakesTheBulkheadMinimumStillWaterShearForceInterpolatedBetweenItsBoundingBulkheads()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var shipType = AppContext.Current.ShipType;
+            var frames = root.FrameTableModel.FLCollection;
+            var tables = (root.BulkheadFrameTableModel.BHDDHOTInfo, root.BulkheadFrameTableModel.BHDFrameType.Value, root.CargoTankModel.CTDHOTColl);
+            AppContext.Current.ShipType = ShipType.DHOTWithoutCorr;
+            try
+            {
+                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+                root.PrincipleParticularsModel.ScantlingDraught.Value = 15;
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+                foreach (int frame in new[] { 80, 120, 160 })
+                {
+                    var location = new FrameLocation();
+                    location.FrameNumber.Value = frame;
+                    location.DistanceFromAE.Value = frame;
+                    root.FrameTableModel.FLCollection.Add(location);
+                }
+                // Cargo tanks COT1 (frames 80-120, 40 m) and COT2 (120-160, 50 m), 20 m broad, two abreast.
+                var centre = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>(), CHCollection = new ObservableCollectionExtention<CargoHold>() };
+                var tanks = new CargoTankDHOT { TankInfoColl = new ObservableCollectionExtention<TankInformation>(), CTPortSideColl = new ObservableCollectionExtention<CargoTank>() };
+                foreach (var (id, from, to) in new[] { ("COT1", 80, 120), ("COT2", 120, 160) })
+                {
+                    var hold = new CargoHold();
+                    hold.HoldId.Value = id;
+                    hold.StartFrame.Value = from;
+                    hold.EndFrame.Value = to;
+                    centre.CHCollection.Add(hold);
+                    var tank = new TankInformation();
+                    tank.TankID.Value = id;
+                    tank.BLocal.Value = 20;
+                    tank.LC.Value = id == "COT1" ? 40 : 50;
+                    tanks.TankInfoColl.Add(tank);
+                }
+                foreach (int frame in new[] { 80, 120, 160 })
+                {
+                    var bulkhead = new Bulkhead();
+                    bulkhead.FrameNumber.Value = frame;
+                    centre.BHCollection.Add(bulkhead);
+                }
+                root.BulkheadFrameTableModel.BHDFrameType.Value = BHDFrameType.TANKER_TRANSVERSE;
+                root.BulkheadFrameTableModel.BHDDHOTInfo = new BHDFrameTableDHOT { CentreTank = centre, SideTank = new BHDFrameTable() };
+                root.CargoTankModel.CTDHOTColl = tanks;
+                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
+                {
+                    Station(90, 90, EnumDesignLoadScenario.Ballast, 1000, -1000),
+                    Station(110, 110, EnumDesignLoadScenario.Ballast, 2000, -3000),
+                    Station(130, 130, EnumDesignLoadScenario.Ballast, 0, 0),
+                };
+                section.X.Value = 100;
+                section.FrameNo.Value = 100;
+                var assessment = new HullGirderShearAssessment(section);
+
+                assessment.CalcLoadsDependent(EnumDesignLoadScenario.Ballast);
+
+                // Qsw-min = 0.4 rho g b l T: 48265.2 kN at the aft bulkhead (COT1), the larger
+                // 60331.5 kN at the forward one (COT1 | COT2); the section lies half way.
+                Assert.Equal(54298.35, assessment.QswMinPos.Value, 6);
+                Assert.Equal(-54298.35, assessment.QswMinNeg.Value, 6);
+                Assert.Equal(54298.35, assessment.QswPos.Value, 6);
+                Assert.Equal(-54298.35, assessment.QswNeg.Value, 6);
+            }
+            finally
+            {
+                AppContext.Current.ShipType = shipType;
+                root.FrameTableModel.FLCollection = frames;
+                root.BulkheadFrameTableModel.BHDDHOTInfo = tables.BHDDHOTInfo;
+                root.BulkheadFrameTableModel.BHDFrameType.Value = tables.Value;
+                root.CargoTankModel.CTDHOTColl = tables.CTDHOTColl;
+            }
+        }
+
+        [Fact]
+        public void PanelCalculator_ABilgePanelGetsItsShearCapacityStressesAndShearBucklingFromItsStrakesMaterialAndShearFlow()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            section.SectionID.Value = 41;
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 3;
+            strake.MaterialID.Value = 9;
+            strake.Thickness.Value = 11;
+            strake.CorrosionAddition.Value = 2;
+            strake.EndZ.Value = 3000;
+            section.StrakeList.Add(strake);
+            var epp = Panel(StrakeTypes.WTDWNSYMMETRICALBILGE, 0, 800);
+            epp.EPPId.Value = 7;
+            epp.StrakeIdList.Add(3);
+            epp.EPPLength.Value = 3.2;
+            epp.EPPBreadth.Value = 800;
+            section.EppList = new List<EPPModel> { epp };
+            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
+            var steel = Steel(0.78);
+            steel.MaterialID.Value = 9;
+            steel.YieldStrength.Value = 315;
+            root.ProjectLibrary.MaterialList = new ObservableCollectionExtention<MaterialModel> { steel };
+            var flow = new ShearInformation();
+            flow.EPPID.Value = 7;
+            flow.StartShear.Value = 10000;
+            flow.EndShear.Value = 20000;
+            flow.MaxShearFlow.Value = -20000;
+            var results = new HullGirderResultsModel();
+            results.ShearForceBendingMomentResult[ShearDistributionType.Maximum] = new ObservableCollectionExtention<ShearInformation> { flow };
+            var assessment = new HullGirderShearAssessment(section);
+            var calculator = (ADataModelRuleCalculator)System.Activator.CreateInstance(typeof(HullGirderShearAssessment).Assembly.GetType("Csrs.RuleEngine.HullGirderShearAssesmentEppCalculator"),
+                section, EnumDesignLoadScenario.HSA_FD1_PEAK, assessment, results);
+
+            calculator.Calculate(epp);
+
+            // Offered net thickness t - tc/2 = 10 mm; Q = tau t / |qv| with tau = 120 / k.
+            var stress = flow.ShearStressModel[EnumDesignLoadScenario.HSA_FD1_PEAK];
+            Assert.Equal(120 / 0.78 * 1e-3 * 10 / 0.02, stress.ShearCapacity.Value, 6);
+            Assert.Equal(1000, stress.StartShearStress.Value, 6);
+            Assert.Equal(-2000, stress.MaxShearStres.Value, 6);
+            Assert.Equal(0.78, stress.K.Value, 6);
+            // 3200 x 800 panel: K = sqrt(3) (5.34 + 4 / 16), lambda = 1.0598 > 0.84, C = 0.84 / lambda.
+            var buckling = flow.DesignLoadDependent[EnumDesignLoadScenario.HSA_FD1_PEAK];
+            Assert.Equal(9.682164, buckling.BucklingFactor.Value, 5);
+            Assert.Equal(0.792638, buckling.ReductionFactor.Value, 5);
+            Assert.Equal(144.15345, buckling.ShearBucklingCapacity.Value, 4);
+            Assert.Equal(12.61609, buckling.RequiredThickness.Value, 4);
+            Assert.Equal(0.8, buckling.DeckStrakeLength.Value, 6);
+            Assert.Equal(3.0, buckling.BilgeKeelStrakeLength.Value, 6);
+            Assert.Equal(0.792638, flow.Psi.Value, 5);
+            Assert.Equal(11, flow.GrossThickness.Value, 6);
+            Assert.Equal(41, flow.HullGirderId);
+        }
     }
 }

@@ -317,5 +317,98 @@ namespace Csrs.DataModel.Entities
             get { return m_areaFlangen50; }
             set { m_areaFlangen50 = value; }
         }
+
+        // The names the hull girder ultimate strength pieces (017) give an ordinary stiffener element:
+        // its stiffener's id (the key of the net sectional properties), the two far ends of its
+        // attached plating, the stiffener's position and the net web and flange of its profile.
+        [Newtonsoft.Json.JsonIgnore] public string AttachPlateNoId { get => StiffenerId.Value; set => StiffenerId.Value = value; }
+        public string Id { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public int StiffenerID => int.TryParse(StiffenerId.Value, out int id) ? id : 0;
+        [Newtonsoft.Json.JsonIgnore] public double YValue1 { get => AttachedPlatingStartingY.Value; set => AttachedPlatingStartingY.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double ZValue1 { get => AttachedPlatingStartingZ.Value; set => AttachedPlatingStartingZ.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double YValue2 { get => AttachedPlatingEndingY.Value; set => AttachedPlatingEndingY.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double ZValue2 { get => AttachedPlatingEndingZ.Value; set => AttachedPlatingEndingZ.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StartY => AttachedPlatingStartingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartZ => AttachedPlatingStartingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndY => AttachedPlatingEndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndZ => AttachedPlatingEndingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double PositionY => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double PositionZ => Z.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerLength { get => Span.Value; set => Span.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing { get => PlateBreadth.Value; set => PlateBreadth.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerYield { get => StiffYieldStress.Value; set => StiffYieldStress.Value = value; }
+        public double StiffenerAngle { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> UserInputInfo { get => ElementInfo; set => ElementInfo = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetWebArea { get => AreaWebn50.Value; set => AreaWebn50.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetFlangeArea { get => AreaFlangen50.Value; set => AreaFlangen50.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetWebHeight { get => WebHeight.Value; set => WebHeight.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public double NetFlangeHeight { get => FlangeBreadth.Value; set => FlangeBreadth.Value = value; }
+        public double ShearAreaOfWeb { get; set; }
+        public double ShearAreaOfFlange { get; set; }
+        /// <summary>The thickness adjustments of the local and the field strake the stiffener sits on (a negative one doubles the plate area).</summary>
+        public DataAttribute<double> LocalStrakeThickAdjust { get; set; } = new DataAttribute<double>();
+        public DataAttribute<double> FieldStrakeThickAdjust { get; set; } = new DataAttribute<double>();
+        /// <summary>The element's ultimate stresses: the critical and the total, under lateral and biaxial load (017's hard corner forms).</summary>
+        public double UltCriticalLateral { get; set; }
+        public double UltCriticalBiaxial { get; set; }
+        public double UltTotalLateral { get; set; }
+        public double UltTotalBiaxial { get; set; }
+        // The names the ultimate strength's buckling curves (017 .12) and plate walk (.17) read the
+        // element under: the stiffener's web, flange, span, areas (mm2) and yield stresses, its
+        // position (the root of the attached plating) and the attached plating's ends.
+        [Newtonsoft.Json.JsonIgnore] public double? HWEff => WebHeight.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WebHeightNet => FlangeBreadth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? FlangeWidth => FlangeBreadth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? FlangeThickness2 => FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? MomentOfInertia { get => IE_n50.Value; set => IE_n50.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? PlateThickness => AttachedPlatingThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? PlateYieldStrength => AttachedPlateYieldStress.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? YieldStrength => StiffYieldStress.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? SpanLength => Span.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WaspHoleHeight => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? WaspHoleToe => AreaPn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerName => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string ElementIdentifier => StiffId.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthofStiffenedPlate => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessofStiffenedPlating => Z.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthFromParent => AttachedPlatingStartingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessFromParent => AttachedPlatingStartingZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WidthFromNDim => AttachedPlatingEndingY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double ThicknessFromNDim => AttachedPlatingEndingZ.Value;
+        /// <summary>The breadth of the attached plating (the distance between its two ends).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double CriticalBendingStress { get => PlateBreadth.Value; set => PlateBreadth.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> EleThickPlateAndWidthFromParentAndNDim => ElementInfo;
+        /// <summary>The attached plating's mean thickness and yield stress, and the element's yield stress, as the plate details give them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double? AvgThicknessValue { get => AttachedPlatingThickness.Value; set => AttachedPlatingThickness.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? RehAValue { get => AttachedPlateYieldStress.Value; set => AttachedPlateYieldStress.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? ReHc { get => RehA.Value; set => RehA.Value = value ?? 0.0; }
+        [Newtonsoft.Json.JsonIgnore] public double? StiffenerArea => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double? PlateArea => AreaPn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerId.Value;
+        // The names the ultimate strength's curvature steps (017 .11, .13, .16) read the element under:
+        // its tables and results, its height (mm; m as eff_plate_thick), its area (z_top; the
+        // stiffener's part extrusion_dim), its y (on the centre line when 0) and its buckling inputs.
+        [Newtonsoft.Json.JsonIgnore] public StiffenerCalcOutput CalcOutputData => new StiffenerCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, () => BucklingStressStrain, CriticalStress, RelativeStrain, FailureMode);
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<double, List<double>> SigmaCR1 { get => BucklingStressStrain; set => BucklingStressStrain = value; }
+        [Newtonsoft.Json.JsonIgnore] public ElementStrake.ElementMaterial Material => new ElementStrake(RehA.Value).Material;
+        [Newtonsoft.Json.JsonIgnore] public ElementHeight PltBucklingData => new ElementHeight { HWeb = CentroidZ.Value };
+        [Newtonsoft.Json.JsonIgnore] public ElementStiffener StiffenerInfo => new ElementStiffener { StiffenerId = StiffenerID };
+        [Newtonsoft.Json.JsonIgnore] public ElementSequence hullGirderElements => new ElementSequence { seqID = StiffId.Value };
+        [Newtonsoft.Json.JsonIgnore] public double z_top => Area.Value;
+        [Newtonsoft.Json.JsonIgnore] public double z_btm => Y.Value;
+        [Newtonsoft.Json.JsonIgnore] public double extrusion_dim => AreaSn50.Value;
+        [Newtonsoft.Json.JsonIgnore] public double eff_plate_thick => CentroidZ.Value / 1000d;
+        [Newtonsoft.Json.JsonIgnore] public string propertyID => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public string Zone => StiffenerId.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> PlatePressureSpacing => PlateBreadth;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LoadedPlateThickness => AttachedPlatingThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> YoungsModulus => AttachedPlateYieldStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> NetWebThickness => WebThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StiffenerGrade => StiffYieldStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> AlphaP => AreaPn50;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BetaP => AreaSn50;
+
+        public class ElementHeight { public double HWeb { get; set; } }
+        public class ElementStiffener { public int StiffenerId { get; set; } }
     }
 }

@@ -21,6 +21,10 @@ namespace Csrs.DataModel.Entities
         /// The PrincipleParticularsModel of the open project's Root.
         /// </summary>
         public static PrincipleParticularsModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").PrincipleParticularsModel;
+        /// <summary>The project's loads (its shear force model), main parameters (the ship type) and bulkhead frame table, as the hull girder shear assessment reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Root LoadsModel => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+        [Newtonsoft.Json.JsonIgnore] public ICardmod ShipMainParameter => new Cardmod();
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkheadFrameTableModel => LoadsModel?.BulkheadFrameTableModel;
 
         /// <summary>
         /// Raised with the property name whenever an error of a principal particular is shown
@@ -1882,6 +1886,13 @@ namespace Csrs.DataModel.Entities
         /// <summary>The place the compartment points' X from the AP is counted from: the AP (as AftPerpendicular).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<double> BrowPos => new DataAttribute<double>(AftPerpendicular);
+        /// <summary>The double bottom height (the ultimate strength's double bottom factor reads it).</summary>
+        [Newtonsoft.Json.JsonIgnore] public double Ds => DoubleBottomHeight.Value;
+        /// <summary>The moulded depth D (m; the project's when this copy holds none), the ultimate strength's neutral axis search steps by D / 20.</summary>
+        public double ReH() => MouldedDepth.Value > 0 ? MouldedDepth.Value : CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.PrincipleParticularsModel?.MouldedDepth.Value ?? 0.0;
+        [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel PrincipleProperties => this;
+        /// <summary>Whether the ship is a wet deck vessel (its double bottom factor differs); not unless set.</summary>
+        public bool IsWetDeckVessel { get; set; }
     }
 
     /// <summary>
