@@ -165,7 +165,7 @@ namespace Csrs.RuleEngine
                 bool isLoadSetCalculated = false;
                 // The bilge handling applies only to longitudinal plating on bilge, straight
                 // center or flat strakes; every other EPP goes straight to the general selection.
-                if (m_currentEpp.PlatingType.Value == StiffenerPlatingTypes.Longitudinal)
+                if (m_currentEpp.EPPFrameSystem.Value == StiffenerPlatingTypes.Longitudinal)
                 {
                     if (m_currentEpp.StrakeType.Value == StrakeTypes.Bilge || m_currentEpp.StrakeType.Value == StrakeTypes.STRAIGHTCENTER || m_currentEpp.StrakeType.Value == StrakeTypes.Flat)
                     {
@@ -378,7 +378,7 @@ namespace Csrs.RuleEngine
                     if (sloshingCompartment != null)
                     {
                         IntermediateCompartmentInformation intermediate = new IntermediateCompartmentInformation();
-                        intermediate.CompartmentId = sloshingCompartment.Id;
+                        intermediate.CompartmentId = sloshingCompartment.CompartmentID;
                         intermediate.OpenRatios = sloshingCompartment.OpenRatios;
                         intermediate.SloshingPressure = sloshingCompartment.SloshingPressure;
                         intermediate.Name = sloshingCompartment.Name;
@@ -398,7 +398,7 @@ namespace Csrs.RuleEngine
                         // Only the first record for a compartment id is kept, so later EPPs
                         // sharing the compartment do not add duplicates; CompartmentTreeCreation
                         // needs the id to be unique.
-                        if (!m_strakeIntermediate.IntermediateCompartments.Exists(p => sloshingCompartment.Id.Value == p.CompartmentId.Value))
+                        if (!m_strakeIntermediate.IntermediateCompartments.Exists(p => sloshingCompartment.CompartmentID.Value == p.CompartmentId.Value))
                         {
                             m_strakeIntermediate.IntermediateCompartments.Add(intermediate);
                         }
@@ -588,7 +588,7 @@ namespace Csrs.RuleEngine
             {
                 // SingleOrDefault throws when two records share the id; the Exists check in
                 // Calculate keeps one per compartment.
-                IntermediateCompartmentInformation intermediate = m_strakeIntermediate.IntermediateCompartments.SingleOrDefault(p => p.CompartmentId.Value == compInfo.Id.Value);
+                IntermediateCompartmentInformation intermediate = m_strakeIntermediate.IntermediateCompartments.SingleOrDefault(p => p.CompartmentId.Value == compInfo.CompartmentID.Value);
                 if (intermediate != null)
                 {
                     // Clearing first stops repeated calls from adding the same children again.

@@ -120,6 +120,7 @@ namespace Csrs.DataModel.Entities
             m_NetCrossSectionalAreaFlange = new DataAttribute<double>(0.0, "Net cross sectional area of the flange, Af", "mm2");
             m_reqPlasticModulusImpact = new DataAttribute<double>(0);
             m_perBendingStressCoeffMaxSloshing = new DataAttribute<double>(0.0, "Maximum permissible bending stress coefficient, Ca_max", "-");
+            m_perBendingStressCoeffSloshing = new DataAttribute<double>(0.0, "Permissible bending stress coefficient, Ca", "-");
             // This replaces the bare attribute created above. It uses the same description text as
             // the sloshing Ca_max, so only the property name tells the two apart in output.
             m_perBendingStressCoeffMax = new DataAttribute<double>(0.0, "Maximum permissible bending stress coefficient, Ca_max", "-");
@@ -308,8 +309,8 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// PerBendingStressCoeffSloshing and MomentInertiaReq are not created by the constructor, so
-        /// they read null until a caller assigns them.
+        /// MomentInertiaReq is not created by the constructor, so it reads null until a caller
+        /// assigns it.
         /// </summary>
         public DataAttribute<double> SloshingAlpha
         {

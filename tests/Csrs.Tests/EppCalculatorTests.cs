@@ -1,0 +1,136 @@
+using Csrs.Common.CommonEntities.Enumeration;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.RuleEngine;
+using Csrs.DataModel.Entities;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 017 rule engine: the EPP (plate panel) calculators, CompartmentEppCalculator (design load
+    /// sets and sloshing thickness of an EPP in a compartment).
+    /// </summary>
+    [Collection("Common")]
+    public class EppCalculatorTests
+    {
+        private static (SectionModel section, EPPModel epp, PlateLocalScantling plate) InnerBottomPlate(Root root)
+        {
+            Csrs.Common.AppContext.Instance.RuleVersion = EnumRuleVersions.BV_Common;
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            var material = new MaterialModel();
+            material.MaterialID.Value = 7;
+            material.Reh.Value = 235;
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { material };
+            var section = new SectionModel();
+            section.SectionID.Value = 5;
+            section.X.Value = 100;
+            section.Zna.Value = 8;
+            section.Iyn50.Value = 200;
+            section.StrakeList = new List<StrakeModel>();
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            root.LongModelinglModel.ActiveSectionModel = section;
+            var epp = new EPPModel();
+            epp.EPPId.Value = 11;
+            epp.EPPLabel.Value = "IB1";
+            epp.MaterialID.Value = 7;
+            epp.EPPBreadth.Value = 800;
+            epp.EPPLength.Value = 4;
+            epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Longitudinal;
+            epp.MemberType.Value = StrakeTypes.InnerBottom;
+            // The data model records each EPP's frame type when it works out the EPP's length (005 ModelManager).
+            section.EPPFrameType[11] = FrameType.Longitudinal;
+            epp.Lcp = new Point3D();
+            epp.Lcp.X.Value = 100;
+            epp.Lcp.Y.Value = 4;
+            epp.Lcp.Z.Value = 1.5;
+            // The midship still water bending moments the hull girder stress reads.
+            var permissible = new PermissibleBM();
+            permissible.MswHog.Value = 1000000;
+            permissible.MswSag.Value = -900000;
+            root.BendingMomentModel.PSWBM = new Csrs.Common.StructuralObjects.ObservableDictionary<BMInputType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<PermissibleBM>>();
+            root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP] = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<PermissibleBM> { permissible };
+            root.BendingMomentModel.InputType = BMInputType.MIDSHIP;
+            new Loads().CalculateBendingMomentAtMidShip();
+            var plate = container.Resolve<PlateLocalScantling>(EnumRuleVersions.BV_Common.ToString());
+            return (section, epp, plate);
+        }
+
+        private static CompartmentEppCalculator Calculator(Root root, SectionModel section, EPPModel epp, PlateLocalScantling plate, StrakeIntermediate intermediate, bool applyFD1FD2, bool lateralPressure)
+        {
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            string version = EnumRuleVersions.BV_Common.ToString();
+            return new CompartmentEppCalculator(section, 1, container.Resolve<LoadCombinationFactor>(version), container.Resolve<HullGirderLoads>(version), container.Resolve<Acceleration>(version),
+                plate, epp, applyFD1FD2, true, intermediate, root.PrincipleParticularsModel, lateralPressure);
+        }
+
+        [Fact]
+        public void CompartmentEpp_AnInnerBottomPlateOfABallastTankGetsTheSloshingThicknessOfTheMinimumSloshingPressure()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            // The sloshing coefficients of a longitudinal strength member in the cargo region (CSR Pt 1 Ch 10 Sec 4 Table 1).
+            plate.SloshingAlphaCalc(new List<EnumCompartmentRegion> { EnumCompartmentRegion.CSRM }, 100, StiffenerPlatingTypes.Longitudinal);
+            plate.SloshingBetaCalc(new List<EnumCompartmentRegion> { EnumCompartmentRegion.CSRM }, 100);
+            var tank = new CompartmentInformation();
+            tank.CompartmentID.Value = 21;
+            tank.ContentType.Value = ContentType.Ballast_Water;
+            var intermediate = new StrakeIntermediate();
+
+            Calculator(root, section, epp, plate, intermediate, false, false).Calculate(tank);
+
+            // No filling levels: Pslh = Pslh-min = 20 kN/m2 (not cellular); alpha_p = min(1, 1.2 - b / 2.1 a) = 1;
+            // Ca = beta - alpha |sigma_hg| / ReH, at most 0.8; t = 0.0158 alpha_p b sqrt(Pslh / (Ca ReH)).
+            double ca = plate.PerBendingStressCoeffSloshing.Value;
+            Assert.True(Math.Abs(plate.SigmaHgSloshing.Value) > 1);
+            Assert.InRange(ca, 0.1, 0.8);
+            Assert.Equal(Math.Min(0.8, 0.9 - 0.5 * Math.Abs(plate.SigmaHgSloshing.Value) / 235), ca, 9);
+            Assert.Equal(0.0158 * 800 * Math.Sqrt(20 / (ca * 235)), epp.SloshingThickness.Value, 9);
+            // The tank's sloshing record is kept once on the strake intermediate.
+            Assert.Single(intermediate.CompartmentList);
+            Assert.Equal(21, intermediate.CompartmentList[0].CompartmentID.Value);
+            Assert.Equal(20, intermediate.CompartmentList[0].MinimumSloshingPressure.Value, 9);
+        }
+
+        [Fact]
+        public void CompartmentEpp_AVoidSpaceGivesNoSloshingThickness()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            var voidSpace = new CompartmentInformation();
+            voidSpace.ContentType.Value = ContentType.Void;
+            var intermediate = new StrakeIntermediate();
+
+            Calculator(root, section, epp, plate, intermediate, false, false).Calculate(voidSpace);
+
+            Assert.Equal(0, epp.SloshingThickness.Value, 9);
+            Assert.Empty(intermediate.CompartmentList ?? new List<IntermediateCompartmentInformation>());
+        }
+
+        [Fact]
+        public void CompartmentEpp_TheApplicableDesignLoadSetsOfTheHoldAreRecordedOnIt()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.Bulk__Carrier;
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.AMHull_BC_A;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            var hold = new CompartmentInformation();
+            hold.CompartmentID.Value = 22;
+            hold.ContentType.Value = ContentType.Coal;
+            var intermediate = new StrakeIntermediate();
+
+            Calculator(root, section, epp, plate, intermediate, false, true).Calculate(hold);
+
+            // The bulk carrier's coal hold under BC-A (the applicability table of DesignLoadSetFormula);
+            // FD1/FD2 would be taken out (not applied here).
+            Assert.Equal(new List<EnumLoadSetId> { EnumLoadSetId.id_47v1_42v2F1A, EnumLoadSetId.id_47v1_42F2A }, hold.ApplicableLoadSets);
+        }
+    }
+}
