@@ -85,15 +85,15 @@ namespace Csrs.RuleEngine
                 // The intermediate stores the load calculation point at 1000 times the model
                 // value, so an LCP x of 12.5 is held as 12500. The explanation tree further down
                 // still shows the unscaled epp.LCP values in metres.
-                lsstrakeIM.LCP.X.Value = epp.LCP.X.Value * 1000;
-                lsstrakeIM.LCP.Y.Value = epp.LCP.Y.Value * 1000;
-                lsstrakeIM.LCP.Z.Value = epp.LCP.Z.Value * 1000;
+                lsstrakeIM.LCP.X.Value = epp.Lcp.X.Value * 1000;
+                lsstrakeIM.LCP.Y.Value = epp.Lcp.Y.Value * 1000;
+                lsstrakeIM.LCP.Z.Value = epp.Lcp.Z.Value * 1000;
                 MaterialModel m = MaterialModel.GetSingleMaterial(epp.MaterialGrade.Value);
 
                 // The load combination factors depend on the panel's x position, so they are
                 // recalculated for every EPP. This must happen before the compartment calculator
                 // that receives m_lcf is created and visited.
-                m_lcf.Calculate(epp.LCP.X, m_pPModel.RuleLength);
+                m_lcf.Calculate(epp.Lcp.X, m_pPModel.RuleLength);
                 m_hGLoads.FrameSpace = epp.FrameSpace.Value.Value;
                 m_hGLoads.SetEpp(epp);
                 // Local scantling values are recalculated for this EPP before the dynamic
@@ -172,7 +172,7 @@ namespace Csrs.RuleEngine
                 }
 
                 m_compartmentCalculator = new CompartmentCalculator(m_sectionModel, strk.EntityId.Value, m_lcf, m_hGLoads, m_currentAcceleration, m_currentLocalScantling, epp, IsLC, isStrakeType, lsstrakeIM, m_pPModel, isLoadCalcPoint);
-                Logger.LogWarning(string.Format("\r\n*** Pressure calculation started for EppID:{0}, EppMemberType:{1}, LCPX:{2}, LCPY:{3}, LCPZ:{4} ***\r\n", epp.EppLabelId.Value, epp.MemberType.Value, epp.LCP.X.Value, epp.LCP.Y.Value, epp.LCP.Z.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
+                Logger.LogWarning(string.Format("\r\n*** Pressure calculation started for EppID:{0}, EppMemberType:{1}, LCPX:{2}, LCPY:{3}, LCPZ:{4} ***\r\n", epp.EppLabelId.Value, epp.MemberType.Value, epp.Lcp.X.Value, epp.Lcp.Y.Value, epp.Lcp.Z.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
 
                 lsstrakeIM.Title = new DataAttribute<string>("EPP " + lsstrakeIM.EppLabelId.Value.ToString(), "", lsstrakeIM.EppLabelId.Value.ToString());
 
@@ -214,7 +214,7 @@ namespace Csrs.RuleEngine
                     }
                 }
 
-                Logger.LogWarning(string.Format("\r\n*** Pressure calculation ended for EppID:{0}, EppMemberType:{1}, LCPX:{2}, LCPY:{3}, LCPZ:{4} ***\r\n", epp.EppLabelId.Value, epp.MemberType.Value, epp.LCP.X.Value, epp.LCP.Y.Value, epp.LCP.Z.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
+                Logger.LogWarning(string.Format("\r\n*** Pressure calculation ended for EppID:{0}, EppMemberType:{1}, LCPX:{2}, LCPY:{3}, LCPZ:{4} ***\r\n", epp.EppLabelId.Value, epp.MemberType.Value, epp.Lcp.X.Value, epp.Lcp.Y.Value, epp.Lcp.Z.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
 
                 if (lsstrakeIM.ListOfLoadSets != null && lsstrakeIM.ListOfLoadSets.Count() > 0)
                 {
@@ -348,9 +348,9 @@ namespace Csrs.RuleEngine
                     if (strakeIM.RequiredThickness.Children == null)
                     {
 
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.X.Value, "x - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.Y.Value, "y - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.Z.Value, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.X.Value, "x - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.Y.Value, "y - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.Z.Value, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
                         DataAttribute<double> cc = new DataAttribute<double>(m_currentLocalScantling.PanelAspectRatio.CorrectionFactor.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-");
                         cc.Add(new DataAttribute<double>(epp.FrameSpace.Value.Value, "Length of plate panel, a", "m"), "1-6-4/Symbols", "");
                         cc.Add(new DataAttribute<double>(epp.EPPBreadth.Value.Value, "Breadth of EPP, b", "mm"), "1-6-4/Symbols", "");
@@ -366,9 +366,9 @@ namespace Csrs.RuleEngine
                         // the same intermediate does not duplicate the nodes.
                         strakeIM.RequiredThickness.Children.Clear();
 
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.X.Value, "x - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.Y.Value, "y - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
-                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.LCP.Z.Value, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.X.Value, "x - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.Y.Value, "y - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
+                        strakeIM.RequiredThickness.Add(new DataAttribute<double>(epp.Lcp.Z.Value, "z - coordinate of load calculation point", "m"), "1-4-6/Symbols", "");
                         DataAttribute<double> cc = new DataAttribute<double>(m_currentLocalScantling.PanelAspectRatio.CorrectionFactor.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-");
                         cc.Add(new DataAttribute<double>(epp.FrameSpace.Value.Value, "Length of plate panel, a", "m"), "1-6-4/Symbols", "");
                         cc.Add(new DataAttribute<double>(epp.EPPBreadth.Value.Value, "Breadth of EPP, b", "mm"), "1-6-4/Symbols", "");
@@ -440,7 +440,7 @@ namespace Csrs.RuleEngine
                 {
                     // The slamming shear node is added when x/L is at least 0.7. For example, with
                     // L = 200 and x = 150 the ratio is 0.75, so the node is added.
-                    if ((epp.LCP.X.Value / CsrsContainer.Resolve<PrincipleParticularsModel>().L.Value) >= 0.7)
+                    if ((epp.Lcp.X.Value / CsrsContainer.Resolve<PrincipleParticularsModel>().L.Value) >= 0.7)
                     {
                         strakeIM.DoubleBottomGirder = new DataAttribute<double>(0.0, "mm");
                         strakeIM.DoubleBottomGirder.Description = "Shear requirement of double bottom girders in slamming, t-shrn50";
@@ -497,7 +497,7 @@ namespace Csrs.RuleEngine
                     if (strakeIM.GrabThickness.Children == null)
                     {
                         strakeIM.GrabThickness.Add(m_pPModel.GrabWeight, "2-1-6/2.1.2", "");
-                        strakeIM.GrabThickness.Add(new DataAttribute<double>(epp.StiffenerSpacing, "Stiffener spacing, s", "mm"), "1-8-5/Symbols", "");
+                        strakeIM.GrabThickness.Add(new DataAttribute<double>(epp.StiffenerSpacing.Value ?? 0, "Stiffener spacing, s", "mm"), "1-8-5/Symbols", "");
                         strakeIM.GrabThickness.Add(material.MaterialFactor, "1-3-1/Table 2", "");
                     }
                 }
@@ -718,7 +718,7 @@ namespace Csrs.RuleEngine
                             {
                                 if (temp.Children.Any(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()))
                                 {
-                                    Composite compositeData = temp.Children.Where(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()).FirstOrDefault();
+                                    Composite compositeData = (Composite)temp.Children.Where(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()).FirstOrDefault();
                                     temp.Remove(compositeData);
                                     temp.Add(compositeData, "", "");
                                 }

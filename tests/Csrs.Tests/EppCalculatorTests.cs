@@ -132,5 +132,43 @@ namespace Csrs.Tests
             // FD1/FD2 would be taken out (not applied here).
             Assert.Equal(new List<EnumLoadSetId> { EnumLoadSetId.id_47v1_42v2F1A, EnumLoadSetId.id_47v1_42F2A }, hold.ApplicableLoadSets);
         }
+
+        [Fact]
+        public void EppCalculator_APlatePanelOfABallastTankGetsItsSlendernessThicknessAndItsTanksSloshingRecord()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            var tank = new CompartmentInformation();
+            tank.CompartmentID.Value = 21;
+            tank.ContentType.Value = ContentType.Ballast_Water;
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
+            epp.AttachedComparetments = new[] { 21 };
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 4;
+            strake.MemberType.Value = StrakeTypes.InnerBottom;
+            strake.EppList = new List<EPPModel> { epp };
+            section.StrakeList.Add(strake);
+            var result = new LSStrake();
+            result.StrakeID.Value = 4;
+            result.TnetOff.Value = 9;
+
+            epp.Accept(new EPPCalculator(result, section));
+
+            // One record for the panel on the strake's results, not failed.
+            var panel = Assert.Single(result.StrakeIM);
+            Assert.False(panel.IsAssessmentFailed.Value);
+            Assert.Equal(11, panel.EppID.Value);
+            // Plate slenderness (CSR Pt 1 Ch 8 Sec 2): a tank boundary takes C = 100, t = b / C sqrt(ReH / 235) = 8 mm;
+            // the offered 9 mm passes.
+            Assert.Equal(100, panel.Slencoeff.Value, 9);
+            Assert.Equal(8.0, panel.Tslen.Value, 9);
+            Assert.Equal("Pass", panel.Slenderness.Value);
+            // The ballast tank's sloshing check (CSR Pt 1 Ch 4 Sec 6) is recorded once, at the minimum sloshing pressure.
+            var sloshing = Assert.Single(panel.CompartmentList);
+            Assert.Equal(21, sloshing.CompartmentID.Value);
+            Assert.Equal(20, sloshing.MinimumSloshingPressure.Value, 9);
+        }
     }
 }
