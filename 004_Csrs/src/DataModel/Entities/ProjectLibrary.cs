@@ -116,6 +116,8 @@ namespace Csrs.DataModel.Entities
             return true;
         }
 
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> StiffenerList => StiffenersList;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<StiffenersModel> Stiffeners => StiffenersList;
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<StiffenersModel> StiffenersModel => StiffenersList;
     }

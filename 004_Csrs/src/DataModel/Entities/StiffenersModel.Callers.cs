@@ -134,6 +134,14 @@ namespace Csrs.DataModel.Entities
         {
         }
 
+        // The names the hull girder ultimate strength pieces (017) read a library profile under.
+        [Newtonsoft.Json.JsonIgnore] public double WSWebHeight => WebHeight.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WSWebThick => WebThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double HWSFlangeWidth => FlangeWidth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double HWSFlangeThick => FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double WSFlangeThick => FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EdgeRadius => BulbRadius;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerID => Id.ToString();
         // The library profile as the stiffener local scantling reads it.
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StiffenerProfile => ProfileType;
