@@ -235,7 +235,6 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> FP => epp.EndY;
             internal DataAttribute<double> Height => epp.EndZ;
             internal DataAttribute<string> EppLabel => epp.EPPLabel;
-            internal DataAttribute<int> EppId => epp.EPPId;
             internal DataAttribute<int> EppPlateMaterialId => epp.MaterialID;
             internal DataAttribute<double?> DistanceFromBilge => Held(epp, "DistanceFromBilge", () => new DataAttribute<double?>(null));
             /// <summary>The plate's breadth (stiffener spacing, mm) and length (m).</summary>
@@ -266,11 +265,6 @@ namespace Csrs.RuleEngine
         extension(PrincipleParticularsModel principal)
         {
             internal PrincipleParticularsModel PrincipleProperties => principal;
-        }
-
-        extension(MaterialModel material)
-        {
-            internal DataAttribute<double> YieldStress => material.Reh;
         }
 
         extension(CargoTankModel)

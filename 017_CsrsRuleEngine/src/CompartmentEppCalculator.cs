@@ -371,7 +371,7 @@ namespace Csrs.RuleEngine
                     sloshingCompartment = compartment;
                     // With no EPP frame type map the EPP is treated as longitudinally framed; with
                     // a map the EPP id must be in it.
-                    FrameType frameType = m_currentsectionModel.EPPFrameType != null ? m_currentsectionModel.EPPFrameType[m_currentEpp.EppId.Value] : FrameType.Longitudinal;
+                    FrameType frameType = m_currentsectionModel.EPPFrameType != null ? m_currentsectionModel.EPPFrameType[m_currentEpp.EPPId.Value] : FrameType.Longitudinal;
                     // The out values are the intermediate pressures and limits that are recorded
                     // below for reporting.
                     sloshingThickness = m_currentLocalScantling.CalculateSloshingThickness(frameType, BulkheadType.Plane, sloshingCompartment, m_currentEpp.StrakeType.Value, sloshingCondition, m_currentsectionModel.SectionId.Value, m_currentEpp.PlateProperties, material.YieldStress.Value, m_currentEpp.Position, out pslhLng, out pslhT, out hMax, out pslhMin, out isLongitudinalSloshing, out isTransverseSloshing, out hPart, out rhoPart, out pslhEffective);

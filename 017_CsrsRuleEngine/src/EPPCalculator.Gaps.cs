@@ -191,7 +191,6 @@ namespace Csrs.RuleEngine
             internal NDataAttribute<ContentType> SecondSideContent => strake.TC2ContentType;
             internal DataAttribute<double> FirstSideCorrosionAddition => Held(strake, "FirstSideCorrosionAddition", () => new DataAttribute<double>(0, "Corrosion addition of the first side", "mm"));
             internal DataAttribute<double> SecondSideCorrosionAddition => Held(strake, "SecondSideCorrosionAddition", () => new DataAttribute<double>(0, "Corrosion addition of the second side", "mm"));
-            internal NDataAttribute<double> Thickness => strake.TnetOff;
         }
 
         extension(SectionModel section)

@@ -244,7 +244,7 @@ namespace Csrs.RuleEngine
                     lsstrakeIM.SlendernessRatio.Value = slendernessRatio;
                     // The slenderness check passes when the strake's actual thickness is at least
                     // the slenderness thickness. Equality counts as a pass.
-                    lsstrakeIM.SlendernessResult.Value = m_currentStrake.Thickness.Value >= lsstrakeIM.SlendernessThickness.Value ? "Pass" : "Fail";
+                    lsstrakeIM.SlendernessResult.Value = m_currentStrake.TnetOff.Value >= lsstrakeIM.SlendernessThickness.Value ? "Pass" : "Fail";
                     Logger.LogWarning(string.Format("\r\nEpp Id:{0}, Slenderness Thickness:{1}", epp.EppLabelId.Value, lsstrakeIM.SlendernessThickness.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
                 }
 

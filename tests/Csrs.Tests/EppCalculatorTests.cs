@@ -23,6 +23,7 @@ namespace Csrs.Tests
             var material = new MaterialModel();
             material.MaterialID.Value = 7;
             material.Reh.Value = 235;
+            material.YieldStrength.Value = 235;
             root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { material };
             var section = new SectionModel();
             section.SectionID.Value = 5;
