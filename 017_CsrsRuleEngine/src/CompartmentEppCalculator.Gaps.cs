@@ -338,6 +338,15 @@ namespace Csrs.RuleEngine
                 double b = plate?.EPPBreadth.Value ?? 0;
                 double a = (plate?.EPPLength.Value ?? 0) * 1000;
                 double alphaP = a > 0 ? Math.Min(1.0, 1.2 - b / (2.1 * a)) : 1.0;
+                // The EPP's own coefficients of Table 1 (alpha, beta: a longitudinal strength member in the
+                // cargo region, by its bending efficiency and framing), then Ca = beta - alpha |sigma_hg| / ReH.
+                if (localScantling is PlateLocalScantling plateScantling && plate != null)
+                {
+                    List<EnumCompartmentRegion> region = LongModelinglModel.Instance.GetSection(sectionId)?.CurrentSectionRegionList ?? new List<EnumCompartmentRegion>();
+                    plateScantling.SloshingAlphaCalc(region, plate.BendingCapacity.Value, plate.EPPFrameSystem.Value);
+                    plateScantling.SloshingBetaCalc(region, plate.BendingCapacity.Value);
+                    plateScantling.CacalcSloshing(localScantling.SigmaHgSloshing.Value, reh);
+                }
                 double ca = localScantling.PerBendingStressCoeffSloshing.Value;
                 return ca > 0 && reh > 0 ? new PlaneBulkheadFormula_feb2013().ThicknessSloshingPressure(alphaP, b, pslhEffective, ca, reh) : 0;
             }

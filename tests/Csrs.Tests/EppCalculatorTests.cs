@@ -31,6 +31,9 @@ namespace Csrs.Tests
             section.Zna.Value = 8;
             section.Iyn50.Value = 200;
             section.StrakeList = new List<StrakeModel>();
+            // A longitudinal strength member in the cargo region: the sloshing coefficients of
+            // CSR Pt 1 Ch 10 Sec 4 Table 1 are alpha = 0.5, beta = 0.9.
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.CSRM };
             root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
             root.LongModelinglModel.ActiveSectionModel = section;
             var epp = new EPPModel();
@@ -41,6 +44,7 @@ namespace Csrs.Tests
             epp.EPPLength.Value = 4;
             epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Longitudinal;
             epp.MemberType.Value = StrakeTypes.InnerBottom;
+            epp.BendingCapacity.Value = 100;
             // The data model records each EPP's frame type when it works out the EPP's length (005 ModelManager).
             section.EPPFrameType[11] = FrameType.Longitudinal;
             epp.Lcp = new Point3D();
@@ -74,9 +78,6 @@ namespace Csrs.Tests
             root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
             RuleManagerTests.RuleManagerOfTheModule();
             var (section, epp, plate) = InnerBottomPlate(root);
-            // The sloshing coefficients of a longitudinal strength member in the cargo region (CSR Pt 1 Ch 10 Sec 4 Table 1).
-            plate.SloshingAlphaCalc(new List<EnumCompartmentRegion> { EnumCompartmentRegion.CSRM }, 100, StiffenerPlatingTypes.Longitudinal);
-            plate.SloshingBetaCalc(new List<EnumCompartmentRegion> { EnumCompartmentRegion.CSRM }, 100);
             var tank = new CompartmentInformation();
             tank.CompartmentID.Value = 21;
             tank.ContentType.Value = ContentType.Ballast_Water;
@@ -167,6 +168,9 @@ namespace Csrs.Tests
             Assert.Equal(8.0, panel.Tslen.Value, 9);
             Assert.Equal("Pass", panel.Slenderness.Value);
             // The ballast tank's sloshing check (CSR Pt 1 Ch 4 Sec 6) is recorded once, at the minimum sloshing pressure.
+            // Its sloshing thickness, t = 0.0158 alpha_p b sqrt(Pslh-min / (Ca ReH)), reaches the panel record.
+            Assert.True(panel.Treqslh.Value > 0);
+            Assert.Equal(epp.SloshingThickness.Value, panel.Treqslh.Value, 9);
             var sloshing = Assert.Single(panel.CompartmentList);
             Assert.Equal(21, sloshing.CompartmentID.Value);
             Assert.Equal(20, sloshing.MinimumSloshingPressure.Value, 9);
