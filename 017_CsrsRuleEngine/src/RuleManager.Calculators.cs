@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the strakes (plates) of a section (StrakeCalculator). Its EPP
-        /// calculator (EPPCalculator) and corrugated bulkhead calculator are not built, so neither is it.
+        /// calculator (EPPCalculator) builds; its corrugated bulkhead calculator (LongCorrBHDCalculator) does not, so neither does it.
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
