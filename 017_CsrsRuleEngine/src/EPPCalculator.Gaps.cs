@@ -53,9 +53,11 @@ namespace Csrs.RuleEngine
         }
     }
 
+    /// <summary>A new identifier: negative, so it never names a compartment of the model.</summary>
     internal static class IdentifierFactory
     {
-        internal static string Create() => Guid.NewGuid().ToString();
+        private static int sm_last;
+        internal static int Create() => System.Threading.Interlocked.Decrement(ref sm_last);
     }
 
     internal static class EnumErrorHelper
@@ -141,7 +143,7 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> DoubleBottomGirder { get => Held(im, "DoubleBottomGirder", () => new DataAttribute<double>(0, "mm")); set => Hold(im, "DoubleBottomGirder", value); }
             internal DataAttribute<double> SingleBottomFloorShear { get => Held(im, "SingleBottomFloorShear", () => new DataAttribute<double>(0, "mm")); set => Hold(im, "SingleBottomFloorShear", value); }
             internal DataAttribute<string> Title { get => Held(im, "Title", () => new DataAttribute<string>(string.Empty)); set => Hold(im, "Title", value); }
-            internal string Identifier { get => Held(im, "Identifier", () => string.Empty); set => Hold(im, "Identifier", value); }
+            internal int Identifier { get => Held(im, "Identifier", () => 0); set => Hold(im, "Identifier", value); }
             internal DataAttribute<int> ShipSide { get => Held(im, "ShipSide", () => new DataAttribute<int>(0)); set => Hold(im, "ShipSide", value); }
             internal DataAttribute<double> CalculateThicknessOnlyForID => Held(im, "CalculateThicknessOnlyForID", () => new DataAttribute<double>(0));
             internal DataAttribute<double> CalculatedReqThckForOnlyID_previous => Held(im, "CalculatedReqThckForOnlyID_previous", () => new DataAttribute<double>(0));
@@ -216,7 +218,6 @@ namespace Csrs.RuleEngine
 
         extension(CompartmentInformation compartment)
         {
-            internal string Identifier { get => Held(compartment, "Identifier", () => string.Empty); set => Hold(compartment, "Identifier", value); }
             internal DataAttribute<double> LL_DraughtCondition => Held(compartment, "LL_DraughtCondition", () => new DataAttribute<double>(0));
         }
 

@@ -206,7 +206,7 @@ namespace Csrs.RuleEngine
                         (strakeTypeId == StrakeTypes.Keel))
                     {
                         CompartmentInformation boundaryCompInformation = CsrsContainer.Resolve<CompartmentInformation>();
-                        boundaryCompInformation.Identifier = IdentifierFactory.Create();
+                        boundaryCompInformation.CompartmentID.Value = IdentifierFactory.Create();
                         boundaryCompInformation.CompartmentType.Value = CompartmentType.Boundary;
                         boundaryCompInformation.ContentType.Value = ContentType.Empty;
                         boundaryCompInformation.LL_DraughtCondition.Value = 0.0;

@@ -8,7 +8,7 @@ namespace Csrs.RuleEngine
     /// <summary>
     /// This calculator is for EPP On Deck and EPP Under Deck.
     /// </summary>
-    public class LocalScantlingEppCalculator : ADataModelRuleCalculator, ILocalScantlingCalculator
+    public partial class LocalScantlingEppCalculator : ADataModelRuleCalculator, ILocalScantlingCalculator
     {
         private LocalScantling m_currentLocalScantling;
         private HullGirderLoads m_hGLoads;
@@ -60,20 +60,20 @@ namespace Csrs.RuleEngine
         /// </summary>
         public override void Calculate(IntermediateLocalScantling intermediateLocalScantling)
         {
-            MaterialModel currentmaterial = CurrentEpp.Strake.Section.Material;
+            MaterialModel currentmaterial = CurrentEpp.Strake.StrakeMaterial;
             this.CallStiffenerTceTable(currentmaterial, intermediateLocalScantling);
 
             // Stiffeners branch on the load set: the two extreme scantling cases use the full
             // flange breadth check with shear area, web depth and shell thickness, while every
             // other load set uses the reduced check.
-            if (CurrentEpp.StiffenerPlatingType == StiffenerPlatingTypes.Stiffener)
+            if (CurrentEpp.PlatingType == StiffenerPlatingTypes.Stiffener)
             {
                 if (CurrentLoadSet.Load.Id == (int)EnumLoadSetId.ExtremeScantling || CurrentLoadSet.Load.Id == (int)EnumLoadSetId.ExtremeScantlingAllDepthsGTTo15MetersGTTo0_05DPlusPointEightyGT)
                 {
                     this.CalculateMinimumFlangeBreadth(
                             CurrentLocalScantling,
                             CurrentLoadSet.Load.Id,
-                            CurrentEpp.Strake.Section.Material,
+                            CurrentEpp.Strake.StrakeMaterial,
                             CurrentEpp.Strake.Section,
                             CurrentEpp.IntermediateShearAreas.MinimumEffectiveShearAreaOfPlating_cm2,
                             CurrentEpp.CouplingIsAvailable,
@@ -94,7 +94,7 @@ namespace Csrs.RuleEngine
             }
             // Shell plating on a deck sheer strake gets no deck plating thickness from this
             // calculator.
-            if (CurrentEpp.StiffenerPlatingType == StiffenerPlatingTypes.ShellPlating && CurrentEpp.Strake.StrakeType != StrakeTypes.DeckSheer)
+            if (CurrentEpp.PlatingType == StiffenerPlatingTypes.ShellPlating && CurrentEpp.Strake.StrakeType != StrakeTypes.DeckSheer)
             {
                 this.CalculateMinimumDeckPlatingThickness(
                     CurrentLocalScantling,
