@@ -33,28 +33,29 @@ namespace Csrs.RuleEngine
     }
 
     /// <summary>
-    /// The load set calculator CompartmentEppCalculator hands each selected design load set to
-    /// (same constructor as LoadSetEppCalculator, not built yet): it keeps the selection on the
-    /// strake intermediate, one record per load set and load condition, so the EPP's load sets
-    /// can be read back (EPPCalculator reads its ListOfLoadSets).
+    /// The load set calculator CompartmentEppCalculator hands each selected design load set to:
+    /// LoadSetEppCalculator (same constructor). While its load set step (LoadSetEppCalculator.2)
+    /// is not built, the selection itself is kept on the strake intermediate, one record per load
+    /// set and load condition, so the EPP's load sets can be read back (EPPCalculator reads its
+    /// ListOfLoadSets).
     /// </summary>
-    internal sealed class LoadSetSelection : ADataModelRuleCalculator
+    internal sealed class LoadSetSelection : LoadSetEppCalculator
     {
-        private readonly StrakeIntermediate m_strakeIntermediate;
-        private readonly CompartmentInformation m_compartment;
+        private readonly StrakeIntermediate m_selection;
 
         internal LoadSetSelection(LoadCombinationFactor lcf, HullGirderLoads hgLoads, Acceleration acceleration, LocalScantling localScantling, EPPModel epp, Pressure pressure, CompartmentInformation compartment, LoadSetApplicability loadSetApplicability, StrakeIntermediate strakeIntermediate)
+            : base(lcf, hgLoads, acceleration, localScantling, epp, pressure, compartment, loadSetApplicability, strakeIntermediate)
         {
-            m_strakeIntermediate = strakeIntermediate;
-            m_compartment = compartment;
+            m_selection = strakeIntermediate;
         }
 
         public override void Calculate(LoadSet loadSet)
         {
-            if (m_strakeIntermediate == null) return;
-            if (m_strakeIntermediate.IntermediateLoadSetList == null) m_strakeIntermediate.IntermediateLoadSetList = new List<IntermediateLoadSet>();
-            LoadSet selected = loadSet.Clone();
-            m_strakeIntermediate.IntermediateLoadSetList.Add(new IntermediateLoadSet { CurrentLoadSet = selected });
+            int before = m_selection?.IntermediateLoadSetList?.Count ?? 0;
+            base.Calculate(loadSet);
+            if (m_selection == null || (m_selection.IntermediateLoadSetList?.Count ?? 0) > before) return;
+            if (m_selection.IntermediateLoadSetList == null) m_selection.IntermediateLoadSetList = new List<IntermediateLoadSet>();
+            m_selection.IntermediateLoadSetList.Add(new IntermediateLoadSet { CurrentLoadSet = loadSet.Clone() });
         }
     }
 
