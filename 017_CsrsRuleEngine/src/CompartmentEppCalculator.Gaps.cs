@@ -59,28 +59,31 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The rule definitions of the holds, looked up by hold number (1 based).</summary>
+    /// <summary>Where the holds' rule definitions and holds are looked up: the non-rule calculations (013).</summary>
     internal sealed class RuleRepository
     {
         internal static RuleRepository Current { get; } = new RuleRepository();
-        internal IList<CHRuleDefine> RuleDefines => (IList<CHRuleDefine>)CargoTankModel.Instance?.CTBCColl?.CHRuleDefineColl ?? new List<CHRuleDefine>();
-        internal IList<Hold> Holds => (IList<Hold>)CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").SteelCoilModel?.HoldColl ?? new List<Hold>();
     }
 
-    /// <summary>Looks up a hold's rule definition (ruleDefine true) or its hold (false) by hold number.</summary>
+    /// <summary>
+    /// Looks up the cargo hold rule definition (ruleDefine true) or the steel coil hold (false) of
+    /// the hold a section lies in, as 013 FrameSpaceCalculationInfo.GetHoldorCHBCRuleDefModel does
+    /// it (the "hold number" the pressure input carries is the section id: SetSectionModel).
+    /// </summary>
     internal sealed class RuleLookupService
     {
-        private readonly RuleRepository m_repository;
-        private RuleLookupService(RuleRepository repository) { m_repository = repository; }
-        internal static RuleLookupService Create(RuleRepository repository) => new RuleLookupService(repository);
+        private RuleLookupService() { }
+        internal static RuleLookupService Create(RuleRepository repository) => new RuleLookupService();
 
-        internal object Lookup(int holdNumber, bool ruleDefine)
+        internal object Lookup(int sectionId, bool ruleDefine)
         {
-            if (ruleDefine)
+            object found = null;
+            if (LongModelinglModel.Instance.GetSection(sectionId) != null && BulkheadFrameTableModel.Instance?.BHDInfo?.CHCollection != null)
             {
-                return holdNumber >= 1 && holdNumber <= m_repository.RuleDefines.Count ? m_repository.RuleDefines[holdNumber - 1] : null;
+                found = new NonRuleManager().FrameSpaceInfo.GetHoldorCHBCRuleDefModel(sectionId, ruleDefine);
             }
-            return holdNumber >= 1 && holdNumber <= m_repository.Holds.Count ? m_repository.Holds[holdNumber - 1] : new Hold();
+            // No hold: no rule definition, and a hold without load conditions.
+            return found ?? (ruleDefine ? null : new Hold());
         }
     }
 

@@ -239,7 +239,12 @@ namespace Csrs.RuleEngine
 
         extension(HullGirderLoads loads)
         {
-            internal void SetSectionModel(SectionModel section) => Hold(loads, "Section", section);
+            /// <summary>The section whose EPPs follow: its hold is looked up through it (RuleLookupService).</summary>
+            internal void SetSectionModel(SectionModel section)
+            {
+                Hold(loads, "Section", section);
+                loads.Input.HoldNumber.Value = section?.SectionID.Value ?? 0;
+            }
             internal void SetEpp(EPPModel epp) => Hold(loads, "Epp", epp);
             internal void GetAndSetGeneralModelParameters() { }
             internal double FrameSpace { get => Held(loads, "FrameSpace", () => 0.0); set => Hold(loads, "FrameSpace", value); }
