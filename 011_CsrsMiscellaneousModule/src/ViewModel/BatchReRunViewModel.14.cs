@@ -68,7 +68,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // decimals, e.g. frame 12 at 34.56789 gives "12 ,34.568|". ToString uses the
                     // current culture, so the decimal separator follows it.
                     activeFrameDataforPatran.AppendFormat("{0} ,{1}", frmDataModel.FrameNumber.Value,
-                        Math.Round(frmDataModel.FramePosition.Value, 3).ToString() + "|");
+                        Math.Round(frmDataModel.FramePosition, 3).ToString() + "|");
                 }
             }
 
@@ -82,7 +82,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         /// <param name="bc"> Existing BoundaryConstraints object to set Loads</param>
         private void ResetLoadTheInitialFWDValues(BoundaryConstraints bc)
         {
-            IEnumerable<int> newWebFrames = CurrentStudy.StudyWebFrames.GetFrames(FrameType.WebFrame).Select(f => f.FrameNumber.Value);
+            IEnumerable<int> newWebFrames = CurrentStudy.StudyWebFrames.GetFrames(FrameType.WEB).Select(f => f.FrameNumber.Value);
             // Last non-AFWD frame that is also a web frame. Last(predicate) throws
             // InvalidOperationException if no such frame exists, so at least one listed frame must
             // be a web frame.

@@ -771,6 +771,57 @@ namespace Csrs.MiscellaneousModule.ViewModel
         /// <summary>The aft end's values just set become its reset (initial) state, as the boundary conditions screen's aft reset does.</summary>
         private void LoadTheInitialAFTValues() => BoundaryConditionsResetState = BoundaryConditionsData.BoundaryConditions.CurrentState;
 
+        // What the batch's boundary conditions, targets and load integration (piece .14) read: the study (the activated model:
+        // its boundary conditions, frames aft to fore, the frame table's frames and web frames), its tank diagram's terminal
+        // ends (the batch's aft and forward end constraints), the frame properties, the targets and their definitions.
+        private BoundaryConditionsDataModel BoundaryConditionsDataModel { get; set; }
+        private double? NonAFWDSheerForceMaximum { get; set; }
+        private static IEnumerable<FramePropertyDataModel> LoadingFrameProperties => FrameController.GetInstance().FramePropertyData;
+        private void RefreshBoundaryConstraints() => RefreshInputType();
+        private int StudyCaseId => m_iModelID;
+        private TargetList TGTDataList { get; } = new TargetList();
+        private TargetList DefaultTGTDataList => TGTDataList;
+        private ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get; set; }
+        /// <summary>The targets whose definitions are read (as the targets screen holds them: none until it calculates).</summary>
+        private readonly List<RuleEngineHGT> m_TGTData = new List<RuleEngineHGT>();
+
+        /// <summary>The activated model's hull girder targets.</summary>
+        private sealed class TargetList
+        {
+            public ObservableCollectionExtention<HullGirderTarget> hullGirderTargets => HullGirderTargetsModel.GetActiveHullGirderTargets()?.ActiveTargets;
+        }
+
+        private static class CurrentStudy
+        {
+            public static IEnumerable<BoundaryConditionsDataModel> StudyBoundaryConditions => CurrentRoot.BoundaryConditionsModel.BoundaryConditionsDataModel;
+            public static DataAttribute<int> StudyTankDiagramId => ModelManager.GetActivatedFEModel().ModelId;
+            /// <summary>The SDF penalty of the global constraints (none set: 0).</summary>
+            public static DataAttribute<double> SDFPenalty => new DataAttribute<double>(0);
+            public static List<int> NonAFWDFrameNumbers => DataSingletonProcessor.Instance().FrameNumbers.ToList();
+            public static IEnumerable<FrameLocation> StudyFrameLocations => AppManager.StructureDocument.WebFrameLocation;
+            public static StudyFrames StudyWebFrames { get; } = new StudyFrames();
+        }
+
+        private sealed class StudyFrames
+        {
+            public IEnumerable<FrameLocation> GetFrames(FrameType type) => DataModelFunctions.GetFrameList(AppManager.StructureDocument.WebFrameLocation, type);
+        }
+
+        /// <summary>The tank diagram's terminal ends: the batch's aft and forward end constraints.</summary>
+        private static class StudyTankDiagram
+        {
+            public static TerminalEnd AftTerminal { get; } = new TerminalEnd(BoundaryConditionsData.BoundaryConditions);
+            public static TerminalEnd ForeTerminal { get; } = new TerminalEnd(BoundaryConditionsData.BoundaryConditions_New);
+        }
+
+        private sealed class TerminalEnd
+        {
+            private readonly BoundaryConstraints m_end;
+            public TerminalEnd(BoundaryConstraints end) { m_end = end; }
+            public NDataAttribute<int> FrameNumber => m_end.FrameNumber;
+            public DataAttribute<double> ShearForce => m_end.VShear;
+        }
+
         private static class ExceptionManager
         {
             public static void LogAndPublish(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);

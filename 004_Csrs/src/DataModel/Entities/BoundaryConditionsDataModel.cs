@@ -16,6 +16,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>The FE model the conditions belong to, and the bulkhead they stand at.</summary>
         public int ModelId { get; set; }
 
+        /// <summary>The batch re-run's name of the model the conditions are of.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int TankDefinitionId => ModelId;
+
         public BulkheadInformation Boundary { get; set; }
         private BoundaryConstraints m_AftConstraints;
         private BoundaryConstraints m_ForeConstraints;

@@ -220,6 +220,15 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<Double> VerticalWTForce => MomentOfInertia;
         [JsonIgnore]
         public DataAttribute<Double> VShear { get; } = new DataAttribute<Double>();
+        /// <summary>The batch re-run's names of a forward end's loads: as the aft end's (HShearVals, MytN, VerticalWTForce), and a second load.</summary>
+        [JsonIgnore]
+        public NDataAttribute<Double> LoadValue => NeutralAxisHeight;
+        [JsonIgnore]
+        public DataAttribute<Double?> OneThanLoadValue { get; } = new DataAttribute<Double?>();
+        [JsonIgnore]
+        public NDataAttribute<Double> TwoThanLoadNegValue => ShearArea;
+        [JsonIgnore]
+        public NDataAttribute<Double> ThreeThanLoad => MomentOfInertia;
 
         [JsonIgnore]
         public BoundaryConditionsState CurrentState

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Csrs.Common;
 using Csrs.Common.Base;
 using System.Collections.ObjectModel;
@@ -69,6 +70,16 @@ namespace Csrs.DataModel.Entities
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FramePropertyModel.FramePropertyDataModels ?? new ObservableCollection<FramePropertyDataModel>();
 
         public bool IsCalculateFrameProperty() => IsApplicable;
+
+        /// <summary>The batch re-run's names of what a boundary end takes of the frame (as the boundary conditions screen reads
+        /// it: web thickness, web height, flange width), and the frame table's location of the frame.</summary>
+        public DataAttribute<double> SHFHOG => new DataAttribute<double>(FWEBTHICK);
+        public DataAttribute<double> SHFHOGN => new DataAttribute<double>(FWEBTHICK);
+        public DataAttribute<double> SHFSAG => new DataAttribute<double>(FWEBHT);
+        public DataAttribute<double> BM => new DataAttribute<double>(FFLANGEWIDTH);
+        public FrameLocation FrameLocation =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").FrameTableModel.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == FrameNumber)
+            ?? new FrameLocation { FrameNumber = { Value = FrameNumber } };
 
         /// <summary>The frame's id, as the frame section request names it: its frame number.</summary>
         public int Id => FrameNumber;

@@ -21,6 +21,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>Set while the values are filled from their defaults: no marker is raised then.</summary>
         public bool ApplyDefaultValues { get; set; }
 
+        /// <summary>Chosen in the targets grid's drop-down (the batch re-run chooses every default target).</summary>
+        public bool IsSelectedDropDown { get; set; }
+
         /// <summary>The load case of the target.</summary>
         public int ID { get; set; }
         public int ModelId { get; set; }

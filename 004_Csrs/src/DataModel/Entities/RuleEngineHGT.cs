@@ -37,6 +37,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The load case (its LS id) and the target's id.</summary>
         public int LC_ID { get; set; }
+        /// <summary>The study (the activated model) the target's definition is read for.</summary>
+        public int StudyCaseId { get; set; }
         public int id { get; set; }
         public string LC_Desc { get; set; }
         public bool IsMidshipModel { get; set; }

@@ -52,6 +52,29 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> ComputedShapeCentroidCOGX { get; set; }
         public DataAttribute<double?> ComputedShapeCentroidCOGY { get; set; }
         public DataAttribute<double?> ComputedShapeCentroidCOGZ { get; set; }
+
+        /// <summary>The batch re-run's names: volume and centres of gravity (vertical, longitudinal, transverse), and what
+        /// the tank detection gives besides: the free surface moment, the frames and positions of the tank's fore and aft
+        /// ends, and its aft and forward x.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> Volume => VFull;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> VCG => COGZ;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> LCG => COGX;
+        [Newtonsoft.Json.JsonIgnore]
+        public DataAttribute<double?> TCG => COGY;
+        public DataAttribute<double?> FSMoment { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<int?> ForeEndStartFrame { get; set; } = new DataAttribute<int?>();
+        public DataAttribute<int?> ForeEndEndFrame { get; set; } = new DataAttribute<int?>();
+        public DataAttribute<int?> AftEndStartFrame { get; set; } = new DataAttribute<int?>();
+        public DataAttribute<int?> AftEndEndFrame { get; set; } = new DataAttribute<int?>();
+        public DataAttribute<double?> FrameForeEnd1Pos { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> FrameForeEnd2Pos { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> FrameAftEnd1Pos { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> FrameAftEnd2Pos { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> XAFT { get; set; } = new DataAttribute<double?>();
+        public DataAttribute<double?> XFOR { get; set; } = new DataAttribute<double?>();
     }
 
     /// <summary>
