@@ -33,6 +33,9 @@ namespace Csrs.Common.CommonEntities
         SDCD,
         // The kinds of model the framework works on: the project itself, a global FE model, a local one.
         Project, GlobalModel, LocalModel,
+        // The OT local load case screen's model kinds: a fatigue (embedded ballast) model and a
+        // cargo tank model of the CCP (its shear force targets add the machinery room and slop tank).
+        LDSF, LDCC,
         // The batch re-run's name of a local model (a sub model of a global one).
         SubModel = LocalModel
     }
