@@ -132,6 +132,13 @@ using Microsoft.Practices.Unity;
             return string.Empty;
         }
 
+        /// <summary>The EPPs the stiffener of the section is attached to.</summary>
+        public static System.Collections.Generic.List<int> GetAttachedEPPIDs(int sectionId, int stiffenerId)
+        {
+            var section = Csrs.DataModelModule.ModelManager.GetSection(sectionId);
+            return section?.EppListForStiffenerID != null && section.EppListForStiffenerID.TryGetValue(stiffenerId, out var eppIds) ? eppIds : null;
+        }
+
         /// <summary>The coordinates of the nodes, three per node (x, y, z).</summary>
         public static double[] GetVertices(System.Collections.Generic.List<Csrs.DataModel.Entities.Node> nodes)
         {

@@ -149,6 +149,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Inverted_Jula_Hat,
         // The large angle whose stiffeners a multi-stiffener's panel brackets name.
         LargeAngle,
+        // The profile kinds the ultimate strength's net web and flange read.
+        ANGLE_AND_HP,
+        PROJECTING_ANGLE,
+        PROJECTING_T,
+        PROJECTING_FB,
         // The stud-stiffened plate the April 2013 stiffener scantling names.
         StudStiffenedPlate,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.

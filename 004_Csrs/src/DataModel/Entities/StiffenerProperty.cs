@@ -963,6 +963,36 @@ namespace Csrs.DataModel.Entities
         public double Web_Height { get; set; }
         public double Flange_Length { get; set; }
 
+        // The names the hull girder ultimate strength pieces (017) read a stiffener under: its id,
+        // its position (Cn, Cl = y, z; a stiffener is a point, so its start and end are that point),
+        // its member type and its profile's span, spacing, angle and area.
+        [Newtonsoft.Json.JsonIgnore] public int BaseId => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int ObjectID => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public int IdGlobal => StiffenerID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string DisplayId => StiffDisplayID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cn => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double Cl => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StartZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndY => StiffenerY.Value;
+        [Newtonsoft.Json.JsonIgnore] public double EndZ => StiffenerZ.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes StrakeType => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public StrakeTypes StiffenerMemberType => MemberType.Value;
+        [Newtonsoft.Json.JsonIgnore] public int GlobalGeomStiffeners => GeometryID.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerLength => TotalSpan.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerSpacing => SecondaryStiffSpacing.Value;
+        [Newtonsoft.Json.JsonIgnore] public double StiffenerArea => Web_Height * WebThickness.Value + Flange_Length * FlangeThickness.Value;
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Name => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public int MaterialId => MaterialID.Value;
+        [Newtonsoft.Json.JsonIgnore] public string code => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string Identifier => StiffenerID.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public string PropName => StiffProfile.Value.ToString();
+        [Newtonsoft.Json.JsonIgnore] public double web_thick => WebThickness.Value;
+        /// <summary>The extrusion markers of a profile's web at its top (-1: the web is not extruded there); none by default.</summary>
+        public DataAttribute<double> toweb_lefttop { get; set; }
+        public DataAttribute<double> toweb_righttop { get; set; }
         #region Names the stiffener local scantling reads
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<int> SectionId => SectionID;
