@@ -495,6 +495,9 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<string> FrameRefName { get; set; } = new DataAttribute<string>();
         public Point3D PillarPosition { get; set; }
 
+        /// <summary>What the plate panel calculator reads of a stiffener on the panel: whether it is coupled (joined to a member across the plating) and its web depth set beforehand (mm).</summary>
+        public bool CouplingIsAvailable { get; set; }
+        public double PrecalculatedWebDepth_mm { get; set; }
         // The names the hull girder ultimate strength pieces (017) read an EPP under: its id, its label
         // ("7-1" for the first part of a split EPP), its two ends (start y,z = GL y,z; end = GL w,v).
         [Newtonsoft.Json.JsonIgnore] public int ObjectID => ID.Value;

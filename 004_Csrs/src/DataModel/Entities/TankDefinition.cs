@@ -55,6 +55,25 @@ namespace Csrs.DataModel.Entities
         /// <summary>The tank detection's values of the tank: selected for search, detected, its spaces and their reference points.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public bool IsTankDetected { get => IsDetected; set => IsDetected = value; }
+        /// <summary>The engine's pressure and corrosion steps take a tank once its extents are known (detected): of a full model, and of a sub model.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsConversionTranformApplicable => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public bool WithinSubModel => IsDetected;
+        /// <summary>The batch re-run's tank detection's names: detected, the tank's id in the model, its search group, its
+        /// reference points, its unique id, and the model's largest node and entity ids when its search was sent.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsTDCompleted => IsDetected;
+        [Newtonsoft.Json.JsonIgnore]
+        public int ModelTankId => TankID;
+        [Newtonsoft.Json.JsonIgnore]
+        public int TDGroupID => SearchGroupId;
+        [Newtonsoft.Json.JsonIgnore]
+        public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> TDReferenceGridPointInfo => RefPoints;
+        [Newtonsoft.Json.JsonIgnore]
+        public string UniqueTankID => UID;
+        public int MaxNodeID { get; set; }
+        public int MaxEntityID { get; set; }
         public bool IsSelect { get; set; }
         public bool IsTankDetectionSet { get; set; }
         public DataAttribute<int?> NSpaces { get; set; } = new DataAttribute<int?>(1);
