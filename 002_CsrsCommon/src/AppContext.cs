@@ -217,6 +217,15 @@ namespace Csrs.Common
         }
 
         /// <summary>
+        /// The case the ship's weight and buoyancy are worked out for: its ship type, as the
+        /// basic data task reads it beside the ship type.
+        /// </summary>
+        public static ShipType LoadCase
+        {
+            get { return Current.ShipType; }
+        }
+
+        /// <summary>
         /// This property used to store information about selected vessel type.
         /// </summary>
         private ShipType m_shipType;

@@ -95,6 +95,32 @@ namespace Csrs.Tests
                 Assert.Single(container.Registrations, r => r.RegisteredType.FullName == shown && r.Name == r.RegisteredType.Name && r.LifetimeManager is ContainerControlledLifetimeManager);
         }
 
+        /// <summary>
+        /// The frame table's weight and buoyancy check as the task runs it on opening the table (its OnNavigateToView
+        /// goes on through the shell's regions and WPF views): a table left unchanged marks nothing; once its model
+        /// changed, the shear force and bending moment screens its weight and buoyancy feed are marked in the task.
+        /// </summary>
+        [Fact]
+        public void FrameTableTask_AChangedTableMarksTheShearForceAndBendingMomentScreens()
+        {
+            RegisterStiffenerCalculators();
+            Root root = new Root();
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            CsrsManageDependency.Reset(ShipModeTypes.None);
+            IUnityContainer container = Start.StartTests.StartModule("BasicDataModule");
+            var tasks = container.Resolve<BasicDataTaskViewModel>("BasicDataModuleTaskNavigation");
+            var table = container.Resolve<FrameTableViewModel>("FrameTableViewModel");
+            Csrs.Common.Services.BaseItemService.SetTimer(root.BendingMomentModel, DateTime.Now);
+            Csrs.Common.Services.BaseItemService.SetTimer(root.ShearForceModel, DateTime.Now);
+
+            table.CheckIfWeightBuoyancySaveIsRequired(false);
+            Assert.False(tasks.IsSFDirty || tasks.IsBMDirty);
+
+            root.FrameTableModel.IsDirty = true;
+            table.CheckIfWeightBuoyancySaveIsRequired(false);
+            Assert.True(tasks.IsSFDirty && tasks.IsBMDirty && root.ShearForceModel.IsDirty);
+        }
+
         [Fact]
         public void ProjectSetup_AContractDateOutsideTheChosenRuleVersionIsFlagged_AndNextSavesTheProjectInItsFolder()
         {

@@ -15,6 +15,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
 using Csrs.BasicDataModule.Views;
 using BendingMomentViewModel = Csrs.LoadsModule.ViewModels.BendingMomentViewModel;
+using WeightandBuoyancy = Csrs.Common.AppContext;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -363,7 +364,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public override void OnNavigateToView(CommandArguments arg)
         {
             // Only the ship type value is used below. It is compared as text with "BulkCarrier".
-            string _LoadCondition = Csrs.Common.AppContext.Current.ShipType.ToString();
+            string _LoadCondition = WeightandBuoyancy.LoadCase.ToString();
             _LoadCondition = Csrs.Common.AppContext.Current.ShipType.ToString();
             if ((arg != null) && (arg.Tag != null))
             {
@@ -410,10 +411,12 @@ namespace Csrs.BasicDataModule.ViewModels
                         break;
                     case "FT":
                         Navigate("FrameTableView");
-                        // The view is loaded only once.
+                        // The view is loaded only once. The weight and buoyancy check runs on
+                        // every visit.
                         if (!Container.Resolve<FrameTableViewModel>("FrameTableViewModel").IsLoaded)
                             Container.Resolve<FrameTableViewModel>("FrameTableViewModel").LoadView();
 
+                        Container.Resolve<FrameTableViewModel>("FrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;
@@ -422,6 +425,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         if (!Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").IsLoaded)
                             Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").LoadView();
 
+                        Container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         // The bulk head frame table opens first. The information message follows
@@ -441,6 +445,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                         if (!Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").IsLoaded)
                             Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").LoadView();
+                        Container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;
@@ -448,6 +453,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         Navigate("BulkheadInformation");
                         if (!Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").IsLoaded)
                             Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").LoadView();
+                        Container.Resolve<BulkheadInformationViewModel>("BulkheadInformationViewModel").CheckIfWeightBuoyancySaveIsRequired(false);
                         SetImportVisibility(true);
                         SetRibbonMenuVisibility(false);
                         break;

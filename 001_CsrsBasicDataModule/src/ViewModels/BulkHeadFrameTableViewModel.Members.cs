@@ -243,5 +243,11 @@ namespace Csrs.BasicDataModule.ViewModels
             CargoHoldCollection.Clear();
             FillCargoHolds();
         }
+
+        /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>
+        public void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen)
+        {
+            CheckIfWeightBuoyancySaveIsRequired(isLoadScreen, "BulkheadFrameTableModel");
+        }
     }
 }

@@ -1286,5 +1286,11 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
         #endregion
+
+        /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>
+        public void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen)
+        {
+            CheckIfWeightBuoyancySaveIsRequired(isLoadScreen, "BulkheadInformationModel");
+        }
     }
 }

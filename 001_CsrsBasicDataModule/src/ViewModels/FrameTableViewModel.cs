@@ -169,5 +169,11 @@ namespace Csrs.BasicDataModule.ViewModels
             int size = (FrameLocationCollection.Count + 2) / 3;
             return FrameLocationCollection.Skip(part * size).Take(size).ToList();
         }
+
+        /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>
+        public void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen)
+        {
+            CheckIfWeightBuoyancySaveIsRequired(isLoadScreen, "FrameTableModel");
+        }
     }
 }

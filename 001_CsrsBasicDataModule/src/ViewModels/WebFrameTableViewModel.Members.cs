@@ -271,6 +271,12 @@ namespace Csrs.BasicDataModule.ViewModels
                 FrameSpacingCollection[i].RowID.Value = i + 1;
             }
         }
+
+        /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>
+        public void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen)
+        {
+            CheckIfWeightBuoyancySaveIsRequired(isLoadScreen, "WebFrameTableModel");
+        }
     }
 }
 

@@ -75,6 +75,20 @@ namespace Csrs.Common.Base
         }
 
         /// <summary>
+        /// The weight and buoyancy the shear force and bending moment screens work out rest on the basic
+        /// data tables. A table screen (no load screen: false) whose data was changed, in the view model or
+        /// in the table's model (modelName), marks those screens to be worked out again.
+        /// </summary>
+        protected void CheckIfWeightBuoyancySaveIsRequired(bool isLoadScreen, string modelName)
+        {
+            BaseItem table = CsrsManageDependency.GetModel(modelName);
+            if (!isLoadScreen && (IsDirty || (table != null && table.IsDirty)))
+            {
+                CsrsManageDependency.TriggerViews(new[] { "BendingMomentModel", "ShearForceModel" });
+            }
+        }
+
+        /// <summary>
         /// The base only ends editing, as Update does.
         /// </summary>
         public virtual void Add(object arg)
