@@ -206,6 +206,29 @@ namespace Csrs.DataModel.Entities
         public bool IsForwardOfCenterline { get; set; }
         [JsonIgnore]
         public bool IsComputationSaved { get; set; }
+        /// <summary>The batch re-run's names of the end (an aft end): its frame and the other end's, its neutral axis height
+        /// (the horizontal shear value), shear area (torsion), moment of inertia (vertical force), and its vertical shear.</summary>
+        [JsonIgnore]
+        public NDataAttribute<Int32> AftFrameNo => FrameNumber;
+        [JsonIgnore]
+        public NDataAttribute<Int32> FwdFrameNo => PairedFrameNumber;
+        [JsonIgnore]
+        public NDataAttribute<Double> HShearVals => NeutralAxisHeight;
+        [JsonIgnore]
+        public NDataAttribute<Double> MytN => ShearArea;
+        [JsonIgnore]
+        public NDataAttribute<Double> VerticalWTForce => MomentOfInertia;
+        [JsonIgnore]
+        public DataAttribute<Double> VShear { get; } = new DataAttribute<Double>();
+        /// <summary>The batch re-run's names of a forward end's loads: as the aft end's (HShearVals, MytN, VerticalWTForce), and a second load.</summary>
+        [JsonIgnore]
+        public NDataAttribute<Double> LoadValue => NeutralAxisHeight;
+        [JsonIgnore]
+        public DataAttribute<Double?> OneThanLoadValue { get; } = new DataAttribute<Double?>();
+        [JsonIgnore]
+        public NDataAttribute<Double> TwoThanLoadNegValue => ShearArea;
+        [JsonIgnore]
+        public NDataAttribute<Double> ThreeThanLoad => MomentOfInertia;
 
         [JsonIgnore]
         public BoundaryConditionsState CurrentState
