@@ -19,10 +19,11 @@ namespace Csrs.Tests
     /// </summary>
     public class DataModelTests
     {
-        private static void AssertAgree<T>(string[] labels, Dictionary<string, T> map) where T : struct, Enum
+        private static void AssertAgree<T>(string[] labels, Dictionary<string, T> map, int uncoded = 0) where T : struct, Enum
         {
-            // Labels are indexed by enum value and the map must send each label back to that value.
-            Assert.Equal(Enum.GetValues(typeof(T)).Length, labels.Length);
+            // Labels are indexed by enum value and the map must send each label back to that value
+            // (uncoded: members added at the end that LDCS gives no code).
+            Assert.Equal(Enum.GetValues(typeof(T)).Length - uncoded, labels.Length);
             for (int i = 0; i < labels.Length; i++)
             {
                 Assert.Equal(i, Convert.ToInt32(map[labels[i]]));
@@ -35,7 +36,8 @@ namespace Csrs.Tests
         {
             AssertAgree(ModelEnum.modelTypeStrings, ModelEnum.modelTypeMap);
             AssertAgree(ModelEnum.PositionTypeStrings, ModelEnum.PositionTypeMap);
-            AssertAgree(ModelEnum.analysisTypeStrings, ModelEnum.analysisTypeMap);
+            // LM, CSR and the None alias are the OT screen's pattern kinds, never sent to LDCS.
+            AssertAgree(ModelEnum.analysisTypeStrings, ModelEnum.analysisTypeMap, 3);
             AssertAgree(ModelEnum.appStrings, ModelEnum.appMap);
             AssertAgree(ModelEnum.bcLMDStrings, ModelEnum.bcLMDMap);
             AssertAgree(ModelEnum.bhlStrings, ModelEnum.bhlMap);

@@ -779,6 +779,37 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void OTLoadCaseControl_NavigatedToLoadsTheActiveModelAndShowsTheOpenHullMenu()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
+            root.ProjectModel.RuleVersionApplied.Value = EnumRuleVersions.July_2020;
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            cases.PrevLdcsInput.Value = ModelEnum.AnalysisType.STRENGTH;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<LoadCaseViewModel>("LoadCaseViewModel", out dialogs);
+
+            // Entering the screen: it becomes the frame's main view model over the active model's
+            // control model; with no load cases the previous input is reset; the 2020 tanker options
+            // are listed and the ribbon shows the open-hull menu in place of the loading manual one.
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("OTLoadCaseControlView", UriKind.Relative)));
+            Assert.Same(vm, vm.MainViewModel);
+            Assert.Same(cases, vm.LoadCaseControlModel);
+            Assert.Equal(ModelEnum.AnalysisType.ANULL, cases.PrevLdcsInput.Value);
+            Assert.Equal(new[] { 2, 3, 4, 5 }, cases.lstOTManualLoadingCondtn.Select(o => o.Value));
+            Assert.Equal(System.Windows.Visibility.Visible, vm.LibMainRibbonMenu_OpenHullMenu);
+            Assert.Equal(System.Windows.Visibility.Hidden, vm.LibMainRibbonMenu_OMILMMenu);
+            Assert.False(DACWrapperInstance.Current.isFirstTymToLoads);
+
+            // The LDCS model's change handler marks the control model changed when a pattern is added.
+            cases.IsDirty = false;
+            cases.LoadPatterns.Add(new LoadPattern());
+            Assert.True(cases.IsDirty);
+        }
+
+        [Fact]
         public void OTLoadCaseControl_EngineCasesOfAPatternListedPastesCheckedAndAUserCaseDeleted()
         {
             Root root = ProjectWithLoadCases(new[] { 11 }, new int[0]);

@@ -31,6 +31,10 @@ namespace Csrs.LoadsModule.ViewModels
         public DACProcessMasterData processMaster;
         public bool isFirstTymToLoads = true;
         public static string MasterDBLocation;
+        /// <summary>The load case control screen the loads frame shows (the last one made active, GoToActiveView).</summary>
+        public static LoadCaseViewModel MainViewModel { get; set; }
+        /// <summary>The hull the modeler builds (the OT Patran call names it).</summary>
+        public string SelectedHullNumber { get; set; }
         #endregion class level field declatation
 
         #region constructor
@@ -59,6 +63,12 @@ namespace Csrs.LoadsModule.ViewModels
         }
 
         #endregion public properties
+
+        /// <summary>The instance, as the OT screen's navigation names it (GlobalData.Current).</summary>
+        public static DACWrapperInstance Current
+        {
+            get { return Instance; }
+        }
 
         public static DACWrapperInstance GetInstance()
         {

@@ -19,6 +19,7 @@ using Csrs.Stage2.Common.ViewInterfaces;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
+using GlobalData = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
 namespace Csrs.LoadsModule.ViewModels
 {
@@ -183,7 +184,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The open-hull menu is shown only for double-hull tankers on rule year 7 or later.
             // Every other case shows the OMI LM menu, which is also the default set on entry.
-            if (ProjectData.Current.VesselInput.ShipType == ShipType.Tanker && ProjectData.Current.HullInput.HullType == HullType.Double && (int)ProjectData.Current.RuleInput.RuleYear >= 7)
+            if (ProjectData.Current.VesselInput.ShipType == ShipType.DHOT && ProjectData.Current.HullInput.HullType == HullType.DoubleHull && (int)ProjectData.Current.RuleInput.RuleYear >= 7)
             {
                 LibMainRibbonMenu_OpenHullMenu = Visibility.Visible;
                 LibMainRibbonMenu_OMILMMenu = Visibility.Hidden;
@@ -206,9 +207,9 @@ namespace Csrs.LoadsModule.ViewModels
         {
             UserDefinedPatterns.Clear();
             // Patterns whose names are in the hide list are removed. Of the rest, only
-            // user-defined pattern ids flagged IsHMACSR are listed.
-            List<LoadPattern> lstFilteredPatterns = new List<LoadPattern>(MainViewModel.LstLoadPattern.Where(lp => MainViewModel.LstHidePattern.Contains(lp.PatternName.ToString())));
-            UserDefinedPatterns.AddRange(MainViewModel.LstLoadPattern.Except(lstFilteredPatterns).Where(x => LoadPattern.IsUserDefinedPatternId(x.PatternId) && x.IsHMACSR));
+            // user-defined patterns that were saved are listed.
+            List<LoadPattern> lstFilteredPatterns = new List<LoadPattern>(MainViewModel.LstLoadPattern.Where(lp => MainViewModel.LstHidePattern.Contains(lp.LoadPatternID.Value)));
+            UserDefinedPatterns.AddRange(MainViewModel.LstLoadPattern.Except(lstFilteredPatterns).Where(x => x.IsUserDefined && x.IsPatternSaved));
         }
 
         /// <summary>

@@ -47,6 +47,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The bulk carrier's block loading (ballast) condition the batch re-run regenerates its patterns for.
         BalasCondition,
         // The preliminary analysis: the batch re-run keeps its regenerated cases ahead of the others.
-        PRELIMINARY
+        PRELIMINARY,
+        // The OT screen's analysis kinds: loading manual patterns (LM), rule patterns (CSR) and the OT manual's rule patterns (OTM).
+        LM, CSR, OTM
     }
 }

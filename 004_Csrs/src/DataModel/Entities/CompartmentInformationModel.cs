@@ -24,6 +24,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// Constructor
         /// </summary>
+        /// <summary>Changed since last saved (IsDirty).</summary>
+        public bool HasChanges { get { return IsDirty; } }
+
         public CompartmentInformationModel()
             : base()
         {

@@ -41,6 +41,23 @@ namespace Csrs.DataModelEntities.Model
             set { IsVisible = value; }
         }
 
+        /// <summary>The option's title and number, as the loading manual options are copied (Name, Value).</summary>
+        public string TaskTitle { get { return Name; } set { Name = value; } }
+
+        public int TaskNumber { get { return Value; } set { Value = value; } }
+
+        public bool IsRuleYear { get; set; }
+
+        public int ParentTaskNumber { get; set; }
+
+        public int Seq { get; set; }
+
+        public event System.ComponentModel.PropertyChangedEventHandler OptionChanged
+        {
+            add { PropertyChanged += value; }
+            remove { PropertyChanged -= value; }
+        }
+
         public bool IsHidden
         {
             get { return !IsVisible; }
