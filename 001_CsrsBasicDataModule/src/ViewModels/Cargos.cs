@@ -30,5 +30,12 @@ namespace Csrs.BasicDataModule.ViewModels
         public int StartFrame { get; set; }
 
         public int EndFrame { get; set; }
+
+        /// <summary>The hold's number and frames, and the frames of its aft and fore bulkheads, as the compartment frame steps name them.</summary>
+        public int Cargo_id => Id;
+        public int Frame_From => StartFrame;
+        public int Frame_To => EndFrame;
+        public int Header_id => StartFrame;
+        public int Footer_id => EndFrame;
     }
 }

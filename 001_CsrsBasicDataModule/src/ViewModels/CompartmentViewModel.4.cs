@@ -65,13 +65,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 // field. When nothing matches, the existing boundary is left unchanged.
                 if (ModelManager.BulkheadInformation.Any(p => p.Header == idxId.Header_id))
                 {
-                    m_compartmentInformationModel.CompartmentInformation[p_Index].StartFrame =
+                    m_compartmentInformationModel.CompartmentInformation[p_Index].StartBulkHead =
                         ModelManager.BulkheadInformation.First(p => p.Header == idxId.Header_id);
                 }
 
                 if (ModelManager.BulkheadInformation.Any(p => p.Header == idxId.Footer_id))
                 {
-                    m_compartmentInformationModel.CompartmentInformation[p_Index].EndFrame =
+                    m_compartmentInformationModel.CompartmentInformation[p_Index].EndBulkHead =
                         ModelManager.BulkheadInformation.First(p => p.Header == idxId.Footer_id);
                 }
             }
@@ -143,25 +143,25 @@ namespace Csrs.BasicDataModule.ViewModels
             if (ModelManager.Ship.Shiptype == ShipType.Tanker && SelectedHeader == 0)
             {
                 Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.Light, "Light"));
-                Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.LightAndBallast, "Light and Ballast"));
+                Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.LightandBallast, "Light and Ballast"));
                 // Ships with the OT class notation get only the light cargo kinds. Every other
                 // notation also gets the heavy kinds.
                 if (ModelManager.Ship.MELVENIXClassNotation != EnumClassNotation.OT)
                 {
                     Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.Heavy, "Heavy"));
-                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HeavyAndBallast, "Heavy and Ballast"));
+                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HeavyandBallast, "Heavy and Ballast"));
                 }
                 return;
             }
 
             // On the first tab, bulk and ore carriers offer cargo and slop tanks instead of the
             // tanker's light and heavy kinds.
-            if (ModelManager.Ship.Shiptype == ShipType.Bulkcarrier || ModelManager.Ship.Shiptype == ShipType.OreCarrier)
+            if (ModelManager.Ship.Shiptype == ShipType.BulkCarrier || ModelManager.Ship.Shiptype == ShipType.OreCarrier)
             {
                 if (SelectedHeader == 0)
                 {
-                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.CargoTank, "Cargo Tank"));
-                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.SlopTank, "Slop Tank"));
+                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.CargoTanks, "Cargo Tank"));
+                    Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.Slop, "Slop Tank"));
                     return;
                 }
             }
@@ -174,7 +174,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 return;
             }
 
-            if (ModelManager.Ship.Shiptype == ShipType.Bulkcarrier || ModelManager.Ship.Shiptype == ShipType.OreCarrier)
+            if (ModelManager.Ship.Shiptype == ShipType.BulkCarrier || ModelManager.Ship.Shiptype == ShipType.OreCarrier)
             {
                 if (SelectedHeader == 1)
                 {
@@ -193,29 +193,29 @@ namespace Csrs.BasicDataModule.ViewModels
 
         private void PrepareBallastTankTypeBC()
         {
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleBottomTank, "Double Bottom Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HopperSideTank, "Hopper Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.TopSideTank, "Top Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.JShapeTank, "J-Shape Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleSideTank, "Double Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ForeAndAftPeakTank, "Fore and Aft Peak Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleBottomTanks, "Double Bottom Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HopperSideTanks, "Hopper Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.TopSideTanks, "Top Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.JShapeTanks, "J-Shape Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleSideTanks, "Double Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ForeAftPeakTank, "Fore and Aft Peak Tank"));
             Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.Others, "Other"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ConnectedTank, "Connected Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ConnectedTanks, "Connected Tank"));
         }
 
         private void PrepareBallastTankTypeOT()
         {
             // Same kinds and order as PrepareBallastTankTypeBC, with the U-shape tank appended at
             // the end.
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleBottomTank, "Double Bottom Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HopperSideTank, "Hopper Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.TopSideTank, "Top Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.JShapeTank, "J-Shape Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleSideTank, "Double Side Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ForeAndAftPeakTank, "Fore and Aft Peak Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleBottomTanks, "Double Bottom Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.HopperSideTanks, "Hopper Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.TopSideTanks, "Top Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.JShapeTanks, "J-Shape Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.DoubleSideTanks, "Double Side Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ForeAftPeakTank, "Fore and Aft Peak Tank"));
             Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.Others, "Other"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ConnectedTank, "Connected Tank"));
-            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.UTypeTank, "U-Shape Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.ConnectedTanks, "Connected Tank"));
+            Compartmenttypes.Add(new KeyValuePair<Compartmenttype, string>(Compartmenttype.UShapeTanks, "U-Shape Tank"));
         }
 
         private void PrepareSpacesTypes()

@@ -74,12 +74,57 @@ namespace Csrs.BasicDataModule.ViewModels
             m_InsertingSpaces = new BaseCommand(arg => AddCompartment(CompartmentTankType.Other));
         }
 
-        private void AddCompartment(CompartmentTankType tankType)
+        private CompartmentInformation AddCompartment(CompartmentTankType tankType)
         {
             var compartment = new CompartmentInformation();
             compartment.CompartmentID.Value = CompartmentCollection.Count == 0 ? 1 : CompartmentCollection.Max(c => c.CompartmentID.Value) + 1;
             compartment.CompartmentTankType.Value = tankType;
             CompartmentCollection.Add(compartment);
+            return compartment;
+        }
+
+        /// <summary>The tank kind each tab (cargo, slop, ballast) lists, as the tab change checks it.</summary>
+        private static readonly CompartmentTankType[] HeaderTankTypes = { CompartmentTankType.CargoTank, CompartmentTankType.SlopTank, CompartmentTankType.Ballast };
+
+        private CompartmentTankType HeaderTankType => HeaderTankTypes[System.Math.Min(System.Math.Max(SelectedHeader, 0), HeaderTankTypes.Length - 1)];
+
+        /// <summary>The compartment kinds offered for the tab shown (the type column's list).</summary>
+        private ObservableCollection<KeyValuePair<Compartmenttype, string>> Compartmenttypes =>
+            CompartTypeList ?? (CompartTypeList = new ObservableCollection<KeyValuePair<Compartmenttype, string>>());
+
+        /// <summary>The tab changed: its first compartment becomes the one shown, and takes a kind the tab offers.</summary>
+        private void UpdateCompartmentsForSelectedHeader()
+        {
+            m_SelectedComp = CompartmentCollection.FirstOrDefault(c => c.GetNoType() == HeaderTankType);
+            if (m_SelectedComp != null && Compartmenttypes.Count > 0 && Compartmenttypes.All(t => t.Key != m_SelectedComp.Compartmenttype.Value))
+                m_SelectedComp.Compartmenttype.Value = Compartmenttypes[0].Key;
+        }
+
+        /// <summary>A tab with no compartment gets a new one of its kind, bounded aft by the bulkhead given (0: none).</summary>
+        private void TankSpaceCommand(int index, int bulkHeadId)
+        {
+            m_SelectedComp = AddCompartment(HeaderTankType);
+            if (bulkHeadId != 0)
+                m_SelectedComp.StartBulkHead = ModelManager.BulkheadInformation.FirstOrDefault(b => b.BulkHeadID.Value == bulkHeadId);
+        }
+
+        /// <summary>
+        /// The project model as the compartment pieces read it: the ship's frames, its principal
+        /// particulars (ship type, class notation) and its bulkheads; hands on to the data model
+        /// module's ModelManager.
+        /// </summary>
+        private static class ModelManager
+        {
+            public static IEnumerable<FrameLocation> FrameLocation =>
+                FrameTableModel.Instance.FLCollection ?? Enumerable.Empty<FrameLocation>();
+
+            public static PrincipleParticularsModel Ship => Csrs.DataModelModule.ModelManager.GetPrincipleParticularsModel();
+
+            public static IEnumerable<BulkheadInformation> BulkheadInformation =>
+                Csrs.DataModelModule.ModelManager.GetBulkheadInformation()?.BHDInfoColl ?? Enumerable.Empty<BulkheadInformation>();
+
+            public static Csrs.Stage2.Common.Enumerations.PatranShipTypes DetermineShipTypeForPatran() =>
+                Csrs.DataModelModule.ModelManager.DetermineShipTypeForPatran();
         }
 
         /// <summary>

@@ -98,6 +98,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The rule sets a global model is set up for (the BC local load case screen enables block loading for STLANCS only).
         [Localize("None")] STLANCS, [Localize("None")] DNVGL_STH, [Localize("None")] DNVGL_CSR,
         // The chemical tanker notations the compartment screen's specific gravity defaults name.
-        [Localize("None")] HedDza, [Localize("None")] HhdSaDzaAm, [Localize("None")] HedMcHead01LlHss, [Localize("None")] HdhMch01HedMsHss
+        [Localize("None")] HedDza, [Localize("None")] HhdSaDzaAm, [Localize("None")] HedMcHead01LlHss, [Localize("None")] HdhMch01HedMsHss,
+        // The oil tanker notation the compartment screen offers only the light cargo kinds for.
+        [Localize("None")] OT
     }
 }

@@ -270,6 +270,8 @@ namespace Csrs.DataModel.Entities
         /// Set when the rows are generated from the bulkhead frame table: the aft peak and
         /// collision bulkheads stand on design frames, and the aft peak bulkhead is not stiffened.
         /// </summary>
+        /// <summary>The frame the bulkhead stands at, as the holds name their bounding bulkheads.</summary>
+        [Newtonsoft.Json.JsonIgnore] public int Header => FrameNumber.Value;
         public bool IsDesignFrame { get; set; }
         public bool IsStiffener { get; set; } = true;
 

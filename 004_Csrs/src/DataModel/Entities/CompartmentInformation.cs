@@ -461,6 +461,13 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentTypeInputData => CompartmentType;
         [JsonIgnore] public DataAttribute<bool> OnBoundaryInputData => m_onBoundary ?? (m_onBoundary = RegisterNewProperty<bool>("OnBoundary", null, null, false));
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> ContentTypeItemsSource { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        /// <summary>The first and last frames (numbers), the x range they stand at (m), and the tank kind as the compartment screen's frame steps read them.</summary>
+        [JsonIgnore] public NDataAttribute<int> Frame_From => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> Frame_To => EndFrame;
+        [JsonIgnore] public DataAttribute<double> FrameFrom => Lmin;
+        [JsonIgnore] public DataAttribute<double> FrameTo => Lmax;
+        [JsonIgnore] public CompartmentInformation HID => this;
+        public CompartmentTankType GetNoType() => CompartmentTankType.Value;
         [JsonIgnore] public NDataAttribute<int> CompartmentStart => StartFrame;
         [JsonIgnore] public NDataAttribute<int> CompartmentEnd => EndFrame;
         /// <summary>The row under the names the specific gravity defaults read: its content, and its density

@@ -66,6 +66,10 @@ namespace Csrs.DataModel.Entities
             get { return CompInfoColl; }
         }
 
+        /// <summary>The compartment rows, as the compartment screen's frame steps name them.</summary>
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformation => CompInfoColl;
+
         /// <summary>
         /// The rows counted, indexed and walked (foreach) as the compartment information screen does.
         /// </summary>

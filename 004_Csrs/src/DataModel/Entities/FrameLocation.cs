@@ -189,6 +189,9 @@ namespace Csrs.DataModel.Entities
         // The forms the hull girder loads screen reads: the frame's position from the AP.
         [Newtonsoft.Json.JsonIgnore]
         public FrameLocation Location => this;
+        /// <summary>The frame's number and its position from the AP (m), as the compartment screen matches and places frames.</summary>
+        [Newtonsoft.Json.JsonIgnore] public int Frame_ID => FrameNumber.Value;
+        public DataAttribute<double> GetFrameAchorageRealValue() => DistanceFromAP;
         [Newtonsoft.Json.JsonIgnore]
         public double FramePosition => DistanceFromAP.Value;
 

@@ -258,6 +258,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public ShipType TypeOfVessel => VesselTypeEnum;
+        /// <summary>The ship type and class notation as the compartment screen names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public ShipType Shiptype => VesselTypeEnum;
+        [Newtonsoft.Json.JsonIgnore] public EnumClassNotation MELVENIXClassNotation => ClassNotation;
         public ShipType VesselTypeEnum =>
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value.GetValueOrDefault();
 
