@@ -34,7 +34,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Select block further down, but the ship-type tests keep them apart: this one needs
             // Potable, the later one needs Oil or Both. Each input set to NotPermitted has its
             // manual value cleared so an earlier entry is not kept.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Select && GetTypeOfShip == ShipType.Potable)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.None && GetTypeOfShip == ShipType.Potable)
             {
                 m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.NotPermitted;
                 m_compartmentInformationModel[_index].A1Manual = null;
@@ -46,11 +46,11 @@ namespace Csrs.BasicDataModule.ViewModels
                 // DensityPotable is only assigned for the passenger and general cargo notations.
                 // Any other ShipType keeps its previous density, while the field still becomes
                 // NotPermitted below.
-                if (m_PrincipleParticular.ShipType == EnumClassNotation.PassengerShip || m_PrincipleParticular.ShipType == EnumClassNotation.PassengerShipIn1926)
+                if (m_PrincipleParticular.ClassNotation == EnumClassNotation.PassengerShip || m_PrincipleParticular.ClassNotation == EnumClassNotation.PassengerShipIn1926)
                 {
                     m_compartmentInformationModel[_index].DensityPotable = 3.0;
                 }
-                if (m_PrincipleParticular.ShipType == EnumClassNotation.GeneralCargoShip || m_PrincipleParticular.ShipType == EnumClassNotation.GeneralCargoShipIn1926)
+                if (m_PrincipleParticular.ClassNotation == EnumClassNotation.GeneralCargoShip || m_PrincipleParticular.ClassNotation == EnumClassNotation.GeneralCargoShipIn1926)
                 {
                     m_compartmentInformationModel[_index].DensityPotable = 1.0;
                 }
@@ -59,19 +59,19 @@ namespace Csrs.BasicDataModule.ViewModels
             // For Oil on a potable ship, the frame-space and ATS coupling heights stay editable
             // and the ballast exchange method defaults to manual. A1Manual and PEManual are kept;
             // only A3Mannual is cleared because its input is locked.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Oil && GetTypeOfShip == ShipType.Potable)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.OIL && GetTypeOfShip == ShipType.Potable)
             {
                 m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                 m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.NotPermitted;
                 m_compartmentInformationModel[_index].A3Mannual = null;
                 m_compartmentInformationModel[_index].RecCouplingHeightATSFrSpace = EnumInputType.Editable;
-                m_compartmentInformationModel[_index].BWEMethod = BWEMethodType.ByManual;
+                m_compartmentInformationModel[_index].BWEMethod.Value = BWEMethodType.ByManual;
                 m_compartmentInformationModel[_index].RecBWEMethod = EnumInputType.Editable;
-                if (m_PrincipleParticular.ShipType == EnumClassNotation.PassengerShip || m_PrincipleParticular.ShipType == EnumClassNotation.PassengerShipIn1926)
+                if (m_PrincipleParticular.ClassNotation == EnumClassNotation.PassengerShip || m_PrincipleParticular.ClassNotation == EnumClassNotation.PassengerShipIn1926)
                 {
                     m_compartmentInformationModel[_index].DensityPotable = 3.0;
                 }
-                if (m_PrincipleParticular.ShipType == EnumClassNotation.GeneralCargoShip || m_PrincipleParticular.ShipType == EnumClassNotation.GeneralCargoShipIn1926)
+                if (m_PrincipleParticular.ClassNotation == EnumClassNotation.GeneralCargoShip || m_PrincipleParticular.ClassNotation == EnumClassNotation.GeneralCargoShipIn1926)
                 {
                     m_compartmentInformationModel[_index].DensityPotable = 1.0;
                 }
@@ -82,9 +82,9 @@ namespace Csrs.BasicDataModule.ViewModels
             // frame-space and TBH coupling heights are editable, the calculator may be used, and
             // density is fixed at 1.025 without being editable. For a potable ship, Paste content
             // matches no branch and keeps its earlier settings.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Select)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.None)
             {
-                if (GetTypeOfShip == ShipType.Oil || GetTypeOfShip == ShipType.Both)
+                if (GetTypeOfShip == ShipType.OilTanker || GetTypeOfShip == ShipType.Both)
                 {
                     m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                     m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.Editable;
@@ -99,7 +99,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Paste)
             {
-                if (GetTypeOfShip == ShipType.Oil || GetTypeOfShip == ShipType.Both)
+                if (GetTypeOfShip == ShipType.OilTanker || GetTypeOfShip == ShipType.Both)
                 {
                     m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                     m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.Editable;
@@ -117,13 +117,13 @@ namespace Csrs.BasicDataModule.ViewModels
             // Water ballast is the only content besides potable-ship Oil that allows editing the
             // ballast exchange method, and its default is manual. Density is shown read-only at
             // 1.025.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.WaterBallast)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Ballast_Water)
             {
                 m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                 m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.NotPermitted;
                 m_compartmentInformationModel[_index].A3Mannual = null;
                 m_compartmentInformationModel[_index].RecCouplingHeightATSFrSpace = EnumInputType.Editable;
-                m_compartmentInformationModel[_index].BWEMethod = BWEMethodType.ByManual;
+                m_compartmentInformationModel[_index].BWEMethod.Value = BWEMethodType.ByManual;
                 m_compartmentInformationModel[_index].RecBWEMethod = EnumInputType.Editable;
 
                 if (m_compartmentInformationModel[_index].TypeOfCompartment == CompartmentType.B)
@@ -152,7 +152,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Sea water, Other and FuelOil lock everything except the frame-space coupling height,
             // and clear the locked manual values. They differ only in density access: Sea water
             // and Other show it read-only, while FuelOil hides it as NotPermitted.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.SeaWater)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.SEAWATER)
             {
                 m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                 m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.NotPermitted;

@@ -25,6 +25,12 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The grid command running now ("Paste", "Insert" ...), as the points' handler reads it.</summary>
         private string PasteInProgress => ExecuteCommandName;
 
+        /// <summary>The grid's command under way ("Paste" while a paste fills the rows), as the content step reads it.</summary>
+        private string GetContentScreenName => ExecuteCommandName;
+
+        /// <summary>The ship's type, as the content step sets its defaults by it.</summary>
+        private ShipType GetTypeOfShip => m_PrincipleParticular.VesselTypeEnum;
+
         /// <summary>The frames the first four points' X values are compared with.</summary>
         private FrameTableModel Structure => FrameTableModel;
 

@@ -217,6 +217,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] LiquidLngMembrane,
         // Contents the compartment screen's specific gravity defaults name.
         [Localize("None")] Vapour, [Localize("None")] GasesInert,
+        // A paste cargo, as the compartment information screen's content step names it.
+        [Localize("None")] Paste,
         // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
         CARGO_OIL_TANK = Cargo, ID_TANK = None
     }

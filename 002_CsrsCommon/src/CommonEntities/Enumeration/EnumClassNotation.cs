@@ -100,6 +100,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The chemical tanker notations the compartment screen's specific gravity defaults name.
         [Localize("None")] HedDza, [Localize("None")] HhdSaDzaAm, [Localize("None")] HedMcHead01LlHss, [Localize("None")] HdhMch01HedMsHss,
         // The oil tanker notation the compartment screen offers only the light cargo kinds for.
-        [Localize("None")] OT
+        [Localize("None")] OT,
+        // The passenger and general cargo ship notations (and their 1926 forms) the compartment information screen sets potable water density for.
+        [Localize("None")] PassengerShip, [Localize("None")] PassengerShipIn1926, [Localize("None")] GeneralCargoShip, [Localize("None")] GeneralCargoShipIn1926
     }
 }

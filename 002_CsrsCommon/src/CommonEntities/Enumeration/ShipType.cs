@@ -170,6 +170,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] AST, [Localize("None")] ASTBulk, [Localize("None")] Bbk, [Localize("None")] CargoTank, [Localize("None")] Tank, [Localize("None")] MPSV,
         // The ship type the web frame table shows its bulkhead tables for, as a tanker's.
         [Localize("None")] PaxRoRo,
+        // The kinds of ship the compartment information screen sets content defaults for: one carrying potable water, one carrying oil and potable water.
+        [Localize("None")] Potable, [Localize("None")] Both,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -461,6 +461,25 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentTypeInputData => CompartmentType;
         [JsonIgnore] public DataAttribute<bool> OnBoundaryInputData => m_onBoundary ?? (m_onBoundary = RegisterNewProperty<bool>("OnBoundary", null, null, false));
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> ContentTypeItemsSource { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        /// <summary>
+        /// The content step of the compartment information screen: the calculator's state, the content and
+        /// compartment type, the manual coupling heights (at frame spacing, at the transverse bulkhead, at the
+        /// side) with the input state of each, and the density with its input state and the BWE method's.
+        /// </summary>
+        [JsonIgnore] public bool IsCalculatorChecked { get; set; }
+        [JsonIgnore] public bool IsCalculatorPermitted { get; set; }
+        [JsonIgnore] public ContentType? TypeOfContent => ContentType?.Nvalue;
+        [JsonIgnore] public CompartmentType? TypeOfCompartment => CompartmentType?.Nvalue;
+        public double? A1Manual { get; set; }
+        public double? A3Mannual { get; set; }
+        public double? PEManual { get; set; }
+        public EnumInputType RecCouplingHeightFrSpace { get; set; }
+        public EnumInputType RecCouplingHeightAtTBHFrSpace { get; set; }
+        public EnumInputType RecCouplingHeightATSFrSpace { get; set; }
+        [JsonIgnore] public EnumInputType RecBWEMethod { get => BWEMethod.InputType; set => BWEMethod.InputType = value; }
+        [JsonIgnore] public EnumInputType RecDensityPotable { get => Density.InputType; set => Density.InputType = value; }
+        [JsonIgnore] public double DensityPotable { get => Density.Value; set => Density.Value = value; }
+
         /// <summary>The first and last frames (numbers), the x range they stand at (m), and the tank kind as the compartment screen's frame steps read them.</summary>
         [JsonIgnore] public NDataAttribute<int> Frame_From => StartFrame;
         [JsonIgnore] public NDataAttribute<int> Frame_To => EndFrame;
