@@ -37,7 +37,9 @@ namespace Csrs.Common.CommonEntities
         // cargo tank model of the CCP (its shear force targets add the machinery room and slop tank).
         LDSF, LDCC,
         // The batch re-run's name of a local model (a sub model of a global one).
-        SubModel = LocalModel
+        SubModel = LocalModel,
+        // The batch's name of a midship section model.
+        Midship = Midship_Section
     }
 
     /// <summary>

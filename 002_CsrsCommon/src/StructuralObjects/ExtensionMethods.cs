@@ -212,6 +212,9 @@ namespace Csrs.Common.StructuralObjects
         /// Removes every item matching condition and returns how many were removed; returns 0 when
         /// none match.
         /// </summary>
+        /// <summary>Runs the action (the batch re-run's reports).</summary>
+        public static void Run(Action action) => action();
+
         public static int Remove<T>(this ObservableCollection<T> coll, Func<T, bool> condition)
         {
             // Matches are copied to a list first, because removing from the collection while

@@ -16,6 +16,8 @@ using Csrs.Common.Base;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using Csrs.DataModel.Provider;
+using ModelType = Csrs.Common.CommonEntities.ModelType;
 
 namespace Csrs.MiscellaneousModule.ViewModel
 {
@@ -48,7 +50,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
 
             // Product ships send bulkhead frames through setBhdFramesDHOT, and every other ship
             // type goes through setBhdFrames.
-            if (projectModel.ShipType == ShipType.Product)
+            if (projectModel.ShipType == ShipType.DHOT)
             {
                 mngdTGTObj.setBhdFramesDHOT(Csrs.DataModel.Provider.BhdFrameDataProvider.Instance.BHDFrames.ToList());
             }

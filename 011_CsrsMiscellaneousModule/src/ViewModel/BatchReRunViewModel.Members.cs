@@ -783,7 +783,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private TargetList DefaultTGTDataList => TGTDataList;
         private ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get; set; }
         /// <summary>The targets whose definitions are read (as the targets screen holds them: none until it calculates).</summary>
-        private readonly List<RuleEngineHGT> m_TGTData = new List<RuleEngineHGT>();
+        private List<RuleEngineHGT> m_TGTData = new List<RuleEngineHGT>();
 
         /// <summary>The activated model's hull girder targets.</summary>
         private sealed class TargetList

@@ -111,6 +111,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The ultimate strength's messages about the model the user built.
         USER_INTERACTION = User,
         // The phases of the ultimate strength summary.
-        Phase = Process
+        Phase = Process,
+        // The batch re-run's name of the data layer.
+        Database = DataLayer
     }
 }

@@ -172,6 +172,7 @@ namespace Csrs.DataModel.Entities
         public int FrameNo => FrameNumber.Value;
         [JsonIgnore]
         public double XLocation => DistanceFromAP.Value;
+        public double XCoordinate => XLocation;
         [JsonIgnore]
         public double LocationX => DistanceFromAP.Value;
 

@@ -93,5 +93,23 @@ namespace Csrs.DataModel.Entities
         public bool ZeroGirderBallast { get; set; }
         public List<KeyValuePair<int, double>> BalladstLevelList { get; set; }
         public List<KeyValuePair<int, double>> BalladstVolumeList { get; set; }
+
+        /// <summary>The frame-wise targets of the batch (the record's id, its frame, the midship and frame-wise still water and wave moments, shear forces, horizontal moments, deflection, sequential shear and their combinations).</summary>
+        public int HGTID { get => id; set => id = value; }
+        public int frame { get; set; }
+        public double MidshipBendingMomentSW { get; set; }
+        public double MidshipBendingMomentWV { get; set; }
+        public List<KeyValuePair<int, double>> StillWaterBendingMoment { get; set; }
+        public List<KeyValuePair<int, double>> SwbdBendingMomentWV { get; set; }
+        public double StillWaterShearForce { get; set; }
+        public double SwbdShearForceWV { get; set; }
+        public double HbmAIT { get; set; }
+        public double HbmAIW { get; set; }
+        public double Deflection { get; set; }
+        public double SequentialShear { get; set; }
+        public double SW_TSWC { get; set; }
+        public double WV_TSWC { get; set; }
+        public double SW_BSWC { get; set; }
+        public double WV_BSWC { get; set; }
 }
 }

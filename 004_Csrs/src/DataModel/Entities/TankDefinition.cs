@@ -161,6 +161,8 @@ namespace Csrs.DataModel.Entities
         public string TankName { get => Compartment.TankName.Value; set => Compartment.TankName.Value = value; }
 
         public bool IsDetected { get; set; }
+        /// <summary>A tank the detection no longer finds (the batch's hull girder targets leave it out).</summary>
+        public bool IsDeleted => !IsDetected;
 
         /// <summary>
         /// The local model screen's names: ticked for search (IsSelect), detected (IsDetected), its

@@ -175,6 +175,9 @@ namespace Csrs.DataModelEntities.Model
         public ObservableCollectionExtention<LoadCase> ProjectLoadCases => LstLoadCases;
         [Newtonsoft.Json.JsonIgnore]
         public int SelectedAnalysisLCSId => SelectedLoadCase;
+        // The batch's hull girder targets' names: the load cases (each at its draught) and the selected one.
+        public IEnumerable<LoadCase> Draft => AnalysisLoadCases;
+        public DataAttribute<int> TPC => new DataAttribute<int>(SelectedLoadCase);
 
         /// <summary>Lets the load management screens know the load cases changed.</summary>
         public void RefreshLoadManagement() => NotifyPropertyChanged("LoadCases");

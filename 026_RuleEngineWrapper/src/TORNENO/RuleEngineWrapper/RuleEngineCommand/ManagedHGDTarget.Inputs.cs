@@ -62,6 +62,10 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
                 .Select(s => (s.FrameNo.Value, s.QswPos.HasValue ? s.QswPos.Value : 0, s.QswNeg.HasValue ? s.QswNeg.Value : 0)).ToList();
         }
 
+        /// <summary>The permissible moments with the project's permissible shear forces (the batch passes the model's kind).</summary>
+        public void SetPermissibleData(ObservableCollectionExtention<PermissibleBM> moments, Csrs.Common.CommonEntities.ModelType modelType) =>
+            SetPermissibleData(moments, Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.ShearForceModel?.PSWSF);
+
         /// <summary>The model's extent along the ship (the engine takes the frames inside it).</summary>
         public void setModelXMinXMax(double xMin, double xMax)
         {

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.StructuralObjects;
+using Csrs.DataModel.Entities;
+using Csrs.DataModel.Provider;
+using Csrs.DataModelEntities.Model;
+using Csrs.DataModelModule;
+using Microsoft.Practices.Prism.Events;
+using TORNENO.RuleEngineWrapper.RuleEngineCommand;
+
+namespace Csrs.MiscellaneousModule.ViewModel
+{
+    /// <summary>
+    /// The hull girder targets of the batch (piece .15) under the names that piece uses: the project,
+    /// the activated model's load cases, the target rows the engine's targets become, the grid of
+    /// active targets, and the steps of the targets' re-run.
+    /// </summary>
+    public partial class BatchReRunViewModel
+    {
+        private readonly ProjectDataProvider _projectDataProvider = new ProjectDataProvider();
+        private readonly LoadCaseDataProvider _loadCaseDataProvider = LoadCaseDataProvider.Instance;
+        private readonly TargetsProvider _miscellaneousProvider = new TargetsProvider();
+        private readonly BatchMessages _messageBoxDataProvider = new BatchMessages();
+        private readonly BatchLog _logProvider = new BatchLog();
+        private BatchEvents _eventAggregatorProvider => new BatchEvents();
+        private TargetsReport _reportProvider => new TargetsReport(this);
+        private LoadCaseControlModel _LoadCaseControlModel;
+        private bool m_IsMidshipModel;
+
+        /// <summary>The grid of the active targets, a set per load case.</summary>
+        private StructuralResultsViewModel GridSource { get; set; }
+
+        public bool IsCalculationCompleted { get; private set; }
+
+        /// <summary>Takes the draughts (the load cases) of the activated model the targets are worked out for.</summary>
+        private void SetDraft() => _LoadCaseControlModel = ActivatedLoadCaseControl() ?? new LoadCaseControlModel();
+
+        /// <summary>The grid the calculated targets go to (one for the run).</summary>
+        private void SetAssignHGTDataGrid() => GridSource = GridSource ?? _miscellaneousProvider.GetStructuralResultsViewModelInstance;
+
+        /// <summary>Runs the engine's targets and, where it succeeds, puts them into the grid.</summary>
+        private void ReRunAndSaveHGTData()
+        {
+            if (CalculateHGTsFromRuleEngine() == 0)
+                MapRuleEngineDataToGUIList();
+        }
+
+        /// <summary>Writes the targets worked out, a comma separated line each, into the activated model's folder.</summary>
+        private void SaveHGTDataToCSVFile()
+        {
+            using (var target = new ManagedHGDTarget())
+                target.PrintTgtData(ModelSelectedPath, m_TGTData);
+        }
+
+        private void UserConfirmation() => BusyIndicatorNotification(m_BsyIndicator);
+
+        private void EndCalculation() => ReRunCompleted();
+
+        /// <summary>The project and the activated model's frame range.</summary>
+        private sealed class ProjectDataProvider
+        {
+            public Csrs.DataModel.Entities.ProjectModel ProjectModel => ModelManager.GetProjectModel();
+            public PrincipleParticularsModel PrincipleParticularsModel => ModelManager.GetPrincipleParticularsModel();
+            public ActiveModelFrames Model => new ActiveModelFrames();
+        }
+
+        private sealed class ActiveModelFrames
+        {
+            private static IEnumerable<int> Frames => FrameDataProvider.Instance.Frames;
+            public string FilePath => LoadCaseDataProvider.Instance.GetModelPath(null);
+            public int FrameMin => Frames.DefaultIfEmpty().Min();
+            public int FrameMax => Frames.DefaultIfEmpty().Max();
+        }
+
+        /// <summary>A set of targets of a load case, as the grid shows it.</summary>
+        private sealed class ActiveTargetSet
+        {
+            public DataAttribute<int> LCID { get; } = new DataAttribute<int>();
+            public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get; set; }
+        }
+
+        /// <summary>The active targets of the load cases, handed on to those that show them.</summary>
+        private sealed class StructuralResultsViewModel
+        {
+            public ObservableCollection<ActiveTargetSet> ActiveTargets { get; } = new ObservableCollection<ActiveTargetSet>();
+        }
+
+        private sealed class LoadHullGirderTarget : CompositePresentationEvent<StructuralResultsViewModel>
+        {
+        }
+
+        private sealed class TargetsProvider
+        {
+            private StructuralResultsViewModel m_results;
+            public ActiveTargetSet GetActiveHGT() => new ActiveTargetSet();
+            public FrameTarget GetNewHGT() => new FrameTarget();
+            public ObservableCollectionExtention<BendingMoment> GetBendingMoments() => new ObservableCollectionExtention<BendingMoment>();
+            public BendingMoment GetNewBendingMoment() => new BendingMoment();
+            public StructuralResultsViewModel GetStructuralResultsViewModelInstance => m_results ?? (m_results = new StructuralResultsViewModel());
+        }
+
+        /// <summary>A frame's target row: the engine's moments, shear forces and deflection, each with the engine's value as its default.</summary>
+        private sealed class FrameTarget : HullGirderTarget
+        {
+            public DataAttribute<int> LCID { get; } = new DataAttribute<int>();
+            public DataAttribute<int> HGTID { get; } = new DataAttribute<int>();
+            public int Frame { get; set; }
+            public bool IsCalculated { get; set; }
+            public bool HasChanged { get; set; }
+            public DataAttribute<double> DefaultBSWCSW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> BSWCSW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultBSWCWV { get; } = new DataAttribute<double>();
+            public DataAttribute<double> BSWCWV { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultTSWCSW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> TSWCSW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultTSWCWV { get; } = new DataAttribute<double>();
+            public DataAttribute<double> TSWCWV { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultAIT { get; } = new DataAttribute<double>();
+            public DataAttribute<double> AIT { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultAIW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> AIW { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultDeflection { get; } = new DataAttribute<double>();
+            public DataAttribute<double> Deflection { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultSEQTSHR { get; } = new DataAttribute<double>();
+            public DataAttribute<double> SEQTSHR { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultSW_TSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> SW_TSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultWV_TSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> WV_TSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultSW_BSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> SW_BSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> DefaultWV_BSWC { get; } = new DataAttribute<double>();
+            public DataAttribute<double> WV_BSWC { get; } = new DataAttribute<double>();
+            public ObservableCollectionExtention<BendingMoment> BendingMomentsSW { get; set; }
+            public ObservableCollectionExtention<BendingMoment> BendingMomentsWV { get; set; }
+            public new ObservableCollectionExtention<BendingMoment> BendingMoments { get => base.BendingMoments; set => SetBendingMoments(value); }
+
+            /// <summary>A freshly calculated row shows no adjustment.</summary>
+            public void ResetCalculationStatus() => IsLoadAdjusted = false;
+        }
+
+        private sealed class BatchMessages
+        {
+            public void Show(string message, Window owner, params bool[] buttons) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);
+        }
+
+        private sealed class BatchLog
+        {
+            public void WriteEvent(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        private sealed class BatchEvents
+        {
+            public void PublishEvent<TEvent>(StructuralResultsViewModel payload) where TEvent : CompositePresentationEvent<StructuralResultsViewModel>, new()
+            {
+                if (CsrsFrameworkHelper.Container != null && CsrsFrameworkHelper.Container.IsRegistered<IEventAggregator>())
+                    CsrsFrameworkHelper.Container.Resolve<IEventAggregator>().GetEvent<TEvent>().Publish(payload);
+            }
+        }
+
+        private sealed class TargetsReport
+        {
+            private readonly BatchReRunViewModel m_batch;
+            public TargetsReport(BatchReRunViewModel batch) => m_batch = batch;
+            public void PopulateReportIntoGrid() => m_batch.RaisePropertyChanged("GridSource");
+        }
+
+        private static class Resource_EN_GB
+        {
+            public static class Localization
+            {
+                public static string Fatal => CsrsFrameworkHelper.GetErrorMessage("Fatal") ?? "Fatal";
+            }
+        }
+    }
+}
+
+namespace Csrs.DataModel.Provider
+{
+    /// <summary>The tanks of the activated model.</summary>
+    public sealed class TankDataProvider
+    {
+        public static TankDataProvider Instance { get; } = new TankDataProvider();
+        public IEnumerable<TankDefinition> Tanks => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions
+            .Where(t => t.ModelId == (ModelManager.GetActivatedFEModel()?.ModelId.Value ?? 0));
+    }
+
+    /// <summary>The frames of the frame table, by number.</summary>
+    public sealed class FrameDataProvider
+    {
+        public static FrameDataProvider Instance { get; } = new FrameDataProvider();
+        public IEnumerable<int> Frames => (FrameTableModel.Instance?.FrameLocations ?? new ObservableCollectionExtention<FrameLocation>()).Select(l => l.FrameNo);
+        public FrameLocation GetFrameByNumber(int frame) => FrameTableModel.Instance?.FrameLocations.FirstOrDefault(l => l.FrameNo == frame) ?? new FrameLocation();
+    }
+
+    /// <summary>The frames of the transverse bulkheads.</summary>
+    public sealed class BhdFrameDataProvider
+    {
+        public static BhdFrameDataProvider Instance { get; } = new BhdFrameDataProvider();
+        public IEnumerable<int> BHDFrames => (BulkheadFrameTableModel.Instance?.BHDInfo?.BHCollection ?? new ObservableCollectionExtention<Bulkhead>())
+            .Where(b => b.FrameNumber.HasValue).Select(b => b.FrameNumber.Value);
+    }
+
+    /// <summary>The project's permissible still water bending moments of an input.</summary>
+    public sealed class MidShipLoadingConditionDataProvider
+    {
+        public static MidShipLoadingConditionDataProvider Instance { get; } = new MidShipLoadingConditionDataProvider();
+        public ObservableCollectionExtention<PermissibleBM> GetMidShipPermissibleData(BMInputType input)
+        {
+            BendingMomentModel moments = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").BendingMomentModel;
+            return moments.PSWBM != null && moments.PSWBM.ContainsKey(input) ? moments.PSWBM[input] : new ObservableCollectionExtention<PermissibleBM>();
+        }
+    }
+
+    /// <summary>The activated model's kind, file and current load case.</summary>
+    public sealed class LoadCaseDataProvider
+    {
+        public static LoadCaseDataProvider Instance { get; } = new LoadCaseDataProvider();
+
+        /// <summary>The targets are set frame by frame: a cargo hold model.</summary>
+        public Csrs.Common.CommonEntities.ModelType GetModelType(string modelPath = null) => Csrs.Common.CommonEntities.ModelType.Cargo_Hold;
+
+        public string GetModelPath(object caller) => ModelManager.GetActivatedFEModel()?.ModelFileName.Value;
+
+        public DataAttribute<int> CurrentLoadCaseId => new DataAttribute<int>(ModelManager.GetLDCSModel(ModelManager.GetActivatedFEModel())?.SelectedAnalysisLCSId ?? 0);
+    }
+
+    /// <summary>The frames' section properties.</summary>
+    public sealed class FrameSpaceDataProvider
+    {
+        public static FrameSpaceDataProvider Instance { get; } = new FrameSpaceDataProvider();
+        public IEnumerable<FramePropertyDataModel> BulkReRunExecute() => FramePropertyDataModel.CalculateFramePropertyCollection();
+    }
+}
