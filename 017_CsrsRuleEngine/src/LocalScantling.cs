@@ -15,6 +15,10 @@ namespace Csrs.RuleEngine
     {
         /// <summary>The load point the pressure calculators added to the scantling work at.</summary>
         public IntermediatePressure Calculation { get; } = new IntermediatePressure();
+        /// <summary>The pressure and geometry parameters the stiffener calculator records for the report, and its description text.</summary>
+        public ReportParameters PressureInfo { get; } = new ReportParameters();
+        public ReportParameters GeometryInfo { get; } = new ReportParameters();
+        public string CalculationDescription { get; set; }
 
         #region Constructor
 

@@ -205,7 +205,7 @@ namespace Csrs.RuleEngine
         private static bool IsFlatBar(StiffenerProfileType profile) =>
             profile == StiffenerProfileType.FLAT || profile == StiffenerProfileType.FlatBar || profile == StiffenerProfileType.FB;
 
-        private static bool IsSymmetric(StiffenerProfileType profile) =>
+        internal static bool IsSymmetric(StiffenerProfileType profile) =>
             IsFlatBar(profile) || profile == StiffenerProfileType.BTEE || profile == StiffenerProfileType.T || profile == StiffenerProfileType.T_SYMMETRIC;
 
         private void CalcStiffenerBf_Optimized(StiffenerProfileType profile, int fixedEnds) => FwCalculation(profile, fixedEnds);
