@@ -33,6 +33,8 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The hold's number and frames, and the frames of its aft and fore bulkheads, as the compartment frame steps name them.</summary>
         public int Cargo_id => Id;
+        public int BulkHeadId => Id;
+        public string BulkHeadName => CargoTank;
         public int Frame_From => StartFrame;
         public int Frame_To => EndFrame;
         public int Header_id => StartFrame;

@@ -34,7 +34,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ((ObservableCollection<object>)SelectedGridRows).CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(SelectedGridRows_CollectionChanged);
             m_bulkheadFrameTableModel = ProjectData.Instance.GetBulkheadFrameTableModel()!;
             FlutedBulkheadZoneTypeList = new ObservableCollection<KeyValuePair<Compartmenttype, string>>();
-            ContentType = new ObservableCollection<KeyValuePair<Contenttype, string>>();
+            ContentTypeList = new ObservableCollection<KeyValuePair<Contenttype, string>>();
             ChamferOnDeckOrBottom = ChamferOnDeckOrBottom;
             // The property-changed handler is attached before the bay, tank-type and position
             // lists are built.
@@ -90,7 +90,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // for single-hull OBO ships. Other cargo compartments are limited to Port and
             // Starboard.
             if ((SelectedTabIndex == (int)CompartmentTankType.Cargo && root?.ShipSubTypes?.Type == ShipType.OBO &&
-                root?.ShipSubTypes?.HullType == HullType.Single) || SelectedTabIndex == (int)CompartmentTankType.Ballast || SelectedTabIndex == (int)CompartmentTankType.Spaces)
+                root?.ShipSubTypes?.HullType == HullType.SingleSkin) || SelectedTabIndex == (int)CompartmentTankType.Ballast || SelectedTabIndex == (int)CompartmentTankType.Spaces)
             {
                 CompartmentPositionLst.Add(new KeyValuePair<CompartmentPosition, string>(CompartmentPosition.Center, "Center"));
             }

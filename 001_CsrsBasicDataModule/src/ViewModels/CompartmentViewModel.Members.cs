@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.Common.Command;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
@@ -107,6 +108,84 @@ namespace Csrs.BasicDataModule.ViewModels
             if (bulkHeadId != 0)
                 m_SelectedComp.StartBulkHead = ModelManager.BulkheadInformation.FirstOrDefault(b => b.BulkHeadID.Value == bulkHeadId);
         }
+
+        /// <summary>The tab shown (0 cargo, 1 ballast, 2 spaces), as the item check names it.</summary>
+        private int SelectedTabIndex => SelectedHeader;
+
+        /// <summary>The row last changed by its hold (bulkhead) choice.</summary>
+        private int ActiveCompartment { get; set; }
+
+        /// <summary>True where a centre hold's bulkhead details go when its type becomes a cargo hold or tank.</summary>
+        private bool AssignCentreHold { get; set; }
+
+        private List<KeyValuePair<CompartmentTankType, string>> Compartmentlist { get => CompartmentTankTypeList; set => CompartmentTankTypeList = value; }
+
+        private List<KeyValuePair<CompartmentPosition, string>> CompartmentPositionLst { get => CompartmentPostion; set => CompartmentPostion = value; }
+
+        /// <summary>The compartment kinds of fluted (corrugated) bulkhead zones.</summary>
+        public ObservableCollection<KeyValuePair<Compartmenttype, string>> FlutedBulkheadZoneTypeList { get; set; }
+
+        /// <summary>Whether the compartments' chamfers lie on the deck or the bottom.</summary>
+        public bool ChamferOnDeckOrBottom { get; set; }
+
+        /// <summary>The project's data as the compartment screen reads it: hands on to the data model module's getters.</summary>
+        private sealed class ProjectData
+        {
+            public static readonly ProjectData Instance = new ProjectData();
+            public PrincipleParticularsModel GetPrincipleParticulars() => Csrs.DataModelModule.ModelManager.GetPrincipleParticularsModel();
+            public CompartmentInformationModel GetCompartmentInformationModel() => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.CompartmentInformationModel;
+            public BulkheadFrameTableModel GetBulkheadFrameTableModel() => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.BulkheadFrameTableModel;
+        }
+
+        /// <summary>The bays (the holds listed against), built from the project's holds.</summary>
+        private void CreateBayColl() => LoadCompartments();
+
+        /// <summary>The screen's lists and selection taken again from the project (after a row's hold, name or position changed).</summary>
+        private void ParameterInitializationAtStartup() => SelectedHeader = SelectedHeader;
+
+        /// <summary>Every compartment row is checked again, so the grid shows its errors.</summary>
+        private void ErrorHandlingForGrid()
+        {
+            foreach (CompartmentInformation compartment in CompartmentCollection)
+                compartment.ValidateData();
+        }
+
+        private bool SetCompartmentPosition(CompartmentInformation compartment, CompartmentPosition position)
+        {
+            compartment.CompartmentPosition.Value = position;
+            return true;
+        }
+
+        /// <summary>A ballast or spaces row whose frames changed takes the hold (bulkhead) those frames lie in.</summary>
+        private void BulkHeadIdSelectionChanged(int index)
+        {
+            CompartmentInformation compartment = CompartmentCollection[index];
+            Cargos hold = iDList.FirstOrDefault(c => c.StartFrame <= compartment.StartFrame.Value && compartment.EndFrame.Value <= c.EndFrame);
+            if (hold != null)
+            {
+                compartment.BulkHeadId.Value = hold.BulkHeadId;
+                compartment.BulkHeadName = hold.BulkHeadName;
+            }
+        }
+
+        /// <summary>A compartment no longer a centre hold loses its bounding bulkheads.</summary>
+        private void DeleteBulkHeadDetails(CompartmentInformation compartment)
+        {
+            compartment.StartBulkHead = null;
+            compartment.EndBulkHead = null;
+        }
+
+        /// <summary>A compartment given a homogeneous density takes the BWE method given for it.</summary>
+        private void UpdateHomogeniousDensity(CompartmentInformation compartment, BWEMethodType method)
+        {
+            if (compartment.HomogenousDensity?.Nvalue != null)
+                compartment.BWEMethod.Value = method;
+        }
+
+        private double? ReadNDataAttribute(NDataAttribute<double> attribute) => attribute?.Nvalue;
+
+        /// <summary>A value given (not the default) is shown flagged in the grid.</summary>
+        private void UpdateHighlights(NDataAttribute<double> attribute, EnumInputType flag) => attribute.InputType = flag;
 
         /// <summary>
         /// The project model as the compartment pieces read it: the ship's frames, its principal

@@ -136,6 +136,11 @@ namespace Csrs.Common.Base
         /// </summary>
         /// <param name="value"></param>
         /// <param name="unit"></param>
+        /// <summary>A value that may be none (null), and a value with the way it was given.</summary>
+        public NDataAttribute(T? value) : this() { Nvalue = value; }
+
+        public NDataAttribute(T value, Csrs.Common.CommonEntities.Enumeration.EnumInputType inputType) : this(value) { InputType = inputType; }
+
         public NDataAttribute(T value, string unit)
         {
             _nvalue = value;

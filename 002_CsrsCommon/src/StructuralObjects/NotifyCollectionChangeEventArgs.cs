@@ -16,6 +16,7 @@ namespace Csrs.Common.StructuralObjects
         /// <summary>The item's position, as the cargo tank screen's handlers name it.</summary>
         public int RowID => Index;
         public int RowIndex => Index;
+        public int CurrentIndex => Index;
 
         /// <summary>The row that changed, and the whole number its changed cell now holds (null for another kind of value).</summary>
         public object Item { get; set; }

@@ -78,6 +78,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] OilCargo,
         // A compartment only estimated (no volume row in the batch re-run's tank volume).
         [Localize("None")] Estimated,
+        // A ballast compartment, as the compartment screen's item check names it.
+        [Localize("None")] Ballast,
         // The tank detection's name of the external tank (the shell, compartment 1).
         ExternalShell = ExternalTank
     }

@@ -42,6 +42,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         [Localize("None")] Empty, [Localize("None")] WaterFilled, [Localize("None")] WaterBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] Sea, [Localize("None")] Others, [Localize("None")] FuelBallast, [Localize("None")] Fresh, [Localize("None")] Filled,
         // Members the LDCS input derivation (009) uses.
-        [Localize("None")] DIESEL_OIL, [Localize("None")] FRESH_WATER_FULL, [Localize("None")] SEWAGE_WATER
+        [Localize("None")] DIESEL_OIL, [Localize("None")] FRESH_WATER_FULL, [Localize("None")] SEWAGE_WATER,
+        // A homogeneous (liquid) load of a ballast compartment, which takes a homogeneous density.
+        [Localize("None")] HomogenousLP
     }
 }

@@ -118,6 +118,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HARDENEDBATH,
         // A boundary condition value as its reset state gives it (explicit), or another (from the hull structure).
         EXPLICIT, HS,
+        // A value the compartment screen flags as lying outside its usual range.
+        MinMaxFlag,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

@@ -172,6 +172,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] PaxRoRo,
         // The kinds of ship the compartment information screen sets content defaults for: one carrying potable water, one carrying oil and potable water.
         [Localize("None")] Potable, [Localize("None")] Both,
+        // The ore/bulk/oil carrier, whose single-hull cargo tabs list centre compartments.
+        [Localize("None")] OBO,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

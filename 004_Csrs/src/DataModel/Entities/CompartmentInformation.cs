@@ -467,6 +467,8 @@ namespace Csrs.DataModel.Entities
         /// side) with the input state of each, and the density with its input state and the BWE method's.
         /// </summary>
         [JsonIgnore] public bool IsCalculatorChecked { get; set; }
+        /// <summary>The compartment this one is connected to (-1: none).</summary>
+        public int? ConnectedTankId { get; set; }
         [JsonIgnore] public bool IsCalculatorPermitted { get; set; }
         [JsonIgnore] public ContentType? TypeOfContent => ContentType?.Nvalue;
         [JsonIgnore] public CompartmentType? TypeOfCompartment => CompartmentType?.Nvalue;

@@ -70,6 +70,13 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollectionExtention<CompartmentInformation> CompartmentInformation => CompInfoColl;
 
+        [JsonIgnore]
+        public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationEntity { get => CompInfoColl; set => CompInfoColl = value; }
+
+        /// <summary>True once a row of the compartments changed (was copied into or edited).</summary>
+        [JsonIgnore]
+        public bool CopiedInfo { get; set; }
+
         /// <summary>
         /// The rows counted, indexed and walked (foreach) as the compartment information screen does.
         /// </summary>

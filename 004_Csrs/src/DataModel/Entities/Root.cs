@@ -320,6 +320,8 @@ namespace Csrs.DataModel.Entities
         /// </value>
         /// <summary>The ship's particulars, as the deck loading screen names them.</summary>
         [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel VesselParticulars => PrincipleParticularsModel;
+        /// <summary>The ship's type and hull type (principal particulars), as the compartment screen reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public PrincipleParticularsModel ShipSubTypes => PrincipleParticularsModel;
         public override DateTime LastUpdateTS => GetLastUpdatedTime();
 
         /// <summary>
