@@ -39,7 +39,9 @@ namespace Csrs.Common.CommonEntities
         // The batch re-run's name of a local model (a sub model of a global one).
         SubModel = LocalModel,
         // The batch's name of a midship section model.
-        Midship = Midship_Section
+        Midship = Midship_Section,
+        // The batch's name of an FE model.
+        FEModel = FE
     }
 
     /// <summary>

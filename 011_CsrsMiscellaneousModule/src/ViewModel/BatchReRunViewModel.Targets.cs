@@ -146,6 +146,107 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public void ResetCalculationStatus() => IsLoadAdjusted = false;
         }
 
+        // Piece .16 (the loads' balancing and distribution to the targets, the targets' reset) under its names: the
+        // assessment is the activated model, the caches are the project's targets and the batch's load items.
+        private List<RuleEngineHGT> m_ReHGTs = new List<RuleEngineHGT>();
+        private TargetSet ActiveHullGirderTargets { get; set; }
+        private LoadItem ActiveHullGirderLoadItem { get; set; }
+
+        /// <summary>The balanced and distributed loads change the targets' results shown.</summary>
+        private void UpdateHullAdjustmentResult() => RaisePropertyChanged("ActiveHullGirderTargets");
+
+        /// <summary>Works the hull girder loads out again.</summary>
+        private void AutoCalc() => HulgriderLoadCalculation();
+
+        /// <summary>Reads the activated model's targets with the loads adjusted to them.</summary>
+        private void FetchAndLoadLoadouts() => ActiveHullGirderTargets = GlobalCacheManager.GetActiveHullGirderTargets();
+
+        /// <summary>Shows the reset value of the property.</summary>
+        private void SetValuesForReset(string propertyName) => RaisePropertyChanged(propertyName);
+
+        /// <summary>The activated model's targets as a list the batch clears and walks.</summary>
+        private sealed class TargetSet : IEnumerable<HullGirderTarget>
+        {
+            private readonly ActiveHullGirderTargets m_targets;
+            private TargetSet(ActiveHullGirderTargets targets) => m_targets = targets;
+            public static implicit operator TargetSet(ActiveHullGirderTargets targets) => new TargetSet(targets);
+            private IEnumerable<HullGirderTarget> Targets => (IEnumerable<HullGirderTarget>)m_targets?.ActiveTargets ?? new HullGirderTarget[0];
+            public void Clear() => m_targets?.ActiveTargets?.Clear();
+            public IEnumerator<HullGirderTarget> GetEnumerator() => Targets.GetEnumerator();
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+
+        /// <summary>The hull girder loads of an assessment (model).</summary>
+        private sealed class LoadItem
+        {
+            public AssessmentItem AssessmentItem { get; } = new AssessmentItem();
+            public bool IsActive { get; set; } = true;
+        }
+
+        private static class LoadingConditionFactory
+        {
+            public static LoadItem CreateLoadingConditionItem() => new LoadItem();
+        }
+
+        private sealed class TargetsCache
+        {
+            public ObservableCollection<ActiveHullGirderTargets> ActiveHullGirderTargets => CurrentRoot.HullGirderTargetsModel.ProjectHullGirderTargets;
+        }
+
+        private sealed class LoadsCache
+        {
+            public static readonly LoadsCache Instance = new LoadsCache();
+            public List<LoadItem> HullGirderLoadItems { get; } = new List<LoadItem>();
+        }
+
+        private static class GlobalCacheManager
+        {
+            public static TargetsCache GetHullGirderCache() => new TargetsCache();
+            public static ActiveHullGirderTargets GetActiveHullGirderTargets() => HullGirderTargetsModel.GetActiveHullGirderTargets();
+            public static LoadsCache GetLoadsCache() => LoadsCache.Instance;
+            public static void AddToLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        }
+
+        /// <summary>The assessment: the activated model, its length along the ship (the frame table's) and its kind.</summary>
+        private sealed class Assessment
+        {
+            public AssessmentItem AssessmentItem => new AssessmentItem { AsmtItemKey = ModelManager.GetActivatedFEModel()?.ModelId.Value ?? 0 };
+            private static IEnumerable<double> Positions => FrameLocations?.Select(l => l.XLocation) ?? Enumerable.Empty<double>();
+            public DataAttribute<double> CSRSModelMinLength => new DataAttribute<double>(Positions.DefaultIfEmpty().Min());
+            public DataAttribute<double> CSRSModelMaxLength => new DataAttribute<double>(Positions.DefaultIfEmpty().Max());
+            public Assessment FacilityInformation => this;
+            public Csrs.Common.CommonEntities.ModelType ModelType => Csrs.Common.CommonEntities.ModelType.FE;
+        }
+
+        private static class AssessGlobal
+        {
+            public static Assessment GetActiveAssessment() => new Assessment();
+            /// <summary>No weight verification runs in the batch.</summary>
+            public static bool IsWeightCDSLVerification => false;
+        }
+
+        /// <summary>An engine error of a step: logged with the engine's code.</summary>
+        private sealed class FEAError
+        {
+            public enum FEATypes { AdjustmentFEA }
+            private readonly int m_code;
+            private readonly FEATypes m_type;
+            public FEAError(int code, FEATypes type) { m_code = code; m_type = type; }
+            public bool WriteLog()
+            {
+                CsrsFrameworkHelper.Log(m_type + " error " + m_code, EnumCategory.Error, EnumPriority.High);
+                return true;
+            }
+        }
+
+        private sealed class ErrorMessage
+        {
+            public enum Error { GenericErrorProcessingRequest }
+            private readonly Error m_error;
+            public ErrorMessage(Error error) => m_error = error;
+            public void WriteLog() => CsrsFrameworkHelper.Log(CsrsFrameworkHelper.GetErrorMessage(m_error.ToString()) ?? m_error.ToString(), EnumCategory.Error, EnumPriority.High);
+        }
+
         private sealed class BatchMessages
         {
             public void Show(string message, Window owner, params bool[] buttons) => CsrsFrameworkHelper.Log(message, EnumCategory.Error, EnumPriority.High);

@@ -55,5 +55,15 @@ namespace Csrs.DataModel.Entities
         /// <summary>The hull girder loads screen's name of ActiveTargets.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<HullGirderTarget> HullGirderTargets { get => ActiveTargets; set => ActiveTargets = value; }
+
+        /// <summary>The batch re-run's key of the targets: the model (assessment) they are set for.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public AssessmentItem AssessmentItem => new AssessmentItem { AsmtItemKey = ModelId.Value };
 } 
+
+    /// <summary>The key of an assessment (the model it is made on), as the batch re-run names it.</summary>
+    public class AssessmentItem
+    {
+        public int AsmtItemKey { get; set; }
+    }
 }

@@ -12,10 +12,13 @@ namespace Csrs.DataModel.Entities
         private double m_Value;
 
         /// <summary>The batch's names of the frame (component), the default, the moment and the target.</summary>
-        public DataAttribute<int> ComponentID => new Linked<int>(FrameNumber, v => FrameNumber = v);
-        public DataAttribute<double> DefaultBM => new Linked<double>(Value_Default, v => Value_Default = v);
-        public DataAttribute<double> Moment => new Linked<double>(Value, v => Value = v);
+        public DataAttribute<int> ComponentID => new LinkedAttribute<int>(FrameNumber, v => FrameNumber = v);
+        public DataAttribute<double> DefaultBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
+        public DataAttribute<double> Moment => new LinkedAttribute<double>(Value, v => Value = v);
         public int HGTID { get => TargetId; set => TargetId = value; }
+        public DataAttribute<double> TargetBM => new LinkedAttribute<double>(Value, v => Value = v);
+        public DataAttribute<double> OriginalTargetBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
+        public bool IsTargetBMModified { get => IsAdjustmentVisible; set => IsAdjustmentVisible = value; }
 
         public int FrameNumber { get; set; }
         public int TargetId { get; set; }
@@ -33,15 +36,15 @@ namespace Csrs.DataModel.Entities
         }
 
         public bool IsAdjustmentVisible { get; set; }
+    }
 
-        /// <summary>An attribute whose value is the moment's own member.</summary>
-        private sealed class Linked<T> : DataAttribute<T>
-        {
-            private readonly System.Action<T> m_set;
+    /// <summary>An attribute whose value is an entity's own member (the batch re-run's names of entity values).</summary>
+    public sealed class LinkedAttribute<T> : DataAttribute<T>
+    {
+        private readonly System.Action<T> m_set;
 
-            public Linked(T value, System.Action<T> set) : base(value) { m_set = set; }
+        public LinkedAttribute(T value, System.Action<T> set) : base(value) { m_set = set; }
 
-            public override T Value { get => base.Value; set { base.Value = value; m_set(value); } }
-        }
+        public override T Value { get => base.Value; set { base.Value = value; m_set(value); } }
     }
 }

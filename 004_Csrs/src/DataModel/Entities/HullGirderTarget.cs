@@ -217,5 +217,64 @@ namespace Csrs.DataModel.Entities
     
         /// <summary>Drops the target's validation errors (its values are reset).</summary>
         public void ClearAllValidationErrors() => ClearValidationErrors();
+
+        /// <summary>The batch re-run's names of the target's adjustment: the midship target moment (and the
+        /// aft shear target) with their rule values, the adjustment method and point, limits and sensitivities, each
+        /// with its value before the user changed it and a flag that it was changed.</summary>
+        [Newtonsoft.Json.JsonIgnore] public bool IsCSRSModel => IsMidshipModel;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> TargetBM => new LinkedAttribute<double>(ActualMBMidVBM, v => ActualMBMidVBM = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalTargetBM => new LinkedAttribute<double>(ActualMBMidVBMDefault, v => ActualMBMidVBMDefault = v);
+        [Newtonsoft.Json.JsonIgnore] public bool IsTargetBMModified { get => IsAdjustmentMidVBMVisible; set => IsAdjustmentMidVBMVisible = value; }
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> TargetShear => new LinkedAttribute<double>(VSFTargetAft, v => VSFTargetAft = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalTargetShear => new LinkedAttribute<double>(VSFTargetAftDefault, v => VSFTargetAftDefault = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection AdjustmentMethod => new TargetSelection(VSFAdjustMethod, v => VSFAdjustMethod = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection OriginalAdjustmentMethod => new TargetSelection(VSFAdjustMethodDefault, v => VSFAdjustMethodDefault = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection AdjPoint => new TargetSelection(VSFAdjustmentPosition, v => VSFAdjustmentPosition = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection OriginalAdjPoint => new TargetSelection(VSFAdjustmentPositionDefault, v => VSFAdjustmentPositionDefault = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection AdjSensitivity { get; } = new TargetSelection(null, null);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection OriginalAdjSensitivity { get; } = new TargetSelection(null, null);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection ShearAdjSensitivity { get; } = new TargetSelection(null, null);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection OriginalShearAdjSensitivity { get; } = new TargetSelection(null, null);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection TargetLocation => new TargetSelection(VSFAdjustmentPosition, v => VSFAdjustmentPosition = v);
+        [Newtonsoft.Json.JsonIgnore] public TargetSelection OriginalTargetLocation => new TargetSelection(VSFAdjustmentPositionDefault, v => VSFAdjustmentPositionDefault = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> MinLimitBM { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalMinLimitBM { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> MaxLimitBM { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalMaxLimitBM { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> MinLimitShear { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalMinLimitShear { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public bool IsTargetShearModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsResetting { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsMinLimitBMModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsMaxLimitBMModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsAdjSensitivityModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsAdjustmentMethodModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsAdjPointModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsTargetLocationModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsShearAdjSensitivityModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsMinLimitShearModified { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsDefaultSettings { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsDirtyNoSave { get; set; }
+
+        /// <summary>The target is the rule's again (no longer the adjusted one).</summary>
+        public void ResetTargetSource() => IsLoadAdjusted = false;
+
+        /// <summary>The limits follow the adjustment method (the plan level values).</summary>
+        public void RefreshLimits() => UpdatePlanLevelValues();
+
+        public RuleEngineHGT CreateRuleEngineHGT() => ToRuleEngineHGT();
+    }
+
+    /// <summary>A choice of a target (method, point, sensitivity, location) whose item is the target's own value where it has one.</summary>
+    public sealed class TargetSelection
+    {
+        private object m_item;
+        private readonly System.Action<string> m_set;
+
+        public TargetSelection(object item, System.Action<string> set) { m_item = item; m_set = set; }
+
+        public object SelectedItem { get => m_item; set { m_item = value; m_set?.Invoke(value?.ToString()); } }
+
+        public object Location { get => SelectedItem; set => SelectedItem = value; }
 }
 }

@@ -61,6 +61,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         /// <summary>The batch re-run's names of the point: its x, and its y and z.</summary>
         public double? XRefGridPoint => RefX.Value;
         public (double? Y, double? Z) Gridlocation => (RefY.Value, RefZ.Value);
+        /// <summary>The batch re-run's names: the point's station along the ship (fore and aft alike) and its height.</summary>
+        public DataAttribute<double?> ForeStation => RefX;
+        public DataAttribute<double?> AftStation => RefX;
+        public DataAttribute<double?> DERef => RefZ;
 
         public DataAttribute<double?> RefX
         {
