@@ -12,13 +12,13 @@ namespace Csrs.DataModel.Entities
         private double m_Value;
 
         /// <summary>The batch's names of the frame (component), the default, the moment and the target.</summary>
-        public DataAttribute<int> ComponentID => new LinkedAttribute<int>(FrameNumber, v => FrameNumber = v);
-        public DataAttribute<double> DefaultBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
-        public DataAttribute<double> Moment => new LinkedAttribute<double>(Value, v => Value = v);
-        public int HGTID { get => TargetId; set => TargetId = value; }
-        public DataAttribute<double> TargetBM => new LinkedAttribute<double>(Value, v => Value = v);
-        public DataAttribute<double> OriginalTargetBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
-        public bool IsTargetBMModified { get => IsAdjustmentVisible; set => IsAdjustmentVisible = value; }
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> ComponentID => new LinkedAttribute<int>(FrameNumber, v => FrameNumber = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> DefaultBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Moment => new LinkedAttribute<double>(Value, v => Value = v);
+        [Newtonsoft.Json.JsonIgnore] public int HGTID { get => TargetId; set => TargetId = value; }
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> TargetBM => new LinkedAttribute<double>(Value, v => Value = v);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalTargetBM => new LinkedAttribute<double>(Value_Default, v => Value_Default = v);
+        [Newtonsoft.Json.JsonIgnore] public bool IsTargetBMModified { get => IsAdjustmentVisible; set => IsAdjustmentVisible = value; }
 
         public int FrameNumber { get; set; }
         public int TargetId { get; set; }

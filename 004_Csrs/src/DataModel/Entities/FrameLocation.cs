@@ -172,7 +172,7 @@ namespace Csrs.DataModel.Entities
         public int FrameNo => FrameNumber.Value;
         [JsonIgnore]
         public double XLocation => DistanceFromAP.Value;
-        public double XCoordinate => XLocation;
+        [Newtonsoft.Json.JsonIgnore] public double XCoordinate => XLocation;
         [JsonIgnore]
         public double LocationX => DistanceFromAP.Value;
 

@@ -162,7 +162,7 @@ namespace Csrs.DataModel.Entities
 
         public bool IsDetected { get; set; }
         /// <summary>A tank the detection no longer finds (the batch's hull girder targets leave it out).</summary>
-        public bool IsDeleted => !IsDetected;
+        [Newtonsoft.Json.JsonIgnore] public bool IsDeleted => !IsDetected;
 
         /// <summary>
         /// The local model screen's names: ticked for search (IsSelect), detected (IsDetected), its

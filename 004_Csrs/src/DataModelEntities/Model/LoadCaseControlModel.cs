@@ -176,8 +176,8 @@ namespace Csrs.DataModelEntities.Model
         [Newtonsoft.Json.JsonIgnore]
         public int SelectedAnalysisLCSId => SelectedLoadCase;
         // The batch's hull girder targets' names: the load cases (each at its draught) and the selected one.
-        public IEnumerable<LoadCase> Draft => AnalysisLoadCases;
-        public DataAttribute<int> TPC => new DataAttribute<int>(SelectedLoadCase);
+        [Newtonsoft.Json.JsonIgnore] public IEnumerable<LoadCase> Draft => AnalysisLoadCases;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> TPC => new DataAttribute<int>(SelectedLoadCase);
 
         /// <summary>Lets the load management screens know the load cases changed.</summary>
         public void RefreshLoadManagement() => NotifyPropertyChanged("LoadCases");

@@ -62,9 +62,9 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public double? XRefGridPoint => RefX.Value;
         public (double? Y, double? Z) Gridlocation => (RefY.Value, RefZ.Value);
         /// <summary>The batch re-run's names: the point's station along the ship (fore and aft alike) and its height.</summary>
-        public DataAttribute<double?> ForeStation => RefX;
-        public DataAttribute<double?> AftStation => RefX;
-        public DataAttribute<double?> DERef => RefZ;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> ForeStation => RefX;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> AftStation => RefX;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> DERef => RefZ;
 
         public DataAttribute<double?> RefX
         {
