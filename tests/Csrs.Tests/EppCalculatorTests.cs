@@ -63,6 +63,19 @@ namespace Csrs.Tests
             return (section, epp, plate);
         }
 
+        /// <summary>A bulk carrier's inner-bottom plate (see InnerBottomPlate) and ballast tank 21.</summary>
+        private static (Root, SectionModel, EPPModel, PlateLocalScantling, CompartmentInformation) BallastTankPlate()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            var tank = new CompartmentInformation();
+            tank.CompartmentID.Value = 21;
+            tank.ContentType.Value = ContentType.Ballast_Water;
+            return (root, section, epp, plate, tank);
+        }
+
         private static CompartmentEppCalculator Calculator(Root root, SectionModel section, EPPModel epp, PlateLocalScantling plate, StrakeIntermediate intermediate, bool applyFD1FD2, bool lateralPressure)
         {
             var container = Csrs.Tests.Common.CommonSetup.Container();
@@ -74,13 +87,7 @@ namespace Csrs.Tests
         [Fact]
         public void CompartmentEpp_AnInnerBottomPlateOfABallastTankGetsTheSloshingThicknessOfTheMinimumSloshingPressure()
         {
-            var root = RuleManagerTests.NewProject();
-            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
-            RuleManagerTests.RuleManagerOfTheModule();
-            var (section, epp, plate) = InnerBottomPlate(root);
-            var tank = new CompartmentInformation();
-            tank.CompartmentID.Value = 21;
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            var (root, section, epp, plate, tank) = BallastTankPlate();
             var intermediate = new StrakeIntermediate();
 
             Calculator(root, section, epp, plate, intermediate, false, false).Calculate(tank);
@@ -138,13 +145,7 @@ namespace Csrs.Tests
         [Fact]
         public void EppCalculator_APlatePanelOfABallastTankGetsItsSlendernessThicknessAndItsTanksSloshingRecord()
         {
-            var root = RuleManagerTests.NewProject();
-            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
-            RuleManagerTests.RuleManagerOfTheModule();
-            var (section, epp, plate) = InnerBottomPlate(root);
-            var tank = new CompartmentInformation();
-            tank.CompartmentID.Value = 21;
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            var (root, section, epp, plate, tank) = BallastTankPlate();
             root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
             epp.AttachedComparetments = new[] { 21 };
             var strake = new StrakeModel();
