@@ -39,7 +39,7 @@ namespace Csrs.RuleEngine
             }
             // The material is looked up once by stiffener location and reused for the ReH
             // dependency in both the static and the dynamic branches.
-            MaterialModel material = MaterialDataModelUtil.GetMaterial(Stiffener.Location.Id);
+            MaterialModel material = Stiffener.GetCriteriaMaterial();
             // Routine loads use the static hull-girder calculator and never reach the
             // per-load-case loop; the return at the end of this block enforces that.
             if (loadSet.LoadType == LoadType.RoutineLoad)
@@ -93,7 +93,7 @@ namespace Csrs.RuleEngine
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.Alpha.Value, m_currentLocalScantling.Alpha.Description, m_currentLocalScantling.Alpha.Unit), "1-6-5/ 1.1.2", "");
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.Beta.Value, m_currentLocalScantling.Beta.Description, m_currentLocalScantling.Beta.Unit), "1-6-5/ 1.1.2", "");
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.CsMax.Value, "Maximum permissible bending stress coefficient, Cs_max", m_currentLocalScantling.CsMax.Unit), "1-6-5/Table 2", "");
-                                c_s.AddDependency(material.ReH, "1-1-4/Table 3", "");
+                                c_s.AddDependency(material.YieldStrength, "1-1-4/Table 3", "");
                                 c_s.AddDependency(BestScantling.MaterialProperties.YieldStressFactor, "1-6-2/1.1.1", "");
                             }
                             BestScantling.DataContainer.RequiredNetModulus.AddDependency(c_s, "1-6-5/Table 1", "");
@@ -150,7 +150,7 @@ namespace Csrs.RuleEngine
                             if (loadSet.LoadCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadCondition.Type == EnumLoadingCondition.PartBallast
                                 || loadSet.LoadCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadCondition.Type == EnumLoadingCondition.NoCargo)
                             {
-                                c_s.AddDependency(new DataAttribute<double>(material.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
+                                c_s.AddDependency(new DataAttribute<double>(material.YieldStrength.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                             }
                             SetSelectedBestScantlingInLoadSet(BestScantling, loadSet, LocalScantling, CurrentLoadingCondition, UpperHullGirder);
                         }
@@ -233,7 +233,7 @@ namespace Csrs.RuleEngine
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.Alpha.Value, m_currentLocalScantling.Alpha.Description, m_currentLocalScantling.Alpha.Unit), "1-6-5/ 1.1.2", "");
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.Beta.Value, m_currentLocalScantling.Beta.Description, m_currentLocalScantling.Beta.Unit), "1-6-5/ 1.1.2", "");
                                 c_s.AddDependency(new DataAttribute<double>(m_currentLocalScantling.CsMax.Value, "Maximum permissible bending stress coefficient, Cs_max", m_currentLocalScantling.CsMax.Unit), "1-6-5/Table 2", "");
-                                c_s.AddDependency(material.ReH, "1-1-4/Table 3", "");
+                                c_s.AddDependency(material.YieldStrength, "1-1-4/Table 3", "");
                                 c_s.AddDependency(BestScantling.MaterialProperties.YieldStressFactor, "1-6-2/1.1.1", "");
                             }
                             BestScantling.DataContainer.RequiredNetModulus.AddDependency(c_s, "1-6-5/Table 1", "");
@@ -277,7 +277,7 @@ namespace Csrs.RuleEngine
                             if (loadSet.LoadCondition.Type == EnumLoadingCondition.HeavyBallast || loadSet.LoadCondition.Type == EnumLoadingCondition.PartBallast
                                 || loadSet.LoadCondition.Type == EnumLoadingCondition.PartCargo || loadSet.LoadCondition.Type == EnumLoadingCondition.NoCargo)
                             {
-                                c_s.AddDependency(new DataAttribute<double>(material.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
+                                c_s.AddDependency(new DataAttribute<double>(material.YieldStrength.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                             }
                             // Passes the per-case acceleration where the static path passes the
                             // loading condition.

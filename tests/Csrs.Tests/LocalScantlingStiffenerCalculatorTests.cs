@@ -13,8 +13,8 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class LocalScantlingStiffenerCalculatorTests
     {
-        [Fact]
-        public void TheRequiredSectionModulusOfAnUnsymmetricStiffenerTakesFuUnlessTheLoadSetsMomentExceedsTheTotal()
+        /// <summary>A bottom longitudinal (profile 5 of the library, material 7: ReH 315) of section 4 on a 15 mm strake, spacing 800 mm.</summary>
+        internal static StiffenerProperty BottomLongitudinal(StiffenerProfileType profileType)
         {
             Root root = RuleManagerTests.NewProject();
             RuleManagerTests.RuleManagerOfTheModule();
@@ -24,7 +24,7 @@ namespace Csrs.Tests
             material.MaterialFactor.Value = 0.78;
             var profile = new StiffenersModel();
             profile.StiffProfID.Value = 5;
-            profile.ProfileType.Value = StiffenerProfileType.L;
+            profile.ProfileType.Value = profileType;
             root.ProjectLibrary = root.ProjectLibrary ?? new ProjectLibrary();
             root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { material };
             root.ProjectLibrary.StiffenersList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel> { profile };
@@ -42,6 +42,13 @@ namespace Csrs.Tests
             stiffener.StiffProfile.Value = 5;
             stiffener.MemberType.Value = StrakeTypes.BOTTOM_SHELL_PLATING_STIFFENER;
             stiffener.Spacing.Value = 800;
+            return stiffener;
+        }
+
+        [Fact]
+        public void TheRequiredSectionModulusOfAnUnsymmetricStiffenerTakesFuUnlessTheLoadSetsMomentExceedsTheTotal()
+        {
+            StiffenerProperty stiffener = BottomLongitudinal(StiffenerProfileType.L);
             var intermediate = new StiffenerIntermediate();
             intermediate.ZNet.Value = 200;
             var loads = new HullGirderLoads();

@@ -29,7 +29,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FullLoad = 11,
         LadenStandardSeaTrial = 12,
         NULL = 13,
-        RoutineLoad = 14,
-        S = 15
+        S = 15,
+        // The name LoadSetStiffenerCalculator gives the static load sets (their static path).
+        RoutineLoad = Static
     }
 }
