@@ -34,6 +34,7 @@ namespace Csrs.Tests
             var loadSet = new LoadSet { LoadType = LoadType.Static };
             loadSet.Id.Value = EnumLoadSetId.Loadcase1;
             loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
+            loadSet.ForceFlag = ForceType.None;
             loadSet.IntPressureFlag1.Value = InternalStaticPressureType.Pls;
             loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => Math.Max(0, pStatic + pDynamic);
             loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;

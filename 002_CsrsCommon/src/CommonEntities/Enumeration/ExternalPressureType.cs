@@ -55,7 +55,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DeckFilling = 42,
         Dynamic = 43,
         NULL = 44,
-        NoForce = 45,
-        Pds = 46
+        Pds = 46,
+        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
+        NoForce = None
     }
 }

@@ -26,7 +26,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Concentrated = 65540,
         ConcentratedLoadDynamic = 65541,
         ConcentratedLoadStatic = 65542,
-        NoForce = 65543,
         Static_D = 65544,
         Static_D_H = 65545,
         Static_Dynamic = 65546,
@@ -35,6 +34,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SteelCoilforceonHopperSide = 65549,
         SteelCoilforceonInnerBottom = 65550,
         TotalSteelCoilForceHopperSide = 65551,
-        TotalSteelCoilForceInnerBottom = 65552
+        TotalSteelCoilForceInnerBottom = 65552,
+        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
+        NoForce = None
     }
 }

@@ -48,7 +48,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Ld = 528,
         Ls = 529,
         NULL = 530,
-        NoForce = 531,
         Sea = 540,
         St = 541,
         // The pressure rules of InternalPressure.2 name the pressure bits by their value (P1 = Pls ... P512 = Pfd).
@@ -59,6 +58,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         P16_DryBulkCargoLoad = Pbs,
         P32_DryBulkDeepTank = Pbd,
         P256_SlammingLoad = Pfs,
-        P512_DeepTank = Pfd
+        P512_DeepTank = Pfd,
+        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
+        NoForce = None
     }
 }
