@@ -1,8 +1,10 @@
 using System.Linq;
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 
 namespace Csrs.RuleEngine
@@ -73,14 +75,14 @@ namespace Csrs.RuleEngine
             // without a value.
             if (m_currentLocalScantling.P.Value == null)
             {
-                var mInfo = GetStiffenerModel().Prov.LoadModel.GetMaterial();
+                var mInfo = CurrentStiffener.GetCriteriaMaterial();
                 m_currentLocalScantling.P.AddReport(m_currentLocalScantling.GggP, "1-6-5/ 1.1.2", "");
                 m_currentLocalScantling.P.AddReport(m_currentLocalScantling.PCoefficient, "1-6-5/ 1.1.2", "");
 
                 m_currentLocalScantling.P.AddReport(
                     m_currentLocalScantling.CsMax.Value.ValueString("Maximum permissible bending stress coefficient, Cs_max", "-"), "1-6-5/Table 2", "");
                 m_currentLocalScantling.P.AddReport(mInfo.YieldStrength, "1-1-4/Table 3", "");
-                m_currentLocalScantling.P.AddReport(intermediateLoadset.TLoadSideStanchions.ResultValue, "1-6-2/1.1.1", "");
+                m_currentLocalScantling.P.AddReport(intermediateLoadset.MaterialProperties.YieldStressFactor, "1-6-2/1.1.1", "");
             }
 
             //Psd calc

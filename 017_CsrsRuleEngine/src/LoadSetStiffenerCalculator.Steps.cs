@@ -5,6 +5,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.Interfaces;
 using static Csrs.RuleEngine.CompartmentEppModelNames;
 
 namespace Csrs.RuleEngine
@@ -127,6 +128,23 @@ namespace Csrs.RuleEngine
         }
     }
 
+    public partial class LoadSetStiffenerCalculator
+    {
+        /// <summary>The local scantling of the pass (its report tree reads Cs as P, alpha as GggP, beta as PCoefficient).</summary>
+        private LocalScantling GetCurrentLocalScantling() => CurrentLocalScantling;
+
+        /// <summary>Logs the permissible bending stress coefficient Cs (P) of the load set and the coefficients it takes (CSR Pt 1 Ch 6 Sec 5 [1.1.2]).</summary>
+        private static void PLogCalc(LoadSetStiffenerCalculator calculator, IntermediateLoadSet intermediate, LoadSet loadSet, LocalScantling scantling) =>
+            CsrsFrameworkHelper.Log(string.Format("LoadSet:{0}, Cs:{1}, alpha:{2}, beta:{3}, Cs-max:{4}", loadSet.Id.Value, scantling.P.Value, scantling.GggP.Value,
+                scantling.PCoefficient.Value, scantling.CsMax.Value), EnumCategory.General, EnumPriority.Low);
+    }
+
+    /// <summary>The report key under which a load set's ids stand in its pressure groups.</summary>
+    public static class LOG
+    {
+        public const string D_IL101_LOAD_LOAD = "D_IL101_LOAD_LOAD";
+    }
+
     /// <summary>The compartment of a load set pass with the load point its pressures are calculated at and its pressure.</summary>
     public class StiffenerCompartment
     {
@@ -219,6 +237,10 @@ namespace Csrs.RuleEngine
             /// <summary>The distance between the outermost load points llp per load point index.</summary>
             public List<double> DistanceFromTopOfStructure => scantling.HullGirderLoads.Llp.OrderBy(x => x.Key).Select(x => x.Value).ToList();
             public double FloorSpacing => scantling.HullGirderLoads.DistanceBetFloors;
+            /// <summary>The permissible bending stress coefficient Cs and its alpha and beta (CSR Pt 1 Ch 6 Sec 5 [1.1.2]), as the pressure tree names them.</summary>
+            public DataAttribute<double> P => scantling.PerBendingStressCoeff;
+            public DataAttribute<double> GggP => scantling.Alpha;
+            public DataAttribute<double> PCoefficient => scantling.Beta;
         }
 
         extension(LoadSet loadSet)
@@ -229,6 +251,33 @@ namespace Csrs.RuleEngine
             public DataAttribute<double> RequiredThickness => Held(loadSet, "RequiredThickness", () => new DataAttribute<double>(0, "Required net thickness of the load set", "mm"));
             public DataAttribute<double> RequiredModulus => Held(loadSet, "RequiredModulus", () => new DataAttribute<double>(0, "Required net section modulus of the load set", "cm3"));
             public void GirderLoad(ADataModelRuleCalculator calculator) => loadSet.Accept(calculator);
+            /// <summary>The pressure tree's names: the internal and external pressure groups and models, the design pressure P and the static and dynamic components.</summary>
+            public DataAttribute<double> FirstGroup { get => Held(loadSet, "FirstGroup", () => new DataAttribute<double>(0, "Internal pressure group", "kN/m2")); set => Hold(loadSet, "FirstGroup", value); }
+            public DataAttribute<double> SecondGroup { get => Held(loadSet, "SecondGroup", () => new DataAttribute<double>(0, "External pressure group", "kN/m2")); set => Hold(loadSet, "SecondGroup", value); }
+            public DataAttribute<EnumLoadSetId> OtherLoadSetId { get => Held(loadSet, "OtherLoadSetId", () => new DataAttribute<EnumLoadSetId>(loadSet.Id.Value, "LoadSetID", "-")); set => Hold(loadSet, "OtherLoadSetId", value); }
+            public DataAttribute<double> PsdDefinitionValue => loadSet.TotalPressure;
+            public DataAttribute<double> PressureModel => loadSet.InternalPressure;
+            public DataAttribute<double> PressureModel_d => loadSet.ExternalPressure;
+            public DataAttribute<double> InternalPdl => loadSet.IntPressure1;
+            public DataAttribute<double> InternalDynamicPdl => loadSet.IntPressure2;
+            public DataAttribute<double> ExternalPdl => loadSet.ExtPressure1;
+            public DataAttribute<double> ExternalDynamicPdl => loadSet.ExtPressure2;
+        }
+
+        extension<T>(DataAttribute<T> attribute)
+        {
+            public string Id => attribute.ID;
+            public void AddReport(IDataAttribute input, string reference, string note) => attribute.AddDependency(input, reference, note);
+        }
+
+        extension(DataAttribute<EnumLoadSetId> loadSetId)
+        {
+            public EnumLoadSetId EnumLoadSetId => loadSetId.Value;
+        }
+
+        extension(double value)
+        {
+            public DataAttribute<double> ValueString(string description, string unit) => new DataAttribute<double>(value, description, unit);
         }
 
         extension(DataAttribute<EnumLoadingCondition> condition)
@@ -251,6 +300,9 @@ namespace Csrs.RuleEngine
         extension(StiffenerIntermediate intermediate)
         {
             public List<IntermediateLoadSet> IntermediateResults => intermediate.LoadSets ?? (intermediate.LoadSets = new List<IntermediateLoadSet>());
+            public List<IntermediateLoadSet> IntermediateLoadSets => intermediate.IntermediateResults;
+            /// <summary>The offered (provided) section modulus of the stiffener.</summary>
+            public NDataAttribute<double> Provides => intermediate.ZOff;
         }
 
         extension(HullGirderLoads hullGirder)

@@ -314,6 +314,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Tropical = 177,
         VacuumDeckFuel = 178,
         seDAMAGED = 179,
-        seOPERATING = 180
+        seOPERATING = 180,
+        // Load sets LoadSetStiffenerCalculator's pressure tree names.
+        WATW,
+        WATF,
+        WATS,
+        WATB
     }
 }

@@ -56,7 +56,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Dynamic = 43,
         NULL = 44,
         Pds = 46,
-        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
-        NoForce = None
+        // "No force / no pressure" of LoadSetStiffenerCalculator (NoValue: its pressure tree): the flags' None.
+        NoForce = None,
+        NoValue = None
     }
 }

@@ -59,7 +59,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         P32_DryBulkDeepTank = Pbd,
         P256_SlammingLoad = Pfs,
         P512_DeepTank = Pfd,
-        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
-        NoForce = None
+        // "No force / no pressure" of LoadSetStiffenerCalculator (NoValue: its pressure tree): the flags' None.
+        NoForce = None,
+        NoValue = None
     }
 }

@@ -31,6 +31,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NULL = 13,
         S = 15,
         // The name LoadSetStiffenerCalculator gives the static load sets (their static path).
-        RoutineLoad = Static
+        RoutineLoad = Static,
+        // "No value" of LoadSetStiffenerCalculator's pressure tree.
+        NoValue = None
     }
 }

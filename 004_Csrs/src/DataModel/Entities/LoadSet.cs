@@ -155,7 +155,7 @@ namespace Csrs.DataModel.Entities
         }
 
         public DataAttribute<EnumLoadSetId> Id { get; set; }
-        public DataAttribute<EnumLoadSetId> LoadSetId => Id;
+        public DataAttribute<EnumLoadSetId> LoadSetId { get => Id; set => Id = value; }
         public DataAttribute<EnumLoadSetId> LoadSetIdRecord { get; set; }
         public LoadType LoadType { get; set; }
         public DataAttribute<EnumDesignLoadScenario> LoadScenario { get; set; }
