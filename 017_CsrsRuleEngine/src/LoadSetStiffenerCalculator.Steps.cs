@@ -5,6 +5,7 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
+using Csrs.NonRuleCalculationsModule;
 using Csrs.Interfaces;
 using static Csrs.RuleEngine.CompartmentEppModelNames;
 
@@ -139,6 +140,71 @@ namespace Csrs.RuleEngine
                 scantling.PCoefficient.Value, scantling.CsMax.Value), EnumCategory.General, EnumPriority.Low);
     }
 
+    public partial class LoadSetStiffenerCalculator
+    {
+        /// <summary>The structure the force tree describes: the stiffener in its compartment's hold.</summary>
+        private StiffenerClassHull ClassHull => new StiffenerClassHull(CurrentStiffener, CurrentCompartment);
+    }
+
+    /// <summary>The stiffener as the force tree reads it: its member type, hold number, assessment and load point.</summary>
+    public class StiffenerClassHull
+    {
+        private readonly StiffenerProperty m_stiffener;
+        private readonly CompartmentInformation m_compartment;
+
+        public StiffenerClassHull(StiffenerProperty stiffener, CompartmentInformation compartment)
+        {
+            m_stiffener = stiffener;
+            m_compartment = compartment;
+        }
+
+        public StiffenerClassHull StrakeCalculators => this;
+        public StiffenerClassHull AssessmentSettings => this;
+        public StrakeTypes StrakeType => m_stiffener.MemberType.Value;
+        public NDataAttribute<int> HoldNumber => m_compartment.CargoHoldNumber;
+        public AssessmentType AssessmentType => m_stiffener.CurrentAssessment.Value;
+        public Point3D Position => m_stiffener.Lcp;
+    }
+
+    /// <summary>The pressure components of a load set that its force tree links (CSR Pt 1 Ch 4 Sec 6 [4]).</summary>
+    public class LoadSetComponents
+    {
+        public DataAttribute<double> PressureFwd { get; } = new DataAttribute<double>(0, "Pressure forward of the bulkhead", "kN/m2");
+        public DataAttribute<double> PressureAft { get; } = new DataAttribute<double>(0, "Pressure aft of the bulkhead", "kN/m2");
+        public DataAttribute<double> CargoDensity { get; } = new DataAttribute<double>(0, "Cargo density", "t/m3");
+        public DataAttribute<double> XCoordinate { get; } = new DataAttribute<double>(0, "X coordinate of the centre of gravity of the hold", "m");
+        public DataAttribute<double> YCoordinate { get; } = new DataAttribute<double>(0, "Y coordinate of the centre of gravity of the hold", "m");
+        public DataAttribute<double> CargoHeight { get; } = new DataAttribute<double>(0, "Height of the cargo", "m");
+        public DataAttribute<double> FillingHeight { get; } = new DataAttribute<double>(0, "Filling height", "m");
+        public DataAttribute<double> HoldGeometry { get; } = new DataAttribute<double>(0, "Geometry of the cargo hold", "-");
+        public DataAttribute<double> VerticalAcceleration { get; } = new DataAttribute<double>(0, "Vertical acceleration", "m/s2");
+        public DataAttribute<double> InertiaPressure { get; } = new DataAttribute<double>(0, "Inertial pressure", "kN/m2");
+    }
+
+    /// <summary>The project's principal particulars.</summary>
+    public static class ProjectContext
+    {
+        public static PrincipleParticularsModel Current => PrincipleParticularsModel.Instance;
+    }
+
+    /// <summary>The load combination factors of the rule version (CSR Pt 1 Ch 4 Sec 2).</summary>
+    public static class LoadCombinationFactorCalculator
+    {
+        public static double GetLoadCombinationFactor(AssessmentType assessment, EnumLoadCase loadCase, EnumLCF factor, double x, double ft, double ruleLength) =>
+            UnityInitializer.Resolver.Resolve<LoadCombinationFactor>(Csrs.Common.AppContext.Instance.RuleVersion.ToString()).GetLCFValue(assessment, loadCase, factor, x, ft, ruleLength);
+    }
+
+    /// <summary>The project's cargo holds by hold number (1 the first): their steel coil loading conditions or their rule definition.</summary>
+    public class CargoHoldList
+    {
+        public object GetItem(int holdNumber, bool ruleDefine)
+        {
+            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            System.Collections.IList holds = ruleDefine ? (System.Collections.IList)root?.CargoTankModel?.CTBCColl?.CHRuleDefineColl : root?.SteelCoilModel?.HoldColl;
+            return holds != null && holdNumber >= 1 && holdNumber <= holds.Count ? holds[holdNumber - 1] : null;
+        }
+    }
+
     /// <summary>The report key under which a load set's ids stand in its pressure groups.</summary>
     public static class LOG
     {
@@ -262,12 +328,94 @@ namespace Csrs.RuleEngine
             public DataAttribute<double> InternalDynamicPdl => loadSet.IntPressure2;
             public DataAttribute<double> ExternalPdl => loadSet.ExtPressure1;
             public DataAttribute<double> ExternalDynamicPdl => loadSet.ExtPressure2;
+            public DataAttribute<double> StaticPressure => loadSet.IntPressure1;
+            public DataAttribute<double> DynamicPressure => loadSet.IntPressure2;
+            public LoadSetComponents Components => Held(loadSet, "Components", () => new LoadSetComponents());
+            /// <summary>The hold loading condition (1 the first) the load set stands for.</summary>
+            public int LoadingConditionNumber { get => Held(loadSet, "LoadingConditionNumber", () => 1); set => Hold(loadSet, "LoadingConditionNumber", value); }
         }
 
         extension<T>(DataAttribute<T> attribute)
         {
             public string Id => attribute.ID;
             public void AddReport(IDataAttribute input, string reference, string note) => attribute.AddDependency(input, reference, note);
+        }
+
+        extension(DataAttribute<double> attribute)
+        {
+            public string TableNo { get => attribute.Reference; set => attribute.Reference = value; }
+        }
+
+        extension(IntermediateLoadSet intermediate)
+        {
+            public IntermediateLoadSet DynamicLoadCase => intermediate;
+            public EnumLoadCase LoadCaseType => intermediate.LoadCase.Value;
+        }
+
+        extension(HullGirderLoads hullGirder)
+        {
+            public double FloorSpacing => hullGirder.DistanceBetFloors;
+            public Dictionary<int, int> InnerBottomLoadPoints => hullGirder.NumberOfLoadPoints;
+        }
+
+        extension(CompartmentInformation compartment)
+        {
+            public Point3D CentreOfGravity => compartment.COG;
+        }
+
+        extension(Hold hold)
+        {
+            public Csrs.Common.StructuralObjects.ObservableCollectionExtention<CHLCForSC> LoadingConditions => hold.LoadConditions;
+        }
+
+        extension(CHLCForSC condition)
+        {
+            public NDataAttribute<double> Mass => condition.SCMass;
+            public NDataAttribute<int> FillingLevel => condition.SCTiers;
+            /// <summary>The load points: the dunnages of a coil.</summary>
+            public NDataAttribute<int> LoadPointCount => condition.Dunnages;
+            public NDataAttribute<int> HopperLoadPoints => condition.Dunnages;
+            public DataAttribute<double> Density => Held(condition, "Density", () => new DataAttribute<double>(0, "Cargo density, rho_c", "t/m3"));
+        }
+
+        extension(CHRuleDefine ruleDefine)
+        {
+            public NDataAttribute<double> HoldBreadth => ruleDefine.BH;
+            public NDataAttribute<double> InnerBottomBreadth => ruleDefine.BIB;
+            public NDataAttribute<double> HopperHeight => ruleDefine.HHPL;
+            /// <summary>A mid-hold definition's breadths and heights are taken as they are (CHRuleDefine.IsMidHold).</summary>
+            public DataAttribute<bool> IsUserDefined => ruleDefine.IsMidHold;
+        }
+
+        extension(SectionModel)
+        {
+            /// <summary>The first section whose frame lies within the frames of the hold's compartments.</summary>
+            public static SectionModel GetByHoldNumber(int holdNumber)
+            {
+                Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+                var compartments = root?.CompartmentInformationModel?.CompInfoColl?.Where(c => c.CargoHoldNumber.Value == holdNumber).ToList();
+                if (compartments == null || compartments.Count == 0) return null;
+                int aft = compartments.Min(c => c.StartFrame.Value), fore = compartments.Max(c => c.EndFrame.Value);
+                return root.LongModelinglModel?.SectionList?.FirstOrDefault(x => x.FrameNo.Value >= aft && x.FrameNo.Value <= fore);
+            }
+        }
+
+        extension(SectionModel section)
+        {
+            /// <summary>The hold's breadth, hopper height and inner bottom breadth per loading condition where the section gives them.</summary>
+            public Dictionary<EnumLoadingCondition, double> HoldBreadths => Held(section, "HoldBreadths", () => new Dictionary<EnumLoadingCondition, double>());
+            public Dictionary<EnumLoadingCondition, double> HopperHeights => Held(section, "HopperHeights", () => new Dictionary<EnumLoadingCondition, double>());
+            public Dictionary<EnumLoadingCondition, double> InnerBottomBreadths => Held(section, "InnerBottomBreadths", () => new Dictionary<EnumLoadingCondition, double>());
+        }
+
+        extension(NonRuleManager)
+        {
+            public static NonRuleManager Instance => ContainerConfiguration.Container.Resolve<INonRuleManager>() as NonRuleManager ?? new NonRuleManager();
+        }
+
+        extension(NonRuleManager manager)
+        {
+            public CargoHoldList CargoHolds => new CargoHoldList();
         }
 
         extension(DataAttribute<EnumLoadSetId> loadSetId)
@@ -288,6 +436,31 @@ namespace Csrs.RuleEngine
         extension(DataAttribute<double> attribute)
         {
             public DataFormula CalcRule { get => attribute.Formula; set => attribute.SetFormula(value); }
+        }
+
+        extension(Acceleration acceleration)
+        {
+            /// <summary>The ship motions and their coefficients (CSR Pt 1 Ch 4 Sec 3) under the force tree's names.</summary>
+            public DataAttribute<double> RollAngle => acceleration.Theta;
+            public DataAttribute<double> RollPeriod => acceleration.Ttheta;
+            public DataAttribute<double> PitchAngle => acceleration.Phi;
+            public DataAttribute<double> PitchPeriod => acceleration.Tphi;
+            public DataAttribute<double> PitchWaveLength => acceleration.LamdaPhi;
+            public DataAttribute<double> RollAcceleration => acceleration.Aroll;
+            public DataAttribute<double> PitchAcceleration => acceleration.Apitch;
+            public DataAttribute<double> SwayAcceleration => acceleration.Asway;
+            public DataAttribute<double> HeaveAcceleration => acceleration.Aheave;
+            public DataAttribute<double> TransverseAcceleration => acceleration.AyEnv;
+            public DataAttribute<double> MetacentricHeight => acceleration.Gm;
+            public DataAttribute<double> RollRadiusOfGyration => acceleration.Kr;
+            public DataAttribute<double> BilgeKeelCoefficient => acceleration.Fbk;
+            public DataAttribute<double> DraughtRatio => acceleration.Ft;
+            public DataAttribute<double> SwayFps => acceleration.FpSwayAcceleration;
+            public DataAttribute<double> HeaveFps => acceleration.FpHeaveAcceleration;
+            public DataAttribute<double> PitchAngleFps => acceleration.FpPitchAngle;
+            public DataAttribute<double> PitchAccelerationFps => acceleration.FpPitchAcceleration;
+            public Acceleration LoadCombinationFactors => acceleration;
+            public static Acceleration Copy(Acceleration source) => source.Clone();
         }
 
         extension(IntermediateHullGirder hullGirder)

@@ -80,7 +80,7 @@ namespace Csrs.Common.Base
             variables.Clear();
             if (inputs != null) variables.AddRange(inputs);
         }
-        public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } }
+        public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
         public List<IDataAttribute> Tags { get { return Formula?.Variables; } set { SetInputs(value); } }
