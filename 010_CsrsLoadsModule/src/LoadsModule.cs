@@ -56,7 +56,6 @@ namespace Csrs.LoadsModule
             // name alone. The name string must match the one used to ask for the view.
             // ContainerControlledLifetimeManager keeps one instance per container, so the view
             // keeps its state between visits.
-            // The BC load case control view is out of the build (the csproj gives why); its registration waits behind LOADS_SCREENS_OUT, which nothing defines until it builds.
             Container.RegisterType<IViewModel, BCLocalLoadCaseViewModel>("BCLocalLoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, LoadCaseViewModel>("LoadCaseViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<IViewModel, BCLoadCaseViewModel>("BCLoadCaseViewModel", new ContainerControlledLifetimeManager());
@@ -67,12 +66,10 @@ namespace Csrs.LoadsModule
             Container.RegisterType<IViewModel, CargoTankViewModel>("CargoTankViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoTankView>("CargoTankView", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, CargoHoldView>("CargoHoldView", new ContainerControlledLifetimeManager());
-#if LOADS_SCREENS_OUT
             // Without a lifetime manager, each resolve yields a new control view, while its view
             // model above stays a single instance.
             Container.RegisterType<object, BCLoadCaseControlView>("BCLoadCaseControlView");
 
-#endif
             Container.RegisterType<IViewModel, LocalLoadsViewModel>("LocalLoadsViewModel", new ContainerControlledLifetimeManager());
             Container.RegisterType<object, LocalLoadsView>("LocalLoadsView", new ContainerControlledLifetimeManager());
             // The hull girder target and load screens have no lifetime manager, so both view and

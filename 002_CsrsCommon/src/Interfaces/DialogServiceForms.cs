@@ -25,6 +25,9 @@ namespace Csrs.Common
         public static bool? ShowMessageBox(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
             => dialogService.IsConfirmed(caption, message, msgButton);
 
+        public static bool? ShowConfirmMessageBox(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
+            => dialogService.IsConfirmed(caption, message, msgButton);
+
         public static bool? ConfirmationRibbon(this IDialogService dialogService, string caption, string message, MessageBoxButton msgButton)
             => dialogService.IsConfirmed(caption, message, msgButton);
     }

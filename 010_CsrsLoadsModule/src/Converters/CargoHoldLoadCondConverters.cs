@@ -64,4 +64,9 @@ namespace Csrs.LoadsModule.Converters
     {
         public static readonly LoadCasesPatternGridBallastToForegroundConverter Instance = new LoadCasesPatternGridBallastToForegroundConverter();
     }
+
+    /// <summary>The hold cell foreground, the hold cell tooltip and the tank cell foreground under the names the BC control view gives them.</summary>
+    public class CellForegroundColorConverter : CargoHoldLoadCondFGColorConverter { }
+    public class LoadPatternComboBoxToolTipValueConverter : CargoHoldLoadCondTooltipUseStringConverter { }
+    public class CellForegroundBallastTankColorConverter : InputTypeConditionConverter { }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Csrs.DataModel;
 using Csrs.DataModel.Entities;
@@ -9,7 +11,7 @@ namespace Csrs.LoadsModule.ViewModels
     /// Members of the BC load case control view model that its methods call, written from those
     /// callers.
     /// </summary>
-    public partial class BCLoadCaseViewModel
+    public partial class BCLoadCaseViewModel : CommonVesselViewModel
     {
         /// <summary>The holder of the process master (the base's Model is a name).</summary>
         private new DACWrapperInstance Model => DACWrapperInstance.Instance;
@@ -73,6 +75,66 @@ namespace Csrs.LoadsModule.ViewModels
         {
             IsDirty = false;
         }
+
+        /// <summary>The tab the control view shows (its tab control binds the index).</summary>
+        public int LDCS_TabPosition { get; set; }
+
+        /// <summary>The user patterns and cases the pattern reset keeps aside.</summary>
+        public List<LoadPattern> LstLoadPatterns { get; set; } = new List<LoadPattern>();
+        public List<LoadCase> LstLoadCases { get; set; } = new List<LoadCase>();
+
+        /// <summary>The strength (or fatigue) case grid shows the cases again.</summary>
+        public void AddFilterSetting(bool isStrength)
+        {
+            RaisePropertyChanged("LoadCaseControlModel");
+        }
+
+        /// <summary>The user patterns the engine's run left are shown again.</summary>
+        public void BCNonRuleCalculations(LoadCaseControlModel model)
+        {
+            RefreshUserDefinedPatterns();
+        }
+
+        /// <summary>The hold mass choices of the rule patterns follow the engine's run.</summary>
+        public void BCRuleCalculations(LoadCaseControlModel model)
+        {
+            UpdateBCMassContentMap();
+        }
+
+        /// <summary>The engine's patterns of the analysis ("Strength", "Fatigue") become the screen's rows.</summary>
+        public void ProcessAnalysis(string analysis)
+        {
+            GenerateOT_LoadPatterns(analysis);
+        }
+
+        /// <summary>The engine's load cases of the analysis become the screen's rows.</summary>
+        public void ProcessSubAnalysis(string analysis)
+        {
+            GenerateOT_LoadCases(analysis);
+        }
+
+        /// <summary>The calculations are complete when no pattern holds an error.</summary>
+        public bool CheckCalculationsComplete()
+        {
+            return !LoadCaseControlModel.GetErrorPatterns().Any();
+        }
+
+        /// <summary>The LDCS inputs of the project are checked again.</summary>
+        public void CheckLDCSIntegratedLoadPatterns()
+        {
+            Model.processMaster.CheckLDCSInput();
+        }
+
+        /// <summary>The analysis check boxes' state.</summary>
+        public bool IsAnalysisTypeStrength { get { return IsStrengthEnabled; } set { IsStrengthEnabled = value; } }
+        public bool IsAnalysisTypeFatigue { get { return IsFatigueEnabled; } set { IsFatigueEnabled = value; } }
+    }
+
+    /// <summary>The analysis state a vessel's load case screen keeps.</summary>
+    public interface CommonVesselViewModel
+    {
+        bool IsAnalysisTypeStrength { get; set; }
+        bool IsAnalysisTypeFatigue { get; set; }
     }
 
     /// <summary>The helper of the base calculation the BC load case control keeps (nothing asks it anything).</summary>

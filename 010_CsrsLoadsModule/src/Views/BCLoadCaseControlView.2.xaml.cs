@@ -11,6 +11,7 @@ namespace Csrs.LoadsModule.Views
     using Csrs.DataModelEntities.Model;
     using Csrs.CustomControls;
     using Csrs.LoadsModule.ViewModels;
+    using Csrs.LoadsModule.Converters;
     using System.Collections.Generic;
 
     /// <summary>

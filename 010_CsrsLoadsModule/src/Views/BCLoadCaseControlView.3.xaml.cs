@@ -43,7 +43,7 @@ namespace Csrs.LoadsModule.Views
             strName = "UBC" + strName + BCLoadCaseviewmodel.LoadCaseControlModel.LoadPatternCount;
             loadpattern.LoadPatternName.Value = strName;
             loadpattern.OriginalLoadPatternName.Value = model.LoadPatternCount;
-            loadpattern.IsUserDefined.Value = true;
+            loadpattern.IsUserDefined = true;
             loadpattern.STLoadingCondtn.Value = BCLoadingCondtn.USER_DEFINED.ToString();
             loadpattern.IsSFLoadCaseSelected.Value = false;
             loadpattern.IsBMLoadCaseSelected = false;

@@ -25,12 +25,12 @@ namespace Csrs.LoadsModule.Views
             LoadCase tmpLoadCase = null;
             tmpLoadCase = new LoadCase();
             tmpLoadCase.No.Value = viewModel.LoadCaseControl.LoadCaseNumbers;
-            tmpLoadCase.IsActive.Value = true;
-            tmpLoadCase.LoadPattern.Value = loadPatternID;
+            tmpLoadCase.IsActive = true;
+            tmpLoadCase.LoadPatternID.Value = loadPatternID;
 
             // Only strength patterns are searched; First throws if none has the given ID, so
             // loadPatternID must name a strength pattern.
-            LoadPattern loadPattern = viewModel.LoadCaseControl.LstLoadPattern.Where( x => x.IsStrength.Value ).ToList().Where( x => ( x.ID == tmpLoadCase.LoadPattern.Value )).First();
+            LoadPattern loadPattern = viewModel.LoadCaseControl.LstLoadPattern.Where( x => x.IsStrength.Value ).ToList().Where( x => ( x.LoadPatternID.Value == tmpLoadCase.LoadPatternID.Value )).First();
 
             // No
             tmpLoadCase.LoadPatternNo.Value = loadPattern.No.Value;
@@ -42,7 +42,7 @@ namespace Csrs.LoadsModule.Views
             tmpLoadCase.Dlt.Value = loadPattern.DraughtCondition.Dlt.Value;
 
             // Trim
-            tmpLoadCase.Trim.Value = loadPattern.TrimCondition.Trim.Value;
+            tmpLoadCase.Trim = loadPattern.TrimCondition.Trim.Value;
 
             // GM
             tmpLoadCase.GM.Value = loadPattern.StabilityCondition.GM.Value;

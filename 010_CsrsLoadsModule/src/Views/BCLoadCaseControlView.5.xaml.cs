@@ -21,6 +21,7 @@ using Csrs.CustomControls;
 using Csrs.Common.StructuralObjects;
 using Infragistics.Windows.DataPresenter;
 using static Csrs.LDCSDataAccessWrapper.DACProcessMasterData;
+using MainViewModel = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 
 namespace Csrs.LoadsModule.Views
 {
@@ -61,7 +62,7 @@ namespace Csrs.LoadsModule.Views
             #region Reclculate Load Patterns with new definitions
             // Load case data is fed into the integration input first, since BCRunCalculations
             // reads LdcsInput from it.
-            Csrs.Bll.RuleCalculations.LdcsDataIntegration(Csrs.Modeler.ViewModels.MainViewModel.GetInstance().processMaster.ldcsDataIntegration, bcLoadCaseViewModel.LoadCase);
+            Csrs.Bll.RuleCalculations.LdcsDataIntegration(MainViewModel.GetInstance().processMaster.ldcsDataIntegration, bcLoadCaseViewModel.LoadCase);
 
             // PrevLdcsInput is passed by ref, so the engine can replace the stored previous input
             // used by the next run.

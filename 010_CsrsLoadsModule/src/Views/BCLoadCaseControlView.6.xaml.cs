@@ -94,7 +94,7 @@ namespace Csrs.LoadsModule.Views
                 LoadCase loadCase = selectedItems.FirstOrDefault() as LoadCase;
                 // The pattern is the first one whose loading condition text equals the case's; a
                 // case may share its condition with several patterns.
-                LoadPattern loadPattern = bcLoadCaseViewModel.BCLoadCase.LoadPatternList.Where(lp => lp.LoadingCondition.ToString().Equals(loadCase.LoadingCondition.ToString())).ToList().FirstOrDefault();
+                LoadPattern loadPattern = bcLoadCaseViewModel.BCLoadCase.LoadPatternList.Where(lp => lp.SelLoadCondition.ToString().Equals(loadCase.LoadingCondition.ToString())).ToList().FirstOrDefault();
                 bcLoadCaseViewModel.SelectedLC = loadCase;
 
                 //Hilight
@@ -109,7 +109,7 @@ namespace Csrs.LoadsModule.Views
                 // Title format: "Load Case ID: 3 EDW: NA Loading Pattern: P1" follows the
                 // set_title command and its separator.
                 StringBuilder sb = new StringBuilder("csrs_lc_control.set_title|");
-                sb.Append("Load Case ID: " + loadCase.Id.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
+                sb.Append("Load Case ID: " + loadCase.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
                 m_SocketService.sendDataToPatran(sb.ToString());
             }
         }
@@ -142,7 +142,7 @@ namespace Csrs.LoadsModule.Views
                 LoadCase loadCase = selectedItems.FirstOrDefault() as LoadCase;
                 // For fatigue cases, both the highlight and the title update happen only when a
                 // pattern with the same loading condition is found.
-                LoadPattern loadPattern = bcLoadCaseViewModel.BCLoadCase.FatigueLoadPatternList.Where(lp => lp.LoadingCondition.ToString().Equals(loadCase.LoadingCondition.ToString())).ToList().FirstOrDefault();
+                LoadPattern loadPattern = bcLoadCaseViewModel.BCLoadCase.FatigueLoadPatternList.Where(lp => lp.SelLoadCondition.ToString().Equals(loadCase.LoadingCondition.ToString())).ToList().FirstOrDefault();
                 if (loadPattern != null)
                 {
                     this.HighlightLoadPointInPatran(loadPattern);
@@ -150,7 +150,7 @@ namespace Csrs.LoadsModule.Views
                     //Update patran title
                     string edw = string.IsNullOrEmpty(loadCase.EDW.ToString()) ? "NA" : loadCase.EDW.ToString();
                     StringBuilder sb = new StringBuilder("csrs_lc_control.set_title|");
-                    sb.Append("Load Case ID: " + loadCase.Id.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
+                    sb.Append("Load Case ID: " + loadCase.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
                     m_SocketService.sendDataToPatran(sb.ToString());
                 }
             }
@@ -238,7 +238,7 @@ namespace Csrs.LoadsModule.Views
                     // Load cases are tied to a pattern only through an equal loading condition.
                     // The list is taken here, before any case is rewritten, and is reused for the
                     // warning and the update loop.
-                    List<LoadCase> loadCases = ((this.DataContext as BCLoadCaseViewModel).BCLoadCase.LoadCaseList.Where(lc => lc.LoadingCondition.Equals(loadPattern.LoadingCondition)).ToList());
+                    List<LoadCase> loadCases = ((this.DataContext as BCLoadCaseViewModel).BCLoadCase.LoadCaseList.Where(lc => lc.LoadingCondition.Equals(loadPattern.SelLoadCondition)).ToList());
                     // The warning is shown only for strength patterns that already have matching
                     // load cases. Answering No restores the old condition and leaves everything
                     // else unchanged.
@@ -251,7 +251,7 @@ namespace Csrs.LoadsModule.Views
                             // Selector items are KeyValuePair<string, string>, and only the key is
                             // stored in LoadingCondition.
                             KeyValuePair<string, string> oldValue = (KeyValuePair<string, string>)e.OldValue;
-                            loadPattern.LoadingCondition.Value = oldValue.Key;
+                            loadPattern.SelLoadCondition.Value = oldValue.Key;
                             // The flag is set after the old value is restored, so the event raised
                             // by the restore is skipped instead of asking the user again.
                             m_IsResettingLoadingCondn = true;
@@ -259,7 +259,7 @@ namespace Csrs.LoadsModule.Views
                         }
                     }
                     //Update pes value
-                    if (loadPattern.LoadingCondition.ToString() == "Harbour")
+                    if (loadPattern.SelLoadCondition.ToString() == "Harbour")
                     {
                         loadPattern.ldcsPlasticEnvelope.PlasticEnvelope.Value = false;
                         loadPattern.ldcsPlasticEnvelope.Axial_CF.Value = -1;
@@ -289,7 +289,7 @@ namespace Csrs.LoadsModule.Views
                         // The pattern's hydro load case is created or updated with the new
                         // condition before its load cases are rewritten.
                         _processMaster.createOrUpdateOilTankerCustomHydroLoadCase(ModelEnum.AnalysisType.Strength, lc,
-                            loadPattern.LoadingCondition.ToString());
+                            loadPattern.SelLoadCondition.ToString());
                     }
 
                     //Update load cases
@@ -301,8 +301,8 @@ namespace Csrs.LoadsModule.Views
                     // and set back to defaults.
                     for (int i = 0; i < loadCases.Count; i++)
                     {
-                        loadCases[i].LoadingCondition.Value = loadPattern.LoadingCondition.ToString();
-                        if (loadPattern.LoadingCondition.ToString() == "Harbour")
+                        loadCases[i].LoadingCondition.Value = loadPattern.SelLoadCondition.ToString();
+                        if (loadPattern.SelLoadCondition.ToString() == "Harbour")
                         {
                             loadCases[i].TCorrosionMargin.Value = -1;
                             loadCases[i].VonMises_CF.Value = -1;

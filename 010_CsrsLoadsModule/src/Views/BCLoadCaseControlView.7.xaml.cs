@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using ProcessMaster = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 // Additional code for the partial class
 namespace Csrs.LoadsModule.Views
 {
@@ -95,7 +96,7 @@ namespace Csrs.LoadsModule.Views
                 var objLP = listLP.Where(obj.MatchesSelectedPattern).FirstOrDefault();
                 if (objLP == null)
                     return;
-                line.RefLoadPattern.Value = objLP.LoadPatternId.Value;
+                line.RefLoadPattern.Value = objLP.LoadPatternID.Value;
                 line.PrimStressLoad.Value = objLP.PrimMembersStress.Value;
                 // Harbour patterns have no strength/buckling load, so the field is blanked.
                 // Otherwise it takes the current item of the lstEDWS resource.

@@ -68,7 +68,7 @@ namespace Csrs.LoadsModule.Views
             string title = "Load Case Warning";
             string message = m_Msg;
 
-            if (m_dialogService.ShowDialog(
+            if (m_dialogService.IsConfirmed(
                title, message, MessageBoxButton.YesNo) == true)
                 return true;
             else
@@ -297,7 +297,7 @@ namespace Csrs.LoadsModule.Views
                         InitializeCommentsPanel();
                         // A record is selected when none is, so LoadCase_SelectedItemChanged
                         // always has a current case to work from.
-                        if (xdg_BulkCStrengthLoadCase.SelectedDataItems == null || !xdg_BulkCStrengthLoadCase.SelectedDataItems.Any())
+                        if (xdg_BulkCStrengthLoadCase.SelectedDataItems == null || !((System.Collections.IEnumerable)xdg_BulkCStrengthLoadCase.SelectedDataItems).Cast<object>().Any())
                         {
                             xdg_BulkCStrengthLoadCase.Records[0].IsSelected = true;
                         }

@@ -62,6 +62,7 @@ namespace Infragistics.Windows.DataPresenter
         public event EventHandler<RecordActivatedEventArgs> RecordActivated;
         public event EventHandler<SelectedItemsChangedEventArgs> SelectedItemsChanged;
         public event EventHandler<SelectedItemsChangingEventArgs> SelectedItemsChanging;
+        public event EventHandler<RecordFilterDropDownPopulatingEventArgs> RecordFilterDropDownPopulating;
         public event EventHandler<RecordsInViewChangedEventArgs> RecordsInViewChanged;
         public event EventHandler<FieldLayoutInitializingEventArgs> FieldLayoutInitializing;
         public event EventHandler<FieldLayoutInitializedEventArgs> FieldLayoutInitialized;

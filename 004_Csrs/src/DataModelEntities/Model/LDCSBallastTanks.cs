@@ -261,6 +261,12 @@ namespace Csrs.DataModelEntities.Model
         public DataAttribute<double> VolCapacity { get; set; } = new DataAttribute<double>();
         public DataAttribute<Boolean> IsPayloadLeftRightSymmetric { get; } = new DataAttribute<Boolean>(true);
         public DataAttribute<string> TankNumber { get { return TankName; } }
+
+        // The BC load case control screen's state of a tank: a new user pattern's tank starts not
+        // empty-marked, an edited content is marked dirty until sent, and the hydrostatic toggle.
+        public DataAttribute<Boolean> STBallastTankEmpty { get; set; } = new DataAttribute<Boolean>(false);
+        public bool TankContentIsDirtyForBC { get; set; }
+        public DataAttribute<Boolean> Hydrostatic { get; set; } = new DataAttribute<Boolean>(false);
 }
 
 
