@@ -89,6 +89,21 @@ namespace Csrs.LoadsModule.ViewModels
             RaisePropertyChanged("LoadCaseControlModel");
         }
 
+        /// <summary>The hold mass condition chosen last in the pattern grid's combo.</summary>
+        public string CargoMassCondition_Cond { get; set; }
+
+        /// <summary>The strength pattern grid's filter is cleared: the grids bound to the model show all its rows again.</summary>
+        public void StrengthClearFilters(string clickedItem)
+        {
+            RaisePropertyChanged("LoadCaseControlModel");
+        }
+
+        /// <summary>The strength case grid's filter is cleared: the grids bound to the model show all its rows again.</summary>
+        public void StrengthLoadCaseClearFilters(string clickedItem)
+        {
+            RaisePropertyChanged("LoadCaseControlModel");
+        }
+
         /// <summary>The user patterns the engine's run left are shown again.</summary>
         public void BCNonRuleCalculations(LoadCaseControlModel model)
         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Automation.Peers;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.Interfaces;
@@ -75,6 +76,20 @@ namespace Csrs.LoadsModule.Views
         internal void InitializeFatigueFields()
         {
             InitializeFatigueField();
+        }
+    }
+
+    /// <summary>The view's UI automation peer (its class name is the view's).</summary>
+    public class BCLoadCaseControlViewAutomationPeer : FrameworkElementAutomationPeer
+    {
+        public BCLoadCaseControlViewAutomationPeer(BCLoadCaseControlView owner)
+            : base(owner)
+        {
+        }
+
+        protected override string GetClassNameCore()
+        {
+            return "BCLoadCaseControlView";
         }
     }
 
@@ -405,6 +420,16 @@ namespace Csrs.LoadsModule.Views
             public DataAttribute<float> CalculatedValue => kr.FEM;
             /// <summary>No predefined loading condition is chosen for the Kr (-1): the input value is sent.</summary>
             public int LDCSLoadConditionID => -1;
+        }
+
+        extension(System.Windows.Controls.Panel panel)
+        {
+            /// <summary>The editors in the panel are measured and drawn again, so they show their values anew.</summary>
+            public void RefreshEditors()
+            {
+                panel.InvalidateVisual();
+                panel.UpdateLayout();
+            }
         }
 
         extension(DataAttribute<LDCSAnalysisType> analysisType)
