@@ -32,27 +32,28 @@ namespace Csrs.RuleEngine
         private StiffenerCompartment Compartment => new StiffenerCompartment(CurrentCompartment, CurrentLocalScantling.Calculation, CurrentPressure);
 
         /// <summary>
-        /// Sets the load set up for the stiffener: the local scantling takes the pass's hull girder loads, compartment
-        /// and spacing and the pressures its load point, the stiffener's geometry steps run on the attached plate's net
+        /// Sets the load set up for the stiffener: the local scantling takes the pass's hull girder loads (set up with the
+        /// pass's acceleration), compartment and spacing and the pressures its load point, the stiffener's geometry steps run on the attached plate's net
         /// thickness, then the load set's draught, hull girder and local scantling dependents.
         /// </summary>
         private void InitializeLoadSet(PrincipleParticularsModel vessel, StiffenerProperty stiffener, HullGirderLoads hullGirder, HullGirderLoads loadingCondition,
             LoadSet loadSet, LocalScantling localScantling, LocalScantling section)
         {
             localScantling.HullGirderLoads = hullGirder;
+            hullGirder.Acceleration = CurrentAcceleration;
             localScantling.Compartment = CurrentCompartment;
             localScantling.Spacing = new DataAttribute<double>(stiffener.Spacing.Value, "Stiffener spacing, s", "mm");
             localScantling.Calculation.CurrentLoadPoint = stiffener.Lcp;
             localScantling.Calculation.SectionId.Value = stiffener.SectionID.Value;
             localScantling.Calculation.MemberType.Value = stiffener.MemberType.Value;
             localScantling.Calculate(stiffener, stiffener.GetPanelAttached().NetThickness);
-            CurrentLoadSetApplicability.UpdateLodSetDependent(stiffener, CurrentCompartment, loadingCondition.Acceleration ?? CurrentAcceleration, loadSet, hullGirder, localScantling);
+            CurrentLoadSetApplicability.UpdateLodSetDependent(stiffener, CurrentCompartment, loadingCondition.Acceleration, loadSet, hullGirder, localScantling);
         }
 
         /// <summary>The dynamic load set: the draught and the dynamic external pressure components at the stiffener.</summary>
         private void InitializeDynamicLoadSet(PrincipleParticularsModel vessel, StiffenerProperty stiffener, LoadCombinationFactor lcf, HullGirderLoads loadingCondition,
             LoadSet loadSet, StiffenerCompartment compartment) =>
-            CurrentLoadSetApplicability.UpdateLodSetDependent(stiffener, lcf, loadingCondition.Acceleration ?? CurrentAcceleration, loadSet, compartment.Pressure);
+            CurrentLoadSetApplicability.UpdateLodSetDependent(stiffener, lcf, loadingCondition.Acceleration, loadSet, compartment.Pressure);
 
         /// <summary>The load case dependents of the hull girder loads (heading correction) before the dynamic pressures.</summary>
         private void PrepareDynamicPressure(PrincipleParticularsModel vessel, StiffenerProperty stiffener, LoadSet loadSet, EnumLoadCase loadCase, LocalScantling localScantling)
