@@ -83,14 +83,14 @@ namespace Csrs.RuleEngine
         private double CalculateLocalPressure(InternalPressure intPressure, CompartmentInformation compartment, Acceleration acceleration, LoadCombinationFactor lcf, double zmax, double zmin, string sentence, List<VjPoint> listPoints, double fulll, double fullt, HullGirderLoads hullGirderLoads)
         {
             Point3D reference = compartment.CalculatedReferencePoint ?? compartment.COG;
-            return DynamicLiquidPressure_Pld(LoadPoint, reference, acceleration.AccCOG, hullGirderLoads.Fbeta.Value, Fcd.Value, LiquidDensity(compartment.ContentType.Value), fulll, fullt);
+            return DynamicLiquidPressure_Pld(intPressure.LoadPoint, reference, acceleration.AccCOG, hullGirderLoads.Fbeta.Value, intPressure.Fcd.Value, LiquidDensity(compartment.ContentType.Value), fulll, fullt);
         }
 
         /// <summary>Dynamic pressure in flooded condition P_fd (1-4-6/1.4.2).</summary>
         private double PdMaxCalculator(InternalPressure intPressure, IntermediatePressure intermediatePressure, CompartmentInformation compartment, Acceleration acceleration, HullGirderLoads hullGirderLoads, double fulll, double fullt, double draught)
         {
             Point3D reference = compartment.CalculatedReferencePoint ?? compartment.COG;
-            return DynamicLiquidPressure_Pfd(LoadPoint, reference, acceleration.AccCOG, hullGirderLoads.Fbeta.Value, fulll, fullt, Zfd.Value);
+            return DynamicLiquidPressure_Pfd(intPressure.LoadPoint, reference, acceleration.AccCOG, hullGirderLoads.Fbeta.Value, fulll, fullt, intPressure.Zfd.Value);
         }
 
         /// <summary>Static dry bulk cargo pressure P_bs = rho_c g K_c (z_c - z) (1-4-6/2.4.2), from the load set's dry bulk record.</summary>

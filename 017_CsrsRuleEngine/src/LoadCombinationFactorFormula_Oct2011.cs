@@ -18,5 +18,14 @@ namespace Csrs.RuleEngine
         /// falls in.
         /// </summary>
         private static ConcurrentDecisionTable<EnumLoadCase, RangeExpressionTable<Double, FlpDelegate>> sm_flpDECTable;
+
+        /// <summary>
+        /// Builds the load position table before any static member is used, as the other formula
+        /// classes do.
+        /// </summary>
+        static LoadCombinationFactorFormula_Oct2011()
+        {
+            InitflpDecTable();
+        }
     }
 }

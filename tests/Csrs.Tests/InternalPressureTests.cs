@@ -54,5 +54,37 @@ namespace Csrs.Tests
             Assert.Equal(loadSet.IntPressure1.Value, loadSet.InternalPressure.Value, 9);
             Assert.Equal("1-4-6/1.2, P_ls", loadSet.PlsCalcMethod);
         }
+            [Fact]
+        public void DynamicLiquidPressureOfALoadCaseRunsThroughTheLoadPositionTable()
+        {
+            // The dynamic step sets the accelerations of the load case from the load combination
+            // factors, whose load position table (LoadCombinationFactorFormula_Oct2011) nothing built.
+            RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            CompartmentInformation tank = BallastTank();
+            tank.COG = new Point3D();
+            tank.COG.X.Value = 105; tank.COG.Y.Value = 8; tank.COG.Z.Value = 8.5;
+            var intermediate = new IntermediatePressure();
+            intermediate.Lcp.Z.Value = 5;
+            var pressure = new Pressure();
+            pressure.IntPressure.SetupInternalPressure(intermediate.Lcp, tank);
+            var loadSet = new LoadSet();
+            loadSet.IntPressureFlag1.Value = InternalStaticPressureType.Pls;
+            loadSet.IntPressureFlag2.Value = InternalDynamicPressureType.Pld;
+            loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => System.Math.Max(0, pStatic + pDynamic);
+            loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;
+            loadSet.m_totalPressureDelegate = (pIn, pEx) => pIn - pEx;
+            string version = Csrs.Common.AppContext.Instance.RuleVersion.ToString();
+            var resolver = Csrs.Common.UnityInitializer.Resolver;
+            var dynamic = new DynamicPressureCalculator(tank, resolver.Resolve<LoadCombinationFactor>(version), resolver.Resolve<Acceleration>(version), pressure);
+            dynamic.Update(loadSet, EnumLoadCase.HSM_1, resolver.Resolve<HullGirderLoads>(version));
+
+            new StaticPressureCalculator(loadSet, tank, pressure).Calculate(intermediate);
+            dynamic.Calculate(intermediate);
+
+            Assert.Equal(1.025 * 9.81 * (15 + 0.76 - 5), loadSet.IntPressure1.Value, 9);
+            Assert.False(double.IsNaN(loadSet.IntPressure2.Value));
+            Assert.Equal(System.Math.Max(0, loadSet.IntPressure1.Value + loadSet.IntPressure2.Value), loadSet.InternalPressure.Value, 9);
+        }
     }
 }

@@ -128,7 +128,6 @@ namespace Csrs.Tests
         [Fact]
         public void LoadCombinationFactorsFollowTheLoadPosition()
         {
-            LoadCombinationFactorFormula_Oct2011.InitflpDecTable();
             Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(EnumLoadCase.ED1, 0.3, 1, 0.3));
             Assert.Equal(-1.0, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(EnumLoadCase.ED1, 0.7, 1, 0.7));
             Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ClampedPositionRatio(12, 8));
