@@ -1,4 +1,5 @@
 using Csrs.Common;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using System;
 
