@@ -36,6 +36,15 @@ namespace Csrs.RuleEngine
             List<ContentType> contentTypeList, double l2);
 
         /// <summary>
+        /// Builds both tables before any static member is used, as the other formula classes do.
+        /// </summary>
+        static MinimumThicknessFormula_July2012()
+        {
+            initPlateMinNetThicknessDecTable();
+            initTransversePlateMinNetThicknessDecTable();
+        }
+
+        /// <summary>
         /// Fills the strake table. It must run before either static plating lookup is used, or the
         /// table field is still null.
         /// </summary>

@@ -178,11 +178,14 @@ namespace Csrs.Tests
         [Fact]
         public void MinimumNetThicknessUsesTheRuleLengthCappedAt300()
         {
-            MinimumThicknessFormula_July2012.initPlateMinNetThicknessDecTable();
             var t = MinimumThicknessFormula_July2012.MinimumNetThicknessPlating(ShipType.BulkCarrier, new List<CompartmentType>(), StrakeTypes.BottomTransverse,
                 new List<EnumCompartmentRegion> { EnumCompartmentRegion.Amidships }, new List<ContentType> { ContentType.Ballast }, 350, 0.8, 0, 0, false);
             Assert.Equal(7.5 + 0.03 * 300, t.Value, 9);
             Assert.Equal(3.5 + 0.015 * 200, MinimumThicknessFormula_July2012.MinimumNetThicknessStiffener(BoundaryConditionType.Clamped, 200), 9);
+            // The transverse members' table (built by the class as the strakes' table is): a weather deck over
+            // a cargo content takes 4.5 + 0.02 L2.
+            Assert.Equal(4.5 + 0.02 * 300, new MinimumThicknessFormula_July2012().MinimumNetThicknessPlating(new List<EnumCompartmentRegion> { EnumCompartmentRegion.Cargo },
+                StructureTypesEnum.WeatherDeckTransverseStrengthDeck, new List<ContentType> { ContentType.FuelOil }, 350), 9);
         }
 
         [Fact]
