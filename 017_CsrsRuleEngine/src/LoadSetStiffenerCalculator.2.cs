@@ -29,7 +29,7 @@ namespace Csrs.RuleEngine
             // Girder loads are computed only when the load set carries a force; with
             // ForceType.NoForce the static and total load attributes keep their earlier
             // descriptions.
-            if (loadSet.ForceFlag != ForceType.NoForce)
+            if (loadSet.ForceFlag != ForceType.None)
             {
                 loadSet.StaticLoad.Description = "Static load";
                 loadSet.TotalForce.Description = "Total load";
@@ -42,7 +42,7 @@ namespace Csrs.RuleEngine
             MaterialModel material = Stiffener.GetCriteriaMaterial();
             // Routine loads use the static hull-girder calculator and never reach the
             // per-load-case loop; the return at the end of this block enforces that.
-            if (loadSet.LoadType == LoadType.RoutineLoad)
+            if (loadSet.LoadType == LoadType.Static)
             {
                 m_staticHGLoadCalculator = HGLoadCalculatorUtil.GetHGLoadCalculatorForLoadsetFramework(loadSet, LocalScantling);
                 LocalScantling.HGLoad.AddCalculator(m_staticHGLoadCalculator);
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
                         // Pressure chain: applies when either internal or external pressure is
                         // present. Both this block and the force block below can run for one load
                         // set, adding to the same RequiredNetThickness and RequiredNetModulus.
-                        if (loadSet.IntPressureFlag != InternalPressureType.NoForce || loadSet.ExtPressureFlag != ExternalPressureType.NoForce)
+                        if (loadSet.IntPressureFlag != InternalPressureType.None || loadSet.ExtPressureFlag != ExternalPressureType.None)
                         {
                             // A newly built attribute that has no dependencies yet, so the null
                             // test that follows is met each time. Its value is the product, for
@@ -102,7 +102,7 @@ namespace Csrs.RuleEngine
                         }
                         // Force chain: the required thickness and modulus are traced to the total
                         // load, Ct and K3 rather than to pressure.
-                        if (loadSet.ForceFlag != ForceType.NoForce)
+                        if (loadSet.ForceFlag != ForceType.None)
                         {
                             BestScantling.LoadSet.RequiredThickness.AddDependency(BestScantling.DataContainer.RequiredNetThickness, "", "");
                             BestScantling.DataContainer.RequiredNetThickness.AddDependency(BestScantling.LoadSet.TotalLoad, "", "");
@@ -168,7 +168,7 @@ namespace Csrs.RuleEngine
             {
                 // eLoadCaseUnknown is the only value skipped; every other value of EnumLoadCase
                 // produces a full calculation and one intermediate result.
-                if (loadCase != EnumLoadCase.eLoadCaseUnknown)
+                if (loadCase != EnumLoadCase.None)
                 {
                     Acceleration acceleration = CurrentLoadingCondition.Acceleration;
                     m_dynamicPressureCalculator = DynamicPressureCalculatorFactory.GetRuleCalculator(UpperHullGirder, HullArea, acceleration, Compartment);
@@ -184,7 +184,7 @@ namespace Csrs.RuleEngine
                     // A new calculator is added to the compartment on every load case, so the
                     // compartment collects one per case.
                     Compartment.Pressures.AddCalculator(m_dynamicPressureCalculator);
-                    if (loadSet.ForceFlag != ForceType.NoForce)
+                    if (loadSet.ForceFlag != ForceType.None)
                     {
                         loadSet.StaticLoad.Description = "Static load";
                         loadSet.DynamicLoad.Description = "Dynamic load";
@@ -214,7 +214,7 @@ namespace Csrs.RuleEngine
                         BestScantling.DataContainer.RequiredNetThickness.Description = "Required net thickness in Load case " + BestScantling.Condition.LoadCase.ToString();
                         BestScantling.DataContainer.RequiredNetModulus.Description = "Required net modulus in Load case " + BestScantling.Condition.LoadCase.ToString();
                         BestScantling.DataContainer.RequiredNetModulus.Unit = "cm3";
-                        if (loadSet.IntPressureFlag != InternalPressureType.NoForce || loadSet.ExtPressureFlag != ExternalPressureType.NoForce)
+                        if (loadSet.IntPressureFlag != InternalPressureType.None || loadSet.ExtPressureFlag != ExternalPressureType.None)
                         {
                             var chi_Ct_Inertial_DA = new DataAttribute<double>(BestScantling.DataContainer.Chi.Value * BestScantling.DataContainer.Ct.Value, "Product of Chi and shear stress coefficient, CHI-Ct", "-");
                             if (chi_Ct_Inertial_DA.Dependencies == null)
@@ -240,7 +240,7 @@ namespace Csrs.RuleEngine
                             BestScantling.DataContainer.RequiredNetModulus.AddDependency(BestScantling.LoadSet.TotalPressure, "", "");
                             UpdatePressureRuleInfo(BestScantling, loadSet);
                         }
-                        if (loadSet.ForceFlag != ForceType.NoForce)
+                        if (loadSet.ForceFlag != ForceType.None)
                         {
                             BestScantling.LoadSet.RequiredThickness.AddDependency(BestScantling.DataContainer.RequiredNetThickness, "", "");
                             BestScantling.DataContainer.RequiredNetThickness.AddDependency(BestScantling.LoadSet.TotalLoad, "", "");

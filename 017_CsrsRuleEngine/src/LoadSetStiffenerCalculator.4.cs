@@ -90,18 +90,18 @@ namespace Csrs.RuleEngine
             {
                 // Internal and external checks are independent, so a set with both pressure types
                 // reports both models.
-                if (loadSet.IntPressureFlag != Enumeration.InternalPressureType.NoValue)
+                if (loadSet.IntPressureFlag != Enumeration.InternalPressureType.None)
                 {
                     intermediateLoadset.LoadSet.PsdDefinitionValue.AddReport(intermediateLoadset.LoadSet.PressureModel, "1-4-7/Table 1", "");
                 }
-                if (loadSet.ExtPressureFlag != Enumeration.ExternalPressureType.NoValue)
+                if (loadSet.ExtPressureFlag != Enumeration.ExternalPressureType.None)
                 { 
                     intermediateLoadset.LoadSet.PsdDefinitionValue.AddReport(intermediateLoadset.LoadSet.PressureModel_d, "1-4-7/Table 1", "");
                 }
             }
 
             //Pdl src calc
-            if (loadSet.IntPressureFlag != Enumeration.InternalPressureType.NoValue && intermediateLoadset.LoadSet.PressureModel.Value == null)
+            if (loadSet.IntPressureFlag != Enumeration.InternalPressureType.None && intermediateLoadset.LoadSet.PressureModel.Value == null)
             {
                 // The report entry is added before the value is copied from loadSet.
                 intermediateLoadset.LoadSet.PressureModel.AddReport(intermediateLoadset.LoadSet.InternalPdl, "1-4-6/1.4.1", "");
@@ -112,7 +112,7 @@ namespace Csrs.RuleEngine
 
                 // Internal dynamic Pdl is needed when a load type is set or the id is WATW, WATF,
                 // WATS or WATB.
-                if (loadSet.LoadType != Enumeration.LoadType.NoValue || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATW || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATF || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATS || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATB)
+                if (loadSet.LoadType != Enumeration.LoadType.None || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATW || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATF || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATS || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATB)
                 {
                     intermediateLoadset.LoadSet.PressureModel.AddReport(intermediateLoadset.LoadSet.InternalDynamicPdl, "1-4-6/1.5.1", "");
                     intermediateLoadset.LoadSet.InternalDynamicPdl.Value = loadSet.InternalDynamicPdl.Value;
@@ -120,7 +120,7 @@ namespace Csrs.RuleEngine
                 }
             }
             // The external branch mirrors the internal one but is guarded by PressureModel_d.
-            if (loadSet.ExtPressureFlag != Enumeration.ExternalPressureType.NoValue && intermediateLoadset.LoadSet.PressureModel_d.Value == null)
+            if (loadSet.ExtPressureFlag != Enumeration.ExternalPressureType.None && intermediateLoadset.LoadSet.PressureModel_d.Value == null)
             {
                 intermediateLoadset.LoadSet.PressureModel_d.AddReport(intermediateLoadset.LoadSet.ExternalPdl, "1-4-6/1.2.1", "");
                 intermediateLoadset.LoadSet.ExternalPdl.Value = loadSet.ExternalPdl.Value;
@@ -129,7 +129,7 @@ namespace Csrs.RuleEngine
 
                 // Unlike the internal branch, only WATF among the ids brings in the external
                 // dynamic Pdl.
-                if (loadSet.LoadType != Enumeration.LoadType.NoValue || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATF)
+                if (loadSet.LoadType != Enumeration.LoadType.None || loadSet.Id.EnumLoadSetId == Enumeration.EnumLoadSetId.WATF)
                 {
                     intermediateLoadset.LoadSet.PressureModel_d.AddReport(intermediateLoadset.LoadSet.ExternalDynamicPdl, "1-4-6/1.2.1", "");
                     intermediateLoadset.LoadSet.ExternalDynamicPdl.Value = loadSet.ExternalDynamicPdl.Value;

@@ -424,7 +424,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Laden = 218103846,
         Normal = 218103847,
         SEA_1 = 218103848,
-        eLoadCaseUnknown = 218103849,
         LSEXAA = 4294967508,
         LSEXAB,
         LSEXAE,

@@ -55,9 +55,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         DeckFilling = 42,
         Dynamic = 43,
         NULL = 44,
-        Pds = 46,
-        // "No force / no pressure" of LoadSetStiffenerCalculator (NoValue: its pressure tree): the flags' None.
-        NoForce = None,
-        NoValue = None
+        Pds = 46
     }
 }

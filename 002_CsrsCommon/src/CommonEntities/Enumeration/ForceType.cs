@@ -34,8 +34,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         SteelCoilforceonHopperSide = 65549,
         SteelCoilforceonInnerBottom = 65550,
         TotalSteelCoilForceHopperSide = 65551,
-        TotalSteelCoilForceInnerBottom = 65552,
-        // "No force / no pressure" of LoadSetStiffenerCalculator: the flags' None.
-        NoForce = None
+        TotalSteelCoilForceInnerBottom = 65552
     }
 }

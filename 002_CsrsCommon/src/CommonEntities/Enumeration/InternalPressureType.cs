@@ -58,9 +58,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         P16_DryBulkCargoLoad = Pbs,
         P32_DryBulkDeepTank = Pbd,
         P256_SlammingLoad = Pfs,
-        P512_DeepTank = Pfd,
-        // "No force / no pressure" of LoadSetStiffenerCalculator (NoValue: its pressure tree): the flags' None.
-        NoForce = None,
-        NoValue = None
+        P512_DeepTank = Pfd
     }
 }

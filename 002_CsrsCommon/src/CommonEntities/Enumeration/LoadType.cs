@@ -29,10 +29,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FullLoad = 11,
         LadenStandardSeaTrial = 12,
         NULL = 13,
-        S = 15,
-        // The name LoadSetStiffenerCalculator gives the static load sets (their static path).
-        RoutineLoad = Static,
-        // "No value" of LoadSetStiffenerCalculator's pressure tree.
-        NoValue = None
+        S = 15
     }
 }
