@@ -157,7 +157,7 @@ namespace Csrs.RuleEngine
             else
             {
                 PrincipleParticularsModel PPModel = PrincipleParticularsModel.Instance;
-                foreach (EnumLoadCase loadCase in Enum.GetValues(typeof(EnumLoadCase)))
+                foreach (EnumLoadCase loadCase in DynamicLoadCases.All)
                 {
                     if (loadCase != EnumLoadCase.Intact)
                     {

@@ -164,10 +164,10 @@ namespace Csrs.RuleEngine
             // Dynamic path: initialised once; the pressure, force and hull-girder calculators are
             // then rebuilt for each load case.
             InitializeDynamicLoadSet(Vessel, Stiffener, HullArea, CurrentLoadingCondition, loadSet, Compartment);
-            foreach (EnumLoadCase loadCase in Enum.GetValues(typeof(EnumLoadCase)))
+            foreach (EnumLoadCase loadCase in DynamicLoadCases.All)
             {
-                // eLoadCaseUnknown is the only value skipped; every other value of EnumLoadCase
-                // produces a full calculation and one intermediate result.
+                // None is the only value skipped; every dynamic load case produces a full
+                // calculation and one intermediate result.
                 if (loadCase != EnumLoadCase.None)
                 {
                     Acceleration acceleration = CurrentLoadingCondition.Acceleration;

@@ -206,6 +206,22 @@ namespace Csrs.RuleEngine
         }
     }
 
+    /// <summary>
+    /// The dynamic load cases (the equivalent design waves, CSR Pt 1 Ch 4 Sec 2): the members of EnumLoadCase in the
+    /// first commit. The enum has since gained members the rule formulas and entities name, so the load set calculators
+    /// that run "every load case" take these.
+    /// </summary>
+    public static class DynamicLoadCases
+    {
+        public static readonly EnumLoadCase[] All =
+        {
+            EnumLoadCase.HSM_1, EnumLoadCase.HSM_2, EnumLoadCase.HSA_1, EnumLoadCase.HSA_2, EnumLoadCase.FSM_1, EnumLoadCase.FSM_2,
+            EnumLoadCase.BSR_1P, EnumLoadCase.BSR_2P, EnumLoadCase.BSR_1S, EnumLoadCase.BSR_2S, EnumLoadCase.BSP_1P, EnumLoadCase.BSP_2P,
+            EnumLoadCase.BSP_1S, EnumLoadCase.BSP_2S, EnumLoadCase.OST_1P, EnumLoadCase.OST_2P, EnumLoadCase.OST_1S, EnumLoadCase.OST_2S,
+            EnumLoadCase.OSA_1P, EnumLoadCase.OSA_2P, EnumLoadCase.OSA_1S, EnumLoadCase.OSA_2S
+        };
+    }
+
     /// <summary>The report key under which a load set's ids stand in its pressure groups.</summary>
     public static class LOG
     {
