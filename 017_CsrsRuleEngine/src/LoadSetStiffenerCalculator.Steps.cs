@@ -33,8 +33,8 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// Sets the load set up for the stiffener: the local scantling takes the pass's hull girder loads (set up with the
-        /// pass's acceleration), compartment and spacing and the pressures its load point, the stiffener's geometry steps run on the attached plate's net
-        /// thickness, then the load set's draught, hull girder and local scantling dependents.
+        /// pass's acceleration), compartment and spacing and the pressures its load point, the stiffener's geometry steps
+        /// run on the attached plate's net thickness, then the load set's draught, hull girder and local scantling dependents.
         /// </summary>
         private void InitializeLoadSet(PrincipleParticularsModel vessel, StiffenerProperty stiffener, HullGirderLoads hullGirder, HullGirderLoads loadingCondition,
             LoadSet loadSet, LocalScantling localScantling, LocalScantling section)
@@ -101,16 +101,16 @@ namespace Csrs.RuleEngine
         /// <summary>The pass's intermediate load set becomes the best scantling the chains below are built on.</summary>
         private void UpdateIntermediateLoadSet(IntermediateLoadSet intermediate) => m_intermediateLoadsetInfo = intermediate;
 
-        /// <summary>Records the load set's pressures under the total pressure (CSR Pt 1 Ch 6 Sec 5 symbols).</summary>
+        /// <summary>Records the load set's internal and external pressures under its total pressure.</summary>
         private void UpdatePressureRuleInfo(IntermediateLoadSet intermediate, LoadSet loadSet)
         {
-            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.InternalPressure, "1-4-6/1.1.1", "");
-            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.ExternalPressure, "1-4-5/1.1.1", "");
+            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.InternalPressure, "", "");
+            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.ExternalPressure, "", "");
         }
 
-        /// <summary>The yield stress factor of the stiffener's material (k = 235 / ReH, CSR Pt 1 Ch 3 Sec 1 [2.2]).</summary>
+        /// <summary>The yield stress factor (material factor k) of the stiffener's material.</summary>
         private void GetMaterialPropertyValue(IntermediateLoadSet intermediate, LoadSet loadSet, LocalScantling localScantling) =>
-            intermediate.MaterialProperties.YieldStressFactor.Value = 235 / CurrentStiffener.GetCriteriaMaterial().YieldStrength.Value;
+            intermediate.MaterialProperties.YieldStressFactor.Value = CurrentStiffener.GetCriteriaMaterial().MaterialFactor.Value;
 
         /// <summary>Transverse frames and girders carry the bending and shear span coefficients of their load set as inputs of the chain.</summary>
         private void CheckTransverseFrameGirderEntry(IntermediateLoadSet intermediate)
@@ -128,10 +128,7 @@ namespace Csrs.RuleEngine
             loadSet.RequiredThickness.Value = intermediate.DataContainer.RequiredNetThickness.Value;
             loadSet.RequiredModulus.Value = intermediate.DataContainer.RequiredNetModulus.Value;
         }
-    }
 
-    public partial class LoadSetStiffenerCalculator
-    {
         /// <summary>The local scantling of the pass (its report tree reads Cs as P, alpha as GggP, beta as PCoefficient).</summary>
         private LocalScantling GetCurrentLocalScantling() => CurrentLocalScantling;
 
@@ -139,10 +136,7 @@ namespace Csrs.RuleEngine
         private static void PLogCalc(LoadSetStiffenerCalculator calculator, IntermediateLoadSet intermediate, LoadSet loadSet, LocalScantling scantling) =>
             CsrsFrameworkHelper.Log(string.Format("LoadSet:{0}, Cs:{1}, alpha:{2}, beta:{3}, Cs-max:{4}", loadSet.Id.Value, scantling.P.Value, scantling.GggP.Value,
                 scantling.PCoefficient.Value, scantling.CsMax.Value), EnumCategory.General, EnumPriority.Low);
-    }
 
-    public partial class LoadSetStiffenerCalculator
-    {
         /// <summary>The structure the force tree describes: the stiffener in its compartment's hold.</summary>
         private StiffenerClassHull ClassHull => new StiffenerClassHull(CurrentStiffener, CurrentCompartment);
     }
