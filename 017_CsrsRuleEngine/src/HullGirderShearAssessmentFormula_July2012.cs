@@ -43,6 +43,10 @@ namespace Csrs.RuleEngine
                     return (120.0 / k);
                 });
 
+                // The seagoing scenarios the shear flow calculator assesses: tau-perm = 120 / k (CSR Pt 1 Ch 5 Sec 1).
+                sm_tauhPermissible.TryAdd(EnumDesignLoadScenario.HSID, (ship, classNotation, k) => 120.0 / k);
+                sm_tauhPermissible.TryAdd(EnumDesignLoadScenario.HSIDSW, (ship, classNotation, k) => 120.0 / k);
+
                 //This condition is only applicable for BC. For DH/GO/GI, we do not perfom this check. WHY? BECAUSE NO HSA_HUNGING_QD3 has been DEFINED for DH/GO/GI 
                 sm_tauhPermissible.TryAdd(EnumDesignLoadScenario.HSA_HUNGING_QD3, delegate(ShipType ship, EnumClassNotation classNotation, double k)
                 {

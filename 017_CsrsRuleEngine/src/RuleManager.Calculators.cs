@@ -57,12 +57,10 @@ namespace Csrs.RuleEngine
             return new CorrosionCalculator();
         }
 
-#if SHEAR_FLOW_CALCULATOR
         private ShearFlowCalculator GetShearFlowCalculatorTemp(SectionModel section)
         {
             return new ShearFlowCalculator(section);
         }
-#endif
 
         /// <summary>The ultimate strength assessment of a section (HullGirderUltimateCalculator).</summary>
         private ADataModelRuleCalculator GetHullGirderUltimateCalculator()

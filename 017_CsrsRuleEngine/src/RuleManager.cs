@@ -363,7 +363,6 @@ namespace Csrs.RuleEngine
             {
                 CsrsFrameworkHelper.IsReadOnly = true;
                 CsrsFrameworkHelper.EventRaiseEnabled = true;
-#if SHEAR_FLOW_CALCULATOR
                 ShearFlowCalculator shearflowCalc = GetShearFlowCalculatorTemp(section);
                 // With intermediate calculation on, each EPP is calculated one by one before a
                 // single assessment. Otherwise the section is visited as a whole.
@@ -383,12 +382,6 @@ namespace Csrs.RuleEngine
                     section.Accept(shearflowCalc);
                     CsrsFrameworkHelper.Log("\r\n\r\n HullGirder Shear Assessment ended", EnumCategory.Other, EnumPriority.Normal);
                 }
-#else
-                // ShearFlowCalculator is not built: its load and EPP calculators read another data
-                // model and steps defined nowhere (csproj), so the assessment is refused and logged
-                // as failed.
-                throw new NotSupportedException("The hull girder shear flow calculator is not built.");
-#endif
             }
             catch (Exception e)
             {

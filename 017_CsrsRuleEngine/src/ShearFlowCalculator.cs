@@ -7,10 +7,11 @@ using Csrs.NonRuleCalculationsModule;
 using Microsoft.Practices.Unity;
 using Csrs.Common;
 using System.Linq;
+using AnalysisType = Csrs.DataModelEntities.Model.ModelEnum.AnalysisType;
 
 namespace Csrs.RuleEngine
 {
-    class ShearFlowCalculator : ADataModelRuleCalculator
+    partial class ShearFlowCalculator : ADataModelRuleCalculator
     {
         public ShearFlowCalculator(SectionModel currentSection)
         {
@@ -464,7 +465,7 @@ namespace Csrs.RuleEngine
                 if (ModuleSettings.Instance.ShipType != ShipType.Container)
                 {
                     EPPModel lbdEpp =
-                    m_currentSection.Strakes.Where(p =>
+                    m_currentSection.EppList.Where(p =>
                         p.StrakeName.Value == StrakeTypes.InnerBottom ||
                                 p.StrakeName.Value == StrakeTypes.OuterBottom ||
                                 p.StrakeName.Value == StrakeTypes.InnerBottomMobo).ToList().
@@ -473,7 +474,7 @@ namespace Csrs.RuleEngine
                     // bottom and InnerBottomMobo decides which compartments count as attached.
                     List<int> attachedCompId = dataQueryApi.GetAttachedCompIdWithCommonEndsForCompId(m_currentSection.Identifier.Value, lbdEpp.Identifier.Value);
                     var ciModel = CompartmentInformationModel.Instance;
-                    var listFirstTwnCompInfo = ciModel.CompartmentInformation.Where(p => attachedCompId.Contains(p.Identifier.Value)).ToList();
+                    var listFirstTwnCompInfo = ciModel.CompartmentInformation.Where(p => attachedCompId.Contains(p.Identifier)).ToList();
                     CompartmentInformation centerCompartment = null;
                     if (listFirstTwnCompInfo != null)
                     {
@@ -529,7 +530,7 @@ namespace Csrs.RuleEngine
                         tanksPumpRoom.TankInformation.Tanks != null)
                     {
                         // The pump-room tank is matched to the cargo hold by name.
-                        ch = tanksPumpRoom.TankInformation.Tanks.FirstOrDefault(o => o.Name.Value == cargoHold.Name.Value);
+                        ch = tanksPumpRoom.TankInformation.Tanks.FirstOrDefault(o => o.Name == cargoHold.Name);
                     }
                 }
 

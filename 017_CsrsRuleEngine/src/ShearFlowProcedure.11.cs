@@ -201,6 +201,7 @@ namespace Csrs.RuleEngine
             shearInfo.StartZ.Value = epp.StartZ.Value / 1000;
             shearInfo.EndZ.Value = epp.EndZ.Value / 1000;
             shearInfo.EppLabel.Value = epp.EPPLabel.Value;
+            shearInfo.StrakeType = epp.MemberType.Value;
 
             // The cumulative area at the neutral axis is recorded only when the EPP crosses the
             // neutral axis in either direction.

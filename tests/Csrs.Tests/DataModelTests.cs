@@ -36,8 +36,9 @@ namespace Csrs.Tests
         {
             AssertAgree(ModelEnum.modelTypeStrings, ModelEnum.modelTypeMap);
             AssertAgree(ModelEnum.PositionTypeStrings, ModelEnum.PositionTypeMap);
-            // LM, CSR and the None alias are the OT screen's pattern kinds, never sent to LDCS.
-            AssertAgree(ModelEnum.analysisTypeStrings, ModelEnum.analysisTypeMap, 3);
+            // LM, CSR and the None alias are the OT screen's pattern kinds, PermissibleShearStress the
+            // shear flow calculator's results key: never sent to LDCS.
+            AssertAgree(ModelEnum.analysisTypeStrings, ModelEnum.analysisTypeMap, 4);
             AssertAgree(ModelEnum.appStrings, ModelEnum.appMap);
             AssertAgree(ModelEnum.bcLMDStrings, ModelEnum.bcLMDMap);
             AssertAgree(ModelEnum.bhlStrings, ModelEnum.bhlMap);

@@ -150,5 +150,60 @@ namespace Csrs.Tests
             Assert.Equal(webs[0], webs[2], 6);
             Assert.Equal(29.0 / 75, System.Math.Abs(webs[1]), 6);
         }
+
+        /// <summary>
+        /// The job: RuleManager's hull girder shear assessment of the box, whose webs are side shell
+        /// panels from their lower and upper corners to the neutral axis (10 mm, k = 1), between two
+        /// still water shear force stations.
+        /// </summary>
+        [Fact]
+        public void RuleManager_ShearFlowOfABox_GivesTheSectionTheShearCapacityOfItsMostLoadedWeb()
+        {
+            RuleManagerTests.NewProject();
+            SectionModel section = Box();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var steel = new MaterialModel();
+            steel.MaterialID.Value = 9;
+            steel.MaterialFactor.Value = 1;
+            steel.YieldStrength.Value = 235;
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { steel };
+            foreach (StrakeModel strake in section.StrakeList)
+            {
+                strake.MaterialID.Value = 9;
+                if (strake.StartY.Value != strake.EndY.Value) continue;
+                var epp = new EPPModel();
+                epp.EPPId.Value = strake.StrakeID.Value;
+                epp.MemberType.Value = StrakeTypes.SideShell;
+                epp.StrakeIdList.Add(strake.StrakeID.Value);
+                epp.StartY.Value = strake.StartY.Value; epp.StartZ.Value = strake.StartZ.Value;
+                epp.EndY.Value = strake.EndY.Value; epp.EndZ.Value = 2000;
+                epp.EPPLength.Value = 4;
+                section.EppList.Add(epp);
+            }
+            section.X.Value = 100;
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            root.ShearForceModel.TotalSF = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<TotalSFOutput>();
+            foreach (int x in new[] { 90, 110 })
+            {
+                var station = new TotalSFOutput { SFItem = new Csrs.Common.StructuralObjects.ObservableDictionary<EnumDesignLoadScenario, TotalSFItem>() };
+                station.FrameNumber.Value = x;
+                station.X.Value = x;
+                foreach (var design in new[] { EnumDesignLoadScenario.HSID, EnumDesignLoadScenario.HSIDSW })
+                    station.SFItem.Add(design, new TotalSFItem());
+                root.ShearForceModel.TotalSF.Add(station);
+            }
+            var manager = (RuleManager)RuleManagerTests.RuleManagerOfTheModule();
+
+            manager.ProcessShearFlow(section);
+
+            // Per unit shear force a web carries at the neutral axis q = S / I = 0.04 / 0.2667 = 0.15
+            // per m (S: half the top flange and the web above the axis); its capacity Qr = tau t / q
+            // with tau = 120 / k N/mm2 (CSR Pt 1 Ch 5 Sec 1): 120 x 10 / 0.15 = 8000 kN.
+            var flows = section.HGmodel.ShearForceBendingMomentResult[ShearDistributionType.ShearFlow];
+            Assert.Equal(150, System.Math.Abs(flows.Single(f => f.EPPID.Value == 4).MaxShearFlow.Value), 6);
+            foreach (var design in new[] { EnumDesignLoadScenario.HSID, EnumDesignLoadScenario.HSIDSW })
+                Assert.Equal(8000, section.HGmodel.CalculationFactor.TotalSF[design].QrMin.Value, 6);
+        }
     }
 }

@@ -21,9 +21,11 @@ namespace Csrs.Common.Base
             get { return _propName; }
         }
 
+        /// <summary>The property name; a report node's label is set through it (DisplayName).</summary>
         public string Name
         {
             get { return _propName; }
+            set { DisplayName = value; }
         }
 
         public string ColumnName

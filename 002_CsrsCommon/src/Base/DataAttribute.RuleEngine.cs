@@ -101,6 +101,8 @@ namespace Csrs.Common.Base
         public void AddTreeChild(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddTreeNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddChildNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        /// <summary>The report node this one hangs under, where a report keeps it; cleared to hang it again.</summary>
+        public IDataAttribute Parent { get; set; }
         public void AddReferenceNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddDependency(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddSubEquation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }

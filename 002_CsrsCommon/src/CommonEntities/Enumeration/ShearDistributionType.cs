@@ -8,12 +8,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ShearStress,
 
         ShearFlow,
-        // Members the rule engine uses.
-        DIST_WITHOUT_OPENING = 2,
-        EPPContinuity = 3,
-        Golden = 4,
-        Maximum = 5,
-        // Members the modeler reads.
-        PositiveShear = 6
+        // The names the rule engine's pieces and the modeler give the panels' shear flows, which the shear flow
+        // procedure fills (one distribution: the section under a vertical shear force).
+        DIST_WITHOUT_OPENING = ShearFlow,
+        EPPContinuity = ShearFlow,
+        Golden = ShearFlow,
+        Maximum = ShearFlow,
+        PositiveShear = ShearFlow
     }
 }

@@ -5,6 +5,7 @@ using Csrs.Common.ValidationRules;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using static Csrs.DataModelEntities.Model.ModelEnum;
 
 namespace Csrs.DataModel.Entities
@@ -74,6 +75,35 @@ namespace Csrs.DataModel.Entities
         {
             get { return m_analysisInfo; }
             set { m_analysisInfo = value; }
+        }
+
+        /// <summary>
+        /// The results of the section's assessments by kind; the permissible shear stress assessment's are the
+        /// section's hull girder results (SectionModel.HGmodel, made when the section has none).
+        /// </summary>
+        [JsonIgnore]
+        public Dictionary<AnalysisType, BaseItem> Options
+        {
+            get
+            {
+                var results = m_viewResults ?? (m_viewResults = new Dictionary<AnalysisType, BaseItem>());
+                SectionModel section = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LongModelinglModel?.GetSection(SectionID.Value);
+                if (section != null)
+                    results[AnalysisType.PermissibleShearStress] = section.HGmodel ?? (section.HGmodel = new HullGirderResultsModel());
+                return results;
+            }
+        }
+
+        /// <summary>The assessment of the section of the given id (a new one when the assessment holds none).</summary>
+        public static AssessmentSectionModel GetAssessmentSection(int sectionId)
+        {
+            var model = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").AssessmentModel?.SectionCollection?.FirstOrDefault(p => p.SectionID.Value == sectionId);
+            if (model == null)
+            {
+                model = new AssessmentSectionModel();
+                model.SectionID.Value = sectionId;
+            }
+            return model;
         }
 
         /// <summary>

@@ -57,6 +57,7 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> CargoHolds => CHCollection;
         public ObservableCollectionExtention<CargoHold> CHCollection
         {
             get { return m_cargoHoldColl; }

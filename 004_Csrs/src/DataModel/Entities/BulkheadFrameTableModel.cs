@@ -258,6 +258,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>The table of the two rows: centre tanks (CargoHold) and side tanks (PartialCargoHold).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTableDHOT BHDFrameTwoBHD => BHDDHOTInfo;
+        // The names the shear flow calculator reads: the frame type, the holds of the one-bulkhead table and those of
+        // the centre tanks.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<BHDFrameType> AftBulkHeadFrame => BHDFrameType;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel MidFrame => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615PAPS => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615AftPAPS => BHDDHOTInfo?.CentreTank;
         #endregion
         // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
         // the cargo holds foremost first or aftmost first.

@@ -123,6 +123,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);
         [JsonIgnore] public DataAttribute<int> HoldNumber => CargoID;
         /// <summary>The bulkhead frame table's names of the hold's number (its id) and name, and of its frames.</summary>
+        [JsonIgnore] public DataAttribute<int> Order => new DataAttribute<int>(CargoHoldId);
         [JsonIgnore] public int CargoHoldId { get => int.TryParse(HoldId.Value, out int number) ? number : 0; set => HoldId.Value = value.ToString(); }
         [JsonIgnore] public string CargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public int? StartSbFr => StartFrame.Value;

@@ -94,6 +94,7 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TankInformation> TankInformations => TankInfoColl;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<TankInformation> Tanks => TankInfoColl;
         public ObservableCollectionExtention<CargoTank> CargoTanks() => CargoTankColl;
     }
 }

@@ -24,6 +24,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>
         /// The CargoTankModel of the open project's Root.
         /// </summary>
+        /// <summary>The cargo tank model the pump room's tanks are tabled in (the shear flow calculator's name).</summary>
+        public static CargoTankModel PumpRoom() => Instance;
+        [Newtonsoft.Json.JsonIgnore] public CargoTankDHOT TankInformation => CTDHOTColl;
         public static CargoTankModel Instance => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CargoTankModel;
 
         #region Field(s)

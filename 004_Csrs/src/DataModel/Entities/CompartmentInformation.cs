@@ -457,6 +457,11 @@ namespace Csrs.DataModel.Entities
         /// whether the compartment lies on the hull's boundary (not mandatory).</summary>
         private DataAttribute<bool> m_onBoundary;
         [JsonIgnore] public NDataAttribute<double> DensityInputData => Density;
+        // The names the shear flow calculator reads: the cargo density, the compartment's order (its id) and its geometry's volume.
+        [JsonIgnore] public NDataAttribute<double> CargoDensity => Density;
+        [JsonIgnore] public DataAttribute<int> Order => CompartmentID;
+        [JsonIgnore] public CompartmentInformation Geometry => this;
+        [JsonIgnore] public DataAttribute<double> UpVol => Volume;
         [JsonIgnore] public NDataAttribute<ContentType> ContentTypeInputData => ContentType;
         [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentTypeInputData => CompartmentType;
         [JsonIgnore] public DataAttribute<bool> OnBoundaryInputData => m_onBoundary ?? (m_onBoundary = RegisterNewProperty<bool>("OnBoundary", null, null, false));

@@ -33,6 +33,8 @@ namespace Csrs.DataModel.Entities
         #endregion
 
         #region Constructor
+        /// <summary>The compartments of the section of the given id.</summary>
+        public static List<CompartmentModel> Tank(int sectionId) => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").LongModelinglModel?.GetSection(sectionId)?.CompartmentList ?? new List<CompartmentModel>();
         public CompartmentModel()
         {
             BoundedPointList = new List<Point3D>();

@@ -553,6 +553,12 @@ namespace Csrs.DataModel.Entities
         // The names the ultimate strength's plate details (017 .17-.19) read an EPP under: its label
         // (location), the split group it belongs to (tag), its ends and its sequence in the group.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> EppID => EPPId;
+        // The names the shear flow calculator reads: the panel's id and member type, and the ratios it orders the
+        // bottom panels by (lowest first) and bounds the centre compartment's volume with.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Identifier => EPPId;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<StrakeTypes> StrakeName => MemberType;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> LDRatioValue { get; set; } = new DataAttribute<double>(0.0);
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> OriginalLbdRto { get; set; } = new DataAttribute<double>(0.0);
         [Newtonsoft.Json.JsonIgnore] public string EPPLocation => EPPLabel.Value ?? string.Empty;
         [Newtonsoft.Json.JsonIgnore] public string EppTag => (EPPLabel.Value ?? string.Empty).Split('-')[0];
         [Newtonsoft.Json.JsonIgnore] public EppLabelInfo Label => new EppLabelInfo { Name = EPPLabel.Value ?? string.Empty, Number = StrakeIndex.Value };

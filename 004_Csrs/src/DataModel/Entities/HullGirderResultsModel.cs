@@ -33,6 +33,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The shear force results the hull girder shear assessment fills (longitudinal bulkheads).</summary>
         public ShearForceResultsModel ShearForceResults { get; set; } = new ShearForceResultsModel();
         /// <summary>The vertical extents of the higher strength steels at deck and bottom, by row and structure (the bending view shades them).</summary>
+        // The hull girder shear assessment's report tree (the shear flow calculator's).
+        private ShearCalculationFactor m_calculationFactor;
+        [Newtonsoft.Json.JsonIgnore] public ShearCalculationFactor CalculationFactor => m_calculationFactor ?? (m_calculationFactor = new ShearCalculationFactor(this));
         public Dictionary<Tuple<int, StructureType>, HTSMaterials> m_HTSMaterialMap { get; set; } = new Dictionary<Tuple<int, StructureType>, HTSMaterials>();
     }
 

@@ -140,6 +140,23 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> DeckStrakeLength { get; set; } = new NDataAttribute<double>();
         public NDataAttribute<double> BilgeKeelStrakeLength { get; set; } = new NDataAttribute<double>();
         #endregion
+
+        #region thickness criteria as the shear flow calculator's report names them (CSR Pt 1 Ch 5 Sec 1 [3.4]-[3.5])
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TMin => TsiN50;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TBulkhead => TSfi;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ShearCorrection => DeltaT;
+        public NDataAttribute<double> DesignShearForce { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> TLocal { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> CorrectionTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> CargoTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BallastTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> ShearFlowRatio { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> StressFactor { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> LengthTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> BreadthTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> HeightTerm { get; set; } = new NDataAttribute<double>();
+        public NDataAttribute<double> DraftTerm { get; set; } = new NDataAttribute<double>();
+        #endregion
         public LBDEppThicknessInfo()
         {
             #region for N1 15.1.5 E.2 minimum thickness of bulkhead plate(i)

@@ -931,6 +931,9 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> WeatherDeckAbreastAMS { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> DesignDraught { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> CargoDisplacement { get; set; } = new DataAttribute<double>(0.0);
+        // The names the shear flow calculator reads (the full load displacement is the largest at sea).
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> MaxDisplacementAtSea => CargoDisplacement;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BlockCoefficient => BlockCoeff;
         public DataAttribute<double> FreeboardOnDesignDraughtPort { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> FreeboardOnDesignDraughtStb { get; set; } = new DataAttribute<double>(0.0);
         public DataAttribute<double> FreeboardOnDesignDraughtAvg { get; set; } = new DataAttribute<double>(0.0);

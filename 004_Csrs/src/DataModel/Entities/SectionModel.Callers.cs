@@ -162,6 +162,13 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> DeckZ => DeckHeight;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> FrameNumber => FrameNo;
         [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> Strakes => StrakeList;
+        // The names the shear flow calculator reads: the section's id, its position along the ship (m), and the
+        // calculators hung on it (AddChild) that the hull girder shear assessment runs.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Identifier => SectionID;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Displacement => X;
+        [Newtonsoft.Json.JsonIgnore] public List<ADataModelRuleCalculator> Calculators { get; } = new List<ADataModelRuleCalculator>();
+        /// <summary>Hangs a calculator on the section; one of the same kind hung before gives way to it.</summary>
+        public void AddChild(ADataModelRuleCalculator calculator) { Calculators.RemoveAll(c => c.GetType() == calculator.GetType()); Calculators.Add(calculator); }
         [Newtonsoft.Json.JsonIgnore] public Csrs.Common.StructuralObjects.ObservableCollectionExtention<GeometryModel> Geometries => GeometryList;
         /// <summary>The section's double bottom height (m), as the hull girder shear assessment reads it.</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> HDept => Hdb;

@@ -106,5 +106,13 @@ namespace Csrs.DataModel.Entities
             set { m_qrToQwvNegCheck = value; }
         }
         #endregion
+
+        // The names the shear flow calculator writes: the minimum shear capacity, the load-case
+        // capacities (Qr-min less the wave shear force) and the calculation detail of each sign.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> QrMin => MinQr;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> QLCsPos => QrToQwvPos;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> QLCsNeg => QrToQwvNeg;
+        public DataAttribute<string> CalculationDetailPos { get; set; } = new DataAttribute<string>();
+        public DataAttribute<string> CalculationDetailNeg { get; set; } = new DataAttribute<string>();
     }
 }

@@ -347,6 +347,32 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         /// <summary>The opening (perforation) in the plate the shear flows through, when it has one: the plot narrows the flow by its depth.</summary>
         public ShearPerforation PerforationDetail { get; set; }
+
+        // The names the shear flow calculator's report reads.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> EppIdentifier => EPPID;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppStartPosition => StartY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppStartHeight => StartZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppEndPosition => EndY;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppEndHeight => EndZ;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> AreaOfStfnrOnStrt => AreaOfStfnrOnEppStrt;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppStartDSF => StartDSF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppEndDSF => EndDSF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppEndIDSF => IndeterminateShearFlow;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EffectiveNetT => NetThickness;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppStartSF => StartShear;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppEndSF => EndShear;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EppMaxSF => MaxShearFlow;
+        [Newtonsoft.Json.JsonIgnore] public ObservableDictionary<EnumDesignLoadScenario, ShearStress> ShearStress => ShearStressModel;
+        [Newtonsoft.Json.JsonIgnore] public ObservableDictionary<EnumDesignLoadScenario, LBDEppThicknessInfo> ThicknessCriteria => DesignLoadDependent;
+
+        /// <summary>The member type of the panel's strake (set with the panel's shear flows).</summary>
+        public StrakeTypes StrakeType { get; set; }
+        public bool IsInnerBottom() => StrakeType == StrakeTypes.InnerBottom || StrakeType == StrakeTypes.InnerBottomMobo;
+        public bool IsStrakeTypeBulkhead() => StrakeType == StrakeTypes.LongitudinalBulkhead || StrakeType == StrakeTypes.LongitudinalPlainBulkhead || StrakeType == StrakeTypes.LongitudinalCorrugatedBulkhead;
+
+        /// <summary>The panel's node of the thickness report and the nodes hung beside it.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> ThicknessResult { get; } = new DataAttribute<string>(string.Empty, "Thickness", string.Empty);
+        public void AddChild(Csrs.Interfaces.IDataAttribute node) => ThicknessResult.AddChild(node);
     }
 
     /// <summary>A perforation of a shear-carrying plate (written from the cross-section viewport's shear-flow plot).</summary>

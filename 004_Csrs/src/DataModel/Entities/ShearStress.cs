@@ -101,5 +101,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaxShearStress => MaxShearStres;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaterialFactor => K;
         public NDataAttribute<double> KsValue { get; set; } = new NDataAttribute<double>();
+        // The names the shear flow calculator's report reads: the stresses and the permissible shear stress.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StartShrStrs => StartShearStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndShrStrs => EndShearStress;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaxShearStrs => MaxShearStres;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> PermissibleShearStress => TauhPerm;
     }
 }

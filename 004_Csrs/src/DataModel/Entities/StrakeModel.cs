@@ -667,6 +667,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double PositionX => StartY.Value;
         [Newtonsoft.Json.JsonIgnore] public List<StrakeModel> SubStrakes => SubStrake;
         public List<EPPModel> GetHardCornerEPPs() => EppList;
+        /// <summary>The calculators hung on the strake (AddChild), which the hull girder shear assessment runs over its panels.</summary>
+        [Newtonsoft.Json.JsonIgnore] public List<ADataModelRuleCalculator> Calculators { get; } = new List<ADataModelRuleCalculator>();
+        /// <summary>Hangs a calculator on the strake; one of the same kind hung before gives way to it.</summary>
+        public void AddChild(ADataModelRuleCalculator calculator) { Calculators.RemoveAll(c => c.GetType() == calculator.GetType()); Calculators.Add(calculator); }
         public StrakeTypes GetStrakeType() => MemberType.Value ?? StrakeTypes.None;
         /// <summary>The points of the strake's curve (its reference path, along which the ultimate strength cuts its plates' net sections).</summary>
         [Newtonsoft.Json.JsonIgnore] public double[] IncreaseNetThicknessByStatuatoryReq => StrakeCurvePts.Value;

@@ -72,5 +72,16 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> FnlSag { get => m_fnlSag; set => m_fnlSag = value; }
         public DataAttribute<double> Fp { get => m_fp; set => m_fp = value; }
         public DataAttribute<double> Cw { get => m_cw; set => m_cw = value; }
+        // The names of the shear flow calculator's wave shear force report (CSR Pt 1 Ch 4 Sec 4 [3.2.1]):
+        // Qwv-pos/neg, the distribution factors fq-pos/neg, fp and Cw; LFactor and CF stand for the rule length and
+        // block coefficient terms of fq.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ShearForceCapability => QwvFPos;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> ShearForceCapabilityNeg => QwvFNeg;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WvcF => FqPos;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WvsF => FqNeg;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> NPrime => Fp;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> CWave => Cw;
+        public DataAttribute<double> LFactor { get; set; } = new DataAttribute<double>(0, "Rule length term of fq", "-");
+        public DataAttribute<double> CF { get; set; } = new DataAttribute<double>(0, "Block coefficient term of fq", "-");
     }
 }

@@ -68,6 +68,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> AxialLocation => X;
         /// <summary>A copy of the station (its frame, offset, position, values and position id).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> Items => SFItem;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<double> EvaluatedAtX => X;
         public TotalSFOutput GetClone()
         {
             TotalSFOutput clone = new TotalSFOutput { SFItem = SFItem };

@@ -62,7 +62,9 @@ namespace Csrs.DataModelEntities.Model
 
         public enum AnalysisType { ANULL = 0, FATIGUE = 1, STRENGTH = 2, BOTH = 3, EXTERNLSHELL = 4, ENGINEROOM = 5, NOT_SET = 6,
             // The loading manual (LM) and rule (CSR) pattern kinds of the OT screen's pattern generation; None as the OT screen names ANULL.
-            LM, CSR, None = ANULL };
+            LM, CSR,
+            // The hull girder shear assessment (the shear flow calculator's option of a section).
+            PermissibleShearStress, None = ANULL };
         public static string[] analysisTypeStrings = { "NULL", "FAT", "STR", "BOTH", "EXTSHELL", "ENGROOM", "NOTSET" };
         public static Dictionary<string, AnalysisType> analysisTypeMap = new Dictionary<string, AnalysisType>
         {
