@@ -124,9 +124,8 @@ namespace Csrs.RuleEngine
                         continue;
                     }
                     _startElemnt = detPathSFStart.ShearElements.FirstOrDefault(ely => (checkInterSec2D(ely, _ypoint, _zpoint)));
-                    // Both lookups use the same predicate, so start and end resolve to the same
-                    // element, the first on the path that intersects the opening points.
-                    _endElemnt = detPathSFStart.ShearElements.FirstOrDefault(eye => (checkInterSec2D(eye, _ypoint, _zpoint)));
+                    // The panel's elements on the path: the first one starts it, the last one ends it.
+                    _endElemnt = detPathSFStart.ShearElements.LastOrDefault(eye => (checkInterSec2D(eye, _ypoint, _zpoint)));
                 }
                 if (_startElemnt != null && _endElemnt != null)
                 {

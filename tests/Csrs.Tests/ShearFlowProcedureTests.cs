@@ -201,7 +201,9 @@ namespace Csrs.Tests
             // per m (S: half the top flange and the web above the axis); its capacity Qr = tau t / q
             // with tau = 120 / k N/mm2 (CSR Pt 1 Ch 5 Sec 1): 120 x 10 / 0.15 = 8000 kN.
             var flows = section.HGmodel.ShearForceBendingMomentResult[ShearDistributionType.ShearFlow];
+            // Web 2 is meshed finer than its panel: the panel's flow at the axis is its last element's.
             Assert.Equal(150, System.Math.Abs(flows.Single(f => f.EPPID.Value == 4).MaxShearFlow.Value), 6);
+            Assert.Equal(150, System.Math.Abs(flows.Single(f => f.EPPID.Value == 2).MaxShearFlow.Value), 6);
             foreach (var design in new[] { EnumDesignLoadScenario.HSID, EnumDesignLoadScenario.HSIDSW })
                 Assert.Equal(8000, section.HGmodel.CalculationFactor.TotalSF[design].QrMin.Value, 6);
         }
