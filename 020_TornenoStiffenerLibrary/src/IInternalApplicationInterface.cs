@@ -12,6 +12,9 @@ namespace Csrs.StiffenerLibrary
         /// </summary>
         object GetStiffenerProfileForRendering();
 
+        /// <summary>The profile drawn for the screen's work area (the stiffener screen's name for GetStiffenerProfileForRendering).</summary>
+        object Work_Area_Canvas { get; }
+
         /// <summary>
         /// stiffnrAngle is nullable, so callers may pass null instead of an angle. stiffenerRoot
         /// defaults to null.

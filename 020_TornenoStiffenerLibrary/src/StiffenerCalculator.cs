@@ -1152,6 +1152,8 @@ namespace Csrs.StiffenerLibrary
         ///     To get the profile object for rendering
         /// </summary>
         /// <returns> devDept.Eyeshot.Entities.CompositeCurve </returns>
+        object IInternalApplicationInterface.Work_Area_Canvas => ((IInternalApplicationInterface)this).GetStiffenerProfileForRendering();
+
         object IInternalApplicationInterface.GetStiffenerProfileForRendering()
         {
             if (m_parentType != StiffenerProfileType.MSTF && m_parentType != StiffenerProfileType.PMA)

@@ -179,6 +179,16 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
 
+        // The plate and corrosion row of the stiffener screen under its column names: plate
+        // width, plate thickness (and as text), plate angle and the flange, web and plate corrosions.
+        public double? Width { get => Value1; set => Value1 = value; }
+        public double? PlateThickness { get => Value2; set => Value2 = value; }
+        public double? PlateAngle { get => Value3; set => Value3 = value; }
+        public double? FlangeCorrosion { get => Value4; set => Value4 = value; }
+        public double? WebCorrosion { get => Value5; set => Value5 = value; }
+        public double? PlateCorrosion { get => Value6; set => Value6 = value; }
+        public string TotalPontoon { get => Value7; set => Value7 = value; }
+
         /// <summary>
         /// property changed event handler
         /// </summary>

@@ -626,3 +626,85 @@ namespace Csrs.BasicDataModule.ViewModels
         public static string GetEnumDescription(Enum value) => Csrs.Common.Extensions.GetDescription(value);
     }
 }
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using System.Collections.Generic;
+    using Csrs.Common.CommonEntities;
+    using Csrs.DataModel.Entities;
+    using Csrs.Modeler.Sketcher;
+    using Csrs.StiffenerLibrary;
+    using StiffenerProfileType = Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType;
+
+    /// <summary>
+    /// The plate and corrosion input (PlateAndCorrosionInputs, ExecuteCalc, RenderStiffenerGraphics):
+    /// its row, the period and views the drawing follows, and the parts of the selected stiffener
+    /// each corrosion must stay under.
+    /// </summary>
+    public partial class StiffenersViewModel
+    {
+        public ObservableCollectionExtention<StiffenerOutput> StiffenerOutput => m_plateAndCorrosionCollection ?? (m_plateAndCorrosionCollection = new ObservableCollectionExtention<StiffenerOutput>());
+        private ObservableCollectionExtention<StiffenerOutput> StiffenerDataGridOutput => StiffenerOutput;
+        public bool PlateAndCorrosionVisible { get; set; }
+        /// <summary>The key of the message a rejected corrosion or angle shows.</summary>
+        public string WarningMessage { get => m_errmsg; set { m_errmsg = value; OnPropertyChanged("WarningMessage"); } }
+        /// <summary>The period the screen shows ("Actual": the project's stiffeners as built, drawn with their plate).</summary>
+        public string SelectedRMPeriod { get; set; } = "Actual";
+        private ResourceViewport ProjectOuterGridView => m_viewport;
+        public bool ActualOuterGridView { get; set; }
+        public bool MasterOuterGridView { get; set; }
+        private StiffenerPortions SelectedStiffenersTab => new StiffenerPortions(m_SelectedStiffener ?? BitmapValues);
+
+        /// <summary>Angle bars and bulbs are drawn from the row's three corrosions.</summary>
+        private void SAngleBarlot()
+        {
+            InternalApplication.SheerBrdtThk(StiffenerOutput[0].WebCorrosion.Value, StiffenerOutput[0].FlangeCorrosion.Value, StiffenerOutput[0].PlateCorrosion.Value);
+        }
+
+        private void SBulbPlate()
+        {
+            SAngleBarlot();
+        }
+
+        /// <summary>The drawing of the stiffener (its Z-axis view) shows the accepted values.</summary>
+        private void ExecuteUpdateValuesOnZAxisView()
+        {
+            ProjectOuterGridView?.RefreshViewPort();
+        }
+
+        /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
+        private class StiffenerPortions
+        {
+            public StiffenerPortions(StiffenersModel stiffener)
+            {
+                PortionOne = stiffener.TF.Value;
+                PortionTwo = stiffener.TF.Value / 2;
+                PortionThree = stiffener.TW.Value;
+            }
+
+            public double? PortionOne { get; }
+            public double? PortionTwo { get; }
+            public double? PortionThree { get; }
+        }
+    }
+
+    /// <summary>The drawing steps the stiffener screen asks of the calculator and of its viewport.</summary>
+    internal static class StiffenerDrawingSteps
+    {
+        /// <summary>A fresh drawing: the calculator forgets the profile drawn before.</summary>
+        public static void ClearCanvas(this IInternalApplicationInterface calculator) => calculator.ClearInputs();
+
+        /// <summary>The plate under the stiffener: its width and thickness.</summary>
+        public static void DrawGridViewBorderLine(this IInternalApplicationInterface calculator, double width, double thickness) => calculator.SetBeff(width, thickness);
+
+        /// <summary>The web, flange and plate corrosions taken off the section.</summary>
+        public static void SheerBrdtThk(this IInternalApplicationInterface calculator, double webCorrosion, double flangeCorrosion, double plateCorrosion) => calculator.SetCorrosion(webCorrosion, flangeCorrosion, plateCorrosion);
+
+        /// <summary>The profile drawn in the viewport, with its plate where drawPlate is on.</summary>
+        public static void DrawStiffenerOnProjectGridView(this ResourceViewport viewport, object profile, StiffenerProfileType profileType, double plateCorrosion, double webCorrosion, bool drawPlate, double[] rootPoint, double rotationAngle, Dictionary<string, object> dimensionPoints)
+        {
+            viewport.SetProfileParameters(drawPlate, profileType);
+            viewport.SetProfileShape(profile, profileType, 0, 0, false, rootPoint, rotationAngle, dimensionPoints);
+        }
+    }
+}

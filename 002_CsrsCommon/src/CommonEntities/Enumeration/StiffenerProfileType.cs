@@ -156,6 +156,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         PROJECTING_FB,
         // The stud-stiffened plate the April 2013 stiffener scantling names.
         StudStiffenedPlate,
+        // The F section whose flange corrosion the stiffener screen checks against twice its flange part.
+        FSection,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
