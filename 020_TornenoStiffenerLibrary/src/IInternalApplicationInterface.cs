@@ -15,6 +15,10 @@ namespace Csrs.StiffenerLibrary
         /// <summary>The profile drawn for the screen's work area (the stiffener screen's name for GetStiffenerProfileForRendering).</summary>
         object Work_Area_Canvas { get; }
 
+        /// <summary>The plate a multi-stiffener stands on: its length and width, then its thickness with the surface.</summary>
+        void CreatePlateGeometry(double plateLength, double plateWidth);
+        void CreateSurfaceGeometry(double plateThickness, bool reversed, bool centerline);
+
         /// <summary>
         /// stiffnrAngle is nullable, so callers may pass null instead of an angle. stiffenerRoot
         /// defaults to null.

@@ -1154,6 +1154,10 @@ namespace Csrs.StiffenerLibrary
         /// <returns> devDept.Eyeshot.Entities.CompositeCurve </returns>
         object IInternalApplicationInterface.Work_Area_Canvas => ((IInternalApplicationInterface)this).GetStiffenerProfileForRendering();
 
+        void IInternalApplicationInterface.CreatePlateGeometry(double plateLength, double plateWidth) => m_plateWidth = plateWidth;
+
+        void IInternalApplicationInterface.CreateSurfaceGeometry(double plateThickness, bool reversed, bool centerline) => m_plateThickness = plateThickness;
+
         object IInternalApplicationInterface.GetStiffenerProfileForRendering()
         {
             if (m_parentType != StiffenerProfileType.MSTF && m_parentType != StiffenerProfileType.PMA)

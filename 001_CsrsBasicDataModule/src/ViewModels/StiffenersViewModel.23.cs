@@ -94,7 +94,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     StiffenerProfileType stiffenerProfile = parentStiffModel.Stiffeners.ToStiffenerProfileType();
                     // These are always added as FlatBar, whatever profile type was worked out
                     // above; the offset array is ordered { 0, PitchLength, LateralSpacing }.
-                    InternalApplication.AddCustomLongitudinal(StiffenerProfileType.FlatBar,
+                    InternalApplication.AddCustomLongitudinal(Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.FLAT,
                                              parentStiffModel.Width,
                                              parentStiffModel.TotalHeight,
                                              parentStiffModel.WebHeight,

@@ -350,12 +350,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 BitmapValues.TW.Value, BitmapValues.DW.Value, BitmapValues.BF.Value, BitmapValues.TF.Value,
                 BitmapValues.R1.Value, BitmapValues.R2.Value, BitmapValues.R3.Value, BitmapValues.Theta.Value);
             calculator.CalculateStiffenerProperties();
-            double[] properties;
-            calculator.GetStiffenerProperties(out properties);
-            // The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.
-            BitmapValues.Area.Value = properties[0];
-            BitmapValues.NeutralAxis.Value = properties[4];
-            BitmapValues.MomentOfInertia.Value = properties[6];
+            SetSectionProperties(BitmapValues);
         }
 
         /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
@@ -629,8 +624,14 @@ namespace Csrs.BasicDataModule.ViewModels
 
 namespace Csrs.BasicDataModule.ViewModels
 {
+    using System;
     using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using Csrs.BasicDataModule.Views;
+    using Csrs.Common.Base;
     using Csrs.Common.CommonEntities;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.DataModelEntities.Model.Resources;
     using Csrs.DataModel.Entities;
     using Csrs.Modeler.Sketcher;
     using Csrs.StiffenerLibrary;
@@ -672,6 +673,64 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectOuterGridView?.RefreshViewPort();
         }
 
+        // The multi-stiffener drawn in its actual shape (MultistiffenerPropertiesInActualShape): the editor's
+        // plate row, the master multi-stiffeners, the one being entered, the project library and its view.
+        public ObservableCollection<StiffenerEditorStructure> StiffenerEditorStructureOutput { get; } = new ObservableCollection<StiffenerEditorStructure>();
+        private ObservableCollectionExtention<StiffenersModel> Stage2ResourceMSModels => LibraryList;
+        private MultiStiffenerModel MsModel => m_MultiStiffenerModel;
+        private StiffenersViewModel Model => this;
+        private StiffenersViewModel FullModel => this;
+        public StiffenerGraphicsView MultistiffenerGraphicsView { get => GraphicsView; set => GraphicsView = value; }
+
+        /// <summary>A busy dialog is up while the shape is worked out.</summary>
+        private void IsDialogOpen(bool open) => IsProgress = open;
+
+        /// <summary>The screen's other views take no input while the shape is worked out.</summary>
+        private void DisableDockableView(bool disable) => BtnEnableDisableDissable(!disable);
+
+        /// <summary>The shape is worked out: the dialog closes and the views take input again.</summary>
+        private void SetCommonProperties()
+        {
+            IsDialogOpen(false);
+            DisableDockableView(false);
+        }
+
+        /// <summary>The message a failed shape shows.</summary>
+        private void SetPropertyValue(string key) => WarningMessage = key;
+
+        /// <summary>The calculator's section properties of the multi-stiffener go to its stiffener of the project library.</summary>
+        private void StiffPlateResultProperties(StiffenersModel stiffener, double[] plateBearingOnXYZ, double plateBearingOn, Dictionary<string, object> savedModel)
+        {
+            if (stiffener != null)
+                SetSectionProperties(stiffener);
+        }
+
+        /// <summary>The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.</summary>
+        private void SetSectionProperties(StiffenersModel stiffener)
+        {
+            double[] properties;
+            InternalApplication.GetStiffenerProperties(out properties);
+            stiffener.Area.Value = properties[0];
+            stiffener.NeutralAxis.Value = properties[4];
+            stiffener.MomentOfInertia.Value = properties[6];
+        }
+
+        /// <summary>The multi-stiffener editor's model row: its identity and its plate.</summary>
+        public class StiffenerEditorStructure
+        {
+            public double? ModelId { get; set; }
+            public double? RevisionNumber { get; set; }
+            public double? HistoryId { get; set; }
+            public double? PlateLength { get; set; }
+            public double? PlateWidth { get; set; }
+            public double? PlateThickness { get; set; }
+        }
+
+        private static class ExceptionHandler
+        {
+            public static void LogException(Exception exception, EnumCategory category, EnumPriority priority) => Csrs.Common.Logger.LogManager.LogException(exception, category, priority);
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {
@@ -701,6 +760,31 @@ namespace Csrs.BasicDataModule.ViewModels
         public static void SheerBrdtThk(this IInternalApplicationInterface calculator, double webCorrosion, double flangeCorrosion, double plateCorrosion) => calculator.SetCorrosion(webCorrosion, flangeCorrosion, plateCorrosion);
 
         /// <summary>The profile drawn in the viewport, with its plate where drawPlate is on.</summary>
+        public static void CreateNewModel(this IInternalApplicationInterface calculator) => calculator.InitializeMultiStiffener();
+
+        /// <summary>A longitudinal of the multi-stiffener: its profile, flange and web, flange up where hasTop, rooted at the offset.</summary>
+        public static void AddCustomLongitudinal(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double width, double totalHeight, double webHeight, double webThickness,
+            double topFlangeWidth, double topFlangeThickness, double bottomFlangeWidth, double bottomFlangeThickness, double tFlangeWidth, double tFlangeThickness, bool hasTop, bool isCustomShape, double[] offset)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(profileType, webThickness, webHeight, topFlangeWidth, topFlangeThickness, 0, 0, 0, bottomFlangeWidth, flangeDirection: hasTop, stiffenerRoot: offset);
+        }
+
+        /// <summary>The point the plate bears on: the top of the stiffeners' web.</summary>
+        public static void GetPlateBearingOnPoint(this IInternalApplicationInterface calculator, double[] point)
+        {
+            double[] webTop;
+            calculator.StiffenerWebTopPoint(out webTop);
+            Array.Copy(webTop, point, Math.Min(webTop.Length, point.Length));
+        }
+
+        /// <summary>The section properties of the multi-stiffener on its plate.</summary>
+        public static void Bsor(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        /// <summary>The generated model as saved: its dimension points.</summary>
+        public static Dictionary<string, object> GetSaveGeneratedModel(this IInternalApplicationInterface calculator) => calculator.DimensionPoints();
+
+        public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(this DataAttribute<StiffenerProfileType> profileType) => (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType.Value;
+
         public static void DrawStiffenerOnProjectGridView(this ResourceViewport viewport, object profile, StiffenerProfileType profileType, double plateCorrosion, double webCorrosion, bool drawPlate, double[] rootPoint, double rotationAngle, Dictionary<string, object> dimensionPoints)
         {
             viewport.SetProfileParameters(drawPlate, profileType);

@@ -113,6 +113,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The phases of the ultimate strength summary.
         Phase = Process,
         // The batch re-run's name of the data layer.
-        Database = DataLayer
+        Database = DataLayer,
+        // The stiffener library's exceptions that it catches and shows.
+        HandledException = Exception
     }
 }

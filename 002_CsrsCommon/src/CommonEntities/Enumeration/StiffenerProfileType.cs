@@ -158,6 +158,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         StudStiffenedPlate,
         // The F section whose flange corrosion the stiffener screen checks against twice its flange part.
         FSection,
+        // The multi-stiffener drawn from its own (custom) longitudinals.
+        Custom,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,

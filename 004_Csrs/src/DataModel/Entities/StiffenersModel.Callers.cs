@@ -159,5 +159,20 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> AngleofAttachment => Theta;
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> DN_Std => B1F;
+        // A multi-stiffener's longitudinal as its drawing reads it (MultistiffenerPropertiesInActualShape): width,
+        // total height, the top and bottom flanges, whether its flange is on top, and its place on the plate.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Width => BF;
+        [Newtonsoft.Json.JsonIgnore] public double TotalHeight => DW.Value + TF.Value;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopflangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopflangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomflangeWidth => B1F;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomflangeThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TflangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TflangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> HasTop { get; } = new DataAttribute<bool>();
+        [Newtonsoft.Json.JsonIgnore] public bool IsCustomShape => ProfileType.Value == Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.Custom;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> PitchLength => AttachmentPointX;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LateralSpacing => AttachmentPointY;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> Stiffeners => ProfileType;
     }
 }

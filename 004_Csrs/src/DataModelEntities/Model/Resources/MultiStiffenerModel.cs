@@ -73,6 +73,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> MultiStiffenerModelCollection => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> StiffenerModelColl => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelCollMS => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> StiffenersMS => WebMultiStiffenerCollection;
 
         #endregion
     }

@@ -118,5 +118,13 @@ namespace Csrs.DataModelEntities.Model.Resources
         public double FlangeWidth { get; set; }
         public double Thickness { get; set; }
         public double BulbBase { get; set; }
+        // The row as the multi-stiffener drawing reads it: the stiffener it names, its flange up unless
+        // reversed, its flange thickness and its place on the plate (X along, Y across).
+        public DataAttribute<string> Stiffeners => Description;
+        public string StiffenerID => ID.ToString();
+        public bool HasTop => !Reverse.Value;
+        public double TflangeThickness => Thickness;
+        public NDataAttribute<double> PitchLength => X;
+        public NDataAttribute<double> LateralSpacing => Y;
     }
 }

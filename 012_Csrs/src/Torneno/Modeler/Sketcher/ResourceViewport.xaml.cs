@@ -270,6 +270,12 @@ namespace Csrs.Modeler.Sketcher
 
 
 
+        /// <summary>The viewport's navigation toolbar (zoom, pan, rotate) shows or hides while the profile is drawn.</summary>
+        public void ShowNavigationPane(bool show, Common.CommonEntities.Enumeration.StiffenerProfileType profileType)
+        {
+            ResourceCanvas.ToolBar.Visible = show;
+        }
+
         /// <summary>
         /// ClearEntities
         /// </summary>
