@@ -272,6 +272,15 @@ namespace Csrs.Common
         }
     }
 
+    /// <summary>The logger under the stiffener library's name.</summary>
+    public static class LoggingService
+    {
+        public static class Logger
+        {
+            public static void Log(Exception exception, EnumCategory category, EnumPriority priority) => Csrs.Common.Logger.Log(exception, category, priority);
+        }
+    }
+
     public static class ExceptionHandlerService
     {
         public static void LogException(CsrsException exception)

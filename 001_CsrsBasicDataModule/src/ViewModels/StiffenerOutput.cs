@@ -188,6 +188,8 @@ namespace Csrs.BasicDataModule.ViewModels
         public double? WebCorrosion { get => Value5; set => Value5 = value; }
         public double? PlateCorrosion { get => Value6; set => Value6 = value; }
         public string TotalPontoon { get => Value7; set => Value7 = value; }
+        /// <summary>The first result of a calculation row.</summary>
+        public double? Value { get => Value1; set => Value1 = value; }
 
         /// <summary>
         /// property changed event handler

@@ -45,9 +45,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 // derive it from the name of the last dataset entry.
                 if (m_sender == "UsrDefined")
                 {                    
-                    CalculateFieldState(StiffenerType, (String)param);
+                    CalculateFieldState(SelectedStiffType, (String)param);
 
-                    if (StiffenerType == StiffenerProfileType.TorusEllipsoidal)
+                    if (SelectedStiffType == StiffenerProfileType.TorusEllipsoidal)
                     {
                         IsDividePanelVisibility = false;
                         IsPMAVisibility = true;
@@ -56,7 +56,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     // Tapered dropdown items are rebuilt only when ComboString is not already
                     // "Edit".
-                    if (StiffenerType == StiffenerProfileType.Tapered && ComboString != "Edit")
+                    if (SelectedStiffType == StiffenerProfileType.Tapered && ComboString != "Edit")
                     {
                         ClearErrorsForStiffenerTapered();
                         ChangeTaperedDropdownItems();
@@ -112,11 +112,11 @@ namespace Csrs.BasicDataModule.ViewModels
                     // Only TorusEllipsoidal and Tapered profiles enable the property grid here;
                     // Bar and Tee are checked against the library reference, and other types go
                     // through the general user-defined validation.
-                    if (StiffenerType == StiffenerProfileType.TorusEllipsoidal || StiffenerType == StiffenerProfileType.Tapered)
+                    if (SelectedStiffType == StiffenerProfileType.TorusEllipsoidal || SelectedStiffType == StiffenerProfileType.Tapered)
                     {
                         DC.EnablePropertyGrid(CurrentPropertyItem);
 
-                        if (StiffenerType == StiffenerProfileType.TorusEllipsoidal)
+                        if (SelectedStiffType == StiffenerProfileType.TorusEllipsoidal)
                         {
                             // Leaving actual mode is refused when ComparisionFlag is set or the
                             // distance check has not passed; the grid fields are reset and nothing
@@ -138,7 +138,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             }
                         }
 
-                        if (StiffenerType == StiffenerProfileType.Tapered)
+                        if (SelectedStiffType == StiffenerProfileType.Tapered)
                         {
                             int addNumber = 0;
 
@@ -175,7 +175,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             IsMultipleStiffeners = true;
                         }
                     }
-                    else if (StiffenerType != StiffenerProfileType.Bar && StiffenerType != StiffenerProfileType.Tee)
+                    else if (SelectedStiffType != StiffenerProfileType.Bar && SelectedStiffType != StiffenerProfileType.Tee)
                     {
                         if (ComparisionFlag)
                         {
@@ -200,7 +200,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             minCurrentModel = UserDefinedDataSet.Last() as StiffenersModel;
                         }
 
-                        if (UserDefinedDataSet.Count == 0 && StiffenerType == StiffenerProfileType.Bar)
+                        if (UserDefinedDataSet.Count == 0 && SelectedStiffType == StiffenerProfileType.Bar)
                         {
                             // When the first library row has a size but the last row is an empty
                             // placeholder (zero thickness and height, no SMax), the last fully
@@ -216,7 +216,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             }
                         }
 
-                        if (UserDefinedDataSet.Count == 0 && StiffenerType == StiffenerProfileType.Tee)
+                        if (UserDefinedDataSet.Count == 0 && SelectedStiffType == StiffenerProfileType.Tee)
                         {
                             // Same rule as for Bar, extended to flange thickness and width: all
                             // four dimensions must be positive and SMax present for a row to
@@ -234,7 +234,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         // A reference with any zero dimension cannot serve as a basis, so the grid
                         // is reset and the mode change stops. Bar checks height and thickness; Tee
                         // also checks both flange values.
-                        if ((StiffenerType == StiffenerProfileType.Bar && (Convert.ToDouble(minCurrentModel.Height) == 0 || Convert.ToDouble(minCurrentModel.Thickness) == 0)) || (StiffenerType == StiffenerProfileType.Tee && (Convert.ToDouble(minCurrentModel.Height) == 0 || Convert.ToDouble(minCurrentModel.Thickness) == 0 || Convert.ToDouble(minCurrentModel.FlangeThickness) == 0 || Convert.ToDouble(minCurrentModel.FlangeWidth) == 0)))
+                        if ((SelectedStiffType == StiffenerProfileType.Bar && (Convert.ToDouble(minCurrentModel.Height) == 0 || Convert.ToDouble(minCurrentModel.Thickness) == 0)) || (SelectedStiffType == StiffenerProfileType.Tee && (Convert.ToDouble(minCurrentModel.Height) == 0 || Convert.ToDouble(minCurrentModel.Thickness) == 0 || Convert.ToDouble(minCurrentModel.FlangeThickness) == 0 || Convert.ToDouble(minCurrentModel.FlangeWidth) == 0)))
                         {
                             ResetUserDefinedGridFields();
                             return;

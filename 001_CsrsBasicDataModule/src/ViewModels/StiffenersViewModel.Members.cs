@@ -344,13 +344,19 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void SteelMasterOptionsCmd()
         {
+            CalculateSection(BitmapValues, SelectedStiffType);
+        }
+
+        /// <summary>The calculator works out the section of the stiffener, as a profile of the type, from its dimensions.</summary>
+        private void CalculateSection(StiffenersModel stiffener, StiffenerProfileType profileType)
+        {
             var calculator = InternalApplication ?? (InternalApplication = m_unityContainer.Resolve<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"));
             calculator.ClearInputs();
-            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)SelectedStiffType,
-                BitmapValues.TW.Value, BitmapValues.DW.Value, BitmapValues.BF.Value, BitmapValues.TF.Value,
-                BitmapValues.R1.Value, BitmapValues.R2.Value, BitmapValues.R3.Value, BitmapValues.Theta.Value);
+            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType,
+                stiffener.TW.Value, stiffener.DW.Value, stiffener.BF.Value, stiffener.TF.Value,
+                stiffener.R1.Value, stiffener.R2.Value, stiffener.R3.Value, stiffener.Theta.Value);
             calculator.CalculateStiffenerProperties();
-            SetSectionProperties(BitmapValues);
+            SetSectionProperties(stiffener);
         }
 
         /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
@@ -729,6 +735,107 @@ namespace Csrs.BasicDataModule.ViewModels
         private static class ExceptionHandler
         {
             public static void LogException(Exception exception, EnumCategory category, EnumPriority priority) => Csrs.Common.Logger.LogManager.LogException(exception, category, priority);
+        }
+
+        // The Edit/Input and Actual radio buttons (ExecuteRadioButtonSelection): the mode shown, which panels
+        // show, the user-defined rows, the project stiffener and its property row, the location and distance.
+        public int CurrentStiffenerLocation { get; set; }
+        public double CurrentDistance { get; set; } = 530;
+        public bool IsSubdividedPanel { get; set; }
+        public bool IsMultipleStiffeners { get; set; }
+        public bool IsMain { get; set; }
+        public bool IsConventional { get; set; }
+        public bool IsDividePanelVisibility { get; set; }
+        public bool IsPMAVisibility { get; set; }
+        public bool IsGroup1Visibility { get; set; } = true;
+        public bool IsViewFromDataGrid { get; set; }
+        public bool IsTeStiffenerHeightEnabled { get; set; }
+        public bool IsTeStiffenerLengthEnabled { get; set; }
+        /// <summary>The user-defined rows differ from the stiffener compared with: they are entered again.</summary>
+        public bool ComparisionFlag { get; set; }
+        public string StackString { get => SelectedMode; set => SelectedMode = value; }
+        public string ComboString { get; set; }
+        public object CurrentPropertyItem { get => SelectedStiffenerPanel; set => SelectedStiffenerPanel = value; }
+        private StiffenersViewModel DC => this;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerDataset => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerLibraryDataset => StiffenersModelEntites;
+        private ObservableCollectionExtention<StiffenersModel> UserDefinedDataSet => SelectedStiffenerCollection;
+        private ObservableCollectionExtention<StiffenerOutput> StiffenersResult => StiffenerOutput;
+        /// <summary>The choices of the profile's dropdown (the stiffeners of the project library, or the tapered/torus forms).</summary>
+        public ObservableCollection<string> DropdownItems { get; } = new ObservableCollection<string>();
+
+        /// <summary>The property grid takes input for the item.</summary>
+        private void EnablePropertyGrid(object item)
+        {
+            CurrentPropertyItem = item;
+            IsGridBtnEnabled = true;
+        }
+
+        /// <summary>A tee takes a height, a tapered stiffener a height and a length; in Edit mode nothing is worked out.</summary>
+        private void CalculateFieldState(StiffenerProfileType profileType, string mode)
+        {
+            IsTeStiffenerHeightEnabled = mode != "Edit" && (profileType == StiffenerProfileType.Tee || profileType == StiffenerProfileType.Tapered);
+            IsTeStiffenerLengthEnabled = mode != "Edit" && profileType == StiffenerProfileType.Tapered;
+        }
+
+        private void ClearStiffenerErrors()
+        {
+            DWErrorMsg = TWErrorMsg = B1aErrorMsg = T1ErrorMsg = null;
+        }
+
+        private void ClearErrorsForStiffenerTapered()
+        {
+            ClearStiffenerErrors();
+            WarningMessage = null;
+        }
+
+        /// <summary>The user-defined grid starts again with one empty row.</summary>
+        private void ResetUserDefinedGridFields()
+        {
+            StiffenersModelEntites.Clear();
+            AddUserDefinedEmptyRow();
+        }
+
+        /// <summary>The user-defined rows take their generated descriptions again.</summary>
+        private void ValidateUserDefiendGridOtherThanTaperedProfiles() => UpdateFileDescription();
+
+        private void RefreshDropdownItems()
+        {
+            DropdownItems.Clear();
+            foreach (StiffenersModel stiffener in ProjectStiffenerCollection)
+                DropdownItems.Add(stiffener.Designation);
+        }
+
+        private void ChangeTaperedDropdownItems() => SetDropdownItems(StiffenerProfileType.Tapered);
+
+        private void ChangeTorusEllipsoidalDropdownItems() => SetDropdownItems(StiffenerProfileType.TorusEllipsoidal);
+
+        /// <summary>The dropdown lists the project's stiffeners of the profile type.</summary>
+        private void SetDropdownItems(StiffenerProfileType profileType)
+        {
+            DropdownItems.Clear();
+            foreach (StiffenersModel stiffener in ProjectStiffenerCollection.Where(p => p.ProfileType.Value == profileType))
+                DropdownItems.Add(stiffener.Designation);
+        }
+
+        /// <summary>The section of the project stiffener is worked out by the calculator from its dimensions.</summary>
+        private void CalculateUserStiffener(StiffenersModel stiffener, double[] rootPoint, double angle, Dictionary<string, object> dimensionPoints)
+        {
+            CalculateSection(stiffener, stiffener.ProfileType.Value);
+        }
+
+        /// <summary>The profile type a stiffener's description names (GenerateDescription: " FB" a flat bar, " T" a tee, "PMA" a PMA).</summary>
+        private static class StiffenerDataCommonMethods
+        {
+            public static StiffenerProfileType ProfileType(string name)
+            {
+                if (name.EndsWith(" FB")) return StiffenerProfileType.FLAT;
+                if (name.EndsWith(" T")) return StiffenerProfileType.BTEE;
+                return name.Contains("PMA") ? StiffenerProfileType.PMA : StiffenerProfileType.None;
+            }
+
+            /// <summary>The smallest stiffener: an empty new one.</summary>
+            public static StiffenersModel MinCurrentModel() => StiffenersModel.GetNewStiffenerFlat();
         }
 
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>

@@ -115,6 +115,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The batch re-run's name of the data layer.
         Database = DataLayer,
         // The stiffener library's exceptions that it catches and shows.
-        HandledException = Exception
+        HandledException = Exception,
+        MethodLog = Function_Trace
     }
 }

@@ -45,6 +45,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VeryHigh = 21,
         ErrorOccured = 22,
         // Member the transverse operations use.
-        Error
+        Error,
+        // The stiffener library's priority of a logged method failure.
+        Category = Normal
     }
 }

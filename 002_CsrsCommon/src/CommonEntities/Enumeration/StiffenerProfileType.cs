@@ -160,6 +160,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FSection,
         // The multi-stiffener drawn from its own (custom) longitudinals.
         Custom,
+        // The user-defined tapered and torus-ellipsoidal stiffeners (the screen's radio buttons treat them apart).
+        Tapered,
+        TorusEllipsoidal,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -167,6 +170,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         T_profile = T,
         DE_bulb_angle = BulbAngle,
         L_bulb = Bulb,
-        FlatBar_HullGirders = FLAT
+        FlatBar_HullGirders = FLAT,
+        // The user-defined flat and tee bars under the stiffener screen's names.
+        Bar = FLAT,
+        Tee = BTEE
     }
 }

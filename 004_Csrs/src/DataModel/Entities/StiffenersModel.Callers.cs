@@ -174,5 +174,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> PitchLength => AttachmentPointX;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LateralSpacing => AttachmentPointY;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> Stiffeners => ProfileType;
+        // A user-defined bar's web height, and the largest spacing the rule check allowed it (none until checked).
+        [Newtonsoft.Json.JsonIgnore] public double Height => DW.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> URSStiffenerSMax { get; } = new DataAttribute<double?>();
     }
 }
