@@ -12,6 +12,8 @@ namespace Csrs.BasicDataModule.ViewModels
     using System.Windows.Input;
     using Common;
     using DataModel.Entities;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.DataModelEntities.Model.Resources;
     using Infragistics.Windows.WindowsControls;
     using Microsoft.Practices.Prism.Commands;
     #endregion
@@ -66,21 +68,21 @@ namespace Csrs.BasicDataModule.ViewModels
             ChannelBarAccess = false;
             // The preview image path is built from the enum name, so each StiffenerProfileType
             // needs a matching "<Type>Input.png" resource.
-            ImageName = "/Csrs.BasicDataModule;component/Images/" + StiffenerType + "Input.png";
+            ImageName = "/Csrs.BasicDataModule;component/Images/" + SelectedStiffType + "Input.png";
 
             // Only these three types set the panel flags here. Every other type leaves
             // IsStiffenerVisible and IsHullStiffenerVisible as they were until the branches below.
-            if (StiffenerType == StiffenerProfileType.UserDefined)
+            if (SelectedStiffType == StiffenerProfileType.UserDefined)
             {
                 IsStiffenerVisible = true;
                 IsHullStiffenerVisible = false;
             }
-            else if (StiffenerType == StiffenerProfileType.UserDefinedHull)
+            else if (SelectedStiffType == StiffenerProfileType.UserDefinedHull)
             {
                 IsStiffenerVisible = true;
                 IsHullStiffenerVisible = true;
             }
-            else if (StiffenerType == StiffenerProfileType.CustomMultiSection)
+            else if (SelectedStiffType == StiffenerProfileType.CustomMultiSection)
             {
                 IsCustomMultiSectionDynamicGridPanelVisible = true;
                 IsStiffenerVisible = false;
@@ -90,7 +92,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // The custom multi-section panel is hidden here because a user-defined type shares the
             // description-table layout with the UserDefined entry grid.
-            if (StiffenerType == StiffenerProfileType.UserDefined || StiffenerType == StiffenerProfileType.UserDefinedHull)
+            if (SelectedStiffType == StiffenerProfileType.UserDefined || SelectedStiffType == StiffenerProfileType.UserDefinedHull)
             {
                 IsCustomMultiSectionDynamicGridPanelVisible = false;
                 StiffenersModel descriptionTable = App.Model.CreateResource<StiffenersModel>();
@@ -98,31 +100,31 @@ namespace Csrs.BasicDataModule.ViewModels
                 // Stiffener is held false while the new table is filled in and only set true after
                 // it is added to the collection. The same false-then-true pattern is used on
                 // EditedStiffenersData further down.
-                descriptionTable.Stiffener = false;
-                descriptionTable.ResourceType.Value = ResourceType.Stiffener;
-                descriptionTable.StiffenerProfileType.Value = StiffenerType;
+                descriptionTable.DataSynchronizeReq = false;
+                descriptionTable.ResourceType.Value = ResourceType.UserDefined;
+                descriptionTable.ProfileType.Value = SelectedStiffType;
                 descriptionTable.StiffenerProfileTypeList.Value = "User Defined";
-                descriptionTable.StiffenerProfileTypeName.Value = StiffenerType.ToString();
-                descriptionTable.SelectedCountry.Value = EnumCountry.None;
+                descriptionTable.StiffenerProfileTypeName.Value = SelectedStiffType.ToString();
+                descriptionTable.SelectedCountry.Value = EnumCountry.NoneCountry;
 
                 // Monitor the item changed events on collection
                 StiffenerProfileCollection.ItemChanged += UserDefinedCollection_ItemChanged;
 
                 // Add stiffener to the collection.
                 StiffenerProfileCollection.Add(descriptionTable);
-                descriptionTable.Stiffener = true;
+                descriptionTable.DataSynchronizeReq = true;
                 // User-defined types need only the single description table, so the multi-section
                 // and fallback branches below are skipped.
                 return;
             }
 
-            if (StiffenerType == StiffenerProfileType.MultiSection)
+            if (SelectedStiffType == StiffenerProfileType.MultiSection)
             {
                 FlatBarAccess = false;
                 IsStiffenerVisible = false;
                 IsHullStiffenerVisible = false;
                 AngleBarAccess = true;
-                ImageName = "/Csrs.BasicDataModule;component/Images/" + StiffenerType + "Input.png";
+                ImageName = "/Csrs.BasicDataModule;component/Images/" + SelectedStiffType + "Input.png";
                 this.HideSectionButton = false;
 
                 StiffenersModel descriptionTable = App.Model.CreateResource<StiffenersModel>();
@@ -164,7 +166,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 descriptionTable.StiffenerDescription.Value = "MultiSection #" + (maxvalue + 1).ToString();
                 // Each section of a multi-section profile is stored with the UserDefined profile
                 // type. Only m_MultiStiffenerModel carries the MultiSection type.
-                descriptionTable.StiffenerProfileType.Value = StiffenerProfileType.UserDefined;
+                descriptionTable.ProfileType.Value = StiffenerProfileType.UserDefined;
 
                 // Monitor the item changed events on collection
                 FlatBarCollection.ItemChanged += descriptionTable_ItemChanged;
@@ -179,7 +181,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // at the top.
                 descriptionTable.StiffenerDescription.Value = FlatBarCollection[0].StiffenerDescription.Value;
 
-                m_MultiStiffenerModel.SelectedCountry.Value = EnumCountry.None;
+                m_MultiStiffenerModel.SelectedCountry.Value = EnumCountry.NoneCountry;
                 m_MultiStiffenerModel.StiffenerProfileTypeList.Value = "USERDEF";
                 m_MultiStiffenerModel.WebStiffenerCollection.Add(descriptionTable);
                 m_MultiStiffenerModel.WebStiffenerCollection.ItemChanged += FlatBarCollection_ItemChanged;
@@ -188,7 +190,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // entry placed in the combo list below.
                 webEntity.Type.Value = "No Stiffener";
                 m_MultiStiffenerModel.StiffenerCollectionMS.Add(webEntity);
-                m_MultiStiffenerModel.StiffenerProfileType.Value = StiffenerProfileType.MultiSection;
+                m_MultiStiffenerModel.ProfileType.Value = StiffenerProfileType.MultiSection;
 
                 m_MultiStiffenerModel.StiffenerCollectionMS.ItemChanged += WebStiffenerCollection_ItemChanged;
                 MSStiffenerComboCollection.Clear();
@@ -200,7 +202,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // Multi-section and custom multi-section profiles are left out of the choices, so
                 // a composite profile cannot be nested in another. Each entry's value is the
                 // stiffener's weight as text.
-                foreach (StiffenersModel stiffener in StiffenersCollection.Where(p => p.StiffenerProfileType.Value != StiffenerProfileType.MultiSection && p.StiffenerProfileType.Value != StiffenerProfileType.CustomMultiSection))
+                foreach (StiffenersModel stiffener in StiffenersCollection.Where(p => p.ProfileType.Value != StiffenerProfileType.MultiSection && p.ProfileType.Value != StiffenerProfileType.CustomMultiSection))
                 {
                     ObservableCollection<ComboValues> comboValues = MSStiffenerComboCollection;
                     ComboValues values1 = App.Model.CreateResource<ComboValues>();
@@ -209,9 +211,9 @@ namespace Csrs.BasicDataModule.ViewModels
                     comboValues.Add(values1);
                 }
             }
-            else if (StiffenerType == StiffenerProfileType.CustomMultiSection)
+            else if (SelectedStiffType == StiffenerProfileType.CustomMultiSection)
             {
-                EditedStiffenersData.StiffenerProfileType.Value = StiffenerProfileType.CustomMultiSection;
+                EditedStiffenersData.ProfileType.Value = StiffenerProfileType.CustomMultiSection;
                 StiffenersModel customMultiSectionDescriptionTable = App.Model.CreateResource<StiffenersModel>();
 
                 customMultiSectionDescriptionTable.StiffenerDescription.Value = "PMA #1";
@@ -240,7 +242,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // The combo list uses the same exclusion as the multi-section list: only plain
                     // profiles can be picked as components.
-                    if (stiffener.StiffenerProfileType.Value != StiffenerProfileType.CustomMultiSection && stiffener.StiffenerProfileType.Value != StiffenerProfileType.MultiSection)
+                    if (stiffener.ProfileType.Value != StiffenerProfileType.CustomMultiSection && stiffener.ProfileType.Value != StiffenerProfileType.MultiSection)
                     {
                         ObservableCollection<ComboValues> comboValues = PMAStiffenerComboCollection;
                         ComboValues values1 = App.Model.CreateResource<ComboValues>();
@@ -255,14 +257,14 @@ namespace Csrs.BasicDataModule.ViewModels
                 FlatBarAccess = false;
                 ChannelBarAccess = false;
                 IsCustomMultiSectionDynamicGridPanelVisible = false;
-                ImageName = "/Csrs.BasicDataModule;component/Images/" + StiffenerType + "Input.png";
+                ImageName = "/Csrs.BasicDataModule;component/Images/" + SelectedStiffType + "Input.png";
 
                 // The profile type and country are changed on the edited stiffener while Stiffener
                 // is false. Stiffener is then set back to true.
-                EditedStiffenersData.Stiffener = false;
-                EditedStiffenersData.StiffenerProfileType.Value = StiffenerType;
-                EditedStiffenersData.SelectedCountry.Value = EnumCountry.None;
-                EditedStiffenersData.Stiffener = true;
+                EditedStiffenersData.DataSynchronizeReq = false;
+                EditedStiffenersData.ProfileType.Value = SelectedStiffType;
+                EditedStiffenersData.SelectedCountry.Value = EnumCountry.NoneCountry;
+                EditedStiffenersData.DataSynchronizeReq = true;
                 IsStiffenerVisible = false;
             }
         }

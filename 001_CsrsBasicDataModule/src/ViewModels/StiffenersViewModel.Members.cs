@@ -838,6 +838,31 @@ namespace Csrs.BasicDataModule.ViewModels
             public static StiffenersModel MinCurrentModel() => StiffenersModel.GetNewStiffenerFlat();
         }
 
+        // The type choice (LoadBitmapForType): the row the tooltip points at, the new resource, the profile
+        // tables it empties, which panels and tables take input, the picture, and the component choices.
+        public int ToolTipElementId { get; set; }
+        public object DataObject { get; set; }
+        public bool Stiff { get; set; }
+        public bool PMADummyStiffeners { get; set; }
+        public ObservableCollectionExtention<StiffenersModel> StiffenerProfileCollection => StiffenersModelEntites;
+        public ObservableCollectionExtention<StiffenersModel> AngleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> ChannelBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> SingleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => m_MultiStiffenerModel.FlatBarCollection;
+        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> StiffenersCollection => ProjectStiffenerCollection;
+        private StiffenersModel EditedStiffenersData => BitmapValues;
+        public bool FlatBarAccess { get; set; }
+        public bool AngleBarAccess { get; set; }
+        public bool ChannelBarAccess { get; set; }
+        public string ImageName { get; set; }
+        public bool IsStiffenerVisible { get; set; }
+        public bool IsHullStiffenerVisible { get; set; }
+        public bool IsCustomMultiSectionDynamicGridPanelVisible { get; set; }
+        public bool HideSectionButton { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> MSStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+        public ObservableCollection<Csrs.Common.ComboValues> PMAStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {

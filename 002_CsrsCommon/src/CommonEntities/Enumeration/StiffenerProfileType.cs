@@ -163,6 +163,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The user-defined tapered and torus-ellipsoidal stiffeners (the screen's radio buttons treat them apart).
         Tapered,
         TorusEllipsoidal,
+        // The user-defined hull stiffener (the screen shows the hull stiffener panel for it).
+        UserDefinedHull,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -173,6 +175,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         FlatBar_HullGirders = FLAT,
         // The user-defined flat and tee bars under the stiffener screen's names.
         Bar = FLAT,
-        Tee = BTEE
+        Tee = BTEE,
+        // The multi-section (multi-stiffener) and the custom multi-section (PMA rows) under the screen's names.
+        MultiSection = MSTF,
+        CustomMultiSection = PMA
     }
 }

@@ -177,5 +177,12 @@ namespace Csrs.DataModel.Entities
         // A user-defined bar's web height, and the largest spacing the rule check allowed it (none until checked).
         [Newtonsoft.Json.JsonIgnore] public double Height => DW.Value;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> URSStiffenerSMax { get; } = new DataAttribute<double?>();
+        // A description table as the type choice (LoadBitmapForType) fills it: description, country, resource and
+        // profile type names, and the section area the component choices show.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerDescription => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> SelectedCountry => Country;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeList => ResourceTypeName;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeName => ProfileTypeName;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Weight => Area;
     }
 }

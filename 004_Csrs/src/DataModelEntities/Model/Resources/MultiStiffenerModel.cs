@@ -74,6 +74,8 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenersModel> StiffenerModelColl => FlatBarCollection;
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerModelCollMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> StiffenersMS => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenerModelMS> StiffenerCollectionMS => WebMultiStiffenerCollection;
+        public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => FlatBarCollection;
 
         #endregion
     }

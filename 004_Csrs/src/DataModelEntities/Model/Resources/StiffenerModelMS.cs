@@ -121,6 +121,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         // The row as the multi-stiffener drawing reads it: the stiffener it names, its flange up unless
         // reversed, its flange thickness and its place on the plate (X along, Y across).
         public DataAttribute<string> Stiffeners => Description;
+        public DataAttribute<string> Type => Description;
         public string StiffenerID => ID.ToString();
         public bool HasTop => !Reverse.Value;
         public double TflangeThickness => Thickness;

@@ -111,6 +111,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public void GetDesignation(string designation) => Description.Value = designation;
         public string StiffenerType => Description.Value;
         public string PMADescription => Description.Value;
+        public DataAttribute<string> Type => Description;
         public int SerialNumber => StiffID.Value;
     }
 }
