@@ -188,6 +188,9 @@ namespace Csrs.BasicDataModule.ViewModels
         public double? WebCorrosion { get => Value5; set => Value5 = value; }
         public double? PlateCorrosion { get => Value6; set => Value6 = value; }
         public string TotalPontoon { get => Value7; set => Value7 = value; }
+        // An end profile's output row: the web height at the notch and the web depth.
+        public double? HwThreeNotch { get => Value1; set => Value1 = value; }
+        public double? WebDepth { get => Value2; set => Value2 = value; }
         /// <summary>The first result of a calculation row.</summary>
         public double? Value { get => Value1; set => Value1 = value; }
 

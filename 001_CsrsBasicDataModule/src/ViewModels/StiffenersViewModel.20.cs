@@ -34,7 +34,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 double lineLength;
                 // This default is kept when the sender matches no branch, or when Project has no
                 // defaults, and the preview below then uses it.
-                StiffenerProfileType profileType = StiffenerProfileType.Location_6_TO_Web_Stiffener;
+                StiffenerProfileType profileType = Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.Location_6_TO_Web_Stiffener;
 
                 // With no stiffener outputs yet, the line length falls back to 90; otherwise it
                 // follows the HwThreeNotch of the first output.
@@ -83,7 +83,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             this.WebStiffener.BottomCornerNotch.UnitValue,
                             lineLength,
                             this.WebStiffener.FlangeWidth.UnitValue,
-                            this.WebStiffener.Thickness.UnitValue);
+                            this.WebStiffener.TW.UnitValue);
 
                         ////Create new collection of displayed stiffeners.
                         this.DisplayedStiffeners = new ObservableCollection<StiffenersModel>();
@@ -149,7 +149,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             profileToDisplay.BottomCornerNotch.UnitValue,
                             lineLength,
                             profileToDisplay.FlangeWidth.UnitValue,
-                            profileToDisplay.Thickness.UnitValue);
+                            profileToDisplay.TW.UnitValue);
                     }
                 }
 
@@ -168,7 +168,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     // Bearing-stiffener types take their end, cutout and top-corner values from a
                     // stored profile rather than from WebStiffener; the remaining dimensions still
                     // come from WebStiffener.
-                    if (profileType == StiffenerProfileType.Location_6_TO_Bearing_Stiffener || profileType == StiffenerProfileType.Location_7_TO_Bearing_Stiffener)
+                    if (profileType == Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.Location_6_TO_Bearing_Stiffener || profileType == Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.Location_7_TO_Bearing_Stiffener)
                     {
                         /*Continuous Beam*/
                         if (this.ProjectFlangeStiffeners.Count > 0)
@@ -188,7 +188,7 @@ namespace Csrs.BasicDataModule.ViewModels
                                 this.WebStiffener.BottomCornerNotch.UnitValue,
                                 lineLength,
                                 this.WebStiffener.FlangeWidth.UnitValue,
-                                this.WebStiffener.Thickness.UnitValue);
+                                this.WebStiffener.TW.UnitValue);
                         }
                         else
                         {
@@ -220,7 +220,7 @@ namespace Csrs.BasicDataModule.ViewModels
                                     this.WebStiffener.BottomCornerNotch.UnitValue,
                                     lineLength,
                                     this.WebStiffener.FlangeWidth.UnitValue,
-                                    this.WebStiffener.Thickness.UnitValue);
+                                    this.WebStiffener.TW.UnitValue);
                             }
                         }
                     }
@@ -238,12 +238,12 @@ namespace Csrs.BasicDataModule.ViewModels
                             this.WebStiffener.BottomCornerNotch.UnitValue,
                             lineLength,
                             this.WebStiffener.FlangeWidth.UnitValue,
-                            this.WebStiffener.Thickness.UnitValue);
+                            this.WebStiffener.TW.UnitValue);
                     }
                 }
 
                 // If profile type is plate type then no preview will be shown.
-                if (profileType != StiffenerProfileType.PlateII_Shear1 && profileType != StiffenerProfileType.PlateI_Shear4)
+                if (profileType != Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.PlateII_Shear1 && profileType != Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.PlateI_Shear4)
                 {
                     ////Reset the collection.
                     this.InternalApplication.UnSelectionPointsReset(new double[3]);

@@ -863,6 +863,33 @@ namespace Csrs.BasicDataModule.ViewModels
         public ObservableCollection<Csrs.Common.ComboValues> MSStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
         public ObservableCollection<Csrs.Common.ComboValues> PMAStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
 
+        // The end profile calculation (CalculateStiffenerProperties): the web stiffener entered, the chosen project
+        // and master stiffeners, the flange and bearing stiffeners of a continuous beam, the profiles shown and copied.
+        private StiffenersModel WebStiffener => BitmapValues;
+        private ObservableCollection<object> ProjectDefaultStiffeners => SelectedProjectStiffeners ?? (SelectedProjectStiffeners = new ObservableCollection<object>());
+        private ObservableCollection<object> MasterStiffeners => SelectedItems;
+        private ObservableCollectionExtention<StiffenersModel> ProjectFlangeStiffeners => FlatBarCollection;
+        private ObservableCollectionExtention<StiffenersModel> BearingStiffeners => StiffenersModelEntites;
+        public ObservableCollection<StiffenersModel> DisplayedStiffeners { get; set; }
+        public ObservableCollection<StiffenersModel> LibraryOutput { get; } = new ObservableCollection<StiffenersModel>();
+        public Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType SelectedWebStiffener { get; set; } = Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.Location_6_TO_Web_Stiffener;
+        private ResourceViewport DetailViewBoxElement => m_viewport;
+        public ObservableCollectionExtention<StiffenerOutput> StiffenerOutputs => m_selectedCollection1 ?? (m_selectedCollection1 = new ObservableCollectionExtention<StiffenerOutput>());
+
+        /// <summary>The profile worked out is drawn.</summary>
+        private void PreviewViewport() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section of the profile shown (of the web stiffener where none is) is worked out.</summary>
+        private void CalculateStiffenerProperties(StiffenersModel stiffener, double[] rootPoint, double lineLength, Dictionary<string, object> dimensionPoints)
+        {
+            CalculateUserStiffener(stiffener ?? WebStiffener, rootPoint, lineLength, dimensionPoints);
+        }
+
+        private static class ExceptionHandlingManager
+        {
+            public static void TraceException(Exception exception, EnumCategory category, EnumPriority priority) => ExceptionHandler.LogException(exception, category, priority);
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {
@@ -915,6 +942,27 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The generated model as saved: its dimension points.</summary>
         public static Dictionary<string, object> GetSaveGeneratedModel(this IInternalApplicationInterface calculator) => calculator.DimensionPoints();
 
+        /// <summary>An end profile (isEndProfile) is drawn with its plate; a middle profile without.</summary>
+        public static void EndProfile(this ResourceViewport viewport, bool isEndProfile, StiffenerProfileType profileType) => viewport.SetProfileParameters(isEndProfile, profileType);
+
+        public static void Refresh(this ResourceViewport viewport) => viewport.RefreshViewPort();
+
+        /// <summary>
+        /// An end profile of the type: the web (thickness, depth = the line length) with its flange, the end, cutout and
+        /// top corner radii as the profile's fillet radii; the notches and bottom corner radius are not the calculator's.
+        /// </summary>
+        public static void CalculateProperties(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double endRadius, double cutoutRadius, double topCornerRadius,
+            double topCornerNotch, double hwThreeNotch, double bottomCornerRadius, double bottomCornerNotch, double lineLength, double flangeWidth, double thickness)
+        {
+            calculator.ClearInputs();
+            calculator.SetProfileInput(profileType, thickness, lineLength, flangeWidth, thickness, endRadius, cutoutRadius, topCornerRadius, 90);
+        }
+
+        /// <summary>The profile's root goes back to the point given.</summary>
+        public static void UnSelectionPointsReset(this IInternalApplicationInterface calculator, double[] rootPoint) => calculator.SetStiffenerRootPoint(rootPoint);
+
+        public static void DefineProperties(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
         public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(this DataAttribute<StiffenerProfileType> profileType) => (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType.Value;
 
         public static void DrawStiffenerOnProjectGridView(this ResourceViewport viewport, object profile, StiffenerProfileType profileType, double plateCorrosion, double webCorrosion, bool drawPlate, double[] rootPoint, double rotationAngle, Dictionary<string, object> dimensionPoints)
@@ -922,5 +970,22 @@ namespace Csrs.BasicDataModule.ViewModels
             viewport.SetProfileParameters(drawPlate, profileType);
             viewport.SetProfileShape(profile, profileType, 0, 0, false, rootPoint, rotationAngle, dimensionPoints);
         }
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+
+    /// <summary>The model's profile type as the stiffener calculator names it.</summary>
+    internal static class ViewModelConstants
+    {
+        public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(DataAttribute<StiffenerProfileType> profileType) => profileType.ToStiffenerProfileType();
+
+        /// <summary>Whether a profile is being copied (read back from its bytes).</summary>
+        public static bool IsInFlag { get; private set; }
+
+        public static void IsInFlagActivator(bool on) => IsInFlag = on;
     }
 }

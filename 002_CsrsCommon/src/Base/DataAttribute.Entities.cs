@@ -337,6 +337,10 @@ namespace Csrs.Common.Base
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
 
+        /// <summary>The value in the unit it is shown in (the stiffener library's end profile reads it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T UnitValue => Value;
+
         /// <summary>How a compartment's frame cell is given: 0 by the hold list, else by a frame of the frame table.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int FrameType { get; set; }

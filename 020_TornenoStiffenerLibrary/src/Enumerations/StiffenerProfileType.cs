@@ -34,6 +34,13 @@ namespace Csrs.StiffenerLibrary.Enumerations
 
         JBLB = 14,
 
-        None =15
+        None =15,
+
+        // The end profiles of the stiffener screen: a web or bearing stiffener ending at location 6 or 7, and the shear plates.
+        Location_6_TO_Web_Stiffener,
+        Location_6_TO_Bearing_Stiffener,
+        Location_7_TO_Bearing_Stiffener,
+        PlateI_Shear4,
+        PlateII_Shear1
     }
 }

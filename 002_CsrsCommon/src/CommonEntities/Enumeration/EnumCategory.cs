@@ -116,6 +116,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Database = DataLayer,
         // The stiffener library's exceptions that it catches and shows.
         HandledException = Exception,
-        MethodLog = Function_Trace
+        MethodLog = Function_Trace,
+        Default = General
     }
 }

@@ -178,6 +178,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Tee = BTEE,
         // The multi-section (multi-stiffener) and the custom multi-section (PMA rows) under the screen's names.
         MultiSection = MSTF,
-        CustomMultiSection = PMA
+        CustomMultiSection = PMA,
+        // No end profile (the stiffener screen's name).
+        Nul = None
     }
 }

@@ -184,5 +184,15 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeList => ResourceTypeName;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeName => ProfileTypeName;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Weight => Area;
+        // An end profile (CalculateStiffenerProperties): its end, cutout, top corner and fillet radii, the web height
+        // at the notch, and the corner notches and bottom radius the radii do not hold.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> FilletRadius => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> HwThreeNotch => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerNotch { get; } = new NDataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomCornerRadius { get; } = new NDataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomCornerNotch { get; } = new NDataAttribute<double>();
     }
 }

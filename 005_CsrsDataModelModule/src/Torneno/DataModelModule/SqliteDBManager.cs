@@ -307,6 +307,11 @@ namespace Csrs.DataModelModule
         // The stored form of an object and the object read back from it (a copy), as the stiffener library screen calls them.
         public static byte[] GetTableObject(SqliteDBManager manager, object value) => manager.ObjectToByteArray(value);
         public static object GetObjectFromTable(SqliteDBManager manager, byte[] table, Type objectType) => manager.ByteArrayToObject(table, objectType);
+        public byte[] ConvertObjectToBytes(object value) => ObjectToByteArray(value);
+        public object ConvertByteToObject(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
+        /// <summary>The manager the stiffener library screen copies its profiles with (no database of its own).</summary>
+        public static SqliteDBManager Instance => m_instance ?? (m_instance = new SqliteDBManager());
+        private static SqliteDBManager m_instance;
 
         public byte[] ObjectToByteArray(object _Object)
         {
