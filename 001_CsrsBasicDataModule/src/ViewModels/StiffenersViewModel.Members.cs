@@ -344,18 +344,19 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void SteelMasterOptionsCmd()
         {
+            CalculateSection(BitmapValues, SelectedStiffType);
+        }
+
+        /// <summary>The calculator works out the section of the stiffener, as a profile of the type, from its dimensions.</summary>
+        private void CalculateSection(StiffenersModel stiffener, StiffenerProfileType profileType)
+        {
             var calculator = InternalApplication ?? (InternalApplication = m_unityContainer.Resolve<Csrs.StiffenerLibrary.IInternalApplicationInterface>("StiffenerCalculatorAPI"));
             calculator.ClearInputs();
-            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)SelectedStiffType,
-                BitmapValues.TW.Value, BitmapValues.DW.Value, BitmapValues.BF.Value, BitmapValues.TF.Value,
-                BitmapValues.R1.Value, BitmapValues.R2.Value, BitmapValues.R3.Value, BitmapValues.Theta.Value);
+            calculator.SetProfileInput((Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType,
+                stiffener.TW.Value, stiffener.DW.Value, stiffener.BF.Value, stiffener.TF.Value,
+                stiffener.R1.Value, stiffener.R2.Value, stiffener.R3.Value, stiffener.Theta.Value);
             calculator.CalculateStiffenerProperties();
-            double[] properties;
-            calculator.GetStiffenerProperties(out properties);
-            // The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.
-            BitmapValues.Area.Value = properties[0];
-            BitmapValues.NeutralAxis.Value = properties[4];
-            BitmapValues.MomentOfInertia.Value = properties[6];
+            SetSectionProperties(stiffener);
         }
 
         /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
@@ -624,5 +625,367 @@ namespace Csrs.BasicDataModule.ViewModels
     internal static class EnumDescriptionConverter
     {
         public static string GetEnumDescription(Enum value) => Csrs.Common.Extensions.GetDescription(value);
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using Csrs.BasicDataModule.Views;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities;
+    using Csrs.Common.CommonEntities.Enumeration;
+    using Csrs.DataModelEntities.Model.Resources;
+    using Csrs.DataModel.Entities;
+    using Csrs.Modeler.Sketcher;
+    using Csrs.StiffenerLibrary;
+    using StiffenerProfileType = Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType;
+
+    /// <summary>
+    /// The plate and corrosion input (PlateAndCorrosionInputs, ExecuteCalc, RenderStiffenerGraphics):
+    /// its row, the period and views the drawing follows, and the parts of the selected stiffener
+    /// each corrosion must stay under.
+    /// </summary>
+    public partial class StiffenersViewModel
+    {
+        public ObservableCollectionExtention<StiffenerOutput> StiffenerOutput => m_plateAndCorrosionCollection ?? (m_plateAndCorrosionCollection = new ObservableCollectionExtention<StiffenerOutput>());
+        private ObservableCollectionExtention<StiffenerOutput> StiffenerDataGridOutput => StiffenerOutput;
+        public bool PlateAndCorrosionVisible { get; set; }
+        /// <summary>The key of the message a rejected corrosion or angle shows.</summary>
+        public string WarningMessage { get => m_errmsg; set { m_errmsg = value; OnPropertyChanged("WarningMessage"); } }
+        /// <summary>The period the screen shows ("Actual": the project's stiffeners as built, drawn with their plate).</summary>
+        public string SelectedRMPeriod { get; set; } = "Actual";
+        private ResourceViewport ProjectOuterGridView => m_viewport;
+        public bool ActualOuterGridView { get; set; }
+        public bool MasterOuterGridView { get; set; }
+        private StiffenerPortions SelectedStiffenersTab => new StiffenerPortions(m_SelectedStiffener ?? BitmapValues);
+
+        /// <summary>Angle bars and bulbs are drawn from the row's three corrosions.</summary>
+        private void SAngleBarlot()
+        {
+            InternalApplication.SheerBrdtThk(StiffenerOutput[0].WebCorrosion.Value, StiffenerOutput[0].FlangeCorrosion.Value, StiffenerOutput[0].PlateCorrosion.Value);
+        }
+
+        private void SBulbPlate()
+        {
+            SAngleBarlot();
+        }
+
+        /// <summary>The drawing of the stiffener (its Z-axis view) shows the accepted values.</summary>
+        private void ExecuteUpdateValuesOnZAxisView()
+        {
+            ProjectOuterGridView?.RefreshViewPort();
+        }
+
+        // The multi-stiffener drawn in its actual shape (MultistiffenerPropertiesInActualShape): the editor's
+        // plate row, the master multi-stiffeners, the one being entered, the project library and its view.
+        public ObservableCollection<StiffenerEditorStructure> StiffenerEditorStructureOutput { get; } = new ObservableCollection<StiffenerEditorStructure>();
+        private ObservableCollectionExtention<StiffenersModel> Stage2ResourceMSModels => LibraryList;
+        private MultiStiffenerModel MsModel => m_MultiStiffenerModel;
+        private StiffenersViewModel Model => this;
+        private StiffenersViewModel FullModel => this;
+        public StiffenerGraphicsView MultistiffenerGraphicsView { get => GraphicsView; set => GraphicsView = value; }
+
+        /// <summary>A busy dialog is up while the shape is worked out.</summary>
+        private void IsDialogOpen(bool open) => IsProgress = open;
+
+        /// <summary>The screen's other views take no input while the shape is worked out.</summary>
+        private void DisableDockableView(bool disable) => BtnEnableDisableDissable(!disable);
+
+        /// <summary>The shape is worked out: the dialog closes and the views take input again.</summary>
+        private void SetCommonProperties()
+        {
+            IsDialogOpen(false);
+            DisableDockableView(false);
+        }
+
+        /// <summary>The message a failed shape shows.</summary>
+        private void SetPropertyValue(string key) => WarningMessage = key;
+
+        /// <summary>The calculator's section properties of the multi-stiffener go to its stiffener of the project library.</summary>
+        private void StiffPlateResultProperties(StiffenersModel stiffener, double[] plateBearingOnXYZ, double plateBearingOn, Dictionary<string, object> savedModel)
+        {
+            if (stiffener != null)
+                SetSectionProperties(stiffener);
+        }
+
+        /// <summary>The calculator's results: [0] area, [4] the neutral axis height (YBar), [6] Iy.</summary>
+        private void SetSectionProperties(StiffenersModel stiffener)
+        {
+            double[] properties;
+            InternalApplication.GetStiffenerProperties(out properties);
+            stiffener.Area.Value = properties[0];
+            stiffener.NeutralAxis.Value = properties[4];
+            stiffener.MomentOfInertia.Value = properties[6];
+        }
+
+        /// <summary>The multi-stiffener editor's model row: its identity and its plate.</summary>
+        public class StiffenerEditorStructure
+        {
+            public double? ModelId { get; set; }
+            public double? RevisionNumber { get; set; }
+            public double? HistoryId { get; set; }
+            public double? PlateLength { get; set; }
+            public double? PlateWidth { get; set; }
+            public double? PlateThickness { get; set; }
+        }
+
+        private static class ExceptionHandler
+        {
+            public static void LogException(Exception exception, EnumCategory category, EnumPriority priority) => Csrs.Common.Logger.LogManager.LogException(exception, category, priority);
+        }
+
+        // The Edit/Input and Actual radio buttons (ExecuteRadioButtonSelection): the mode shown, which panels
+        // show, the user-defined rows, the project stiffener and its property row, the location and distance.
+        public int CurrentStiffenerLocation { get; set; }
+        public double CurrentDistance { get; set; } = 530;
+        public bool IsSubdividedPanel { get; set; }
+        public bool IsMultipleStiffeners { get; set; }
+        public bool IsMain { get; set; }
+        public bool IsConventional { get; set; }
+        public bool IsDividePanelVisibility { get; set; }
+        public bool IsPMAVisibility { get; set; }
+        public bool IsGroup1Visibility { get; set; } = true;
+        public bool IsViewFromDataGrid { get; set; }
+        public bool IsTeStiffenerHeightEnabled { get; set; }
+        public bool IsTeStiffenerLengthEnabled { get; set; }
+        /// <summary>The user-defined rows differ from the stiffener compared with: they are entered again.</summary>
+        public bool ComparisionFlag { get; set; }
+        public string StackString { get => SelectedMode; set => SelectedMode = value; }
+        public string ComboString { get; set; }
+        public object CurrentPropertyItem { get => SelectedStiffenerPanel; set => SelectedStiffenerPanel = value; }
+        private StiffenersViewModel DC => this;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerDataset => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerLibraryDataset => StiffenersModelEntites;
+        private ObservableCollectionExtention<StiffenersModel> UserDefinedDataSet => SelectedStiffenerCollection;
+        private ObservableCollectionExtention<StiffenerOutput> StiffenersResult => StiffenerOutput;
+        /// <summary>The choices of the profile's dropdown (the stiffeners of the project library, or the tapered/torus forms).</summary>
+        public ObservableCollection<string> DropdownItems { get; } = new ObservableCollection<string>();
+
+        /// <summary>The property grid takes input for the item.</summary>
+        private void EnablePropertyGrid(object item)
+        {
+            CurrentPropertyItem = item;
+            IsGridBtnEnabled = true;
+        }
+
+        /// <summary>A tee takes a height, a tapered stiffener a height and a length; in Edit mode nothing is worked out.</summary>
+        private void CalculateFieldState(StiffenerProfileType profileType, string mode)
+        {
+            IsTeStiffenerHeightEnabled = mode != "Edit" && (profileType == StiffenerProfileType.Tee || profileType == StiffenerProfileType.Tapered);
+            IsTeStiffenerLengthEnabled = mode != "Edit" && profileType == StiffenerProfileType.Tapered;
+        }
+
+        private void ClearStiffenerErrors()
+        {
+            DWErrorMsg = TWErrorMsg = B1aErrorMsg = T1ErrorMsg = null;
+        }
+
+        private void ClearErrorsForStiffenerTapered()
+        {
+            ClearStiffenerErrors();
+            WarningMessage = null;
+        }
+
+        /// <summary>The user-defined grid starts again with one empty row.</summary>
+        private void ResetUserDefinedGridFields()
+        {
+            StiffenersModelEntites.Clear();
+            AddUserDefinedEmptyRow();
+        }
+
+        /// <summary>The user-defined rows take their generated descriptions again.</summary>
+        private void ValidateUserDefiendGridOtherThanTaperedProfiles() => UpdateFileDescription();
+
+        private void RefreshDropdownItems()
+        {
+            DropdownItems.Clear();
+            foreach (StiffenersModel stiffener in ProjectStiffenerCollection)
+                DropdownItems.Add(stiffener.Designation);
+        }
+
+        private void ChangeTaperedDropdownItems() => SetDropdownItems(StiffenerProfileType.Tapered);
+
+        private void ChangeTorusEllipsoidalDropdownItems() => SetDropdownItems(StiffenerProfileType.TorusEllipsoidal);
+
+        /// <summary>The dropdown lists the project's stiffeners of the profile type.</summary>
+        private void SetDropdownItems(StiffenerProfileType profileType)
+        {
+            DropdownItems.Clear();
+            foreach (StiffenersModel stiffener in ProjectStiffenerCollection.Where(p => p.ProfileType.Value == profileType))
+                DropdownItems.Add(stiffener.Designation);
+        }
+
+        /// <summary>The section of the project stiffener is worked out by the calculator from its dimensions.</summary>
+        private void CalculateUserStiffener(StiffenersModel stiffener, double[] rootPoint, double angle, Dictionary<string, object> dimensionPoints)
+        {
+            CalculateSection(stiffener, stiffener.ProfileType.Value);
+        }
+
+        /// <summary>The profile type a stiffener's description names (GenerateDescription: " FB" a flat bar, " T" a tee, "PMA" a PMA).</summary>
+        private static class StiffenerDataCommonMethods
+        {
+            public static StiffenerProfileType ProfileType(string name)
+            {
+                if (name.EndsWith(" FB")) return StiffenerProfileType.FLAT;
+                if (name.EndsWith(" T")) return StiffenerProfileType.BTEE;
+                return name.Contains("PMA") ? StiffenerProfileType.PMA : StiffenerProfileType.None;
+            }
+
+            /// <summary>The smallest stiffener: an empty new one.</summary>
+            public static StiffenersModel MinCurrentModel() => StiffenersModel.GetNewStiffenerFlat();
+        }
+
+        // The type choice (LoadBitmapForType): the row the tooltip points at, the new resource, the profile
+        // tables it empties, which panels and tables take input, the picture, and the component choices.
+        public int ToolTipElementId { get; set; }
+        public object DataObject { get; set; }
+        public bool Stiff { get; set; }
+        public bool PMADummyStiffeners { get; set; }
+        public ObservableCollectionExtention<StiffenersModel> StiffenerProfileCollection => StiffenersModelEntites;
+        public ObservableCollectionExtention<StiffenersModel> AngleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> ChannelBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> SingleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
+        public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => m_MultiStiffenerModel.FlatBarCollection;
+        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> StiffenersCollection => ProjectStiffenerCollection;
+        private StiffenersModel EditedStiffenersData => BitmapValues;
+        public bool FlatBarAccess { get; set; }
+        public bool AngleBarAccess { get; set; }
+        public bool ChannelBarAccess { get; set; }
+        public string ImageName { get; set; }
+        public bool IsStiffenerVisible { get; set; }
+        public bool IsHullStiffenerVisible { get; set; }
+        public bool IsCustomMultiSectionDynamicGridPanelVisible { get; set; }
+        public bool HideSectionButton { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> MSStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+        public ObservableCollection<Csrs.Common.ComboValues> PMAStiffenerComboCollection { get; } = new ObservableCollection<Csrs.Common.ComboValues>();
+
+        // The end profile calculation (CalculateStiffenerProperties): the web stiffener entered, the chosen project
+        // and master stiffeners, the flange and bearing stiffeners of a continuous beam, the profiles shown and copied.
+        private StiffenersModel WebStiffener => BitmapValues;
+        private ObservableCollection<object> ProjectDefaultStiffeners => SelectedProjectStiffeners ?? (SelectedProjectStiffeners = new ObservableCollection<object>());
+        private ObservableCollection<object> MasterStiffeners => SelectedItems;
+        private ObservableCollectionExtention<StiffenersModel> ProjectFlangeStiffeners => FlatBarCollection;
+        private ObservableCollectionExtention<StiffenersModel> BearingStiffeners => StiffenersModelEntites;
+        public ObservableCollection<StiffenersModel> DisplayedStiffeners { get; set; }
+        public ObservableCollection<StiffenersModel> LibraryOutput { get; } = new ObservableCollection<StiffenersModel>();
+        public Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType SelectedWebStiffener { get; set; } = Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.Location_6_TO_Web_Stiffener;
+        private ResourceViewport DetailViewBoxElement => m_viewport;
+        public ObservableCollectionExtention<StiffenerOutput> StiffenerOutputs => m_selectedCollection1 ?? (m_selectedCollection1 = new ObservableCollectionExtention<StiffenerOutput>());
+
+        /// <summary>The profile worked out is drawn.</summary>
+        private void PreviewViewport() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section of the profile shown (of the web stiffener where none is) is worked out.</summary>
+        private void CalculateStiffenerProperties(StiffenersModel stiffener, double[] rootPoint, double lineLength, Dictionary<string, object> dimensionPoints)
+        {
+            CalculateUserStiffener(stiffener ?? WebStiffener, rootPoint, lineLength, dimensionPoints);
+        }
+
+        private static class ExceptionHandlingManager
+        {
+            public static void TraceException(Exception exception, EnumCategory category, EnumPriority priority) => ExceptionHandler.LogException(exception, category, priority);
+        }
+
+        /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
+        private class StiffenerPortions
+        {
+            public StiffenerPortions(StiffenersModel stiffener)
+            {
+                PortionOne = stiffener.TF.Value;
+                PortionTwo = stiffener.TF.Value / 2;
+                PortionThree = stiffener.TW.Value;
+            }
+
+            public double? PortionOne { get; }
+            public double? PortionTwo { get; }
+            public double? PortionThree { get; }
+        }
+    }
+
+    /// <summary>The drawing steps the stiffener screen asks of the calculator and of its viewport.</summary>
+    internal static class StiffenerDrawingSteps
+    {
+        /// <summary>A fresh drawing: the calculator forgets the profile drawn before.</summary>
+        public static void ClearCanvas(this IInternalApplicationInterface calculator) => calculator.ClearInputs();
+
+        /// <summary>The plate under the stiffener: its width and thickness.</summary>
+        public static void DrawGridViewBorderLine(this IInternalApplicationInterface calculator, double width, double thickness) => calculator.SetBeff(width, thickness);
+
+        /// <summary>The web, flange and plate corrosions taken off the section.</summary>
+        public static void SheerBrdtThk(this IInternalApplicationInterface calculator, double webCorrosion, double flangeCorrosion, double plateCorrosion) => calculator.SetCorrosion(webCorrosion, flangeCorrosion, plateCorrosion);
+
+        /// <summary>The profile drawn in the viewport, with its plate where drawPlate is on.</summary>
+        public static void CreateNewModel(this IInternalApplicationInterface calculator) => calculator.InitializeMultiStiffener();
+
+        /// <summary>A longitudinal of the multi-stiffener: its profile, flange and web, flange up where hasTop, rooted at the offset.</summary>
+        public static void AddCustomLongitudinal(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double width, double totalHeight, double webHeight, double webThickness,
+            double topFlangeWidth, double topFlangeThickness, double bottomFlangeWidth, double bottomFlangeThickness, double tFlangeWidth, double tFlangeThickness, bool hasTop, bool isCustomShape, double[] offset)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(profileType, webThickness, webHeight, topFlangeWidth, topFlangeThickness, 0, 0, 0, bottomFlangeWidth, flangeDirection: hasTop, stiffenerRoot: offset);
+        }
+
+        /// <summary>The point the plate bears on: the top of the stiffeners' web.</summary>
+        public static void GetPlateBearingOnPoint(this IInternalApplicationInterface calculator, double[] point)
+        {
+            double[] webTop;
+            calculator.StiffenerWebTopPoint(out webTop);
+            Array.Copy(webTop, point, Math.Min(webTop.Length, point.Length));
+        }
+
+        /// <summary>The section properties of the multi-stiffener on its plate.</summary>
+        public static void Bsor(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        /// <summary>The generated model as saved: its dimension points.</summary>
+        public static Dictionary<string, object> GetSaveGeneratedModel(this IInternalApplicationInterface calculator) => calculator.DimensionPoints();
+
+        /// <summary>An end profile (isEndProfile) is drawn with its plate; a middle profile without.</summary>
+        public static void EndProfile(this ResourceViewport viewport, bool isEndProfile, StiffenerProfileType profileType) => viewport.SetProfileParameters(isEndProfile, profileType);
+
+        public static void Refresh(this ResourceViewport viewport) => viewport.RefreshViewPort();
+
+        /// <summary>
+        /// An end profile of the type: the web (thickness, depth = the line length) with its flange, the end, cutout and
+        /// top corner radii as the profile's fillet radii; the notches and bottom corner radius are not the calculator's.
+        /// </summary>
+        public static void CalculateProperties(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double endRadius, double cutoutRadius, double topCornerRadius,
+            double topCornerNotch, double hwThreeNotch, double bottomCornerRadius, double bottomCornerNotch, double lineLength, double flangeWidth, double thickness)
+        {
+            calculator.ClearInputs();
+            calculator.SetProfileInput(profileType, thickness, lineLength, flangeWidth, thickness, endRadius, cutoutRadius, topCornerRadius, 90);
+        }
+
+        /// <summary>The profile's root goes back to the point given.</summary>
+        public static void UnSelectionPointsReset(this IInternalApplicationInterface calculator, double[] rootPoint) => calculator.SetStiffenerRootPoint(rootPoint);
+
+        public static void DefineProperties(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(this DataAttribute<StiffenerProfileType> profileType) => (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType.Value;
+
+        public static void DrawStiffenerOnProjectGridView(this ResourceViewport viewport, object profile, StiffenerProfileType profileType, double plateCorrosion, double webCorrosion, bool drawPlate, double[] rootPoint, double rotationAngle, Dictionary<string, object> dimensionPoints)
+        {
+            viewport.SetProfileParameters(drawPlate, profileType);
+            viewport.SetProfileShape(profile, profileType, 0, 0, false, rootPoint, rotationAngle, dimensionPoints);
+        }
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+
+    /// <summary>The model's profile type as the stiffener calculator names it.</summary>
+    internal static class ViewModelConstants
+    {
+        public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(DataAttribute<StiffenerProfileType> profileType) => profileType.ToStiffenerProfileType();
+
+        /// <summary>Whether a profile is being copied (read back from its bytes).</summary>
+        public static bool IsInFlag { get; private set; }
+
+        public static void IsInFlagActivator(bool on) => IsInFlag = on;
     }
 }
