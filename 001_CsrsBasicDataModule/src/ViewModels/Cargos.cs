@@ -39,5 +39,9 @@ namespace Csrs.BasicDataModule.ViewModels
         public int Frame_To => EndFrame;
         public int Header_id => StartFrame;
         public int Footer_id => EndFrame;
+
+        /// <summary>The deck's height at the hold's bulkheads (the moulded depth, m), and the hold's number as a new compartment row matches it with a bulkhead.</summary>
+        public double DeckHead { get; set; }
+        public int ShipTypeId => Id;
     }
 }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Enumeration = Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -31,17 +32,17 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (SelectedTabIndex == 0)
                 {
                     SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Cargo, CargoTab));
-                    SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Heatedcargo, "Heated Cargo"));
+                    SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.HeatedCargo, "Heated Cargo"));
                     return;
                 }
             }
             // Tabs 1 and 2 get the same choices whatever the project type.
             if (SelectedTabIndex == 1)
             {
-                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.SeaBallast, BallastTab));
+                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Ballast, BallastTab));
                 SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.FuelOil, "Fuel/Lube Oil"));
-                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Freshwater, "Fresh Water"));
-                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Heatedfueloil, "Heated Fuel Oil"));
+                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.FreshWater, "Fresh Water"));
+                SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.HeatedFuelOil, "Heated Fuel Oil"));
                 SelectedBallastCargoCollection.Add(new KeyValuePair<Enumeration.Contenttype, string>(Enumeration.Contenttype.Other, "Other"));
                 return;
             }
@@ -80,7 +81,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // as calculated instead.
                 comptInfo.LongitudinalStartLocation.InputType = Enumeration.EnumInputType.Posted;
                 comptInfo.CompartmentClass.Value = Enumeration.CompartmentType.Private;
-                comptInfo.CargoOrSeaBallast.Value = Enumeration.ContentType.NONE;
+                comptInfo.CargoOrSeaBallast.Value = Enumeration.ContentType.None;
                 comptInfo.BWECALMethod.Value = Enumeration.BWEMethodType.Simplified;
                 // Bending limits start at 25, product density at 1.025 and the frame spacing
                 // factor at 0.9; ballast density starts at 0.
@@ -105,7 +106,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     comptInfo.DeckHdAtTwinBhdFore = iDList.First(args.IsCargoInBulkhead).DeckHead;
                     if (ModelParameters.ProjectType == Enumeration.ShipType.Newbuild)
                     {
-                        var bulkHeadInfo = BulkHeadModel.BulkheadInformationModel.FirstOrDefault(p => p.BulkHeadType.Value == Enumeration.BulkHeadType.CenterlineLongitudinalBulkhead);
+                        var bulkHeadInfo = BulkHeadModel.BulkheadInformationModel.FirstOrDefault(p => p.TypeOfBulkHead.Value == Enumeration.BulkHeadType.CenterlineLongitudinalBulkhead);
                         // The compartment becomes a centre tank only when a centreline
                         // longitudinal bulkhead exists and its ship type ID matches the selected
                         // entry. FirstOrDefault can return null here, so the entry must exist.
@@ -116,7 +117,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     // one.
                     if (ModelParameters.ProjectType == Enumeration.ShipType.Conversion)
                     {
-                        var bulkHeadInfo = BulkHeadModel.BHDInformationDHOTModel.FirstOrDefault(p => p.BulkHeadType.Value == Enumeration.BulkHeadType.CenterlineLongitudinalBulkhead);
+                        var bulkHeadInfo = BulkHeadModel.BHDInformationDHOTModel.FirstOrDefault(p => p.TypeOfBulkHead.Value == Enumeration.BulkHeadType.CenterlineLongitudinalBulkhead);
                         if (bulkHeadInfo != null && bulkHeadInfo.ShipTypeId.Value == iDList.FirstOrDefault(args.IsCargoOfBulkhead).ShipTypeId)
                         {
                             b = true;
@@ -125,7 +126,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     if (b == true)
                     {
-                        comptInfo.CompartmentType.Value = Enumeration.Compartmenttype.CenterTank;
+                        comptInfo.Compartmenttype.Value = Enumeration.Compartmenttype.CENTER_TANK;
                     }
                 }
                 // Post-add actions run before the compartment joins the list, so they see the list
@@ -139,7 +140,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 Utility.SetSpacingValues(comptInfo.CompartmentGridRow, comptInfo.StructureElement);
                 // The compartment type is marked user defined only at the end, after
                 // AssignTankType and the centre tank check have set its value.
-                comptInfo.CompartmentType.InputType = Enumeration.EnumInputType.UserDefined;
+                comptInfo.Compartmenttype.InputType = Enumeration.EnumInputType.UserDefined;
                 return;
             }
             var newCompt = CompartmentDetailData.NewCompartment();
@@ -152,10 +153,10 @@ namespace Csrs.BasicDataModule.ViewModels
             newCompt.CompartmentBWEAndContents = new ObservableCollection<KeyValuePair<Enumeration.ContentType, string>>();
             newCompt.LongitudinalStartLocation.InputType = Enumeration.EnumInputType.Calculated;
             newCompt.CompartmentClass.Value = Enumeration.CompartmentType.Private;
-            newCompt.CargoOrSeaBallast.Value = Enumeration.ContentType.NONE;
+            newCompt.CargoOrSeaBallast.Value = Enumeration.ContentType.None;
             newCompt.BWECALMethod.Value = Enumeration.BWEMethodType.Simplified;
             // In this path the compartment type stays posted rather than user defined.
-            newCompt.CompartmentType.InputType = Enumeration.EnumInputType.Posted;
+            newCompt.Compartmenttype.InputType = Enumeration.EnumInputType.Posted;
             AssignTankType(newCompt);
             if (args.bulkHeadID != 0)
             {
@@ -182,35 +183,35 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 case 0:
                     {
-                        compInfo.TankType.Value = Enumeration.CompartmentTankType.SeaBallastCargo;
+                        compInfo.CompartmentTankType.Value = Enumeration.CompartmentTankType.BALLAST_CARGO;
                         // On tab 0, dry-to-dry conversions get GB3C instead of Cargo.
                         if (ModelParameters.ProjectType == Enumeration.ShipType.ConvDryDry)
                         {
-                            compInfo.CompartmentType.Value = Enumeration.Compartmenttype.GB3C;
+                            compInfo.Compartmenttype.Value = Enumeration.Compartmenttype.GB3C;
                         }
                         else
                         {
-                            compInfo.CompartmentType.Value = Enumeration.Compartmenttype.Cargo;
+                            compInfo.Compartmenttype.Value = Enumeration.Compartmenttype.CargoTank;
                         }
                         compInfo.SeaBallastORCargo.Value = Enumeration.Contenttype.Cargo;
                         return;
                     }
                 case 1:
                     {
-                        compInfo.TankType.Value = Enumeration.CompartmentTankType.FuelOil;
-                        compInfo.CompartmentType.Value = Enumeration.Compartmenttype.WingTank12;
+                        compInfo.CompartmentTankType.Value = Enumeration.CompartmentTankType.Fuel_Tank;
+                        compInfo.Compartmenttype.Value = Enumeration.Compartmenttype.WingTank12;
                         compInfo.SeaBallastORCargo.Value = Enumeration.Contenttype.None;
                         // Position is reset to None on tabs 1 and 2; on tab 0 it is set only by
                         // AssignTankPostion.
-                        compInfo.CompartmentPosition.Value = Enumeration.CompartmentPosition.None;
+                        compInfo.CompartmentPosition.Value = Enumeration.CompartmentPosition.NotApplicable;
                         return;
                     }
                 case 2:
                     {
-                        compInfo.TankType.Value = Enumeration.CompartmentTankType.Other;
-                        compInfo.CompartmentType.Value = Enumeration.Compartmenttype.WingTank12;
+                        compInfo.CompartmentTankType.Value = Enumeration.CompartmentTankType.Other;
+                        compInfo.Compartmenttype.Value = Enumeration.Compartmenttype.WingTank12;
                         compInfo.SeaBallastORCargo.Value = Enumeration.Contenttype.None;
-                        compInfo.CompartmentPosition.Value = Enumeration.CompartmentPosition.None;
+                        compInfo.CompartmentPosition.Value = Enumeration.CompartmentPosition.NotApplicable;
                         return;
                     }
             }

@@ -60,7 +60,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 foreach (CargoHold hold in m_bulkheadFrameTableModel.BHDInfo.CHCollection)
                 {
                     iDList.Add(new Cargos { Id = iDList.Count + 1, PatranID = hold.HoldId.Value, CargoTank = hold.CargoName.Value,
-                        StartFrame = hold.StartFrame.Value ?? 0, EndFrame = hold.EndFrame.Value ?? 0 });
+                        StartFrame = hold.StartFrame.Value ?? 0, EndFrame = hold.EndFrame.Value ?? 0, DeckHead = m_PrincipleParticularsModel?.MouldedDepth.Value ?? 0 });
                 }
             }
         }
@@ -291,6 +291,78 @@ namespace Csrs.BasicDataModule.ViewModels
                 return;
             m_compartmentInformationModel.Compartments[rowIndex].ValidateData();
             m_compartmentInformationModel.IsCompartmentInfoDirty = true;
+        }
+
+        /// <summary>The contents a new row of the tab shown may hold (cargo, ballast and the other liquids, or dry and void).</summary>
+        public ObservableCollection<KeyValuePair<Contenttype, string>> SelectedBallastCargoCollection { get; } = new ObservableCollection<KeyValuePair<Contenttype, string>>();
+
+        /// <summary>The ship a new row belongs to (its principal particulars).</summary>
+        private PrincipleParticularsModel ShipParameters => m_PrincipleParticularsModel;
+
+        /// <summary>
+        /// The kind of project the new rows are made for: an existing ship's project is a conversion,
+        /// any other a newbuild (the program makes no dry-to-dry conversion project).
+        /// </summary>
+        private static class ModelParameters
+        {
+            public static ShipType ProjectType =>
+                GlobalVariables.Stage1ShipMode == ShipModeTypes.Existing ? ShipType.Conversion : ShipType.Newbuild;
+        }
+
+        /// <summary>A new compartment row.</summary>
+        private static class CompartmentDetailData
+        {
+            public static CompartmentInformation NewCompartment() => new CompartmentInformation();
+        }
+
+        /// <summary>The project's bulkheads, of the single and of the double hull oil tanker bulkhead tables.</summary>
+        private static class BulkHeadModel
+        {
+            public static IEnumerable<BulkheadInformation> BulkheadInformationModel => ModelManager.BulkheadInformation;
+
+            public static IEnumerable<BHDInformationDHOT> BHDInformationDHOTModel =>
+                Csrs.DataModelModule.ModelManager.GetBulkheadInformation()?.BhdDHOTInfoColl ?? Enumerable.Empty<BHDInformationDHOT>();
+        }
+
+        /// <summary>The hold (bulkhead) a new row is added at (0: none), and the ID list entry of that hold.</summary>
+        private sealed class BulkheadArgs
+        {
+            public int bulkHeadID;
+
+            public bool IsCargoInBulkhead(Cargos cargo) => cargo.BulkHeadId == bulkHeadID;
+
+            public bool IsCargoInBulkheadById(Cargos cargo) => IsCargoInBulkhead(cargo);
+
+            public bool IsCargoOfBulkhead(Cargos cargo) => IsCargoInBulkhead(cargo);
+
+            public bool IsCargoBulkheadMatch(Cargos cargo) => IsCargoInBulkhead(cargo);
+        }
+
+        /// <summary>The steps a new row's frames take from the ship's structure.</summary>
+        private static class Utility
+        {
+            /// <summary>The row's aft and fore ends (m) at its first and last frames of the frame table, where it has them.</summary>
+            public static void SetSpacingValues(CompartmentInformation row, FrameTableModel frameTable)
+            {
+                FrameLocation start = frameTable?.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == row.StartFrame.Value);
+                FrameLocation end = frameTable?.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == row.EndFrame.Value);
+                if (start != null)
+                    row.Lmin.Value = start.DistanceFromAE.Value;
+                if (end != null)
+                    row.Lmax.Value = end.DistanceFromAE.Value;
+            }
+        }
+
+        /// <summary>A new row takes its side (port, starboard or centre) from its name before it joins the list.</summary>
+        private void ActionAfterAddingAnewCompartment(CompartmentInformation compartment) => AssignTankPostion(compartment);
+
+        /// <summary>A new row added at a hold takes that hold's name (the ID list entry of its bulkhead).</summary>
+        private void AddItemBhdCollection(int compartmentId)
+        {
+            CompartmentInformation compartment = m_compartmentInformationModel.CompInfoColl.FirstOrDefault(c => c.CompartmentID.Value == compartmentId);
+            Cargos hold = compartment == null ? null : iDList.FirstOrDefault(c => c.BulkHeadId == compartment.BulkHeadId.Value);
+            if (hold != null)
+                compartment.BulkHeadName = hold.BulkHeadName;
         }
     }
 }

@@ -80,6 +80,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Estimated,
         // A ballast compartment, as the compartment screen's item check names it.
         [Localize("None")] Ballast,
+        // The kinds the compartment screen gives a new cargo row of a dry-to-dry conversion, and a new ballast or spaces row.
+        [Localize("None")] GB3C, [Localize("None")] WingTank12,
         // The tank detection's name of the external tank (the shell, compartment 1).
         ExternalShell = ExternalTank
     }

@@ -174,6 +174,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Potable, [Localize("None")] Both,
         // The ore/bulk/oil carrier, whose single-hull cargo tabs list centre compartments.
         [Localize("None")] OBO,
+        // The kinds of project the compartment screen adds rows for: a newbuild, a conversion, a dry-to-dry conversion.
+        [Localize("None")] Newbuild, [Localize("None")] Conversion, [Localize("None")] ConvDryDry,
         // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
         [Localize("None")]
         DoubleHullOilTanker = DHOT,

@@ -295,6 +295,8 @@ namespace Csrs.DataModel.Entities
         public static int GetIdFrameNumber(BHDInformationDHOT info) => info.FrameNumber.Value;
         public static string GetBhdIdentifier(BHDInformationDHOT info) => info.BulkHeadName.Value;
         public static int? GetIdBhdID(BHDInformationDHOT info) => info.BulkHeadID.Value;
+        /// <summary>The bulkhead's number as the compartment screen matches it with a hold's.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> ShipTypeId => BulkHeadID;
 
         /// <summary>
         /// The bulkhead's stringers, their number, whether the bulkhead takes part in the analysis

@@ -557,5 +557,7 @@ namespace Csrs.DataModel.Entities
         public static int GetIdBhdFrameNumber(BulkheadInformation info) => info.FrameNumber.Value;
         public static string GetBhdIdentifier(BulkheadInformation info) => info.BulkHeadInfo.Value;
         public static int? GetIdBhdID(BulkheadInformation info) => info.BulkHeadID.Value;
+        /// <summary>The bulkhead's number as the compartment screen matches it with a hold's.</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> ShipTypeId => BulkHeadID;
 }
 }

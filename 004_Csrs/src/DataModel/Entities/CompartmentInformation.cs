@@ -1510,5 +1510,29 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<double> ReliefValvePressure => Ppv;
         [JsonIgnore] public DataAttribute<double> TankTop => ZTop;
         [JsonIgnore] public NDataAttribute<int> CargoHoldNumber => BulkHeadId;
+        /// <summary>A new row as the compartment screen fills it: the ship it belongs to, the row itself (the grid's) and the
+        /// compartment it stands for, its content choices, its aft end, class, content, BWE method, density and the hold
+        /// (bulkhead) it is listed against; the bending limits, sea ballast or cargo content, ballast density, frame spacing
+        /// factor and deck height at that bulkhead it starts with; its name with the side marker "(P)", "(S)" or "(C)".</summary>
+        private DataAttribute<double> m_pointSSBending, m_bendingLimitCDF, m_ballastDensity, m_frameSpaceCorrFac;
+        private DataAttribute<Contenttype> m_seaBallastORCargo;
+        [JsonIgnore] public PrincipleParticularsModel ShipParameters { get; set; }
+        [JsonIgnore] public CompartmentInformation CompartmentGridRow => this;
+        [JsonIgnore] public CompartmentInformation Compartment { get; set; }
+        [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> CompartmentBWEAndContents { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        [JsonIgnore] public DataAttribute<double> LongitudinalStartLocation => Lmin;
+        [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentClass => CompartmentType;
+        [JsonIgnore] public NDataAttribute<ContentType> CargoOrSeaBallast => ContentType;
+        [JsonIgnore] public DataAttribute<BWEMethodType> BWECALMethod => BWEMethod;
+        [JsonIgnore] public NDataAttribute<double> ProductDensity => Density;
+        [JsonIgnore] public NDataAttribute<int> TwinBhdFore => BulkHeadId;
+        [JsonIgnore] public DataAttribute<string> CompartmentAbbreviation => CompartmentName;
+        [JsonIgnore] public DataAttribute<double> PointSSBending => m_pointSSBending ?? (m_pointSSBending = RegisterNewProperty<double>("PointSSBending", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BendingLimitCDF => m_bendingLimitCDF ?? (m_bendingLimitCDF = RegisterNewProperty<double>("BendingLimitCDF", null, null, false));
+        [JsonIgnore] public DataAttribute<Contenttype> SeaBallastORCargo => m_seaBallastORCargo ?? (m_seaBallastORCargo = RegisterNewProperty<Contenttype>("SeaBallastORCargo", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BallastDensity => m_ballastDensity ?? (m_ballastDensity = RegisterNewProperty<double>("BallastDensity", null, null, false));
+        [JsonIgnore] public DataAttribute<double> FrameSpaceCorrFac => m_frameSpaceCorrFac ?? (m_frameSpaceCorrFac = RegisterNewProperty<double>("FrameSpaceCorrFac", null, null, false));
+        [JsonIgnore] public double DeckHdAtTwinBhdFore { get; set; }
+        [JsonIgnore] public FrameTableModel StructureElement => FrameTableModel.Instance;
     }
 }

@@ -173,7 +173,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the data-model entities use.
         NSHELL,
         // Member the 022 converter shows as no selection.
-        Mid
+        Mid,
+        // The class a new compartment row of the compartment screen is given.
+        Private
     }
 
     public enum BulkHeadType
@@ -201,7 +203,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the ModelManager pieces use.
         InlineOptional, TransitionToWing, TransitionToShell, Stern, Normal, Bow,
         // Members the LDCS input derivation (009) uses.
-        ENG_AFT_PEAK, PS_FWD, PS_AFT, PS_INLINE
+        ENG_AFT_PEAK, PS_FWD, PS_AFT, PS_INLINE,
+        // A longitudinal bulkhead on the centreline (its hold's compartments are centre tanks).
+        CenterlineLongitudinalBulkhead
     }
 
     /// <summary>
@@ -448,7 +452,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TriAngular,
         PLATING_NEWMIST,
         // Member the 022 converter shows as empty.
-        NoneIndex
+        NoneIndex,
+        // The simplified ballast water exchange calculation, a new compartment row's method.
+        Simplified
     }
 
     public enum BCLoadingManual
