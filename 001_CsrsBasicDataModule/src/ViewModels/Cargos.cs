@@ -43,5 +43,10 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The deck's height at the hold's bulkheads (the moulded depth, m), and the hold's number as a new compartment row matches it with a bulkhead.</summary>
         public double DeckHead { get; set; }
         public int ShipTypeId => Id;
+
+        /// <summary>The hold's running number, its cargo's specific gravity and its deck length (m), as the hold list fills them.</summary>
+        public int Condition { get => Id; set => Id = value; }
+        public int SpecificGravity { get; set; }
+        public int DeckLength { get; set; }
     }
 }

@@ -8,6 +8,7 @@ using EnumClassNotation = Csrs.Common.CommonEntities.Enumeration.EnumClassNotati
 using EnumInputType = Csrs.Common.CommonEntities.Enumeration.EnumInputType;
 using EnumPriority = Csrs.Common.CommonEntities.Enumeration.EnumPriority;
 using ShipType = Csrs.Common.CommonEntities.Enumeration.ShipType;
+using vesselparticularmodel = Csrs.DataModel.Entities.PrincipleParticularsModel;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
@@ -176,7 +177,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // Any exception, including one from conversion or removal, is shown to the user as
                 // an urgent error. The method then returns without saving, and entries already
                 // added to iDList remain.
-                SendMessage(ex.Message, EnumCategory.Error, EnumPriority.Urgent);
+                SendMessage(ex.Message, EnumCategory.Error, EnumPriority.Critical);
             }
         }
     }

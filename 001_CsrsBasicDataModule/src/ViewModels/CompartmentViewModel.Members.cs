@@ -364,5 +364,23 @@ namespace Csrs.BasicDataModule.ViewModels
             if (hold != null)
                 compartment.BulkHeadName = hold.BulkHeadName;
         }
+
+        /// <summary>The principal particulars screen's data, as the hold list step reads the ship type from it.</summary>
+        private static class PrincipleViewModel
+        {
+            public static PrincipleParticularsModel GetPrincipleParticular() => ModelManager.Ship;
+        }
+
+        /// <summary>The holds the compartments are listed against (the ID list), as the hold list step fills it.</summary>
+        private ObservableCollectionExtention<Cargos> CompartmentItemSource { get => iDList; set => iDList = value; }
+
+        /// <summary>The project's compartments.</summary>
+        private CompartmentInformationModel CompartmentModel => m_compartmentInformationModel;
+
+        /// <summary>The hold list was made again: the compartments hold changes the project's save writes.</summary>
+        private void SaveDataTable() => m_compartmentInformationModel.IsCompartmentInfoDirty = true;
+
+        /// <summary>A message of the screen, into the program's log with its category and priority.</summary>
+        private void SendMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
     }
 }

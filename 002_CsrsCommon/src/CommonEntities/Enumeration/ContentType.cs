@@ -219,6 +219,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Vapour, [Localize("None")] GasesInert,
         // A paste cargo, as the compartment information screen's content step names it.
         [Localize("None")] Paste,
+        // A compartment that caters for a content of its own (the compartment screen sets its normal height).
+        [Localize("None")] Content,
         // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
         CARGO_OIL_TANK = Cargo, ID_TANK = None
     }

@@ -102,6 +102,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The oil tanker notation the compartment screen offers only the light cargo kinds for.
         [Localize("None")] OT,
         // The passenger and general cargo ship notations (and their 1926 forms) the compartment information screen sets potable water density for.
-        [Localize("None")] PassengerShip, [Localize("None")] PassengerShipIn1926, [Localize("None")] GeneralCargoShip, [Localize("None")] GeneralCargoShipIn1926
+        [Localize("None")] PassengerShip, [Localize("None")] PassengerShipIn1926, [Localize("None")] GeneralCargoShip, [Localize("None")] GeneralCargoShipIn1926,
+        // The class notations the compartment screen gives a normal height for: class I, no class, non-class (and its first form).
+        [Localize("None")] Class_I, [Localize("None")] NoClass, [Localize("None")] NonClass, [Localize("None")] NonClass_1
     }
 }

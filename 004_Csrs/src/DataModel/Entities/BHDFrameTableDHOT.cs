@@ -97,5 +97,8 @@ namespace Csrs.DataModel.Entities
         public BHDFrameTable CargoHold => CentreTank;
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTable PartialCargoHold => SideTank;
+        /// <summary>The centre tanks and the side (port and starboard) tanks, as the compartment screen's hold list names them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Lightship => CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Dynamic => SideTank;
     }
 }

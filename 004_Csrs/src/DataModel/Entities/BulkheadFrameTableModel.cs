@@ -275,6 +275,11 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
+        /// <summary>The compartment screen's names: the holds' table (its midship holds), the double hull tables (centre
+        /// tanks as the lightship holds, side tanks as the dynamic ones) and the frame setting holding the table's kind.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Midship => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT LightshipMidship => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameSetting => this;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

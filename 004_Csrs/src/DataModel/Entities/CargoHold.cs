@@ -132,5 +132,18 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public string BHDFrameNumber { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
         [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
+
+        /// <summary>The hold as the compartment screen's hold list reads it: its description (name), its place (the
+        /// aft frame, which orders the holds), the density of its cargo (t/m3) and its length (m, between its frames).</summary>
+        private DataAttribute<double> m_density;
+        [JsonIgnore] public CargoHold Hold => this;
+        [JsonIgnore] public string CargoHoldDescription => CargoName.Value;
+        [JsonIgnore] public CargoHold Location => this;
+        [JsonIgnore] public int Respective => StartFrame.Value ?? 0;
+        [JsonIgnore] public DataAttribute<double> Density => m_density ?? (m_density = RegisterNewProperty<double>("Density", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Length => new DataAttribute<double>(FramePosition(EndFrame.Value) - FramePosition(StartFrame.Value));
+
+        private static double FramePosition(int? frameNumber) =>
+            FrameTableModel.Instance?.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == frameNumber)?.DistanceFromAE.Value ?? 0;
     }
 }

@@ -1534,5 +1534,12 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<double> FrameSpaceCorrFac => m_frameSpaceCorrFac ?? (m_frameSpaceCorrFac = RegisterNewProperty<double>("FrameSpaceCorrFac", null, null, false));
         [JsonIgnore] public double DeckHdAtTwinBhdFore { get; set; }
         [JsonIgnore] public FrameTableModel StructureElement => FrameTableModel.Instance;
+        /// <summary>The content the compartment caters for (its content type) and its settings: the normal height the
+        /// class notation gives it (m) and how its kind is entered.</summary>
+        [JsonIgnore] public CompartmentInformation CaterInfo => this;
+        [JsonIgnore] public ContentType IsCater => ContentType.Value;
+        [JsonIgnore] public CompartmentInformation Setting => this;
+        public double NormalHeight { get; set; }
+        public EnumInputType CaterType { get; set; }
     }
 }

@@ -260,6 +260,7 @@ namespace Csrs.DataModel.Entities
         public ShipType TypeOfVessel => VesselTypeEnum;
         /// <summary>The ship type and class notation as the compartment screen names them.</summary>
         [Newtonsoft.Json.JsonIgnore] public ShipType Shiptype => VesselTypeEnum;
+        [Newtonsoft.Json.JsonIgnore] public ShipType VesselShipType => VesselTypeEnum;
         [Newtonsoft.Json.JsonIgnore] public EnumClassNotation MELVENIXClassNotation => ClassNotation;
         /// <summary>The project's hull type, as the compartment screen reads it.</summary>
         [Newtonsoft.Json.JsonIgnore] public HullType HullType => LoadsModel?.ProjectModel?.GetHullType() ?? HullType.None;
@@ -1916,6 +1917,16 @@ namespace Csrs.DataModel.Entities
             ShipType shipType = root?.ProjectModel?.ShipType?.Value ?? Csrs.Common.CommonEntities.Enumeration.ShipType.None;
             return shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr || shipType == Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr
                 ? Csrs.Common.CommonEntities.Enumeration.ShipType.DHOT : shipType;
+        }
+    }
+
+    /// <summary>The ship's class notation under the names of a classification society's scheme.</summary>
+    public static class EnumClassNotationSchemes
+    {
+        extension(EnumClassNotation notation)
+        {
+            /// <summary>The notation as that society's scheme names it: the program keeps one scheme, so the notation itself.</summary>
+            public EnumClassNotation BureauVeritas => notation;
         }
     }
 }
