@@ -31,6 +31,10 @@ namespace Csrs.Common
         public IDictionary<string, object> Parameters => Query;
         public string Caller => FromModule;
         public string RegionName => FromTaskID;
+        /// <summary>The module and task to go back to, and the navigation to a module's view with its parameters.</summary>
+        public string Source => FromModule;
+        public string Target => FromTaskID;
+        public static CsrsNavigationContext GetNavigateUrl(string module, string view, IDictionary<string, object> parameters) => new CsrsNavigationContext(module, view, parameters);
     }
 
     public partial class NavigationMediator : INavigationMediator

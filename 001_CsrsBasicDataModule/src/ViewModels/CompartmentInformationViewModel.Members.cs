@@ -163,5 +163,86 @@ namespace Csrs.BasicDataModule.ViewModels
             CTContentTypeList = new ObservableCollection<KeyValuePair<ContentType, string>>(new[] { types[0], types[2], types[3] });
             OtherContentTypeList = new ObservableCollection<KeyValuePair<ContentType, string>>(types.Skip(3).Take(6));
         }
+
+        /// <summary>The grid row chosen, and the titles of its tank top and sloshing tables, as the row steps name them.</summary>
+        private int SelectedIndex { get => SelectedInd; set => SelectedInd = value; }
+        private string CompartmentDescription { get => TankTopText; set => TankTopText = value; }
+        private string CompGroup { get => AuxilaryTitle; set => AuxilaryTitle = value; }
+
+        /// <summary>The compartment types the rows may take (filtered by the ship type).</summary>
+        private List<KeyValuePair<CompartmentType, string>> ContentTypes { get; set; }
+
+        /// <summary>The choice lists of the screen.</summary>
+        private static class Helper
+        {
+            public static List<KeyValuePair<CompartmentType, string>> GetContenetTypes(CompartmentInformationViewModel screen) => screen.CompartmentTypeList;
+        }
+
+        /// <summary>The project's ship, as the content type step reads its type.</summary>
+        private static class ModelManager
+        {
+            public static PrincipleParticularsModel GetShipParameter() => Csrs.DataModelModule.ModelManager.GetPrincipleParticularsModel();
+        }
+
+        /// <summary>A row moved in the list: it takes again the sloshing group its group data names (its group's row changes).</summary>
+        private void RefreshCompartmentGroup(CompartmentInformation compartment)
+        {
+            compartment.CompartmentGroup = compartment.StagedTankGroupDataModel?.CompartmentGroup ?? compartment.CompartmentGroup;
+            m_compartmentInformationModel.IsCompartmentInfoDirty = true;
+        }
+
+        /// <summary>A compartment is deleted: its tank volumes in the global models go with it.</summary>
+        private void OnCompartmentRemoved(CompartmentInformation compartment) => UpdateGMVolumeInComponent(compartment);
+
+        /// <summary>A point of a compartment is deleted.</summary>
+        private void OnPoint3DRemoved(Point3D point) => OnMultipleValueDeleted(point);
+
+        /// <summary>The screen stops hearing the compartments' changes.</summary>
+        private void UnSubscribe()
+        {
+            if (m_compartmentInformationModel?.CompInfoColl == null)
+                return;
+            m_compartmentInformationModel.CompInfoColl.ItemChanged -= CompInfoColl_ItemChanged;
+            m_compartmentInformationModel.CompInfoColl.CollectionChanged -= CompInfoColl_CollectionChanged;
+        }
+
+        /// <summary>The view stops hearing the screen's cell changes.</summary>
+        private void ClearEvents()
+        {
+            BulkHeadCellChanged = delegate { };
+            CompartmentInfoColl_CellChanged = delegate { };
+            CellChanged = delegate { };
+            StartFrameCellChanged = delegate { };
+            EndFrameCellChanged = delegate { };
+            CompartmentTypeChange = delegate { };
+        }
+
+        /// <summary>The holds take their compartments' names again (each row its hold's name from the ID list).</summary>
+        private void UpdateCargoHoldInformation()
+        {
+            if (iDList != null && m_compartmentInformationModel != null)
+                SetCargoTankNameToolTip();
+        }
+
+        /// <summary>The screen is left: its navigation context is done with.</summary>
+        private void CloseCommandExecute() => m_currentNavContext = null;
+
+        /// <summary>A row added or moved to the given place takes the content choices of its compartment type.</summary>
+        private void FillData(int index) => LoadForContentType(index);
+
+        /// <summary>The row at the given place is checked again.</summary>
+        private void ValidateData(int index)
+        {
+            if (index >= 0 && index < m_compartmentInformationModel.CompInfoColl.Count)
+                m_compartmentInformationModel.CompInfoColl[index].ValidateData();
+        }
+
+        /// <summary>A row was added or removed: the compartment information holds changes, and a new row is the one chosen.</summary>
+        private void CompartmentInformationCollection_CollectionChanged(object row, System.Collections.Specialized.NotifyCollectionChangedAction action)
+        {
+            m_compartmentInformationModel.IsCompartmentInfoDirty = true;
+            if (action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+                SelectedInd = m_compartmentInformationModel.CompInfoColl.IndexOf(row as CompartmentInformation);
+        }
     }
 }

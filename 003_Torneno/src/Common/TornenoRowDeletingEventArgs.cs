@@ -54,6 +54,8 @@ namespace Csrs.Common
     public object Record { get { return this.m_delObject; } }
     public object NewRow { get { return this.m_delObject; } }
     public int RowIndex { get { return this.m_index; } }
+    public int ItemIndex { get { return this.m_index; } }
+    public object RowData { get { return this.m_delObject; } }
     public int ModelIndex { get { return this.m_index; } }
     public object DataRow { get { return this.m_delObject; } }
     public int TargetRowIndex { get { return this.m_index; } }

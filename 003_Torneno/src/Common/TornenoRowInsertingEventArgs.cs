@@ -58,6 +58,7 @@ namespace Csrs.Common
     public IList CoordinateValues { get { return this.m_dataSourceColl; } }
     // The compartment grid's names of the new row's place and the row itself.
     public int RowIndex { get { return this.m_index; } }
+    public int ItemIndex { get { return this.m_index; } }
     public object Value { get { return this.m_addedObject; } }
     // The web frame table's names: the row inserted beside, above or below it, and the new row.
     public int TargetRowIndex { get { return this.m_index; } }

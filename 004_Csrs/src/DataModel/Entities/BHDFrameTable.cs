@@ -206,5 +206,6 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
     }
 }

@@ -280,6 +280,11 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Midship => BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT LightshipMidship => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameSetting => this;
+        /// <summary>The table and its holds as the compartment information screen's content step names them (the bulkheads' holds both).</summary>
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHDFT => this;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkheadData => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHolds => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BulkheadPtCollection => BHDInfo;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

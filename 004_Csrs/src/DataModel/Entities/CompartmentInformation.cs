@@ -1518,7 +1518,8 @@ namespace Csrs.DataModel.Entities
         private DataAttribute<Contenttype> m_seaBallastORCargo;
         [JsonIgnore] public PrincipleParticularsModel ShipParameters { get; set; }
         [JsonIgnore] public CompartmentInformation CompartmentGridRow => this;
-        [JsonIgnore] public CompartmentInformation Compartment { get; set; }
+        [JsonIgnore] public CompartmentInformation Compartment { get => m_compartment ?? this; set => m_compartment = value; }
+        private CompartmentInformation m_compartment;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> CompartmentBWEAndContents { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<double> LongitudinalStartLocation => Lmin;
         [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentClass => CompartmentType;
@@ -1541,5 +1542,41 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public CompartmentInformation Setting => this;
         public double NormalHeight { get; set; }
         public EnumInputType CaterType { get; set; }
+        /// <summary>The compartment information screen's row steps: the row's place, its entry in the frame table (the row itself;
+        /// no configurable frame table), its sloshing group (name, number and the group data the grid edits), whether its
+        /// sloshing check is due, and how many of the sections' compartments were modelled from it.</summary>
+        [JsonIgnore] public DataAttribute<int> CompartmentValue => Index;
+        [JsonIgnore] public CompartmentInformation FrameTableEntry => this;
+        [JsonIgnore] public bool IsConfigurableFrameTableFlag => false;
+        [JsonIgnore] public string GroupName => CompartmentGroup;
+        public string CompartmentGroup { get; set; }
+        [JsonIgnore] public CompartmentInformation Group => this;
+        [JsonIgnore] public int GroupValue => int.TryParse(CompartmentGroup, out int group) ? group : 0;
+        [JsonIgnore] public StagedTankGroupDataModel StagedTankGroupDataModel { get; set; }
+        [JsonIgnore] public bool IsSloshingCheckRequired { get; set; }
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> Points3D => ThreeDPoints;
+        [JsonIgnore] public int RecomputeBaseLightShipLCG =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.LongModelinglModel?.SectionList?.Sum(s => s.CompartmentList?.Count(c => c.CompartmentId.Value == CompartmentID.Value) ?? 0) ?? 0;
+    }
+
+    /// <summary>The sloshing group data of a compartment row, as the compartment information screen edits it: the group's
+    /// name and the compartment it belongs to.</summary>
+    public class StagedTankGroupDataModel : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_compartmentGroup;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string CompartmentGroup
+        {
+            get { return m_compartmentGroup; }
+            set
+            {
+                m_compartmentGroup = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs("CompartmentGroup"));
+            }
+        }
+
+        public CompartmentInformation ParentCompartment { get; set; }
     }
 }

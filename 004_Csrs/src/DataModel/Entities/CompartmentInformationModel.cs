@@ -43,6 +43,9 @@ namespace Csrs.DataModel.Entities
         public static CompartmentInformationModel Instance => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel;
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CompartmentInformation> CompartmentInformations => CompInfoColl;
+        /// <summary>Set while a project of an earlier version is brought up to date (the screen then leaves the holds alone).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsUpgrade { get; set; }
 
         public ObservableCollectionExtention<CompartmentInformation> CompInfoColl
         {
