@@ -34,6 +34,8 @@ namespace Csrs.Common
         /// <summary>The module and task to go back to, and the navigation to a module's view with its parameters.</summary>
         public string Source => FromModule;
         public string Target => FromTaskID;
+        public bool HasReturnTarget => AllowBack;
+        public IDictionary<string, object> NamedParameters => Query;
         public static CsrsNavigationContext GetNavigateUrl(string module, string view, IDictionary<string, object> parameters) => new CsrsNavigationContext(module, view, parameters);
     }
 

@@ -48,5 +48,11 @@ namespace Csrs.BasicDataModule.ViewModels
         public int Condition { get => Id; set => Id = value; }
         public int SpecificGravity { get; set; }
         public int DeckLength { get; set; }
+
+        /// <summary>The hold's name, its order (aft frame), its main cargo's number and its additional cargo's number, as the compartment information screen fills them.</summary>
+        public string Number { get => CargoTank; set => CargoTank = value; }
+        public int? Bay { get => StartFrame; set => StartFrame = value ?? 0; }
+        public int MainCargo { get => Id; set => Id = value; }
+        public int AdditionalCargo { get; set; }
     }
 }

@@ -44,7 +44,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             if (m_bulkheadFrameTableModel == null)
             {
-                m_bulkheadFrameTableModel = new BulkHeadFrameTableModel();
+                m_bulkheadFrameTableModel = new BulkheadFrameTableModel();
             }
 
             // Removing the handlers before adding them keeps one subscription each when Initialize
@@ -79,7 +79,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
 
             // Copying types is turned off for bulkers and turned on for every other ship type.
-            if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.Bulker)
+            if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
             {
                 IsCopyTypeCompatible = false;
             }
@@ -116,9 +116,9 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     // Active partibility is editable only for bulkers. Every other ship type gets
                     // it read-only.
-                    if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.Bulker)
+                    if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
                     {
-                        item.ActivePartibility.ReadOnly = Common.CommonEntities.Enumeration.EnumInputType.ReadWrite;
+                        item.ActivePartibility.ReadOnly = Common.CommonEntities.Enumeration.EnumInputType.Editable;
                     }
                     else
                     {
@@ -135,7 +135,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             try
             {
-                if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.Bulker)
+                if (DataContext.ShipParticulars.ShipType == Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
                 {
                     if (m_bulkheadFrameTableModel.BHD_FRM_DATA_TABLE != null &&
                         m_bulkheadFrameTableModel.BHD_FRM_DATA_TABLE.Rows != null)
@@ -181,7 +181,7 @@ namespace Csrs.BasicDataModule.ViewModels
                                     row.TCHC_3D.Value = 1.0;
                                 }
 
-                                row.TCHC_3D.ReadOnly = Common.CommonEntities.Enumeration.EnumInputType.ReadWrite;
+                                row.TCHC_3D.ReadOnly = Common.CommonEntities.Enumeration.EnumInputType.Editable;
                             }
                         }
                     }

@@ -131,7 +131,7 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>The cargo list the holds and tanks name their cargo from.</summary>
-        private ObservableCollectionExtention<Cargos> Cargos => iDList;
+        private ObservableCollectionExtention<Cargos> Cargos { get => iDList; set => iDList = value; }
 
         /// <summary>
         /// The compartment leaves the project: the volume rows of its tank in the global (FE) models go with it,
@@ -243,6 +243,85 @@ namespace Csrs.BasicDataModule.ViewModels
             m_compartmentInformationModel.IsCompartmentInfoDirty = true;
             if (action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
                 SelectedInd = m_compartmentInformationModel.CompInfoColl.IndexOf(row as CompartmentInformation);
+        }
+
+        private string m_notProvidedReasonText;
+        private CalculatedVolumes pzTotalVolumeProperty;
+
+        /// <summary>True when the screen was opened from another module's screen, to go back to it.</summary>
+        public bool IsNotModelModule { get; set; }
+
+        /// <summary>Whether a row's compartment type may be copied into others (not on bulk carriers).</summary>
+        public bool IsCopyTypeCompatible { get; set; }
+
+        /// <summary>The resource file the screen's texts come from; setting it loads that file.</summary>
+        private string NotProvidedReasonText
+        {
+            get { return m_notProvidedReasonText; }
+            set
+            {
+                m_notProvidedReasonText = value;
+                m_ResourceProvider = m_unityContainer.Resolve<Csrs.Common.Interfaces.IResourceProvider>();
+                m_ResourceProvider.Initialize(value);
+            }
+        }
+
+        /// <summary>A text of the screen's resource file (empty while none is loaded).</summary>
+        private string GetResourceValue(string key) => m_ResourceProvider == null ? string.Empty : System.Convert.ToString(m_ResourceProvider.GetString(key));
+
+        /// <summary>The project's data the screen starts from.</summary>
+        private ProjectDataContext DataContext => ApplicationContext.IDataContext;
+
+        private PrincipleParticularsModel PrincipleParticulars => DataContext.ShipParticulars.Model;
+
+        /// <summary>The bulkhead frame table and the compartments, as the start step names them.</summary>
+        private BulkheadFrameTableModel BulkheadFrameTable => m_bulkheadFrameTableModel;
+        private CompartmentInformationModel CompartmentInfoModel => m_compartmentInformationModel;
+
+        /// <summary>The grid's focused row, and the titles of the tank top and sloshing tables, as the start step names them.</summary>
+        private int FocusedRowIndex { get => SelectedInd; set => SelectedInd = value; }
+        private string TankTopTableName { get => TankTopText; set => TankTopText = value; }
+        private string SloshingDataText { get => AuxilaryTitle; set => AuxilaryTitle = value; }
+
+        /// <summary>The view takes the state of the PPV (plating) column again.</summary>
+        private void UpdatePlatingColumns() => NotifyPropertyChanged("EnablePpv");
+
+        /// <summary>The row at the given place is checked, so the grid highlights its errors.</summary>
+        private void SetRowIndexToHighlight(int index, object column) => ValidateData(index);
+
+        /// <summary>Every row is checked again against the holds.</summary>
+        private void CheckCompInfoValues()
+        {
+            for (int index = 0; index < m_compartmentInformationModel.CompInfoColl.Count; index++)
+                ValidateData(index);
+        }
+
+        /// <summary>The screen's values worked out from the rows: the highest top of the compartments.</summary>
+        private void InitializeCalculatedProperties()
+        {
+            if (m_compartmentInformationModel.CompInfoColl.Count > 0)
+                ZTop = m_compartmentInformationModel.CompInfoColl.Max(c => c.ZTop.Value);
+        }
+
+        /// <summary>Each compartment of the sections' models that no row stands for gets a row of its own.</summary>
+        private void AddCompForUnMatchedCmptinModeling()
+        {
+            LongModelinglModel modeling = Csrs.DataModelModule.ModelManager.GetLongModelingModel();
+            if (modeling?.SectionList == null)
+                return;
+            foreach (SectionModel section in modeling.SectionList.ToList())
+                foreach (CompartmentModel compartment in (section.CompartmentList ?? new List<CompartmentModel>()).ToList())
+                    if (!m_compartmentInformationModel.CompInfoColl.Any(c => c.CompartmentID.Value == compartment.CompartmentId.Value))
+                        AddNewBasicDataCompartment(compartment, section.SectionID.Value);
+        }
+
+        /// <summary>The program's log, as the start step writes a failure into it.</summary>
+        private static class LoggerService
+        {
+            public static class ErrorLoggerService
+            {
+                public static void WriteLogMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+            }
         }
     }
 }

@@ -9,6 +9,11 @@ namespace Csrs.Common.StructuralObjects
     /// Collection that re-raises PropertyChanged from its items as ItemChanged, together with the
     /// item's index.
     /// </summary>
+    /// <summary>The collection under the name the compartment information screen gives it.</summary>
+    public class ItemObservableCollection<T> : ObservableCollectionExtention<T> where T : class, INotifyPropertyChanged
+    {
+    }
+
     public class ObservableCollectionExtention<T> : ObservableCollection<T> where T : class,INotifyPropertyChanged
     {
         public ObservableCollectionExtention()

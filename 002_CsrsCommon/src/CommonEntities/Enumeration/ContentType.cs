@@ -221,6 +221,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Paste,
         // A compartment that caters for a content of its own (the compartment screen sets its normal height).
         [Localize("None")] Content,
+        // A cargo of the suggested (default) kind, as the compartment information screen names it.
+        [Localize("None")] SUG_CARGO,
         // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
         CARGO_OIL_TANK = Cargo, ID_TANK = None
     }

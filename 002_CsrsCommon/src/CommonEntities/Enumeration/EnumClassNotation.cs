@@ -104,6 +104,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The passenger and general cargo ship notations (and their 1926 forms) the compartment information screen sets potable water density for.
         [Localize("None")] PassengerShip, [Localize("None")] PassengerShipIn1926, [Localize("None")] GeneralCargoShip, [Localize("None")] GeneralCargoShipIn1926,
         // The class notations the compartment screen gives a normal height for: class I, no class, non-class (and its first form).
-        [Localize("None")] Class_I, [Localize("None")] NoClass, [Localize("None")] NonClass, [Localize("None")] NonClass_1
+        [Localize("None")] Class_I, [Localize("None")] NoClass, [Localize("None")] NonClass, [Localize("None")] NonClass_1,
+        // The ore/bulk/oil carrier notations (the first and second form) the compartment information screen gives a cargo hold height for.
+        [Localize("None")] OBO_1, [Localize("None")] OBO_2
     }
 }

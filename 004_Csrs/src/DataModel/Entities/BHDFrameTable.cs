@@ -207,5 +207,6 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
     }
 }

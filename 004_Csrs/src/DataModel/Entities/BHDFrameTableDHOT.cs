@@ -100,5 +100,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The centre tanks and the side (port and starboard) tanks, as the compartment screen's hold list names them.</summary>
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Lightship => CentreTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Dynamic => SideTank;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable MAIN_DATA_TABLE => CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable ADDITIONAL_DATA_TABLE => SideTank;
     }
 }

@@ -285,6 +285,11 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkheadData => this;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHolds => BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BulkheadPtCollection => BHDInfo;
+        /// <summary>The tables as the compartment information screen's start step names them: the holds' table, the double hull
+        /// tables (main: centre tanks, additional: side tanks) and the settings holding the table's kind.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BHD_FRM_DATA_TABLE => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT BHD_FRM_SUB_TABLES => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHD_FRM_SETTINGS => this;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

@@ -145,5 +145,13 @@ namespace Csrs.DataModel.Entities
 
         private static double FramePosition(int? frameNumber) =>
             FrameTableModel.Instance?.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == frameNumber)?.DistanceFromAE.Value ?? 0;
+
+        /// <summary>The hold as a bulkhead frame table row of the compartment information screen: its order (aft frame), its
+        /// name (bay type), its main cargo's number and its additional cargo's number.</summary>
+        private DataAttribute<int> m_s3;
+        [JsonIgnore] public DataAttribute<int?> BayOrder => StartFrame;
+        [JsonIgnore] public DataAttribute<string> BAYTYPE => CargoName;
+        [JsonIgnore] public DataAttribute<int> P0 => CargoID;
+        [JsonIgnore] public DataAttribute<int> S3 => m_s3 ?? (m_s3 = RegisterNewProperty<int>("S3", null, null, false));
     }
 }

@@ -1557,6 +1557,15 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points3D => ThreeDPoints;
         [JsonIgnore] public int RecomputeBaseLightShipLCG =>
             CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.LongModelinglModel?.SectionList?.Sum(s => s.CompartmentList?.Count(c => c.CompartmentId.Value == CompartmentID.Value) ?? 0) ?? 0;
+        /// <summary>The compartment information screen's start step: the row's properties (itself) with whether its child
+        /// values are calculated, its corner points, its content, its active partibility and its cargo hold height (m) cells.</summary>
+        private DataAttribute<double> m_activePartibility, m_tchc3D;
+        [JsonIgnore] public CompartmentInformation PROPERTIES => this;
+        public bool IsAutoCalculatedChildValue { get; set; }
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> THREE_D_POINTS_1 => ThreeDPoints;
+        [JsonIgnore] public NDataAttribute<ContentType> ENUM_CONTENT_TYPE => ContentType;
+        [JsonIgnore] public DataAttribute<double> ActivePartibility => m_activePartibility ?? (m_activePartibility = RegisterNewProperty<double>("ActivePartibility", null, null, false));
+        [JsonIgnore] public DataAttribute<double> TCHC_3D => m_tchc3D ?? (m_tchc3D = RegisterNewProperty<double>("TCHC_3D", null, null, false));
     }
 
     /// <summary>The sloshing group data of a compartment row, as the compartment information screen edits it: the group's

@@ -70,7 +70,11 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<CompartmentInformation> Compartments
         {
             get { return CompInfoColl; }
+            set { CompInfoColl = value; }
         }
+
+        [JsonIgnore]
+        public bool HasRows => CompInfoColl != null && CompInfoColl.Count > 0;
 
         /// <summary>The compartment rows, as the compartment screen's frame steps name them.</summary>
         [JsonIgnore]

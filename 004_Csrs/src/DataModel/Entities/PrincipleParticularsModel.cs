@@ -262,6 +262,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public ShipType Shiptype => VesselTypeEnum;
         [Newtonsoft.Json.JsonIgnore] public ShipType VesselShipType => VesselTypeEnum;
         [Newtonsoft.Json.JsonIgnore] public ShipType TypeOfShip => VesselTypeEnum;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<EnumClassNotation> Type_of_Ship => BCNotation;
         [Newtonsoft.Json.JsonIgnore] public EnumClassNotation MELVENIXClassNotation => ClassNotation;
         /// <summary>The project's hull type, as the compartment screen reads it.</summary>
         [Newtonsoft.Json.JsonIgnore] public HullType HullType => LoadsModel?.ProjectModel?.GetHullType() ?? HullType.None;
