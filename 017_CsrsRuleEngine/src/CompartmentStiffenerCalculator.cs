@@ -16,7 +16,7 @@ namespace Csrs.RuleEngine
     /// <summary>
     /// Local scantling Calculator for  Stiffeners
     /// </summary>
-    public class CompartmentStiffenerCalculator : ADataModelRuleCalculator, ICompartmentCalculator
+    public partial class CompartmentStiffenerCalculator : ADataModelRuleCalculator, ICompartmentCalculator
     {
 
 

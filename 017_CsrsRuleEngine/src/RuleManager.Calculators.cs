@@ -1,6 +1,7 @@
 using System;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Unity;
 
 namespace Csrs.RuleEngine
 {
@@ -29,10 +30,13 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the stiffeners of a section (StiffenerCalculator).
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator). Its constructor resolves the
+        /// project's principal particulars and library from the container: they are handed out as the project's.
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
+            Csrs.Common.Global.Container.RegisterFactory<PrincipleParticularsModel>(c => PrincipleParticularsModel.Instance);
+            Csrs.Common.Global.Container.RegisterFactory<ProjectLibrary>(c => ModelManager.GetProjectLibrary());
             return new StiffenerCalculator(section);
         }
 

@@ -79,7 +79,7 @@ namespace Csrs.RuleEngine
                     // set is evaluated, because the later steps read this location.
                     LoadCalculator.SetLocation(stiffener.LCPoint.X, m_pp.RuleLength);
 
-                    attachedSubStrakeId = m_queryAPI.GetStrakeId(m_sectionModelingModel.ID.Value, stiffener.ID.Value);
+                    attachedSubStrakeId = m_queryAPI.GetAttachedStrakeIdByStiffenerId(m_sectionModelingModel.ID.Value, stiffener.ID.Value);
 
                     // A strake ID of 0 means the query found no attached strake. The method
                     // returns without changing match.IsErrorState.
@@ -223,7 +223,7 @@ namespace Csrs.RuleEngine
                     {
                         CompartmentInformation comp1 = CompartmentInformationManager.GetCompartment(stiffener.CompartmentIds[0]);
                         CompartmentInformation comp2 = CompartmentInformationManager.GetCompartment(stiffener.CompartmentIds[1]);
-                        mixedLoadSetApplicability = m_currentLoadSetApplicability.LoadSetApplicability(comp1.ContentType.Value, comp2.ContentType.Value);
+                        mixedLoadSetApplicability = m_currentLoadSetApplicability.IsFD1FD2Applicable(comp1.ContentType.Value, comp2.ContentType.Value);
                     }
 
                     bool externalStrake = m_queryAPI.IsExternalStrake(m_sectionModelingModel.ID.Value, attachedStrake.ID.Value);
@@ -239,7 +239,7 @@ namespace Csrs.RuleEngine
                     // One calculator instance serves every compartment below, including the
                     // mirrored and virtual ones. That is why all the flags it needs are fixed here
                     // first.
-                    m_compartmentCalculator = new StiffenerCompartmentCalculator(LoadCalculator, GlobalHandler, PressureHandler, RuleFormulas, stiffener, intermediateResult, mixedLoadSetApplicability, hullGirderIntersection, externalStrake, lpIssue);
+                    m_compartmentCalculator = new CompartmentStiffenerCalculator(LoadCalculator, GlobalHandler, PressureHandler, RuleFormulas, stiffener, intermediateResult, mixedLoadSetApplicability, hullGirderIntersection, externalStrake, lpIssue);
 
                     foreach (int compart_id in stiffener.CompartmentIds)
                     {

@@ -38,7 +38,7 @@ namespace Csrs.RuleEngine
             SectionModulusModel.CalculateRequiredSectionModulus(this.Id);
             m_queryAPI = Common.CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
             m_effectiveBendAndShearSpan = Global.Container.Resolve<EffectiveBendAndShearSpan>(System.Threading.Thread.CurrentThread.Name);
-            m_ls = new LocalScantlingResultsModel();
+            m_ls = LocalScantlingResultsModel.Instance;
             // These two resolve with no name, so every thread shares the same registration.
             m_pp = Global.Container.Resolve<PrincipleParticularsModel>();
             m_library = Global.Container.Resolve<ProjectLibrary>();

@@ -55,26 +55,56 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void TheRuleManagerHandsAStiffenerOfASectionToTheStiffenerCalculator()
+        public void TheRuleManagerSizesAStiffenerOfASectionFromItsLoadSets()
         {
             Root root = RuleManagerTests.NewProject();
             var manager = (IRuleAssesmentManager)RuleManagerTests.RuleManagerOfTheModule();
+            var material = new MaterialModel();
+            material.MaterialID.Value = 7;
+            material.YieldStrength.Value = 355;
             StiffenerProperty stiffener = NewStiffener(root);
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { material };
             stiffener.StiffenerID.Value = 3;
+            stiffener.ID = new Csrs.Common.Base.DataAttribute<int>(3);
+            stiffener.MaterialID.Value = 7;
+            stiffener.Spacing.Value = 800;
+            stiffener.TotalSpan.Value = 4;
+            stiffener.Lcp = new Point3D();
+            // The load set the stiffener carries (recorded on it by the load set step): an operational load case of 200 kN/m2.
+            var loadSet = new LoadSet();
+            loadSet.LoadType = LoadType.ACTION;
+            loadSet.Id.Value = EnumLoadSetId.Loadcase1;
+            loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
+            loadSet.TotalPressure.Value = 200;
+            stiffener.IntermediateLoadSetList = new System.Collections.Generic.List<IntermediateLoadSet> { new IntermediateLoadSet { CurrentLoadSet = loadSet } };
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 1;
+            strake.MaterialID.Value = 7;
             var section = new SectionModel();
+            section.SectionID.Value = 4;
+            section.StrakeList = new System.Collections.Generic.List<StrakeModel> { strake };
             section.StiffenersList = new System.Collections.Generic.List<StiffenerProperty> { stiffener };
+            section.StiffenerIDListForStrakeID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 3 } } };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            var plate = new LSStrake();
+            plate.StrakeID.Value = 1;
+            plate.TnetOff.Value = 12;
+            LocalScantlingResultsModel.Instance.LSStrakes = new System.Collections.Generic.List<LSStrake> { plate };
             var result = new LSStiffener();
             result.StiffenerID.Value = 3;
-            result.SMnetReq.Value = 250;
-            result.TwnetReq.Value = 11;
             LocalScantlingResultsModel.Instance.LSStiffeners.Add(result);
             try
             {
                 manager.Process(stiffener, section);
-                // The calculator's constructor takes the section's stiffener results under its own Id.
-                int id = SectionModulusModel.RequiredSectionModulus.Keys.Max();
-                Assert.Equal(250, SectionModulusModel.RequiredSectionModulus[id]);
-                Assert.Equal(11, RequiredThicknessModel.RequiredThickness[id]);
+
+                // The same load set through the stiffener scantling alone: Z = |P| s l^2 / (fbdg Si Cs ReH).
+                StiffenerLocalScantling scantling = NewScantling();
+                Prepare(scantling, stiffener, EnumLoadSetId.Loadcase1);
+                scantling.Cscalc(true, 0, 0, 355);
+                scantling.SectionModulus_Z(200, 800, 355, 4, EnumLoadSetId.Loadcase1, 0);
+                Assert.False(result.IsAssessmentFailed.Value);
+                Assert.True(scantling.SectionModulus.Value > 0);
+                Assert.Equal(scantling.SectionModulus.Value, result.SMnetReq.Value, 6);
             }
             finally
             {

@@ -81,14 +81,14 @@ namespace Csrs.Common.Base
             if (inputs != null) variables.AddRange(inputs);
         }
         public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } }
-        public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } }
+        public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
         public List<IDataAttribute> Tags { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> X1 { get { return Formula?.Variables; } }
         public List<IDataAttribute> TreeChild { get { return Formula?.Variables; } }
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }
         public List<IDataAttribute> IntermediateCalculations { get { return Formula?.Variables; } }
-        public List<IDataAttribute> ReferenceNodes { get { return Formula?.Variables; } }
+        public List<IDataAttribute> ReferenceNodes { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> RuleReferenceSection { get { return Formula?.Variables; } }
 
         /// <summary>

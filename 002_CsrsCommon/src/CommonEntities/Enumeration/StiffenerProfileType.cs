@@ -156,6 +156,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         PROJECTING_FB,
         // The stud-stiffened plate the April 2013 stiffener scantling names.
         StudStiffenedPlate,
+        // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
+        HP_HULL,
+        HP_WELBD,
+        HP_LGROOVE,
+        L_DASH,
+        T_DASH,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,

@@ -424,7 +424,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
-        [JsonIgnore] public Point3D ReferencePoint => RefPoint;
+        [JsonIgnore] public Point3D ReferencePoint { get => RefPoint; set => RefPoint = value; }
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
         /// <summary>The cells the compartment grid's paste checks: heats, hydrostatic balance, time after last use,
