@@ -126,12 +126,12 @@ namespace Csrs.RuleEngine
         internal StiffenerPressureInput(PressureInput input) { m_input = input; }
         internal DataAttribute<int> HoldNumber => m_input.HoldNumber;
         internal DataAttribute<double> LongitudinalPosition { get; } = new DataAttribute<double>(0);
-        internal Point3D LoadPoint { get; set; }
+        internal Point3D LoadPoint { get => m_input.Position; set => m_input.Position = value; }
         internal DataAttribute<StrakeTypes> MemberType => m_input.StrakeType;
         internal DataAttribute<bool> IsLongitudinal { get; } = new DataAttribute<bool>(false);
         internal double HorizontalAngle { get; set; }
         internal DataAttribute<bool> IsDoubleSkin => m_input.IsDoubleSkin;
-        internal Point3D StressPoint { get; set; }
+        internal Point3D StressPoint { get => m_input.Position; set => m_input.Position = value; }
     }
 
     /// <summary>The load set's own values under the names CompartmentStiffenerCalculator reads.</summary>

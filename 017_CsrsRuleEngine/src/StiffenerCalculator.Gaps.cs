@@ -404,13 +404,14 @@ namespace Csrs.RuleEngine
         extension(LoadCombinationFactor lcf)
         {
             /// <summary>Positions the load combination factors at x of a ship of rule length L.</summary>
-            internal void SetLocation(DataAttribute<double> x, DataAttribute<double> ruleLength) => Hold(lcf, "Location", x.Value / Math.Max(ruleLength.Value, 1e-9));
+            internal void SetLocation(DataAttribute<double> x, DataAttribute<double> ruleLength) => lcf.Calculate(x, ruleLength);
         }
 
         extension(HullGirderLoads loads)
         {
             internal void SetSpacing(double spacing) => Hold(loads, "Spacing", spacing);
-            internal void SetStiffener(StiffenerProperty stiffener) => Hold(loads, "Stiffener", stiffener);
+            /// <summary>The hull girder loads are taken at the stiffener's hull girder point.</summary>
+            internal void SetStiffener(StiffenerProperty stiffener) => loads.Input.Position = stiffener.HullGirderLcp;
             /// <summary>The largest hull girder bending stress, hogging or sagging.</summary>
             internal DataAttribute<double> MaxStressAll => new DataAttribute<double>(Math.Max(Math.Abs(loads.SigmHgHog.Value), Math.Abs(loads.SigmHgSag.Value)), "Hull girder bending stress, sigma_hg", "N/mm2");
         }
