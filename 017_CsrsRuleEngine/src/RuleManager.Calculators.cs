@@ -1,7 +1,6 @@
 using System;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
-using Unity;
 
 namespace Csrs.RuleEngine
 {
@@ -35,9 +34,7 @@ namespace Csrs.RuleEngine
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
-            Csrs.Common.Global.Container.RegisterFactory<PrincipleParticularsModel>(c => PrincipleParticularsModel.Instance);
-            Csrs.Common.Global.Container.RegisterFactory<ProjectLibrary>(c => ModelManager.GetProjectLibrary());
-            return new StiffenerCalculator(section);
+            return StiffenerCalculator.ForSection(section);
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Csrs.RuleEngine
             throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
 
         /// <summary>The stiffener local scantling calculator of the section.</summary>
-        public static ADataModelRuleCalculator BfCalc(this SectionModel section) => new StiffenerCalculator(section);
+        public static ADataModelRuleCalculator BfCalc(this SectionModel section) => StiffenerCalculator.ForSection(section);
 
         public static List<StiffenerProperty> Stiffeners(this SectionModel section) => section.StiffenersList;
 

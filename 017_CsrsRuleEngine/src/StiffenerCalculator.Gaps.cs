@@ -8,6 +8,7 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Interfaces;
 using Csrs.NonRuleCalculationsModule;
+using Unity;
 using static Csrs.RuleEngine.CompartmentEppModelNames;
 
 namespace Csrs.RuleEngine
@@ -19,6 +20,17 @@ namespace Csrs.RuleEngine
     /// </summary>
     public partial class StiffenerCalculator
     {
+        /// <summary>
+        /// The calculator of a section's stiffeners. Its constructor resolves the project's principal particulars and
+        /// library from the container unnamed: they are handed out as the project's.
+        /// </summary>
+        public static StiffenerCalculator ForSection(SectionModel section)
+        {
+            Global.Container.RegisterFactory<PrincipleParticularsModel>(c => PrincipleParticularsModel.Instance);
+            Global.Container.RegisterFactory<ProjectLibrary>(c => ModelManager.GetProjectLibrary());
+            return new StiffenerCalculator(section);
+        }
+
         private LocalScantling RuleFormulas => m_currentLocalScantling;
         private LoadCombinationFactor LoadCalculator => m_lcf;
         private HullGirderLoads GlobalHandler => m_hGLoads;
