@@ -357,7 +357,7 @@ namespace Csrs.RuleEngine
         extension(CompartmentInformation compartment)
         {
             internal DataAttribute<bool> IsFwdStrong => Held(compartment, "IsFwdStrong", () => new DataAttribute<bool>(false));
-            internal Point3D CentrePoint => compartment.ReferencePoint;
+            internal Point3D CentrePoint => compartment.COG;
             internal List<Point3D> Lcp2TankData => Held(compartment, "Lcp2TankData", () => new List<Point3D>());
             internal DataAttribute<double> Lcpx => Held(compartment, "Lcpx", () => new DataAttribute<double>(0, "Load calculation point x", "m"));
         }

@@ -86,6 +86,14 @@ namespace Csrs.Tests
             section.StiffenersList = new System.Collections.Generic.List<StiffenerProperty> { stiffener };
             section.StiffenerIDListForStrakeID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 3 } } };
             root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            // A ballast tank bounded by the strake: the stiffener (on the centre line) is run through it and its mirror.
+            section.StrakeIDListForSpaceID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 1 } } };
+            section.CompartmentIDForSpaceID = new System.Collections.Generic.Dictionary<int, int> { { 1, 21 } };
+            var tank = new CompartmentInformation();
+            tank.CompartmentID.Value = 21;
+            tank.ContentType.Value = ContentType.Ballast_Water;
+            tank.COG = new Point3D();
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
             var plate = new LSStrake();
             plate.StrakeID.Value = 1;
             plate.TnetOff.Value = 12;
