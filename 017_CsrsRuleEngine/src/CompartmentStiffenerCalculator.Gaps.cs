@@ -278,14 +278,15 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> Span => stiffener.Lbdg;
             internal DataAttribute<double> ElevationZ => stiffener.StiffenerZ;
             internal DataAttribute<string> DisplayID => stiffener.StiffDisplayID;
-            internal EndConnectionType? StartFixity => stiffener.EndConnectionType.NullableValue;
-            internal EndConnectionType? EndFixity => stiffener.EndConnectionType.NullableValue;
+            /// <summary>The stiffener's ends: the primary supporting members it ends on (PSM at its bottom, PSM2 at its top).</summary>
+            internal DataAttribute<int?> StartFixity => stiffener.ExtentTypeBottomOfStiffener;
+            internal DataAttribute<int?> EndFixity => stiffener.ExtentTypeTopOfStiffener;
         }
 
-        extension(EndConnectionType? connection)
+        extension(DataAttribute<int?> end)
         {
-            /// <summary>The end fixity as the bending moment factor takes it: 1 for a fixed (bracketed) end, else 0.</summary>
-            internal double ToDouble() => connection.HasValue && connection.Value != default(EndConnectionType) ? 1 : 0;
+            /// <summary>An end as the bending moment factor counts it (ns): 1 where it ends on a primary supporting member, else 0.</summary>
+            internal double ToDouble() => end.Value != null && end.Value != -1 ? 1 : 0;
         }
 
         extension(MaterialModel material)
