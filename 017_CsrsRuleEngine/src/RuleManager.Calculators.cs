@@ -29,11 +29,12 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the stiffeners of a section (StiffenerCalculator).
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator). Its constructor resolves the
+        /// project's principal particulars and library from the container: they are handed out as the project's.
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
-            return new StiffenerCalculator(section);
+            return StiffenerCalculator.ForSection(section);
         }
 
         /// <summary>
