@@ -554,6 +554,36 @@ namespace Csrs.Tests
             Assert.Equal("Hold 2", hold.BulkHeadName);
         }
 
+        /// <summary>
+        /// Opening the compartment information screen of a BC-A bulk carrier: it takes the project's compartments and lists
+        /// the holds of the bulkhead frame table but the aftmost (by their aft frames), and a cargo row's cargo hold height
+        /// becomes 3 m and editable; its grid commands are set up.
+        /// </summary>
+        [Fact]
+        public void CompartmentInformation_OpeningTheScreenListsTheHoldsButTheAftmost_AndGivesBcACargoRowsTheirHoldHeight()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_A;
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            foreach (var (name, aft) in new[] { ("No.2", 60), ("No.1", 90), ("No.3", 30) })
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoName = { Value = name }, StartFrame = { Value = aft } });
+            var cargo = new CompartmentInformation();
+            cargo.ContentType.Value = ContentType.Cargo;
+            var ballast = new CompartmentInformation();
+            ballast.ContentType.Value = ContentType.Ballast;
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { cargo, ballast };
+
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("CompartmentInformationView", UriKind.Relative)));
+
+            Assert.Same(root.CompartmentInformationModel, vm.CompartmentInformationModel);
+            Assert.Equal(new[] { "No.2", "No.1" }, vm.IDList.Select(c => c.CargoTank));
+            Assert.Equal(3.0, cargo.TCHC_3D.Value);
+            Assert.Equal(EnumInputType.Editable, cargo.TCHC_3D.ReadOnly);
+            Assert.Equal(0.0, ballast.TCHC_3D.Value);
+            Assert.NotNull(vm.DeletingFS);
+        }
+
         [Fact]
         public void CompartmentInformation_APasteTurnsTheTextIntoTheRowsTypes_AndRefusesACalculatedOrExcludedCell()
         {

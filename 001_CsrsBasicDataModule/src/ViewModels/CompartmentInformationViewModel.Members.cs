@@ -323,5 +323,12 @@ namespace Csrs.BasicDataModule.ViewModels
                 public static void WriteLogMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
             }
         }
+
+        /// <summary>The screen is opened: it takes the project's compartments and holds and sets up its grid (Initialize).</summary>
+        public override void OnNavigatedTo(Microsoft.Practices.Prism.Regions.NavigationContext navigationContext)
+        {
+            base.OnNavigatedTo(navigationContext);
+            Initialize();
+        }
     }
 }
