@@ -557,19 +557,23 @@ namespace Csrs.Tests
         /// <summary>
         /// Opening the compartment information screen of a BC-A bulk carrier: it takes the project's compartments and lists
         /// the holds of the bulkhead frame table but the aftmost (by their aft frames), and a cargo row's cargo hold height
-        /// becomes 3 m and editable; its grid commands are set up.
+        /// becomes 3 m and editable. Its delete refuses a compartment a section was modelled from, with its message.
         /// </summary>
         [Fact]
         public void CompartmentInformation_OpeningTheScreenListsTheHoldsButTheAftmost_AndGivesBcACargoRowsTheirHoldHeight()
         {
             Root root;
-            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            AnsweringDialogs dialogs;
+            var vm = Screens(ShipType.BulkCarrier, new TORNENO.SocketServices.PatranSocketServices(), out dialogs, out root).Resolve<CompartmentInformationViewModel>();
             root.PrincipleParticularsModel.BCNotation.Value = EnumClassNotation.BC_A;
             root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
             foreach (var (name, aft) in new[] { ("No.2", 60), ("No.1", 90), ("No.3", 30) })
                 root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { CargoName = { Value = name }, StartFrame = { Value = aft } });
             var cargo = new CompartmentInformation();
             cargo.ContentType.Value = ContentType.Cargo;
+            cargo.CompartmentID.Value = 5;
+            var section = new SectionModel { CompartmentList = new System.Collections.Generic.List<CompartmentModel> { new CompartmentModel { CompartmentId = { Value = 5 } } } };
+            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
             var ballast = new CompartmentInformation();
             ballast.ContentType.Value = ContentType.Ballast;
             root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { cargo, ballast };
@@ -581,7 +585,11 @@ namespace Csrs.Tests
             Assert.Equal(3.0, cargo.TCHC_3D.Value);
             Assert.Equal(EnumInputType.Editable, cargo.TCHC_3D.ReadOnly);
             Assert.Equal(0.0, ballast.TCHC_3D.Value);
-            Assert.NotNull(vm.DeletingFS);
+
+            var delete = new CsrsRowDeletingEventArgs(null, cargo, 0, root.CompartmentInformationModel.CompInfoColl, new System.Collections.Generic.List<object> { cargo });
+            vm.DeletingFS.Execute(delete);
+            Assert.False(delete.CanDelete);
+            Assert.Equal("Compartment(s) used in Modeling cannot be deleted", dialogs.LastMessage);
         }
 
         [Fact]

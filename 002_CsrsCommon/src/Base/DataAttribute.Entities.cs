@@ -220,6 +220,7 @@ namespace Csrs.Common.Base
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();
         /// <summary>Whether the cell takes input (the attribute's input kind), as the compartment information screen sets it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public EnumInputType ReadOnly { get => InputType; set => InputType = value; }
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
