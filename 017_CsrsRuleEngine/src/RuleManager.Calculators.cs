@@ -29,11 +29,12 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the stiffeners of a section (StiffenerCalculator).
+        /// The local scantling of the stiffeners of a section (StiffenerCalculator). Its constructor resolves the
+        /// project's principal particulars and library from the container: they are handed out as the project's.
         /// </summary>
         private ADataModelRuleCalculator GetStiffenerRuleCalculator(SectionModel section)
         {
-            return new StiffenerCalculator(section);
+            return StiffenerCalculator.ForSection(section);
         }
 
         /// <summary>
@@ -57,12 +58,10 @@ namespace Csrs.RuleEngine
             return new CorrosionCalculator();
         }
 
-#if SHEAR_FLOW_CALCULATOR
         private ShearFlowCalculator GetShearFlowCalculatorTemp(SectionModel section)
         {
             return new ShearFlowCalculator(section);
         }
-#endif
 
         /// <summary>The ultimate strength assessment of a section (HullGirderUltimateCalculator).</summary>
         private ADataModelRuleCalculator GetHullGirderUltimateCalculator()

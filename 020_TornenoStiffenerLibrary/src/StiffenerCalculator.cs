@@ -1152,6 +1152,12 @@ namespace Csrs.StiffenerLibrary
         ///     To get the profile object for rendering
         /// </summary>
         /// <returns> devDept.Eyeshot.Entities.CompositeCurve </returns>
+        object IInternalApplicationInterface.Work_Area_Canvas => ((IInternalApplicationInterface)this).GetStiffenerProfileForRendering();
+
+        void IInternalApplicationInterface.CreatePlateGeometry(double plateLength, double plateWidth) => m_plateWidth = plateWidth;
+
+        void IInternalApplicationInterface.CreateSurfaceGeometry(double plateThickness, bool reversed, bool centerline) => m_plateThickness = plateThickness;
+
         object IInternalApplicationInterface.GetStiffenerProfileForRendering()
         {
             if (m_parentType != StiffenerProfileType.MSTF && m_parentType != StiffenerProfileType.PMA)

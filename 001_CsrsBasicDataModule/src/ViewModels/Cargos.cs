@@ -39,5 +39,20 @@ namespace Csrs.BasicDataModule.ViewModels
         public int Frame_To => EndFrame;
         public int Header_id => StartFrame;
         public int Footer_id => EndFrame;
+
+        /// <summary>The deck's height at the hold's bulkheads (the moulded depth, m), and the hold's number as a new compartment row matches it with a bulkhead.</summary>
+        public double DeckHead { get; set; }
+        public int ShipTypeId => Id;
+
+        /// <summary>The hold's running number, its cargo's specific gravity and its deck length (m), as the hold list fills them.</summary>
+        public int Condition { get => Id; set => Id = value; }
+        public int SpecificGravity { get; set; }
+        public int DeckLength { get; set; }
+
+        /// <summary>The hold's name, its order (aft frame), its main cargo's number and its additional cargo's number, as the compartment information screen fills them.</summary>
+        public string Number { get => CargoTank; set => CargoTank = value; }
+        public int? Bay { get => StartFrame; set => StartFrame = value ?? 0; }
+        public int MainCargo { get => Id; set => Id = value; }
+        public int AdditionalCargo { get; set; }
     }
 }

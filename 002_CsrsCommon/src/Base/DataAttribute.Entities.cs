@@ -21,9 +21,11 @@ namespace Csrs.Common.Base
             get { return _propName; }
         }
 
+        /// <summary>The property name; a report node's label is set through it (DisplayName).</summary>
         public string Name
         {
             get { return _propName; }
+            set { DisplayName = value; }
         }
 
         public string ColumnName
@@ -219,6 +221,9 @@ namespace Csrs.Common.Base
         public T ModuleValue { get => Value; set => Value = value; }
         /// <summary>The value's text in capitals, as callers compare a name with it.</summary>
         public string ToUpper() => Convert.ToString(Value)?.ToUpper();
+        /// <summary>Whether the cell takes input (the attribute's input kind), as the compartment information screen sets it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public EnumInputType ReadOnly { get => InputType; set => InputType = value; }
 
         public void AssignValue(EnumInputType inputType) => InputType = inputType;
 
@@ -336,6 +341,10 @@ namespace Csrs.Common.Base
 
         /// <summary>Takes the value as it is.</summary>
         public void AssignRawValue(T value) => Nvalue = value;
+
+        /// <summary>The value in the unit it is shown in (the stiffener library's end profile reads it).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public T UnitValue => Value;
 
         /// <summary>How a compartment's frame cell is given: 0 by the hold list, else by a frame of the frame table.</summary>
         [Newtonsoft.Json.JsonIgnore]

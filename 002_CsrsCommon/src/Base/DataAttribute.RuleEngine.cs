@@ -81,14 +81,14 @@ namespace Csrs.Common.Base
             if (inputs != null) variables.AddRange(inputs);
         }
         public List<IDataAttribute> Dependencies { get { return Formula?.Variables; } set { SetInputs(value); } }
-        public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } }
+        public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
         public List<IDataAttribute> Tags { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> X1 { get { return Formula?.Variables; } }
         public List<IDataAttribute> TreeChild { get { return Formula?.Variables; } }
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }
         public List<IDataAttribute> IntermediateCalculations { get { return Formula?.Variables; } }
-        public List<IDataAttribute> ReferenceNodes { get { return Formula?.Variables; } }
+        public List<IDataAttribute> ReferenceNodes { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> RuleReferenceSection { get { return Formula?.Variables; } }
 
         /// <summary>
@@ -101,6 +101,8 @@ namespace Csrs.Common.Base
         public void AddTreeChild(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddTreeNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddChildNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        /// <summary>The report node this one hangs under, where a report keeps it; cleared to hang it again.</summary>
+        public IDataAttribute Parent { get; set; }
         public void AddReferenceNode(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddDependency(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void AddSubEquation(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }

@@ -156,6 +156,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         PROJECTING_FB,
         // The stud-stiffened plate the April 2013 stiffener scantling names.
         StudStiffenedPlate,
+        // The F section whose flange corrosion the stiffener screen checks against twice its flange part.
+        FSection,
+        // The multi-stiffener drawn from its own (custom) longitudinals.
+        Custom,
+        // The user-defined tapered and torus-ellipsoidal stiffeners (the screen's radio buttons treat them apart).
+        Tapered,
+        TorusEllipsoidal,
+        // The user-defined hull stiffener (the screen shows the hull stiffener panel for it).
+        UserDefinedHull,
+        // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
+        HP_HULL,
+        HP_WELBD,
+        HP_LGROOVE,
+        L_DASH,
+        T_DASH,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -163,6 +178,14 @@ namespace Csrs.Common.CommonEntities.Enumeration
         T_profile = T,
         DE_bulb_angle = BulbAngle,
         L_bulb = Bulb,
-        FlatBar_HullGirders = FLAT
+        FlatBar_HullGirders = FLAT,
+        // The user-defined flat and tee bars under the stiffener screen's names.
+        Bar = FLAT,
+        Tee = BTEE,
+        // The multi-section (multi-stiffener) and the custom multi-section (PMA rows) under the screen's names.
+        MultiSection = MSTF,
+        CustomMultiSection = PMA,
+        // No end profile (the stiffener screen's name).
+        Nul = None
     }
 }

@@ -57,6 +57,7 @@ namespace Csrs.DataModel.Entities
             }
         }
 
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> CargoHolds => CHCollection;
         public ObservableCollectionExtention<CargoHold> CHCollection
         {
             get { return m_cargoHoldColl; }
@@ -206,5 +207,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
     }
 }

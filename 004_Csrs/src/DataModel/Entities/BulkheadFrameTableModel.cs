@@ -258,6 +258,12 @@ namespace Csrs.DataModel.Entities
         /// <summary>The table of the two rows: centre tanks (CargoHold) and side tanks (PartialCargoHold).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTableDHOT BHDFrameTwoBHD => BHDDHOTInfo;
+        // The names the shear flow calculator reads: the frame type, the holds of the one-bulkhead table and those of
+        // the centre tanks.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<BHDFrameType> AftBulkHeadFrame => BHDFrameType;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel MidFrame => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615PAPS => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615AftPAPS => BHDDHOTInfo?.CentreTank;
         #endregion
         // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
         // the cargo holds foremost first or aftmost first.
@@ -275,6 +281,21 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
+        /// <summary>The compartment screen's names: the holds' table (its midship holds), the double hull tables (centre
+        /// tanks as the lightship holds, side tanks as the dynamic ones) and the frame setting holding the table's kind.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Midship => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT LightshipMidship => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameSetting => this;
+        /// <summary>The table and its holds as the compartment information screen's content step names them (the bulkheads' holds both).</summary>
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHDFT => this;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BulkheadData => this;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHolds => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BulkheadPtCollection => BHDInfo;
+        /// <summary>The tables as the compartment information screen's start step names them: the holds' table, the double hull
+        /// tables (main: centre tanks, additional: side tanks) and the settings holding the table's kind.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BHD_FRM_DATA_TABLE => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT BHD_FRM_SUB_TABLES => BHDDHOTInfo;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHD_FRM_SETTINGS => this;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }

@@ -159,5 +159,40 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<double> AngleofAttachment => Theta;
         [Newtonsoft.Json.JsonIgnore]
         public NDataAttribute<double> DN_Std => B1F;
+        // A multi-stiffener's longitudinal as its drawing reads it (MultistiffenerPropertiesInActualShape): width,
+        // total height, the top and bottom flanges, whether its flange is on top, and its place on the plate.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Width => BF;
+        [Newtonsoft.Json.JsonIgnore] public double TotalHeight => DW.Value + TF.Value;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopflangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopflangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomflangeWidth => B1F;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomflangeThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TflangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TflangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> HasTop { get; } = new DataAttribute<bool>();
+        [Newtonsoft.Json.JsonIgnore] public bool IsCustomShape => ProfileType.Value == Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType.Custom;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> PitchLength => AttachmentPointX;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LateralSpacing => AttachmentPointY;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> Stiffeners => ProfileType;
+        // A user-defined bar's web height, and the largest spacing the rule check allowed it (none until checked).
+        [Newtonsoft.Json.JsonIgnore] public double Height => DW.Value;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double?> URSStiffenerSMax { get; } = new DataAttribute<double?>();
+        // A description table as the type choice (LoadBitmapForType) fills it: description, country, resource and
+        // profile type names, and the section area the component choices show.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerDescription => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.EnumCountry> SelectedCountry => Country;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeList => ResourceTypeName;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerProfileTypeName => ProfileTypeName;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Weight => Area;
+        // An end profile (CalculateStiffenerProperties): its end, cutout, top corner and fillet radii, the web height
+        // at the notch, and the corner notches and bottom radius the radii do not hold.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> FilletRadius => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> HwThreeNotch => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerNotch { get; } = new NDataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomCornerRadius { get; } = new NDataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomCornerNotch { get; } = new NDataAttribute<double>();
     }
 }
