@@ -206,11 +206,6 @@ namespace Csrs.RuleEngine
             internal void ModifyValue(StrakeTypes value) => attribute.Value = value;
         }
 
-        extension(EnumClassNotation classNotation)
-        {
-            internal EnumClassNotation Value => classNotation;
-        }
-
         extension(DataAttribute<double>)
         {
             internal static DataAttribute<double> NewDataAttribute() => new DataAttribute<double>(0);
@@ -274,7 +269,6 @@ namespace Csrs.RuleEngine
             internal Point3D LoadPoint => stiffener.Lcp;
             internal StiffenerPosition Position => new StiffenerPosition(stiffener);
             internal DataAttribute<bool> IsLongitudinal => new DataAttribute<bool>(stiffener.StiffenerFrameType.Value == FrameType.Longitudinal);
-            internal DataAttribute<FrameType> Orientation => stiffener.StiffenerFrameType;
             internal DataAttribute<double> Span => stiffener.Lbdg;
             internal DataAttribute<double> ElevationZ => stiffener.StiffenerZ;
             internal DataAttribute<string> DisplayID => stiffener.StiffDisplayID;
