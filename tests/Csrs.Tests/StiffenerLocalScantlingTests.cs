@@ -70,13 +70,17 @@ namespace Csrs.Tests
             stiffener.Spacing.Value = 800;
             stiffener.TotalSpan.Value = 4;
             stiffener.Lcp = new Point3D();
-            // The load set the stiffener carries (recorded on it by the load set step): an operational load case of 200 kN/m2.
-            var loadSet = new LoadSet();
-            loadSet.LoadType = LoadType.ACTION;
-            loadSet.Id.Value = EnumLoadSetId.Loadcase1;
-            loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
-            loadSet.TotalPressure.Value = 200;
-            stiffener.IntermediateLoadSetList = new System.Collections.Generic.List<IntermediateLoadSet> { new IntermediateLoadSet { CurrentLoadSet = loadSet } };
+            // The load sets the stiffener carries (recorded on it by the load set step): operational load cases of 100 and 200 kN/m2.
+            Func<double, IntermediateLoadSet> recorded = pressure =>
+            {
+                var loadSet = new LoadSet();
+                loadSet.LoadType = LoadType.ACTION;
+                loadSet.Id.Value = EnumLoadSetId.Loadcase1;
+                loadSet.LoadScenario.Value = EnumDesignLoadScenario.OperationalConditionForStiffeners;
+                loadSet.TotalPressure.Value = pressure;
+                return new IntermediateLoadSet { CurrentLoadSet = loadSet };
+            };
+            stiffener.IntermediateLoadSetList = new System.Collections.Generic.List<IntermediateLoadSet> { recorded(100), recorded(200) };
             var strake = new StrakeModel();
             strake.StrakeID.Value = 1;
             strake.MaterialID.Value = 7;
@@ -105,7 +109,7 @@ namespace Csrs.Tests
             {
                 manager.Process(stiffener, section);
 
-                // The same load set through the stiffener scantling alone: Z = |P| s l^2 / (fbdg Si Cs ReH).
+                // The critical load set is the 200 kN/m2 one; through the stiffener scantling alone: Z = |P| s l^2 / (fbdg Si Cs ReH).
                 StiffenerLocalScantling scantling = NewScantling();
                 Prepare(scantling, stiffener, EnumLoadSetId.Loadcase1);
                 scantling.Cscalc(true, 0, 0, 355);
