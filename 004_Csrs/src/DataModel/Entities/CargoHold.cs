@@ -133,5 +133,26 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public string BHDFrameNumber { get => CargoName.Value; set => CargoName.Value = value; }
         [JsonIgnore] public DataAttribute<int?> AftFrameNumber => StartFrame;
         [JsonIgnore] public DataAttribute<int?> FwdFrameNumber => EndFrame;
+
+        /// <summary>The hold as the compartment screen's hold list reads it: its description (name), its place (the
+        /// aft frame, which orders the holds), the density of its cargo (t/m3) and its length (m, between its frames).</summary>
+        private DataAttribute<double> m_density;
+        [JsonIgnore] public CargoHold Hold => this;
+        [JsonIgnore] public string CargoHoldDescription => CargoName.Value;
+        [JsonIgnore] public CargoHold Location => this;
+        [JsonIgnore] public int Respective => StartFrame.Value ?? 0;
+        [JsonIgnore] public DataAttribute<double> Density => m_density ?? (m_density = RegisterNewProperty<double>("Density", null, null, false));
+        [JsonIgnore] public DataAttribute<double> Length => new DataAttribute<double>(FramePosition(EndFrame.Value) - FramePosition(StartFrame.Value));
+
+        private static double FramePosition(int? frameNumber) =>
+            FrameTableModel.Instance?.FLCollection?.FirstOrDefault(f => f.FrameNumber.Value == frameNumber)?.DistanceFromAE.Value ?? 0;
+
+        /// <summary>The hold as a bulkhead frame table row of the compartment information screen: its order (aft frame), its
+        /// name (bay type), its main cargo's number and its additional cargo's number.</summary>
+        private DataAttribute<int> m_s3;
+        [JsonIgnore] public DataAttribute<int?> BayOrder => StartFrame;
+        [JsonIgnore] public DataAttribute<string> BAYTYPE => CargoName;
+        [JsonIgnore] public DataAttribute<int> P0 => CargoID;
+        [JsonIgnore] public DataAttribute<int> S3 => m_s3 ?? (m_s3 = RegisterNewProperty<int>("S3", null, null, false));
     }
 }
