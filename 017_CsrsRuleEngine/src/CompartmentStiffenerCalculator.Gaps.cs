@@ -269,6 +269,7 @@ namespace Csrs.RuleEngine
             internal Point3D LoadPoint => stiffener.Lcp;
             internal StiffenerPosition Position => new StiffenerPosition(stiffener);
             internal DataAttribute<bool> IsLongitudinal => new DataAttribute<bool>(stiffener.StiffenerFrameType.Value == FrameType.Longitudinal);
+            internal DataAttribute<FrameType> Orientation => stiffener.StiffenerFrameType;
             internal DataAttribute<double> Span => stiffener.Lbdg;
             internal DataAttribute<double> ElevationZ => stiffener.StiffenerZ;
             internal DataAttribute<string> DisplayID => stiffener.StiffDisplayID;
