@@ -17,6 +17,8 @@ using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
+    // Common names the basic data module's shared steps here (Common.Common.EnableButtons).
+    using Common = Csrs.BasicDataModule.Helpers;
     public partial class WebFrameTableViewModel : BaseViewModel,INotifyPropertyChanged
     {
         #region Private Variables
@@ -52,7 +54,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     // table numbered 1 to 6, rows 3 to 6 give four calls.
                     foreach (WebFrameSpacing objFrameSpacing in FrameSpacingAftForeSideCollection.Where(x => x.RowIndex > e.OldStartingIndex))
                     {
-                        objcalc.SetWebFrameSpace(FrameType.WebFrameAftForeSide);
+                        objcalc.SetWebFrameSpace(FrameType.AftForeSide);
                     }
                 }
             }
@@ -60,7 +62,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // on contiguous row numbers.
             ReArrangeRowIndex(FrameSpacingAftForeSideCollection);
             SetDefualtRow(FrameSpacingAftForeSideCollection.Count);
-            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingAftForeSideCollection, FrameType.WebFrameAftForeSide);
+            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingAftForeSideCollection, FrameType.AftForeSide);
             // Calculation attributes are set only after the frame type and collection have been
             // handed to the command.
             FrameSpaceCalculateCommand.SetAttributesForCalculation();
@@ -81,13 +83,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     foreach (WebFrameSpacing objFrameSpacing in FrameSpacingSideShellCollection.Where(x => x.RowIndex > e.OldStartingIndex))
                     {
-                        objcalc.SetWebFrameSpace(FrameType.WebFrameSideShell);
+                        objcalc.SetWebFrameSpace(FrameType.SideShell);
                     }
                 }
             }
             ReArrangeRowIndex(FrameSpacingSideShellCollection);
             SetDefualtRow(FrameSpacingSideShellCollection);
-            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingSideShellCollection, FrameType.WebFrameSideShell);
+            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingSideShellCollection, FrameType.SideShell);
             FrameSpaceCalculateCommand.SetAttributesForCalculation();
 
         }
@@ -106,13 +108,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     foreach (WebFrameSpacing objFrameSpacing in FrameSpacingHopperCollection.Where(x => x.RowIndex > e.OldStartingIndex))
                     {
-                        objcalc.SetWebFrameSpace(FrameType.WebFrameHopper);
+                        objcalc.SetWebFrameSpace(FrameType.Hopper);
                     }
                 }
             }
             ReArrangeRowIndex(FrameSpacingHopperCollection);
             SetDefualtRow(FrameSpacingHopperCollection);
-            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingHopperCollection, FrameType.WebFrameHopper);
+            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingHopperCollection, FrameType.Hopper);
             FrameSpaceCalculateCommand.SetAttributesForCalculation();
 
         }
@@ -131,13 +133,13 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     foreach (WebFrameSpacing objFrameSpacing in FrameSpacingFloorCollection.Where(x => x.RowIndex > e.OldStartingIndex))
                     {
-                        objcalc.SetWebFrameSpace(FrameType.WebFrameFloor);
+                        objcalc.SetWebFrameSpace(FrameType.Floor);
                     }
                 }
             }
             ReArrangeRowIndex(FrameSpacingFloorCollection);
             SetDefualtRow(FrameSpacingFloorCollection);
-            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingFloorCollection, FrameType.WebFrameFloor);
+            FrameSpaceCalculateCommand.SetFrameTypeForCalculation(FrameSpacingFloorCollection, FrameType.Floor);
             FrameSpaceCalculateCommand.SetAttributesForCalculation();
         }
 
@@ -222,7 +224,7 @@ namespace Csrs.BasicDataModule.ViewModels
             WebFrameSpacing.RemoveRuleForStartandEndRange(objSpace.StartRange);
             // Re-enables the calculate button because the table contents have changed.
             Common.Common.EnableButtons(FrameSpaceCalculateCommand);
-            DefaultItem(FrameSpacingFloorCollection, rowindex, FrameType.WebFrameFloor);
+            DefaultItem(FrameSpacingFloorCollection, rowindex, FrameType.Floor);
         }
 
 
@@ -301,7 +303,7 @@ namespace Csrs.BasicDataModule.ViewModels
             WebFrameSpacing.RemoveEventForProfileFlag(objSpace.RowIndex);
             WebFrameSpacing.RemoveRuleForStartandEndRange(objSpace.StartRange);
             Common.Common.EnableButtons(FrameSpaceCalculateCommand);
-            DefaultItem(FrameSpacingHopperCollection, rowindex, FrameType.WebFrameHopper);
+            DefaultItem(FrameSpacingHopperCollection, rowindex, FrameType.Hopper);
         }
     }
 }

@@ -67,7 +67,85 @@ namespace Csrs.BasicDataModule.ViewModels
         private ObservableCollectionExtention<WebFrameSpacing> LowerStool => ZoneRows(FrameType.LowerStool);
         private ObservableCollectionExtention<WebFrameSpacing> AftForeDeck => ZoneRows(FrameType.AftForeDeck);
 
+        /// <summary>The zones' rows as the floor, hopper, side shell and aft/fore side handlers name them.</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingFloorCollection => ZoneRows(FrameType.Floor);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingHopperCollection => ZoneRows(FrameType.Hopper);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingSideShellCollection => ZoneRows(FrameType.SideShell);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingAftForeSideCollection => ZoneRows(FrameType.AftForeSide);
+
         /// <summary>After a row of a zone was deleted, the rows after it take their places again (as UpdateWebFrame).</summary>
+        private void DefaultItem(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
+        {
+            UpdateWebFrame(rows, index, webFrameType);
+        }
+
+        /// <summary>Each row of a zone starts by default where the row before it ends (the aft/fore side zone's first rowCount rows).</summary>
+        private void SetDefualtRow(ObservableCollectionExtention<WebFrameSpacing> rows) => SetDefaultPositions(rows, 0, rows?.Count ?? 0);
+        private void SetDefualtRow(int rowCount) => SetDefaultPositions(FrameSpacingAftForeSideCollection, 0, rowCount);
+
+        /// <summary>A row joins the web frame table (FrameSpace.SetWebFrameSpace), and a whole-number cell takes a value (Space.SetInteger).</summary>
+        private static class FrameSpace
+        {
+            public static void SetWebFrameSpace(WebFrameSpacing row, WebFrameTableModel table) => row.SetParentEntity(table);
+        }
+
+        private static class Space
+        {
+            public static void SetInteger(Csrs.Common.Base.NDataAttribute<int> cell, int value) => cell.Nvalue = value;
+        }
+
+        /// <summary>The web frame locations of a zone worked out again from its rows (as FrameSpaceCalculationInfo does).</summary>
+        private sealed class FrameSpaceCalculation : FrameSpaceCalculationInfo
+        {
+            public void SetWebFrameSpace(FrameType webFrameType) => CalculateWebFrameLocations(webFrameType);
+        }
+
+        private SpacingCalculateCommand m_frameSpaceCalculateCommand;
+
+        /// <summary>The command that works out the web frame locations of the zone whose rows changed last.</summary>
+        public SpacingCalculateCommand FrameSpaceCalculateCommand =>
+            m_frameSpaceCalculateCommand ?? (m_frameSpaceCalculateCommand = new SpacingCalculateCommand(OnSpacingChange));
+
+        /// <summary>
+        /// Works out a zone's web frame locations: the zone and its rows are handed to it, and it can run once every row
+        /// has its start frame, end frame and spacing.
+        /// </summary>
+        public sealed class SpacingCalculateCommand : Microsoft.Practices.Prism.Commands.DelegateCommandBase
+        {
+            private readonly Zone m_zone;
+
+            public SpacingCalculateCommand(System.Action<int, ObservableCollectionExtention<WebFrameSpacing>, FrameType> calculate)
+                : this(new Zone(), calculate)
+            {
+            }
+
+            private SpacingCalculateCommand(Zone zone, System.Action<int, ObservableCollectionExtention<WebFrameSpacing>, FrameType> calculate)
+                : base(parameter => calculate(0, zone.Rows, zone.Type), parameter => zone.Complete)
+            {
+                m_zone = zone;
+            }
+
+            public void SetFrameTypeForCalculation(ObservableCollectionExtention<WebFrameSpacing> rows, FrameType webFrameType)
+            {
+                m_zone.Rows = rows;
+                m_zone.Type = webFrameType;
+            }
+
+            /// <summary>Whether the zone's rows are complete is asked again.</summary>
+            public void SetAttributesForCalculation()
+            {
+                m_zone.Complete = m_zone.Rows != null && m_zone.Rows.Count > 0 &&
+                    m_zone.Rows.All(row => row.StartFrame.Nvalue != null && row.EndFrame.Nvalue != null && row.NoOfFSBtwnWF.Nvalue != null);
+                RaiseCanExecuteChanged();
+            }
+
+            private sealed class Zone
+            {
+                public ObservableCollectionExtention<WebFrameSpacing> Rows;
+                public FrameType Type;
+                public bool Complete;
+            }
+        }
         private void CopyAndEditDataOnDelete(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
         {
             UpdateWebFrame(rows, index, webFrameType);
@@ -84,14 +162,23 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (rows == null)
                 return;
-            for (int i = System.Math.Max(index, 0); i < rows.Count; i++)
+            SetDefaultPositions(rows, index, rows.Count);
+            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
+            OnSpacingChange(index, rows, zone);
+        }
+
+        /// <summary>From the given row on (up to rowCount), each row starts by default where the row before it ends, and starts
+        /// there when its start was not given.</summary>
+        private static void SetDefaultPositions(ObservableCollectionExtention<WebFrameSpacing> rows, int index, int rowCount)
+        {
+            if (rows == null)
+                return;
+            for (int i = System.Math.Max(index, 0); i < System.Math.Min(rowCount, rows.Count); i++)
             {
                 rows[i].DefaultPosition = i == 0 ? 0 : GetDefaultPosition(rows[i - 1]);
                 if (rows[i].Input == EnumInputType.Default)
                     rows[i].ActualPosition = rows[i].DefaultPosition;
             }
-            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
-            OnSpacingChange(index, rows, zone);
         }
 
         /// <summary>The project.</summary>

@@ -224,6 +224,17 @@ namespace Csrs.Common.Base
 
         public void SetInputType(EnumInputType inputType) => InputType = inputType;
 
+        /// <summary>The value as a whole number (null when none is set), as the web frame table reads and sets a row number.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int? IntegerValue
+        {
+            get { return Value == null ? (int?)null : Convert.ToInt32(Value); }
+            set { Value = (T)Convert.ChangeType(value ?? 0, typeof(T)); }
+        }
+
+        /// <summary>Nobody listens to the value's changes any more (a row that left its table).</summary>
+        public void RemoveSubscription() => PropertyChanged = null;
+
         /// <summary>Tells the value's listeners that it changed.</summary>
         public void NotifyPropertyChanged() => NotifyPropertyChanged("Value");
 
@@ -375,7 +386,7 @@ namespace Csrs.Common.Base
             set { Nvalue = value; }
         }
 
-        public int? IntegerValue
+        public new int? IntegerValue
         {
             get { return Nvalue.HasValue ? Convert.ToInt32(Nvalue.Value) : (int?)null; }
         }

@@ -57,6 +57,8 @@ namespace Csrs.Common
     public int ModelIndex { get { return this.m_index; } }
     public object DataRow { get { return this.m_delObject; } }
     public int TargetRowIndex { get { return this.m_index; } }
+    public int DataItemIndex { get { return this.m_index; } }
+    public object EntityModelBase { get { return this.m_delObject; } }
     /// <summary>
     /// CanDelete as the load case control names it: left true the grid removes the row; set
     /// false where the screen removes the rows itself or refuses.

@@ -66,6 +66,8 @@ namespace Csrs.Common
     public int AssociatedIndex { get { return this.m_index; } }
     public EnumInsert EnumInsert { get { return this.m_insertType; } }
     public object DataItem { get { return this.m_addedObject; } }
+    public int DataItemIndex { get { return this.m_index; } }
+    public object EntityModelBase { get { return this.m_addedObject; } }
     #endregion
   }
 }

@@ -120,6 +120,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EXPLICIT, HS,
         // A value the compartment screen flags as lying outside its usual range.
         MinMaxFlag,
+        // A value entered in a table's grid (the web frame table's rows).
+        Grid,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

@@ -165,6 +165,19 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public WebLoopOption WebLoopReguiredDWT { get; } = new WebLoopOption();
         public NDataAttribute<double> SpacingPercentage { get; } = new NDataAttribute<double>();
         public NDataAttribute<double> RefInnerHullPC { get; } = new NDataAttribute<double>();
+
+        /// <summary>The web frame table's other names of the row: its number (RowID) and its range (start and end frames);
+        /// and the number of the row whose profile a row inserted beside it takes.</summary>
+        [JsonIgnore] public DataAttribute<int> RowIndex => RowID;
+        [JsonIgnore] public NDataAttribute<int> StartRange => StartFrame;
+        [JsonIgnore] public NDataAttribute<int> EndRange => EndFrame;
+        [JsonIgnore] public DataAttribute<int> ProfileCheckCommand { get; } = new DataAttribute<int>();
+
+        /// <summary>A deleted row's number and profile flag: nobody listens to their changes any more.</summary>
+        public static void RemoveEventForProfileFlag(DataAttribute<int> flag) => flag.RemoveSubscription();
+
+        /// <summary>A deleted row's range: the error its range check gave goes.</summary>
+        public static void RemoveRuleForStartandEndRange(NDataAttribute<int> range) => range.ClearError();
     }
 
     /// <summary>A loop count of a web frame spacing row: its number, how it was given, and who listens to its changes.</summary>
