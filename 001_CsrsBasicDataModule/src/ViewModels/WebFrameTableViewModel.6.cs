@@ -279,14 +279,14 @@ namespace Csrs.BasicDataModule.ViewModels
             // Input colours are set before any table is added, so seeded rows pick up the
             // colouring.
             SetInputColour();
-            if (GlobConstants.ShipData.ShipType == ShipType.TANKER)
+            if (GlobConstants.ShipData.ShipType == ShipType.DHOT)
             {
                 AddFrameTable(GetDeckIndex());
                 AddFrameTable(GetForeUpperIndex());
                 AddFrameTable(GetFloorUpperIndex());
                 AddFrameTable(GetInnerBottomIndex());
             }
-            else if (GlobConstants.ShipData.ShipType == ShipType.BULKER)
+            else if (GlobConstants.ShipData.ShipType == ShipType.BulkCarrier)
             {
                 AddFrameTable(GetForeUpperIndex());
                 AddFrameTable(GetAftForeUpperIndex());

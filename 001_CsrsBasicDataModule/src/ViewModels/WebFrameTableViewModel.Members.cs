@@ -98,7 +98,117 @@ namespace Csrs.BasicDataModule.ViewModels
         private sealed class FrameSpaceCalculation : FrameSpaceCalculationInfo
         {
             public void SetWebFrameSpace(FrameType webFrameType) => CalculateWebFrameLocations(webFrameType);
+
+            public void Calculate(FrameType webFrameType) => CalculateWebFrameLocations(webFrameType);
         }
+
+        /// <summary>The table the grid's selection belongs to, and the place (in the zones' order) of the table whose edits
+        /// work out the frame locations.</summary>
+        public string SelectedFrameTable { get; set; }
+        public int SelectedTableIndex { get; set; }
+
+        /// <summary>
+        /// The project's settings as the selection and defaults steps read them: the ship (its type as the rule engine takes
+        /// it, a bulk carrier or a double hull oil tanker; no project of this program is a very large ore carrier), the
+        /// container, and the program's log.
+        /// </summary>
+        private static class GlobConstants
+        {
+            public static ShipInformation ShipData { get; } = new ShipInformation();
+            public static int SelectedTableIndex { get; set; }
+            public static Unity.IUnityContainer Container => Csrs.Common.CsrsFrameworkHelper.UnityContainer;
+
+            public static void OutputWindowMessage(string message, EnumCategory category, EnumPriority priority) =>
+                Csrs.Common.Logger.GetInstance().Log(message, category, priority);
+
+            public sealed class ShipInformation
+            {
+                public bool IsVLOC => false;
+                public ShipType ShipType => Csrs.Common.AppContext.Current.RuleEngineShipType;
+            }
+        }
+
+        /// <summary>The selected rows of a table go to the drawing: the zone's web frames are drawn again.</summary>
+        private static class GraphicsModelLoader
+        {
+            public static void LoadModel(int tableIndex, System.Collections.ObjectModel.ObservableCollection<object> rows, string tableName, FrameType webFrameType)
+            {
+                WebFrameTableModel table = WebFrameTableModel.Instance;
+                if (GraphicsRegionViewModel.FrameSketcher != null && table?.WebFSCollection != null && table.WebFSCollection.ContainsKey(webFrameType))
+                {
+                    GraphicsRegionViewModel.FrameSketcher.DrawWebFrames(table.WebFSCollection[webFrameType], webFrameType);
+                }
+            }
+        }
+
+        /// <summary>A row's cells tell their input type again; their colour follows it.</summary>
+        private void WebFrameSetInputColor(int index, ObservableCollectionExtention<WebFrameSpacing> rows)
+        {
+            rows[index].StartFrame.OnPropertyChanged("InputType");
+            rows[index].EndFrame.OnPropertyChanged("InputType");
+            rows[index].NoOfFSBtwnWF.OnPropertyChanged("InputType");
+        }
+
+        /// <summary>The rows of every zone show the colour of their input type.</summary>
+        private void SetInputColour()
+        {
+            foreach (FrameType zone in Zones)
+            {
+                if (ZoneRows(zone) != null)
+                    ReArrangeInputType(ZoneRows(zone));
+            }
+        }
+
+        /// <summary>The aft row of the aft/fore part's upper (deck) and lower (side) tables: its spacing (frame spaces between web
+        /// frames) and the number of frames it spans; null while the table has no such row.</summary>
+        public void GetParameter(out int? spacing, out int? frameCount) => GetAftRowParameters(ZoneRows(FrameType.AftForeDeck), out spacing, out frameCount);
+        public void GetParameterLw(out int? spacing, out int? frameCount) => GetAftRowParameters(ZoneRows(FrameType.AftForeSide), out spacing, out frameCount);
+
+        private static void GetAftRowParameters(ObservableCollectionExtention<WebFrameSpacing> rows, out int? spacing, out int? frameCount)
+        {
+            WebFrameSpacing aftRow = rows?.FirstOrDefault();
+            spacing = aftRow?.NoOfFSBtwnWF.IntegerValue;
+            frameCount = aftRow?.EndFrame.Nvalue - aftRow?.StartFrame.Nvalue;
+        }
+
+        /// <summary>
+        /// The places of the web frame tables (in the zones' order, as the view's tabs) under the names the defaults step
+        /// gives them: the deck (deck/topside), the side (upper, fore of the hoppers), the hopper above the floors, the floors
+        /// under the inner bottom, the stools from upper to lower, the aft/fore part's upper (deck) and lower (side) tables,
+        /// and the transverse tables of the cargo (container) spaces.
+        /// </summary>
+        private static int ZoneIndex(FrameType zone) => System.Array.IndexOf(Zones, zone);
+        private int GetDeckIndex() => ZoneIndex(FrameType.TopSide);
+        private int GetForeUpperIndex() => ZoneIndex(FrameType.SideShell);
+        private int GetFloorUpperIndex() => ZoneIndex(FrameType.Hopper);
+        private int GetInnerBottomIndex() => ZoneIndex(FrameType.Floor);
+        private int GetUpperToLowerIndex() => ZoneIndex(FrameType.UpperStool);
+        private int GetLowerIndex() => ZoneIndex(FrameType.LowerStool);
+        private int GetAftForeUpperIndex() => ZoneIndex(FrameType.AftForeDeck);
+        private int GetAftLowerIndex() => ZoneIndex(FrameType.AftForeSide);
+        private int GetContainerUpperIndex() => ZoneIndex(FrameType.DeckTransverse);
+        private int GetContainerLowerIndex() => ZoneIndex(FrameType.SideTransverse);
+
+        /// <summary>The table at that place gets its default first row (when it has none).</summary>
+        private void AddFrameTable(int index)
+        {
+            switch (Zones[index])
+            {
+                case FrameType.Floor: AddDefualtFloor(); break;
+                case FrameType.Hopper: AddDefualtHopper(); break;
+                case FrameType.SideShell: AddDefualtSideShell(); break;
+                case FrameType.TopSide: AddDefualtTopSide(); break;
+                case FrameType.SideTransverse: AddDefualtSideTransverse(); break;
+                case FrameType.DeckTransverse: AddDefualtDeckTransverse(); break;
+                case FrameType.DuctKeel: AddDefualtDuctKeel(); break;
+                case FrameType.LowerStool: AddDefualtLowerStool(); break;
+                case FrameType.UpperStool: AddDefualtUpperStool(); break;
+                case FrameType.AftForeDeck: AddDefualtAftForeDeck(); break;
+                case FrameType.AftForeSide: AddDefualtAftForeSide(); break;
+            }
+        }
+
+        private void AddContainerFrameTable(int index) => AddFrameTable(index);
 
         private SpacingCalculateCommand m_frameSpaceCalculateCommand;
 

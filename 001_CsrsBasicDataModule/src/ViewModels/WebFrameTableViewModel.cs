@@ -28,7 +28,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     {
         private delegate void PropChngDelagte(ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection, FrameType FrameType, NotifyCollectionChangeEventArgs e);
-        private delegate void DGManipulationDelegate(ObservableCollectionExtention<WebFrameSpacing> FrameSpacingCollection, NotifyCollectionChangeEventArgs e);
+        private delegate void DGManipulationDelegate(int rowIndex);
         private PropChngDelagte m_startFrameChngDelegate;
         private PropChngDelagte m_endFrameChngDelegate;
         private PropChngDelagte m_NoOfspacingChngDelegate;

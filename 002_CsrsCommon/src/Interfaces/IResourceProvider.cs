@@ -65,6 +65,11 @@ namespace Csrs.Common.Interfaces
         public static void SetEnumFile(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
 
         public static object GetLocalizeEnumDescription(this IResourceProvider provider, string key) => provider.Resolve(key);
+
+        // The forms the web frame table calls.
+        public static void LoadLocalizeResource(this IResourceProvider provider, string resourceName) => provider.Initialize(resourceName);
+
+        public static object GetResourceValueString(this IResourceProvider provider, string key) => provider.Resolve(key) ?? key;
     }
 
     /// <summary>

@@ -45,6 +45,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         VeryHigh = 21,
         ErrorOccured = 22,
         // Member the transverse operations use.
-        Error
+        Error,
+        // The web frame table's name of the middle priority.
+        PRIORITY_2 = Medium
     }
 }

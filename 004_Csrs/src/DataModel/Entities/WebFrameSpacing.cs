@@ -172,6 +172,13 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<int> StartRange => StartFrame;
         [JsonIgnore] public NDataAttribute<int> EndRange => EndFrame;
         [JsonIgnore] public DataAttribute<int> ProfileCheckCommand { get; } = new DataAttribute<int>();
+        /// <summary>The defaults step's names: the row's id and number, its spacing (frame spaces between web frames, also as
+        /// its frame count and its spacing on the drawing), and the table it belongs to.</summary>
+        [JsonIgnore] public DataAttribute<int> Id => ID;
+        [JsonIgnore] public DataAttribute<int> FrameNumber => RowID;
+        [JsonIgnore] public NDataAttribute<double> SpacingOnSDS => NoOfFSBtwnWF;
+        [JsonIgnore] public NDataAttribute<double> FrameCount => NoOfFSBtwnWF;
+        [JsonIgnore] public WebFrameTableModel freeboard { get => WebFrameTable; set => WebFrameTable = value; }
 
         /// <summary>A deleted row's number and profile flag: nobody listens to their changes any more.</summary>
         public static void RemoveEventForProfileFlag(DataAttribute<int> flag) => flag.RemoveSubscription();
