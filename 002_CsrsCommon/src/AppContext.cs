@@ -230,6 +230,9 @@ namespace Csrs.Common
         /// </summary>
         private ShipType m_shipType;
         private ShipType m_ruleEngineshipType = ShipType.None;
+        /// <summary>The ship type the project chose (ShipType), as the bulkhead frame table names it.</summary>
+        public ShipType ShipTypeSeleted => ShipType;
+
         public ShipType ShipType
         {
             get

@@ -10,6 +10,7 @@ using System.ComponentModel;
 
 namespace Csrs.BasicDataModule.ViewModels
 {
+    using Enumeration = Csrs.Common.CommonEntities.Enumeration;
     public partial class BulkHeadFrameTableViewModel : BaseViewModel, INotifyPropertyChanged
     {
         #region [Private Methods]
@@ -18,9 +19,9 @@ namespace Csrs.BasicDataModule.ViewModels
             var frame = BulkHeadContext.TankFrames.CentreTankFrame;
             // Limits are 11 for GeneralCargo and 15 for Barge and ForeDeckExcluded; any other ship
             // type is never within the limit.
-            bool isWithinLimit = (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.GeneralCargo && frame.Dimensions.CompartmentCount <= 11)
-                || (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.Barge && frame.Dimensions.CompartmentCount <= 15)
-                || (frame.Dimensions.CompartmentCount <= 15 && CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.ForeDeckExcluded);
+            bool isWithinLimit = (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.BulkCarrier && frame.Dimensions.CompartmentCount <= 11)
+                || (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithoutCorr && frame.Dimensions.CompartmentCount <= 15)
+                || (frame.Dimensions.CompartmentCount <= 15 && CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithCorr);
 
             // Both bulkheads and cargo holds must exist; with either list empty, no warning or
             // reset happens, only the common updates.
@@ -75,9 +76,9 @@ namespace Csrs.BasicDataModule.ViewModels
         private void CargoHoldCountWarning()    // For Warning message with Add or Delete Cargo Hold and Not with RB
         {
             var frame = BulkHeadContext.CargoHoldFrame;
-            bool isWithinLimit = (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.GeneralCargo && frame.Dimensions.CompartmentCount <= 11)
-                || (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.Barge && frame.Dimensions.CompartmentCount <= 15)
-                || (frame.Dimensions.CompartmentCount <= 15 && CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.ForeDeckExcluded);
+            bool isWithinLimit = (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.BulkCarrier && frame.Dimensions.CompartmentCount <= 11)
+                || (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithoutCorr && frame.Dimensions.CompartmentCount <= 15)
+                || (frame.Dimensions.CompartmentCount <= 15 && CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithCorr);
 
             if (frame.BulkHeads.Count != 0)
             {
@@ -85,7 +86,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // These three checks are separate ifs, not else-ifs, but a vessel has one ship
                     // type, so at most one of them runs.
-                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.GeneralCargo && frame.Dimensions.CompartmentCount <= 11)
+                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.BulkCarrier && frame.Dimensions.CompartmentCount <= 11)
                     {
                         if (frame.BulkHeads.Count - 2 == frame.Dimensions.CompartmentCount)
                         {
@@ -109,7 +110,7 @@ namespace Csrs.BasicDataModule.ViewModels
                             SwitchToCalculatedMode();
                         }
                     }
-                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.ForeDeckExcluded && frame.Dimensions.CompartmentCount <= 15)
+                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithCorr && frame.Dimensions.CompartmentCount <= 15)
                     {
                         if (frame.BulkHeads.Count - 2 == frame.Dimensions.CompartmentCount)
                         {
@@ -132,7 +133,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         SwitchToCalculatedMode();
                     }
                     // Unlike the other two branches, this one also requires cargo holds to exist.
-                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.Barge && frame.Dimensions.CompartmentCount <= 15
+                    if (CurrentVessel.ShipTypeSeleted == Enumeration.ShipType.DHOTWithoutCorr && frame.Dimensions.CompartmentCount <= 15
                         && frame.BulkHeads.Count != 0 && frame.CargoHolds.Count != 0)
                     {
                         if (frame.BulkHeads.Count - 2 == frame.Dimensions.CompartmentCount)

@@ -114,6 +114,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 holds.BHCollection = holds.BHCollection ?? new ObservableCollectionExtention<Bulkhead>();
             }
             m_previousCargoHoldCount = CargoHoldCount;
+            m_warning = GetLocalizedText("warning");
+            m_dialogforgrid = GetLocalizedText("dialogbox");
+            m_dialogforRB = GetLocalizedText("radiodialog");
             BulkheadCollection.ItemChanged += (sender, e) =>
             {
                 if (e.PropertyName != "FrameNumber")
@@ -242,6 +245,83 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             CargoHoldCollection.Clear();
             FillCargoHolds();
+        }
+
+        /// <summary>The texts of the question asked before the rows of a changed count are generated again.</summary>
+        private string m_warning, m_dialogforgrid, m_dialogforRB;
+
+        private IDialogService m_dialogService => CommonServiceLocator.ServiceLocator.Current.GetInstance<IDialogService>();
+
+        /// <summary>The count warnings' names: the project's bulkhead frame table, the ship, and the number of centre tanks.</summary>
+        private static BulkheadFrameTableModel BulkHeadContext => FrameTable;
+        private static AppContext CurrentVessel => AppContext.Current;
+        public int CentreTank => FrameTable.BHDDHOTInfo?.CentreTank?.CargoHoldCount.Value ?? 0;
+
+        /// <summary>The status bar's generate button: the rows of the tables are generated for their counts.</summary>
+        private void SendClickRBInStatusBar() => LoadBulkHeadShipTypes();
+
+        /// <summary>The generated bulkheads' frames count as calculated again (not as entered).</summary>
+        private void SwitchToCalculatedMode()
+        {
+            BulkheadFrameTableModel table = FrameTable;
+            foreach (BHDFrameTable rows in new[] { table.BHDInfo, table.BHDDHOTInfo?.CentreTank, table.BHDDHOTInfo?.SideTank })
+            {
+                foreach (Bulkhead bulkhead in rows?.BHCollection ?? Enumerable.Empty<Bulkhead>())
+                {
+                    bulkhead.FrameNumber.InputType = EnumInputType.Calculated;
+                }
+            }
+        }
+
+        /// <summary>The counts now are the ones the next change compares with; and the tables have changes not yet copied on.</summary>
+        private void UpdateCargoHoldState()
+        {
+            m_previousCargoHoldCount = CargoHoldCount;
+            FrameTable.BHDInfo.CargoHoldCount.CommitChanges();
+        }
+
+        private void UpdateCentreTankState() => FrameTable.BHDDHOTInfo?.CentreTank?.CargoHoldCount.CommitChanges();
+        private void UpdateCargoHoldUnsavedState() => m_collModification = true;
+        private void UpdateCentreTankUnsavedState() => m_collModificationDHOT = true;
+
+        /// <summary>The grids' side of the tables: they show the tables again, and an edit in progress ends.</summary>
+        private UIDataEntryForms UIDataEntry => new UIDataEntryForms(this);
+
+        private sealed class UIDataEntryForms
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public UIDataEntryForms(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public void RefreshBulkHeadTables()
+            {
+                foreach (string name in new[] { "CargoHoldCount", "BulkheadCollection", "CargoHoldCollection", "CentreTankBulkheadCollection", "CentreTankCargoHoldCollection", "CentreTank" })
+                {
+                    m_owner.NotifyPropertyChanged(name);
+                }
+            }
+
+            public void SendFocusToViewModel() => m_owner.EditModeFlag = 0;
+        }
+
+        /// <summary>Rows of a table cleared, so that they are generated afresh for its count.</summary>
+        private sealed class BulkHeadTableState
+        {
+            public static BulkHeadTableState Instance { get; } = new BulkHeadTableState();
+
+            public void ResetCentreTank() => Reset(FrameTable.BHDDHOTInfo?.CentreTank);
+            public void ResetSideTank() => Reset(FrameTable.BHDDHOTInfo?.SideTank);
+            public void ResetCargoHold() => FrameTable.BHDInfo?.CHCollection?.Clear();
+            public void ResetBulkHeadGrid() => FrameTable.BHDInfo?.BHCollection?.Clear();
+
+            private static void Reset(BHDFrameTable table)
+            {
+                table?.BHCollection?.Clear();
+                table?.CHCollection?.Clear();
+            }
         }
 
         /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>

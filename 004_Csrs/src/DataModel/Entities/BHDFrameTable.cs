@@ -206,5 +206,18 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
+
+        /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads and holds, and its hold
+        /// count now and before its last change.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<Bulkhead> BulkHeads => BHCollection;
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<CargoHold> CargoHolds => CHCollection;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable Dimensions => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public int CompartmentCount { get => CargoHoldCount.Value; set => CargoHoldCount.Value = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int PreviousCompartmentCount => CargoHoldCount.PrevValue;
     }
 }

@@ -97,5 +97,10 @@ namespace Csrs.DataModel.Entities
         public BHDFrameTable CargoHold => CentreTank;
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTable PartialCargoHold => SideTank;
+        /// <summary>The centre and side tank tables, as the bulkhead frame table's count warnings name them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable CentreTankFrame => CentreTank;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable SideTankFrame => SideTank;
     }
 }

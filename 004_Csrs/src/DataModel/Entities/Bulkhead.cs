@@ -215,6 +215,23 @@ namespace Csrs.DataModel.Entities
         public static int GetBhdGreenBook(Bulkhead bulkhead) => bulkhead.RowIndex;
         /// <summary>The bulkhead's position along the ship, by its frame.</summary>
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> Position => FrameNumber;
+
+        /// <summary>The row's edit state, as the bulkhead frame table asks it before generating the rows again.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BulkheadEditState EntityStatus => new BulkheadEditState(this);
 }
+
+    /// <summary>A bulkhead row is edited once its frame number was entered (the generated rows carry only their names) or
+    /// once it is marked changed.</summary>
+    public sealed class BulkheadEditState
+    {
+        private readonly Bulkhead m_row;
+
+        public BulkheadEditState(Bulkhead row)
+        {
+            m_row = row;
+        }
+
+        public bool IsDirty() => m_row.IsDirty || m_row.FrameNumber.Nvalue.HasValue;
+    }
 
 }

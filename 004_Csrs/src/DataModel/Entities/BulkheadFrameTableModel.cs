@@ -275,6 +275,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
+        /// <summary>The count warnings' names: the hold table and the double hull tank tables.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHoldFrame => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT TankFrames => BHDDHOTInfo;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }
