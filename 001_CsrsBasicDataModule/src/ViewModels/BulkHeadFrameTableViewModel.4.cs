@@ -113,22 +113,22 @@ namespace Csrs.BasicDataModule.ViewModels
 				// keeps its previous contents.
 				if (num.HasValue && num2.HasValue)
 				{
-					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OIL_TANKER)
+					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.DHOT)
 					{
 						LoadBulkHeadFrameTable.LoadTankerGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
-					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BULK_CARRIER)
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BulkCarrier)
 					{
 						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
-					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.THREE_FRAMES)
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OBO && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.THREE_FRAMES)
 					{
 						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
-					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.FIVE_FRAMES)
+					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OBO && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.FIVE_FRAMES)
 					{
 						// The second parameter must be the text "Center" or "Side"; any other
 						// value loads nothing.
@@ -175,7 +175,7 @@ namespace Csrs.BasicDataModule.ViewModels
 				{
 					// Other ship types leave the bulkhead table unchanged but are still timed and
 					// logged.
-					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OIL_TANKER || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BULK_CARRIER || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.ORE_BULK_OIL)
+					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.DHOT || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BulkCarrier || Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OBO)
 					{
 						LoadBulkHeadFrameTable.LoadBulkHeadGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);

@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -322,6 +323,140 @@ namespace Csrs.BasicDataModule.ViewModels
                 table?.BHCollection?.Clear();
                 table?.CHCollection?.Clear();
             }
+        }
+
+        /// <summary>The name the centre tank rows of a double hull oil tanker carry after their number.</summary>
+        private const string m_CentreTank = " (C)";
+
+        /// <summary>The hold-list piece's names: the centre tank table's holds and bulkheads, and the table's frame type.</summary>
+        private static class BasicDataHelper
+        {
+            public static ObservableCollectionExtention<CargoHold> ObservableCargoCollection => FrameTable.BHDDHOTInfo.CentreTank.CHCollection;
+            public static ObservableCollectionExtention<Bulkhead> BHDCollection => FrameTable.BHDDHOTInfo.CentreTank.BHCollection;
+            public static BHDFrameType SelectedBHDFrameType => FrameTable.BHDFrameType.Value;
+        }
+
+        /// <summary>The one service of a kind (IoCSingletonList&lt;BasicDataModuleService&gt;.Instance).</summary>
+        private static class IoCSingletonList<T> where T : new()
+        {
+            public static T Instance { get; } = new T();
+        }
+
+        /// <summary>The basic data steps on the bulkhead tables: a new hold row, and the rows of a grid checked again.</summary>
+        private sealed class BasicDataModuleService
+        {
+            public BasicDataModuleService BasicDataService => this;
+
+            public CargoHold CreateCargoHold() => new CargoHold();
+
+            public void UpdateValidationForTankerGrid(ObservableCollectionExtention<Bulkhead> bulkheads)
+            {
+                foreach (Bulkhead bulkhead in bulkheads)
+                {
+                    bulkhead.ValidateData();
+                }
+            }
+        }
+
+        /// <summary>The hold list's grid: it sizes its columns to the rows again, and the centre tank holds take their frames.</summary>
+        private ElementSteps ElementHelper => new ElementSteps(this);
+
+        private sealed class ElementSteps
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public ElementSteps(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public void CalculateWidthForCargoCollection() => m_owner.NotifyPropertyChanged("CentreTankCargoHoldCollection");
+
+            public void GetCenterTank() => m_owner.LoadCargoFrameNumbersDHOT();
+        }
+
+        /// <summary>The screen's validation messages (ValidationHelper.Instance.ValidationList).</summary>
+        private ValidationLists ValidationHelper => new ValidationLists(this);
+
+        private sealed class ValidationLists
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public ValidationLists(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public ValidationLists Instance => this;
+
+            public System.Collections.ObjectModel.ObservableCollection<Csrs.Common.Validation.CsrsValidationError> ValidationList => m_owner.UIValidationErrorMessages;
+        }
+
+        /// <summary>A hold's frames: its aft (start) and forward (end) frames, and the frame at its middle.</summary>
+        private static class CargoHoldExtension
+        {
+            public static int? GetAFT(CargoHold hold) => hold.StartFrame.Value;
+            public static int? GetFWD(CargoHold hold) => hold.EndFrame.Value;
+            public static int? GetLCG(CargoHold hold) => (hold.StartFrame.Value + hold.EndFrame.Value) / 2;
+        }
+
+        /// <summary>
+        /// The grids' selection loaded into the drawing: the bulkheads standing from a selected hold's aft frame to its
+        /// forward one (or the selected bulkheads) fill the list, and the hold (or the bulkheads) is highlighted.
+        /// </summary>
+        private static class LoadBulkHeadFrameTable
+        {
+            public static void LoadTankerGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingCenter(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlighting(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierCenterFrameGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingCenter(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierSideFrameGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingSide(start, fwd, hold, selection));
+
+            public static void LoadBulkHeadGrids(ObservableCollectionExtention<Bulkhead> bulkheads, ObservableCollection<object> selection)
+            {
+                bulkheads.Clear();
+                foreach (Bulkhead bulkhead in selection.OfType<Bulkhead>())
+                {
+                    bulkheads.Add(bulkhead);
+                }
+                GraphicsRegionViewModel.FrameSketcher?.BHDlineHighlighting(selection);
+            }
+
+            public static void ClearBulkHeadGraphics(ObservableCollectionExtention<Bulkhead> bulkheads)
+            {
+                GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
+                GraphicsRegionViewModel.FrameSketcher?.ClearCargoSpaceHighlition();
+            }
+
+            private static void LoadHold(ObservableCollectionExtention<Bulkhead> bulkheads, int? fwd, int start, ObservableCollection<object> selection,
+                System.Action<Csrs.Modeler.IFrameSketcher, int> highlight)
+            {
+                bulkheads.Clear();
+                foreach (Bulkhead bulkhead in FrameTable.BHDInfo?.BHCollection ?? new ObservableCollectionExtention<Bulkhead>())
+                {
+                    if (bulkhead.FrameNumber.Nvalue >= start - 1 && bulkhead.FrameNumber.Nvalue <= fwd)
+                    {
+                        bulkheads.Add(bulkhead);
+                    }
+                }
+                if (GraphicsRegionViewModel.FrameSketcher != null)
+                {
+                    highlight(GraphicsRegionViewModel.FrameSketcher, (selection[0] as CargoHold)?.CargoID.Value ?? 0);
+                }
+            }
+
+        }
+
+        /// <summary>The program's log, under the name the grid-to-drawing timings are written by.</summary>
+        private sealed class StagingLogService
+        {
+            public void LogPerformance(string message, EnumCategory category, EnumPriority priority) => Logger.GetInstance().Log(message, category, priority);
         }
 
         /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>

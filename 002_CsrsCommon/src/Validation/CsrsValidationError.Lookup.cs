@@ -80,6 +80,9 @@ namespace Csrs.Common.Validation
             get { return Model; }
         }
 
+        /// <summary>The model (screen) the error belongs to, as the bulkhead frame table names it.</summary>
+        public string ModuleName => Model;
+
         public int WorkflowID
         {
             get { return WorkFlowID; }

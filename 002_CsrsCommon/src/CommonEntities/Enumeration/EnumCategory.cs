@@ -108,6 +108,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Technical = 74,
         // The rule engine's internal trace (plate buckling).
         Internal = 75,
+        // The bulkhead frame table's timings of loading its grids into the drawing.
+        APPLICATION_START_UP,
         // The ultimate strength's messages about the model the user built.
         USER_INTERACTION = User,
         // The phases of the ultimate strength summary.

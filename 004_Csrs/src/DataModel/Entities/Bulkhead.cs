@@ -218,6 +218,14 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The row's edit state, as the bulkhead frame table asks it before generating the rows again.</summary>
         [Newtonsoft.Json.JsonIgnore] public BulkheadEditState EntityStatus => new BulkheadEditState(this);
+
+        /// <summary>The bulkhead's distance from the aft perpendicular: that of its frame in the frame table (null while it
+        /// has no frame, or the frame table no such frame).</summary>
+        public double? GetDistFromAftPerp()
+        {
+            FrameLocation location = FrameNumber.Nvalue.HasValue ? FrameTableModel.Instance?.FLCollection?.FirstOrDefault(l => l.FrameNumber.Value == FrameNumber.Nvalue.Value) : null;
+            return location?.DistanceFromAP.Value;
+        }
 }
 
     /// <summary>A bulkhead row is edited once its frame number was entered (the generated rows carry only their names) or

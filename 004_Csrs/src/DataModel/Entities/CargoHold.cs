@@ -125,6 +125,16 @@ namespace Csrs.DataModel.Entities
         /// <summary>The bulkhead frame table's names of the hold's number (its id) and name, and of its frames.</summary>
         [JsonIgnore] public int CargoHoldId { get => int.TryParse(HoldId.Value, out int number) ? number : 0; set => HoldId.Value = value.ToString(); }
         [JsonIgnore] public string CargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
+        [JsonIgnore] public string FormattedCargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
+
+        /// <summary>A hold row of the given name and number (the bulkhead frame table's hold lists).</summary>
+        public CargoHold(string name, int number)
+            : this()
+        {
+            HoldId.Value = number.ToString();
+            CargoID.Value = number;
+            CargoName.Value = name;
+        }
         [JsonIgnore] public int? StartSbFr => StartFrame.Value;
         [JsonIgnore] public int? EndSbFr => EndFrame.Value;
         /// <summary>The hold-list piece's names: the hold as its frame row, and the row's name.</summary>
