@@ -56,7 +56,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // On an oil tanker with no frame type set yet, DHOTCL is picked first. The hull-type
             // check near the end of this method can still overwrite this choice.
-            if (CurrentProject_ReadOnly.ShipType == ShipType.OilTanker && CurrentView.FrameTableInfo.FrameType == BHDFrameType.None)
+            if (CurrentProject_ReadOnly.ShipType == ShipType.DHOT && CurrentView.FrameTableInfo.FrameType == BHDFrameType.None)
             {
                 SelectedFrameType = BHDFrameType.DHOTCL;
             }
@@ -213,11 +213,11 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectModel projectModelData = CurrentProject_Writable;
             // Only oil tankers are affected: a centreline bulkhead hull gives DHOTCL and a plain
             // double hull gives DHOTTNIR. Other hull types keep the frame type chosen earlier.
-            if (projectModelData.ShipInformation.ShipType == ShipType.OilTanker && projectModelData.HullInformation.HullType == HullType.DoubleHullWithCLBulkhead)
+            if (projectModelData.ShipInformation.ShipType == ShipType.DHOT && projectModelData.HullInformation.HullType == HullType.DoubleHullWithCLBulkhead)
             {
                 SelectedFrameType = BHDFrameType.DHOTCL;
             }
-            else if (projectModelData.ShipInformation.ShipType == ShipType.OilTanker && projectModelData.HullInformation.HullType == HullType.DoubleHull)
+            else if (projectModelData.ShipInformation.ShipType == ShipType.DHOT && projectModelData.HullInformation.HullType == HullType.DoubleHull)
             {
                 SelectedFrameType = BHDFrameType.DHOTTNIR;
             }

@@ -38,7 +38,12 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The project's bulkhead frame table and compartments, as the navigation piece names them.</summary>
         private BulkheadFrameTableModel BulkHeadFrameTableModel => FrameTable;
-        private CompartmentInformationModel m_compartmentInformaationModel => CompartmentInformationModel.Instance;
+        private CompartmentInformationModel m_compartmentInformationModelSet;
+        private CompartmentInformationModel m_compartmentInformaationModel
+        {
+            get { return m_compartmentInformationModelSet ?? CompartmentInformationModel.Instance; }
+            set { m_compartmentInformationModelSet = value; }
+        }
 
         /// <summary>The confirmation the view shows when the screen asks one.</summary>
         public object InteractionObject { get; set; } = new Microsoft.Practices.Prism.Interactivity.InteractionRequest.InteractionRequest<Microsoft.Practices.Prism.Interactivity.InteractionRequest.Confirmation>();
@@ -145,9 +150,14 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The names the hold-list piece gives the rows: "Cargo Tank " or "Cargo Hold " and the number, with the
         /// sides the row stands for (port and starboard, or port, starboard and centre).</summary>
-        private string m_NameforCargoType => CommonModuleData.GetInstance().ShipType == ShipType.Tanker ? "Cargo Tank " : "Cargo Hold ";
-        private const string m_PandS = " (P&S)";
-        private const string m_PSC = " (P/S/C)";
+        private string m_nameForCargoTypeSet;
+        private string m_NameforCargoType
+        {
+            get { return m_nameForCargoTypeSet ?? (CommonModuleData.GetInstance().ShipType == ShipType.Tanker ? "Cargo Tank " : "Cargo Hold "); }
+            set { m_nameForCargoTypeSet = value; }
+        }
+        private string m_PandS = " (P&S)";
+        private string m_PSC = " (P/S/C)";
 
         /// <summary>A hold row of the given name and number.</summary>
         private static CargoHold CreateChildBHT(string name, int number)
@@ -326,7 +336,7 @@ namespace Csrs.BasicDataModule.ViewModels
         }
 
         /// <summary>The name the centre tank rows of a double hull oil tanker carry after their number.</summary>
-        private const string m_CentreTank = " (C)";
+        private string m_CentreTank = " (C)";
 
         /// <summary>The hold-list piece's names: the centre tank table's holds and bulkheads, and the table's frame type.</summary>
         private static class BasicDataHelper

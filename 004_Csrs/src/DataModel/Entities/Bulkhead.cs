@@ -218,6 +218,8 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>The row's edit state, as the bulkhead frame table asks it before generating the rows again.</summary>
         [Newtonsoft.Json.JsonIgnore] public BulkheadEditState EntityStatus => new BulkheadEditState(this);
+        /// <summary>Whether the bulkhead is one of the centreline layout of a double hull oil tanker's table.</summary>
+        [Newtonsoft.Json.JsonIgnore] public bool IsDHOTCL { get; set; }
 
         /// <summary>The bulkhead's distance from the aft perpendicular: that of its frame in the frame table (null while it
         /// has no frame, or the frame table no such frame).</summary>

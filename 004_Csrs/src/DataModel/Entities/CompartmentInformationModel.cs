@@ -100,6 +100,10 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public ObservableCollectionExtention<CompartmentInformation> CompartmentInformationList => CompInfoColl;
 
+        /// <summary>The bulkheads the compartments stand between (the bulkhead frame table's), as the bulkhead frame table asks for them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<Bulkhead> BulkheadsListForCI => BulkheadFrameTableModel.Instance?.BHDInfo?.BHCollection;
+
         /// <summary>Set once the compartments' values were calculated.</summary>
         [JsonIgnore]
         public bool IsCalculationDone { get; set; }

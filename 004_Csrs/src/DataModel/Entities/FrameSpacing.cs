@@ -140,6 +140,11 @@ namespace Csrs.DataModel.Entities
         public int? AddedFrameNo => StartFrame.Nvalue;
         [Newtonsoft.Json.JsonIgnore]
         public double? FrameLocationValue => Spacing.Nvalue;
+        /// <summary>The bulkhead frame table's names of the range's first and last frames.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> FrameNumberFrom => StartFrame;
+        [Newtonsoft.Json.JsonIgnore]
+        public NDataAttribute<int> FrameNumberTo => EndFrame;
     }
 
     /// <summary>Where a frame spacing range lies: aftmost (A), foremost (F), the extra ranges beyond them (FM aft, F2 forward) or between.</summary>

@@ -111,6 +111,9 @@ namespace Csrs.DataModel.Entities
             get { return FSCollection; }
         }
 
+        [JsonIgnore]
+        public ObservableCollectionExtention<FrameSpacing> FrameSpacingTable => FSCollection;
+
         /// <summary>The shear force view's names (BasicData) of the frame spacing rows and frame locations.</summary>
         [JsonIgnore]
         public ObservableCollectionExtention<FrameSpacing> FrameSpacingCollection => FSCollection;

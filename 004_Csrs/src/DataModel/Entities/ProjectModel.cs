@@ -401,6 +401,12 @@ namespace Csrs.DataModel.Entities
             return HullType.Value ?? Csrs.Common.CommonEntities.Enumeration.HullType.None;
         }
 
+        /// <summary>The project's ship and hull as the bulkhead frame table reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ProjectShipInformation ShipInformation => new ProjectShipInformation(this);
+        [Newtonsoft.Json.JsonIgnore]
+        public ProjectShipInformation HullInformation => ShipInformation;
+
         /// <summary>
         /// Static function to validate the length of the project path
         /// </summary>
@@ -483,4 +489,22 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public Csrs.Common.CommonEntities.Enumeration.ShipType ShipStructureType => Csrs.Common.AppContext.Current.ShipType == Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier ? Csrs.Common.CommonEntities.Enumeration.ShipType.SH : Csrs.Common.CommonEntities.Enumeration.ShipType.DH;
 }
+}
+
+namespace Csrs.DataModel.Entities
+{
+    /// <summary>The project's ship type as the rule engine takes it (a bulk carrier, or a double hull oil tanker) and its hull type.</summary>
+    public sealed class ProjectShipInformation
+    {
+        private readonly ProjectModel m_project;
+
+        public ProjectShipInformation(ProjectModel project)
+        {
+            m_project = project;
+        }
+
+        public Csrs.Common.CommonEntities.Enumeration.ShipType ShipType => Csrs.Common.AppContext.Current.RuleEngineShipType;
+
+        public HullType HullType => m_project.GetHullType();
+    }
 }
