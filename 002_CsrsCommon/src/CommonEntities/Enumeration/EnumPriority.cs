@@ -47,6 +47,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Member the transverse operations use.
         Error,
         // The web frame table's name of the middle priority.
-        PRIORITY_2 = Medium
+        PRIORITY_2 = Medium,
+        // The stiffener library's priority of a logged method failure.
+        Category = Normal
     }
 }
