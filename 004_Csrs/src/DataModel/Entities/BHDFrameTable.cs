@@ -208,12 +208,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
 
-        /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads and holds, and its hold
-        /// count now and before its last change.</summary>
+        /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads (and CargoHolds), and its
+        /// hold count now and before its last change.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<Bulkhead> BulkHeads => BHCollection;
-        [Newtonsoft.Json.JsonIgnore]
-        public ObservableCollectionExtention<CargoHold> CargoHolds => CHCollection;
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTable Dimensions => this;
         [Newtonsoft.Json.JsonIgnore]
