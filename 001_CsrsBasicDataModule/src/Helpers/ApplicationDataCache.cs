@@ -26,6 +26,6 @@ namespace Csrs.Common.Application
         public ShipType ShipType => AppContext.Current.RuleEngineShipType;
 
         /// <summary>A text of the bulkhead frame table screen by its key.</summary>
-        public object Get(string key) => CsrsFrameworkHelper.GetLocalizedDescription(key, "Csrs.Resources.BulkHeadFrameTable");
+        public string Get(string key) => CsrsFrameworkHelper.GetLocalizedDescription(key, "Csrs.Resources.BulkHeadFrameTable");
     }
 }

@@ -173,11 +173,11 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<int> EndRange => EndFrame;
         [JsonIgnore] public DataAttribute<int> ProfileCheckCommand { get; } = new DataAttribute<int>();
         /// <summary>The defaults step's names: the row's id and number, its spacing (frame spaces between web frames, also as
-        /// its frame count and its spacing on the drawing), and the table it belongs to.</summary>
+        /// its spacing on the drawing, and read as its frame count: null while not given), and the table it belongs to.</summary>
         [JsonIgnore] public DataAttribute<int> Id => ID;
         [JsonIgnore] public DataAttribute<int> FrameNumber => RowID;
         [JsonIgnore] public NDataAttribute<double> SpacingOnSDS => NoOfFSBtwnWF;
-        [JsonIgnore] public NDataAttribute<double> FrameCount => NoOfFSBtwnWF;
+        [JsonIgnore] public DataAttribute<double?> FrameCount => new DataAttribute<double?>(NoOfFSBtwnWF.Nvalue);
         [JsonIgnore] public WebFrameTableModel freeboard { get => WebFrameTable; set => WebFrameTable = value; }
 
         /// <summary>A deleted row's number and profile flag: nobody listens to their changes any more.</summary>
