@@ -243,12 +243,12 @@ namespace Csrs.RuleEngine
     /// <summary>The static and dynamic girder (force) load calculators at the local scantling's load point.</summary>
     public static class GirderLoadCalculatorFactory
     {
-        public static StaticForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, OrientationType orientation, StrakeTypes plateType,
+        public static StaticForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, FrameType orientation, StrakeTypes plateType,
             HullGirderLoads hullGirder, LocalScantling localScantling) =>
             new StaticForceCalculator(localScantling.Calculation.SectionId.Value, plateType, localScantling.Calculation.Lcp, localScantling.Calculation.Assessment,
                 localScantling.Compartment, hullGirder);
 
-        public static DynamicForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, OrientationType orientation, StrakeTypes plateType,
+        public static DynamicForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, FrameType orientation, StrakeTypes plateType,
             Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, LocalScantling localScantling, HullGirderLoads hullGirder) =>
             new DynamicForceCalculator(localScantling.Calculation.SectionId.Value, plateType, localScantling.Calculation.Lcp, localScantling.Calculation.Assessment,
                 acceleration, loadCase, lcf, hullGirder, localScantling.Compartment);
@@ -502,7 +502,6 @@ namespace Csrs.RuleEngine
         extension(StiffenerProperty stiffener)
         {
             public StiffenersModel Profile => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.ProjectLibrary?.StiffenersList?.FirstOrDefault(x => x.StiffProfID.Value == stiffener.StiffProfile.Value);
-            public OrientationType Orientation => stiffener.StiffenerOrientation.Value;
             public StiffenerProperty Plate => stiffener;
             public StrakeTypes PlateType => stiffener.MemberType.Value;
         }

@@ -165,6 +165,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TorusEllipsoidal,
         // The user-defined hull stiffener (the screen shows the hull stiffener panel for it).
         UserDefinedHull,
+        // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
+        HP_HULL,
+        HP_WELBD,
+        HP_LGROOVE,
+        L_DASH,
+        T_DASH,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,

@@ -207,6 +207,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The cargo holds of the table (stiffener local scantling).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
 
         /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads (and CargoHolds), and its
         /// hold count now and before its last change.</summary>

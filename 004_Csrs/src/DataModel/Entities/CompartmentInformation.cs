@@ -424,7 +424,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<int> Sequence => CompartmentID;
         [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> Names { get => ContentTypebyComp; set => ContentTypebyComp = value; }
         [JsonIgnore] public DataAttribute<EnumInputType> InputEnumType => CompartmentInputType;
-        [JsonIgnore] public Point3D ReferencePoint => RefPoint;
+        [JsonIgnore] public Point3D ReferencePoint { get => RefPoint; set => RefPoint = value; }
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Points => ThreeDPoints;
         [JsonIgnore] public ObservableCollectionExtention<Point3D> Coordinates => ThreeDPoints;
         /// <summary>The cells the compartment grid's paste checks: heats, hydrostatic balance, time after last use,
@@ -1515,5 +1515,82 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public NDataAttribute<double> ReliefValvePressure => Ppv;
         [JsonIgnore] public DataAttribute<double> TankTop => ZTop;
         [JsonIgnore] public NDataAttribute<int> CargoHoldNumber => BulkHeadId;
+        /// <summary>A new row as the compartment screen fills it: the ship it belongs to, the row itself (the grid's) and the
+        /// compartment it stands for, its content choices, its aft end, class, content, BWE method, density and the hold
+        /// (bulkhead) it is listed against; the bending limits, sea ballast or cargo content, ballast density, frame spacing
+        /// factor and deck height at that bulkhead it starts with; its name with the side marker "(P)", "(S)" or "(C)".</summary>
+        private DataAttribute<double> m_pointSSBending, m_bendingLimitCDF, m_ballastDensity, m_frameSpaceCorrFac;
+        private DataAttribute<Contenttype> m_seaBallastORCargo;
+        [JsonIgnore] public PrincipleParticularsModel ShipParameters { get; set; }
+        [JsonIgnore] public CompartmentInformation CompartmentGridRow => this;
+        [JsonIgnore] public CompartmentInformation Compartment { get => m_compartment ?? this; set => m_compartment = value; }
+        private CompartmentInformation m_compartment;
+        [JsonIgnore] public ObservableCollection<KeyValuePair<ContentType, string>> CompartmentBWEAndContents { get => ContentTypebyComp; set => ContentTypebyComp = value; }
+        [JsonIgnore] public DataAttribute<double> LongitudinalStartLocation => Lmin;
+        [JsonIgnore] public NDataAttribute<CompartmentType> CompartmentClass => CompartmentType;
+        [JsonIgnore] public NDataAttribute<ContentType> CargoOrSeaBallast => ContentType;
+        [JsonIgnore] public DataAttribute<BWEMethodType> BWECALMethod => BWEMethod;
+        [JsonIgnore] public NDataAttribute<double> ProductDensity => Density;
+        [JsonIgnore] public NDataAttribute<int> TwinBhdFore => BulkHeadId;
+        [JsonIgnore] public DataAttribute<string> CompartmentAbbreviation => CompartmentName;
+        [JsonIgnore] public DataAttribute<double> PointSSBending => m_pointSSBending ?? (m_pointSSBending = RegisterNewProperty<double>("PointSSBending", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BendingLimitCDF => m_bendingLimitCDF ?? (m_bendingLimitCDF = RegisterNewProperty<double>("BendingLimitCDF", null, null, false));
+        [JsonIgnore] public DataAttribute<Contenttype> SeaBallastORCargo => m_seaBallastORCargo ?? (m_seaBallastORCargo = RegisterNewProperty<Contenttype>("SeaBallastORCargo", null, null, false));
+        [JsonIgnore] public DataAttribute<double> BallastDensity => m_ballastDensity ?? (m_ballastDensity = RegisterNewProperty<double>("BallastDensity", null, null, false));
+        [JsonIgnore] public DataAttribute<double> FrameSpaceCorrFac => m_frameSpaceCorrFac ?? (m_frameSpaceCorrFac = RegisterNewProperty<double>("FrameSpaceCorrFac", null, null, false));
+        [JsonIgnore] public double DeckHdAtTwinBhdFore { get; set; }
+        [JsonIgnore] public FrameTableModel StructureElement => FrameTableModel.Instance;
+        /// <summary>The content the compartment caters for (its content type) and its settings: the normal height the
+        /// class notation gives it (m) and how its kind is entered.</summary>
+        [JsonIgnore] public CompartmentInformation CaterInfo => this;
+        [JsonIgnore] public ContentType IsCater => ContentType.Value;
+        [JsonIgnore] public CompartmentInformation Setting => this;
+        public double NormalHeight { get; set; }
+        public EnumInputType CaterType { get; set; }
+        /// <summary>The compartment information screen's row steps: the row's place, its entry in the frame table (the row itself;
+        /// no configurable frame table), its sloshing group (name, number and the group data the grid edits), whether its
+        /// sloshing check is due, and how many of the sections' compartments were modelled from it.</summary>
+        [JsonIgnore] public DataAttribute<int> CompartmentValue => Index;
+        [JsonIgnore] public CompartmentInformation FrameTableEntry => this;
+        [JsonIgnore] public bool IsConfigurableFrameTableFlag => false;
+        [JsonIgnore] public string GroupName => CompartmentGroup;
+        public string CompartmentGroup { get; set; }
+        [JsonIgnore] public CompartmentInformation Group => this;
+        [JsonIgnore] public int GroupValue => int.TryParse(CompartmentGroup, out int group) ? group : 0;
+        [JsonIgnore] public StagedTankGroupDataModel StagedTankGroupDataModel { get; set; }
+        [JsonIgnore] public bool IsSloshingCheckRequired { get; set; }
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> Points3D => ThreeDPoints;
+        [JsonIgnore] public int RecomputeBaseLightShipLCG =>
+            CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.LongModelinglModel?.SectionList?.Sum(s => s.CompartmentList?.Count(c => c.CompartmentId.Value == CompartmentID.Value) ?? 0) ?? 0;
+        /// <summary>The compartment information screen's start step: the row's properties (itself) with whether its child
+        /// values are calculated, its corner points, its content, its active partibility and its cargo hold height (m) cells.</summary>
+        private DataAttribute<double> m_activePartibility, m_tchc3D;
+        [JsonIgnore] public CompartmentInformation PROPERTIES => this;
+        public bool IsAutoCalculatedChildValue { get; set; }
+        [JsonIgnore] public ObservableCollectionExtention<Point3D> THREE_D_POINTS_1 => ThreeDPoints;
+        [JsonIgnore] public NDataAttribute<ContentType> ENUM_CONTENT_TYPE => ContentType;
+        [JsonIgnore] public DataAttribute<double> ActivePartibility => m_activePartibility ?? (m_activePartibility = RegisterNewProperty<double>("ActivePartibility", null, null, false));
+        [JsonIgnore] public DataAttribute<double> TCHC_3D => m_tchc3D ?? (m_tchc3D = RegisterNewProperty<double>("TCHC_3D", null, null, false));
+    }
+
+    /// <summary>The sloshing group data of a compartment row, as the compartment information screen edits it: the group's
+    /// name and the compartment it belongs to.</summary>
+    public class StagedTankGroupDataModel : System.ComponentModel.INotifyPropertyChanged
+    {
+        private string m_compartmentGroup;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public string CompartmentGroup
+        {
+            get { return m_compartmentGroup; }
+            set
+            {
+                m_compartmentGroup = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs("CompartmentGroup"));
+            }
+        }
+
+        public CompartmentInformation ParentCompartment { get; set; }
     }
 }
