@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.Common.CommonEntities;
 using Csrs.Common.CommonEntities.Enumeration;
@@ -37,7 +38,12 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The project's bulkhead frame table and compartments, as the navigation piece names them.</summary>
         private BulkheadFrameTableModel BulkHeadFrameTableModel => FrameTable;
-        private CompartmentInformationModel m_compartmentInformaationModel => CompartmentInformationModel.Instance;
+        private CompartmentInformationModel m_compartmentInformationModelSet;
+        private CompartmentInformationModel m_compartmentInformaationModel
+        {
+            get { return m_compartmentInformationModelSet ?? CompartmentInformationModel.Instance; }
+            set { m_compartmentInformationModelSet = value; }
+        }
 
         /// <summary>The confirmation the view shows when the screen asks one.</summary>
         public object InteractionObject { get; set; } = new Microsoft.Practices.Prism.Interactivity.InteractionRequest.InteractionRequest<Microsoft.Practices.Prism.Interactivity.InteractionRequest.Confirmation>();
@@ -114,6 +120,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 holds.BHCollection = holds.BHCollection ?? new ObservableCollectionExtention<Bulkhead>();
             }
             m_previousCargoHoldCount = CargoHoldCount;
+            m_warning = GetLocalizedText("warning");
+            m_dialogforgrid = GetLocalizedText("dialogbox");
+            m_dialogforRB = GetLocalizedText("radiodialog");
             BulkheadCollection.ItemChanged += (sender, e) =>
             {
                 if (e.PropertyName != "FrameNumber")
@@ -141,9 +150,14 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The names the hold-list piece gives the rows: "Cargo Tank " or "Cargo Hold " and the number, with the
         /// sides the row stands for (port and starboard, or port, starboard and centre).</summary>
-        private string m_NameforCargoType => CommonModuleData.GetInstance().ShipType == ShipType.Tanker ? "Cargo Tank " : "Cargo Hold ";
-        private const string m_PandS = " (P&S)";
-        private const string m_PSC = " (P/S/C)";
+        private string m_nameForCargoTypeSet;
+        private string m_NameforCargoType
+        {
+            get { return m_nameForCargoTypeSet ?? (CommonModuleData.GetInstance().ShipType == ShipType.Tanker ? "Cargo Tank " : "Cargo Hold "); }
+            set { m_nameForCargoTypeSet = value; }
+        }
+        private string m_PandS = " (P&S)";
+        private string m_PSC = " (P/S/C)";
 
         /// <summary>A hold row of the given name and number.</summary>
         private static CargoHold CreateChildBHT(string name, int number)
@@ -242,6 +256,217 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             CargoHoldCollection.Clear();
             FillCargoHolds();
+        }
+
+        /// <summary>The texts of the question asked before the rows of a changed count are generated again.</summary>
+        private string m_warning, m_dialogforgrid, m_dialogforRB;
+
+        private IDialogService m_dialogService => CommonServiceLocator.ServiceLocator.Current.GetInstance<IDialogService>();
+
+        /// <summary>The count warnings' names: the project's bulkhead frame table, the ship, and the number of centre tanks.</summary>
+        private static BulkheadFrameTableModel BulkHeadContext => FrameTable;
+        private static AppContext CurrentVessel => AppContext.Current;
+        public int CentreTank => FrameTable.BHDDHOTInfo?.CentreTank?.CargoHoldCount.Value ?? 0;
+
+        /// <summary>The status bar's generate button: the rows of the tables are generated for their counts.</summary>
+        private void SendClickRBInStatusBar() => LoadBulkHeadShipTypes();
+
+        /// <summary>The generated bulkheads' frames count as calculated again (not as entered).</summary>
+        private void SwitchToCalculatedMode()
+        {
+            BulkheadFrameTableModel table = FrameTable;
+            foreach (BHDFrameTable rows in new[] { table.BHDInfo, table.BHDDHOTInfo?.CentreTank, table.BHDDHOTInfo?.SideTank })
+            {
+                foreach (Bulkhead bulkhead in rows?.BHCollection ?? Enumerable.Empty<Bulkhead>())
+                {
+                    bulkhead.FrameNumber.InputType = EnumInputType.Calculated;
+                }
+            }
+        }
+
+        /// <summary>The counts now are the ones the next change compares with; and the tables have changes not yet copied on.</summary>
+        private void UpdateCargoHoldState()
+        {
+            m_previousCargoHoldCount = CargoHoldCount;
+            FrameTable.BHDInfo.CargoHoldCount.CommitChanges();
+        }
+
+        private void UpdateCentreTankState() => FrameTable.BHDDHOTInfo?.CentreTank?.CargoHoldCount.CommitChanges();
+        private void UpdateCargoHoldUnsavedState() => m_collModification = true;
+        private void UpdateCentreTankUnsavedState() => m_collModificationDHOT = true;
+
+        /// <summary>The grids' side of the tables: they show the tables again, and an edit in progress ends.</summary>
+        private UIDataEntryForms UIDataEntry => new UIDataEntryForms(this);
+
+        private sealed class UIDataEntryForms
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public UIDataEntryForms(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public void RefreshBulkHeadTables()
+            {
+                foreach (string name in new[] { "CargoHoldCount", "BulkheadCollection", "CargoHoldCollection", "CentreTankBulkheadCollection", "CentreTankCargoHoldCollection", "CentreTank" })
+                {
+                    m_owner.NotifyPropertyChanged(name);
+                }
+            }
+
+            public void SendFocusToViewModel() => m_owner.EditModeFlag = 0;
+        }
+
+        /// <summary>Rows of a table cleared, so that they are generated afresh for its count.</summary>
+        private sealed class BulkHeadTableState
+        {
+            public static BulkHeadTableState Instance { get; } = new BulkHeadTableState();
+
+            public void ResetCentreTank() => Reset(FrameTable.BHDDHOTInfo?.CentreTank);
+            public void ResetSideTank() => Reset(FrameTable.BHDDHOTInfo?.SideTank);
+            public void ResetCargoHold() => FrameTable.BHDInfo?.CHCollection?.Clear();
+            public void ResetBulkHeadGrid() => FrameTable.BHDInfo?.BHCollection?.Clear();
+
+            private static void Reset(BHDFrameTable table)
+            {
+                table?.BHCollection?.Clear();
+                table?.CHCollection?.Clear();
+            }
+        }
+
+        /// <summary>The name the centre tank rows of a double hull oil tanker carry after their number.</summary>
+        private string m_CentreTank = " (C)";
+
+        /// <summary>The hold-list piece's names: the centre tank table's holds and bulkheads, and the table's frame type.</summary>
+        private static class BasicDataHelper
+        {
+            public static ObservableCollectionExtention<CargoHold> ObservableCargoCollection => FrameTable.BHDDHOTInfo.CentreTank.CHCollection;
+            public static ObservableCollectionExtention<Bulkhead> BHDCollection => FrameTable.BHDDHOTInfo.CentreTank.BHCollection;
+            public static BHDFrameType SelectedBHDFrameType => FrameTable.BHDFrameType.Value;
+        }
+
+        /// <summary>The one service of a kind (IoCSingletonList&lt;BasicDataModuleService&gt;.Instance).</summary>
+        private static class IoCSingletonList<T> where T : new()
+        {
+            public static T Instance { get; } = new T();
+        }
+
+        /// <summary>The basic data steps on the bulkhead tables: a new hold row, and the rows of a grid checked again.</summary>
+        private sealed class BasicDataModuleService
+        {
+            public BasicDataModuleService BasicDataService => this;
+
+            public CargoHold CreateCargoHold() => new CargoHold();
+
+            public void UpdateValidationForTankerGrid(ObservableCollectionExtention<Bulkhead> bulkheads)
+            {
+                foreach (Bulkhead bulkhead in bulkheads)
+                {
+                    bulkhead.ValidateData();
+                }
+            }
+        }
+
+        /// <summary>The hold list's grid: it sizes its columns to the rows again, and the centre tank holds take their frames.</summary>
+        private ElementSteps ElementHelper => new ElementSteps(this);
+
+        private sealed class ElementSteps
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public ElementSteps(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public void CalculateWidthForCargoCollection() => m_owner.NotifyPropertyChanged("CentreTankCargoHoldCollection");
+
+            public void GetCenterTank() => m_owner.LoadCargoFrameNumbersDHOT();
+        }
+
+        /// <summary>The screen's validation messages (ValidationHelper.Instance.ValidationList).</summary>
+        private ValidationLists ValidationHelper => new ValidationLists(this);
+
+        private sealed class ValidationLists
+        {
+            private readonly BulkHeadFrameTableViewModel m_owner;
+
+            public ValidationLists(BulkHeadFrameTableViewModel owner)
+            {
+                m_owner = owner;
+            }
+
+            public ValidationLists Instance => this;
+
+            public System.Collections.ObjectModel.ObservableCollection<Csrs.Common.Validation.CsrsValidationError> ValidationList => m_owner.UIValidationErrorMessages;
+        }
+
+        /// <summary>A hold's frames: its aft (start) and forward (end) frames, and the frame at its middle.</summary>
+        private static class CargoHoldExtension
+        {
+            public static int? GetAFT(CargoHold hold) => hold.StartFrame.Value;
+            public static int? GetFWD(CargoHold hold) => hold.EndFrame.Value;
+            public static int? GetLCG(CargoHold hold) => (hold.StartFrame.Value + hold.EndFrame.Value) / 2;
+        }
+
+        /// <summary>
+        /// The grids' selection loaded into the drawing: the bulkheads standing from a selected hold's aft frame to its
+        /// forward one (or the selected bulkheads) fill the list, and the hold (or the bulkheads) is highlighted.
+        /// </summary>
+        private static class LoadBulkHeadFrameTable
+        {
+            public static void LoadTankerGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingCenter(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlighting(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierCenterFrameGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingCenter(start, fwd, hold, selection));
+
+            public static void LoadBulkCarrierSideFrameGrids(ObservableCollectionExtention<Bulkhead> bulkheads, int? lcg, int? fwd, int start, ObservableCollection<object> selection) =>
+                LoadHold(bulkheads, fwd, start, selection, (sketcher, hold) => sketcher.BHDCargoHighlightingSide(start, fwd, hold, selection));
+
+            public static void LoadBulkHeadGrids(ObservableCollectionExtention<Bulkhead> bulkheads, ObservableCollection<object> selection)
+            {
+                bulkheads.Clear();
+                foreach (Bulkhead bulkhead in selection.OfType<Bulkhead>())
+                {
+                    bulkheads.Add(bulkhead);
+                }
+                GraphicsRegionViewModel.FrameSketcher?.BHDlineHighlighting(selection);
+            }
+
+            public static void ClearBulkHeadGraphics(ObservableCollectionExtention<Bulkhead> bulkheads)
+            {
+                GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
+                GraphicsRegionViewModel.FrameSketcher?.ClearCargoSpaceHighlition();
+            }
+
+            private static void LoadHold(ObservableCollectionExtention<Bulkhead> bulkheads, int? fwd, int start, ObservableCollection<object> selection,
+                System.Action<Csrs.Modeler.IFrameSketcher, int> highlight)
+            {
+                bulkheads.Clear();
+                foreach (Bulkhead bulkhead in FrameTable.BHDInfo?.BHCollection ?? new ObservableCollectionExtention<Bulkhead>())
+                {
+                    if (bulkhead.FrameNumber.Nvalue >= start - 1 && bulkhead.FrameNumber.Nvalue <= fwd)
+                    {
+                        bulkheads.Add(bulkhead);
+                    }
+                }
+                if (GraphicsRegionViewModel.FrameSketcher != null)
+                {
+                    highlight(GraphicsRegionViewModel.FrameSketcher, (selection[0] as CargoHold)?.CargoID.Value ?? 0);
+                }
+            }
+
+        }
+
+        /// <summary>The program's log, under the name the grid-to-drawing timings are written by.</summary>
+        private sealed class StagingLogService
+        {
+            public void LogPerformance(string message, EnumCategory category, EnumPriority priority) => Logger.GetInstance().Log(message, category, priority);
         }
 
         /// <summary>The task opens the screen: the weight and buoyancy check of its table (false: no load screen).</summary>

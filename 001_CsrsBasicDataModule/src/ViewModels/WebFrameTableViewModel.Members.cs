@@ -67,7 +67,195 @@ namespace Csrs.BasicDataModule.ViewModels
         private ObservableCollectionExtention<WebFrameSpacing> LowerStool => ZoneRows(FrameType.LowerStool);
         private ObservableCollectionExtention<WebFrameSpacing> AftForeDeck => ZoneRows(FrameType.AftForeDeck);
 
+        /// <summary>The zones' rows as the floor, hopper, side shell and aft/fore side handlers name them.</summary>
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingFloorCollection => ZoneRows(FrameType.Floor);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingHopperCollection => ZoneRows(FrameType.Hopper);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingSideShellCollection => ZoneRows(FrameType.SideShell);
+        private ObservableCollectionExtention<WebFrameSpacing> FrameSpacingAftForeSideCollection => ZoneRows(FrameType.AftForeSide);
+
         /// <summary>After a row of a zone was deleted, the rows after it take their places again (as UpdateWebFrame).</summary>
+        private void DefaultItem(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
+        {
+            UpdateWebFrame(rows, index, webFrameType);
+        }
+
+        /// <summary>Each row of a zone starts by default where the row before it ends (the aft/fore side zone's first rowCount rows).</summary>
+        private void SetDefualtRow(ObservableCollectionExtention<WebFrameSpacing> rows) => SetDefaultPositions(rows, 0, rows?.Count ?? 0);
+        private void SetDefualtRow(int rowCount) => SetDefaultPositions(FrameSpacingAftForeSideCollection, 0, rowCount);
+
+        /// <summary>A row joins the web frame table (FrameSpace.SetWebFrameSpace), and a whole-number cell takes a value (Space.SetInteger).</summary>
+        private static class FrameSpace
+        {
+            public static void SetWebFrameSpace(WebFrameSpacing row, WebFrameTableModel table) => row.SetParentEntity(table);
+        }
+
+        private static class Space
+        {
+            public static void SetInteger(Csrs.Common.Base.NDataAttribute<int> cell, int value) => cell.Nvalue = value;
+        }
+
+        /// <summary>The web frame locations of a zone worked out again from its rows (as FrameSpaceCalculationInfo does).</summary>
+        private sealed class FrameSpaceCalculation : FrameSpaceCalculationInfo
+        {
+            public void SetWebFrameSpace(FrameType webFrameType) => CalculateWebFrameLocations(webFrameType);
+
+            public void Calculate(FrameType webFrameType) => CalculateWebFrameLocations(webFrameType);
+        }
+
+        /// <summary>The table the grid's selection belongs to, and the place (in the zones' order) of the table whose edits
+        /// work out the frame locations.</summary>
+        public string SelectedFrameTable { get; set; }
+        public int SelectedTableIndex { get; set; }
+
+        /// <summary>
+        /// The project's settings as the selection and defaults steps read them: the ship (its type as the rule engine takes
+        /// it, a bulk carrier or a double hull oil tanker; no project of this program is a very large ore carrier), the
+        /// container, and the program's log.
+        /// </summary>
+        private static class GlobConstants
+        {
+            public static ShipInformation ShipData { get; } = new ShipInformation();
+            public static int SelectedTableIndex { get; set; }
+            public static Unity.IUnityContainer Container => Csrs.Common.CsrsFrameworkHelper.UnityContainer;
+
+            public static void OutputWindowMessage(string message, EnumCategory category, EnumPriority priority) =>
+                Csrs.Common.Logger.GetInstance().Log(message, category, priority);
+
+            public sealed class ShipInformation
+            {
+                public bool IsVLOC => false;
+                public ShipType ShipType => Csrs.Common.AppContext.Current.RuleEngineShipType;
+            }
+        }
+
+        /// <summary>The selected rows of a table go to the drawing: the zone's web frames are drawn again.</summary>
+        private static class GraphicsModelLoader
+        {
+            public static void LoadModel(int tableIndex, System.Collections.ObjectModel.ObservableCollection<object> rows, string tableName, FrameType webFrameType)
+            {
+                WebFrameTableModel table = WebFrameTableModel.Instance;
+                if (GraphicsRegionViewModel.FrameSketcher != null && table?.WebFSCollection != null && table.WebFSCollection.ContainsKey(webFrameType))
+                {
+                    GraphicsRegionViewModel.FrameSketcher.DrawWebFrames(table.WebFSCollection[webFrameType], webFrameType);
+                }
+            }
+        }
+
+        /// <summary>A row's cells tell their input type again; their colour follows it.</summary>
+        private void WebFrameSetInputColor(int index, ObservableCollectionExtention<WebFrameSpacing> rows)
+        {
+            rows[index].StartFrame.OnPropertyChanged("InputType");
+            rows[index].EndFrame.OnPropertyChanged("InputType");
+            rows[index].NoOfFSBtwnWF.OnPropertyChanged("InputType");
+        }
+
+        /// <summary>The rows of every zone show the colour of their input type.</summary>
+        private void SetInputColour()
+        {
+            foreach (FrameType zone in Zones)
+            {
+                if (ZoneRows(zone) != null)
+                    ReArrangeInputType(ZoneRows(zone));
+            }
+        }
+
+        /// <summary>The aft row of the aft/fore part's upper (deck) and lower (side) tables: its spacing (frame spaces between web
+        /// frames) and the number of frames it spans; null while the table has no such row.</summary>
+        public void GetParameter(out int? spacing, out int? frameCount) => GetAftRowParameters(ZoneRows(FrameType.AftForeDeck), out spacing, out frameCount);
+        public void GetParameterLw(out int? spacing, out int? frameCount) => GetAftRowParameters(ZoneRows(FrameType.AftForeSide), out spacing, out frameCount);
+
+        private static void GetAftRowParameters(ObservableCollectionExtention<WebFrameSpacing> rows, out int? spacing, out int? frameCount)
+        {
+            WebFrameSpacing aftRow = rows?.FirstOrDefault();
+            spacing = aftRow?.NoOfFSBtwnWF.IntegerValue;
+            frameCount = aftRow?.EndFrame.Nvalue - aftRow?.StartFrame.Nvalue;
+        }
+
+        /// <summary>
+        /// The places of the web frame tables (in the zones' order, as the view's tabs) under the names the defaults step
+        /// gives them: the deck (deck/topside), the side (upper, fore of the hoppers), the hopper above the floors, the floors
+        /// under the inner bottom, the stools from upper to lower, the aft/fore part's upper (deck) and lower (side) tables,
+        /// and the transverse tables of the cargo (container) spaces.
+        /// </summary>
+        private static int ZoneIndex(FrameType zone) => System.Array.IndexOf(Zones, zone);
+        private int GetDeckIndex() => ZoneIndex(FrameType.TopSide);
+        private int GetForeUpperIndex() => ZoneIndex(FrameType.SideShell);
+        private int GetFloorUpperIndex() => ZoneIndex(FrameType.Hopper);
+        private int GetInnerBottomIndex() => ZoneIndex(FrameType.Floor);
+        private int GetUpperToLowerIndex() => ZoneIndex(FrameType.UpperStool);
+        private int GetLowerIndex() => ZoneIndex(FrameType.LowerStool);
+        private int GetAftForeUpperIndex() => ZoneIndex(FrameType.AftForeDeck);
+        private int GetAftLowerIndex() => ZoneIndex(FrameType.AftForeSide);
+        private int GetContainerUpperIndex() => ZoneIndex(FrameType.DeckTransverse);
+        private int GetContainerLowerIndex() => ZoneIndex(FrameType.SideTransverse);
+
+        /// <summary>The table at that place gets its default first row (when it has none).</summary>
+        private void AddFrameTable(int index)
+        {
+            switch (Zones[index])
+            {
+                case FrameType.Floor: AddDefualtFloor(); break;
+                case FrameType.Hopper: AddDefualtHopper(); break;
+                case FrameType.SideShell: AddDefualtSideShell(); break;
+                case FrameType.TopSide: AddDefualtTopSide(); break;
+                case FrameType.SideTransverse: AddDefualtSideTransverse(); break;
+                case FrameType.DeckTransverse: AddDefualtDeckTransverse(); break;
+                case FrameType.DuctKeel: AddDefualtDuctKeel(); break;
+                case FrameType.LowerStool: AddDefualtLowerStool(); break;
+                case FrameType.UpperStool: AddDefualtUpperStool(); break;
+                case FrameType.AftForeDeck: AddDefualtAftForeDeck(); break;
+                case FrameType.AftForeSide: AddDefualtAftForeSide(); break;
+            }
+        }
+
+        private void AddContainerFrameTable(int index) => AddFrameTable(index);
+
+        private SpacingCalculateCommand m_frameSpaceCalculateCommand;
+
+        /// <summary>The command that works out the web frame locations of the zone whose rows changed last.</summary>
+        public SpacingCalculateCommand FrameSpaceCalculateCommand =>
+            m_frameSpaceCalculateCommand ?? (m_frameSpaceCalculateCommand = new SpacingCalculateCommand(OnSpacingChange));
+
+        /// <summary>
+        /// Works out a zone's web frame locations: the zone and its rows are handed to it, and it can run once every row
+        /// has its start frame, end frame and spacing.
+        /// </summary>
+        public sealed class SpacingCalculateCommand : Microsoft.Practices.Prism.Commands.DelegateCommandBase
+        {
+            private readonly Zone m_zone;
+
+            public SpacingCalculateCommand(System.Action<int, ObservableCollectionExtention<WebFrameSpacing>, FrameType> calculate)
+                : this(new Zone(), calculate)
+            {
+            }
+
+            private SpacingCalculateCommand(Zone zone, System.Action<int, ObservableCollectionExtention<WebFrameSpacing>, FrameType> calculate)
+                : base(parameter => calculate(0, zone.Rows, zone.Type), parameter => zone.Complete)
+            {
+                m_zone = zone;
+            }
+
+            public void SetFrameTypeForCalculation(ObservableCollectionExtention<WebFrameSpacing> rows, FrameType webFrameType)
+            {
+                m_zone.Rows = rows;
+                m_zone.Type = webFrameType;
+            }
+
+            /// <summary>Whether the zone's rows are complete is asked again.</summary>
+            public void SetAttributesForCalculation()
+            {
+                m_zone.Complete = m_zone.Rows != null && m_zone.Rows.Count > 0 &&
+                    m_zone.Rows.All(row => row.StartFrame.Nvalue != null && row.EndFrame.Nvalue != null && row.NoOfFSBtwnWF.Nvalue != null);
+                RaiseCanExecuteChanged();
+            }
+
+            private sealed class Zone
+            {
+                public ObservableCollectionExtention<WebFrameSpacing> Rows;
+                public FrameType Type;
+                public bool Complete;
+            }
+        }
         private void CopyAndEditDataOnDelete(ObservableCollectionExtention<WebFrameSpacing> rows, int index, FrameType webFrameType)
         {
             UpdateWebFrame(rows, index, webFrameType);
@@ -84,14 +272,23 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (rows == null)
                 return;
-            for (int i = System.Math.Max(index, 0); i < rows.Count; i++)
+            SetDefaultPositions(rows, index, rows.Count);
+            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
+            OnSpacingChange(index, rows, zone);
+        }
+
+        /// <summary>From the given row on (up to rowCount), each row starts by default where the row before it ends, and starts
+        /// there when its start was not given.</summary>
+        private static void SetDefaultPositions(ObservableCollectionExtention<WebFrameSpacing> rows, int index, int rowCount)
+        {
+            if (rows == null)
+                return;
+            for (int i = System.Math.Max(index, 0); i < System.Math.Min(rowCount, rows.Count); i++)
             {
                 rows[i].DefaultPosition = i == 0 ? 0 : GetDefaultPosition(rows[i - 1]);
                 if (rows[i].Input == EnumInputType.Default)
                     rows[i].ActualPosition = rows[i].DefaultPosition;
             }
-            FrameType zone = m_webFrameTableModel.WebFSCollection.FirstOrDefault(z => z.Value == rows).Key;
-            OnSpacingChange(index, rows, zone);
         }
 
         /// <summary>The project.</summary>

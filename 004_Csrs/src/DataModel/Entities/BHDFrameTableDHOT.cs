@@ -102,5 +102,10 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Dynamic => SideTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable MAIN_DATA_TABLE => CentreTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable ADDITIONAL_DATA_TABLE => SideTank;
+        /// <summary>The centre and side tank tables, as the bulkhead frame table's count warnings name them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable CentreTankFrame => CentreTank;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable SideTankFrame => SideTank;
     }
 }

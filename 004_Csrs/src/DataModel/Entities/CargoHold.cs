@@ -126,6 +126,16 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<int> Order => new DataAttribute<int>(CargoHoldId);
         [JsonIgnore] public int CargoHoldId { get => int.TryParse(HoldId.Value, out int number) ? number : 0; set => HoldId.Value = value.ToString(); }
         [JsonIgnore] public string CargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
+        [JsonIgnore] public string FormattedCargoHoldName { get => CargoName.Value; set => CargoName.Value = value; }
+
+        /// <summary>A hold row of the given name and number (the bulkhead frame table's hold lists).</summary>
+        public CargoHold(string name, int number)
+            : this()
+        {
+            HoldId.Value = number.ToString();
+            CargoID.Value = number;
+            CargoName.Value = name;
+        }
         [JsonIgnore] public int? StartSbFr => StartFrame.Value;
         [JsonIgnore] public int? EndSbFr => EndFrame.Value;
         /// <summary>The hold-list piece's names: the hold as its frame row, and the row's name.</summary>
