@@ -159,49 +159,43 @@ namespace Csrs.NonRuleCalculationsModule.GeometryModule.Plate
 
 namespace Csrs.RuleEngine
 {
-    /// <summary>
-    /// The filters the stiffened plate identification (HullGirderUltimateStrength.9) searches the EPPs,
-    /// strakes and stiffener elements with.
-    /// </summary>
-    internal sealed class EppIdMatcher2
+    public partial class HullGirderUltimateStrength
     {
-        public EPPModel Epp;
+        // The filters the stiffened plate identification (HullGirderUltimateStrength.9) searches the EPPs,
+        // strakes and stiffener elements with; their first-commit bodies (.20, .21) rest on obfuscated holders.
+        internal sealed partial class EppIdMatcher2
+        {
+            /// <summary>Another part of the same split EPP: its label has the same prefix before '-'.</summary>
+            bool HasSamePrefix(EPPModel p) =>
+                p != Epp && !string.IsNullOrEmpty(p.LongIDLabel) && p.LongIDLabel.Contains("-") && p.LongIDLabel.Split('-')[0] == Epp.LongIDLabel.Split('-')[0];
+            public bool HasSamePrefixA(EPPModel p) => HasSamePrefix(p);
+            public bool HasSamePrefixB(EPPModel p) => HasSamePrefix(p);
+            public bool HasSamePrefixC(EPPModel p) => HasSamePrefix(p);
+            public bool HasSamePrefixD(EPPModel p) => HasSamePrefix(p);
+        }
 
-        /// <summary>Another part of the same split EPP: its label has the same prefix before '-'.</summary>
-        bool HasSamePrefix(EPPModel p) =>
-            p != Epp && !string.IsNullOrEmpty(p.LongIDLabel) && p.LongIDLabel.Contains("-") && p.LongIDLabel.Split('-')[0] == Epp.LongIDLabel.Split('-')[0];
-        public bool HasSamePrefixA(EPPModel p) => HasSamePrefix(p);
-        public bool HasSamePrefixB(EPPModel p) => HasSamePrefix(p);
-        public bool HasSamePrefixC(EPPModel p) => HasSamePrefix(p);
-        public bool HasSamePrefixD(EPPModel p) => HasSamePrefix(p);
-    }
+        internal sealed partial class StrakeIdFilter2
+        {
+            public bool MatchesStrake(StrakeModel s) => s.StrakeID.Value == _strakeID;
+        }
 
-    internal sealed class StrakeIdFilter2
-    {
-        public int _strakeID;
-        public bool MatchesStrake(StrakeModel s) => s.StrakeID.Value == _strakeID;
-    }
+        internal sealed partial class SameLabelStrakeFilter
+        {
+            public bool MatchesSameLabelStrake(StrakeModel s) => s.StrakeID.Value == _sameLblStrakeID;
+        }
 
-    internal sealed class SameLabelStrakeFilter
-    {
-        public int _sameLblStrakeID;
-        public bool MatchesSameLabelStrake(StrakeModel s) => s.StrakeID.Value == _sameLblStrakeID;
-    }
+        internal sealed partial class StiffIdFilter
+        {
+            public bool MatchesStiff(OrdStiffElementModel e) => e.StiffenerID == stiffID;
+        }
 
-    internal sealed class StiffIdFilter
-    {
-        public int stiffID;
-        public bool MatchesStiff(OrdStiffElementModel e) => e.StiffenerID == stiffID;
-    }
-
-    /// <summary>The EPP that starts or ends at the attachment point (y, z).</summary>
-    internal sealed class AttachedPosition
-    {
-        public double _attachedY;
-        public double _attachedZ;
-        public bool MatchesAttachmentPosition(EPPModel p) =>
-            (Math.Abs(p.PositionY - _attachedY) <= 0.001 && Math.Abs(p.PositionZ - _attachedZ) <= 0.001)
-            || (Math.Abs(p.EndPositionY - _attachedY) <= 0.001 && Math.Abs(p.EndPositionZ - _attachedZ) <= 0.001);
+        /// <summary>The EPP that starts or ends at the attachment point (y, z).</summary>
+        internal sealed partial class AttachedPosition
+        {
+            public bool MatchesAttachmentPosition(EPPModel p) =>
+                (Math.Abs(p.PositionY - _attachedY) <= 0.001 && Math.Abs(p.PositionZ - _attachedZ) <= 0.001)
+                || (Math.Abs(p.EndPositionY - _attachedY) <= 0.001 && Math.Abs(p.EndPositionZ - _attachedZ) <= 0.001);
+        }
     }
 }
 
@@ -274,15 +268,16 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The plate walk's search of the EPPs (HullGirderUltimateStrength.17): the EPP of the id, and the other parts of its split group.</summary>
-    internal sealed class EppContext4
+    public partial class HullGirderUltimateStrength
     {
-        public int _eppID;
-        public EPPModel _epp;
-        public bool HasEppIdMatch(EPPModel p) => p.ID.Value == _eppID;
-        bool HasSamePrefix(EPPModel p) => p.EPPLocation.Contains("-") && p.EPPLocation.Split('-')[0] == _epp.EPPLocation.Split('-')[0];
-        public bool HasSameEppPrefixAsInput(EPPModel p) => HasSamePrefix(p);
-        public bool HasSameEppPrefixAsEpp(EPPModel p) => HasSamePrefix(p);
+        /// <summary>The plate walk's search of the EPPs (HullGirderUltimateStrength.17): the EPP of the id, and the other parts of its split group.</summary>
+        internal sealed partial class EppContext4
+        {
+            public bool HasEppIdMatch(EPPModel p) => p.ID.Value == _eppID;
+            bool HasSamePrefix(EPPModel p) => p.EPPLocation.Contains("-") && p.EPPLocation.Split('-')[0] == _epp.EPPLocation.Split('-')[0];
+            public bool HasSameEppPrefixAsInput(EPPModel p) => HasSamePrefix(p);
+            public bool HasSameEppPrefixAsEpp(EPPModel p) => HasSamePrefix(p);
+        }
     }
 
     /// <summary>The plate details step the stiffened plate walk (HullGirderUltimateStrength.18) calls: the details of an EPP's plate between two points.</summary>

@@ -17,28 +17,13 @@ namespace Csrs.RuleEngine
             public DeterminateShearFlowPath _path;
         }
 
-        internal sealed class NodeRegionFilter
+        internal sealed partial class NodeRegionFilter
         {
-            public List<double> _nodeY;
-            public List<double> _nodeZ;
-
-            private static bool IsInSpan(double value, List<double> points)
-            {
-                return value >= points.Min() && value <= points.Max();
-            }
-
             internal bool IsWithinNodeBounds(ShearElement p)
             {
                 return IsInSpan(p.StartNode.NodeY.Value, _nodeY) && IsInSpan(p.EndNode.NodeY.Value, _nodeY)
                     && IsInSpan(p.StartNode.NodeZ.Value, _nodeZ) && IsInSpan(p.EndNode.NodeZ.Value, _nodeZ);
             }
-        }
-
-        internal sealed partial class EppBounds
-        {
-            public double neutralaxis;
-            public double EppStartLevel;
-            public double eppEndY;
         }
 
         /// <summary>
