@@ -63,22 +63,14 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The stiffener's requirements under the load set's pressure (or force): Cs from the hull girder stresses in
-        /// hogging and sagging, the net section modulus Z and web thickness tw (CSR Pt 1 Ch 6 Sec 5 [1.1]) into the
-        /// stiffener's intermediate results, and the calculator that applies the per-load-set checks to them.
+        /// The stiffener's requirements under the load set's pressure (or force): the stiffener calculator's load set step
+        /// (StiffenerCalculator.LoadSetProcessStiffener.SizeLoadSet: Cs, Z and tw, CSR Pt 1 Ch 6 Sec 5 [1.1]) sizes it into the
+        /// stiffener's intermediate results under the pass's hull girder loads, and the calculator applies the per-load-set checks to them.
         /// </summary>
         private LocalScantlingStiffenerCalculator GetStiffenerCalculator(LocalScantling localScantling, LoadSet loadSet, StiffenerProperty stiffener,
             HullGirderLoads hullGirder, LocalScantling section, StiffenerIntermediate selected)
         {
-            MaterialModel material = stiffener.GetCriteriaMaterial();
-            double reh = material.YieldStrength.Value;
-            double p = Math.Abs(loadSet.TotalPressure.Value);
-            double force = loadSet.TotalForce.Value;
-            localScantling.Cscalc(true, localScantling.HGLoad.SigmHgHog.Value, localScantling.HGLoad.SigmHgSag.Value, reh);
-            localScantling.SectionModulus_Z(p, stiffener.Spacing.Value, reh, stiffener.Lbdg.Value, loadSet.Id.Value, force);
-            localScantling.NetThicknessCalc(p, stiffener.Spacing.Value, stiffener.Lshr.Value, reh / Math.Sqrt(3), loadSet.Id.Value, force);
-            selected.ZNet.Value = localScantling.SectionModulus.Value;
-            selected.TwNetReq.Value = localScantling.NetThickness.Value;
+            StiffenerCalculator.LoadSetProcessStiffener.SizeLoadSet(localScantling, loadSet, stiffener, selected, hullGirder, stiffener.GetCriteriaMaterial());
             return new LocalScantlingStiffenerCalculator(hullGirder, loadSet, stiffener, CurrentCompartment, localScantling, selected);
         }
 

@@ -84,8 +84,9 @@ namespace Csrs.RuleEngine
         /// The stiffener's steps before its load sets run (the load set processing): the stiffener local scantling takes the
         /// intermediate, its geometry steps (hstf, dshr, fshr, fbdg) over the attached plate's net thickness, and then each load set
         /// recorded on the stiffener is sized (Z and web thickness, CSR Pt 1 Ch 6 Sec 5 [1.1.2]/[1.1.1]) into the intermediate's load sets.
+        /// The sizing of one load set is this class's SizeLoadSet; LoadSetStiffenerCalculator.GetStiffenerCalculator hands on to it too.
         /// </summary>
-        private static class LoadSetProcessStiffener
+        internal static class LoadSetProcessStiffener
         {
             public static void Process(StiffenerCalculator calculator, StiffenerIntermediate intermediate, StiffenerProperty stiffener, LSStrake strake, LocalScantling localScantling, MaterialModel material)
             {
@@ -93,22 +94,37 @@ namespace Csrs.RuleEngine
                 if (scantling == null) return;
                 scantling.InitializeIntermediate(intermediate);
                 scantling.Calculate(stiffener, strake?.TnetOff.Value ?? 0);
-                double reh = material?.YieldStrength.Value ?? 0;
                 foreach (IntermediateLoadSet recorded in stiffener.IntermediateLoadSetList ?? new List<IntermediateLoadSet>())
                 {
                     LoadSet loadSet = recorded.CurrentLoadSet;
                     if (loadSet == null) continue;
                     scantling.CalculateLoadSetDependents(stiffener, loadSet);
-                    double sigmaHog = calculator.GlobalHandler?.SigmHgHog.Value ?? 0, sigmaSag = calculator.GlobalHandler?.SigmHgSag.Value ?? 0;
-                    scantling.Cscalc(true, sigmaHog, sigmaSag, reh);
-                    double p = Math.Abs(loadSet.TotalPressure.Value), s = stiffener.Spacing.Value, force = Math.Abs(loadSet.TotalForce.Value);
-                    scantling.SectionModulus_Z(p, s, reh, intermediate.Lbdg.Value, loadSet.Id.Value, force);
-                    scantling.NetThicknessCalc(p, s, intermediate.Lshr.Value, reh / Math.Sqrt(3), loadSet.Id.Value, force);
+                    SizeLoadSet(scantling, loadSet, stiffener, intermediate, calculator.GlobalHandler, material);
                     var result = new IntermediateLocalScantling();
                     result.SectionModulus.Value = scantling.SectionModulus.Value;
                     result.NetThickness.Value = scantling.NetThickness.Value;
                     intermediate.LoadSets.Add(new IntermediateLoadSet { CurrentLoadSet = loadSet, CurrentLocalScantling = result, LoadCase = recorded.LoadCase ?? new DataAttribute<EnumLoadCase>(EnumLoadCase.Unknown, "Load Case", "unit") });
                 }
+            }
+
+            /// <summary>
+            /// The stiffener under one load set (CSR Pt 1 Ch 6 Sec 5 [1.1]): Cs from the hull girder stresses in hogging and sagging,
+            /// the net section modulus Z ([1.1.2]) over the effective bending span l_bdg and the net web thickness tw ([1.1.1]) over the
+            /// effective shear span l_shr, with tau_eH = ReH / sqrt(3) and the magnitudes of pressure and force, into the intermediate's
+            /// ZNet / TwNetReq. The spans are the intermediate's, which the stiffener calculator sets before its load sets run (the ones
+            /// its report explains Z and tw with); an intermediate that holds none (a load set calculator run on its own) takes the
+            /// stiffener's effective spans.
+            /// </summary>
+            internal static void SizeLoadSet(LocalScantling scantling, LoadSet loadSet, StiffenerProperty stiffener, StiffenerIntermediate intermediate, HullGirderLoads hullGirder, MaterialModel material)
+            {
+                double reh = material?.YieldStrength.Value ?? 0;
+                scantling.Cscalc(true, hullGirder?.SigmHgHog.Value ?? 0, hullGirder?.SigmHgSag.Value ?? 0, reh);
+                double p = Math.Abs(loadSet.TotalPressure.Value), s = stiffener.Spacing.Value, force = Math.Abs(loadSet.TotalForce.Value);
+                double lbdg = intermediate.Lbdg?.Nvalue ?? stiffener.Lbdg.Value, lshr = intermediate.Lshr?.Nvalue ?? stiffener.Lshr.Value;
+                scantling.SectionModulus_Z(p, s, reh, lbdg, loadSet.Id.Value, force);
+                scantling.NetThicknessCalc(p, s, lshr, reh / Math.Sqrt(3), loadSet.Id.Value, force);
+                intermediate.ZNet.Value = scantling.SectionModulus.Value;
+                intermediate.TwNetReq.Value = scantling.NetThickness.Value;
             }
         }
 
