@@ -165,9 +165,8 @@ namespace Csrs.RuleEngine
         // strakes and stiffener elements with; their first-commit bodies (.20, .21) rest on obfuscated holders.
         internal sealed partial class EppIdMatcher2
         {
-            /// <summary>Another part of the same split EPP: its label has the same prefix before '-'.</summary>
-            bool HasSamePrefix(EPPModel p) =>
-                p != Epp && !string.IsNullOrEmpty(p.LongIDLabel) && p.LongIDLabel.Contains("-") && p.LongIDLabel.Split('-')[0] == Epp.LongIDLabel.Split('-')[0];
+            /// <summary>A part of the same split EPP (the EPP itself included): its label has the same first segment before '-'.</summary>
+            bool HasSamePrefix(EPPModel p) => p.LongIDLabel.Split('-')[0] == Epp.LongIDLabel.Split('-')[0];
             public bool HasSamePrefixA(EPPModel p) => HasSamePrefix(p);
             public bool HasSamePrefixB(EPPModel p) => HasSamePrefix(p);
             public bool HasSamePrefixC(EPPModel p) => HasSamePrefix(p);
