@@ -19,6 +19,9 @@ namespace Csrs.Common
             return TimeStampCheckDisabled;
         }
 
+        /// <summary>DisableTSDateCheck under the name the fine-mesh and panel opening models ask it by.</summary>
+        public static bool IsInMaintenanceMode() => DisableTSDateCheck();
+
         /// <summary>
         /// True when the application's container is not there yet (before start-up, in tests).
         /// </summary>

@@ -284,6 +284,9 @@ namespace Csrs.Common.Base
             AddGroupOfDependents(itemKeys.Select(itemKey => GetDataAttributeobject(itemKey)?.PropName ?? itemKey).ToArray());
         }
 
+        /// <summary>AddGroupOfDependents for the properties propNames of item (PanelDefinitionItem).</summary>
+        protected void AddDependentProps(BaseItem item, string[] propNames) => item.AddGroupOfDependents(propNames);
+
         /// <summary>
         /// The message of the error code key (the Errors table); the key itself when it has none.
         /// </summary>

@@ -5,41 +5,13 @@ using Csrs.Common.CommonEntities.Enumeration;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// End connection record of the project resources: bracket and web stiffener dimensions in
-    /// millimetres, checked by the resources validator according to its RuleID.
-    /// (EndConnectionModel.cs itself rests on obfuscated holders and is not built; this holds the
-    /// members its callers use.)
+    /// The constructor of EndConnectionModel as its callers use it: the first-commit constructor ends in
+    /// AddValidations, which rests on obfuscated holders (EndConnectionModel.Holder.cs, not built), so
+    /// this one registers the same properties without those checks, and the lug and collar values.
     /// </summary>
     [Serializable]
-    public class EndConnectionModel : BaseItem
+    public partial class EndConnectionModel
     {
-        private DataAttribute<ResourceType> m_resourceType;
-        private DataAttribute<EnumRuleID> m_ruleID;
-        private DataAttribute<EndConnectionType> m_type;
-        private DataAttribute<Int32> m_endConnectionID;
-        private DataAttribute<String> m_description;
-        private DataAttribute<Boolean> m_flip;
-        private NDataAttribute<Double> m_dw;
-        private NDataAttribute<Double> m_rh;
-        private NDataAttribute<Double> m_hs;
-        private NDataAttribute<Double> m_lh;
-        private NDataAttribute<Double> m_la;
-        private NDataAttribute<Double> m_h1;
-        private NDataAttribute<Double> m_ra;
-        private NDataAttribute<Double> m_lf;
-        private NDataAttribute<Double> m_hf;
-        private NDataAttribute<Double> m_rf;
-        private NDataAttribute<Double> m_h3;
-        private NDataAttribute<Double> m_h4;
-        private NDataAttribute<Double> m_hb;
-        private NDataAttribute<Double> m_r1;
-        private NDataAttribute<Double> m_ha;
-        private NDataAttribute<Double> m_h2;
-        private NDataAttribute<Double> m_l1;
-        private NDataAttribute<Double> m_l2;
-        private NDataAttribute<Double> m_l3;
-        private NDataAttribute<Double> m_d1;
-
         public EndConnectionModel()
         {
             m_resourceType = RegisterNewProperty<ResourceType>("ResourceType", ValidateData, "ResourceType");
@@ -48,6 +20,10 @@ namespace Csrs.DataModel.Entities
             m_endConnectionID = RegisterNewProperty<int>("EndConnectionID", ValidateData, "EndConnectionID");
             m_description = RegisterNewProperty<String>("Description", ValidateData, "Description");
             m_flip = RegisterNewProperty<bool>("Flip", ValidateData, "flip");
+            m_theta = RegisterNewProperty<Double>("theta", ValidateData, "Soft Toe Inclination, theta", "deg");
+            m_bhd = RegisterNewProperty<Double>("Bhd", ValidateData, "Bracket Heel Depth, bhd", "mm");
+            m_bhda = RegisterNewProperty<Double>("Bhda", ValidateData, "Bracket Heel Depth, bhda", "mm");
+            m_dwc = RegisterNewNullProperty<Double>("Dwc", ValidateData, "dwc", "mm");
             m_dw = RegisterNewNullProperty<Double>("DW", ValidateData, "Web Stiffener Depth, dw", "mm");
             m_rh = RegisterNewNullProperty<Double>("RH", ValidateData, "Web Stiffener heel radius , rh", "mm");
             m_hs = RegisterNewNullProperty<Double>("HS", ValidateData, "Web Stiffener Heel Height, hs", "mm");
@@ -112,161 +88,5 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<Double> BSValue { get; set; }
         public NDataAttribute<Double> C5SValue { get; set; }
         public NDataAttribute<Double> C8CValue { get; set; }
-
-        public DataAttribute<ResourceType> ResourceType
-        {
-            get { return m_resourceType; }
-            set { m_resourceType = value; }
-        }
-
-        public DataAttribute<EnumRuleID> RuleID
-        {
-            get { return m_ruleID; }
-            set { m_ruleID = value; }
-        }
-
-        public DataAttribute<EndConnectionType> Type
-        {
-            get { return m_type; }
-            set { m_type = value; }
-        }
-
-        public DataAttribute<Int32> EndConnectionID
-        {
-            get { return m_endConnectionID; }
-            set { m_endConnectionID = value; }
-        }
-
-        public DataAttribute<String> Description
-        {
-            get { return m_description; }
-            set { m_description = value; }
-        }
-
-        public DataAttribute<Boolean> Flip
-        {
-            get { return m_flip; }
-            set { m_flip = value; }
-        }
-
-        public NDataAttribute<Double> DW
-        {
-            get { return m_dw; }
-            set { m_dw = value; }
-        }
-
-        public NDataAttribute<Double> RH
-        {
-            get { return m_rh; }
-            set { m_rh = value; }
-        }
-
-        public NDataAttribute<Double> HS
-        {
-            get { return m_hs; }
-            set { m_hs = value; }
-        }
-
-        public NDataAttribute<Double> LH
-        {
-            get { return m_lh; }
-            set { m_lh = value; }
-        }
-
-        public NDataAttribute<Double> LA
-        {
-            get { return m_la; }
-            set { m_la = value; }
-        }
-
-        public NDataAttribute<Double> H1
-        {
-            get { return m_h1; }
-            set { m_h1 = value; }
-        }
-
-        public NDataAttribute<Double> RA
-        {
-            get { return m_ra; }
-            set { m_ra = value; }
-        }
-
-        public NDataAttribute<Double> LF
-        {
-            get { return m_lf; }
-            set { m_lf = value; }
-        }
-
-        public NDataAttribute<Double> HF
-        {
-            get { return m_hf; }
-            set { m_hf = value; }
-        }
-
-        public NDataAttribute<Double> RF
-        {
-            get { return m_rf; }
-            set { m_rf = value; }
-        }
-
-        public NDataAttribute<Double> H3
-        {
-            get { return m_h3; }
-            set { m_h3 = value; }
-        }
-
-        public NDataAttribute<Double> H4
-        {
-            get { return m_h4; }
-            set { m_h4 = value; }
-        }
-
-        public NDataAttribute<Double> HB
-        {
-            get { return m_hb; }
-            set { m_hb = value; }
-        }
-
-        public NDataAttribute<Double> R1
-        {
-            get { return m_r1; }
-            set { m_r1 = value; }
-        }
-
-        public NDataAttribute<Double> HA
-        {
-            get { return m_ha; }
-            set { m_ha = value; }
-        }
-
-        public NDataAttribute<Double> H2
-        {
-            get { return m_h2; }
-            set { m_h2 = value; }
-        }
-
-        public NDataAttribute<Double> L1
-        {
-            get { return m_l1; }
-            set { m_l1 = value; }
-        }
-
-        public NDataAttribute<Double> L2
-        {
-            get { return m_l2; }
-            set { m_l2 = value; }
-        }
-
-        public NDataAttribute<Double> L3
-        {
-            get { return m_l3; }
-            set { m_l3 = value; }
-        }
-
-        public NDataAttribute<Double> D1
-        {
-            get { return m_d1; }
-            set { m_d1 = value; }
-        }
     }
 }

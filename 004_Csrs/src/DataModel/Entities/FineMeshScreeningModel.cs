@@ -4,7 +4,6 @@ using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.ValidationRules;
 using Csrs.Common.Validation;
-using Singletons;
 
 
 namespace Csrs.DataModel.Entities
@@ -13,7 +12,7 @@ namespace Csrs.DataModel.Entities
     /// Model that holds the fine-mesh screening entries; change notification goes through the base
     /// item.
     /// </summary>
-    public class FineMeshScreeningModel : BaseItem
+    public partial class FineMeshScreeningModel : BaseItem
     {
         private DateTime m_lastUpdateTS;        
         private ObservableCollection<StrengthFineMeshScreening> m_StrFMScreening;
@@ -60,12 +59,6 @@ namespace Csrs.DataModel.Entities
         {
 
         }
-        public override BaseItem GetDependentModel()
-        {
-            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return SingletonHolder1163.Get(root);
-        }
-
         public override bool IsValid()
         {
             return base.IsValid();

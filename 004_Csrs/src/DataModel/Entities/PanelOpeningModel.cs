@@ -10,7 +10,6 @@ using Csrs.Common.ValidationRules;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.Windows.Markup;
-using Singletons;
 
 namespace Csrs.DataModel.Entities
 {
@@ -19,7 +18,7 @@ namespace Csrs.DataModel.Entities
     /// were generated with it.
     /// </summary>
     [Serializable]
-    public class PanelDefinitionItem : BaseItem
+    public partial class PanelDefinitionItem : BaseItem
     {
         private DataAttribute<float> m_Tolerance;
         private DataAttribute<float> m_ToleranceUsedForGeneration;
@@ -36,17 +35,17 @@ namespace Csrs.DataModel.Entities
 
             // ModelId is what PanelOpeningModel.IsValid matches against the current model to find
             // the definition for it.
-            m_ModelId = RegisterNewProperty<int>("ModelId", "Model Id", true, null,EnumInputType.Decimal,0);
+            m_ModelId = RegisterNewProperty<int>("ModelId", null, "Model Id", true, null,EnumInputType.Decimal,0);
             // Tolerance, start frame, end frame and both safety factors are registered with
             // ValidateData, so edits to them go through ValidateObject.
             m_Tolerance = RegisterNewProperty<float>("Tolerance", ValidateData, "Tolerance", true, null,EnumInputType.Decimal);
-            m_ToleranceUsedForGeneration = RegisterNewProperty<float>("ToleranceUsedForGeneration", "Tolerance Used For Panels Generation", false, null, EnumInputType.Decimal, 0);
+            m_ToleranceUsedForGeneration = RegisterNewProperty<float>("ToleranceUsedForGeneration", null, "Tolerance Used For Panels Generation", false, null, EnumInputType.Decimal, 0);
             // Nullable so that "not yet generated" (null) is kept apart from false; the check in
             // PanelOpeningModel.IsValid treats both the same.
-            m_ArePanelsGenerated = RegisterNewProperty<bool?>("ArePanelsGenerated", "ArePanelsGenerated");
+            m_ArePanelsGenerated = RegisterNewProperty<bool?>("ArePanelsGenerated", null, "ArePanelsGenerated");
             m_StartFrameNo = RegisterNewProperty<int>("StartFrameNo", ValidateData, "Start Fr No", true, null, EnumInputType.Decimal);
             m_EndFrameNo = RegisterNewProperty<int>("EndFrameNo", ValidateData, "End Fr No", true, null, EnumInputType.Decimal);
-            m_IsDefault = RegisterNewProperty<bool>("IsDefault", "IsDefault", true, null, EnumInputType.Decimal, false);
+            m_IsDefault = RegisterNewProperty<bool>("IsDefault", null, "IsDefault", true, null, EnumInputType.Decimal, false);
             m_partialSafetyFactorStiffner1 = RegisterNewProperty<string>("PartialSafetyFactorStiffner1", ValidateData, "Partial Safety Factor1");
             m_partialSafetyFactorStiffner2= RegisterNewProperty<string>("PartialSafetyFactorStiffner2", ValidateData, "Partial Safety Factor2");
 
@@ -144,50 +143,6 @@ namespace Csrs.DataModel.Entities
             AddDependentProps(this, new string[] { (m_Tolerance.PropName), (m_StartFrameNo.PropName), (m_EndFrameNo.PropName) });
         }
 
-        protected override bool ValidateObject(string key, CsrsValidationError ErrorInfo)
-        {
-            // The error key joins the property name with the current model value and another
-            // suffix, so errors are tracked per property and per model.
-            string valueKeyString = key + SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value.ToString() + KraterHolder.Get(SingletonHolder652.Get(SingletonHolder552.Invoke()));
-            if (string.Compare(key, (m_Tolerance.PropName)) == 0)
-            {
-                ErrorInfo = ValidateField(CheckValidRange(m_Tolerance.Value), valueKeyString, m_Tolerance, ErrorInfo);
-            }
-            // Either end of the frame range changes the shared "InvalidRange" key, so a fix to one
-            // end clears an error raised by the other.
-            if (string.Compare(key, (m_StartFrameNo.PropName)) == 0 || string.Compare(key, (m_EndFrameNo.PropName)) == 0)
-            {
-                valueKeyString = "InvalidRange" + SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value.ToString() + KraterHolder.Get(SingletonHolder652.Get(SingletonHolder552.Invoke()));
-                // Uses the overload with no property, so no error is set on either range attribute
-                // itself; the error only goes to the summary.
-                ErrorInfo = ValidateField(CheckValidRange(m_StartFrameNo.Value, m_EndFrameNo.Value), valueKeyString, ErrorInfo);
-            }
-            // Whichever key was built last is the one passed on; for frame fields that is the
-            // range key.
-            return RemoveModelBasedKey(valueKeyString, ErrorInfo);
-        }
-        /// <summary>
-        /// On success this removes the first model validation whose EntityId contains the key,
-        /// matching by substring rather than exact key.
-        /// </summary>
-        private CsrsValidationError ValidateField(string error, string key, CsrsValidationError ErrorInfo)
-        {
-            // "N0000" is the no-error code both CheckValidRange overloads return on success.
-            if (error != "N0000")
-            {
-                ErrorInfo = CsrsValidationErrorHelper.ConstructError(key, "", error, "PanelOpeningModel", SingletonHolder0624.Invoke(GetDependentModel().GetType().Name), false, default(EnumErrorType), EnumErrorCategory.Error, null, SingletonHolder0624.Invoke(GetDependentModel().GetType().Name), null, SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value, 0);
-            }
-            else
-            {
-                // Let us remove all the validation related to error on this key
-                var relValidation = CsrsFrameworkHelper.GetValidationForModel().FirstOrDefault(x => x.EntityId.Contains(key));
-                if (relValidation != null)
-                {
-                    CsrsFrameworkHelper.RemoveResultByCategory(relValidation);
-                }
-            }
-            return ErrorInfo;
-        }
         private string CheckValidRange(int start, int end)
         {
             // Equal start and end is a valid one-frame range; for example start 12 and end 12
@@ -207,23 +162,6 @@ namespace Csrs.DataModel.Entities
             }
             return "N0000";
         }
-        /// <summary>
-        /// Unlike the keyless overload, a failure here also marks the attribute itself through
-        /// SetError, and success clears the summary by exact key.
-        /// </summary>
-        private CsrsValidationError ValidateField<T>(string error, string modelBasedKey, DataAttribute<T> prop, CsrsValidationError ErrorInfo)
-        {
-            if (error != "N0000")
-            {
-                ErrorInfo = CsrsValidationErrorHelper.ConstructError(prop.PropName, prop.DisplayName, error, "PanelOpeningModel", SingletonHolder0624.Invoke(GetDependentModel().GetType().Name), false, default(EnumErrorType), EnumErrorCategory.Error, null, SingletonHolder0624.Invoke(GetDependentModel().GetType().Name), null, SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value, 0);
-                prop.SetError(error);
-            }
-            else
-            {
-                CsrsFrameworkHelper.RemoveValidationSummary(modelBasedKey);
-            }
-            return ErrorInfo;
-        }
     }
 
     /// <summary>
@@ -231,7 +169,7 @@ namespace Csrs.DataModel.Entities
     /// had its panels generated.
     /// </summary>
     [Serializable]
-    public class PanelOpeningModel : BaseItem
+    public partial class PanelOpeningModel : BaseItem
     {
         private ObservableCollectionExtention<PanelDefinitionItem> m_PanelDefinitionItems;
         private DateTime m_lastUpdateTS;
@@ -271,55 +209,5 @@ namespace Csrs.DataModel.Entities
             }
         }
 
-        public override BaseItem GetDependentModel()
-        {
-            Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            return SingletonHolder1062.Get(root);
-        }
-        public override bool IsValid()
-        {
-            if (base.IsValid())
-            {
-                string valueKeyString = SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value.ToString() + KraterHolder.Get(SingletonHolder652.Get(SingletonHolder552.Invoke()));
-                // When several definitions share the current model id only the first is checked.
-                PanelDefinitionItem panelDef = PanelDefinitionItems.Where(x => x.ModelId.Value == SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value).FirstOrDefault();
-                // A missing definition, and ArePanelsGenerated being null or false, both block
-                // progress with the same mandatory-fields message.
-                if (panelDef == null || true != panelDef.ArePanelsGenerated.Value)
-                {
-                    string Message = "Please provide all the mandatory fields in " + SingletonHolder0624.Invoke(GetType().Name) + " before proceeding further";
-                    CsrsValidationError errorInfo = CsrsValidationErrorHelper.ConstructError(GetType().Name + valueKeyString, null, Message, "PanelOpeningModel", SingletonHolder0624.Invoke(GetType().Name), false, default(EnumErrorType), EnumErrorCategory.Error, null, SingletonHolder0624.Invoke(GetType().Name), null, SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value, 0);
-                    CsrsFrameworkHelper.AppendValidationResult(errorInfo);
-                    return false;
-                }
-                else
-                {
-                    // Clears the earlier blocking message under the same key it was added with,
-                    // then defers to HasModelError for remaining errors.
-                    CsrsFrameworkHelper.RemoveValidationSummary(GetType().Name + valueKeyString);
-                    return !HasModelError() ? true : false;
-                }
-            }
-            return false;
-        }
-        public override bool HasModelError()
-        {
-            // Errors are looked up only when this instance is the dependent model resolved from
-            // the root; for any other instance this returns false.
-            if (base.IsValid() && this == GetDependentModel())
-            {
-                // Only errors of category Error that were raised for the current model and carry
-                // the dependent model's type name count.
-                if (CsrsFrameworkHelper.GetValidationForModel().Any(S =>
-                            S.Name == GetDependentModel().GetType().Name
-                            && S.ErrorCategory == EnumErrorCategory.Error
-                            && S.ErrorTriggeredIn == SingletonHolder1425.Get(SingletonHolder552.Invoke()).Value
-                    ))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
     }
 }
