@@ -139,12 +139,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Picks the stiffeners of one group on one geometry (GetStiffenerStartPoint).
-        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
         /// </summary>
-        internal sealed class StiffenerPropertyGroupGeometryFilter
+        internal sealed partial class StiffenerPropertyGroupGeometryFilter
         {
-            public int geomId;
-            public int stiffGroupId;
 
             internal bool MatchesPropertyGroup(StiffenerProperty p)
             {
@@ -164,11 +162,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Picks a stiffener group and its stiffeners (DeleteStiffenerGroup).
-        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
         /// </summary>
-        internal sealed class StiffenerGroupDeleteContext
+        internal sealed partial class StiffenerGroupDeleteContext
         {
-            public int stiffGroupID;
 
             internal bool MatchesModelGroup(StiffenerModel p)
             {
@@ -262,13 +259,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Tells whether an element of the section lies on a bilge strake (CalculateLCPYAndZCoordinateForTranseverse).
-        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
         /// </summary>
-        internal sealed class BilgeDetector
+        internal sealed partial class BilgeDetector
         {
-            public int _strkid;
-            public SectionModel section;
-            public bool _isbilge;
 
             internal bool MatchesStrakeId(StrakeModel p)
             {
@@ -288,11 +282,10 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// (ModelManager.57.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
         /// </summary>
-        internal sealed class AttachedStrakeMatcher
+        internal sealed partial class AttachedStrakeMatcher
         {
-            public List<int> _attachedStrkid;
 
             internal bool MatchesFirstAttachedStrake(StrakeModel p)
             {
@@ -363,13 +356,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Strakes within 3 m below the top of the section (GetStrakes3MeterBelowTankTopByStrakeId).
-        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
         /// </summary>
-        internal sealed class ZRangeContext
+        internal sealed partial class ZRangeContext
         {
-            public int strakeId;
-            public double _zMax;
-            public double _z3Meter;
 
             internal bool IsWithinZRange(StrakeModel s)
             {
@@ -379,12 +369,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Strakes between the ballast and the scantling draught (mm).
-        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
         /// </summary>
-        internal sealed class ScantlingBallastContext
+        internal sealed partial class ScantlingBallastContext
         {
-            public double _scantlingD;
-            public double _ballastD;
 
             internal bool IsWithinScantlingBallast(StrakeModel s)
             {
@@ -395,11 +383,10 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
         /// </summary>
-        internal sealed class CoamingContext
+        internal sealed partial class CoamingContext
         {
-            public int strakeId;
 
             internal bool MatchesStrakeIdOnly(StrakeModel s)
             {
@@ -409,12 +396,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The uppermost strakes of the longitudinal bulkheads (IsUppermostStrakeOfLongBLHD).
-        /// (ModelManager.58.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
         /// </summary>
-        internal sealed class LongBulkheadContext
+        internal sealed partial class LongBulkheadContext
         {
-            public int strakeId;
-            public List<StrakeModel> _longitudinalBulkheadstrakelist;
 
             internal bool IsMaxBulkhead(StrakeModel s)
             {
@@ -612,12 +597,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The load case of an id and its pattern (patterns are tied to cases by LoadPatternID).
-        /// (ModelManager.59.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.59.cs gives these members rest on obfuscated holders: ModelManager.59.Holder.cs, not built.)
         /// </summary>
-        internal sealed class LoadCasePatternFilter
+        internal sealed partial class LoadCasePatternFilter
         {
-            public int LoadCaseId;
-            public LoadCase CurrentLoadCase;
 
             internal bool IsCaseIdMatch(LoadCase x) => x.LoadCaseID.Value == LoadCaseId;
 
@@ -630,11 +613,10 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The load case id GetLoadCases looks for.
-        /// (ModelManager.59.cs, the only first-commit file of this class, rests on obfuscated holders and is not built; this holds what its callers use.)
+        /// (The bodies ModelManager.59.cs gives these members rest on obfuscated holders: ModelManager.59.Holder.cs, not built.)
         /// </summary>
-        internal sealed class LoadCaseFilter3
+        internal sealed partial class LoadCaseFilter3
         {
-            public int loadCaseID;
 
             internal bool IsLoadCaseIdMatchAlt(LoadCase p) => p.LoadCaseID.Value == loadCaseID;
         }
@@ -695,12 +677,6 @@ namespace Csrs.DataModelModule
             List<int> strakeIds = ((IDataQueryAPI)this).GetAttachedStrakeIdsByCompartmentId(sectionId, compartmentId) ?? new List<int>();
             return strakeIds.SelectMany(strakeId => GetCompartmentsByStrakeId(sectionId, strakeId) ?? new List<int>())
                 .Where(id => id != compartmentId).Distinct().ToList();
-        }
-
-        /// <summary>The compartment whose bulkheads and frames are looked for.</summary>
-        internal sealed partial class BulkheadCompartmentFilter
-        {
-            public CompartmentInformation comp;
         }
 
         /// <summary>
