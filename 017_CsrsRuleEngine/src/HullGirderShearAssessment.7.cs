@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
             // outside the loop, so their descriptions are set again on each pass.
             var seaDensity = new DataAttribute<double>(NonRuleCalculationsModule.CGD.sm_seaDensity);
             var seaGravity = new DataAttribute<double>(NonRuleCalculationsModule.CGD.sm_g);
-            var scantlingDraught = new DataAttribute<double>(principalParticularsModal.m_LBP.Value);
+            var scantlingDraught = new DataAttribute<double>(m_ppmodel.ScantlingDraught.Value);
             var _cargoHoldDHOTModel = DHOT_DataManager.sm_OutputModel.CargoTankDHOT;
             // Without the cargo tank DHOT output there is nothing to size the tanks from, so the
             // method returns before any dictionary entry is made.
@@ -212,11 +212,11 @@ namespace Csrs.RuleEngine
                             // The same inputs are evaluated twice; the final flag selects the
                             // positive (true) or negative (false) shear force.
                             resultQswMinPosValues.Value = CommonCalculations.CalculationsNonRule(loadScenario, bhSequenceNumber,
-                                principalParticularsModal.m_LBP.Value, breadth.Value, length.Value, volumeOfStSideTank.Value,
+                                scantlingDraught.Value, breadth.Value, length.Value, volumeOfStSideTank.Value,
                                     volumeOfStCentralTank.Value, seaDensity.Value, seaGravity.Value, true);
 
                             resultQswMinNegValues.Value = CommonCalculations.CalculationsNonRule(loadScenario, bhSequenceNumber,
-                                principalParticularsModal.m_LBP.Value, breadth.Value, length.Value, volumeOfStSideTank.Value,
+                                scantlingDraught.Value, breadth.Value, length.Value, volumeOfStSideTank.Value,
                                     volumeOfStCentralTank.Value, seaDensity.Value, seaGravity.Value, false);
 
                             // The rule references recorded here are attached to the aft results
@@ -254,11 +254,11 @@ namespace Csrs.RuleEngine
                             breadthFwd.Value = tankInformationFwd.IsLocalBreadth.Value ? tankInformationFwd.Breadth.Value : PrincipleParticularsBase.sm_PPModel.m_Breadth.Value;
                             volumeOfStCentralTankFwd.Value = tankInformationFwd.Volume.Value;
                             resultQswMinPosValuesFwd.Value = CommonCalculations.CalculationsNonRule(loadScenario, bhSequenceNumber,
-                                principalParticularsModal.m_LBP.Value, breadthFwd.Value, lengthFwd.Value, volumeOfStSideTankFwd.Value,
+                                scantlingDraught.Value, breadthFwd.Value, lengthFwd.Value, volumeOfStSideTankFwd.Value,
                                     volumeOfStCentralTankFwd.Value, seaDensity.Value, seaGravity.Value, true);
 
                             resultQswMinNegValuesFwd.Value = CommonCalculations.CalculationsNonRule(loadScenario, bhSequenceNumber,
-                                principalParticularsModal.m_LBP.Value, breadthFwd.Value, lengthFwd.Value, volumeOfStSideTankFwd.Value,
+                                scantlingDraught.Value, breadthFwd.Value, lengthFwd.Value, volumeOfStSideTankFwd.Value,
                                     volumeOfStCentralTankFwd.Value, seaDensity.Value, seaGravity.Value, false);
                         }
 

@@ -207,41 +207,80 @@ namespace Csrs.RuleEngine
         /// <summary>The wave generator mode of a design scenario in the explanations (.8's naming).</summary>
         private string GetWaveGeneratorModeString(EnumDesignLoadScenario design) => LoadScenarioNaming(design);
 
-        /// <summary>
-        /// The minimum still water shear force at each of the bulkheads (CSR Pt 1 Ch 4 Sec 4 [2.3]):
-        /// at a transverse bulkhead, the larger (in size) of the values of the cargo tanks aft and forward of
-        /// it (HullGirderLoadsFormula_July2012.StillWaterSF_QswMin from the tank's breadth, length,
-        /// centre and side tank volumes, three tanks abreast where side tanks are tabled, else
-        /// two), kept by the bulkhead's frame in QswMinPosValues / QswMinNegValues.
-        /// </summary>
-        private void DistributeShearForce(EnumDesignLoadScenario design, List<Bulkhead> bulkheads, BulkheadFrameTableModel frameTable)
+        /// <summary>The minimum still water shear force at the section's bounding bulkheads: .7's StillWaterSF_QswMin.</summary>
+        private void DistributeShearForce(EnumDesignLoadScenario design, List<Bulkhead> bulkheads, BulkheadFrameTableModel frameTable) => StillWaterSF_QswMin(design, bulkheads, frameTable);
+
+        /// <summary>The principal particulars as .7 reads them (the moulded breadth, where a tank has no local breadth).</summary>
+        private static class PrincipleParticularsBase
         {
-            CargoTankDHOT tanks = m_ppmodel.LoadsModel?.CargoTankModel?.CTDHOTColl;
-            BHDFrameTable centre = frameTable.TankerFrameTable ?? frameTable.BHDInfo;
-            List<CargoHold> sideHolds = frameTable.BHDDHOTInfo?.SideTank?.CHCollection?.ToList() ?? new List<CargoHold>();
-            int tanksAbreast = sideHolds.Count > 0 ? 3 : 2;
-            foreach (Bulkhead bulkhead in bulkheads)
+            public static PrincipleParticularsView sm_PPModel => new PrincipleParticularsView();
+        }
+
+        private class PrincipleParticularsView
+        {
+            public Csrs.Common.Base.DataAttribute<double> m_Breadth => PrincipleParticularsModel.Instance.MouldedBreadth;
+        }
+
+        /// <summary>
+        /// The double hull oil tanker's tanks and compartments as .7 reads them: each centre tank (TankInformation, by
+        /// its id, the hold's id) with its length ltk, local breadth and volume Vct; each side tank (CargoTank) with its
+        /// volume Vst; each compartment with its content. Null where the project has no cargo tank table.
+        /// </summary>
+        private static class DHOT_DataManager
+        {
+            public static DhotOutput sm_OutputModel => new DhotOutput { CargoTankDHOT = DhotTanks.Of(CargoTankModel.Instance?.CTDHOTColl) };
+            public static DhotInput sm_InputModel => new DhotInput();
+        }
+
+        private class DhotOutput
+        {
+            public DhotTanks CargoTankDHOT;
+        }
+
+        private class DhotTanks
+        {
+            public List<DhotTank> CargoTanks;
+            public List<DhotTank> TankInformations;
+
+            public static DhotTanks Of(CargoTankDHOT tanks) => tanks == null ? null : new DhotTanks
             {
-                int frame = bulkhead.FrameNumber.Value;
-                double pos = 0, neg = 0;
-                foreach (CargoHold hold in centre?.CHCollection?.Where(p => p.EndFrame.Value == frame || p.StartFrame.Value == frame) ?? Enumerable.Empty<CargoHold>())
-                {
-                    TankInformation tank = tanks?.TankInfoColl?.FirstOrDefault(p => p.TankID.Value == hold.HoldId.Value);
-                    if (tank == null)
-                    {
-                        continue;
-                    }
-                    double vst = sideHolds.Where(p => p.StartFrame.Value >= hold.StartFrame.Value && p.EndFrame.Value <= hold.EndFrame.Value)
-                        .Sum(p => tanks.CargoTankColl?.FirstOrDefault(c => c.HoldId.Value == p.HoldId.Value)?.VST.Value ?? 0);
-                    pos = Math.Max(pos, HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
-                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, true));
-                    double tankNeg = HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, m_ppmodel.ScantlingDraught.Value,
-                        tank.BLocal.Value, tank.LC.Value, vst, tank.VCT.Value, CGD.sm_seaDensity, CGD.sm_g, false);
-                    neg = Math.Abs(tankNeg) > Math.Abs(neg) ? tankNeg : neg;
-                }
-                QswMinPosValues[frame] = new Csrs.Common.Base.DataAttribute<double>(pos);
-                QswMinNegValues[frame] = new Csrs.Common.Base.DataAttribute<double>(neg);
+                CargoTanks = tanks.CargoTankColl?.Select(p => new DhotTank(p.HoldId.Value, 0, 0, p.VST.Value)).ToList(),
+                TankInformations = tanks.TankInfoColl?.Select(p => new DhotTank(p.TankID.Value, p.LC.Value, p.BLocal.Value, p.VCT.Value)).ToList(),
+            };
+        }
+
+        private class DhotTank
+        {
+            public readonly string Name;
+            public readonly Csrs.Common.Base.DataAttribute<double> Length, Breadth, Volume;
+            public readonly Csrs.Common.Base.DataAttribute<bool> IsLocalBreadth;
+
+            public DhotTank(string name, double length, double breadth, double volume)
+            {
+                Name = name;
+                Length = new Csrs.Common.Base.DataAttribute<double>(length);
+                Breadth = new Csrs.Common.Base.DataAttribute<double>(breadth);
+                IsLocalBreadth = new Csrs.Common.Base.DataAttribute<bool>(breadth > 0);
+                Volume = new Csrs.Common.Base.DataAttribute<double>(volume);
             }
+        }
+
+        private class DhotInput
+        {
+            public List<DhotCompartment> CompartmentsInfoList => (CompartmentInformationModel.Instance?.CompInfoColl ?? Enumerable.Empty<CompartmentInformation>())
+                .Select(p => new DhotCompartment { CompartmentInformationName = p.CompartmentName.Value, CargoType = new Csrs.Common.Base.DataAttribute<ContentType>(p.ContentType.Value) }).ToList();
+        }
+
+        private class DhotCompartment
+        {
+            public string CompartmentInformationName;
+            public Csrs.Common.Base.DataAttribute<ContentType> CargoType;
+        }
+
+        /// <summary>An input and its rule reference in a result's explanation.</summary>
+        private static class MyList
+        {
+            public static void Fill(Csrs.Common.Base.DataAttribute<double> result, Csrs.Common.Base.DataAttribute<double> input, string reference, string description) => result.AddSubEquation(input, reference, description);
         }
 
         /// <summary>
@@ -349,6 +388,13 @@ namespace Csrs.RuleEngine
         {
             return HullGirderShearAssessment.LongitudinalBulkheadExtent(section, breadth, start) / 1000.0;
         }
+    }
+
+    internal static partial class CommonCalculations
+    {
+        /// <summary>The minimum still water shear force (kN) of a cargo tank at a transverse bulkhead (CSR Pt 1 Ch 4 Sec 4 [2.3]), tanks abreast, Tsc, b, ltk, Vst, Vct, rho, g.</summary>
+        public static double CalculationsNonRule(EnumDesignLoadScenario design, int tanksAbreast, double tsc, double b, double ltk, double vst, double vct, double rho, double g, bool positive) =>
+            HullGirderLoadsFormula_July2012.StillWaterSF_QswMin(design, tanksAbreast, tsc, b, ltk, vst, vct, rho, g, positive);
     }
 
     /// <summary>The panel calculator's log and material library.</summary>

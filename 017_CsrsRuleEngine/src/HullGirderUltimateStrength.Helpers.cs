@@ -435,7 +435,7 @@ namespace Csrs.RuleEngine
     /// M = sigma A (z - zNA), in kN and kNm (sigma N/mm2, A mm2, z m). The section is modelled by its
     /// starboard half: an element off the centre line stands for two.
     /// </summary>
-    internal static class CommonCalculations
+    internal static partial class CommonCalculations
     {
         public static double CalculateForceOnPlate(double stress, double area, bool isOffCentreLine) => stress * area * (isOffCentreLine ? 2.0 : 1.0) / 1000.0;
 

@@ -319,7 +319,9 @@ namespace Csrs.Tests
                     tank.LC.Value = id == "COT1" ? 40 : 50;
                     tanks.TankInfoColl.Add(tank);
                 }
-                foreach (int frame in new[] { 80, 120, 160 })
+                // The table starts at the aft peak (0) and engine room (40) bulkheads: the minimum leaves out the
+                // table's second and last bulkheads.
+                foreach (int frame in new[] { 0, 40, 80, 120, 160 })
                 {
                     var bulkhead = new Bulkhead();
                     bulkhead.FrameNumber.Value = frame;

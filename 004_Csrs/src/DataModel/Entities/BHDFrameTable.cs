@@ -209,5 +209,6 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> CargoHoldTanks => CHCollection;
     }
 }

@@ -102,5 +102,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Dynamic => SideTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable MAIN_DATA_TABLE => CentreTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable ADDITIONAL_DATA_TABLE => SideTank;
+        /// <summary>The centre tanks (their volume Vct) and the side tanks (Vst), as the minimum still water shear force reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameInPuts => CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CentreFrameInPuts => SideTank;
     }
 }

@@ -215,6 +215,8 @@ namespace Csrs.DataModel.Entities
         public static int GetBhdGreenBook(Bulkhead bulkhead) => bulkhead.RowIndex;
         /// <summary>The bulkhead's position along the ship, by its frame.</summary>
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> Position => FrameNumber;
+        /// <summary>The bulkhead's number in the table, as the minimum still water shear force orders and keys it: its frame.</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> sequenceNo => FrameNumber;
 }
 
 }

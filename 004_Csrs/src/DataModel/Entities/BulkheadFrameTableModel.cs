@@ -280,7 +280,12 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable AftBulkHead => BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT GirderData => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
-        [Newtonsoft.Json.JsonIgnore] public BHDFrameType FrameType => BHDFrameType.Value;
+        [Newtonsoft.Json.JsonIgnore] public BulkheadFrameKind FrameType => new BulkheadFrameKind(this);
+        /// <summary>The minimum still water shear force's names (017 HullGirderShearAssessment.7): the table of the transverse
+        /// bulkheads and their holds (the centre tanks' of a tanker, else the main table, as .5 picks them) and the double hull
+        /// tables (centre and side tanks).</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameInPuts => BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.TANKER_TRANSVERSE || BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.TANKER_OBLIQUE ? TankerFrameTable : BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT CrossSection => BHDDHOTInfo;
         /// <summary>The compartment screen's names: the holds' table (its midship holds), the double hull tables (centre
         /// tanks as the lightship holds, side tanks as the dynamic ones) and the frame setting holding the table's kind.</summary>
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Midship => BHDInfo;
@@ -298,5 +303,23 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHD_FRM_SETTINGS => this;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
+    }
+
+    /// <summary>
+    /// The table's frame type, compared as the type itself, and (BulkheadType) the tanks abreast it tables for the
+    /// minimum still water shear force: LBT_LBT where centre and side tanks are both tabled (three abreast), else
+    /// LBD_NA (two abreast).
+    /// </summary>
+    public struct BulkheadFrameKind
+    {
+        private readonly BulkheadFrameTableModel m_table;
+        public BulkheadFrameKind(BulkheadFrameTableModel table) { m_table = table; }
+        public BHDFrameType Type => m_table.BHDFrameType.Value;
+        public BHDFrameType BulkheadType => m_table.BHDDHOTInfo?.SideTank?.CHCollection?.Count > 0 && m_table.BHDDHOTInfo.CentreTank?.CHCollection?.Count > 0 ? BHDFrameType.LBT_LBT : BHDFrameType.LBD_NA;
+        public static implicit operator BHDFrameType(BulkheadFrameKind kind) => kind.Type;
+        public static bool operator ==(BulkheadFrameKind kind, BHDFrameType type) => kind.Type == type;
+        public static bool operator !=(BulkheadFrameKind kind, BHDFrameType type) => kind.Type != type;
+        public override bool Equals(object obj) => obj is BHDFrameType type && Type == type;
+        public override int GetHashCode() => Type.GetHashCode();
     }
 }

@@ -154,5 +154,8 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore] public DataAttribute<string> BAYTYPE => CargoName;
         [JsonIgnore] public DataAttribute<int> P0 => CargoID;
         [JsonIgnore] public DataAttribute<int> S3 => m_s3 ?? (m_s3 = RegisterNewProperty<int>("S3", null, null, false));
+        /// <summary>The number of the bulkhead at the hold's aft end (a bulkhead's number being its frame): the hold a bulkhead's
+        /// minimum still water shear force takes is the one forward of it.</summary>
+        [JsonIgnore] public int HoldIndex => StartFrame.Value ?? 0;
     }
 }
