@@ -374,6 +374,12 @@ namespace Csrs.DataModel.Entities
             set { m_hgLoads = value; }
         }
 
+        /// <summary>The report nodes of the load set's hull girder stress (made on first use).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public IntermediateHullGirderStress HullGirderStress => m_hullGirderStress ?? (m_hullGirderStress = new IntermediateHullGirderStress(this));
+        [NonSerialized]
+        private IntermediateHullGirderStress m_hullGirderStress;
+
         /// <summary>
         /// Gets or sets the local scantling.
         /// </summary>
