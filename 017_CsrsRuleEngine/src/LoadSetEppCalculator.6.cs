@@ -41,7 +41,7 @@ namespace Csrs.RuleEngine
                 // null ReH throws and ends up in the error log.
                 if (loadSet.LoadCondition == EnumLoadingCondition.HO || loadSet.LoadCondition == EnumLoadingCondition.DG || loadSet.LoadCondition == EnumLoadingCondition.BT || loadSet.LoadCondition == EnumLoadingCondition.BD)
                 {
-                    _intermediateLoadset.AddAssetNode(new AssetNode(mm.ReH.Value, "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
+                    _intermediateLoadset.AddAssetNode(new AssetNode(mm.ReH(), "Specified minimum yield stress for plate, R_eH", "N/mm2"), "1-1-4/Table 3", "");
                 }
 
                 //only flooded

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using Csrs.Common;
 using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Csrs.Interfaces;
 
 namespace Csrs.RuleEngine
 {
@@ -19,7 +21,34 @@ namespace Csrs.RuleEngine
         }
 
         private static void LogError(string message, Exception ex, EnumCategory category, EnumPriority priority) =>
-            CsrsFrameworkHelper.Log(message + ": " + ex.Message, category, priority);
+            CsrsFrameworkHelper.Log(message, ex, category, priority);
+
+        /// <summary>The hull part a load set acts on (the calculator's panel), its record and its material.</summary>
+        private EPPModel GetHull(LoadSet loadSet) => m_currentEpp;
+        private EPPModel GetProject(EPPModel hull) => hull;
+        private MaterialModel GetMaterialModelURI(EPPModel hull) => hull == null ? null : ModelManager.GetMaterial(hull.MaterialID.Value);
+
+        /// <summary>
+        /// The panel's values the load set's tree shows: its material's yield stress Fy = ReH, its factor k and Fy / k
+        /// (CSR Pt 1 Ch 6 Sec 4 Table 1), and its geometry, the load set's draught T and the panel's sides l1, l2 (m).
+        /// </summary>
+        private void SetGeometricDataSetEpp(IntermediateLoadSet intermediateLoadSet, LoadSet loadSet, HullGirderLoads hgloads)
+        {
+            MaterialModel material = GetMaterialModelURI(GetProject(GetHull(loadSet)));
+            if (material != null)
+            {
+                intermediateLoadSet.Fy.Value = material.YieldStrength.Value;
+                intermediateLoadSet.YieldStress.Value = material.YieldStrength.Value;
+                intermediateLoadSet.k.Value = material.MaterialFactor.Value;
+                intermediateLoadSet.FyByK.Value = material.MaterialFactor.Value > 0 ? material.YieldStrength.Value / material.MaterialFactor.Value : 0;
+            }
+            intermediateLoadSet.AddAssetNode(new AssetNode(loadSet.Draught?.Value, "Draught in the loading condition, T", "m"), "1-4-7/Table 1", "");
+            if (m_currentEpp != null)
+            {
+                intermediateLoadSet.AddAssetNode(new AssetNode(m_currentEpp.Length.Value / 1000, "Length of the panel, l1", "m"), "", "");
+                intermediateLoadSet.AddAssetNode(new AssetNode(m_currentEpp.Width.Value / 1000, "Breadth of the panel, l2", "m"), "", "");
+            }
+        }
 
         /// <summary>
         /// The intact vertical bending moment of the load case (CSR Pt 1 Ch 4 Sec 4: the still water moment of the
@@ -64,5 +93,48 @@ namespace Csrs.RuleEngine
         {
             public DataAttribute<double> HogMoment_M1HG, SagMoment_M1HG, Fdy, Swl;
         }
+    }
+
+    /// <summary>A report node of a load set's tree: a value (none until set), its label and unit, and its inputs.</summary>
+    public class AssetNode : DataAttribute<double?>
+    {
+        public AssetNode(double? value, string description, string unit) : base(value, description, unit) { }
+
+        public void AddAssetNode(IDataAttribute input, string reference, string note) => AddTreeNode(input, reference, note);
+    }
+
+    /// <summary>
+    /// Members the load set EPP calculator's pressure tree (.6) reads under another load set model's names: the
+    /// pressure types (flooding = the internal pressure type, external, cargo = the load type), the static and
+    /// dynamic internal and external pressures, and the tree's own nodes (the lower internal and external pressures
+    /// and their reference, the load set's root node, Fy, k, Fy / k and the yield stress) kept with their object.
+    /// </summary>
+    internal static class LoadSetEppModelNames
+    {
+        extension(LoadSet loadSet)
+        {
+            internal InternalPressureType FloodingId => loadSet.IntPressureFlag;
+            internal ExternalPressureType ExternalLoad => loadSet.ExtPressureFlag;
+            internal LoadType CargoLoad => loadSet.LoadType;
+            internal DataAttribute<double> NetInternalLoad => loadSet.IntPressure1;
+            internal DataAttribute<double> GeneralGridSpace => loadSet.IntPressure2;
+            internal DataAttribute<double> SeaLoad => loadSet.ExtPressure1;
+            internal DataAttribute<double> WallSeaLoad => loadSet.ExtPressure2;
+            internal AssetNode IntLowerPressure => CompartmentEppModelNames.Held(loadSet, "IntLowerPressure", () => new AssetNode(null, "Internal pressure, Pin", "kN/m2"));
+            internal AssetNode ExtLowerPressure => CompartmentEppModelNames.Held(loadSet, "ExtLowerPressure", () => new AssetNode(null, "External pressure, Pex", "kN/m2"));
+            internal AssetNode ConstRef_PresLowerInt => CompartmentEppModelNames.Held(loadSet, "ConstRef_PresLowerInt", () => new AssetNode(null, "Design load set pressure", "kN/m2"));
+        }
+
+        extension(IntermediateLoadSet intermediate)
+        {
+            internal List<IDataAttribute> AssetNodes => Root(intermediate).Children;
+            internal void AddAssetNode(IDataAttribute node, string reference, string note) => Root(intermediate).AddTreeNode(node, reference, note);
+            internal AssetNode Fy => CompartmentEppModelNames.Held(intermediate, "Fy", () => new AssetNode(null, "Specified minimum yield stress, ReH", "N/mm2"));
+            internal AssetNode k => CompartmentEppModelNames.Held(intermediate, "k", () => new AssetNode(null, "Material factor, k", "-"));
+            internal AssetNode FyByK => CompartmentEppModelNames.Held(intermediate, "FyByK", () => new AssetNode(null, "Yield stress over material factor, ReH / k", "N/mm2"));
+            internal AssetNode YieldStress => CompartmentEppModelNames.Held(intermediate, "YieldStress", () => new AssetNode(null, "Yield stress, ReH", "N/mm2"));
+        }
+
+        private static AssetNode Root(IntermediateLoadSet intermediate) => CompartmentEppModelNames.Held(intermediate, "AssetNodes", () => new AssetNode(null, "Load set", "-"));
     }
 }
