@@ -122,6 +122,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MinMaxFlag,
         // A value entered for a new compartment row by the screen (neither user defined nor calculated).
         Posted,
+        // A value entered in a table's grid (the web frame table's rows).
+        Grid,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

@@ -46,6 +46,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ErrorOccured = 22,
         // Member the transverse operations use.
         Error,
+        // The web frame table's name of the middle priority.
+        PRIORITY_2 = Medium,
         // The stiffener library's priority of a logged method failure.
         Category = Normal
     }

@@ -105,5 +105,10 @@ namespace Csrs.DataModel.Entities
         /// <summary>The centre tanks (their volume Vct) and the side tanks (Vst), as the minimum still water shear force reads them.</summary>
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameInPuts => CentreTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CentreFrameInPuts => SideTank;
+        /// <summary>The centre and side tank tables, as the bulkhead frame table's count warnings name them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable CentreTankFrame => CentreTank;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable SideTankFrame => SideTank;
     }
 }

@@ -217,6 +217,33 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> Position => FrameNumber;
         /// <summary>The bulkhead's number in the table, as the minimum still water shear force orders and keys it: its frame.</summary>
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> sequenceNo => FrameNumber;
+
+        /// <summary>The row's edit state, as the bulkhead frame table asks it before generating the rows again.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BulkheadEditState EntityStatus => new BulkheadEditState(this);
+        /// <summary>Whether the bulkhead is one of the centreline layout of a double hull oil tanker's table.</summary>
+        [Newtonsoft.Json.JsonIgnore] public bool IsDHOTCL { get; set; }
+
+        /// <summary>The bulkhead's distance from the aft perpendicular: that of its frame in the frame table (null while it
+        /// has no frame, or the frame table no such frame).</summary>
+        public double? GetDistFromAftPerp()
+        {
+            FrameLocation location = FrameNumber.Nvalue.HasValue ? FrameTableModel.Instance?.FLCollection?.FirstOrDefault(l => l.FrameNumber.Value == FrameNumber.Nvalue.Value) : null;
+            return location?.DistanceFromAP.Value;
+        }
 }
+
+    /// <summary>A bulkhead row is edited once its frame number was entered (the generated rows carry only their names) or
+    /// once it is marked changed.</summary>
+    public sealed class BulkheadEditState
+    {
+        private readonly Bulkhead m_row;
+
+        public BulkheadEditState(Bulkhead row)
+        {
+            m_row = row;
+        }
+
+        public bool IsDirty() => m_row.IsDirty || m_row.FrameNumber.Nvalue.HasValue;
+    }
 
 }
