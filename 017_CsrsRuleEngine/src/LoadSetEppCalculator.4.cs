@@ -1,5 +1,7 @@
 #pragma warning disable S3776
 using Csrs.Common;
+using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Interfaces;

@@ -23,6 +23,45 @@ namespace Csrs.RuleEngine
         private static void LogError(string message, Exception ex, EnumCategory category, EnumPriority priority) =>
             CsrsFrameworkHelper.Log(message, ex, category, priority);
 
+        /// <summary>The vessel (the project: its ship type) and its principal particulars.</summary>
+        private static ProjectModel GetVessel() => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel;
+        private static PrincipleParticularsModel GetPrincipleParticulars() => PrincipleParticularsModel.Instance;
+
+        /// <summary>A labelled value of the report tree.</summary>
+        private static DataAttribute<double> CreateQuantity(double value, string description, string unit) => new DataAttribute<double>(value, description, unit);
+
+        /// <summary>
+        /// The report tree's links: a node's parents are its inputs; a load set stands in the tree by its design
+        /// pressure, a child of the load set takes it as an input.
+        /// </summary>
+        private static void AddParent<T>(DataAttribute<T> node, IDataAttribute input, string reference = "", string note = "") => node.AddTreeNode(input, reference, note);
+        private static void AddParent(LoadSet loadSet, IDataAttribute input) => loadSet.DesignPressure.AddTreeNode(input);
+        private static void AddChild<T>(LoadSet loadSet, DataAttribute<T> child) => child.AddTreeNode(loadSet.DesignPressure);
+
+        /// <summary>
+        /// The inputs of the horizontal wave bending moment's tree (CSR Pt 1 Ch 4 Sec 4 [3.3.1], main particulars of
+        /// Pt 1 Ch 1 Sec 4): the rule length L, which the distribution factor fm and the wave coefficient Cw also take,
+        /// the load set's draught T-LC and the block coefficient Cb.
+        /// </summary>
+        private static DataAttribute<double> GetSWBottomLongAtFrame(PrincipleParticularsModel particulars) => particulars.RuleLength;
+        private static DataAttribute<double> GetLongPostAndGirderSpacing(LoadSet loadSet) => loadSet.Draught;
+        private static DataAttribute<double> GetSWBottomLongAdjacentToCenterline(PrincipleParticularsModel particulars) => particulars.BlockCoeff;
+
+        /// <summary>The calculator's coordinate system: its origin's reference point is the panel's load calculation point.</summary>
+        private static LoadSetCoordinateSystem GetCoordinateSystem(LoadSetEppCalculator calculator) => new LoadSetCoordinateSystem(calculator.m_currentEpp);
+
+        private class LoadSetCoordinateSystem
+        {
+            public readonly LoadSetCoordinateSystem O;
+            public readonly Point3D Ref;
+
+            public LoadSetCoordinateSystem(EPPModel epp)
+            {
+                O = this;
+                Ref = epp?.Lcp ?? new Point3D();
+            }
+        }
+
         /// <summary>The hull part a load set acts on (the calculator's panel), its record and its material.</summary>
         private EPPModel GetHull(LoadSet loadSet) => m_currentEpp;
         private EPPModel GetProject(EPPModel hull) => hull;
@@ -125,10 +164,37 @@ namespace Csrs.RuleEngine
             internal AssetNode ConstRef_PresLowerInt => CompartmentEppModelNames.Held(loadSet, "ConstRef_PresLowerInt", () => new AssetNode(null, "Design load set pressure", "kN/m2"));
         }
 
+        extension(LoadSet loadSet)
+        {
+            internal DataAttribute<EnumLoadSetId> LoadSetID => loadSet.Id;
+            internal DataAttribute<EnumDesignLoadScenario> DesignLoadScenario => loadSet.LoadScenario;
+        }
+
+        extension(DataAttribute<EnumDesignLoadScenario> scenario)
+        {
+            internal EnumDesignLoadScenario Type => scenario.Value;
+        }
+
+        extension(DataAttribute<double> node)
+        {
+            /// <summary>A report node's inputs.</summary>
+            internal List<IDataAttribute> Parents => node.Children;
+        }
+
+        extension(StrakeIntermediate intermediate)
+        {
+            internal List<IntermediateLoadSet> IntermediateLoadSets => intermediate.IntermediateLoadSetList;
+            /// <summary>The report node of the strake's default load set.</summary>
+            internal DataAttribute<double> DefaultLoadSet => CompartmentEppModelNames.Held(intermediate, "DefaultLoadSet", () => new DataAttribute<double>(0.0, "Default load set", "-"));
+        }
+
         extension(IntermediateLoadSet intermediate)
         {
             internal List<IDataAttribute> AssetNodes => Root(intermediate).Children;
             internal void AddAssetNode(IDataAttribute node, string reference, string note) => Root(intermediate).AddTreeNode(node, reference, note);
+            /// <summary>The load set the strake takes by default (none unless set), and the horizontal wave bending moment's nodes.</summary>
+            internal LoadSet DefaultLoadSet { get => CompartmentEppModelNames.Held<LoadSet>(intermediate, "DefaultLoadSet", () => null); set => CompartmentEppModelNames.Hold(intermediate, "DefaultLoadSet", value); }
+            internal HorizontalWaveBendingNodes MulttuleIn => CompartmentEppModelNames.Held(intermediate, "MulttuleIn", () => new HorizontalWaveBendingNodes(intermediate));
             internal AssetNode Fy => CompartmentEppModelNames.Held(intermediate, "Fy", () => new AssetNode(null, "Specified minimum yield stress, ReH", "N/mm2"));
             internal AssetNode k => CompartmentEppModelNames.Held(intermediate, "k", () => new AssetNode(null, "Material factor, k", "-"));
             internal AssetNode FyByK => CompartmentEppModelNames.Held(intermediate, "FyByK", () => new AssetNode(null, "Yield stress over material factor, ReH / k", "N/mm2"));
@@ -136,5 +202,20 @@ namespace Csrs.RuleEngine
         }
 
         private static AssetNode Root(IntermediateLoadSet intermediate) => CompartmentEppModelNames.Held(intermediate, "AssetNodes", () => new AssetNode(null, "Load set", "-"));
+    }
+
+    /// <summary>
+    /// The nodes of a load set's horizontal wave bending moment tree (CSR Pt 1 Ch 4 Sec 4 [3.3.1]): the moment Mwh,
+    /// its distribution factor fm and wave coefficient Cw (the load set's hull girder values) and the stress node the
+    /// tree hangs them on.
+    /// </summary>
+    internal class HorizontalWaveBendingNodes
+    {
+        private readonly IntermediateLoadSet m_loadSet;
+        public HorizontalWaveBendingNodes(IntermediateLoadSet loadSet) { m_loadSet = loadSet; }
+        public DataAttribute<double> SigmaHg_Mwh { get; } = new DataAttribute<double>(0.0, "Hull girder bending stress due to the horizontal wave bending moment", "N/mm2");
+        public DataAttribute<double> Mwh => m_loadSet.HGLoads.Mwh;
+        public DataAttribute<double> hg_Mwh_y => m_loadSet.HGLoads.Fm;
+        public DataAttribute<double> SigmaHg_Mwh_kG => m_loadSet.HGLoads.Cw;
     }
 }

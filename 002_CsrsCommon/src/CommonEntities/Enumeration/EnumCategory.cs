@@ -119,6 +119,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The stiffener library's exceptions that it catches and shows.
         HandledException = Exception,
         MethodLog = Function_Trace,
-        Default = General
+        Default = General,
+        // The load set EPP calculator's report trees.
+        CalculationModule = Calculation
     }
 }

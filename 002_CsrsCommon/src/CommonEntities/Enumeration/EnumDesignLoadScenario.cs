@@ -203,6 +203,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         InspectionLoadCondition,
         [Localize("None")]
-        MaximumLoadCondition
+        MaximumLoadCondition,
+        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.4).
+        [Localize("None")]
+        CYNotIntermediate
     }
 }

@@ -167,6 +167,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         a = 4179,
         b = 4180,
         c = 4181,
-        d = 4182
+        d = 4182,
+        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.4).
+        FullLoadDraftModerate,
+        FullLoadDraftAlternate
     }
 }
