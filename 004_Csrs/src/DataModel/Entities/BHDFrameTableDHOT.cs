@@ -102,6 +102,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable Dynamic => SideTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable MAIN_DATA_TABLE => CentreTank;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable ADDITIONAL_DATA_TABLE => SideTank;
+        /// <summary>The centre tanks (their volume Vct) and the side tanks (Vst), as the minimum still water shear force reads them.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameInPuts => CentreTank;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CentreFrameInPuts => SideTank;
         /// <summary>The centre and side tank tables, as the bulkhead frame table's count warnings name them.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public BHDFrameTable CentreTankFrame => CentreTank;
