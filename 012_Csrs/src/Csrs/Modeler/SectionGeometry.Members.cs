@@ -19,6 +19,20 @@ namespace Csrs.Modeler
         internal static double SymbolScale { get; set; } = 50;
         internal static double GetLength() => SymbolScale;
 
+        /// <summary>
+        /// The closure StrakeFilter2.Owner points at (SectionGeometry.31); only its holder-bound predicate reads it
+        /// (SectionGeometry.31.Holder.cs, left out), so the built pieces need the type alone.
+        /// </summary>
+        internal sealed class ConnectedStrakeTagger
+        {
+        }
+
+        partial class NodeHolder
+        {
+            /// <summary>The node TrySetNode picks (SectionGeometry.31.Holder.cs) and MatchesNode compares against.</summary>
+            public CsrsPoint _node;
+        }
+
         /// <summary>A junction point of the section and, per side, the geometries meeting there.</summary>
         internal class StrakePoint
         {
@@ -101,6 +115,19 @@ namespace Csrs.Modeler
             // Normal to the chord, on the left of start->end; a clockwise arc has its centre there.
             double ny = -dz / chord, nz = dy / chord, side = clockWise ? 1 : -1;
             return new Point3D(start.X, (start.Y + end.Y) / 2 + side * h * ny, (start.Z + end.Z) / 2 + side * h * nz);
+        }
+    }
+
+    /// <summary>
+    /// Gives an exception's message for the debug output (written from its caller, SectionGeometry.8.GetPathListFromGeometry),
+    /// logging it through the program's logger on the way.
+    /// </summary>
+    internal static class ExceptionStringLogging
+    {
+        internal static string LogExceptionData(string message)
+        {
+            Csrs.Common.Logger.Error(message);
+            return message;
         }
     }
 }
