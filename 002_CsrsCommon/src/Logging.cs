@@ -225,6 +225,9 @@ namespace Csrs.Common
             dialogService.ShowMessage(caption, message, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
 
+        /// <summary>The stored (binary) form of the resource, which the data manager reads back as a copy (LoadNestedPmaModels).</summary>
+        public static byte[] UnzipBinary(object dataManager, object resource) => Csrs.Common.Services.CommonService.SerializeToBinary(resource);
+
         /// <summary>A copy of the stiffener (through its stored form), none for none.</summary>
         public static T ClonePMAStiffeners<T>(T stiffener) where T : class
         {

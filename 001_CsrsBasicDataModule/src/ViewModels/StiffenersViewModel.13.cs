@@ -13,6 +13,7 @@ using Csrs.DataModelModule;
 using Csrs.DataModelEntities.Model.Resources;
 using Csrs.Common.Base;
 using Csrs.DataModel.Entities;
+using ModelerBase = Csrs.Common.Base.BaseItem;
 namespace Csrs.BasicDataModule.ViewModels
 {
     public partial class StiffenersViewModel : BaseViewModel, INotifyPropertyChanged
@@ -24,7 +25,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // Any attachment distance above StoveZ1 stops the save and points the user to the
                 // PMA input.
-                if (item.DistanceAttchmentPt.Value > SelectedStiffenerType.StoveZ1.Value)
+                if (item.DistanceAttchmentPt.Value > SelectedPMA.StoveZ1.Value)
                 {
                     CurrentCommand = "PMA";
                     return;
@@ -38,7 +39,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // entry is saved.
             _PMA = (PMA)PmaResources.Last();
             PMA _editPMAInfo = null;
-            byte[] _dbBytes = CommonMethods.UnzipBinary(m_SqlDbManager, SelectedStiffenerType);
+            byte[] _dbBytes = CommonMethods.UnzipBinary(m_SqlDbManager, SelectedPMA);
             ModelerBase _modelBinary = m_SqlDbManager.LoadNestedPmaModels(_dbBytes, typeof(PMA));
             _editPMAInfo = _modelBinary as PMA;
             foreach (var item in UnitPma)
@@ -57,15 +58,15 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             _editPMAInfo.Units.UnitType = EnumCountry.SI;
             _editPMAInfo.Category.Text = "PMA";
-            _editPMAInfo.Resource.ResourceType = ResourceType.PMA;
-            _editPMAInfo.StoveZ1.Value = SelectedStiffenerType.StoveZ1.Value;
-            _editPMAInfo.Dtfs0.Value = SelectedStiffenerType.Dtfs0.Value;
-            _editPMAInfo.DTdesSLgreater0.Value = SelectedStiffenerType.DTdesSLgreater0.Value;
-            _editPMAInfo.Llower.Value = SelectedStiffenerType.Llower.Value;
-            _editPMAInfo.Lupper.Value = SelectedStiffenerType.Lupper.Value;
-            _editPMAInfo.Fy.Value = SelectedStiffenerType.Fy.Value;
-            _editPMAInfo.Tdesign.Value = SelectedStiffenerType.Tdesign.Value;
-            _editPMAInfo.Kfactor.Value = SelectedStiffenerType.Kfactor.Value;
+            _editPMAInfo.Resource.ResourceType = ResourceType.UserDefined;
+            _editPMAInfo.StoveZ1.Value = SelectedPMA.StoveZ1.Value;
+            _editPMAInfo.Dtfs0.Value = SelectedPMA.Dtfs0.Value;
+            _editPMAInfo.DTdesSLgreater0.Value = SelectedPMA.DTdesSLgreater0.Value;
+            _editPMAInfo.Llower.Value = SelectedPMA.Llower.Value;
+            _editPMAInfo.Lupper.Value = SelectedPMA.Lupper.Value;
+            _editPMAInfo.Fy.Value = SelectedPMA.Fy.Value;
+            _editPMAInfo.Tdesign.Value = SelectedPMA.Tdesign.Value;
+            _editPMAInfo.Kfactor.Value = SelectedPMA.Kfactor.Value;
             string _values = "";
             string[] _parameters = new string[4];
             // Keeps every '#' segment after the first. For "X#2#5" this gives "#2#5"; with no '#'
@@ -126,7 +127,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 // holds library entries, so the new name differs from the existing ones.
                 _editPMAInfo.StiffenerIInfo.Text = _editPMAInfo.StiffenerIInfo.Text + "#" + (_temp + 1).ToString();
             }
-            _editPMAInfo.Resource.ResourceType = ResourceType.PMA;
+            _editPMAInfo.Resource.ResourceType = ResourceType.UserDefined;
             // The new id is one above the highest id in the list, or 1 when the list is empty.
             if (StiffenersModels.Count != 0)
             {

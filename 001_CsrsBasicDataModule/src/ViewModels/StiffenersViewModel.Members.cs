@@ -890,6 +890,28 @@ namespace Csrs.BasicDataModule.ViewModels
             public static void TraceException(Exception exception, EnumCategory category, EnumPriority priority) => ExceptionHandler.LogException(exception, category, priority);
         }
 
+        // The PMA save-as (SaveAsPMAStiffener): the PMA chosen and its rows, the screen's command back, whether no leg
+        // configuration is chosen, the PMAs and stiffeners of the project library, and the PMA description row entered.
+        private PMA SelectedPMA => m_pMA;
+        private ObservableCollectionExtention<StiffenerModelPMA> UnitPma => PMAStiffenerCollection;
+        public string CurrentCommand { get; set; }
+        public bool NoLegConfigSelected { get; set; }
+        private IEnumerable<PMA> PmaResources => ProjectStiffenerCollection.OfType<PMA>();
+        private ObservableCollectionExtention<StiffenersModel> StiffenersModels => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> Input => dummyTablePropertiesDescription;
+
+        /// <summary>The rows are saved: no error is shown for them.</summary>
+        private void SelectedErrorItem() => ErrorMessage = null;
+
+        /// <summary>The generated description: the design text and the saved "#" suffixes.</summary>
+        private string GetStiffenerMethod(string designText, string suffixes) => designText + suffixes;
+
+        private void RefreshStiffenerInfo(StiffenersModel stiffener)
+        {
+            CurrentStiffener = stiffener;
+            OnPropertyChanged("CurrentStiffener");
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {

@@ -298,6 +298,14 @@ namespace Csrs.Common.Base
         /// <summary>
         /// The attribute stands for its value in expressions.
         /// </summary>
+        /// <summary>The value as text (a description's text); a text sets only a text value.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Text
+        {
+            get => Value?.ToString();
+            set { if (typeof(T) == typeof(string)) Value = (T)(object)value; }
+        }
+
         public static implicit operator T(DataAttribute<T> attribute)
         {
             return attribute == null ? default(T) : attribute.Value;

@@ -17,6 +17,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UserDefined,
         // No country: never listed (the stiffener library screen leaves it out).
         [Localize("None")]
-        NoneCountry
+        NoneCountry,
+        // A stiffener the user entered in SI units: a user-defined one.
+        SI = UserDefined
     }
 }

@@ -127,6 +127,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         View = ReadOnly,
         Edit = Editable,
         // The batch re-run's name of a value the user overrode.
-        Override = Overriden
+        Override = Overriden,
+        // A description the stiffener library's user typed (a scantling) rather than the generated one.
+        scantling = UserInput
     }
 }

@@ -186,6 +186,32 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Weight => Area;
         // An end profile (CalculateStiffenerProperties): its end, cutout, top corner and fillet radii, the web height
         // at the notch, and the corner notches and bottom radius the radii do not hold.
+        // A PMA saved under a new name (SaveAsPMAStiffener): its description, category and resource, its number, its
+        // design text without the "#n" suffix, and whether it is a catalogue stiffener or one added to the project library.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerIInfo => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Category => Type;
+        [Newtonsoft.Json.JsonIgnore] public ResourceInfoForm Resource => ResourceInfo;
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel Units => this;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.CommonEntities.Enumeration.EnumCountry UnitType { get => Country.Value; set => Country.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public IdentityForm Identity => new IdentityForm(this);
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel Geometry => this;
+        [Newtonsoft.Json.JsonIgnore] public string tgf => (Description.Value ?? string.Empty).Split('#')[0];
+        [Newtonsoft.Json.JsonIgnore] public bool IsLib => Country.Value != Csrs.Common.CommonEntities.Enumeration.EnumCountry.UserDefined;
+        [Newtonsoft.Json.JsonIgnore] public bool IsAddToProjectLib { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsStiffenerModified { get; set; }
+
+        public class IdentityForm
+        {
+            private readonly StiffenersModel m_stiffener;
+
+            public IdentityForm(StiffenersModel stiffener)
+            {
+                m_stiffener = stiffener;
+            }
+
+            public int Id { get => m_stiffener.StiffProfID.Value; set => m_stiffener.StiffProfID.Value = value; }
+        }
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

@@ -37,6 +37,32 @@ namespace Csrs.DataModelEntities.Model.Resources
             set { m_PMACollection = value; }
         }
 
+        /// <summary>The web stiffener rows under the name the PMA save-as uses.</summary>
+        public System.Collections.ObjectModel.ObservableCollection<StiffenerModelPMA> UnitPma
+        {
+            get { return PMACollection; }
+            set
+            {
+                PMACollection = value as ObservableCollectionExtention<StiffenerModelPMA>;
+                if (PMACollection == null && value != null)
+                {
+                    PMACollection = new ObservableCollectionExtention<StiffenerModelPMA>();
+                    foreach (StiffenerModelPMA row in value)
+                        PMACollection.Add(row);
+                }
+            }
+        }
+
+        // The PMA's design data (the stove and ladder limits, yield stress, design thickness and k factor).
+        public Csrs.Common.Base.DataAttribute<double> StoveZ1 { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Dtfs0 { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> DTdesSLgreater0 { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Llower { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Lupper { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Fy { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Tdesign { get; } = new Csrs.Common.Base.DataAttribute<double>();
+        public Csrs.Common.Base.DataAttribute<double> Kfactor { get; } = new Csrs.Common.Base.DataAttribute<double>();
+
         /// <summary>The web stiffener rows (the name the stiffener library screen uses).</summary>
         public ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelPMA => PMACollection;
         public ObservableCollectionExtention<StiffenerModelPMA> TemplateNameList => PMACollection;

@@ -112,6 +112,10 @@ namespace Csrs.DataModelEntities.Model.Resources
         public string StiffenerType => Description.Value;
         public string PMADescription => Description.Value;
         public DataAttribute<string> Type => Description;
+        // A row as the PMA save-as checks it: the stiffener chosen, its distance from the attachment point, and none chosen.
+        public DataAttribute<string> SelectedPma => Description;
+        public NDataAttribute<double> DistanceAttchmentPt => Distance;
+        public bool IsNullOrEmpty() => string.IsNullOrEmpty(Description.Value);
         public int SerialNumber => StiffID.Value;
     }
 }
