@@ -37,9 +37,9 @@ namespace Csrs.BasicDataModule.ViewModels
                 StiffenerModelPMA _pma = new StiffenerModelPMA();
 
                 _pma.Country.Value = EnumCountry.Input;
-                _pma.StiffenerType.Value = "PMA";
+                _pma.Type.Value = "PMA";
                 _pma.PlateAttachment.Value = StiffenerProfileType;
-                _pma.ResourceTypeID.Value = ResourceType.Stiffener_PMA;
+                _pma.ResourceTypeID.Value = ResourceType.UserDefined;
                 _pma.Length.Value = BitmapStiffener.Length.Value;
                 _pma.StiffenerPosition.Value = BitmapStiffener.StiffenerPosition.Value;
                 _pma.Web_Th.Value = BitmapStiffener.Web_Th.Value;
@@ -98,7 +98,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 BitmapStiffener = new StiffenersModel();
 
                 BitmapStiffener.PlateAttachment.Value = StiffenerProfileType;
-                AddCommand = true;
+                CanAddStiffener = true;
                 IsRemoveVisible = false;
                 SaveStatus(StiffenerProfileType, "Input");
                 return;
@@ -107,9 +107,9 @@ namespace Csrs.BasicDataModule.ViewModels
             StiffenersModel stiff = new StiffenersModel();
 
             stiff.Country.Value = EnumCountry.Input;
-            stiff.StiffenerType.Value = SelectedWebStiffenerType.Value.ToString();
+            stiff.Type.Value = SelectedWebStiffenerType.Value.ToString();
             stiff.PlateAttachment.Value = StiffenerProfileType;
-            stiff.ResourceTypeID.Value = ResourceType.Stiffener_PMA;
+            stiff.ResourceTypeID.Value = ResourceType.UserDefined;
 
             if (StiffenerProfileType == StiffenerProfileType.FlatBarWebStiffened)
             {
@@ -136,18 +136,18 @@ namespace Csrs.BasicDataModule.ViewModels
 
             if (StiffenersModelCollection.Count != 0)
             {
-                stiff.ID.Value = StiffenersModelCollection.Max(p => p.ID.Value) + 1;
+                stiff.StiffProfID.Value = StiffenersModelCollection.Max(p => p.ID.Value) + 1;
             }
             else
             {
-                stiff.ID.Value = 1;
+                stiff.StiffProfID.Value = 1;
             }
 
             StiffenersModelCollection.Add(stiff);
             BitmapStiffener = new StiffenersModel();
 
             BitmapStiffener.PlateAttachment.Value = StiffenerProfileType;
-            AddCommand = true;
+            CanAddStiffener = true;
             IsRemoveVisible = false;
             SaveStatus(StiffenerProfileType, "Input");
         }

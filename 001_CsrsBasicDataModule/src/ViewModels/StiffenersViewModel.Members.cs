@@ -912,6 +912,30 @@ namespace Csrs.BasicDataModule.ViewModels
             OnPropertyChanged("CurrentStiffener");
         }
 
+        // The stiffener or PMA drawn in the bitmap added to the list (AddStiffenerFromBitmap): the stiffener drawn, the PMA's
+        // place rows and web stiffener rows, the list added to, whether another may be added or removed, the web stiffener type.
+        public StiffenersModel BitmapStiffener { get => BitmapValues; set => m_bitmapValues = value; }
+        private ObservableCollectionExtention<StiffenersModel> PMAStiffenersCollection => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenerModelPMA> StiffenersModelPmaCollection => PMAStiffenerCollection;
+        public ObservableCollection<IStiffenerRow> StiffenersModelCollection { get; } = new ObservableCollection<IStiffenerRow>();
+        public bool CanAddStiffener { get; set; }
+        public bool IsRemoveVisible { get; set; }
+        private DataAttribute<StiffenerProfileType> SelectedWebStiffenerType => BitmapValues.ProfileType;
+
+        private void NotifyModelValidationError(string key) => WarningMessage = key;
+
+        private void SaveStatus(StiffenerProfileType profileType, string status) => UpdateEffectiveSectionStatus(profileType, status);
+
+        private string Get_Type_Stiffener(StiffenerProfileType profileType, string designation) => GetFeatures(profileType, designation);
+
+        /// <summary>The PMA's web stiffener rows are numbered 1, 2, ... in their order.</summary>
+        private void SrnoSequenceGenerator()
+        {
+            int number = 1;
+            foreach (StiffenerModelPMA row in StiffenersModelPmaCollection)
+                row.StiffID.Value = number++;
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {

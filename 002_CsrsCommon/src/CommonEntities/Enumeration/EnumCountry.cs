@@ -19,6 +19,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         NoneCountry,
         // A stiffener the user entered in SI units: a user-defined one.
-        SI = UserDefined
+        SI = UserDefined,
+        Input = UserDefined
     }
 }

@@ -165,6 +165,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TorusEllipsoidal,
         // The user-defined hull stiffener (the screen shows the hull stiffener panel for it).
         UserDefinedHull,
+        // A flat bar whose web is stiffened (the bitmap's flange thickness and gauge come from its length and position).
+        FlatBarWebStiffened,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -180,6 +182,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MultiSection = MSTF,
         CustomMultiSection = PMA,
         // No end profile (the stiffener screen's name).
-        Nul = None
+        Nul = None,
+        NoStiffener = None
     }
 }

@@ -4,7 +4,7 @@ namespace Csrs.DataModel.Entities
     /// <summary>
     /// The default passes of the constructor.
     /// </summary>
-    public partial class StiffenersModel
+    public partial class StiffenersModel : Csrs.DataModelEntities.Model.Resources.IStiffenerRow
     {
         // The forms the stiffener library screen reads a library stiffener in: its number, its
         // own record and profile, its designation (the description), whether it was entered by
@@ -211,6 +211,21 @@ namespace Csrs.DataModel.Entities
 
             public int Id { get => m_stiffener.StiffProfID.Value; set => m_stiffener.StiffProfID.Value = value; }
         }
+
+        // A stiffener added from the bitmap (AddStiffenerFromBitmap): its profile on the plate, resource, web length,
+        // angle, web thickness, weld spacing and gauge, coating, neutral axis, its place name and the key of its dimensions.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> PlateAttachment => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.ResourceType> ResourceTypeID => ResourceType;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Length => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StiffenerPosition => Theta;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Web_Th => TW;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WeldSpacing => S;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WeldGaugePortion => C;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Coating_Breakdown { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Y_Bar => NeutralAxis;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Location => Description;
+        [Newtonsoft.Json.JsonIgnore] public string _id => ProfileType.Value + ":" + DW.Value + "x" + TW.Value + "+" + BF.Value + "x" + TF.Value;
+        DataAttribute<int> Csrs.DataModelEntities.Model.Resources.IStiffenerRow.ID => StiffProfID;
 
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;

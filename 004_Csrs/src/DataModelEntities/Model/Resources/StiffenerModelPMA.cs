@@ -7,7 +7,7 @@ namespace Csrs.DataModelEntities.Model.Resources
     /// <summary>
     /// A model for the stiffener PMA
     /// </summary>
-    public class StiffenerModelPMA : BaseItem
+    public class StiffenerModelPMA : BaseItem, IStiffenerRow
     {
         #region Private Fields
         private NDataAttribute<double> m_distance;
@@ -116,6 +116,25 @@ namespace Csrs.DataModelEntities.Model.Resources
         public DataAttribute<string> SelectedPma => Description;
         public NDataAttribute<double> DistanceAttchmentPt => Distance;
         public bool IsNullOrEmpty() => string.IsNullOrEmpty(Description.Value);
+        // A PMA added from the bitmap (AddStiffenerFromBitmap): its number, country, profile on the plate and resource,
+        // its sizes, welds and coating, its place name, its web stiffener rows, and its row's stiffener and web height.
+        public DataAttribute<int> ID => StiffID;
+        public DataAttribute<EnumCountry> Country { get; } = new DataAttribute<EnumCountry>();
+        public DataAttribute<StiffenerProfileType> PlateAttachment { get; } = new DataAttribute<StiffenerProfileType>();
+        public DataAttribute<ResourceType> ResourceTypeID { get; } = new DataAttribute<ResourceType>();
+        public NDataAttribute<double> Length { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> StiffenerPosition { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> Web_Th { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> FlangeWidth { get; } = new NDataAttribute<double>();
+        public NDataAttribute<double> FlangeThickness { get; } = new NDataAttribute<double>();
+        public DataAttribute<double> WeldSpacing { get; } = new DataAttribute<double>();
+        public DataAttribute<double> WeldGaugePortion { get; } = new DataAttribute<double>();
+        public DataAttribute<double> Coating_Breakdown { get; } = new DataAttribute<double>();
+        public DataAttribute<string> Location { get; } = new DataAttribute<string>();
+        public System.Collections.ObjectModel.ObservableCollection<StiffenerModelPMA> PMAStiffeners { get; set; }
+        public DataAttribute<string> Position => Description;
+        public NDataAttribute<double> Web_Ht { get; } = new NDataAttribute<double>();
+        public string _id => PlateAttachment.Value + ":" + Length.Value + "x" + Web_Th.Value + "+" + FlangeWidth.Value + "x" + FlangeThickness.Value;
         public int SerialNumber => StiffID.Value;
     }
 }
