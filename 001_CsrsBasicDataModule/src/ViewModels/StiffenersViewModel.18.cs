@@ -72,7 +72,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     pmaSelected = (PMA)StiffenersLibrary.Last();
                 }
 
-                SelectedStiffener = new StiffenersModel();
+                CurrentStiffener = new StiffenersModel();
 
                 m_btnSelected = "";
                 btn_Stiffener = (bool)stiffenerModel.StiffnerPlacementSide;
@@ -197,7 +197,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     combo.Value = listItem.Label.Value;
                     // The key is the stiffener ID as text, so a choice can be matched back to its
                     // library entry.
-                    combo.Key = ((int)listItem.StiffenerID).ToString();
+                    combo.Key = ((int)listItem.Id).ToString();
                     pmaI.Add(combo);
                 }
             }
@@ -236,7 +236,7 @@ namespace Csrs.BasicDataModule.ViewModels
             RequestNavigate("PropertiesRegion", new Uri("MultiStiffenerView", UriKind.RelativeOrAbsolute));
             PropertiesViewContent = true;
             CurrentMultiStiffener.FlatBarCollection.Clear();
-            CurrentMultiStiffener.WebStiffenerCollection.Clear();
+            CurrentMultiStiffener.StiffenerCollectionMS.Clear();
             Height1DescriptionsCollection.Clear();
             // Flat bars with either height at zero are dropped. If none are left,
             // DefaultMultiStiffenerTable fills in the table.
@@ -246,16 +246,16 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             // Web stiffeners with the "No Stiffener" label are dropped. If none are left,
             // DefaultViewTable fills in the table.
-            foreach (StiffenerModelMS ms in multiStiffener.WebStiffenerCollection.Where(p => p.Label.Value != "No Stiffener"))
+            foreach (StiffenerModelMS ms in multiStiffener.StiffenerCollectionMS.Where(p => p.Label.Value != "No Stiffener"))
             {
-                CurrentMultiStiffener.WebStiffenerCollection.Add(ms);
+                CurrentMultiStiffener.StiffenerCollectionMS.Add(ms);
             }
 
             if (CurrentMultiStiffener.FlatBarCollection.Count<StiffenersModel>() < 1)
             {
                 DefaultMultiStiffenerTable();
             }
-            if (CurrentMultiStiffener.WebStiffenerCollection.Count < 1)
+            if (CurrentMultiStiffener.StiffenerCollectionMS.Count < 1)
             {
                 DefaultViewTable();
             }
@@ -277,7 +277,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 var xlItem = Height1Description;
                 var xlVar = new ComboValues();
                 xlVar.Value = li.Label.Value;
-                xlVar.Key = ((int)li.StiffenerID).ToString();
+                xlVar.Key = ((int)li.Id).ToString();
                 xlItem.Add(xlVar);
             }
 

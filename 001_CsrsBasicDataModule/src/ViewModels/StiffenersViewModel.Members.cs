@@ -936,6 +936,71 @@ namespace Csrs.BasicDataModule.ViewModels
                 row.StiffID.Value = number++;
         }
 
+        // A project library stiffener or PMA selected (ProjectLibraryItemSelected, PMASelected, MultistiffenerSelected): which
+        // buttons and PMA inputs show or take input, the selection, its description table, web rows and choices.
+        public bool IsPMAIntermitentEnabled { get; set; }
+        public bool SaveButtonIsEnabled { get; set; }
+        public bool RemoveButtonIsEnabled { get; set; }
+        public double PMA_Intermittent { get; set; }
+        public bool btn_Stiffener { get; set; }
+        public string radBtnContent { get; set; }
+        public bool isBtnCKChecked { get; set; }
+        public bool isBtnLChecked { get; set; }
+        public bool isBtnRChecked { get; set; }
+        public bool PMArbInchVisibility { get; set; }
+        public bool PMArbInchIsEnabled { get; set; }
+        public bool PMA_IntermittentVisibility { get; set; }
+        public bool PMA_btn_Stiffener_PMAVisibility { get; set; }
+        public PMA PMA_btn_Stiffener_MS { get; set; }
+        public bool IsStiffnerSelectionChanged { get; set; }
+        public bool PropertiesViewContent { get; set; }
+        public StiffenerGraphicsView StiffenersGraphicsContent { get => GraphicsView; set => GraphicsView = value; }
+        public TableState PropertiesTemplateTable { get; } = new TableState();
+        public StiffenersModel PropertiesTemplateTablePropertiesDescription { get => CurrentStiffener; set => CurrentStiffener = value; }
+        private ObservableCollection<object> StiffenersLibrary => ProjectDefaultStiffeners;
+        private string action => SelectedMode;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerTablePropertiesDescription => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenerModelPMA> PMA_btn_Stiffener_MS_Table => PMAStiffenerCollection;
+        private ObservableCollection<Csrs.Common.ComboValues> IDXProperties_itemsSource => PMAStiffenerComboCollection;
+        private ObservableCollection<Csrs.Common.ComboValues> Height1Description => MSStiffenerComboCollection;
+        private ObservableCollectionExtention<StiffenersModel> DropDownDataCollection => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> Height1DescriptionsCollection => SingleBarCollection;
+        private MultiStiffenerModel CurrentMultiStiffener => m_MultiStiffenerModel;
+        /// <summary>A multi-stiffener is being read back from its stored form.</summary>
+        private static bool m_loadingMultiStiffnerData;
+
+        private void ClearStiffenerBrowserDescription() => StiffenerTablePropertiesDescription.Clear();
+
+        /// <summary>The screen's type and mode follow the stiffener selected.</summary>
+        private void SetGlobalNavigation(StiffenerProfileType profileType, string mode)
+        {
+            SelectedStiffType = profileType;
+            StackString = mode;
+        }
+
+        /// <summary>The drawing shows the selected stiffener.</summary>
+        private void ApplicationOne_StiffnerSelectionChanged() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section properties of the selected (single profile) stiffener are worked out.</summary>
+        private void ApplicationTwo_StiffnerSelectionChanged() => CalculateStiffenerProperties(CurrentStiffener, null, 0, null);
+
+        /// <summary>A multi-stiffener without flat bars starts with one empty flat bar row.</summary>
+        private void DefaultMultiStiffenerTable() => CurrentMultiStiffener.FlatBarCollection.Add(new StiffenersModel());
+
+        /// <summary>A multi-stiffener without web rows starts with one "No Stiffener" row.</summary>
+        private void DefaultViewTable()
+        {
+            var row = new StiffenerModelMS();
+            row.Type.Value = "No Stiffener";
+            CurrentMultiStiffener.StiffenerCollectionMS.Add(row);
+        }
+
+        /// <summary>Whether a table takes input.</summary>
+        public class TableState
+        {
+            public bool IsEnabled { get; set; } = true;
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {

@@ -18,6 +18,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // No country: never listed (the stiffener library screen leaves it out).
         [Localize("None")]
         NoneCountry,
+        // Canada (its PMA stiffeners may be given in inches).
+        Canada,
         // A stiffener the user entered in SI units: a user-defined one.
         SI = UserDefined,
         Input = UserDefined

@@ -183,6 +183,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CustomMultiSection = PMA,
         // No end profile (the stiffener screen's name).
         Nul = None,
-        NoStiffener = None
+        NoStiffener = None,
+        MS = MSTF
     }
 }

@@ -227,6 +227,13 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string _id => ProfileType.Value + ":" + DW.Value + "x" + TW.Value + "+" + BF.Value + "x" + TF.Value;
         DataAttribute<int> Csrs.DataModelEntities.Model.Resources.IStiffenerRow.ID => StiffProfID;
 
+        // A project library stiffener selected (ProjectLibraryItemSelected): its label, the side its flange is placed on,
+        // and a multi-stiffener flat bar's height and thickness.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Label => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> StiffnerPlacementSide => StiffenerFlangeDir;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height1 => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height2 => TW;
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

@@ -122,6 +122,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         // reversed, its flange thickness and its place on the plate (X along, Y across).
         public DataAttribute<string> Stiffeners => Description;
         public DataAttribute<string> Type => Description;
+        public DataAttribute<string> Label => Description;
         public string StiffenerID => ID.ToString();
         public bool HasTop => !Reverse.Value;
         public double TflangeThickness => Thickness;

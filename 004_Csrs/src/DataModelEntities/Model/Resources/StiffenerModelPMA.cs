@@ -133,6 +133,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public DataAttribute<string> Location { get; } = new DataAttribute<string>();
         public System.Collections.ObjectModel.ObservableCollection<StiffenerModelPMA> PMAStiffeners { get; set; }
         public DataAttribute<string> Position => Description;
+        public DataAttribute<string> Label => Description;
         public NDataAttribute<double> Web_Ht { get; } = new NDataAttribute<double>();
         public string _id => PlateAttachment.Value + ":" + Length.Value + "x" + Web_Th.Value + "+" + FlangeWidth.Value + "x" + FlangeThickness.Value;
         public int SerialNumber => StiffID.Value;
