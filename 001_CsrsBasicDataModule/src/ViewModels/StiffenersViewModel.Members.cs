@@ -240,7 +240,11 @@ namespace Csrs.BasicDataModule.ViewModels
         // and the master list they are taken from, its selected rows and its active record.
         public ObservableCollectionExtention<StiffenersModel> Stiffeners => ProjectStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> Original => LibraryList;
-        public ObservableCollection<object> SelectedItems => SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedItems
+        {
+            get { return SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>()); }
+            set { SelectedMasterStiffeners = value; }
+        }
         public List<object> ActiveRecords { get; set; }
         /// <summary>The chosen stiffeners a move left behind as duplicates.</summary>
         public List<object> PendingItems { get; } = new List<object>();
@@ -999,6 +1003,69 @@ namespace Csrs.BasicDataModule.ViewModels
         public class TableState
         {
             public bool IsEnabled { get; set; } = true;
+        }
+
+        // The import of another project's stiffeners and the master library choice (ImportStiffeners, SelectPreviousButton,
+        // MasterLibraryItemSelected): what the property views show, the stiffeners imported and modified, the inputs shown.
+        public string PropertyVisualisation { get; set; }
+        public bool IsSaveEnabled { get; set; }
+        public bool IsInitialList { get; set; }
+        public double ProgressValueImport { get; set; }
+        public string NameApp { get; set; }
+        public ObservableCollection<StiffenersModel> ModifiedStiffeners { get; } = new ObservableCollection<StiffenersModel>();
+        private ObservableCollection<object> ImportedSstiffener => ImportedStiffeners;
+        public RefreshToken RefreshViewToken { get; } = new RefreshToken();
+        public int SelectedStiffenerIndex { get; set; } = -1;
+        public ObservableCollection<object> SelectedIndices { get; } = new ObservableCollection<object>();
+        public bool SaveVisibility { get; set; }
+        public bool IsUserDefined { get; set; }
+        public bool IsMaster { get; set; }
+        public object SelectedItem => SelectedItems.LastOrDefault();
+        private ObservableCollectionExtention<StiffenersModel> StiffenerItems => LibraryList;
+        public bool IsFlangeWidth { get; set; }
+        public bool IsBulbHeight { get; set; }
+        public bool IsFlangeHeight { get; set; }
+        public bool NextBtnEnable { get; set; }
+        public bool BackBtnEnable { get; set; }
+
+        /// <summary>The screen's stiffener is the copy read back.</summary>
+        private void ResetSitffenerModel(StiffenersModel stiffener) => CurrentStiffener = stiffener;
+
+        /// <summary>The import is over: its frame closes.</summary>
+        private void DeActivateImportedMember() => IsStiffenerImportFrameOpen = false;
+
+        private void UpdatePropertyViews() => OnPropertyChanged("PropertyVisualisation");
+
+        private void UpdateTabVisualisation(object item, string mode)
+        {
+            PropertyVisualisation = mode;
+            UpdatePropertyViews();
+        }
+
+        private void NavigateToRegion(string regionName, Uri uri) => RequestNavigate(regionName, uri);
+
+        /// <summary>The modified master stiffener leaves the master library, to come back as a user-defined one.</summary>
+        private void RemoveSelectedStiffener() => LibraryList.Remove(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDef() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDefUserDefZ() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDefMultiStiff() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        /// <summary>The stiffener goes into the master library as a user-defined one.</summary>
+        private void AddToMasterLibrary(StiffenersModel stiffener)
+        {
+            stiffener.Country.Value = EnumCountry.UserDefined;
+            LibraryList.Add(stiffener);
+        }
+
+        /// <summary>Whether the view refreshes when the library changes; an import stops it.</summary>
+        public class RefreshToken
+        {
+            public bool IsRegistered { get; private set; } = true;
+
+            public void Deregister() => IsRegistered = false;
         }
 
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>

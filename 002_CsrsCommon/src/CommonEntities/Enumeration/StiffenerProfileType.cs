@@ -167,6 +167,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UserDefinedHull,
         // A flat bar whose web is stiffened (the bitmap's flange thickness and gauge come from its length and position).
         FlatBarWebStiffened,
+        // The user-defined profiles the stiffener screen describes (AddDescription): C, Z and J sections, the Z-shaped user profile.
+        Cee,
+        ZedC,
+        ZedCL,
+        JSection,
+        ZSection,
+        UserDefinedZ,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -184,6 +191,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // No end profile (the stiffener screen's name).
         Nul = None,
         NoStiffener = None,
-        MS = MSTF
+        MS = MSTF,
+        MultiStiffener = MSTF,
+        Hat = ExtrudedHatSection,
+        CSection = Channel,
+        BulbFlat = HOLB
     }
 }

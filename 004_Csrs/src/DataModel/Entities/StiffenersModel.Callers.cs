@@ -234,6 +234,22 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height1 => DW;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height2 => TW;
 
+        // A stiffener entered or imported (AddDescription, the import): its height, web (flange) thickness, flange width and
+        // thickness as the description names them (GenerateDescription: DW x TW + BF x TF), its profile, and its tab's lists.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputHeight => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputFlangeThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputFlangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputBulbHeight => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> InputStiffenerProfileType => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public TabPropertiesForm TabProperties { get; } = new TabPropertiesForm();
+
+        /// <summary>The titles and descriptions of the stiffener's input tab.</summary>
+        public class TabPropertiesForm
+        {
+            public System.Collections.Generic.List<string> InputTabPropertyTitleList { get; set; } = new System.Collections.Generic.List<string>();
+            public System.Collections.Generic.List<string> InputTabPropertyDescriptionList { get; set; } = new System.Collections.Generic.List<string>();
+        }
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

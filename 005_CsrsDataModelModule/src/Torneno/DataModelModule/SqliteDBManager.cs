@@ -311,6 +311,10 @@ namespace Csrs.DataModelModule
         public object ConvertByteToObject(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
         public byte[] GetStiffenerData(object stiffener) => ObjectToByteArray(stiffener);
         public object DecodeStiffMSData(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
+        public byte[] GetByteArray(object value) => ObjectToByteArray(value);
+        public object GetObjectByTypeQuery(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
+        /// <summary>Set while a copy is read back from its stored form.</summary>
+        public static bool IsSeriliasingFromDBObject { get; set; }
         /// <summary>The resource (a PMA with its rows) read back from its stored form (CommonMethods.UnzipBinary).</summary>
         public Csrs.Common.Base.BaseItem LoadNestedPmaModels(byte[] bytes, Type objectType) => Csrs.Common.Services.CommonService.DeserializeToObject(bytes, objectType) as Csrs.Common.Base.BaseItem;
         /// <summary>The manager the stiffener library screen copies its profiles with (no database of its own).</summary>
