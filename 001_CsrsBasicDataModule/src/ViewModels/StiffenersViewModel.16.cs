@@ -34,7 +34,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 // Only profiles whose type resolves to EnumCountry.HP go through the checks below;
                 // every other type is handed back to EditStiff and the method stops here.
-                if (StiffenerType(_MultiStiff.Country) != EnumCountry.HP)
+                if (_MultiStiff.Country.Value != EnumCountry.HP)
                 {
                     EditStiff(_MultiStiff);
                     return;
@@ -147,7 +147,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         tempDescription = tempDescription + "#" + arrDescription[d].ToString();
                     }
-                    ObjectHelper.SetSingleLevelProperty(m_CurrentStiffener.Country, StiffenerType(_MultiStiff.Country));
+                    ObjectHelper.SetSingleLevelProperty(m_CurrentStiffener.Country, _MultiStiff.Country.Value);
 
                     StiffenersModel _tempStiff = m_StiffenersCollection.First();
                     ObjectHelper.SetSingleLevelProperty(m_CurrentStiffener.Header,

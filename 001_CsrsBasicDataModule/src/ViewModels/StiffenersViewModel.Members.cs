@@ -363,9 +363,10 @@ namespace Csrs.BasicDataModule.ViewModels
             SetSectionProperties(stiffener);
         }
 
-        /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
+        /// <summary>Save: the stiffener edited is saved into the project library (SaveStiffners); the library goes with the file.</summary>
         private void SaveMasterOptionsCmd()
         {
+            SaveStiffners();
             SaveCode();
         }
 
@@ -1068,6 +1069,82 @@ namespace Csrs.BasicDataModule.ViewModels
             public void Deregister() => IsRegistered = false;
         }
 
+        // The save of the stiffener edited (SaveStiffners): the stiffener chosen, the project library, the description rows,
+        // the stiffener entered, the multi-stiffener and PMA rows, and whether a PMA is being read back or was saved.
+        private ObservableCollection<StiffenersModel> m_StiffenerModelCollection => SelectedStiffeners;
+        private ObservableCollectionExtention<StiffenersModel> m_StiffenersModelCollection => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> m_StiffenersCollection => dummyTablePropertiesDescription;
+        private StiffenersModel m_CurrentStiffener => CurrentStiffener ?? BitmapValues;
+        private ObservableCollectionExtention<StiffenersModel> m_MultiStiffenersCollection => SingleBarCollection;
+        private ObservableCollectionExtention<StiffenerModelPMA> m_PMAModelCollection => PMAStiffenerCollection;
+        private bool _IsPMAModel;
+        private bool m_PMASaved;
+        public bool IsEditWindowOpen { get; set; }
+
+        /// <summary>The stiffener is edited again (a catalogue stiffener is not saved over).</summary>
+        private void EditStiff(StiffenersModel stiffener)
+        {
+            CurrentStiffener = stiffener;
+            StackString = "Edit";
+        }
+
+        /// <summary>The sizes drawn in the bitmap go to the stiffener entered.</summary>
+        private void SaveBitmaps()
+        {
+            if (m_CurrentStiffener != BitmapValues)
+            {
+                m_CurrentStiffener.DW.Value = BitmapValues.DW.Value;
+                m_CurrentStiffener.TW.Value = BitmapValues.TW.Value;
+                m_CurrentStiffener.BF.Value = BitmapValues.BF.Value;
+                m_CurrentStiffener.TF.Value = BitmapValues.TF.Value;
+            }
+        }
+
+        /// <summary>The save stops on the message of the key, and the stiffener stays in edit.</summary>
+        private void EditMultipleStiffener(string key)
+        {
+            WarningMessage = key;
+            StackString = "Edit";
+        }
+
+        private void RemoveStiffenerResource(int resourceKey) => RemoveStiffener(resourceKey);
+
+        private void RefreshMultipleStiffener() => InitializeCollection();
+
+        /// <summary>A multi-stiffener without flat bars is not saved: its message shows.</summary>
+        private bool WarningForMultiStiffener()
+        {
+            if (m_StiffenerModelCollection.LastOrDefault() is MultiStiffenerModel && m_MultiStiffenerModel.FlatBarCollection.Count == 0)
+            {
+                WarningMessage = "MultiStiffener";
+                return true;
+            }
+            return false;
+        }
+
+        private string GetStiffenerDescriptionObj(StiffenerProfileType profileType, string suffix) => AddDescription(profileType, suffix);
+
+        private void EditPMAValues(PMA pma) => m_pMA = pma;
+
+        private void RefreshStiffenerView() => ExecuteUpdateValuesOnZAxisView();
+
+        private void CloseWindow() => IsEditWindowOpen = false;
+
+        /// <summary>The rows entered are done with.</summary>
+        private void DisposeData()
+        {
+            StiffenersModelEntites.Clear();
+            PMAStiffenerCollection.Clear();
+        }
+
+        /// <summary>The project's stiffeners are saved to the project's resource file.</summary>
+        private void SaveHullData(string fileName, string resourceType) => Csrs.DataModelModule.ModelManager.SaveProjectResourcesToFile(fileName, resourceType);
+
+        private static class ResourceManager
+        {
+            public static string GetStingResourceValue(string key) => Csrs.Common.CommonMethods.ResourceString(key);
+        }
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {
@@ -1165,5 +1242,57 @@ namespace Csrs.BasicDataModule.ViewModels
         public static bool IsInFlag { get; private set; }
 
         public static void IsInFlagActivator(bool on) => IsInFlag = on;
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using System;
+    using System.Globalization;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+
+    /// <summary>
+    /// Written from its caller (the stiffener save): a value, or the value of a data attribute, as text or number. A text
+    /// attribute's number is its number where it holds one, else the kind of its input.
+    /// </summary>
+    internal static class StringConverter
+    {
+        private static object ValueOf(object value) => value is Csrs.Interfaces.IDataAttribute ? value.GetType().GetProperty("Value").GetValue(value) : value;
+
+        public static string ToString(object value) => ValueOf(value)?.ToString();
+
+        public static string ToUpper(object value) => ToString(value)?.ToUpperInvariant();
+
+        public static double ToDouble(object value)
+        {
+            double number;
+            object plain = ValueOf(value);
+            return plain is string text ? (double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out number) ? number : 0) : Convert.ToDouble(plain ?? 0, CultureInfo.InvariantCulture);
+        }
+
+        public static int ToInt32(object value)
+        {
+            int number;
+            if (value is DataAttribute<string> text && !int.TryParse(text.Value, out number))
+                return (int)text.InputType;
+            return Convert.ToInt32(ToDouble(value));
+        }
+    }
+
+    /// <summary>Written from its caller (the stiffener save): sets a data attribute's value, or the kind of its input.</summary>
+    internal static class ObjectHelper
+    {
+        public static void SetSingleLevelProperty(object attribute, object value)
+        {
+            if (value is EnumInputType inputType)
+            {
+                attribute.GetType().GetProperty("InputType").SetValue(attribute, inputType);
+                return;
+            }
+            var property = attribute.GetType().GetProperty("Value");
+            Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            property.SetValue(attribute, value == null ? null : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+        }
     }
 }

@@ -20,6 +20,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NoneCountry,
         // Canada (its PMA stiffeners may be given in inches).
         Canada,
+        // The hull profiles' catalogue (HP).
+        HP,
         // A stiffener the user entered in SI units: a user-defined one.
         SI = UserDefined,
         Input = UserDefined

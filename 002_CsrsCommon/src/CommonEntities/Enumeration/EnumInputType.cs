@@ -122,6 +122,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MinMaxFlag,
         // A value entered for a new compartment row by the screen (neither user defined nor calculated).
         Posted,
+        // How the stiffener library's description row was given: as built (AB) or built up (BUIT).
+        AB,
+        BUIT,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

@@ -195,6 +195,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MultiStiffener = MSTF,
         Hat = ExtrudedHatSection,
         CSection = Channel,
-        BulbFlat = HOLB
+        BulbFlat = HOLB,
+        BAR = FLAT,
+        LWTH = MSTF
     }
 }

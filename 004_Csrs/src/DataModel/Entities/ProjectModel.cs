@@ -462,6 +462,9 @@ namespace Csrs.DataModel.Entities
 
         #endregion Methods
     
+        // The project's name and folder as the stiffener library's save names them (its vessel type name, its job data location).
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> VesselTypeName => ProjectName;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> JobDataLocation => ProjectFolder;
         /// <summary>The project's path (its folder and name), as the report charts place their images beside it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public string ModelPath => System.IO.Path.Combine(ProjectFolder.Value ?? string.Empty, ProjectName.Value ?? string.Empty);

@@ -194,6 +194,9 @@ namespace Csrs.DataModel.Entities
         /// <summary>The project (its ProjectModel).</summary>
         [JsonIgnore]
         public ProjectModel Project => ProjectModel;
+        /// <summary>The project under the name the stiffener library's save uses (its vessel name and folder).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ProjectModel JobDetails => ProjectModel;
 
         /// <summary>The open project's root, the beam column group of its activated model (by node id) and that model's load cases.</summary>
         public static Root GetCurrent() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");

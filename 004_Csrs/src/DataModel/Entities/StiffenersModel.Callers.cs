@@ -250,6 +250,23 @@ namespace Csrs.DataModel.Entities
             public System.Collections.Generic.List<string> InputTabPropertyDescriptionList { get; set; } = new System.Collections.Generic.List<string>();
         }
 
+        // A stiffener saved from the screen (SaveStiffners): its header (description), its own record, web height and
+        // thickness, flange width and thickness, bottom flange, radii and angle, whether it is a PMA or carries an added
+        // stiffener, and the key of its resource.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Header => Description;
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel DB => this;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Hw => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tw => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Bf => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tf => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tb => B1F;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Rf => R1;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Rd => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Phi => Theta;
+        [Newtonsoft.Json.JsonIgnore] public bool IsPMA => this is Csrs.DataModelEntities.Model.Resources.PMA;
+        [Newtonsoft.Json.JsonIgnore] public bool HaveAddStiffener { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public int ResourceKey => Id;
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

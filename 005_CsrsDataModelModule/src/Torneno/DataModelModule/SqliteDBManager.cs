@@ -312,6 +312,8 @@ namespace Csrs.DataModelModule
         public byte[] GetStiffenerData(object stiffener) => ObjectToByteArray(stiffener);
         public object DecodeStiffMSData(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
         public byte[] GetByteArray(object value) => ObjectToByteArray(value);
+        public byte[] GetResourceObjectAsByte(object value) => ObjectToByteArray(value);
+        public object CreateObjectFromResourceData(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
         public object GetObjectByTypeQuery(byte[] bytes, Type objectType) => ByteArrayToObject(bytes, objectType);
         /// <summary>Set while a copy is read back from its stored form.</summary>
         public static bool IsSeriliasingFromDBObject { get; set; }

@@ -76,6 +76,9 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> StiffenersMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerCollectionMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => FlatBarCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenersCollection => FlatBarCollection;
+        /// <summary>The library stiffeners the multi-stiffener's web rows name.</summary>
+        public ObservableCollectionExtention<StiffenersModel> StiffenerModelCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
 
         #endregion
     }

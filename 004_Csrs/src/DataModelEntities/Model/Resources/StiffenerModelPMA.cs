@@ -134,6 +134,9 @@ namespace Csrs.DataModelEntities.Model.Resources
         public System.Collections.ObjectModel.ObservableCollection<StiffenerModelPMA> PMAStiffeners { get; set; }
         public DataAttribute<string> Position => Description;
         public DataAttribute<string> Label => Description;
+        public NDataAttribute<double> Hw => Distance;
+        public DataAttribute<string> StiffenerName => Description;
+        public bool HaveAddStiffener { get; set; }
         public NDataAttribute<double> Web_Ht { get; } = new NDataAttribute<double>();
         public string _id => PlateAttachment.Value + ":" + Length.Value + "x" + Web_Th.Value + "+" + FlangeWidth.Value + "x" + FlangeThickness.Value;
         public int SerialNumber => StiffID.Value;
