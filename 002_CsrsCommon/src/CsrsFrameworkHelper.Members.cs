@@ -6,6 +6,14 @@ namespace Csrs.Common
 {
     public partial class CsrsFrameworkHelper
     {
+        /// <summary>The open file as the stiffener library screen reads it: the stiffener model it carries.</summary>
+        public static CurrentFile CurrentFileInfo { get; } = new CurrentFile();
+
+        public class CurrentFile
+        {
+            public object StiffenersModel { get; set; }
+        }
+
         /// <summary>
         /// The number without the noise of binary floating point (48.180000000000014 gives 48.18).
         /// </summary>

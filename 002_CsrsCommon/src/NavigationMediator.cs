@@ -21,6 +21,8 @@ namespace Csrs.Common
         }
 
         public Boolean AllowBack { get; set; }
+        /// <summary>Whether the screen reached may return (the stiffener library's name for AllowBack).</summary>
+        public bool CanReturn => AllowBack;
         public string FromModule { get; set; }
         public string ToModule { get; set; }
         public string FromTaskID { get; set; }

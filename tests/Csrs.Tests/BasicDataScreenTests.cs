@@ -736,9 +736,9 @@ namespace Csrs.Tests
             bulb2.ProfileType.Value = StiffenerProfileType.HOLB;
             bulb2.Description.Value = "HP-220x10";
             vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { flat, bulb, bulb2 };
-            // The project library the screen edits is the project's own (an opened project's, here empty).
-            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel>();
-            vm.ProjectStiffenerCollection = root.ProjectLibrary.StiffenersList;
+            // The project library the screen starts on (Initialize) is the project's own, here empty.
+            Assert.Same(root.ProjectLibrary.StiffenersList, vm.ProjectStiffenerCollection);
+            Assert.Empty(vm.ProjectStiffenerCollection);
 
             // Selecting the bulb in the master grid shows its type; moving it right takes it out of
             // the master list into the project with the next number, and selects the row after it.

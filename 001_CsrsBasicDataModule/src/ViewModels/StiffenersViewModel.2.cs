@@ -100,10 +100,10 @@ namespace Csrs.BasicDataModule.ViewModels {
 
             // The return command and remarks box exist only when the screen was reached through a
             // navigation context that allows returning.
-            if (m_navMediator.NavigationContext != null && m_navMediator.NavigationContext.CanReturn) {
+            if (m_navMediator.Context != null && m_navMediator.Context.CanReturn) {
                 ReturnCommand = new DelegateCommand<object>(ExecuteReturnCommand);
                 RemarksTextBoxVisibility = true;
-                m_currentNavContext = m_navMediator.NavigationContext;
+                m_currentNavContext = m_navMediator.Context;
             }
 
             m_mandatoryFields = GetResourceString("MandatoryFields");
@@ -127,7 +127,7 @@ namespace Csrs.BasicDataModule.ViewModels {
             if (CurrentSelectedFlat.Count() > 0) {
                 lastSelectedStiffenerObject = (StiffenersModel)CurrentSelectedFlat.Last();
                 if (lastSelectedStiffenerObject.StiffenerProfileType ==
-                    (int)StiffenerProfileType.LongitudinalStiffener
+                    StiffenerProfileType.LongitudinalStiffener
                     && SelectedMultiStiffenersWeb.Count() == m_MultiStiffenerModel.StiffenersWeb.Count()) {
                     NotifyInsertSuccess();
                 }
@@ -174,7 +174,7 @@ namespace Csrs.BasicDataModule.ViewModels {
             // so NotifyInsertSuccess1 may be raised twice in one delete.
             if (CurrentSelectedFlat.Count() > 0) {
                 lastSelectedStiffenerObject = (StiffenersModel)CurrentSelectedFlat.Last();
-                if (lastSelectedStiffenerObject.StiffenerProfileType == (int)StiffenerProfileType.PMAStiffener
+                if (lastSelectedStiffenerObject.StiffenerProfileType == StiffenerProfileType.PMAStiffener
                     &&
                     SelectedStiffenersPMA.Count() == StiffenerModelPMACollection.Count()) {
                     NotifyInsertSuccess1();
@@ -190,7 +190,7 @@ namespace Csrs.BasicDataModule.ViewModels {
             // emptied, which raises NotifyInsertSuccess2.
             if (CurrentSelectedFlat.Count() > 0) {
                 lastSelectedStiffenerObject = (StiffenersModel)CurrentSelectedFlat.Last();
-                if (lastSelectedStiffenerObject.StiffenerProfileType == (int)StiffenerProfileType.LongitudinalStiffener
+                if (lastSelectedStiffenerObject.StiffenerProfileType == StiffenerProfileType.LongitudinalStiffener
                     && SelectedMultiStiffenersFlat.Count() ==
                     m_MultiStiffenerModel.StiffenersFlat.Count()) {
                     NotifyInsertSuccess2();

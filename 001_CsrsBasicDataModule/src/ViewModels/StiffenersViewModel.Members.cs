@@ -57,7 +57,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The dimensions and description of the stiffener drawn in the bitmap.</summary>
         public StiffenersModel BitmapValues => m_bitmapValues ?? (m_bitmapValues = new StiffenersModel());
-        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => dummyTablePropertiesDescription;
+        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => DescriptionTable;
         /// <summary>The stiffeners selected in the library grid.</summary>
         public ObservableCollection<StiffenersModel> SelectedStiffeners { get; set; } = new ObservableCollection<StiffenersModel>();
         public StiffenerProfileType SelectedProfileType => SelectedStiffType;
@@ -118,6 +118,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
             ReturnCommand = new DelegateCommand<object>(ExecuteReturnCommand);
             StiffenersModelEntites.ItemChanged += UserDefinedCollection_ItemChanged;
+            Initialize();
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -854,7 +855,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public ObservableCollectionExtention<StiffenersModel> ChannelBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
         public ObservableCollectionExtention<StiffenersModel> SingleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
         public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => m_MultiStiffenerModel.FlatBarCollection;
-        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => DescriptionTable;
         private ObservableCollectionExtention<StiffenersModel> StiffenersCollection => ProjectStiffenerCollection;
         private StiffenersModel EditedStiffenersData => BitmapValues;
         public bool FlatBarAccess { get; set; }
@@ -903,7 +904,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public bool NoLegConfigSelected { get; set; }
         private IEnumerable<PMA> PmaResources => ProjectStiffenerCollection.OfType<PMA>();
         private ObservableCollectionExtention<StiffenersModel> StiffenersModels => ProjectStiffenerCollection;
-        private ObservableCollectionExtention<StiffenersModel> Input => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> Input => DescriptionTable;
 
         /// <summary>The rows are saved: no error is shown for them.</summary>
         private void SelectedErrorItem() => ErrorMessage = null;
@@ -920,7 +921,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // The stiffener or PMA drawn in the bitmap added to the list (AddStiffenerFromBitmap): the stiffener drawn, the PMA's
         // place rows and web stiffener rows, the list added to, whether another may be added or removed, the web stiffener type.
         public StiffenersModel BitmapStiffener { get => BitmapValues; set => m_bitmapValues = value; }
-        private ObservableCollectionExtention<StiffenersModel> PMAStiffenersCollection => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> PMAStiffenersCollection => DescriptionTable;
         private ObservableCollectionExtention<StiffenerModelPMA> StiffenersModelPmaCollection => PMAStiffenerCollection;
         public ObservableCollection<IStiffenerRow> StiffenersModelCollection { get; } = new ObservableCollection<IStiffenerRow>();
         public bool CanAddStiffener { get; set; }
@@ -964,7 +965,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public StiffenersModel PropertiesTemplateTablePropertiesDescription { get => CurrentStiffener; set => CurrentStiffener = value; }
         private ObservableCollection<object> StiffenersLibrary => ProjectDefaultStiffeners;
         private string action => SelectedMode;
-        private ObservableCollectionExtention<StiffenersModel> StiffenerTablePropertiesDescription => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerTablePropertiesDescription => DescriptionTable;
         private ObservableCollectionExtention<StiffenerModelPMA> PMA_btn_Stiffener_MS_Table => PMAStiffenerCollection;
         private ObservableCollection<Csrs.Common.ComboValues> IDXProperties_itemsSource => PMAStiffenerComboCollection;
         private ObservableCollection<Csrs.Common.ComboValues> Height1Description => MSStiffenerComboCollection;
@@ -1073,7 +1074,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // the stiffener entered, the multi-stiffener and PMA rows, and whether a PMA is being read back or was saved.
         private ObservableCollection<StiffenersModel> m_StiffenerModelCollection => SelectedStiffeners;
         private ObservableCollectionExtention<StiffenersModel> m_StiffenersModelCollection => ProjectStiffenerCollection;
-        private ObservableCollectionExtention<StiffenersModel> m_StiffenersCollection => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> m_StiffenersCollection => DescriptionTable;
         private StiffenersModel m_CurrentStiffener => CurrentStiffener ?? BitmapValues;
         private ObservableCollectionExtention<StiffenersModel> m_MultiStiffenersCollection => SingleBarCollection;
         private ObservableCollectionExtention<StiffenerModelPMA> m_PMAModelCollection => PMAStiffenerCollection;
@@ -1144,6 +1145,104 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             public static string GetStingResourceValue(string key) => Csrs.Common.CommonMethods.ResourceString(key);
         }
+
+        // The screen's start (Initialize) and its grids' insert and delete (ExecuteDelete, CanExecuteDelete ...): the design
+        // data, type and material choices, the commands, the working copies of the library, the rows selected, the remarks.
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerDesignDataModeList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerTypeDataList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerMaterialList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerMaterialCatalog { get; set; }
+        public ObservableCollection<object> StiffenerDesignDataModeList1 { get; set; }
+        public ObservableCollection<object> StiffenerDesignDataModeList2 { get; set; }
+        public ObservableCollection<object> StiffenerTypeDataList1 { get; set; }
+        public ObservableCollection<object> StiffenerTypeDataList2 { get; set; }
+        public bool IsFlag { get; set; }
+        public DelegateCommand<object> ItemsMove { get; set; }
+        public DelegateCommand<object> ItemsLostFocus { get; set; }
+        public DelegateCommand<object> ButtonSelection { get; set; }
+        public ObservableCollection<object> CurrentSelectedFlat { get; set; } = new ObservableCollection<object>();
+        public ObservableCollection<string> SelectedList { get; set; }
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionTemp;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionBackup;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionLocalFlat;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionLocalWeb;
+        private ObservableCollectionExtention<StiffenerModelMS> projectStiffenerMSCollection;
+        public ObservableCollection<object> SelectedMultiStiffenersWeb => m_SelectedmultiStiffenersWeb ?? (m_SelectedmultiStiffenersWeb = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedMultiStiffenersFlat => m_SelectedmultiStiffenersFlat ?? (m_SelectedmultiStiffenersFlat = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedStiffenersPMA { get; } = new ObservableCollection<object>();
+        private ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelPMACollection => PMAStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerDesignDataCollection => StiffenersModelEntites;
+        public List<object> SelectedValuesList { get; set; } = new List<object>();
+        public List<object> SelectedValuesListTemp { get; set; }
+        private bool mIsInsertJustPerformed;
+        public bool RemarksTextBoxVisibility { get; set; }
+        public string RemarksTitle { get; set; }
+        /// <summary>The library the screen's stiffeners are checked against.</summary>
+        public string CheckSource { get; set; }
+
+        private ObservableCollectionExtention<StiffenersModel> CreateStiffener() => new ObservableCollectionExtention<StiffenersModel>();
+
+        private ObservableCollectionExtention<StiffenerModelMS> CreateStiffenerMS() => new ObservableCollectionExtention<StiffenerModelMS>();
+
+        /// <summary>The profile types the combo lists, as key and text.</summary>
+        private ObservableCollection<Csrs.Common.ComboValues> CopyStiffenerTypeDataList()
+        {
+            return new ObservableCollection<Csrs.Common.ComboValues>(StiffenerType.Select(p => new Csrs.Common.ComboValues(p.Key.ToString(), p.Value)));
+        }
+
+        /// <summary>The project's materials a stiffener may be made of.</summary>
+        private ObservableCollection<Csrs.Common.ComboValues> CreateStiffenerMaterialCatalog()
+        {
+            var root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var materials = root?.ProjectLibrary?.MaterialList ?? Enumerable.Empty<MaterialModel>();
+            return new ObservableCollection<Csrs.Common.ComboValues>(materials.Select(p => new Csrs.Common.ComboValues(p.MaterialName.Value, p.MaterialName.Value)));
+        }
+
+        /// <summary>The screen starts on the master library.</summary>
+        private string GetDefaultCheckSource() => "Master";
+
+        private string GetResourceString(string key) => GetMessage(key);
+
+        // The screen takes no command while it works out a shape.
+        private bool CanExecuteItemsMoveCommand(object parameter) => !IsProgress;
+
+        private bool CanExecuteItemsLostFocus(object parameter) => !IsProgress;
+
+        private bool CanExecuteButtonSelection(object parameter) => !IsProgress;
+
+        private bool CanExecuteRadioButtonSelection(object parameter) => !IsProgress;
+
+        /// <summary>Another profile type chosen builds the tables for it (LoadBitmapForType).</summary>
+        private void StiffenersViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "SelectedStiffType")
+                LoadBitmapForType();
+        }
+
+        // A grid emptied by a delete starts again with its placeholder row: a "No Stiffener" web row (NotifyInsertSuccess),
+        // PMA row (NotifyInsertSuccess1), or an empty flat bar row (NotifyInsertSuccess2).
+        private void NotifyInsertSuccess() => DefaultViewTable();
+
+        private void NotifyInsertSuccess1()
+        {
+            var row = new StiffenerModelPMA();
+            row.Type.Value = "No Stiffener";
+            StiffenerModelPMACollection.Add(row);
+        }
+
+        private void NotifyInsertSuccess2() => DefaultMultiStiffenerTable();
+
+        /// <summary>All design rows are deleted: no sample module or multi-stiffener information shows.</summary>
+        private void ClearAllFlagsForSampleModuleAndMultiStiffenersInfo()
+        {
+            IsSubdividedPanel = false;
+            IsMultipleStiffeners = false;
+            PropertiesViewContent = false;
+        }
+
+        /// <summary>The description table of the stiffener entered (a new screen starts with an empty one).</summary>
+        private ObservableCollectionExtention<StiffenersModel> DescriptionTable => dummyTablePropertiesDescription ?? (dummyTablePropertiesDescription = new ObservableCollectionExtention<StiffenersModel>());
 
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions

@@ -174,6 +174,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         JSection,
         ZSection,
         UserDefinedZ,
+        // The multi-stiffener design rows: a top flange only (type one), a top flange on a web (type two).
+        MultiStiffenerTypeOne,
+        MultiStiffenerTypeTwo,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,
@@ -197,6 +200,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CSection = Channel,
         BulbFlat = HOLB,
         BAR = FLAT,
-        LWTH = MSTF
+        LWTH = MSTF,
+        LongitudinalStiffener = MSTF,
+        PMAStiffener = PMA
     }
 }

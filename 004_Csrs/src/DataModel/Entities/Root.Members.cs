@@ -197,6 +197,24 @@ namespace Csrs.DataModel.Entities
         /// <summary>The project under the name the stiffener library's save uses (its vessel name and folder).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ProjectModel JobDetails => ProjectModel;
+        /// <summary>The project file's stiffeners, as the stiffener library screen starts from them (a file without any gets an empty list).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ProjectFileInfo PrFileInfo => new ProjectFileInfo(this);
+
+        public class ProjectFileInfo
+        {
+            private readonly Root m_root;
+
+            public ProjectFileInfo(Root root)
+            {
+                m_root = root;
+            }
+
+            public Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel> StiffenersModel
+            {
+                get { return m_root.ProjectLibrary.StiffenersList ?? (m_root.ProjectLibrary.StiffenersList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel>()); }
+            }
+        }
 
         /// <summary>The open project's root, the beam column group of its activated model (by node id) and that model's load cases.</summary>
         public static Root GetCurrent() => Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");

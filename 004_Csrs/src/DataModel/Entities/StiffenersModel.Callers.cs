@@ -267,6 +267,13 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public bool HaveAddStiffener { get; set; }
         [Newtonsoft.Json.JsonIgnore] public int ResourceKey => Id;
 
+        // A multi-stiffener's design row as the grid's delete checks it: its top and bottom flanges and its spacing.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopFlangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopFlangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomFlangeWidth => B1F;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomFlangeThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> StiffenerSpacing => S;
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

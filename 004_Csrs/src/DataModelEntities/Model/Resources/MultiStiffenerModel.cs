@@ -77,6 +77,8 @@ namespace Csrs.DataModelEntities.Model.Resources
         public ObservableCollectionExtention<StiffenerModelMS> StiffenerCollectionMS => WebMultiStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => FlatBarCollection;
         public ObservableCollectionExtention<StiffenersModel> StiffenersCollection => FlatBarCollection;
+        public ObservableCollectionExtention<StiffenersModel> StiffenersFlat { get => FlatBarCollection; set => FlatBarCollection = value; }
+        public ObservableCollectionExtention<StiffenerModelMS> StiffenersWeb { get => WebMultiStiffenerCollection; set => WebMultiStiffenerCollection = value; }
         /// <summary>The library stiffeners the multi-stiffener's web rows name.</summary>
         public ObservableCollectionExtention<StiffenersModel> StiffenerModelCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
 

@@ -123,6 +123,7 @@ namespace Csrs.DataModelEntities.Model.Resources
         public DataAttribute<string> Stiffeners => Description;
         public DataAttribute<string> Type => Description;
         public DataAttribute<string> Label => Description;
+        public string StiffenerDesignData => Description.Value;
         public string StiffenerID => ID.ToString();
         public bool HasTop => !Reverse.Value;
         public double TflangeThickness => Thickness;

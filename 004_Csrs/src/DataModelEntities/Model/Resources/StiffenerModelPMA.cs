@@ -137,6 +137,9 @@ namespace Csrs.DataModelEntities.Model.Resources
         public NDataAttribute<double> Hw => Distance;
         public DataAttribute<string> StiffenerName => Description;
         public bool HaveAddStiffener { get; set; }
+        // The row as the grid's delete checks the last one: its web thickness and the stiffener it names.
+        public NDataAttribute<double> WebThickness => Web_Th;
+        public string StiffenerDesignData => Description.Value;
         public NDataAttribute<double> Web_Ht { get; } = new NDataAttribute<double>();
         public string _id => PlateAttachment.Value + ":" + Length.Value + "x" + Web_Th.Value + "+" + FlangeWidth.Value + "x" + FlangeThickness.Value;
         public int SerialNumber => StiffID.Value;
