@@ -33,8 +33,8 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// Sets the load set up for the stiffener: the local scantling takes the pass's hull girder loads (set up with the
-        /// pass's acceleration), compartment and spacing and the pressures its load point, the stiffener's geometry steps run on the attached plate's net
-        /// thickness, then the load set's draught, hull girder and local scantling dependents.
+        /// pass's acceleration), compartment and spacing and the pressures its load point, the stiffener's geometry steps
+        /// run on the attached plate's net thickness, then the load set's draught, hull girder and local scantling dependents.
         /// </summary>
         private void InitializeLoadSet(PrincipleParticularsModel vessel, StiffenerProperty stiffener, HullGirderLoads hullGirder, HullGirderLoads loadingCondition,
             LoadSet loadSet, LocalScantling localScantling, LocalScantling section)
@@ -63,22 +63,14 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The stiffener's requirements under the load set's pressure (or force): Cs from the hull girder stresses in
-        /// hogging and sagging, the net section modulus Z and web thickness tw (CSR Pt 1 Ch 6 Sec 5 [1.1]) into the
-        /// stiffener's intermediate results, and the calculator that applies the per-load-set checks to them.
+        /// The stiffener's requirements under the load set's pressure (or force): the stiffener calculator's load set step
+        /// (StiffenerCalculator.LoadSetProcessStiffener.SizeLoadSet: Cs, Z and tw, CSR Pt 1 Ch 6 Sec 5 [1.1]) sizes it into the
+        /// stiffener's intermediate results under the pass's hull girder loads, and the calculator applies the per-load-set checks to them.
         /// </summary>
         private LocalScantlingStiffenerCalculator GetStiffenerCalculator(LocalScantling localScantling, LoadSet loadSet, StiffenerProperty stiffener,
             HullGirderLoads hullGirder, LocalScantling section, StiffenerIntermediate selected)
         {
-            MaterialModel material = stiffener.GetCriteriaMaterial();
-            double reh = material.YieldStrength.Value;
-            double p = Math.Abs(loadSet.TotalPressure.Value);
-            double force = loadSet.TotalForce.Value;
-            localScantling.Cscalc(true, localScantling.HGLoad.SigmHgHog.Value, localScantling.HGLoad.SigmHgSag.Value, reh);
-            localScantling.SectionModulus_Z(p, stiffener.Spacing.Value, reh, stiffener.Lbdg.Value, loadSet.Id.Value, force);
-            localScantling.NetThicknessCalc(p, stiffener.Spacing.Value, stiffener.Lshr.Value, reh / Math.Sqrt(3), loadSet.Id.Value, force);
-            selected.ZNet.Value = localScantling.SectionModulus.Value;
-            selected.TwNetReq.Value = localScantling.NetThickness.Value;
+            StiffenerCalculator.LoadSetProcessStiffener.SizeLoadSet(localScantling, loadSet, stiffener, selected, hullGirder, stiffener.GetCriteriaMaterial());
             return new LocalScantlingStiffenerCalculator(hullGirder, loadSet, stiffener, CurrentCompartment, localScantling, selected);
         }
 
@@ -101,16 +93,16 @@ namespace Csrs.RuleEngine
         /// <summary>The pass's intermediate load set becomes the best scantling the chains below are built on.</summary>
         private void UpdateIntermediateLoadSet(IntermediateLoadSet intermediate) => m_intermediateLoadsetInfo = intermediate;
 
-        /// <summary>Records the load set's pressures under the total pressure (CSR Pt 1 Ch 6 Sec 5 symbols).</summary>
+        /// <summary>Records the load set's internal and external pressures under its total pressure.</summary>
         private void UpdatePressureRuleInfo(IntermediateLoadSet intermediate, LoadSet loadSet)
         {
-            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.InternalPressure, "1-4-6/1.1.1", "");
-            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.ExternalPressure, "1-4-5/1.1.1", "");
+            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.InternalPressure, "", "");
+            intermediate.LoadSet.TotalPressure.AddDependency(intermediate.LoadSet.ExternalPressure, "", "");
         }
 
-        /// <summary>The yield stress factor of the stiffener's material (k = 235 / ReH, CSR Pt 1 Ch 3 Sec 1 [2.2]).</summary>
+        /// <summary>The yield stress factor (material factor k) of the stiffener's material.</summary>
         private void GetMaterialPropertyValue(IntermediateLoadSet intermediate, LoadSet loadSet, LocalScantling localScantling) =>
-            intermediate.MaterialProperties.YieldStressFactor.Value = 235 / CurrentStiffener.GetCriteriaMaterial().YieldStrength.Value;
+            intermediate.MaterialProperties.YieldStressFactor.Value = CurrentStiffener.GetCriteriaMaterial().MaterialFactor.Value;
 
         /// <summary>Transverse frames and girders carry the bending and shear span coefficients of their load set as inputs of the chain.</summary>
         private void CheckTransverseFrameGirderEntry(IntermediateLoadSet intermediate)
@@ -128,10 +120,7 @@ namespace Csrs.RuleEngine
             loadSet.RequiredThickness.Value = intermediate.DataContainer.RequiredNetThickness.Value;
             loadSet.RequiredModulus.Value = intermediate.DataContainer.RequiredNetModulus.Value;
         }
-    }
 
-    public partial class LoadSetStiffenerCalculator
-    {
         /// <summary>The local scantling of the pass (its report tree reads Cs as P, alpha as GggP, beta as PCoefficient).</summary>
         private LocalScantling GetCurrentLocalScantling() => CurrentLocalScantling;
 
@@ -139,10 +128,7 @@ namespace Csrs.RuleEngine
         private static void PLogCalc(LoadSetStiffenerCalculator calculator, IntermediateLoadSet intermediate, LoadSet loadSet, LocalScantling scantling) =>
             CsrsFrameworkHelper.Log(string.Format("LoadSet:{0}, Cs:{1}, alpha:{2}, beta:{3}, Cs-max:{4}", loadSet.Id.Value, scantling.P.Value, scantling.GggP.Value,
                 scantling.PCoefficient.Value, scantling.CsMax.Value), EnumCategory.General, EnumPriority.Low);
-    }
 
-    public partial class LoadSetStiffenerCalculator
-    {
         /// <summary>The structure the force tree describes: the stiffener in its compartment's hold.</summary>
         private StiffenerClassHull ClassHull => new StiffenerClassHull(CurrentStiffener, CurrentCompartment);
     }
@@ -206,6 +192,22 @@ namespace Csrs.RuleEngine
         }
     }
 
+    /// <summary>
+    /// The dynamic load cases (the equivalent design waves, CSR Pt 1 Ch 4 Sec 2): the members of EnumLoadCase in the
+    /// first commit. The enum has since gained members the rule formulas and entities name, so the load set calculators
+    /// that run "every load case" take these.
+    /// </summary>
+    public static class DynamicLoadCases
+    {
+        public static readonly EnumLoadCase[] All =
+        {
+            EnumLoadCase.HSM_1, EnumLoadCase.HSM_2, EnumLoadCase.HSA_1, EnumLoadCase.HSA_2, EnumLoadCase.FSM_1, EnumLoadCase.FSM_2,
+            EnumLoadCase.BSR_1P, EnumLoadCase.BSR_2P, EnumLoadCase.BSR_1S, EnumLoadCase.BSR_2S, EnumLoadCase.BSP_1P, EnumLoadCase.BSP_2P,
+            EnumLoadCase.BSP_1S, EnumLoadCase.BSP_2S, EnumLoadCase.OST_1P, EnumLoadCase.OST_2P, EnumLoadCase.OST_1S, EnumLoadCase.OST_2S,
+            EnumLoadCase.OSA_1P, EnumLoadCase.OSA_2P, EnumLoadCase.OSA_1S, EnumLoadCase.OSA_2S
+        };
+    }
+
     /// <summary>The report key under which a load set's ids stand in its pressure groups.</summary>
     public static class LOG
     {
@@ -243,12 +245,12 @@ namespace Csrs.RuleEngine
     /// <summary>The static and dynamic girder (force) load calculators at the local scantling's load point.</summary>
     public static class GirderLoadCalculatorFactory
     {
-        public static StaticForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, OrientationType orientation, StrakeTypes plateType,
+        public static StaticForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, FrameType orientation, StrakeTypes plateType,
             HullGirderLoads hullGirder, LocalScantling localScantling) =>
             new StaticForceCalculator(localScantling.Calculation.SectionId.Value, plateType, localScantling.Calculation.Lcp, localScantling.Calculation.Assessment,
                 localScantling.Compartment, hullGirder);
 
-        public static DynamicForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, OrientationType orientation, StrakeTypes plateType,
+        public static DynamicForceCalculator GetRuleCalculator(int locationId, StiffenerProfileType profileType, FrameType orientation, StrakeTypes plateType,
             Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, LocalScantling localScantling, HullGirderLoads hullGirder) =>
             new DynamicForceCalculator(localScantling.Calculation.SectionId.Value, plateType, localScantling.Calculation.Lcp, localScantling.Calculation.Assessment,
                 acceleration, loadCase, lcf, hullGirder, localScantling.Compartment);
@@ -502,7 +504,6 @@ namespace Csrs.RuleEngine
         extension(StiffenerProperty stiffener)
         {
             public StiffenersModel Profile => CsrsFrameworkHelper.ResolveContainerObject<Root>("Root")?.ProjectLibrary?.StiffenersList?.FirstOrDefault(x => x.StiffProfID.Value == stiffener.StiffProfile.Value);
-            public OrientationType Orientation => stiffener.StiffenerOrientation.Value;
             public StiffenerProperty Plate => stiffener;
             public StrakeTypes PlateType => stiffener.MemberType.Value;
         }

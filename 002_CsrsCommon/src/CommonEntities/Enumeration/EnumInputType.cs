@@ -125,6 +125,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // How the stiffener library's description row was given: as built (AB) or built up (BUIT).
         AB,
         BUIT,
+        // A value entered in a table's grid (the web frame table's rows).
+        Grid,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
         InputType = TWoInputsInARow,
         // A value the compartment screen gives by itself (its default).

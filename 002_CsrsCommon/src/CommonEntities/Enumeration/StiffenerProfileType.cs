@@ -177,6 +177,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The multi-stiffener design rows: a top flange only (type one), a top flange on a web (type two).
         MultiStiffenerTypeOne,
         MultiStiffenerTypeTwo,
+        // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
+        HP_HULL,
+        HP_WELBD,
+        HP_LGROOVE,
+        L_DASH,
+        T_DASH,
         // The angle bar and the (Holland) bulb under the names the stiffener local scantling compares.
         AngleBar = L,
         OptimizedBulb = HOLB,

@@ -209,5 +209,16 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
+
+        /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads (and CargoHolds), and its
+        /// hold count now and before its last change.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public ObservableCollectionExtention<Bulkhead> BulkHeads => BHCollection;
+        [Newtonsoft.Json.JsonIgnore]
+        public BHDFrameTable Dimensions => this;
+        [Newtonsoft.Json.JsonIgnore]
+        public int CompartmentCount { get => CargoHoldCount.Value; set => CargoHoldCount.Value = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int PreviousCompartmentCount => CargoHoldCount.PrevValue;
     }
 }

@@ -296,6 +296,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable BHD_FRM_DATA_TABLE => BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT BHD_FRM_SUB_TABLES => BHDDHOTInfo;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel BHD_FRM_SETTINGS => this;
+        /// <summary>The count warnings' names: the hold table and the double hull tank tables.</summary>
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHoldFrame => BHDInfo;
+        [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT TankFrames => BHDDHOTInfo;
         public IEnumerable<CargoHold> GetForwardCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderByDescending(h => h.StartFrame.Value);
         public IEnumerable<CargoHold> GetAftCargoHoldComp() => (BHDInfo?.CHCollection ?? Enumerable.Empty<CargoHold>()).OrderBy(h => h.StartFrame.Value);
     }
