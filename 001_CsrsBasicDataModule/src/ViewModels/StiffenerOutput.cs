@@ -191,6 +191,15 @@ namespace Csrs.BasicDataModule.ViewModels
         // An end profile's output row: the web height at the notch and the web depth.
         public double? HwThreeNotch { get => Value1; set => Value1 = value; }
         public double? WebDepth { get => Value2; set => Value2 = value; }
+        // A PMA's output row: its width, depth, spacing, centre web, top flange thickness, long web, effective depth and weight.
+        public double? StiffWidth { get => Value1; set => Value1 = value; }
+        public double? StiffDepth { get => Value2; set => Value2 = value; }
+        public double? Spacing { get => Value3; set => Value3 = value; }
+        public double? CenterWeb { get => Value4; set => Value4 = value; }
+        public double? TopFlangeThickness { get => Value5; set => Value5 = value; }
+        public double? LongWeb { get => Value6; set => Value6 = value; }
+        public double? EffectiveDepth { get => Value8; set => Value8 = value; }
+        public string Weight { get => Value7; set => Value7 = value; }
         /// <summary>The first result of a calculation row.</summary>
         public double? Value { get => Value1; set => Value1 = value; }
 

@@ -141,7 +141,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         li_Smodel.IsStiffenerRotated.Value = (true);
                     }
-                    InternalApplication.AddStiffenerSection(li_ProfileType, li_Smodel.Depth.Value, li_Smodel.Width.Value, li_Smodel.Height.Value, li_Smodel.Thickness.Value, li_Smodel.LeftThickness.Value, li_Smodel.RightThickness.Value, li_Smodel.TopThickness.Value, li_Smodel.CornerRadius.Value, li_Smodel.BottomThickness.Value, ai_DefaultRotate, li_Smodel.IsStiffenerRotated.Value, false, linktlPosition);
+                    InternalApplication.AddStiffenerSection(li_ProfileType, li_Smodel.Depth.Value, li_Smodel.Width.Value, li_Smodel.DW.Value, li_Smodel.TW.Value, li_Smodel.LeftThickness.Value, li_Smodel.RightThickness.Value, li_Smodel.TopThickness.Value, li_Smodel.CornerRadius.Value, li_Smodel.BottomThickness.Value, ai_DefaultRotate, li_Smodel.IsStiffenerRotated.Value, false, linktlPosition);
                 }
 
                 InternalApplication.SetStiffenerProperties(s, false, false);

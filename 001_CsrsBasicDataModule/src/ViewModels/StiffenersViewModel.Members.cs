@@ -499,7 +499,28 @@ namespace Csrs.BasicDataModule.ViewModels
         public ObservableCollectionExtention<StiffenersModel> StiffenerList => ProjectStiffenerCollection;
         private readonly List<StiffenersModel> stiffenersList = new List<StiffenersModel>();
         public bool IsDataSyncReq { get; set; } = true;
-        public ObservableCollection<int> SelectedStiffener { get; } = new ObservableCollection<int>();
+        public SelectedStiffenerRows SelectedStiffener => m_selectedStiffenerRows ?? (m_selectedStiffenerRows = new SelectedStiffenerRows(this));
+        private SelectedStiffenerRows m_selectedStiffenerRows;
+
+        /// <summary>
+        /// The rows selected in the panel grid, and the section of the stiffener they belong to (the PMA drawn takes its
+        /// depth, width, height, wall thickness and corner radius from the stiffener entered).
+        /// </summary>
+        public class SelectedStiffenerRows : ObservableCollection<int>
+        {
+            private readonly StiffenersViewModel m_screen;
+
+            public SelectedStiffenerRows(StiffenersViewModel screen)
+            {
+                m_screen = screen;
+            }
+
+            public DataAttribute<double> Depth => m_screen.m_CurrentStiffener.Depth;
+            public NDataAttribute<double> Width => m_screen.m_CurrentStiffener.Width;
+            public NDataAttribute<double> Height => m_screen.m_CurrentStiffener.DW;
+            public NDataAttribute<double> Thickness => m_screen.m_CurrentStiffener.TW;
+            public NDataAttribute<double> CornerRadius => m_screen.m_CurrentStiffener.CornerRadius;
+        }
         public object SelectedStiffenerPanel { get; set; }
         public ObservableCollection<object> StiffenerBeingAdded { get; } = new ObservableCollection<object>();
         public ObservableCollection<object> AddedStiffenerRows { get; } = new ObservableCollection<object>();
@@ -873,7 +894,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // and master stiffeners, the flange and bearing stiffeners of a continuous beam, the profiles shown and copied.
         private StiffenersModel WebStiffener => BitmapValues;
         private ObservableCollection<object> ProjectDefaultStiffeners => SelectedProjectStiffeners ?? (SelectedProjectStiffeners = new ObservableCollection<object>());
-        private ObservableCollection<object> MasterStiffeners => SelectedItems;
+        private ObservableCollectionExtention<StiffenersModel> MasterStiffeners => LibraryList;
         private ObservableCollectionExtention<StiffenersModel> ProjectFlangeStiffeners => FlatBarCollection;
         private ObservableCollectionExtention<StiffenersModel> BearingStiffeners => StiffenersModelEntites;
         public ObservableCollection<StiffenersModel> DisplayedStiffeners { get; set; }
@@ -1244,6 +1265,40 @@ namespace Csrs.BasicDataModule.ViewModels
         /// <summary>The description table of the stiffener entered (a new screen starts with an empty one).</summary>
         private ObservableCollectionExtention<StiffenersModel> DescriptionTable => dummyTablePropertiesDescription ?? (dummyTablePropertiesDescription = new ObservableCollectionExtention<StiffenersModel>());
 
+        // The PMA drawn in its actual shape (PmaPropertiesInActualShape, GetStiffenerOutput): the master PMAs, the PMA rows,
+        // the project's stiffeners, the graphics view, and the output rows of the stiffener and of the PMA.
+        private List<PMA> PMAList => LibraryList.OfType<PMA>().ToList();
+        private ObservableCollectionExtention<StiffenerModelPMA> m_pmaList => PMAStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> ProjectStiffeners => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenersList => ProjectStiffenerCollection;
+        public StiffenerGraphicsView stiffenersControl { get => GraphicsView; set => GraphicsView = value; }
+        private bool isStiffenerModelled;
+        public ObservableCollection<StiffenerOutput> ActualStiffenerShapeOutput { get; set; }
+        public ObservableCollection<StiffenerOutput> PMAStiffenerShapeOutput { get; set; }
+        public ObservableCollectionExtention<StiffenerOutput> PMAStiffenerOutputs => m_selectedCollection2 ?? (m_selectedCollection2 = new ObservableCollectionExtention<StiffenerOutput>());
+
+        /// <summary>The drawing and the calculator start again from nothing.</summary>
+        private void ClearAllStiffeners(bool clearCalculator)
+        {
+            m_viewport?.ClearEntities();
+            if (clearCalculator)
+                InternalApplication?.ClearInputs();
+        }
+
+        /// <summary>The master PMA's outputs (those of the section worked out).</summary>
+        private void GetStiffenerOutput(PMA pma) => GetStiffenerOutput();
+
+        private void InsertStiffenersGraphicsView() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section properties of the PMA worked out go to its stiffener of the library.</summary>
+        private void InsertStiffenerGeometricParameters(StiffenersModel stiffener, double[] location, double size, Dictionary<string, object> parameters)
+        {
+            if (stiffener != null)
+                SetSectionProperties(stiffener);
+        }
+
+        private void ReportStatus(string key) => WarningMessage = key;
+
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
         {
@@ -1316,6 +1371,44 @@ namespace Csrs.BasicDataModule.ViewModels
         public static void UnSelectionPointsReset(this IInternalApplicationInterface calculator, double[] rootPoint) => calculator.SetStiffenerRootPoint(rootPoint);
 
         public static void DefineProperties(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        // A PMA's steps: its plate (width, depth), its web and top flange, its own section, each row's section, the
+        // orientation, the ribs' root, the section worked out, its dimension points and its results.
+        public static void UpdateStiffenerSize(this IInternalApplicationInterface calculator, double width, double depth) => calculator.SetPlateInput(width, depth);
+
+        public static void UpdateStiffenerPMA(this IInternalApplicationInterface calculator, double topFlangeThickness, double centerWeb, double longWeb) => calculator.InitializePMAStiffener(centerWeb, longWeb, 0, topFlangeThickness, 0);
+
+        public static void AddStiffener(this IInternalApplicationInterface calculator, double depth, double width, double height, double thickness, double cornerRadius, double angle)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.FLAT, thickness, height, width, thickness, cornerRadius, 0, 0, FlangeAngle: angle);
+        }
+
+        public static void AddStiffenerSection(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double depth, double width, double height, double thickness,
+            double leftThickness, double rightThickness, double topThickness, double cornerRadius, double bottomThickness, double rotation, bool rotated, bool flangeDirection, double[] position)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(profileType, thickness, height, width, topThickness, cornerRadius, 0, 0, angle: rotation, flangeDirection: flangeDirection, stiffenerDirection: rotated, stiffenerRoot: position);
+        }
+
+        /// <summary>The rows' orientation (the spacing is the ribs' plane, NewRibPlaneSpacedUniformList).</summary>
+        public static void SetStiffenerProperties(this IInternalApplicationInterface calculator, double spacing, bool flangeDirection, bool stiffenerDirection) => calculator.StiffenerOrientation(90, flangeDirection, stiffenerDirection);
+
+        public static void NewRibPlaneSpacedUniformList(this IInternalApplicationInterface calculator, double[] location) => calculator.SetStiffenerRootPoint(location);
+
+        public static void SizeStiffenerSketchPlane(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        public static Dictionary<string, object> GetStiffenerGeometricParameters(this IInternalApplicationInterface calculator) => calculator.DimensionPoints();
+
+        public static void GetStiffenerOutput(this IInternalApplicationInterface calculator, ref double[] results, List<double> lpeSe) => calculator.GetStiffenerResults(ref results, lpeSe);
+
+        /// <summary>The profiles drawn before are taken off where hidden.</summary>
+        public static void HideSpecificProfiles(this ResourceViewport viewport, bool hide, StiffenerProfileType profileType)
+        {
+            if (hide)
+                viewport.ClearEntities();
+        }
+
+        /// <summary>An attribute's enum value as another enum of the same numbering.</summary>
+        public static T ToEnum<T>(this Csrs.Interfaces.IDataAttribute attribute) where T : struct => (T)Enum.ToObject(typeof(T), Convert.ToInt32(attribute.GetType().GetProperty("Value").GetValue(attribute)));
 
         public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(this DataAttribute<StiffenerProfileType> profileType) => (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType.Value;
 

@@ -13,6 +13,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the modeler reads.
         Parallel = 4,
         // Both ways (the PMA orientation list ends with it).
-        BOTH
+        BOTH,
+        // A PMA row standing up from (vertical) or lying along (horizontal) its plate.
+        Vertical = Up,
+        Horizontal = Parallel
     }
 }

@@ -177,6 +177,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The multi-stiffener design rows: a top flange only (type one), a top flange on a web (type two).
         MultiStiffenerTypeOne,
         MultiStiffenerTypeTwo,
+        // A PMA's rectangular hollow section and its slab (neither has a weight per length the screen shows).
+        RectHollowBHP,
+        Slab,
         // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
         HP_HULL,
         HP_WELBD,

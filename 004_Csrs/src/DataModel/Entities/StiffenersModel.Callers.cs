@@ -274,6 +274,17 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomFlangeThickness => TLB;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> StiffenerSpacing => S;
 
+        // A PMA's section (PmaPropertiesInActualShape): its profile, depth, the walls' thicknesses, corner radius, and
+        // whether it is turned.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StifProfileType => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Depth => H;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LeftThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> RightThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CornerRadius => R1;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> IsStiffenerRotated => StiffenerWebDir;
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;

@@ -38,6 +38,8 @@ namespace Csrs.DataModelEntities.Model.Resources
         }
 
         /// <summary>The web stiffener rows under the name the PMA save-as uses.</summary>
+        public ObservableCollectionExtention<StiffenerModelPMA> ListOfPMA => PMACollection;
+
         public System.Collections.ObjectModel.ObservableCollection<StiffenerModelPMA> UnitPma
         {
             get { return PMACollection; }

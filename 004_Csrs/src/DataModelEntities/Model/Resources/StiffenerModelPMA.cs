@@ -140,6 +140,10 @@ namespace Csrs.DataModelEntities.Model.Resources
         // The row as the grid's delete checks the last one: its web thickness and the stiffener it names.
         public NDataAttribute<double> WebThickness => Web_Th;
         public string StiffenerDesignData => Description.Value;
+        // The row as the PMA's drawing places it: its distance along the web, the stiffener it names, and turned where reversed.
+        public NDataAttribute<double> Web => Distance;
+        public DataAttribute<string> StiffDesignation => Description;
+        public DataAttribute<bool> IsStiffenerRotated => Reverse;
         public NDataAttribute<double> Web_Ht { get; } = new NDataAttribute<double>();
         public string _id => PlateAttachment.Value + ":" + Length.Value + "x" + Web_Th.Value + "+" + FlangeWidth.Value + "x" + FlangeThickness.Value;
         public int SerialNumber => StiffID.Value;
