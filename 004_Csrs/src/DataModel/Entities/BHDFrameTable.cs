@@ -209,6 +209,7 @@ namespace Csrs.DataModel.Entities
         public ObservableCollectionExtention<CargoHold> CargoHold => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Items => CHCollection;
         [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> Rows => CHCollection;
+        [Newtonsoft.Json.JsonIgnore] public ObservableCollectionExtention<CargoHold> CargoHoldTanks => CHCollection;
 
         /// <summary>The table as the bulkhead frame table's count warnings read it: its bulkheads (and CargoHolds), and its
         /// hold count now and before its last change.</summary>
