@@ -56,7 +56,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 PMA pmaSelected = null;
                 // The last entry of the library is treated as the item just selected.
                 var stiffenerModel = (StiffenersModel)StiffenersLibrary.Last();
-                if (((StiffenerProfileType)stiffenerModel.StiffenerType) == StiffenerProfileType.PMA || ((StiffenerProfileType)stiffenerModel.StiffenerType) == StiffenerProfileType.MS)
+                if (stiffenerModel.ProfileType.Value == StiffenerProfileType.PMA || stiffenerModel.ProfileType.Value == StiffenerProfileType.MS)
                 {
                     // PMA and MS profiles have no intermittent value, so NaN marks it as not
                     // applicable. All other profile types default to 530.
@@ -67,7 +67,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     PMA_Intermittent = 530;
                 }
 
-                if (((StiffenerProfileType)stiffenerModel.StiffenerType) == StiffenerProfileType.PMA)
+                if (stiffenerModel.ProfileType.Value == StiffenerProfileType.PMA)
                 {
                     pmaSelected = (PMA)StiffenersLibrary.Last();
                 }
@@ -81,7 +81,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 isBtnLChecked = false;
                 isBtnRChecked = false;
 
-                if (((StiffenerProfileType)stiffenerModel.StiffenerType) == StiffenerProfileType.PMA)
+                if (stiffenerModel.ProfileType.Value == StiffenerProfileType.PMA)
                 {
                     PMArbInchVisibility = false;
                     PMA_IntermittentVisibility = false;
@@ -112,7 +112,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (action == "Edit" && m_sender == "Project")
                 {
                     SaveButtonIsEnabled = true;
-                    SetGlobalNavigation((StiffenerProfileType)stiffenerModel.StiffenerType, "Edit");
+                    SetGlobalNavigation(stiffenerModel.ProfileType.Value, "Edit");
                 }
                 else if (action == "Actual" && m_sender == "Project")
                 {
@@ -121,7 +121,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     StiffenersGraphicsContent = m_unityContainer.Resolve<StiffenerGraphicsView>();
                 }
 
-                if (((StiffenerProfileType)stiffenerModel.StiffenerType) == StiffenerProfileType.MS)
+                if (stiffenerModel.ProfileType.Value == StiffenerProfileType.MS)
                 {
                     // This call sets the Save button to off and the Remove button to on, which
                     // overrides the button states set above for Project actions.
@@ -138,7 +138,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 ApplicationOne_StiffnerSelectionChanged();
                 // PMA profiles skip the second application update.
-                if (((StiffenerProfileType)stiffenerModel.StiffenerType) != StiffenerProfileType.PMA)
+                if (stiffenerModel.ProfileType.Value != StiffenerProfileType.PMA)
                 {
                     ApplicationTwo_StiffnerSelectionChanged();
                 }
@@ -190,7 +190,7 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // MS and PMA profiles are left out of the choices. Only single profiles can be
                 // picked inside a PMA.
-                if (((StiffenerProfileType)listItem.StiffenerType) != StiffenerProfileType.MS && ((StiffenerProfileType)listItem.StiffenerType) != StiffenerProfileType.PMA)
+                if (listItem.ProfileType.Value != StiffenerProfileType.MS && listItem.ProfileType.Value != StiffenerProfileType.PMA)
                 {
                     var pmaI = IDXProperties_itemsSource;
                     var combo = new ComboValues();
@@ -272,7 +272,7 @@ namespace Csrs.BasicDataModule.ViewModels
             xlItemSrc.Add(xl);
             // The choice list uses the same rule as the PMA list. "No Stiffener" comes first, then
             // every profile that is neither MS nor PMA, each keyed by its stiffener ID.
-            foreach (StiffenersModel li in DropDownDataCollection.Where(p => ((StiffenerProfileType)p.StiffenerType) != StiffenerProfileType.MS && ((StiffenerProfileType)p.StiffenerType) != StiffenerProfileType.PMA))
+            foreach (StiffenersModel li in DropDownDataCollection.Where(p => p.ProfileType.Value != StiffenerProfileType.MS && p.ProfileType.Value != StiffenerProfileType.PMA))
             {
                 var xlItem = Height1Description;
                 var xlVar = new ComboValues();
