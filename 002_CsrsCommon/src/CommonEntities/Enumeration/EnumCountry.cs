@@ -17,6 +17,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         UserDefined,
         // No country: never listed (the stiffener library screen leaves it out).
         [Localize("None")]
-        NoneCountry
+        NoneCountry,
+        // Canada (its PMA stiffeners may be given in inches).
+        Canada,
+        // The hull profiles' catalogue (HP).
+        HP,
+        // A stiffener the user entered in SI units: a user-defined one.
+        SI = UserDefined,
+        Input = UserDefined
     }
 }
