@@ -122,6 +122,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MinMaxFlag,
         // A value entered for a new compartment row by the screen (neither user defined nor calculated).
         Posted,
+        // How the stiffener library's description row was given: as built (AB) or built up (BUIT).
+        AB,
+        BUIT,
         // A value entered in a table's grid (the web frame table's rows).
         Grid,
         // The kind a compartment's frame cells are entered as (the bulkhead frame table copies only into those).
@@ -131,6 +134,8 @@ namespace Csrs.Common.CommonEntities.Enumeration
         View = ReadOnly,
         Edit = Editable,
         // The batch re-run's name of a value the user overrode.
-        Override = Overriden
+        Override = Overriden,
+        // A description the stiffener library's user typed (a scantling) rather than the generated one.
+        scantling = UserInput
     }
 }
