@@ -13,6 +13,9 @@ namespace Csrs.DataModel.Entities
     /// </summary>
     public class LongCorrBHDIntermediate : BaseItem
     {
+        /// <summary>The bulkhead entity this intermediate belongs to (LSLongCorrBHD binds itself as its parent).</summary>
+        public BaseItem GetBhdEntity() => Parent;
+
         /// <summary>
         /// Strake ID
         /// </summary>
