@@ -16,7 +16,7 @@ namespace Csrs.RuleEngine
     /// Rule calculator for one longitudinal corrugated bulkhead strake. It keeps its own results
     /// model and replaces a strake's result each time that strake is calculated.
     /// </summary>
-    class LongCorrBHDCalculator : ADataModelRuleCalculator
+    partial class LongCorrBHDCalculator : ADataModelRuleCalculator
     {
         #region Constructor & Local variables
 
@@ -109,8 +109,8 @@ namespace Csrs.RuleEngine
                 // Both grade lookups read strakeModel.NetThickness, so each assignment must come
                 // right before its lookup. With as-built 15, gross 14 and corrosion addition 3,
                 // the first grade uses 12 and the net grade uses 11.
-                DataAttribute<double?> strakeNetThickness = strakeModel.NetThickness;
-                strakeNetThickness.Value = LCB.AsBuiltThickness.Value - existingLSLCB.CorrosionAdditionNet.Value;
+                DataAttribute<double> strakeNetThickness = strakeModel.NetThickness;
+                strakeNetThickness.Value = LCB.AsBuiltThickness.Value.Value - existingLSLCB.CorrosionAdditionNet.Value;
 
                 existingLSLCB.MaterialGrade.Value = Convert.ToString(GetMaterialGradeBasedOnImoType(this.m_materialGradeProcedure, strakeModel));
 
@@ -192,7 +192,7 @@ namespace Csrs.RuleEngine
                 LogUtil.WriteLog($" \r\nRequired net section modulus : {existingLSLCB.RequiredNetSectionModulus.Value}", EnumCategory.Info, EnumPriority.Medium);
 
                 existingLSLCB.StrakeMemberType.Name = new DataAttribute<string>(strakeModel.StrakeName.Value, "", "");
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Csrs.Common.Base.Composite.IntermediateCalc)
                 {
                     this.SetElementCalcComputations(existingLSLCB, LCB);
                 }

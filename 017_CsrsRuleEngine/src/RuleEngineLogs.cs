@@ -107,3 +107,28 @@ namespace Csrs.DataModel
         public void LogError(Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(exception.Message, exception, category, priority);
     }
 }
+
+namespace Csrs.RuleEngine
+{
+    /// <summary>The log facade LongCorrBHDCalculator writes through.</summary>
+    internal static class LogUtil
+    {
+        public static void WriteLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+    }
+
+    /// <summary>A calculation error shown in the program's error list (a validation error of the section's rule task).</summary>
+    internal class ErrorDetail : Csrs.Common.Validation.CsrsValidationError
+    {
+        public ErrorDetail(string key, string displayName, string errorMessage, string model, string section, bool allowNavigation, EnumErrorType errTyp,
+            EnumErrorCategory errCategory, string msgFormat, string taskID, string className, int modelId, int iWorkFlowID)
+            : base(key, displayName, errorMessage, model, section, allowNavigation, errTyp, errCategory, msgFormat, taskID, className, modelId, iWorkFlowID)
+        {
+        }
+    }
+
+    /// <summary>Adds calculation errors to the program's error list.</summary>
+    internal static class ErrorLogManager
+    {
+        public static void AddError(ErrorDetail error) => Csrs.Common.Validation.ValidationManager.AddError(error);
+    }
+}

@@ -20,6 +20,9 @@ namespace Csrs.DataModel.Entities
 
         public List<LSStiffener> LSStiffeners { get; set; } = new List<LSStiffener>();
 
+        /// <summary>The results of the longitudinal corrugated bulkhead strakes (LongCorrBHDCalculator).</summary>
+        public List<LSLongCorrBHD> LSLongCorrBHDs { get; set; } = new List<LSLongCorrBHD>();
+
         [Newtonsoft.Json.JsonIgnore] public List<LSStrake> Strakes => LSStrakes;
         [Newtonsoft.Json.JsonIgnore] public List<LSStiffener> Stiffeners => LSStiffeners;
         [Newtonsoft.Json.JsonIgnore] public List<LSStrake> LSStrake => LSStrakes;
