@@ -57,7 +57,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>The dimensions and description of the stiffener drawn in the bitmap.</summary>
         public StiffenersModel BitmapValues => m_bitmapValues ?? (m_bitmapValues = new StiffenersModel());
-        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => dummyTablePropertiesDescription;
+        public ObservableCollectionExtention<StiffenersModel> DummyTableProperties => DescriptionTable;
         /// <summary>The stiffeners selected in the library grid.</summary>
         public ObservableCollection<StiffenersModel> SelectedStiffeners { get; set; } = new ObservableCollection<StiffenersModel>();
         public StiffenerProfileType SelectedProfileType => SelectedStiffType;
@@ -118,6 +118,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ButtonSelectedCommand = new DelegateCommand<object>(ExecuteButtonSelection);
             ReturnCommand = new DelegateCommand<object>(ExecuteReturnCommand);
             StiffenersModelEntites.ItemChanged += UserDefinedCollection_ItemChanged;
+            Initialize();
         }
 
         /// <summary>The project library is the open file's own stiffener collection: it is saved with the file.</summary>
@@ -240,7 +241,11 @@ namespace Csrs.BasicDataModule.ViewModels
         // and the master list they are taken from, its selected rows and its active record.
         public ObservableCollectionExtention<StiffenersModel> Stiffeners => ProjectStiffenerCollection;
         public ObservableCollectionExtention<StiffenersModel> Original => LibraryList;
-        public ObservableCollection<object> SelectedItems => SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedItems
+        {
+            get { return SelectedMasterStiffeners ?? (SelectedMasterStiffeners = new ObservableCollection<object>()); }
+            set { SelectedMasterStiffeners = value; }
+        }
         public List<object> ActiveRecords { get; set; }
         /// <summary>The chosen stiffeners a move left behind as duplicates.</summary>
         public List<object> PendingItems { get; } = new List<object>();
@@ -359,9 +364,10 @@ namespace Csrs.BasicDataModule.ViewModels
             SetSectionProperties(stiffener);
         }
 
-        /// <summary>Save: the project library is the open file's own collection, saved with the file.</summary>
+        /// <summary>Save: the stiffener edited is saved into the project library (SaveStiffners); the library goes with the file.</summary>
         private void SaveMasterOptionsCmd()
         {
+            SaveStiffners();
             SaveCode();
         }
 
@@ -493,7 +499,28 @@ namespace Csrs.BasicDataModule.ViewModels
         public ObservableCollectionExtention<StiffenersModel> StiffenerList => ProjectStiffenerCollection;
         private readonly List<StiffenersModel> stiffenersList = new List<StiffenersModel>();
         public bool IsDataSyncReq { get; set; } = true;
-        public ObservableCollection<int> SelectedStiffener { get; } = new ObservableCollection<int>();
+        public SelectedStiffenerRows SelectedStiffener => m_selectedStiffenerRows ?? (m_selectedStiffenerRows = new SelectedStiffenerRows(this));
+        private SelectedStiffenerRows m_selectedStiffenerRows;
+
+        /// <summary>
+        /// The rows selected in the panel grid, and the section of the stiffener they belong to (the PMA drawn takes its
+        /// depth, width, height, wall thickness and corner radius from the stiffener entered).
+        /// </summary>
+        public class SelectedStiffenerRows : ObservableCollection<int>
+        {
+            private readonly StiffenersViewModel m_screen;
+
+            public SelectedStiffenerRows(StiffenersViewModel screen)
+            {
+                m_screen = screen;
+            }
+
+            public DataAttribute<double> Depth => m_screen.m_CurrentStiffener.Depth;
+            public NDataAttribute<double> Width => m_screen.m_CurrentStiffener.Width;
+            public NDataAttribute<double> Height => m_screen.m_CurrentStiffener.DW;
+            public NDataAttribute<double> Thickness => m_screen.m_CurrentStiffener.TW;
+            public NDataAttribute<double> CornerRadius => m_screen.m_CurrentStiffener.CornerRadius;
+        }
         public object SelectedStiffenerPanel { get; set; }
         public ObservableCollection<object> StiffenerBeingAdded { get; } = new ObservableCollection<object>();
         public ObservableCollection<object> AddedStiffenerRows { get; } = new ObservableCollection<object>();
@@ -849,7 +876,7 @@ namespace Csrs.BasicDataModule.ViewModels
         public ObservableCollectionExtention<StiffenersModel> ChannelBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
         public ObservableCollectionExtention<StiffenersModel> SingleBarCollection { get; } = new ObservableCollectionExtention<StiffenersModel>();
         public ObservableCollectionExtention<StiffenersModel> WebStiffenerCollection => m_MultiStiffenerModel.FlatBarCollection;
-        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => dummyTablePropertiesDescription;
+        private ObservableCollectionExtention<StiffenersModel> dummyTableProperties => DescriptionTable;
         private ObservableCollectionExtention<StiffenersModel> StiffenersCollection => ProjectStiffenerCollection;
         private StiffenersModel EditedStiffenersData => BitmapValues;
         public bool FlatBarAccess { get; set; }
@@ -867,7 +894,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // and master stiffeners, the flange and bearing stiffeners of a continuous beam, the profiles shown and copied.
         private StiffenersModel WebStiffener => BitmapValues;
         private ObservableCollection<object> ProjectDefaultStiffeners => SelectedProjectStiffeners ?? (SelectedProjectStiffeners = new ObservableCollection<object>());
-        private ObservableCollection<object> MasterStiffeners => SelectedItems;
+        private ObservableCollectionExtention<StiffenersModel> MasterStiffeners => LibraryList;
         private ObservableCollectionExtention<StiffenersModel> ProjectFlangeStiffeners => FlatBarCollection;
         private ObservableCollectionExtention<StiffenersModel> BearingStiffeners => StiffenersModelEntites;
         public ObservableCollection<StiffenersModel> DisplayedStiffeners { get; set; }
@@ -889,6 +916,388 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             public static void TraceException(Exception exception, EnumCategory category, EnumPriority priority) => ExceptionHandler.LogException(exception, category, priority);
         }
+
+        // The PMA save-as (SaveAsPMAStiffener): the PMA chosen and its rows, the screen's command back, whether no leg
+        // configuration is chosen, the PMAs and stiffeners of the project library, and the PMA description row entered.
+        private PMA SelectedPMA => m_pMA;
+        private ObservableCollectionExtention<StiffenerModelPMA> UnitPma => PMAStiffenerCollection;
+        public string CurrentCommand { get; set; }
+        public bool NoLegConfigSelected { get; set; }
+        private IEnumerable<PMA> PmaResources => ProjectStiffenerCollection.OfType<PMA>();
+        private ObservableCollectionExtention<StiffenersModel> StiffenersModels => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> Input => DescriptionTable;
+
+        /// <summary>The rows are saved: no error is shown for them.</summary>
+        private void SelectedErrorItem() => ErrorMessage = null;
+
+        /// <summary>The generated description: the design text and the saved "#" suffixes.</summary>
+        private string GetStiffenerMethod(string designText, string suffixes) => designText + suffixes;
+
+        private void RefreshStiffenerInfo(StiffenersModel stiffener)
+        {
+            CurrentStiffener = stiffener;
+            OnPropertyChanged("CurrentStiffener");
+        }
+
+        // The stiffener or PMA drawn in the bitmap added to the list (AddStiffenerFromBitmap): the stiffener drawn, the PMA's
+        // place rows and web stiffener rows, the list added to, whether another may be added or removed, the web stiffener type.
+        public StiffenersModel BitmapStiffener { get => BitmapValues; set => m_bitmapValues = value; }
+        private ObservableCollectionExtention<StiffenersModel> PMAStiffenersCollection => DescriptionTable;
+        private ObservableCollectionExtention<StiffenerModelPMA> StiffenersModelPmaCollection => PMAStiffenerCollection;
+        public ObservableCollection<IStiffenerRow> StiffenersModelCollection { get; } = new ObservableCollection<IStiffenerRow>();
+        public bool CanAddStiffener { get; set; }
+        public bool IsRemoveVisible { get; set; }
+        private DataAttribute<StiffenerProfileType> SelectedWebStiffenerType => BitmapValues.ProfileType;
+
+        private void NotifyModelValidationError(string key) => WarningMessage = key;
+
+        private void SaveStatus(StiffenerProfileType profileType, string status) => UpdateEffectiveSectionStatus(profileType, status);
+
+        private string Get_Type_Stiffener(StiffenerProfileType profileType, string designation) => GetFeatures(profileType, designation);
+
+        /// <summary>The PMA's web stiffener rows are numbered 1, 2, ... in their order.</summary>
+        private void SrnoSequenceGenerator()
+        {
+            int number = 1;
+            foreach (StiffenerModelPMA row in StiffenersModelPmaCollection)
+                row.StiffID.Value = number++;
+        }
+
+        // A project library stiffener or PMA selected (ProjectLibraryItemSelected, PMASelected, MultistiffenerSelected): which
+        // buttons and PMA inputs show or take input, the selection, its description table, web rows and choices.
+        public bool IsPMAIntermitentEnabled { get; set; }
+        public bool SaveButtonIsEnabled { get; set; }
+        public bool RemoveButtonIsEnabled { get; set; }
+        public double PMA_Intermittent { get; set; }
+        public bool btn_Stiffener { get; set; }
+        public string radBtnContent { get; set; }
+        public bool isBtnCKChecked { get; set; }
+        public bool isBtnLChecked { get; set; }
+        public bool isBtnRChecked { get; set; }
+        public bool PMArbInchVisibility { get; set; }
+        public bool PMArbInchIsEnabled { get; set; }
+        public bool PMA_IntermittentVisibility { get; set; }
+        public bool PMA_btn_Stiffener_PMAVisibility { get; set; }
+        public PMA PMA_btn_Stiffener_MS { get; set; }
+        public bool IsStiffnerSelectionChanged { get; set; }
+        public bool PropertiesViewContent { get; set; }
+        public StiffenerGraphicsView StiffenersGraphicsContent { get => GraphicsView; set => GraphicsView = value; }
+        public TableState PropertiesTemplateTable { get; } = new TableState();
+        public StiffenersModel PropertiesTemplateTablePropertiesDescription { get => CurrentStiffener; set => CurrentStiffener = value; }
+        private ObservableCollection<object> StiffenersLibrary => ProjectDefaultStiffeners;
+        private string action => SelectedMode;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerTablePropertiesDescription => DescriptionTable;
+        private ObservableCollectionExtention<StiffenerModelPMA> PMA_btn_Stiffener_MS_Table => PMAStiffenerCollection;
+        private ObservableCollection<Csrs.Common.ComboValues> IDXProperties_itemsSource => PMAStiffenerComboCollection;
+        private ObservableCollection<Csrs.Common.ComboValues> Height1Description => MSStiffenerComboCollection;
+        private ObservableCollectionExtention<StiffenersModel> DropDownDataCollection => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> Height1DescriptionsCollection => SingleBarCollection;
+        private MultiStiffenerModel CurrentMultiStiffener => m_MultiStiffenerModel;
+        /// <summary>A multi-stiffener is being read back from its stored form.</summary>
+        private static bool m_loadingMultiStiffnerData;
+
+        private void ClearStiffenerBrowserDescription() => StiffenerTablePropertiesDescription.Clear();
+
+        /// <summary>The screen's type and mode follow the stiffener selected.</summary>
+        private void SetGlobalNavigation(StiffenerProfileType profileType, string mode)
+        {
+            SelectedStiffType = profileType;
+            StackString = mode;
+        }
+
+        /// <summary>The drawing shows the selected stiffener.</summary>
+        private void ApplicationOne_StiffnerSelectionChanged() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section properties of the selected (single profile) stiffener are worked out.</summary>
+        private void ApplicationTwo_StiffnerSelectionChanged() => CalculateStiffenerProperties(CurrentStiffener, null, 0, null);
+
+        /// <summary>A multi-stiffener without flat bars starts with one empty flat bar row.</summary>
+        private void DefaultMultiStiffenerTable() => CurrentMultiStiffener.FlatBarCollection.Add(new StiffenersModel());
+
+        /// <summary>A multi-stiffener without web rows starts with one "No Stiffener" row.</summary>
+        private void DefaultViewTable()
+        {
+            var row = new StiffenerModelMS();
+            row.Type.Value = "No Stiffener";
+            CurrentMultiStiffener.StiffenerCollectionMS.Add(row);
+        }
+
+        /// <summary>Whether a table takes input.</summary>
+        public class TableState
+        {
+            public bool IsEnabled { get; set; } = true;
+        }
+
+        // The import of another project's stiffeners and the master library choice (ImportStiffeners, SelectPreviousButton,
+        // MasterLibraryItemSelected): what the property views show, the stiffeners imported and modified, the inputs shown.
+        public string PropertyVisualisation { get; set; }
+        public bool IsSaveEnabled { get; set; }
+        public bool IsInitialList { get; set; }
+        public double ProgressValueImport { get; set; }
+        public string NameApp { get; set; }
+        public ObservableCollection<StiffenersModel> ModifiedStiffeners { get; } = new ObservableCollection<StiffenersModel>();
+        private ObservableCollection<object> ImportedSstiffener => ImportedStiffeners;
+        public RefreshToken RefreshViewToken { get; } = new RefreshToken();
+        public int SelectedStiffenerIndex { get; set; } = -1;
+        public ObservableCollection<object> SelectedIndices { get; } = new ObservableCollection<object>();
+        public bool SaveVisibility { get; set; }
+        public bool IsUserDefined { get; set; }
+        public bool IsMaster { get; set; }
+        public object SelectedItem => SelectedItems.LastOrDefault();
+        private ObservableCollectionExtention<StiffenersModel> StiffenerItems => LibraryList;
+        public bool IsFlangeWidth { get; set; }
+        public bool IsBulbHeight { get; set; }
+        public bool IsFlangeHeight { get; set; }
+        public bool NextBtnEnable { get; set; }
+        public bool BackBtnEnable { get; set; }
+
+        /// <summary>The screen's stiffener is the copy read back.</summary>
+        private void ResetSitffenerModel(StiffenersModel stiffener) => CurrentStiffener = stiffener;
+
+        /// <summary>The import is over: its frame closes.</summary>
+        private void DeActivateImportedMember() => IsStiffenerImportFrameOpen = false;
+
+        private void UpdatePropertyViews() => OnPropertyChanged("PropertyVisualisation");
+
+        private void UpdateTabVisualisation(object item, string mode)
+        {
+            PropertyVisualisation = mode;
+            UpdatePropertyViews();
+        }
+
+        private void NavigateToRegion(string regionName, Uri uri) => RequestNavigate(regionName, uri);
+
+        /// <summary>The modified master stiffener leaves the master library, to come back as a user-defined one.</summary>
+        private void RemoveSelectedStiffener() => LibraryList.Remove(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDef() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDefUserDefZ() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        private void AddMasterLibUserDefMultiStiff() => AddToMasterLibrary(ModifiedStiffeners.Last());
+
+        /// <summary>The stiffener goes into the master library as a user-defined one.</summary>
+        private void AddToMasterLibrary(StiffenersModel stiffener)
+        {
+            stiffener.Country.Value = EnumCountry.UserDefined;
+            LibraryList.Add(stiffener);
+        }
+
+        /// <summary>Whether the view refreshes when the library changes; an import stops it.</summary>
+        public class RefreshToken
+        {
+            public bool IsRegistered { get; private set; } = true;
+
+            public void Deregister() => IsRegistered = false;
+        }
+
+        // The save of the stiffener edited (SaveStiffners): the stiffener chosen, the project library, the description rows,
+        // the stiffener entered, the multi-stiffener and PMA rows, and whether a PMA is being read back or was saved.
+        private ObservableCollection<StiffenersModel> m_StiffenerModelCollection => SelectedStiffeners;
+        private ObservableCollectionExtention<StiffenersModel> m_StiffenersModelCollection => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> m_StiffenersCollection => DescriptionTable;
+        private StiffenersModel m_CurrentStiffener => CurrentStiffener ?? BitmapValues;
+        private ObservableCollectionExtention<StiffenersModel> m_MultiStiffenersCollection => SingleBarCollection;
+        private ObservableCollectionExtention<StiffenerModelPMA> m_PMAModelCollection => PMAStiffenerCollection;
+        private bool _IsPMAModel;
+        private bool m_PMASaved;
+        public bool IsEditWindowOpen { get; set; }
+
+        /// <summary>The stiffener is edited again (a catalogue stiffener is not saved over).</summary>
+        private void EditStiff(StiffenersModel stiffener)
+        {
+            CurrentStiffener = stiffener;
+            StackString = "Edit";
+        }
+
+        /// <summary>The sizes drawn in the bitmap go to the stiffener entered.</summary>
+        private void SaveBitmaps()
+        {
+            if (m_CurrentStiffener != BitmapValues)
+            {
+                m_CurrentStiffener.DW.Value = BitmapValues.DW.Value;
+                m_CurrentStiffener.TW.Value = BitmapValues.TW.Value;
+                m_CurrentStiffener.BF.Value = BitmapValues.BF.Value;
+                m_CurrentStiffener.TF.Value = BitmapValues.TF.Value;
+            }
+        }
+
+        /// <summary>The save stops on the message of the key, and the stiffener stays in edit.</summary>
+        private void EditMultipleStiffener(string key)
+        {
+            WarningMessage = key;
+            StackString = "Edit";
+        }
+
+        private void RemoveStiffenerResource(int resourceKey) => RemoveStiffener(resourceKey);
+
+        private void RefreshMultipleStiffener() => InitializeCollection();
+
+        /// <summary>A multi-stiffener without flat bars is not saved: its message shows.</summary>
+        private bool WarningForMultiStiffener()
+        {
+            if (m_StiffenerModelCollection.LastOrDefault() is MultiStiffenerModel && m_MultiStiffenerModel.FlatBarCollection.Count == 0)
+            {
+                WarningMessage = "MultiStiffener";
+                return true;
+            }
+            return false;
+        }
+
+        private string GetStiffenerDescriptionObj(StiffenerProfileType profileType, string suffix) => AddDescription(profileType, suffix);
+
+        private void EditPMAValues(PMA pma) => m_pMA = pma;
+
+        private void RefreshStiffenerView() => ExecuteUpdateValuesOnZAxisView();
+
+        private void CloseWindow() => IsEditWindowOpen = false;
+
+        /// <summary>The rows entered are done with.</summary>
+        private void DisposeData()
+        {
+            StiffenersModelEntites.Clear();
+            PMAStiffenerCollection.Clear();
+        }
+
+        /// <summary>The project's stiffeners are saved to the project's resource file.</summary>
+        private void SaveHullData(string fileName, string resourceType) => Csrs.DataModelModule.ModelManager.SaveProjectResourcesToFile(fileName, resourceType);
+
+        private static class ResourceManager
+        {
+            public static string GetStingResourceValue(string key) => Csrs.Common.CommonMethods.ResourceString(key);
+        }
+
+        // The screen's start (Initialize) and its grids' insert and delete (ExecuteDelete, CanExecuteDelete ...): the design
+        // data, type and material choices, the commands, the working copies of the library, the rows selected, the remarks.
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerDesignDataModeList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerTypeDataList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerMaterialList { get; set; }
+        public ObservableCollection<Csrs.Common.ComboValues> StiffenerMaterialCatalog { get; set; }
+        public ObservableCollection<object> StiffenerDesignDataModeList1 { get; set; }
+        public ObservableCollection<object> StiffenerDesignDataModeList2 { get; set; }
+        public ObservableCollection<object> StiffenerTypeDataList1 { get; set; }
+        public ObservableCollection<object> StiffenerTypeDataList2 { get; set; }
+        public bool IsFlag { get; set; }
+        public DelegateCommand<object> ItemsMove { get; set; }
+        public DelegateCommand<object> ItemsLostFocus { get; set; }
+        public DelegateCommand<object> ButtonSelection { get; set; }
+        public ObservableCollection<object> CurrentSelectedFlat { get; set; } = new ObservableCollection<object>();
+        public ObservableCollection<string> SelectedList { get; set; }
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionTemp;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionBackup;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionLocalFlat;
+        private ObservableCollectionExtention<StiffenersModel> projectStiffenerCollectionLocalWeb;
+        private ObservableCollectionExtention<StiffenerModelMS> projectStiffenerMSCollection;
+        public ObservableCollection<object> SelectedMultiStiffenersWeb => m_SelectedmultiStiffenersWeb ?? (m_SelectedmultiStiffenersWeb = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedMultiStiffenersFlat => m_SelectedmultiStiffenersFlat ?? (m_SelectedmultiStiffenersFlat = new ObservableCollection<object>());
+        public ObservableCollection<object> SelectedStiffenersPMA { get; } = new ObservableCollection<object>();
+        private ObservableCollectionExtention<StiffenerModelPMA> StiffenerModelPMACollection => PMAStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenerDesignDataCollection => StiffenersModelEntites;
+        public List<object> SelectedValuesList { get; set; } = new List<object>();
+        public List<object> SelectedValuesListTemp { get; set; }
+        private bool mIsInsertJustPerformed;
+        public bool RemarksTextBoxVisibility { get; set; }
+        public string RemarksTitle { get; set; }
+        /// <summary>The library the screen's stiffeners are checked against.</summary>
+        public string CheckSource { get; set; }
+
+        private ObservableCollectionExtention<StiffenersModel> CreateStiffener() => new ObservableCollectionExtention<StiffenersModel>();
+
+        private ObservableCollectionExtention<StiffenerModelMS> CreateStiffenerMS() => new ObservableCollectionExtention<StiffenerModelMS>();
+
+        /// <summary>The profile types the combo lists, as key and text.</summary>
+        private ObservableCollection<Csrs.Common.ComboValues> CopyStiffenerTypeDataList()
+        {
+            return new ObservableCollection<Csrs.Common.ComboValues>(StiffenerType.Select(p => new Csrs.Common.ComboValues(p.Key.ToString(), p.Value)));
+        }
+
+        /// <summary>The project's materials a stiffener may be made of.</summary>
+        private ObservableCollection<Csrs.Common.ComboValues> CreateStiffenerMaterialCatalog()
+        {
+            var root = Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var materials = root?.ProjectLibrary?.MaterialList ?? Enumerable.Empty<MaterialModel>();
+            return new ObservableCollection<Csrs.Common.ComboValues>(materials.Select(p => new Csrs.Common.ComboValues(p.MaterialName.Value, p.MaterialName.Value)));
+        }
+
+        /// <summary>The screen starts on the master library.</summary>
+        private string GetDefaultCheckSource() => "Master";
+
+        private string GetResourceString(string key) => GetMessage(key);
+
+        // The screen takes no command while it works out a shape.
+        private bool CanExecuteItemsMoveCommand(object parameter) => !IsProgress;
+
+        private bool CanExecuteItemsLostFocus(object parameter) => !IsProgress;
+
+        private bool CanExecuteButtonSelection(object parameter) => !IsProgress;
+
+        private bool CanExecuteRadioButtonSelection(object parameter) => !IsProgress;
+
+        /// <summary>Another profile type chosen builds the tables for it (LoadBitmapForType).</summary>
+        private void StiffenersViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "SelectedStiffType")
+                LoadBitmapForType();
+        }
+
+        // A grid emptied by a delete starts again with its placeholder row: a "No Stiffener" web row (NotifyInsertSuccess),
+        // PMA row (NotifyInsertSuccess1), or an empty flat bar row (NotifyInsertSuccess2).
+        private void NotifyInsertSuccess() => DefaultViewTable();
+
+        private void NotifyInsertSuccess1()
+        {
+            var row = new StiffenerModelPMA();
+            row.Type.Value = "No Stiffener";
+            StiffenerModelPMACollection.Add(row);
+        }
+
+        private void NotifyInsertSuccess2() => DefaultMultiStiffenerTable();
+
+        /// <summary>All design rows are deleted: no sample module or multi-stiffener information shows.</summary>
+        private void ClearAllFlagsForSampleModuleAndMultiStiffenersInfo()
+        {
+            IsSubdividedPanel = false;
+            IsMultipleStiffeners = false;
+            PropertiesViewContent = false;
+        }
+
+        /// <summary>The description table of the stiffener entered (a new screen starts with an empty one).</summary>
+        private ObservableCollectionExtention<StiffenersModel> DescriptionTable => dummyTablePropertiesDescription ?? (dummyTablePropertiesDescription = new ObservableCollectionExtention<StiffenersModel>());
+
+        // The PMA drawn in its actual shape (PmaPropertiesInActualShape, GetStiffenerOutput): the master PMAs, the PMA rows,
+        // the project's stiffeners, the graphics view, and the output rows of the stiffener and of the PMA.
+        private List<PMA> PMAList => LibraryList.OfType<PMA>().ToList();
+        private ObservableCollectionExtention<StiffenerModelPMA> m_pmaList => PMAStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> ProjectStiffeners => ProjectStiffenerCollection;
+        private ObservableCollectionExtention<StiffenersModel> StiffenersList => ProjectStiffenerCollection;
+        public StiffenerGraphicsView stiffenersControl { get => GraphicsView; set => GraphicsView = value; }
+        private bool isStiffenerModelled;
+        public ObservableCollection<StiffenerOutput> ActualStiffenerShapeOutput { get; set; }
+        public ObservableCollection<StiffenerOutput> PMAStiffenerShapeOutput { get; set; }
+        public ObservableCollectionExtention<StiffenerOutput> PMAStiffenerOutputs => m_selectedCollection2 ?? (m_selectedCollection2 = new ObservableCollectionExtention<StiffenerOutput>());
+
+        /// <summary>The drawing and the calculator start again from nothing.</summary>
+        private void ClearAllStiffeners(bool clearCalculator)
+        {
+            m_viewport?.ClearEntities();
+            if (clearCalculator)
+                InternalApplication?.ClearInputs();
+        }
+
+        /// <summary>The master PMA's outputs (those of the section worked out).</summary>
+        private void GetStiffenerOutput(PMA pma) => GetStiffenerOutput();
+
+        private void InsertStiffenersGraphicsView() => ExecuteUpdateValuesOnZAxisView();
+
+        /// <summary>The section properties of the PMA worked out go to its stiffener of the library.</summary>
+        private void InsertStiffenerGeometricParameters(StiffenersModel stiffener, double[] location, double size, Dictionary<string, object> parameters)
+        {
+            if (stiffener != null)
+                SetSectionProperties(stiffener);
+        }
+
+        private void ReportStatus(string key) => WarningMessage = key;
 
         /// <summary>The flange (PortionOne), the flange on each side of an F section's web (PortionTwo) and the web (PortionThree).</summary>
         private class StiffenerPortions
@@ -963,6 +1372,44 @@ namespace Csrs.BasicDataModule.ViewModels
 
         public static void DefineProperties(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
 
+        // A PMA's steps: its plate (width, depth), its web and top flange, its own section, each row's section, the
+        // orientation, the ribs' root, the section worked out, its dimension points and its results.
+        public static void UpdateStiffenerSize(this IInternalApplicationInterface calculator, double width, double depth) => calculator.SetPlateInput(width, depth);
+
+        public static void UpdateStiffenerPMA(this IInternalApplicationInterface calculator, double topFlangeThickness, double centerWeb, double longWeb) => calculator.InitializePMAStiffener(centerWeb, longWeb, 0, topFlangeThickness, 0);
+
+        public static void AddStiffener(this IInternalApplicationInterface calculator, double depth, double width, double height, double thickness, double cornerRadius, double angle)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType.FLAT, thickness, height, width, thickness, cornerRadius, 0, 0, FlangeAngle: angle);
+        }
+
+        public static void AddStiffenerSection(this IInternalApplicationInterface calculator, Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType profileType, double depth, double width, double height, double thickness,
+            double leftThickness, double rightThickness, double topThickness, double cornerRadius, double bottomThickness, double rotation, bool rotated, bool flangeDirection, double[] position)
+        {
+            calculator.AddProfileInputPMAMultiStiffener(profileType, thickness, height, width, topThickness, cornerRadius, 0, 0, angle: rotation, flangeDirection: flangeDirection, stiffenerDirection: rotated, stiffenerRoot: position);
+        }
+
+        /// <summary>The rows' orientation (the spacing is the ribs' plane, NewRibPlaneSpacedUniformList).</summary>
+        public static void SetStiffenerProperties(this IInternalApplicationInterface calculator, double spacing, bool flangeDirection, bool stiffenerDirection) => calculator.StiffenerOrientation(90, flangeDirection, stiffenerDirection);
+
+        public static void NewRibPlaneSpacedUniformList(this IInternalApplicationInterface calculator, double[] location) => calculator.SetStiffenerRootPoint(location);
+
+        public static void SizeStiffenerSketchPlane(this IInternalApplicationInterface calculator) => calculator.CalculateStiffenerProperties();
+
+        public static Dictionary<string, object> GetStiffenerGeometricParameters(this IInternalApplicationInterface calculator) => calculator.DimensionPoints();
+
+        public static void GetStiffenerOutput(this IInternalApplicationInterface calculator, ref double[] results, List<double> lpeSe) => calculator.GetStiffenerResults(ref results, lpeSe);
+
+        /// <summary>The profiles drawn before are taken off where hidden.</summary>
+        public static void HideSpecificProfiles(this ResourceViewport viewport, bool hide, StiffenerProfileType profileType)
+        {
+            if (hide)
+                viewport.ClearEntities();
+        }
+
+        /// <summary>An attribute's enum value as another enum of the same numbering.</summary>
+        public static T ToEnum<T>(this Csrs.Interfaces.IDataAttribute attribute) where T : struct => (T)Enum.ToObject(typeof(T), Convert.ToInt32(attribute.GetType().GetProperty("Value").GetValue(attribute)));
+
         public static Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType ToStiffenerProfileType(this DataAttribute<StiffenerProfileType> profileType) => (Csrs.StiffenerLibrary.Enumerations.StiffenerProfileType)(int)profileType.Value;
 
         public static void DrawStiffenerOnProjectGridView(this ResourceViewport viewport, object profile, StiffenerProfileType profileType, double plateCorrosion, double webCorrosion, bool drawPlate, double[] rootPoint, double rotationAngle, Dictionary<string, object> dimensionPoints)
@@ -987,5 +1434,57 @@ namespace Csrs.BasicDataModule.ViewModels
         public static bool IsInFlag { get; private set; }
 
         public static void IsInFlagActivator(bool on) => IsInFlag = on;
+    }
+}
+
+namespace Csrs.BasicDataModule.ViewModels
+{
+    using System;
+    using System.Globalization;
+    using Csrs.Common.Base;
+    using Csrs.Common.CommonEntities.Enumeration;
+
+    /// <summary>
+    /// Written from its caller (the stiffener save): a value, or the value of a data attribute, as text or number. A text
+    /// attribute's number is its number where it holds one, else the kind of its input.
+    /// </summary>
+    internal static class StringConverter
+    {
+        private static object ValueOf(object value) => value is Csrs.Interfaces.IDataAttribute ? value.GetType().GetProperty("Value").GetValue(value) : value;
+
+        public static string ToString(object value) => ValueOf(value)?.ToString();
+
+        public static string ToUpper(object value) => ToString(value)?.ToUpperInvariant();
+
+        public static double ToDouble(object value)
+        {
+            double number;
+            object plain = ValueOf(value);
+            return plain is string text ? (double.TryParse(text, NumberStyles.Any, CultureInfo.InvariantCulture, out number) ? number : 0) : Convert.ToDouble(plain ?? 0, CultureInfo.InvariantCulture);
+        }
+
+        public static int ToInt32(object value)
+        {
+            int number;
+            if (value is DataAttribute<string> text && !int.TryParse(text.Value, out number))
+                return (int)text.InputType;
+            return Convert.ToInt32(ToDouble(value));
+        }
+    }
+
+    /// <summary>Written from its caller (the stiffener save): sets a data attribute's value, or the kind of its input.</summary>
+    internal static class ObjectHelper
+    {
+        public static void SetSingleLevelProperty(object attribute, object value)
+        {
+            if (value is EnumInputType inputType)
+            {
+                attribute.GetType().GetProperty("InputType").SetValue(attribute, inputType);
+                return;
+            }
+            var property = attribute.GetType().GetProperty("Value");
+            Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            property.SetValue(attribute, value == null ? null : type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
+        }
     }
 }

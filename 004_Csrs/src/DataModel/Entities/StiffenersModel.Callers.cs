@@ -4,7 +4,7 @@ namespace Csrs.DataModel.Entities
     /// <summary>
     /// The default passes of the constructor.
     /// </summary>
-    public partial class StiffenersModel
+    public partial class StiffenersModel : Csrs.DataModelEntities.Model.Resources.IStiffenerRow
     {
         // The forms the stiffener library screen reads a library stiffener in: its number, its
         // own record and profile, its designation (the description), whether it was entered by
@@ -186,6 +186,105 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Weight => Area;
         // An end profile (CalculateStiffenerProperties): its end, cutout, top corner and fillet radii, the web height
         // at the notch, and the corner notches and bottom radius the radii do not hold.
+        // A PMA saved under a new name (SaveAsPMAStiffener): its description, category and resource, its number, its
+        // design text without the "#n" suffix, and whether it is a catalogue stiffener or one added to the project library.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> StiffenerIInfo => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Category => Type;
+        [Newtonsoft.Json.JsonIgnore] public ResourceInfoForm Resource => ResourceInfo;
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel Units => this;
+        [Newtonsoft.Json.JsonIgnore] public Csrs.Common.CommonEntities.Enumeration.EnumCountry UnitType { get => Country.Value; set => Country.Value = value; }
+        [Newtonsoft.Json.JsonIgnore] public IdentityForm Identity => new IdentityForm(this);
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel Geometry => this;
+        [Newtonsoft.Json.JsonIgnore] public string tgf => (Description.Value ?? string.Empty).Split('#')[0];
+        [Newtonsoft.Json.JsonIgnore] public bool IsLib => Country.Value != Csrs.Common.CommonEntities.Enumeration.EnumCountry.UserDefined;
+        [Newtonsoft.Json.JsonIgnore] public bool IsAddToProjectLib { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public bool IsStiffenerModified { get; set; }
+
+        public class IdentityForm
+        {
+            private readonly StiffenersModel m_stiffener;
+
+            public IdentityForm(StiffenersModel stiffener)
+            {
+                m_stiffener = stiffener;
+            }
+
+            public int Id { get => m_stiffener.StiffProfID.Value; set => m_stiffener.StiffProfID.Value = value; }
+        }
+
+        // A stiffener added from the bitmap (AddStiffenerFromBitmap): its profile on the plate, resource, web length,
+        // angle, web thickness, weld spacing and gauge, coating, neutral axis, its place name and the key of its dimensions.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> PlateAttachment => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.ResourceType> ResourceTypeID => ResourceType;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Length => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> StiffenerPosition => Theta;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Web_Th => TW;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WeldSpacing => S;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> WeldGaugePortion => C;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Coating_Breakdown { get; } = new DataAttribute<double>();
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Y_Bar => NeutralAxis;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Location => Description;
+        [Newtonsoft.Json.JsonIgnore] public string _id => ProfileType.Value + ":" + DW.Value + "x" + TW.Value + "+" + BF.Value + "x" + TF.Value;
+        DataAttribute<int> Csrs.DataModelEntities.Model.Resources.IStiffenerRow.ID => StiffProfID;
+
+        // A project library stiffener selected (ProjectLibraryItemSelected): its label, the side its flange is placed on,
+        // and a multi-stiffener flat bar's height and thickness.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Label => Description;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> StiffnerPlacementSide => StiffenerFlangeDir;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height1 => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Height2 => TW;
+
+        // A stiffener entered or imported (AddDescription, the import): its height, web (flange) thickness, flange width and
+        // thickness as the description names them (GenerateDescription: DW x TW + BF x TF), its profile, and its tab's lists.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputHeight => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputFlangeThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputFlangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> InputBulbHeight => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> InputStiffenerProfileType => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public TabPropertiesForm TabProperties { get; } = new TabPropertiesForm();
+
+        /// <summary>The titles and descriptions of the stiffener's input tab.</summary>
+        public class TabPropertiesForm
+        {
+            public System.Collections.Generic.List<string> InputTabPropertyTitleList { get; set; } = new System.Collections.Generic.List<string>();
+            public System.Collections.Generic.List<string> InputTabPropertyDescriptionList { get; set; } = new System.Collections.Generic.List<string>();
+        }
+
+        // A stiffener saved from the screen (SaveStiffners): its header (description), its own record, web height and
+        // thickness, flange width and thickness, bottom flange, radii and angle, whether it is a PMA or carries an added
+        // stiffener, and the key of its resource.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<string> Header => Description;
+        [Newtonsoft.Json.JsonIgnore] public StiffenersModel DB => this;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Hw => DW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tw => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Bf => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tf => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Tb => B1F;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Rf => R1;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Rd => R2;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Phi => Theta;
+        [Newtonsoft.Json.JsonIgnore] public bool IsPMA => this is Csrs.DataModelEntities.Model.Resources.PMA;
+        [Newtonsoft.Json.JsonIgnore] public bool HaveAddStiffener { get; set; }
+        [Newtonsoft.Json.JsonIgnore] public int ResourceKey => Id;
+
+        // A multi-stiffener's design row as the grid's delete checks it: its top and bottom flanges and its spacing.
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopFlangeWidth => BF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopFlangeThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> BottomFlangeWidth => B1F;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomFlangeThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> StiffenerSpacing => S;
+
+        // A PMA's section (PmaPropertiesInActualShape): its profile, depth, the walls' thicknesses, corner radius, and
+        // whether it is turned.
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<Csrs.Common.CommonEntities.Enumeration.StiffenerProfileType> StifProfileType => ProfileType;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> Depth => H;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> LeftThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> RightThickness => TW;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopThickness => TF;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BottomThickness => TLB;
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CornerRadius => R1;
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<bool> IsStiffenerRotated => StiffenerWebDir;
+
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> EndRadius => R1;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> CutoutRadius => R2;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> TopCornerRadius => R3;
