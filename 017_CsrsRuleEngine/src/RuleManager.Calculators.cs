@@ -21,7 +21,8 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the strakes (plates) of a section (StrakeCalculator). Its EPP
-        /// calculator (EPPCalculator) builds; its corrugated bulkhead calculator (LongCorrBHDCalculator) does not, so neither does it.
+        /// calculator (EPPCalculator) and its corrugated bulkhead calculator (LongCorrBHDCalculator) build; it does not (its strake
+        /// result records and ShearRequirementCalculator are out).
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
