@@ -13,19 +13,6 @@ namespace Csrs.RuleEngine
 {
     public partial class InternalLoadsFormula_July2012
     {
-        // The formula shapes of the tables below, as InternalLoadsFormula_July2012.7.cs declares them.
-        private delegate DataAttribute<double> PlsDelegate(
-            ContentType contentType, double fcd, double density, double ztop, double z, double ppv, double hair,
-            double pdrop);
-
-        private delegate double ZstDelegate(
-            ContentType contentType, double ztop, double zbd, double hair, double ppv, double zh, int connectedCount);
-
-        private delegate double MDelegate(double mh, double mhd);
-
-        private delegate DataAttribute<double> RhoCDelegate(
-            double rhocu, double mh, double vfull, double mfull, double mhd);
-
         /// <summary>
         /// The key pairs the design load scenario with the exchange method. Scenarios 1 and 3 are
         /// registered only with BWEMethodType.None, and scenario 2 only with Sequential,

@@ -123,6 +123,9 @@ namespace Csrs.Common.Base
         public void Update(T value) { Value = value; }
         public void Add(T value) { Value = value; }
         public void SetValue(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
+        public void AddInputs(IDataAttribute input, string reference, string note) { AddInput(input, reference, note); }
+        // The recorded inputs (null while nothing is recorded), as the rule engine's tank pressures ask.
+        public List<IDataAttribute> IntermediateValues { get { return Formula?.Variables; } }
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
         public static DataAttribute<T> Create(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
@@ -131,5 +134,13 @@ namespace Csrs.Common.Base
     public partial class NDataAttribute<T>
     {
         public T? NullableEntityValue { get { return Nvalue; } set { Nvalue = value; } }
+    }
+
+    /// <summary>
+    /// Creates a data attribute holding a value, as the rule engine's cargo density formulas ask.
+    /// </summary>
+    public static class DataAttributeFactory
+    {
+        public static DataAttribute<T> Create<T>(T value) { return new DataAttribute<T>(value); }
     }
 }

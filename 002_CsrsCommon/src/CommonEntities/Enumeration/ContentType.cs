@@ -223,7 +223,11 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] Content,
         // A cargo of the suggested (default) kind, as the compartment information screen names it.
         [Localize("None")] SUG_CARGO,
+        // Vegetable oil, as the rule engine's tank pressure formulas name it.
+        [Localize("None")] VEG_OIL,
         // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
-        CARGO_OIL_TANK = Cargo, ID_TANK = None
+        CARGO_OIL_TANK = Cargo, ID_TANK = None,
+        // The rule engine's tank pressure formulas' names.
+        DRY_BULK = DryBulk, FUEL_OIL = FuelOil, CARGO_HOLD = Cargo_Hold
     }
 }
