@@ -165,6 +165,21 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TorusEllipsoidal,
         // The user-defined hull stiffener (the screen shows the hull stiffener panel for it).
         UserDefinedHull,
+        // A flat bar whose web is stiffened (the bitmap's flange thickness and gauge come from its length and position).
+        FlatBarWebStiffened,
+        // The user-defined profiles the stiffener screen describes (AddDescription): C, Z and J sections, the Z-shaped user profile.
+        Cee,
+        ZedC,
+        ZedCL,
+        JSection,
+        ZSection,
+        UserDefinedZ,
+        // The multi-stiffener design rows: a top flange only (type one), a top flange on a web (type two).
+        MultiStiffenerTypeOne,
+        MultiStiffenerTypeTwo,
+        // A PMA's rectangular hollow section and its slab (neither has a weight per length the screen shows).
+        RectHollowBHP,
+        Slab,
         // The bulb (HP) and the primed L/T profiles the stiffener calculator's flange-width report leaves out.
         HP_HULL,
         HP_WELBD,
@@ -186,6 +201,16 @@ namespace Csrs.Common.CommonEntities.Enumeration
         MultiSection = MSTF,
         CustomMultiSection = PMA,
         // No end profile (the stiffener screen's name).
-        Nul = None
+        Nul = None,
+        NoStiffener = None,
+        MS = MSTF,
+        MultiStiffener = MSTF,
+        Hat = ExtrudedHatSection,
+        CSection = Channel,
+        BulbFlat = HOLB,
+        BAR = FLAT,
+        LWTH = MSTF,
+        LongitudinalStiffener = MSTF,
+        PMAStiffener = PMA
     }
 }
