@@ -26,11 +26,6 @@ namespace Csrs.RuleEngine
         /// instance.
         /// </summary>
         private static ConcurrentDecisionTable<Tuple<EnumFillingLevel, EnumFillingLevel>, EnumLoadingCondition> sm_loadingConditionDecTable;
-        // The forms of the decision tables' entries: a pressure rule, the bulkhead position shifted
-        // by its corrugation, and the cargo type a hold's rule definition gives.
-        public delegate double IntPressureDelegate(InternalPressure intPressure, IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads);
-        public delegate double xDistanceBHD(double xBHD, double depthOfCorr);
-        public delegate CargoType cargoTypedelegate(CHRuleDefine chRuleDefine);
 
         #region Attribute
 
