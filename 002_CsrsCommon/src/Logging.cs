@@ -69,6 +69,8 @@ namespace Csrs.Common
             CsrsFrameworkHelper.Log(message, category, priority);
         }
 
+        public static void Log(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+
         public static void LogMessage(string message, EnumCategory category = EnumCategory.Info, EnumPriority priority = EnumPriority.Low)
         {
             CsrsFrameworkHelper.Log(message, category, priority);

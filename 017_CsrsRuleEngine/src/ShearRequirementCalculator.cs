@@ -5,10 +5,12 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
 using Csrs.Interfaces;
+using Csrs.Common.Base;
+using MemberType = Csrs.Common.CommonEntities.Enumeration.StrakeTypes;
 
 namespace Csrs.RuleEngine
 {
-    public class ShearRequirementCalculator : ADataModelRuleCalculator
+    public partial class ShearRequirementCalculator : ADataModelRuleCalculator
     {
         private Acceleration m_acceleration;
         private LoadCombinationFactor m_lcf;
