@@ -21,16 +21,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
     {
         internal sealed partial class EndXErrorMatcher
         {
-            /// <summary>
-            /// Returns true only when the error's key equals EndXKey followed by the status code of
-            /// the current value, so both parts must be built the same way for a match.
-            /// </summary>
-            internal bool MatchesEndXError(CsrsValidationError error)
-            {
-                // Equals is called on the key returned by GetKey, so a null key throws rather than
-                // returning false.
-                return Holders.SharedHolder43.GetKey(error).Equals(EndXKey + Holders.EnumValueConverter.ToStatusCode(Holders.SharedInstanceHolder116.GetValue(Holders.InstanceHolder0122.GetCurrent())).ToString());
-            }
         }
 
         /// <summary>
