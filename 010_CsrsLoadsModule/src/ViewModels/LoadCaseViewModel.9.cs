@@ -17,81 +17,34 @@ namespace Csrs.LoadsModule.ViewModels
         /// Holds the pattern a load-case filter compares against; Pattern must be set before
         /// MatchesPattern is called.
         /// </summary>
-        internal sealed class DraughtRuleContext
+        internal sealed partial class DraughtRuleContext
         {
             public LoadPattern Pattern;
-
-            internal bool MatchesPattern(LoadCase x)
-            {
-                // Both sides go through StringConverter, so the case and the pattern are compared
-                // in the same converted form.
-                return StringConverter.Invoke(StaticHolder10.Invoke(x)) == StringConverter.Invoke(LoadPatternNameReader.Invoke(Pattern));
-            }
         }
 
-        internal sealed class DraughtNoRuleContext
+        internal sealed partial class DraughtNoRuleContext
         {
             public LoadPattern Pattern;
-
-            internal bool MatchesPatternId(LoadCase x)
-            {
-                return StringConverter.Invoke(StaticHolder10.Invoke(x)) == StringConverter.Invoke(LoadPatternNameReader.Invoke(Pattern));
-            }
         }
 
         /// <summary>
         /// Carries the values written onto matching load cases; values must hold at least one
         /// element before either setter runs.
         /// </summary>
-        internal sealed class KrGmContext
+        internal sealed partial class KrGmContext
         {
             public LoadPattern Pattern;
             public List<float> values;
-
-            internal bool MatchesPatternCode(LoadCase x)
-            {
-                return StringConverter.Invoke(StaticHolder10.Invoke(x)) == StringConverter.Invoke(LoadPatternNameReader.Invoke(Pattern));
-            }
-
-            internal void SetFirstValueFromCase(LoadCase lc)
-            {
-                // Reading values[0] throws when the list is empty.
-                FloatAttributeWriter.Invoke(CommentKey.Invoke(lc), values[0]);
-            }
-
-            internal void SetSecondValueFromCase(LoadCase lc)
-            {
-                FloatAttributeWriter.Invoke(LoadCaseGmSource.Invoke(lc), values[0]);
-            }
         }
 
-        internal sealed class PatternFilterScope
+        internal sealed partial class PatternFilterScope
         {
             public LoadPattern loadPattern;
-
-            internal bool MatchesLoadPattern(LoadCase lc)
-            {
-                // Equals is called on the converted case value, so that value must not be null.
-                return StringConverter.Invoke(StaticHolder10.Invoke(lc)).Equals(StringConverter.Invoke(LoadPatternNameReader.Invoke(loadPattern)));
-            }
-
-            internal bool MatchesGuiPatternName(GUILoadCase lc)
-            {
-                // A GUILoadCase with a null pattern_name throws here instead of returning false.
-                return lc.pattern_name.Equals(StringConverter.Invoke(LoadPatternNameReader.Invoke(loadPattern)));
-            }
         }
 
-        internal sealed class LoadCaseOrderComparer
+        internal sealed partial class LoadCaseOrderComparer
         {
             public LoadCase loadCase;
-
-            internal bool IsBefore(LoadCase lc)
-            {
-                // The comparison is strict, so a case at the same position as loadCase counts as
-                // not before it.
-                return SelfInstanceHolder073.Invoke(InstanceHolder111.Invoke(lc)) < SelfInstanceHolder073.Invoke(InstanceHolder111.Invoke(loadCase));
-            }
         }
 
         #endregion

@@ -14,9 +14,6 @@ namespace Csrs.LoadsModule.ViewModels
     /// </summary>
     public partial class LoadCaseViewModel : ILoadViewModel
     {
-        /// <summary>The handler kept per property name in m_PropertyChangedDecisions.</summary>
-        private delegate void PropChngDelagte();
-
         private List<LoadPattern> m_savedLoadPatterns = new List<LoadPattern>();
 
         /// <summary>Shown in the workspace.</summary>
