@@ -6,9 +6,6 @@ using Csrs.DataModelEntities.Model;
 
 namespace Csrs.LoadsModule.ViewModels
 {
-    /// <summary>
-    /// Load Case ViewModel.
-    /// </summary>
     public partial class LoadCaseViewModel : BaseViewModel
     {
         internal sealed partial class DraughtRuleContext
