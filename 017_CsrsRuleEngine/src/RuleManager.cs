@@ -73,6 +73,8 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<HullGirderUltimateStrength>(EnumRuleVersions.BV_2017_01.ToString());
 
             ContainerConfiguration.Container.RegisterType<PrincipalParticular>(EnumRuleVersions.BV_Common.ToString());
+            // The structure a strake calculator (ShearRequirementCalculator) resolves and fills: a strake member.
+            ContainerConfiguration.Container.RegisterType<IStructureType, StrakeMemberTypeModel>();
 
             // Under BV_2017_01 the base types map to their April2013 subclasses. Resolving a base
             // type with that version name returns the subclass.

@@ -217,8 +217,9 @@ namespace Csrs.RuleEngine
 
         extension(StrakeIntermediate intermediate)
         {
-            internal NDataAttribute<double> TShear => intermediate.T_ShrN50;
-            internal NDataAttribute<double> WS => intermediate.T_Shear;
+            internal NDataAttribute<double> TShear => intermediate.T_Shear;
+            // The slamming shear requirement (T_ShrN50 is labelled so).
+            internal NDataAttribute<double> WS => intermediate.T_ShrN50;
             internal List<IntermediateLocalScantling> BinaryResults => CompartmentEppModelNames.Held(intermediate, "BinaryResults", () => new List<IntermediateLocalScantling>());
         }
     }

@@ -81,6 +81,7 @@ namespace Csrs.DataModel.Entities
             // Effective gross and net thicknesses are registered without a label or unit.
             m_effectiveGrossT = RegisterNewNullProperty<double>("EffectiveGrossT", ValidateData);
             m_effectiveNetT = RegisterNewNullProperty<double>("EffectiveNetT", ValidateData);
+            m_tshr_n50 = RegisterNewNullProperty<double>("T_shrn50", ValidateData, "Required net thickness due to shear requirement, t-shear", "mm");
 
             // Intermediate results and sectional properties stay null until a calculation assigns
             // them.
