@@ -66,6 +66,10 @@ namespace Csrs.RuleEngine
     internal static class ErrorLogger
     {
         public static void SaveLog(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        // StrakeCalculator's forms: a trace line, a failure with its exception, a failed strake for the error list.
+        public static void Log(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Other, EnumPriority.Normal);
+        public static void Log(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static void Log(CalculationFailedErrorItem error) => Csrs.Common.Validation.ValidationManager.AddError(error);
     }
 
     internal static class SCNTLogger_API

@@ -20,13 +20,13 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The local scantling of the strakes (plates) of a section (StrakeCalculator). Its EPP
-        /// calculator (EPPCalculator) and its corrugated bulkhead calculator (LongCorrBHDCalculator) build; it does not (its strake
-        /// result records and ShearRequirementCalculator are out).
+        /// The local scantling of the strakes (plates) of a section (StrakeCalculator; it hands the EPPs to EPPCalculator,
+        /// corrugated bulkhead members to LongCorrBHDCalculator; side shell / bilge strakes get no shear requirement
+        /// while ShearRequirementCalculator is out).
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
-            throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
+            return new StrakeCalculator(section);
         }
 
         /// <summary>

@@ -12,9 +12,8 @@ namespace Csrs.RuleEngine
     /// </summary>
     internal static class SectionCalculatorForms
     {
-        /// <summary>The strake (plate) local scantling calculator of the section (StrakeCalculator, not built).</summary>
-        public static ADataModelRuleCalculator RcCalc(this SectionModel section) =>
-            throw new NotSupportedException("The plate local scantling calculator (StrakeCalculator) is not built.");
+        /// <summary>The strake (plate) local scantling calculator of the section.</summary>
+        public static ADataModelRuleCalculator RcCalc(this SectionModel section) => new StrakeCalculator(section);
 
         /// <summary>The stiffener local scantling calculator of the section.</summary>
         public static ADataModelRuleCalculator BfCalc(this SectionModel section) => StiffenerCalculator.ForSection(section);

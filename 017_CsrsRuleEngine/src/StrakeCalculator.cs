@@ -54,7 +54,7 @@ namespace Csrs.RuleEngine
             if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Calculation || (strake.MeasuredThickness != null && strake.MeasuredThickness.Value == 0))
                 return;
 
-            if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LongCorrBHD)
+            if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedBulkhead)
             {
                 // Only a count of exactly one builds the calculator. Zero or several member types
                 // fall through to the throw below.
@@ -89,7 +89,7 @@ namespace Csrs.RuleEngine
                     LSStrake.StrakeRecords.HasRecords = true;
                     LSStrake.StrakeRecords.reguiredStandard = strake.Rules;
 
-                    LSStrake.StrakeRecords.materialFactr = Common.Composite.DefaultMaterialFactor;
+                    LSStrake.StrakeRecords.materialFactr = Common.Base.Composite.DefaultMaterialFactor;
 
                     List<int> _stiffenerId = m_dataQueryAPI.GetStiffenerIDs(m_sectionModel.Id, strake.Id);
 
