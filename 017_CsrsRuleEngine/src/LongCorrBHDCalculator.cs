@@ -38,7 +38,7 @@ namespace Csrs.RuleEngine
             m_materialGradeProcedure = CsrsFrameworkHelper.CsrsUnityContainer.Resolve<MaterialGradeProcedure>(ProjectContext.Current.ContainerName);
             m_plateLS = CsrsFrameworkHelper.CsrsUnityContainer.Resolve<PlateLocalScantling>(ProjectContext.Current.ContainerName);
             m_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            m_localscantlingResultsModel = new LocalScantlingResultsModel();
+            m_localscantlingResultsModel = LocalScantlingResultsModel.Instance;
             m_nonrulrmanager = new NonRuleManager();
         }
 

@@ -191,8 +191,8 @@ namespace Csrs.RuleEngine
             internal List<StiffenerProperty> StiffenerProperties => section.StiffenersList ?? new List<StiffenerProperty>();
             internal CompartmentLookup CompartmentInformation => new CompartmentLookup();
             internal SectionModel Location => section;
-            /// <summary>The regions of the ship the section lies in.</summary>
-            internal List<EnumCompartmentRegion> LodCategory => section.CurrentSectionRegionList ?? new List<EnumCompartmentRegion> { section.GetFinalCompartmentRegionForSection() };
+            /// <summary>The regions of the ship the section lies in (none set: the section's final region).</summary>
+            internal List<EnumCompartmentRegion> LodCategory => section.CurrentSectionRegionList is { Count: > 0 } regions ? regions : new List<EnumCompartmentRegion> { section.GetFinalCompartmentRegionForSection() };
         }
 
         extension(StiffenerProperty stiffener)

@@ -37,7 +37,7 @@ namespace Csrs.RuleEngine
             this.m_materialGradeProcedure = new UnityContainerProvider().UnityContainer.Resolve<MaterialGradeProcedure>(CsrsFrameworkHelper.GetCsrsProjectContainerKey(new UnityContainerProvider()));
             this.m_plateLS = new UnityContainerProvider().UnityContainer.Resolve<PlateLocalScantling>(CsrsFrameworkHelper.GetCsrsProjectContainerKey(new UnityContainerProvider()));
             this.m_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            this.m_localscantlingResultsModel = new LocalScantlingResultsModel();
+            this.m_localscantlingResultsModel = LocalScantlingResultsModel.Instance;
         }
 
         /// <summary>

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Validation;
+using Csrs.DataModel.Entities;
+using Csrs.RuleEngine;
+using Unity;
+using Xunit;
+
+namespace Csrs.Tests
+{
+    /// <summary>
+    /// 017 StrakeCalculator: a strake's plate local scantling as the rule manager hands it out
+    /// (IRuleAssesmentManager.Process(strake, section)).
+    /// </summary>
+    [Collection("Common")]
+    public class StrakeCalculatorTests
+    {
+        private static (SectionModel section, StrakeModel strake, LSStrake result) SectionWithOneStrake(StrakeTypes type, int sectionId)
+        {
+            var root = RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            var section = new SectionModel();
+            section.SectionID.Value = sectionId;
+            section.X.Value = 100;
+            section.StiffenersList = new List<StiffenerProperty>();
+            var strake = new StrakeModel();
+            strake.MemberType.Value = type;
+            strake.StrakeID.Value = 1;
+            strake.StrakeName.Value = "D1";
+            strake.StartY.Value = 16000;
+            strake.EndY.Value = 16000;
+            strake.StartZ.Value = 2000;
+            strake.EndZ.Value = 18000;
+            strake.Thickness.Value = 14;
+            // Ordinary strength steel (AA): material grade A.
+            strake.Material.Value = "AA";
+            strake.EppList = new List<EPPModel>();
+            section.StrakeList = new List<StrakeModel> { strake };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<SectionModel> { section };
+            var result = new LSStrake();
+            result.StrakeID.Value = 1;
+            result.CorrosionAddition.Value = 1.5;
+            LocalScantlingResultsModel.Instance.LSStrakes = new List<LSStrake> { result };
+            return (section, strake, result);
+        }
+
+        [Fact]
+        public void ASideShellStrakeThroughTheRuleManagerGetsItsMinimumThicknessFromTheSharedResults()
+        {
+            var (section, strake, result) = SectionWithOneStrake(StrakeTypes.SideShell, 11);
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            // The strake's result is the one the corrosion addition put in the shared results
+            // (LocalScantlingResultsModel.Instance). Its minimum net thickness is the side shell's
+            // 4.5 + 0.02 L2 = 8.5 mm at L = 200 m. The governing net thickness is raised to it only
+            // through the strake's intermediate records (none here) and the EPPs set it (none here),
+            // so the required gross thickness is the net 0 plus the 1.5 mm corrosion addition.
+            // The side shell's shear requirement is not assessed (ShearRequirementCalculator is out).
+            Assert.Equal(8.5, result.MinThickness.Value, 9);
+            Assert.Equal(0.0, result.TnetReq.Value, 9);
+            Assert.Equal(1.5, result.TgrsReq.Value, 9);
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+        }
+
+        [Fact]
+        public void AStrakeWithoutAResultIsReportedAsFailed()
+        {
+            var (section, strake, _) = SectionWithOneStrake(StrakeTypes.Deck, 12);
+            LocalScantlingResultsModel.Instance.LSStrakes = new List<LSStrake>();
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            Assert.Contains(ValidationManager.ErrorList, e => e.ErrorMessage == "Strake 1 D1 assessment calculation failed.");
+        }
+    }
+}
