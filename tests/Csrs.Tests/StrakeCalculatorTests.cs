@@ -78,5 +78,40 @@ namespace Csrs.Tests
 
             Assert.Contains(ValidationManager.ErrorList, e => e.ErrorMessage == "Strake 1 D1 assessment calculation failed.");
         }
+
+        [Fact]
+        public void ACorrugatedBulkheadStrakeHandsItsMemberToTheCorrugatedBulkheadCalculator()
+        {
+            var (section, strake, result) = SectionWithOneStrake(StrakeTypes.LongitudinalCorrugatedBulkhead, 13);
+            var member = new StrakeMemberTypeModel();
+            member.ParentStrakeID.Value = 1;
+            member.WebThickness.Value = 15;
+            member.Thickness.Value = 14;
+            strake.LongCorrBulkHeadModel = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StrakeMemberTypeModel> { member };
+            LocalScantlingResultsModel.Instance.LSLongCorrBHDs = new List<LSLongCorrBHD>();
+            // The cargo hold the section lies in (none found: hold 0), without transverse bulkheads.
+            var root = Csrs.Tests.Common.CommonSetup.Container().Resolve<Root>("Root");
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> { new CargoHold() } };
+            root.BulkheadInformationModel.BHDInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<BulkheadInformation>();
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            Assert.False(result.IsAssessmentFailed.Value);
+            var lcb = Assert.Single(LocalScantlingResultsModel.Instance.LSLongCorrBHDs);
+            // The route RuleManager -> StrakeCalculator -> LongCorrBHDCalculator -> LocalScantlingLCBCalculator
+            // runs and stores the bulkhead's result: the strake's 1.5 mm corrosion addition, the
+            // offered gross thickness 14 mm (net 12.5 mm). Its required web/flange thicknesses
+            // rest on LocalScantlingLCBCalculator.Calculate (not built), so only the gross = net +
+            // corrosion addition relation is checked here.
+            Assert.Equal(1, lcb.StrakeID.Value);
+            Assert.Equal(1.5, lcb.CorrosionAddition.Value, 9);
+            Assert.Equal(14.0, lcb.TwgrsOff.Value, 9);
+            Assert.Equal(12.5, lcb.TwnetOff.Value, 9);
+            Assert.Equal(lcb.TwnetReq.Value + 1.5, lcb.TwgrsReq.Value, 9);
+            Assert.Equal(lcb.TfnetReq.Value + 1.5, lcb.TfgrsReq.Value, 9);
+        }
     }
 }
