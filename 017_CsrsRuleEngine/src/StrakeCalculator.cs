@@ -37,7 +37,7 @@ namespace Csrs.RuleEngine
             this.m_materialGradeProcedure = new UnityContainerProvider().UnityContainer.Resolve<MaterialGradeProcedure>(CsrsFrameworkHelper.GetCsrsProjectContainerKey(new UnityContainerProvider()));
             this.m_plateLS = new UnityContainerProvider().UnityContainer.Resolve<PlateLocalScantling>(CsrsFrameworkHelper.GetCsrsProjectContainerKey(new UnityContainerProvider()));
             this.m_dataQueryAPI = CsrsFrameworkHelper.ResolveContainerObject<ModelManager>("ModelManager");
-            this.m_localscantlingResultsModel = new LocalScantlingResultsModel();
+            this.m_localscantlingResultsModel = LocalScantlingResultsModel.Instance;
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Csrs.RuleEngine
             if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Calculation || (strake.MeasuredThickness != null && strake.MeasuredThickness.Value == 0))
                 return;
 
-            if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LongCorrBHD)
+            if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LongitudinalCorrugatedBulkhead)
             {
                 // Only a count of exactly one builds the calculator. Zero or several member types
                 // fall through to the throw below.
@@ -89,7 +89,7 @@ namespace Csrs.RuleEngine
                     LSStrake.StrakeRecords.HasRecords = true;
                     LSStrake.StrakeRecords.reguiredStandard = strake.Rules;
 
-                    LSStrake.StrakeRecords.materialFactr = Common.Composite.DefaultMaterialFactor;
+                    LSStrake.StrakeRecords.materialFactr = Common.Base.Composite.DefaultMaterialFactor;
 
                     List<int> _stiffenerId = m_dataQueryAPI.GetStiffenerIDs(m_sectionModel.Id, strake.Id);
 
