@@ -145,7 +145,9 @@ namespace Csrs.RuleEngine
 
         extension(LocalScantling localScantling)
         {
-            internal void SetAttributeValue(IStructureType type) => localScantling.Calculate(type);
+            // The scantling's load set steps (CalculateAttributeValue) take the structure; here it is only recorded
+            // (PlateLocalScantling.Calculate(type) is the panel's own step and takes an EPP).
+            internal void SetAttributeValue(IStructureType type) => CompartmentEppModelNames.Hold(localScantling, "Structure", type);
         }
 
         extension(LoadCombinationFactor lcf)
