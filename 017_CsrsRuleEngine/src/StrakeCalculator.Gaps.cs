@@ -38,8 +38,7 @@ namespace Csrs.RuleEngine
     /// <summary>The shear thickness calculator of a side shell or bilge strake.</summary>
     internal static class RequirementShearFactory
     {
-        /// <summary>None yet: ShearRequirementCalculator is not built, so the strake gets no shear thickness requirement.</summary>
-        public static ADataModelRuleCalculator GetShearRequirementCalculator(int sectionId, LSStrake lsStrake) => null;
+        public static ADataModelRuleCalculator GetShearRequirementCalculator(int sectionId, LSStrake lsStrake) => new ShearRequirementCalculator(sectionId, lsStrake);
     }
 
     /// <summary>A strake assessment that failed, shown in the program's error list (a validation error of the section's rule task).</summary>

@@ -59,7 +59,6 @@ namespace Csrs.Tests
             // 4.5 + 0.02 L2 = 8.5 mm at L = 200 m. The governing net thickness is raised to it only
             // through the strake's intermediate records (none here) and the EPPs set it (none here),
             // so the required gross thickness is the net 0 plus the 1.5 mm corrosion addition.
-            // The side shell's shear requirement is not assessed (ShearRequirementCalculator is out).
             Assert.Equal(8.5, result.MinThickness.Value, 9);
             Assert.Equal(0.0, result.TnetReq.Value, 9);
             Assert.Equal(1.5, result.TgrsReq.Value, 9);
