@@ -11,8 +11,7 @@ namespace Csrs.RuleEngine
     {
         /// <summary>
         /// The local scantling of whole sections: their strakes and stiffeners (SectionCalculator).
-        /// SectionCalculator hands on to the strake and stiffener calculators; the strake calculator is
-        /// not built: each section's strake calculation logs that it failed.
+        /// SectionCalculator hands on to the strake and stiffener calculators (StrakeCalculator, StiffenerCalculator).
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator()
         {
