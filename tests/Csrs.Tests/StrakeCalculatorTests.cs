@@ -113,5 +113,41 @@ namespace Csrs.Tests
             Assert.Equal(lcb.TwnetReq.Value + 1.5, lcb.TwgrsReq.Value, 9);
             Assert.Equal(lcb.TfnetReq.Value + 1.5, lcb.TfgrsReq.Value, 9);
         }
+
+        [Fact]
+        public void AKeelStrakeThroughTheRuleManagerGetsItsSpecialRequirement()
+        {
+            var (section, keel, keelResult) = SectionWithOneStrake(StrakeTypes.Keel, 14);
+            keel.StartY.Value = 0;
+            keel.EndY.Value = 1000;
+            keel.StartZ.Value = 0;
+            keel.EndZ.Value = 0;
+            var bottom = new StrakeModel();
+            bottom.MemberType.Value = StrakeTypes.Bottom;
+            bottom.StrakeID.Value = 2;
+            bottom.StartY.Value = 1000;
+            bottom.EndY.Value = 8000;
+            section.StrakeList.Add(bottom);
+            var panel = new StrakeIntermediate();
+            panel.Treq.Value = 12;
+            keelResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StrakeIntermediate> { panel };
+            var bottomResult = new LSStrake();
+            bottomResult.StrakeID.Value = 2;
+            bottomResult.TnetOff.Value = 14;
+            LocalScantlingResultsModel.Instance.LSStrakes.Add(bottomResult);
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(keel, section);
+
+            // The strake calculator hands the keel to the special requirements
+            // (RequirementSpecialFactory: SpecialRequirementsCalculator): its net thickness is the
+            // larger offered net thickness of the bottom strake beside it (14 mm > its panel's 12),
+            // its gross adds its 1.5 mm corrosion addition.
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            Assert.False(keelResult.IsAssessmentFailed.Value);
+            Assert.Equal(14, keelResult.TnetReq.Value, 9);
+            Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
+        }
     }
 }
