@@ -64,7 +64,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>A bulk carrier's inner-bottom plate (see InnerBottomPlate) and ballast tank 21.</summary>
-        private static (Root, SectionModel, EPPModel, PlateLocalScantling, CompartmentInformation) BallastTankPlate()
+        internal static (Root, SectionModel, EPPModel, PlateLocalScantling, CompartmentInformation) BallastTankPlate()
         {
             var root = RuleManagerTests.NewProject();
             root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;

@@ -149,5 +149,36 @@ namespace Csrs.Tests
             Assert.Equal(14, keelResult.TnetReq.Value, 9);
             Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
         }
+
+        [Fact]
+        public void AStrakeThroughTheRuleManagerHandsItsEppsToTheEppCalculator()
+        {
+            // EppCalculatorTests' inner-bottom plate of ballast tank 21, on a side shell strake (no special requirement).
+            var (root, section, epp, _, tank) = EppCalculatorTests.BallastTankPlate();
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
+            epp.AttachedComparetments = new[] { 21 };
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 4;
+            strake.StrakeName.Value = "S4";
+            strake.MemberType.Value = StrakeTypes.SideShell;
+            strake.Thickness.Value = 11;
+            strake.Material.Value = "AA";
+            strake.EppList = new List<EPPModel> { epp };
+            section.StrakeList.Add(strake);
+            var result = new LSStrake();
+            result.StrakeID.Value = 4;
+            result.TnetOff.Value = 9;
+            LocalScantlingResultsModel.Instance.LSStrakes = new List<LSStrake> { result };
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            // The EPP calculator records the panel on the strake's result.
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            var panel = Assert.Single(result.StrakeIM);
+            Assert.False(panel.IsAssessmentFailed.Value);
+            Assert.Equal(epp.EPPId.Value, panel.EppID.Value);
+        }
     }
 }
