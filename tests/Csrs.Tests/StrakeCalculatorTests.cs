@@ -112,5 +112,72 @@ namespace Csrs.Tests
             Assert.Equal(lcb.TwnetReq.Value + 1.5, lcb.TwgrsReq.Value, 9);
             Assert.Equal(lcb.TfnetReq.Value + 1.5, lcb.TfgrsReq.Value, 9);
         }
+
+        [Fact]
+        public void AKeelStrakeThroughTheRuleManagerGetsItsSpecialRequirement()
+        {
+            var (section, keel, keelResult) = SectionWithOneStrake(StrakeTypes.Keel, 14);
+            keel.StartY.Value = 0;
+            keel.EndY.Value = 1000;
+            keel.StartZ.Value = 0;
+            keel.EndZ.Value = 0;
+            var bottom = new StrakeModel();
+            bottom.MemberType.Value = StrakeTypes.Bottom;
+            bottom.StrakeID.Value = 2;
+            bottom.StartY.Value = 1000;
+            bottom.EndY.Value = 8000;
+            section.StrakeList.Add(bottom);
+            var panel = new StrakeIntermediate();
+            panel.Treq.Value = 12;
+            keelResult.StrakeIM = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StrakeIntermediate> { panel };
+            var bottomResult = new LSStrake();
+            bottomResult.StrakeID.Value = 2;
+            bottomResult.TnetOff.Value = 14;
+            LocalScantlingResultsModel.Instance.LSStrakes.Add(bottomResult);
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(keel, section);
+
+            // The strake calculator hands the keel to the special requirements
+            // (RequirementSpecialFactory: SpecialRequirementsCalculator): its net thickness is the
+            // larger offered net thickness of the bottom strake beside it (14 mm > its panel's 12),
+            // its gross adds its 1.5 mm corrosion addition.
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            Assert.False(keelResult.IsAssessmentFailed.Value);
+            Assert.Equal(14, keelResult.TnetReq.Value, 9);
+            Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
+        }
+
+        [Fact]
+        public void AStrakeThroughTheRuleManagerHandsItsEppsToTheEppCalculator()
+        {
+            // EppCalculatorTests' inner-bottom plate of ballast tank 21, on a side shell strake (no special requirement).
+            var (root, section, epp, _, tank) = EppCalculatorTests.BallastTankPlate();
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
+            epp.AttachedComparetments = new[] { 21 };
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 4;
+            strake.StrakeName.Value = "S4";
+            strake.MemberType.Value = StrakeTypes.SideShell;
+            strake.Thickness.Value = 11;
+            strake.Material.Value = "AA";
+            strake.EppList = new List<EPPModel> { epp };
+            section.StrakeList.Add(strake);
+            var result = new LSStrake();
+            result.StrakeID.Value = 4;
+            result.TnetOff.Value = 9;
+            LocalScantlingResultsModel.Instance.LSStrakes = new List<LSStrake> { result };
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            // The EPP calculator records the panel on the strake's result.
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            var panel = Assert.Single(result.StrakeIM);
+            Assert.False(panel.IsAssessmentFailed.Value);
+            Assert.Equal(epp.EPPId.Value, panel.EppID.Value);
+        }
     }
 }
