@@ -20,8 +20,8 @@ namespace Csrs.RuleEngine
 
         /// <summary>
         /// The local scantling of the strakes (plates) of a section (StrakeCalculator; it hands the EPPs to EPPCalculator,
-        /// corrugated bulkhead members to LongCorrBHDCalculator; side shell / bilge strakes get no shear requirement
-        /// while ShearRequirementCalculator is out).
+        /// corrugated bulkhead members to LongCorrBHDCalculator, special and shear requirements to SpecialRequirementsCalculator
+        /// and ShearRequirementCalculator).
         /// </summary>
         private ADataModelRuleCalculator GetDataModelRuleCalculator(SectionModel section)
         {
