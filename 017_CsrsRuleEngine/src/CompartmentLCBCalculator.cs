@@ -9,7 +9,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.RuleEngine
 {
-    public class CompartmentLCBCalculator : ADataModelRuleCalculator
+    public partial class CompartmentLCBCalculator : ADataModelRuleCalculator
     {
         /// <summary>
         ///Private variable Member for the Pressure Model
@@ -223,7 +223,7 @@ namespace Csrs.RuleEngine
                     // The display text is rebuilt on every call. If an earlier run left
                     // intermediates in place, they are cleared first so entries are not added
                     // twice. Both branches add the same five items.
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         if (plateScantling.WebLSDisplayText.Intermediates == null)
                         {
@@ -269,7 +269,7 @@ namespace Csrs.RuleEngine
                     // The Alpha_p breakdown is added to the web thickness on every call and is not
                     // cleared first. Calling this again on the same intermediate object adds the
                     // entries again.
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         Csrs.Common.Base.DataAttribute<double> webLCBPlate_Alpha_p = CGD.CreateDummyCoefficient(plateScantling.CorrugationDetail.Alpha_p.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-");
                         webLCBPlate_Alpha_p.AddIntermediate(m_lcbInterm.Web.Breadth, "1-10-4/Symbols");
@@ -305,7 +305,7 @@ namespace Csrs.RuleEngine
 
                     // Flange 1 reuses the web's display text. After each SetCorrugationLength,
                     // Alpha_p is read fresh, so it reflects flange 1's breadth.
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         Csrs.Common.Base.DataAttribute<double> webLCBPlate_Alpha_p = CGD.CreateDummyCoefficient(plateScantling.CorrugationDetail.Alpha_p.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-");
                         webLCBPlate_Alpha_p.AddIntermediate(m_lcbInterm.Flange1.Breadth, "1-10-4/Symbols");
@@ -338,7 +338,7 @@ namespace Csrs.RuleEngine
                          out DFactor,
                          out InternalSP);
 
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         Csrs.Common.Base.DataAttribute<double> webLCBPlate_Alpha_p = CGD.CreateDummyCoefficient(plateScantling.CorrugationDetail.Alpha_p.Value, "Correction factor for the panel aspect ratio, Alpha_p", "-");
                         webLCBPlate_Alpha_p.AddIntermediate(m_lcbInterm.Flange2.Breadth, "1-10-4/Symbols");
@@ -364,7 +364,7 @@ namespace Csrs.RuleEngine
                         iComp.ContentType = oilTank.ContentType;
                         iComp.NoSwashBhdOrSignleAlignedSwashBhd = oilTank.NoSwashBhdOrSignleAlignedSwashBhd;
                         iComp.NoOfLongWashBhd = oilTank.NoOfLongWashBhd;
-                        iComp.FillingLevel = oilTank.FillingLevel;
+                        iComp.FillingLevel.Value = oilTank.FillingLevel;
                         iComp.MaxBreadth = oilTank.MaxBreadth;
                         iComp.SloshingPressureLng.Value = sloshingPressureLng;
                         iComp.SloshingPressureT.Value = sloshingPressureT;
@@ -372,13 +372,13 @@ namespace Csrs.RuleEngine
                         iComp.SloshingCoefficient.Value = sloshingCoefficient;
                         m_interCompartment.Add(iComp);
 
-                        if (Csrs.Common.Composite.IntermediateCalc)
+                        if (Csrs.Common.Base.Composite.IntermediateCalc)
                         {
                             // This must run after iComp is added to m_interCompartment, because
                             // the design head intermediates it fills in are read back in the loop
                             // below.
                             CGD.UpdatePressureHeadFinalForIntermediate(this, compartment);
-                            foreach (Csrs.Common.Composite compInfo in iComp.InternalPressureDesignHead.Intermediates)
+                            foreach (Csrs.Interfaces.IDataAttribute compInfo in iComp.InternalPressureDesignHead.Intermediates)
                             {
                                 m_lcbInterm.Thickness.AddIntermediate(compInfo, "1-4-7/Symbols");
                             }
@@ -515,7 +515,7 @@ namespace Csrs.RuleEngine
 
                         if (openingRtio.PresNet.Intermediates == null)
                         {
-                            openingRtio.PresNet.AddIntermediate(compInfo.FillingLevel, @"1-4-6/6.3.2");
+                            openingRtio.PresNet.AddIntermediate(CGD.CreateDummyCoefficient(compInfo.FillingLevel, "Filling level, hfill", "m"), @"1-4-6/6.3.2");
                             openingRtio.PresNet.AddIntermediate(openingRtio.Coefficient2, @"1-4-6/6.3.2");
                             openingRtio.PresNet.AddIntermediate(openingRtio.Coefficient3, @"1-4-6/6.3.2");
                             openingRtio.PresNet.AddIntermediate(openingRtio.FillingLevel3, @"1-4-6/6.3.2");
@@ -524,7 +524,7 @@ namespace Csrs.RuleEngine
 
                         if (openingRtio.FillingLevel3.Intermediates == null)
                         {
-                            openingRtio.FillingLevel3.AddIntermediate(compInfo.FillingLevel, @"1-4-6/6.3.2");
+                            openingRtio.FillingLevel3.AddIntermediate(CGD.CreateDummyCoefficient(compInfo.FillingLevel, "Filling level, hfill", "m"), @"1-4-6/6.3.2");
                             openingRtio.FillingLevel3.AddIntermediate(compInfo.MaxBreadth, @"1-4-6/6.3.2");
                         }
 
