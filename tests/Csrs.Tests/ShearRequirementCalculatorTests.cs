@@ -3,7 +3,6 @@ using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.Common.StructuralObjects;
 using Csrs.DataModel.Entities;
 using Csrs.RuleEngine;
-using Unity;
 using Xunit;
 
 namespace Csrs.Tests
@@ -12,42 +11,6 @@ namespace Csrs.Tests
     [Collection("Common")]
     public class ShearRequirementCalculatorTests
     {
-        [Fact]
-        public void ShearRequirement_TheRuleManagerAssessesASideShellStrakesShearThickness()
-        {
-            var root = RuleManagerTests.NewProject();
-            RuleManagerTests.RuleManagerOfTheModule();
-            var section = new SectionModel();
-            section.SectionID.Value = 13;
-            section.X.Value = 100;
-            section.StiffenersList = new List<StiffenerProperty>();
-            var strake = new StrakeModel();
-            strake.MemberType.Value = StrakeTypes.SideShell;
-            strake.StrakeID.Value = 1;
-            strake.StrakeName.Value = "S1";
-            strake.StartY.Value = 16000;
-            strake.EndY.Value = 16000;
-            strake.StartZ.Value = 2000;
-            strake.EndZ.Value = 18000;
-            strake.Thickness.Value = 14;
-            strake.Material.Value = "AA";
-            strake.EppList = new List<EPPModel>();
-            section.StrakeList = new List<StrakeModel> { strake };
-            root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
-            var result = new LSStrake();
-            result.StrakeID.Value = 1;
-            result.CorrosionAddition.Value = 1.5;
-            LocalScantlingResultsModel.Instance.LSStrakes = new List<LSStrake> { result };
-            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
-
-            manager.Process(strake, section);
-
-            // StrakeCalculator hands a side shell strake to the shear requirement (RequirementShearFactory): it starts the
-            // strake's t-shear from 0 (unset before) and, bounding no compartment, keeps it there without failing.
-            Assert.Equal(0.0, result.T_shrn50.NullableEntityValue);
-            Assert.False(result.IsAssessmentFailed.Value);
-        }
-
         [Fact]
         public void ShearRequirement_AGirderStrakeOfABallastTankIsAssessedWithoutFailing()
         {

@@ -63,6 +63,10 @@ namespace Csrs.Tests
             Assert.Equal(0.0, result.TnetReq.Value, 9);
             Assert.Equal(1.5, result.TgrsReq.Value, 9);
             Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            // The side shell also goes to the shear requirement (RequirementShearFactory): it starts the strake's
+            // t-shear from 0 (unset before) and, bounding no compartment, keeps it there without failing.
+            Assert.Equal(0.0, result.T_shrn50.NullableEntityValue);
+            Assert.False(result.IsAssessmentFailed.Value);
         }
 
         [Fact]
