@@ -26,6 +26,7 @@ namespace Csrs.Common
         }
 
         public static void Debug(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
+        public static void WriteLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
 
         public void WritetoFile(string message)
         {

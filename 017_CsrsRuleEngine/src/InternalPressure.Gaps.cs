@@ -1,9 +1,13 @@
+using System.Linq;
+using Csrs.Common.Base;
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.DataModel.Entities;
+using Csrs.NonRuleCalculationsModule;
 
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The helpers that the pieces of InternalPressure left after their holder splits (.4) call,
+    /// The helpers that the pieces of InternalPressure left after their holder splits (.4, .9) call,
     /// handing on to the formulas that hold those steps under their own names.
     /// </summary>
     public partial class InternalPressure
@@ -20,6 +24,68 @@ namespace Csrs.RuleEngine
             /// <summary>The density of a hold's content, not less than the rule's minimum (1-4-6/Symbols).</summary>
             public static double CalculateDensity(AssessmentType assessment, ContentType content, double density) =>
                 InternalLoadsFormula_July2012.ValidateDensity(assessment, content, density);
+        }
+
+        /// <summary>The hold lookups of InternalPressure.9: sections by id, and the bounds of the hold the active section lies in.</summary>
+        internal static class InternalPressureHelper
+        {
+            internal static SectionModel GetSectionFromKey(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
+
+            internal static HoldBoundary CurrentHoldBoundary => new HoldBoundary(HoldOf(LongModelinglModel.Instance.ActiveSectionModel));
+
+            /// <summary>The cargo hold of the bulkhead frame table a section lies in (as FrameSpaceCalculationInfo.GetHoldorCHBCRuleDefModel picks it).</summary>
+            internal static CargoHold HoldOf(SectionModel section) => BulkheadFrameTableModel.Instance.BHDInfo.CHCollection.FirstOrDefault(o =>
+                o.StartFrameNumber.Value <= section.FrameNo.Value && o.EndFrameNumber.Value > section.FrameNo.Value);
+        }
+
+        /// <summary>The x (from the aft end) of a hold's aft and forward bulkheads (its start and end frames) and of its middle.</summary>
+        internal sealed class HoldBoundary
+        {
+            internal HoldBoundary(CargoHold hold)
+            {
+                var frames = new FrameSpaceCalculationInfo();
+                AftX = frames.GetXDistanceFromAE(new DataAttribute<int>(hold.StartFrameNumber.Value ?? 0), new DataAttribute<double>(0));
+                ForeX = frames.GetXDistanceFromAE(new DataAttribute<int>(hold.EndFrameNumber.Value ?? 0), new DataAttribute<double>(0));
+            }
+
+            internal DataAttribute<double> AftX { get; }
+            internal DataAttribute<double> ForeX { get; }
+            internal DataAttribute<double> MidX => new DataAttribute<double>((AftX.Value + ForeX.Value) / 2);
+        }
+    }
+
+    /// <summary>The names InternalPressure.9 reads on the intermediate pressure and the acceleration.</summary>
+    internal static class InternalPressureModelNames
+    {
+        extension(IntermediatePressure pressure)
+        {
+            /// <summary>The rule definition of the cargo hold the load point's section lies in (B_H, B_IB, h_HPL).</summary>
+            internal CHRuleDefine Hold => new NonRuleManager().FrameSpaceInfo.GetHoldorCHBCRuleDefModel(pressure.SectionId.Value, true) as CHRuleDefine;
+
+            /// <summary>The centre of gravity of that hold: the COG of the compartment the hold stands for (its tank id).</summary>
+            internal Point3D HoldCOG => CompartmentInformationModel.Instance.CompInfoColl.First(c =>
+                c.CompartmentName.Value == InternalPressure.InternalPressureHelper.HoldOf(InternalPressure.InternalPressureHelper.GetSectionFromKey(pressure.SectionId.Value)).TankID.Value).COG;
+        }
+
+        extension(Acceleration acceleration)
+        {
+            // The motion components at the cargo's centre of gravity (1-4-3/2.2: pitch and roll parts at the point).
+            internal void SetCOGLongitudinal(Point3D cog) => acceleration.LongAccPitch_Apitchx(cog);
+            internal void SetCOGTransverseHorizontal(Point3D cog) => acceleration.TransAccRoll_Arolly(cog);
+            internal void SetCOGTransverseVertical(Point3D cog) => acceleration.VertAccRoll_Arollz(cog);
+            internal void SetCOGVertical(Point3D cog) => acceleration.VertAccPitch_Apitchz(cog);
+
+            // The accelerations of a load case at the hold's centre of gravity (1-4-3/3.2: a_x, a_y, a_z at x of the hold COG, with the
+            // load combination factors of the strength assessment); the rule's point accelerations take neither the hopper height nor the
+            // hold's aft end, which these steps are also handed.
+            internal double AccelerationTransverseHorizontalGxForFill(DataAttribute<double> hHPL, EnumLoadCase loadCase, LoadCombinationFactor lcf, double holdCOGX, double holdAftX) =>
+                acceleration.Ay(AssessmentType.Strength, loadCase, lcf, holdCOGX, PrincipleParticularsModel.Instance.RuleLength.Value);
+            internal double AccelerationTransverseVerticalGzForFill(DataAttribute<double> hHPL, EnumLoadCase loadCase, LoadCombinationFactor lcf, double holdCOGX, double holdAftX) =>
+                acceleration.Az(AssessmentType.Strength, loadCase, lcf, holdCOGX, PrincipleParticularsModel.Instance.RuleLength.Value);
+            internal double AccelerationLongitudinalGxForFill(DataAttribute<double> hHPL, EnumLoadCase loadCase, LoadCombinationFactor lcf, double holdCOGX, double holdAftX) =>
+                acceleration.Ax(AssessmentType.Strength, loadCase, lcf, holdCOGX, PrincipleParticularsModel.Instance.RuleLength.Value);
+            internal double AccelerationVerticalGzForFill(DataAttribute<double> hHPL, EnumLoadCase loadCase, LoadCombinationFactor lcf, double holdCOGX, double holdAftX) =>
+                acceleration.Az(AssessmentType.Strength, loadCase, lcf, holdCOGX, PrincipleParticularsModel.Instance.RuleLength.Value);
         }
     }
 }

@@ -135,6 +135,9 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public DataAttribute<double> W { get; set; } = new DataAttribute<double>();
 
+        /// <summary>The x of the point from the middle of its hold (InternalPressure.9).</summary>
+        [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> LocalX { get; } = new DataAttribute<double>();
+
         /// <summary>
         /// The name the point goes by as a column of its holder (its ID).
         /// </summary>

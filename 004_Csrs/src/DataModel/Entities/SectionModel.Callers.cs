@@ -176,5 +176,9 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> PositionID => FrameNo;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AxialLocation => X;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => SectionID;
+        /// <summary>The hold breadths and hopper height per loading condition under the names InternalPressure.9 reads.</summary>
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> BHs => BH;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> HHPLs => HHPL;
+        [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> BIBs => BIB;
     }
 }
