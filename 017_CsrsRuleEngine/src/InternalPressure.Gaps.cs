@@ -7,7 +7,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The helpers that the pieces of InternalPressure left after their holder splits (.4, .9) call,
+    /// The helpers that the pieces of InternalPressure left after their holder splits (.4, .9, .11) call,
     /// handing on to the formulas that hold those steps under their own names.
     /// </summary>
     public partial class InternalPressure
@@ -25,6 +25,14 @@ namespace Csrs.RuleEngine
             public static double CalculateDensity(AssessmentType assessment, ContentType content, double density) =>
                 InternalLoadsFormula_July2012.ValidateDensity(assessment, content, density);
         }
+
+        /// <summary>The reference height of the flooded static pressure P_fs (InternalPressure.11: the compartment's top).</summary>
+        private DataAttribute<double> CalculationUnitReference { get; set; } = new DataAttribute<double>(0.0, "Reference height of the static pressure in flooded condition", "m");
+
+        private void SetCalcUnitReference(DataAttribute<double> reference) => CalculationUnitReference = reference;
+
+        /// <summary>The static pressure in flooded condition, P_fs = rho g (z_ref - z) (1-4-6/1.4.1).</summary>
+        private double CalculatePressureStatic(double z, double zReference) => StaticLiquidPressure_Pfs(z, zReference);
 
         /// <summary>The hold lookups of InternalPressure.9: sections by id, and the bounds of the hold the active section lies in.</summary>
         internal static class InternalPressureHelper
@@ -54,11 +62,14 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The names InternalPressure.9 reads on the intermediate pressure and the acceleration.</summary>
+    /// <summary>The names InternalPressure.9 and .11 read on the intermediate pressure and the acceleration.</summary>
     internal static class InternalPressureModelNames
     {
         extension(IntermediatePressure pressure)
         {
+            /// <summary>The load calculation point.</summary>
+            internal Point3D LCP => pressure.Lcp;
+
             /// <summary>The rule definition of the cargo hold the load point's section lies in (B_H, B_IB, h_HPL).</summary>
             internal CHRuleDefine Hold => new NonRuleManager().FrameSpaceInfo.GetHoldorCHBCRuleDefModel(pressure.SectionId.Value, true) as CHRuleDefine;
 
@@ -69,6 +80,14 @@ namespace Csrs.RuleEngine
 
         extension(Acceleration acceleration)
         {
+            /// <summary>The accelerations of the load case at the centre of gravity (a_x, a_y, a_z), as AccAtCOGCalc sets them.</summary>
+            internal Point3D Evaluation => acceleration.AccCOG;
+            internal AccelerationParameters Parameters => new AccelerationParameters(acceleration);
+            // The vertical components of 1-4-3/2.2.3 (heave), 2.2.4 (pitch) and 2.2.5 (roll).
+            internal DataAttribute<double> F4_3_2_2_3 => acceleration.Aheave;
+            internal DataAttribute<double> F4_3_2_2_4 => acceleration.ApitchZ;
+            internal DataAttribute<double> F4_3_2_2_5 => acceleration.ArollZ;
+
             // The motion components at the cargo's centre of gravity (1-4-3/2.2: pitch and roll parts at the point).
             internal void SetCOGLongitudinal(Point3D cog) => acceleration.LongAccPitch_Apitchx(cog);
             internal void SetCOGTransverseHorizontal(Point3D cog) => acceleration.TransAccRoll_Arolly(cog);
@@ -87,5 +106,23 @@ namespace Csrs.RuleEngine
             internal double AccelerationVerticalGzForFill(DataAttribute<double> hHPL, EnumLoadCase loadCase, LoadCombinationFactor lcf, double holdCOGX, double holdAftX) =>
                 acceleration.Az(AssessmentType.Strength, loadCase, lcf, holdCOGX, PrincipleParticularsModel.Instance.RuleLength.Value);
         }
+    }
+
+    /// <summary>The acceleration parameters of 1-4-2/Symbols the vertical acceleration tree of InternalPressure.11 records:
+    /// the acceleration parameter a0, the envelope vertical acceleration and the factor f_ps of the dynamic load scenario.</summary>
+    internal sealed class AccelerationParameters
+    {
+        private readonly Acceleration m_acceleration;
+        internal AccelerationParameters(Acceleration acceleration) { m_acceleration = acceleration; }
+        internal DataAttribute<double> A0 => m_acceleration.A0;
+        internal DataAttribute<double> Az => m_acceleration.AzEnv;
+        internal DataAttribute<double> Fdyn => m_acceleration.Fps;
+    }
+
+    /// <summary>The constants the rule steps of InternalPressure.11 read: the gravity acceleration g (1-1-4/Table 2).</summary>
+    internal sealed class CalculationContext
+    {
+        internal static CalculationContext Current { get; } = new CalculationContext();
+        internal DataAttribute<double> g => new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2");
     }
 }

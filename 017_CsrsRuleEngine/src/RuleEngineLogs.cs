@@ -37,6 +37,8 @@ namespace Csrs.RuleEngine
         public static void Save(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void Save(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
         public static void AddUserLog(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
+        public static void AddDebug(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
+        public static void AddError(string message, Exception exception, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, exception, category, priority);
         public static Tracker Instance { get; } = new Tracker();
 
         /// <summary>The log's tracker (the ultimate strength's summary and plate details write through it).</summary>

@@ -58,6 +58,7 @@ namespace Csrs.Common.Base
         public void RemoveTag(IDataAttribute input) { Formula?.Variables.Remove(input); }
         public void SetMetaData(string reference) { Reference = reference; }
         public void Source(string reference) { Reference = reference; }
+        public void Document(string reference) { Reference = reference; }
 
         public DataFormula Explain { get { return Formula; } set { Formula = value; } }
         public DataFormula Body { get { return Formula; } set { Formula = value; } }
@@ -84,6 +85,7 @@ namespace Csrs.Common.Base
         public List<IDataAttribute> CalculationCheckPoints { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> Intermediates { get { return Formula?.Variables; } }
         public List<IDataAttribute> Tags { get { return Formula?.Variables; } set { SetInputs(value); } }
+        public List<IDataAttribute> Trail { get { return Formula?.Variables; } set { SetInputs(value); } }
         public List<IDataAttribute> X1 { get { return Formula?.Variables; } }
         public List<IDataAttribute> TreeChild { get { return Formula?.Variables; } }
         public List<IDataAttribute> Composites { get { return Formula?.Variables; } }
@@ -129,6 +131,7 @@ namespace Csrs.Common.Base
 
         public static DataAttribute<T> NewDataAttribute(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
         public static DataAttribute<T> Create(T value, string displayname, string unit) { return new DataAttribute<T>(value, displayname, unit); }
+        public static DataAttribute<T> Create() { return new DataAttribute<T>(); }
     }
 
     public partial class NDataAttribute<T>

@@ -319,6 +319,8 @@ namespace Csrs.DataModel.Entities
         /// <summary>The static and dynamic pressure types a tank testing or dry bulk rule took, its calculation record and method.</summary>
         [JsonIgnore] public DataAttribute<InternalStaticPressureType> LoadReference { get; } = new DataAttribute<InternalStaticPressureType>(InternalStaticPressureType.None);
         [JsonIgnore] public DataAttribute<InternalDynamicPressureType> DynamicLoadReference { get; } = new DataAttribute<InternalDynamicPressureType>(InternalDynamicPressureType.None);
+        /// <summary>The static pressure in flooded condition, P_fs, as InternalPressure.11 records it: the load set's internal static pressure.</summary>
+        [JsonIgnore] public DataAttribute<double> Pfs => IntPressure1;
         [JsonIgnore] public PressureCalculationRecord Calculation { get; } = new PressureCalculationRecord();
         [JsonIgnore] public object PressureCalcType { get; private set; }
         public void SetPressureCalcType(object method) => PressureCalcType = method;
