@@ -99,6 +99,16 @@ namespace Csrs.Common.Base
         public int RowIndex => GetIndex();
 
         /// <summary>
+        /// Puts the attribute among the item's attributes: in place of the one registered under its
+        /// property name, else of the one with its label, else added under its label.
+        /// </summary>
+        public void AddOrUpdateProperty(IDataAttribute attribute)
+        {
+            string key = attribute.PropName ?? Attributes.FirstOrDefault(a => a.Value.DisplayName == attribute.DisplayName).Key ?? attribute.DisplayName;
+            ((Dictionary<string, IDataAttribute>)Attributes)[key] = attribute;
+        }
+
+        /// <summary>
         /// The item that holds this one (Parent).
         /// </summary>
         [JsonIgnore]

@@ -17,6 +17,7 @@ namespace Csrs.Common.Base
         public T DisplayValue { get { return Value; } set { Value = value; } }
         public T n_Value { get { return Value; } set { Value = value; } }
         public T DesignValue { get { return Value; } }
+        public T Measure { get { return Value; } }
         public T GetModifiedValue() { return Value; }
         public T GetValueAndDiscardUnit() { return Value; }
         public T GetEnumValue() { return Value; }
@@ -38,6 +39,7 @@ namespace Csrs.Common.Base
         public string LongDescription { get { return DisplayName; } set { DisplayName = value; } }
         public string Symbol { get { return DisplayName; } set { DisplayName = value; } }
         public void SetDescription(string description) { DisplayName = description; }
+        public void SetVerificationProperty(string description) { DisplayName = description; }
         public void SetActivity(string description) { DisplayName = description; }
         public string Units { get { return Unit; } set { Unit = value; } }
         public string IntermediateUnit { get { return Unit; } set { Unit = value; } }
@@ -119,6 +121,7 @@ namespace Csrs.Common.Base
         public void Evaluate(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void TagToFollow(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void CreateBySetupCalc(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
+        public void SetCalculationProperties(IDataAttribute input, string reference = null, string note = null) { AddVariable(input, reference); }
         public void Update(IDataAttribute input, string reference, string note) { AddVariable(input, reference); }
         public void Update(T value) { Value = value; }
         public void Add(T value) { Value = value; }
@@ -142,5 +145,14 @@ namespace Csrs.Common.Base
     public static class DataAttributeFactory
     {
         public static DataAttribute<T> Create<T>(T value) { return new DataAttribute<T>(value); }
+    }
+}
+
+namespace Csrs.Common
+{
+    /// <summary>A measured value as a labelled input of an intermediate calculation, as the LCB steps record it.</summary>
+    public static class Converter
+    {
+        public static Base.DataAttribute<double> MeasureToString(double value, string description, string unit) { return new Base.DataAttribute<double>(value, description, unit); }
     }
 }

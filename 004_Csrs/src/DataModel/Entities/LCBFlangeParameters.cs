@@ -259,5 +259,11 @@ namespace Csrs.DataModel.Entities
             get { return m_tf_p; }
             set { m_tf_p = value; }
         }
+
+        /// <summary>
+        /// Required net thickness of the flange within two-thirds of the corrugation length based on
+        /// the required section modulus, tn-z (mm), as the LCB section modulus step stores it.
+        /// </summary>
+        public NDataAttribute<double> Tn_z { get; } = new NDataAttribute<double>(0, "mm") { DisplayName = "Required net thickness within two-third of the corrugation length based on required section modulus, tn-z" };
     }
 }

@@ -37,5 +37,8 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double?> BracketDepth { get; set; }
         public DataAttribute<double?> BracketOffset { get; set; }
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> MaterialId => MaterialID;
+
+        /// <summary>The corrugation's maximum net section modulus (cm3) the LCB thickness steps start from; the model holds none (0).</summary>
+        [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> MaximumNetSectionModulus { get; } = new NDataAttribute<double>(0, "cm3") { DisplayName = "Maximum net section modulus" };
     }
 }
