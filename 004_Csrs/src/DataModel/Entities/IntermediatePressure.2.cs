@@ -206,6 +206,47 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaRdwAft => IntersectPt2Z;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaWtdAft => IntersectPt3Z;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaTwdWbtFwd => ShadedArea_So;
+
+        /// <summary>
+        /// The values of the fully filled hold (1-4-6/2.3.1: hc = h_HPU + h0, h0 = S_A / B_H, S_A = S0 + V_HC / l_H)
+        /// under the keys 017 InternalPressure.8 gives them; S0's five points in the order its area step takes them.
+        /// </summary>
+        public DataAttribute<double> this[ResultKeys key]
+        {
+            get
+            {
+                switch (key)
+                {
+                    case ResultKeys.BhRmm: return ShadedArea_So;
+                    case ResultKeys.LghtHatchwayRmm: return IntersectPt1Y;
+                    case ResultKeys.WdthHatchwayRmm: return IntersectPt2Y;
+                    case ResultKeys.CargoHoldLengthRmm: return IntersectPt1Z;
+                    case ResultKeys.HghtOfHopperRmm: return IntersectPt2Z;
+                    case ResultKeys.HghtOfLowerStoolRmm: return IntersectPt3Z;
+                    case ResultKeys.NetBHRmm: return LengthCH_lh;
+                    case ResultKeys.AftFwdBHxRmm: return HHPU;
+                    case ResultKeys.HghtOfCargoHldRmm: return Area_SA;
+                    case ResultKeys.HghtOfTopLowerStoolRmm: return Ho;
+                    default: return BulkCargoHeight_hc;
+                }
+            }
+        }
+    }
+
+    /// <summary>The keys of the fully filled hold's values on the load set (see DryBulkCargoPressureIntermediate's indexer).</summary>
+    public enum ResultKeys
+    {
+        BhRmm,
+        LghtHatchwayRmm,
+        WdthHatchwayRmm,
+        CargoHoldLengthRmm,
+        HghtOfHopperRmm,
+        HghtOfLowerStoolRmm,
+        NetBHRmm,
+        AftFwdBHxRmm,
+        HghtOfCargoHldRmm,
+        HghtOfTopLowerStoolRmm,
+        D1RmmN
     }
     /// <summary> Steel coil Pressure Intermediate data. </summary> 
     public class SteelCoilIntermediate

@@ -207,6 +207,11 @@ namespace Csrs.DataModel.Entities
             set => m_dryBulkCargo = value;
         }
 
+        /// <summary>The fully filled hold's dry bulk cargo values under the keys the hold height step (017 InternalPressure.8) keeps them.</summary>
+        public DataAttribute<double> this[ResultKeys key] => DryBulkCargo[key];
+
+        public void SetStandardLoad(ResultKeys key, double value) => this[key].Value = value;
+
         private SteelCoilIntermediate m_steelCoil;
 
         public DataAttribute<double> VjMax
