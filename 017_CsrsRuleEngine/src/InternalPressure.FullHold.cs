@@ -108,11 +108,6 @@ namespace Csrs.RuleEngine
             internal BHDFrameTable CargoHoldTable => model.BHDInfo;
         }
 
-        extension(BHDFrameTable table)
-        {
-            internal IEnumerable<CargoHold> CargoHolds => table.CHCollection;
-        }
-
         extension(CargoHold hold)
         {
             internal string DimensionNo => hold.TankID.Value;
