@@ -278,17 +278,11 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> DesignShearForce => localScantling.PerBendingStressCoeffSloshing;
             internal void CalculateAndSetOthorParameters() { }
             internal double GetStrakeDynamicNetThickness(EPPModel epp, double reh, int sectionId) => 0;
-            internal double CheckDimensionsReqForBeingStrengthMember(StrakeTypes memberType, double z, double zInnerBottom, DataAttribute<double?> spacing, double k) => 0;
-
-            /// <summary>
-            /// Plate slenderness (CSR Pt 1 Ch 8 Sec 2 [2.1]): t = b / C sqrt(ReH / 235), C = 100 for the
-            /// hull envelope and tank boundaries, 125 for other members; ratio = the coefficient C.
-            /// </summary>
+            // The grab and slenderness steps of the plating (PlateLocalScantling.4).
+            internal double CheckDimensionsReqForBeingStrengthMember(StrakeTypes memberType, double z, double zInnerBottom, DataAttribute<double?> spacing, double k)
+                => localScantling.GrabNetThickness(memberType, z, zInnerBottom, spacing?.Value ?? 0, k);
             internal double GetSlendernessThickness(StrakeTypes memberType, List<ContentType> contentTypes, double b, double reh, out double ratio)
-            {
-                ratio = contentTypes != null && contentTypes.Count > 0 ? 100 : 125;
-                return b / ratio * Math.Sqrt(reh / 235.0);
-            }
+                => localScantling.SlendernessThicknessCalc(memberType, contentTypes, b, reh, out ratio);
         }
     }
 }

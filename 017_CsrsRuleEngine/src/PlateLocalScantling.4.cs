@@ -111,7 +111,7 @@ BulkheadType:{0}, CompartmentInformation-ContentType:{1}, StrakeTypes:{2}, Secti
                         }
                         else if (bulkhead.FrameType.Value == BHDFrameType.Longitudinal && lowestHigherTankAvai == false && cargoTankModels.TankCollection.TankInformations != null || CurrentShip.ShipType == ShipType.LiquefiedGasCarrier)
                         {
-                            tankData = cargoTankModels.TankCollection.CargoTanks.FirstOrDefault(tankMatcher.MatchesCargoTank);
+                            tankData = cargoTankModels.TankCollection.CargoTankColl.FirstOrDefault(tankMatcher.MatchesCargoTank);
                             if (tankData != null)
                             {
                                 higherTankRho = tankData.RepresentativeRho.Value;
@@ -119,7 +119,7 @@ BulkheadType:{0}, CompartmentInformation-ContentType:{1}, StrakeTypes:{2}, Secti
                         }
                         else if (isTransverseFrame)
                         {
-                            tankData = cargoTankModels.TankCollection.CargoTanks.FirstOrDefault(tankMatcher.MatchesCargoTankId);
+                            tankData = cargoTankModels.TankCollection.CargoTankColl.FirstOrDefault(tankMatcher.MatchesCargoTankId);
                             if (tankData != null)
                             {
                                 higherTankRho = tankData.RepresentativeRho.Value;
@@ -194,7 +194,7 @@ HMax:{0}, EffectiveSloshingLength:{1}, EffectiveSloshingBreadth:{2}, PslhLngMax:
                 var delg = sm_ImpactThicknessDecisionTable[currentepp.StrakeType.Value];
                 // pp and rho are always passed as zero; any pressure or density the delegate needs
                 // it works out for itself.
-                PlateThicknessNoTests = delg(currentepp.LCP.X.Value, currentepp.LCP.Z.Value, sectionId, currentepp.ContentTypes.ToList(), currentepp.S, reh, pp, rho, currentepp.StrakeType.Value, Convert.ToDouble(currentepp.FreeEdges.Value));
+                PlateThicknessNoTests = delg(currentepp.Lcp.X.Value, currentepp.Lcp.Z.Value, sectionId, currentepp.ContentTypes.ToList(), currentepp.S, reh, pp, rho, currentepp.StrakeType.Value, Convert.ToDouble(currentepp.FreeEdges.Value));
             }
             return PlateThicknessNoTests.Value;
         }

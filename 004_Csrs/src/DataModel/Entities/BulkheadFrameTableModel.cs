@@ -318,6 +318,7 @@ namespace Csrs.DataModel.Entities
         private readonly BulkheadFrameTableModel m_table;
         public BulkheadFrameKind(BulkheadFrameTableModel table) { m_table = table; }
         public BHDFrameType Type => m_table.BHDFrameType.Value;
+        public BHDFrameType Value => Type;
         public BHDFrameType BulkheadType => m_table.BHDDHOTInfo?.SideTank?.CHCollection?.Count > 0 && m_table.BHDDHOTInfo.CentreTank?.CHCollection?.Count > 0 ? BHDFrameType.LBT_LBT : BHDFrameType.LBD_NA;
         public static implicit operator BHDFrameType(BulkheadFrameKind kind) => kind.Type;
         public static bool operator ==(BulkheadFrameKind kind, BHDFrameType type) => kind.Type == type;
