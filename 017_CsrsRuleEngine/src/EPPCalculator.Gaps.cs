@@ -277,8 +277,8 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> ShellExpansion => Held(localScantling, "ShellExpansion", () => new DataAttribute<double>(0));
             internal DataAttribute<double> DesignShearForce => localScantling.PerBendingStressCoeffSloshing;
             internal void CalculateAndSetOthorParameters() { }
-            internal double GetStrakeDynamicNetThickness(EPPModel epp, double reh, int sectionId) => 0;
-            // The grab and slenderness steps of the plating (PlateLocalScantling.4).
+            // The impact (bottom slamming / bow impact), grab and slenderness steps of the plating (PlateLocalScantling.4).
+            internal double GetStrakeDynamicNetThickness(EPPModel epp, double reh, int sectionId) => localScantling.ImpactThicknessCalc(epp, reh, sectionId);
             internal double CheckDimensionsReqForBeingStrengthMember(StrakeTypes memberType, double z, double zInnerBottom, DataAttribute<double?> spacing, double k)
                 => localScantling.GrabNetThickness(memberType, z, zInnerBottom, spacing?.Value ?? 0, k);
             internal double GetSlendernessThickness(StrakeTypes memberType, List<ContentType> contentTypes, double b, double reh, out double ratio)
