@@ -318,41 +318,23 @@ namespace Csrs.RuleEngine
             internal void SetPermissibleBendingStress(double sigmaHg, double reh) => localScantling.CacalcSloshing(sigmaHg, reh);
 
             /// <summary>
-            /// Plating thickness for sloshing (CSR Pt 1 Ch 10 Sec 4): t = 0.0158 alpha_p b sqrt(Pslh / (Ca ReH)),
-            /// Pslh = max(Pslh-lng, Pslh-t), not less than Pslh-min (CSR Pt 1 Ch 4 Sec 6 [6]).
+            /// Plating thickness for sloshing (CSR Pt 1 Ch 10 Sec 4) by the plate's own SloshingThickness, b = the EPP's breadth;
+            /// alpha_p and the EPP's coefficients of Table 1 (alpha, beta: a longitudinal strength member in the cargo region,
+            /// by its bending efficiency and framing; then Ca = beta - alpha |sigma_hg| / ReH), which it reads, are set first.
             /// </summary>
             internal double CalculateSloshingThickness(FrameType frameType, BulkheadType bulkheadType, CompartmentInformation compartment, StrakeTypes strakeType, EnumLoadingCondition loadingCondition, int sectionId, EPPModel plate, double reh, Point3D position,
                 out double pslhLng, out double pslhT, out double hMax, out double pslhMin, out bool isLongitudinalSloshing, out bool isTransverseSloshing, out double hPart, out double rhoPart, out double pslhEffective)
             {
-                Sloshingpressure sloshing = (localScantling as PlateLocalScantling)?.Sloshingpressure ?? new Sloshingpressure();
-                sloshing.ClearSloshing();
-                hMax = (compartment.OpenRatio ?? new ObservableCollectionExtention<OpenRatio>()).Select(p => p.HFill.Value).DefaultIfEmpty(0).Max();
-                rhoPart = 0;
-                if (hMax > 0)
-                {
-                    sloshing.CalculateSloshingPressure(bulkheadType, compartment, loadingCondition, hMax, rhoPart);
-                }
-                pslhLng = sloshing.PslhLngMax.Value;
-                pslhT = sloshing.PslhTMax.Value;
-                hPart = sloshing.HPart.Value;
-                pslhMin = sloshing.CalculateMinimumpressure(compartment);
-                isLongitudinalSloshing = pslhLng > 0;
-                isTransverseSloshing = pslhT > 0;
-                pslhEffective = Math.Max(Math.Max(pslhLng, pslhT), pslhMin);
-                double b = plate?.EPPBreadth.Value ?? 0;
-                double a = (plate?.EPPLength.Value ?? 0) * 1000;
-                double alphaP = a > 0 ? Math.Min(1.0, 1.2 - b / (2.1 * a)) : 1.0;
-                // The EPP's own coefficients of Table 1 (alpha, beta: a longitudinal strength member in the
-                // cargo region, by its bending efficiency and framing), then Ca = beta - alpha |sigma_hg| / ReH.
                 if (localScantling is PlateLocalScantling plateScantling && plate != null)
                 {
+                    plateScantling.AlphaP.Value = new PlaneBulkheadFormula_feb2013().AlphaP(plate.EPPBreadth.Value ?? 0, plate.EPPLength.Value ?? 0);
                     List<EnumCompartmentRegion> region = LongModelinglModel.Instance.GetSection(sectionId)?.CurrentSectionRegionList ?? new List<EnumCompartmentRegion>();
                     plateScantling.SloshingAlphaCalc(region, plate.BendingCapacity.Value, plate.EPPFrameSystem.Value);
                     plateScantling.SloshingBetaCalc(region, plate.BendingCapacity.Value);
                     plateScantling.CacalcSloshing(localScantling.SigmaHgSloshing.Value, reh);
                 }
-                double ca = localScantling.PerBendingStressCoeffSloshing.Value;
-                return ca > 0 && reh > 0 ? new PlaneBulkheadFormula_feb2013().ThicknessSloshingPressure(alphaP, b, pslhEffective, ca, reh) : 0;
+                return localScantling.SloshingThickness(frameType, bulkheadType, compartment, strakeType, loadingCondition, sectionId, plate?.EPPBreadth.Value ?? 0, reh, position,
+                    out pslhLng, out pslhT, out hMax, out pslhMin, out isLongitudinalSloshing, out isTransverseSloshing, out hPart, out rhoPart, out pslhEffective);
             }
         }
     }

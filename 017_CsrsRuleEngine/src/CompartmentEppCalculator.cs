@@ -313,12 +313,12 @@ namespace Csrs.RuleEngine
                 // carrier, then liquid contents on a bulk carrier, then dry bulk or oil cargo on a
                 // tanker or combination carrier.
                 if ((ServicesLocator.Current.ShipType == ShipType.OilTanker || ServicesLocator.Current.ShipType == ShipType.CombinationCarrier)
-                    && (compartment.ContentType.Value == ContentType.Ballast_Water || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
+                    && (compartment.ContentType.Value == ContentType.Ballast || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.TankerLiquidSloshing;
                 }
                 else if (ServicesLocator.Current.ShipType == ShipType.BulkCarrier
-                    && (compartment.ContentType.Value == ContentType.Ballast_Water || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
+                    && (compartment.ContentType.Value == ContentType.Ballast || compartment.ContentType.Value == ContentType.FuelOil || compartment.ContentType.Value == ContentType.Liquid_Cargo || compartment.ContentType.Value == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.BulkCarrierLiquidSloshing;
                 }

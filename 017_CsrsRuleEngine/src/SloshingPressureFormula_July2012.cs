@@ -92,17 +92,17 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -142,17 +142,17 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -192,24 +192,24 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
                 // The Void rows list Keelplate before All, unlike the other content types.
                 // Insertion order has no effect on lookup.
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -249,12 +249,12 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -294,17 +294,17 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -344,17 +344,17 @@ namespace Csrs.RuleEngine
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.Keelplate), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.Keel), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.Longitudinal_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.LongitudinalBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.Transverse_Bulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.TransverseBulkhead), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return CalculatePslhEffective(x1, x2, x3, lslh, pslhlng, pslhmin, pslht, x_lcp);
                 });
@@ -393,32 +393,32 @@ namespace Csrs.RuleEngine
 
                 // For these member types the minimum pressure applies whatever the position or the
                 // computed sloshing pressures.
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Ballast, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Cargo, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.CofferDam, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.Void, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FuelOil, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });
 
-                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.Sheer_Strake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
+                sm_effectiveSloshingPress.TryAdd(Tuple.Create(ContentType.FreshWater, StrakeTypes.SheerStrake), (x1, x2, x3, y1, y2, y3, lslh, bslh, pslhlng, pslht, pslhmin, x_lcp, y_lcp) =>
                 {
                     return pslhmin;
                 });

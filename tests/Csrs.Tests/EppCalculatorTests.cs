@@ -72,7 +72,11 @@ namespace Csrs.Tests
             var (section, epp, plate) = InnerBottomPlate(root);
             var tank = new CompartmentInformation();
             tank.CompartmentID.Value = 21;
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            tank.ContentType.Value = ContentType.Ballast;
+            // Its reference point (the compartment screen sets it from the tank top).
+            tank.ReferencePoint = new Point3D();
+            // The web frame table the sloshing windows are measured on (no web frames).
+            root.WebFrameTableModel.WebFLCollection = new Csrs.Common.StructuralObjects.ObservableDictionary<FrameType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<WebFrameLocation>>();
             return (root, section, epp, plate, tank);
         }
 
@@ -85,14 +89,15 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void CompartmentEpp_AnInnerBottomPlateOfABallastTankGetsTheSloshingThicknessOfTheMinimumSloshingPressure()
+        public void CompartmentEpp_AKeelPlateOfABallastTankGetsTheSloshingThicknessOfTheMinimumSloshingPressure()
         {
             var (root, section, epp, plate, tank) = BallastTankPlate();
+            epp.MemberType.Value = StrakeTypes.Keel;
             var intermediate = new StrakeIntermediate();
 
             Calculator(root, section, epp, plate, intermediate, false, false).Calculate(tank);
 
-            // No filling levels: Pslh = Pslh-min = 20 kN/m2 (not cellular); alpha_p = min(1, 1.2 - b / 2.1 a) = 1;
+            // No filling levels: the keel's effective pressure is Pslh-min = 20 kN/m2 (not cellular); alpha_p = min(1, 1.2 - b / 2.1 a) = 1;
             // Ca = beta - alpha |sigma_hg| / ReH, at most 0.8; t = 0.0158 alpha_p b sqrt(Pslh / (Ca ReH)).
             double ca = plate.PerBendingStressCoeffSloshing.Value;
             Assert.True(Math.Abs(plate.SigmaHgSloshing.Value) > 1);
@@ -169,8 +174,8 @@ namespace Csrs.Tests
             Assert.Equal(8.0, panel.Tslen.Value, 9);
             Assert.Equal("Pass", panel.Slenderness.Value);
             // The ballast tank's sloshing check (CSR Pt 1 Ch 4 Sec 6) is recorded once, at the minimum sloshing pressure.
-            // Its sloshing thickness, t = 0.0158 alpha_p b sqrt(Pslh-min / (Ca ReH)), reaches the panel record.
-            Assert.True(panel.Treqslh.Value > 0);
+            // The effective sloshing pressure table has no inner-bottom row: its sloshing thickness, 0, reaches the panel record.
+            Assert.Equal(0, panel.Treqslh.Value, 9);
             Assert.Equal(epp.SloshingThickness.Value, panel.Treqslh.Value, 9);
             var sloshing = Assert.Single(panel.CompartmentList);
             Assert.Equal(21, sloshing.CompartmentID.Value);

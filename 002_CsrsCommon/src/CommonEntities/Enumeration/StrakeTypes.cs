@@ -431,13 +431,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Double_Side_fore,
         [Localize("None")]
-        Keelplate,
-        [Localize("None")]
         Longitudinal_Bulkhead,
-        [Localize("None")]
-        Transverse_Bulkhead,
-        [Localize("None")]
-        Sheer_Strake,
         [Localize("None")]
         Stringer_Plate,
         [Localize("None")]
