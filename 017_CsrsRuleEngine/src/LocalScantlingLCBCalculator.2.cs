@@ -13,7 +13,7 @@ namespace Csrs.RuleEngine
         {
             CoreLocalScantlingCalc((StrakeModel)lcb.BhdEntity);
 
-            List<StrakeModel> strakeModels = MemberModel.StrakeList.FindAll(p => p.TypeOfMember.Value == StrakeTypes.LCB);
+            List<StrakeModel> strakeModels = MemberModel.StrakeList.FindAll(p => p.TypeOfMember.Value == StrakeTypes.LongitudinalCorrugatedBulkhead);
 
             // The design corrosion bonus takes the largest damage addition or strength bonus over
             // all LCB strakes of the member, and the loss of material takes the smallest. Max and
@@ -67,7 +67,7 @@ namespace Csrs.RuleEngine
             // built on the same intermediate object and scantling instance that this step fills.
             m_lcbLocalScantling.CalculateScantling(lcb, m_currentLCBInterm, m_lcbModel);
 
-            MaterialModel material = new MaterialModel(lcb.MaterialId.Value);
+            MaterialModel material = Csrs.DataModelModule.ModelManager.GetMaterial(lcb.MaterialId.Value);
             // Load sets are cleared before the compartments are visited, so the LoadSet maxima
             // taken later cover only this call's compartments.
             m_lcbLocalScantling.ClearLoadSet();
@@ -116,10 +116,10 @@ namespace Csrs.RuleEngine
             // Renaming and formula tracing run only when intermediate output is on; they leave the
             // numeric values as they are. The Bf names are extended here, before Flange2 may be
             // made an alias of Flange1 further down.
-            if (Csrs.Common.Composite.IntermediateCalc)
+            if (Csrs.Common.Base.Composite.IntermediateCalc)
             {
-                m_currentLCBInterm.Flange1.Bf.Name(m_currentLCBInterm.Flange1.Bf.Name() + "-1, bf1");
-                m_currentLCBInterm.Flange2.Bf.Name(m_currentLCBInterm.Flange2.Bf.Name() + "-2, bf2");
+                m_currentLCBInterm.Flange1.Bf.Name = m_currentLCBInterm.Flange1.Bf.Name + "-1, bf1";
+                m_currentLCBInterm.Flange2.Bf.Name = m_currentLCBInterm.Flange2.Bf.Name + "-2, bf2";
 
                 m_currentLCBInterm.Ta.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                 m_currentLCBInterm.Ta.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
@@ -156,7 +156,7 @@ namespace Csrs.RuleEngine
                 if (lcb.DistanceOfUpperEdge.Value == lcb.DistanceOfLowerEdge.Value)
                 {
                     m_LogWriter.Write(string.Format("\r\n a1 = a2"), EnumCategory.Information, EnumPriority.Low);
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.TwP.ApplyCalcFormula(m_currentLCBInterm.TfCrit, "1-6-4/1.2.1");
                     }
@@ -169,10 +169,10 @@ namespace Csrs.RuleEngine
                     // Bf renames just below.
                     m_currentLCBInterm.Flange2 = m_currentLCBInterm.Flange1;
 
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
-                        m_currentLCBInterm.Flange1.Bf.Name("Breadth of flange, Bf");
-                        m_currentLCBInterm.Flange2.Bf.Name("Breadth of flange, Bf");
+                        m_currentLCBInterm.Flange1.Bf.Name = "Breadth of flange, Bf";
+                        m_currentLCBInterm.Flange2.Bf.Name = "Breadth of flange, Bf";
                         m_currentLCBInterm.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(m_currentLCBInterm.TwP, "1-6-4/1.2.1");
                     }
@@ -187,7 +187,7 @@ namespace Csrs.RuleEngine
                     m_currentLCBInterm.TfP.Value = Math.Max(m_currentLCBInterm.TfCrit.Value, Math.Max(m_currentLCBInterm.Flange1.TfMin.Value, m_currentLCBInterm.Flange2.TfMin.Value));
                     m_currentLCBInterm.ZcgC.Value = Math.Max(m_currentLCBInterm.Flange1.Zcg.Value, m_currentLCBInterm.Flange2.Zcg.Value);
 
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.TfP.ApplyCalcFormula(m_currentLCBInterm.TfCrit, "1-6-4/1.2.2");
                         m_currentLCBInterm.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfMin, "2-2-3/2.2.3");
@@ -199,7 +199,7 @@ namespace Csrs.RuleEngine
                 // other branches pass FlangeThickness to OffNetMin.
                 m_lsLCB.TfOff.Value = m_lcbLocalScantling.OffNetMin(lcb.FlangeThickness1.Value.Value - corrosionAddition);
 
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Csrs.Common.Base.Composite.IntermediateCalc)
                 {
                     m_lsLCB.TfOff.ApplyCalcFormula(new DataAttribute<double>(lcb.FlangeThickness1.Value.Value - corrosionAddition, "Offered net flange thickness, tf-off", "mm"), "1-12-1/3.2.1");
                 }
@@ -221,24 +221,24 @@ namespace Csrs.RuleEngine
                     t1.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Flange2.Bf.Value, max_dimSwl, material.ReEderYield.Value, m_currentLCBInterm.Web.TwOffered.Value);
                     m_currentLCBInterm.Flange2.Tf.Value = Math.Max(t1.Value, m_currentLCBInterm.Tc.Value);
                     m_currentLCBInterm.Flange1.Tf.Value = m_currentLCBInterm.Web.Tw.Value;
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Tb, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(new DataAttribute<double>(tw_off, "Offered web thickness, tw_off", "mm"), "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of flange thickness, t1");
+                        t1.Name = "Calculated value of flange thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Flange2.Bf, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange2.Tf.Name("Required net thickness of flange-2, tf2");
+                        m_currentLCBInterm.Flange2.Tf.Name = "Required net thickness of flange-2, tf2";
                         m_currentLCBInterm.Flange2.Tf.ApplyCalcFormula(t1, "1-6-4/1.2.2");
                         m_currentLCBInterm.Flange2.Tf.ApplyCalcFormula(m_currentLCBInterm.Tc, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange1.Tf.Name("Required net thickness of flange-1, tf1");
+                        m_currentLCBInterm.Flange1.Tf.Name = "Required net thickness of flange-1, tf1";
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.2");
                     }
                 }
@@ -257,7 +257,7 @@ namespace Csrs.RuleEngine
                     double webThickness = Math.Max(m_currentLCBInterm.Tb.Value, Math.Max(t1.Value, m_currentLCBInterm.Ta.Value));
                     m_currentLCBInterm.Web.Tw.Value = webThickness;
                     m_currentLCBInterm.Flange1.Tf.Value = webThickness;
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Tb, "1-6-4/1.2.1");
@@ -265,16 +265,16 @@ namespace Csrs.RuleEngine
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange2.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange2.TfOffered, "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of web thickness, t1");
+                        t1.Name = "Calculated value of web thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange2.Tf.Name("Required net thickness of flange-2, tf2");
+                        m_currentLCBInterm.Flange2.Tf.Name = "Required net thickness of flange-2, tf2";
                         m_currentLCBInterm.Flange2.Tf.ApplyCalcFormula(m_currentLCBInterm.Tc, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange1.Tf.Name("Required net thickness of flange-1, tf1");
+                        m_currentLCBInterm.Flange1.Tf.Name = "Required net thickness of flange-1, tf1";
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.2");
                     }
                 }
@@ -292,7 +292,7 @@ namespace Csrs.RuleEngine
                 m_currentLCBInterm.ZcgC.Value = Math.Max(m_currentLCBInterm.Flange1.Zcg.Value, m_currentLCBInterm.Flange2.Zcg.Value);
                 m_lsLCB.TfOff.Value = m_lcbLocalScantling.OffNetMin(lcb.FlangeThickness.Value - corrosionAddition);
 
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Csrs.Common.Base.Composite.IntermediateCalc)
                 {
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.2");
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfMin, "2-2-3/2.2.3");
@@ -317,24 +317,24 @@ namespace Csrs.RuleEngine
                     t1.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Flange1.Bf.Value, max_dimSwl, material.ReEderYield.Value, m_currentLCBInterm.Web.TwOffered.Value);
                     m_currentLCBInterm.Flange1.Tf.Value = Math.Max(t1.Value, m_currentLCBInterm.Tb.Value);
                     m_currentLCBInterm.Flange2.Tf.Value = m_currentLCBInterm.Web.Tw.Value;
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Tc, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(new DataAttribute<double>(tw_off, "Offered web thickness, tw_off", "mm"), "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of flange thickness, t1");
+                        t1.Name = "Calculated value of flange thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Flange1.Bf, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange1.Tf.Name("Required net thickness of flange-1, tf1");
+                        m_currentLCBInterm.Flange1.Tf.Name = "Required net thickness of flange-1, tf1";
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(t1, "1-6-4/1.2.2");
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(m_currentLCBInterm.Tb, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange2.Tf.Name("Required net thickness of flange-2, tf2");
+                        m_currentLCBInterm.Flange2.Tf.Name = "Required net thickness of flange-2, tf2";
                         m_currentLCBInterm.Flange2.Tf.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.2");
                     }
                 }
@@ -348,7 +348,7 @@ namespace Csrs.RuleEngine
                     double webThickness = Math.Max(m_currentLCBInterm.Tc.Value, Math.Max(t1.Value, m_currentLCBInterm.Ta.Value));
                     m_currentLCBInterm.Web.Tw.Value = webThickness;
                     m_currentLCBInterm.Flange2.Tf.Value = webThickness;
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.Tw.ApplyCalcFormula(m_currentLCBInterm.Tc, "1-6-4/1.2.1");
@@ -356,16 +356,16 @@ namespace Csrs.RuleEngine
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfOffered, "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of web thickness, t1");
+                        t1.Name = "Calculated value of web thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        m_currentLCBInterm.Flange2.Tf.Name("Required net thickness of flange-2, tf2");
+                        m_currentLCBInterm.Flange2.Tf.Name = "Required net thickness of flange-2, tf2";
                         m_currentLCBInterm.Flange2.Tf.ApplyCalcFormula(m_currentLCBInterm.Web.Tw, "1-6-4/1.2.2");
 
-                        m_currentLCBInterm.Flange1.Tf.Name("Required net thickness of flange-1, tf1");
+                        m_currentLCBInterm.Flange1.Tf.Name = "Required net thickness of flange-1, tf1";
                         m_currentLCBInterm.Flange1.Tf.ApplyCalcFormula(m_currentLCBInterm.Tb, "1-6-4/1.2.1");
                     }
                 }
@@ -378,7 +378,7 @@ namespace Csrs.RuleEngine
                 m_currentLCBInterm.ZcgC.Value = Math.Max(m_currentLCBInterm.Flange1.Zcg.Value, m_currentLCBInterm.Flange2.Zcg.Value);
                 m_lsLCB.TfOff.Value = m_lcbLocalScantling.OffNetMin(lcb.FlangeThickness.Value - corrosionAddition);
 
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Csrs.Common.Base.Composite.IntermediateCalc)
                 {
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.2");
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfMin, "2-2-3/2.2.3");
@@ -406,19 +406,19 @@ namespace Csrs.RuleEngine
                     m_currentLCBInterm.Flange1.Tf.Value = Math.Max(t1.Value, m_currentLCBInterm.Tb.Value);
                     t3.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Flange2.Bf.Value, max_dimSwl, material.ReEderYield.Value, m_currentLCBInterm.Web.TwOffered.Value);
                     m_currentLCBInterm.Flange2.Tf.Value = Math.Max(t3.Value, m_currentLCBInterm.Tc.Value);
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         tw1.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(tw1, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(new DataAttribute<double>(tw_off, "Offered web thickness, tw_off", "mm"), "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of flange thickness, t1");
+                        t1.Name = "Calculated value of flange thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Flange1.Bf, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        t3.Name("Net thickness of flange-2, t3");
+                        t3.Name = "Net thickness of flange-2, t3";
                         t3.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t3.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t3.ApplyCalcFormula(m_currentLCBInterm.Flange2.Bf, "1-6-4/1.2.1");
@@ -443,24 +443,24 @@ namespace Csrs.RuleEngine
                     t3.Value = Math.Max(tw1.Value, tw_off);
                     t4.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Flange2.Bf.Value, max_dimSwl, material.ReEderYield.Value, t3.Value);
                     m_currentLCBInterm.Flange2.Tf.Value = Math.Max(t4.Value, m_currentLCBInterm.Tc.Value);
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         tw1.ApplyCalcFormula(t1, "1-6-4/1.2.2");
                         tw1.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfOffered, "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of web thickness, t1");
+                        t1.Name = "Calculated value of web thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        t3.Name("Thickness, t3");
+                        t3.Name = "Thickness, t3";
                         t3.ApplyCalcFormula(tw1, "1-1-1/2.2.1");
                         t3.ApplyCalcFormula(new DataAttribute<double>(tw_off, "Offered web thickness, tw_off", "mm"), "1-6-4/1.2.1");
 
-                        t4.Name("Net thickness of flange-2, t4");
+                        t4.Name = "Net thickness of flange-2, t4";
                         t4.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.Flange2.Bf, "1-6-4/1.2.1");
@@ -483,24 +483,24 @@ namespace Csrs.RuleEngine
                     t3.Value = Math.Max(tw1.Value, tw_off);
                     t4.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Flange1.Bf.Value, max_dimSwl, material.ReEderYield.Value, t3.Value);
                     m_currentLCBInterm.Flange1.Tf.Value = Math.Max(t4.Value, m_currentLCBInterm.Tb.Value);
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         tw1.ApplyCalcFormula(t1, "1-6-4/1.2.2");
                         tw1.ApplyCalcFormula(m_currentLCBInterm.Ta, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange2.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange2.TfOffered, "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of web thickness, t1");
+                        t1.Name = "Calculated value of web thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        t3.Name("Thickness, t3");
+                        t3.Name = "Thickness, t3";
                         t3.ApplyCalcFormula(tw1, "1-1-1/2.2.1");
                         t3.ApplyCalcFormula(new DataAttribute<double>(tw_off, "Offered web thickness, tw_off", "mm"), "1-6-4/1.2.1");
 
-                        t4.Name("Net thickness of flange-1, t4");
+                        t4.Name = "Net thickness of flange-1, t4";
                         t4.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.Flange1.Bf, "1-6-4/1.2.1");
@@ -525,7 +525,7 @@ namespace Csrs.RuleEngine
                     t3.Value = Math.Max(m_currentLCBInterm.Flange2.Tf.Value, m_currentLCBInterm.Flange2.TfOffered.Value);
                     t4.Value = m_lcbLocalScantling.LcbNoFinalPlate(m_currentLCBInterm.Web.Bw.Value, max_dimSwl, material.ReEderYield.Value, t3.Value);
                     tw1.Value = Math.Max(t4.Value, tw2.Value);
-                    if (Csrs.Common.Composite.IntermediateCalc)
+                    if (Csrs.Common.Base.Composite.IntermediateCalc)
                     {
                         tw1.ApplyCalcFormula(tw2, "1-6-4/1.2.2");
                         tw1.ApplyCalcFormula(t4, "1-6-4/1.2.1");
@@ -534,17 +534,17 @@ namespace Csrs.RuleEngine
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.1");
                         m_currentLCBInterm.Web.TwOffered.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfOffered, "1-6-4/1.2.1");
 
-                        t1.Name("Calculated value of web thickness, t1");
+                        t1.Name = "Calculated value of web thickness, t1";
                         t1.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
                         t1.ApplyCalcFormula(m_currentLCBInterm.Web.TwOffered, "1-6-4/1.2.1");
 
-                        t3.Name("Thickness, t3");
+                        t3.Name = "Thickness, t3";
                         t3.ApplyCalcFormula(m_currentLCBInterm.Flange2.Tf, "1-1-1/2.2.1");
                         t3.ApplyCalcFormula(m_currentLCBInterm.Flange2.TfOffered, "1-6-4/1.2.1");
 
-                        t4.Name("Net thickness of web, t4");
+                        t4.Name = "Net thickness of web, t4";
                         t4.ApplyCalcFormula(material.ReEderYield, "1-1-1/2.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.minCargoInCompartment, "1-6-4/1.2.1");
                         t4.ApplyCalcFormula(m_currentLCBInterm.Web.Bw, "1-6-4/1.2.1");
@@ -565,10 +565,10 @@ namespace Csrs.RuleEngine
                 m_currentLCBInterm.Flange2.TfP.Value = Math.Max(m_currentLCBInterm.Flange2.TfMin.Value, m_currentLCBInterm.Flange2.Tf.Value);
                 m_currentLCBInterm.ZcgC.Value = Math.Max(m_currentLCBInterm.Flange1.Zcg.Value, m_currentLCBInterm.Flange2.Zcg.Value);
 
-                if (Csrs.Common.Composite.IntermediateCalc)
+                if (Csrs.Common.Base.Composite.IntermediateCalc)
                 {
-                    m_currentLCBInterm.Flange1.Tf.Name("Required net thickness of flange-1, tf1");
-                    m_currentLCBInterm.Flange2.Tf.Name("Required net thickness of flange-2, tf2");
+                    m_currentLCBInterm.Flange1.Tf.Name = "Required net thickness of flange-1, tf1";
+                    m_currentLCBInterm.Flange2.Tf.Name = "Required net thickness of flange-2, tf2";
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.Tf, "1-6-4/1.2.2");
                     m_currentLCBInterm.Flange1.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange1.TfMin, "2-2-3/2.2.3");
                     m_currentLCBInterm.Flange2.TfP.ApplyCalcFormula(m_currentLCBInterm.Flange2.Tf, "1-6-4/1.2.2");
@@ -581,7 +581,7 @@ namespace Csrs.RuleEngine
             }
 
             // This records ZcgC as an input of m_lsLCB.Tw for reporting only; no value is changed.
-            if (Csrs.Common.Composite.IntermediateCalc)
+            if (Csrs.Common.Base.Composite.IntermediateCalc)
             {
                 m_lsLCB.Tw.ApplyCalcFormula(m_currentLCBInterm.ZcgC, "2-2-3/2.2.4");
             }

@@ -83,38 +83,112 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void ACorrugatedBulkheadStrakeHandsItsMemberToTheCorrugatedBulkheadCalculator()
+        public void ACorrugatedBulkheadBesideABallastTankGetsItsWebThicknessFromTheTanksDesignLoadSet()
         {
             var (section, strake, result) = SectionWithOneStrake(StrakeTypes.LongitudinalCorrugatedBulkhead, 13);
+            var root = Csrs.Tests.Common.CommonSetup.Container().Resolve<Root>("Root");
+            var steel = new MaterialModel();
+            steel.MaterialID.Value = 3;
+            steel.MaterialName.Value = "AA";
+            steel.YieldStrength.Value = 315;
+            steel.TaueH.Value = 180;
+            steel.YoungsModulus.Value = 206000;
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { steel };
+            // A cold formed corrugation of equal flanges a1 = a2 = 900 mm, projected web c = 300 mm, depth 800 mm, all 15 mm.
             var member = new StrakeMemberTypeModel();
             member.ParentStrakeID.Value = 1;
-            member.WebThickness.Value = 15;
-            member.Thickness.Value = 14;
+            member.MaterialID.Value = 3;
+            member.DimensionA1.Value = 900; member.DimensionA2.Value = 900; member.DimensionC.Value = 300; member.DimensionD.Value = 800;
+            member.DimensionE1.Value = 0; member.DimensionE2.Value = 0;
+            member.WebThickness.Value = 15; member.FlgSThickness.Value = 15; member.FlgPThickness.Value = 15;
+            member.Thickness.Value = 15;
             strake.LongCorrBulkHeadModel = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StrakeMemberTypeModel> { member };
             LocalScantlingResultsModel.Instance.LSLongCorrBHDs = new List<LSLongCorrBHD>();
-            // The cargo hold the section lies in (none found: hold 0), without transverse bulkheads.
-            var root = Csrs.Tests.Common.CommonSetup.Container().Resolve<Root>("Root");
-            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CargoHold> { new CargoHold() } };
-            root.BulkheadInformationModel.BHDInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<BulkheadInformation>();
+            // The section's LCB model: corrugation 13 m high, its corners (aft lower/upper, fore upper/lower) and offered moduli.
+            var bulkhead = new LCBModel();
+            bulkhead.Lcg.Value = 13;
+            bulkhead.LeftLowerPoint = Point(95, 3); bulkhead.LeftUpperPoint = Point(95, 13); bulkhead.RightUpperPoint = Point(105, 12); bulkhead.RightLowerPoint = Point(105, 4);
+            bulkhead._LowerSM_Min_StiffenerSM.Value = 2000;
+            bulkhead._MidSM_Min_StiffenerSM.Value = 2000;
+            section.LCBModel = bulkhead;
+            // The ballast tank (z 2 to 15 m) the bulkhead bounds.
+            CompartmentInformation tank = InternalPressureTests.BallastTank();
+            tank.CompartmentID.Value = 21;
+            tank.COG = Point(105, 8.5);
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
+            section.StrakeIDListForSpaceID = new Dictionary<int, List<int>> { { 1, new List<int> { 1 } } };
+            section.CompartmentIDForSpaceID = new Dictionary<int, int> { { 1, 21 } };
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
             var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
             ValidationManager.ClearError();
 
-            manager.Process(strake, section);
+            using (DesignLoadSetRow(ShipType.DHOTWithCorr, ContentType.Ballast_Water, root.PrincipleParticularsModel.BCNotation.Value))
+                manager.Process(strake, section);
 
             Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
             Assert.False(result.IsAssessmentFailed.Value);
             var lcb = Assert.Single(LocalScantlingResultsModel.Instance.LSLongCorrBHDs);
-            // The route RuleManager -> StrakeCalculator -> LongCorrBHDCalculator -> LocalScantlingLCBCalculator
-            // runs and stores the bulkhead's result: the strake's 1.5 mm corrosion addition, the
-            // offered gross thickness 14 mm (net 12.5 mm). Its required web/flange thicknesses
-            // rest on LocalScantlingLCBCalculator.Calculate (not built), so only the gross = net +
-            // corrosion addition relation is checked here.
-            Assert.Equal(1, lcb.StrakeID.Value);
-            Assert.Equal(1.5, lcb.CorrosionAddition.Value, 9);
-            Assert.Equal(14.0, lcb.TwgrsOff.Value, 9);
-            Assert.Equal(12.5, lcb.TwnetOff.Value, 9);
-            Assert.Equal(lcb.TwnetReq.Value + 1.5, lcb.TwgrsReq.Value, 9);
-            Assert.Equal(lcb.TfnetReq.Value + 1.5, lcb.TfgrsReq.Value, 9);
+            // The tank's static pressure P_ls = 1.025 g (15 + 0.76 - z) at the load point (the strake's lower edge, z 2 m)
+            // and at the corners; R = P / Ccb, Ccb 0.75 (AC-S).
+            System.Func<double, double> pls = z => 1.025 * 9.81 * (15.76 - z);
+            double ratio = pls(2) / 0.75;
+            // Shear: Qcg = scg lcg (3 Pl + Pu) / 8 10^-3 at the aft end (scg = c + a = 1200 mm), tw-shr = 1000 Qcg / (dcg Ct-cg TauH).
+            double shear = 1000 * (1200 * 13 * (3 * pls(3) + pls(13)) / 8 * 1e-3) / (800 * 0.75 * 180);
+            Assert.Equal(shear, lcb.LongCorrBHDIM.Tw_shr.Value, 9);
+            // Bending at mid-length: Mcg-m = Pavg scg lcg² / 24 10^-3 (aft mean pressure), Zcg-m = 1000 Mcg-m / (Ce Cs-cg ReH),
+            // Ce of the flange at its offered net 13.5 mm: beta = bf / tf sqrt(ReH / E), Ce = 2.25 / beta - 1.25 / beta².
+            double beta = 900 / 13.5 * System.Math.Sqrt(315.0 / 206000.0);
+            double mcgMiddle = (pls(3) + pls(13)) / 2 * 1200 * 13 * 13 / 24 * 1e-3;
+            Assert.Equal(1000 * mcgMiddle / ((2.25 / beta - 1.25 / (beta * beta)) * 0.75 * 315), Assert.Single(lcb.LongCorrBHDIM.LcbIntermLoadsets).Zcg_m.Value, 9);
+            // Equal flanges, cold formed: one plate thickness for web and flanges, the greater of the plating's
+            // 0.0158 a sqrt(R / ReH) (the flange a 900 mm is wider than the sloped web, 854 mm) and tw-shr; gross adds 1.5 mm.
+            double plating = 0.0158 * 900 * System.Math.Sqrt(ratio / 315);
+            Assert.True(plating > shear);
+            Assert.Equal(plating, lcb.TwnetReq.Value, 9);
+            Assert.Equal(plating, lcb.TfnetReq.Value, 9);
+            Assert.Equal(plating + 1.5, lcb.TwgrsReq.Value, 9);
+            Assert.Equal(13.5, lcb.TwnetOff.Value, 9);
+        }
+
+        /// <summary>
+        /// The design load set tables of this build hold no row that gives a tank a load set (their applicable
+        /// ids and their load sets are keyed on different ship types): one static design load set (P = P_ls)
+        /// is added for the ship and content, as the tables hold their rows, and taken out again on dispose.
+        /// </summary>
+        private static System.IDisposable DesignLoadSetRow(ShipType ship, ContentType content, EnumClassNotation notation)
+        {
+            var loadSet = new LoadSet { LoadType = LoadType.Design };
+            loadSet.Id.Value = EnumLoadSetId.TankFloorPlatingFilled;
+            loadSet.IntPressureFlag1.Value = InternalStaticPressureType.Pls;
+            loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => System.Math.Max(0, pStatic + pDynamic);
+            loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;
+            loadSet.m_totalPressureDelegate = (pIn, pEx) => pIn - pEx;
+            DesignLoadSetFormula_Oct2011.initLoadSetDecTable();
+            DesignLoadSetFormula_Oct2011.initLoadSetApplicabilityDecTable();
+            const System.Reflection.BindingFlags table = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            var ids = (Csrs.Common.StructuralObjects.ConcurrentDecisionTable<System.Tuple<ShipType, ContentType, EnumClassNotation>, List<EnumLoadSetId>>)
+                typeof(DesignLoadSetFormula_Oct2011).GetField("sm_loadSetApplicabilityDecTable", table).GetValue(null);
+            var sets = (Csrs.Common.StructuralObjects.ConcurrentDecisionTable<System.Tuple<EnumLoadSetId, ShipType, EnumClassNotation>, LoadSet>)
+                typeof(DesignLoadSetFormula_Oct2011).GetField("sm_loadSetDecTable", table).GetValue(null);
+            var idKey = System.Tuple.Create(ship, content, notation);
+            var setKey = System.Tuple.Create(loadSet.Id.Value, ship, notation);
+            ids[idKey] = new List<EnumLoadSetId> { loadSet.Id.Value };
+            sets[setKey] = loadSet;
+            return new Removal(() => { ids.TryRemove(idKey, out _); sets.TryRemove(setKey, out _); });
+        }
+
+        private sealed class Removal : System.IDisposable
+        {
+            private readonly System.Action m_remove;
+            public Removal(System.Action remove) { m_remove = remove; }
+            public void Dispose() => m_remove();
+        }
+
+        private static Point3D Point(double x, double z)
+        {
+            var point = new Point3D();
+            point.X.Value = x; point.Y.Value = 4; point.Z.Value = z;
+            return point;
         }
 
         [Fact]
