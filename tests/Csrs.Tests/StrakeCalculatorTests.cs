@@ -82,8 +82,12 @@ namespace Csrs.Tests
             Assert.Contains(ValidationManager.ErrorList, e => e.ErrorMessage == "Strake 1 D1 assessment calculation failed.");
         }
 
-        [Fact]
-        public void ACorrugatedBulkheadBesideABallastTankGetsItsWebThicknessFromTheTanksDesignLoadSet()
+        /// <summary>
+        /// A longitudinal corrugated bulkhead strake (z 2 to 18 m) bounding a ballast tank (z 2 to 15 m), its corrugation
+        /// (flanges a1 = a2, projected web c, depth d, flange extensions e1 = e2; flanges 15 mm) 13 m high, through the
+        /// rule manager with the tank's static design load set; gives the bulkhead's result.
+        /// </summary>
+        private static LSLongCorrBHD CorrugatedBulkheadBesideABallastTank(double flange, double web, double depth, double extension, double webThickness)
         {
             var (section, strake, result) = SectionWithOneStrake(StrakeTypes.LongitudinalCorrugatedBulkhead, 13);
             var root = Csrs.Tests.Common.CommonSetup.Container().Resolve<Root>("Root");
@@ -94,14 +98,13 @@ namespace Csrs.Tests
             steel.TaueH.Value = 180;
             steel.YoungsModulus.Value = 206000;
             root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<MaterialModel> { steel };
-            // A cold formed corrugation of equal flanges a1 = a2 = 900 mm, projected web c = 300 mm, depth 800 mm, all 15 mm.
             var member = new StrakeMemberTypeModel();
             member.ParentStrakeID.Value = 1;
             member.MaterialID.Value = 3;
-            member.DimensionA1.Value = 900; member.DimensionA2.Value = 900; member.DimensionC.Value = 300; member.DimensionD.Value = 800;
-            member.DimensionE1.Value = 0; member.DimensionE2.Value = 0;
-            member.WebThickness.Value = 15; member.FlgSThickness.Value = 15; member.FlgPThickness.Value = 15;
-            member.Thickness.Value = 15;
+            member.DimensionA1.Value = flange; member.DimensionA2.Value = flange; member.DimensionC.Value = web; member.DimensionD.Value = depth;
+            member.DimensionE1.Value = extension; member.DimensionE2.Value = extension;
+            member.WebThickness.Value = webThickness; member.FlgSThickness.Value = 15; member.FlgPThickness.Value = 15;
+            member.Thickness.Value = webThickness;
             strake.LongCorrBulkHeadModel = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StrakeMemberTypeModel> { member };
             LocalScantlingResultsModel.Instance.LSLongCorrBHDs = new List<LSLongCorrBHD>();
             // The section's LCB model: corrugation 13 m high, its corners (aft lower/upper, fore upper/lower) and offered moduli.
@@ -111,7 +114,6 @@ namespace Csrs.Tests
             bulkhead._LowerSM_Min_StiffenerSM.Value = 2000;
             bulkhead._MidSM_Min_StiffenerSM.Value = 2000;
             section.LCBModel = bulkhead;
-            // The ballast tank (z 2 to 15 m) the bulkhead bounds.
             CompartmentInformation tank = InternalPressureTests.BallastTank();
             tank.CompartmentID.Value = 21;
             tank.COG = Point(105, 8.5);
@@ -127,27 +129,53 @@ namespace Csrs.Tests
 
             Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
             Assert.False(result.IsAssessmentFailed.Value);
-            var lcb = Assert.Single(LocalScantlingResultsModel.Instance.LSLongCorrBHDs);
-            // The tank's static pressure P_ls = 1.025 g (15 + 0.76 - z) at the load point (the strake's lower edge, z 2 m)
-            // and at the corners; R = P / Ccb, Ccb 0.75 (AC-S).
-            System.Func<double, double> pls = z => 1.025 * 9.81 * (15.76 - z);
-            double ratio = pls(2) / 0.75;
+            return Assert.Single(LocalScantlingResultsModel.Instance.LSLongCorrBHDs);
+        }
+
+        /// <summary>The tank's static pressure P_ls = 1.025 g (15 + 0.76 - z) (kN/m2).</summary>
+        private static double Pls(double z) => 1.025 * 9.81 * (15.76 - z);
+
+        /// <summary>R / ReH at the load point (the strake's lower edge, z 2 m): R = P / Ccb, Ccb 0.75 (AC-S), ReH 315.</summary>
+        private static readonly double sm_ratio = Pls(2) / 0.75 / 315;
+
+        [Fact]
+        public void ACorrugatedBulkheadBesideABallastTankGetsItsWebThicknessFromTheTanksDesignLoadSet()
+        {
+            // Cold formed (e1 = e2 = 0), equal flanges a = 900 mm, c = 300 mm, d = 800 mm, web 15 mm.
+            var lcb = CorrugatedBulkheadBesideABallastTank(900, 300, 800, 0, 15);
+
             // Shear: Qcg = scg lcg (3 Pl + Pu) / 8 10^-3 at the aft end (scg = c + a = 1200 mm), tw-shr = 1000 Qcg / (dcg Ct-cg TauH).
-            double shear = 1000 * (1200 * 13 * (3 * pls(3) + pls(13)) / 8 * 1e-3) / (800 * 0.75 * 180);
+            double shear = 1000 * (1200 * 13 * (3 * Pls(3) + Pls(13)) / 8 * 1e-3) / (800 * 0.75 * 180);
             Assert.Equal(shear, lcb.LongCorrBHDIM.Tw_shr.Value, 9);
             // Bending at mid-length: Mcg-m = Pavg scg lcg² / 24 10^-3 (aft mean pressure), Zcg-m = 1000 Mcg-m / (Ce Cs-cg ReH),
             // Ce of the flange at its offered net 13.5 mm: beta = bf / tf sqrt(ReH / E), Ce = 2.25 / beta - 1.25 / beta².
             double beta = 900 / 13.5 * System.Math.Sqrt(315.0 / 206000.0);
-            double mcgMiddle = (pls(3) + pls(13)) / 2 * 1200 * 13 * 13 / 24 * 1e-3;
+            double mcgMiddle = (Pls(3) + Pls(13)) / 2 * 1200 * 13 * 13 / 24 * 1e-3;
             Assert.Equal(1000 * mcgMiddle / ((2.25 / beta - 1.25 / (beta * beta)) * 0.75 * 315), Assert.Single(lcb.LongCorrBHDIM.LcbIntermLoadsets).Zcg_m.Value, 9);
             // Equal flanges, cold formed: one plate thickness for web and flanges, the greater of the plating's
             // 0.0158 a sqrt(R / ReH) (the flange a 900 mm is wider than the sloped web, 854 mm) and tw-shr; gross adds 1.5 mm.
-            double plating = 0.0158 * 900 * System.Math.Sqrt(ratio / 315);
+            double plating = 0.0158 * 900 * System.Math.Sqrt(sm_ratio);
             Assert.True(plating > shear);
             Assert.Equal(plating, lcb.TwnetReq.Value, 9);
             Assert.Equal(plating, lcb.TfnetReq.Value, 9);
             Assert.Equal(plating + 1.5, lcb.TwgrsReq.Value, 9);
             Assert.Equal(13.5, lcb.TwnetOff.Value, 9);
+        }
+
+        [Fact]
+        public void ABuiltUpCorrugationSizesItsWiderFlangesWithTheWebsThickness()
+        {
+            // Built up (e1 = e2 = 50 mm), flanges a = 900 mm wider than the sloped web (c 300, d 400: bw 500 mm), web 7.5 mm (net 6).
+            var lcb = CorrugatedBulkheadBesideABallastTank(900, 300, 400, 50, 7.5);
+
+            // The web takes its plating tw = 0.0158 bw sqrt(R / ReH) (above its offered net 6 mm) or its shear tw-shr;
+            // each wider flange the built-up t1 = sqrt(440 a² R / (10^6 ReH) - tw²), not less than its own 0.0158 a sqrt(R / ReH).
+            double web = 0.0158 * 500 * System.Math.Sqrt(sm_ratio);
+            double shear = 1000 * (1200 * 13 * (3 * Pls(3) + Pls(13)) / 8 * 1e-3) / (400 * 0.75 * 180);
+            double flange = System.Math.Sqrt(440 * 900 * 900 * sm_ratio / 1e6 - web * web);
+            Assert.True(web > 6 && flange > 0.0158 * 900 * System.Math.Sqrt(sm_ratio));
+            Assert.Equal(System.Math.Max(web, shear), lcb.TwnetReq.Value, 9);
+            Assert.Equal(flange, lcb.TfnetReq.Value, 9);
         }
 
         /// <summary>
