@@ -270,7 +270,7 @@ namespace Csrs.RuleEngine
                 {
                     sloshingCondition = EnumLoadingCondition.C32;
                 }
-                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.Ballast_Water || contentType == ContentType.FreshWater))
+                else if ((shipType == ShipType.BulkCarrier || shipType == ShipType.OreCarrier) && (contentType == ContentType.Ballast || contentType == ContentType.FreshWater))
                 {
                     sloshingCondition = EnumLoadingCondition.C512;
                 }
@@ -546,7 +546,7 @@ namespace Csrs.RuleEngine
                 //Able to check extra condition is available or not by generic property
                 if (AdditionalLoadCondCount > 0)
                 {
-                    if (compartment.CompartmentContentType.Value == ContentType.Ballast_Water || compartment.CompartmentContentType.Value == ContentType.FuelOil)
+                    if (compartment.CompartmentContentType.Value == ContentType.Ballast || compartment.CompartmentContentType.Value == ContentType.FuelOil)
                         AddtionalDryBulkCargo();
 
                 }

@@ -50,7 +50,7 @@ namespace Csrs.RuleEngine
                         // max(18.76, 20.4, 20.5) = 20.5.
                         return Math.Max(ztop + hair, Math.Max(ztop + 2.4d, ztop + 0.1 * ppv));
                     }
-                    else if (contentType == ContentType.Ballast_Water)
+                    else if (contentType == ContentType.Ballast)
                     {
                         return Math.Max(ztop + hair, Math.Max(ztop + 2.4d, ztop + 0.1 * ppv));
                     }
@@ -68,7 +68,7 @@ namespace Csrs.RuleEngine
                     {
                         return Math.Max(ztop + hair, Math.Max(ztop + 2.4d, ztop + 0.1 * ppv));
                     }
-                    else if (contentType == ContentType.Ballast_Water)
+                    else if (contentType == ContentType.Ballast)
                     {
                         return Math.Max(ztop + hair, Math.Max(ztop + 2.4d, ztop + 0.1 * ppv));
                     }

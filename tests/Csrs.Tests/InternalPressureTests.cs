@@ -16,7 +16,7 @@ namespace Csrs.Tests
         internal static CompartmentInformation BallastTank()
         {
             var tank = new CompartmentInformation();
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            tank.ContentType.Value = ContentType.Ballast;
             tank.Density.Value = 1.0;
             tank.ThreeDPoints = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Point3D>();
             foreach (double x in new[] { 100.0, 110.0 })

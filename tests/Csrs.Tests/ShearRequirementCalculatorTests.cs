@@ -45,7 +45,7 @@ namespace Csrs.Tests
             root.LongModelinglModel.SectionList = new ObservableCollectionExtention<SectionModel> { section };
             var tank = new CompartmentInformation();
             tank.CompartmentID.Value = 21;
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            tank.ContentType.Value = ContentType.Ballast;
             root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { tank };
             var result = new LSStrake();
 

@@ -95,7 +95,7 @@ namespace Csrs.Tests
             section.CompartmentIDForSpaceID = new System.Collections.Generic.Dictionary<int, int> { { 1, 21 } };
             var tank = new CompartmentInformation();
             tank.CompartmentID.Value = 21;
-            tank.ContentType.Value = ContentType.Ballast_Water;
+            tank.ContentType.Value = ContentType.Ballast;
             tank.COG = new Point3D();
             root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
             var plate = new LSStrake();

@@ -124,7 +124,7 @@ namespace Csrs.Tests
             var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
             ValidationManager.ClearError();
 
-            using (DesignLoadSetRow(ShipType.DHOTWithCorr, ContentType.Ballast_Water, root.PrincipleParticularsModel.BCNotation.Value))
+            using (DesignLoadSetRow(ShipType.DHOTWithCorr, ContentType.Ballast, root.PrincipleParticularsModel.BCNotation.Value))
                 manager.Process(strake, section);
 
             Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));

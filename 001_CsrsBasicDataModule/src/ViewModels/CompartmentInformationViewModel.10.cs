@@ -117,7 +117,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Water ballast is the only content besides potable-ship Oil that allows editing the
             // ballast exchange method, and its default is manual. Density is shown read-only at
             // 1.025.
-            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Ballast_Water)
+            if (m_compartmentInformationModel[_index].TypeOfContent == ContentType.Ballast)
             {
                 m_compartmentInformationModel[_index].RecCouplingHeightFrSpace = EnumInputType.Editable;
                 m_compartmentInformationModel[_index].RecCouplingHeightAtTBHFrSpace = EnumInputType.NotPermitted;

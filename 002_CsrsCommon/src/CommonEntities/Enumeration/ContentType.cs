@@ -128,8 +128,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         DBC,
         [Localize("None")]
-        Ballast_Water,
-        [Localize("None")]
         EmptyDryCargo,
         [Localize("None")]
         ContentTypeClean,
