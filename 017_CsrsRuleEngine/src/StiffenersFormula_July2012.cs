@@ -267,14 +267,14 @@ namespace Csrs.RuleEngine
                 sm_siDecTable = new ConcurrentDecisionTable<StrakeTypes, SiDelegate>();
 
                 #region SI_VALUES = 1
-                sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_PLATING, delegate(ShipType shipType) { return 1; });
+                sm_siDecTable.TryAdd(StrakeTypes.Bottom, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_PLATING_STIFFENER, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_PLATING_STIFFENER_BULK_CARRIER, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_LONGL, delegate(ShipType shipType) { return 1; });
-                sm_siDecTable.TryAdd(StrakeTypes.SIDE_SHELL_PLATING, delegate(ShipType shipType) { return 1; });
+                sm_siDecTable.TryAdd(StrakeTypes.SideShell, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.SIDE_SHELL_PLATING_STIFFENER, delegate(ShipType shipType) { return 1; });
-                sm_siDecTable.TryAdd(StrakeTypes.INNER_BOTTOM, delegate(ShipType shipType) { return 1; });
-                sm_siDecTable.TryAdd(StrakeTypes.STRENGTH_DECK_PLATING, delegate(ShipType shipType) { return 1; });
+                sm_siDecTable.TryAdd(StrakeTypes.InnerBottom, delegate(ShipType shipType) { return 1; });
+                sm_siDecTable.TryAdd(StrakeTypes.Deck, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.STRENGTH_DECK_PLATING_STIFFENER, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_STIFFERNER_PANEL, delegate(ShipType shipType) { return 1; });
                 sm_siDecTable.TryAdd(StrakeTypes.BOTTOM_SHELL_PLATING_STIFFENER_SINGLE_SIDE, delegate(ShipType shipType) { return 1; });

@@ -697,11 +697,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the hull girder ultimate strength pieces use: other stiffeners, inner-course strakes, girder type GTM020.
         OtherStiffeners,
         IC,
-        GTM020,
-        // The plates under the names the plate coefficient table (Si) and the modeler's section split read.
-        INNER_BOTTOM = InnerBottom,
-        BOTTOM_SHELL_PLATING = Bottom,
-        SIDE_SHELL_PLATING = SideShell,
-        STRENGTH_DECK_PLATING = Deck
+        GTM020
     }
 }

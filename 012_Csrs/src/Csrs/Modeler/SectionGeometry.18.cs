@@ -57,7 +57,7 @@ namespace Csrs.Modeler
           // Upper and Middle regions.
           double num2 = _minZDk - 3000.0;
           double num3 = 0.0;
-          List<StrakeModel> list2 = (_section.StrakeList).Where<StrakeModel>((Func<StrakeModel, bool>) (p => p.MemberType.Value.Value == StrakeTypes.INNER_BOTTOM)).ToList<StrakeModel>();
+          List<StrakeModel> list2 = (_section.StrakeList).Where<StrakeModel>((Func<StrakeModel, bool>) (p => p.MemberType.Value.Value == StrakeTypes.InnerBottom)).ToList<StrakeModel>();
           if (list2 != null && list2.Count<StrakeModel>() > 0)
           {
             // When inner-bottom strakes exist, the inner-bottom height is the lowest Z of any
