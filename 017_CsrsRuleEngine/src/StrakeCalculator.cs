@@ -205,13 +205,13 @@ namespace Csrs.RuleEngine
                             {
                                 if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Keel)
                                     requirementId = "1-6-4/2.2";
-                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.FlatBottom)
+                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Bottom)
                                     requirementId = "1-6-4/2.3";
-                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.TankTop || strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.BulkheadTank)
+                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.InnerBottom || strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.BulkheadTank)
                                     requirementId = "1-6-4/2.4";
                                 else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Tunnel)
                                     requirementId = "1-6-4/2.5";
-                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LngSheer)
+                                else if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.SheerStrake)
                                     requirementId = "2-1-5/6.3.1";
 
                                 // The value added here for the plate definition type then takes
@@ -289,10 +289,10 @@ namespace Csrs.RuleEngine
         {
             // Only these strake types get the special requirement assessment.
             if (strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Keel ||
-               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.LngSheer ||
-               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.FlatBottom ||
+               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.SheerStrake ||
+               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Bottom ||
                strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.BulkheadTank ||
-               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.TankTop ||
+               strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.InnerBottom ||
                strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.InnerBottom ||
                strake.Type == (int)Common.CommonEntities.Enumeration.StrakeTypes.Tunnel)
             {

@@ -253,6 +253,11 @@ namespace Csrs.Tests
             Assert.False(keelResult.IsAssessmentFailed.Value);
             Assert.Equal(14, keelResult.TnetReq.Value, 9);
             Assert.Equal(15.5, keelResult.TgrsReq.Value, 9);
+            // A sheer strake, as the program sets it, goes the same way (t-spl: the offered net thickness beside it).
+            keel.MemberType.Value = StrakeTypes.SheerStrake;
+            keelResult.TnetReq.Value = 0;
+            manager.Process(keel, section);
+            Assert.Equal(14, keelResult.TnetReq.Value, 9);
         }
 
         [Fact]
