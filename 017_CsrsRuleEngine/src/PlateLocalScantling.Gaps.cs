@@ -33,19 +33,19 @@ namespace Csrs.RuleEngine
                 => SpecialThickness(StrakeTypes.Bottomshellplating, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateSheerStrakeThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
-                => SpecialThickness(StrakeTypes.Sheerstrake, sectionID, strake, strakeResults);
+                => SpecialThickness(StrakeTypes.SheerStrake, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateSplThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
                 => SpecialThickness(StrakeTypes.Doublebottom, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateStringerDeckThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
-                => SpecialThickness(StrakeTypes.Sheerstrake, sectionID, strake, strakeResults);
+                => SpecialThickness(StrakeTypes.SheerStrake, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateFenderZoneThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
-                => SpecialThickness(StrakeTypes.Bilgestrake, sectionID, strake, strakeResults);
+                => SpecialThickness(StrakeTypes.Bilge, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateHatchCoamingThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
-                => SpecialThickness(StrakeTypes.Sheerstrake, sectionID, strake, strakeResults);
+                => SpecialThickness(StrakeTypes.SheerStrake, sectionID, strake, strakeResults);
 
             internal DataAttribute<double> CalculateDefaultThickness(int sectionID, StrakeModel strake, ICollection<LSStrake> strakeResults)
                 => SpecialThickness(StrakeTypes.NONE, sectionID, strake, strakeResults);

@@ -43,7 +43,7 @@ namespace Csrs.RuleEngine
             {
                 sm_plateSpecialWidthDecTable = new ConcurrentDecisionTable<StrakeTypes?, PlateSpecialWidthDelegate>();
 
-                sm_plateSpecialWidthDecTable.TryAdd(StrakeTypes.Sheerstrake, (L2, A) =>
+                sm_plateSpecialWidthDecTable.TryAdd(StrakeTypes.SheerStrake, (L2, A) =>
                 {
                         // Rule length is capped at 300, so the result lies in 800 to 2300. For
                         // example, L = 200 gives 800 + 1000 = 1800, and L = 400 gives 2300.
@@ -51,7 +51,7 @@ namespace Csrs.RuleEngine
                 });
 
 
-                sm_plateSpecialWidthDecTable.TryAdd(StrakeTypes.Bilgestrake, (L, Bstk) =>
+                sm_plateSpecialWidthDecTable.TryAdd(StrakeTypes.Bilge, (L, Bstk) =>
                 {
                         // This is capped at 1800. For example, L = 100 gives (0.8 + 0.5) * 1000 =
                         // 1300. Any L of 200 or more gives 1800.
@@ -85,12 +85,12 @@ namespace Csrs.RuleEngine
 
                 // Only the first adjacent strake's offered net thickness is used. The second
                 // adjacent strake is ignored.
-                sm_plateSpecialThicknessDecTable.TryAdd(StrakeTypes.Sheerstrake, (dummy1, AdjacentStrake_1_NetThicknessOffered, AdjacentStrake_2_NetThicknessOffered, dummy2, dummy3, dummy4, dummy5, dummy6, dummy7, dummy8, dummy9, dummy10, dummy11, dummy12, dummy13) =>
+                sm_plateSpecialThicknessDecTable.TryAdd(StrakeTypes.SheerStrake, (dummy1, AdjacentStrake_1_NetThicknessOffered, AdjacentStrake_2_NetThicknessOffered, dummy2, dummy3, dummy4, dummy5, dummy6, dummy7, dummy8, dummy9, dummy10, dummy11, dummy12, dummy13) =>
                 {
                         return AdjacentStrake_1_NetThicknessOffered;
                 });
 
-                sm_plateSpecialThicknessDecTable.TryAdd(StrakeTypes.Bilgestrake, (dummy1, AdjacentStrake_1_NetThicknessOffered, AdjacentStrake_2_NetThicknessOffered, dummy2, dummy3, dummy4, dummy5, dummy6, dummy7, dummy8, dummy9, dummy10, dummy11, dummy12, dummy13) =>
+                sm_plateSpecialThicknessDecTable.TryAdd(StrakeTypes.Bilge, (dummy1, AdjacentStrake_1_NetThicknessOffered, AdjacentStrake_2_NetThicknessOffered, dummy2, dummy3, dummy4, dummy5, dummy6, dummy7, dummy8, dummy9, dummy10, dummy11, dummy12, dummy13) =>
                 {
                         return AdjacentStrake_1_NetThicknessOffered;
                 });

@@ -377,10 +377,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Bottomshellplating,
         [Localize("None")]
-        Sheerstrake,
-        [Localize("None")]
-        Bilgestrake,
-        [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER,
         [Localize("None")]
         BOTTOM_SHELL_PLATING_STIFFENER_BULK_CARRIER,
