@@ -114,7 +114,7 @@ namespace Csrs.RuleEngine
                     longBulkheadStrk = m_sectionModel.ListOfStrakes.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.LongitudinalBulkhead);
                     if (longBulkheadStrk == null)
                     {
-                        longBulkheadStrk = m_sectionModel.ListOfStrakes.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.Outerbottom);
+                        longBulkheadStrk = m_sectionModel.ListOfStrakes.FirstOrDefault(p => p.StrakeType.Value == StrakeTypes.Bottom);
                     }
 
                     strakeId = m_queryAPI.GetStrakeId(m_sectionModel.DesignStructureEntityTypeID.Value, longBulkheadStrk.EntityId.Value);
@@ -201,8 +201,8 @@ namespace Csrs.RuleEngine
                         (strakeTypeId == StrakeTypes.LongitudinalBhdPort) ||
                         (strakeTypeId == StrakeTypes.LongitudinalBhdStbd) ||
                         (strakeTypeId == StrakeTypes.Bilge) ||
-                        (strakeTypeId == StrakeTypes.SideShellPort) ||
-                        (strakeTypeId == StrakeTypes.SideShellStbd) ||
+                        (strakeTypeId == StrakeTypes.SideShell) ||
+                        (strakeTypeId == StrakeTypes.SideShell) ||
                         (strakeTypeId == StrakeTypes.Keel))
                     {
                         CompartmentInformation boundaryCompInformation = CsrsContainer.Resolve<CompartmentInformation>();
@@ -251,7 +251,7 @@ namespace Csrs.RuleEngine
                 if (Csrs.Common.Context.Current.ShipType == ShipType.CSR_BC)
                 {
                     if ((strakeTypeId == StrakeTypes.BottomStrake) || (strakeTypeId == StrakeTypes.InnerBottom)
-                 || (strakeTypeId == StrakeTypes.Outerbottom))
+                 || (strakeTypeId == StrakeTypes.Bottom))
                     {
 
                         double zEPP_INB_actual = Math.Min(epp.ZStart.Value, epp.ZEnd.Value);
@@ -478,7 +478,7 @@ namespace Csrs.RuleEngine
                         strakeIM.ParentNodes_ReqThickness.Add(strakeIM.GrabThickness, "2-1-6/2.1.2", "");
                     }
 
-                    if (epp.MemberType.Value == StrakeTypes.Outerbottom || epp.MemberType.Value == StrakeTypes.BottomStrake)
+                    if (epp.MemberType.Value == StrakeTypes.Bottom || epp.MemberType.Value == StrakeTypes.BottomStrake)
                     {
 
                         double zEPP_INB_actual = Math.Min(epp.ZStart.Value, epp.ZEnd.Value);
@@ -799,7 +799,7 @@ namespace Csrs.RuleEngine
                                         ReqThk.SetMetaData("2-1-3/2.3.1");
                                         requiredThickness.SetMetaData("2-1-3/2.3.1");
                                     }
-                                    else if (epp.MemberType.Value == StrakeTypes.BottomStrake || epp.MemberType.Value == StrakeTypes.Outerbottom)
+                                    else if (epp.MemberType.Value == StrakeTypes.BottomStrake || epp.MemberType.Value == StrakeTypes.Bottom)
                                     {
                                         ReqThk.SetMetaData("2-1-3/2.4.1");
                                         requiredThickness.SetMetaData("2-1-3/2.4.1");
@@ -853,7 +853,7 @@ namespace Csrs.RuleEngine
                     }
                     if (id.Id == EnumLoadSetId.SLS_CB.ToString()
                         || id.Id == EnumLoadSetId.SLS_CC.ToString()
-                        && (epp.MemberType.Value == StrakeTypes.BottomStrake || epp.MemberType.Value == StrakeTypes.Outerbottom))
+                        && (epp.MemberType.Value == StrakeTypes.BottomStrake || epp.MemberType.Value == StrakeTypes.Bottom))
                     {
                         passedLoadSetReqThicknessData.SetMetaData("2-1-3/2.4.1");
                     }

@@ -141,7 +141,7 @@ namespace Csrs.RuleEngine
                 // Bottom slamming applies only from 0.7L forward and at z up to 0.5. For example,
                 // with L = 200 and x = 150, x/L = 0.75, so a plate at z = 0.3 is checked; at x =
                 // 120 (0.6) it gets zero thickness.
-                sm_ImpactThicknessDecisionTable.TryAdd(StrakeTypes.BottomCentreline, (x, z, sectionId, compartmentId, b, reh, alphawl, betapl, strakeType, lepp) =>
+                sm_ImpactThicknessDecisionTable.TryAdd(StrakeTypes.Keel, (x, z, sectionId, compartmentId, b, reh, alphawl, betapl, strakeType, lepp) =>
                 {
                     if (x / m_ruleLength >= 0.7 && z <= 0.5)
                         return BottomImpactThickness(x,compartmentId, b, reh, strakeType, sectionId,lepp,z);
@@ -149,7 +149,7 @@ namespace Csrs.RuleEngine
                         return new DataAttribute<double>(0.0, "Required net thickness due to bottom slamming, t-impact", "mm");
                 });
 
-                sm_ImpactThicknessDecisionTable.TryAdd(StrakeTypes.BottomPort, (x, z, sectionId, compartmentId, b, reh, alphawl, betapl, strakeType, lepp) =>
+                sm_ImpactThicknessDecisionTable.TryAdd(StrakeTypes.Bottom, (x, z, sectionId, compartmentId, b, reh, alphawl, betapl, strakeType, lepp) =>
                 {
                     if (x / m_ruleLength >= 0.7 && z <= 0.5)
                         return BottomImpactThickness(x, compartmentId, b, reh, strakeType, sectionId,lepp,z);
