@@ -254,7 +254,7 @@ namespace Csrs.RuleEngine
                         return type == SteelType.Normal ? MaterialGrade.GradeA : MaterialGrade.GradeAH;
                 });
 
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.HullSheerStrake, xlRangeGrade_1_13);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.SheerStrake, xlRangeGrade_1_13);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SSofOpenPSO, xlRangeGrade_1_13);
 
                 //Structures outside 0.4L Amidships Single Hull Bottom
@@ -411,7 +411,7 @@ namespace Csrs.RuleEngine
                     return CalcMaterialGradeOnThickness(@class, type, t);
                 });
 
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.BottomShell, xlRangeGrade_1_16_1);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.Bottom, xlRangeGrade_1_16_1);
 
                 //Area of Bottom/innerbotom/Hopper tank plating cincluding Keel Plate outside 0.4L Amidships
                 RangeExpressionTable<double, IntermediateXLRangeDelegate> xlRangeGrade_1_16_2 = new RangeExpressionTable<double, IntermediateXLRangeDelegate>();
@@ -655,11 +655,11 @@ namespace Csrs.RuleEngine
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SSEIsideofSSCLOSED, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SuperStrSecondDecksSSofCLOSEDPSO, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SecondDeckRingForClosedPostionSuperStructure, xlRangeGrade_1_19);
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.InnerBottomPlating, xlRangeGrade_1_19);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.InnerBottom, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.LongitudinalBulkheadPlating, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.WebOfPrimaryMembers, xlRangeGrade_1_19);
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.SideShellPlating, xlRangeGrade_1_19);
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.HatchCoamingPlating, xlRangeGrade_1_19);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.SideShell, xlRangeGrade_1_19);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.HatchCoaming, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.EndBrackets, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.BilgeKeel, xlRangeGrade_1_19);
             }

@@ -277,13 +277,9 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         CoveringShell,
         [Localize("None")]
-        HullSheerStrake,
-        [Localize("None")]
         SSofOpenPSO,
         [Localize("None")]
         ForecastleDeckStrake,
-        [Localize("None")]
-        BottomShell,
         [Localize("None")]
         TopTanksideAdjacentToBilgeHopperSheer,
         [Localize("None")]
@@ -314,10 +310,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         LongitudinalBulkheadPlating,
         [Localize("None")]
         WebOfPrimaryMembers,
-        [Localize("None")]
-        SideShellPlating,
-        [Localize("None")]
-        HatchCoamingPlating,
         [Localize("None")]
         EndBrackets,
         [Localize("None")]
