@@ -239,14 +239,14 @@ namespace Csrs.RuleEngine
             // The branches are tried in order and only the first match runs. A load set flagged
             // for both steel coil and concentrated loads on an inner bottom strake gets the steel
             // coil force only.
-            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonInnerBottom))
+            if (StrakeTypes.InnerBottom == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonInnerBottom))
             {
                 loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonInnerBottom);
                 loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the inner bottom, Fsc-ib-s ");
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ");
                 sm_ForceDecTable[ForceType.SteelCoilforceonInnerBottom](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonHopperSide))
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerHull) && loadSet.ForceFlag.HasFlag(ForceType.SteelCoilforceonHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.SteelCoilforceonHopperSide))
             {
                 loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonHopperSide);
                 loadSet.Force1.SetDescription(loadSet.Force1.Description + " on the hopper, Fsc-hs-s ");
@@ -311,7 +311,7 @@ namespace Csrs.RuleEngine
 
             // As in the static overload, the branch order decides which force is computed. The
             // concentrated dynamic load runs only when neither steel coil branch matches.
-            if (StrakeTypes.InnerBottomMainStrake == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceInnerBottom))
+            if (StrakeTypes.InnerBottom == m_memberType && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceInnerBottom) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceInnerBottom))
             {
                 loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonInnerBottom);
                 loadSet.ForceFlag2.SetValue(ForceType.TotalSteelCoilForceInnerBottom);
@@ -320,7 +320,7 @@ namespace Csrs.RuleEngine
                 loadSet.TotalForce.SetDescription(loadSet.TotalForce.Description + " due to steel coil cargo, Fsc-ib ");
                 sm_ForceDecTable[ForceType.TotalSteelCoilForceInnerBottom](this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake) && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceHopperSide))
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerHull) && loadSet.ForceFlag.HasFlag(ForceType.TotalSteelCoilForceHopperSide) && sm_ForceDecTable.ContainsKey(ForceType.TotalSteelCoilForceHopperSide))
             {
                 loadSet.ForceFlag1.SetValue(ForceType.SteelCoilforceonHopperSide);
                 loadSet.ForceFlag2.SetValue(ForceType.TotalSteelCoilForceHopperSide);
@@ -445,7 +445,7 @@ namespace Csrs.RuleEngine
                 // The repository read with false returns the hold that carries the steel coil load
                 // points. The read with true returns the hull rule definition.
                 Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
-                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadConditions.Count > 0)
+                if (m_memberType == StrakeTypes.InnerBottom && null != section && section.LoadConditions.Count > 0)
                 {                          
                     // LoadSetNumber is 1-based: load set 1 uses the first entry of
                     // LoadPointsForSC.
@@ -496,7 +496,7 @@ namespace Csrs.RuleEngine
             Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
             try
             {
-                if (m_memberType == StrakeTypes.InnerBottomMainStrake && null != section && section.LoadConditions.Count > 0)
+                if (m_memberType == StrakeTypes.InnerBottom && null != section && section.LoadConditions.Count > 0)
                 {                    
                     MassOfSteelCoilInnerBottom_Mscib(section.LoadConditions[loadset.LoadSetIndex - 1], loadset, out cOG);
                     loadset.Force1.SetValue(InternalLoadsFormula_July2012.CalcStaticLoadOnInnerBottomDueToSteelCoils_fsc_ib_s(loadset.SteelCoil.Mass_IB_SC_mscib.Value));
@@ -611,7 +611,7 @@ namespace Csrs.RuleEngine
                 Hold section = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
                 // The static hopper force applies to both hopper and inner side strakes. Other
                 // member types leave the load set unchanged.
-                if (StrakeTypes.Hopper == m_memberType || StrakeTypes.InnerSideStrake == m_memberType)
+                if (StrakeTypes.Hopper == m_memberType || StrakeTypes.InnerHull == m_memberType)
                 {
                     if (null != section && section.LoadConditions.Count > 0)
                     {
@@ -659,7 +659,7 @@ namespace Csrs.RuleEngine
             loadset.SteelCoil.Epcelon.SetValue(LoadCalculationPoint.Y.Value >= 0 ? 1 : -1);
             try
             {
-                if (m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerSideStrake)
+                if (m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.InnerHull)
                 {
                     SteelCoilIntermediate terms = loadset.SteelCoil;
                     CHRuleDefine hull = (CHRuleDefine)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, true);

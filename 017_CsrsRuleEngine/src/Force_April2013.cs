@@ -194,7 +194,7 @@ namespace Csrs.RuleEngine
             // first, hopper plating with Static_H comes next, and any other strake falls to the
             // concentrated check. Only one entry runs per call even if LoadSetID carries several
             // flags.
-            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_S) && sm_ForceDecTable.ContainsKey(ForceType.Static_S))
+            if (m_memberType == StrakeTypes.InnerBottom && loadSet.ForceFlag.HasFlag(ForceType.Static_S) && sm_ForceDecTable.ContainsKey(ForceType.Static_S))
             {
                 loadSet.ForceFlag1.Value = ForceType.Static_S;
                 if (!loadSet.Force1.Description.Contains(@"Fsc-ib-s"))
@@ -215,7 +215,7 @@ namespace Csrs.RuleEngine
 
                 sm_ForceDecTable[ForceType.Static_S].Invoke(this, loadSet, bindedAcceleration, bindedFlcLoadCase, bindedLcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.HopperSheerStrakePlating)
                             && loadSet.ForceFlag.HasFlag(ForceType.Static_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_H))
             {
                 loadSet.ForceFlag1.Value = ForceType.Static_H;
@@ -281,7 +281,7 @@ namespace Csrs.RuleEngine
 
             // The inner bottom branch flags the static part as Static_S and the dynamic part as
             // Static_D. The hopper branch below does the same with Static_H and Static_D_H.
-            if (m_memberType == StrakeTypes.InnerBottomPlating && loadSet.ForceFlag.HasFlag(ForceType.Static_D) && sm_ForceDecTable.ContainsKey(ForceType.Static_D))
+            if (m_memberType == StrakeTypes.InnerBottom && loadSet.ForceFlag.HasFlag(ForceType.Static_D) && sm_ForceDecTable.ContainsKey(ForceType.Static_D))
             {
                 loadSet.ForceFlag1.Value = ForceType.Static_S;
                 loadSet.ForceFlag2.Value = ForceType.Static_D;
@@ -303,7 +303,7 @@ namespace Csrs.RuleEngine
                 }
                 sm_ForceDecTable[ForceType.Static_D].Invoke(this, loadSet, acceleration, loadCase, lcf, hullGirderLoads, compartment);
             }
-            else if ((m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating) && loadSet.ForceFlag.HasFlag(ForceType.Static_D_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_D_H))
+            else if ((m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.HopperSheerStrakePlating) && loadSet.ForceFlag.HasFlag(ForceType.Static_D_H) && sm_ForceDecTable.ContainsKey(ForceType.Static_D_H))
             {
                 loadSet.ForceFlag1.Value = ForceType.Static_H;
                 loadSet.ForceFlag2.Value = ForceType.Static_D_H;
@@ -349,7 +349,7 @@ namespace Csrs.RuleEngine
             try
             {
                 var bulkHeads = (Hold)m_nonRuleManaager.FrameSpaceInfo.GetHoldorCHBCRuleDefModel(m_currentSectionID, false);
-                if (m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
+                if (m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.HopperSheerStrakePlating)
                 {
                     if (bulkHeads != null && bulkHeads.LoadConditions.Count > 0)
                     {
@@ -433,7 +433,7 @@ namespace Csrs.RuleEngine
 
             try
             {
-                if (m_memberType == StrakeTypes.HopperPlating || m_memberType == StrakeTypes.HopperSheerStrakePlating)
+                if (m_memberType == StrakeTypes.Hopper || m_memberType == StrakeTypes.HopperSheerStrakePlating)
                 {
                     // When bh_Set is null, B_H, h_HPL and B_IB stay at 0.0 and are still passed
                     // into Ygsc and ThetaH.

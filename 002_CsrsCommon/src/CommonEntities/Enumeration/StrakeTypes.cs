@@ -305,8 +305,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         SecondDeckRingForClosedPostionSuperStructure,
         [Localize("None")]
-        InnerBottomPlating,
-        [Localize("None")]
         LongitudinalBulkheadPlating,
         [Localize("None")]
         WebOfPrimaryMembers,
@@ -481,16 +479,13 @@ namespace Csrs.Common.CommonEntities.Enumeration
         HopperInInnerHull = 224,
         HopperNPSidePor = 225,
         HopperNPSideStbd = 226,
-        HopperPlating = 227,
         HopperSheerStrakePlating = 228,
         INTERMEDIATE_TANK_KITTY_CORNER = 229,
         ISM = 230,
         ISMS = 231,
         Inner = 232,
-        InnerBottomMainStrake = 233,
         InnerBottomMobo = 234,
         InnerSideLongitudinal = 235,
-        InnerSideStrake = 236,
         InnerSideTransverse = 237,
         InterBarrier = 238,
         LBK = 239,
