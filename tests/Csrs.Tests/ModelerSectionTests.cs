@@ -251,8 +251,8 @@ namespace Csrs.Tests.Modeler
             // The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
             // longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
             var section = TwoCells();
-            section.StrakeList[0].MemberType.Value = StrakeTypes.BottomShellStrake;
-            section.StrakeList[1].MemberType.Value = StrakeTypes.BottomShellStrake;
+            section.StrakeList[0].MemberType.Value = StrakeTypes.Bottom;
+            section.StrakeList[1].MemberType.Value = StrakeTypes.Bottom;
             section.StrakeList[2].MemberType.Value = StrakeTypes.SideShell;
             section.StrakeList[3].MemberType.Value = StrakeTypes.Deck;
             section.StrakeList[4].MemberType.Value = StrakeTypes.Deck;

@@ -550,8 +550,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BottomHorizontalBHD = 299,
         [Localize("None")]
-        BottomShellStrake = 300,
-        [Localize("None")]
         Bottom_Plating = 301,
         [Localize("None")]
         Brkt = 302,
@@ -589,8 +587,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         INNERHULLHOPPERSIDE = 318,
         [Localize("None")]
         K = 319,
-        [Localize("None")]
-        KeelPlateStrake = 320,
         [Localize("None")]
         LBulkHead = 321,
         [Localize("None")]

@@ -219,7 +219,7 @@ namespace Csrs.Modeler
             }
             else
             {
-                _tempStrakeType = StrakeTypes.BottomShellStrake;
+                _tempStrakeType = StrakeTypes.Bottom;
             }
             result = CreateCompositeCurve(section, _tempStrakeType, result, false);
 
@@ -228,7 +228,7 @@ namespace Csrs.Modeler
                 // CSRS ver 1.2.1 - Sections with no longitudinal bulkheads such as J3, "bottomshell" strakes should be taken instead of "keelplate" strakes   
                 if (result.StartPoint.Y != 0 || result.EndPoint.Y != 0)
                 {
-                    result = CreateCompositeCurve(section, StrakeTypes.KeelPlateStrake, result, true);
+                    result = CreateCompositeCurve(section, StrakeTypes.Keel, result, true);
                 }
 
                 if (_3mTypeStrakes != null && _3mTypeStrakes.Count > 0)

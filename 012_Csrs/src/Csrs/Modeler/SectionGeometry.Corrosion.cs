@@ -124,7 +124,7 @@ namespace Csrs.Modeler
         private void CreateOuterLongitudinalPolygonToIdentifyNfrlBtmVoids(SectionModel section)
         {
             var outline = new CompositeCurve();
-            CreateCompositeCurve(section, StrakeTypes.BottomShellStrake, outline, true);
+            CreateCompositeCurve(section, StrakeTypes.Bottom, outline, true);
             CreateCompositeCurve(section, StrakeTypes.SideShell, outline, true);
             if (outline.CurveList.Count > 0)
                 outline.SortAndOrient();
