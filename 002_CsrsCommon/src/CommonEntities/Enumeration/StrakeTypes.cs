@@ -542,8 +542,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         STRAKE_TYPE_HALF_BULB_REV = 295,
         // Members the modeler reads.
         [Localize("None")]
-        WT_BOTTOM_GIRDER = 296,
-        [Localize("None")]
         Bottom3MetreEI = 297,
         [Localize("None")]
         Bottom3MetreTypeStrake = 298,

@@ -37,10 +37,10 @@ namespace Csrs.Modeler
 			}
 			if (strakeModel2 != null)
 			{
-				// The nearest girder is kept only if its strake type is WT_BOTTOM_GIRDER;
+				// The nearest girder is kept only if its strake type is WatertightBottomGirder;
 				// otherwise strakeModel stays null and the web-frame outline is never recorded.
 				StrakeTypes? strakeTypes = strakeModel2.MemberType.Value;
-				if (strakeTypes == StrakeTypes.WT_BOTTOM_GIRDER)
+				if (strakeTypes == StrakeTypes.WatertightBottomGirder)
 				{
 					strakeModel = strakeModel2;
 				}

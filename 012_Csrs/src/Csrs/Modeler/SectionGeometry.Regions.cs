@@ -122,7 +122,7 @@ namespace Csrs.Modeler
         /// <summary>The deck transverses: girders of the section (centre-line and other girders, watertight or not).</summary>
         private static List<StrakeModel> GetDeckTransverseStrakes(List<StrakeModel> strakes) =>
             strakes.FindAll(p => p.MemberType.Value == StrakeTypes.ShellCLGirder || p.MemberType.Value == StrakeTypes.WatertightBottomGirder
-                || p.MemberType.Value == StrakeTypes.NontightBottomGirder || p.MemberType.Value == StrakeTypes.WT_BOTTOM_GIRDER
+                || p.MemberType.Value == StrakeTypes.NontightBottomGirder
                 || p.MemberType.Value == StrakeTypes.CommonGirder || p.MemberType.Value == StrakeTypes.GirderStiffener);
 
         /// <summary>The deck longitudinals: deck strakes of the section.</summary>
@@ -162,7 +162,7 @@ namespace Csrs.Modeler
             List<StrakeModel> deckTransverses, List<StrakeModel> diaphragms, List<StrakeModel> outerStrips, StrakeModel lastGirder)
         {
             List<StrakeModel> innerBottom = m_sectionDataModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom || p.MemberType.Value == StrakeTypes.InnerBottom);
-            List<StrakeModel> watertightGirders = deckTransverses.FindAll(p => p.MemberType.Value == StrakeTypes.WatertightBottomGirder || p.MemberType.Value == StrakeTypes.WT_BOTTOM_GIRDER);
+            List<StrakeModel> watertightGirders = deckTransverses.FindAll(p => p.MemberType.Value == StrakeTypes.WatertightBottomGirder);
             DuctKeelFloorRegion(firstClGirder, clGirders, watertightGirders, deckTransverses, outerStrips.Concat(OuterShellStrakes(m_sectionDataModel.StrakeList)).ToList(), innerBottom, lastGirder);
         }
 
