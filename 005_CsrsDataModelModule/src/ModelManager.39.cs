@@ -158,8 +158,8 @@ namespace Csrs.DataModelModule
                 {
                     // With no centre girder, the lowest DB inner or outer bottom strake is used
                     // instead, and its half width becomes the spacing.
-                    StrakeModel CstrakeMeasuredPointPositive = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.DBInnerBottom ||
-                    p.MemberType.Value == StrakeTypes.DBOuterBottom
+                    StrakeModel CstrakeMeasuredPointPositive = section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.InnerBottom ||
+                    p.MemberType.Value == StrakeTypes.Bottom
                     ).OrderBy(strakelist => strakelist.StartZ.Value).FirstOrDefault();
                     if (CstrakeMeasuredPointPositive == null)
                     {

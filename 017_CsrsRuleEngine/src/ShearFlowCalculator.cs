@@ -467,7 +467,7 @@ namespace Csrs.RuleEngine
                     EPPModel lbdEpp =
                     m_currentSection.EppList.Where(p =>
                         p.StrakeName.Value == StrakeTypes.InnerBottom ||
-                                p.StrakeName.Value == StrakeTypes.OuterBottom ||
+                                p.StrakeName.Value == StrakeTypes.Bottom ||
                                 p.StrakeName.Value == StrakeTypes.InnerBottomMobo).ToList().
                                 OrderBy(p => p.LDRatioValue.Value).FirstOrDefault();
                     // The bottom strake with the smallest LDRatioValue among inner bottom, outer
