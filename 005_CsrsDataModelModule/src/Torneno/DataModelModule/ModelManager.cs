@@ -275,8 +275,8 @@ namespace Csrs.DataModelModule
             if (sectionModel != null && sectionModel.StrakeList != null && sectionModel.StrakeList.Count > 0)
             {
                 columnLongiBhdList = sectionModel.StrakeList.FindAll(p =>
-                                                            p.MemberType == StrakeTypes.TRANSVERSE_BHD ||
-                                                            p.MemberType == StrakeTypes.LONGI_BHD);
+                                                            p.MemberType == StrakeTypes.TransverseBulkhead ||
+                                                            p.MemberType == StrakeTypes.LongitudinalBulkhead);
                 if (columnLongiBhdList.Count > 0)
                 {
                     // Start points stand for the top face and end points for the bottom face of
@@ -321,8 +321,8 @@ namespace Csrs.DataModelModule
                 // Longitudinal and transverse bulkheads and horizontal stringers are all
                 // candidates for the nearest position.
                 deckGdrList = sectionModel.StrakeList.FindAll(p =>
-                                                     p.MemberType == StrakeTypes.TRANSVERSE_BHD ||
-                                                     p.MemberType == StrakeTypes.LONGI_BHD ||
+                                                     p.MemberType == StrakeTypes.TransverseBulkhead ||
+                                                     p.MemberType == StrakeTypes.LongitudinalBulkhead ||
                                                      p.MemberType == StrakeTypes.HORIZONTAL_STRINGER);
 
                 stiffenerPanelList = sectionModel.StrakeList.FindAll(p =>
