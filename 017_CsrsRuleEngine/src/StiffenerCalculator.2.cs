@@ -134,7 +134,7 @@ namespace Csrs.RuleEngine
                         strakeModel = strakeModels.FirstOrDefault(p => p.StrakeType.NullableValue == StrakeTypes.BottomGirder);
                         if (strakeModel == null)
                         {
-                            strakeModel = strakeModels.FirstOrDefault(p => p.StrakeType.NullableValue == StrakeTypes.BottomFloor);
+                            strakeModel = strakeModels.FirstOrDefault(p => p.StrakeType.NullableValue == StrakeTypes.DoubleBottomFloor);
                         }
                         memberIDs = m_queryAPI.GetCompartments(m_sectionModelingModel.ID.Value, strakeModel.ID.Value);
                         foreach (var item in memberIDs)

@@ -438,7 +438,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         Bottom_Longitudinal,
         // Members the rule engine uses.
         Bilge_ConstituentStrake = 182,
-        BottomFloor = 184,
         BottomGirder = 185,
         BottomStbd = 187,
         BottomStrake = 188,
@@ -567,8 +566,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         DOUBLE_BOTTOM = 310,
         [Localize("None")]
-        DeckSheerStrake = 311,
-        [Localize("None")]
         Diaphragm = 312,
         [Localize("None")]
         E0 = 313,
@@ -584,8 +581,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         INNERHULLHOPPERSIDE = 318,
         [Localize("None")]
         K = 319,
-        [Localize("None")]
-        LBulkHead = 321,
         [Localize("None")]
         LCB = 322,
         [Localize("None")]

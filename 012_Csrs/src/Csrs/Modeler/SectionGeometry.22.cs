@@ -255,7 +255,7 @@ namespace Csrs.Modeler
 
             // Section strakes are matched to drawn long strakes by ExtPlateId against StrakeId, so
             // a strake with no drawn counterpart contributes nothing.
-            var _lnSt = _section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.LBulkHead || p.MemberType.Value == StrakeTypes.InnerHull
+            var _lnSt = _section.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.LongitudinalBulkhead || p.MemberType.Value == StrakeTypes.InnerHull
                 || p.MemberType.Value == StrakeTypes.OuterShell)
                 .SelectMany(item => LongStrakeList.Values.SelectMany(p => p).ToList(), (item, _item) => new { item, _item })
                 .Where(a => a._item.StrakeId == Convert.ToInt32(a.item.StrakeID.Value))

@@ -179,7 +179,7 @@ namespace Csrs.Modeler
             }
             else if (shiptype == ShipType.General)
             {
-                sheerStrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.DeckSheerStrake);
+                sheerStrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.SheerStrake);
 
                 var sheertIntersection = GetStrakeInstersection(deckStrakes, sheerStrakes);
                 lowerDeckStrakes = m_sectionDataModel.StrakeList.FindAll(p => p.MemberType.Value == StrakeTypes.LowerDeckStrake);
