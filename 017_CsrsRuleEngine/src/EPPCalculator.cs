@@ -248,7 +248,7 @@ namespace Csrs.RuleEngine
                     Logger.LogWarning(string.Format("\r\nEpp Id:{0}, Slenderness Thickness:{1}", epp.EppLabelId.Value, lsstrakeIM.SlendernessThickness.Value), EnumCategory.Calculationlog, EnumPriority.Medium);
                 }
 
-                if (Csrs.Common.Context.Current.ShipType == ShipType.CSR_BC)
+                if (Csrs.Common.Context.Current.ShipType == ShipType.BulkCarrier)
                 {
                     if ((strakeTypeId == StrakeTypes.BottomStrake) || (strakeTypeId == StrakeTypes.InnerBottom)
                  || (strakeTypeId == StrakeTypes.Bottom))
@@ -471,7 +471,7 @@ namespace Csrs.RuleEngine
                     strakeIM.ParentNodes_ReqThickness.Add(strakeIM.DynamicNetThickness, "1-10-4/3.3.4", "");
                 }
 
-                if (Csrs.Common.Context.Current.ShipType == ShipType.CSR_BC)
+                if (Csrs.Common.Context.Current.ShipType == ShipType.BulkCarrier)
                 {
                     if (epp.MemberType.Value == StrakeTypes.InnerBottom)
                     {
