@@ -517,7 +517,7 @@ namespace Csrs.RuleEngine
                     // For bulkers this branch is taken even when the one-bulkhead frame data is
                     // absent, and that data is then dereferenced without a check.
                     if (_checkHoldGrpBHD && BFT.BHDFrameOneBHD != null && BFT.BHDFrameOneBHD.CargoHold != null ||
-                        DataQueryAPI.GetShip().Type.Value == ShipType.Bulker)
+                        DataQueryAPI.GetShip().Type.Value == ShipType.BulkCarrier)
                         _ch = BFT.BHDFrameOneBHD.CargoHold.FirstOrDefault(o => o.ContainerId.Value == compartment.CargoHoldId.Value);
                     // condition for cargohold = DW-Partial
                     else if (BFT.BHDFrameTwoBHD != null && BFT.BHDFrameTwoBHD.CargoHold != null && BFT.BHDFrameTwoBHD.CargoHold.CargoHold != null)
@@ -538,7 +538,7 @@ namespace Csrs.RuleEngine
                     // Density is resolved only for bulkers and general cargo ships. Every other
                     // ship type keeps a density of 0, which is then passed to the sloshing lookup
                     // and returned as rhoPart.
-                    if (DataQueryAPI.GetShip().Type.Value == ShipType.Bulker || DataQueryAPI.GetShip().Type.Value == ShipType.GeneralCargo)
+                    if (DataQueryAPI.GetShip().Type.Value == ShipType.BulkCarrier || DataQueryAPI.GetShip().Type.Value == ShipType.GeneralCargo)
                     {
                         // The single & evaluates both sides, but with booleans the result is the
                         // same as &&. A partial hold group reads density from the tank information
@@ -553,7 +553,7 @@ namespace Csrs.RuleEngine
                             }
                         }
                         else if (BFT.BulkHeadFrameType.Value == BHDFrameType.HoldGroupTypes && !isDWPartial && tankModel.CTDHOTColl.TankInformations != null ||
-                            DataQueryAPI.GetShip().Type.Value == ShipType.Bulker)
+                            DataQueryAPI.GetShip().Type.Value == ShipType.BulkCarrier)
                         {
                             CargoTank c1 = tankModel.CTDHOTColl.CargoTanks().FirstOrDefault(o => o.TankInformationId.Value == _ch.TankInformationId.Value);
 

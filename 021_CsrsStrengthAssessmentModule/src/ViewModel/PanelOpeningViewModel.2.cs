@@ -29,7 +29,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 EnumListInDropDownList.Add(new Attribute("EPP"));
                 EnumListInDropDownList.Add(new Attribute("Corrugated BHD"));
             }
-            else if (shipType == ShipType.Bulker)
+            else if (shipType == ShipType.BulkCarrier)
             {
                 EnumListInDropDownList.Add(new Attribute("Common Attributes"));
                 EnumListInDropDownList.Add(new Attribute("EPP"));

@@ -97,8 +97,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BULKER,
         [Localize("None")]
-        Bulker,
-        [Localize("None")]
         CSR_BC,
         [Localize("None")]
         CSR_OT,

@@ -30,7 +30,7 @@ namespace Csrs.Modeler.Sketcher
         private void DrawMiddle(int index, string propertyName)
         {
             var bEntity = this.BulkheadInfoCollection[index];
-            if ((CurrentShipType() == ShipType.Bulker ||
+            if ((CurrentShipType() == ShipType.BulkCarrier ||
                         CurrentShipType() == ShipType.Tanker))
             {
                 DrawUpperStool(index, propertyName);
@@ -138,7 +138,7 @@ namespace Csrs.Modeler.Sketcher
             // is cleared afterwards.
             _retainUSFlag = true;
             // Rettaining Stool information for  bulker or tanker specific
-            if (CurrentShipType() == ShipType.Bulker ||
+            if (CurrentShipType() == ShipType.BulkCarrier ||
                     CurrentShipType() == ShipType.Tanker)
             {
                 if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count > 0)
@@ -219,7 +219,7 @@ namespace Csrs.Modeler.Sketcher
         /// </summary>
         public void UpperStoolText()
         {
-            if (CurrentShipType() == ShipType.Bulker ||
+            if (CurrentShipType() == ShipType.BulkCarrier ||
                 CurrentShipType() == ShipType.Tanker)
             {
                 string _strUpperStool = "";
@@ -242,7 +242,7 @@ namespace Csrs.Modeler.Sketcher
 
                 if (this.GetTypeName() == "BulkheadInformation")
                 {
-                    if (CurrentShipType() == ShipType.Bulker ||
+                    if (CurrentShipType() == ShipType.BulkCarrier ||
                 CurrentShipType() == ShipType.Tanker)
                     {
                         if (_dictBHlinesProfile.ContainsKey(1))

@@ -37,7 +37,7 @@ namespace Csrs.Modeler.Sketcher
               bulkheadInformation.ForwardFN);
             // Markers are drawn only for bulk carriers and tankers. Other ship types leave the
             // view unchanged.
-            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.BulkCarrier || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 // The first bulkhead's X position is set before any profile line is read, because
                 // the lines below are placed relative to it.
@@ -149,7 +149,7 @@ namespace Csrs.Modeler.Sketcher
             BulkheadInformation bulkheadInformation = (BulkheadInformation)BulkheadInfoCollection[index];
             var AfterFrame = GetFN(
             bulkheadInformation.AfterFN);
-            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.BulkCarrier || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 // This is the mirror of DrawFwdFN: the aft marker gets the 0.5 raise when
@@ -241,7 +241,7 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="propertyName">Name of the property</param>
         private void DrawAft(int index, string propertyName)
         {
-            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.BulkCarrier || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 // result1 and result2 give the heights of the outer and inner ends of the
@@ -288,7 +288,7 @@ namespace Csrs.Modeler.Sketcher
         /// <param name="propertyName">Name of the property</param>
         private void DrawFwd(int index, string propertyName)
         {
-            if (CurrentShipType() == C.Enumeration.ShipType.Bulker || CurrentShipType() == C.Enumeration.ShipType.Tanker)
+            if (CurrentShipType() == C.Enumeration.ShipType.BulkCarrier || CurrentShipType() == C.Enumeration.ShipType.Tanker)
             {
                 FirstbulkheadXPos(index, propertyName);
                 double result1 = 0.0, result2 = 0.0;
