@@ -178,7 +178,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ContentTypes = Helper.GetContenetTypes(this);
             if (m_bulkheadFrameTableModel != null && (ModelManager.GetShipParameter().TypeOfShip == ShipType.Container
                 || ModelManager.GetShipParameter().TypeOfShip == ShipType.GeneralCargo ||
-                (ModelManager.GetShipParameter().TypeOfShip == ShipType.Bulk && m_bulkheadFrameTableModel.BHDFT.BHDFrameType != BHDFrameType.LegacyIACS2003_1998)))
+                (ModelManager.GetShipParameter().TypeOfShip == ShipType.BulkCarrier && m_bulkheadFrameTableModel.BHDFT.BHDFrameType != BHDFrameType.LegacyIACS2003_1998)))
             {
                 if (((Collection<CargoHold>)m_bulkheadFrameTableModel.CargoHolds.Items).Count == 0)
                 {
@@ -186,7 +186,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     this.ContentTypes.RemoveAt(0);
                 }
             }
-            else if (m_bulkheadFrameTableModel != null && ModelManager.GetShipParameter().TypeOfShip == ShipType.Bulk && m_bulkheadFrameTableModel.BHDFT.BHDFrameType == BHDFrameType.LegacyIACS2003_1998 &&
+            else if (m_bulkheadFrameTableModel != null && ModelManager.GetShipParameter().TypeOfShip == ShipType.BulkCarrier && m_bulkheadFrameTableModel.BHDFT.BHDFrameType == BHDFrameType.LegacyIACS2003_1998 &&
                 ((Collection<CargoHold>)m_bulkheadFrameTableModel.BulkheadData.CargoHolds.Items).Count == 0 &&
                 ((Collection<CargoHold>)m_bulkheadFrameTableModel.BulkheadData.BulkheadPtCollection.Items).Count == 0)
             {

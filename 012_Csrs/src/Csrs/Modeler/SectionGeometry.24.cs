@@ -127,7 +127,7 @@ namespace Csrs.Modeler
             deckStrakes = topstrakes.ToList();
 
             //shiptype selection
-            if (shiptype == ShipType.Bulk)
+            if (shiptype == ShipType.BulkCarrier)
             {
                 outerStrakes = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.BulkCarrierOuterShellBottomStrake).ToList();
                 if (stringerStrakes != null && stringerStrakes.Count > 0)

@@ -379,7 +379,7 @@ namespace Csrs.Modeler.Sketcher
             // while DHOT ships go ahead even when that dictionary is empty. The ship type is read
             // again for each comparison.
             if ((CurrentShipType() == Enumeration.ShipType.General && _dictBHlinesProfile.Count > 0) ||
-                ((CurrentShipType() == Enumeration.ShipType.Bulk && _dictBHlinesProfile.Count > 0) ||
+                ((CurrentShipType() == Enumeration.ShipType.BulkCarrier && _dictBHlinesProfile.Count > 0) ||
                 CurrentShipType() == Enumeration.ShipType.DHOT))
             {
                 // The refresh and profile reset run before the lines are highlighted, so earlier
@@ -397,7 +397,7 @@ namespace Csrs.Modeler.Sketcher
                 Layer _layer;
                 // General and Bulk ships use the profile layer; DHOT and any other type that
                 // reaches this point use the plane layer.
-                if ((CurrentShipType() == Enumeration.ShipType.General) || (CurrentShipType() == Enumeration.ShipType.Bulk))
+                if ((CurrentShipType() == Enumeration.ShipType.General) || (CurrentShipType() == Enumeration.ShipType.BulkCarrier))
                 {
                     _layer = bhdLayerProfile;
                 }

@@ -60,7 +60,7 @@ namespace Csrs.Modeler.Sketcher
                 }
 
 
-                if (CurrentShipType() == ShipType.Bulk || CurrentShipType() == ShipType.Tanker)
+                if (CurrentShipType() == ShipType.BulkCarrier || CurrentShipType() == ShipType.Tanker)
                 {
                     if (BulkheadInfoCollection != null && BulkheadInfoCollection.Count != 0)
                     {
