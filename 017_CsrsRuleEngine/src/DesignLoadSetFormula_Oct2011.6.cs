@@ -76,7 +76,7 @@ namespace Csrs.RuleEngine
         {
             // Every ship type other than a bulk carrier uses the second table, not only the types
             // named in it.
-            if (shipType == ShipType.BULK_CARRIER)
+            if (shipType == ShipType.BulkCarrier)
                 return (sm_BCFD1FD2CheckTable.ContainsKey(Tuple.Create(contentType1, contentType2)));
             else
                 return (sm_DHOTFD1FD2CheckTable.ContainsKey(Tuple.Create(contentType1, contentType2)));
