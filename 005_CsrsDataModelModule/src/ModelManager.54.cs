@@ -63,7 +63,7 @@ namespace Csrs.DataModelModule
                 // The ballast defaults set above are overwritten only when the preceding
                 // compartment holds water ballast; otherwise the new one keeps OTHER, the default
                 // BWE item and unset gravities.
-                if (prec.ContentType.Value == ContentType.WATER_BALLAST)
+                if (prec.ContentType.Value == ContentType.Ballast)
                 {
                     compinfo.Compartmenttype.Value = Compartmenttype.WATER_TANKS;
                     compinfo.Density.Value = prec.Density.Value;

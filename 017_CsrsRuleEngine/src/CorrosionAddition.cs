@@ -319,7 +319,7 @@ namespace Csrs.RuleEngine
             // All() is also true for an empty list, so a plate with no content falls into this
             // branch. Both faces in ballast give the sum plus 0.5 with a floor of 1.5; for example
             // 1.0 and 1.0 give 2.5, while 0.3 and 0.3 give 1.1, raised to 1.5.
-            if (m_contentList.All(p => p == ContentType.BALLAST_TANK))
+            if (m_contentList.All(p => p == ContentType.Ballast))
             {
                 m_subStrakeCorrosion.Add(tc = Math.Max(1.5, (double)(tc1 + tc2) + 0.5));
             }
@@ -368,7 +368,7 @@ namespace Csrs.RuleEngine
                             m_compType = (Projection != null) ? Projection.CompartmentType.Value : CompartmentType.NONE;
                             // Fresh water tanks take a fixed 0.7 here instead of the rule service
                             // value.
-                            if (m_currentStiffContent == ContentType.FRESH_WATER_TANK)
+                            if (m_currentStiffContent == ContentType.FreshWater)
                                 stiff_contribution = 0.7;
                             else
                                 stiff_contribution = CorrosionAdditionFormula.CorrosionAdditionCalculation(m_shipType, m_currentStiffContent, m_structMember, _subStrake.StrakeRegion.Value, m_classType, m_ruleLength, m_continousWoodenceiling, m_compType);

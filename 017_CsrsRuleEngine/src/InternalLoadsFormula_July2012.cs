@@ -62,9 +62,9 @@ namespace Csrs.RuleEngine
                     var output = new DataAttribute<double>(0);
 
                     // Fresh water is always taken at 1.025 t/m3 whatever density the caller
-                    // passes. In scenario 1, Water_Fresh is neither Liquid nor Water, so it then
+                    // passes. In scenario 1, FreshWater is neither Liquid nor Water, so it then
                     // falls to the half-air-pipe formula in the else branch.
-                    if (contentType == ContentType.Water_Fresh)
+                    if (contentType == ContentType.FreshWater)
                         density = 1.025;
 
                     if (contentType == ContentType.Liquid || ContentType.Water == contentType)
@@ -115,13 +115,13 @@ namespace Csrs.RuleEngine
 
                     // The override comes before the branch test so that the density used below is
                     // already 1.025 for fresh water.
-                    if (contentType == ContentType.Water_Fresh)
+                    if (contentType == ContentType.FreshWater)
                         density = 1.025;
 
                     // In scenario 3, ballast and fresh water use the full air pipe height plus the
                     // overpressure Pdrop. For example, density 1.025, g 9.81, ztop - z = 10 m,
                     // hair = 2 m and pdrop = 25 give 1.025 * 9.81 * 12 + 25 = 145.66 kN/m2.
-                    if (ContentType.Ballast == contentType || ContentType.Water_Fresh == contentType)
+                    if (ContentType.Ballast == contentType || ContentType.FreshWater == contentType)
                     {
                         output.SetValue(density * CGD.sm_g * (ztop - z + hair) + pdrop);
 

@@ -45,7 +45,7 @@ namespace Csrs.RuleEngine
                         result.AddInputs(new DataAttribute<double>(pdrop, "Overpressure, Pdrop", "kN/m2"), "1-4-6/Symbols", "");
                     }
                 }
-                else if (contentType == ContentType.FUEL_OIL || ContentType.VEG_OIL == contentType)
+                else if (contentType == ContentType.FuelOil || ContentType.VEG_OIL == contentType)
                 {
                     // Fuel and vegetable oil use the relief valve setting in place of the air pipe
                     // term, and Pdrop is not added.
@@ -151,7 +151,7 @@ namespace Csrs.RuleEngine
                 {
                     return zh + 0.9;
                 }
-                else if (contentType == ContentType.FUEL_OIL || contentType == ContentType.VEG_OIL)
+                else if (contentType == ContentType.FuelOil || contentType == ContentType.VEG_OIL)
                 {
                     // For example, ztop = 20, hair = 1 and ppv = 30 give max(21, 22.4, 23) = 23.
                     // The ppv term only governs once 0.1 * ppv exceeds both 2.4 and hair.
@@ -172,7 +172,7 @@ namespace Csrs.RuleEngine
                 {
                     return zh + 0.9;
                 }
-                else if (contentType == ContentType.FUEL_OIL || contentType == ContentType.VEG_OIL)
+                else if (contentType == ContentType.FuelOil || contentType == ContentType.VEG_OIL)
                 {
                     var value = Math.Max(ztop + hair, Math.Max(ztop + 2.4, ztop + 0.1 * ppv));
                     return value;

@@ -96,7 +96,7 @@ namespace Csrs.RuleEngine
             // For a single-skin tanker whose topside tank holds SW ballast, the rows come from
             // OilCargo instead of the compartment's own content.
             if (shipType == ShipType.Tanker && !isDoubleSkin &&
-                    compartment.CompartmentType.Value == CompartmentType.TopsideTank && compartment.ContentType.Value == ContentType.SWBallast)
+                    compartment.CompartmentType.Value == CompartmentType.TopsideTank && compartment.ContentType.Value == ContentType.Ballast)
             {
                 loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIds(shipType, ContentType.OilCargo, classNotation); // SWBallast(cell E52) and Tank Top(cell E24) Stringers (Alternate Design, i.e. IACS)
             }
@@ -109,7 +109,7 @@ namespace Csrs.RuleEngine
             // GetData gives a non-null list here; Add and Remove would throw on null.
             if (shipType == ShipType.Tanker)
             {
-                if (compartment.ContentType.Value == ContentType.OIL || compartment.ContentType.Value == ContentType.ClnBallast)
+                if (compartment.ContentType.Value == ContentType.OIL || compartment.ContentType.Value == ContentType.Ballast)
                 {
                     // The extra floor sets are added only when the section's hold exists and has
                     // an inner bottom.

@@ -79,17 +79,17 @@ namespace Csrs.BasicDataModule.ViewModels
                 // gets none.
                 if (m_compartmentInformationModel[e.RowIndex].CompartmentType.SelectedValue == CompartmentType.CargoHold)
                 {
-                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.CARGO_OIL_TANK;
+                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.Cargo;
                     m_compartmentInformationModel[e.RowIndex].ContentTypeItemsSource = CHContentTypeList;
                 }
                 else if (m_compartmentInformationModel[e.RowIndex].CompartmentType.SelectedValue == CompartmentType.CargoTank)
                 {
-                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.CARGO_OIL_TANK;
+                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.Cargo;
                     m_compartmentInformationModel[e.RowIndex].ContentTypeItemsSource = CTContentTypeList;
                 }
                 else if (m_compartmentInformationModel[e.RowIndex].CompartmentType.SelectedValue != CompartmentType.Ballast)
                 {
-                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.ID_TANK;
+                    m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue = ContentType.None;
                     m_compartmentInformationModel[e.RowIndex].ContentTypeItemsSource = OtherContentTypeList;
                 }
                 else if (m_compartmentInformationModel[e.RowIndex].CompartmentType.SelectedValue == CompartmentType.Ballast)
@@ -98,10 +98,10 @@ namespace Csrs.BasicDataModule.ViewModels
                     m_compartmentInformationModel[e.RowIndex].ContentTypeItemsSource = null;
                 }
 
-                // Frame handlers rerun only when the content type is neither CARGO_OIL_TANK nor
-                // WATER_BALLAST after the defaults above.
-                if (m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue != ContentType.CARGO_OIL_TANK
-                    && m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue != ContentType.WATER_BALLAST)
+                // Frame handlers rerun only when the content type is neither Cargo nor
+                // Ballast after the defaults above.
+                if (m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue != ContentType.Cargo
+                    && m_compartmentInformationModel[e.RowIndex].ContentType.SelectedValue != ContentType.Ballast)
                 {
                     StartFrameCellChanged(this, e.RowIndex);
                     EndFrameCellChanged(this, e.RowIndex);

@@ -40,7 +40,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         COFFERDAM,
         FOAM,
         NULL,
-        SBALLEST,
         WATER,
         // Members the rule formulas use.
         [Localize("None")]
@@ -146,8 +145,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         ContentTypeEmpty,
         [Localize("None")]
-        Water_Fresh,
-        [Localize("None")]
         Liquid,
         [Localize("None")]
         Water,
@@ -155,7 +152,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CofferDam,
         // Members the rule engine uses.
         B = 73,
-        BALLAST_TANK = 74,
         BALLAST_TANK_AFTER_PEAK = 75,
         BALLAST_TANK_FORE_PEAK = 76,
         Bilge = 77,
@@ -166,7 +162,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CargoOil = 82,
         CargoTank = 83,
         ChemicalCargo = 84,
-        ClnBallast = 85,
         Crudeoil = 86,
         DRY_SPACE = 87,
         Default = 88,
@@ -177,7 +172,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         EmptyBallastTank = 93,
         FLT = 94,
         FORESEA = 95,
-        FRESH_WATER_TANK = 96,
         FW = 97,
         FullBallastTank = 98,
         HFO = 99,
@@ -194,7 +188,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         ProductCargo = 110,
         SEAWATER = 111,
         SEA_WATER = 112,
-        SWBallast = 113,
         Sea = 114,
         Supersturcture = 115,
         TANK = 116,
@@ -210,7 +203,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         NotApplicable = 125,
         // Members the ModelManager pieces use.
-        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
+        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
         // Members the rule engine's pressure formulas use.
         [Localize("None")] LiquidLngMembrane,
         // Contents the compartment screen's specific gravity defaults name.
@@ -223,9 +216,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] SUG_CARGO,
         // Vegetable oil, as the rule engine's tank pressure formulas name it.
         [Localize("None")] VEG_OIL,
-        // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
-        CARGO_OIL_TANK = Cargo, ID_TANK = None,
         // The rule engine's tank pressure formulas' names.
-        DRY_BULK = DryBulk, FUEL_OIL = FuelOil, CARGO_HOLD = Cargo_Hold
+        DRY_BULK = DryBulk, CARGO_HOLD = Cargo_Hold
     }
 }

@@ -988,7 +988,7 @@ namespace Csrs.DataModel.Entities
             // A density of zero is allowed to count as absent only for cofferdam, ballast, foam
             // and water contents. For those contents the zero is excluded from the blank-row test
             // below, and it raises G00012 when Density itself is validated.
-            if (this.m_contentType == Enumeration.ContentType.COFFERDAM || this.m_contentType == Enumeration.ContentType.SBALLEST || this.m_contentType == Enumeration.ContentType.FOAM || this.m_contentType == Enumeration.ContentType.WATER)
+            if (this.m_contentType == Enumeration.ContentType.COFFERDAM || this.m_contentType == Enumeration.ContentType.Ballast || this.m_contentType == Enumeration.ContentType.FOAM || this.m_contentType == Enumeration.ContentType.WATER)
             {
                 if (this.m_density == 0.0)
                 {
