@@ -260,7 +260,7 @@ namespace Csrs.Tests
         [Fact]
         public void CorrosionAdditionOfTheStrakesOfASection()
         {
-            NewProject();
+            var root = NewProject();
             var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
             var section = new Csrs.DataModel.Entities.SectionModel();
             section.SectionID.Value = 5;
@@ -285,6 +285,22 @@ namespace Csrs.Tests
             Assert.Equal(0.5, sideShell.CorrosionAddition.Value, 9);
             Assert.Equal(0.0, results.Single(r => r.StrakeID.Value == 2).CorrosionAddition.Value, 9);
             Assert.Equal(12.0, results.Single(r => r.StrakeID.Value == 2).TnetOff.Value, 9);
+
+            // A plate whose only neighbour lies in a ballast tank (Ballast, as the compartment
+            // screen sets it) takes the ballast rule: at least 1.5 mm, not the mixed floor of 2.
+            var plate = Strake(StrakeTypes.InnerBottom, 0, 14000, 12000, 12000);
+            plate.StrakeID.Value = 3;
+            plate.SubStrake = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { plate };
+            section.StrakeList = new System.Collections.Generic.List<Csrs.DataModel.Entities.StrakeModel> { plate, kittyCorner };
+            section.StrakeIDListForSpaceID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 2 } } };
+            section.CompartmentIDForSpaceID[1] = 100;
+            var tank = new Csrs.DataModel.Entities.CompartmentInformation();
+            tank.CompartmentID.Value = 100;
+            tank.ContentType.Value = ContentType.Ballast;
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.CompartmentInformation> { tank };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+            manager.ProcessCorrosionAddition(section);
+            Assert.Equal(1.5, plate.CorrosionAddition.Value, 9);
         }
 
         [Fact]
