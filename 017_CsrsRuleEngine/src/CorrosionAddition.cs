@@ -229,7 +229,7 @@ namespace Csrs.RuleEngine
             {
                 StrakeModel strake = null;
                 List<ContentType> listKittyContent = null;
-                ContentType contentType = ContentType.VOID_SPACE;
+                ContentType contentType = ContentType.Void;
                 // The kitty corner content comes from the main deck, or from the first
                 // longitudinal bulkhead when there is no main deck strake.
                 strake = m_inputStrakeList.FirstOrDefault(p => p.MemberType.Value == StrakeTypes.MAIN_DECK);
@@ -244,9 +244,9 @@ namespace Csrs.RuleEngine
                 {
                     contentType = ContentType.COFFERDAM;
                 }
-                else if (listKittyContent.Contains(ContentType.DRY_SPACE))
+                else if (listKittyContent.Contains(ContentType.Dry))
                 {
-                    contentType = ContentType.DRY_SPACE;
+                    contentType = ContentType.Dry;
                 }
 
                 // The kitty corner content is added to the bulkhead's own contents, then

@@ -91,11 +91,11 @@ namespace Csrs.RuleEngine {
             sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Ballast, StrakeRegions.AfterPeak)), strake => { return 1.5; });
             sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Ballast, StrakeRegions.ForePeak)), strake => { return 1.0; });
 
-            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Heated_Cargo, StrakeRegions.WingTank)), strake => { return 0.7; });
-            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Heated_Cargo, StrakeRegions.CenterTank)), strake => { return 0.7; });
-            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Heated_Cargo, StrakeRegions.Ballast)), strake => { return 0.7; });
-            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Heated_Cargo, StrakeRegions.AfterPeak)), strake => { return 0.7; });
-            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Heated_Cargo, StrakeRegions.ForePeak)), strake => { return 0.7; });
+            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.HeatedCargo, StrakeRegions.WingTank)), strake => { return 0.7; });
+            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.HeatedCargo, StrakeRegions.CenterTank)), strake => { return 0.7; });
+            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.HeatedCargo, StrakeRegions.Ballast)), strake => { return 0.7; });
+            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.HeatedCargo, StrakeRegions.AfterPeak)), strake => { return 0.7; });
+            sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.HeatedCargo, StrakeRegions.ForePeak)), strake => { return 0.7; });
 
             sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Severe_Corrosion_Cargo, StrakeRegions.WingTank)), strake => { return 0.7; });
             sm_applicableCommonCorrosion.TryAdd((Tuple.Create(ContentType.Severe_Corrosion_Cargo, StrakeRegions.CenterTank)), strake => { return 0.7; });

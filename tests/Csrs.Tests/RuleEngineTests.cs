@@ -104,6 +104,9 @@ namespace Csrs.Tests
                 StrakeTypes.SidePlate17, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.None));
             Assert.Equal(1.0, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Cargo_Hold,
                 StrakeTypes.SidePlate17, StrakeRegions.CenterTank, EnumClassNotation.None, 200, false, CompartmentType.None));
+            // A heated cargo tank, as the compartment screen names it (HeatedCargo), is in the common table.
+            Assert.Equal(0.7, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.HeatedCargo,
+                StrakeTypes.SidePlate17, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.None));
             Assert.Equal(2.5, CorrosionAdditionFormula.RoundUp(2.3));
         }
 

@@ -75,8 +75,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Daily_Storage,
         [Localize("None")]
-        Heated_Cargo,
-        [Localize("None")]
         Coal,
         [Localize("None")]
         Grain,
@@ -163,7 +161,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         CargoTank = 83,
         ChemicalCargo = 84,
         Crudeoil = 86,
-        DRY_SPACE = 87,
         Default = 88,
         DryBulk = 89,
         DryBulkCargo = 90,
@@ -193,7 +190,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         TANK = 116,
         TIGHT_TOW_COMPARTMENT = 117,
         ToppSide = 118,
-        VOID_SPACE = 119,
         WB = 120,
         Weather = 121,
         WetCoating = 122,
