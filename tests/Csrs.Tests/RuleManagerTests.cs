@@ -172,6 +172,9 @@ namespace Csrs.Tests
             // Other members of the same tank, and the floors of another section, do not.
             Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.InnerBottom, 0, 0, 3));
             Assert.DoesNotContain(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 4));
+            // A ballast tank's floors get them too (Ballast, as the compartment screen sets it).
+            tank.ContentType.Value = ContentType.Ballast;
+            Assert.Contains(EnumLoadSetId.TankFloorPlatingFilled, applicability.GetApplicableLoadSetIds(ShipType.Tanker, tank, EnumClassNotation.Oil, StrakeTypes.FloorsFAG, 0, 0, 3));
         }
 
         private static Csrs.DataModel.Entities.StrakeModel Strake(StrakeTypes type, double y1, double y2, double z1, double z2)

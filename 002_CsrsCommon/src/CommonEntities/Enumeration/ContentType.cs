@@ -107,14 +107,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         DryCargo,
         [Localize("None")]
-        OreSolidCargo,
-        [Localize("None")]
-        EmptyHold,
-        [Localize("None")]
-        LiquidMudOther,
-        [Localize("None")]
-        UpToFourCompartments,
-        [Localize("None")]
         Stegbarm,
         [Localize("None")]
         Stegbarm_Cofferdam,
