@@ -582,6 +582,8 @@ namespace Csrs.Tests
 
             Assert.Same(root.CompartmentInformationModel, vm.CompartmentInformationModel);
             Assert.Equal(new[] { "No.2", "No.1" }, vm.IDList.Select(c => c.CargoTank));
+            // The content choices are the screen's eleven, Cargo to ExposedToAtmosphere; the rule engine's own names are not offered.
+            Assert.Equal(11, vm.ContentTypeList.Count);
             Assert.Equal(3.0, cargo.TCHC_3D.Value);
             Assert.Equal(EnumInputType.Editable, cargo.TCHC_3D.ReadOnly);
             Assert.Equal(0.0, ballast.TCHC_3D.Value);
