@@ -26,7 +26,7 @@ namespace Csrs.RuleEngine
                     density = 1.025;
                 }
 
-                if (ContentType.CARGO_HOLD == contentType || ContentType.DRY_BULK == contentType)
+                if (ContentType.Cargo_Hold == contentType || ContentType.DRY_BULK == contentType)
                 {
                     // Hold and dry bulk pressure uses the full air pipe height plus the
                     // overpressure. For example, 1.025 * g * (20 - 5 + 1) + pdrop, where g is
@@ -244,7 +244,7 @@ namespace Csrs.RuleEngine
             /// </summary>
             internal double ConnectedTankHeadHeight(ContentType contentType, double ztop, double zbd, double hair, double ppv, double zh, int connectedCount)
             {
-                if (ContentType.CARGO_HOLD == contentType && connectedCount > 1)
+                if (ContentType.Cargo_Hold == contentType && connectedCount > 1)
                 {
                     return Math.Max(ztop + hair, ztop + 2.4);
                 }

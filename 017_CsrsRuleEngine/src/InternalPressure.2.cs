@@ -64,7 +64,7 @@ namespace Csrs.RuleEngine
                     // as dry bulk for the static load.
                     if (intModel.GetShipType() == ShipType.BulkCarrier && !intermediatePressure.IsDryBulk && compartment.CType== CompartmentType.Cargo && compartment.ContentType.Value== ContentType.DryCargo)
                     {
-                        contentTmp = ContentType.DryBulk;
+                        contentTmp = ContentType.DRY_BULK;
                     }
                     //1-4-6/1.2.
 
@@ -143,7 +143,7 @@ namespace Csrs.RuleEngine
                     // treated as dry bulk here.
                     if (intModel.GetShipType() == ShipType.BulkCarrier && intermediatePressure.IsDryBulk)
                     {
-                        contentTmp = ContentType.DryBulk;
+                        contentTmp = ContentType.DRY_BULK;
                     }
                     //1-4-6/7.1.1
                     double Pht;

@@ -206,7 +206,7 @@ namespace Csrs.RuleEngine
         /// <summary>The content a load set's pressure is taken for: dry bulk where the load point is in a dry bulk hold.</summary>
         public static ContentType determineContentType(LoadSet loadSet, IntermediatePressure intermediatePressure)
         {
-            return intermediatePressure.IsDryBulk ? ContentType.DryBulk : ContentType.Liquid;
+            return intermediatePressure.IsDryBulk ? ContentType.DRY_BULK : ContentType.Liquid;
         }
     }
 

@@ -154,7 +154,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] ChemicalCargo = 84,
         [Localize("None")] Crudeoil = 86,
         [Localize("None")] Default = 88,
-        [Localize("None")] DryBulk = 89,
+        [Localize("None")] DRY_BULK = 89,
         [Localize("None")] DryBulkCargo = 90,
         [Localize("None")] E = 91,
         [Localize("None")] Empty = 92,
@@ -204,7 +204,5 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] SUG_CARGO,
         // Vegetable oil, as the rule engine's tank pressure formulas name it.
         [Localize("None")] VEG_OIL,
-        // The rule engine's tank pressure formulas' names.
-        [Localize("None")] DRY_BULK = DryBulk, [Localize("None")] CARGO_HOLD = Cargo_Hold
     }
 }
