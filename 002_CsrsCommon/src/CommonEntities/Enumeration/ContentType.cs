@@ -37,11 +37,10 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         None,
         // Members the data-model entities use.
-        COFFERDAM,
-        FOAM,
-        NULL,
-        SBALLEST,
-        WATER,
+        [Localize("None")] COFFERDAM,
+        [Localize("None")] FOAM,
+        [Localize("None")] NULL,
+        [Localize("None")] WATER,
         // Members the rule formulas use.
         [Localize("None")]
         OilHCUHorizontal,
@@ -76,8 +75,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         Daily_Storage,
         [Localize("None")]
-        Heated_Cargo,
-        [Localize("None")]
         Coal,
         [Localize("None")]
         Grain,
@@ -110,14 +107,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         DryCargo,
         [Localize("None")]
-        OreSolidCargo,
-        [Localize("None")]
-        EmptyHold,
-        [Localize("None")]
-        LiquidMudOther,
-        [Localize("None")]
-        UpToFourCompartments,
-        [Localize("None")]
         Stegbarm,
         [Localize("None")]
         Stegbarm_Cofferdam,
@@ -146,71 +135,63 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         ContentTypeEmpty,
         [Localize("None")]
-        Water_Fresh,
-        [Localize("None")]
         Liquid,
         [Localize("None")]
         Water,
         [Localize("None")]
         CofferDam,
         // Members the rule engine uses.
-        B = 73,
-        BALLAST_TANK = 74,
-        BALLAST_TANK_AFTER_PEAK = 75,
-        BALLAST_TANK_FORE_PEAK = 76,
-        Bilge = 77,
-        BilgeSlopTank = 78,
-        CWB = 79,
-        CargoAndProcessHFO = 80,
-        CargoHFO = 81,
-        CargoOil = 82,
-        CargoTank = 83,
-        ChemicalCargo = 84,
-        ClnBallast = 85,
-        Crudeoil = 86,
-        DRY_SPACE = 87,
-        Default = 88,
-        DryBulk = 89,
-        DryBulkCargo = 90,
-        E = 91,
-        Empty = 92,
-        EmptyBallastTank = 93,
-        FLT = 94,
-        FORESEA = 95,
-        FRESH_WATER_TANK = 96,
-        FW = 97,
-        FullBallastTank = 98,
-        HFO = 99,
-        HeavyCargo = 100,
-        IOil = 101,
-        LIQUIDMUD = 102,
-        LightCargo = 103,
-        LiquidContaining = 104,
-        LiquidContainingFuel = 105,
-        MACHINERY_SPACES = 106,
-        OilCargo = 107,
-        OreCargo = 108,
-        PartFilled = 109,
-        ProductCargo = 110,
-        SEAWATER = 111,
-        SEA_WATER = 112,
-        SWBallast = 113,
-        Sea = 114,
-        Supersturcture = 115,
-        TANK = 116,
-        TIGHT_TOW_COMPARTMENT = 117,
-        ToppSide = 118,
-        VOID_SPACE = 119,
-        WB = 120,
-        Weather = 121,
-        WetCoating = 122,
-        lngNoSloshingMidTankPresent = 123,
-        lpg = 124,
+        [Localize("None")] B = 73,
+        [Localize("None")] BALLAST_TANK_AFTER_PEAK = 75,
+        [Localize("None")] BALLAST_TANK_FORE_PEAK = 76,
+        [Localize("None")] Bilge = 77,
+        [Localize("None")] BilgeSlopTank = 78,
+        [Localize("None")] CWB = 79,
+        [Localize("None")] CargoAndProcessHFO = 80,
+        [Localize("None")] CargoHFO = 81,
+        [Localize("None")] CargoOil = 82,
+        [Localize("None")] CargoTank = 83,
+        [Localize("None")] ChemicalCargo = 84,
+        [Localize("None")] Crudeoil = 86,
+        [Localize("None")] Default = 88,
+        [Localize("None")] DRY_BULK = 89,
+        [Localize("None")] DryBulkCargo = 90,
+        [Localize("None")] E = 91,
+        [Localize("None")] Empty = 92,
+        [Localize("None")] EmptyBallastTank = 93,
+        [Localize("None")] FLT = 94,
+        [Localize("None")] FORESEA = 95,
+        [Localize("None")] FW = 97,
+        [Localize("None")] FullBallastTank = 98,
+        [Localize("None")] HFO = 99,
+        [Localize("None")] HeavyCargo = 100,
+        [Localize("None")] IOil = 101,
+        [Localize("None")] LIQUIDMUD = 102,
+        [Localize("None")] LightCargo = 103,
+        [Localize("None")] LiquidContaining = 104,
+        [Localize("None")] LiquidContainingFuel = 105,
+        [Localize("None")] MACHINERY_SPACES = 106,
+        [Localize("None")] OilCargo = 107,
+        [Localize("None")] OreCargo = 108,
+        [Localize("None")] PartFilled = 109,
+        [Localize("None")] ProductCargo = 110,
+        [Localize("None")] SEAWATER = 111,
+        [Localize("None")] SEA_WATER = 112,
+        [Localize("None")] Sea = 114,
+        [Localize("None")] Supersturcture = 115,
+        [Localize("None")] TANK = 116,
+        [Localize("None")] TIGHT_TOW_COMPARTMENT = 117,
+        [Localize("None")] ToppSide = 118,
+        [Localize("None")] WB = 120,
+        [Localize("None")] Weather = 121,
+        [Localize("None")] WetCoating = 122,
+        [Localize("None")] lngNoSloshingMidTankPresent = 123,
+        [Localize("None")] lpg = 124,
         // Member the 022 converter shows as empty.
         [Localize("None")]
         NotApplicable = 125,
         // Members the ModelManager pieces use.
-        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] WATER_BALLAST, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
+        [Localize("None")] Cargo_Fluid, [Localize("None")] LoadingLimits, [Localize("None")] Scantlings, [Localize("None")] SOLBallast, [Localize("None")] Other, [Localize("None")] FSPWT, [Localize("None")] FPBallast, [Localize("None")] DBTBallast, [Localize("None")] APBallast, [Localize("None")] NOT_DEFINED, [Localize("None")] LRTank,
         // Members the rule engine's pressure formulas use.
         [Localize("None")] LiquidLngMembrane,
         // Contents the compartment screen's specific gravity defaults name.
@@ -223,9 +204,5 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")] SUG_CARGO,
         // Vegetable oil, as the rule engine's tank pressure formulas name it.
         [Localize("None")] VEG_OIL,
-        // The compartment grid's names: a cargo hold's or tank's cargo, and no cargo (other tanks).
-        CARGO_OIL_TANK = Cargo, ID_TANK = None,
-        // The rule engine's tank pressure formulas' names.
-        DRY_BULK = DryBulk, FUEL_OIL = FuelOil, CARGO_HOLD = Cargo_Hold
     }
 }
