@@ -95,8 +95,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         [Localize("None")]
         BULKCARRIERWITHHOPPERTANK,
         [Localize("None")]
-        BULKER,
-        [Localize("None")]
         CSR_BC,
         [Localize("None")]
         CSR_OT,
