@@ -291,7 +291,7 @@ namespace Csrs.LoadsModule.ViewModels
                 this.IsEnabledLfsForCargoTank = true;
                 this.SetGridMargin = "5,0,0,0";
             }
-            else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
+            else if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
                 // A double hull with transverse or other framing enables breadth alone. VTS and
                 // LFS stay disabled.
@@ -317,7 +317,7 @@ namespace Csrs.LoadsModule.ViewModels
             // Transverse framing or a double hull goes to the transverse path first. A double hull
             // with longitudinal framing therefore never reaches the longitudinal setup.
             if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Transverse
-                || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
+                || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
             {
                 this.SetLoadingFrameTypeTransverseOrDoubleHull();
             }

@@ -129,7 +129,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // first bulkhead whose name contains "#".
                 if (this.BHFModel.BHDFrameType.Value == BHDFrameType.MidshipSpace)
                     cargoInfo = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(bhd => bhd.StartFrame.Value <= m_midshipFrameNo && m_midshipFrameNo <= bhd.EndFrame.Value);
-                else if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Standard || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DoubleHullOilTanker)
+                else if (this.BHFModel.BHDFrameType.Value == BHDFrameType.Standard || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT)
                     cargoInfo = this.BHFModel.BHDInfo.CHCollection.FirstOrDefault(bhd => bhd.Name.Contains("#"));
                 // The frame span is the Before distance minus the After distance. For example,
                 // 120.0 - 80.0 gives 40.0. SingleOrDefault expects at most one entry for each

@@ -406,7 +406,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             Boolean isSingleSideBulk = projectModel.ParentStructure.ShipType.Equals(ShipType.BulkCarrier) &&
                                        projectModel.HullStructure.HullType.Equals(HullType.INNERHULL);
 
-            Boolean isOre = projectModel.ParentStructure.ShipType.Equals(ShipType.ORE_CARRIER);
+            Boolean isOre = projectModel.ParentStructure.ShipType.Equals(ShipType.OreCarrier);
 
 
             m_otherDetailTypes.Add(DetailType.Manhole, "Manholes");

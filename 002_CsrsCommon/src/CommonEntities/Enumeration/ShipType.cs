@@ -173,12 +173,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The kinds of project the compartment screen adds rows for: a newbuild, a conversion, a dry-to-dry conversion.
         [Localize("None")] Newbuild, [Localize("None")] Conversion, [Localize("None")] ConvDryDry,
         // A clean (product) oil tanker, as the compartment screen's hold list names it.
-        [Localize("None")] TankerCleanTanker,
-        // Last, so that it takes no number from the members after it; hidden from lists as DHOT is.
-        [Localize("None")]
-        DoubleHullOilTanker = DHOT,
-        // The strength fine-mesh screening's name of OreCarrier.
-        [Localize("None")]
-        ORE_CARRIER = OreCarrier
+        [Localize("None")] TankerCleanTanker
     }
 }
