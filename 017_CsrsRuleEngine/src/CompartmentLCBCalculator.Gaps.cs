@@ -97,7 +97,7 @@ namespace Csrs.RuleEngine
 
             /// <summary>alpha_p = 1.2 - b / (2.1 a), at most 1.0, a = lcg (m), b = the breadth (mm) (CSR Pt 1 Ch 6 Sec 4 [1.2]).</summary>
             internal static void SetCorrugationLength(PlateLocalScantling plate, double breadth, double lcg)
-                => plate.CorrugationDetail.Alpha_p.Value = lcg > 0 ? Math.Min(1.0, 1.2 - breadth / (2.1 * lcg * 1000)) : 1.0;
+                => plate.CorrugationDetail.Alpha_p.Value = lcg > 0 ? new PlaneBulkheadFormula_feb2013().AlphaP(breadth, lcg) : 1.0;
 
             /// <summary>
             /// Net thickness of a corrugation part for sloshing (CSR Pt 1 Ch 10 Sec 4): t = 0.0158 alpha_p b sqrt(Pslh / (Ca ReH)),

@@ -86,7 +86,7 @@ namespace Csrs.RuleEngine
             internal Dictionary<EnumLoadingCondition, double> Thickness => section.BH;
             internal SectionModel LongitudinalDim => section;
             /// <summary>The id of the cargo hold the section lies in (the one whose bulkhead frames enclose it).</summary>
-            internal string HoldNo => BulkheadFrameTableModel.Instance?.BHDInfo?.CHCollection?.FirstOrDefault(h => h.StartFrameNumber.Value <= section.FrameNo.Value && h.EndFrameNumber.Value > section.FrameNo.Value)?.TankID.Value;
+            internal string HoldNo => InternalPressure.InternalPressureHelper.HoldOf(section)?.TankID.Value;
         }
 
         extension(BulkheadInformationModel model)

@@ -42,7 +42,7 @@ namespace Csrs.RuleEngine
             internal static HoldBoundary CurrentHoldBoundary => new HoldBoundary(HoldOf(LongModelinglModel.Instance.ActiveSectionModel));
 
             /// <summary>The cargo hold of the bulkhead frame table a section lies in (as FrameSpaceCalculationInfo.GetHoldorCHBCRuleDefModel picks it).</summary>
-            internal static CargoHold HoldOf(SectionModel section) => BulkheadFrameTableModel.Instance.BHDInfo.CHCollection.FirstOrDefault(o =>
+            internal static CargoHold HoldOf(SectionModel section) => BulkheadFrameTableModel.Instance?.BHDInfo?.CHCollection?.FirstOrDefault(o =>
                 o.StartFrameNumber.Value <= section.FrameNo.Value && o.EndFrameNumber.Value > section.FrameNo.Value);
         }
 
