@@ -241,6 +241,7 @@ namespace Csrs.Tests
         [Fact]
         public void GraphicsRegion_DrawsTheShipWithTheFramesOfTheFrameTableOnItsRuler_AndShowsTheWebFramesOfEveryZone()
         {
+            Csrs.Tests.Modeler.ModelerSectionTests.PlaceCursors();
             Root root;
             IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
             EnterFrameTable(container);
