@@ -114,7 +114,7 @@ namespace Csrs.RuleEngine
             }
             acceleration.AccAtCOGCalc(intermediatePressure.Assessment, loadCase, lcf, compartment.COG.X.Value, PrincipleParticularsModel.Instance.RuleLength.Value);
             Point3D acc = acceleration.AccCOG, g = compartment.COG, p = intermediatePressure.Lcp;
-            return InternalLoadsFormula_July2012.CalcDryBulkCargoDynamicPressure_pbd(hullGirderLoads.Fbeta.Value, cargo.CargoDensity_rhoc.Value, p.X.Value, acc.X.Value, g.X.Value, p.X.Value, acc.Y.Value, g.Y.Value, p.Y.Value, cargo.Coefficient_kc.Value, acc.Z.Value, cargo.CargoHeightAboveBaseLine_zc.Value, p.Z.Value);
+            return InternalLoadsFormula_July2012.CalcDryBulkCargoDynamicPressure_pbd(hullGirderLoads.Fbeta.Value, cargo.CargoDensity_rhoc.Value, PrincipleParticularsModel.Instance.AEToAPDist.Value, acc.X.Value, g.X.Value, p.X.Value, acc.Y.Value, g.Y.Value, p.Y.Value, cargo.Coefficient_kc.Value, acc.Z.Value, cargo.CargoHeightAboveBaseLine_zc.Value, p.Z.Value);
         }
 
         /// <summary>Records the intermediate values of the dynamic pressure: the V_j points' z and the accelerations at the centre of gravity.</summary>
