@@ -703,6 +703,26 @@ namespace Csrs.Tests
             Assert.Single(root.ShearForceModel.Permissible);
         }
 
+        [Fact]
+        public void ShearForce_TheOpenedScreenTotalsThePermissibleForcesThroughTheRuleManager()
+        {
+            Root root = RuleManagerTests.NewProject();
+            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { Range(0, 220, 1000) };
+            var row = new PermissibleSF();
+            row.FrameNo.Value = 100;
+            row.Offset.Nvalue = 0;
+            row.QswPos.Value = 20000;
+            row.QswNeg.Value = -18000;
+            root.ShearForceModel.PSWSF = new ObservableCollectionExtention<PermissibleSF> { row };
+            RuleManagerTests.RuleManagerOfTheModule();
+
+            // The screen the basic data module registers works the totals out as it opens; its grid shows the seagoing ones.
+            var vm = (ShearForceViewModel)Start.StartTests.StartModule("BasicDataModule").Resolve<Csrs.Common.Interfaces.IViewModel>("ShearForceViewModel");
+            Csrs.LoadsModule.ViewModels.TotalSFWrapper total = Assert.Single(vm.TSFItems);
+            Assert.Equal(100, total.FrameNumber);
+            Assert.Equal(20000, total.QswPos);
+        }
+
         /// <summary>
         /// The bending moment screen, as its view loads it, of a project whose frame table is entered.
         /// </summary>

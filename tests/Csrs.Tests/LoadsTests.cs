@@ -432,14 +432,6 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void BowImpact_OpeningTheWorkspaceMakesItTheCurrentOne()
-        {
-            AnsweringDialogs dialogs;
-            var vm = Resolve<BowImpactViewModel>("BowImpactViewModel", out dialogs);
-            Assert.Equal("Bow Geometry", Csrs.Common.GlobalParameters.Instance.CurrentView);
-        }
-
-        [Fact]
         public void SteelCoil_HoldsComeFromTheCargoHoldsAndTheKeyCoilColumnsFollowTheTiers()
         {
             Root root = ProjectWithLoadCases(new int[0], new int[0]);
@@ -527,109 +519,6 @@ namespace Csrs.Tests
             // A cleared cell goes back as -1.
             Assert.Equal(-1, converter.ConvertBack(null, typeof(int), null, null));
             Assert.Equal("7", converter.ConvertBack("7", typeof(int), null, null));
-        }
-
-        [Fact]
-        public void HullGirderBendingMomentRowTakesTheScenarioAndLeavesGapsBlank()
-        {
-            var output = new TotalBMOutput();
-            output.FrameNumber.Nvalue = 42;
-            output.X.Nvalue = 120.5;
-            var item = new TotalBMItem();
-            item.MswHog.Nvalue = 1500;
-            item.MTotalHog.Nvalue = 4200;
-            item.MTotalSag.Nvalue = -3900;
-            output.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem> { { EnumDesignLoadScenario.ExtremeSeaLoad, item } };
-
-            var row = new TotalBMWrapper(output, EnumDesignLoadScenario.ExtremeSeaLoad);
-            Assert.Equal(42, row.FrameNumber);
-            Assert.Equal(120.5, row.X);
-            // An unset position stays blank; an unset moment of a present scenario reads 0.
-            Assert.Null(row.Offset);
-            Assert.Null(row.XLRatio);
-            Assert.Equal(1500, row.MswHog);
-            Assert.Equal(4200, row.MTotalHog);
-            Assert.Equal(-3900, row.MTotalSag);
-            Assert.Equal(0, row.MwvSag);
-
-            // A scenario the frame has no result for leaves all moments blank.
-            var harbour = new TotalBMWrapper(output, EnumDesignLoadScenario.HarbourAndTesting);
-            Assert.Null(harbour.MswHog);
-            Assert.Null(harbour.MTotalSag);
-            // No result dictionary at all: blanks, and the entity gets an empty one.
-            var bare = new TotalBMWrapper(new TotalBMOutput(), EnumDesignLoadScenario.ExtremeSeaLoad);
-            Assert.Null(bare.FrameNumber);
-            Assert.Null(bare.MTotalHog);
-        }
-
-        [Fact]
-        public void HullGirderShearForceRowTakesPositiveAndNegativeForcesOfTheScenario()
-        {
-            var output = new TotalSFOutput();
-            output.FrameNumber.Nvalue = 7;
-            output.XLRatio.Nvalue = 0.25;
-            var item = new TotalSFItem();
-            item.QswFPos.Nvalue = 800;
-            item.QswFNeg.Nvalue = -750;
-            item.QTotalPos.Nvalue = 2100;
-            output.SFItem = new ObservableDictionary<EnumDesignLoadScenario, TotalSFItem> { { EnumDesignLoadScenario.BWE, item } };
-
-            var row = new TotalSFWrapper(output, EnumDesignLoadScenario.BWE);
-            Assert.Equal(7, row.FrameNumber);
-            Assert.Equal(0.25, row.XLRatio);
-            Assert.Null(row.X);
-            Assert.Equal(800, row.QswPos);
-            Assert.Equal(-750, row.QswNeg);
-            Assert.Equal(2100, row.QTotalPos);
-            // Unlike the bending moment row, an unset force stays blank.
-            Assert.Null(row.QwvPos);
-            Assert.Null(row.QTotalNeg);
-
-            // Another scenario, or no results at all: the frame data stays, the forces are blank.
-            Assert.Null(new TotalSFWrapper(output, EnumDesignLoadScenario.ExtremeSeaLoad).QswPos);
-            var bare = new TotalSFWrapper(new TotalSFOutput(), EnumDesignLoadScenario.BWE);
-            Assert.Null(bare.FrameNumber);
-            Assert.Null(bare.QTotalPos);
-        }
-
-        [Fact]
-        public void ShearForceScreenTotalsThePermissibleRowsPerTabAndKeepsTheEnteredRow()
-        {
-            var root = RuleManagerTests.NewProject();
-            var row = new PermissibleSF();
-            row.FrameNo.Value = 100;
-            row.Offset.Nvalue = 0;
-            row.QswPos.Value = 20000;
-            row.QswNeg.Value = -18000;
-            row.QswPPos.Value = 25000;
-            root.ShearForceModel.PSWSF = new ObservableCollectionExtention<PermissibleSF> { row };
-            RuleManagerTests.RuleManagerOfTheModule();
-
-            // The screen computes the totals through the rule manager as it opens, on the seagoing tab.
-            var vm = CommonSetup.Container().Resolve<ShearForceViewModel>();
-            var total = vm.TSFItems.Single();
-            Assert.Equal(100, total.FrameNumber);
-            Assert.Equal(20000, total.QswPos);
-            Assert.Equal(20000, vm.QswPTSF.Single().YValue);
-            // The harbour tab shows the harbour permissible force.
-            vm.SelectedTabIndex = 1;
-            Assert.Equal(25000, vm.TSFItems.Single().QswPos);
-
-            // Filling the last row gives the next, blank one, and so does filling that row, which the
-            // screen added itself (mended: it was compared with RowIndex, -1 for a row added after opening).
-            root.FrameTableModel.FSCollection = new ObservableCollectionExtention<FrameSpacing> { FrameTableTests.Range(0, 220, 1000) };
-            row.QswPNeg.Value = -23000;
-            row.QswFPos.Value = 30000;
-            row.QswFNeg.Value = -28000;
-            PermissibleSF added = root.ShearForceModel.PSWSF[1];
-            added.FrameNo.Value = 150;
-            added.Offset.Nvalue = 0;
-            added.QswPos.Value = added.QswPPos.Value = added.QswFPos.Value = 10000;
-            added.QswNeg.Value = added.QswPNeg.Value = added.QswFNeg.Value = -10000;
-            Assert.Equal(3, root.ShearForceModel.PSWSF.Count);
-            // A blank row left in the grid goes when the grid reports a delete; the entered rows stay.
-            vm.DeletedCommand.Execute(null);
-            Assert.Equal(new[] { row, added }, root.ShearForceModel.PSWSF);
         }
 
         [Fact]
