@@ -155,6 +155,7 @@ namespace Csrs.DataModelModule
             sModel.NodeIndex = 0;
             sModel.SetSectionID();
             sModel.IsMidShipSection.Value = IsMidShipSection;
+            sModel.GeometryList = new ObservableCollectionExtention<GeometryModel>();
             sModel.StiffenerGroupList = new List<StiffenerModel>();
             sModel.GlobalEdgeList = new List<Csrs.DataModel.Entities.Edge>();
             sModel.GlobalNodeList = new List<Node>();

@@ -526,6 +526,27 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SectionModelling_AGeometryTakesItsNodesOncePerPointAndAStrake()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            int geometryId = ModelManager.CreateGeometry(sectionId).GeometryID.Value;
+            Func<int, double, bool> node = (id, y) =>
+            {
+                var display = new NodeDisplay();
+                display.NodeID.Value = id;
+                display.Y.Value = y;
+                display.Z.Value = 20000;
+                return ModelManager.CreateNode(sectionId, geometryId, display);
+            };
+
+            // A second display at a point already taken shares its node.
+            Assert.Equal(new[] { true, true, false }, new[] { node(1, 0), node(2, 8000), node(3, 8000) });
+            Assert.Equal(new[] { 1, 2 }, ModelManager.GetGeometryModel(sectionId, geometryId).GeomNodeList);
+            Assert.Equal(1, ModelManager.CreateStrake(sectionId, geometryId).StrakeID.Value);
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();

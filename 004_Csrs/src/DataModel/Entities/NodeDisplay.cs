@@ -202,6 +202,15 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
+        /// The node's point as the section keys its nodes (Y and Z): displays of one point share
+        /// one section node (ModelManager.CreateNode).
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}", Y.Value, Z.Value);
+        }
+
+        /// <summary>
         /// Gets the UniqueID that is unique among all the nodes associated with a given geometry:
         /// the geometry id, "ND" for Node, the NodeId and a suffix of "EN" for nodes other than a StartNode.
         /// </summary>
