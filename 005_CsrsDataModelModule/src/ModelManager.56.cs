@@ -154,12 +154,15 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void InitStubData()
         {
+            // The proxy setting is the project database manager's (m_objDb is only the source
+            // project of a basic data import).
+            ISqliteDbManager objDb = Container.Resolve<ISqliteDbManager>("SqliteDBManager");
             try
             {
                 // The flag is set for the whole load and reset on both the success and failure
                 // paths, so it never stays true after this method returns.
                 JsonHelper.IsSerializingOrDeserializing = true;
-                m_objDb.DBContext.Configuration.ProxyCreationEnabled = true;
+                objDb.DBContext.Configuration.ProxyCreationEnabled = true;
                 // The rules library is expected beside the executing assembly, not in the working
                 // directory.
                 string fileName = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "HCSR_Master_Resources.lib");
@@ -176,12 +179,12 @@ namespace Csrs.DataModelModule
 
                 // The proxy setting and the flag are restored in both branches, since the DB
                 // context is shared by every other load.
-                m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
+                objDb.DBContext.Configuration.ProxyCreationEnabled = false;
                 JsonHelper.IsSerializingOrDeserializing = false;
             }
             catch (Exception ex)
             {
-                m_objDb.DBContext.Configuration.ProxyCreationEnabled = false;
+                objDb.DBContext.Configuration.ProxyCreationEnabled = false;
                 JsonHelper.IsSerializingOrDeserializing = false;
                 // Failures are only logged; callers get no exception, and a list whose import
                 // failed may be empty or partly filled.

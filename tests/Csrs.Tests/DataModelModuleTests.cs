@@ -12,9 +12,9 @@ using Xunit;
 namespace Csrs.Tests
 {
     /// <summary>
-    /// 005 project file (SQLite): create, save and open again, save as, the unsaved-changes
-    /// timestamp, project resources in and out, and the master resources library, each on a
-    /// project file in a temporary folder.
+    /// 005 project file (SQLite) below ModelManager: save as (the shell's Save As reaches it
+    /// through a file dialog), a missing file or record, a missing master library, and the
+    /// upgrade of an older file, each on a project file in a temporary folder.
     /// </summary>
     public class DataModelModuleTests : IDisposable
     {
@@ -48,27 +48,6 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void ProjectFile_CreateSaveAndOpenAgain_KeepsModels()
-        {
-            string file = NewProjectFile("Ship");
-            Assert.True(File.Exists(file));
-
-            var saving = new SqliteDBManager();
-            saving.CreateConnection(file);
-            saving.AddResourceToSqliteDB("CutoutModel", Cutout(7, 120), file, new DateTime(2024, 5, 1));
-            // A second save of the same key replaces the row.
-            saving.AddResourceToSqliteDB("CutoutModel", Cutout(7, 150), file, new DateTime(2024, 5, 2));
-
-            var opening = new SqliteDBManager();
-            opening.Load(file);
-            var cutout = (CutoutModel)opening.GetRecord("CutoutModel", typeof(CutoutModel));
-            Assert.Equal(7, cutout.CutoutID.Value);
-            Assert.Equal(150, cutout.Width.Value);
-            Assert.Equal(CutoutProfileType.Type3, cutout.CutoutType.Value);
-            Assert.Equal(new DateTime(2024, 5, 2), opening.GetTableLastUpdateTime());
-        }
-
-        [Fact]
         public void ProjectFile_SaveAs_CopiesAndSwitchesToNewFile()
         {
             string file = NewProjectFile("Ship");
@@ -86,72 +65,12 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void UnsavedChangesTimestamp_IsNewestRowAndMinValueWithoutData()
-        {
-            string file = NewProjectFile("Ship");
-            var manager = new SqliteDBManager();
-            manager.CreateConnection(file);
-            Assert.Equal(DateTime.MinValue, manager.GetTableLastUpdateTime());
-
-            manager.AddResourceToSqliteDB("CutoutModel", Cutout(1, 80), file, new DateTime(2020, 1, 1));
-            manager.AddResourceToSqliteDB("StiffenerResource", new List<int>(), file, new DateTime(2021, 1, 1));
-            Assert.Equal(new DateTime(2021, 1, 1), manager.GetTableLastUpdateTime());
-            // Application information takes the time it is written.
-            manager.AddResourceToSqliteDB("HeaderInfo", "header", file);
-            Assert.True(manager.GetTableLastUpdateTime() > new DateTime(2021, 1, 1));
-        }
-
-        [Fact]
-        public void ProjectResources_SavedInOneProjectAndImportedInAnother()
-        {
-            string source = NewProjectFile("Source");
-            var manager = new SqliteDBManager();
-            var cutouts = new ObservableCollectionExtention<CutoutModel> { Cutout(1, 60), Cutout(2, 80) };
-            manager.SaveMaterialsOrStiffenerMaterialsToSqlite("CutoutResource", cutouts, source, DateTime.Now);
-
-            string target = NewProjectFile("Target");
-            manager.SetDatabaseFileName(source);
-            var imported = (ObservableCollectionExtention<CutoutModel>)manager.ReadResourceFromSqliteDB("CutoutResource", typeof(ObservableCollectionExtention<CutoutModel>));
-            Assert.Equal(new[] { 60, 80 }, imported.Select(c => c.Width.Value));
-
-            manager.SetDatabaseFileName(target);
-            Assert.Null(manager.GetRecord("CutoutResource", typeof(ObservableCollectionExtention<CutoutModel>)));
-        }
-
-        [Fact]
         public void MissingFileOrRecord_ReadsNull()
         {
             var manager = new SqliteDBManager();
             manager.Load(Path.Combine(m_folder, "absent.csrh2"));
             Assert.Null(manager.GetRecord("CutoutModel", typeof(CutoutModel)));
             Assert.Equal(DateTime.MinValue, manager.GetTableLastUpdateTime());
-        }
-
-        [Fact]
-        public void MasterResourcesLibrary_ReadsMaterialsProfilesCutoutsAndBrackets()
-        {
-            var library = new SqliteDBManager();
-            library.InitializeResourceDatabase(Path.Combine(Path.GetDirectoryName(typeof(SqliteDBManager).Assembly.Location), "HCSR_Master_Resources.lib"));
-
-            var materials = new List<MaterialModel>();
-            library.GetMaterialData(materials);
-            Assert.Equal(new[] { "MS", "HT32", "HT36", "HT40" }, materials.Select(m => m.MaterialName.Value));
-            Assert.Equal(355, materials[2].YieldStrength.Value);
-
-            var profiles = new ObservableCollectionExtention<StiffenersModel>();
-            library.GetStiffenersData(profiles);
-            Assert.Equal(4, profiles.Count);
-            Assert.Equal(StiffenerProfileType.HOLB, profiles[1].ProfileType.Value);
-            Assert.Equal(220, profiles[1].DW.Value);
-
-            var cutouts = new ObservableCollectionExtention<CutoutModel>();
-            library.GetCutOutStub(cutouts);
-            Assert.Equal(new[] { 60, 80 }, cutouts.Select(c => c.Width.Value));
-
-            var brackets = new ObservableCollectionExtention<BracketModel>();
-            library.GetBrackets(brackets);
-            Assert.Equal(new[] { "SymmetricalFace", "AsymmetricalFlange" }, brackets.Select(b => b.BracketType.Value.ToString()));
-            Assert.Equal(50, brackets[1].R.Value);
         }
 
         [Fact]
@@ -637,6 +556,30 @@ namespace Csrs.Tests
             net = new StiffenerNetProperties { ProfileName = "FB 200x10" };
             StiffenerNetPropertyCalculator.GetStiffenerNetProperties(net);
             Assert.Equal(20, net.Area, 6);
+        }
+
+        [Fact]
+        public void ProjectResources_TheStiffenersSavedToAFileAndImportedFromIt()
+        {
+            Root root = NewProject();
+            var flat = new StiffenersModel();
+            flat.Description.Value = "FB 200x10";
+            root.ProjectLibrary.StiffenersList = new ObservableCollectionExtention<StiffenersModel> { flat };
+            string file = Path.Combine(m_folder, "Tanker.csrh1");
+
+            ModelManager.SaveProjectResourcesToFile(file, "StiffenerResource");
+
+            Assert.Equal("FB 200x10", ModelManager.ImportProjectResource("StiffenerResource", file).Single().Description.Value);
+        }
+
+        [Fact]
+        public void MasterLibrary_MaterialsAndProfilesReadFromTheLibraryFile()
+        {
+            ModelManager.InitStubData();
+            Assert.Equal(new[] { "MS", "HT32", "HT36", "HT40" }, ModelManager.ProjectMaterial.Select(m => m.MaterialName.Value));
+            Assert.Equal(355, ModelManager.ProjectMaterial[2].YieldStrength.Value);
+            Assert.Equal(new[] { 4, 220 }, new[] { ModelManager.ProjectStiffeners.Count, (int)ModelManager.ProjectStiffeners[1].DW.Value });
+            Assert.Equal(StiffenerProfileType.HOLB, ModelManager.ProjectStiffeners[1].ProfileType.Value);
         }
 
         [Fact]

@@ -36,9 +36,13 @@ namespace Csrs.DataModelModule
             InitializeSqliteDatabase(fileName);
         }
 
+        /// <summary>Makes the file current, creating the database when the file is new (a resource file saved anew).</summary>
         public void SetDatabaseFileName(string fileName)
         {
-            InitializeSqliteDatabase(fileName);
+            if (File.Exists(fileName))
+                InitializeSqliteDatabase(fileName);
+            else
+                CreateSqliteDatabase(fileName);
         }
 
         public void SetDataBase(string fileName)
