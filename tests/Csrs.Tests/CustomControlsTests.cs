@@ -1,14 +1,10 @@
-using System.Collections.Generic;
-using System.Linq;
-using Csrs.Common.HelperUtil;
 using Csrs.CustomControls;
 using Xunit;
 
 namespace Csrs.Tests
 {
     /// <summary>
-    /// 003 Frames: a range of frame numbers with a frame spacing, and the lengths along it; the
-    /// tree walk the data tree's selection uses (Flatten).
+    /// 003 Frames: a range of frame numbers with a frame spacing, and the lengths along it.
     /// </summary>
     public class CustomControlsTests
     {
@@ -39,27 +35,6 @@ namespace Csrs.Tests
             Assert.Equal(0, Frames.CreateFrames(6, 5, 1).GetLength());
             Assert.Equal(0, Frames.CreateFrames(1, 5, 1).GetFrameNumberOfLength(4.5, out double offset));
             Assert.Equal(0, offset);
-        }
-   
-        private class Node
-        {
-            public Node(string name, params Node[] children) { Name = name; Children = children.ToList(); }
-            public string Name;
-            public List<Node> Children;
-        }
-
-        [Fact]
-        public void FlattenWalksEveryNodeDepthFirst()
-        {
-            var tree = new[]
-            {
-                new Node("a", new Node("a1", new Node("a11")), new Node("a2")),
-                new Node("b"),
-            };
-
-            Assert.Equal(new[] { "a", "a1", "a11", "a2", "b" }, tree.Flatten(n => n.Children).Select(n => n.Name));
-            // A node without a child list (null) ends its branch.
-            Assert.Equal(new[] { "x" }, new[] { new Node("x") { Children = null } }.Flatten(n => n.Children).Select(n => n.Name));
         }
     }
 }

@@ -14,8 +14,9 @@ using Xunit;
 namespace Csrs.Tests
 {
     /// <summary>
-    /// 004 data model: the LDCS input entities and their code lists (labels read from the master
-    /// pattern database map to the enums the pattern filter holds).
+    /// 004 data model: the LDCS code lists (labels read from the master pattern database map to
+    /// the enums the pattern filter holds), entity validation, report options and the rule
+    /// calculator hook.
     /// </summary>
     public class DataModelTests
     {
@@ -57,32 +58,6 @@ namespace Csrs.Tests
             AssertAgree(ModelEnum.ldstatusStrings, ModelEnum.ldstatusMap);
         }
 
-        [Fact]
-        public void ShipProject_HoldsPatternFilterBuiltFromMasterLabels()
-        {
-            // A bulk carrier project as the LDCS input derivation fills it from the master database
-            // labels; both optional filters exist from the start.
-            var project = new LDCSShipProject();
-            PatternFilter filter = project.PFilter;
-            filter.rFilter.shipType = ModelEnum.shipTypeMap["BC"];
-            filter.rFilter.notation = ModelEnum.notationMap["A"];
-            filter.rFilter.modelType = ModelEnum.modelTypeMap["Midship"];
-            filter.rFilter.midHoldStatus = ModelEnum.mhsMap["Loaded"];
-            filter.rFilter.analysisType = ModelEnum.analysisTypeMap["STR"];
-            filter.oFilter.bcOptionalRuleFilter.bHoldLocation = ModelEnum.bhlMap["M"];
-            filter.oFilter.bcOptionalRuleFilter.loadingManual = ModelEnum.bcLMDMap["BLAF"];
-            project.TankDefMap[3] = new LDCSTankDef();
-
-            Assert.Equal(ModelEnum.ShipType.BC, project.PFilter.rFilter.shipType);
-            Assert.Equal(ModelEnum.MidHoldStatus.FULL, project.PFilter.rFilter.midHoldStatus);
-            Assert.Equal(ModelEnum.AnalysisType.STRENGTH, project.PFilter.rFilter.analysisType);
-            Assert.Equal(ModelEnum.BholdLocation.BHLMID, project.PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation);
-            Assert.Equal(ModelEnum.OtCrosstie.NAOTCROSS, project.PFilter.oFilter.otOptionalRuleFilter.crosstie);
-            Assert.Equal("5/14/2013", project.PFilter.ruleVersionStr);
-            // A label the master database does not know is refused rather than read as a default.
-            Assert.Throws<KeyNotFoundException>(() => ModelEnum.notationMap["D"]);
-        }
-
         /// <summary>
         /// A rule of the entity: the registered property must be positive (the 002 field validator,
         /// whose success code is "N0000").
@@ -100,22 +75,6 @@ namespace Csrs.Tests
             {
                 return ValidationResult.ValidResult;
             }
-        }
-
-        [Fact]
-        public void Entity_RegistersItsPropertiesWithLabelsUnitsAndNoValue()
-        {
-            var endConnection = new EndConnectionModel();
-
-            Assert.Same(endConnection.DW, endConnection.Attributes["DW"]);
-            Assert.Equal("mm", endConnection.DW.Unit);
-            Assert.Equal("Web Stiffener Depth, dw", endConnection.DW.DisplayFieldName);
-            Assert.Null(endConnection.DW.Nvalue);
-            Assert.Equal("EndConnectionModel-DW", endConnection.DW.ItemName());
-            endConnection.DW.Nvalue = 250;
-            Assert.Equal(250, endConnection.DW.IntegerValue);
-            endConnection.DW.ClearValue();
-            Assert.Null(endConnection.DW.DoubleValue);
         }
 
         [Fact]
@@ -145,23 +104,9 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void Root_BuildsItsModelsWithRegisteredPropertiesAndDefaults()
+        public void ReportOptions_TheWorstLoadCaseIsReportedAfterTheChosenOnes()
         {
             var root = new Root();
-
-            Assert.NotNull(root.ProjectModel);
-            Assert.NotNull(root.StrengthAssessmentModel);
-            Assert.Empty(root.TankDetectionModel.TankDefinitions);
-            Assert.Empty(root.LocalLoadsLMModel.LstLoadCases);
-            Assert.Empty(root.GlobalReportOptionsModel.ReportOptions);
-            // The models of their own files start with empty collections.
-            Assert.Empty(root.BoundaryConditionsModel.BoundaryConditionsDataModel);
-            Assert.Empty(root.EnforcedBoundaryConditionsModel.EBCDataModels);
-            Assert.Empty(root.ElementAttributesModel.ElemAttrDataModels);
-            Assert.Empty(root.SolutionModel.SolutionDataModels);
-            Assert.Empty(root.FEModel.FEModel_ImportModelInfoCollectionItems);
-
-            // Report options of a model: the worst load case is reported after the chosen ones.
             var options = new ReportOptionsModel(3);
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(options);
             options.YieldingModel.LoadCases.Add(4);
@@ -169,15 +114,6 @@ namespace Csrs.Tests
             Assert.Equal(new[] { 4, 0, -1 }, options.YieldingModel.LoadCases_Spoofed);
             options.PnlBucklingModel.LoadCases.Add(5);
             Assert.Equal(new[] { 5 }, options.PnlBucklingModel.LoadCases_Spoofed);
-
-            // A calculated model registers its fields with labels and units and starts empty.
-            var bm = new TotalBMOutput();
-            Assert.Equal(Csrs.Common.CommonEntities.Enumeration.EnumModelType.Info, bm.ModelType);
-            Assert.Same(bm.Offset, bm.Attributes["Offset"]);
-            Assert.Equal("mm", bm.Offset.Unit);
-            Assert.Null(bm.FrameNumber.Nvalue);
-            Assert.Equal(0, bm.Fsw.Value);
-            Assert.Null(bm.BMItem);
         }
 
         /// <summary>

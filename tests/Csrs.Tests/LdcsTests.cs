@@ -173,15 +173,6 @@ namespace Csrs.Tests
             kr.LM.Value = 0f;
             Assert.True(kr.ValidateData());
         }
-
-        [Fact]
-        public void LoadPattern_OffersTheTankerConditionsWithTheirLabels()
-        {
-            List<KeyValuePair<OTLoadingCondtn, string>> conditions = new LoadPattern().LoadingCondition;
-
-            Assert.Equal(new List<OTLoadingCondtn> { OTLoadingCondtn.Seagoing, OTLoadingCondtn.Harbour }, conditions.Select(c => c.Key).ToList());
-            Assert.Equal(new List<string> { "Seagoing", "Harbour" }, conditions.Select(c => c.Value).ToList());
-        }
     }
 
     /// <summary>

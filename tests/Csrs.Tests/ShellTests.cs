@@ -150,6 +150,21 @@ namespace Csrs.Tests.Shell
         }
 
         [Fact]
+        public void Exit_UnsavedChangesSavedOnYes_CancelKeepsTheShellOpen()
+        {
+            SavedProject(100);
+            ApplicationViewModel.IsProjectLoaded = true;
+            OpenRoot.PrincipleParticularsModel.LastUpdateTS = DateTime.Now.AddMinutes(1);
+            Assert.False(m_shell.CanCloseApplication());
+
+            m_dialogs.Answer = System.Windows.MessageBoxResult.Cancel;
+            Assert.False(m_shell.CloseApplication(true));
+            m_dialogs.Answer = System.Windows.MessageBoxResult.Yes;
+            Assert.True(m_shell.CloseApplication(true));
+            Assert.True(m_shell.CanCloseApplication());
+        }
+
+        [Fact]
         public void Navigate_EachKeyOpensItsModule_ReportsAndBoundaryConditionsNeedTheirFEModel()
         {
             m_shell.CreateNewProject();

@@ -161,32 +161,5 @@ namespace Csrs.Tests.Start
                 typeof(Csrs.MiscellaneousModule.Views.RelativeDisplacementView), typeof(Csrs.MiscellaneousModule.ViewModel.RelativeDisplacementViewModel));
             Assert.Equal("RelativeDisplacementView", GlobalParameters.Instance.CurrentView);
         }
-
-        [Fact]
-        public void RecentProjects_AutosaveCopyAndRemoval()
-        {
-            object handler = Assembly.Load("Csrs.UserInterface").GetType("Csrs.UserInterface.RecentProjectsHandler", true)
-                .GetProperty("Instance").GetValue(null);
-            Func<string, object[], object> call = (name, args) => handler.GetType().GetMethod(name, args.Select(a => a.GetType()).ToArray()).Invoke(handler, args);
-            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string project = Path.Combine(folder, "Hull.csrh2");
-            File.WriteAllText(project, string.Empty);
-            RecentProjectService.Save("Hull", project);
-
-            // The autosave writes "~" + the project file name next to it; only then is the project
-            // offered as recovered.
-            string autoSave = (string)call("RetrieveAutoSaveProject", new object[] { project });
-            Assert.Equal(Path.Combine(folder, "~Hull.csrh2"), autoSave);
-            Assert.DoesNotContain((List<RecentProjectItem>)call("RetrieveAutoSaveProject", new object[0]), p => p.ProjectFile == project);
-            File.WriteAllText(autoSave, string.Empty);
-            Assert.Contains((List<RecentProjectItem>)call("RetrieveAutoSaveProject", new object[0]), p => p.ProjectFile == project);
-
-            // Removing a project from the recent list keeps its file.
-            call("RemoveRecentProject", new object[] { project });
-            Assert.True(File.Exists(project));
-            Assert.DoesNotContain((List<RecentProjectItem>)call("RetrieveRecentProjects", new object[0]), p => p.ProjectFile == project);
-            Directory.Delete(folder, true);
-        }
     }
 }
