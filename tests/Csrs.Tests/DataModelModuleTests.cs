@@ -583,6 +583,31 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ClosePatranModel_AsksPatranToCloseTheModelDatabase()
+        {
+            var (socket, patran) = SocketTests.StartPatran();
+            IUnityContainer container = Csrs.Tests.Common.CommonSetup.Container();
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            try
+            {
+                // The socket the bootstrapper registers, attached to Patran as at the start.
+                container.RegisterInstance<Csrs.Stage2.Common.ViewInterfaces.ISocketServices>(socket);
+                ModelManager.ClosePatranModel();
+                for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains("csrs_model.close_db_and_notify|")); i++)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Contains("csrs_model.close_db_and_notify|", File.ReadAllText(log));
+            }
+            finally
+            {
+                container.RegisterType<Csrs.Stage2.Common.ViewInterfaces.ISocketServices, TORNENO.SocketServices.PatranSocketServices>(new ContainerControlledLifetimeManager());
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+            }
+        }
+
+        [Fact]
         public void RuleList_ReadFromTheModuleAndMarkedApplied()
         {
             IList<Csrs.DataLayer.Model.RuleInfo> rules = ModuleUtil.GetRuleListFromFile();
