@@ -70,5 +70,40 @@ namespace Csrs.Tests
             Assert.Equal(75, System.Math.Abs(web.StartNodeTSF), 6);
             Assert.Equal(75, System.Math.Abs(web.EndNodeTSF), 6);
         }
+        [Fact]
+        public void OpenChannelFlowsRunFromItsFreeEnds()
+        {
+            // A channel open at the top: webs of 4 m at y = 0 and y = 2 m, bottom 2 m, 10 mm plate.
+            // The free ends are the first element's start and the last element's end.
+            var model = new ShearFlowModel();
+            model.StiffenersList = new List<StiffenerProperty>();
+            model.ShearElementList = new List<ShearElement>
+            {
+                Plate(1, 1, 0, 0, 2, 2000, 0, 10),
+                Plate(2, 2, 2000, 0, 3, 2000, 4000, 10),
+                Plate(3, 4, 0, 4000, 1, 0, 0, 10),
+            };
+            using (var report = new StreamWriter(new MemoryStream()))
+            {
+                Assert.True(new ShearFlowProc(model, report).CalculateShearFlow());
+            }
+            double zg = model.E, iy = model.v;
+            Assert.Equal(1.6, zg, 9);
+
+            // No flow at the free ends; at the corners the first moment of a web about the neutral
+            // axis, 0.01 x 4 x (2 - 1.6) m3, over I (93.75 N/mm per MN); the webs carry the force.
+            double vertical = 0;
+            foreach (ShearElement plate in model.ShearElementList)
+            {
+                double t = plate.Thickness / 1000, zs = plate.StartNode.Z / 1000, ze = plate.EndNode.Z / 1000;
+                double l = System.Math.Sqrt(System.Math.Pow((plate.EndNode.Y - plate.StartNode.Y) / 1000, 2) + System.Math.Pow(ze - zs, 2));
+                vertical += (l * plate.StartNodeTSF / 1000 - t / iy * l * l * (2 * zs + ze - 3 * zg) / 6) * (ze - zs) / l;
+                foreach (var end in new[] { (node: plate.StartNode, flow: plate.StartNodeTSF), (node: plate.EndNode, flow: plate.EndNodeTSF) })
+                {
+                    Assert.Equal(end.node.Z == 4000 ? 0 : 93.75, System.Math.Abs(end.flow), 6);
+                }
+            }
+            Assert.Equal(1.0, System.Math.Abs(vertical), 9);
+        }
     }
 }

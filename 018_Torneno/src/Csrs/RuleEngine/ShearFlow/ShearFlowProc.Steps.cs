@@ -135,7 +135,8 @@ namespace Csrs.RuleEngine.ShearFlow
         private void CalcUnClosedDeterminateShearFlow(List<ShearElement> path, double startFlow)
         {
             double flow = startFlow;
-            ShearNode node = null;
+            // The path runs from its free end: a first element that ends there is turned too.
+            ShearNode node = path.Count > 0 && FreeEndElementMap.ContainsKey(path[0].EndNode.Id) ? path[0].EndNode : null;
             foreach (ShearElement element in path)
             {
                 if (node != null && element.EndNode.Id == node.Id)
