@@ -63,7 +63,15 @@ namespace Csrs.NonRuleCalculationsModule
         }
         // Other form the rule formulas call for SetXYValue.
         public void AddPointsFxY(double x, double y) => SetXYValue(x, y);
-        public void AddPointsFxY(double x, double y, bool isBelowRange) => SetXYValue(x, y, isBelowRange);
+        /// <summary>
+        /// An end point of the table: the value beyond it (below it, or above it), and a point the
+        /// interpolation next to it runs to.
+        /// </summary>
+        public void AddPointsFxY(double x, double y, bool isBelowRange)
+        {
+            SetXYValue(x, y, isBelowRange);
+            SetXYValue(x, y);
+        }
         /// <summary>
         /// Lookup a Y value given an X value. If the X value is not in the list of points, linear interpolation is
         /// used, using the nearest X values above and below to lookup the corresponding Y values used in the interpolation.

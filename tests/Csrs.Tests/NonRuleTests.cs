@@ -69,6 +69,26 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BottomSlammingFslRunsBetweenTheEndsOfItsTable()
+        {
+            // L 150 m, Cb 0.6: c2 = 0.33 x 0.6 + 150 / 2500 = 0.258. Fsl is 0 aft of 0.5 L, rises to
+            // 1 at 0.5 + c2, stays 1 to 0.65 + c2 and falls to 0.5 at the forward end.
+            Common.CommonSetup.Container();
+            double Fsl(double xl)
+            {
+                Csrs.RuleEngine.ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(150, xl, 0, 0.6, 5, 5, ContentType.FullBallastTank,
+                    1.025, 10, 0, out double fsl, out _, out double c2, out _, out _);
+                Assert.Equal(0.258, c2, 9);
+                return fsl;
+            }
+            Assert.Equal(0.0, Fsl(0.4), 9);
+            Assert.Equal(0.1 / 0.258, Fsl(0.6), 9);
+            Assert.Equal(1.0, Fsl(0.8), 9);
+            Assert.Equal(0.5 * (1 + 0.05 / (0.35 - 0.258)), Fsl(0.95), 9);
+            Assert.Equal(0.5, Fsl(1.0), 9);
+        }
+
+        [Fact]
         public void GenericInterpolationEvaluatesItsFormulas()
         {
             var t = new LinearInterpolation<double, double, double>();
