@@ -73,7 +73,7 @@ namespace Csrs.Tests
                 var epp = new EPPModel();
                 epp.ID.Value = id;
                 epp.RefGeomID.Value = id;
-                epp.SectionID = new Csrs.Common.Base.DataAttribute<int>(7);
+                epp.SectionID.Value = 7;
                 epp.EPPLabel.Value = id.ToString();
                 epp.PlatingType = StiffenerPlatingTypes.Longitudinal;
                 epp.StartY.Value = sides[i][0]; epp.StartZ.Value = sides[i][1];
@@ -128,7 +128,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void BoxGirder_HoggingAndSaggingUltimateMomentsAreNearTheFirstYieldMoment()
+        public void BoxGirder_HoggingAndSaggingUltimateMomentsAreNearTheFirstYieldMoment_TheSideShellYieldsAndTheBilgeIsAHardCorner()
         {
             var results = UltimateStrengthOfHalfBox();
 
@@ -144,12 +144,6 @@ namespace Csrs.Tests
             double firstYield = 1.2 * 235e3;
             Assert.InRange(hogging / firstYield, 0.8, 1.1);
             Assert.InRange(sagging / firstYield, 0.8, 1.1);
-        }
-
-        [Fact]
-        public void BoxGirder_TheSideShellPlateCarriesItsYieldStressInCompression()
-        {
-            var results = UltimateStrengthOfHalfBox();
 
             // The side shell between the two hard corners is a stiffened plate element; a stocky
             // plate's buckling curve reaches sigmaCR5 = Phi ReHp (CSR Pt 1 Ch 5 App 1, 2.3.7).
@@ -158,12 +152,7 @@ namespace Csrs.Tests
             var side = results.StiffPlateEleList.Single();
             Assert.Equal(235, side.BucklingStressStrain.Values.Max(), 6);
             Assert.Equal(235, Math.Abs(side.CalcOutputData.SigmaE), 6);
-        }
 
-        [Fact]
-        public void BoxGirder_TheHardCornerAtTheBilgeTakesTwentyPlateThicknessesOfTheBottom()
-        {
-            var results = UltimateStrengthOfHalfBox();
             // The corner where bottom and side shell meet (Y 4000, Z 0) is a hard corner: the side
             // shell's plate up to 20 t = 400 mm from it (CSR Pt 1 Ch 5 App 1), 400 x 20 mm2 of
             // ReH 235. (Mended: the assessment read a new, empty local scantling results model, so

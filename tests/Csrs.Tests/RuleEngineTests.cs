@@ -299,7 +299,7 @@ namespace Csrs.Tests
             var epp = new Csrs.DataModel.Entities.EPPModel();
             epp.EPPId.Value = 1;
             epp.EPPLabel.Value = "P1";
-            epp.SectionID = new Csrs.Common.Base.DataAttribute<int>(9);
+            epp.SectionID.Value = 9;
             epp.MaterialID.Value = 3;
             epp.MemberType.Value = StrakeTypes.Bottom;
             epp.EPPFrameSystem.Value = StiffenerPlatingTypes.Flat;

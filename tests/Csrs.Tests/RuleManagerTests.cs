@@ -325,6 +325,70 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SloshingIntermediatesTakeTheTanksLengthAndItsBreadthAtTheFillingLevel()
+        {
+            var root = NewProject();
+            IRuleManager ruleManager = RuleManagerOfTheModule();
+            foreach (var frame in root.FrameTableModel.FLCollection)
+            {
+                frame.DistanceFromAP.Value = frame.DistanceFromAE.Value;
+            }
+            var tank = new Csrs.DataModel.Entities.CompartmentInformation();
+            tank.CompartmentID.Value = 100;
+            tank.StartFrame.Nvalue = 60;
+            tank.EndFrame.Nvalue = 90;
+            tank.NoOfTransWashBHD.Value = 1;
+            var level = new Csrs.DataModel.Entities.OpenRatio();
+            level.FillingLevel.Value = 0.5;
+            level.Alpha_wt.Nvalue = 0.5;
+            tank.OpenRatio = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.OpenRatio> { level };
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.CompartmentInformation> { tank };
+            var section = new Csrs.DataModel.Entities.SectionModel();
+            section.SectionID.Value = 3;
+            section.CompartmentBredthForFillinglevels[100] = new System.Collections.Generic.Dictionary<double, double> { { 0.5, 20000 } };
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel> { section };
+
+            ruleManager.ModellingInfo.CalculateSloshingIntermediates(tank, section);
+
+            // The tank runs 30 m (frames 60 to 90) and is 20 m broad at the level; one transverse
+            // wash bulkhead of opening ratio 0.5 gives lslh = (1 + 0.5) 30 / 2; bslh = btkh.
+            Assert.Equal(30, level.Ltkh.Value, 9);
+            Assert.Equal(22.5, level.Lslh.Value, 9);
+            Assert.Equal(20, level.Bslh.Value, 9);
+        }
+
+        [Fact]
+        public void PreAssessmentGivesEachStrakeItsMaterialAndItsPanelsTheStrakesData()
+        {
+            var root = NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var material = new Csrs.DataModel.Entities.MaterialModel();
+            material.MaterialID.Value = 3;
+            material.MaterialName.Value = "AH32";
+            root.ProjectLibrary.MaterialList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.MaterialModel> { material };
+            var deck = Strake(StrakeTypes.Deck, 0, 12000, 18000, 18000);
+            deck.StrakeID.Value = 1;
+            deck.MaterialID.Value = 3;
+            var epp = new Csrs.DataModel.Entities.EPPModel();
+            epp.EPPId.Value = 11;
+            epp.EPPBreadth.Value = 800;
+            // A section as the modeler adds it, with the deck strake and its panel drawn.
+            root.LongModelinglModel.SectionList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.SectionModel>();
+            Csrs.DataModelModule.ModelManager.CreateSectionModel("Sec", true);
+            var section = root.LongModelinglModel.SectionList.Single();
+            section.StrakeList.Add(deck);
+            section.EppList.Add(epp);
+            section.EppIDlistForStrakeID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 11 } } };
+
+            manager.PreAssessmentCalculations(section.SectionID.Value);
+
+            Assert.Equal("AH32", deck.Material.Value);
+            Assert.Same(epp, deck.EppList.Single());
+            Assert.Equal(StrakeTypes.Deck, epp.MemberType.Value);
+            Assert.Equal(800, epp.Ctf.Value, 9);
+        }
+
+        [Fact]
         public void PlateLocalScantling_TheRequiredNetThicknessOfALoadSet()
         {
             var root = NewProject();

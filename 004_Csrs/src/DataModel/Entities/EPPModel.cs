@@ -66,6 +66,7 @@ namespace Csrs.DataModel.Entities
             // item uses for this value. Renaming a string here detaches the property from any data
             // already stored under the old name.
             m_eppID = RegisterNewProperty<int>("EPPId", ValidateData, "");
+            SectionID = RegisterNewProperty<int>("SectionID", ValidateData, "");
             m_refGeomId = RegisterNewProperty<int>("RefGeomID", ValidateData, "");
             m_materialID = RegisterNewProperty<int>("MaterialID", ValidateData, "");
             m_startY = RegisterNewProperty<double>("StartY", ValidateData, "", true, "mm");
