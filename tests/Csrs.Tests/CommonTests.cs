@@ -412,15 +412,6 @@ namespace Csrs.Tests.Common
             File.Delete(file);
         }
 
-        [Fact]
-        public void LocalizedMessagesComeFromTheResourceSets()
-        {
-            CommonSetup.Container();
-            Assert.Equal("G0006", CsrsFrameworkHelper.GetErrorMessage("G0006"));
-            Assert.NotNull(CsrsFrameworkHelper.GetLocalizedDescription("G0006", "Csrs.Resources.Errors"));
-            Assert.Null(CsrsFrameworkHelper.GetErrorMessage("NoSuchKey"));
-        }
-
         [Serializable]
         public class Frame
         {

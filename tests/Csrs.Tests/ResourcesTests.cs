@@ -37,11 +37,8 @@ namespace Csrs.Tests
             Assert.Equal("SRefPoint", CsrsFrameworkHelper.GetDisplayName(UIDisplayNames.SameRefPointTitle));
             Assert.Equal("CSRS.LoadsModule.dll", CsrsFrameworkHelper.GetLocalizedDescription("LoadsModule", "Csrs.Resources.ModulesName"));
             Assert.Equal("Seagoing", CsrsFrameworkHelper.GetLocalizedDescription("ExtremeSeaLoad", "Csrs.Resources.Enumerations"));
-        }
 
-        [Fact]
-        public void MissingKeyGivesWhatCallersExpect()
-        {
+            // A missing key gives what the callers expect.
             Assert.Null(CsrsFrameworkHelper.GetErrorMessage("NoSuchCode"));
             Assert.Null(CsrsFrameworkHelper.GetExceptionErrorMessage("NoSuchCode"));
             Assert.Equal(string.Empty, CsrsFrameworkHelper.GetDisplayName("NoSuchKey"));

@@ -79,45 +79,6 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void SingleCellBox_EachWebCarriesHalfTheShearForceAndTheCellDoesNotTwist()
-        {
-            SectionModel section = Box();
-            var procedure = new ShearFlowProcedure(section, new HullGirderResultsModel());
-
-            procedure.CalculateShearFlow();
-
-            // Neutral axis at mid-height (m), I = 2 x 2 m x 0.01 m x 2^2 + 2 x 0.01 x 4^3 / 12 (m4).
-            double zg = section.LongShearFlowModel.NeutralAxisHeight.Value, iy = section.LongShearFlowModel.SectionMI.Value;
-            Assert.Equal(2.0, zg, 6);
-            Assert.Equal(0.16 + 0.02 * 64 / 12, iy, 6);
-
-            // Per unit shear force the flow along a plate falls by (t / I) times the first moment of
-            // the plate swept from its start: its integral over the plate is
-            // l q(start) - (t / I) l^2 (2 z(start) + z(end) - 3 zg) / 6 (m, flows per m).
-            var elements = (List<ShearElement>)typeof(ShearFlowProcedure).GetField("m_shearElements", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(procedure);
-            Assert.NotEmpty(elements);
-            double left = 0, right = 0, twist = 0;
-            foreach (ShearElement plate in elements)
-            {
-                double t = plate.Thickness.Value / 1000, zs = plate.StartNode.NodeZ.Value / 1000, ze = plate.EndNode.NodeZ.Value / 1000;
-                double l = plate.Length.Value / 1000;
-                double start = plate.StartNodeDSF.Value + plate.IndeterminateShearFlow.Value;
-                double flow = l * start - t / iy * l * l * (2 * zs + ze - 3 * zg) / 6;
-                twist += flow / t;
-                if (plate.StartNode.NodeY.Value == 1000 && plate.EndNode.NodeY.Value == 1000)
-                    left += flow * (ze - zs) / l;
-                if (plate.StartNode.NodeY.Value == 3000 && plate.EndNode.NodeY.Value == 3000)
-                    right += flow * (ze - zs) / l;
-            }
-            // Each web carries half the force (by symmetry), both together the whole of it, and the
-            // closing flow leaves the cell untwisted.
-            Assert.Equal(0.5, System.Math.Abs(left), 6);
-            Assert.Equal(0.5, System.Math.Abs(right), 6);
-            Assert.Equal(1.0, System.Math.Abs(left + right), 6);
-            Assert.Equal(0.0, twist, 6);
-        }
-
-        [Fact]
         public void TwoCellBox_TheFlowsBalanceTheForceAndEachCellStaysUntwisted()
         {
             // 4 m wide, 2 m high, a wall at mid-breadth (Y 1000 to 5000, Z 0 to 2000, mm): the

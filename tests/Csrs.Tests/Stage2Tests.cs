@@ -29,22 +29,14 @@ namespace Csrs.Tests
             Assert.Equal(Tuple.Create(7, "Deck"), GroupNameHelper.GetGroupNameForGUI("0007-Deck"));
             // Only the first dash splits; the name keeps its own dashes.
             Assert.Equal(Tuple.Create(3, "A-B"), GroupNameHelper.GetGroupNameForGUI("0003-A-B"));
-        }
 
-        [Fact]
-        public void TreeGroupsGetTheirPatranNames()
-        {
             var group = new GroupModel { ID = 12, DisplayText = "Deck" };
             var child = new GroupModel { ID = 13, DisplayText = "Plate", Parent = group };
-
             Assert.Equal("0012-Deck", GroupNameHelper.GetGroupNameForPatran(group));
             // A group inside another group goes to Patran under its plain name.
             Assert.Equal("Plate", GroupNameHelper.GetGroupNameForPatran(child));
-        }
 
-        [Fact]
-        public void GroupNamesWithoutIdAndIdsPastFourDigits()
-        {
+            // Names without an id, and ids past four digits.
             Assert.Equal(Tuple.Create(-1, "Deck"), GroupNameHelper.GetGroupNameForGUI("Deck"));
             Assert.Equal(Tuple.Create(-1, "-Deck"), GroupNameHelper.GetGroupNameForGUI("-Deck"));
             Assert.Equal("9999", GroupNameHelper.GetFixedLengthID(9999));

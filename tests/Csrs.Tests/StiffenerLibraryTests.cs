@@ -26,23 +26,15 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void FlatBarAloneHasRectangleProperties()
+        public void FlatBarAloneAndWithItsPlateGrossAndNet()
         {
-            var p = Properties(0, 0, 0, 0, out double[] shearCentre);
-            Assert.Equal(20, p[0], 6);            // cm2
-            Assert.Equal(100, p[4], 6);           // vertical centroid, mm
-            Assert.Equal(0, p[5], 6);             // horizontal centroid on the web centreline
-            Assert.Equal(10 * 200.0 * 200 * 200 / 12 / 1e4, p[6], 3);   // Iy, cm4
-            Assert.Equal(200 * 10.0 * 10 * 10 / 12 / 1e4, p[7], 6);    // Iz, cm4
-            Assert.Equal(66.6667, p[9], 3);       // section modulus, cm3
-            Assert.Equal(66.6667, p[10], 3);
-            Assert.Equal(100, shearCentre[0], 6); // web height to the flange centre (flat bar: mid-depth)
-            Assert.Equal(0, shearCentre[1], 6);   // no flange
-        }
+            // The 200 x 10 bar alone (its area, inertia and centroid are the stiffener screen's test,
+            // its section modulus the non-rule one's): its shear-centre inputs, the web height to the
+            // flange centre (a flat bar: mid-depth) and no flange.
+            Properties(0, 0, 0, 0, out double[] shearCentre);
+            Assert.Equal(100, shearCentre[0], 6);
+            Assert.Equal(0, shearCentre[1], 6);
 
-        [Fact]
-        public void FlatBarWithPlateGrossAndNet()
-        {
             var gross = Properties(500, 12, 0, 0, out _);
             // Bar 200 x 10 on plate 500 x 12 below it: area 20 + 60 cm2.
             Assert.Equal(80, gross[0], 6);
