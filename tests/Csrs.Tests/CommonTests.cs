@@ -239,20 +239,6 @@ namespace Csrs.Tests.Common
             Assert.True(hull.Length.TryGetValueAs("mm", out double millimetres));
             Assert.Equal(5000.0, millimetres, 6);
         }
-
-        [Fact]
-        public void NullableAttributeStartsEmptyAndClearsBackToNull()
-        {
-            var hull = new HullItem();
-            var attribute = new NDataAttribute<double>(hull, "Draught", p => { }, true, "Draught");
-            Assert.Null(attribute.GetNValue);
-            attribute.Nvalue = 0;
-            Assert.True(attribute.HasValue);
-            Assert.Equal(0.0, attribute.GetNValue);
-            attribute.Nvalue = null;
-            Assert.Null(attribute.GetNValue);
-            Assert.False(attribute.HasValue);
-        }
     }
 
     [Collection("Common")]

@@ -133,6 +133,21 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The module's task list, which the navigation mediator resolves by the module's name:
+        /// the fatigue assessment task shows the assessment screen in the main region.
+        /// </summary>
+        [Fact]
+        public void TaskList_TheAssessmentTaskShowsTheAssessmentScreen()
+        {
+            IUnityContainer container = Start.StartTests.StartModule("FatigueAssessmentModule");
+            INavigation tasks = container.Resolve<INavigation>("FatigueAssessmentModuleTaskNavigation");
+            Csrs.Common.GlobalParameters.Instance.CurrentView = null;
+
+            Assert.True(tasks.Navigate("FatigueAssessment"));
+            Assert.Equal("FatigueAssessmentView", Csrs.Common.GlobalParameters.Instance.CurrentView);
+        }
+
+        /// <summary>
         /// Adding picks "Add New" in the folder list, then the hot spot list: the name dialog
         /// takes the name, the group tree gets the folder under "Fatigue Assessment" and the hot
         /// spot under the folder, and the screen lists and selects them. A name the tree already

@@ -31,31 +31,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void StaticLiquidPressureOfABallastTankIsTheHeadToTheAirPipeTop()
-        {
-            RuleManagerTests.NewProject();
-            RuleManagerTests.RuleManagerOfTheModule();
-            CompartmentInformation tank = BallastTank();
-            var intermediate = new IntermediatePressure();
-            intermediate.Lcp.Z.Value = 5;
-            var pressure = new Pressure();
-            pressure.IntPressure.SetupInternalPressure(intermediate.Lcp, tank);
-            var loadSet = new LoadSet();
-            loadSet.IntPressureFlag1.Value = InternalStaticPressureType.Pls;
-            loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => System.Math.Max(0, pStatic + pDynamic);
-            loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;
-            loadSet.m_totalPressureDelegate = (pIn, pEx) => pIn - pEx;
-
-            new StaticPressureCalculator(loadSet, tank, pressure).Calculate(intermediate);
-
-            // P_ls = rho_L g (z_top - z + h_air): rho_L not below 1.025 t/m3, h_air 0.76 m above the
-            // tank top when the tank gives no air pipe.
-            Assert.Equal(1.025 * 9.81 * (15 + 0.76 - 5), loadSet.IntPressure1.Value, 9);
-            Assert.Equal(loadSet.IntPressure1.Value, loadSet.InternalPressure.Value, 9);
-            Assert.Equal("1-4-6/1.2, P_ls", loadSet.PlsCalcMethod);
-        }
-            [Fact]
-        public void DynamicLiquidPressureOfALoadCaseRunsThroughTheLoadPositionTable()
+        public void LiquidPressureOfABallastTank_TheHeadToTheAirPipeTopAndTheLoadCasesDynamicPartFromTheLoadPositionTable()
         {
             // The dynamic step sets the accelerations of the load case from the load combination
             // factors, whose load position table (LoadCombinationFactorFormula_Oct2011) nothing built.
@@ -80,8 +56,11 @@ namespace Csrs.Tests
             dynamic.Update(loadSet, EnumLoadCase.HSM_1, resolver.Resolve<HullGirderLoads>(version));
 
             new StaticPressureCalculator(loadSet, tank, pressure).Calculate(intermediate);
+            Assert.Equal("1-4-6/1.2, P_ls", loadSet.PlsCalcMethod);
             dynamic.Calculate(intermediate);
 
+            // P_ls = rho_L g (z_top - z + h_air): rho_L not below 1.025 t/m3, h_air 0.76 m above the
+            // tank top when the tank gives no air pipe.
             Assert.Equal(1.025 * 9.81 * (15 + 0.76 - 5), loadSet.IntPressure1.Value, 9);
             Assert.False(double.IsNaN(loadSet.IntPressure2.Value));
             Assert.Equal(System.Math.Max(0, loadSet.IntPressure1.Value + loadSet.IntPressure2.Value), loadSet.InternalPressure.Value, 9);
