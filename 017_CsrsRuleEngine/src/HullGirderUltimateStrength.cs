@@ -115,7 +115,7 @@ namespace Csrs.RuleEngine
             m_localScantlingResults = LocalScantlingResultsModel.Instance;
 
             //get principle model
-            m_principleParticulars = ModelManager.GetModel<PrincipleParticularsModel>();
+            m_principleParticulars = ModelManager.GetPrincipleParticularsModel();
 
             //get project library
             m_projectLibrary = ModelManager.GetModel<ProjectLibrary>();

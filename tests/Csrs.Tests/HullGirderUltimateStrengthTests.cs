@@ -117,6 +117,7 @@ namespace Csrs.Tests
             Csrs.Tests.Modeler.ModelerSectionTests.RegisterServices();
             Root root = RuleManagerTests.NewProject();
             SectionModel section = HalfBox(root);
+            root.PrincipleParticularsModel.DoubleBottomHeight.Value = 1.5;
             var manager = (RuleManager)RuleManagerTests.RuleManagerOfTheModule();
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var calculator = (HullGirderUltimateCalculator)typeof(RuleManager).GetMethod("GetHullGirderUltimateCalculator", flags).Invoke(manager, null);
@@ -144,6 +145,12 @@ namespace Csrs.Tests
             double firstYield = 1.2 * 235e3;
             Assert.InRange(hogging / firstYield, 0.8, 1.1);
             Assert.InRange(sagging / firstYield, 0.8, 1.1);
+            // The project's double bottom (1.5 m) raises the hogging capacity's partial factor:
+            // gammaDB 1.15, gammaR = gammaM gammaDB (CSR Pt 1 Ch 5 Sec 2). (Mended: the assessment read
+            // a new, empty principal particulars model, so gammaDB was always 1.)
+            Assert.Equal(1.15, summary.GammaDB_Hogging, 9);
+            Assert.Equal(1.0, summary.GammaDB_Sagging, 9);
+            Assert.Equal(1.1 * 1.15, summary.GammaR_Hogging, 9);
 
             // The side shell between the two hard corners is a stiffened plate element; a stocky
             // plate's buckling curve reaches sigmaCR5 = Phi ReHp (CSR Pt 1 Ch 5 App 1, 2.3.7).
