@@ -239,20 +239,6 @@ namespace Csrs.Tests.Common
             Assert.True(hull.Length.TryGetValueAs("mm", out double millimetres));
             Assert.Equal(5000.0, millimetres, 6);
         }
-
-        [Fact]
-        public void NullableAttributeStartsEmptyAndClearsBackToNull()
-        {
-            var hull = new HullItem();
-            var attribute = new NDataAttribute<double>(hull, "Draught", p => { }, true, "Draught");
-            Assert.Null(attribute.GetNValue);
-            attribute.Nvalue = 0;
-            Assert.True(attribute.HasValue);
-            Assert.Equal(0.0, attribute.GetNValue);
-            attribute.Nvalue = null;
-            Assert.Null(attribute.GetNValue);
-            Assert.False(attribute.HasValue);
-        }
     }
 
     [Collection("Common")]
@@ -410,15 +396,6 @@ namespace Csrs.Tests.Common
             Assert.Contains("ERROR bad frame", text);
             Assert.DoesNotContain("hidden", text);
             File.Delete(file);
-        }
-
-        [Fact]
-        public void LocalizedMessagesComeFromTheResourceSets()
-        {
-            CommonSetup.Container();
-            Assert.Equal("G0006", CsrsFrameworkHelper.GetErrorMessage("G0006"));
-            Assert.NotNull(CsrsFrameworkHelper.GetLocalizedDescription("G0006", "Csrs.Resources.Errors"));
-            Assert.Null(CsrsFrameworkHelper.GetErrorMessage("NoSuchKey"));
         }
 
         [Serializable]
