@@ -670,12 +670,12 @@ namespace Csrs.RuleEngine
 
             if (_bendingMomentModel.TotalBM != null)
             {
-                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL] = new ObservableCollectionExtention<TotalBMOutput>();
+                _bendingMomentModel.TotalBM[BMInputType.SlackTank] = new ObservableCollectionExtention<TotalBMOutput>();
             }
             else
             {
                 _bendingMomentModel.TotalBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<TotalBMOutput>>();
-                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL] = new ObservableCollectionExtention<TotalBMOutput>();
+                _bendingMomentModel.TotalBM[BMInputType.SlackTank] = new ObservableCollectionExtention<TotalBMOutput>();
             }
 
             _bendingMomentModel.Cw.Value = Cw.Value;
@@ -684,7 +684,7 @@ namespace Csrs.RuleEngine
             _bendingMomentModel.FpCoefficient = FpCoefficient;
             // Stations without an ordinate number are skipped. They have no x-coordinate to
             // compute.
-            foreach (var item in _bendingMomentModel.PSWBM[BMInputType.ARRIVAL].Where(p => p.FrameNo.Nvalue.HasValue))
+            foreach (var item in _bendingMomentModel.PSWBM[BMInputType.SlackTank].Where(p => p.FrameNo.Nvalue.HasValue))
             {
                 TotalBMOutput totalBMItem = new TotalBMOutput();
                 totalBMItem.BMItem = new ObservableDictionary<EnumDesignLoadScenario, TotalBMItem>();
@@ -725,7 +725,7 @@ namespace Csrs.RuleEngine
                                                                       out bmItem);
                     totalBMItem.BMItem[loadScenario] = bmItem;
                 }
-                _bendingMomentModel.TotalBM[BMInputType.ARRIVAL].Add(totalBMItem);
+                _bendingMomentModel.TotalBM[BMInputType.SlackTank].Add(totalBMItem);
 
             }
 

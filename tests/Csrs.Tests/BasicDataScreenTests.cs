@@ -783,6 +783,28 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BendingMoment_TheEnvelopeCurvesRowsAreTotalledAtTheirFrames()
+        {
+            // Mended: the envelope curve ran the midship totals (the screen took the envelope for
+            // UnderWater, an input it never sets), and the rule engine read and wrote the envelope
+            // under ARRIVAL, not SlackTank where the screen keeps its rows: no total was shown.
+            Root root;
+            var vm = BendingMomentScreen(out root);
+            root.PrincipleParticularsModel.RuleLength.Value = 200;
+            vm.InputType = BMInputType.SlackTank;
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.FrameNo.Nvalue = 20;
+            row.Offset.Nvalue = 0;
+            row.MswHog.Nvalue = 1000000;
+
+            TotalBMOutput station = Assert.Single(root.BendingMomentModel.TotalBM[BMInputType.SlackTank]);
+            Assert.Equal(20, station.FrameNumber.Value);
+            Assert.Equal(20, Assert.Single(vm.TBMItems).FrameNumber);
+            // The seagoing curve at that frame shows the moment entered.
+            Assert.Equal(1000000, Assert.Single(vm.MswHTBMPoints).YValue.Value, 6);
+        }
+
+        [Fact]
         public void StiffenerLibrary_MovesAChosenMasterStiffenerIntoTheProjectLibrary()
         {
             Root root;

@@ -1140,12 +1140,12 @@ namespace Csrs.LoadsModule.ViewModels
             }
         }
         /// <summary>
-        /// Underwater and the other input types run different rule contexts; nothing runs until the
+        /// The envelope curve (SlackTank) and midship inputs run different rule contexts; nothing runs until the
         /// frame table has locations, and engine failures are logged, not raised.
         /// </summary>
         private void LoadTotalBendingMoment()
         {
-            if (m_inputType == BMInputType.UnderWater)
+            if (m_inputType == BMInputType.SlackTank)
             {
                 if (FMModel.FrameLocation != null && FMModel.FrameLocation.Count > 0)
                 {
