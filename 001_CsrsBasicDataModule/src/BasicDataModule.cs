@@ -92,6 +92,8 @@ namespace Csrs.BasicDataModule
             _container.RegisterType<WebFrameTableView>("WebFrameTableView", new ContainerControlledLifetimeManager());
             _container.RegisterType<WebFrameTableViewModel>("WebFrameTableViewModel", new ContainerControlledLifetimeManager());
             _container.RegisterType<BulkheadInformationViewModel>("BulkheadInformationViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<BendingMomentViewModel>("BendingMomentViewModel", new ContainerControlledLifetimeManager());
+            _container.RegisterType<ShearForceViewModel>("ShearForceViewModel", new ContainerControlledLifetimeManager());
 
             // Prism creates BasicDataNavigationView when the "OutlookBarTaskItems" region is
             // shown. Its view model is resolved through the singleton registrations below.

@@ -74,7 +74,7 @@ namespace Csrs.Tests
 
         /// <summary>
         /// The module as the program starts it: the screens the task list loads or refreshes by their
-        /// own types (principal particulars, frame tables) are the ones the views take; the web frame
+        /// own types (principal particulars, frame tables, bending moment, shear force) are the ones the views take; the web frame
         /// table view (WPF) and the bulkhead information (it wants a whole project) checked on their registrations.
         /// </summary>
         [Fact]
@@ -90,6 +90,9 @@ namespace Csrs.Tests
             Assert.Same(container.Resolve<FrameTableViewModel>("FrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("FrameTableViewModel"));
             Assert.Same(container.Resolve<BulkHeadFrameTableViewModel>("BulkHeadFrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("BulkHeadFrameTableViewModel"));
             Assert.Same(container.Resolve<WebFrameTableViewModel>("WebFrameTableViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("WebFrameTableViewModel"));
+            // Mended: the bending moment and shear force screens too, which the task refreshes as it opens them.
+            Assert.Same(container.Resolve<Csrs.LoadsModule.ViewModels.BendingMomentViewModel>("BendingMomentViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("BendingMomentViewModel"));
+            Assert.Same(container.Resolve<ShearForceViewModel>("ShearForceViewModel"), container.Resolve<Csrs.Common.Interfaces.IViewModel>("ShearForceViewModel"));
             // By name: after other tests Mono may refuse to load the WPF view's type.
             foreach (string shown in new[] { "Csrs.BasicDataModule.Views.WebFrameTableView", typeof(BulkheadInformationViewModel).FullName })
                 Assert.Single(container.Registrations, r => r.RegisteredType.FullName == shown && r.Name == r.RegisteredType.Name && r.LifetimeManager is ContainerControlledLifetimeManager);
