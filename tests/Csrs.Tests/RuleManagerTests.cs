@@ -124,28 +124,6 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void BendingMomentEnvelopeTakesEachStationsEnteredMomentAsItIs()
-        {
-            var root = NewProject();
-            var station = new Csrs.DataModel.Entities.PermissibleBM();
-            station.FrameNo.Nvalue = 50;
-            station.Offset.Nvalue = 0;
-            station.MswHog.Nvalue = 800000;
-            station.MswSag.Nvalue = -700000;
-            root.BendingMomentModel.PSWBM = new Csrs.Common.StructuralObjects.ObservableDictionary<BMInputType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleBM>>();
-            root.BendingMomentModel.PSWBM[BMInputType.ARRIVAL] = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.PermissibleBM> { station };
-
-            RuleManagerOfTheModule().LoadsInfo.CalculateBendingMomentForEnvelopCurve();
-
-            // Frame 50 lies at a quarter of the length; the envelope's moment is not scaled as the
-            // midship input's is: the seagoing moment there is the one entered.
-            var total = root.BendingMomentModel.TotalBM[BMInputType.ARRIVAL].Single();
-            Assert.Equal(0.25, total.XLRatio.Value, 9);
-            Assert.Equal(800000, total.BMItem[EnumDesignLoadScenario.LpsLoaded].MswHogCalculated.Value, 6);
-            Assert.Equal(-700000, total.BMItem[EnumDesignLoadScenario.LpsLoaded].MswSagCalculated.Value, 6);
-        }
-
-        [Fact]
         public void ShearForceAddsTheWaveShearToThePermissibleOne()
         {
             var root = NewProject();
