@@ -82,6 +82,42 @@ namespace Csrs.Tests
             Assert.Same(folder, group.Parent);
         }
 
+        /// <summary>
+        /// The checked relative displacement runs the batch's relative displacement over the
+        /// relative displacement folders of the activated model's tree, in one Patran session
+        /// (construct, the folders' groups, destruct). The step ran nothing before.
+        /// </summary>
+        [Fact]
+        public void BatchReRun_RelativeDisplacementRunsOverTheTreesFoldersInOnePatranSession()
+        {
+            Root root = StrengthAssessmentTests.RegisterModelWithLoadCases(new int[0]);
+            var folder = new RelDispFolderDefinition { GroupName = "Cargo hold 3", ChildGroups = new System.Collections.ObjectModel.ObservableCollection<GroupNodeModel>() };
+            var relDisp = new RelDispRootFolderDefinition { GroupName = "Relative Displacement", ChildGroups = new System.Collections.ObjectModel.ObservableCollection<GroupNodeModel> { folder } };
+            root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Add(relDisp);
+            IUnityContainer container = CommonSetup.Container();
+            container.RegisterInstance<IProgressbar>("Progressbar", new ReportedProgress());
+            string log = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patran-commands.log");
+            var (socket, patran) = SocketTests.StartPatran();
+            try
+            {
+                container.RegisterInstance<ISocketServices>(socket);
+                var batch = new BatchReRunViewModel(new RegionManager(), new EventAggregator());
+                batch.Reports.First().ReportTasks.Single(t => t.TaskId == "RelativeDisplacement").IsChecked = true;
+
+                batch.BatchReRunRptClicked.Execute();
+
+                string[] session = { "csrs_rel_disp.construct|", "csrs_rel_disp.destruct|" };
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => System.IO.File.Exists(log) && System.IO.File.ReadAllLines(log).Where(session.Contains).SequenceEqual(session), 5000), "no relative displacement session");
+            }
+            finally
+            {
+                container.RegisterType<ISocketServices, TORNENO.SocketServices.PatranSocketServices>(new ContainerControlledLifetimeManager());
+                socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                patran.WaitForExit(15000);
+                root.FEModel.FEDataModels[0].GroupDataInfo.Nodes.Remove(relDisp);
+            }
+        }
+
         /// <summary>The progress as the batch run reports it, step by step.</summary>
         private sealed class ReportedProgress : WorkOnlyProgress, IProgressbar
         {

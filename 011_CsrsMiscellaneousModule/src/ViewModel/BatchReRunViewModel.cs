@@ -241,6 +241,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     {
                         DelegateMethod("Re-Run Inprogress : Relative Displacement");
                         LogAndTrace(string.Format("{0} loading time - {1}", "Batch Re-run Relative Displacement started ", watch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+                        CalculateRelativeDisplacement(new Progress<string>(DelegateMethod));
                         DisplayManualMessages();
                         LogAndTrace(string.Format("{0} loading time - {1}", "Batch Re-run Relative Displacement completed ", watch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
                     }
