@@ -54,7 +54,7 @@ namespace Csrs.DataModelModule
             return ((IDataQueryAPI)this).GetAttachedStiffnerIdsByStrakeId(sectionId, strakeId).Count > 0;
         }
 
-        /// <summary>The start point of the EPP on the section (mm), at the section's x.</summary>
+        /// <summary>The start point of the EPP on the section (mm), at the section's x (m, so times 1000).</summary>
         Point3D IDataQueryAPI.GetEppGeometryPoint(int sectionId, int eppId)
         {
             SectionModel section = GetSectionBySectionId(sectionId);
@@ -64,7 +64,7 @@ namespace Csrs.DataModelModule
                 return null;
             }
             Point3D point = new Point3D();
-            point.X.Value = section.X.Value;
+            point.X.Value = section.X.Value * 1000;
             point.Y.Value = epp.StartY.Value;
             point.Z.Value = epp.StartZ.Value;
             return point;

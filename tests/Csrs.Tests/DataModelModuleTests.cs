@@ -489,6 +489,18 @@ namespace Csrs.Tests
             Assert.Equal(8000, query.GetExtremePositiveYCoordinateBySectionId(sectionId));
             Assert.Equal(12e6, query.GetCompartment2DSpaceArea(sectionId, 9));
             Assert.Equal(0, query.GetCompartment2DSpaceArea(sectionId, 8));
+
+            // A panel of the section at x 120 m: its geometry point is in mm throughout (the rule
+            // manager divides all three by 1000), its moulded line in m.
+            section.X.Value = 120;
+            var epp = new EPPModel();
+            epp.EPPId.Value = 4;
+            epp.StartY.Value = 2000;
+            epp.StartZ.Value = 20000;
+            section.EppList.Add(epp);
+            Point3D point = query.GetEppGeometryPoint(sectionId, 4);
+            Assert.Equal(new[] { 120000.0, 2000, 20000 }, new[] { point.X.Value, point.Y.Value, point.Z.Value });
+            Assert.Equal(new[] { 120.0, 2, 20 }, query.GetEppPMLAtXsInM(section, epp)[0]);
         }
 
         private static Point3D Point(double y, double z)
