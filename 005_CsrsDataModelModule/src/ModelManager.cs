@@ -140,10 +140,10 @@ namespace Csrs.DataModelModule
                 // progress.
                 JsonHelper.IsSerializingOrDeserializing = true;
                 // Reflection picks every public Root property whose name contains "Model", except
-                // LongModelinglModel and AssessmentModel. A new property named this way is
-                // persisted automatically, so it must expose a DateTime LastUpdateTS property, or
-                // the cast below throws and aborts the whole save.
-                var propBasics = _root.GetType().GetProperties().Where(p => p.Name.Contains("Model") && p.Name != "LongModelinglModel"  && p.Name != "AssessmentModel").ToList();
+                // LongModelinglModel and AssessmentModel, and whose type has a DateTime
+                // LastUpdateTS (a model): the item members named so (ModelType,
+                // IsDataModelVersioned) are no models.
+                var propBasics = _root.GetType().GetProperties().Where(p => p.Name.Contains("Model") && p.Name != "LongModelinglModel"  && p.Name != "AssessmentModel" && p.PropertyType.GetProperty("LastUpdateTS") != null).ToList();
                 foreach (PropertyInfo property in propBasics)
                 {
                     var model = property.GetValue(_root, null);

@@ -309,12 +309,20 @@ namespace Csrs.Tests
         {
             Root root = NewProject();
             root.PrincipleParticularsModel.RuleLength.Value = 245.5;
+            // A model stored after the strength assessment (no frame table yet) and the project's
+            // material library (stored after all the models).
+            root.TankDetectionModel.TankDefinitions.Add(new TankDefinition { CompId = 5, ModelId = 1 });
+            var material = new MaterialModel();
+            material.MaterialName.Value = "HT32";
+            root.ProjectLibrary.MaterialList = new ObservableCollectionExtention<MaterialModel> { material };
             Assert.True(ModelManager.SaveProject());
             Assert.True(File.Exists(ProjectFile));
 
             ModelManager.CreateProject();
             Root opened = ModelManager.LoadExistingProject(ProjectFile);
             Assert.Equal(245.5, opened.PrincipleParticularsModel.RuleLength.Value);
+            Assert.Equal(new[] { 5 }, opened.TankDetectionModel.TankDefinitions.Select(t => t.CompId));
+            Assert.Equal(new[] { "HT32" }, opened.ProjectLibrary.MaterialList.Select(m => m.MaterialName.Value));
             Assert.Equal("Ship", opened.ProjectModel.ProjectName.Value);
             Assert.Equal(ShipModeTypes.Existing, Csrs.Common.AppContext.Current.ApplicationMode);
         }

@@ -34,8 +34,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.StrengthAssessmentModel
         public PanelBucklingDataItem PanelBucklingItem { get; set; } = new PanelBucklingDataItem();
 
         /// <summary>
-        /// The frame numbers of the project's frame table, offered as evaluation range ends.
+        /// The frame numbers of the project's frame table, offered as evaluation range ends
+        /// (read from the frame table, so not stored with the model).
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public List<int> FramesDataCollection => FrameTableModel.Instance.FLCollection.Select(f => f.FrameNumber.Value).ToList();
 
         /// <summary>The opening definitions, one per FE model (by ModelId); made by the opening definition screen.</summary>
