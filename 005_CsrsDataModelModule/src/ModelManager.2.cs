@@ -29,7 +29,7 @@ namespace Csrs.DataModelModule
             ObservableCollectionExtention<BracketModel> loadBrackets = null;
             try
             {
-                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>();
+                ISqliteDbManager dbManager = CsrsFrameworkHelper.UnityContainer.Resolve<ISqliteDbManager>("SqliteDBManager");
                 dbManager.CreateConnection(_fileName);
                 // Frame preloading is switched on only for the duration of the read.
                 ApplicationStateService.CanPreloadFrames(true);

@@ -347,6 +347,19 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ProjectBrackets_SavedWithTheProjectAndImportedFromItsFile()
+        {
+            Root root = NewProject();
+            var bracket = new BracketModel();
+            bracket.BracketID.Value = 3;
+            root.ProjectLibrary.BracketsList = new ObservableCollectionExtention<BracketModel> { bracket };
+            Assert.True(ModelManager.SaveProject());
+
+            ObservableCollectionExtention<BracketModel> imported = ModelManager.ImportBrackets("BResource", ProjectFile);
+            Assert.Equal(new[] { 3 }, imported.Select(b => b.BracketID.Value));
+        }
+
+        [Fact]
         public void LoadExistingProject_FileOfTheWrongKindOpensNothing()
         {
             string text = Path.Combine(m_folder, "notes.csrh2");
