@@ -328,6 +328,36 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SaveProjectThenOpen_LoadCasesAndGroupTreeComeBackOnce()
+        {
+            Root root = NewProject();
+            // A load case control with a user pattern as the OT screen adds it (no draught yet)
+            // and one pressure result.
+            var loadCases = new LoadCaseControlModel();
+            loadCases.ModelId.Value = 1;
+            var pattern = new LoadPattern();
+            pattern.LoadPatternID.Value = "UA1";
+            loadCases.LoadPatterns.Add(pattern);
+            loadCases.LstPressureLoadCase.Add(new LoadCaseData { LoadCaseID = 5 });
+            root.LDCSModel.LoadCaseControlDataModels.Add(loadCases);
+            // An FE model whose group tree holds a folder with one group.
+            var baseNode = new FEDataModel();
+            baseNode.ModelId.Value = -1;
+            FEDataModel fe = ModelManager.GetFEDataModel(ModelManager.AddFEDataModel("Hold", ModelType.FullShipModel, baseNode));
+            var folder = new Csrs.DataModelEntities.Model.Stage2Model.FEModel.FolderModel();
+            folder.GroupTreeItems = new System.Collections.ObjectModel.ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> { new Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupModel() };
+            fe.GroupDataInfo.Nodes.Add(folder);
+            Assert.True(ModelManager.SaveProject());
+
+            ModelManager.CreateProject();
+            Root opened = ModelManager.LoadExistingProject(ProjectFile);
+            LoadCaseControlModel openedCases = opened.LDCSModel.LoadCaseControlDataModels.Single();
+            Assert.Equal(new[] { "UA1" }, openedCases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Equal(new[] { 5 }, openedCases.LstPressureLoadCase.Select(c => c.LoadCaseID));
+            Assert.Single(opened.FEModel.FEDataModels.Single().GroupDataInfo.Nodes.Single().GroupTreeItems);
+        }
+
+        [Fact]
         public void HasChanges_FalseAfterTheSaveTrueAfterAnEdit()
         {
             Root root = NewProject();

@@ -44,6 +44,7 @@ namespace Csrs.DataModel.Entities
         #region"------------------------------Public Propertys-------------------------------"
         // The names the enforced boundary conditions view model gives these members: the node
         // pairs, the FE model, whether the mapping was applied, and the six cutting-plane bounds.
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<BoundaryConditions> ObservableBoundaryConditions { get { return NodeIDList; } }
         public int FEDataModelID { get { return ModelId; } set { ModelId = value; } }
         public bool IsEBCAppliedSuccessfully { get { return IsNodalDisplacementsMapped; } set { IsNodalDisplacementsMapped = value; } }

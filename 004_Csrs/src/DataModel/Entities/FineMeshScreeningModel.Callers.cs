@@ -7,6 +7,7 @@ namespace Csrs.DataModel.Entities
     public partial class FineMeshScreeningModel
     {
         /// <summary>The screening entries under the name the strength fine-mesh screening reads them by.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<StrengthFineMeshScreening> StrengthFineMeshDetails
         {
             get { return StrFMScreening; }

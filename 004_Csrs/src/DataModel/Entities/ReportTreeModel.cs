@@ -38,6 +38,7 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>The nodes under the name the batch re-run reads them by.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<ReportTaskNodeModel> ReportTasks
         {
             get { return ReportNodeModel; }

@@ -24,6 +24,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>Other name of ShapeDefinitions (the shape library).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<ShapeDefinition> ShapeLibrary => ShapeDefinitions;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<ShapeDefinition> ShapeDefinition => ShapeDefinitions;
 
         /// <summary>

@@ -121,6 +121,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The elements of the structure's fine mesh (StrengthFMElements is the same list).</summary>
         public ObservableCollection<FineMeshElement> FineMeshElements { get; } = new ObservableCollection<FineMeshElement>();
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<FineMeshElement> StrengthFMElements
         {
             get { return FineMeshElements; }

@@ -50,11 +50,13 @@ namespace Csrs.DataModel.Entities
         public bool SuppressExclusionRuleValidator { get; set; }
 
         /// <summary>The structures under the names the strength fine-mesh screening reads them by.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<StrengthFMSubStructure> StrengthFMSubStructures
         {
             get { return this.StrengthFMStructures; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<StrengthFMSubStructure> StrFMScreeningStructures
         {
             get { return this.StrengthFMStructures; }

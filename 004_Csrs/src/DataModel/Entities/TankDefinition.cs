@@ -101,6 +101,7 @@ namespace Csrs.DataModel.Entities
         public bool TankModuleEnable { get => ShowReadOnly; set => ShowReadOnly = value; }
         public bool IsTankComplete { get => HideReadOnly; set => HideReadOnly = value; }
         public TankKind CommonTankDefinition => new TankKind(this);
+        [Newtonsoft.Json.JsonIgnore]
         public List<TankShapeAssociation> DTSTankData => TankAssociatedShapes;
         public DataAttribute<double?> TankLevel => SetVFull;
         public DataAttribute<double?> TankPercentFull => SetVHC;
@@ -126,6 +127,7 @@ namespace Csrs.DataModel.Entities
             public string Name => m_tank.TankType.Value.ToString();
         }
         /// <summary>The tank's reference points as the batch re-run's tank check names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity> ReferenceGridCollection => RefPoints;
         public bool IsReferenceVisible { get; set; }
         [Newtonsoft.Json.JsonIgnore]

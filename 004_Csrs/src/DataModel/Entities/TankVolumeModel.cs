@@ -79,6 +79,7 @@ namespace Csrs.DataModel.Entities
         public static TankVolumeModel Instance => GetInstance();
         [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<TankVolumeData> TankVolumeDatas => TankVolumeCollection;
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<TankVolumeData> TankVolumeSetOfRecords => TankVolumeCollection;
         public bool IsButtonChangeCommand { get; set; }
 

@@ -491,8 +491,11 @@ namespace Csrs.DataModel.Entities
         public string SelectedLoadCaseId => LoadCaseId.Value;
         public string IncludedLoadCaseRange => LoadCaseId.Value;
         public string WorstLoadCaseChosenId => LoadCaseId.Value;
+        [Newtonsoft.Json.JsonIgnore]
         public List<int> SelectedLoadCaseIds => SelectedLoadCasesIDs;
+        [Newtonsoft.Json.JsonIgnore]
         public List<int> LoadCasesList { get => SelectedLoadCasesIDs; set => SelectedLoadCasesIDs = value ?? new List<int>(); }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<LoadCase> LoadCases => SelectedLoadCases;
         public bool IsYieldingChecked { get => IsYieldingDone; set => IsYieldingDone = value; }
         /// <summary>The component and threshold the results are read with, and the groups they are read for.</summary>

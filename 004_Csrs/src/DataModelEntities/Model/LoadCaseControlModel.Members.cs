@@ -17,22 +17,26 @@ namespace Csrs.DataModelEntities.Model
         /// The strength patterns, the OT manual loading options, the fatigue patterns and cases,
         /// and the redundancy analysis, as the OT load case control's analysis check boxes name them.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LoadPattern
         {
             get { return LoadPatterns; }
             set { LoadPatterns = value; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TaskItem> TaskItem
         {
             get { return lstOTManualLoadingCondtn; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> FatigueLoadPattern
         {
             get { return FatigueLoadPatterns; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LoadCase1
         {
             get { return FatigueLoadCases; }
@@ -59,6 +63,7 @@ namespace Csrs.DataModelEntities.Model
             return ValidateLoadPatterns(allowNavigate);
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public List<LoadCaseData> LoadCaseStandardData
         {
             get { return LstLoadCaseData; }
@@ -87,6 +92,7 @@ namespace Csrs.DataModelEntities.Model
             get { return LoadCases.Where(c => !c.IsUserDefined); }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LoadCase
         {
             get { return LoadCases; }
@@ -140,6 +146,7 @@ namespace Csrs.DataModelEntities.Model
         }
 
         /// <summary>The analysis type check box items.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TaskItem> TaskItems
         {
             get { return LstAnalysisType; }
@@ -149,6 +156,7 @@ namespace Csrs.DataModelEntities.Model
         public LoadingCaseInput LdcsInputs { get; set; } = new LoadingCaseInput();
 
         /// <summary>The load case data of the pressure analysis.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public List<LoadCaseData> LstLoadCaseData
         {
             get { return LstPressureLoadCase; }
@@ -159,24 +167,28 @@ namespace Csrs.DataModelEntities.Model
         public List<LoadCaseData> SelectedLstCase { get; set; } = new List<LoadCaseData>();
 
         /// <summary>The strength (hydrostatic) patterns.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LstHydroStaticPattern
         {
             get { return LoadPatterns; }
         }
 
         /// <summary>The fatigue (hydrodynamic) patterns.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LstHydroDynamicPattern
         {
             get { return FatigueLoadPatterns; }
         }
 
         /// <summary>The strength (hydrostatic) load cases.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LstHydrostaticLoadCase
         {
             get { return LoadCases; }
         }
 
         /// <summary>The fatigue (hydrodynamic) load cases.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LstHydroDynamicLoadCase
         {
             get { return FatigueLoadCases; }
@@ -195,11 +207,13 @@ namespace Csrs.DataModelEntities.Model
         }
 
         /// <summary>The strength load patterns and load cases.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LoadPatternsCollection
         {
             get { return LoadPatterns; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LoadCasesCollection
         {
             get { return LoadCases; }
@@ -218,6 +232,7 @@ namespace Csrs.DataModelEntities.Model
         }
 
         /// <summary>The tanks the user set by hand, per pattern name.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public Dictionary<string, List<string>> UserDefinedTanks
         {
             get { return TanksOverrideByUser; }
@@ -249,17 +264,20 @@ namespace Csrs.DataModelEntities.Model
         }
 
         /// <summary>The BC manual loading tasks as the BC local load case screen names them ([1] the block loading task).</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TaskItem> LstLoadTask
         {
             get { return LstBCManualLoadingCondtn; }
         }
 
         /// <summary>The OT manual loading options under the OT load case control's other names.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TaskItem> OTOptions
         {
             get { return lstOTManualLoadingCondtn; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<TaskItem> MinimumOTLoadOriginalUserOptions
         {
             get { return lstOTManualLoadingCondtn; }
@@ -271,11 +289,13 @@ namespace Csrs.DataModelEntities.Model
             get { return OTManualLoading; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LoadPatternsForStrength
         {
             get { return LoadPatterns; }
         }
 
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadPattern> LoadPatternsForFatigue
         {
             get { return FatigueLoadPatterns; }

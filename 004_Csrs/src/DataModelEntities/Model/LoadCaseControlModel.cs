@@ -357,6 +357,7 @@ namespace Csrs.DataModelEntities.Model
 
 
         /// <summary>The load cases as the enforced boundary conditions list them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollectionExtention<LoadCase> LstLoadCases
         {
             get { return LoadCases; }

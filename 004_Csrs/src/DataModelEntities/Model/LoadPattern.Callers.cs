@@ -103,11 +103,13 @@ namespace Csrs.DataModelEntities.Model
         public string ShortName { get { return LoadPatternID.Value; } }
 
         /// <summary>The pattern's short name, loading condition and default draught as the OT load case grid reads them.</summary>
+        [JsonIgnore]
         public string LPShortName { get { return LoadPatternID.Value; } }
 
         [JsonIgnore]
         public DataAttribute<string> LoadCondition { get { return SelLoadCondition; } }
 
+        [JsonIgnore]
         public double DefaultIntactLWD { get { return Draught.Default.Value; } }
         [JsonIgnore]
         public string LoadPatternId { get { return LoadPatternID.Value; } }

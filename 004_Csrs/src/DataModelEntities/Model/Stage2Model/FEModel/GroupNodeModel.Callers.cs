@@ -305,6 +305,7 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
         public int GroupId => ID;
         public int FolderId { get => BusinessObjectID; set => BusinessObjectID = value; }
         public bool IsTankDominated { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
         public ObservableCollection<GroupNodeModel> Items => GroupTreeItems ?? (GroupTreeItems = new ObservableCollection<GroupNodeModel>());
 
         /// <summary>
