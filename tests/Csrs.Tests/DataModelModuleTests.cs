@@ -228,14 +228,52 @@ namespace Csrs.Tests
         {
             Root root = NewProject();
             root.PrincipleParticularsModel.RuleLength.Value = 245.5;
+            // A model stored after the strength assessment (no frame table yet) and the project's
+            // material library (stored after all the models).
+            root.TankDetectionModel.TankDefinitions.Add(new TankDefinition { CompId = 5, ModelId = 1 });
+            var material = new MaterialModel();
+            material.MaterialName.Value = "HT32";
+            root.ProjectLibrary.MaterialList = new ObservableCollectionExtention<MaterialModel> { material };
             Assert.True(ModelManager.SaveProject());
             Assert.True(File.Exists(ProjectFile));
 
             ModelManager.CreateProject();
             Root opened = ModelManager.LoadExistingProject(ProjectFile);
             Assert.Equal(245.5, opened.PrincipleParticularsModel.RuleLength.Value);
+            Assert.Equal(new[] { 5 }, opened.TankDetectionModel.TankDefinitions.Select(t => t.CompId));
+            Assert.Equal(new[] { "HT32" }, opened.ProjectLibrary.MaterialList.Select(m => m.MaterialName.Value));
             Assert.Equal("Ship", opened.ProjectModel.ProjectName.Value);
             Assert.Equal(ShipModeTypes.Existing, Csrs.Common.AppContext.Current.ApplicationMode);
+        }
+
+        [Fact]
+        public void SaveProjectThenOpen_LoadCasesAndGroupTreeComeBackOnce()
+        {
+            Root root = NewProject();
+            // A load case control with a user pattern as the OT screen adds it (no draught yet)
+            // and one pressure result.
+            var loadCases = new LoadCaseControlModel();
+            loadCases.ModelId.Value = 1;
+            var pattern = new LoadPattern();
+            pattern.LoadPatternID.Value = "UA1";
+            loadCases.LoadPatterns.Add(pattern);
+            loadCases.LstPressureLoadCase.Add(new LoadCaseData { LoadCaseID = 5 });
+            root.LDCSModel.LoadCaseControlDataModels.Add(loadCases);
+            // An FE model whose group tree holds a folder with one group.
+            var baseNode = new FEDataModel();
+            baseNode.ModelId.Value = -1;
+            FEDataModel fe = ModelManager.GetFEDataModel(ModelManager.AddFEDataModel("Hold", ModelType.FullShipModel, baseNode));
+            var folder = new Csrs.DataModelEntities.Model.Stage2Model.FEModel.FolderModel();
+            folder.GroupTreeItems = new System.Collections.ObjectModel.ObservableCollection<Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupNodeModel> { new Csrs.DataModelEntities.Model.Stage2Model.FEModel.GroupModel() };
+            fe.GroupDataInfo.Nodes.Add(folder);
+            Assert.True(ModelManager.SaveProject());
+
+            ModelManager.CreateProject();
+            Root opened = ModelManager.LoadExistingProject(ProjectFile);
+            LoadCaseControlModel openedCases = opened.LDCSModel.LoadCaseControlDataModels.Single();
+            Assert.Equal(new[] { "UA1" }, openedCases.LoadPatterns.Select(p => p.LoadPatternID.Value));
+            Assert.Equal(new[] { 5 }, openedCases.LstPressureLoadCase.Select(c => c.LoadCaseID));
+            Assert.Single(opened.FEModel.FEDataModels.Single().GroupDataInfo.Nodes.Single().GroupTreeItems);
         }
 
         [Fact]
@@ -255,6 +293,19 @@ namespace Csrs.Tests
             NewProject();
             Assert.True(ModelManager.SaveTempProject());
             Assert.True(File.Exists(Path.Combine(m_folder, "~Ship.csrh2")));
+        }
+
+        [Fact]
+        public void ProjectBrackets_SavedWithTheProjectAndImportedFromItsFile()
+        {
+            Root root = NewProject();
+            var bracket = new BracketModel();
+            bracket.BracketID.Value = 3;
+            root.ProjectLibrary.BracketsList = new ObservableCollectionExtention<BracketModel> { bracket };
+            Assert.True(ModelManager.SaveProject());
+
+            ObservableCollectionExtention<BracketModel> imported = ModelManager.ImportBrackets("BResource", ProjectFile);
+            Assert.Equal(new[] { 3 }, imported.Select(b => b.BracketID.Value));
         }
 
         [Fact]
@@ -408,6 +459,18 @@ namespace Csrs.Tests
             Assert.Equal(8000, query.GetExtremePositiveYCoordinateBySectionId(sectionId));
             Assert.Equal(12e6, query.GetCompartment2DSpaceArea(sectionId, 9));
             Assert.Equal(0, query.GetCompartment2DSpaceArea(sectionId, 8));
+
+            // A panel of the section at x 120 m: its geometry point is in mm throughout (the rule
+            // manager divides all three by 1000), its moulded line in m.
+            section.X.Value = 120;
+            var epp = new EPPModel();
+            epp.EPPId.Value = 4;
+            epp.StartY.Value = 2000;
+            epp.StartZ.Value = 20000;
+            section.EppList.Add(epp);
+            Point3D point = query.GetEppGeometryPoint(sectionId, 4);
+            Assert.Equal(new[] { 120000.0, 2000, 20000 }, new[] { point.X.Value, point.Y.Value, point.Z.Value });
+            Assert.Equal(new[] { 120.0, 2, 20 }, query.GetEppPMLAtXsInM(section, epp)[0]);
         }
 
         private static Point3D Point(double y, double z)
