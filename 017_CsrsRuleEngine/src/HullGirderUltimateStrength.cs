@@ -118,7 +118,7 @@ namespace Csrs.RuleEngine
             m_principleParticulars = ModelManager.GetPrincipleParticularsModel();
 
             //get project library
-            m_projectLibrary = ModelManager.GetModel<ProjectLibrary>();
+            m_projectLibrary = ModelManager.GetProjectLibrary();
 
             //initialize the ultimate residual
             InitializeUltimateResidual(sectionModel.SectionID.Value);

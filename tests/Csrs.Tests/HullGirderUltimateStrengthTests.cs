@@ -110,14 +110,15 @@ namespace Csrs.Tests
             return section;
         }
 
-        /// <summary>Runs RuleManager's ultimate strength calculator on the half box and returns its results.</summary>
-        static UltimateResidualModel UltimateStrengthOfHalfBox()
+        /// <summary>Runs RuleManager's ultimate strength calculator on the half box (with what addTo adds) and returns its results.</summary>
+        static UltimateResidualModel UltimateStrengthOfHalfBox(Action<Root, SectionModel> addTo = null)
         {
             Csrs.Tests.Modeler.ModelerSectionTests.PlaceCursors();
             Csrs.Tests.Modeler.ModelerSectionTests.RegisterServices();
             Root root = RuleManagerTests.NewProject();
             SectionModel section = HalfBox(root);
             root.PrincipleParticularsModel.DoubleBottomHeight.Value = 1.5;
+            addTo?.Invoke(root, section);
             var manager = (RuleManager)RuleManagerTests.RuleManagerOfTheModule();
             var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var calculator = (HullGirderUltimateCalculator)typeof(RuleManager).GetMethod("GetHullGirderUltimateCalculator", flags).Invoke(manager, null);
@@ -169,6 +170,60 @@ namespace Csrs.Tests
             Assert.Equal(400 * 20, corner.Area1.Value, 6);
             Assert.Equal(200, corner.CentroidZ1.Value, 6);
             Assert.Equal(235, corner.RehA.Value, 6);
+        }
+
+        [Fact]
+        public void SideLongitudinal_TheStiffenerElementTakesItsProfileFromTheProjectsLibrary()
+        {
+            var results = UltimateStrengthOfHalfBox((root, section) =>
+            {
+                // A 200 x 10 flat bar in the project's stiffener library, numbered as the library
+                // screen numbers a profile it takes in (1).
+                var flat = new StiffenersModel();
+                flat.StiffProfID.Value = 1;
+                flat.ProfileType.Value = StiffenerProfileType.FLAT;
+                flat.DW.Value = 200;
+                flat.TW.Value = 10;
+                root.ProjectLibrary.StiffenersList = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<StiffenersModel> { flat };
+                // A longitudinal of that profile on the side shell 1.5 m above the bottom: the side
+                // shell's EPP ends there and a second one runs on to the deck.
+                var side = section.StrakeList[1];
+                side.EppList[0].EndZ.Value = 1500;
+                var upper = new EPPModel();
+                upper.ID.Value = 4;
+                upper.RefGeomID.Value = 2;
+                upper.SectionID.Value = 7;
+                upper.EPPLabel.Value = "4";
+                upper.PlatingType = StiffenerPlatingTypes.Longitudinal;
+                upper.StartY.Value = 4000; upper.StartZ.Value = 1500;
+                upper.EndY.Value = 4000; upper.EndZ.Value = 6000;
+                upper.PlateThkMax = new Csrs.Common.Base.DataAttribute<double>(20);
+                upper.MaterialID.Value = 1;
+                side.EppList.Add(upper);
+                section.EppList.Add(upper);
+                section.EppIDlistForStrakeID[2] = new List<int> { 2, 4 };
+                var stiffener = new StiffenerProperty();
+                stiffener.StiffenerID.Value = 10;
+                stiffener.SectionID.Value = 7;
+                stiffener.StiffProfile.Value = 1;
+                stiffener.StiffenerY.Value = 4000; stiffener.StiffenerZ.Value = 1500;
+                stiffener.MaterialID.Value = 1;
+                section.StiffenersList.Add(stiffener);
+                section.EppListForStiffenerID[10] = new List<int> { 2, 4 };
+                section.StiffenerIDListForStrakeID = new Dictionary<int, List<int>> { { 2, new List<int> { 10 } } };
+                var scantling = new LSStiffener();
+                scantling.StiffenerID.Nvalue = 10;
+                scantling.CorrosionAddition.Nvalue = 0;
+                LocalScantlingResultsModel.Instance.LSStiffeners.Add(scantling);
+            });
+
+            // The stiffener element takes its profile from the project's library: the flange shear
+            // area is the profile's web thickness less half the corrosion addition, 10 mm. (Mended:
+            // the assessment read a new, empty project library, whose stiffener list is null, so
+            // the element identification threw and the section got no ultimate capacity at all.)
+            var element = results.OrdStiffEleList.Single();
+            Assert.Equal("10", element.StiffenerId.Value);
+            Assert.Equal(10, element.ShearAreaOfFlange, 9);
         }
     }
 }
