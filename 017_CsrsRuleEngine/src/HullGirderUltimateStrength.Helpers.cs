@@ -312,10 +312,6 @@ namespace Csrs.RuleEngine
         /// <summary>The design load scenarios of the scenario set T.</summary>
         public static IEnumerable<EnumDesignLoadScenario> GetValues<T>(object owner) where T : struct =>
             Enum.GetValues(typeof(T)).Cast<object>().Select(v => (EnumDesignLoadScenario)Convert.ToUInt64(v)).ToList();
-
-        /// <summary>The ship type as the ultimate strength tells it: the oil tanker kinds are the tanker.</summary>
-        public static ShipType ToShipType(this ShipType shipType) =>
-            shipType == ShipType.DHOT || shipType == ShipType.DHOTWithCorr || shipType == ShipType.DHOTWithoutCorr || shipType == ShipType.DoubleSkinOilTank ? ShipType.Tanker : shipType;
     }
 
     /// <summary>The partial safety factor of the vertical wave bending moment (CSR Pt 1 Ch 5 Sec 2, Table 1): 1.2 in the seagoing (S+D), 0.67 in the flooded (A) design load scenarios.</summary>

@@ -95,7 +95,7 @@ namespace Csrs.RuleEngine
 
             // For a single-skin tanker whose topside tank holds SW ballast, the rows come from
             // OilCargo instead of the compartment's own content.
-            if (shipType == ShipType.Tanker && !isDoubleSkin &&
+            if (shipType.ToShipType() == ShipType.Tanker && !isDoubleSkin &&
                     compartment.CompartmentType.Value == CompartmentType.TopsideTank && compartment.ContentType.Value == ContentType.Ballast)
             {
                 loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIds(shipType, ContentType.OilCargo, classNotation); // SWBallast(cell E52) and Tank Top(cell E24) Stringers (Alternate Design, i.e. IACS)
@@ -107,7 +107,7 @@ namespace Csrs.RuleEngine
 
             // loadSets comes from the matrix and is changed in place below. The code assumes
             // GetData gives a non-null list here; Add and Remove would throw on null.
-            if (shipType == ShipType.Tanker)
+            if (shipType.ToShipType() == ShipType.Tanker)
             {
                 if (compartment.ContentType.Value == ContentType.OIL || compartment.ContentType.Value == ContentType.Ballast)
                 {
@@ -205,7 +205,7 @@ namespace Csrs.RuleEngine
                     loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIdsGirder(shipType, ContentType.CargoAndProcessHFO, EnumClassNotation.Oil);
                 }
 
-                if (shipType == ShipType.Tanker && ruleLength < 150)
+                if (shipType.ToShipType() == ShipType.Tanker && ruleLength < 150)
                 {
                     loadSets = DesignLoadSetFormula_Oct2011.GetApplicableLoadSetIdsGirder(shipType, compartment.ContentType.Value, classNotation);
                 }

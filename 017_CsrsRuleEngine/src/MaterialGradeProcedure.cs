@@ -69,7 +69,7 @@ namespace Csrs.RuleEngine
 
             // The 0.5L position and the Y1 and A60 allowables are looked up only for deck strakes
             // on tankers.
-            if (Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value == ShipType.Tanker)
+            if (Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value?.ToShipType() == ShipType.Tanker)
             {
                 if (strake.MemberType.Value == StrakeTypes.Deck)
                 {

@@ -222,7 +222,7 @@ StrakeType:{0}", strakeType),
             double maxZ = 0;
             // Tankers use the tanker draught; every other ship type falls back to the bulk carrier
             // draught.
-            if (m_DataQueryAPIs.GetShipType() == ShipType.Tanker)
+            if (m_DataQueryAPIs.GetShipType().ToShipType() == ShipType.Tanker)
             {
                 maxZ = m_ModelManager.GetPrincipalDimensions().DwlTankerSub.Value;
             }

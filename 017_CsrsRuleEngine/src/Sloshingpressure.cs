@@ -133,7 +133,7 @@ namespace Csrs.RuleEngine
                 // frame at a filling level not above lspc; every other case, including a missing
                 // bulkhead selection, falls through to the plain loop below.
                 if (compartment.FillingLevel <= lspc && selectedBHD != null
-                    && CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value == ShipType.Tanker)
+                    && CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectModel.ShipType.Value?.ToShipType() == ShipType.Tanker)
                 {
                     if (selectedBHD.BHDFrameType.Value == BHDFrameType.TransverseWithVerticalStiffeners
                         || selectedBHD.BHDFrameType.Value == BHDFrameType.TransverseWithStructuralVerticalStiffeners)

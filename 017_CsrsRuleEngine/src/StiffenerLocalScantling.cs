@@ -52,7 +52,7 @@ namespace Csrs.RuleEngine
             shipType = this.DataQueryAPI.GetShip().Type.Value;
             // Only tankers use the tanker ballast draught; every other ship type falls back to the
             // general cargo value.
-            if (shipType == ShipType.Tanker)
+            if (shipType.ToShipType() == ShipType.Tanker)
             {
                 StiffenerLocalScantling.m_tbal = StiffenerLocalHelperLookUp.Instance.tbal_for_tanker.Value;
             }

@@ -148,6 +148,29 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentEpp_AFloorOfATankerProjectsCargoTankOverAnInnerBottomGetsTheFilledTankSets()
+        {
+            var root = RuleManagerTests.NewProject();
+            root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
+            RuleManagerTests.RuleManagerOfTheModule();
+            var (section, epp, plate) = InnerBottomPlate(root);
+            root.WebFrameTableModel.WebFLCollection = new Csrs.Common.StructuralObjects.ObservableDictionary<FrameType, Csrs.Common.StructuralObjects.ObservableCollectionExtention<WebFrameLocation>>();
+            epp.MemberType.Value = StrakeTypes.FloorsFAG;
+            var innerBottom = new StrakeModel();
+            innerBottom.MemberType.Value = StrakeTypes.InnerBottom;
+            section.StrakeList.Add(innerBottom);
+            var tank = new CompartmentInformation();
+            tank.CompartmentID.Value = 23;
+            tank.ContentType.Value = ContentType.OIL;
+
+            Calculator(root, section, epp, plate, new StrakeIntermediate(), false, true).Calculate(tank);
+
+            // A tanker's floor in a section with an inner bottom takes the filled tank sets as well.
+            Assert.Contains(EnumLoadSetId.TankFloorPlatingFilled, tank.ApplicableLoadSets);
+            Assert.Contains(EnumLoadSetId.TankSideAtFloorPlatingFilled, tank.ApplicableLoadSets);
+        }
+
+        [Fact]
         public void EppCalculator_APlatePanelOfABallastTankGetsItsSlendernessThicknessAndItsTanksSloshingRecord()
         {
             var (root, section, epp, plate, tank) = BallastTankPlate();

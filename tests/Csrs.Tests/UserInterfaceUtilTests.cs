@@ -87,9 +87,10 @@ namespace Csrs.Tests
             try
             {
                 var tab = new ShipTypetoTabVisibilityConverter();
-                CommonAppContext.Current.ShipType = ShipType.Tanker;
-                Assert.Equal(Visibility.Visible, tab.Convert(null, typeof(Visibility), null, null));
+                // A tanker project holds DHOTWithCorr (or DHOTWithoutCorr): the tab shows for it.
                 CommonAppContext.Current.ShipType = ShipType.DHOTWithCorr;
+                Assert.Equal(Visibility.Visible, tab.Convert(null, typeof(Visibility), null, null));
+                CommonAppContext.Current.ShipType = ShipType.None;
                 Assert.Equal(Visibility.Collapsed, tab.Convert(null, typeof(Visibility), null, null));
             }
             finally

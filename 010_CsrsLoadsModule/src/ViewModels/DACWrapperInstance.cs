@@ -229,7 +229,7 @@ namespace Csrs.LoadsModule.ViewModels
             ProjectModel PrjModelData = ModelManager.GetProjectModel();
             // Only a tanker that also has a double hull takes code 3. A single-hull tanker, or any
             // other ship type, takes code 4.
-            if (PrjModelData.GetShipType() == ShipType.Tanker && PrjModelData.GetHullType() == HullType.DoubleHull)
+            if (PrjModelData.GetShipType().ToShipType() == ShipType.Tanker && PrjModelData.GetHullType() == HullType.DoubleHull)
             {
                 strAftEngine = "3|";
             }

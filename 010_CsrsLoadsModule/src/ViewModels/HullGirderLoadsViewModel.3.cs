@@ -56,7 +56,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 return Resources.GetMessage("GHL0004");
             }
-            else if (((GetDesignTypes().selectedDesignType == ShipType.Tanker))
+            else if (((GetDesignTypes().selectedDesignType.ToShipType() == ShipType.Tanker))
                 && (GetDHOTUsageInfo() == null || GetDHOTUsageInfo().Count <= 0))
             {
                 return Resources.GetMessage("GHT0006");

@@ -23,7 +23,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             ShipType? shipType = ModelManager.GetProjectModel().ShipType.Value;
             // Tanker and bulker offer the same three groups. Only other ship types add the side
             // shell and side frame groups.
-            if (shipType == ShipType.Tanker)
+            if (shipType?.ToShipType() == ShipType.Tanker)
             {
                 EnumListInDropDownList.Add(new Attribute("Common Attributes"));
                 EnumListInDropDownList.Add(new Attribute("EPP"));

@@ -175,4 +175,12 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // A clean (product) oil tanker, as the compartment screen's hold list names it.
         [Localize("None")] TankerCleanTanker
     }
+
+    public static class ShipTypeExtensions
+    {
+        /// <summary>The kind of ship a ship type is, as the tanker branches test it: the oil tanker kinds (the project's
+        /// DHOTWithCorr / DHOTWithoutCorr, the rule engine's DHOT, DoubleSkinOilTank) are the tanker.</summary>
+        public static ShipType ToShipType(this ShipType shipType) =>
+            shipType == ShipType.DHOT || shipType == ShipType.DHOTWithCorr || shipType == ShipType.DHOTWithoutCorr || shipType == ShipType.DoubleSkinOilTank ? ShipType.Tanker : shipType;
+    }
 }

@@ -152,7 +152,7 @@ namespace Csrs.Modeler
                 double lengthofship;
                 // Tankers use moulded depth and other types use scantling draft; both depth and
                 // draft are multiplied by 1000, for example 20.5 becomes 20500.
-                var _shipdepth = m_projectModel.ShipType == ShipType.Tanker ? Convert.ToDouble(m_ppModel.MouldedDepth.Value) : Convert.ToDouble(m_ppModel.ScantlingDraught.Value);
+                var _shipdepth = m_projectModel.ShipType.Value?.ToShipType() == ShipType.Tanker ? Convert.ToDouble(m_ppModel.MouldedDepth.Value) : Convert.ToDouble(m_ppModel.ScantlingDraught.Value);
                 this.SplitStrakesIntoSubStrakeForCorrosion(_sectmodel, Math.Round(_shellCorrThickAft, 3),
                     Math.Round(_shellCorrThickMS, 3), Math.Round(_shellCorrThickFwd, 3), Math.Round((Convert.ToDouble(m_ppModel.ScantlingDraught.Value) * 1000), 3),
                     Math.Round((_shipdepth * 1000), 3), this.GetLengthofship(_sectmodel, out lengthofship), Math.Round(lengthofship, 3));

@@ -120,7 +120,7 @@ namespace Csrs.Modeler
                             DrawTransverseBulkHead(state._firstClGirderStrake, lgTransverseList, lgSuperTransverseList, lgDeckTransverse, lgDiaphramList, outerStripList, maxGirderDeckTransverse);
                         DrawBulkhead(shipType, frameStrakeList, m_maxYOfSection, m_maxZOfSection, lgDiaphramList, lgDeckLongitudinal);
                         //// Draw transverse bulkheads for tanker hold module
-                        if (shipType == ShipType.Tanker)
+                        if (shipType.ToShipType() == ShipType.Tanker)
                             TransverseBulkHead(lgDiaphramList, frameStrakeList, lgDeckTransverse, lgDeckLongitudinal, maxGirderDeckTransverse);
                         ////// To Draw half-breath bulkheads only
                         if (shipType == ShipType.BulkCarrier)

@@ -27,7 +27,7 @@ namespace Csrs.UserinterfaceUtil
             
             // The bound value is ignored and the ship type is read from the session project. A
             // change of ship type therefore shows up only when this binding is evaluated again.
-            if (SessionData.GetInstance<CSRSProject>().GetShipType() == Common.CommonEntities.Enumeration.ShipType.Tanker ||
+            if (SessionData.GetInstance<CSRSProject>().GetShipType().ToShipType() == Common.CommonEntities.Enumeration.ShipType.Tanker ||
                 SessionData.GetInstance<CSRSProject>().GetShipType() == Common.CommonEntities.Enumeration.ShipType.BulkCarrier)
             {
                 return Visibility.Visible;

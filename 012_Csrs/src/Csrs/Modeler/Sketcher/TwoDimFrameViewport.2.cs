@@ -224,7 +224,7 @@ namespace Csrs.Modeler.Sketcher
                                 // Tank names are only produced for tankers. For other ship types
                                 // _name stays "none" and no tank labels or decrement happen in
                                 // this branch.
-                                if (shipType == global::Csrs.Common.CommonEntities.Enumeration.ShipType.Tanker)
+                                if (shipType.ToShipType() == global::Csrs.Common.CommonEntities.Enumeration.ShipType.Tanker)
                                 {
                                     _name = "Tank-";
                                     _namePosX = pip1.X + (pip.X - pip1.X) / 2;
@@ -450,7 +450,7 @@ namespace Csrs.Modeler.Sketcher
                             {
                                 devDept.Geometry.Point3D _sidePt3 = new devDept.Geometry.Point3D(_Frame1.StartPoint.X, topLineP);
                                 devDept.Geometry.Point3D _sidePt4 = new devDept.Geometry.Point3D(_Frame1.StartPoint.X, btmLineP);
-                                if (shipType == global::Csrs.Common.CommonEntities.Enumeration.ShipType.Tanker)
+                                if (shipType.ToShipType() == global::Csrs.Common.CommonEntities.Enumeration.ShipType.Tanker)
                                 {
                                     _name = "Tank-";
                                 }

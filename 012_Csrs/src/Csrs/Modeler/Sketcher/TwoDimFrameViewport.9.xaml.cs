@@ -231,7 +231,7 @@ namespace Csrs.Modeler.Sketcher
                                 {
                                     // Only tankers and LNG carriers get tank labels. For other
                                     // ship types, frameNo is not decremented in this branch.
-                                    if (shipType == ShipType.Tanker || shipType == ShipType.LiquefiedGasCarrier)
+                                    if (shipType.ToShipType() == ShipType.Tanker || shipType == ShipType.LiquefiedGasCarrier)
                                     {
                                         tank = "Tank-";
                                     }
