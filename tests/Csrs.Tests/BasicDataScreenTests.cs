@@ -251,9 +251,10 @@ namespace Csrs.Tests
             root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
             root.PrincipleParticularsModel.MouldedDepth.Value = 20;
             root.PrincipleParticularsModel.MouldedBreadth.Value = 32;
-            // Web frames every 4 frames from 0 to 20 on the side shell, every 5 from 10 to 30 on the floor.
+            // Web frames every 4 frames from 0 to 20 on the side shell, every 5 from 10 to 30 on the floor, every 10
+            // from 0 to 20 in the hopper.
             container.Resolve<WebFrameTableViewModel>();
-            foreach (var zone in new[] { Tuple.Create(FrameType.SideShell, 0, 20, 4), Tuple.Create(FrameType.Floor, 10, 30, 5) })
+            foreach (var zone in new[] { Tuple.Create(FrameType.SideShell, 0, 20, 4), Tuple.Create(FrameType.Floor, 10, 30, 5), Tuple.Create(FrameType.Hopper, 0, 20, 10) })
             {
                 var row = new WebFrameSpacing();
                 root.WebFrameTableModel.WebFSCollection[zone.Item1].Add(row);
@@ -304,6 +305,9 @@ namespace Csrs.Tests
                 // Each zone's web frames stand at their frames of the ruler, both zones together.
                 Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, onLayer("sideShellLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
                 Assert.Equal(new[] { 10, 15, 20, 25, 30 }, onLayer("floorLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
+                // (Mended: the hopper zone of a bulk carrier was drawn only for the rule engine ship type BulkCarrier, which
+                // AppContext never gives: a bulk carrier's is None.)
+                Assert.Equal(new[] { 0, 10, 20 }, onLayer("hopperLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
             }
             finally
             {

@@ -529,7 +529,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                         // The ship type picks the drawing routine. Ship types other than the three
                         // listed stay at Container_Ship, and nothing is drawn for them.
-                        if (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier)
+                        if (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                         {
                             shipType = ShipType.BulkCarrier;
                         }
@@ -726,7 +726,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                 case "Hopper":
                     // Hopper web frames are drawn only for bulk carriers.
-                    if (m_webframetablemodel.WebFSCollection[FrameType.Hopper] != null && Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier)
+                    if (m_webframetablemodel.WebFSCollection[FrameType.Hopper] != null && Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier)
                         {
                             FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.Hopper], FrameType.Hopper);
                         }
@@ -742,7 +742,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 case "Deck/Topside":
                     // Deck and topside web frames are drawn only for bulk carriers and oil
                     // tankers.
-                    if (m_webframetablemodel.WebFSCollection[FrameType.TopSide] != null && (Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
+                    if (m_webframetablemodel.WebFSCollection[FrameType.TopSide] != null && (Csrs.Common.AppContext.Current.ShipType == ShipType.BulkCarrier || Csrs.Common.AppContext.Current.RuleEngineShipType == ShipType.DHOT))
                         {
                             FrameSketcher.DrawWebFrames(m_webframetablemodel.WebFSCollection[FrameType.TopSide], FrameType.TopSide);
                         }
