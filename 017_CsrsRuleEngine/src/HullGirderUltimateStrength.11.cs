@@ -103,7 +103,7 @@ namespace Csrs.RuleEngine
                 double beta = RuleBeamAlgo.BetaRatio(ratioA, stiffElementModel.LoadedPlateThickness.Value, StrainOnPlateStart, stiffElementModel.YoungsModulus.Value, m_YoungsModE);
                 double ratioCR1 = RuleUtility.ConvertToPreferredUnit(BeamColumn_Buckling_CR1(stiffElementModel, StrainOnPlateStart, beta, phi), "Beam Column buckling_ CR1");
                 double ratioCR2 = RuleUtility.ConvertToPreferredUnit(Torsional_Buckling_CR2(stiffElementModel, StrainOnPlateStart, beta, phi, stiffenerProfile), "Torsional_Buckling_CR2");
-                if (stiffenerProfile == StiffenerProfileType.FlatBar)
+                if (stiffenerProfile == StiffenerProfileType.FLAT)
                     SigmaCR4 = RuleUtility.ConvertToPreferredUnit(Web_Buckling_Flat_CR4(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flat_CR4");
                 else
                     SigmaCR3 = RuleUtility.ConvertToPreferredUnit(Web_Buckling_Flanged_CR3(stiffElementModel, StrainOnPlateStart, beta, phi), "Web_Buckling_Flanged_CR3");

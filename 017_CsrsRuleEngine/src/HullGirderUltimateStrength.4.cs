@@ -121,7 +121,7 @@ namespace Csrs.RuleEngine
                         flangeShearArea = tmpStiffenerModel.WSWebThick - 0.5 * tmpStiffenerLSResults.CorrosionAddition;
 
                         // Angle/HP and projecting types derive the net web height from webHeight
-                        // through the profile helper. Other types use the flange width less half
+                        // through the profile helper. Other types use the web height less half
                         // the corrosion addition, e.g. 100 - 1.0 = 99.
                         netWebHeight = tmpStiffenerModel.ProfileType == StiffenerProfileType.ANGLE_AND_HP || tmpStiffenerModel.ProfileType == StiffenerProfileType.PROJECTING_ANGLE || tmpStiffenerModel.ProfileType == StiffenerProfileType.PROJECTING_T ? TypesOfStiffenerProfile.HeightWithActualDimension(tmpStiffenerModel.ProfileType, webHeight, 0.5 * tmpStiffenerLSResults.CorrosionAddition) : tmpStiffenerModel.HWSFlangeWidth - 0.5 * tmpStiffenerLSResults.CorrosionAddition;
                         netFlangeHeight = tmpStiffenerModel.ProfileType == StiffenerProfileType.ANGLE_AND_HP || tmpStiffenerModel.ProfileType == StiffenerProfileType.PROJECTING_ANGLE || tmpStiffenerModel.ProfileType == StiffenerProfileType.PROJECTING_T ? TypesOfStiffenerProfile.FlangeAreaWithActualDimension(tmpStiffenerModel.ProfileType, flangeArea, 0.5 * tmpStiffenerLSResults.CorrosionAddition) : tmpStiffenerModel.HWSFlangeThick - 0.5 * tmpStiffenerLSResults.CorrosionAddition;

@@ -224,6 +224,20 @@ namespace Csrs.Tests
             var element = results.OrdStiffEleList.Single();
             Assert.Equal("10", element.StiffenerId.Value);
             Assert.Equal(10, element.ShearAreaOfFlange, 9);
+
+            // Its load-end shortening curves (CSR Pt 1 Ch 5 App 1, 2.3) are finite at every strain, and
+            // a flat bar takes the flat bar's web buckling (CR4, 2.3.6), not the flanged one (CR3):
+            // sigmaE4 = 160000 (tw / hw)^2 = 160000 (10 / 200)^2 = 400 N/mm2, so CR4 > 0 once the
+            // strain is. (Mended: the web height was read from the flange width, 0 for a flat bar, and
+            // the web thickness was set nowhere, so the torsional curve CR2 was NaN and so was the
+            // element's stress; and the flat bar branch tested a profile member nothing sets.)
+            foreach (var step in element.SigmaCR1)
+            {
+                Assert.True(step.Value.All(v => !double.IsNaN(v) && !double.IsInfinity(v)), step.Key + ": " + string.Join(", ", step.Value));
+                Assert.Equal(0, step.Value[2]);
+                if (step.Key > 0)
+                    Assert.True(step.Value[3] > 0, step.Key + ": " + string.Join(", ", step.Value));
+            }
         }
     }
 }

@@ -344,7 +344,8 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double NetWebHeight { get => WebHeight.Value; set => WebHeight.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double NetFlangeHeight { get => FlangeBreadth.Value; set => FlangeBreadth.Value = value; }
         public double ShearAreaOfWeb { get; set; }
-        public double ShearAreaOfFlange { get; set; }
+        /// <summary>The profile's web thickness less half the corrosion addition, as the element identification stores it; the buckling curves read it as the web thickness.</summary>
+        [Newtonsoft.Json.JsonIgnore] public double ShearAreaOfFlange { get => WebThickness.Value; set => WebThickness.Value = value; }
         /// <summary>The thickness adjustments of the local and the field strake the stiffener sits on (a negative one doubles the plate area).</summary>
         public DataAttribute<double> LocalStrakeThickAdjust { get; set; } = new DataAttribute<double>();
         public DataAttribute<double> FieldStrakeThickAdjust { get; set; } = new DataAttribute<double>();

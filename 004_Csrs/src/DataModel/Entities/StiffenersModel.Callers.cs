@@ -137,7 +137,7 @@ namespace Csrs.DataModel.Entities
         // The names the hull girder ultimate strength pieces (017) read a library profile under.
         [Newtonsoft.Json.JsonIgnore] public double WSWebHeight => WebHeight.Value;
         [Newtonsoft.Json.JsonIgnore] public double WSWebThick => WebThickness.Value;
-        [Newtonsoft.Json.JsonIgnore] public double HWSFlangeWidth => FlangeWidth.Value;
+        [Newtonsoft.Json.JsonIgnore] public double HWSFlangeWidth => WebHeight.Value;
         [Newtonsoft.Json.JsonIgnore] public double HWSFlangeThick => FlangeThickness.Value;
         [Newtonsoft.Json.JsonIgnore] public double WSFlangeThick => FlangeThickness.Value;
         [Newtonsoft.Json.JsonIgnore] public double EdgeRadius => BulbRadius;
