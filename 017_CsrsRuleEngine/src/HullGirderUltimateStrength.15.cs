@@ -78,8 +78,8 @@ namespace Csrs.RuleEngine
             m_ultimateResidual.setUltimteResidualdata(new Dictionary<double, double>());       //Ultimate/Residual Chart List clear
             ApplyD3DSelection();      /// D3D model setting from D3D selection
 
-            // The first run uses applied_force = -1 and the second uses 1, covering hogging and
-            // sagging. fy_d goes into CalcMu's MaxCurvature parameter, so it is what HS multiplies
+            // The first run uses applied_force = -1 and the second uses 1, covering sagging and
+            // hogging. fy_d goes into CalcMu's MaxCurvature parameter, so it is what HS multiplies
             // into EpsY.
             CalcMu(applied_force, fy_d, reHDeck);
 

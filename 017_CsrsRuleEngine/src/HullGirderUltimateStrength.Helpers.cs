@@ -414,10 +414,10 @@ namespace Csrs.RuleEngine
         public static double getSQRRoot(double value, string label) => value;
     }
 
-    /// <summary>The strain of an element at the curvature (CSR Pt 1 Ch 5 App 1, 2.2.2): eps = chi (z - zNA), compression positive for positive curvature above the neutral axis.</summary>
+    /// <summary>The strain of an element at the curvature (CSR Pt 1 Ch 5 App 1, 2.2.2), compression positive as the element curves read it: eps = chi (zNA - z), chi positive in hogging.</summary>
     internal static class CommonConstants
     {
-        public static double CalcUltimateStrain(double curvature, double z, double zNeutralAxis) => curvature * (z - zNeutralAxis);
+        public static double CalcUltimateStrain(double curvature, double z, double zNeutralAxis) => curvature * (zNeutralAxis - z);
     }
 
     /// <summary>

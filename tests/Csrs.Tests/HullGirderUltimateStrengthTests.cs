@@ -173,6 +173,38 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BoxGirderWithAThickerBottom_TheNeutralAxisSearchBalancesTheSectionInBothDirections()
+        {
+            var results = UltimateStrengthOfHalfBox((root, section) =>
+            {
+                // The bottom 30 mm, the deck and sides 20 mm: the elastic neutral axis drops to
+                // (0.24 x 0 + 0.24 x 3 + 0.16 x 6) / 0.64 = 2.625 m.
+                section.StrakeList[0].Thickness.Value = 30;
+                section.StrakeList[0].EppList[0].PlateThkMax = new Csrs.Common.Base.DataAttribute<double>(30);
+                LocalScantlingResultsModel.Instance.LSStrakes[0].TgrsOff.Value = 30;
+                section.SectProp_Net.m_NAz = 2.625;
+            });
+
+            var summary = results.Summary.Values.First();
+            double hogging = summary.MU_Max_Hogging, sagging = -summary.MU_Max_Sagging;
+            // The elements (both halves): the bottom corner 2 x 120000 mm2 of bottom at z 0 and
+            // 2 x 8000 of side at 0.2 m, the deck corner 2 x 80000 at 6 m and 2 x 8000 at 5.8 m, the
+            // side between them 2 x 104000 at 3 m. First yield is at the deck, the fibre farthest
+            // from the 2.625 m axis: I = 2 x 1880440 mm2 m2, MY = 235 I / 3.375 = 261868 kNm. Fully
+            // plastic, the axis sits at the side element, which balances the flanges at 90 N/mm2:
+            // MP = 2 x 235 (120000 x 3 + 8000 x 2.8 + 80000 x 3 + 8000 x 2.8) = 303056 kNm. (Mended:
+            // the strain had the sign opposite to the curves (compression positive) and to the
+            // search's steps, so the axis ran away from balance and the curve got no point: 0.)
+            Assert.InRange(hogging, 261868.0, 303057.0);
+            Assert.InRange(sagging, 261868.0, 303057.0);
+            // Every element's curve here yields alike in tension and compression (the hard corners'
+            // elasto-plastic curve, the stocky side plate's buckling curve reaching ReH), so the
+            // curve is odd in the curvature and the two capacities are equal despite the unequal
+            // flanges; only a compressed element that buckles below yield would part them.
+            Assert.Equal(hogging, sagging, 3);
+        }
+
+        [Fact]
         public void SideLongitudinal_TheStiffenerElementTakesItsProfileFromTheProjectsLibrary()
         {
             var results = UltimateStrengthOfHalfBox((root, section) =>
