@@ -19,16 +19,16 @@ namespace Csrs.NonRuleCalculationsModule
         }
 
         /// <summary>
-        /// The frame of the nearest transverse bulkhead aft of (or, with aft false, forward of) the
-        /// frame, from the centre tanks' table where there is one (else the frame table); the
-        /// frame itself when none lies on that side.
+        /// The frame of the nearest transverse bulkhead aft of or at (or, with aft false, forward of) the
+        /// frame, as FrameSpaceCalculationInfo.GetNearestBulkheadFrameNumber counts them, from the centre
+        /// tanks' table where there is one (else the frame table); the frame itself when none lies on that side.
         /// </summary>
         public DataAttribute<int> GetSFQwvResult(int frameNumber, bool aft, bool isShear)
         {
             BulkheadFrameTableModel table = BulkheadFrameTableModel.Instance;
             IEnumerable<Bulkhead> bulkheads = table?.TankerFrameTable?.BHCollection ?? table?.BHDInfo?.BHCollection ?? Enumerable.Empty<Bulkhead>();
             List<int> frames = bulkheads.Select(p => p.FrameNumber.Value).ToList();
-            List<int> side = aft ? frames.Where(p => p < frameNumber).ToList() : frames.Where(p => p > frameNumber).ToList();
+            List<int> side = aft ? frames.Where(p => p <= frameNumber).ToList() : frames.Where(p => p > frameNumber).ToList();
             return new DataAttribute<int>(side.Count == 0 ? frameNumber : aft ? side.Max() : side.Min());
         }
 

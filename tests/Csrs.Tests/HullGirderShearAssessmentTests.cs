@@ -285,6 +285,33 @@ namespace Csrs.Tests
         [Fact]
         public void LoadsDependent_ATankerSectionTakesTheBulkheadMinimumStillWaterShearForceInterpolatedBetweenItsBoundingBulkheads()
         {
+            var assessment = TankerLoadsDependent(100);
+
+            // Qsw-min = 0.4 rho g b l T: 48265.2 kN at the aft bulkhead (COT1), the larger
+            // 60331.5 kN at the forward one (COT1 | COT2); the section lies half way.
+            Assert.Equal(54298.35, assessment.QswMinPos.Value, 6);
+            Assert.Equal(-54298.35, assessment.QswMinNeg.Value, 6);
+            Assert.Equal(54298.35, assessment.QswPos.Value, 6);
+            Assert.Equal(-54298.35, assessment.QswNeg.Value, 6);
+        }
+
+        [Fact]
+        public void LoadsDependent_ATankerSectionOnABulkheadTakesThatBulkheadsMinimumStillWaterShearForce()
+        {
+            var assessment = TankerLoadsDependent(120);
+
+            // Not the minima of the bulkheads at 80 and 160 half way (24132.6 kN).
+            Assert.Equal(60331.5, assessment.QswMinPos.Value, 6);
+            Assert.Equal(-60331.5, assessment.QswNeg.Value, 6);
+        }
+
+        /// <summary>
+        /// The ballast loads of a tanker section at the frame (x = frame, m): cargo tanks COT1 and
+        /// COT2 between transverse bulkheads at frames 0, 40, 80, 120 and 160, loads stations at 90,
+        /// 110 and 130.
+        /// </summary>
+        private static HullGirderShearAssessment TankerLoadsDependent(int sectionFrame)
+        {
             var section = Section();
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             var shipType = AppContext.Current.ShipType;
@@ -336,18 +363,11 @@ namespace Csrs.Tests
                     Station(110, 110, EnumDesignLoadScenario.Ballast, 2000, -3000),
                     Station(130, 130, EnumDesignLoadScenario.Ballast, 0, 0),
                 };
-                section.X.Value = 100;
-                section.FrameNo.Value = 100;
+                section.X.Value = sectionFrame;
+                section.FrameNo.Value = sectionFrame;
                 var assessment = new HullGirderShearAssessment(section);
-
                 assessment.CalcLoadsDependent(EnumDesignLoadScenario.Ballast);
-
-                // Qsw-min = 0.4 rho g b l T: 48265.2 kN at the aft bulkhead (COT1), the larger
-                // 60331.5 kN at the forward one (COT1 | COT2); the section lies half way.
-                Assert.Equal(54298.35, assessment.QswMinPos.Value, 6);
-                Assert.Equal(-54298.35, assessment.QswMinNeg.Value, 6);
-                Assert.Equal(54298.35, assessment.QswPos.Value, 6);
-                Assert.Equal(-54298.35, assessment.QswNeg.Value, 6);
+                return assessment;
             }
             finally
             {
