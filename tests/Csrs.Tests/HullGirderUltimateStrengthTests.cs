@@ -257,6 +257,26 @@ namespace Csrs.Tests
             Assert.Equal("10", element.StiffenerId.Value);
             Assert.Equal(10, element.ShearAreaOfFlange, 9);
 
+            // Its attached plating is walked from the stiffener's root, (4000, 1500) on the side
+            // shell, to each of its plates' other ends (CSR Pt 1 Ch 5 App 1: a stiffener element is
+            // the stiffener with its attached plate): every plate starts there and lies on the side
+            // shell, the plate area is their sum of S t, and the element's area is that plus the
+            // flat bar's 200 x 10 = 2000 mm2. (Mended: the element's position was set nowhere, so
+            // the walk started at (0, 0), off the section: the plates got no area and the element
+            // carried no plate.)
+            Assert.NotEmpty(element.PlateDetails);
+            foreach (var plate in element.PlateDetails)
+            {
+                Assert.Equal(4000, plate.StartY.Value, 9);
+                Assert.Equal(1500, plate.StartZ.Value, 9);
+                Assert.Equal(4000, plate.EndY.Value, 9);
+                Assert.InRange(plate.EndZ.Value, 0.0, 6000.0);
+            }
+            double attached = element.PlateDetails.Sum(p => p.S.Value * p.Thickness.Value);
+            Assert.True(attached > 0);
+            Assert.Equal(attached, element.AreaPn50.Value, 6);
+            Assert.Equal(200 * 10 + attached, element.Area.Value, 6);
+
             // Its load-end shortening curves (CSR Pt 1 Ch 5 App 1, 2.3) are finite at every strain, and
             // a flat bar takes the flat bar's web buckling (CR4, 2.3.6), not the flanged one (CR3):
             // sigmaE4 = 160000 (tw / hw)^2 = 160000 (10 / 200)^2 = 400 N/mm2, so CR4 > 0 once the
