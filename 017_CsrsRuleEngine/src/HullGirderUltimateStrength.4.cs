@@ -182,7 +182,7 @@ namespace Csrs.RuleEngine
         {
             double wsWebHeight = 0;
             //height 
-            if (StiffenerProfileType.FlatBar == profileType || StiffenerProfileType.PROJECTING_FB == profileType)
+            if (StiffenerProfileType.FLAT == profileType || StiffenerProfileType.PROJECTING_FB == profileType)
             {
                 wsWebHeight = dw + tf;
             }

@@ -267,7 +267,7 @@ namespace Csrs.RuleEngine
         /// <summary>The shear area of the web: its height to the mid-thickness of the flange and of the plate, times the net web thickness (the height less half the two thicknesses).</summary>
         public static double GetShearAreaOfWeb(StiffenerProfileType profileType, double height, double flangeThickness, double halfCorrosion, double halfPlateThickness)
         {
-            double webHeight = height + halfPlateThickness - (profileType == StiffenerProfileType.FlatBar ? 0.0 : 0.5 * flangeThickness);
+            double webHeight = height + halfPlateThickness - (profileType == StiffenerProfileType.FLAT ? 0.0 : 0.5 * flangeThickness);
             return webHeight * Math.Max(flangeThickness - 2.0 * halfCorrosion, 0.0);
         }
     }

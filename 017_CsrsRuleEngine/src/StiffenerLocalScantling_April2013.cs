@@ -146,7 +146,7 @@ namespace Csrs.RuleEngine
                     (type != StiffenerProfileType.T_profile) &&
                     (type != StiffenerProfileType.StudStiffenedPlate) &&
                     (type != StiffenerProfileType.FlatBar_HullGirders) &&
-                    (type != StiffenerProfileType.FlatBar))
+                    (type != StiffenerProfileType.FLAT))
                 {
                     Report.LogCsrInfo(m_stiffResr.WebThickness, "1-3-7/1.4.6");
 

@@ -130,7 +130,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         return;
                     }
                 }
-                if (NewRow.StiffenerProfile.Value != StiffenerProfileType.FlatBar)
+                if (NewRow.StiffenerProfile.Value != StiffenerProfileType.FLAT)
                 {
                     if (NewRow.StiffenerProfile.Value != StiffenerProfileType.FSection)
                     {
@@ -155,7 +155,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         }
                     }
                 }
-                if (NewRow.StiffenerProfile.Value == StiffenerProfileType.FlatBar)
+                if (NewRow.StiffenerProfile.Value == StiffenerProfileType.FLAT)
                 {
                     // A flat bar has no flange, so any positive flange corrosion is rejected
                     // instead of being compared with a section size.
@@ -184,7 +184,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             // Flat bar is drawn with zero flange corrosion. Angle bar and bulb clear the canvas
             // and use their own drawing, and the remaining profiles pass all three corrosions.
-            if (NewRow.StiffenerProfile.Value == StiffenerProfileType.FlatBar)
+            if (NewRow.StiffenerProfile.Value == StiffenerProfileType.FLAT)
             {
                 InternalApplication.SheerBrdtThk(_WebCorrosion, 0, _PlateCorrosion);
             }

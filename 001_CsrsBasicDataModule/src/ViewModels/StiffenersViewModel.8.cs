@@ -98,12 +98,12 @@ namespace Csrs.BasicDataModule.ViewModels
             List<object> tempDuplicateItem = new List<object>();
             // Starts as every complete entry of the selected type. Each entry that is actually
             // added is taken out, so whatever remains is reported as a duplicate.
-            if (SelectedStiffenerType == StiffenerProfileType.FlatBar)
+            if (SelectedStiffenerType == StiffenerProfileType.FLAT)
             {
                 tempDuplicateItem = StiffenerBeingAdded.Where(e => (e as StiffenersModel).ProfileHeight.Value > 0 && (e as StiffenersModel).ProfileThickness.Value > 0).ToList();
             }
 
-            if (SelectedStiffenerType == StiffenerProfileType.TBar)
+            if (SelectedStiffenerType == StiffenerProfileType.BTEE)
             {
                 tempDuplicateItem = StiffenerBeingAdded.Where(e => (e as StiffenersModel).ProfileHeight.Value > 0 && (e as StiffenersModel).ProfileThickness.Value > 0 && (e as StiffenersModel).WebHeight.Value > 0 && (e as StiffenersModel).WebThickness.Value > 0).ToList();
             }
@@ -111,8 +111,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 // An entry is complete only when every dimension of its type is above zero: height
                 // and thickness for a flat bar, plus web height and web thickness for a T-bar.
-                bool isTBar = item.ProfileType.Value == StiffenerProfileType.TBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0 && item.WebHeight.Value > 0 && item.WebThickness.Value > 0;
-                bool isFlatBar = item.ProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0;
+                bool isTBar = item.ProfileType.Value == StiffenerProfileType.BTEE && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0 && item.WebHeight.Value > 0 && item.WebThickness.Value > 0;
+                bool isFlatBar = item.ProfileType.Value == StiffenerProfileType.FLAT && item.ProfileThickness.Value > 0 && item.ProfileHeight.Value > 0;
 
                 if (isTBar || isFlatBar)
                 {
@@ -155,8 +155,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 {
                     // Any incomplete entry stops the whole batch here. The pending rows are not
                     // cleared, so they stay available for correction.
-                    if ((item.ProfileType.Value == StiffenerProfileType.FlatBar && item.ProfileHeight.Value > 0) || item.ProfileThickness.Value > 0 ||
-                        (item.ProfileType.Value == StiffenerProfileType.TBar && item.ProfileHeight.Value > 0)
+                    if ((item.ProfileType.Value == StiffenerProfileType.FLAT && item.ProfileHeight.Value > 0) || item.ProfileThickness.Value > 0 ||
+                        (item.ProfileType.Value == StiffenerProfileType.BTEE && item.ProfileHeight.Value > 0)
                         || item.ProfileThickness.Value > 0 || item.WebHeight.Value > 0 || item.WebThickness.Value > 0)
                     {
                         ErrorMessage = "Bitmaps";
@@ -193,12 +193,12 @@ namespace Csrs.BasicDataModule.ViewModels
             item.EnumCountry.Value = EnumCountry.UserDefined;
             // Descriptions are built only when the field is read-only. A height of 120 and a
             // thickness of 10 give "120x10 FB".
-            if (SelectedStiffenerType == StiffenerProfileType.FlatBar && item.Description.InputType == EnumInputType.ReadOnly)
+            if (SelectedStiffenerType == StiffenerProfileType.FLAT && item.Description.InputType == EnumInputType.ReadOnly)
             {
                 item.Description.Value = Convert.ToString(item.ProfileHeight.Value) + "x" + Convert.ToString(item.ProfileThickness.Value) + " FB";
             }
 
-            if (SelectedStiffenerType == StiffenerProfileType.TBar && item.Description.InputType == EnumInputType.ReadOnly)
+            if (SelectedStiffenerType == StiffenerProfileType.BTEE && item.Description.InputType == EnumInputType.ReadOnly)
             {
                 // A T-bar with dimensions 200, 12, 150 and 8 gives "200x12+150x8 T".
                 item.Description.Value = Convert.ToString(item.ProfileHeight.Value) + "x" + Convert.ToString(item.ProfileThickness.Value) + ("+") + Convert.ToString(item.WebHeight.Value) + "x" + Convert.ToString(item.WebThickness.Value) + " T";
