@@ -214,24 +214,24 @@ namespace Csrs.RuleEngine
             double fbeta = 1;
             if (assessment == AssessmentType.Still &&
                 loadScenario == EnumDesignLoadScenario.Ballast &&
-                (loadCase == EnumLoadCase.Bsr1P ||
-                 loadCase == EnumLoadCase.Bsr2P ||
-                 loadCase == EnumLoadCase.Bsr1S ||
-                 loadCase == EnumLoadCase.Bsr2S ||
-                 loadCase == EnumLoadCase.Bsp1P ||
-                 loadCase == EnumLoadCase.Bsp2P ||
-                 loadCase == EnumLoadCase.Bsp1S ||
-                 loadCase == EnumLoadCase.Bsp2S))
+                (loadCase == EnumLoadCase.BSR_1P ||
+                 loadCase == EnumLoadCase.BSR_2P ||
+                 loadCase == EnumLoadCase.BSR_1S ||
+                 loadCase == EnumLoadCase.BSR_2S ||
+                 loadCase == EnumLoadCase.BSP_1P ||
+                 loadCase == EnumLoadCase.BSP_2P ||
+                 loadCase == EnumLoadCase.BSP_1S ||
+                 loadCase == EnumLoadCase.BSP_2S))
             {
                 fbeta = 0.8;
             }
 
             if (assessment == AssessmentType.Still &&
                 loadScenario == EnumDesignLoadScenario.Ballast &&
-                (loadCase == EnumLoadCase.Fsm1 ||
-                 loadCase == EnumLoadCase.Fsm2 ||
-                 loadCase == EnumLoadCase.Hsm1 ||
-                 loadCase == EnumLoadCase.Hsm2))
+                (loadCase == EnumLoadCase.FSM_1 ||
+                 loadCase == EnumLoadCase.FSM_2 ||
+                 loadCase == EnumLoadCase.HSM_1 ||
+                 loadCase == EnumLoadCase.HSM_2))
             {
                 fbeta = 1.05;
             }
