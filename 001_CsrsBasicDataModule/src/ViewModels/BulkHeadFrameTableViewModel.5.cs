@@ -213,7 +213,7 @@ namespace Csrs.BasicDataModule.ViewModels
             ProjectModel projectModelData = CurrentProject_Writable;
             // Only oil tankers are affected: a centreline bulkhead hull gives DHOTCL and a plain
             // double hull gives DHOTTNIR. Other hull types keep the frame type chosen earlier.
-            if (projectModelData.ShipInformation.ShipType == ShipType.DHOT && projectModelData.HullInformation.HullType == HullType.DoubleHullWithCLBulkhead)
+            if (projectModelData.ShipInformation.ShipType == ShipType.DHOT && projectModelData.HullInformation.HullType == HullType.WithCenterlinePlaneBHD)
             {
                 SelectedFrameType = BHDFrameType.DHOTCL;
             }
