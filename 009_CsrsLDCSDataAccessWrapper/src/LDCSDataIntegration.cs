@@ -223,9 +223,10 @@ namespace Csrs.LDCSDataAccessWrapper
         }
 
         /// <summary>
-        /// Only LNG, LPG, oil tanker and CPP change the filter, and any other ship type leaves the
-        /// previous value in place. For LPG and oil tankers the notation is fixed here. For LNG it
-        /// is set afterwards from the class notation.
+        /// Only LNG, LPG, oil tanker, CPP and this program's bulk carrier (BC) and double hull oil
+        /// tankers (OT) change the filter, and any other ship type leaves the previous value in
+        /// place. For LPG and oil tankers the notation is fixed here. For LNG it is set afterwards
+        /// from the class notation.
         /// </summary>
         public void DetermineShipType()
         {
@@ -255,6 +256,13 @@ namespace Csrs.LDCSDataAccessWrapper
                     break;
                 case Csrs.Common.CommonEntities.Enumeration.ShipType.CPP:
                     PFilter.rFilter.shipType = ModelEnum.ShipType.ST_NA;
+                    break;
+                case Csrs.Common.CommonEntities.Enumeration.ShipType.BulkCarrier:
+                    PFilter.rFilter.shipType = ModelEnum.ShipType.BC;
+                    break;
+                case Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithCorr:
+                case Csrs.Common.CommonEntities.Enumeration.ShipType.DHOTWithoutCorr:
+                    PFilter.rFilter.shipType = ModelEnum.ShipType.OT;
                     break;
             }
         }

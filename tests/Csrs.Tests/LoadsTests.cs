@@ -909,6 +909,34 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BCLoadCaseControl_ABulkCarrierProjectEntersWithTheBulkCarrierFilter()
+        {
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            LoadCaseControlModel cases = root.LDCSModel.LoadCaseControlDataModels[0];
+            // (A model with the strength analysis ticked.)
+            cases.LstAnalysisType.Add(new TaskItem { Name = "Strength", SortID = (int)LDCSAnalysisType.Strength, IsSet = true });
+            if (root.FrameTableModel.FLCollection == null)
+                root.FrameTableModel.FLCollection = new ObservableCollectionExtention<FrameLocation>();
+            root.FEModel.FEDataModels[0].ModelFileName = new Csrs.Common.Base.DataAttribute<string>("Hold.bdf");
+            Csrs.Common.AppContext.Current.ModelID = 1;
+            AnsweringDialogs dialogs;
+            var vm = Resolve<BCLoadCaseViewModel>("BCLoadCaseViewModel", out dialogs);
+            vm.CompartmentInformationModel = root.CompartmentInformationModel;
+
+            // Entering the screen takes the active model, with a process master over the open
+            // project, and derives the LDCS filter from the project: a bulk carrier is BC, a change
+            // from the new model's filter, which the model takes with the project's symbols
+            // (mended: the filter kept no ship type, so the new model's empty symbols were compared
+            // and the entry threw).
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("BCLoadCaseControlView", UriKind.Relative)));
+            Assert.Same(cases, vm.LoadCaseControlModel);
+            Assert.Equal(ModelEnum.ShipType.BC, DACWrapperInstance.Instance.processMaster.PFilter.rFilter.shipType);
+            Assert.Equal(ModelEnum.ShipType.BC, cases.PFilter.rFilter.shipType);
+            Assert.Contains(LDCSConstants.CONST_TBALE, cases.SymbolMap.Keys);
+        }
+
+        [Fact]
         public void BendingMomentScreenKeepsTheMidshipMomentAndTotalsItAlongTheShip()
         {
             var root = RuleManagerTests.NewProject();
