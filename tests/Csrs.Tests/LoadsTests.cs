@@ -922,13 +922,13 @@ namespace Csrs.Tests
             Csrs.Common.AppContext.Current.ModelID = 1;
             AnsweringDialogs dialogs;
             var vm = Resolve<BCLoadCaseViewModel>("BCLoadCaseViewModel", out dialogs);
-            vm.CompartmentInformationModel = root.CompartmentInformationModel;
 
-            // Entering the screen takes the active model, with a process master over the open
-            // project, and derives the LDCS filter from the project: a bulk carrier is BC, a change
-            // from the new model's filter, which the model takes with the project's symbols
-            // (mended: the filter kept no ship type, so the new model's empty symbols were compared
-            // and the entry threw).
+            // Entering the screen takes the active model and the project's compartments, with a
+            // process master over the open project, and derives the LDCS filter from the project: a
+            // bulk carrier is BC, a change from the new model's filter, which the model takes with
+            // the project's symbols (mended: the filter kept no ship type, so the new model's empty
+            // symbols were compared and the entry threw; and no compartments were taken, so the
+            // entry threw at them).
             vm.OnNavigatedTo(new NavigationContext(null, new Uri("BCLoadCaseControlView", UriKind.Relative)));
             Assert.Same(cases, vm.LoadCaseControlModel);
             Assert.Equal(ModelEnum.ShipType.BC, DACWrapperInstance.Instance.processMaster.PFilter.rFilter.shipType);

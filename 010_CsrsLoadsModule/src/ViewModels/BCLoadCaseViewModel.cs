@@ -941,6 +941,8 @@ namespace Csrs.LoadsModule.ViewModels
 
             bool hasLoadingManualChanged = false;
             CalcHelper = SharedCalcHelper ?? new BaseCalcHelper();
+            // The project's compartments, as the OT screen takes them on entry.
+            m_compartmentInformationModel = CompartmentInformationModel.Instance;
             if (m_compartmentInformationModel.IsInitialized)
             {
                 LoadCaseControlModel.InitiatePreLoadingManual(ActiveCompartmentData);
