@@ -32,8 +32,6 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // Members the strength fine-mesh screening's detail list compares with.
         [Localize("None")] STIFFENER, [Localize("None")] INNERHULL,
         // Member the hull girder targets screen compares with.
-        [Localize("None")] MonoHull,
-        // A double hull with a centreline bulkhead (the bulkhead frame table's centreline layout of an oil tanker).
-        [Localize("None")] DoubleHullWithCLBulkhead
+        [Localize("None")] MonoHull
     }
 }
