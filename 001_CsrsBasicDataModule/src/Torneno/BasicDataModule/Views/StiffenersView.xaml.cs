@@ -24,11 +24,12 @@ namespace Csrs.BasicDataModule.Views
         IRegionManager m_regionmgr;
         private bool AltKeyPressed;
         /// <summary>
-        /// InitializeComponent is not called here; the view model arrives later through the Unity
+        /// InitializeComponent loads the markup here; the view model arrives later through the Unity
         /// dependency on ViewModel.
         /// </summary>
         public StiffenersView(IRegionManager _region)
         {
+            InitializeComponent();
             m_regionmgr = _region;
             this.Unloaded += new RoutedEventHandler(StiffenersView_Unloaded);
         }
