@@ -105,13 +105,14 @@ namespace Csrs.BasicDataModule.ViewModels
 			if (observableCollection != null && observableCollection.Count > 0 && observableCollection[0] != null)
 			{
 				int? num = CargoHoldExtension.GetLCG((CargoHold)observableCollection[0]);
-				// GetAFT is read with .Value, so a selected hold with no AFT value throws here,
-				// before the LCG and FWD null check below. An AFT of 12 gives a start frame of 13.
-				int value = CargoHoldExtension.GetAFT((CargoHold)observableCollection[0]).Value + 1;
+				// A selected hold with no AFT value skips the grid load below. An AFT of 12 gives a
+				// start frame of 13.
+				int? aft = CargoHoldExtension.GetAFT((CargoHold)observableCollection[0]);
+				int value = aft.GetValueOrDefault() + 1;
 				int? num2 = CargoHoldExtension.GetFWD((CargoHold)observableCollection[0]);
-				// Grids are loaded only when both LCG and FWD are known; otherwise the frame table
+				// Grids are loaded only when LCG, FWD and AFT are known; otherwise the frame table
 				// keeps its previous contents.
-				if (num.HasValue && num2.HasValue)
+				if (num.HasValue && num2.HasValue && aft.HasValue)
 				{
 					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.DHOT)
 					{
