@@ -172,11 +172,11 @@ namespace Csrs.BasicDataModule.ViewModels
                 // Other types copy only from the main table.
                 if (BulkHeadFrameTableModel.EnumBulkType == BHDFrameType.CTL)
                 {
-                    if (BulkHeadFrameTableModel.BulkheaderFrameTableDHOTList.ToString() != null)
+                    if (BulkHeadFrameTableModel.BulkheaderFrameTableDHOTList != null)
                     {
                         BulkHeadFrameTableModel.BulkheaderFrameTableDHOTList.ItemChanged += BulkHeadDHOTCTCollection_ItemChanged;
                     }
-                    if (BulkHeadFrameTableModel.BulkheaderDHFrameTableList.ToString() != null)
+                    if (BulkHeadFrameTableModel.BulkheaderDHFrameTableList != null)
                     {
                         BulkHeadFrameTableModel.BulkheaderDHFrameTableList.ItemChanged += BulkHeadDHOTCollection_ItemChanged;
                     }
@@ -221,7 +221,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 if (propInfo != null)
                 {
                     object newValue = propInfo.GetValue(this, null);
-                    return (newValue as IDataErrorInfo).Error;
+                    return newValue is IDataErrorInfo ? ((IDataErrorInfo)newValue).Error : null;
                 }
                 return null;
             }
