@@ -631,6 +631,8 @@ namespace Csrs.Tests
             Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("Volume", "1000"));
             row.CompartmentType.Value = CompartmentType.Void;
             Assert.Equal(CellValuePastingEnum.CancelAndContinue, paste("CompartmentType", "Cargo hold"));
+            // Mended: the refused type was written into the row all the same.
+            Assert.Equal(CompartmentType.Void, row.CompartmentType.Value);
         }
 
         [Fact]

@@ -81,8 +81,8 @@ namespace Csrs.BasicDataModule.ViewModels
         l_objCellValuePastingArgs.IsCancel = CellValuePastingEnum.NO;
       }
 
-      // This mapping runs after the blocking chain and does not read IsCancel. Each case takes
-      // both the display text and the enum-name spelling.
+      // This mapping runs after the blocking chain; CompartmentType is mapped only when its paste
+      // is not blocked. Each case takes both the display text and the enum-name spelling.
       if (l_objCellValuePastingArgs.PropertyName == "ContentType")
       {
         // Text that matches no case, or a value that is not a string, leaves ContentType
@@ -113,7 +113,7 @@ namespace Csrs.BasicDataModule.ViewModels
             break;
         }
       }
-      if (l_objCellValuePastingArgs.PropertyName == "CompartmentType")
+      if (l_objCellValuePastingArgs.PropertyName == "CompartmentType" && l_objCellValuePastingArgs.IsCancel != CellValuePastingEnum.NO)
       {
         // Text that matches no case, or a value that is not a string, leaves CompartmentType
         // unchanged.
