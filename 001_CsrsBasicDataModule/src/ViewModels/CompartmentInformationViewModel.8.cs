@@ -168,8 +168,8 @@ namespace Csrs.BasicDataModule.ViewModels
             if (e.PropertyName == "CompartmentName")
             {
                 // The headers follow the selected row, not the edited row. With no selection
-                // (index below 0) they stay as they are.
-                if (SelectedCompartmentIndex >= 0)
+                // (index below 0) or an index past the last row they stay as they are.
+                if (SelectedCompartmentIndex >= 0 && SelectedCompartmentIndex <= m_compartmentInformationModel.Count - 1)
                 {
                     if (SelectedCompartmentIndex <= m_compartmentInformationModel.Count - 1)
                     {
@@ -182,8 +182,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         }
                     }
 
-                    // An index past the last row skips the empty-name check above and reaches this
-                    // line.
+                    // A non-empty name is appended to both headers.
                     TankTopTableHeader = "Tank top table for " + m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value;
                     SloshingDataHeader = "Sloshing Data for " + m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value;
                 }
