@@ -156,6 +156,11 @@ namespace Csrs.Tests
                 Assert.True(moved);
                 Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Ship.csrh2")));
                 Assert.Equal(EnumRuleVersions.July_2019, root.ProjectModel.RuleVersionApplied.Value);
+
+                // Mended: a view of no task was let through, then saved for and let through again.
+                var answers = new System.Collections.Generic.List<bool>();
+                vm.ConfirmNavigationRequest(new NavigationContext(null, new Uri("HullGirderLoadsView", UriKind.Relative)), answers.Add);
+                Assert.Equal(new[] { true }, answers);
             }
             finally
             {

@@ -51,6 +51,8 @@ namespace Csrs.BasicDataModule.ViewModels
         private IDialogService m_dialogService;
         private bool m_overrideFileStatus;
         private IEventAggregator m_eventAggregator;
+        private static INotifyPropertyChanged s_notifySource;
+        private static PropertyChangedEventHandler s_notifyHandler;
         private bool m_isFileSaved;
         private string m_ContractDateText;
         private bool m_HullTypeStatus;
@@ -86,7 +88,13 @@ namespace Csrs.BasicDataModule.ViewModels
             this.ProjectModel = r.ProjectModel;
             m_DecisionTable = new Dictionary<string, Action>();
             this.InitializeStubData();
-            ((INotifyPropertyChanged)this.ProjectModel).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(_Notify_PropertyChanged);
+            if (s_notifySource != null)
+            {
+                s_notifySource.PropertyChanged -= s_notifyHandler;
+            }
+            s_notifyHandler = new System.ComponentModel.PropertyChangedEventHandler(_Notify_PropertyChanged);
+            s_notifySource = (INotifyPropertyChanged)this.ProjectModel;
+            s_notifySource.PropertyChanged += s_notifyHandler;
 
             // Maps ProjectModel property names to their handlers. _Notify_PropertyChanged
             // dispatches only names found here, and SetDefaultValues invokes the ContractDate and
@@ -152,7 +160,7 @@ namespace Csrs.BasicDataModule.ViewModels
             #region Generate Small Panel
             // Panels are generated only when no plating and stiffener results exist yet, so
             // results already present are not rebuilt on each visit.
-            if((ModelManager.HullPlatingModel == null && ModelManager.StiffenerModel == null) || (ModelManager.HullPlatingModel.Count == 0 && ModelManager.StiffenerModel.Count == 0))
+            if((ModelManager.HullPlatingModel == null || ModelManager.HullPlatingModel.Count == 0) && (ModelManager.StiffenerModel == null || ModelManager.StiffenerModel.Count == 0))
             {
 
                 #region Generate Panel
@@ -1158,6 +1166,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 continuationCallback(true);
                
                 RemoveValidationError(ErrorInfo);
+                return;
             }
 
             // Re-navigating to this same view re-applies the rule year, which re-runs the contract
