@@ -58,7 +58,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // For symmetric bulb flange profiles, the value read through SingletonHolder0794 is
             // also written through Hazelnut, so both hold the same number.
             if (InstanceHolder35.Call(SingletonHolder0643.Call(SingletonHolder041.Invoke(this))) == StiffenerProfileType.BulbFlangeSymm)
-                InstanceHolder32.Call(Hazelnut.Call(SingletonHolder041.Invoke(this)), SingletonHolder0064.Call(SingletonHolder0794.Call(SingletonHolder041.Invoke(this))));
+                InstanceHolder32.Call(Hazelnut.Call(context.stif), SingletonHolder0064.Call(SingletonHolder0794.Call(SingletonHolder041.Invoke(this))));
             // jReal collects every '#' suffix after the base name; for "HP200#2#1" the split gives
             // ["HP200","2","1"] and jReal becomes "#2#1". A name with no '#' leaves jReal empty.
             string jReal = "";
