@@ -284,12 +284,10 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         PMA _pMA = null;
                         _pMA = (PMA)m_StiffenerModelCollection.Last();
-                        // Every stored profile whose header contains the PMA header has its
-                        // resource removed before the part list is rebuilt. This is a substring
-                        // match, so a header that contains another profile's header will catch
-                        // that profile too.
+                        // Every stored profile whose header equals the PMA header has its
+                        // resource removed before the part list is rebuilt.
                         List<StiffenersModel> pmaStiffeners = m_StiffenersModelCollection.Where(s =>
-                            StringConverter.ToString(s.Header).Contains(StringConverter.ToString(_pMA.Header))).ToList();
+                            StringConverter.ToString(s.Header) == StringConverter.ToString(_pMA.Header)).ToList();
                         foreach (StiffenersModel pmaStiffener in pmaStiffeners)
                         {
                             RemoveStiffenerResource(pmaStiffener.ResourceKey);
