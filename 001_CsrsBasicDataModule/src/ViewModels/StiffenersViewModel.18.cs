@@ -128,6 +128,7 @@ namespace Csrs.BasicDataModule.ViewModels
                     MultistiffenerSelected();
                 }
 
+                StiffenerTablePropertiesDescription.ItemChanged -= dummyTablePropertiesDescription_ItemChanged;
                 StiffenerTablePropertiesDescription.ItemChanged += dummyTablePropertiesDescription_ItemChanged;
                 IsStiffnerSelectionChanged = true;
                 // The table is disabled while its data source is swapped and re-enabled
@@ -148,8 +149,8 @@ namespace Csrs.BasicDataModule.ViewModels
 
         /// <summary>
         /// Loads the saved PMA record from the database and rebuilds its stiffener table, its label
-        /// choice list and the properties table from it. Handlers are added again on every call, so
-        /// repeated selections can stack duplicate handlers on the same collections.
+        /// choice list and the properties table from it. Each handler is removed before it is added,
+        /// so repeated selections leave one of each on the collections.
         /// </summary>
         public void PMASelected(PMA _pMA)
         {
@@ -174,8 +175,11 @@ namespace Csrs.BasicDataModule.ViewModels
                 PMA_btn_Stiffener_MS_Table.Add(pmaStiffenerNoStiff);
             }
 
+            PMA_btn_Stiffener_MS_Table.CollectionChanged -= PMAStiffCollection_CollectionChanged;
             PMA_btn_Stiffener_MS_Table.CollectionChanged += PMAStiffCollection_CollectionChanged;
+            StiffenerTablePropertiesDescription.ItemChanged -= dummyTablePropertiesDescription_ItemChanged;
             StiffenerTablePropertiesDescription.ItemChanged += dummyTablePropertiesDescription_ItemChanged;
+            PMA_btn_Stiffener_MS_Table.ItemChanged -= PMACollection_ItemChanged;
             PMA_btn_Stiffener_MS_Table.ItemChanged += PMACollection_ItemChanged;
             //pma comboBox
 
@@ -215,10 +219,15 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         public void MultistiffenerSelected()
         {
+            Height1DescriptionsCollection.ItemChanged -= descriptionTable_ItemChanged;
             Height1DescriptionsCollection.ItemChanged += descriptionTable_ItemChanged;
+            m_MultiStiffenerModel.WebStiffenerCollection.CollectionChanged -= MultiStiffenerModel_CollectionChanged;
             m_MultiStiffenerModel.WebStiffenerCollection.CollectionChanged += MultiStiffenerModel_CollectionChanged;
+            StiffenerTablePropertiesDescription.ItemChanged -= dummyTablePropertiesDescription_ItemChanged;
             StiffenerTablePropertiesDescription.ItemChanged += dummyTablePropertiesDescription_ItemChanged;
+            m_MultiStiffenerModel.WebStiffenerCollection.ItemChanged -= WebStiffenerCollection_ItemChanged;
             m_MultiStiffenerModel.WebStiffenerCollection.ItemChanged += WebStiffenerCollection_ItemChanged;
+            m_MultiStiffenerModel.FlatBarCollection.ItemChanged -= FlatBarCollection_ItemChanged;
             m_MultiStiffenerModel.FlatBarCollection.ItemChanged += FlatBarCollection_ItemChanged;
 
             SaveButtonIsEnabled = false;
