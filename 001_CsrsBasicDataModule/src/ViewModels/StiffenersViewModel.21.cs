@@ -213,8 +213,8 @@ namespace Csrs.BasicDataModule.ViewModels
             // The reference-shape row rounds every value to two decimals.
             stiffenerOutput.Spacing = Math.Round(m_result[2], 1);
             stiffenerOutput.CenterWeb = Math.Round(m_result[3], 2);
-            stiffenerOutput.LongWeb = (Math.Round(m_result[5], 1));
-            stiffenerOutput.TopFlangeThickness = Math.Round(m_result[4], 1);
+            stiffenerOutput.LongWeb = (Math.Round(m_result[4], 1));
+            stiffenerOutput.TopFlangeThickness = Math.Round(m_result[5], 1);
             stiffenerOutput.EffectiveDepth = Math.Round(m_result[12], 2);
             // A new ActualStiffenerShapeOutput is assigned, but the row is added to
             // StiffenerOutputs, a separate collection.
