@@ -36,19 +36,18 @@ namespace Csrs.BasicDataModule.ViewModels
             IEnumerable<object> pmaJoin = from tmp in SelectedStiffenerCollection.Cast<object>()
                                           join tmp1 in pmaProjLib
                                           on ((tmp as Csrs.DataModel.Entities.StiffenersModel).Stiffener.ID) equals (tmp1.Stiffener.ID)
-                                          select tmp;
+                                          select tmp1;
             IEnumerable<object> msJoin = from tmpMSTF in SelectedStiffenerCollection.Cast<object>()
                                          join tmp1 in msProjLib
                                          on ((tmpMSTF as Csrs.DataModel.Entities.StiffenersModel).Stiffener.ID) equals (tmp1.Stiffener.ID)
-                                         select tmpMSTF;
-            // Each selected item is cast to PMA here, so the loop assumes the joined selection
-            // objects are PMA instances even though the join treated them as StiffenersModel.
-            foreach (PMA item in pmaJoin)
+                                         select tmp1;
+            // Each joined item is the matching project library StiffenersModel, whose PMA is set.
+            foreach (StiffenersModel item in pmaJoin)
             {
                 // Matches are copied with ToList before any removal, because removing from
                 // ProjectStiffenerCollection while its Where query is still being enumerated would
                 // throw.
-                temp.AddRange(ProjectStiffenerCollection.Where<StiffenersModel>(x => (x.PMA != null) && (x.PMA.ID == item.ID)).ToList<StiffenersModel>());
+                temp.AddRange(ProjectStiffenerCollection.Where<StiffenersModel>(x => (x.PMA != null) && (x.PMA.ID == item.PMA.ID)).ToList<StiffenersModel>());
             }
             // temp is never null at this point, so this block always runs; the list is reset so
             // the multi-stiffener pass starts empty.
@@ -64,9 +63,9 @@ namespace Csrs.BasicDataModule.ViewModels
 
             // Same pass for composite (multi-stiffener) entries, matched on MS.ID rather than
             // PMA.ID.
-            foreach (MultiStiffenerModel item in msJoin)
+            foreach (StiffenersModel item in msJoin)
             {
-                temp.AddRange(ProjectStiffenerCollection.Where<StiffenersModel>(x => (x.MS != null) && (x.MS.ID == item.ID)).ToList<StiffenersModel>());
+                temp.AddRange(ProjectStiffenerCollection.Where<StiffenersModel>(x => (x.MS != null) && (x.MS.ID == item.MS.ID)).ToList<StiffenersModel>());
             }
             if (temp != null)
             {
@@ -181,7 +180,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
                     // Hat-section types return before FEsmModel.RemoveAll runs, so the model is
                     // kept for them.
-                    if (m_StiffenerProfileType == StiffenerProfileType.ExtrudedHatSection || m_StiffenerProfileType == StiffenerProfileType.Inverted_Jula_Hat)
+                    else if (m_StiffenerProfileType == StiffenerProfileType.ExtrudedHatSection || m_StiffenerProfileType == StiffenerProfileType.Inverted_Jula_Hat)
                     {
                         AddCORToProjLib();
                         CommonMethods.ShowHideSimilarStiffenerMessage(false);
