@@ -224,7 +224,7 @@ namespace Csrs.BasicDataModule.ViewModels
             // Pairs each Original entry whose name matches a web stiffener's StiffenerType. An
             // entry appears once for each matching web stiffener.
             var joinResult = this.Original.Join(_pma.StiffenerModelPMA, tmp => tmp.Name.ToString(), tmp1 => tmp1.StiffenerType.ToString(), (tmp, tmp1) => tmp);
-            foreach (var item in joinResult.ToList())
+            foreach (var item in joinResult.Distinct().ToList())
             {
                 ObservableCollectionExtention<StiffenersModel> tmpCollection = null; 
                 tmpCollection = new ObservableCollectionExtention<StiffenersModel>();
