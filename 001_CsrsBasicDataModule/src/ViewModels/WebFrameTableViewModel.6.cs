@@ -127,7 +127,7 @@ namespace Csrs.BasicDataModule.ViewModels
             _framespacing.FrameNumber.Value = p_maxId + 1;
             // The spacing is copied from the previous row's SpacingOnSDS; Convert.ToInt32 turns a
             // null value into 0.
-            _framespacing.FrameSpacing.Value = Convert.ToInt32(p_frameSpacing.SpacingOnSDS);
+            _framespacing.FrameSpacing.Value = Convert.ToInt32(p_frameSpacing.SpacingOnSDS.Value);
             _framespacing.FrameType.Value = p_frameType;
             // Both copied spacings are marked as entered rather than calculated.
             _framespacing.FrameSpacing.InputType = EnumInputType.INPUT;
