@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -103,7 +104,7 @@ namespace Csrs.BasicDataModule.Views
 
             // Every active ribbon tab is deactivated before the ribbon menu event is published, so
             // no tab from another module stays shown.
-            foreach (RibbonTab _view in _ribbonTabics)
+            foreach (RibbonTab _view in _ribbonTabics.ToList())
             {
                 (this.DataContext as BaseViewModel).Regions[Csrs.Common.Constants.RegionName.RibbonTabRegion].
                                                                     Deactivate(_view);

@@ -120,7 +120,7 @@ namespace Csrs.LoadsModule.Views
             object content = this.Content;            
 
             // Remove all other tabs if they are active.
-            foreach (RibbonTab item in (this.DataContext as BaseViewModel).RegionManager.Regions["RibbonTabRegion"].ActiveViews)
+            foreach (RibbonTab item in (this.DataContext as BaseViewModel).RegionManager.Regions["RibbonTabRegion"].ActiveViews.ToList())
             {
                 (this.DataContext as BaseViewModel).RegionManager.Regions["RibbonTabRegion"].Deactivate(item);
             }

@@ -5,6 +5,7 @@ using Csrs.Common.Interfaces;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Unity;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -97,7 +98,7 @@ namespace Csrs.ReportUIModule.View
 
             // Every active ribbon tab is deactivated before navigating; DataContext must be a
             // BaseViewModel or this cast throws.
-            foreach (RibbonTab ribbonTab in (((BaseViewModel)DataContext)).RegionManager.Regions["RibbonTabRegion"].ActiveViews)
+            foreach (RibbonTab ribbonTab in (((BaseViewModel)DataContext)).RegionManager.Regions["RibbonTabRegion"].ActiveViews.ToList())
             {
                 (((BaseViewModel)DataContext)).RegionManager.Regions["RibbonTabRegion"].Deactivate(ribbonTab);
             }
