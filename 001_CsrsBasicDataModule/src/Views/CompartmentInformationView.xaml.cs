@@ -360,7 +360,7 @@ namespace Csrs.BasicDataModule.Views
                     _dGCampatment.ActiveDataItem = _dGCampatment.Records[m_CurValue];
                 }
 
-                FocusDGCampartment();
+                _dGCampatment.Focus();
             }
 
             // Stored after the comparison so the next selection change compares against this row.
@@ -924,7 +924,7 @@ namespace Csrs.BasicDataModule.Views
         {
             if ((sender as XamDataGrid).ActiveCell != null)
             {
-                FocusDGCampartment();
+                _dGCampatment.Focus();
             }
         }
 
