@@ -146,7 +146,7 @@ namespace Csrs.BasicDataModule.Views
                 masterLibraryHeight = (GetRegionContent("MainContentRegion") as Csrs.Common.Base.BaseView).ActualHeight / 2.2;
                 // Leaves room for the filter bar and margins: a 600-pixel panel gives 600 - 128 =
                 // 472.
-                this.dgMasterLibrary.MinHeight = (activeGridheight) - (28 + 100);
+                this.dgMasterLibrary.MinHeight = Math.Max(0, (activeGridheight) - (28 + 100));
 
 
             }
