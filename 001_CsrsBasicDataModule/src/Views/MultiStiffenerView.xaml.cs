@@ -93,7 +93,9 @@ namespace Csrs.BasicDataModule.Views
                     // activation changes above have been processed.
                     this.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        CellValuePresenter.FromCell(cell.Record.Cells[2]).Editor.StartEditMode();
+                        var editpres = cell.Record.Cells.Count > 2 ? CellValuePresenter.FromCell(cell.Record.Cells[2]) : null;
+                        if (editpres != null)
+                            editpres.Editor.StartEditMode();
                     }));
                 }
             }
