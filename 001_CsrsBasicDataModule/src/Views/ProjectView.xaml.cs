@@ -349,10 +349,9 @@ namespace Csrs.BasicDataModule.Views
                             if ((CSRSModel.GetModelType(ProjectSetupLogic.Instance.GetType(DataModelDelegator.Instance.FrameWorkRootModel)) == ModelType.GlobalModel) || (CSRSModel.GetModelType(ProjectSetupLogic.Instance.GetType(DataModelDelegator.Instance.FrameWorkRootModel)) == ModelType.LocalModel))
                             {
                                 string HullGirderTargetsLocation = string.Empty;
-                                // The folder suffix is the part of the enum name after the first
-                                // underscore. For example, UR27_BulkCarrier gives
-                                // VerificationResults_BulkCarrier.
-                                HullGirderTargetsLocation = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + (Convert.ToString(projectModel.RuleVersion).Split('_'))[1] + @"//HullGirderTarget//";
+                                // The folder suffix is the year GetRuleYearFromEnum gives for the
+                                // rule version, as for the LoadCaseControl path above.
+                                HullGirderTargetsLocation = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//HullGirderTarget//";
                                 if (System.IO.Directory.Exists((HullGirderTargetsLocation)))
                                 {
                                     IsHullGirderTargetsExists = true;
@@ -365,7 +364,7 @@ namespace Csrs.BasicDataModule.Views
                             || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2020 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021)))
                         {
                             string AsperPressureVerificationDataPath = String.Empty;
-                            AsperPressureVerificationDataPath = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + (Convert.ToString(projectModel.RuleVersion).Split('_'))[1] + @"//PressureVerificationData//";
+                            AsperPressureVerificationDataPath = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//PressureVerificationData//";
                             if (System.IO.Directory.Exists((AsperPressureVerificationDataPath)))
                             {
                                 IsAsPerPressureVerificationData = true;
