@@ -52,7 +52,7 @@ namespace Csrs.BasicDataModule.Views
                     Cell cell;
                     dgCorrosion.Records[0].IsActive = true;
                     dgCorrosion.Records[0].IsSelected = true;
-                    dgCorrosion.ActiveDataItem = dgCorrosion.Records[0];
+                    dgCorrosion.ActiveRecord = dgCorrosion.Records[0];
                     cell = ((DataRecord)dgCorrosion.ActiveRecord).Cells[0];
                     cell.IsSelected = true;
                     cell.IsActive = true;
