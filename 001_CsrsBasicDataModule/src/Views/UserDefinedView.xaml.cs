@@ -184,6 +184,8 @@ namespace Csrs.BasicDataModule.Views
 
         private void RemoveProjectlibrarySelection()
         {
+            if (!m_regionmgr.Regions.ContainsRegionWithName("ProjectLibraryRegion"))
+                return;
             foreach (var item in m_regionmgr.Regions["ProjectLibraryRegion"].ActiveViews)
             {
                 if (item != null && item.ToString() == "Csrs.BasicDataModule.Views.ProjectLibrary")
