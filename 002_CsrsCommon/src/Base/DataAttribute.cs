@@ -638,7 +638,7 @@ namespace Csrs.Common.Base
             // and count as equal.
             if (GetValue is double)
             {
-                if (Comparer.Default.Compare(Math.Round(Convert.ToDouble(GetValue)), Math.Round(Convert.ToDouble(dest.GetValue))) == 0)
+                if (!"".Equals(dest.GetValue) && Comparer.Default.Compare(Math.Round(Convert.ToDouble(GetValue)), Math.Round(Convert.ToDouble(dest.GetValue))) == 0)
                     return true;
             }
             else if (GetValue is Array)
