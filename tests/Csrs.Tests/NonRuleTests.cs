@@ -411,6 +411,12 @@ namespace Csrs.Tests
             Assert.Equal(20, p[0], 6);                        // 200 x 10 mm: 20 cm2
             Assert.Equal(66.6667, results.Zpm.Value, 3);      // 10 * 200^2 / 6 mm3 = 66.67 cm3
             Assert.Equal(66.6667, results.Zpl.Value, 3);
+            // The results' nullable values follow, and read back from storage as they were: the
+            // lower end's modulus Zpt, not calculated here, stays unset.
+            Assert.Equal(results.Zpm.Value, results.Zpm.Nvalue);
+            var stored = (LSStiffener)ObjectUtil.ByteToObject(ObjectUtil.ObjectToByte(results), typeof(LSStiffener));
+            Assert.Equal(results.Zpm.Value, stored.Zpm.Nvalue);
+            Assert.Null(stored.Zpt.Nvalue);
         }
 
         [Fact]

@@ -80,7 +80,9 @@ namespace Csrs.Common.Base
             {
                 // Outside serialisation every set mirrors into Nvalue; during deserialisation only
                 // a value already flagged by HasValue is mirrored, so unset attributes stay null.
-                if (_parent!=null && !_parent._onSerializingorDeserializing)
+                // An attribute without a parent cannot tell loading from a set, so it mirrors a
+                // value that changes Value: loading an unset one writes back the default it holds.
+                if (_parent != null ? !_parent._onSerializingorDeserializing : !_value.Equals(value))
                     _nvalue = value;
                 else if(HasValue)
                 {
