@@ -47,6 +47,11 @@ namespace Csrs.Common.Command
         public event EventHandler CanExecuteChanged;
 
         /// <summary>
+        /// The forwarding handler, held here because commands may keep their handlers weakly.
+        /// </summary>
+        private EventHandler m_innerCanExecuteChanged;
+
+        /// <summary>
         /// This method is called when the property Command is set. This will clear and rewire the events,
         /// causing the commands to be reevaluated when the referenced command is evaluated
         /// </summary>
@@ -59,13 +64,23 @@ namespace Csrs.Common.Command
             var newCommand = e.NewValue as ICommand;
             if (oldCommand != null)
             {
-                // The event's delegate is read at the moment Command changes, so handlers added to
-                // this reference afterwards are not forwarded until Command is set again.
-                oldCommand.CanExecuteChanged -= commandReference.CanExecuteChanged;
+                // Changes are forwarded through a handler that reads the event when raised, so handlers
+                // added to this reference after Command is set are also notified.
+                oldCommand.CanExecuteChanged -= commandReference.m_innerCanExecuteChanged;
             }
             if (newCommand != null)
             {
-                newCommand.CanExecuteChanged += commandReference.CanExecuteChanged;
+                commandReference.m_innerCanExecuteChanged = commandReference.m_innerCanExecuteChanged ?? commandReference.OnInnerCanExecuteChanged;
+                newCommand.CanExecuteChanged += commandReference.m_innerCanExecuteChanged;
+            }
+        }
+
+        private void OnInnerCanExecuteChanged(object sender, EventArgs e)
+        {
+            var handler = CanExecuteChanged;
+            if (handler != null)
+            {
+                handler(this, e);
             }
         }
 
