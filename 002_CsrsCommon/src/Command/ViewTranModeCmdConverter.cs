@@ -27,7 +27,7 @@ namespace Csrs.Common.Command
         public object Convert(object[] value, Type targetType, object parameter, CultureInfo culture)
         {
             // A null in either slot yields null, so no command is bound.
-            if (value[0] == null)   //object TransactionMode
+            if (!(value[0] is TransactionMode))   //object TransactionMode
             {
                 return null;
             }
@@ -37,8 +37,8 @@ namespace Csrs.Common.Command
                 return null;
             }
 
-            // This is a direct unbox, so DependencyProperty.UnsetValue from an unresolved binding
-            // throws InvalidCastException here.
+            // value[0] is known to be a TransactionMode here, so this direct unbox cannot throw;
+            // DependencyProperty.UnsetValue from an unresolved binding has already yielded null.
             var tranMode = (TransactionMode)value[0];
             // If value[1] is not a BaseViewModel, viewModel is null and the property reads below
             // throw.
