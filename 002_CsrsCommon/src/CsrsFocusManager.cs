@@ -23,6 +23,11 @@ namespace Csrs.Common
         /// </summary>
         private static bool m_IsFocusManagerRaising = false;
 
+        /// <summary>
+        /// hold the view that most recently recorded a focused element
+        /// </summary>
+        private static string m_lastFocusedView;
+
 
         /// <summary>
         /// constructor of class CsrsFocusManager
@@ -50,6 +55,8 @@ namespace Csrs.Common
             {
                 m_lastfocusedElement.Add(view, element);
             }
+
+            m_lastFocusedView = view;
         }
 
         /// <summary>
@@ -59,10 +66,8 @@ namespace Csrs.Common
         {
             if (m_lastfocusedElement != null && m_lastfocusedElement.Count > 0)
             {
-                // Last() follows the dictionary's enumeration order, which with no removals is
-                // insertion order, so this picks the view first recorded most recently, not the
-                // one updated last.
-                m_lastfocusedElement.Last().Value.RaiseValueChange();
+                // Uses the view that recorded a focused element most recently.
+                RaiseValueChange(m_lastFocusedView);
             }
         }
 
