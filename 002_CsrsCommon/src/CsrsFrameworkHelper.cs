@@ -131,9 +131,8 @@ namespace Csrs.Common
         public static EnumMessageBoxResult ShowMessage(string caption, string errorCode,
          EnumMessageBoxButton messageDoxButton, EnumMessageBoxImage messageBoxImage)
         {
-            // This uses the field directly instead of the UnityContainer property, so it only
-            // works after something else has already read UnityContainer.
-            m_dialogService = m_dialogService ?? m_unityContainer.Resolve<IDialogService>();
+            // The dialog service is resolved through the UnityContainer property on first use.
+            m_dialogService = m_dialogService ?? UnityContainer.Resolve<IDialogService>();
             EnumMessageBoxResult result = (EnumMessageBoxResult)m_dialogService.ShowMessage(caption, CsrsFrameworkHelper.GetErrorMessage(errorCode),
                 (MessageBoxButton)messageDoxButton, (MessageBoxImage)messageBoxImage, null);
             return result;
@@ -481,9 +480,8 @@ namespace Csrs.Common
         }
         public static void SocketTrace(string message)
         {
-            // Throws if the EnableSocketTrace setting is absent, because ToLower is called on a
-            // null value.
-            if(ConfigurationManager.AppSettings["EnableSocketTrace"].ToLower().Equals("true"))
+            // Tracing is skipped when the EnableSocketTrace setting is absent.
+            if((ConfigurationManager.AppSettings["EnableSocketTrace"] ?? string.Empty).ToLower().Equals("true"))
             {
                 string filePath = AppDomain.CurrentDomain.BaseDirectory + "SocketTrace.txt";
                 // A newline is written before each message, so every entry begins on its own line.
