@@ -58,7 +58,7 @@ namespace Csrs.Common{
             // workflow id or model alone always return this first one.
             m_ViewInfolst.Add(new CsrsViewInfo(15,11, "CargoTankView", "CargoTank", "CargoTankView", "CargoTankModel", "LoadsModule", "DHOTWithCorr|DHOTWithoutCorr"));
             m_ViewInfolst.Add(new CsrsViewInfo(15,11, "CargoHoldView", "CargoHold", "CargoHoldView", "CargoTankModel", "LoadsModule", "BulkCarrier"));
-            m_ViewInfolst.Add(new CsrsViewInfo(16,23, "DeckLoadingView", "DeckLoading", "DeckLoadingView", "DeckLoadingModel", "LoadsModule", "BulkCarrier|DHOTWithCorr|DHOTWithoutCorr"));
+            m_ViewInfolst.Add(new CsrsViewInfo(16,12, "DeckLoadingView", "DeckLoading", "DeckLoadingView", "DeckLoadingModel", "LoadsModule", "BulkCarrier|DHOTWithCorr|DHOTWithoutCorr"));
             m_ViewInfolst.Add(new CsrsViewInfo(17,13, "SectionView", "Section", "SectionView", "LongModelinglModel", "LongitudinalModelingModule", "BulkCarrier|DHOTWithCorr|DHOTWithoutCorr"));
             m_ViewInfolst.Add(new CsrsViewInfo(18,14, "GeometryView", "Geometry", "GeometryView", "GeometryModel", "LongitudinalModelingModule", "BulkCarrier|DHOTWithCorr|DHOTWithoutCorr"));
             m_ViewInfolst.Add(new CsrsViewInfo(19,15, "StrakeView", "Strake", "StrakeView", "GeometryModel", "LongitudinalModelingModule", "BulkCarrier|DHOTWithCorr|DHOTWithoutCorr"));

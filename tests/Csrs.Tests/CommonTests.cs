@@ -179,6 +179,9 @@ namespace Csrs.Tests.Common
             Assert.Equal("LoadsModule", CsrsManageDependency.GetModuleKey("DraughtModel"));
             Assert.Null(CsrsManageDependency.GetWorkflowByView("MaterialsView"));
             Assert.Equal("FrameTableView", CsrsManageDependency.GetViewbyWorkFlow(3));
+            // Deck loading is step 12, after the cargo step; bow impact keeps 23.
+            Assert.Equal("DeckLoadingView", CsrsManageDependency.GetViewbyWorkFlow(12));
+            Assert.Equal("BowImpactView", CsrsManageDependency.GetViewbyWorkFlow(23));
         }
 
         [Fact]
