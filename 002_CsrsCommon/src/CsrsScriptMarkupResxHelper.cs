@@ -25,6 +25,10 @@ namespace Csrs.Common
                     CsrsMessageBox.Show(csrsEx);
                     return null;
                 }
+                catch (System.ArgumentException)
+                {
+                    return null;
+                }
             }
         }
     }
