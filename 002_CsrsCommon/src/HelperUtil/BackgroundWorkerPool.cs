@@ -134,6 +134,7 @@ namespace Csrs.Common.HelperUtil
                     // always runs to the end.
                     if (m_worker.CancellationPending)
                     {
+                        e.Cancel = true;
                         return;
                     }
                     // E.g. 3 of 8 done after 6 s: 37%, 2 s each, so 5 × 2 s = 10 s left.
