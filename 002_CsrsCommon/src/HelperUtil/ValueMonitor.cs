@@ -31,8 +31,8 @@ namespace Csrs.Common.HelperUtil
                 bool isEqual = false;
                 if (comparer == null)
                 {
-                    // With no comparer, a null current value of a reference type throws here.
-                    isEqual = aValue.Equals(value);
+                    // With no comparer, object equality is used, which also handles a null current value.
+                    isEqual = object.Equals(aValue, value);
                 }
                 else
                 {
