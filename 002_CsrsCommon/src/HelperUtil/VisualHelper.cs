@@ -44,9 +44,14 @@ namespace Csrs.Common.HelperUtil
                     }
                     else
                     {
-                        // A T with the wrong name still has its children searched, but a miss here
-                        // does not stop the loop, so a later sibling can reset the result to null.
+                        // A T with the wrong name still has its children searched; a match there
+                        // stops the loop, while a miss moves on to the next sibling.
                         foundChild = FindChild<T>(child, childName);
+
+                        if (foundChild != null)
+                        {
+                            break;
+                        }
                     }
                 }
                 else
