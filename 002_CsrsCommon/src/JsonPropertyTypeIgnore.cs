@@ -32,6 +32,7 @@ namespace Csrs.Common
             if (reader.ValueType == objectType)
                 return serializer.Deserialize(reader, objectType);
 
+            reader.Skip();
             return null;
         }
 
