@@ -17,7 +17,14 @@ namespace Csrs.Common.Services
         public static UserPreferences UserPreferences;
         static UserPreferenceService()
         {
-            Load();
+            try
+            {
+                Load();
+            }
+            catch (System.Exception)
+            {
+                UserPreferences = new UserPreferences();
+            }
         }
 
         public static void Save()
