@@ -23,7 +23,10 @@ namespace Csrs.Common.StructuralObjects
         public ObservableCollectionExtention(IEnumerable<T> collection)
             : base(collection)
         {
-
+            foreach (T item in this.Items)
+            {
+                item.PropertyChanged += ItemPropertyChanged;
+            }
         }
         public event EventHandler<NotifyCollectionChangeEventArgs> ItemChanged;
         /// <summary>The changes that can be undone and redone (the library screen empties both).</summary>
