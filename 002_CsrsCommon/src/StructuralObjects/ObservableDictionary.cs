@@ -183,9 +183,8 @@ namespace Csrs.Common.StructuralObjects
                     if (OnChanging(e))
                     {
                         _internalDictionary[key] = value;
+                        OnChanged(e);
                     }
-
-                    OnChanged(e);
                 }
                 else
                 {
@@ -207,9 +206,8 @@ namespace Csrs.Common.StructuralObjects
                 // throwing on a duplicate key.
                 _internalDictionary.Remove(key); //Adding for the First time Needs to Add Again
                 _internalDictionary.Add(key, value);
+                OnAdded(e);
             }
-
-            OnAdded(e);
         }
 
         public bool ContainsKey(TKey key)
@@ -220,9 +218,14 @@ namespace Csrs.Common.StructuralObjects
         public bool Remove(TKey key)
         {
             bool result = false;
-            // The current value is read through the wrapped indexer before the event is raised.
-            // For a Dictionary this throws KeyNotFoundException, so the key must exist.
-            var e = new ObservableDictionaryEventArgs<TKey, TValue>(key, _internalDictionary[key]);
+            // The current value is read before the event is raised. A missing key returns false.
+            TValue current;
+            if (!_internalDictionary.TryGetValue(key, out current))
+            {
+                return false;
+            }
+
+            var e = new ObservableDictionaryEventArgs<TKey, TValue>(key, current);
             if (OnRemoving(e))
             {
                 result = _internalDictionary.Remove(key);
