@@ -229,6 +229,11 @@ namespace Csrs.Common.Base
 
         private void ViewBase_Loaded (object sender, RoutedEventArgs e)
         {
+            if (_errorEventRoutedEventHandler == null)
+            {
+                _errorEventRoutedEventHandler = new RoutedEventHandler(ExceptionValidationErrorHandler);
+                AddHandler(System.Windows.Controls.Validation.ErrorEvent, _errorEventRoutedEventHandler, true);
+            }
         }
 
         private void ViewBase_UnLoaded (object sender, RoutedEventArgs e)
