@@ -29,8 +29,7 @@ namespace Csrs.Common.Undo
         #region Constructors
 
         /// <summary>
-        /// redoAction is optional; Redo calls it without a null check, so a change made without one
-        /// throws if it is redone.
+        /// redoAction is optional; Redo does nothing for a change made without one.
         /// </summary>
         public Change(string undoStr, string displayName, object oldValue, Action undoAction, Action redoAction = null, object newValue = null, ChangeType type = ChangeType.Data, ScreenType screenType = ScreenType.GUI, UndoRedoViewModelSettings undoRedoModelSettings = null, List<string> refernceId = null)
         {
@@ -120,7 +119,8 @@ namespace Csrs.Common.Undo
         /// </summary>
         public void Redo()
         {
-            _redoAction();
+            if (_redoAction != null)
+                _redoAction();
         }
 
         #region IDisposable Members
