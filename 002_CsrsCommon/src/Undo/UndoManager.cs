@@ -451,7 +451,7 @@ namespace Csrs.Common.Undo
 
         public static void ClearRedoList()
         {
-            m__LIFO.Clear();
+            m__LIFO.ClearRedoList();
         }
 
         public static bool CanRegister
