@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -311,10 +312,11 @@ namespace Csrs.Common
                         // All other types
                         if (childNode != null && childNode.Value != null)
                         {
-                            // Parses with the current culture, so a factor like "0.3048" fails on
-                            // a system whose decimal separator is a comma and that unit is
-                            // skipped.
-                            bool result = double.TryParse(childNode.Value, out double valueAsDouble);
+                            // Parses with the invariant culture, so a factor like "0.3048" is read
+                            // the same whatever the system's decimal separator is.
+                            bool result = double.TryParse(childNode.Value,
+                                NumberStyles.Float | NumberStyles.AllowThousands,
+                                CultureInfo.InvariantCulture, out double valueAsDouble);
                             if (result)
                             {
                                 // Add unit with value to constants table
