@@ -280,6 +280,12 @@ namespace Csrs.Tests.Common
             Assert.NotEqual("N0000", new FrameRangeValidator().Validate(new double[] { 5, 3 }));
             Assert.NotEqual("N0000", GenericFieldValidators.ValidateForZeroOrNegative(-1));
             Assert.Equal("N0000", GenericFieldValidators.PositiveOrZero(0));
+
+            // A project folder that does not exist yet is made.
+            string folder = Path.Combine(Path.GetTempPath(), "P" + Guid.NewGuid().ToString("N"));
+            Assert.Equal("N0000", GenericFieldValidators.ValidateFolderName(folder));
+            Assert.True(Directory.Exists(folder));
+            Directory.Delete(folder);
         }
 
         [Fact]

@@ -95,7 +95,7 @@ namespace Csrs.Common.ValidationRules
             }
             else if (!System.IO.Directory.Exists(str))
                 //To check the string is having valid path and create new folder
-                if (!IsValidPath(str) || !IsDirectory(str) || !CreateFolder(str))
+                if (!IsValidPath(str) || !CreateFolder(str) || !IsDirectory(str))
                 {
                     returnValue = ResourceProvider.Instance.ResourceManager.GetString("G0008");
                 }
