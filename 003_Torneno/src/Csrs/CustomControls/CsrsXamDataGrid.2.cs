@@ -143,6 +143,14 @@ namespace Csrs.CustomControls
                                 // record, not necessarily from the hovered cell itself.
                                 m_dragElement = cellValue.Record.Cells.FirstOrDefault(C => C.IsActive);
                             }
+                            else
+                            {
+                                if (e.MouseDevice.OverrideCursor != null)
+                                {
+                                    e.MouseDevice.OverrideCursor = null;
+                                }
+                                m_dragElement = null;
+                            }
                         }
                         else
                         {
@@ -492,6 +500,7 @@ namespace Csrs.CustomControls
         {
             StringBuilder clipboardString = new StringBuilder();
             int _rId = 0;
+            bool _fstval = true;
             //Floating Fields issue with Copy and Paste. Ordering by Record.DataItemIndex before applying Linq to ensure we pick cells in Cartesian order
             Cell[] selectedCells = this.SelectedItems.Cells.Cast<Cell>().OrderBy(items => items.Record.DataItemIndex).ToArray();
             if (selectedCells.Length == 0)
@@ -507,10 +516,11 @@ namespace Csrs.CustomControls
                     {
                         string _line = null;
                         _line = ((((cell.Value) != null) ? (((cell.Value).ToString())) : String.Empty));
-                        if (clipboardString.Length == 0)
+                        if (_fstval)
                         {
                             _rId = cell.Record.DataItemIndex;
                             clipboardString.Append(_line);
+                            _fstval = false;
                         }
                         else if (cell.Record.DataItemIndex == _rId)
                         {
