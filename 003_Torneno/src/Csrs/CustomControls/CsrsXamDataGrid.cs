@@ -54,7 +54,7 @@ namespace Csrs.CustomControls
                     if (fixedFlds != null && fixedFlds.Count() > 0)
                     {
                         IList<Field> flds = new List<Field>(fixedFlds);
-                        foreach (var sf in fixedFlds)
+                        foreach (var sf in flds)
                         {
                             sf.FixedLocation = FixedFieldLocation.NotFixed;
                             sf.Settings.AllowFixing = AllowFieldFixing.No;
