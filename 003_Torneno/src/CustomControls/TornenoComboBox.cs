@@ -160,7 +160,7 @@ namespace Csrs.CustomControls
           else
           {
             BindingExpression bindingExp = this.GetBindingExpression(Selector.SelectedIndexProperty) ?? this.GetBindingExpression(Selector.SelectedItemProperty);
-            screenName = bindingExp.GetDisplayName(bindingExp.DataItem);
+            screenName = bindingExp != null ? bindingExp.GetDisplayName(bindingExp.DataItem) : string.Empty;
           }
 
           // Nothing is recorded while the undo manager is processing or suspended. Each recorded
@@ -240,10 +240,9 @@ namespace Csrs.CustomControls
         FrameworkElement parent = this.Parent as FrameworkElement;
         while (parent != null)
         {
-          parent = parent.Parent as System.Windows.FrameworkElement;
-          // When this control has a parent, the null that ends the walk is also added, so callers
-          // filter the entries by type.
+          // Every ancestor found is added, and callers filter the entries by type.
           _parents.Add(parent);
+          parent = parent.Parent as System.Windows.FrameworkElement;
         }
       }
 

@@ -199,7 +199,7 @@ namespace Csrs.CustomControls
           else
           {
             BindingExpression bindingExp = this.GetBindingExpression(DatePicker.SelectedDateProperty) ?? this.GetBindingExpression(SelectedDateProperty);
-            screenName = bindingExp.GetDisplayName(bindingExp.DataItem);
+            screenName = bindingExp != null ? bindingExp.GetDisplayName(bindingExp.DataItem) : string.Empty;
           }
 
           // Nothing is recorded while the undo manager is processing or suspended.
@@ -282,10 +282,9 @@ namespace Csrs.CustomControls
         FrameworkElement parent = this.Parent as System.Windows.FrameworkElement;
         while (parent != null)
         {
-          parent = parent.Parent as System.Windows.FrameworkElement;
-          // When there is a parent, the null that ends the walk is also added; the BaseView filter
-          // below drops it.
+          // Every ancestor found is added; callers filter the entries by type.
           _parents.Add(parent);
+          parent = parent.Parent as System.Windows.FrameworkElement;
         }
       }
 
