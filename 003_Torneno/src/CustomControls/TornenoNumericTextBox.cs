@@ -391,14 +391,13 @@ namespace Csrs.CustomControls
         protected override void OnEditModeEnded(EditModeEndedEventArgs args)
         {
 
+            base.OnEditModeEnded(args);
             m_txtBoxPrevValue = m_valueAfterEdit != null ? m_valueAfterEdit.ToString() : this.Text;
             // This needs m_valueBeforeEdit and m_valueAfterEdit to be non-null, as set by
             // OnEditModeEnding before this runs.
             if (string.CompareOrdinal(m_valueAfterEdit.ToString(), m_valueBeforeEdit.ToString()) != 0)
             {
-                // The base is reached only for a changed value. Whatever the base does on edit end
-                // therefore never happens for an unchanged one.
-                base.OnEditModeEnded(args);
+                // The base has already run above for every edit end, changed or not.
                 if (!this.CanUndo)
                 {
                     return;
@@ -535,9 +534,9 @@ namespace Csrs.CustomControls
                 this.SelectParentItem();
                 this.Value = undovalue.ToString();
                 BindingExpression be = this.GetBindingExpression(XamNumericEditor.ValueProperty);
-                // This needs a binding on Value. UpdateSource pushes the restored value to the
+                // When Value is bound, UpdateSource pushes the restored value to the
                 // source right away.
-                be.UpdateSource();
+                be?.UpdateSource();
             },
             () =>
             {
@@ -545,7 +544,7 @@ namespace Csrs.CustomControls
                 // Redo mirrors undo with the after value.
                 this.Value = redovalue.ToString();
                 BindingExpression be = this.GetBindingExpression(XamNumericEditor.ValueProperty);
-                be.UpdateSource();
+                be?.UpdateSource();
             });
         }
 
