@@ -789,9 +789,9 @@ namespace Csrs.CustomControls
 
                     for (int i = 0; i < records.Count; i++)
                     {
-                        // The index is looked up in Records and then used on DataSource, which
-                        // assumes record order matches the source list order.
-                        var index = Records.IndexOf(records[i]);
+                        // The index is the data item's position in DataSource, so it stays valid
+                        // whatever sorting or filtering the grid shows.
+                        var index = collection.IndexOf(((DataRecord)records[i]).DataItem);
                         tornenoRowDeletingEventArgs = new CsrsRowDeletingEventArgs(DeletingEvent, collection[index], index, collection, selectedItems);
                         
 
@@ -810,7 +810,7 @@ namespace Csrs.CustomControls
                                 item = collection[index] as BaseItem;
                                 item.IsDirty = true;
                             }
-                            // Keyed by the record's position in Records, so each record is added
+                            // Keyed by the item's position in DataSource, so each record is added
                             // once; the command receives both this map and the plain list.
                             deletedItemsWithIndex.Add(index, collection[index]);
                             deletedItems.Add(collection[index]);

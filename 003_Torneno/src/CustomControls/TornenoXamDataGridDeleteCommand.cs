@@ -83,7 +83,9 @@ namespace Csrs.CustomControls
         public override void Undo()
         {
             base.Undo();
-            foreach (var item in m_oldItemsMap.Keys)
+            // Source positions are restored in ascending order, whatever order the rows were
+            // selected in a sorted grid, so each item lands back at its own position.
+            foreach (var item in m_oldItemsMap.Keys.OrderBy(k => k))
             {
                 if (m_source != null)
                 {
