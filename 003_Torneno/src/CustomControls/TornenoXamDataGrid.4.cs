@@ -36,15 +36,15 @@ namespace Csrs.CustomControls
         return;
       }
 
-      // Records[0] is read before the loop, so this expects at least one record and a DataRecord
-      // in that slot.
-      DataRecord rcd = (DataRecord)this.Records[0];
+      // Records[0] is read before the loop; rcd is null when there is no record or the first
+      // record is not a DataRecord.
+      DataRecord rcd = this.Records.Count > 0 ? this.Records[0] as DataRecord : null;
       if (this.FieldLayouts[0].Settings.CopyFieldLabelsToClipboard == true)
       {
         sbcell.Append(GetFieldHeaderText(rcd) + "\r\n");
       }
 
-      foreach (DataRecord rec in Records)
+      foreach (DataRecord rec in Records.OfType<DataRecord>())
       {
         CellCollection cells = rec.Cells;
         List<Field> selectedFlds = _filteredFlds.Where(F => F.IsSelected).ToList();
@@ -155,13 +155,13 @@ namespace Csrs.CustomControls
         return;
       }
 
-      DataRecord rcd = (DataRecord)this.Records[0];
+      DataRecord rcd = this.Records.Count > 0 ? this.Records[0] as DataRecord : null;
       if (this.FieldLayouts[0].Settings.CopyFieldLabelsToClipboard == true)
       {
         sbcell.Append(GetFieldHeaderText(rcd) + "\r\n");
       }
 
-      foreach (DataRecord rec in Records)
+      foreach (DataRecord rec in Records.OfType<DataRecord>())
       {
         CellCollection cells = rec.Cells;
         List<Field> selectedFlds = _filteredFlds.Where(F => F.IsSelected).ToList();
@@ -428,7 +428,7 @@ namespace Csrs.CustomControls
 
       // Cells with data errors that were present at load time are flagged here, because no edit
       // has run for them yet.
-      IEnumerable<Record> recs = this.Records.Where(R => (R as DataRecord).Cells.Where(C => C.HasDataError).Count() > 0);
+      IEnumerable<Record> recs = this.Records.Where(R => R is DataRecord && ((DataRecord)R).Cells.Where(C => C.HasDataError).Count() > 0);
       if (recs != null && recs.Count() > 0)
       {
         foreach (DataRecord rec in recs)
@@ -460,8 +460,9 @@ namespace Csrs.CustomControls
     {
       #region EditMode Initialization
       CellValuePresenter cp = CellValuePresenter.FromCell(args.Cell);
-      // This adds a handler each time an edit starts, and only Unloaded removes it once, so
-      // repeated edits register Records_CollectionChanged several times.
+      // Any earlier subscription is removed first so Records_CollectionChanged stays attached
+      // once; Unloaded removes it.
+      this.Records.CollectionChanged -= Records_CollectionChanged;
       this.Records.CollectionChanged += Records_CollectionChanged;
       this.m_valueBeforeEdit = Convert.ToString(args.Editor.Value);
       
