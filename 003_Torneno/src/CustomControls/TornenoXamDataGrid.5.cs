@@ -46,7 +46,9 @@ namespace Csrs.CustomControls
                     if (cond.StartsWith("="))
                     {
                         cond = cond.TrimStart(new char[] { '=' });
-                        numEditor.Value = Convert.ToDecimal(cond);
+                        decimal parsed;
+                        if (decimal.TryParse(cond, out parsed))
+                            numEditor.Value = parsed;
                     }
                     numEditor.Mask = Convert.ToString(numEditor.Tag);
                 }
@@ -58,8 +60,8 @@ namespace Csrs.CustomControls
 
             defaultValue = m_valueAfterEdit.ToString();
             CellValuePresenter presenter = CellValuePresenter.FromCell(args.Cell);
-            UnboundField ufield = presenter.Field as UnboundField;
-            if (ufield.Binding != null)
+            UnboundField ufield = presenter != null ? presenter.Field as UnboundField : null;
+            if (ufield != null && ufield.Binding != null)
             {
                 string bindingpath = (ufield.Binding as Binding).Path.Path;
                 if (presenter != null)
@@ -120,8 +122,8 @@ namespace Csrs.CustomControls
 
                 while (_parent != null)
                 {
-                    _parent = _parent.Parent as FrameworkElement;
                     _parents.Add(_parent);
+                    _parent = _parent.Parent as FrameworkElement;
                 }
             }
 
@@ -215,6 +217,7 @@ namespace Csrs.CustomControls
             if (m_recordChangedindex < 0)
             {
                 this.Records.CollectionChanged -= Records_CollectionChanged;
+                base.OnRecordsInViewChanged(args);
                 return;
             }
             if (this.Records.Count > 0)
@@ -327,6 +330,13 @@ namespace Csrs.CustomControls
 
         private void ToSelectedItems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            // The handler listens to the data source (see Loaded): only rows added to it are
+            // selected; a removal or reset has no new items and leaves the selection as it is.
+            if (e.NewItems == null)
+            {
+                return;
+            }
+
             // The SelectedItemsChanged handler is detached while the grid selection is rebuilt
             // from the bound list, so the rebuild does not write back into that list, and it is
             // reattached at the end.
@@ -424,7 +434,7 @@ namespace Csrs.CustomControls
                 }
 
                 // Row and cell both selection
-                if (grid.m_currentSelectedCell >= 0 && lstObj.Count == 1)
+                if (grid.m_currentSelectedCell >= 0 && lstObj != null && lstObj.Count == 1)
                 {
                     var record = grid.ActiveRecord;
                     if (record != null)
@@ -497,7 +507,7 @@ namespace Csrs.CustomControls
                 }
 
                 // Row and cell both selection
-                if (grid.m_currentSelectedCell >= 0 && lstObj.Count == 1)
+                if (grid.m_currentSelectedCell >= 0 && lstObj != null && lstObj.Count == 1)
                 {
                     var record = grid.ActiveRecord;
                     if (record != null)
