@@ -81,9 +81,11 @@ namespace Csrs.CustomControls
                         (changedRow as BaseItem).IsDirty = true;
                     }
                     this.m_insertedList.Add(changedRow);
-                    // Records is indexed by the same position as the source, so the new row gets
-                    // selected.
-                    m_grid.Records[newIndex].IsSelected = true;
+                    // The record is looked up by its data item, so the new row gets selected
+                    // even when the grid is sorted, grouped or filtered.
+                    var insertedRecord = m_grid.GetRecordFromDataItem(changedRow, true);
+                    if (insertedRecord != null)
+                        insertedRecord.IsSelected = true;
                     m_grid.RaiseEvent(insertEventargs);
                 }
             }

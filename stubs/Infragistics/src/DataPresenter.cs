@@ -120,6 +120,12 @@ namespace Infragistics.Windows.DataPresenter
             set { ActiveRecord = records.FirstOrDefault(r => Equals(r.DataItem, value)); }
         }
 
+        /// <summary>The record showing the given data item, or null.</summary>
+        public DataRecord GetRecordFromDataItem(object dataItem, bool recursive)
+        {
+            return records.OfType<DataRecord>().FirstOrDefault(r => Equals(r.DataItem, dataItem));
+        }
+
         /// <summary>The cell being edited, if any.</summary>
         public Cell CellInEditMode { get; private set; }
 
