@@ -249,12 +249,13 @@ namespace Csrs.DataModel.Entities
         #endregion Properties
 
         /// <summary>
-        /// Only these registered properties go through ValidateData; ModelTypeEnum and IsEnd are
-        /// never registered here and stay null until assigned, and ModelTypeEnum is read during
-        /// validation.
+        /// Only these registered properties go through ValidateData; IsEnd is never registered
+        /// here and stays null until assigned, and ModelTypeEnum is registered first because it
+        /// is read during validation.
         /// </summary>
         public BoundaryConstraints()
         {
+            this.m_ModelType = this.RegisterNewProperty<ModelType>(nameof(this.ModelTypeEnum), ValidateData, "Model Type");
             this.m_FrameNumber = this.RegisterNewNullProperty<Int32>("FrameNumber", ValidateData, "Frame Number");
             this.m_DistanceFromAP = this.RegisterNewProperty<Double>(nameof(this.DistanceFromAP), ValidateData, "Distance from AP");
             this.m_NeutralAxisHeight = this.RegisterNewNullProperty<Double>(nameof(this.NeutralAxisHeight), ValidateData, "Neutral Axis Height");
