@@ -135,5 +135,30 @@ namespace Csrs.Tests
             info.ValidateData("IsLowerStool", null);
             Assert.Null(info.ForwardFN.Nvalue);
         }
+
+        [Fact]
+        public void BulkheadInformation_StoolFramesLieBetweenTheNeighbouringBulkheads()
+        {
+            var root = RegisterRoot(Range(0, 100, 800));
+            var infos = new[] { 20, 40, 60 }.Select(frame =>
+            {
+                var info = new BulkheadInformation();
+                info.FrameNumber.Value = frame;
+                return info;
+            }).ToArray();
+            root.BulkheadInformationModel.BHDInfoColl = new ObservableCollectionExtention<BulkheadInformation>(infos);
+
+            // The last bulkhead has only the one aft of it as a bound.
+            infos[2].IsLowerStool.Value = true;
+            infos[2].ForwardFN.Nvalue = 62;
+            Assert.True(infos[2].ValidateData("ForwardFN", null));
+            infos[2].AfterFN.Nvalue = 30;
+            Assert.False(infos[2].ValidateData("AfterFN", null));
+            Assert.Equal("GBI0001", Assert.Single(infos[2].GetValidationErrors()).ErrorMessage);
+
+            // A bulkhead without a lower stool has no stool frames to check.
+            Assert.True(infos[1].ValidateData("ForwardFN", null));
+            Assert.True(infos[1].ValidateData("AfterFN", null));
+        }
     }
 }

@@ -429,7 +429,7 @@ namespace Csrs.DataModel.Entities
                         // arguments, so a brace in the text would make it throw.
                         strErrorCode = string.Format(strErrorCode + m_frameNumber.Value, Array.Empty<object>());//for BulkHead Frame Number
                     }
-                    else if (root.BulkHeadCollection != null)
+                    else if (root.BulkHeadCollection != null && m_isLowerStool)
                     {
                         if (Position > 0)
                         {
@@ -439,7 +439,7 @@ namespace Csrs.DataModel.Entities
                             // entries 1 and 3. For example, neighbours at frames 40 and 60 allow
                             // any value from 40 to 60.
                             if (!(root.BulkHeadCollection[Position.Value - 1].FrameNumber.Value <= m_forwardFrameNumber
-                                && root.BulkHeadCollection[Position.Value + 1].FrameNumber.Value >= m_forwardFrameNumber))
+                                && (Position.Value + 1 >= root.BulkHeadCollection.Count || root.BulkHeadCollection[Position.Value + 1].FrameNumber.Value >= m_forwardFrameNumber)))
                             {
                                 strErrorCode = "GBI0001";
                             }
@@ -458,7 +458,7 @@ namespace Csrs.DataModel.Entities
                         // number appended.
                         strErrorCode = string.Format(strErrorCode + m_frameNumber.Value, Array.Empty<object>());//for BulkHead Frame Number
                     }
-                    else if (root.BulkHeadCollection != null)
+                    else if (root.BulkHeadCollection != null && m_isLowerStool)
                     {
                         if (Position > 0)
                         {
@@ -466,7 +466,7 @@ namespace Csrs.DataModel.Entities
                             // one. With neighbours at frames 40 and 60, an after frame of 38 gives
                             // "GBI0001".
                             if (!(root.BulkHeadCollection[Position.Value - 1].FrameNumber.Value <= m_afterFrameNumber
-                                && root.BulkHeadCollection[Position.Value + 1].FrameNumber.Value >= m_afterFrameNumber))
+                                && (Position.Value + 1 >= root.BulkHeadCollection.Count || root.BulkHeadCollection[Position.Value + 1].FrameNumber.Value >= m_afterFrameNumber)))
                             {
                                 strErrorCode = "GBI0001";
                             }
