@@ -293,6 +293,7 @@ namespace Csrs.DataModel.Entities {
 
             m_TotalFatigueDamageWithBurr = RegisterNewNullProperty<double>("TotalFatigueDamageWithBurr", ValidateData, "Total Fatigue Damage With Burr");
             m_FatigueLifeWithBurr = RegisterNewNullProperty<double>("FatigueLifeWithBurr", ValidateData, "Fatigue Life With Burr");
+            m_DamageRatioWithBurr = RegisterNewNullProperty<double>("DamageRatioWithBurr", ValidateData, "Damage Ratio With Burr");
 
             m_MinimumFatigueLifeWithoutBurr = RegisterNewNullProperty<double>("MinimumFatigueLifeWithoutBurr", ValidateData, "Minimum FatigueLife Without Burr");
             m_MinimumFatigueLifeBeamElementId = RegisterNewNullProperty<int>("MinimumFatigueLifeBeamElementId", ValidateData, "MinimumFatigueLifeBeamElementId");
