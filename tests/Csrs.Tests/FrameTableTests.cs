@@ -66,6 +66,13 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void FrameTable_WithoutRangesAsksForItsData()
+        {
+            var root = RegisterRoot();
+            Assert.False(root.FrameTableModel.IsValid());
+        }
+
+        [Fact]
         public void FrameTable_NeighbouringRangesWithTheSameSpacingAreFlagged()
         {
             var second = Range(60, 100, 800);

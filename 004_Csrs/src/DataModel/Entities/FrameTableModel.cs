@@ -332,8 +332,12 @@ namespace Csrs.DataModel.Entities
                     else
                     {
                         // This branch is reached only when the collection is non-null and empty.
-                        SaveCalculatedData(this.GetType().Name);
+                        string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
+                        CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
+                        LogError(csrsvalidationerror);
+                        return false;
                     }
+                    SaveCalculatedData(this.GetType().Name);
                     // The result also reflects errors already held by the model, not only those
                     // found in this pass.
                     isModelValid = !this.HaveErrors();
