@@ -168,7 +168,12 @@ namespace Csrs.Tests
             Assert.True(loads.IsValid());
             Assert.False(loads.HasModelError());
 
-            // Targets: the project's own model is valid; any other instance lacks the results.
+            // Targets: the project's own model is valid once it holds targets of the activated
+            // model; before that, and for any other instance, the results are missing.
+            Assert.False(root.HullGirderTargetsModel.IsValid());
+            var targets = new ActiveHullGirderTargets();
+            targets.ModelId.Value = 5;
+            root.HullGirderTargetsModel.ProjectHullGirderTargets.Add(targets);
             Assert.True(root.HullGirderTargetsModel.IsValid());
             var other = new HullGirderTargetsModel();
             Assert.False(other.IsValid());

@@ -72,9 +72,9 @@ namespace Csrs.DataModel.Entities
                 // record 12 give "312".
                 var activeModelId = ValidationSupportAPI.GetActivatedFEModel().ModelId.Value.ToString() + ValidationSupportAPI.GetActivatedFEModel().ModelId.Value.ToString();
 
-                // Only the instance held by Root counts as valid; any other instance reports
-                // missing target results.
-                if(this == HullGirderTargetsModel)
+                // Only the instance held by Root with targets for the active project counts as
+                // valid; otherwise missing target results are reported.
+                if(this == HullGirderTargetsModel && IsActiveHullGirderTargetValid(this))
                 {
                     // Clears the earlier missing-results error for this model and active FE model
                     // before re-checking.
