@@ -170,9 +170,8 @@ namespace Csrs.DataModel.Entities
             m_fStk = base.RegisterNewNullProperty<double>(nameof(FStk), base.ValidateData, "Total stringer supporting force in way of a longitudinal bulkhead, Fst-k", "kN");
             m_pStk = base.RegisterNewNullProperty<double>(nameof(PStk), base.ValidateData, "Pressure on stringer k, Pst-k", "kN/m2");
             m_hk = base.RegisterNewNullProperty<double>(nameof(Hk), base.ValidateData, "Vertical distance from the considered stringer to the stringer below, hk", "m");
-            // Registered in mm, unlike Hk in m, so any code mixing the two has to convert the
-            // units.
-            m_hk1 = base.RegisterNewNullProperty<double>(nameof(Hk1), base.ValidateData, "Vertical distance from the considered stringer to the stringer above, hk-1", "mm");
+            // Registered in m, like Hk, so the two spacings share one unit.
+            m_hk1 = base.RegisterNewNullProperty<double>(nameof(Hk1), base.ValidateData, "Vertical distance from the considered stringer to the stringer above, hk-1", "m");
             m_tsiN50 = base.RegisterNewNullProperty<double>(nameof(TsiN50), base.ValidateData, "Effective net thickness for longitudinal bulkheads between cargo tanks within the area of stringers, tsti-k-n50", "mm");
             #endregion
 
