@@ -64,7 +64,7 @@ namespace Csrs.DataModel.Entities
             m_TfnetReq = RegisterNewNullProperty<double>("TfnetReq", ValidateData, "Required net flange thickness(stiffeners & propertions)", "mm");
             m_TfnetOff = RegisterNewNullProperty<double>("TfnetOff", ValidateData, "Tf_net Offered", "mm");
             m_MIReq = RegisterNewNullProperty<double>("MIReq", ValidateData, "Required moment of inertia, Ist", "cm4");
-            m_MIOff = RegisterNewNullProperty<double>("MIOff", ValidateData, "Moment of inertia offered", "m4");
+            m_MIOff = RegisterNewNullProperty<double>("MIOff", ValidateData, "Moment of inertia offered", "cm4");
             m_materialReq = RegisterNewProperty<string>("MaterialReq", ValidateData, "Material required");
             m_materialOff = RegisterNewProperty<string>("MaterialOff", ValidateData, "Material offered");
             // Fatigue life is stored as whole years in an int, so fractional years cannot be held.
