@@ -54,8 +54,8 @@ namespace Csrs.DataModel.Entities
         }
 
         /// <summary>
-        /// The Iyy and Izz area-centroid products and AreaToCy/AreaToCz are not set here. They stay
-        /// at their default values, so a section built this way adds no such terms under operator
+        /// The Iyy and Izz area-centroid products and AreaToCy/AreaToCz are not derived here. They
+        /// stay at zero, so a section built this way adds no such terms under operator
         /// +.
         /// </summary>
         public SectionalProperties(double area, double naz, double nay, double iyy, double izz, double iyz, double smtop, double smbot, double smyy)
@@ -69,6 +69,8 @@ namespace Csrs.DataModel.Entities
             m_SMtop = smtop;
             m_SMbot = smbot;
             m_SMyy = smyy;
+            m_areaToCy = new NDataAttribute<double>(0.0);
+            m_areaToCz = new NDataAttribute<double>(0.0);
             m_vd = new DataAttribute<double>(0.0, "Vertical distance of the equivalent deck line, Vd", "m");
             m_zd = new DataAttribute<double>(0.0, "Z coordinate of the calculation point, ZD", "m");
             m_yt = new DataAttribute<double>(0.0, "Top Y coordinate of continuous longitudinal member, yt", "m");
@@ -198,6 +200,8 @@ namespace Csrs.DataModel.Entities
             c.m_Iyz = a.m_Iyz + b.m_Iyz;
             c.m_AreaCentroidProdcutIyy = a.m_AreaCentroidProdcutIyy + b.m_AreaCentroidProdcutIyy;
             c.m_AreaCentroidProdcutIzz = a.m_AreaCentroidProdcutIzz + b.m_AreaCentroidProdcutIzz;
+            c.m_areaToCy = new NDataAttribute<double>(a.m_areaToCy.Value + b.m_areaToCy.Value);
+            c.m_areaToCz = new NDataAttribute<double>(a.m_areaToCz.Value + b.m_areaToCz.Value);
             // The result is b's neutral axis weighted by b's area and added to a's raw neutral
             // axis, and it is never divided by the total area.
             c.m_NAy = (a.m_NAy + b.m_NAy * b.m_Area);
