@@ -214,13 +214,13 @@ namespace Csrs.DataModel.Entities
                 // SingleOrDefault throws if more than one geometry shares this GeometryID. It
                 // yields null when none match.
                 geomModel = sec.GeometryList.SingleOrDefault(p => p.GeometryID.Value == GeometryID.Value);
-                // GetTaskName tolerates a null geometry, but the GetTaskID call below reads
-                // geomModel.GeometryID and needs a match.
+                // GetTaskName tolerates a null geometry, and the GetTaskID call below uses
+                // this stiffener's GeometryID, so no match is needed.
                 taskName = GetTaskName(geomModel);
 
                 taskName += "GID : " + GeometryID.Value.ToString() + " - ";
                 taskName += this.GetType().Name;
-                var elementId = GetTaskID(((SectionModel)sec).SectionID.Value, geomModel.GeometryID.Value);
+                var elementId = GetTaskID(((SectionModel)sec).SectionID.Value, GeometryID.Value);
                 // The error is tagged with a JSON task ID so it can be traced back to the modeling
                 // task, section and geometry where it occurred.
                 ErrorInfo = new CsrsValidationError(propName, string.Empty, errorID, this.Root.GetType().Name, taskName, false, EnumErrorType.ERROR, EnumErrorCategory.VALIDATION, null, elementId, null, 0, 0);

@@ -941,14 +941,14 @@ namespace Csrs.DataModel.Entities
                 // _sectionModel is already dereferenced, so it does not protect these lines.
                 _sectionModel = this.Parent as SectionModel;
                 // SingleOrDefault throws if two geometries share the GeometryID; if none matches,
-                // GetTaskName returns only the prefix but GetObjectName below dereferences the
-                // null geometry.
+                // GetTaskName returns only the prefix and GetTaskID below uses this stiffener's
+                // GeometryID.
                 _geomModel = (_sectionModel.GeometryList.AsEnumerable<GeometryModel>()).SingleOrDefault(p => p.GeometryID.Value == this.GeometryID.Value);
                 _entityName = GetTaskName(_geomModel);
 
                 // The object name ties the error to section, geometry and stiffener so the error
                 // list can locate the item.
-                objectName = GetTaskID(_sectionModel.SectionID.Value, _geomModel.GeometryID.Value, StiffenerID.Value);                 
+                objectName = GetTaskID(_sectionModel.SectionID.Value, this.GeometryID.Value, StiffenerID.Value);                 
                 if (_sectionModel != null)
                 {
 

@@ -480,9 +480,9 @@ namespace Csrs.DataModel.Entities
             {
                 string taskName = "Longitudinal Modeling - ";
                 GeometryModel gModel = null;
-                // This path requires the parent to be a SectionModel with a Geometry entry whose
-                // ID matches GeometryID; otherwise sModel or gModel is null and the dereferences
-                // below throw.
+                // This path requires the parent to be a SectionModel; a GeometryID that matches
+                // no geometry leaves gModel null, which GetTaskName tolerates and GetTaskID below
+                // does not read.
                 SectionModel sModel = this.Parent as SectionModel;
                 gModel = sModel.GeometryList.SingleOrDefault(p => p.GeometryID.Value == this.GeometryID.Value);
                 // GetTaskName starts its own "Longitudinal Modeling - " prefix, so the value
@@ -493,7 +493,7 @@ namespace Csrs.DataModel.Entities
                 taskName += this.GetType().Name;
                 // The task ID is the JSON text of section ID, geometry ID and StrakeID, which lets
                 // the error be traced back to this strake.
-                string sTaskID = this.GetTaskID(sModel.SectionID.Value, gModel.GeometryID.Value);
+                string sTaskID = this.GetTaskID(sModel.SectionID.Value, this.GeometryID.Value);
                 ErrorInfo = new CsrsValidationError(key, "", (result), this.Parent.GetType().Name, taskName, false, EnumErrorType.Error, EnumErrorCategory.General, null, sTaskID);
             }
             return base.ValidateObject(key, ErrorInfo);
