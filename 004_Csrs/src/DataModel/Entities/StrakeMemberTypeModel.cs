@@ -477,9 +477,8 @@ namespace Csrs.DataModel.Entities
                         strakeName = GeometrySection != null ? GetTaskID(structure.SectionID.Value, GeometrySection.GeometryID.Value, strake.StrakeID.Value) : string.Empty;
                     }
                 }
-                // This dereferences Parent with no null check, even though the branch above tests
-                // for null.
-                lnp += this.Parent.GetType().Name;
+                // When Parent is null, nothing is appended after the path built so far.
+                lnp += this.Parent?.GetType().Name;
                 ErrorInfo = new CsrsValidationError(key, "", resp, this.GetType().Name,
                                                 lnp, false, EnumErrorType.Error, EnumErrorCategory.General, null, strakeName);
             }
