@@ -89,7 +89,7 @@ namespace Csrs.DataModel.Entities
             // Materials and slenderness are held as text without a unit, through the non-nullable
             // string attribute.
             m_materialoffWeb = base.RegisterNewProperty<string>("MaterialoffWeb", null, null, false, null, EnumInputType.Input);
-            m_materialoffFlange = base.RegisterNewProperty<string>("MaterialoffWeb", null, null, false, null, EnumInputType.Input);
+            m_materialoffFlange = base.RegisterNewProperty<string>("MaterialoffFlange", null, null, false, null, EnumInputType.Input);
             m_slenderness = base.RegisterNewProperty<string>("Slenderness", null, null, false, null, EnumInputType.Input);
             // Corrosion additions are kept apart for the web and the flange, in mm.
             m_corrosionAdditionWeb = base.RegisterNewNullProperty<double>("CorrosionAdditionWeb", null, null, "mm", EnumInputType.Input);
