@@ -65,7 +65,7 @@ namespace Csrs.DataModel.Entities
             m_tfMinnetOff = base.RegisterNewNullProperty<double>("TfMinnetOff", null, null, "mm", EnumInputType.Input);
             // The material is stored as text, and its unit argument is an empty string rather than
             // null.
-            m_materialoff = base.RegisterNewProperty<string>("TfMinnetOff", null, null, "", EnumInputType.Input);
+            m_materialoff = base.RegisterNewProperty<string>("Materialoff", null, null, "", EnumInputType.Input);
             // The required and offered distances between tripping brackets share the unit mm, so
             // they compare directly.
             m_disBwTrippingBktReq = base.RegisterNewNullProperty<double>("DisBwTrippingBktReq", null, null, "mm", EnumInputType.Input);
