@@ -334,6 +334,7 @@ namespace Csrs.DataModel.Entities
     /// Summary of one load scenario. All values are registered as nullable, so any factor or moment
     /// may be absent and must be checked for a value before arithmetic.
     /// </summary>
+    [Serializable]
     public class UltimateResidualSummary : BaseItem
     {
         /// <summary>
