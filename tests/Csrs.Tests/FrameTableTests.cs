@@ -101,6 +101,13 @@ namespace Csrs.Tests
             Assert.False(table.IsValid());
             row.EndFrame.Nvalue = 40;
             Assert.True(table.IsValid());
+
+            // The aft/fore part checks its deck and side rows among the zones the model gives an
+            // empty table.
+            table.WebFSCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameSpacing>>();
+            Assert.NotEmpty(table.WebFSCollection);
+            table.SelectedRegion = "Aft/Fore Part";
+            Assert.True(table.IsValid());
         }
 
         [Fact]

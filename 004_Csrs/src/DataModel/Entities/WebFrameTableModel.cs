@@ -66,6 +66,8 @@ namespace Csrs.DataModel.Entities
                     m_frameSpacingColl.Add(FrameType.OTHERS, new ObservableCollectionExtention<WebFrameSpacing>());
                     m_frameSpacingColl.Add(FrameType.LOWERSTOOL, new ObservableCollectionExtention<WebFrameSpacing>());
                     m_frameSpacingColl.Add(FrameType.UPPERSTOOL, new ObservableCollectionExtention<WebFrameSpacing>());
+                    m_frameSpacingColl.Add(FrameType.AFTFOREDECK, new ObservableCollectionExtention<WebFrameSpacing>());
+                    m_frameSpacingColl.Add(FrameType.AFTFORESIDE, new ObservableCollectionExtention<WebFrameSpacing>());
                 }
                 return m_frameSpacingColl;
             }
