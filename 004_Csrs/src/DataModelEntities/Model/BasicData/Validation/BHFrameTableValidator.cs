@@ -186,10 +186,9 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
                     if (_lastFrameNumberSetToBulkhead != null)
                     {
-                        // The count passed to Take comes from the last filled frame number, not
-                        // its position. For example, a last filled frame of 4 keeps the first 5
-                        // bulkheads.
-                        return _bhdCollection.Take(_lastFrameNumberSetToBulkhead.FrameNumber.Value + 1);
+                        // The count passed to Take comes from the position of the last filled
+                        // frame number, so every row up to and including it is kept.
+                        return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
                     }
                 }
                 else
@@ -198,7 +197,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
                     if (_lastFrameNumberSetToBulkhead != null)
                     {
-                        return _bhdCollection.Take(_lastFrameNumberSetToBulkhead.FrameNumber.Value + 1);
+                        return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
                     }
                 }
             }
@@ -208,7 +207,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                 Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
                 if (_lastFrameNumberSetToBulkhead != null)
                 {
-                    return _bhdCollection.Take(_lastFrameNumberSetToBulkhead.FrameNumber.Value + 1);
+                    return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
                 }
             }
             // When no bulkhead has a frame number, the whole collection is returned so the order
