@@ -657,9 +657,8 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
 
                 }
             }
-            // retVal starts as "N0000", so this is reached only if a message resolves to empty.
-            // Otherwise the duplicate check is skipped.
-            if (retVal == string.Empty)
+            // The duplicate check runs only when none of the checks above reported a message.
+            if (retVal == "N0000" || retVal == string.Empty)
                 { return WebFrameDuplicate(key, m_currentModel, index); }
             return retVal;
         }
