@@ -663,7 +663,7 @@ namespace Csrs.DataModelEntities.Model
 
                 }
 
-                if (loadpattern.Draft.HasValue && loadpattern.IsDraftAutoCalculateDisplayed && !loadpattern.Draft.HasValue)
+                if (loadpattern.IsDraftAutoCalculateDisplayed && !loadpattern.Draft.HasValue)
                 {
                     var error = new CsrsValidationError(loadpattern.ErrorKey, "", string.Format(displayMessage), "LDCSModel", allowNavigate, EnumErrorType.Error, EnumErrorCategory.Error, "", "", ModelId.Value);
                     LogError(error);
