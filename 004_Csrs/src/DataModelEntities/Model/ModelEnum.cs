@@ -292,8 +292,8 @@ namespace Csrs.DataModelEntities.Model
         public static string[] LoadingConditionStr = {  "FullLoad", "SlackLoad", "DpBallast", "NormalBallast", "MultiPort", "ALTLoad Partial", "ALTLoad Full",
                                                         "ALTBlock", "HvBallast", "Harbour", "Alt Block Harbour", "ALTBlockHarbour", "None", "Seagoing"};
         /// <summary>
-        /// Two spellings, "Alt Block Harbour" and "ALTBlockHarbour", are both accepted and both
-        /// resolve to ALTBlockHarbour (11).
+        /// Two spellings are accepted: "Alt Block Harbour" resolves to AltBlockHarbour (10) and
+        /// "ALTBlockHarbour" resolves to ALTBlockHarbour (11).
         /// </summary>
         public static Dictionary<string, LoadingCondition> conditionMap = new Dictionary<string, LoadingCondition>
         {
@@ -307,7 +307,7 @@ namespace Csrs.DataModelEntities.Model
             {"ALTBlock",           LoadingCondition.ALTBlock},
             {"HvBallast",          LoadingCondition.HvBallast},
             {"Harbour",            LoadingCondition.Harbour},
-            {"Alt Block Harbour",  LoadingCondition.ALTBlockHarbour},
+            {"Alt Block Harbour",  LoadingCondition.AltBlockHarbour},
             {"ALTBlockHarbour",    LoadingCondition.ALTBlockHarbour},
             {"None",               LoadingCondition.BCNone},
             {"Seagoing",           LoadingCondition.BCSeagoing}
