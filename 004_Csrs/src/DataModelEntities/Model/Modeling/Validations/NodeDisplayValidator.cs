@@ -295,13 +295,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 			}
 
 			//previous point
-			if ((before != null) && (before.ConnectionType.Value != ConnectionType.Splined))
+			if ((before != null) && (before.ConnectionType.Value != ConnectionType.Splined || _NodeDisp.ConnectionType.Value != ConnectionType.Splined))
 			{
 				before.ConnectionType.OnPropertyChanged();
 			}
 
 			//next point
-			if ((after != null) && (after.ConnectionType.Value != ConnectionType.Splined))
+			if ((after != null) && (after.ConnectionType.Value != ConnectionType.Splined || _NodeDisp.ConnectionType.Value != ConnectionType.Splined))
 			{
 				after.ConnectionType.OnPropertyChanged();
 			}
