@@ -53,8 +53,8 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
 
         #region Protected Constructor
         /// <summary>
-        /// Copy constructor: IsSystemDefined attribute is shared by reference, not copied, and
-        /// ShowContextMenu, IsNodeEnabled, NodeStatus and drag flags are left at defaults.
+        /// Copy constructor: IsSystemDefined attribute is shared by reference, not copied,
+        /// ShowContextMenu and IsNodeEnabled values are copied, and NodeStatus and drag flags are left at defaults.
         /// </summary>
         protected GroupNodeModel(GroupNodeModel node)
             : base()
@@ -63,6 +63,10 @@ namespace Csrs.DataModelEntities.Model.Stage2Model.FEModel
             this.m_IsExpanded = node.IsExpanded;
             this.m_DisplayText = node.DisplayText;
             this.m_IsSystemDefined = node.m_IsSystemDefined;
+            this.m_ShowContextMenu = base.RegisterNewProperty<bool>("ShowContextMenu", base.ValidateData, "ShowContextMenu", true, null, EnumInputType.NON_EDITABLE);
+            this.m_IsNodeEnabled = base.RegisterNewProperty<bool>("IsNodeEnabled", base.ValidateData, "IsNodeEnabled", true, null, EnumInputType.NON_EDITABLE);
+            this.m_ShowContextMenu.Value = node.m_ShowContextMenu.Value;
+            this.m_IsNodeEnabled.Value = node.m_IsNodeEnabled.Value;
             this.m_BusinessObjectID = node.BusinessObjectID;
             // A null child list stays null; children are cloned through their virtual Clone so
             // subtypes survive.
