@@ -265,7 +265,7 @@ namespace Csrs.DataModelEntities.Model
             {
                 // The factor must lie in 0..100 unless the mode is "N". The empty marker -1 also
                 // fails this range check.
-                return ADJ.Value != "N" && (Calculated.Value < 0 || Calculated.Value > 100);
+                return !string.Equals(ADJ.Value, "N", StringComparison.OrdinalIgnoreCase) && (Calculated.Value < 0 || Calculated.Value > 100);
             });
 
             string msg1 = string.Format(CsrsFrameworkHelper.GetResourceText("LoadCase", Csrs.Common.Resources.LoadCaseControlResources),
@@ -273,14 +273,14 @@ namespace Csrs.DataModelEntities.Model
 
             // Mode "N" needs no location or factor, so their errors are cleared once the mode is
             // validated.
-            if (prop.Equals(ADJ) && ADJ.Value.Equals("N"))
+            if (prop.Equals(ADJ) && ADJ.Value.Equals("N", StringComparison.OrdinalIgnoreCase))
             {
 
                 TargetLoaction.ClearError();
                 Calculated.ClearError();
                 return;
             }
-            else if (!ADJ.Value.Equals("N") && props.Contains(prop) && !prop.HasSomeValue())
+            else if (!ADJ.Value.Equals("N", StringComparison.OrdinalIgnoreCase) && props.Contains(prop) && !prop.HasSomeValue())
             {
                 string errmsg = msg1 + CsrsFrameworkHelper.GetErrorMessage("GLC0007");
                 ErrorInfo = CsrsFrameworkHelper.CreateValidationError(prop.Name, string.Empty, errmsg, "LDCSModel", true, EnumErrorType.ERROR, EnumErrorCategory.INPUT_VALIDATION, string.Empty, string.Empty, 0, 0);

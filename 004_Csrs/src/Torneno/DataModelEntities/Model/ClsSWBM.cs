@@ -180,7 +180,7 @@ namespace Csrs.DataModelEntities.Model
             // -1 default therefore fails.
             Func<bool> VaildateClassification = () =>
             {
-                if (this.ADJ.Value != "N" &&
+                if (!string.Equals(this.ADJ.Value, "N", StringComparison.OrdinalIgnoreCase) &&
                     (this.Calculated.Value < 0 || this.Calculated.Value > 100))
                 {
                     return true;
@@ -191,9 +191,8 @@ namespace Csrs.DataModelEntities.Model
             // Error header begins with the load case number and is followed by the field's display
             // name.
             string header = string.Format(Csrs.Common.CsrsFrameworkHelper.GetResourceText("LoadCase", Csrs.Common.Resources.LoadCaseControlResources), lcobj.LoadCaseID.Value.ToString()) + prop.DisplayName;
-            // This test compares against uppercase "N" only, unlike the handler above, so a
-            // lowercase "n" still goes on to the checks below.
-            if (prop.Equals(this.ADJ) && this.ADJ.Value.ToString().Equals("N"))
+            // This test compares against "N" in any letter case, like the handler above.
+            if (prop.Equals(this.ADJ) && this.ADJ.Value.ToString().Equals("N", StringComparison.OrdinalIgnoreCase))
             {
                 this.Sign.ClearError();
                 this.Calculated.ClearError();
@@ -202,7 +201,7 @@ namespace Csrs.DataModelEntities.Model
 
             // Required-value check: with an adjustment in force, a blank ADJ, Sign or Calculated
             // is reported, except that Sign may stay blank when Calculated is zero.
-            if (!this.ADJ.Value.ToString().Equals("N") && lstdepenedents.Contains(prop) && !prop.HasValue)
+            if (!this.ADJ.Value.ToString().Equals("N", StringComparison.OrdinalIgnoreCase) && lstdepenedents.Contains(prop) && !prop.HasValue)
             {
                 if (prop.Equals(this.Sign) && this.Calculated.Value.Equals(0d)) return;
                 string header1 = header + Csrs.Common.CsrsFrameworkHelper.GetErrorMessage("GLC0007");
