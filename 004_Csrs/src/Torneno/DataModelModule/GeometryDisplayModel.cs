@@ -23,7 +23,7 @@ namespace Csrs.DataModelModule
         /// The registered property names are taken from these members' ToString, so renaming a
         /// member renames the tracked property.
         /// </summary>
-        enum PropertyNameEnum { NodeID, NodeType, Y, Z, ConnectionType, Radius, IntersectionGeometry }
+        enum PropertyNameEnum { NodeID, NodeType, X, Y, Z, ConnectionType, Radius, IntersectionGeometry }
         enum UnitSymbolEnum { Meter, None }
 
         private DataAttribute<int?> nodeID;
@@ -48,6 +48,7 @@ namespace Csrs.DataModelModule
             ID++;
             nodeID = RegisterNewProperty<int?>(PropertyNameEnum.NodeID.ToString(), ValidateData, UnitSymbolEnum.Meter.ToString());
             nodeType = RegisterNewProperty<string>(PropertyNameEnum.NodeType.ToString(), ValidateData, UnitSymbolEnum.None.ToString());
+            x = RegisterNewProperty<double?>(PropertyNameEnum.X.ToString(), ValidateData, UnitSymbolEnum.Meter.ToString());
             y = RegisterNewProperty<double?>(PropertyNameEnum.Y.ToString(), ValidateData, UnitSymbolEnum.Meter.ToString());
             z = RegisterNewProperty<double?>(PropertyNameEnum.Z.ToString(), ValidateData, UnitSymbolEnum.Meter.ToString());
             radius = RegisterNewProperty<double?>(PropertyNameEnum.Radius.ToString(), ValidateData, UnitSymbolEnum.Meter.ToString());
