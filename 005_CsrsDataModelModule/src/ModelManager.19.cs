@@ -396,8 +396,8 @@ namespace Csrs.DataModelModule
 
             // Get All Unique Stiffeners
             List<int> uniqueStiffenerIndexes = _curGeometry.GeometryDisplayList.Select(p => p.StiffenerNo).ToList();
-            // List.Remove drops only the first entry equal to 0.
-            uniqueStiffenerIndexes.Remove(0);
+            // RemoveAll drops every entry equal to 0.
+            uniqueStiffenerIndexes.RemoveAll(p => p == 0);
             _curGeometry.UniqueStiffeners.AddRange(uniqueStiffenerIndexes.Distinct());
         }
     }
