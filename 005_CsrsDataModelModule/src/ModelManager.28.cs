@@ -60,7 +60,7 @@ namespace Csrs.DataModelModule
                         };
                         var _eppsFallinSameGrp = ModelManager.GetModelEPPFrameType(section).FindAll(HasLabelPrefix);
                         EPPModel _rightEppSameSubGrp = _eppsFallinSameGrp.FirstOrDefault(IsFlagSet);
-                        EPPModel _leftEppSameSubGrp = _eppsFallinSameGrp.FirstOrDefault(IsLastInGroup);
+                        EPPModel _leftEppSameSubGrp = ModelManager.GetModelEPPFrameType(section).FirstOrDefault(IsLastInGroup);
                         var _lstDist = new List<double>();
                         // The breadth of a split panel spans from the start of the sub-part whose
                         // X equals its Secid to the end of the unsuffixed part with the same
@@ -213,8 +213,7 @@ namespace Csrs.DataModelModule
                         var _smpLabel = ModelManager.GetEPPLabel(item).Split(_saparatr.ToCharArray());
                         // Members with X null or X equal to Secid join the group. The split lambda
                         // for the unsuffixed part needs Length 1, while this filter needs more
-                        // than one piece, so the left part is never found here and line 193 throws
-                        // on null.
+                        // than one piece, so the left part is looked up among all section panels.
                         return _smpLabel[0].Trim().Equals(labelParts[0].Trim()) && _smpLabel.Length > 1 && _smpLabel[1].Trim().Equals(labelParts[1].Trim()) && (item.X == null || item.X == item.SectionID.Value);
                     };
                     Func<EPPModel, bool> IsGroupFlagSet = item =>
@@ -229,7 +228,7 @@ namespace Csrs.DataModelModule
                     };
                     var _eppsFallinSameGrp = subepps.FindAll(HasGroupLabelPrefix);
                     EPPModel _rightEppSameSubGrp = _eppsFallinSameGrp.FirstOrDefault(IsGroupFlagSet);
-                    EPPModel _leftEppSameSubGrp = _eppsFallinSameGrp.FirstOrDefault(IsGroupLastInGroup);
+                    EPPModel _leftEppSameSubGrp = ModelManager.GetModelEPPFrameType(_section).FirstOrDefault(IsGroupLastInGroup);
                     // A shared Y at the joint, meaning a vertical run, chooses the Y routine; a
                     // shared Z chooses the X routine; anything else counts as inclined.
                     if (_rightEppSameSubGrp.StartY.Value == _leftEppSameSubGrp.EndY.Value)
