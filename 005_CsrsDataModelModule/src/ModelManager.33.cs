@@ -243,11 +243,18 @@ namespace Csrs.DataModelModule
             return result;
         }
 
+        private static int m_BreadthAtTlcdraftSectionId = -1;
+
         void IDataQueryAPI.GetBxValueBasedonTlc(int _secid, double tlc, out double _bx)
         {
             _bx = 0;
-            // Results are cached by draft only, not by section, so after the first call for a
-            // given tlc every section gets the same breadth from the cache.
+            // Results are cached by draft for the last queried section; the cache is emptied
+            // when a different section is queried.
+            if (m_BreadthAtTlcdraftSectionId != _secid)
+            {
+                m_BreadthAtTlcdraft.Clear();
+                m_BreadthAtTlcdraftSectionId = _secid;
+            }
             if (!m_BreadthAtTlcdraft.ContainsKey(tlc))
             {
                 SectionModel sectionModel = GetSectionById(_secid);

@@ -17,10 +17,10 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                // The cached point is returned for any later call, whatever the sectionId or
-                // isForecastleDeck. It is only recomputed after InitializeUniqueValuesForASection
-                // clears it.
-                if (m_deckPoint3d != null)
+                // The cached point is returned for later calls on the same section, whatever
+                // isForecastleDeck; another section, or InitializeUniqueValuesForASection,
+                // recomputes it.
+                if (m_deckPoint3d != null && m_deckPoint3dSectionId == sectionId)
                 {
                     return m_deckPoint3d;
                 }
@@ -40,6 +40,7 @@ namespace Csrs.DataModelModule
                 // The cache is assigned before the lookup runs. Any path that sets neither bound
                 // leaves it holding Y = 0 and Z = 0, and that zero point is what later calls get.
                 m_deckPoint3d = new Point3D();
+                m_deckPoint3dSectionId = sectionId;
                 double minY = 0;
                 double maxY = 0;
                 SectionModel sectionModel = GetSectionBySectionId(sectionId);
@@ -148,8 +149,8 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void InitializeUniqueValuesForASection()
         {
-            // Must be called when moving to another section. Otherwise the deck point and the
-            // breadth-at-draft values of the previous section are reused.
+            // Clears the deck point and the breadth-at-draft values; the queries also recompute
+            // them when they are asked for another section.
             m_deckPoint3d = null;
             m_BreadthAtTlcdraft.Clear();
         }

@@ -62,6 +62,7 @@ namespace Csrs.DataModelModule
         public static bool IsAssessmentRunBtnEnabled = true;
         #region Deck Point 3d
         private static Point3D m_deckPoint3d = null;
+        private static int m_deckPoint3dSectionId = -1;
         #endregion
 
         #region Breadth at TLC draft

@@ -473,6 +473,22 @@ namespace Csrs.Tests
             Assert.Equal(new[] { 120.0, 2, 20 }, query.GetEppPMLAtXsInM(section, epp)[0]);
         }
 
+        [Fact]
+        public void DeckAtSide_EachSectionGetsItsOwn()
+        {
+            NewProject();
+            ModelManager.InitializeUniqueValuesForASection();   // nothing cached from an earlier project
+            IDataQueryAPI query = new ModelManager();
+            var heights = new List<double>();
+            foreach (double deckZ in new[] { 20000.0, 22000.0 })
+            {
+                int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec" + deckZ, true).Split(',')[0]);
+                ModelManager.GetSectionModel(sectionId).StrakeList.Add(Strake(1, StrakeTypes.Deck, 0, deckZ, 16000, deckZ));
+                heights.Add(query.GetZFreeboardDeckAtSideBySectionId(sectionId, false).Z.Value);
+            }
+            Assert.Equal(new[] { 20000.0, 22000.0 }, heights);
+        }
+
         private static Point3D Point(double y, double z)
         {
             var point = new Point3D();
