@@ -94,10 +94,11 @@ namespace Csrs.DataModelModule
             }
             else if (compStart < modelStart && compEnd > modelEnd)
             {
-                // Spanning the whole model clips both ends, but the centre keeps the untrimmed
-                // midpoint.
+                // Spanning the whole model clips both ends, and the centre is the midpoint of the
+                // clipped extent.
                 ServiceLocator.CairnHolder.Invoke(startAttribute, new double?(modelStart));
                 ServiceLocator.CairnHolder.Invoke(endAttribute, new double?(modelEnd));
+                ServiceLocator.CairnHolder.Invoke(centreAttribute, new double?((modelEnd + modelStart) / 2d));
                 ServiceLocator.SingletonHolder1112.Invoke(tank, true);
             }
             else
