@@ -104,6 +104,8 @@ namespace Csrs.DataModelModule
     
 					aIDInfo._tank.MaxDraft.Value = (double?)upperTank;
 
+					aIDInfo._tank.AverageDraft.Value = (aIDInfo._tank.MinDraft.Value + aIDInfo._tank.MaxDraft.Value) / 2;
+
 					aIDInfo._tank.IsAbnormal = true;
 
 				}
