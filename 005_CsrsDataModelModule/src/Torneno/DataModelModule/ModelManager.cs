@@ -170,7 +170,7 @@ namespace Csrs.DataModelModule
                     points.Add(item.EndY.Value);
                 }
 
-                if (deckGirdersList != null && deckGirdersList.Count() > 0)
+                if (deckGirdersList != null && deckGirdersList.Count() > 0 && points.Count > 0)
                 {
                     outBdGirdList = deckGirdersList.Where(strakeModel =>
                     {
@@ -231,7 +231,7 @@ namespace Csrs.DataModelModule
                     points.Add(item.EndY.Value);
                 }
 
-                if (deckGirdersList != null && deckGirdersList.Count() > 0)
+                if (deckGirdersList != null && deckGirdersList.Count() > 0 && points.Count > 0)
                 {
                     inWarGirdList = deckGirdersList.Where(strakeModel =>
                     {
