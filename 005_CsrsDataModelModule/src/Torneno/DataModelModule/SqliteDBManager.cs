@@ -180,11 +180,11 @@ namespace Csrs.DataModelModule
 
                     if (existingEntity.LastUpdatedTS < dt)
                     {
-                        // Only EntityId and Blob are set on this detached copy, so
-                        // ApplyCurrentValues copies its default LastUpdatedTS onto the tracked row
-                        // as well.
+                        // EntityId, LastUpdatedTS and Blob are set on this detached copy, and
+                        // ApplyCurrentValues copies them onto the tracked row.
                         InputShipEntity modelEntityToUpdate = new InputShipEntity();
                         modelEntityToUpdate.EntityId = existingEntity.EntityId;
+                        modelEntityToUpdate.LastUpdatedTS = dt;
                         modelEntityToUpdate.Entity_Blob = nBuffer;
                         entities.InputShipEntities.Attach(existingEntity);
 
@@ -196,6 +196,7 @@ namespace Csrs.DataModelModule
                 {
                     InputShipEntity entity = new InputShipEntity();
                     entity.EntityId = modelName;
+                    entity.LastUpdatedTS = dt;
                     entity.Entity_Blob = nBuffer;
                     entities.InputShipEntities.AddObject(entity);
                 }
@@ -486,11 +487,12 @@ namespace Csrs.DataModelModule
                 {
                     ProjectResource existingEntity = entities.ProjectResources.FirstOrDefault(e => e.ResourceId == id);
                     // As with model blobs, the resource is replaced only when the stored timestamp
-                    // is older than dt, and LastUpdatedTS is overwritten by the copy's default.
+                    // is older than dt, and LastUpdatedTS is then set to dt.
                     if (existingEntity.LastUpdatedTS < dt)
                     {
                         ProjectResource entityToUpdate = new ProjectResource();
                         entityToUpdate.ResourceId = existingEntity.ResourceId;
+                        entityToUpdate.LastUpdatedTS = dt;
                         entityToUpdate.Resource_Blob = nBuffer;
                         entities.ProjectResources.Attach(existingEntity);
 
@@ -501,6 +503,7 @@ namespace Csrs.DataModelModule
                 {
                     ProjectResource resourceEntity = new ProjectResource();
                     resourceEntity.ResourceId = _resourceName;
+                    resourceEntity.LastUpdatedTS = dt;
                     resourceEntity.Resource_Blob = nBuffer;
                     entities.ProjectResources.AddObject(resourceEntity);
                 }
