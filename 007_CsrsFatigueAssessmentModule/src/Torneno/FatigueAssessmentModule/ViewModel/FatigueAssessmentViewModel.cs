@@ -127,7 +127,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             set
             { 
                 m_IsBurrGrindFatgiueLife = value;
-                RaisepropertyChanged("IsBurrGrindFatgiueLife");
+                RaisepropertyChanged("IsburrGrindFatgiueLife");
             }
         }
         public double? FatLifeWitOutBurrGrind
