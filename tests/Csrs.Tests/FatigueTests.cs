@@ -148,6 +148,19 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// The module's navigation item is not selected while no FE model is activated.
+        /// </summary>
+        [Fact]
+        public void Navigation_IsNotSelectedWithoutAnActivatedModel()
+        {
+            CommonSetup.RegisterRoot();
+            CommonSetup.Container().RegisterInstance(typeof(Root), "Root", new Root());
+            INavigation navigation = new FatigueAssessmentNavigationViewModel(new RegionManager(), new Microsoft.Practices.Prism.Events.EventAggregator(), new NavigationMediator());
+
+            Assert.False(navigation.Navigate("FatigueAssessment"));
+        }
+
+        /// <summary>
         /// Adding picks "Add New" in the folder list, then the hot spot list: the name dialog
         /// takes the name, the group tree gets the folder under "Fatigue Assessment" and the hot
         /// spot under the folder, and the screen lists and selects them. A name the tree already

@@ -73,6 +73,14 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 LoadCaseControlModel LCmodel = LoadCaseControlModel.GetLDCSUIModel();
                 bool isValidAnalysisType = LCmodel != null && (LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.Fatigue || LCmodel.GetAnalysisType() == Common.CommonEntities.Enumeration.LDCSAnalysisType.Both);
 
+                // Without a current model the view cannot be selected.
+                if (!m_mediator.HasCurrentModel())
+                {
+                    m_isSelected = false;
+                    RaisePropertyChanged("IsSelected");
+                    return;
+                }
+
                 // Key suffix shared by the error entry and UnRegisterControl below. Both must
                 // build it the same way so they address the same entry.
                 string caseName = mediator.GetCurrentModel().LoadCase.ToString()+mediator.GetFilterString(mediator.GetCurrentModel());
