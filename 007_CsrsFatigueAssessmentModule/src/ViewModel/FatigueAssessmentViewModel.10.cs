@@ -25,7 +25,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             //remove empty entries if any
             inputvalues = inputvalues.Where(hv => hv.Length > 0).ToArray();
 
-            if (!string.IsNullOrEmpty(inputvalues[4]))
+            if (inputvalues.Length > 4 && !string.IsNullOrEmpty(inputvalues[4]))
             {
                 this.ManagedFTGSRP.SelectedSRPCoordinates.Clear();
                 this.ManagedFTGSRP.SelectedSRPCoordinates0.Clear();
@@ -34,7 +34,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 this.ManagedFTGSRP.lstSelectedElementsForIGU.Clear();
 
                 int iTempCount = 0;
-                foreach (string item in inputvalues)
+                foreach (string item in inputvalues.Skip(4))
                 {
                     string[] splititem = item.Split(',');
                     int iElemNumber = 0;
