@@ -36,7 +36,6 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         if (values.Count > 0)
                         {
                             m_IsvalidBDCalc = true;
-                            this.m_EnvironmentViewModel.FatigueStress_Structure.BeamDepth.Value = (double?)values[0];
                             // Passing through null first means the assignment differs from the
                             // current value even when the new text matches the old one.
                             this.m_EnvironmentViewModel.FatigueStress_Structure.BeamDepth_Property = null;
