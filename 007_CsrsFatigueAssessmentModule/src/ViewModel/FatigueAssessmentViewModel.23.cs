@@ -144,7 +144,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                 // Fields after the element-set token each end in "|", in a fixed order, for
                 // example "csrs_fatassess.auto_pick_elements|Wb_Bkt_Toe|t|h|d|". When no branch
-                // appends an element-set token, these fields follow the command name directly.
+                // appends an element-set token, an empty token is sent in its place.
+                if (_sbAutoPick[_sbAutoPick.Length - 1] != '|')
+                {
+                    _sbAutoPick.Append("||");
+                }
                 _sbAutoPick.AppendFormat("{0}|", Convert.ToString(this.Model.HoleDrumTemperature));
                 _sbAutoPick.AppendFormat("{0}|", Convert.ToString(this.Model.HotSpotType));
                 _sbAutoPick.AppendFormat("{0}|", Convert.ToString(this.Model.TubeOD));
