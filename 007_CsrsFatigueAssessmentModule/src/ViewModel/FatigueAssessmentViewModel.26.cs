@@ -31,7 +31,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             PatranShipTypes selectedDZShip = m_socketService.IsPatranShipType();
             // Only ship types whose converted value is 11 or more get joint type handling. Lower
             // types only switch the control flags in the else branch below.
-            if (Convert.ToInt32(selectedDZShip.ToString()) >= 11)
+            if (Convert.ToInt32(selectedDZShip) >= 11)
             {
                 // With no node, structure detail or hot spot, the method returns without touching
                 // the flags, which keep their previous values.
@@ -168,7 +168,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     }
                 }
             }           
-            else if (Convert.ToInt32(selectedDZShip.ToString()) < 11)
+            else if (Convert.ToInt32(selectedDZShip) < 11)
             {
                 IsContainerBulkCarrierRecSelected = false;
                 IsContainerBulkRecSelected = true;
