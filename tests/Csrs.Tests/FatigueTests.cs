@@ -315,6 +315,29 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// A plate angle above 135 degrees is flagged; set back to 90 or cleared, the flag goes.
+        /// </summary>
+        [Fact]
+        public void HotSpotInput_APlateAngleAbove135IsFlaggedUntilItIsSetBack()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                Root root;
+                FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Deck", "HS-1");
+                Func<bool> flagged = () => Csrs.Common.Validation.ValidationManager.ErrorList.Any(e => e.ErrorMessage.StartsWith("Plate angle, a, is more than 135"));
+
+                hotSpot.PlateAngle.Nvalue = 140.0;
+                Assert.True(flagged());
+                hotSpot.PlateAngle.Nvalue = 90.0;
+                Assert.False(flagged());
+                hotSpot.PlateAngle.Nvalue = 140.0;
+                hotSpot.PlateAngle.Nvalue = null;
+                Assert.False(flagged());
+            });
+        }
+
+        /// <summary>
         /// The element rows of the hot spot's grid, each filled by picking its plate in Patran
         /// (the view's grid hook, which the tests do not have, does nothing).
         /// </summary>

@@ -195,14 +195,17 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 if (FatigueAssessment.PlateAngle == 90)
                 {
                     this.FatigueAssessment.PlateAngle = 90;
+                    ErrorPlateAngle.Hidevisibility();
                 }
                 else if (FatigueAssessment.PlateAngle == 0)
                 {
                     this.FatigueAssessment.PlateAngle = 90;
+                    ErrorPlateAngle.Hidevisibility();
                 }
                 else if (FatigueAssessment.PlateAngle == null)
                 {
                     this.FatigueAssessment.PlateAngle = 90;
+                    ErrorPlateAngle.Hidevisibility();
                 }
                 else
                 {
