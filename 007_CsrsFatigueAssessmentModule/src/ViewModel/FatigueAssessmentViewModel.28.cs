@@ -30,7 +30,16 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                     if (l_objCellPasting.NewValue != null)
                     {
-                        var l_elementId = Convert.ToInt32(l_objCellPasting.NewValue);
+                        int l_elementId;
+                        try
+                        {
+                            l_elementId = Convert.ToInt32(l_objCellPasting.NewValue);
+                        }
+                        catch (FormatException)
+                        {
+                            l_objCellPasting.PastingAction = CellValuePastingEnum.IgnoreValue;
+                            return;
+                        }
                         // A pasted ID is accepted only if no element has it as _sElementIdF and
                         // some element has it as _sElementIdL; any other ID is ignored and not
                         // written to the grid.
