@@ -338,6 +338,33 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// Selecting a hot spot shows the weld joint categories it holds: its second leg keeps
+        /// its own category, and one without a bracket toe category is selected as well.
+        /// </summary>
+        [Fact]
+        public void HotSpotInput_SelectingAHotSpotKeepsItsOwnWeldJointCategories()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                Root root;
+                FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition first = AddHotSpot(vm, "Deck", "HS-1");
+                FatigueHotSpotDefinition second = AddHotSpot(vm, "Bottom", "HS-2");
+                first.WeldJointCategory.Nvalue = WeldJointCategory.Cruciform;
+                first.WeldJointCategoryLeg2.Nvalue = WeldJointCategory.TJoint;
+                first.WeldJointCategoryBKTToe.Nvalue = WeldJointCategory.Cruciform;
+                second.WeldJointCategory.Nvalue = WeldJointCategory.Cruciform;
+                second.WeldJointCategoryLeg2.Nvalue = WeldJointCategory.LogitudinalWelds;
+
+                vm.SelectedHotSpot = first;
+                vm.SelectedHotSpot = second;
+
+                Assert.Equal(WeldJointCategory.LogitudinalWelds, second.WeldJointCategoryLeg2.Nvalue);
+                Assert.Equal(WeldJointCategory.TJoint, first.WeldJointCategoryLeg2.Nvalue);
+            });
+        }
+
+        /// <summary>
         /// The element rows of the hot spot's grid, each filled by picking its plate in Patran
         /// (the view's grid hook, which the tests do not have, does nothing).
         /// </summary>

@@ -111,21 +111,23 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     {
                         this.SelectedWeldJointCategory = ListWeldJointCategory.IndexOf(ListWeldJointCategory.FirstOrDefault(
                                p => p.Key == this.SelectedHotSpot.HotSpotInput.WeldJointCategory.Value));
-                        if (this.SelectedHotSpot != null && this.SelectedWeldJointCategory2 != -1)
+                        if (this.SelectedHotSpot != null && this.SelectedWeldJointCategory2 != -1 && this.SelectedHotSpot.SecondaryHotSpotInput.WeldJointCategory.HasValue)
                         {
-                            // Writes the secondary category index the screen already holds into
-                            // this hot spot's secondary input, then looks that key up again to get
-                            // its index.
-                            this.SelectedHotSpot.SecondaryHotSpotInput.WeldJointCategory = ListWeldJointCategory[this.SelectedWeldJointCategory2].Key;
+                            // Looks up the index of this hot spot's stored secondary category, then
+                            // writes that key back into its secondary input.
                             this.SelectedWeldJointCategory2 = ListWeldJointCategory.IndexOf(ListWeldJointCategory.FirstOrDefault(
                                    p => p.Key == this.SelectedHotSpot.SecondaryHotSpotInput.WeldJointCategory.Value));
+                            if (this.SelectedWeldJointCategory2 != -1)
+                            {
+                                this.SelectedHotSpot.SecondaryHotSpotInput.WeldJointCategory = ListWeldJointCategory[this.SelectedWeldJointCategory2].Key;
+                            }
                         }
                         else
                         {
                             this.SelectedWeldJointCategory2 = 0;
                         }
 
-                        if (this.SelectedHotSpot != null && this.SelectedWeldJointCategory3 != -1)
+                        if (this.SelectedHotSpot != null && this.SelectedWeldJointCategory3 != -1 && this.SelectedHotSpot.TertiaryHotSpotInput.WeldJointCategory.HasValue)
                         {
                             this.SelectedWeldJointCategory3 = ListWeldJointCategory.IndexOf(ListWeldJointCategory.FirstOrDefault(
                                    p => p.Key == this.SelectedHotSpot.TertiaryHotSpotInput.WeldJointCategory.Value));
@@ -186,21 +188,27 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     }
 
 
+                    this.SelectedHotSpot.Reinforcement.PropertyChanged -= ReH_PropertyChanged;
                     this.SelectedHotSpot.Reinforcement.PropertyChanged += ReH_PropertyChanged;
+                    this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged -= BeamDepth_PropertyChanged;
                     this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged += BeamDepth_PropertyChanged;
                     if (this.SelectedHotSpot.HotSpotInput.StructDetailType == "TypeB")
                     {
+                        this.SelectedHotSpot.TypeBBeamProperties.PropertyChanged -= BeamID_PropertyChanged;
                         this.SelectedHotSpot.TypeBBeamProperties.PropertyChanged += BeamID_PropertyChanged;
                     }
+                    this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged -= PlateAngle_PropertyChanged;
                     this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged += PlateAngle_PropertyChanged;
                     // These checks use m_type, not the StructDetailType of the selected hot spot
                     // that the earlier checks read.
                     if (this.m_type == "TypeA")
                     {
+                        this.SelectedHotSpot.Material.PropertyChanged -= Thickness2_PropertyChanged;
                         this.SelectedHotSpot.Material.PropertyChanged += Thickness2_PropertyChanged;
                     }
                     if (this.m_type == "CruciformFlange")
                     {
+                        this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged -= PltThcknessOnCrack_PropertyChanged;
                         this.SelectedHotSpot.Material.MaterialProperties.PropertyChanged += PltThcknessOnCrack_PropertyChanged;
                     }
                     if (this.m_type != "TypeB" && this.m_type != "FreeEdge")
@@ -222,6 +230,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     }
                     if (this.m_type == "CruciformWeb")
                     {
+                        this.SelectedHotSpot.Material.PropertyChanged -= Thickness1_PropertyChanged;
                         this.SelectedHotSpot.Material.PropertyChanged += Thickness1_PropertyChanged;
                         // The stress range angle is calculated only when the hot spot list holds
                         // exactly four entries.
