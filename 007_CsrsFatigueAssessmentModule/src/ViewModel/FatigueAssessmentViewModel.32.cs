@@ -89,10 +89,10 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 {
                    if (BindedFatigueElements.Any(p => p.nEle != null))
                     {
-                        var countEle = BindedFatigueElements.Count(q => q.nEle == 0);
-                        // Counts the entries whose nEle is 0. That count must be exactly 0 or 2,
-                        // so a count of 1 or 3 is rejected.
-                        if (countEle != 2 && countEle != 0)
+                        var countEle = BindedFatigueElements.Count(q => q.nEle != null && q.nEle != 0);
+                        // Counts the entries whose nEle is set and non-zero. That count must be exactly 2 or 4,
+                        // so any other count is rejected.
+                        if (countEle != 2 && countEle != 4)
                         {
                             m_dialogService.ShowMessageBox("Fatigue Assessment", "Allowed number of Elements are 2 or 4.", MessageBoxButton.OK, MessageBoxImage.Hand);
                             return;
