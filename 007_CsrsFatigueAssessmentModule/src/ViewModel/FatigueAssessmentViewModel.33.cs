@@ -353,7 +353,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     typeflange = false;
                     foreach (FatigueHotSpotDefinition obj in lstHotSpotLocation)
                     {
-                        if (strhs != obj.strFatigueHotSpot)
+                        if (strhs == obj.strFatigueHotSpot)
                         {
                             // The groups compare the numeric values of eStructureType and
                             // EnumWeldClass, so renumbering either enum changes which flag is set.
