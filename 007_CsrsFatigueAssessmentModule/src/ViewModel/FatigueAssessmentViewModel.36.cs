@@ -181,10 +181,13 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                             FEAttributesModel.ToeDist.NullableValue = null;
                         }
                     }
+                    FEAttributesModel.ReH.PropertyChanged -= new PropertyChangedEventHandler(ReH_PropertyChanged);
                     FEAttributesModel.ReH.PropertyChanged += new PropertyChangedEventHandler(ReH_PropertyChanged);
+                    FEAttributesModel.BeamDepth.PropertyChanged -= new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
                     FEAttributesModel.BeamDepth.PropertyChanged += new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
                     if (FEAttributesModel.GeometryType.Label == "TypeB")
                     {
+                        FEAttributesModel.BeamID.PropertyChanged -= new PropertyChangedEventHandler(BeamID_PropertyChanged);
                         FEAttributesModel.BeamID.PropertyChanged += new PropertyChangedEventHandler(BeamID_PropertyChanged);
                     }
                 }
@@ -192,14 +195,18 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
             if (FEAttributesModel != null && FEAttributesModel.GeometryType.Label == "FreeEdge")
             {
+                FEAttributesModel.ReH.PropertyChanged -= new PropertyChangedEventHandler(ReH_PropertyChanged);
                 FEAttributesModel.ReH.PropertyChanged += new PropertyChangedEventHandler(ReH_PropertyChanged);
+                FEAttributesModel.BeamDepth.PropertyChanged -= new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
                 FEAttributesModel.BeamDepth.PropertyChanged += new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
             }
 
             if (FEAttributesModel != null &&
                 FEAttributesModel.T2n50.Label != null && (!FEAttributesModel.T2n50.Label.Contains("t3n50")))
             {
+                FEAttributesModel.ReH.PropertyChanged -= new PropertyChangedEventHandler(ReH_PropertyChanged);
                 FEAttributesModel.ReH.PropertyChanged += new PropertyChangedEventHandler(ReH_PropertyChanged);
+                FEAttributesModel.BeamDepth.PropertyChanged -= new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
                 FEAttributesModel.BeamDepth.PropertyChanged += new PropertyChangedEventHandler(BeamDepth_PropertyChanged);
             }
 
