@@ -242,7 +242,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Adding needs a non-empty name. Renaming needs a name that differs from the
                 // current one ignoring case, so a change of case alone goes to the cancel path.
                 if ((!string.IsNullOrEmpty(this.NewName) && !m_IsHotSpotRenaming) ||
-                    (m_IsHotSpotRenaming && this.CurrentHotspot.Name.ToLower() != this.NewName.ToLower()))
+                    (m_IsHotSpotRenaming && !string.IsNullOrEmpty(this.NewName) && this.CurrentHotspot.Name.ToLower() != this.NewName.ToLower()))
                 {
                     OnPopupCreated(null);
                 }
@@ -257,7 +257,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Same rule as for hot spots: a non-empty new folder name, or a rename that
                 // differs ignoring case.
                 if ((!string.IsNullOrEmpty(this.FolderName) && !m_IsFolderRenaming) ||
-                    (m_IsFolderRenaming && this.CurrentFolder.Name.ToLower() != this.FolderName.ToLower()))
+                    (m_IsFolderRenaming && !string.IsNullOrEmpty(this.FolderName) && this.CurrentFolder.Name.ToLower() != this.FolderName.ToLower()))
                 {
                     OnFolderPopupCreated(null);
                 }
