@@ -315,25 +315,24 @@ namespace Csrs.Tests
         }
 
         /// <summary>
-        /// A plate angle above 135 degrees is flagged; set back to 90 or cleared, the flag goes.
+        /// Picking an element row drops the hot spot's results, not its inputs: the weld length
+        /// and thickness entered stay.
         /// </summary>
         [Fact]
-        public void HotSpotInput_APlateAngleAbove135IsFlaggedUntilItIsSetBack()
+        public void HotSpotInput_PickingAnElementKeepsTheEnteredWeldLengthAndThickness()
         {
             WithPatran((screens, dialogs) =>
             {
                 Root root;
                 FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
                 FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Deck", "HS-1");
-                Func<bool> flagged = () => Csrs.Common.Validation.ValidationManager.ErrorList.Any(e => e.ErrorMessage.StartsWith("Plate angle, a, is more than 135"));
+                hotSpot.WeldLength2.Nvalue = 12.0;
+                hotSpot.Thickness1.Nvalue = 14.0;
 
-                hotSpot.PlateAngle.Nvalue = 140.0;
-                Assert.True(flagged());
-                hotSpot.PlateAngle.Nvalue = 90.0;
-                Assert.False(flagged());
-                hotSpot.PlateAngle.Nvalue = 140.0;
-                hotSpot.PlateAngle.Nvalue = null;
-                Assert.False(flagged());
+                PickElementRows(vm, hotSpot, 101);
+
+                Assert.Equal(12.0, hotSpot.WeldLength2.Nvalue);
+                Assert.Equal(14.0, hotSpot.Thickness1.Nvalue);
             });
         }
 
@@ -361,6 +360,29 @@ namespace Csrs.Tests
 
                 Assert.Equal(WeldJointCategory.LogitudinalWelds, second.WeldJointCategoryLeg2.Nvalue);
                 Assert.Equal(WeldJointCategory.TJoint, first.WeldJointCategoryLeg2.Nvalue);
+            });
+        }
+
+        /// <summary>
+        /// A plate angle above 135 degrees is flagged; set back to 90 or cleared, the flag goes.
+        /// </summary>
+        [Fact]
+        public void HotSpotInput_APlateAngleAbove135IsFlaggedUntilItIsSetBack()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                Root root;
+                FatigueAssessmentViewModel vm = OpenAssessment(screens, out root);
+                FatigueHotSpotDefinition hotSpot = AddHotSpot(vm, "Deck", "HS-1");
+                Func<bool> flagged = () => Csrs.Common.Validation.ValidationManager.ErrorList.Any(e => e.ErrorMessage.StartsWith("Plate angle, a, is more than 135"));
+
+                hotSpot.PlateAngle.Nvalue = 140.0;
+                Assert.True(flagged());
+                hotSpot.PlateAngle.Nvalue = 90.0;
+                Assert.False(flagged());
+                hotSpot.PlateAngle.Nvalue = 140.0;
+                hotSpot.PlateAngle.Nvalue = null;
+                Assert.False(flagged());
             });
         }
 
@@ -566,6 +588,30 @@ namespace Csrs.Tests
                 Assert.Equal(new double?[] { 0.11, 0.22, 0.13, 0.04, 0.5, 50.0, 25.0 },
                     new[] { structure.CFDLC1.Nvalue, structure.CFDLC2.Nvalue, structure.CFDLC3.Nvalue, structure.CFDLC4.Nvalue, structure.TFD.Nvalue, structure.TF.Nvalue, structure.DTF.Nvalue });
                 Assert.Equal(new[] { "K-1" }, FatigueDb.Screened);
+            });
+        }
+
+        /// <summary>
+        /// Renaming a structure through the name dialog renames its Patran group from the old
+        /// name to the one typed.
+        /// </summary>
+        [Fact]
+        public void Screening_RenameGivesThePatranGroupTheTypedName()
+        {
+            WithPatran((screens, dialogs) =>
+            {
+                FatigueFMScreeningViewModel vm = OpenScreening(screens);
+                CommonSetup.Container().RegisterInstance<IAddGroupView>("AddGroupTreeNodeView", new TypingAddGroupView("K-1", "K-2"));
+                vm.SubStructure = vm.FatScreeningStructures.First(s => s.Name == "Add New");
+                FatigueFMSubStructure structure = vm.SubStructure;
+                int mark = PatranLogLength();
+
+                vm.RenameCommand.Execute(null);
+
+                Assert.Equal("K-2", structure.Name);
+                string[] renames = new string[0];
+                System.Threading.SpinWait.SpinUntil(() => (renames = File.ReadAllLines(PatranLog).Skip(mark).Where(c => c.StartsWith("csrs_group.rename")).ToArray()).Length > 0, 15000);
+                Assert.Equal(new[] { "csrs_group.rename|Lower Hopper Welded KnuckleK-1|Lower Hopper Welded KnuckleK-2" }, renames);
             });
         }
     }

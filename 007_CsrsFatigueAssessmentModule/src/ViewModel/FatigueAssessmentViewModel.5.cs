@@ -126,8 +126,6 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             this.SelectedHotSpot.AnalysisResults.Clear();
             this.SelectedHotSpot.AnalysisResultMessages.Clear();
             this.ResetResultDisplay();
-            this.SelectedHotSpot.WeldDetail.WeldLength2 = null;
-            this.SelectedHotSpot.PlateDetail.Thickness1 = null;
             // Report and result view stay disabled until a new analysis produces results.
             this.IsResultAvailable = false;
             this.IsReportEnabled = false;
