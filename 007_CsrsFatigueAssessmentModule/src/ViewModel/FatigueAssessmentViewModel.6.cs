@@ -37,7 +37,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     // Leg 1 is not reset here; its dropdown index is only re-synced to whatever
                     // value leg 1 currently holds.
                     SelectedWeldJointCategoryLeg1Index = WeldJointCategoryDict.IndexOf(WeldJointCategoryDict.FirstOrDefault(p => p.Key == _fatigueAssessment.WeldJointCategoryLeg1.Value));
-                    SelectedWeldJointCategoryIndex = WeldJointCategoryDict.IndexOf(WeldJointCategoryDict.FirstOrDefault(p => p.Key == _fatigueAssessment.WeldJointCategoryLeg2.Value));
+                    SelectedWeldJointLeg2Index = WeldJointCategoryDict.IndexOf(WeldJointCategoryDict.FirstOrDefault(p => p.Key == _fatigueAssessment.WeldJointCategoryLeg2.Value));
                     break;
 
                 case "WeldJointCategoryLeg2":
