@@ -1120,7 +1120,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 SubStructure.Name = StructureName;
                 StringBuilder sb = new StringBuilder("csrs_group.rename");
                 string nameString = string.Concat(SubStructure.ParentName, SubStructure.OldName);
-                string nameStr = string.Concat(SubStructure.ParentName, NewName);
+                string nameStr = string.Concat(SubStructure.ParentName, StructureName);
                 sb.AppendFormat("|{0}|{1}", nameString, nameStr);
                 m_SocketServices.Send(sb.ToString());
                 IsRename = false;
