@@ -12,7 +12,7 @@ namespace Csrs.Tests
     {
         public FEModelTests()
         {
-            // The converters format with the current culture and split on '.'.
+            // The converters read the numbers in the current culture.
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
@@ -26,6 +26,23 @@ namespace Csrs.Tests
             Assert.Equal("n/a", converter.Convert("n/a", typeof(string), null, null));
             // A missing value is blank rather than an error in the binding.
             Assert.Equal("", converter.Convert(null, typeof(string), null, null));
+        }
+
+        [Fact]
+        public void ThreeDecimalCellsKeepTheirPointUnderACommaCulture()
+        {
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // The number was printed with the comma and ".000" appended to it ("12,5.000").
+                Assert.Equal("12.500", new NonZeroWithDecimalConverter().Convert(12.5, typeof(string), null, null));
+                Assert.Equal("3.140", new ZeroToBlankConverter().Convert(3.14, typeof(string), null, null));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
         }
 
         [Fact]

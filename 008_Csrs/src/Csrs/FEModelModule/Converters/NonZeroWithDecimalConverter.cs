@@ -23,9 +23,9 @@ namespace Csrs.FEModelModule.Converters
                 {
                     //rounding will remove trailing zeros at the end, so append later
                     v1 = Math.Round(v1, 3);
-                    // Splitting on '.' depends on the current culture's default number format,
-                    // since ToString here takes no culture.
-                    string[] splitVal = v1.ToString().Split('.');
+                    // Splitting on '.' relies on the invariant culture's number format,
+                    // which ToString is given here.
+                    string[] splitVal = v1.ToString(CultureInfo.InvariantCulture).Split('.');
                     if (splitVal.Length == 1) 
                     {
                         res = string.Format("{0}.000", splitVal[0]);

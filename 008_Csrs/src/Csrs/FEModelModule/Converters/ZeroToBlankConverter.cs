@@ -34,9 +34,9 @@ namespace Csrs.FEModelModule.Converters
                     // Rounding first keeps the fractional part to at most three digits, so it only
                     // ever needs padding and never cutting.
                     _amount = Math.Round(_amount, 3);                    
-                    // The split relies on '.' being the decimal separator in the current culture's
-                    // ToString output.
-                    string[] _answer = _amount.ToString().Split('.');
+                    // The split relies on '.' being the decimal separator of the invariant
+                    // culture's ToString output.
+                    string[] _answer = _amount.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                     // A whole number has no fractional part, so three zeros are appended directly.
                     if (_answer.Length == 1)
                     {
