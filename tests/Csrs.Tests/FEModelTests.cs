@@ -337,6 +337,29 @@ namespace Csrs.Tests
                     FEScreens.PatranReceived("csrs_global_constraints.write_section|10|40|", 1));
             });
         }
+
+        /// <summary>
+        /// Patran's answer on the picked node has three parts: it is taken (it threw, the second
+        /// name and value it lacks being read).
+        /// </summary>
+        [Fact]
+        public void GlobalBoundaryConditions_PatransThreePartReplyOnThePickedNodeIsTaken()
+        {
+            InProject("bcreply", (container, socket, dialogs, folder) =>
+            {
+                HoldWithFrames(CommonSetup.Container(), folder);
+                container.RegisterType<IViewModel, BoundaryConditionsViewModel>("BoundaryConditionsViewModel");
+                var vm = (BoundaryConditionsViewModel)container.Resolve<IViewModel>("BoundaryConditionsViewModel");
+                vm.OnNavigatedTo(new NavigationContext(null, new Uri("BoundaryConditionsView", UriKind.Relative)));
+                vm.BoundaryConditionsDataModel.ForeConstraints.NodeId.Value = 101;
+                Assert.False(vm.IsNodeExist);
+
+                // The reply reaches the screen through WPF's dispatcher (see PatranReplies).
+                typeof(BoundaryConditionsViewModel).GetMethod("HandleMessageFromPatron", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(vm, new object[] { "GlobalConstraints|IsNodeExist|TRUE" });
+                Assert.True(vm.IsNodeExist);
+            });
+        }
     
         /// <summary>
         /// Runs test over the Patran stand-in with the screens' services registered, in a fresh

@@ -115,9 +115,9 @@ namespace Csrs.FEModelModule.ViewModel
             // "MaxIds" or "FENodeCoords".
             string[] messages = message.Split('|');
             BoundaryConstraints constraint = IsBoundaryConditions ? BoundaryConditionsDataModel.AftConstraints : BoundaryConditionsDataModel.ForeConstraints;
-            // The Length check admits three-part replies, yet index 3 is read, so a reply here
-            // needs at least four parts; index 4 is read further down when this flag is set.
-            bool isMaxIDsResponse = messages.Length > 2 && messages[3] == "MaxIds";
+            // The Length check requires the second name; its value at index 4 is read further
+            // down only when the reply has it.
+            bool isMaxIDsResponse = messages.Length > 3 && messages[3] == "MaxIds";
 
             if (messages[1] == "NodeID" && !string.IsNullOrEmpty(messages[2]))
             {
@@ -201,7 +201,7 @@ namespace Csrs.FEModelModule.ViewModel
                 }
             }
 
-            if (isMaxIDsResponse && !string.IsNullOrEmpty(messages[4]))
+            if (isMaxIDsResponse && messages.Length > 4 && !string.IsNullOrEmpty(messages[4]))
             {
                 // The max-IDs value is a comma list in the order coordinate systems, load sets,
                 // nodes, for example "12,4,5300"; fewer than three parts would throw.
@@ -229,7 +229,7 @@ namespace Csrs.FEModelModule.ViewModel
                 }
             }
 
-            if (messages[3] == "FENodeCoords" && IsLCS && !string.IsNullOrEmpty(messages[4]))
+            if (messages.Length > 4 && messages[3] == "FENodeCoords" && IsLCS && !string.IsNullOrEmpty(messages[4]))
             {
                 string[] arrNodeCoords = messages[4].Split(',');
                 NodeCoOrds = new Point3D();
@@ -283,7 +283,7 @@ namespace Csrs.FEModelModule.ViewModel
                         argumentValue = 2;
                     }
                 }
-                else if (messages[3] == "FrameID")
+                else if (messages.Length > 4 && messages[3] == "FrameID")
                 {
                     if (!String.IsNullOrEmpty(messages[4]))
                     {
