@@ -589,6 +589,31 @@ namespace Csrs.Tests
         }
 
         /// <summary>
+        /// A point picked in Patran with no row selected and no empty row left is added to the
+        /// shape (it threw).
+        /// </summary>
+        [Fact]
+        public void TransverseSection_APointPickedInPatranWithNoEmptyRowIsAdded()
+        {
+            InProject("dtspoint", (container, socket, dialogs, folder) =>
+            {
+                ActivatedModel(CommonSetup.Container(), "Hold").ModelId.Value = 1;
+                container.RegisterType<IViewModel, DefineTransSectionViewModel>("DefineTransSectionViewModel");
+                var screen = (DefineTransSectionViewModel)container.Resolve<IViewModel>("DefineTransSectionViewModel");
+                screen.SelectedShapeIndex = 0;
+                ShapeDefinition shape = screen.SelectedShape;
+                shape.YZPoints.Single().WireY = 1;
+                shape.YZPoints.Single().WireZ = 2;
+                screen.SelectedYZPointIndex = -1;
+
+                // The reply reaches the screen through WPF's dispatcher (see PatranReplies).
+                typeof(DefineTransSectionViewModel).GetMethod("processYZResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(screen, new object[] { "2D_Shape_Point|0|5|6" });
+                Assert.Equal(new double?[] { 1, 2, 5, 6 }, shape.YZPoints.SelectMany(p => new[] { p.WireY, p.WireZ }));
+            });
+        }
+
+        /// <summary>
         /// The tank detection screen over model "Hold" with frames at x 4, 8 and 12: its tree (the
         /// two search groups, the compartment folders of its tanks), its shell tank and ballast
         /// tank WBT1 (compartment 5, x 4 to 12, reference point (refX, 14, 2)), a tank of another

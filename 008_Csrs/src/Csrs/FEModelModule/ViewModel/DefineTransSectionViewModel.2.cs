@@ -123,14 +123,14 @@ namespace Csrs.FEModelModule.ViewModel
                 Application.Current.Dispatcher.Invoke(new Action<string>(processCombinedShapes), args.Message);
             }
 
-            // Runs after every incoming message, including ones that match no tag. It assumes
-            // SelectedDTSItem is not null, because PreserverRFN reads it without a check.
+            // Runs after every incoming message, including ones that match no tag. PreserverRFN
+            // stores nothing when SelectedDTSItem is null.
             PreserverRFN();
         }
 
         private void PreserverRFN()
         {
-            if (SelectedDTSItem.SelectedYZPoints.XPositionRefFrameNo.HasValue)
+            if (SelectedDTSItem != null && SelectedDTSItem.SelectedYZPoints.XPositionRefFrameNo.HasValue)
             {
                 int refNo = SelectedDTSItem.SelectedYZPoints.XPositionRefFrameNo.Value;
                 StoreRefFrameNo(refNo);
@@ -206,13 +206,20 @@ namespace Csrs.FEModelModule.ViewModel
                     else
                     {
                         // With no row selected, the first point whose Y and Z are both empty is
-                        // filled. If no such point exists, ypoint1 stays null and the assignment
-                        // below throws.
+                        // filled. If no such point exists, a new point is added to the
+                        // collection.
                         ypoint1 = SelectedDTSItem.YZPointWireCollection.FirstOrDefault(p => p.WireY == null && p.WireZ == null);
-                        if (ypoint1 == null)
+                        if (ypoint1 != null)
                         {
 
                             SelectedIndex = SelectedDTSItem.YZPointWireCollection.IndexOf(ypoint1);
+                        }
+                        else
+                        {
+                            ypoint1 = new YZPoint();
+                            ypoint1.XPositionRefFrameNo = SelectedDTSItem.XPositionRefFrameNo;
+                            ypoint1.ViewportVersion = SelectedDTSItem.SelectedShape.ViewportVersion;
+                            SelectedDTSItem.YZPointWireCollection.Add(ypoint1);
                         }
                     }
                     ypoint1.WireY = wireY;
