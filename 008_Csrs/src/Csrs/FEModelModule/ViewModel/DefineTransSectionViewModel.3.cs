@@ -225,6 +225,8 @@ namespace Csrs.FEModelModule.ViewModel
             var emptyrecord = m_ShapeDefinitionModel.ShapeDefinitions.FirstOrDefault(p => string.IsNullOrEmpty(p.ShapeName));
             if (emptyrecord != null)
             {
+                if (m_ShapeDefinitionModel.ShapeDefinitions.IndexOf(emptyrecord) < shapeindex)
+                    shapeindex--;
                 m_ShapeDefinitionModel.ShapeDefinitions.Remove(emptyrecord);
             }
             else
@@ -232,8 +234,8 @@ namespace Csrs.FEModelModule.ViewModel
                 emptyrecord = new ShapeDefinition();
             }
             // Insert throws if shapeindex is beyond Count; after removing the blank record the
-            // list is one shorter, so an After insert on the last row relies on the blank row not
-            // being the one removed from before that position.
+            // list is one shorter, so shapeindex was moved down when the blank row sat before
+            // that position.
             m_ShapeDefinitionModel.ShapeDefinitions.Insert(shapeindex, emptyrecord);
 
             // Selection is deferred to the dispatcher so the grid has added the new row before
