@@ -207,6 +207,8 @@ namespace Csrs.FEModelModule.ViewModel
 
         private void OkCommand_Execute(object param)
         {
+            UnSubscribeSocketEvents();
+            SubscribeSocketEvents();
             if (Context == ImportContext.ImportGroups || Context == ImportContext.ImportSections)
             {
                 ImportGroups();
