@@ -414,10 +414,9 @@ namespace Csrs.FEModelModule.ViewModel
 
             orderitems.AddRange(tditems.Where(item => item.CompartmentType == Compartmenttype.OilCargo));
 
-            // The _order lookup throws for any tank type other than cargo, pipe or double bottom,
-            // including fuel tanks, because OrderBy runs before the Where filter; the ThenBy key
-            // is a constant and does not change the order.
-            var nrmltanks = tditems.OrderBy(item => _order[item.CompartmentInformation.TankType]).ThenBy(item => Compartmenttype.OilCargo).Where(item => item.CompartmentInformation.TankType != CompartmentTankType.Fuel_Tank && (item.CompartmentInformation.TankType == CompartmentTankType.Cargo_Tank ? item.CompartmentType != Compartmenttype.OilCargo : true));
+            // Tank types other than cargo, pipe or double bottom, including fuel tanks, sort
+            // last; the ThenBy key is a constant and does not change the order.
+            var nrmltanks = tditems.OrderBy(item => _order.ContainsKey(item.CompartmentInformation.TankType) ? _order[item.CompartmentInformation.TankType] : int.MaxValue).ThenBy(item => Compartmenttype.OilCargo).Where(item => item.CompartmentInformation.TankType != CompartmentTankType.Fuel_Tank && (item.CompartmentInformation.TankType == CompartmentTankType.Cargo_Tank ? item.CompartmentType != Compartmenttype.OilCargo : true));
 
             // A LINQ Where never returns null, so this early return never runs.
             if (nrmltanks == null)
@@ -743,7 +742,7 @@ namespace Csrs.FEModelModule.ViewModel
 
         /// <summary>
         /// Runs only while selection is incomplete; the error dictionary entry for the current
-        /// compartment is replaced with errorList, which RemoveErrors has just cleared.
+        /// compartment is replaced with errorList, which RemoveErrors has just refilled.
         /// </summary>
         void InitiateTankDetection(IEnumerable<int> validTanks)
         {
@@ -809,8 +808,9 @@ namespace Csrs.FEModelModule.ViewModel
             errorList.Where(tankOld => errorListNew.All(tank => tankOld.CompartmentInformation.ID != tank.CompartmentInformation.ID))
                            .ToList()
                            .ForEach(tank => { return; });
-            // errorList always ends empty, whatever errorListNew holds.
+            // errorList always ends holding exactly the errors in errorListNew.
             errorList.Clear();
+            errorList.AddRange(errorListNew);
         }
         #endregion
 
@@ -1184,8 +1184,8 @@ namespace Csrs.FEModelModule.ViewModel
                         SendPatranCommand(sb.ToString());
                     }
 
-                    // m_groupTreeSync is set only in RemoveDirtiness's dispatched action; before
-                    // that runs this call throws.
+                    // m_groupTreeSync is set in RemoveDirtiness's dispatched action or on a view
+                    // row request; before either runs this call throws.
                     m_groupTreeSync.SetNavigationSelectedItems(grp_tnk);
                 }
                 this.RPSelectedIndex = 0;
@@ -1218,6 +1218,11 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 if (args.Equals("SelectRowBasedonGroupTree"))
                 {
+                    if (m_groupTreeSync == null)
+                    {
+                        m_groupTreeSync = CsrsFrameworkHelper.ResolveContainerObject<IGroupsTreeSync>("GroupsTanksSync");
+                        m_groupTreeSync.SetSyncDataContext(this, GroupTreeContext.TankView);
+                    }
                     m_groupTreeSync.SelectRowBasedonGroupTree();
                 }
                 else if (args.Equals("SelectAll"))

@@ -220,7 +220,7 @@ namespace Csrs.FEModelModule.SharedServices
             tds.AddRange(tditems.Where(item => item.CompartmentType == Compartmenttype.Frame));
             // Cabin items of Frame type are excluded here because they were already added above.
             // The query is lazy and is evaluated on each use below.
-            var tanks = tditems.OrderBy(x => _order[x.CompartmentTankType]).
+            var tanks = tditems.OrderBy(x => _order.ContainsKey(x.CompartmentTankType) ? _order[x.CompartmentTankType] : int.MaxValue).
                 ThenBy(item => Compartmenttype.Frame).
                 Where(item => item.CompartmentTankType != CompartmentTankType.Tanks &&
                     (item.CompartmentTankType == CompartmentTankType.Cabin ?
