@@ -77,13 +77,13 @@ namespace Csrs.FEModelModule.Views
 
 
         /// <summary>
-        /// Unlike the other LostFocus handlers, this one sets ProcessingLostFocus to false before
+        /// Like the other LostFocus handlers, this one sets ProcessingLostFocus to true before
         /// pushing the aft frame number.
         /// </summary>
         private void AftFrameNumber_CsrsNumericTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             BoundaryConditionsViewModel vm = this.DataContext as BoundaryConditionsViewModel;
-            vm.ProcessingLostFocus = false;
+            vm.ProcessingLostFocus = true;
             AftFrameNumber_CsrsNumericTextBox.GetBindingExpression(Infragistics.Windows.Editors.ValueEditor.ValueProperty).UpdateSource();
             vm.RefreshFixFile();
         }
