@@ -164,7 +164,9 @@ namespace Csrs.FEModelModule.Views
         {
             // While the active node holds the active model, every key is swallowed, including the
             // one that starts an edit.
-            if (modelTree.ActiveNode != null && Convert.ToBoolean((modelTree.ActiveNode.Data as FEDataModel).IsActive))
+            if (modelTree.ActiveNode != null
+                && modelTree.ActiveNode.Data is FEDataModel
+                && Convert.ToBoolean((modelTree.ActiveNode.Data as FEDataModel).IsActive))
             {
                 e.Handled = true;
             }
