@@ -17,9 +17,9 @@ namespace Torneno.LoadsModule.Converters
             if (double.TryParse(s, out d))
             {
                 d = Math.Round(d, 3);
-                // Splitting on '.' assumes the current culture prints '.' as the separator; with a
-                // comma the whole number lands in one part and gets ".000" appended.
-                string[] decimals = d.ToString().Split('.');
+                // Formatting with the invariant culture guarantees '.' as the separator, so the
+                // split yields the whole and fractional parts regardless of the current culture.
+                string[] decimals = d.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                 if (decimals.Length == 1)
                 {
                     ret = String.Format("{0}.000", decimals[0]);
