@@ -99,9 +99,8 @@ namespace Torneno.LoadsModule.Converters
                                 }
 
                                 line.SetBinding(ScatterLineSeries.DataContextProperty, new Binding() { Source = item as SelectableLoadCase });
-                                // Binds to the full SeriesData through the DataContext, not to the
-                                // filtered dataPointCollection built above.
-                                line.SetBinding(ScatterLineSeries.ItemsSourceProperty, new Binding() { Path = new PropertyPath("SeriesData") });
+                                // Binds to the points of this component and value type only.
+                                line.SetBinding(ScatterLineSeries.ItemsSourceProperty, new Binding() { Source = resultBytype.ToList() });
 
                                 chart.Series.Add(line);
 
