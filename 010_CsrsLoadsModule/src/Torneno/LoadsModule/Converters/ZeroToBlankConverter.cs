@@ -21,9 +21,8 @@ namespace Torneno.LoadsModule.Converters
                 {
                     // Rounded to one place, so 3.46 shows as "3.5" and 3 shows as "3.0".
                     d = Math.Round(d, 1);
-                    // Relies on '.' as the decimal separator in the current culture, like the
-                    // three-place converter.
-                    string[] decimals = d.ToString().Split('.');
+                    // Formatted with the invariant culture so '.' is always the decimal separator.
+                    string[] decimals = d.ToString(CultureInfo.InvariantCulture).Split('.');
                     if (decimals.Length == 1)
                     {
                         ret = String.Format("{0}.0", decimals[0]);
@@ -44,9 +43,9 @@ namespace Torneno.LoadsModule.Converters
                         ret = String.Format("{0}.{1}", decimals[0], sb.ToString());
                     }
                 }
-                // If the value does not parse as a number, ret is still null here and this call
-                // throws.
-                return ret.ToString();
+                // A value that does not parse as a number is shown as its text, as the three-place
+                // converter does.
+                return ret ?? s;
             }
             // Null shows as an empty string.
             return "";
