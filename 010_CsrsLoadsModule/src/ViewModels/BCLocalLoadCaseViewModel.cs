@@ -405,6 +405,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // The model's stored items are reused so that earlier check states survive
                 // navigation. After this line both names point at the same collection.
                 LstAnalysisType = LoadCaseControlModel.TaskItems;
+                RaisePropertyChanged("LstAnalysisType");
                 for (int i = 0; i < LstAnalysisType.Count; i++)
                 {
                     // The handler is removed before it is added, so repeated navigation never
@@ -454,8 +455,8 @@ namespace Csrs.LoadsModule.ViewModels
 
             // A non-zero IsBCConstructed counts as constructed.
             bool Constructed = (int)LoadCaseControlModel.LoadCaseData.IsBCConstructed != 0 ? true : false;
-            // The old list is cleared before a new instance replaces it, so any binding still
-            // holding the old reference sees an empty list.
+            // The old list is cleared before a new instance replaces it; the change is raised at
+            // the end, so a binding takes the new list.
             m_BCCargoHoldMassCondtnMap.Clear();
             m_BCCargoHoldMassCondtnMap = new List<KeyValuePair<string, string>>();
 
@@ -501,6 +502,7 @@ namespace Csrs.LoadsModule.ViewModels
                     m_BCCargoHoldMassCondtnMap.AddRange(BcNone.Select(option => new KeyValuePair<string, string>(option, option)));
                     break;
             }
+            RaisePropertyChanged("BCCargoHoldMassCondtnMap");
         }
 
         /// <summary>
