@@ -418,6 +418,43 @@ namespace Csrs.Tests
             Assert.True(second.ValidateData("ZCOG", null));
         }
 
+        [Fact]
+        public void DeckLoading_LeavingTheScreenDropsEachSectionsEmptyRowsButKeepsOneRowPerSection()
+        {
+            var viewport = Csrs.Tests.Modeler.ModelerTests.Viewport();
+            Root root = ProjectWithLoadCases(new int[0], new int[0]);
+            foreach (int id in new[] { 3, 4 })
+            {
+                var section = new SectionModel { StrakeList = new List<StrakeModel>(), GeometryList = new ObservableCollectionExtention<GeometryModel>() };
+                section.SectionID.Value = id;
+                section.SectionName.Value = "Section " + id;
+                root.LongModelinglModel.SectionList.Add(section);
+            }
+            DeckLoad loaded = DeckLoadAtHeight(4), blank = BlankDeckLoad(), firstBlank = BlankDeckLoad(), secondBlank = BlankDeckLoad();
+            root.DeckLoadingModel.DeckLoads = new DeckLoadListCollection
+            {
+                { 3, new ObservableCollectionExtention<DeckLoad> { loaded, blank } },
+                { 4, new ObservableCollectionExtention<DeckLoad> { firstBlank, secondBlank } }
+            };
+            AnsweringDialogs dialogs;
+            var vm = Resolve<DeckLoadingViewModel>("DeckLoadingViewModel", out dialogs);
+            vm.Initialize(viewport);
+
+            vm.OnNavigatedFrom(new NavigationContext(null, new Uri("DeckLoadingView", UriKind.Relative)));
+            Assert.Equal(new[] { loaded }, root.DeckLoadingModel.DeckLoads[3]);
+            // A section of blank rows keeps one of them; the first section's blank row does not count against it.
+            Assert.Equal(new[] { secondBlank }, root.DeckLoadingModel.DeckLoads[4]);
+        }
+
+        /// <summary>The row the screen adds for a new load: a uniform load of 0 with no position.</summary>
+        private static DeckLoad BlankDeckLoad()
+        {
+            var load = new DeckLoad();
+            load.LoadType.Value = DeckLoadType.HOMOGENEOUS;
+            load.LoadValue.Value = 0;
+            return load;
+        }
+
         private static DeckLoad DeckLoadAtHeight(double zcog)
         {
             var load = new DeckLoad();

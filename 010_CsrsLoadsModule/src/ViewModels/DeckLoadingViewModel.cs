@@ -240,6 +240,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // is never removed here.
                         if (DeckLoadingModel.DeckLoads[secid] != null && DeckLoadingModel.DeckLoads[secid].Count > 1)
                         {
+                            m_dckcoll.Clear();
                             foreach (DeckLoad load in DeckLoadingModel.DeckLoads[secid])
                             {
                                 // A row counts as empty when it is a UDL with value 0 and no Y1.
@@ -249,9 +250,9 @@ namespace Csrs.LoadsModule.ViewModels
                                 {
                                     if (!load.YLocation1.HasValue)
                                     {
-                                        // m_dckcoll is never cleared, so rows collected for
-                                        // earlier sections stay in it. This affects the count
-                                        // comparison above.
+                                        // m_dckcoll is cleared for each section, so it holds
+                                        // only this section's empty rows for the count
+                                        // comparison below.
                                         m_dckcoll.Add(load);
                                     }
                                 }
