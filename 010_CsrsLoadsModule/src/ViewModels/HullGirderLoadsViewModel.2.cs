@@ -80,9 +80,9 @@ namespace Csrs.LoadsModule.ViewModels
 
                     calculationsDTO = new DataModel.Entities.BalancingDTO();
                     calculationsDTO.LoadCaseId = loadCaseId1.LoadCaseId;
-                    // AddTargetLocationToDTO is called without isFatigue, so the target location
-                    // is looked up in LoadCaseLimit, not LoadCaseFatigue.
-                    AddTargetLocationToDTO(calculationsDTO);
+                    // AddTargetLocationToDTO is called with isFatigue, so the target location
+                    // is looked up in LoadCaseFatigue, not LoadCaseLimit.
+                    AddTargetLocationToDTO(calculationsDTO, true);
                     if (m_BlancingDTOs.Any(obj => obj.LoadCaseId == calculationsDTO.LoadCaseId))
                     {
                         DataModel.Entities.BalancingDTO dtoToRemove = m_BlancingDTOs.Single(obj => obj.LoadCaseId == calculationsDTO.LoadCaseId);
