@@ -379,7 +379,10 @@ namespace Csrs.LoadsModule.ViewModels
 
             // For a mid-of-mid-hold marker the frame number stays 0; otherwise the AFT row gives
             // the aft frame and the FWD row gives the forward frame of the given load case.
-            FrameNo = isMid ? 0 : isAft ? m_BalancingDTOsAdj.FirstOrDefault(o => o.LoadCaseId == id && o.AftOrFwdEndUnlimited == "AFT").AftFrameNo : m_BalancingDTOsAdj.FirstOrDefault(o => o.LoadCaseId == id && o.AftOrFwdEndUnlimited == "FWD").FwdFrameNo;
+            // When no matching row exists for the load case, no marker is drawn.
+            int? foundFrameNo = isMid ? 0 : isAft ? m_BalancingDTOsAdj.FirstOrDefault(o => o.LoadCaseId == id && o.AftOrFwdEndUnlimited == "AFT")?.AftFrameNo : m_BalancingDTOsAdj.FirstOrDefault(o => o.LoadCaseId == id && o.AftOrFwdEndUnlimited == "FWD")?.FwdFrameNo;
+            if (foundFrameNo == null) return;
+            FrameNo = foundFrameNo.Value;
 
             if (!isMid)
             {
