@@ -287,12 +287,9 @@ namespace Csrs.LoadsModule.ViewModels
                 if (m_IsVertical != value)
                 {
                     m_IsVertical = value;
-                    // Both actions run concurrently, so property notifications for orientation and
-                    // the plot update have no guaranteed order.
-                    Parallel.Invoke(
-                        () => { SetIsVertical(); },
-                        () => { UpdateGraph(); }
-                    );
+                    // Property notifications for orientation run first, then the plot update.
+                    SetIsVertical();
+                    UpdateGraph();
                 }
             }
         }
@@ -376,11 +373,9 @@ namespace Csrs.LoadsModule.ViewModels
                 if (m_SelectedIndex != value)
                 {
                     m_SelectedIndex = value;
-                    // Runs the notification and the plot update concurrently, as in IsVertical.
-                    Parallel.Invoke(
-                        () => { OnPropertyChanged(() => SelectedIndex); },
-                        () => { UpdateGraph(); }
-                    );
+                    // The notification runs first, then the plot update, as in IsVertical.
+                    OnPropertyChanged(() => SelectedIndex);
+                    UpdateGraph();
                 }
             }
         }
