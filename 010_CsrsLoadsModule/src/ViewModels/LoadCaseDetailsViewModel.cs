@@ -407,9 +407,8 @@ namespace Csrs.LoadsModule.ViewModels
                 m_callBack(loadCaseIDList);
             }
 
-            // LoadCaseSettings is dereferenced here whenever nothing is selected, so it has to be
-            // set before the window can close with an empty selection.
-            if (loadCaseIDList.Count == 0 && LoadCaseSettings.IsLDCSelectionValidationReqd)
+            // An empty selection is validated only when LoadCaseSettings is set and asks for it.
+            if (loadCaseIDList.Count == 0 && LoadCaseSettings != null && LoadCaseSettings.IsLDCSelectionValidationReqd)
             {
                 if (argsCancelData != null)
                 {
