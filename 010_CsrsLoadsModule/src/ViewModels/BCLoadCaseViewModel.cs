@@ -1642,8 +1642,13 @@ namespace Csrs.LoadsModule.ViewModels
                     {"C1","Check if adjustment to be done and system determines the target location"},
                     {"BOTH","Shear force adjustment is to be done on Aft and Fwd Bulkheads of the mid hold"}
                 };
-            // Keys outside AFT, FWD, C1 and BOTH throw KeyNotFoundException.
-            string value = toolTips[key];
+            // Keys outside AFT, FWD, C1 and BOTH, such as the empty value given for code "N", are
+            // shown without a description.
+            string value;
+            if (!toolTips.TryGetValue(key, out value))
+            {
+                return key;
+            }
             string item = key + " - " + value;
             return item;
         }

@@ -875,8 +875,8 @@ namespace Csrs.LoadsModule.ViewModels
         }
 
         /// <summary>
-        /// Builds one tooltip line for each location returned by GetTargetLocations. Every location
-        /// must have a description in BuildToolTipItem.
+        /// Builds one tooltip line for each location returned by GetTargetLocations. A location
+        /// without a description in BuildToolTipItem is shown by its name alone.
         /// </summary>
         public static string GetTargetLocationToolTip(string adjReqd)
         {
@@ -891,20 +891,20 @@ namespace Csrs.LoadsModule.ViewModels
         }
 
         /// <summary>
-        /// The key must be AFT, FWD, C1 or BOTH. The dictionary indexer throws KeyNotFoundException
-        /// for any other key, NA included. Example output: "AFT - Shear force adjustment at Aft
-        /// Bulkhead of the mid-hold".
+        /// AFT, FWD, C1 and BOTH have a description; any other key, NA included, is shown without
+        /// one. Example output: "AFT - Shear force adjustment at Aft Bulkhead of the mid-hold".
         /// </summary>
         private static string BuildToolTipItem(string key)
         {
-            string description = new Dictionary<string, string>()
+            string description;
+            bool described = new Dictionary<string, string>()
             {
                 { "AFT", "Shear force adjustment at Aft Bulkhead of the mid-hold" },
                 { "FWD", "Shear force adjustment at Fwd Bulkhead of the mid-hold" },
                 { "C1", "Check if adjustment to be done and system determines the target location" },
                 { "BOTH", "Shear force adjustment is to be done on Aft and Fwd Bulkheads of the mid hold" }
-            }[key];
-            return key + " - " + description;
+            }.TryGetValue(key, out description);
+            return described ? key + " - " + description : key;
         }
 
         private static KeyValuePair<string, string> ConvertToKeyValue(string location)

@@ -933,9 +933,10 @@ namespace Csrs.LoadsModule.ViewModels
                 { "C3", "Slop tank forward BHD to be used if adjustment to be done at Aft BHD of the mid hold (Only used for Aftmost model)" },
                 { "C4", "Machinery room forward BHD to be used if adjustment to be done at Aft BHD of the mid hold (Only used for Aftmost model)" }
             };
-            // Indexing throws KeyNotFoundException for any key missing from the table, including
-            // the empty value returned for code "N".
-            return key + " - " + dictionary[key];
+            // A key missing from the table, such as the empty value returned for code "N", is
+            // shown without a description.
+            string description;
+            return dictionary.TryGetValue(key, out description) ? key + " - " + description : key;
         }
 
         private void OnSaveHandler(SaveEventArgs args)
