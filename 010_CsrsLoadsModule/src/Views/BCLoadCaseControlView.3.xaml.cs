@@ -30,6 +30,10 @@ namespace Csrs.LoadsModule.Views
             BCLoadCaseViewModel BCLoadCaseviewmodel = DataContext as BCLoadCaseViewModel;
             LoadCaseControlModel model = BCLoadCaseviewmodel.LoadCaseControlModel;
             LoadPattern loadpattern;
+            if (model.LoadPatterns.Count == 0)
+            {
+                return;
+            }
             var index = model.LoadPatternCount;
             // The count is raised before the name is built, so the name and
             // OriginalLoadPatternName both carry the new count, not the old one.
