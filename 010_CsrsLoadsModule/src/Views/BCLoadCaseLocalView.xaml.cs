@@ -332,7 +332,7 @@ namespace Csrs.LoadsModule.Views
                     Binding dtBind = new Binding();
                     dtBind.Path = new PropertyPath("DataItem.IsDefinedPattern.Value");
                     dt.Binding = dtBind;
-                    dt.Value = "False";
+                    dt.Value = "True";
                     DataTrigger dt2 = new DataTrigger();
                     Binding dtBindDefined = new Binding();
                     dtBindDefined.Path = new PropertyPath("DataItem.IsDefinedPattern.Value");
@@ -754,7 +754,7 @@ namespace Csrs.LoadsModule.Views
         {
 
             FEDataModel BCParentModel = DataModelService.FEDataModel.GlobalModel;
-            object analysisType = null;
+            object analysisType = AnalysisType.ANULL.ToString();
             bool valid = true;
             if (BCParentModel != null && DataModelService.LoadCaseControlModel.Where(x => x.Id == BCParentModel.Id).Any()) {
                 analysisType = DataModelService.LoadCaseControlModel.Where(x => x.Id == BCParentModel.Id).FirstOrDefault().AnalysisType.Value.ToString();
