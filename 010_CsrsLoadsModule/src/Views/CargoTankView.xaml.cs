@@ -47,6 +47,8 @@ namespace Csrs.LoadsModule.Views
 
         private int _iIndex = -1;
 
+        private bool _isSyncingSelection = false;
+
         #endregion Members
 
         #region Constructor
@@ -436,24 +438,36 @@ namespace Csrs.LoadsModule.Views
         /// <param name="e"></param>
         private void TankInfoGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
         {
-            //  Loads Data Entry - SRS 6.19.5 - SWCT0 x SWBT0
-            if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
-                ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+            if (_isSyncingSelection)
             {
-                PortSideGrid.ActiveRecord = null;
-                PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                return;
             }
-            else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+            _isSyncingSelection = true;
+            try
             {
-                CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
-                // Mirrors the active row into the port-side grid by index, so both grids must have
-                // the same record count; a shorter port-side grid would throw here.
-                PortSideGrid.ActiveRecord = PortSideGrid.Records[dataGrid.ActiveRecord.Index];
-                PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                if (PortSideGrid.ActiveCell != null)
+                //  Loads Data Entry - SRS 6.19.5 - SWCT0 x SWBT0
+                if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
+                    ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
                 {
-                    PortSideGrid.ActiveCell = null;
+                    PortSideGrid.ActiveRecord = null;
+                    PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                 }
+                else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+                {
+                    CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
+                    // Mirrors the active row into the port-side grid by index, so both grids must have
+                    // the same record count; a shorter port-side grid would throw here.
+                    PortSideGrid.ActiveRecord = PortSideGrid.Records[dataGrid.ActiveRecord.Index];
+                    PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                    if (PortSideGrid.ActiveCell != null)
+                    {
+                        PortSideGrid.ActiveCell = null;
+                    }
+                }
+            }
+            finally
+            {
+                _isSyncingSelection = false;
             }
         }
 
@@ -464,23 +478,35 @@ namespace Csrs.LoadsModule.Views
         /// <param name="e"></param>
         private void PortSideGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
         {
-            //  Loads Data Entry - SRS 6.19.5 - SWCT0 x SWBT0
-            if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
-                ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+            if (_isSyncingSelection)
             {
-                TankInfoGrid.ActiveRecord = null;
-                TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                return;
             }
-            else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+            _isSyncingSelection = true;
+            try
             {
-                CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
-                // Requires the centre grid to have at least as many records as the port-side grid.
-                TankInfoGrid.ActiveRecord = TankInfoGrid.Records[dataGrid.ActiveRecord.Index];
-                TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                if (TankInfoGrid.ActiveCell != null)
+                //  Loads Data Entry - SRS 6.19.5 - SWCT0 x SWBT0
+                if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
+                    ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
                 {
-                    TankInfoGrid.ActiveCell = null;
+                    TankInfoGrid.ActiveRecord = null;
+                    TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                 }
+                else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
+                {
+                    CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
+                    // Requires the centre grid to have at least as many records as the port-side grid.
+                    TankInfoGrid.ActiveRecord = TankInfoGrid.Records[dataGrid.ActiveRecord.Index];
+                    TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                    if (TankInfoGrid.ActiveCell != null)
+                    {
+                        TankInfoGrid.ActiveCell = null;
+                    }
+                }
+            }
+            finally
+            {
+                _isSyncingSelection = false;
             }
         }
 
