@@ -46,8 +46,8 @@ namespace Csrs.LoadsModule.Views
             // Cargo tank columns start at grid column 11 and take one column each, going right.
             int C_INT_LOCATION = 11;
             // Ballast tank columns start at column 22, eleven places after the first cargo column,
-            // whatever the number of cargo tanks.
-            int colcount = C_INT_LOCATION + 11;
+            // or right after the last cargo column when there are more than eleven cargo tanks.
+            int colcount = C_INT_LOCATION + Math.Max(11, loadPattern.LDCSCargoTanks.Count);
             // One counter runs through both loops, so ballast labels carry on after the cargo
             // labels. With 3 cargo tanks the cargo columns are T1 to T3 and the first ballast
             // column is T4.
