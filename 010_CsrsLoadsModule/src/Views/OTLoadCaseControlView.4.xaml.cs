@@ -47,8 +47,8 @@ namespace Csrs.LoadsModule.Views
             }
 
             LoadCaseViewModel vm = this.DataContext as LoadCaseViewModel;
-            // Only active rule patterns are captured; this list is used both to exclude rule
-            // patterns from the user set and to restore patterns into the grid after regeneration.
+            // Only active rule patterns are captured; this list is used to exclude rule
+            // patterns from the user set.
             List<LoadPattern> oldRuleLP = vm.LoadCaseControlModel.RuleLoadPattern.Where(lp => lp.IsActive).ToList();
             // Rule patterns are excluded here so only user-owned patterns are kept aside; master
             // patterns are excluded as well, so they are not carried over as user patterns.
@@ -79,7 +79,7 @@ namespace Csrs.LoadsModule.Views
             vm.ReloadLoadCaseMessages("Strength");
 
             // Used to update the view.
-            foreach (LoadPattern newLP in oldRuleLP)
+            foreach (LoadPattern newLP in vm.LoadCaseControlModel.RuleLoadPattern.Where(lp => lp.IsActive).ToList())
             {
                 // Removing by ID before adding means each rule pattern appears once in the grid's
                 // collection, even if the collection already held an entry with that ID.
@@ -88,10 +88,10 @@ namespace Csrs.LoadsModule.Views
             }
 
             // Used to update the view.
-            foreach (LoadCase newLC in oldRuleLC)
+            foreach (LoadCase newLC in vm.LoadCaseControlModel.RuleLoadCase.Where(lc => lc.IsActive).ToList())
             {
-                // Matching by LoadCase_ID keeps the case list free of duplicates when the saved
-                // rule cases are put back.
+                // Matching by LoadCase_ID keeps the case list free of duplicates when the
+                // regenerated rule cases are put in.
                 vm.LoadCaseControlModel.LoadCase.Remove(lc => lc.LoadCase_ID == newLC.LoadCase_ID);
                 vm.LoadCaseControlModel.LoadCase.Add(newLC);
             }
