@@ -258,14 +258,14 @@ namespace Csrs.LoadsModule.Views
                 if (lpDataCntxt.IsSymmetrical.Value)
                 {
                     //  Ballast Tank Update
-                    LDCSBallastTanks selectedBallastTank = (((cvp.DataContext as DataRecord).DataItem as LoadPattern).LstBallastTanks.Where(tank => tank.TankName.Value == this.xdg_OilTankerStrengthLoadPattern.FieldLayouts[0].Fields.OfType<UnboundField>().ToList()[Int32.Parse(((Infragistics.Windows.DataPresenter.Cells.UnboundCellContent)(cvp.Content)).Field.Name)].BindingPath.Path)).FirstOrDefault();
+                    LDCSBallastTanks selectedBallastTank = (((cvp.DataContext as DataRecord).DataItem as LoadPattern).LstBallastTanks.Where(tank => tank.TankName.Value == cvp.Field.Name)).FirstOrDefault();
                     if (selectedBallastTank != null)
                     {
                         this.UpdateBallastTank(lpDataCntxt, selectedBallastTank, !(selectedBallastTank.IsFilled.Value));
                     }
 
                     //  Cargo Tank Update
-                    LDCSCargoTanks selectedCargoTank = (((cvp.DataContext as DataRecord).DataItem as LoadPattern).LstCargoTanks.Where(tank => tank.TankName.Value == this.xdg_OilTankerStrengthLoadPattern.FieldLayouts[0].Fields.OfType<UnboundField>().ToList()[Int32.Parse(((Infragistics.Windows.DataPresenter.Cells.UnboundCellContent)(cvp.Content)).Field.Name)].BindingPath.Path)).FirstOrDefault();
+                    LDCSCargoTanks selectedCargoTank = (((cvp.DataContext as DataRecord).DataItem as LoadPattern).LstCargoTanks.Where(tank => tank.TankName.Value == cvp.Field.Name)).FirstOrDefault();
                     if (selectedCargoTank != null)
                     {
                         this.UpdateCargoTank(lpDataCntxt, selectedCargoTank, !selectedCargoTank.IsFilled.Value);
