@@ -26,14 +26,15 @@ namespace Csrs.LoadsModule.Views
                 // click is undone by flipping the box back, so the checkbox keeps its previous
                 // state and that state is copied to the task.
                 cb.IsChecked = !cb.IsChecked;
-                if (vm.NearestMap.TaskItems.Count > 1)
+                if (vm.NearestMap.TaskItems.Count > 2)
                 {
                     // Double-sided oil tankers with seven or more tanks keep the matching task at
                     // index 3; all other ships use index 2.
                     if (vm.NearestMap.Ship.VesselType == Common.CommonEntities.Enumeration.ShipType.DHOT && vm.NearestMap.Ship.HullType == Common.CommonEntities.Enumeration.HullType.DoubleHull && vm.NearestMap.Ship.STRNumberOfTanks >= 7)
                     {
 
-                        vm.NearestMap.TaskItems[3].IsChecked = cb.IsChecked.Value;
+                        if (vm.NearestMap.TaskItems.Count > 3)
+                            vm.NearestMap.TaskItems[3].IsChecked = cb.IsChecked.Value;
                         return;
 
                     }
