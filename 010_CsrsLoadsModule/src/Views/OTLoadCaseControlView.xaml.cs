@@ -150,12 +150,13 @@ namespace Csrs.LoadsModule.Views
             {
                 foreach (LDCSBallastTanks ballastTank in lp.AllTanks_Ballast)
                 {
-                    // ballastTankNo stays at 1, so the six-tank limit never stops a tank, and
-                    // every ballast tank with details gets its own "1|" entry and the ",2" suffix.
+                    // At most six ballast tanks with details are sent, each with its own "1|"
+                    // entry and the ",2" suffix.
                     if (ballastTankNo <= maxBallastTanks && ballastTank.HasLDCSDetails)
                     {
                         messageToSend.Append("1|");
                         messageToSend.Append(Utilities.GetPatranGridNameForTank(ballastTank.TankName) + ",2|");
+                        ballastTankNo++;
                     }
                 }
             }
@@ -246,7 +247,7 @@ namespace Csrs.LoadsModule.Views
                     case "Fatigue Load Cases ":
                         this.xdg_OTFatigueLoadCases.DataSource = (System.Collections.IEnumerable)null;
                         this.xdg_OTFatigueLoadCases.DataSource = (System.Collections.IEnumerable)loadCaseViewModel.FatigueLoadCases;
-                        if (loadCaseViewModel.FatigueLoadCases.Any<LoadCase>())
+                        if (loadCaseViewModel.FatigueLoadCases != null && loadCaseViewModel.FatigueLoadCases.Any<LoadCase>())
                         {
                             this.xdg_OTFatigueLoadCases.Records[0].IsSelected = true;
                             break;

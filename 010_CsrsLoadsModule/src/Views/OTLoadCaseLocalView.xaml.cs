@@ -135,8 +135,8 @@ namespace Csrs.LoadsModule.Views
             // then one "1|" plus "number,2" pair per active ballast tank. An empty flag field
             // marks a block with no active tanks.
             StringBuilder _socketMessages = new StringBuilder("csrs_lc_control.show2|");
-            // The ballast loop compares cnt against this limit, but cnt stays at 1 and is never
-            // incremented, so every active ballast tank gets sent.
+            // The ballast loop compares cnt against this limit, so at most six active ballast
+            // tanks are sent.
             int MaxNoOfTypToShow = 6;
             int cnt = 1;
             bool cargoVld = false;
@@ -182,6 +182,7 @@ namespace Csrs.LoadsModule.Views
                         // flag. Example: ballast tanks 3 and 5 give "1|3,2|1|5,2|".
                         _socketMessages.Append("1|");
                         _socketMessages.Append(bt.TankNumber.Value + ",2|");
+                        cnt++;
                     }
                 }
             }
