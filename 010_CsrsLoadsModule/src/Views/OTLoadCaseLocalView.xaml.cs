@@ -295,7 +295,7 @@ namespace Csrs.LoadsModule.Views
                         case "Fatigue Load Cases ":
                             xdg_OTFatigueLoadCases.DataSource = null;
                             xdg_OTFatigueLoadCases.DataSource = vm.LoadCaseControl.LstFatigueLoadCase;
-                            if (vm.LoadCaseControl.LstFatigueLoadCase.Any())
+                            if (vm.LoadCaseControl.LstFatigueLoadCase != null && vm.LoadCaseControl.LstFatigueLoadCase.Any())
                                 xdg_OTFatigueLoadCases.Records[0].IsSelected = true;
                             break;
 
