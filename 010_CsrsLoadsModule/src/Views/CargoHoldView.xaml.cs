@@ -227,7 +227,8 @@ namespace Csrs.LoadsModule.Views
         {
             int count = 0;
 
-            if (int.TryParse(LCValue.DisplayText, out count))
+            // A negative count, like text that does not parse, leaves the grid unchanged.
+            if (int.TryParse(LCValue.DisplayText, out count) && count >= 0)
             {
                 // Counts of 11 or more change neither the model nor the columns. Only the undo and
                 // redo lists are cleared.

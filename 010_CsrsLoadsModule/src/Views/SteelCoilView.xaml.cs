@@ -106,9 +106,9 @@ namespace Csrs.LoadsModule.Views
                         // The current 3D selection is cleared before this view takes over the
                         // presentation area.
                         m_loadsEyeshotVM.ModelEditorInstance.SelectionChanged(null);
+                        m_loadsEyeshotVM.ModelEditorInstance.CurrentViewName = "SteelCoilView";
                     }
 
-                    m_loadsEyeshotVM.ModelEditorInstance.CurrentViewName = "SteelCoilView";
                     m_loadsEyeshotVM.PresentationAreaObject = this;
                     m_loadsEyeshotVM.IsSteelCoilCargo = true;
 
@@ -220,7 +220,7 @@ namespace Csrs.LoadsModule.Views
             short loadCount = 0;
             // Only counts from 0 to 10 are accepted. Text that does not parse leaves the grid
             // unchanged.
-            if (short.TryParse(LCValue.DisplayText, out loadCount) && loadCount < 11)
+            if (short.TryParse(LCValue.DisplayText, out loadCount) && loadCount >= 0 && loadCount < 11)
             {
                 // Hold data beyond the new count is deleted before any grid fields are added or
                 // removed.
