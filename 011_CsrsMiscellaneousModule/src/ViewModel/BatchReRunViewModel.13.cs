@@ -165,17 +165,17 @@ namespace Csrs.MiscellaneousModule.ViewModel
         {
             if (resetState != null)
             {
-                // A value equal to its reset state counts as explicit input, any other as HS. A
+                // A value equal to its reset state counts as HS, any other as explicit input. A
                 // null reset state leaves every input type as it was.
-                bc.AftFrameNo.InputType = bc.AftFrameNo.Value.Equals(resetState.AftFrameNo) ? EnumInputType.EXPLICIT : EnumInputType.HS;
-                bc.FwdFrameNo.InputType = bc.FwdFrameNo.Value.Equals(resetState.FwdFrameNo) ? EnumInputType.EXPLICIT : EnumInputType.HS;
+                bc.AftFrameNo.InputType = bc.AftFrameNo.Value.Equals(resetState.AftFrameNo) ? EnumInputType.HS : EnumInputType.EXPLICIT;
+                bc.FwdFrameNo.InputType = bc.FwdFrameNo.Value.Equals(resetState.FwdFrameNo) ? EnumInputType.HS : EnumInputType.EXPLICIT;
 
                 // Doubles are compared after rounding to 6 decimals so small float differences
                 // still match the reset state.
-                bc.HShearVals.InputType = Math.Round(bc.HShearVals.Value, 6).Equals(Math.Round(resetState.HShearVals, 6)) ? EnumInputType.EXPLICIT : EnumInputType.HS;
-                bc.MytN.InputType = Math.Round(bc.MytN.Value, 6).Equals(Math.Round(resetState.MytN, 6)) ? EnumInputType.EXPLICIT : EnumInputType.HS;
+                bc.HShearVals.InputType = Math.Round(bc.HShearVals.Value, 6).Equals(Math.Round(resetState.HShearVals, 6)) ? EnumInputType.HS : EnumInputType.EXPLICIT;
+                bc.MytN.InputType = Math.Round(bc.MytN.Value, 6).Equals(Math.Round(resetState.MytN, 6)) ? EnumInputType.HS : EnumInputType.EXPLICIT;
 
-                bc.VerticalWTForce.InputType = Math.Round(bc.VerticalWTForce.Value, 6).Equals(Math.Round(resetState.VerticalWTForce, 6)) ? EnumInputType.EXPLICIT : EnumInputType.HS;
+                bc.VerticalWTForce.InputType = Math.Round(bc.VerticalWTForce.Value, 6).Equals(Math.Round(resetState.VerticalWTForce, 6)) ? EnumInputType.HS : EnumInputType.EXPLICIT;
             }
         }
 

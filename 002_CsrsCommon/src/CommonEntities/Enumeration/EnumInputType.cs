@@ -116,7 +116,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         // The tank detection grid's names: a field shown only, and one the user edits.
         // How the web frame table marks the aft frame of a zone's default row.
         HARDENEDBATH,
-        // A boundary condition value as its reset state gives it (explicit), or another (from the hull structure).
+        // A boundary condition value the user set (explicit), or as its reset state from the hull structure gives it (HS).
         EXPLICIT, HS,
         // A value the compartment screen flags as lying outside its usual range.
         MinMaxFlag,
