@@ -157,11 +157,10 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     if (structure.MaximumCARValue.Value >= structure.TotalCARValue.Value)
                     {
                         structure.MarkerStatus = GroupTreeNodeStatus.Failed;
-                        break;
+                        continue;
                     }
 
                     structure.MarkerStatus = GroupTreeNodeStatus.Passed;
-                    break;
                 }
             }
 
@@ -271,7 +270,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 Worksheet worksheet = Workbook.Load(path, options).Worksheets[0];
                 int rows = worksheet.Rows.Count;
                 // Row 0 is skipped as a header row.
-                int index = 7;
+                int index = 1;
                 for (int i = 1; i < rows; i++)
                 {
 

@@ -175,7 +175,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 Workbook wbcc = Workbook.Load(excelFileName, xlLoadOps);
                 Worksheet wscc = wbcc.Worksheets[0];
                 int cc_rows = wscc.Rows.Count();
-                int numColumns = 7;
+                int numColumns = 1;
                 for (int j = 1; j < cc_rows; ++j)
                 {
                     if (wscc.Rows[j] ==null || wscc.Rows[j].Cells[0] == null || wscc.Rows[j].Cells[0].Value == null)
