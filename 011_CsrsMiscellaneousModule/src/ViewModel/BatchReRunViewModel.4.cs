@@ -13,6 +13,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using Csrs.DataModelEntities.Model;
 using System.Configuration;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using Csrs.DataModel.Entities;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModelModule;
@@ -314,30 +315,41 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     string newfile = Path.GetDirectoryName(filename) + "\\" + Path.GetFileNameWithoutExtension(filename) + "_new" + Path.GetExtension(filename);
                     wb.Save(newfile);
 
-                    Excel.Application app = new Excel.Application();
-                    app.Visible = false;
-                    var excelappworkbookoriginal = app.Workbooks.Open(newfile);
-                    excelappworkbookoriginal.Visible = false;
-                    var sheetoriginal = excelappworkbookoriginal.Worksheets[sheetname];
-                    //open the source excel
-                    Microsoft.Office.Interop.Excel.Workbook excelworkBook1 = app.Workbooks.Open(filename, Missing.Value, false, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
-                    excelworkBook1.Visible = false;
-                    var excelSheet1 = excelworkBook1.Worksheets[sheetname];
+                    Excel.Application app = null;
+                    try
+                    {
+                        app = new Excel.Application();
+                        app.Visible = false;
+                        var excelappworkbookoriginal = app.Workbooks.Open(newfile);
+                        excelappworkbookoriginal.Visible = false;
+                        var sheetoriginal = excelappworkbookoriginal.Worksheets[sheetname];
+                        //open the source excel
+                        Microsoft.Office.Interop.Excel.Workbook excelworkBook1 = app.Workbooks.Open(filename, Missing.Value, false, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+                        excelworkBook1.Visible = false;
+                        var excelSheet1 = excelworkBook1.Worksheets[sheetname];
 
-                    //Get the used range and copy
-                    sheetoriginal.UsedRange.Copy();
+                        //Get the used range and copy
+                        sheetoriginal.UsedRange.Copy();
 
-                    //Get the used range and paste
-                    excelSheet1.UsedRange.PasteSpecial(Microsoft.Office.Interop.Excel.XlPasteType.xlPasteAll);
-                    excelworkBook1.Save();
-                    //exit from current excel
-                    excelappworkbookoriginal.Close();
-                    excelworkBook1.Close();
-
-                    app.Quit();
-                    // This is reached only after Excel has quit, so the temporary copy is no
-                    // longer open.
-                    File.Delete(newfile);
+                        //Get the used range and paste
+                        excelSheet1.UsedRange.PasteSpecial(Microsoft.Office.Interop.Excel.XlPasteType.xlPasteAll);
+                        excelworkBook1.Save();
+                        //exit from current excel
+                        excelappworkbookoriginal.Close();
+                        excelworkBook1.Close();
+                    }
+                    finally
+                    {
+                        if (app != null)
+                        {
+                            app.DisplayAlerts = false;
+                            app.Quit();
+                            Marshal.ReleaseComObject(app);
+                        }
+                        // This is reached only after Excel has quit, so the temporary copy is no
+                        // longer open.
+                        File.Delete(newfile);
+                    }
                 }
             }
             catch (Exception ex)

@@ -201,36 +201,47 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // the existing workbook and keeps the content outside the used range.
                     Type type = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
 
-                    Excel.Application excel = (Excel.Application)Activator.CreateInstance(type);
-                    excel.Visible = false;
+                    Excel.Application excel = null;
+                    try
+                    {
+                        excel = (Excel.Application)Activator.CreateInstance(type);
+                        excel.Visible = false;
 
-                    var source = excel.Workbooks.Open(outfile, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-                    source.Activate();
+                        var source = excel.Workbooks.Open(outfile, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                        source.Activate();
 
-                    var source_sheet = source.Sheets[ccworksheet_name];
+                        var source_sheet = source.Sheets[ccworksheet_name];
 
-                    var target_wb = excel.Workbooks.Open(ccfilepath, Type.Missing, false, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
-                    Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-                    target_wb.Activate();
+                        var target_wb = excel.Workbooks.Open(ccfilepath, Type.Missing, false, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing,
+                        Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                        target_wb.Activate();
 
-                    var target_sheet = target_wb.Sheets[ccworksheet_name];
+                        var target_sheet = target_wb.Sheets[ccworksheet_name];
 
-                    // Only the used range is copied, and it is pasted over the target's used range
-                    // with all formats; this relies on both sheets having the same used range,
-                    // since the target was the source of the copy.
-                    source_sheet.UsedRange.Copy();
-                    target_sheet.UsedRange.PasteSpecial(Excel.XlPasteType.xlPasteAll);
+                        // Only the used range is copied, and it is pasted over the target's used range
+                        // with all formats; this relies on both sheets having the same used range,
+                        // since the target was the source of the copy.
+                        source_sheet.UsedRange.Copy();
+                        target_sheet.UsedRange.PasteSpecial(Excel.XlPasteType.xlPasteAll);
 
-                    // The target is saved before the source is closed and Excel quits; an
-                    // exception thrown in these steps skips Quit and the delete, so the Excel
-                    // process and the _new file can remain.
-                    target_wb.Save();
-                    source.Close();
-                    target_wb.Close(Type.Missing, Type.Missing, Type.Missing);
-                    excel.Quit();
-
-                    File.Delete(outfile);
+                        // The target is saved before the source is closed and Excel quits.
+                        target_wb.Save();
+                        source.Close();
+                        target_wb.Close(Type.Missing, Type.Missing, Type.Missing);
+                    }
+                    finally
+                    {
+                        // Also when a step above throws: Excel quits without asking to save, and
+                        // the _new file is deleted.
+                        if (excel != null)
+                        {
+                            excel.DisplayAlerts = false;
+                            excel.Quit();
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
+                        }
+                        File.Delete(outfile);
+                    }
                 }
             }
             catch (Exception e)
