@@ -14,6 +14,7 @@ using Microsoft.Practices.Unity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -44,10 +45,10 @@ namespace Csrs.MiscellaneousModule.ViewModel
             // The message is the command name followed by pipe-terminated arguments, for example
             // "csrs_pbuck.construct|0.5|0.3|" for a width of 0.5 and a height of 0.3.
             StringBuilder sb = new StringBuilder("csrs_pbuck.construct|");
-            // AppendFormat uses the current culture, so the decimal separator in the message
-            // follows the machine's regional settings.
-            sb.AppendFormat("{0}|", minValueWidth);
-            sb.AppendFormat("{0}|", minValueHeight);
+            // AppendFormat uses the invariant culture, so the decimal separator in the message
+            // does not depend on the machine's regional settings.
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}|", minValueWidth);
+            sb.AppendFormat(CultureInfo.InvariantCulture, "{0}|", minValueHeight);
             // The pre/post-processor must finish building panels before panel plotting is
             // requested, so each send blocks on the wait handle until a reply arrives; if no reply
             // is ever signalled, the calling thread blocks indefinitely.
