@@ -364,18 +364,19 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 foreach (TankDefinition definition in tanks)
                     tankNameList.AppendFormat("\n -{0}", definition.TankName);
 
+                foreach (var item in invalidTanks)
+                {
+                    validTanks.Remove(item.Key);
+                }
+
                 // When no candidates remain, the NGF message is shown and the session ends without
                 // detection.
                 if (validTanks.Count <= 0)
                 {
                     commonDialogService.ShowCustomMessageBox(this, m_dialogService, DisplayMessageHandler.LoadDisplayMessage("GNA"), ErrorDocumentType.NGF.ToString(), null);
                     DisconnectPatran();
+                    _HoldTillPatranCallExecute.Set();
                     return;
-                }
-
-                foreach (var item in invalidTanks)
-                {
-                    validTanks.Remove(item.Key);
                 }
             }
 
