@@ -88,8 +88,8 @@ namespace Csrs.MiscellaneousModule.ViewModel
         }
         private void FillTankCOG()
         {
-            // Records are only copied when at least one belongs to the current model, but the
-            // per-tank lookup below matches on TankName alone, across all models in the set.
+            // Records are only copied when at least one belongs to the current model, and the
+            // per-tank lookup below matches on TankName within the current model.
             if (DisptableCompartments != null && DisptableCompartments.Count > 0
                 && m_tankVolumeModel != null && m_tankVolumeModel.TankVolumeSetOfRecords.Where(p => p.ModelID == m_iModelID).Count() > 0)
             {
@@ -99,10 +99,13 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     // Estimated compartments get no volume row.
                     if (tank.CommonTankDefinition.TankLimitType.CompartmentType != Compartmenttype.Estimated)
                     {
-                        // FirstOrDefault yields null when no record carries this tank's name, so a
-                        // null entry can be added here; InitializeTankVolumeGrid replaces a grid
-                        // holding nulls on the next run.
-                        TankVolume.Add(m_tankVolumeModel.TankVolumeSetOfRecords.FirstOrDefault(p => p.TankName == tank.TankName));
+                        // FirstOrDefault yields null when no record of the current model carries this
+                        // tank's name; such a compartment gets no row.
+                        var volumeRecord = m_tankVolumeModel.TankVolumeSetOfRecords.FirstOrDefault(p => p.ModelID == m_iModelID && p.TankName == tank.TankName);
+                        if (volumeRecord != null)
+                        {
+                            TankVolume.Add(volumeRecord);
+                        }
                     }
                 }
                 #endregion StabilityTank
