@@ -274,8 +274,17 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     GetReRunDetails();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogAndTrace(string.Format("{0} - {1}", "Batch Re-run failed", ex), EnumCategory.Performance, EnumPriority.Low);
+                if (ParentWindow != null)
+                {
+                    Application.Current.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, (Action)(() =>
+                    {
+                        MessageBox.Show(Application.Current.MainWindow, "Batch Re-Run stopped: " + ex.Message, "DALDELIO CSR FEA - Re-Run System",
+                   MessageBoxButton.OK, MessageBoxImage.Error);
+                    }));
+                }
                 ReRunCompleted();
                 BatchReRunRptClicked = null;
                 BatchReRunRptClicked?.RaiseCanExecuteChanged();
