@@ -37,8 +37,8 @@ namespace Csrs.Modeler.Event.Operations
         private Point3D m_currentPoint;
 
         /// <summary>
-        /// Assigned from locals that are always null when written, so these never hold a guide
-        /// line.
+        /// Hold the guide lines drawn by the last mouse move so that the next move can remove
+        /// them.
         /// </summary>
         private Line m_oldVerGuide;
         private Line m_oldHorGuide;
@@ -104,8 +104,8 @@ namespace Csrs.Modeler.Event.Operations
             // snapped point in m_currentPoint.
             if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
             {
-                m_oldVerGuide = verLine;
-                m_oldHorGuide = horLine;
+                m_viewPort.Entities.Remove(m_oldVerGuide);
+                m_viewPort.Entities.Remove(m_oldHorGuide);
                 // The crosshair arms reach 2000 model units each way from the cursor, along Y and
                 // along Z.
                 verPoint = new Point3D(m_currentPoint.X, m_currentPoint.Y + 2000, m_currentPoint.Z);
@@ -125,13 +125,13 @@ namespace Csrs.Modeler.Event.Operations
                 horLine.LineTypePattern = dshstyle;
                 m_viewPort.Entities.Add(verLine, LayerNames.DefaultLayer);
                 m_viewPort.Entities.Add(horLine, LayerNames.DefaultLayer);
-                // The lines are regenerated and then removed from the entity list before the
-                // refresh, so they do not remain as model entities.
+                // The lines are regenerated and kept for the refresh. The next mouse move removes
+                // them, so they do not remain as model entities.
                 verLine.Regen(0.01);
                 horLine.Regen(0.01);
 
-                m_viewPort.Entities.Remove(verLine);
-                m_viewPort.Entities.Remove(horLine);
+                m_oldVerGuide = verLine;
+                m_oldHorGuide = horLine;
                 isCrossvisible = true;
 
                 m_viewPort.Refresh();
@@ -140,8 +140,10 @@ namespace Csrs.Modeler.Event.Operations
             {
                 // Without Ctrl, m_currentPoint is cleared, so a second click falls back to the raw
                 // cursor position instead of a snapped point.
-                m_viewPort.Entities.Remove(verLine);
-                m_viewPort.Entities.Remove(horLine);
+                m_viewPort.Entities.Remove(m_oldVerGuide);
+                m_viewPort.Entities.Remove(m_oldHorGuide);
+                m_oldVerGuide = null;
+                m_oldHorGuide = null;
 
                 verLine = null;
                 horLine = null;
@@ -172,6 +174,10 @@ namespace Csrs.Modeler.Event.Operations
         /// </summary>
         public override void OnMouseClick(MouseClickEventArgs e)
         {
+            // The guide lines cross at the cursor, so they are taken out before the pick; the
+            // next mouse move draws them again.
+            m_viewPort.Entities.Remove(m_oldVerGuide);
+            m_viewPort.Entities.Remove(m_oldHorGuide);
             Entity entity = null;
             var entitityId = m_viewPort.GetEntityUnderMouseCursor(e.Location);
             if (entitityId != -1)
@@ -425,12 +431,16 @@ namespace Csrs.Modeler.Event.Operations
         }
 
         /// <summary>
-        /// Clears base state and both points so that the next click starts a new first pick.
+        /// Clears base state, both points and the guide lines so that the next click starts a new
+        /// first pick.
         /// </summary>
         public override void ResetOperation()
         {
             ClearOperation();
             m_firstPoint = m_secondPoint = null;
+            m_viewPort.Entities.Remove(m_oldVerGuide);
+            m_viewPort.Entities.Remove(m_oldHorGuide);
+            m_oldVerGuide = m_oldHorGuide = null;
         }
     }
 }
