@@ -573,7 +573,7 @@ namespace Csrs.Modeler
                     var _webKey = "W: ";
                     var _add = ", ";
                     var _flKey = "F: ";
-                    double? _web = 0;
+                    double? _web = null;
                     if (_strakeModel.LongCorrBulkHeadModel[0].WebThickness.Value.HasValue)
                     {// If the member [0] > There is correspond value to a Web Thickness - Temporary Solution
                         _web = _strakeModel.LongCorrBulkHeadModel[0].WebThickness.Value;
