@@ -428,8 +428,8 @@ namespace Csrs.Modeler.ResourcesModule
                 LinearDim DistanceDW_MSTF = new LinearDim(vDUPlane_MSTF, _upperPoint, _upperPointTowardsDW,
                     textpoint_DistanceDW_MSTF, dimensionFontSize);
 
-                // Only this and the next dimension are rotated by (angle - 90) about the root
-                // point here. The per-point dimensions below are added unrotated.
+                // This dimension, the next one and the per-point dimensions below are rotated
+                // by (angle - 90) about the root point.
                 DistanceDW_MSTF.Rotate((angle_MSTF - 90) * Math.PI / 180, new Vector3D(1, 0, 0), _rootPoint);
                 _dimensionList.Add(DistanceDW_MSTF);
 
@@ -493,6 +493,7 @@ namespace Csrs.Modeler.ResourcesModule
                         LinearDim Distance_B__MST = new LinearDim(vDUPlane_MSTF, _upperPoint, iteratorPoint,
                             textpoint_DistanceFB_MST, dimensionFontSize);
 
+                        Distance_B__MST.Rotate((angle_MSTF - 90) * Math.PI / 180, new Vector3D(1, 0, 0), _rootPoint);
                         _dimensionList.Add(Distance_B__MST);
                     }
                 }
@@ -522,6 +523,7 @@ namespace Csrs.Modeler.ResourcesModule
                         textpoint_DistanceFB_MST.Y = textpoint_DistanceFB_MST.Y + (Math.Abs(_upperPoint.Z - _upperPointTowardsDW.Z) / 8.0);
                         LinearDim Distance_B__MST = new LinearDim(vDUPlane_MSTF, _lowerPoint, iteratorPoint,
                             textpoint_DistanceFB_MST, dimensionFontSize);
+                        Distance_B__MST.Rotate((angle_MSTF - 90) * Math.PI / 180, new Vector3D(1, 0, 0), _rootPoint);
                         _dimensionList.Add(Distance_B__MST);
                     }
                 }
