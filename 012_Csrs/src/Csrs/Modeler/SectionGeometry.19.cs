@@ -190,8 +190,7 @@ namespace Csrs.Modeler
                     {
                         if (pStrake.GetPreviouseStrakes().Contains(pStrake)) pStrake.GetPreviouseStrakes().Remove(pStrake);
                         _pStrake = pStrake.GetPreviouseStrakes().Where(splitHelper.SpansSplitZ).FirstOrDefault();
-                        _pStrake.GetStrakeRegion();
-                        pStrake.GetPreviouseStrakes().Remove(_pStrake);
+                        _pStrake?.GetStrakeRegion();
                     }
                     double param = 0.0;
                     // The split goes ahead only if a closest point on the piece can be found for
@@ -199,6 +198,8 @@ namespace Csrs.Modeler
                     bool paramStatus = _pStrake != null && _pStrake.ClosestPointTo(splitHelper._splitPt[0], out param);
                     if (_pStrake != null && paramStatus && _pStrake.SplitBy(splitHelper._splitPt[0], out splitter, out beforeSpliter))
                     {
+                        if (_pStrake != pStrake)
+                            pStrake.GetPreviouseStrakes().Remove(_pStrake);
                         LongStrake pStrakeAbove3M = CreateLongStrake(rStrake, _cnt + x, pStrake, StrakeTypes.Parent);
                         LongStrake pStrakeBelow3M = CreateLongStrake(rStrake, _cnt + x, pStrake, StrakeTypes.Parent);
                         AddSubStrakeWithCurve(pStrakeAbove3M, splitter);

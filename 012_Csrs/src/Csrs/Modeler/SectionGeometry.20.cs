@@ -88,7 +88,6 @@ namespace Csrs.Modeler
                                 if (oLongStrakeToBeSplitted != null)
                                 {
                                     strakeRegion = oLongStrakeToBeSplitted.xStrakeRegion;
-                                    strakeToBeSplitted.SubStrakes.Remove(oLongStrakeToBeSplitted);
                                 }
                             }
                         }
@@ -102,6 +101,9 @@ namespace Csrs.Modeler
 
                         if (oLongStrakeToBeSplitted != null && split == true && oLongStrakeToBeSplitted.SplitBy(splitPoint[0], out iCurve1, out iCurve2))
                         {
+                            // The piece leaves the list only once it is split, so a failed split
+                            // keeps it.
+                            strakeToBeSplitted.SubStrakes.Remove(oLongStrakeToBeSplitted);
                             // Both halves get the same id, _strakeList.Count + splitCount, so the
                             // id depends on the parent's position in _outershell, not on the
                             // piece.
@@ -155,12 +157,12 @@ namespace Csrs.Modeler
                             if (oLongStrakeToBeSplitted != null)
                             {
                                 strakeRegion = oLongStrakeToBeSplitted.xStrakeRegion;
-                                strakeToBeSplitted.SubStrakes.Remove(oLongStrakeToBeSplitted);
                             }
                         }
 
                         if (oLongStrakeToBeSplitted != null && oLongStrakeToBeSplitted.SplitBy(splitPoint[0], out iCurve1, out iCurve2))
                         {
+                            strakeToBeSplitted.SubStrakes.Remove(oLongStrakeToBeSplitted);
                             LongStrake strake1 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
                             LongStrake strake2 = new LongStrake(strakeToBeSplitted.GeometryId, _strakeList.Count + splitCount, strakeToBeSplitted.InputMethod, StrakeTypes.CorrosionSubStrake);
 
