@@ -141,8 +141,9 @@ namespace Csrs.Modeler
                     if (splitPoint.Count() > 0)
                     {
                         // Sets to handle longitudinal stiffeners for big strakes - 1328
-                        if (strakeToBeSplitted.SubStrakes.Count() == 1)
+                        if (strakeToBeSplitted.SubStrakes.Count() <= 1)
                         {
+                            strakeToBeSplitted.SubStrakes.Clear();
                             oLongStrakeToBeSplitted = strakeToBeSplitted;
                         }
                         else if (strakeToBeSplitted.SubStrakes.Count() > 1)
