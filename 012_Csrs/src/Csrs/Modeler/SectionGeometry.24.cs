@@ -42,8 +42,8 @@ namespace Csrs.Modeler
                     if (Math.Abs(_StrkConnecToOuter.StartPoint.Y - controlYcoor) <= 1e-3)
                     {
                         // Walking stops once the next joint passes the last girder intersection;
-                        // the end test uses "<" while the start test below uses ">".
-                        if (_StrkConnecToOuter.EndPoint.Y < _hopperLastGirderIntersection.Y)
+                        // the end test uses ">" as the start test below does.
+                        if (_StrkConnecToOuter.EndPoint.Y > _hopperLastGirderIntersection.Y)
                         {
                             _boundaryPointsHopper.Add(new Point2D() { X = _StrkConnecToOuter.EndPoint.Y, Y = _StrkConnecToOuter.EndPoint.Z });
                             _connectedcoor = new Point3D(0, _StrkConnecToOuter.EndPoint.Y, _StrkConnecToOuter.EndPoint.Z);
