@@ -254,6 +254,8 @@ namespace Csrs.Modeler
                 }
 
                 indexOfCurve = index;
+                if (indexOfCurve < 0)
+                    return;
 
                 int nodeKey = 0;
                 List<int> nodes = null;
