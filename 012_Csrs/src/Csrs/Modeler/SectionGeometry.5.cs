@@ -194,7 +194,7 @@ namespace Csrs.Modeler
                 else if ((m_StrakeLabelManager != null) ||
                     m_viewPort.SelectMode == SelectionModeType.InputValidationMode)
                 {
-                    m_StrakeLabelManager.ShowLabel(false);
+                    m_StrakeLabelManager?.ShowLabel(false);
                 }
 
                 #endregion
@@ -311,7 +311,7 @@ namespace Csrs.Modeler
 
                         // If no EPP is selected but a geometry is, its inner nodes are highlighted
                         // instead.
-                        if (enttList.Count == 0 && this.m_selectedEPPGeometryId != 0)
+                        if (enttList.Count == 0 && this.m_selectedEPPGeometryId != 0 && geomData != null)
                         {
                             HighlightNodeIDsForGeometry(geomData.GeometryID.Value);
                         }
@@ -468,7 +468,7 @@ namespace Csrs.Modeler
                     if ((((ulong)displayMode & (ulong)DisplayModes.InputDataView) == (ulong)DisplayModes.InputDataView ||
                         ((ulong)displayMode & (ulong)DisplayModes.XBulkStiffenerView) == (ulong)DisplayModes.XBulkStiffenerView))
                     {
-                        m_StrakeLabelManager.ShowLabel(true);
+                        m_StrakeLabelManager?.ShowLabel(true);
                     }
 
                     ShowHideSeam(_strakeLayerVisible, _eppLayerVisible);
