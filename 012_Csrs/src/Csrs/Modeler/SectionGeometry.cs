@@ -233,14 +233,13 @@ namespace Csrs.Modeler
         }
 
         /// <summary>
-        /// Returns the position of the point in the dictionary's value order, not its node id. The
-        /// two match only while ids run 0, 1, 2… in insertion order with no gaps.
+        /// Returns the node id (the dictionary key) of the point, or -1 when it is not in the list.
         /// </summary>
         internal int GetSelectedNodeId(CsrsPoint pt)
         {
             if (m_nodeList.ContainsValue(pt))
             {
-                return m_nodeList.Values.ToList().IndexOf(pt);
+                return m_nodeList.First(kv => EqualityComparer<CsrsPoint>.Default.Equals(kv.Value, pt)).Key;
             }
             return -1;
         }
