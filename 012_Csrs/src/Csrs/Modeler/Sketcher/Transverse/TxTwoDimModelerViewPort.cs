@@ -221,6 +221,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
             for (int i = 0; i < Segments.Count; i++)
             {
                 var origSegmt = Segments[i];
+                IsStart = false;
+                IsEnd = false;
                 for (int j = 0; j < Segments.Count; j++)
                 {
                     var targetSegmt = Segments[j];
@@ -265,8 +267,9 @@ namespace Csrs.Modeler.Sketcher.Transverse
             {
                 Predicate<ITxNode> nodeForTolerance = (ptCheck) => // no need to decleare the type for parameters.
                 {
-                    ITxNode commonPt = _2dPtsList.Where(p => (Math.Round(p.X, 10).Equals(Math.Round(ptCheck.X, 10)) &&
-                                                            Math.Round(p.Y, 10).Equals(Math.Round(ptCheck.Y, 10))))?.Select(p => new TxNode(Get3dPoint(p, plane))).ToList().FirstOrDefault();
+                    var pt2dCheck = Get2dPoint(ptCheck, plane);
+                    ITxNode commonPt = _2dPtsList.Where(p => (Math.Round(p.X, 10).Equals(Math.Round(pt2dCheck.X, 10)) &&
+                                                            Math.Round(p.Y, 10).Equals(Math.Round(pt2dCheck.Y, 10))))?.Select(p => new TxNode(Get3dPoint(p, plane))).ToList().FirstOrDefault();
                     return commonPt != null;
                 };
                 return nodeForTolerance(testPoint);
