@@ -188,7 +188,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     {
                         // The count passed to Take comes from the position of the last filled
                         // frame number, so every row up to and including it is kept.
-                        return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
+                        return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
                     }
                 }
                 else
@@ -197,7 +197,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                     Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
                     if (_lastFrameNumberSetToBulkhead != null)
                     {
-                        return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
+                        return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
                     }
                 }
             }
@@ -207,7 +207,7 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
                 Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
                 if (_lastFrameNumberSetToBulkhead != null)
                 {
-                    return _bhdCollection.Take(_bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null) + 1);
+                    return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
                 }
             }
             // When no bulkhead has a frame number, the whole collection is returned so the order
