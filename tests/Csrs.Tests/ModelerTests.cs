@@ -449,5 +449,25 @@ namespace Csrs.Tests.Modeler
             Assert.True(sketcher.ClearSection(section));
             Assert.Empty(view.Entities);
         }
+
+        [Fact]
+        public void TransverseSketcher_TurnsASeamToItsAngleUpToItsEndLimit()
+        {
+            var sketcher = (ITxSketcher)TransverseViewport();
+            var bottom = sketcher.CreateLine(new double[] { 0, 0, 0 }, new double[] { 0, 8000, 0 });
+            var side = sketcher.CreateLine(new double[] { 0, 8000, 0 }, new double[] { 0, 8000, 3000 });
+            var top = sketcher.CreateLine(new double[] { 0, 8000, 3000 }, new double[] { 0, 0, 3000 });
+            var centre = sketcher.CreateLine(new double[] { 0, 0, 3000 }, new double[] { 0, 0, 0 });
+            Assert.True(sketcher.IdentifyBoundary(StructureTypesEnum.TransWebDB, new List<ITxSegment> { bottom, side, top, centre }, out ITxWire boundary));
+            var limit = sketcher.CreateLine(new double[] { 0, 5000, 0 }, new double[] { 0, 5000, 3000 });
+
+            // An upright seam 3 m out turned to 150 (30 degrees off the bottom, towards Y) ends on the
+            // limit 2 m further out. (Mended: its trial end rose from its old end, not from its start,
+            // so the turned seam missed the limit and stayed as it was.)
+            var seam = sketcher.CreateSeamLine(new double[] { 0, 3000, 0 }, new double[] { 0, 3000, 3000 });
+            Assert.True(sketcher.UpdateSeamLine(seam, 150, new List<IEntity> { (IEntity)limit }, boundary));
+            Assert.Equal(5000, ((ICurve)seam).EndPoint.Y, 6);
+            Assert.Equal(2000 * System.Math.Tan(System.Math.PI / 6), ((ICurve)seam).EndPoint.Z, 6);
+        }
     }
 }

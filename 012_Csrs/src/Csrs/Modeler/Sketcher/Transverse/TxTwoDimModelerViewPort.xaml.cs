@@ -269,7 +269,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       // The new end lies one seam length away in the converted direction. For a length of 10 at
       // 150 degrees, Y shifts by about -8.66.
       updateNodeCoords[1] = (originalLine.StartPoint.Y) + length * (Math.Cos(tempLength));
-      updateNodeCoords[2] = (tempSeam.EndPoint.Z) + length * (Math.Sin(tempLength));
+      updateNodeCoords[2] = (originalLine.StartPoint.Z) + length * (Math.Sin(tempLength));
 
       tempSeam.SetEndPoint(updateNodeCoords);
 
@@ -282,7 +282,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
       tempSeam.Scale((Point3D)tempSeam.EndPoint, 0, ((TxLine)originalLine).BoxMax.Y, ((TxLine)originalLine).BoxMax.Z);
       tempSeam.Regen(0.01);
 
-      if (originalLine.EndPoint != null)
+      if (originalLine.EndPoint != null && endLimitLine != null)
       {
         Line start_point = endLimitLine;
         ICurve end_point = tempSeam;
@@ -419,7 +419,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
     {
       Transformation transform = new Transformation();
       Point3D TargetNode = ConvertToTxNode(newCoor);
-      Vector3D distanceVector = Vector3D.Subtract((Point3D)oldNode, TargetNode);
+      Vector3D distanceVector = Vector3D.Subtract(TargetNode, (Point3D)oldNode);
 
       transform.Translation(distanceVector);
 
