@@ -40,7 +40,10 @@ namespace Csrs.Modeler.Sketcher
             foreach (int key in _dictPlanarsProfile.Keys)
             {
                 if (key != cargoID)
+                {
+                    _dictPlanarsProfile[key].ColorMethod = colorMethodType.byEntity;
                     _dictPlanarsProfile[key].Color = _bhdBackColor;
+                }
             }
 
             // The rulers are rebuilt before the new markers are added. If this ran afterwards, it
@@ -161,7 +164,10 @@ namespace Csrs.Modeler.Sketcher
             foreach (int key in _dictPlanarsPlane.Keys)
             {
                 if (key != cargoID)
+                {
+                    _dictPlanarsPlane[key].ColorMethod = colorMethodType.byEntity;
                     _dictPlanarsPlane[key].Color = _bhdBackColor;
+                }
             }
 
             NearestFrameForRulers();
@@ -222,7 +228,10 @@ namespace Csrs.Modeler.Sketcher
             foreach (int key in _dictPlanarsDHOTCenterTank.Keys)
             {
                 if (key != cargoID)
+                {
+                    _dictPlanarsDHOTCenterTank[key].ColorMethod = colorMethodType.byEntity;
                     _dictPlanarsDHOTCenterTank[key].Color = _bhdBackColor;
+                }
             }
 
             NearestFrameForRulers();
