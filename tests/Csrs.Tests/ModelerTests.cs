@@ -359,6 +359,24 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(new[] { "0", "10", "20", "30", "40" }, view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>().Select(l => l.Text));
         }
 
+        [Fact]
+        public void FrameSketcher_ChangingTheTabTwiceTakesTheHighlightOffOnce()
+        {
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
+            var highlight = new devDept.Eyeshot.Layer("HighlightLineLayer");
+            typeof(TwoDimFrameViewport).GetField("highlightLineLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, highlight);
+            view.Layers.Add(ruler);
+            view.Layers.Add(highlight);
+            view.Entities.Add(new Line(10, 0, 10, 5), view.Layers.IndexOf(highlight));
+
+            // Mended: the second change removed the layer already gone (index -1) and threw, and the
+            // marker line stayed in the view on no layer.
+            ((IFrameSketcher)viewport).UpdatetabSelected("Floor");
+            ((IFrameSketcher)viewport).UpdatetabSelected("Hopper");
+            Assert.DoesNotContain(highlight, view.Layers);
+            Assert.Empty(view.Entities);
+        }
+
         /// <summary>
         /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
         /// its Eyeshot view, the ruler layer and the ruler's labels and font.

@@ -54,7 +54,7 @@ namespace Csrs.Modeler.Sketcher
                 if (_webFrameRange != null)
                 {
                     /// RemoveHighLightlayer
-                    this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
+                    RemoveHighlightLineLayer();
 
                     /// Recreate 
                     if (!this.m_frame2dView.Layers.Contains(this.highlightLineLayer))
@@ -195,7 +195,7 @@ namespace Csrs.Modeler.Sketcher
             ResetLabelColor();
 
             // RemoveHighLightlayer
-            this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
+            RemoveHighlightLineLayer();
 
 
 
@@ -285,7 +285,18 @@ namespace Csrs.Modeler.Sketcher
 
         public void HideHighLightLineLayer()
         {
-            this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
+            RemoveHighlightLineLayer();
+        }
+
+        private void RemoveHighlightLineLayer()
+        {
+            int _index = this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer);
+            if (_index < 0)
+            {
+                return;
+            }
+            DeleteLayer(_index);
+            this.m_frame2dView.Layers.RemoveAt(_index);
         }
 
         private void ShowAllWebFrames(object sender, EventArgs e)
@@ -325,7 +336,7 @@ namespace Csrs.Modeler.Sketcher
             if (_showAllCheckbox.Checked)//Checked
             {
                 ResetLabelColor();
-                this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
+                RemoveHighlightLineLayer();
                 this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
                 foreach (var _entity in this.m_frame2dView.Entities.Where(p => (p.LayerIndex == this.m_frame2dView.Layers.IndexOf(this.rulerLayer))))
                 {
@@ -407,7 +418,7 @@ namespace Csrs.Modeler.Sketcher
             // the red labels, so no highlighting carries over from the previous tab.
             this._setTab = p_tabSelected;
 
-            this.m_frame2dView.Layers.RemoveAt(this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer));
+            RemoveHighlightLineLayer();
             this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
             ResetLabelColor();
         }
