@@ -107,8 +107,8 @@ namespace Csrs.Modeler.Sketcher
                 {
                     if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count != 0)
                     {
-                        // DHOT records are found by entID matching Number, not by position, and
-                        // indx is then replaced by that Number.
+                        // DHOT records are found by entID matching BulkHeadID, not by position, and
+                        // indx is then replaced by that BulkHeadID.
                         BHDInformationDHOT _bhInf = BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID.Value == entID);
                         indx = _bhInf.BulkHeadID.Value;
 
@@ -121,11 +121,11 @@ namespace Csrs.Modeler.Sketcher
                         DrawBulkheadLine(_bhInf.FrameNumber.Value, _bhInf.Direction, _bhInf.BulkHeadID.Value, bhdLayerPlane);
                         DrawBulkheadLablePreview();
                     }
-                    // The indexer here uses indx, which now holds a record Number, so the record
-                    // marked selected is the one whose position equals that Number.
-                    if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count > 0 && BulkheadDHOTInfoCollection[Convert.ToInt32(indx)] != null)
+                    // The record marked selected is found by entID matching BulkHeadID, the same
+                    // record drawn above.
+                    if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count > 0 && BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID == entID) != null)
                     {
-                        BulkheadDHOTInfoCollection[Convert.ToInt32(indx)].IsSelected = true;
+                        BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID == entID).IsSelected = true;
                     }
                 }
             }
