@@ -77,13 +77,13 @@ namespace Csrs.Modeler.Sketcher
                         devDept.Geometry.Point3D[] _BowIntPtSideTop = devDept.Eyeshot.Entities.Curve.Intersection(_bowSideTopSpline, _line1, 0.01);
                         devDept.Eyeshot.Entities.Line _SideBulk;
                         // The bulkhead is trimmed to the hull outline. The stern side splines are
-                        // tried first, then the bow splines. If neither top spline crosses, the
-                        // line keeps the full moulded breadth.
-                        if (_SternIntPtSideTop != null && _SternIntPtSideTop.Count() > 0)
+                        // tried first, then the bow splines. If neither pair of splines crosses,
+                        // the line keeps the full moulded breadth.
+                        if (_SternIntPtSideTop != null && _SternIntPtSideTop.Count() > 0 && _SternIntPtSideBottom != null && _SternIntPtSideBottom.Count() > 0)
                         {
                             _SideBulk = new devDept.Eyeshot.Entities.Line(_SternIntPtSideBottom[0], _SternIntPtSideTop[0]);
                         }
-                        else if (_BowIntPtSideTop != null && _BowIntPtSideTop.Count() > 0)
+                        else if (_BowIntPtSideTop != null && _BowIntPtSideTop.Count() > 0 && _BowIntPtSideBottom != null && _BowIntPtSideBottom.Count() > 0)
                         {
                             _SideBulk = new devDept.Eyeshot.Entities.Line(_BowIntPtSideBottom[0], _BowIntPtSideTop[0]);
                         }
@@ -380,7 +380,7 @@ namespace Csrs.Modeler.Sketcher
                             // replace the inset defaults. btmLineP takes the top line's Y and
                             // topLineP takes the bottom line's Y. The new values carry over to
                             // later bulkheads and to the tank labels below.
-                            if (_btmIntPt.Length != 0 && _btmIntPt[0] != null && _topIntPt[0] != null)
+                            if (_btmIntPt != null && _btmIntPt.Length != 0 && _btmIntPt[0] != null && _topIntPt != null && _topIntPt.Length != 0 && _topIntPt[0] != null)
                             {
                                 btmLineP = _topIntPt[0].Y;
                                 topLineP = _btmIntPt[0].Y;
