@@ -123,7 +123,8 @@ namespace Csrs.Modeler.Sketcher
             // child, so the first render shows these settings.
             m_frame2dView.CoordinateSystemIcon.Visible = false;
             m_frame2dView.ActionMode = actionType.SelectByPick;
-            this.AddChild(m_frame2dView);
+            if (this.Content != m_frame2dView)
+                this.AddChild(m_frame2dView);
         }
 
         /// <summary>
