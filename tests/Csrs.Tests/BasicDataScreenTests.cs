@@ -309,6 +309,8 @@ namespace Csrs.Tests
                 graphics.ShowAllChecked = true;
                 // Each zone's web frames stand at their frames of the ruler, both zones together.
                 Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, onLayer("sideShellLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
+                // (Mended: the lines of one range shared one entity data, so each named the range's last frame.)
+                Assert.Equal(new int?[] { 0, 4, 8, 12, 16, 20 }, onLayer("sideShellLayer").Select(l => ((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)l.EntityData).FrameNo).OrderBy(f => f));
                 Assert.Equal(new[] { 10, 15, 20, 25, 30 }, onLayer("floorLayer").Select(l => ticks[l.StartPoint.X]).OrderBy(f => f));
                 // (Mended: the hopper zone of a bulk carrier was drawn only for the rule engine ship type BulkCarrier, which
                 // AppContext never gives: a bulk carrier's is None.)

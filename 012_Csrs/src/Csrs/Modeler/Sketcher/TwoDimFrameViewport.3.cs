@@ -85,7 +85,7 @@ namespace Csrs.Modeler.Sketcher
                 // A zero spacing would never advance the loop counter, so such a range is skipped.
                 if (webfsgroup.NoOfFSBtwnWF.Value != 0)
                 {
-                    double startX = lineStartPt.StartPoint.X;
+                    double startX = lineStartPt?.StartPoint.X ?? 0;
                     double newLinePtX = 0;
 
                     for (double Frame = sFrame; Frame <= eFrame; Frame = Frame + framespa)
@@ -97,7 +97,10 @@ namespace Csrs.Modeler.Sketcher
                             newLinePtX = GetFrameSpacing(Frame);
                         }
                         // The entity data records the whole frame number, even for fractional
-                        // frames. One EntityData instance is shared by every line of this range.
+                        // frames. Each frame of this range gets its own EntityData instance.
+                        wfs = new EntityData();
+                        wfs.Id = webfsgroup.Id;
+                        ((EntityData)wfs).FrameType = p_frmaeType;
                         wfs.FrameNo = (int)Math.Floor(Frame);
                         // The ruler line is matched on the floored frame number, so fractional
                         // frames are positioned relative to the whole frame before them.
@@ -146,16 +149,16 @@ namespace Csrs.Modeler.Sketcher
                             // crossings. These pieces replace the single line at the end.
                             if (sterpt.Count() == 1 && sterbtmpt.Count() == 2)
                             {
-                                linAbove = new Line(prvframeline.StartPoint.X,
+                                linAbove = new Line(startX,
                                     sterpt[0].Y,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
                                 linAbove.Selectable = true;
                                 linAbove.EntityData = wfs;
 
-                                linBelow = new Line(prvframeline.StartPoint.X,
+                                linBelow = new Line(startX,
                                     sterbtmpt[1].Y,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     sterbtmpt[0].Y);
                                 linBelow.Selectable = true;
                                 linBelow.EntityData = wfs;
@@ -167,16 +170,16 @@ namespace Csrs.Modeler.Sketcher
                             }
                             else if (sterpt.Count() == 1 && sterbtmpt.Count() == 1)
                             {
-                                linAbove = new Line(prvframeline.StartPoint.X,
+                                linAbove = new Line(startX,
                                     sterpt[0].Y,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
                                 linAbove.Selectable = true;
                                 linAbove.EntityData = wfs;
 
-                                linBelow = new Line(prvframeline.StartPoint.X,
+                                linBelow = new Line(startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     sterbtmpt[0].Y);
                                 linBelow.Selectable = true;
                                 linBelow.EntityData = wfs;
@@ -192,9 +195,9 @@ namespace Csrs.Modeler.Sketcher
                             // bottom crossing.
                             if (sterpt.Count() > 0)
                             {
-                                dynImagePoints = new Line(prvframeline.StartPoint.X,
+                                dynImagePoints = new Line(startX,
                                    sterpt[0].Y,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
                                 dynImagePoints.Selectable = true;
                                 dynImagePoints.EntityData = wfs;
@@ -202,7 +205,7 @@ namespace Csrs.Modeler.Sketcher
                             }
                             else if (sterbtmpt.Count() > 0)
                             {
-                                dynImagePoints = new Line(prvframeline.StartPoint.X, sterbtmpt[0].Y, prvframeline.StartPoint.X, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
+                                dynImagePoints = new Line(startX, sterbtmpt[0].Y, startX, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
                                 dynImagePoints.Selectable = true;
                                 dynImagePoints.EntityData = wfs;
                             }
@@ -211,7 +214,7 @@ namespace Csrs.Modeler.Sketcher
                             // between them.
                             if (sterbtmpt.Count() == 2)
                             {
-                                dynImagePoints = new Line(prvframeline.StartPoint.X, sterbtmpt[0].Y, prvframeline.StartPoint.X, sterbtmpt[1].Y);
+                                dynImagePoints = new Line(startX, sterbtmpt[0].Y, startX, sterbtmpt[1].Y);
                                 dynImagePoints.Selectable = true;
                                 dynImagePoints.EntityData = wfs;
                             }
@@ -220,7 +223,7 @@ namespace Csrs.Modeler.Sketcher
                             // bottom crossing instead, overriding the earlier trims.
                             if (sterbtmpt.Count() > 0 && _frametype == FrameType.FrameOnly)
                             {
-                                dynImagePoints = new Line(prvframeline.StartPoint.X, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement, prvframeline.StartPoint.X, sterbtmpt[0].Y);
+                                dynImagePoints = new Line(startX, (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement, startX, sterbtmpt[0].Y);
                                 dynImagePoints.Selectable = true;
                                 dynImagePoints.EntityData = wfs;
                             }
@@ -238,18 +241,18 @@ namespace Csrs.Modeler.Sketcher
                                 {
                                     // The extra 20 lets the probe reach the bilge curve where it
                                     // lies above the normal end level.
-                                    Line sternBilgeForAftDirectfMldtap = new Line(prvframeline.StartPoint.X,
+                                    Line sternBilgeForAftDirectfMldtap = new Line(startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement,
-                                    prvframeline.StartPoint.X,
+                                    startX,
                                     (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd + 20);
 
                                     Point3D[] sternBilgeFwdpt = Curve.Intersection(sternbilgeCurve, sternBilgeForAftDirectfMldtap, 0.01);
 
                                     if (sternBilgeFwdpt.Count() > 0)
                                     {
-                                        dynImagePoints = new Line(prvframeline.StartPoint.X,
+                                        dynImagePoints = new Line(startX,
                                             sternBilgeFwdpt[0].Y,
-                                            prvframeline.StartPoint.X,
+                                            startX,
                                             sternBilgeFwdpt[0].Y + _depth * _webFrameRange.WFRFrameLvlDimEnd);
                                         dynImagePoints.Selectable = true;
                                         dynImagePoints.EntityData = wfs;
@@ -260,20 +263,20 @@ namespace Csrs.Modeler.Sketcher
                             Point3D[] bowpt = Curve.Intersection(BowCurveInterpolation, dynImagePoints, 0.01);
                             Line linebowAbove = null;
                             Line linebowBelow = null;
-                            if (bowpt.Count() > 0)
+                            if (bowpt.Count() > 1)
                             {
                                 // The two bow crossings are ordered by Y so each piece goes from
                                 // the reference level to the nearer crossing, leaving the gap
                                 // inside the bow curve undrawn.
                                 if (bowpt[0].Y < bowpt[1].Y)
                                 {
-                                    linebowAbove = new Line(prvframeline.StartPoint.X,
+                                    linebowAbove = new Line(startX,
                                        (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement,
-                                        prvframeline.StartPoint.X, bowpt[0].Y);
+                                        startX, bowpt[0].Y);
 
-                                    linebowBelow = new Line(prvframeline.StartPoint.X,
+                                    linebowBelow = new Line(startX,
                                          bowpt[1].Y,
-                                         prvframeline.StartPoint.X,
+                                         startX,
                                          (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
 
                                     linebowAbove.Selectable = true;
@@ -288,14 +291,14 @@ namespace Csrs.Modeler.Sketcher
                                 }
                                 else
                                 {
-                                    linebowAbove = new Line(prvframeline.StartPoint.X,
+                                    linebowAbove = new Line(startX,
                                       (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimIncrement,
-                                      prvframeline.StartPoint.X,
+                                      startX,
                                        bowpt[1].Y);
 
-                                    linebowBelow = new Line(prvframeline.StartPoint.X,
+                                    linebowBelow = new Line(startX,
                                         bowpt[0].Y,
-                                        prvframeline.StartPoint.X,
+                                        startX,
                                         (double)ReferenceY + _depth * _webFrameRange.WFRFrameLvlDimEnd);
 
                                     linebowAbove.Selectable = true;
