@@ -239,7 +239,7 @@ namespace Csrs.Modeler.Sketcher
                     // This search runs after the AE line has been added. When _APtoAE is not zero,
                     // the new AE line matches exactly at this X, and its EntityData is then cast
                     // to read a frame number.
-                    var EntityAfterAE = m_frame2dView.Entities.FirstOrDefault(p => p is Line entity && entity.StartPoint.X == APx);
+                    var EntityAfterAE = m_frame2dView.Entities.FirstOrDefault(p => p is Line entity && entity.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData && entity.StartPoint.X == APx);
                     if (EntityAfterAE != null)
                     {
                         _nearestFrameNumberAE = ((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)EntityAfterAE.EntityData).FrameNumber;
@@ -294,7 +294,7 @@ namespace Csrs.Modeler.Sketcher
 
                     // Despite its name, ATend_Value holds the frame number at the forward end, FE.
                     double? ATend_Value = null;
-                    var ATend = m_frame2dView.Entities.FirstOrDefault(p => p is Line entity && entity.StartPoint.X == FPx);
+                    var ATend = m_frame2dView.Entities.FirstOrDefault(p => p is Line entity && entity.EntityData is Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData && entity.StartPoint.X == FPx);
                     if (ATend != null)
                     {
                         ATend_Value = ((Csrs.Modeler.Sketcher.TwoDimFrameViewport.EntityData)ATend.EntityData).FrameNumber;
