@@ -82,13 +82,11 @@ namespace Csrs.Modeler.Sketcher
                         Point3D[] sternTop = Curve.Intersection(_sternSideTopSpline, bulkHeadLine, 0.01);
                         Point3D[] bowBottom = Curve.Intersection(_bowSideBtmSpline, bulkHeadLine, 0.01);
                         Point3D[] bowTop = Curve.Intersection(_bowSideTopSpline, bulkHeadLine, 0.01);
-                        if (sternTop != null && sternTop.Count() > 0)
+                        if (sternTop != null && sternTop.Count() > 0 && sternBottom != null && sternBottom.Count() > 0)
                         {
-                            // Only the top intersection is tested, so a bottom intersection is
-                            // assumed to exist whenever a top one does.
                             centerLinePlane = new Line(sternBottom[0], sternTop[0]);
                         }
-                        else if (bowTop != null && bowTop.Count() > 0)
+                        else if (bowTop != null && bowTop.Count() > 0 && bowBottom != null && bowBottom.Count() > 0)
                         {
                             centerLinePlane = new Line(bowBottom[0], bowTop[0]);
                         }
@@ -161,9 +159,9 @@ namespace Csrs.Modeler.Sketcher
                                     // the narrower of the two inset spans is used. For example,
                                     // with a breadth of 40 the inset is 2.8. Starts of 0 and 1
                                     // give a start Y of max(2.8, 3.8) = 3.8.
-                                    double cubStartY = _dictBHlinesPlane[frameCount].StartPoint.Y + ((7 * mouldedBreadth) / 100) < _dictBHlinesPlane[frameCount - 1].StartPoint.Y + ((7 * mouldedBreadth) / 100)
+                                    double cubStartY = _dictBHlinesPlane[frameCount].StartPoint.Y + ((7 * mouldedBreadth) / 100) > _dictBHlinesPlane[frameCount - 1].StartPoint.Y + ((7 * mouldedBreadth) / 100)
                                                        ? _dictBHlinesPlane[frameCount].StartPoint.Y + ((7 * mouldedBreadth) / 100) : _dictBHlinesPlane[frameCount - 1].StartPoint.Y + ((7 * mouldedBreadth) / 100);
-                                    double cubEndY = _dictBHlinesPlane[frameCount].EndPoint.Y - ((7 * mouldedBreadth) / 100) > _dictBHlinesPlane[frameCount - 1].EndPoint.Y - ((7 * mouldedBreadth) / 100)
+                                    double cubEndY = _dictBHlinesPlane[frameCount].EndPoint.Y - ((7 * mouldedBreadth) / 100) < _dictBHlinesPlane[frameCount - 1].EndPoint.Y - ((7 * mouldedBreadth) / 100)
                                           ? _dictBHlinesPlane[frameCount].EndPoint.Y - ((7 * mouldedBreadth) / 100) : _dictBHlinesPlane[frameCount - 1].EndPoint.Y - ((7 * mouldedBreadth) / 100);
                                     cubStart = new Point3D(_dictBHlinesPlane[frameCount].StartPoint.X, cubStartY);
                                     cubEnd = new Point3D(_dictBHlinesPlane[frameCount].EndPoint.X, cubEndY);
@@ -229,8 +227,8 @@ namespace Csrs.Modeler.Sketcher
                                 }
                                 else
                                 {
-                                    // Only tankers and LNG carriers get tank labels. For other
-                                    // ship types, frameNo is not decremented in this branch.
+                                    // Only tankers and LNG carriers get tank labels. frameNo is
+                                    // decremented in this branch for every ship type.
                                     if (shipType.ToShipType() == ShipType.Tanker || shipType == ShipType.LiquefiedGasCarrier)
                                     {
                                         tank = "Tank-";
@@ -279,8 +277,8 @@ namespace Csrs.Modeler.Sketcher
                                             labelTankPort.Vertical = true;
                                             _dhotBulkHeadLabels.Add(labelTankPort);
                                         }
-                                        frameNo--;
                                     }
+                                    frameNo--;
                                 }
                             }
                             else if (frameCount > 1)
