@@ -256,6 +256,35 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(new[] { 0, 4000.0, 4000, 0 }, corners.Value.Select(p => System.Math.Round(p.Y, 6)));
             Assert.Equal(new[] { 0, 0, 20.0, 10 }, corners.Value.Select(p => System.Math.Round(System.Math.Abs(p.Z), 6)));
         }
+
+        [Fact]
+        public void CrossSectionViewport_SplitsAShearFlowThatChangesSignWhereItIsZero_AlsoAtAPerforation()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            Assert.True(sketcher.LoadSection(ModelerSectionTests.LSection()));
+
+            // Along end-point position 1 (Y 0 to 4 m), which has a perforation, the flow turns from -0.2
+            // to 0.4: it is zero a third of the way along, and starts 10 off the plate.
+            var flow = new Csrs.DataModel.Entities.ShearInformation();
+            flow.EPPID.Value = 1;
+            flow.StartY.Value = 0; flow.StartZ.Value = 0;
+            flow.EndY.Value = 4; flow.EndZ.Value = 0;
+            flow.StartShear.Value = -0.2; flow.EndShear.Value = 0.4;
+            flow.PerforationDetail = new Csrs.DataModel.Entities.ShearPerforation { PerforationDepth = 0.1 };
+            var results = new Csrs.DataModel.Entities.HullGirderResultsModel();
+            results.ShearForceBendingMomentResult[ShearDistributionType.PositiveShear] =
+                new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.ShearInformation> { flow };
+            sketcher.DrawShearGraphics(results, 100, true);
+
+            // Mended: the split took the edge to the perforation for the closing edge, so the two
+            // triangles met at the plate's end and the start offset was left out.
+            var view = SectionGeometry.CurrentLayout.m_viewPort;
+            var shape = (PlanarSurface)Assert.Single(view.Entities, e => e.LayerIndex == view.Layers.IndexOf("Shear"));
+            var outline = ((CompositeCurve)shape.ContourList[0]).CurveList.Select(c => c.StartPoint).ToList();
+            Assert.Contains(outline, p => System.Math.Abs(p.Y - 4000.0 / 3) < 1e-6);
+            Assert.Contains(outline, p => p.Y == 0 && System.Math.Abs(System.Math.Abs(p.Z) - 10) < 1e-6);
+        }
         [Fact]
         public void TransverseOffsetLine_TakesTheDistanceAndSideOfTheSecondClickFromThePickedLine()
         {

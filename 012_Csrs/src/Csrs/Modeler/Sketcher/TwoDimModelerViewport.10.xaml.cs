@@ -174,11 +174,10 @@ namespace Csrs.Modeler.Sketcher
 
                             // When the start and end offsets point to opposite sides, the shape is
                             // redrawn as two triangles meeting where the base edge crosses the
-                            // closing edge. With a perforation, curves[2] is the edge to the
-                            // perforation point instead of the closing edge.
+                            // closing edge between the end offset and the start offset.
                             if (Vector3D.AreOpposite(startShear, endShear))
                             {
-                                Point3D[] intersPoints = Curve.Intersection(curves[0], curves[2]);
+                                Point3D[] intersPoints = Curve.Intersection(curves[0], new Line(endee, staartee));
                                 if (intersPoints != null && intersPoints.Length > 0)
                                 {
                                     var add1 = intersPoints[0].Clone() as Point3D;
@@ -189,11 +188,10 @@ namespace Csrs.Modeler.Sketcher
 
                                     curves.Clear();
                                     curves.Add(new Line(add1, listPoints[0]));
-                                    // With a perforation, listPoints[3] is the perforation point
-                                    // rather than the start offset, so this rebuild connects
-                                    // different vertices.
-                                    curves.Add(new Line(listPoints[0], listPoints[3]));
-                                    curves.Add(new Line(listPoints[3], add2));
+                                    // The start offset is used directly, whether or not a
+                                    // perforation point was added to listPoints.
+                                    curves.Add(new Line(listPoints[0], staartee));
+                                    curves.Add(new Line(staartee, add2));
                                     curves.Add(new Line(add2, listPoints[1]));
                                     curves.Add(new Line(listPoints[1], listPoints[2]));
                                     curves.Add(new Line(listPoints[2], add1));
