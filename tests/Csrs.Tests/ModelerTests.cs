@@ -285,6 +285,40 @@ namespace Csrs.Tests.Modeler
             Assert.Contains(outline, p => System.Math.Abs(p.Y - 4000.0 / 3) < 1e-6);
             Assert.Contains(outline, p => p.Y == 0 && System.Math.Abs(System.Math.Abs(p.Z) - 10) < 1e-6);
         }
+
+        [Fact]
+        public void CrossSectionViewport_TheShearSliderGrowsTheChosenShapeAndBringsItBack()
+        {
+            var viewport = Viewport();
+            var type = typeof(TwoDimModelerViewport);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static;
+            var slider = new System.Windows.Forms.TrackBar();
+            type.GetField("trackbar_ZoomAllEpp", fields).SetValue(viewport, slider);
+            var shape = new Line(new Point3D(0, 1000, 0), new Point3D(0, 3000, 400));
+            shape.Regen(0.01);
+            double length = shape.Length();
+            type.GetField("selectedEntity", fields).SetValue(null, shape);
+            try
+            {
+                void Scroll(int value)
+                {
+                    slider.Value = value;
+                    type.GetMethod("SliderValueChanged", fields).Invoke(viewport, new object[] { slider, System.EventArgs.Empty });
+                }
+                // Mended: the step between two values was the scale factor, so one step up left the
+                // shape as it was and a step back mirrored it (the way back to 0 collapsed it).
+                Scroll(2);
+                Assert.True(shape.Length() > length);
+                Scroll(0);
+                Assert.Equal(length, shape.Length(), 6);
+                Assert.True(shape.EndPoint.Y > shape.StartPoint.Y);
+            }
+            finally
+            {
+                type.GetField("selectedEntity", fields).SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void TransverseOffsetLine_TakesTheDistanceAndSideOfTheSecondClickFromThePickedLine()
         {

@@ -224,10 +224,10 @@ namespace Csrs.Modeler.Sketcher
 
             double newZoomFactor = trackbar_ZoomAllEpp.Value;
             double oldZoomFactor = m_zoomFactor;
-            double _difference = newZoomFactor - oldZoomFactor;
-            // Scale receives the step since the last scroll event, not the absolute slider value.
-            // Going from 3 to 5 passes 2 as the factor. The pivot is half of BoxMax in X and Z, on
-            // the box's lowest Y.
+            double _difference = (1 + newZoomFactor) / (1 + oldZoomFactor);
+            // Scale receives the ratio between the sizes for the new and previous slider values,
+            // where a slider value of 0 is the original size. The pivot is half of BoxMax in X and
+            // Z, on the box's lowest Y.
             selectedEntity.Scale(new devDept.Geometry.Point3D(selectedEntity.BoxMax.X / 2, selectedEntity.BoxMin.Y, selectedEntity.BoxMax.Z / 2), _difference);
             // Stores the applied value so that the next scroll event computes its step from here.
             m_zoomFactor = newZoomFactor;
