@@ -136,7 +136,7 @@ namespace Csrs.Modeler.Sketcher
                     {
                         _section.CompartmentBredthForFillinglevels.Add(spaceid2, _fillingbredthforfillinglevels);
                     }
-                    else
+                    else if (_fillingbredthforfillinglevels != null)
                     {
                         Dictionary<double, double> finalfillingbredth = null;
                         // Both dictionaries are paired on equal filling-level keys and their
