@@ -21,6 +21,7 @@ using devDept.Geometry;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 using Csrs.Common.CommonEntities.Enumeration;
 using Arc = devDept.Eyeshot.Entities.Arc;
 
@@ -145,12 +146,62 @@ namespace Csrs.Modeler.Sketcher
             var _JsonSerializer = new JsonSerializer()
             {
                 NullValueHandling = NullValueHandling.Ignore,
-                TypeNameHandling = TypeNameHandling.All
+                TypeNameHandling = TypeNameHandling.All,
+                Binder = new EntityTypeBinder()
             };
             var converter = new PlaneJsonConverter();
             _JsonSerializer.Converters.Add(converter);
             JsonReader _JsonReader = new JsonTextReader(new StreamReader(_MemoryStream));
             return _JsonSerializer.Deserialize(_JsonReader, objectType);
+        }
+
+        private sealed class EntityTypeBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new JsonSerializationException("Type is not allowed: " + typeName);
+                }
+
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+
+                if (type.IsGenericType)
+                {
+                    if (!type.GetGenericArguments().All(IsAllowed))
+                    {
+                        return false;
+                    }
+
+                    type = type.GetGenericTypeDefinition();
+                    if (type == typeof(Nullable<>))
+                    {
+                        return true;
+                    }
+                }
+
+                if (type.IsPrimitive || type == typeof(object) || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid))
+                {
+                    return true;
+                }
+
+                var asm = type.Assembly.GetName().Name;
+                if (asm.StartsWith("Csrs", StringComparison.Ordinal) || asm.StartsWith("devDept", StringComparison.Ordinal) || asm == "System.Drawing")
+                {
+                    return true;
+                }
+
+                return (type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel") && !typeof(Delegate).IsAssignableFrom(type);
+            }
         }
 
         #endregion Public methods
