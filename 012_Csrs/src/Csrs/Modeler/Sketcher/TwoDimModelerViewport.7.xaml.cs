@@ -80,7 +80,7 @@ namespace Csrs.Modeler.Sketcher
                     }
                 }
 
-                else if (_epp != null)
+                else if (_epp != null && _e != null)
                 {
                     // For an end point whose frame is not fixed, the three framing parts share one
                     // number taken from FrameRefName: this entry gets the "-F1" suffix and the two
