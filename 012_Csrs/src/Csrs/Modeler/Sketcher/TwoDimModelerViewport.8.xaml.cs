@@ -186,7 +186,7 @@ namespace Csrs.Modeler.Sketcher
             // first, so removing entities does not change the collection while it is being
             // enumerated.
             m_modeler2dView.Entities
-               .Where(p => p.EntityData.ToString()
+               .Where(p => p.EntityData != null && p.EntityData.ToString()
                .StartsWith(StrakeTypes.InputValidationLCBLine.ToString()))
                .ToList().ForEach(p => m_modeler2dView.Entities.Remove(p));
         }
