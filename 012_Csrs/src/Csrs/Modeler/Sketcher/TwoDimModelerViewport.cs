@@ -239,7 +239,7 @@ namespace Csrs.Modeler.Sketcher
                 var isEntity = (selectedEntity as LongStrake) != null;
                 var IsStrake = (_strakeModel != null);
 
-                if (isEntity != IsStrake)
+                if (isEntity && IsStrake)
                 {
                     ((LongStrake)(selectedEntity as LongStrake)).IsSelectedStrake = IsStrake;
                     m_modeler2dView.Entities.Regen();
