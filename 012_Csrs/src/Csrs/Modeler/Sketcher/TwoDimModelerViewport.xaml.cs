@@ -48,9 +48,9 @@ namespace Csrs.Modeler.Sketcher
     {
         #region Global variable
 
-        public bool EdgeMode { get; set; }
+        public bool EdgeMode { get { return (bool)GetValue(EdgeEditModeProperty); } set { SetValue(EdgeEditModeProperty, value); } }
 
-        public bool CompartmentMode { get; set; }
+        public bool CompartmentMode { get { return (bool)GetValue(CompartmentModeProperty); } set { SetValue(CompartmentModeProperty, value); } }
 
         public object SelectionCompleted { get; set; }
 
@@ -497,8 +497,8 @@ namespace Csrs.Modeler.Sketcher
         }
 
         /// <summary>
-        /// EdgeMode and CompartmentMode are plain auto properties, so values set through these
-        /// dependency properties are not read back by the CLR properties above.
+        /// EdgeMode and CompartmentMode read and write their values through these dependency
+        /// properties.
         /// </summary>
         public static readonly DependencyProperty EdgeEditModeProperty = DependencyProperty.Register("EdgeMode", typeof(bool), typeof(TwoDimModelerViewport), new UIPropertyMetadata(false));
         public static readonly DependencyProperty CompartmentModeProperty = DependencyProperty.Register("CompartmentMode", typeof(bool), typeof(TwoDimModelerViewport), new UIPropertyMetadata(false));
