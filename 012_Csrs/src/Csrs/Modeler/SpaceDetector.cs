@@ -708,8 +708,8 @@ namespace Csrs.Modeler
 
         private void GetAllAngleByNodeId()
         {
-            // The angle table is built only once per detector instance. Node collections passed in
-            // later calls reuse the earlier table.
+            // The angle table is rebuilt from the current node collection on every call.
+            this.m_globalAngleList = null;
             if (m_globalAngleList == null)
             {
                 this.m_globalAngleList = new Dictionary<string, List<double>>();
