@@ -80,6 +80,28 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void EndConnection_DrawsTheLedgeAtLeftHeightZeroAndTiesTheRecessToTheWall()
+        {
+            // Left profile with L2, RF and LF but no LH: the ledge runs on the base from the left face.
+            var left = new EndConnections.EndConnection
+            {
+                Rootpoint = new Point3D(0, 0, 0), DW = 400, RightHeight = 300, L1 = 400, L2 = 100,
+                HB = 50, RF = 20, LF = 30, HS = 40, DimensionFont = 10
+            };
+            var lines = left.DrawECleftWithL1().OfType<Line>();
+            Assert.Contains(lines, l => l.StartPoint.Equals(new Point3D(0, -200, 0)) && l.EndPoint.Equals(new Point3D(0, -180, 0)));
+
+            // Right profile with a recess, away from the origin: the tie line ends on the wall at HS - RA.
+            var root = new Point3D(0, 1000, 500);
+            var right = new EndConnections.EndConnection
+            {
+                Rootpoint = root, DW = 400, RightHeight = 300, HS = 200, RA = 10, D1 = 30, DimensionFont = 10
+            };
+            var wall = new Point3D(0, 1200, 690);
+            Assert.Contains(right.DrawECRight().OfType<Line>(), l => l.EndPoint.Equals(wall) && l.StartPoint.DistanceTo(wall) < 30);
+        }
+
+        [Fact]
         public void StiffenerProfileDrawing_DimensionsTheFlatBarTheLibraryRenders()
         {
             // The profile the resource view draws comes from the stiffener library: a 200 x 10 flat bar.

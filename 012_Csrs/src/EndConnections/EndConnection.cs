@@ -563,7 +563,7 @@ namespace EndConnections
             m_dimension.Add(dim);
 
             Point3D midPtLine1 = null;
-            Point3D midPtLine2 = null;
+            Point3D midPtLine2 = new Point3D(0, -this.m_l1 / 2, this.m_lh) + m_rootpoint;
 
             // With no L2 and no LF, the profile closes with one sloped line down to the left
             // corner.
@@ -616,8 +616,7 @@ namespace EndConnections
                 LinearDim dim2 = new LinearDim(linearDimPlane2, midPtLine3, point3, linearDimInsertionP3, DimensionFont);
                 m_dimension.Add(dim2);
                 Line line3 = new Line(bottompoint, point3);
-                // midPtLine2 is only set when LH > 0. If LH is not above zero, this line is built
-                // from a null point.
+                // midPtLine2 is the point on the left face at height LH.
                 Line line4 = new Line(midPtLine2, new Point3D(0, 0, this.m_lh) + m_rootpoint);
                 entityList.Add(line3);
                 entityList.Add(line4);
@@ -656,8 +655,7 @@ namespace EndConnections
                 }
             }
 
-            // midPtLine2 is only set when LH > 0, so an LF without LH gives a line from a null
-            // point.
+            // midPtLine2 is the point on the left face at height LH.
             if (this.m_lf > 0)
             {
                 // The ledge ends 10% of L1/2 short of the left face. From there a sloped line
@@ -945,11 +943,10 @@ namespace EndConnections
                     // to 0°.
                     Arc arc = new Arc(Plane.YZ, p4, m_ra, Math.PI, 0);
 
-                    // p1 already includes Rootpoint, so adding it again moves the end point unless
-                    // Rootpoint is at the origin.
-                    Line line6 = new Line(arc.EndPoint, p1 + m_rootpoint);
+                    // p1 already includes Rootpoint.
+                    Line line6 = new Line(arc.EndPoint, p1);
                     entityList.Add(line6);
-                    Point3D[] slectP = Curve.Intersection(new Line(arc.StartPoint, new Point3D(arc.StartPoint.X, arc.StartPoint.Y, 0) + m_rootpoint), circle);
+                    Point3D[] slectP = Curve.Intersection(new Line(arc.StartPoint, new Point3D(arc.StartPoint.X, arc.StartPoint.Y, m_rootpoint.Z)), circle);
                     // If the vertical drop from the arc start misses the circle, the arc itself is
                     // cut where it meets the circle. The code assumes that intersection exists.
                     if (slectP.Count() == 0)
