@@ -342,7 +342,7 @@ namespace Csrs.Modeler.Event.Operations
                         }
                         // Each curve's highlight is flipped on its own, so the entity flag, the
                         // sketcher selection and m_selectedCurves stay in step.
-                        foreach (ICurve curve in segments)
+                        foreach (ICurve curve in _lstSeg)
                         {
                             if (m_selectedCurves.Contains(curve))
                             {
