@@ -239,7 +239,7 @@ namespace Csrs.Modeler.Event.Operations
                 {
                     // First click: the point is taken only while neither point is set. Clicks on
                     // entities that carry EntityData are ignored at every stage.
-                    if (this.m_firstPoint == null && m_secondPoint == null)
+                    if (this.m_firstPoint == null && m_secondPoint == null && m_viewPort.Entities[num] is ICurve)
                     {
                         m_viewPort.ScreenToWorld(e.Location, Plane.YZ, out m_firstPoint);
                         double t12;
@@ -282,7 +282,7 @@ namespace Csrs.Modeler.Event.Operations
                         }
                     }
 
-                    else if (m_firstPoint != null && m_secondPoint == null)
+                    else if (m_firstPoint != null && m_secondPoint == null && m_viewPort.Entities[num] is ICurve)
                     {
                         if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
                         {
