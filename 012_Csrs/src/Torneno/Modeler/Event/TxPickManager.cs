@@ -72,7 +72,7 @@ namespace Csrs.Modeler.Event
             { "SeamTab" },
             {"LocationTab" },
             { "FacePlateHSTab" },
-            { "OpeningTab" }
+            { "TrippingBracketTab" }
         };
 
         internal TxPickManager(TxModeler2DView viewport)
