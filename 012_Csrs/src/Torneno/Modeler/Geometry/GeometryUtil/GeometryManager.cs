@@ -326,8 +326,10 @@ namespace Csrs.Modeler.Geometry.GeometryUtil
                         memStream.Position = 0;
                         temp = new byte[BitConverter.ToInt32(sizeBytes, 0) + (1 * 100)];
 
-                        // A single Read is used, which relies on it returning the whole payload.
-                        decompressionStream.Read(temp, 0, temp.Length);
+                        // Read is repeated until the stream ends or the buffer is full.
+                        int offset = 0, read;
+                        while (offset < temp.Length && (read = decompressionStream.Read(temp, offset, temp.Length - offset)) > 0)
+                            offset += read;
                     }
                 }
                 return (object)RuleCacheManager.DeSerializeObject(temp, objectType);
