@@ -274,7 +274,8 @@ namespace Csrs.Modeler.Geometry
                     // Undo lowers the init count and Redo raises it, so InitCount on later args
                     // reflects the net steps.
                     m_instance.m_initCount--;
-                    NodeChangeOperation.UndoEvent(m_instance, e);
+                    if (NodeChangeOperation.UndoEvent != null)
+                        NodeChangeOperation.UndoEvent(m_instance, e);
                     // The node taken from the args becomes the current data, so a listener can
                     // swap it during the event.
                     m_instance.m_data = e.Data;
@@ -283,7 +284,8 @@ namespace Csrs.Modeler.Geometry
 
                 case NodeChangeOperationState.Redo:
                     m_instance.m_initCount++;
-                    NodeChangeOperation.RedoEvent(m_instance, e);
+                    if (NodeChangeOperation.RedoEvent != null)
+                        NodeChangeOperation.RedoEvent(m_instance, e);
                     m_instance.m_data = e.Data;
                     NodeOperationData.LogUndo(e, true);
                     break;
