@@ -112,7 +112,7 @@ namespace Csrs.Modeler.Geometry
                             if ((mirrorEntity as CompositeCurve).StartPoint.Y == 0 || (mirrorEntity as CompositeCurve).EndPoint.Y == 0)
                             { continue; }
                             if (viewPort.GetDisplayMode() == DisplayModeType.StiffenerMode || viewPort.GetDisplayMode() == DisplayModeType.StiffenerSectionMode ||
-                                viewPort.GetDisplayMode() != DisplayModeType.SpaceMode || viewPort.GetDisplayMode() == DisplayModeType.EppMode
+                                viewPort.GetDisplayMode() == DisplayModeType.StiffenerSpanMode || viewPort.GetDisplayMode() == DisplayModeType.EppMode
                                 || viewPort.GetDisplayMode() == DisplayModeType.StrakeMode ||
                                 viewPort.GetDisplayMode() == DisplayModeType.InputValidationMode)
                             {
