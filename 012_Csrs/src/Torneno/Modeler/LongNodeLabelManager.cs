@@ -106,16 +106,20 @@ namespace Csrs.Modeler
             {
                 foreach (ICurve item in geom.GetIndividualCurves().ToList())
                 {
+                    bool isStored = false;
                     foreach (ICurve curve in m_AllGeometryCurves)
                     {
-                        // The test is true as soon as any stored curve differs from the item in
-                        // its endpoints. With a non-empty list the item is therefore usually
-                        // added, and with an empty list it is never added.
-                        if (curve.StartPoint != item.StartPoint || curve.EndPoint != item.EndPoint || (curve.StartPoint == item.EndPoint && curve.EndPoint == item.StartPoint))
+                        // A stored curve with the same endpoints, in either direction, counts as
+                        // the same curve, and the item is added only when none matches.
+                        if ((curve.StartPoint == item.StartPoint && curve.EndPoint == item.EndPoint) || (curve.StartPoint == item.EndPoint && curve.EndPoint == item.StartPoint))
                         {
-                            m_AllGeometryCurves.Add(item);
+                            isStored = true;
                             break;
                         }
+                    }
+                    if (!isStored)
+                    {
+                        m_AllGeometryCurves.Add(item);
                     }
                 }
             }
@@ -508,8 +512,8 @@ namespace Csrs.Modeler
             }
             //find input vector in the direction towards the centre of span
             //find transform output vector in  the direction towards the centre of span
-            double inputMin = Math.PI * 2;
-            double outputMin = Math.PI * 2;
+            double inputMin = 360;
+            double outputMin = 360;
             foreach (var item in intersectedCurves)
             {
                 Point startP = item.StartPoint;
@@ -541,7 +545,7 @@ namespace Csrs.Modeler
                 Line line = CommonMethods.GetLineAlongVector(nodePoint, transformInward,false);
                 // Rotating the inward edge by half the summed gap about -X gives the bisector. For
                 // example, gaps of 30° and 90° give a rotation of 60°.
-                line.Rotate(totalAngle /2, new Vector(-1,0,0), nodePoint);
+                line.Rotate(totalAngle / 2 * Math.PI / 180, new Vector(-1,0,0), nodePoint);
                 Point startP = line.StartPoint;
                 Point endP = line.EndPoint;
                 if(nodePoint == line.EndPoint)
