@@ -28,10 +28,10 @@ namespace Csrs.Modeler
             Vector3D derivative = m_dimLine.TangentAt(parameter);
             // Angle measured in the Y/Z plane with Z as the reference axis.
             double angle = Math.Atan2(this.EndPoint.Y - this.StartPoint.Y, this.EndPoint.Z - this.StartPoint.Z);
-            // Atan2 returns values in (-π, π], so the upper bound is never the limiting one.
-            // Angles above π/2 are recomputed with the points swapped, e.g. 135° becomes -45°, so
+            // Atan2 returns values in (-π, π].
+            // Angles above π/2 or below -π/2 are recomputed with the points swapped, e.g. 135° becomes -45°, so
             // the text is not drawn upside down.
-            if (angle > Math.PI / 2 && angle < 3 * Math.PI / 2)
+            if (angle > Math.PI / 2 || angle < -Math.PI / 2)
             {
                 angle = Math.Atan2(this.StartPoint.Y - this.EndPoint.Y, this.StartPoint.Z - this.EndPoint.Z);
             }
