@@ -260,9 +260,9 @@ namespace Csrs.Modeler
             #region relocating
             m_dimLine = new Line(m_startPoint, m_endPoint);
             double angle = Math.Atan2(m_endPoint.Y - m_startPoint.Y, m_endPoint.Z - m_startPoint.Z);
-            // When the angle is past π/2, the endpoints are swapped so the dimension reads the
+            // When the angle is past ±π/2, the endpoints are swapped so the dimension reads the
             // same way as the mirrored plane.
-            if (angle > Math.PI / 2 && angle < 3 * Math.PI / 2)
+            if (angle > Math.PI / 2 || angle < -Math.PI / 2)
             {
                 // Text height is the dimension scale divided by 1000, times FontRatio; a scale of
                 // 1000 gives 16.
