@@ -80,6 +80,32 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void BracketTypesCAndD_RoundAVerticalLowerEdgeAndLeaveOutAFilletThatMisses()
+        {
+            // Type C with a vertical lower edge (Offset2 = Flange1): the corner with the top edge
+            // is rounded, the centre one radius off both edges.
+            Brackets c = NewBracket(50);
+            c.Offset2 = 100;
+            c.Offset5 = 350;
+            c.BracketTypeC();
+            Arc fillet = Assert.Single(c.EntityList.OfType<Arc>());
+            Assert.Equal(150, fillet.Center.Y, 6);
+            var top = new Line(new Point3D(0, 0, 350), new Point3D(0, 400, 80));
+            Assert.Equal(50, top.DistanceTo(fillet.Center), 6);
+
+            // Type D whose Radius2 circle misses its edges: the Radius1 fillet alone is drawn.
+            Brackets d = NewBracket(0);
+            d.Offset1 = 120;
+            d.Offset2 = 400;
+            d.Offset5 = 300;
+            d.Offset6 = 250;
+            d.Radius1 = 20;
+            d.Radius2 = 10;
+            d.BracketTypeD();
+            Assert.Equal(20, Assert.Single(d.EntityList.OfType<Arc>()).Radius, 6);
+        }
+
+        [Fact]
         public void EndConnection_DrawsTheLedgeAtLeftHeightZeroAndTiesTheRecessToTheWall()
         {
             // Left profile with L2, RF and LF but no LH: the ledge runs on the base from the left face.

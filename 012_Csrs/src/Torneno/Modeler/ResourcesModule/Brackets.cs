@@ -414,9 +414,11 @@ namespace Csrs.Modeler.ResourcesModule
             double O_Y, O_Z, X;
             if (Offset2 - Flange1 == 0)
             {
-                X = Math.Pow(2 * Math.Pow(BendRadius, 2), 0.5);
-                O_Y = BendRadius;
-                O_Z = BendRadius + Flange2;
+                double angleV = Math.PI / 2;
+                double W_Zv = Offset5 - (Offset5 - Flange2) * W / Offset3;
+                X = BendRadius / Math.Cos((angleV - angle2) / 2);
+                O_Y = W + X * Math.Sin((angleV + angle2) / 2);
+                O_Z = W_Zv + X * Math.Cos((angleV + angle2) / 2);
             }
             else
             {
@@ -530,15 +532,15 @@ namespace Csrs.Modeler.ResourcesModule
             Line line = new Line(new Point3D(0, Flange1, Offset4), new Point3D(0, Offset2, 0));
             Line line0 = new Line(new Point3D(0, Offset3, Flange2), new Point3D(0, 0, Offset6));
             Circle circle1 = new Circle(Plane.YZ, new Point3D(0, O2_Y, O2_Z), Radius2);
-            CompositeCurve.IntersectionLineCircle(line0, circle1, Plane.YZ, out Point2, out Point3);
+            bool intersectionFound2 = CompositeCurve.IntersectionLineCircle(line0, circle1, Plane.YZ, out Point2, out Point3);
           Point3D point9=   Comparepoints1(Point2, Point3);
             Point3D Point4, Point5;
-            CompositeCurve.IntersectionLineCircle(line, circle1, Plane.YZ, out Point4, out Point5);
+            bool intersectionFound3 = CompositeCurve.IntersectionLineCircle(line, circle1, Plane.YZ, out Point4, out Point5);
             // This fillet takes the hit with the larger Y on the lower edge, while the others take
             // the smaller Y.
             Point3D point10 =Comparepoints2(Point4, Point5);
 
-            if (intersectionFound && intersectionFound1)
+            if (intersectionFound2 && intersectionFound3)
             {
 
                 Line line2 = new Line(new Point3D(0, 0, Offset6), new Point3D(0, point9.Y, point9.Z));
@@ -562,8 +564,11 @@ namespace Csrs.Modeler.ResourcesModule
                 m_dimension.Add(radialDim);
                 // Joins the first fillet's top tangent point to the second fillet's lower tangent
                 // point.
-                Line line5 = new Line(new Point3D(0, point8.Y, point8.Z), new Point3D(0, point10.Y, point10.Z));
-                EntityList.Add(line5);
+                if (intersectionFound && intersectionFound1)
+                {
+                    Line line5 = new Line(new Point3D(0, point8.Y, point8.Z), new Point3D(0, point10.Y, point10.Z));
+                    EntityList.Add(line5);
+                }
 
             }
         }
