@@ -244,7 +244,7 @@ namespace Csrs.Modeler.Ruler
                 {
                     // Screen Y grows downward, so the vertical ruler measures from the bottom
                     // edge.
-                    double combined = Height - curval;
+                    double combined = rulerSize - curval;
                     start = new Point(divEnd, combined);
                     end = new Point(realEnd, combined);
 
