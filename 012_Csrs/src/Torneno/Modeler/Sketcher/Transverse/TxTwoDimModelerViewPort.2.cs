@@ -103,8 +103,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     }
                     else
                     {
-                        endLimit.ForEach(e => _endMinZ = Math.Min(_endMinZ, e.LineAbsBoxMin.Z));
-                        endLimit.ForEach(e => _endMaxZ = Math.Max(_endMaxZ, e.LineAbsBoxMax.Z));
+                        _endMinZ = endLimit.Min(e => e.LineAbsBoxMin.Z);
+                        _endMaxZ = endLimit.Max(e => e.LineAbsBoxMax.Z);
                     }
                     intersectionEntity = new Line(new Point3D(0, _endMinY, _endMinZ), new Point3D(0, _endMaxY, _endMaxZ));
                 }
@@ -158,7 +158,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     prop.Regen(0.01);
                     index++;
                 }
-                Modeler2DView.IsViewExpired = false;
+                Modeler2DView.IsViewExpired = true;
             }
             return isSuccess;
         }
@@ -196,7 +196,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
             srf.RegenMode = regenType.CompileOnly;
             srf.Regen(0.01);
             createdEpps.Add(srf);
-            foreach (ITxLine t in txStiffeners)
+            foreach (ITxLine t in txStiffeners ?? new List<ITxLine>())
             {
                 profileCurve.Clear();
                 List<Surface> profilesSrf = new List<Surface>();
