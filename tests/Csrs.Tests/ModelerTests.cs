@@ -530,6 +530,29 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void TransverseSketcher_SpacesStiffenersPastAGapAndProjectsALimitTheSegmentMisses()
+        {
+            var sketcher = (ITxSketcher)TransverseViewport();
+
+            // A plate from 0 to 1000 and another from 1500 to 3000: the stiffener at 1200 falls in
+            // the gap, the ones beyond it keep their 600 spacing.
+            var plates = new List<Csrs.Modeler.Interfaces.Transverse.IEntity>
+            {
+                sketcher.CreateLine(new double[] { 0, 0, 0 }, new double[] { 0, 1000, 0 }),
+                sketcher.CreateLine(new double[] { 0, 1500, 0 }, new double[] { 0, 3000, 0 })
+            };
+            var nodes = sketcher.GetStiffenerCoordinates(plates, new double[] { 0, 0, 0 }, 600, 5, true);
+            Assert.Equal(new[] { 0, 600, 1800, 2400.0 }, nodes.Select(n => System.Math.Round(n.Y, 3)));
+
+            // A limit above a segment running towards -Y: the segment's end is projected onto it.
+            var limit = sketcher.CreateLine(new double[] { 0, 0, 1000 }, new double[] { 0, 1000, 1000 });
+            var segment = sketcher.CreateLine(new double[] { 0, 800, 0 }, new double[] { 0, 200, 0 });
+            Assert.True(sketcher.GetLimitPoints(limit, segment, out ITxNode end, out bool atStart));
+            Assert.False(atStart);
+            Assert.Equal(new[] { 0, 200, 1000.0 }, end.ToArray().Select(v => System.Math.Round(v, 6)));
+        }
+
+        [Fact]
         public void TransverseSketcher_BuildsAWebFrameFromItsModelAndCutsItsPlatingAtTheSeams()
         {
             var viewport = TransverseViewport();

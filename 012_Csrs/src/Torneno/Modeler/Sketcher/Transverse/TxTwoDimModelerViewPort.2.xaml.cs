@@ -226,15 +226,26 @@ namespace Csrs.Modeler.Sketcher.Transverse
                     // A default point means no crossing was found, and it is left out, so the list
                     // may be shorter than count.
                     if (coord != default(devDept.Geometry.Point3D)) list.Add((ITxNode)coord.AsNode());
+                    devDept.Geometry.Point3D basePoint = coord != default(devDept.Geometry.Point3D) ? coord : sCoord;
+                    int steps = 1;
                     // Each later point is found from the previous one, not from the start, so the
                     // spacing is measured step by step along the curves. For example, count 4 with
                     // spacing 600 asks for crossings at 0, 600, 1200 and 1800.
                     for (int i = 0; i < count - 1; i++)
                     {
-                        // After a step finds no crossing, the next step starts from the default
-                        // point.
-                        coord = GetCrossingCoordinateForStiffener(spacing, curve, coord, bHorizontal);
-                        if (coord != default(devDept.Geometry.Point3D)) list.Add((ITxNode)coord.AsNode());
+                        // After a step finds no crossing, the next step searches from the last
+                        // point found, one spacing further.
+                        coord = GetCrossingCoordinateForStiffener(spacing * steps, curve, basePoint, bHorizontal);
+                        if (coord != default(devDept.Geometry.Point3D))
+                        {
+                            list.Add((ITxNode)coord.AsNode());
+                            basePoint = coord;
+                            steps = 1;
+                        }
+                        else
+                        {
+                            steps++;
+                        }
                     }
                 }
                 return list;
@@ -436,6 +447,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 {
                     Point3D inter2 = ls.PointAt(endParam);
                     Vector3D.Subtract(inter2, ld.EndPoint);
+                    endLimit = inter2.AsNode();
                     bRet = true;
                 }
             }
