@@ -103,6 +103,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 // The stiffener call is skipped when the group is empty.
                 if (section.LongStiffenerGroup.Count > 0) RenderStiffeners(this, section.LongStiffenerGroup.Values.ToArray());
                 #endregion
+                return true;
             }
             catch (Exception ex) { Csrs.Common.Logger.Error(ex.Message); }
             return false;
@@ -254,7 +255,7 @@ namespace Csrs.Modeler.Sketcher.Transverse
                 _2dPtsList = _2dPtsList.Distinct(comparer).ToList();
                 Predicate<ITxNode> _isInBoundingPoints = new Predicate<ITxNode>((ITxNode tgrind) =>
                 {
-                    return 0 == _2dPtsList.FindIndex(pnt => Curve.ComparePoints(pnt, tgrind, 0.01) == 0);
+                    return -1 != _2dPtsList.FindIndex(pnt => Curve.ComparePoints(pnt, tgrind, 0.01) == 0);
                 });
                 stiffeners.ForEach(stiff =>
                 {
@@ -268,8 +269,8 @@ namespace Csrs.Modeler.Sketcher.Transverse
                         // The marker is moved 200 units along X: forward for cutting point A and
                         // backward otherwise. Coordinates are rounded to 2 decimals.
                         spnt = new Point3D((grind.Position == ECuttingPoint.A) ? Math.Round(spnt.X + 200, 2) : Math.Round(spnt.X - 200, 2), Math.Round(spnt.Y, 2), Math.Round(spnt.Z, 2));
-                        sptt = new Point3D((grind.Position == ECuttingPoint.A) ? Math.Round(spnt.X + 200, 2) : Math.Round(spnt.X - 200, 2), Math.Round(sptt.Y, 2), Math.Round(sptt.Z, 2));
-                        midpnt = new Point3D((grind.Position == ECuttingPoint.A) ? Math.Round(spnt.X + 200, 2) : Math.Round(spnt.X - 200, 2), Math.Round(midpnt.Y, 2), Math.Round(midpnt.Z, 2));
+                        sptt = new Point3D((grind.Position == ECuttingPoint.A) ? Math.Round(sptt.X + 200, 2) : Math.Round(sptt.X - 200, 2), Math.Round(sptt.Y, 2), Math.Round(sptt.Z, 2));
+                        midpnt = new Point3D((grind.Position == ECuttingPoint.A) ? Math.Round(midpnt.X + 200, 2) : Math.Round(midpnt.X - 200, 2), Math.Round(midpnt.Y, 2), Math.Round(midpnt.Z, 2));
                         Line ln = new Line(spnt, sptt);
                         ln.Selected = true;
                         m_modeler2dView.ScaleItem(ln, 1, new Point3D(5, 150, 100), true);
