@@ -190,7 +190,7 @@ namespace Csrs.Modeler.Sketcher
 		private void UpdateGeometryDisplay(int? geomID = null)
 		{
 			// Saved before the lookup so the restore at the end undoes it; the early return on an
-			// empty curve list skips that restore and leaves the looked-up geometry selected.
+			// empty curve list restores it as well.
 			ModelGeometry previousModelGeometry = m_selectedGeometry;
 			if (geomID != null)
 				m_selectedGeometry = m_section.GetGeometry(geomID.Value);
@@ -201,6 +201,7 @@ namespace Csrs.Modeler.Sketcher
 				// not told about it.
 				if (m_selectedGeometry.CurveList.Count < 1)
 				{
+					m_selectedGeometry = previousModelGeometry;
 					return;
 				}
 
@@ -440,9 +441,8 @@ namespace Csrs.Modeler.Sketcher
 				// In point mode nothing is selected, so the entity under the last mouse-down point
 				// is added instead.
 				int getEntityId = m_modeler2dView.GetEntityUnderMouseCursor(m_mousePt);
-				// Id 0 is excluded as well as negative ids, so the first entity is never picked
-				// this way.
-				if (getEntityId > 0 && getEntityId < m_modeler2dView.Entities.Count())
+				// Negative ids mean no entity is under the cursor and are excluded.
+				if (getEntityId >= 0 && getEntityId < m_modeler2dView.Entities.Count())
 				{
 					List<Entity> sections = selectedEntity.ToList();
 					sections.Add(m_modeler2dView.Entities[getEntityId]);
