@@ -166,8 +166,13 @@ namespace Csrs.Modeler.Transverse
         public static bool GetFillet(ICurve C1, ICurve C2, double radius, out ITxArc fillet)
         {
             // The fillet arc is wrapped and regenerated whatever the result flag is. If the call
-            // leaves the arc null, the next lines fail.
+            // leaves the arc null, the fillet is null and false is returned.
             var result = Curve.Fillet(C1, C2, radius, true, true, true, true, out Arc arc);
+            if (arc == null)
+            {
+                fillet = null;
+                return false;
+            }
             fillet = arc.GetInstance<TxArc>();
             fillet.Regen(0.01);
             return result;
