@@ -1374,11 +1374,11 @@ namespace Csrs.Modeler.Utilities
                 else
                 {
                     // At a dead end the current curve is dropped and the walk backs up one curve.
-                    // Its head becomes the end of the previous curve that is not the current head.
+                    // Its head becomes the end of the dropped curve that is not the current head.
+                    curHeadPt = IsPoint3DEqual(curHeadPt, curCurve.EndPoint) ? curCurve.StartPoint : curCurve.EndPoint;
                     curvesList.Remove(curCurve);
                     loopCurvesList.Remove(curCurve);
                     curCurve = loopCurvesList[loopCurvesList.Count - 1];
-                    curHeadPt = IsPoint3DEqual(curHeadPt, curCurve.EndPoint) ? curCurve.StartPoint : curCurve.EndPoint;
                     continue;
                 }
                 curCurve = intCurve;
@@ -1401,7 +1401,7 @@ namespace Csrs.Modeler.Utilities
         /// <returns>Returns true if curve is a freely hanging edge, otherwise false.</returns>
         public static bool IsCurveFreeEnd(ICurve inputCurve, List<ICurve> curveList)
         {
-            // A curve counts as free if either of its endpoints lies on no curve in the list. The
+            // A curve counts as free if either of its endpoints lies on no other curve in the list. The
             // point may lie anywhere along a curve, not only at its ends.
             if (curveList == null)
             {
@@ -1410,7 +1410,7 @@ namespace Csrs.Modeler.Utilities
             bool isFreeEnd = true;
             foreach (var curve in curveList)
             {
-                if (IsPointOnCurve(curve, inputCurve.StartPoint))
+                if (curve != inputCurve && IsPointOnCurve(curve, inputCurve.StartPoint))
                 {
                     isFreeEnd = false;
                     break;
@@ -1425,7 +1425,7 @@ namespace Csrs.Modeler.Utilities
 
             foreach (var curve in curveList)
             {
-                if (IsPointOnCurve(curve, inputCurve.EndPoint))
+                if (curve != inputCurve && IsPointOnCurve(curve, inputCurve.EndPoint))
                 {
                     isFreeEnd = false;
                     break;
