@@ -138,7 +138,7 @@ namespace Csrs.NonRuleCalculationsModule
             if (m_FileBuffer.ContainsKey(new Tuple<string, string>(key1, key2)) == true)
             {
                 string data = m_FileBuffer[new Tuple<string, string>(key1, key2)];
-                stData = Convert.ToInt16(data);
+                stData = Convert.ToInt32(data);
             }
             else
             {
