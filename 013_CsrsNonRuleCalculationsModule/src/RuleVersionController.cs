@@ -62,9 +62,11 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 // The lookup uses the edition's enum name as the registration name, so
                 // registrations must use exactly that string.
-                returnValue = UnityVersionContainer.Resolve<IType>(version.ToString());
-                // Only a null result moves on to the previous edition. Whether an unregistered
-                // name yields null or throws depends on how Unity handles that name for the type.
+                returnValue = typeof(IType).IsInterface && !UnityVersionContainer.IsRegistered<IType>(version.ToString())
+                    ? default(IType)
+                    : UnityVersionContainer.Resolve<IType>(version.ToString());
+                // Only a null result moves on to the previous edition. An interface type with no
+                // registration under that name yields null here instead of a container exception.
                 if (returnValue != null)//no need to continue
                     break;
             }
