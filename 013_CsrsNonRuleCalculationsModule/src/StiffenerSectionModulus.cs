@@ -98,7 +98,7 @@ namespace Csrs.NonRuleCalculationsModule
             {
                 double sma = lsStifnr.Sma.Value;
 
-                m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
+                m_calculateProperties = m_calculateProperties ?? Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
 
                 // Special case - for Midhold section intermediate calculation will be executed and the calculationmodule API will not be set.
                 // This condition ensures API is pulled.
@@ -134,7 +134,7 @@ namespace Csrs.NonRuleCalculationsModule
         /// <param name="lsStifnr">Stiffener in LS</param>
         public double[] CalcLocalScantlingSP(StiffenerProperty currentstiffnr, LSStiffener lsStifnr)
         {
-            m_calculateProperties = Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
+            m_calculateProperties = m_calculateProperties ?? Composite.GetUnityContainer().Resolve<IInternalApplicationInterface>("StiffenerCalculatorAPI");
 
             // Special case - for Midhold section intermediate calculation will be executed and the calculationmodule API will not be set.
             // This condition ensures API is pulled.
