@@ -184,7 +184,9 @@ namespace Csrs.ReportUIModule.View
                 }
 
                 HGLRuler.Margin = _Margin;
-                // The ruler is still collapsed when the image is taken.
+                HGLRuler.Visibility = Visibility.Visible;
+                UpdateChartRuler();
+                // The ruler is visible when the image is taken.
                 Capture();
             }
 
