@@ -554,7 +554,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
                 int intStart = Convert.ToInt32(sfEntry.StartFrame);
 
-                int intEnd = Convert.ToInt32(sfEntry.EndFrame);
+                int intEnd = sfEntry.EndFrame.Nvalue.HasValue ? Convert.ToInt32(sfEntry.EndFrame) : intStart;
 
                 // Only the spacing row that contains sfIndexMin is trimmed to begin there. For
                 // example, with rows 0–10 and 10–40 and a value of 5, the first row becomes 5–10.
@@ -627,7 +627,6 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public void ChartCompleted()
         {
-            CsrsLogger m_Logger = null;
             try
             {
                 m_count++;
@@ -701,9 +700,8 @@ namespace Csrs.ReportUIModule.ViewModel
             }
             catch (Exception ex)
             {
-                // m_Logger is never assigned, so reaching this line throws a
-                // NullReferenceException from inside the catch block.
-                m_Logger.Error(ex.Message, Category.Exception, Priority.High);
+                // The failure is logged through the static logger used elsewhere in this class.
+                CsrsLogger.Error("ChartCompleted()", ex, EnumCategory.Exception, EnumPriority.Low);
             }
         }
     }
