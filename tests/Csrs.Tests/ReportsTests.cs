@@ -156,6 +156,46 @@ namespace Csrs.Tests
             Assert.True(screen.PnlAChecked);
         }
 
+        [Fact]
+        public void TicksOfTheOptionScreensGoToTheClickedGroupsNewlyPickedOnesToo()
+        {
+            CommonSetup.Container();
+            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
+            model.ModelName.Value = "Cargo hold";
+            model.ModelId.Value = 9;
+            model.IsActivated.Value = true;
+            var deck = new GroupNodeModel { DisplayText = "Deck" };
+            var side = new GroupNodeModel { DisplayText = "Side" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel>
+            {
+                new GroupNodeModel { DisplayText = "Plates", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } },
+                new GroupNodeModel { DisplayText = "2D Frame Sections", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Frame 12" }, new GroupNodeModel { DisplayText = "Frame 20" } } },
+            } };
+            var root = new Root();
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
+            var kept = new ReportOptionsModel(9);
+            kept.ElemAttrOptions.ReportExsists.Add(deck.ID);
+            kept.ElemAttrOptions.GroupAttributeOptions.Add(deck.ID, new ReportEleAttrOptionsPerGroup());
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel", new ContainerControlledLifetimeManager());
+            var elements = container.Resolve<ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(9);
+
+            // Side, picked beside the kept Deck, is clicked and its boxes ticked, then saved.
+            GroupNodeModel sideNode = elements.GroupTreeData.Single().SubGroups.Single(g => g.Name == "Plates").SubGroups.Single(g => g.ID == side.ID);
+            elements.SelectedGroups.Add(sideNode);
+            elements.CurrentClickedGroups.Clear();
+            elements.CurrentClickedGroups.Add(sideNode);
+            elements.GrossThicknessChecked = true;
+            elements.GrossThicknessCmd.Execute(null);
+            elements.MaterialTypeChecked = true;
+            elements.MatTypeCmd.Execute(null);
+            elements.Save(null);
+            Assert.Equal(new[] { true, true }, new[] { kept.ElemAttrOptions.GroupAttributeOptions[side.ID].GrossThickness, kept.ElemAttrOptions.GroupAttributeOptions[side.ID].PltMaterialType });
+            Assert.Equal(new[] { false, false }, new[] { kept.ElemAttrOptions.GroupAttributeOptions[deck.ID].GrossThickness, kept.ElemAttrOptions.GroupAttributeOptions[deck.ID].PltMaterialType });
+        }
+
         private static FEDataModel ActivatedModel(Root root, int id)
         {
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };

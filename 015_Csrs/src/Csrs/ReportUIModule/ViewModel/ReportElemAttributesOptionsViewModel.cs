@@ -225,26 +225,25 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> GrossThicknessCmd { get; private set; }
         /// <summary>
-        /// Applies the gross thickness box to every group that already has stored options.
+        /// Applies the gross thickness box to every clicked group.
         /// </summary>
         private void GrossThicknessCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            // The loop runs over a ToList snapshot because the dictionary is cleared and refilled
-            // afterwards, and changing a dictionary while enumerating it throws.
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            // The loop runs over a ToList snapshot of the clicked groups.
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.GrossThickness = GrossThicknessChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             // After the rebuild, the options hold only groups whose IDs are in ReportExsists.
             // Entries for any other group are removed.
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanGrossThicknessCmdExecute(object param)
@@ -254,23 +253,23 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> NetThicknessCmd { get; private set; }
         /// <summary>
-        /// Applies the net thickness box to every group with stored options, then keeps only the
-        /// groups listed in ReportExsists.
+        /// Applies the net thickness box to every clicked group, then keeps only the groups listed
+        /// in ReportExsists.
         /// </summary>
         private void NetThicknessCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.NetThickness = NetThicknessChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanNetThicknessCmdExecute(object param)
@@ -280,23 +279,23 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> MatTypeCmd { get; private set; }
         /// <summary>
-        /// Applies the plate material type box to every group with stored options, then keeps only
-        /// the groups listed in ReportExsists.
+        /// Applies the plate material type box to every clicked group, then keeps only the groups
+        /// listed in ReportExsists.
         /// </summary>
         private void MatTypeCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.PltMaterialType = MaterialTypeChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanMatTypeCmdExecute(object param)
@@ -306,23 +305,23 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> CorrosionAdditionCmd { get; private set; }
         /// <summary>
-        /// Applies the corrosion addition box to every group with stored options, then keeps only
-        /// the groups listed in ReportExsists.
+        /// Applies the corrosion addition box to every clicked group, then keeps only the groups
+        /// listed in ReportExsists.
         /// </summary>
         private void CorrosionAdditionCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.CorrosionAddition = CorrosionAdditionChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanCorrosionAdditionCmdExecute(object param)
@@ -331,19 +330,19 @@ namespace Csrs.ReportUIModule.ViewModel
         }
         public DelegateCommand<object> PYUTFsCmd { get; private set; }
         /// <summary>
-        /// Sets PltPYUSFs from the PYUTFs box on each stored group entry, working over a snapshot
-        /// of the options.
+        /// Sets PltPYUSFs from the PYUTFs box on each clicked group's entry, working over a snapshot
+        /// of the clicked groups.
         /// </summary>
         private void PYUTFsCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.PltPYUSFs = PYUTFsChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
            
@@ -355,23 +354,23 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> PYUTFsdCmd { get; private set; }
         /// <summary>
-        /// Applies the PYUTFsd box to every group with stored options, then keeps only the groups
-        /// listed in ReportExsists.
+        /// Applies the PYUTFsd box to every clicked group, then keeps only the groups listed in
+        /// ReportExsists.
         /// </summary>
         private void PYUTFsdCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.PltPYUSFsd = PYUTFsdChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
 
 
@@ -383,19 +382,19 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> ShrStrCrctFacCmd { get; private set; }
         /// <summary>
-        /// Sets the shear correction factor flag on each stored group entry, working over a
-        /// snapshot of the options.
+        /// Sets the shear correction factor flag on each clicked group's entry, working over a
+        /// snapshot of the clicked groups.
         /// </summary>
         private void ShrStrCrctFacCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.ShrStrsCrctnFac = ShrStrsCrctFacChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
         }
         private bool CanShrStrCrctFacCmdExecute(object param)
@@ -405,19 +404,19 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> StfPrfCmd { get; private set; }
         /// <summary>
-        /// Sets the stiffener profile flag on each stored group entry, working over a snapshot of
-        /// the options.
+        /// Sets the stiffener profile flag on each clicked group's entry, working over a snapshot of
+        /// the clicked groups.
         /// </summary>
         private void StfPrfCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.StfProfile = StfProfileChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
         }
         private bool CanStfPrfCmdExecute(object param)
@@ -426,23 +425,23 @@ namespace Csrs.ReportUIModule.ViewModel
         }
         public DelegateCommand<object> StfMatTypeCmd { get; private set; }
         /// <summary>
-        /// Applies the stiffener material type box to every group with stored options, then keeps
-        /// only the groups listed in ReportExsists.
+        /// Applies the stiffener material type box to every clicked group, then keeps only the
+        /// groups listed in ReportExsists.
         /// </summary>
         private void StfMatTypeCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.StfMaterialType = StfMaterialTypeChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanStfMatTypeCmdExecute(object param)
@@ -452,22 +451,22 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> StfCorrosionAdditionCmd { get; private set; }
         /// <summary>
-        /// Applies the stiffener corrosion addition box to every group with stored options, then
-        /// keeps only the groups listed in ReportExsists.
+        /// Applies the stiffener corrosion addition box to every clicked group, then keeps only the
+        /// groups listed in ReportExsists.
         /// </summary>
         private void StfCorrosionAdditionCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.StfCorrAdd = StfCorrosionAdditionChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanStfCorrosionAdditionCmdExecute(object param)
@@ -476,23 +475,23 @@ namespace Csrs.ReportUIModule.ViewModel
         }
         public DelegateCommand<object> StfPYUTFsCmd { get; private set; }
         /// <summary>
-        /// Applies the stiffener PYUTFs box to every group with stored options, then keeps only the
-        /// groups listed in ReportExsists.
+        /// Applies the stiffener PYUTFs box to every clicked group, then keeps only the groups
+        /// listed in ReportExsists.
         /// </summary>
         private void StfPYUTFsCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.StfPYUSFs = StfPYUTFsChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanStfPYUTFsCmdExecute(object param)
@@ -502,23 +501,23 @@ namespace Csrs.ReportUIModule.ViewModel
 
         public DelegateCommand<object> StfPYUTFsdCmd { get; private set; }
         /// <summary>
-        /// Applies the stiffener PYUTFsd box to every group with stored options, then keeps only
-        /// the groups listed in ReportExsists.
+        /// Applies the stiffener PYUTFsd box to every clicked group, then keeps only the groups
+        /// listed in ReportExsists.
         /// </summary>
         private void StfPYUTFsdCmdExecuted(object param)
         {
             var groupAttributes = new ReportEleAttrOptionsPerGroup();
             var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
 
-            foreach (var kvp in m_ReportElemAttributeOptionsModel.GroupAttributeOptions.ToList())
+            foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = kvp.Value;
+                groupAttributes = m_GroupVsOptions[group.GroupID];
                 groupAttributes.StfPYUSFsd = StfPYUTFsdChecked;
-                groupVsAttribute.Add(kvp.Key, groupAttributes);
+                groupVsAttribute[group.GroupID] = groupAttributes;
             }
 
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            groupVsAttribute.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
+            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
         }
         private bool CanStfPYUTFsdCmdExecute(object param)
