@@ -176,10 +176,14 @@ namespace Csrs.Tests
             var kept = new ReportOptionsModel(9);
             kept.ElemAttrOptions.ReportExsists.Add(deck.ID);
             kept.ElemAttrOptions.GroupAttributeOptions.Add(deck.ID, new ReportEleAttrOptionsPerGroup());
+            kept.FrameInfoOptions.SelectedGroups.Add("Frame 12");
+            kept.FrameInfoOptions.Options.Add("Frame 12", new ReportFrameOptionsPerGroup());
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
             IUnityContainer container = RegisterReportModule(root);
             container.RegisterType<ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel", new ContainerControlledLifetimeManager());
+            container.RegisterType<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel", new ContainerControlledLifetimeManager());
             var elements = container.Resolve<ReportElemAttributesOptionsViewModel>("ReportElemAttributesOptionsViewModel");
+            var frames = container.Resolve<ReportFramePropertiesOptionsViewModel>("ReportFramePropertiesOptionsViewModel");
             container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(9);
 
             // Side, picked beside the kept Deck, is clicked and its boxes ticked, then saved.
@@ -194,6 +198,17 @@ namespace Csrs.Tests
             elements.Save(null);
             Assert.Equal(new[] { true, true }, new[] { kept.ElemAttrOptions.GroupAttributeOptions[side.ID].GrossThickness, kept.ElemAttrOptions.GroupAttributeOptions[side.ID].PltMaterialType });
             Assert.Equal(new[] { false, false }, new[] { kept.ElemAttrOptions.GroupAttributeOptions[deck.ID].GrossThickness, kept.ElemAttrOptions.GroupAttributeOptions[deck.ID].PltMaterialType });
+
+            // The same for shear flow of Frame 20, picked beside the kept Frame 12.
+            GroupNodeModel frame20 = frames.GroupTreeData.Single().SubGroups.Single().SubGroups.Single(g => g.Name == "Frame 20");
+            frames.SelectedGroups.Add(frame20);
+            frames.CurrentClickedGroups.Clear();
+            frames.CurrentClickedGroups.Add(frame20);
+            frames.ShearFlowChecked = true;
+            frames.ShearFlowCmd.Execute(null);
+            frames.Save(null);
+            Assert.True(kept.FrameInfoOptions.Options["Frame 20"].ShearFlow);
+            Assert.False(kept.FrameInfoOptions.Options["Frame 12"].ShearFlow);
         }
 
         private static FEDataModel ActivatedModel(Root root, int id)

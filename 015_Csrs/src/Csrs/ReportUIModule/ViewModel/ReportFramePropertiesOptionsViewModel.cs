@@ -180,17 +180,18 @@ namespace Csrs.ReportUIModule.ViewModel
         }
 
         /// <summary>
-        /// Works from the options already saved in the model rather than the clicked groups, so the
-        /// value is applied to every group that currently has a saved entry.
+        /// Applies the checkbox value to every clicked group, then rewrites the saved options from
+        /// the full per-group dictionary, limited to the selected groups.
         /// </summary>
         private void ShearFlowCmdExecuted(object param)
         {
             var val = new ReportFrameOptionsPerGroup();
             Dictionary<string, ReportFrameOptionsPerGroup> groupNameVsOptions = new Dictionary<string, ReportFrameOptionsPerGroup>();
-            foreach (var kvp in m_ReportFrameInfoOptionsModel.Options.ToList())
+            foreach (var kvp in this.m_GroupVsOptions.ToList())
             {
                 val = kvp.Value;
-                val.ShearFlow = this.ShearFlowChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GetSubNodeNameForReport() == kvp.Key))
+                    val.ShearFlow = this.ShearFlowChecked;
                 groupNameVsOptions.Add(kvp.Key, val);
             }
 
