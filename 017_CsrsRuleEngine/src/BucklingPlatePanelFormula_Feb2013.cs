@@ -622,7 +622,7 @@ namespace Csrs.RuleEngine
 
             // The square root needs t >= 2, and CalcT keeps t >= 2 for positive lambda. Example:
             // lambda = 1 gives t = 1 + 0.933 + 0.333 = 2.267.
-            h = lambda - (2 * lambda / c) * (t + Math.Sqrt(Math.Pow(t, 2) - 4));
+            h = lambda - (2 * lambda) / (c * (t + Math.Sqrt(Math.Pow(t, 2) - 4)));
 
             return h;
         }
@@ -1359,7 +1359,7 @@ namespace Csrs.RuleEngine
             double cp = 0;
 
             // tp must be non-zero, and the bracket must not make the denominator zero.
-            cp = 1 / (1 + (0.91 / cxa) * (12 * i / s * Math.Pow(tp, 3) * Math.Pow(10, 4) - 1));
+            cp = 1 / (1 + (0.91 / cxa) * (12 * i * Math.Pow(10, 4) / (s * Math.Pow(tp, 3)) - 1));
 
             return cp;
         }
@@ -1712,9 +1712,9 @@ namespace Csrs.RuleEngine
         {
             double tau1 = 0;
 
-            // a and b must be positive for the square roots. The result can be negative when the
+            // a and b must be non-zero. The result can be negative when the
             // plate term is larger than gamma * |tau|.
-            tau1 = gamma * Math.Abs(tau) - tp * Math.Sqrt(reh_p * e * (m1 / Math.Sqrt(a) + m2 / Math.Sqrt(b)));
+            tau1 = gamma * Math.Abs(tau) - tp * Math.Sqrt(reh_p * e * (m1 / Math.Pow(a, 2) + m2 / Math.Pow(b, 2)));
 
             return tau1;
         }
@@ -1920,8 +1920,8 @@ namespace Csrs.RuleEngine
         {
             double c = 0;
 
-            // Example: a stress ratio of 1 gives 1.13, and -1 gives 1.37.
-            c = 1.25 - 0.12 * stressRatio;
+            // Example: a stress ratio of 1 gives 1.13, and -1 gives the upper limit 1.25.
+            c = Math.Min(1.25 - 0.12 * stressRatio, 1.25);
 
             return c;
         }
@@ -1958,9 +1958,9 @@ namespace Csrs.RuleEngine
         {
             double beqCalc = 0;
 
-            // Example: l1 + l2 = 800 with t1/t2 = 0.8 gives 800 * 0.7155 = 572.4. t2 must be
+            // Example: l1 = l2 = 400 with t1/t2 = 0.8 gives 400 + 400 * 0.7155 = 686.2. t2 must be
             // non-zero.
-            beqCalc = (l1 + l2) * Math.Pow(t1 / t2, 1.5);
+            beqCalc = l1 + l2 * Math.Pow(t1 / t2, 1.5);
 
             return beqCalc;
         }

@@ -129,6 +129,22 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void PlatePanelBucklingTermsFollowTheRuleFormulas()
+        {
+            // H = lambda - 2 lambda / (c (T + sqrt(T^2 - 4))): lambda 1 gives T = 34/15, the root 16/15, H = 1 - 2 / (1.25 * 10/3) = 0.52.
+            Assert.Equal(0.52, BucklingPlatePanelFormula_Feb2013.CalcH(1, BucklingPlatePanelFormula_Feb2013.CalcT(1), 1.25), 9);
+            // cp = 1 / (1 + 0.91 / cxa (12e4 I / (s tp^3) - 1)): I 1000 cm4, s 800, tp 10 give 12e4 * 1000 / 8e5 = 150.
+            Assert.Equal(1 / (1 + 0.91 / 4 * (150 - 1)), BucklingPlatePanelFormula_Feb2013.PlateCouplingCoefficient(4000, 800, 1000, 4, 10), 9);
+            // tau1 = gamma |tau| - tp sqrt(ReH E (m1 / a^2 + m2 / b^2)).
+            Assert.Equal(100 - 10 * Math.Sqrt(235 * 206000 * (1 / 4000.0 / 4000 + 1 / 800.0 / 800)), BucklingPlatePanelFormula_Feb2013.Tau1(-100, 1, 10, 235, 206000, 1, 1, 4000, 800), 9);
+            // c = 1.25 - 0.12 psi, at most 1.25.
+            Assert.Equal(1.13, BucklingPlatePanelFormula_Feb2013.CalcC(1), 9);
+            Assert.Equal(1.25, BucklingPlatePanelFormula_Feb2013.CalcC(-1), 9);
+            // Equivalent width of a plate of two thicknesses: l1 + l2 (t1 / t2)^1.5.
+            Assert.Equal(400 + 400 * Math.Pow(0.8, 1.5), BucklingPlatePanelFormula_Feb2013.CalcBeq(400, 400, 8, 10), 9);
+        }
+
+        [Fact]
         public void LoadCombinationFactorsFollowTheLoadPosition()
         {
             Assert.Equal(1.0, LoadCombinationFactorFormula_Oct2011.ComputeLoadPositionFactor(EnumLoadCase.ED1, 0.3, 1, 0.3));
