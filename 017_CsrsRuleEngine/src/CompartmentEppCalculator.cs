@@ -537,8 +537,8 @@ namespace Csrs.RuleEngine
                         List<StiffenerProperty> stiffenerPropertiesModelData = new List<StiffenerProperty>();
                         stiffenerPropertiesModelData = CDBStifferAccess<StiffenerProperty>.GetBeanData(m_currentEpp.EppPlateMaterialId.Value, model.PlateMaterialId.Value);
                         stiffenerPropertiesModelData = stiffenerPropertiesModelData.OrderByDescending(p => p.PositionY.Value).ToList();
-                        // With fewer than two stiffeners the spacing stays 0, so any positive
-                        // distance from the bilge gives true.
+                        // With fewer than two stiffeners the spacing stays 0, so no distance from
+                        // the bilge gives true.
                         if (stiffenerPropertiesModelData.Count >= 2)
                         {
                             // Spacing is the gap between the two stiffeners with the largest Y,
@@ -547,7 +547,7 @@ namespace Csrs.RuleEngine
                         }
                         double? distanceFromBilge = m_currentEpp.DistanceFromBilge.Value;
                         // A null distance compares as false, which leaves the result false.
-                        if (distanceFromBilge > stiffenerSpacing / 4)
+                        if (distanceFromBilge < stiffenerSpacing / 4)
                         {
                             result = true;
                         }
@@ -567,7 +567,7 @@ namespace Csrs.RuleEngine
                             stiffenerSpacing = Abs(stiffenerPropertiesModelData[0].PositionZ.Value - stiffenerPropertiesModelData[1].PositionZ.Value);
                         }
                         double? distanceFromBilge = m_currentEpp.DistanceFromBilge.Value;
-                        if (distanceFromBilge > stiffenerSpacing / 4)
+                        if (distanceFromBilge < stiffenerSpacing / 4)
                         {
                             result = true;
                         }
