@@ -285,7 +285,8 @@ namespace Csrs.RuleEngine
                     // Hull girder stress at the stiffener stress point is found from the section
                     // neutral axis height and Iyy. It feeds the permissible bending coefficient in
                     // the next steps.
-                    CurrentLocalScantling.SigmaHG = m_bendingMoment.CalculateHullGirderStress(CurrentStiffener.StressPoint.Z.GetModifiedValue(), sectionModel.SectionProperties.m_NAz, sectionModel.SectionProperties.m_Iyy, CurrentStiffener.StressPoint.Y.GetModifiedValue());
+                    var stressPoint = CurrentStiffener.StressPoint ?? new Point3D();
+                    CurrentLocalScantling.SigmaHG = m_bendingMoment.CalculateHullGirderStress(stressPoint.Z.GetModifiedValue(), sectionModel.SectionProperties.m_NAz, sectionModel.SectionProperties.m_Iyy, stressPoint.Y.GetModifiedValue());
                     CommonLogger.LogMessage(string.Format("\r\nSigmaHG Sloshing : {0}", CurrentLocalScantling.SigmaHG.GetModifiedValue()), EnumCategory.System, EnumPriority.Level2);
 
                     double pslhLongitudinal = 0d;
