@@ -157,14 +157,14 @@ namespace Csrs.RuleEngine
                                 // With one content it is used for both the corrosion and the net
                                 // thickness; with two, the first goes to Content and the second to
                                 // NetThicknessContent.
-                                if (m_contentList.Count == 1)
+                                if (m_finalContentList.Count == 1)
                                 {
                                     _inputStrakeModel.Tc1ContentType.SetValue(m_finalContentList[0]);
                                     _inputStrakeModel.TC2ContentType.SetValue(m_finalContentList[0]);
                                     m_strakeOutput.Tc1ContentType.SetValue(m_finalContentList[0]);
                                     m_strakeOutput.TC2ContentType.SetValue(m_finalContentList[0]);
                                 }
-                                else if (m_contentList.Count() == 2)
+                                else if (m_finalContentList.Count() == 2)
                                 {
                                     _inputStrakeModel.Tc1ContentType.SetValue(m_finalContentList[0]);
                                     _inputStrakeModel.TC2ContentType.SetValue(m_finalContentList[1]);
