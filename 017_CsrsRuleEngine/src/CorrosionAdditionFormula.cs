@@ -29,13 +29,7 @@ namespace Csrs.RuleEngine {
 
         private delegate double CorrosionAdditionDelegate(StrakeTypes straketype);
         private delegate double CorrosionAdditionRegionDelegate(StrakeRegions region, bool classNotation, bool woodenCeling);
-        /// <summary>
-        /// Both this field and m_strakes are static, so one calculation's state is shared by all
-        /// callers.
-        /// </summary>
-        private static double m_tc = 0;
         private const double m_reserveThickness = 0.5; //const value as 0.5
-        private static StrakeTypes m_strakes = StrakeTypes.Non;
         #endregion
 
         /// <summary>
@@ -325,8 +319,7 @@ namespace Csrs.RuleEngine {
                 sm_applicableStrakes.TryAdd(StrakeTypes.HopperSloping17, true);
                 sm_applicableStrakes.TryAdd(StrakeTypes.TransverseBHD17, true);
 
-                // Non must be present so that an unset member still reaches the lookups as Non
-                // rather than leaving the previous value in place.
+                // Non is listed so that an unset member reaches the lookups as Non.
                 sm_applicableStrakes.TryAdd(StrakeTypes.Non, true);
             }
         }
@@ -370,10 +363,10 @@ namespace Csrs.RuleEngine {
             // false.
             if (classType == EnumClassNotation.Baltic || classType == EnumClassNotation.NK) if (ruleLength >= 150) isRuleLength = true;
 
-            // m_strakes is a static field shared by every call and is only assigned inside this
-            // block. If structMember is not in sm_applicableStrakes, the value left by the
-            // previous call (or Non on the first call) is used below. Concurrent callers can also
-            // overwrite each other's value between here and the table lookups.
+            // strakes is local to this call and starts as Non. It is only reassigned inside this
+            // block, so if structMember is not in sm_applicableStrakes, Non is used below.
+            StrakeTypes strakes = StrakeTypes.Non;
+            double tc = 0;
             if (sm_applicableStrakes.ContainsKey(structMember)) {
                 // Only these strake types keep their own identity for the lookups. Every other
                 // applicable strake is collapsed to IDB. That is why the ship-specific table has
@@ -382,10 +375,10 @@ namespace Csrs.RuleEngine {
                     structMember == StrakeTypes.SternBracketWelded || structMember == StrakeTypes.Non || structMember == StrakeTypes.SideLongitide8m ||
                     structMember == StrakeTypes.SideLongitide1m2 || structMember == StrakeTypes.SidePlate17) {
 
-                    m_strakes = structMember;
+                    strakes = structMember;
                 }
                 else {
-                    m_strakes = StrakeTypes.IDB;
+                    strakes = StrakeTypes.IDB;
                 }
             }
 
@@ -397,26 +390,25 @@ namespace Csrs.RuleEngine {
                 // region. The region, the rule-length flag and the wooden-ceiling flag are passed
                 // to the delegate instead. A combination with no entry, for example Wooden_Ship
                 // with Liquid_Cargo, gives 0 rather than an error.
-                if (sm_applicableSpecificToShipCorrosion.ContainsKey(Tuple.Create(shipType, cntType, m_strakes)))
-                    m_tc = sm_applicableSpecificToShipCorrosion[Tuple.Create(shipType, cntType, m_strakes)](strRegion, isRuleLength, continousWooden);
+                if (sm_applicableSpecificToShipCorrosion.ContainsKey(Tuple.Create(shipType, cntType, strakes)))
+                    tc = sm_applicableSpecificToShipCorrosion[Tuple.Create(shipType, cntType, strakes)](strRegion, isRuleLength, continousWooden);
                 else
-                    m_tc = 0;
+                    tc = 0;
             }
             else {
                 // Slop_Tank content in a compartment whose type is not Slop_Tank always gets 0.7,
                 // whatever the region or strake. The 1.2 branch in the common table is reached
                 // only when the compartment itself is a slop tank.
                 if (cntType == ContentType.Slop_Tank && compType != CompartmentType.Slop_Tank)
-                    m_tc = 0.7;
+                    tc = 0.7;
                 else if (sm_applicableCommonCorrosion.ContainsKey(Tuple.Create(cntType, strRegion)))
-                    m_tc = sm_applicableCommonCorrosion[Tuple.Create(cntType, strRegion)](m_strakes);
+                    tc = sm_applicableCommonCorrosion[Tuple.Create(cntType, strRegion)](strakes);
                 else
-                    m_tc = 0;
+                    tc = 0;
             }
 
-            // The result is also kept in the static m_tc, so reading that field after a call
-            // reflects whichever call finished last.
-            return m_tc;
+            // The result is kept in the local tc, so each call returns its own value.
+            return tc;
         }
 
     }

@@ -108,6 +108,11 @@ namespace Csrs.Tests
             Assert.Equal(0.7, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.HeatedCargo,
                 StrakeTypes.SidePlate17, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.None));
             Assert.Equal(2.5, CorrosionAdditionFormula.RoundUp(2.3));
+            // In a slop tank a member outside the strake table counts as Non (1.2), whatever member the call before had (IDB, 0.7).
+            Assert.Equal(0.7, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Slop_Tank,
+                StrakeTypes.BottomPlate, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.Slop_Tank));
+            Assert.Equal(1.2, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Slop_Tank,
+                StrakeTypes.Deck, StrakeRegions.WingTank, EnumClassNotation.None, 200, false, CompartmentType.Slop_Tank));
         }
 
         [Fact]
