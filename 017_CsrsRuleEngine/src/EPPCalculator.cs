@@ -275,13 +275,16 @@ namespace Csrs.RuleEngine
                             }
                         }
 
-                        lsstrakeIM.GrabThickness.Value = m_currentLocalScantling.CheckDimensionsReqForBeingStrengthMember(epp.MemberType.Value, zEPP_INB_actual, zEPP_INB.Value, epp.StiffenerSpacing, m.MaterialFactor.Value);
+                        if (zEPP_INB != null)
+                        {
+                            lsstrakeIM.GrabThickness.Value = m_currentLocalScantling.CheckDimensionsReqForBeingStrengthMember(epp.MemberType.Value, zEPP_INB_actual, zEPP_INB.Value, epp.StiffenerSpacing, m.MaterialFactor.Value);
 
-                        Logger.LogWarning(string.Format("\r\n Epp ID:{0}, Grab Thickness: {1} ", epp.EppLabelId.Value, lsstrakeIM.GrabThickness.Value), EnumCategory.Calculationlog, EnumPriority.Low);
+                            Logger.LogWarning(string.Format("\r\n Epp ID:{0}, Grab Thickness: {1} ", epp.EppLabelId.Value, lsstrakeIM.GrabThickness.Value), EnumCategory.Calculationlog, EnumPriority.Low);
 
-                        // For bulk carriers, the strength thickness of bottom and inner-bottom
-                        // panels is set to the grab thickness.
-                        lsstrakeIM.StrengthThickness.Value = lsstrakeIM.GrabThickness.Value;
+                            // For bulk carriers, the strength thickness of bottom and inner-bottom
+                            // panels is set to the grab thickness.
+                            lsstrakeIM.StrengthThickness.Value = lsstrakeIM.GrabThickness.Value;
+                        }
                     }
                 }
 
@@ -488,7 +491,7 @@ namespace Csrs.RuleEngine
                         // inner-bottom height. For example, with an inner bottom at 1800, a panel
                         // whose lowest z is 4500 is included (4500 <= 4800), and one at 5000 is
                         // not.
-                        if (zEPP_INB_actual <= (zEPP_INB.Value + 3000))
+                        if (zEPP_INB != null && zEPP_INB_actual <= (zEPP_INB.Value + 3000))
                         {
                             strakeIM.ParentNodes_ReqThickness.Add(strakeIM.GrabThickness, "2-1-6/2.1.2", "");
                         }

@@ -204,5 +204,29 @@ namespace Csrs.Tests
             Assert.Equal(21, sloshing.CompartmentID.Value);
             Assert.Equal(20, sloshing.MinimumSloshingPressure.Value, 9);
         }
+
+        [Fact]
+        public void EppCalculator_ABottomPlateOfABulkCarrierSectionWithoutAnInnerBottomIsNotFailed()
+        {
+            var (root, section, epp, plate, tank) = BallastTankPlate();
+            root.CompartmentInformationModel.CompInfoColl = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<CompartmentInformation> { tank };
+            epp.AttachedComparetments = new[] { 21 };
+            epp.MemberType.Value = StrakeTypes.Bottom;
+            var strake = new StrakeModel();
+            strake.StrakeID.Value = 4;
+            strake.MemberType.Value = StrakeTypes.Bottom;
+            strake.EppList = new List<EPPModel> { epp };
+            section.StrakeList.Add(strake);
+            var result = new LSStrake();
+            result.StrakeID.Value = 4;
+            result.TnetOff.Value = 9;
+
+            epp.Accept(new EPPCalculator(result, section));
+
+            // No inner-bottom height to measure the grab thickness from: the grab check is left out, the rest is calculated.
+            var panel = Assert.Single(result.StrakeIM);
+            Assert.False(panel.IsAssessmentFailed.Value);
+            Assert.Equal("Pass", panel.Slenderness.Value);
+        }
     }
 }
