@@ -324,9 +324,9 @@ namespace Csrs.RuleEngine
             phs = 0;
             pwwl = 0;
 
-            if (loadCase != EnumLoadCase.LL9 || loadCase != EnumLoadCase.LL10 || loadCase != EnumLoadCase.LL12 ||
-                loadCase != EnumLoadCase.LL13 || loadCase != EnumLoadCase.LL20 || loadCase != EnumLoadCase.LL10 ||
-                loadCase != EnumLoadCase.LL23 || loadCase != EnumLoadCase.LL24)
+            if (loadCase != EnumLoadCase.LL9 && loadCase != EnumLoadCase.LL10 && loadCase != EnumLoadCase.LL12 &&
+                loadCase != EnumLoadCase.LL13 && loadCase != EnumLoadCase.LL20 && loadCase != EnumLoadCase.LL10 &&
+                loadCase != EnumLoadCase.LL23 && loadCase != EnumLoadCase.LL24)
             {
                 // A zero bx sets the stored deck load factor to 0 before it is read and passed to
                 // the library. This change remains on the object after the call returns.
@@ -370,9 +370,9 @@ namespace Csrs.RuleEngine
             phs = 0;
             pwwl = 0;
 
-            if (loadCase != EnumLoadCase.LL9 || loadCase != EnumLoadCase.LL10 || loadCase != EnumLoadCase.LL12 ||
-                loadCase != EnumLoadCase.LL13 || loadCase != EnumLoadCase.LL20 || loadCase != EnumLoadCase.LL10 ||
-                loadCase != EnumLoadCase.LL23 || loadCase != EnumLoadCase.LL24)
+            if (loadCase != EnumLoadCase.LL9 && loadCase != EnumLoadCase.LL10 && loadCase != EnumLoadCase.LL12 &&
+                loadCase != EnumLoadCase.LL13 && loadCase != EnumLoadCase.LL20 && loadCase != EnumLoadCase.LL10 &&
+                loadCase != EnumLoadCase.LL23 && loadCase != EnumLoadCase.LL24)
             {
                 // As for the hydrodynamic pressure, a zero bx leaves the deck load factor at 0 for
                 // this call and for later reads.

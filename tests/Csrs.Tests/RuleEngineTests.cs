@@ -78,6 +78,22 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void AZeroBxZeroesTheDeckLoadFactorOnlyForTheLoadCasesNotExcluded()
+        {
+            RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            var pressure = new ExternalPressure_April2013();
+            double fnl, fh, ka, kp, lamda, fyz, phs, pwwl;
+            pressure.Fyb.SetValue(0.5);
+            pressure.HydroDynamicPressure_Pw(AssessmentType.Design, EnumDesignLoadScenario.DesignSeagoing, EnumLoadCase.LL9,
+                5, 2, 10, 1, 10, 200, 1, 0, 0.5, 0.8, 0, 32, 0, out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
+            Assert.Equal(0.5, pressure.Fyb.Value, 9);
+            pressure.HydroDynamicPressure_Pw(AssessmentType.Design, EnumDesignLoadScenario.DesignSeagoing, EnumLoadCase.X1,
+                5, 2, 10, 1, 10, 200, 1, 0, 0.5, 0.8, 0, 32, 0, out fnl, out fh, out ka, out kp, out lamda, out fyz, out phs, out pwwl);
+            Assert.Equal(0, pressure.Fyb.Value, 9);
+        }
+
+        [Fact]
         public void HullGirderWaveBendingMomentAndShearForce()
         {
             HullGirderLoadsFormula_July2012.initCwExpTable();
