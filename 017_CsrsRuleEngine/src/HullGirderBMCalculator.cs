@@ -374,7 +374,7 @@ namespace Csrs.RuleEngine
                         }
                         hullgriderbm.HWStressTreeNode.AddTreeNode(tcStressatStrucpoint, "1-5-1/Table 2", "");
                         hullgriderbm.PremissibleTreeNode.AddTreeNode(tcPermissibleBendingStress, "1-5-1/Table 1", "");
-                        if (hts.YieldStress.Condition == null)
+                        if (hts.YieldStress.Condition == null && materialModel != null)
                         {
                             // The grade list is attached once per entry, as a child of the yield
                             // stress it was taken from.
@@ -432,6 +432,10 @@ namespace Csrs.RuleEngine
             if (currentmaterialname == "A" || currentmaterialname == "B" || currentmaterialname == "C" || currentmaterialname == "D" || currentmaterialname == "E")
             {
                 high_tensile_spec = "MS";
+            }
+            else if (string.IsNullOrEmpty(currentmaterialname))
+            {
+                high_tensile_spec = string.Empty;
             }
             else
             {
