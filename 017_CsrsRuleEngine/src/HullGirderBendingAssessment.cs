@@ -118,8 +118,8 @@ namespace Csrs.RuleEngine
                                 // The totals are rebuilt from the copied parts rather than copied,
                                 // so the total always equals the sum of the two components on this
                                 // item. For example, 80000 kNm plus 50000 kNm gives 130000 kNm.
-                                SingletonHolder1034.Assign(InstanceHolder0403.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(Holder125.Invoke(hullGirderItem)) + InstanceHolder0205.ReadValue(MhAccessor.Invoke(hullGirderItem)));
-                                SingletonHolder1034.Assign(Sentinel058.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(SingletonHolder0725.Invoke(hullGirderItem)) + InstanceHolder0205.ReadValue(SharedValueHolder132.Invoke(hullGirderItem)));
+                                SingletonHolder1034.Assign(InstanceHolder0403.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(SingletonHolder0072.Invoke(hullGirderItem)) + InstanceHolder0205.ReadValue(MhAccessor.Invoke(hullGirderItem)));
+                                SingletonHolder1034.Assign(Sentinel058.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(InstanceHolder1413.Invoke(hullGirderItem)) + InstanceHolder0205.ReadValue(SharedValueHolder132.Invoke(hullGirderItem)));
                                 SingletonHolder1034.Assign(SharedValueHolder028.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(SharedValueHolder028.Invoke(InstanceHolder0095.Invoke(SingletonHolder0392.Invoke(defaultOutput), scenario))));
                                 SingletonHolder1034.Assign(SharedValueHolder042.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(SharedValueHolder042.Invoke(InstanceHolder0095.Invoke(SingletonHolder0392.Invoke(defaultOutput), scenario))));
                                 SingletonHolder1034.Assign(Sentinel013.Invoke(hullGirderItem), InstanceHolder0205.ReadValue(Sentinel013.Invoke(InstanceHolder0095.Invoke(SingletonHolder0392.Invoke(defaultOutput), scenario))));
