@@ -123,8 +123,8 @@ namespace Csrs.RuleEngine
                 sm_SigmaLDecisionTable = new ConcurrentDecisionTable<EnumDesignLoadScenario, SigmaLDelegate>();
                 //Hull Girder Sigma L
                 sm_SigmaLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsHogging, (Msw, Mwv, ZOffNet) => { return (Msw + Mwv) / ZOffNet * Math.Pow(10.0, -3.0); });
-                // For sagging only the still-water moment is used, and Mwv is ignored.
-                sm_SigmaLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsSagging, (Msw, Mwv, ZOffNet) => { return Msw / ZOffNet * Math.Pow(10.0, -3.0); });
+                // For sagging the still-water and wave moments are both used.
+                sm_SigmaLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsSagging, (Msw, Mwv, ZOffNet) => { return (Msw + Mwv) / ZOffNet * Math.Pow(10.0, -3.0); });
                 sm_SigmaLDecisionTable.TryAdd(EnumDesignLoadScenario.AccidentalSt4, (Msw, Mwv, ZOffNet) => { return (Msw + Mwv) / ZOffNet * Math.Pow(10.0, -3.0); });
             }
         }
@@ -137,8 +137,8 @@ namespace Csrs.RuleEngine
                 // The absolute value makes the result positive whatever the sign of the moments.
                 // It is then scaled by the distance Zndks times 10^-3.
                 sm_SigmaBLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsHogging, (Msw, Mwv, Iyn50, Zndks) => { return Math.Abs(Msw + Mwv) / Iyn50 * (Zndks * Math.Pow(10, -3)); });
-                // In the sagging case only Msw is used, so Mwv has no effect.
-                sm_SigmaBLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsSagging, (Msw, Mwv, Iyn50, Zndks) => { return Math.Abs(Msw / Iyn50) * (Zndks * Math.Pow(10, -3)); });
+                // For sagging the still-water and wave moments are both used, as for hogging.
+                sm_SigmaBLDecisionTable.TryAdd(EnumDesignLoadScenario.AlsSagging, (Msw, Mwv, Iyn50, Zndks) => { return Math.Abs(Msw + Mwv) / Iyn50 * (Zndks * Math.Pow(10, -3)); });
                 sm_SigmaBLDecisionTable.TryAdd(EnumDesignLoadScenario.AccidentalSt4, (Msw, Mwv, Iyn50, Zndks) => { return Math.Abs(Msw + Mwv) / Iyn50 * (Zndks * Math.Pow(10.0, -3.0)); });            }
         }
 
