@@ -144,7 +144,7 @@ namespace Csrs.RuleEngine
                 // moment, whichever is larger. Example: mswF 500, seagoing 400, minimum 300 gives
                 // max(500, 440) = 500.
                 sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.DesignFloodSeagoing, true), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Max(mswF, 1.1 * Math.Max(mswSeagoing, mswMin)));
-                sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.DesignFloodSeagoing, false), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Min(mswF, 1.1 * Math.Max(mswSeagoing, mswMin)));
+                sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.DesignFloodSeagoing, false), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Min(mswF, 1.1 * Math.Min(mswSeagoing, mswMin)));
 
                 // Damage control also checks 1.25 times the minimum moment against mswP and the
                 // seagoing value. Example: mswP 350, seagoing 300, minimum 320 gives max(350, 320,
@@ -153,8 +153,8 @@ namespace Csrs.RuleEngine
                 sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.SurveyDamageControlCondition, false), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Min(mswP, Math.Min(Math.Min(mswSeagoing, mswMin), 1.25 * mswMin)));
 
                 // Survey flooding applies the 1.1 factor on top of the damage-control envelope.
-                // The sagging side nests Min throughout, unlike the flooding-at-sea sagging entry,
-                // which uses Max inside.
+                // The sagging side nests Min throughout, as the flooding-at-sea sagging entry
+                // does.
                 sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.SurveyFloodingConditionSeagoing, true), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Max(mswFP, 1.1 * Math.Max(mswP, Math.Max(Math.Max(mswSeagoing, mswMin), 1.25 * mswMin))));
                 sm_stillWaterBMDecTable.TryAdd(Tuple.Create<EnumDesignLoadScenario, bool>(EnumDesignLoadScenario.SurveyFloodingConditionSeagoing, false), (mswFP, mswP, mswSeagoing, mswMin, mswF) => Math.Min(mswFP, 1.1 * Math.Min(mswP, Math.Min(Math.Min(mswSeagoing, mswMin), 1.25 * mswMin))));
             }

@@ -114,6 +114,18 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void FloodingStillWaterMomentTakesTheMoreSevereSeagoingMomentOnBothSides()
+        {
+            RuleManagerTests.NewProject();
+            RuleManagerTests.RuleManagerOfTheModule();
+            HullGirderLoads.StillWaterBMDecTable();
+            var loads = new HullGirderLoads();
+            // Hogging max(mswF, 1.1 max(seagoing, minimum)), sagging min(mswF, 1.1 min(seagoing, minimum)).
+            Assert.Equal(440, loads.StillWaterBM_MswHog(EnumDesignLoadScenario.DesignFloodSeagoing, 0, 0, 400, 300, 100), 9);
+            Assert.Equal(-440, loads.StillWaterBM_MswSag(EnumDesignLoadScenario.DesignFloodSeagoing, 0, 0, -400, -300, -100), 9);
+        }
+
+        [Fact]
         public void CorrosionAdditionDependsOnShipContentStrakeAndRegion()
         {
             Assert.Equal(1.7, CorrosionAdditionFormula.CorrosionAdditionCalculation(ShipType.Bulk_Carrier, ContentType.Cargo_Hold,
