@@ -54,18 +54,17 @@ namespace Csrs.RuleEngine
         {
             Logger.Log(string.Format("Caculatiion Started for EppId : {0}", epp.Id.Get()), EnumCategory.INFORMATION, EnumPriority.LOW);
             ShearInformation shearInformation = null;
-            // If ShearResults or Shears is null, shearInformation stays null and the steps below
-            // that dereference it go ahead regardless of that.
-            if (m_hgResultModel.ShearResults != null && m_hgResultModel.ShearResults.Shears != null)
+            // If the result model, ShearResults or Shears is null, shearInformation stays null and
+            // the panel is skipped without any result being written.
+            if (m_hgResultModel?.ShearResults != null && m_hgResultModel.ShearResults.Shears != null)
             {
                 // Only the Maximum shear distribution is searched; a plate panel with no entry
                 // there is skipped for this load scenario without any result being written.
                 shearInformation = m_hgResultModel.ShearResults.Shears[ShearDistributionType.Maximum].FirstOrDefault(p => p.EppId.Get() == epp.Id.Get());
-
-                if (shearInformation == null)
-                {
-                    return;
-                }
+            }
+            if (shearInformation == null)
+            {
+                return;
             }
 
             //Get material for the assesments
@@ -140,9 +139,8 @@ namespace Csrs.RuleEngine
 
             }
             shearInformation.UpdatePsiInfo(material.YieldStrength.Get());
-            // Value is read without a HasValue check, unlike the offset above, so a strake with no
-            // YNA throws at this point.
-            shearInformation.YNA.Set(currentStrake.YNA.Get().Value);
+            // A strake with no YNA is stored as zero, as in the offset above.
+            shearInformation.YNA.Set(currentStrake.YNA.Get().GetValueOrDefault());
             shearInformation.Datum.Set(currentStrake.Datum.Get());
             // The magnitude is used, scaled by 1e-06; a zero flow ends the run before capacity or
             // stresses are stored for this scenario.
