@@ -53,6 +53,8 @@ namespace Csrs.RuleEngine
                 {
                     m_qswPos.Assign(tSF.StillWaterAndWaveShearForce[j].ShearForceValues.GetByScenario(design).QswPos.Value);
                     m_qswNeg.Assign(tSF.StillWaterAndWaveShearForce[j].ShearForceValues.GetByScenario(design).QswNeg.Value);
+                    qwvPosCompsite.Assign(m_qswPos.Value);
+                    qwvNegComposite.Assign(m_qswNeg.Value);
                     m_qwvPos = tSF.StillWaterAndWaveShearForce[j].ShearForceValues.GetByScenario(design).QwvPos.Value;
                     m_qwvNeg = tSF.StillWaterAndWaveShearForce[j].ShearForceValues.GetByScenario(design).QwvNeg.Value;
                     bracket._high = new TotalSFOutput();
@@ -72,14 +74,14 @@ namespace Csrs.RuleEngine
                     // holds the larger X and LowRange the smaller.
                     if (tSF.StillWaterAndWaveShearForce[j].X.Value > tSF.StillWaterAndWaveShearForce[j + 1].X.Value)
                     {
-                        bracket._high = tSF.StillWaterAndWaveShearForce[j];
-                        bracket.LowRange = tSF.StillWaterAndWaveShearForce[j + 1];
+                        bracket._high = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j].GetClone(), typeof(TotalSFOutput));
+                        bracket.LowRange = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j + 1].GetClone(), typeof(TotalSFOutput));
                         break;
                     }
                     else
                     {
-                        bracket.LowRange = tSF.StillWaterAndWaveShearForce[j];
-                        bracket._high = tSF.StillWaterAndWaveShearForce[j + 1];
+                        bracket.LowRange = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j].GetClone(), typeof(TotalSFOutput));
+                        bracket._high = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j + 1].GetClone(), typeof(TotalSFOutput));
                         break;
                     }
                 }

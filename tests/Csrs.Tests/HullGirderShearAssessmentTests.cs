@@ -283,6 +283,42 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void LoadsDependent_ABulkCarrierSectionAtAStationTakesItsValuesAndLeavesTheStationsForTheNextSection()
+        {
+            var section = Section();
+            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
+            var shipType = AppContext.Current.ShipType;
+            AppContext.Current.ShipType = ShipType.BulkCarrier;
+            try
+            {
+                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
+                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
+                {
+                    Station(90, 90, EnumDesignLoadScenario.HarbourCdm, 1000, -1000),
+                    Station(110, 110, EnumDesignLoadScenario.HarbourCdm, 2000, -3000),
+                    Station(130, 130, EnumDesignLoadScenario.HarbourCdm, 0, 0),
+                };
+                var assessment = new HullGirderShearAssessment(section);
+
+                // At X 110 that station's values; then a quarter and three quarters of the way from
+                // X 90 to X 110, each interpolated between the stations' own values.
+                foreach (var (x, pos, neg) in new[] { (110, 2000.0, -3000.0), (95, 1250.0, -1500.0), (105, 1750.0, -2500.0) })
+                {
+                    section.X.Value = x;
+                    section.FrameNo.Value = x;
+                    assessment.CalcLoadsDependent(EnumDesignLoadScenario.HarbourCdm);
+                    Assert.Equal(pos, assessment.QswPos.Value, 6);
+                    Assert.Equal(neg, assessment.QswNeg.Value, 6);
+                }
+                Assert.Equal(90, root.ShearForceModel.TotalSF[0].PositionID.Value);
+            }
+            finally
+            {
+                AppContext.Current.ShipType = shipType;
+            }
+        }
+
+        [Fact]
         public void LoadsDependent_ATankerSectionTakesTheBulkheadMinimumStillWaterShearForceInterpolatedBetweenItsBoundingBulkheads()
         {
             var assessment = TankerLoadsDependent(100);
