@@ -38,15 +38,15 @@ namespace Csrs.RuleEngine
                     {
                         List<EPPModel> eppmodel;
                         // A suffix of "1" walks the chain in ascending suffix order, and any other
-                        // suffix walks it in descending order. The suffixes are compared as
-                        // strings, so "10" sorts before "2".
+                        // suffix walks it in descending order. The suffixes are compared by
+                        // length first, so "2" sorts before "10".
                         if (hullgirdercalculationHelper._epp.EPPLocation.Split('-')[1] == "1")
                         {
-                            eppmodel = m_sectionModel.EPPLocations.Where(hullgirdercalculationHelper.HasSameEppPrefixAsInput).OrderBy(p => p.EPPLocation.Split('-')[1]).ToList();
+                            eppmodel = m_sectionModel.EPPLocations.Where(hullgirdercalculationHelper.HasSameEppPrefixAsInput).OrderBy(p => p.EPPLocation.Split('-')[1].Length).ThenBy(p => p.EPPLocation.Split('-')[1]).ToList();
                         }
                         else
                         {
-                            eppmodel = m_sectionModel.EPPLocations.Where(hullgirdercalculationHelper.HasSameEppPrefixAsEpp).OrderByDescending(p => p.EPPLocation.Split('-')[1]).ToList();
+                            eppmodel = m_sectionModel.EPPLocations.Where(hullgirdercalculationHelper.HasSameEppPrefixAsEpp).OrderByDescending(p => p.EPPLocation.Split('-')[1].Length).ThenByDescending(p => p.EPPLocation.Split('-')[1]).ToList();
                         }
                         Point3D unProPlate = new Point3D();
                         foreach (var epp in eppmodel)
