@@ -40,12 +40,12 @@ namespace Csrs.RuleEngine
                     // only "-1" labels, any other value keeps only "-2" labels.
                     if (objEPPModel.Label.Name.Split('-')[1] == "1")
                     {
-                        listEPPModel = m_sectionModel.EPPModel.Where(a => a.Label.Name.Split('-')[1] == "1").OrderBy(p => p.Label.Name.Split('-')[1])
+                        listEPPModel = m_sectionModel.EPPModel.Where(a => a.Label.Name.Contains('-') && a.Label.Name.Split('-')[1] == "1").OrderBy(p => p.Label.Name.Split('-')[1])
                                                                               .ToList();
                     }
                     else
                     {
-                        listEPPModel = m_sectionModel.EPPModel.Where(a => a.Label.Name.Split('-')[1] == "2").OrderByDescending(p => p.Label.Name.Split('-')[1])
+                        listEPPModel = m_sectionModel.EPPModel.Where(a => a.Label.Name.Contains('-') && a.Label.Name.Split('-')[1] == "2").OrderByDescending(p => p.Label.Name.Split('-')[1])
                                                                              .ToList();
                     }
                     // Only list entries with this sequence number are tested as the first plate
