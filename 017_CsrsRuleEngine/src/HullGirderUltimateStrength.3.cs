@@ -114,8 +114,8 @@ namespace Csrs.RuleEngine
                             else if (list.Count >= 6)
                             {
                                 // A new key with two or more triples stored takes Y,Z of the
-                                // second triple (list[4], list[5]), not of the newest one.
-                                dictionary.Add(key, new List<double> { list[4], list[5] });
+                                // newest triple.
+                                dictionary.Add(key, new List<double> { list[list.Count - 2], list[list.Count - 1] });
                             }
                             else
                             {
@@ -322,7 +322,7 @@ namespace Csrs.RuleEngine
                         }
                         else if (list.Count >= 6)
                         {
-                            dictionary.Add(key, new List<double> { list[4], list[5] });
+                            dictionary.Add(key, new List<double> { list[list.Count - 2], list[list.Count - 1] });
                         }
                         else
                         {
