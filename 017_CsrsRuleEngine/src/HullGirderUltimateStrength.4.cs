@@ -50,7 +50,7 @@ namespace Csrs.RuleEngine
                 currentElement.StiffenerAngle = stiffener.StiffenerAngle;
                 currentElement.StiffenerSpacing = stiffener.StiffenerSpacing;
                 //store user input info for fs curve
-                if (elementInfo.Keys.Count == 1 && elementInfo.Values.Count == 2)
+                if (elementInfo.Keys.Count == 1 && elementInfo.Values.First().Count == 2)
                 {
                     var tmpDict = new Dictionary<string, List<double>>();
                     tmpDict.Add(elementInfo.Keys.First(), new List<double>() { plateCoordinate[1], plateCoordinate[2], plateCoordinate[4], plateCoordinate[5] });
