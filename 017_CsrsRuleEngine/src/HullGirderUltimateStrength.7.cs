@@ -29,7 +29,7 @@ namespace Csrs.RuleEngine
 
                 // A null point among the checked three skips this element, but j still advances
                 // below, so later panel orders are unchanged.
-                if (points[i] != null && points[i + 1] != null && points[i + 2] != null)
+                if (points[i * 2] != null && points[i * 2 + 1] != null && points[i * 2 + 2] != null)
                 {
                     #region Create UR
 
