@@ -133,7 +133,7 @@ namespace Csrs.RuleEngine
 			var res = m_queryAPI.GetPortGL(m_sectionModel.Blockid, currentEpp.GetGLx());
 			// Two port grid lines means the panel already has its counterpart, so no hard corner
 			// is produced.
-			if (res.Count == 2)
+			if (res != null && res.Count == 2)
 			{
 				return null;
 			}
@@ -176,8 +176,8 @@ namespace Csrs.RuleEngine
 				ErrorLogger.SaveLog("Epp other side missing: " + currentEpp.GetDPOptions(), EnumCategory.DataError, EnumPriority.High);
 			}
 
-			// This null check comes after res.Count has already been read above, so a null res
-			// never reaches it.
+			// This null check comes after res.Count has been read above, which is guarded so
+			// a null res still reaches it.
 			if (res == null || res.Count == 0)
 			{
 				List<EPPModel> lstHK = m_sectionModel.FindAll(p => p.GetDPOptions() == "HK");
