@@ -29,7 +29,7 @@ namespace Csrs.RuleEngine
             try
             {
                 var strakes = section.Strakes.Where(a => (StrakeTypes?)a.StrakeType == StrakeTypes.SideTank).ToList();
-                if (strakes != null)
+                if (strakes != null && strakes.Count > 0)
                 {
                     double intersectPt1 = 0.0;
                     // The second OrderByDescending replaces the first ordering, so the pick rests
