@@ -19,8 +19,8 @@ namespace Csrs.RuleEngine
         /// <summary>
         /// Fills the load set's cargo values (relative density RBC, angle of repose, hc, Zc, Kc)
         /// for one load set of a hold; the pbs calculation reads them back from loadSet. Any
-        /// exception is logged and swallowed, so the load set keeps whatever values were set before
-        /// the failure.
+        /// exception is logged and passed on to the caller, since the load set may keep values
+        /// set before the failure.
         /// </summary>
         protected void DryBulkCargoPressureForAdditionInfo(IntermediatePressure intermediatePressure, CompartmentInformation compartment, LoadSet loadSet)
         {
@@ -125,6 +125,7 @@ namespace Csrs.RuleEngine
             catch (Exception exception)
             {
                 LoggingService.Instance.Log("Dry bulk cargo pressure for additional hold calculation error", exception, EnumCategory.Error, EnumPriority.High);
+                throw;
             }
         }
         #endregion
