@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Csrs.RuleEngine
 {
-    public class InternalPressure
+    public partial class InternalPressure
     {
         /// <summary>
         /// Works out the cargo surface heights for a partly filled hold and the cargo height at a
