@@ -76,19 +76,19 @@ namespace Csrs.RuleEngine
                 // A null section throws here; the catch logs it and the outputs stay zero.
                 SectionModel section = InternalPressureHelper.GetSectionFromKey(sectionId);
 
-                if (section.BHs != null && section.BHs.Count > 0 && section.BHs.ContainsKey(EnumLoadingCondition.HeavyLoad))
+                if (section.BHs != null && section.BHs.Count > 0 && section.BHs.ContainsKey(loadingCondition))
                 {
-                    bh = section.BHs[EnumLoadingCondition.HeavyLoad];
+                    bh = section.BHs[loadingCondition];
                 }
 
-                if (section.HHPLs != null && section.HHPLs.Count > 0 && section.HHPLs.ContainsKey(EnumLoadingCondition.HeavyLoad))
+                if (section.HHPLs != null && section.HHPLs.Count > 0 && section.HHPLs.ContainsKey(loadingCondition))
                 {
-                    hHPL = section.HHPLs[EnumLoadingCondition.HeavyLoad];
+                    hHPL = section.HHPLs[loadingCondition];
                 }
 
-                if (section.BIBs != null && section.BIBs.Count > 0 && section.BIBs.ContainsKey(EnumLoadingCondition.HeavyLoad))
+                if (section.BIBs != null && section.BIBs.Count > 0 && section.BIBs.ContainsKey(loadingCondition))
                 {
-                    bIB = section.BIBs[EnumLoadingCondition.HeavyLoad];
+                    bIB = section.BIBs[loadingCondition];
                 }
             }
             catch (Exception ex)
