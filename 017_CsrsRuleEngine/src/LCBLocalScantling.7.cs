@@ -28,7 +28,7 @@ namespace Csrs.RuleEngine
 
                 // Wait until the worker thread has started so that Join below blocks until
                 // Initeyeshot finishes, and m_eyeshotKernel is only checked after that.
-                while (!m_threadEyeshot.IsAlive)
+                while (!m_threadEyeshot.IsAlive && (m_threadEyeshot.ThreadState & ThreadState.Stopped) == 0)
                     ;
                 Thread.Sleep(1);
                 m_threadEyeshot.Join();
