@@ -115,7 +115,7 @@ namespace Csrs.RuleEngine
 
                 double calculatedCGFromEndOfFlange = m_currentLCB.CorrugationDepth.Measure.Value - calculatedSectionModulus;
 
-                Tn_u.SetValue(m_eyeshotKernel.CalculateThicknessByAnalyticalMethod(m_currentLCB.BYCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.TZCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.TYCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.SZCorrugationSectionMaximumNSMZ.Measure.Value, calculatedCGFromEndOfFlange, smForDoubleBottomPortion, 0, flowParams.Zcg_u.Measure));
+                Tn_u.SetValue(m_eyeshotKernel.CalculateThicknessByAnalyticalMethod(m_currentLCB.BYCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.TZCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.TYCorrugationSectionMaximumNSMZ.Measure.Value, m_currentLCB.SZCorrugationSectionMaximumNSMZ.Measure.Value, flowParams.NetThickness.Measure, smForDoubleBottomPortion, calculatedCGFromEndOfFlange, flowParams.Zcg_u.Measure));
             }
 
             if (Composite.IntermediateCalc)
