@@ -36,7 +36,7 @@ namespace Csrs.RuleEngine
                 }
                 else if (_intermediateLoadset.LoadSet.LoadingCondition.Type == EnumLoadingCondition.FullLoadDraftAlternate && _intermediateLoadset.LoadSet.DesignLoadScenario.Type == EnumDesignLoadScenario.CYNotIntermediate)
                 { OptILSToConsider = m_strakeIntermediate.IntermediateLoadSets.FirstOrDefault(Q => Q != _intermediateLoadset && Q.LoadSet == null); }
-                if (OptILSToConsider != null) { AddChild(_intermediateLoadset.LoadSet, OptILSToConsider.LoadSet.LoadingCondition); }
+                if (OptILSToConsider != null && OptILSToConsider.LoadSet != null) { AddChild(_intermediateLoadset.LoadSet, OptILSToConsider.LoadSet.LoadingCondition); }
                 // The variable is reused here, so the child link above must be made before it is
                 // overwritten.
                 OptILSToConsider = m_strakeIntermediate.IntermediateLoadSets.FirstOrDefault(Q => Q != _intermediateLoadset && Q.DefaultLoadSet != null);
