@@ -27,7 +27,7 @@ namespace Csrs.RuleEngine
                 // the second group alone changes nothing.
                 if (tempLs2 != null)
                 {
-                    _intermediateLoadset.LoadSet.SecondGroup = tempLs.LoadSet.SecondGroup;
+                    _intermediateLoadset.LoadSet.SecondGroup = tempLs2.LoadSet.SecondGroup;
                 }
 
             }
@@ -43,7 +43,7 @@ namespace Csrs.RuleEngine
 
                 if (tempLs2 != null)
                 {
-                    _intermediateLoadset.LoadSet.OtherLoadSetId = tempLs.LoadSet.OtherLoadSetId;
+                    _intermediateLoadset.LoadSet.OtherLoadSetId = tempLs2.LoadSet.OtherLoadSetId;
                     // The early return happens only when both load ids matched; every other path
                     // leaves through the end of the region.
                     return;
