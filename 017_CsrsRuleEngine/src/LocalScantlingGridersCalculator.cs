@@ -81,9 +81,9 @@ namespace Csrs.RuleEngine
             INonRuleManager nonRuleManager = NonRuleCalculationFactory.GetNonRuleManager();
             if(CurrentStrake.Section.LongBhdLocation_mm>0)
             {
-                // This copies a millimetre value into a metre-named variable without conversion;
+                // This converts the millimetre location into metres for the span;
                 // it stays zero when the location is zero or negative.
-                LengthOfTransverseFrameSpan_m = CurrentStrake.Section.LongBhdLocation_mm;
+                LengthOfTransverseFrameSpan_m = CurrentStrake.Section.LongBhdLocation_mm / 1000.0;
             }
             // Always true here, so both sizing paths receive the material flag set.
             isMaterialK = true;
