@@ -635,7 +635,7 @@ namespace Csrs.RuleEngine
 
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.UppermostContinuousStrengthDeck, xlRangeGrade_1_18);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.LongitudinalBulkheadUppermostStrake, xlRangeGrade_1_18);
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.TopWingTankUppermostSlopedStrake, xlRangeGrade_1_18);
+                sm_XLRangeDecTable.TryAdd(StrakeTypes.TopWingTankUppermostSlopedStrake, xlRangeGrade_1_12);
 
                 //Other continuous Strength Deck, EXCEPT UPER MOST, including Trunk, Deckhouses, Plating, Sheers , Wind And Water Tight Bulwarks, Structures under machinery casing
                 RangeExpressionTable<double, IntermediateXLRangeDelegate> xlRangeGrade_1_19 = new RangeExpressionTable<double, IntermediateXLRangeDelegate>();
@@ -651,7 +651,6 @@ namespace Csrs.RuleEngine
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.OtherContinuousStrengthDeck, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.BulkheadPlatingForNonStrengthDeckExceptTrunk, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.BulwarkPlating, xlRangeGrade_1_19);
-                sm_XLRangeDecTable.TryAdd(StrakeTypes.TopWingTankUppermostSlopedStrake, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SSEIsideofSSCLOSED, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SuperStrSecondDecksSSofCLOSEDPSO, xlRangeGrade_1_19);
                 sm_XLRangeDecTable.TryAdd(StrakeTypes.SecondDeckRingForClosedPostionSuperStructure, xlRangeGrade_1_19);

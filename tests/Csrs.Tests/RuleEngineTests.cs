@@ -152,6 +152,15 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TheUppermostSlopedStrakeOfATopWingTankIsGradedByItsOwnFlag()
+        {
+            // 25 mm ordinary steel amidships: class II by the top wing tank flag, with the longitudinal bulkhead flag off.
+            Assert.NotEqual(MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("I", SteelType.Normal, 25), MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("II", SteelType.Normal, 25));
+            Assert.Equal(MaterialGradeFormula_July2012.CalcMaterialGradeOnThickness("II", SteelType.Normal, 25), MaterialGradeFormula_July2012.CalcMaterialGradeOnXLRange(StrakeTypes.TopWingTankUppermostSlopedStrake,
+                SteelType.Normal, 25, 200, 0.5, 0, false, false, false, 0, 0, 0, 0, false, true, false, false, false));
+        }
+
+        [Fact]
         public void PlatePanelBucklingReductionFactorAndCriticalStress()
         {
             BucklingPlatePanelFormula_Feb2013.InitCxRangeTable();
