@@ -38,22 +38,23 @@ namespace Csrs.RuleEngine
             // computed, because HHeeltoBhdHeight and CalculateSloshingHeight read through it.
             SetSloshingHeightFromTankDelegate(CurrentEPP);
             // Heel-corrected bulkhead height is returned in millimetres and divided by 1000 to
-            // give metres, the unit used with strakeHeight below.
-            hmax = (HHeeltoBhdHeight(CurrentLoadingCondition, sectionID, OnDeckStrakeCalc.GetSloshingYStart(compartment.ParentTank)) / 1000);
+            // give metres, the unit used with strakeHeight below; without a compartment it stays 0.
+            if (compartment != null)
+                hmax = (HHeeltoBhdHeight(CurrentLoadingCondition, sectionID, OnDeckStrakeCalc.GetSloshingYStart(compartment.ParentTank)) / 1000);
 
             var sectionData = SectionManager.GetSectionBySectionID(sectionID);
 
             FrameSpaceCalculation frameSpace = new FrameSpaceCalculation();
             var bulkhead = TanksBhdResult;
 
-            // This log reads compartment, sectionData and lcp before the null check below, so a
-            // null there throws here rather than skipping the calculation.
+            // This log reads lcp before the null check below, so a null lcp throws here rather
+            // than skipping the calculation.
             result.LogResult(string.Format(@" 
 BulkheadType:{0}, CompartmentInformation-ContentType:{1}, StrakeTypes:{2}, SectionName:{3}, S:{4}, Reh:{5}, LCPX:{6}, LCPY:{7}, LCPZ:{8}",
                                                         bulkheadtype,
-                                                        compartment.TankContentType.Value,
+                                                        compartment?.TankContentType.Value,
                                                         straketype,
-                                                        sectionData.Name.Value,
+                                                        sectionData?.Name.Value,
                                                         s,
                                                         reh,
                                                         lcp.X.Value,
@@ -78,10 +79,9 @@ BulkheadType:{0}, CompartmentInformation-ContentType:{1}, StrakeTypes:{2}, Secti
                 if (compartment.TopPoint.Y.Value > strakeHeight && bulkhead != null)
                 {
                     lowestHigherTankAvai = false;
-                    // && binds tighter than ||, so a liquefied gas carrier takes this branch even
-                    // when CurrentTank or its CargoHolds is null, and the next line then
-                    // dereferences them.
-                    if (isTransverseFrame && bulkhead.CurrentTank != null && bulkhead.CurrentTank.CargoHolds != null || CurrentShip.ShipType == ShipType.LiquefiedGasCarrier)
+                    // A transverse frame or a liquefied gas carrier takes this branch only when
+                    // CurrentTank and its CargoHolds are present.
+                    if ((isTransverseFrame || CurrentShip.ShipType == ShipType.LiquefiedGasCarrier) && bulkhead.CurrentTank != null && bulkhead.CurrentTank.CargoHolds != null)
                     {
                         tankMatcher._ch = bulkhead.CurrentTank.CargoHolds.FirstOrDefault(compartmentMatcher.MatchesCompartment);
                     }

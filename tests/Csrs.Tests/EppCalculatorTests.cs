@@ -128,6 +128,19 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void PlateSloshing_WithoutACompartmentOrAKnownSectionIsSkippedWithNoSloshingPressure()
+        {
+            var (_, _, epp, plate, tank) = BallastTankPlate();
+            foreach (var (compartment, sectionId) in new[] { ((CompartmentInformation)null, 5), (tank, 99) })
+            {
+                plate.SloshingThickness(FrameType.Longitudinal, BulkheadType.Plane, compartment, StrakeTypes.InnerBottom, EnumLoadingCondition.Ballast, sectionId, 800, 235, epp.Lcp,
+                    out _, out _, out _, out _, out _, out _, out _, out _, out double pslhEffective);
+
+                Assert.Equal(0, pslhEffective, 9);
+            }
+        }
+
+        [Fact]
         public void CompartmentEpp_TheApplicableDesignLoadSetsOfTheHoldAreRecordedOnIt()
         {
             var root = RuleManagerTests.NewProject();
