@@ -184,10 +184,12 @@ namespace Csrs.RuleEngine
             }
 
             // The display values are written back from the converted locals, so all three
-            // components now hold metre values while DisplayUnit still reads "m", "mm" and "mm".
+            // components now hold metre values and their DisplayUnit is set to "m" to match.
             point3D.X.DisplayValue = LCP_Z;
             point3D.Z.DisplayValue = LCP_lp_Bottom_GrdColl;
             point3D.Y.DisplayValue = LCP_Y;
+            point3D.Y.DisplayUnit = "m";
+            point3D.Z.DisplayUnit = "m";
 
             return (point3D);
         }
