@@ -121,7 +121,7 @@ namespace Csrs.RuleEngine
                 {
                     // When either frame number or frame distance is null, Xc stays 0 and the ratio
                     // is measured from the origin.
-                    xc = Number.FractionalABS((xAxisFwd.MyValue - xAxis.MyValue));
+                    xc = Number.FractionalABS((xAxisFwd.MyValue + xAxis.MyValue) / 2.0);
                 }
             }
 
