@@ -148,9 +148,9 @@ namespace Csrs.RuleEngine
             sm = measurements.GetStiffenerSpacing(this.Grider, sectionID, griderStartY);
             lshr.Value = measurements.GetShearSpan(this, sectionID);
             Asl.Value = stiffenerCalculator.CalcAsl(m_ruleLength, Breadth, BlockCoefficient);
-            // The slamming span is the smaller of Asl and the shear span, so it cannot go beyond
-            // the span between supports.
-            lsl.Value = MathUtility.Min(Asl.Value, lshr.Value);
+            // The slamming span is the smaller of the square root of Asl and the shear span, so it
+            // cannot go beyond the span between supports.
+            lsl.Value = MathUtility.Min(System.Math.Sqrt(Asl.Value), lshr.Value);
             bsl.Value = stiffenerCalculator.Calcb_sl(Asl.Value, sm);
             Fsl.Value = hfpsForslamming.GetValue(psl, lsl.Value, bsl.Value);
             fsl.Value = stiffenerCalculator.Calcf_sl(bsl.Value, sm);
@@ -215,12 +215,11 @@ namespace Csrs.RuleEngine
 
         #region Fdist
         /// <summary>
-        /// The interpolation table is static and built only once, so the zone limits from the first
-        /// call are used for every later section.
+        /// The interpolation table is static and is rebuilt on each call from the zone limits
+        /// given for the current section.
         /// </summary>
         public void initFdist(double xpsm, double xpsmp, double s)
         {
-            if (sm_FdistLinearInterpolationTable == null)
             {
                 sm_FdistLinearInterpolationTable = new LinearInterpolation();
                 // fdist is 1.0 within one spacing s of each support and falls to 0.55 at mid-span.
