@@ -39,8 +39,9 @@ namespace Csrs.RuleEngine
 
             m_hullGiderShearAssesment = new HullGirderShearAssessment(m_currentSection);
 
-            // The LBD shear force calculator is attached only for ship types other than container.
-            if (VesselInformationModel.Instance.ShipType.Value != ShipType.Container)
+            // The LBD shear force calculator is attached only for ship types other than container,
+            // and only with a result model to write its results to.
+            if (VesselInformationModel.Instance.ShipType.Value != ShipType.Container && m_sectionHullGirderResultModel != null)
             {
                 m_lbdShearForceCalculator =
                     new LBDShearForceCalculator(m_sectionHullGirderResultModel, m_hullGiderShearAssesment);
@@ -83,11 +84,11 @@ namespace Csrs.RuleEngine
                 shearCapacityModel.CalculationDetailPos.Value = m_hullGiderShearAssesment.GetCalculationFactorForm(designLoadScenario, m_hullGiderShearAssesment.QswPos.Value, m_shearAssmentEppCalculator.QrMin.Value, m_hullGiderShearAssesment.QwvPos);
                 // TotalSF is created once and then holds one shear capacity entry per design load
                 // scenario.
-                if (m_sectionHullGirderResultModel.CalculationFactor.TotalSF == null)
+                if (m_sectionHullGirderResultModel != null && m_sectionHullGirderResultModel.CalculationFactor.TotalSF == null)
                 {
                     m_sectionHullGirderResultModel.CalculationFactor.TotalSF = new TotalSF();
                 }
-                m_sectionHullGirderResultModel.CalculationFactor.TotalSF.Item(designLoadScenario, shearCapacityModel);
+                m_sectionHullGirderResultModel?.CalculationFactor.TotalSF.Item(designLoadScenario, shearCapacityModel);
                 Logging.Info($"Minimum shear capacity for design Load scenario : {designLoadScenario}",
                 EnumCategory.Status, EnumPriority.High);
                 Logging.Info($"QrMin : {shearCapacityModel.QrMin.Value} , QswPos : {shearCapacityModel.QswPos.Value} , QswNeg : {shearCapacityModel.QswNeg.Value} , QwvPos : {shearCapacityModel.QwvPos.Value} ,QwvNeg : {shearCapacityModel.QwvNeg.Value}",
