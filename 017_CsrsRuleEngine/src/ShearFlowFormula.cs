@@ -152,11 +152,9 @@ namespace Csrs.RuleEngine
         public double CalcMSFStiffener(double qvi, double iy, double t, double sj, double zi,double zg, double zk, double l, double _qvStiff)
         {
             double shearflow = 0;
-            // Here 1/iy is subtracted from the remaining terms instead of multiplying them. The
-            // 1e-3 stiffener term also sits inside the bracket that is multiplied by t*sj*1e-6.
-            // Callers that expect the same scaling as CalcTotalShearFlow will get different
-            // numbers.
-            shearflow = qvi - (1 / iy - t * sj * (1 / Math.Pow(10, 6)) * (zi - zg + (zk - zi) * sj / (2 * l) + 1 / Math.Pow(10, 3) * _qvStiff));
+            // Here 1/iy multiplies the sum of the plate term, scaled by t*sj*1e-6, and the 1e-3
+            // stiffener term, following the same form as CalcTotalShearFlow.
+            shearflow = qvi - (1 / iy * (t * sj * (1 / Math.Pow(10, 6)) * (zi - zg + (zk - zi) * sj / (2 * l)) + 1 / Math.Pow(10, 3) * _qvStiff));
             return shearflow;
         }
 
