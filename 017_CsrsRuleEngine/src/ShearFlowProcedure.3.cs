@@ -16,6 +16,7 @@ namespace Csrs.RuleEngine
             if (m_sectionModel.SpaceList == null || m_sectionModel.SpaceList.Count == 0)
             {
                 RuleOutput("Shear Flow spaces not identified\n\n", EnumPriority.Major);
+                return;
             }
 
             foreach (ShearSpaceModel space in m_sectionModel.SpaceList)
