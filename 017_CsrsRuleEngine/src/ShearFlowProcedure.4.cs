@@ -63,7 +63,7 @@ namespace Csrs.RuleEngine
                     // first success wins.
                     foreach (ShearElement _element in _adjacentelementList)
                     {
-                        if(ValidateCompartment(elementList, _element))
+                        if(ValidateCompartment(elementList.FindAll(x => x != _startElement), _element))
                         {
                             return true;
                         }
@@ -124,8 +124,8 @@ namespace Csrs.RuleEngine
 
                 if (_shearElements == null || _shearElements.Count == 0)
                 {
-                    // This return ends the whole method, so spaces after this one get no slit.
-                    return;
+                    // This space gets no slit; the loop moves on to the next space.
+                    continue;
                 }
 
                 if (_shearElements.Count > 1)
@@ -138,6 +138,7 @@ namespace Csrs.RuleEngine
                         List<double> ypoints = GetMinMaxYZ(_boundaryelements, out List<double> zpoints);
                         // Narrows the set to elements touching the smallest or largest Y among the
                         // boundary candidates.
+                        ypoints = new List<double> { ypoints.Min(), ypoints.Max() };
                         _boundaryelements = _boundaryelements.Where(p => ypoints.Contains(p.GetStartNode().GetYPoint()) || ypoints.Contains(p.GetEndNode().GetYPoint())).ToList();
 
                         ypoints = GetMinMaxYZ(_boundaryelements, out zpoints);
@@ -159,6 +160,7 @@ namespace Csrs.RuleEngine
                     else
                     {
                         List<double> ypoints = GetMinMaxYZ(_shearElements, out List<double> zpoints);
+                        ypoints = new List<double> { ypoints.Min(), ypoints.Max() };
                         _shearElements = _shearElements.Where(p => ypoints.Contains(p.GetStartNode().GetYPoint()) || ypoints.Contains(p.GetEndNode().GetYPoint())).ToList();
 
                         ypoints = GetMinMaxYZ(_shearElements, out zpoints);
