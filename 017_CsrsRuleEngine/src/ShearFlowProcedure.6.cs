@@ -25,11 +25,10 @@ namespace Csrs.RuleEngine
 
                 foreach (ShearElement element in Elements)
                 {
-                    // The loop stops at the first element with zero shear efficiency, so that
-                    // element and every later one in the strake add nothing to the totals or
-                    // stiffeners.
+                    // An element with zero shear efficiency is skipped, so that element adds
+                    // nothing to the totals or stiffeners.
                     if (element.ShearEfficiency.Value == 0)
-                        break;
+                        continue;
                     // This flag is only ever set here, never cleared, so an element keeps it from
                     // any earlier run.
                     if (element.YPointInner.Value == 0 && element.YPointOuter.Value == 0)
