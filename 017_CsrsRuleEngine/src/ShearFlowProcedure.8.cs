@@ -141,12 +141,25 @@ namespace Csrs.RuleEngine
                     cellsB[i1] = -_totalElementPhiPerCell;
                     i1 += 1;
                 }
+                else
+                {
+                    // A cell without a slit was not cut open for the determinate flow, so its
+                    // indeterminate flow cannot be found; the failure stops the calculation (see
+                    // CalculateShearFlow).
+                    throw new InvalidOperationException(string.Format("Shear space {0} has no slit, so its indeterminate shear flow cannot be found.", item.SpaceID.Value));
+                }
             }
             //  SystemOfEquationSolve  : to solve n*n    
 
             if (cellsMatrix != null && cellsB != null && cellsMatrix.Count() > 0 && cellsB.Count() > 0 && cellsMatrix.Count() == cellsB.Count())
             {
                 Double[] indeterminate = SystemOfEquationSolve(cellsMatrix, cellsB);
+                // A singular system gives no flows; the failure stops the calculation (see
+                // CalculateShearFlow) rather than going on without the indeterminate flows.
+                if (indeterminate == null)
+                {
+                    throw new InvalidOperationException("The indeterminate shear flow equations of the cells are singular.");
+                }
 
                 //Write the indeterminate values to the shear flow path and the each element
                 UpdateIndeterminateInModel(indeterminate);
