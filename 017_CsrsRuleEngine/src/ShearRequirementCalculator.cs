@@ -76,9 +76,8 @@ namespace Csrs.RuleEngine
             IStructureType type = CreateIStructureTyp(strake);
             m_LCP_Pin = strake.LongitudinalCentroidPinBasedOnAppliedLoadCase(m_currentLocalScantling, m_sectionModel, false);
             m_LCP_Pex = strake.LongitudinalCentroidPinBasedOnAppliedLoadCase(m_currentLocalScantling, m_sectionModel, true);
-            // The method stops only when both load points are missing. If just one is null, the
-            // logging below will throw.
-            if ((m_LCP_Pex == null) && (m_LCP_Pin == null))
+            // The method stops when either load point is missing, since both are used below.
+            if ((m_LCP_Pex == null) || (m_LCP_Pin == null))
             {
                 Logger.Log(string.Format("\r\n Shear Calculator LCP is Empty"), Csrs.Common.CommonEntities.Enumeration.EnumCategory.Normal);
                 return;
