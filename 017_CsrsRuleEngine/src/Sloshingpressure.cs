@@ -428,6 +428,8 @@ namespace Csrs.RuleEngine
             BslhEffective.SetValue(0);
             LslhEffective.SetValue(0);
             m_hPart.SetValue(0);
+            m_isRhoPartL = false;
+            m_isRhoPartT = false;
         }
 
         /// <summary>

@@ -221,6 +221,31 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SloshingPressureOfTheNextCompartmentDoesNotKeepThePartDensityFlags()
+        {
+            RuleManagerTests.NewProject();
+            SloshingPressureFormula_July2012.InitSloshingDecTable();
+            var tank = new Csrs.DataModel.Entities.CompartmentInformation();
+            tank.Density.Value = 1.025;
+            var level = new Csrs.DataModel.Entities.OpenRatio();
+            level.FillingLevel.Value = 0.1;
+            level.Lslh.Value = 40;
+            level.Bslh.Value = 20;
+            level.Gm.Value = 2;
+            tank.OpenRatio = new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.OpenRatio> { level };
+            var sloshing = new Sloshingpressure();
+
+            // A part filling of density 3 (h_part 6.8 m of 20) governs the low filling level.
+            sloshing.CalculateSloshingPressure(BulkheadType.Transverse, tank, EnumLoadingCondition.None, 20, 3);
+            Assert.True(sloshing.IsRhoPartL && sloshing.IsRhoPartT);
+            sloshing.ClearSloshing();
+            sloshing.CalculateSloshingPressure(BulkheadType.Transverse, tank, EnumLoadingCondition.None, 20, 0);
+
+            Assert.False(sloshing.IsRhoPartL);
+            Assert.False(sloshing.IsRhoPartT);
+        }
+
+        [Fact]
         public void DesignLoadSetsComeFromTheLoadSetTable()
         {
             var loadSet = DesignLoadSetFormula_Oct2011.GetLoadSet(ShipType.OPEN_STEEL_VESSEL, EnumLoadSetId.Bending_Sagging_TargetBeamCondition, EnumClassNotation.Despatch_Vessel);
