@@ -87,7 +87,7 @@ namespace Csrs.RuleEngine
                                 if (Composite.IntermediateCalc)
                                 {
                                     List<Composite> tempIntermediateCompo = new List<Composite>();
-                                    _intermediate.AveragingPanelToAverage(_trakePlate.t_specialReq.Value);
+                                    _intermediate.AveragingPanelToAverage(_intermediate.t_specialReq.Value);
                                     if (_intermediate.AverageComposite != null)
                                     {
                                         // The old averaged composites are copied out and cleared
