@@ -484,8 +484,8 @@ namespace Csrs.RuleEngine
                             m_currentLocalScantling.FlangeArea.AddReferenceNode(m_currentLocalScantling.WFlangeNet, "1-3-7/Symbols", "");
                         }
                         // Flange-width references are skipped for bulb, flat-bar and dashed L/T
-                        // profiles. stiffenerModel is read here without the null check used above.
-                        if (m_currentLocalScantling.FlangeWidth.ReferenceNodes == null && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_HULL && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_WELBD && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_LGROOVE && stiffenerModel.ProfileType.Value != StiffenerProfileType.FB && stiffenerModel.ProfileType.Value != StiffenerProfileType.L_DASH && stiffenerModel.ProfileType.Value != StiffenerProfileType.T_DASH)
+                        // profiles. They are also skipped when no library profile was found.
+                        if (m_currentLocalScantling.FlangeWidth.ReferenceNodes == null && stiffenerModel != null && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_HULL && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_WELBD && stiffenerModel.ProfileType.Value != StiffenerProfileType.HP_LGROOVE && stiffenerModel.ProfileType.Value != StiffenerProfileType.FB && stiffenerModel.ProfileType.Value != StiffenerProfileType.L_DASH && stiffenerModel.ProfileType.Value != StiffenerProfileType.T_DASH)
                         {
                             m_currentLocalScantling.FlangeWidth.AddReferenceNode(m_currentLocalScantling.WFlangeNet, "1-3-7/Symbols", "");
                             m_currentLocalScantling.FlangeWidth.AddReferenceNode(stiffenerModel.WebThickness, "1-3-2/Fig-3", "");
