@@ -67,7 +67,8 @@ namespace Csrs.RuleEngine
                 // The height copy takes no children, so only its value is shown here.
                 Csrs.Common.Base.DataAttribute<double> lcpcHH = stiffIM.SloshingHeight.Value.CreateAttribute(stiffIM.SloshingHeight.Description, stiffIM.SloshingHeight.Units);
 
-                stiffIM.Sloshing.AddOutput(stiffProperty.YieldStress, "1-1-4/Table 5", "");
+                if (stiffProperty != null)
+                    stiffIM.Sloshing.AddOutput(stiffProperty.YieldStress, "1-1-4/Table 5", "");
                 stiffIM.Sloshing.AddOutput(lcpcHA, "1-10-4/Symbols", "");
                 stiffIM.Sloshing.AddOutput(lcpcHH, "1-10-4/2.2.1", "");
                 stiffIM.Sloshing.AddOutput(material.YieldStress.Value.CreateAttribute("Specified minimum yield stress, R_eH", "N/mm2"),"1-1-4/Table 3","");
