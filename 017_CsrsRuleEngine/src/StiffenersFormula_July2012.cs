@@ -194,6 +194,8 @@ namespace Csrs.RuleEngine
                 sm_CwDecTable.TryAdd(StiffenerProfileType.HB_SNIPED_INTERNAL, 75);
                 sm_CwDecTable.TryAdd(StiffenerProfileType.HB_SNIPED_SYMMETRIC, 75);
                 sm_CwDecTable.TryAdd(StiffenerProfileType.T, 75);
+                sm_CwDecTable.TryAdd(StiffenerProfileType.T_SYMMETRIC, 75);
+                sm_CwDecTable.TryAdd(StiffenerProfileType.HB, 75);
                 sm_CwDecTable.TryAdd(StiffenerProfileType.BULB, 45);
                 sm_CwDecTable.TryAdd(StiffenerProfileType.BULB_ASYMMETRIC, 45);
                 sm_CwDecTable.TryAdd(StiffenerProfileType.FB, 22);

@@ -161,6 +161,14 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TheWebSlendernessOfAHollandBulbOrASymmetricTeeTakesCw75()
+        {
+            // h_w sqrt(ReH / 235) / C_w: 300 mm at 355 N/mm2.
+            foreach (StiffenerProfileType profile in new[] { StiffenerProfileType.HB, StiffenerProfileType.T_SYMMETRIC })
+                Assert.Equal(300 * Math.Sqrt(355 / 235.0) / 75, StiffenersFormula_July2012.TwSlen(StiffenersFormula_July2012.Cw(profile), 300, 355), 9);
+        }
+
+        [Fact]
         public void PlatePanelBucklingReductionFactorAndCriticalStress()
         {
             BucklingPlatePanelFormula_Feb2013.InitCxRangeTable();
