@@ -174,8 +174,8 @@ namespace Csrs.RuleEngine
 
                     NDataAttribute<double> measuredThickness = LSStrake.StrakePlateResults.MeasuredThickness;
 
-                    // A null inner value is recorded as 0 measured thickness.
-                    double measuredTHK = (strake.MeasuredThickness.Value == null) ? 0 : (double)strake.MeasuredThickness.Value;
+                    // A missing attribute or a null value is recorded as 0 measured thickness.
+                    double measuredTHK = (strake.MeasuredThickness == null || strake.MeasuredThickness.Value == null) ? 0 : (double)strake.MeasuredThickness.Value;
 
                     measuredThickness.Value = measuredTHK;
 

@@ -82,6 +82,22 @@ namespace Csrs.Tests
             Assert.Contains(ValidationManager.ErrorList, e => e.ErrorMessage == "Strake 1 D1 assessment calculation failed.");
         }
 
+        [Fact]
+        public void AStrakeWithoutAThicknessIsAssessedAsUnmeasured()
+        {
+            var (section, strake, result) = SectionWithOneStrake(StrakeTypes.SideShell, 14);
+            strake.Thickness = null;
+            var manager = (IRuleAssesmentManager)Csrs.Tests.Common.CommonSetup.Container().Resolve<IRuleManager>();
+            ValidationManager.ClearError();
+
+            manager.Process(strake, section);
+
+            // Not failed, and the shear requirement after the measured thickness still ran (t-shear 0, unset before).
+            Assert.Empty(ValidationManager.ErrorList.Select(e => e.ErrorMessage));
+            Assert.False(result.IsAssessmentFailed.Value);
+            Assert.Equal(0.0, result.T_shrn50.NullableEntityValue);
+        }
+
         /// <summary>
         /// A longitudinal corrugated bulkhead strake (z 2 to 18 m) bounding a ballast tank (z 2 to 15 m), its corrugation
         /// (flanges a1 = a2, projected web c, depth d, flange extensions e1 = e2; flanges 15 mm) 13 m high, through the
