@@ -67,20 +67,21 @@ namespace Csrs.RuleEngine
                                     // Names of the form "base-level" describe a split edge. Level
                                     // 1 pairs with the sibling of highest level, any other level
                                     // with the lowest. The member IDs of both are merged so both
-                                    // ends are counted. Levels are compared as strings, so "10"
-                                    // sorts before "2".
+                                    // ends are counted. Levels are compared by length first, so
+                                    // "2" sorts before "10".
                                     if (DMA.AtomicHelper.GetName(attachedEPP).Split('-')[1] == "1")
                                     {
                                         // This implies the next is level 2
-                                        _nextAttachedEPP = m_sectionModel.EPPs.Where(t => DMA.AtomicHelper.GetName(t).StartsWith(DMA.AtomicHelper.GetName(attachedEPP).Split('-')[0] + "-")).OrderByDescending(p => DMA.AtomicHelper.GetName(p).Split('-')[1]).FirstOrDefault();
+                                        _nextAttachedEPP = m_sectionModel.EPPs.Where(t => DMA.AtomicHelper.GetName(t) != DMA.AtomicHelper.GetName(attachedEPP) && DMA.AtomicHelper.GetName(t).StartsWith(DMA.AtomicHelper.GetName(attachedEPP).Split('-')[0] + "-")).OrderByDescending(p => DMA.AtomicHelper.GetName(p).Split('-')[1].Length).ThenByDescending(p => DMA.AtomicHelper.GetName(p).Split('-')[1]).FirstOrDefault();
                                     }
                                     else
                                     {
                                         // This implies the next is level 0
-                                        _nextAttachedEPP = m_sectionModel.EPPs.Where(t => DMA.AtomicHelper.GetName(t).StartsWith(DMA.AtomicHelper.GetName(attachedEPP).Split('-')[0] + "-")).OrderBy(p => DMA.AtomicHelper.GetName(p).Split('-')[1]).FirstOrDefault();
+                                        _nextAttachedEPP = m_sectionModel.EPPs.Where(t => DMA.AtomicHelper.GetName(t) != DMA.AtomicHelper.GetName(attachedEPP) && DMA.AtomicHelper.GetName(t).StartsWith(DMA.AtomicHelper.GetName(attachedEPP).Split('-')[0] + "-")).OrderBy(p => DMA.AtomicHelper.GetName(p).Split('-')[1].Length).ThenBy(p => DMA.AtomicHelper.GetName(p).Split('-')[1]).FirstOrDefault();
                                     }
 
-                                    _strakeMemberIDs.AddRange(m_queryAPI.GetMemberIDs(DMA.AtomicHelper.GetSectionModelID(strake), DMA.AtomicHelper.GetEPPModelID(_nextAttachedEPP)));
+                                    if (_nextAttachedEPP != null)
+                                        _strakeMemberIDs.AddRange(m_queryAPI.GetMemberIDs(DMA.AtomicHelper.GetSectionModelID(strake), DMA.AtomicHelper.GetEPPModelID(_nextAttachedEPP)));
                                 }
 
                                 Point3D _hardCornerCoordinate;
