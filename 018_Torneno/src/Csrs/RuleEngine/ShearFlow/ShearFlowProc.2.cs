@@ -361,12 +361,11 @@ namespace Csrs.RuleEngine.ShearFlow
                 _othernode = _othernode.NodeId == _startElement.StartNode.NodeId ? _startElement.EndNode : _startElement.StartNode;
                 vecLst.Add(_othernode);
                 // The next element is any other cell element touching the new node. If none is
-                // found, _startElement is null and the following line throws.
+                // found, _startElement is null and the loop ends.
                 _startElement = _cellElement.FirstOrDefault(x => x != _startElement && (x.StartNode == _othernode || x.EndNode == _othernode));
-                // The loop stops when the new node is the start node of the next element, so the
-                // closing node may appear both first and last in vecLst; a repeated point adds
-                // nothing to the area.
-                if (_othernode.NodeId == _startElement.StartNode.NodeId)
+                // The loop stops when the new node is the first node again, so the closing node
+                // appears both first and last in vecLst; a repeated point adds nothing to the area.
+                if (_othernode.NodeId == vecLst[0].NodeId)
                 {
                     break;
                 }
