@@ -252,7 +252,7 @@ namespace Csrs.RuleEngine.ShearFlow
 									}
 									if (indexOfRemove >= 0)
 									{
-										UnClosedDeterminatePath.RemoveAt(indexOfRemove);
+										UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 									}
 
 									SaveDeterminatePath(_determinatePathList, spaceId);
@@ -272,7 +272,7 @@ namespace Csrs.RuleEngine.ShearFlow
 									}
 									if (indexOfRemove >= 0)
 									{
-										UnClosedDeterminatePath.RemoveAt(indexOfRemove);
+										UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 									}
 
 									SaveDeterminatePath(_determinatePathList, spaceId);
@@ -307,7 +307,7 @@ namespace Csrs.RuleEngine.ShearFlow
 										}
 										if (indexOfRemove >= 0)
 										{
-											UnClosedDeterminatePath.RemoveAt(indexOfRemove);
+											UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 										}
 
 										SaveDeterminatePath(_determinatePathList, spaceId);
