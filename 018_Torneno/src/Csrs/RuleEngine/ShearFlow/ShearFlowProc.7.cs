@@ -40,14 +40,15 @@ namespace Csrs.RuleEngine.ShearFlow
                     if (in_start_not_in_end_list != null && in_start_not_in_end_list.Count > 0)
                     {
                         // Picks the first remaining path that starts at a candidate start node and
-                        // both starts and ends on boundary nodes. If none matches, FirstOrDefault
+                        // ends on a boundary node; while boundary start nodes remain, it must also
+                        // start on one. If none matches, FirstOrDefault
                         // gives null and the copy of OpenElementList below throws, which the catch
                         // tags and rethrows.
                         determinateShearFlowPath = (from path in remainder.FindAll((DeterminateShearFlowPath path) => 
                                                                                    path.OpenElementList != null && path.OpenElementList.Count > 0 &&
                                                                                    in_start_not_in_end_list.Contains(path.OpenElementList[0].startNodeId) &&
                                                                                    m_ShearNodeMap.ContainsKey(path.OpenElementList[0].startNodeId) &&
-                                                                                   m_ShearNodeMap[path.OpenElementList[0].startNodeId].isBoundaryNode &&
+                                                                                   (boundary_node_list.Count == 0 || m_ShearNodeMap[path.OpenElementList[0].startNodeId].isBoundaryNode) &&
                                                                                    m_ShearNodeMap.ContainsKey(path.OpenElementList.Last().endNodeId) &&
                                                                                    m_ShearNodeMap[path.OpenElementList.Last().endNodeId].isBoundaryNode)
                                                    select path).FirstOrDefault<DeterminateShearFlowPath>();
