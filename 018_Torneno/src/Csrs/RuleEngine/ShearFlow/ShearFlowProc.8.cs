@@ -25,8 +25,8 @@ namespace Csrs.RuleEngine.ShearFlow
 
                 var closedCellList = m_sectionModel.ClosedCellFormation();
 
-                // One row per closed cell; rows for cells skipped below, having no non-common
-                // wall, stay null.
+                // One row per closed cell; rows for cells skipped below, having no wall at
+                // all, stay null.
                 double[][] allCellLeftEquationContainer = new double[closedCellList.Count][];
 
                 double[] allCellRightEquationContainer = new double[closedCellList.Count];
@@ -53,9 +53,9 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     double totalPhi = 0.0;
 
-                    // The walk starts from a wall not shared with another cell, so the start node
-                    // lies on this cell alone.
-                    ShearElement firstShearElement = cellWallList.Find(p => p.commonWall == false);
+                    // The walk starts from a wall not shared with another cell where there is one,
+                    // so the start node lies on this cell alone; otherwise from the first wall.
+                    ShearElement firstShearElement = cellWallList.Find(p => p.commonWall == false) ?? cellWallList.FirstOrDefault();
 
                     if (firstShearElement != null)
                     {
@@ -266,10 +266,14 @@ namespace Csrs.RuleEngine.ShearFlow
 
                     // The decomposition reorders and overwrites the left-side rows in place, so
                     // they are printed before this call. A null result, from a singular system,
-                    // fails when it is indexed below.
+                    // gives no flows and fails the calculation.
                     double[] indeterminate = SystemOfEquationSolve(
                         A: allCellLeftEquationContainer,
                         b: allCellRightEquationContainer);
+                    if (indeterminate == null)
+                    {
+                        throw new InvalidOperationException("The indeterminate shear flow equations of the cells are singular.");
+                    }
 
                     avalue = "_indeterminate values:"; MainOutfile.WriteLine(avalue); avalue = "";
 
