@@ -72,9 +72,9 @@ namespace Csrs.RuleEngine.ShearFlow
             else
             {
                 // Only the first point with a given key enters the model, and later ones are set
-                // aside. A third point with the same key makes SortedList.Add throw, because the
-                // key is already present in DuplicatePoints.
-                DuplicatePoints.Add(tagID, b);
+                // aside. A later point with the same key replaces the one already held in
+                // DuplicatePoints.
+                DuplicatePoints[tagID] = b;
             }
         }
 
@@ -1065,7 +1065,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 outerElms_CCW = new LinkedList<SHR_Elms>();
                 int cCW = 0;
                 int cCCW = 0;
-                bool b2 = false;
+                bool b2 = true;
                 if (outColPa.Count > 0)
                 {
                     foreach (var p1 in outColPa)
@@ -1179,7 +1179,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 outerElms_CCW = new LinkedList<SHR_Elms>();
                 int cCW = 0;
                 int cCCW = 0;
-                bool b2 = false;
+                bool b2 = true;
                 if (outColPa.Count > 0)
                 {
                     foreach (var p1 in outColPa)
@@ -1756,7 +1756,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 {
                     SHR_Segmnt s1 = Segments[item.EndID];
                     ShearPoint pt1 = allpts[s1.LastID];
-                    if (pt1.tagID == x.Next.Value)
+                    if (pt1.tagID == (x.Next != null ? x.Next.Value : tmpPa.pts.First.Value))
                     {
                         colS.AddLast(s1);
                         break;
