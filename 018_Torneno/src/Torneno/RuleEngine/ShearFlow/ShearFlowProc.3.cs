@@ -42,6 +42,9 @@ namespace Csrs.RuleEngine.ShearFlow
                                             .Select(a => a.cls.Key).FirstOrDefault();
                 SpaceId = key;
                 slitElement = curElement;
+                if (slitElement == null)
+                    return;
+                elementNoList = _cellElementHasJunctionNodeMap[SpaceId];
 
                 if (slitElement.Nd1.ID.Equals(endNodeId))
                     slitNode = slitElement.Nd1;
@@ -56,9 +59,8 @@ namespace Csrs.RuleEngine.ShearFlow
                 ypoint = GetMinMaxYZ(elementNoList, out zpoint);
                 var element = elementNoList.Where(c => (c.StartPathId.Equals(0) || c.EndPathId.Equals(0))).ToList();
                 if (element.Count > 1)
-                    element = element.FindAll(s => (s.StartPathId.Equals(0) && s.StartPathId.Equals(0)));
-                else
-                    slitElement = element[0];
+                    element = element.FindAll(s => (s.StartPathId.Equals(0) && s.EndPathId.Equals(0)));
+                slitElement = element[0];
 
                 if (m_shearJunctionNodes.ContainsKey(element[0].Nd1.ID))
                     slitNode = element[0].Nd1;
