@@ -57,6 +57,8 @@ namespace Csrs.RuleEngine.ShearFlow
                         this.m_shearElementLst.Remove(e);
                     }
                     this.m_ShearNodeLst.Remove(node);
+                    if (e == null)
+                        continue;
 
                     ShearNode node2;
                     if (e.startNode.Id != node.Id)
@@ -244,9 +246,11 @@ namespace Csrs.RuleEngine.ShearFlow
                     HamiltonCell item2 = hamiltonCell2;
                     this.MaxSpaceId += 1;
                     hamiltonCell2.SpaceId = this.MaxSpaceId;
-                    hamiltonCell2.Status = value.status;
                     linkedListNode = linkedListNode.Next;
                     value = linkedListNode.Value;
+                    hamiltonCell2.Status = value.status;
+                    string key6 = this.m_clsShrObj.NodeTagIdXRef[value.strXref[2]];
+                    hamiltonCell2.StartNodeId = this.m_NodeStrToIdMap[key6];
                     pts = value.pts;
                     using (LinkedList<string>.Enumerator enumerator = pts.GetEnumerator())
                     {
@@ -351,18 +355,18 @@ namespace Csrs.RuleEngine.ShearFlow
                                 string key6 = this.m_clsShrObj.NodeTagIdXRef[key5];
                                 int num2 = this.m_NodeStrToIdMap[key6];
                                 hamiltonCell2.ShearNodes.Add(this.m_NodeStrToIdMap[key6]);
-                                if (this.m_hBranchCellsMap.ContainsKey(num2))
+                                if (this.m_hBranchPathsMap.ContainsKey(num2))
                                 {
-                                    if (!this.m_hBranchCellsMap[num2].Contains(hamiltonCell2.SpaceId))
+                                    if (!this.m_hBranchPathsMap[num2].Contains(hamiltonCell2.SpaceId))
                                     {
-                                        this.m_hBranchCellsMap[num2].Add(hamiltonCell2.SpaceId);
+                                        this.m_hBranchPathsMap[num2].Add(hamiltonCell2.SpaceId);
                                     }
                                 }
                                 else
                                 {
                                     List<int> list2 = new List<int>();
                                     list2.Add(hamiltonCell2.SpaceId);
-                                    this.m_hBranchCellsMap.Add(num2, list2);
+                                    this.m_hBranchPathsMap.Add(num2, list2);
                                 }
                             }
                         }
