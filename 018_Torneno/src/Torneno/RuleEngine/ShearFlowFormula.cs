@@ -73,7 +73,7 @@ namespace Csrs.RuleEngine.ShearFlow
         public double CalcMSFStiffener(double qvi, double iy, double t, double sj, double zi, double zg, double zk, double l, double _qvStiff)
         {
             double MSF = 0;
-            MSF = qvi - ((1 / iy) - ((t * sj) * ((1 / (System.Math.Pow(10, 6)))) * ((zi - zg + ((zk - zi) * sj) / (2 * l) + (1 / (System.Math.Pow(10, 3))) * _qvStiff))));
+            MSF = qvi - ((1 / iy) * ((t * sj) * ((1 / (System.Math.Pow(10, 6)))) * (zi - zg + ((zk - zi) * sj) / (2 * l)) + (1 / (System.Math.Pow(10, 3))) * _qvStiff));
             return MSF;
         }
 
