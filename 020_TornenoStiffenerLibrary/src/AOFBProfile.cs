@@ -212,9 +212,9 @@ namespace Csrs.StiffenerLibrary
                 this.Wx_web = Math.Abs(Ix_unit_ref.Iy) / (this.BoxMax.Z - areaProperties.Centroid.Z);
                 this.Wy = Math.Abs(Ix_unit_ref.Iz) / Math.Max(this.BoxMax.Y - areaProperties.Centroid.Y, areaProperties.Centroid.Y - this.BoxMin.Y);
                 this.WxyAtFlange = 0;
-                // Math.Tan and Math.Cos take radians, so the expression 90 - angle is read as
-                // radians here.
-                this.Ystar = this.Web_Depth - (this.Flange_Depth + this.Web_Thickness / 2 * Math.Tan(90 - this.Actual_Inclination_Angle) * Math.Tan(Math.PI / 6) + (this.Flange_Thickness / 2 + Math.Cos(90 - this.Actual_Inclination_Angle) * Math.Tan(Math.PI / 6)));
+                // Math.Tan and Math.Cos take radians, so the expression 90 - angle is converted
+                // from degrees to radians here.
+                this.Ystar = this.Web_Depth - (this.Flange_Depth + this.Web_Thickness / 2 * Math.Tan((90 - this.Actual_Inclination_Angle) * (Math.PI / 180)) * Math.Tan(Math.PI / 6) + (this.Flange_Thickness / 2 + Math.Cos((90 - this.Actual_Inclination_Angle) * (Math.PI / 180)) * Math.Tan(Math.PI / 6)));
 
                 this.Web_Top_Point = new double[] { this.DataPoint[7].X, this.DataPoint[7].Y, this.DataPoint[7].Z };
 
