@@ -36,9 +36,9 @@ namespace Csrs.StiffenerLibrary
             // In Grillage thickness depends from the center of plates and not by real profile
             if (this.WC > 0 | this.FC > 0)
             {
-                // This must run after DF1 is set, because the web depth is reduced by that
-                // outstand.
-                this.DW = this.DW - this.DF1;
+                // The web depth is reduced by half the flange thickness, measuring to the
+                // flange centre.
+                this.DW = this.DW - this.TF / 2;
             }
 
             this.WD = wd;

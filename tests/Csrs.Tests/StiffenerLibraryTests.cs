@@ -25,6 +25,29 @@ namespace Csrs.Tests
             return p;
         }
 
+        /// <summary>Web 200 x 10 with a flange 100 x 10 (40 of it to the right, flange angle 90), no plate.</summary>
+        private static double[] FlangedProfile(StiffenerProfileType type, double webCorrosion, double flangeCorrosion, double angle,
+            out double[] shearCentre)
+        {
+            IInternalApplicationInterface calc = new StiffenerCalculator();
+            calc.ClearInputs();
+            calc.SetProfileInput(type, 10, 200, 100, 10, 0, 0, 0, angle, 40, 90);
+            calc.SetCorrosionValues(webCorrosion, flangeCorrosion, 0);
+            calc.CalculateStiffenerProperties();
+            calc.GetStiffenerProperties(out double[] p);
+            calc.GetStiffenerShearCenterProperties(out shearCentre);
+            return p;
+        }
+
+        [Fact]
+        public void CorrodedTeeWebReachesTheFlangeCentre()
+        {
+            // With corrosion the web depth runs to the flange centre (200 less half of tf 10), and
+            // the flange, thinned on both faces, gives half its addition back to the web: 1 mm each
+            // leaves a web 9 x 195.5 and a flange 99 x 9.
+            Assert.Equal((9 * 195.5 + 99 * 9) / 100, FlangedProfile(StiffenerProfileType.BTEE, 1, 1, 90, out _)[0], 6);
+        }
+
         [Fact]
         public void FlatBarAloneAndWithItsPlateGrossAndNet()
         {
