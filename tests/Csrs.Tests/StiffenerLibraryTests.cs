@@ -49,6 +49,17 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void AngledProfilesTakeTheStiffenerAngleInDegrees()
+        {
+            // At 80 degrees the 10 degree lean enters the shear-centre web height through tan and cos.
+            double tan30 = Math.Tan(Math.PI / 6), tan10 = Math.Tan(Math.PI / 18), cos10 = Math.Cos(Math.PI / 18);
+            FlangedProfile(StiffenerProfileType.AOTE, 0, 0, 80, out double[] aote);
+            Assert.Equal(10 + 100 * tan10 * tan30 + 50 + cos10 * tan30, aote[0], 6);
+            FlangedProfile(StiffenerProfileType.AOFB, 0, 0, 80, out double[] aofb);
+            Assert.Equal(200 - (40 + 5 * tan10 * tan30 + 5 + cos10 * tan30), aofb[0], 6);
+        }
+
+        [Fact]
         public void FlatBarAloneAndWithItsPlateGrossAndNet()
         {
             // The 200 x 10 bar alone (its area, inertia and centroid are the stiffener screen's test,

@@ -234,7 +234,7 @@ namespace Csrs.StiffenerLibrary
                 // Pz uses the farther side in Y, which gives the smaller section modulus.
                 Pz = Math.Abs(central_moment.Iz) / Math.Max(BoxMax.Y - alt_shape.Centroid.Y, alt_shape.Centroid.Y - BoxMin.Y);
                 Web_Ose = 0;
-                Fplate = Tw + (Dw / 2) * Math.Tan(90 - Angle) * Math.Tan(Math.PI / 6) + (Bf / 2 + Math.Cos(90 - Angle) * Math.Tan(Math.PI / 6));
+                Fplate = Tw + (Dw / 2) * Math.Tan((90 - Angle) * Math.PI / 180) * Math.Tan(Math.PI / 6) + (Bf / 2 + Math.Cos((90 - Angle) * Math.PI / 180) * Math.Tan(Math.PI / 6));
 
                 double[] p = { TopPoint.X, TopPoint.Y, TopPoint.Z };
                 GetFlangeWebArea(p);
