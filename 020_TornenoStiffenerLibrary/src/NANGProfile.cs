@@ -259,13 +259,13 @@ namespace Csrs.StiffenerLibrary
 
         protected override Point3D GetArc2Point()
         {
-            // Counts back from the end of the list: with R1, R2 and R3 all set, R2 is third from
+            // Counts back from the end of the list: with R1, R2 and R3 all set, R2 is second from
             // last. Returns the origin when no radius is set.
             if (R3 != 0 && R1 != 0)
             {
-                return PointList[PointList.Count - 3];
+                return PointList[PointList.Count - 2];
             }
-            else if (R3 != 0 || R1 != 0)
+            else if (R3 != 0)
             {
                 return PointList[PointList.Count - 2];
             }
@@ -302,7 +302,7 @@ namespace Csrs.StiffenerLibrary
                 Area = ap.Area;
                 // Height and the section moduli use the bounding box of the finished shape, so
                 // they reflect any rotation already applied.
-                Volume = Area * (BoxMax.Z - BoxMin.Z - BoxMin.Z);
+                Volume = Area * (BoxMax.Z - BoxMin.Z);
                 VolumeCentroid = Area;
                 Height = BoxMax.Z - BoxMin.Z;
                 // w is passed into the product of inertia below after removing the A·y·z term; i
