@@ -692,7 +692,7 @@ namespace Csrs.StiffenerLibrary
 
                 // AreaProperties may return a signed area depending on the winding direction,
                 // which is why the next line uses its absolute value.
-                midareas[0] = areaProp.Area;
+                midareas[0] = Math.Abs(areaProp.Area);
                 // The flange area is the remainder of plate thickness times 100 after the web
                 // area. For example, a thickness of 12 gives 1200, and a web area of 450 leaves a
                 // flange area of 750.
