@@ -184,9 +184,8 @@ namespace Csrs.StiffenerLibrary
         /// </summary>
         public StiffenerCalculator()
         {
-            // The static polygon is reset on every construction, which affects all existing
-            // instances.
-            m_polygon = new List<Point2D>();
+            // The static polygon is created once and shared by all instances.
+            m_polygon = m_polygon ?? new List<Point2D>();
             // Capacity 3 matches the three points CheckPlatePoints expects.
             m_platePoints = new List<Point3D>(3);
             m_icurves = new List<ICurve>();
@@ -271,7 +270,7 @@ namespace Csrs.StiffenerLibrary
             m_profileType = StiffenerProfileType.PMA;
             m_parentType = StiffenerProfileType.PMA;
             m_webDepth = webDepth;
-            m_angle = 0;
+            m_angle = angle;
             m_webThickness = webThickness;
             m_flangeBreadth = flangeBreadth;
             m_flangeThickness = flangeThickness;
@@ -644,6 +643,7 @@ namespace Csrs.StiffenerLibrary
             double pline_ypos1 = 0;
             double pline_zpos = 0;
             double pline_zpos1 = 0;
+            double storedPlateCorrosion = m_plateCorrosion;
             if (m_parentType != StiffenerProfileType.MSTF && m_parentType != StiffenerProfileType.PMA)
             {
                 //Added to send the plate properties if input plate size is zero
@@ -1090,6 +1090,8 @@ namespace Csrs.StiffenerLibrary
 
                 #endregion PMA_Multistiffener Properties
             }
+
+            m_plateCorrosion = storedPlateCorrosion;
 
             if (LPE_SE != null)
             {
@@ -2149,8 +2151,7 @@ namespace Csrs.StiffenerLibrary
         {
             try
             {
-                // The polygon is static, so it is shared by every calculator instance and is also
-                // reset by each constructor.
+                // The polygon is static, so it is shared by every calculator instance.
                 if (m_polygon.Count > 0)
                 {
                     m_polygon.Clear();

@@ -83,6 +83,21 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void NetPropertiesAreTheSameOnEveryRead()
+        {
+            IInternalApplicationInterface calc = new StiffenerCalculator();
+            calc.ClearInputs();
+            calc.SetProfileInput(StiffenerProfileType.FLAT, 10, 200, 0, 0, 0, 0, 0, 90);
+            calc.SetPlateInput(500, 12);
+            calc.SetCorrosionValues(0, 0, 1);
+            calc.CalculateStiffenerProperties();
+            calc.GetStiffenerProperties(out double[] first);
+            calc.GetStiffenerProperties(out double[] second);
+            Assert.Equal(20 + 500 * 11 / 100.0, first[0], 6);
+            Assert.Equal(first, second);
+        }
+
+        [Fact]
         public void KernelFindsBreadthAndPolygonSide()
         {
             IEyeshotCalculatorKernel kernel = new StiffenerCalculator();
@@ -92,6 +107,9 @@ namespace Csrs.Tests
             Assert.Equal(13000, breadth, 1);
 
             Assert.True(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0, 0, 10000, 0 }));
+            // The polygon is shared, and another calculator made meanwhile leaves it in place.
+            new StiffenerCalculator();
+            Assert.True(kernel.IsPointInsidePolygon(5000, 1000));
             Assert.False(kernel.SetVDCalculationPoint(new double[] { 0, 0, 0 }));
         }
 
