@@ -148,7 +148,7 @@ namespace Csrs.StiffenerLibrary
                 }
                 if (CorrosionAdditionFlange != 0)
                 { 
-                    Web_Depth = Web_Depth + CorrosionAdditionWeb / 2;
+                    Web_Depth = Web_Depth + CorrosionAdditionFlange / 2;
                     // Thinning the flange by the full addition while each overhang shrinks by
                     // half.
                     Flange_Thickness = Flange_Thickness - CorrosionAdditionFlange;

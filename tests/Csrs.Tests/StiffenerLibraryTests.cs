@@ -46,6 +46,8 @@ namespace Csrs.Tests
             // the flange, thinned on both faces, gives half its addition back to the web: 1 mm each
             // leaves a web 9 x 195.5 and a flange 99 x 9.
             Assert.Equal((9 * 195.5 + 99 * 9) / 100, FlangedProfile(StiffenerProfileType.BTEE, 1, 1, 90, out _)[0], 6);
+            // With 2 mm off the web and 1 mm off the flange the web still gains half the flange's 1 mm.
+            Assert.Equal((8 * 195.5 + 99 * 9) / 100, FlangedProfile(StiffenerProfileType.BTEE, 2, 1, 90, out _)[0], 6);
         }
 
         [Fact]
