@@ -249,7 +249,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // state refresh for the current column.
                 SelectedColumn = SelectedColumn;
                 UpdateHighestColumnMessage();
-                CopyElementsFromSHM(SelectedColumn);
+                if (SelectedColumn != null)
+                    CopyElementsFromSHM(SelectedColumn);
             }
         }        
         
@@ -275,9 +276,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             m_Dac = new DataAccess();
             m_Dac.ReadGroup(8.ToString(), names, ids, coincontids);
             m_Dac.CloseGroup();
-            // Counting reads the first list of each result before the emptiness check below, so a
-            // read that returns no group at all fails here rather than being treated as empty.
-            int count = ids.First().Count + coincontids.First().Count;
+            // Counting takes a result with no lists as zero, so a read that returns no group at
+            // all is treated as empty.
+            int count = (ids.Any() ? ids.First().Count : 0) + (coincontids.Any() ? coincontids.First().Count : 0);
 
             if ((ids.Any() && ids.First().Any()) || (coincontids.Any() && coincontids.First().Any()) )
             {
