@@ -716,6 +716,7 @@ namespace Csrs.Tests
         /// Evaluating a defined column computes its I section's properties in the engine (area,
         /// second moment), hands the column to the buckling evaluation, and takes its worst
         /// demand over capacity (0.72 / 0.9) as the column's result: passed, as the summary says.
+        /// A column cleared and chosen again is current again (it stayed empty before).
         /// </summary>
         [Fact]
         public void ColumnBuckling_EvaluatesADefinedColumnAgainstItsCapacity()
@@ -731,6 +732,10 @@ namespace Csrs.Tests
             {
                 var vm = new ColumnBucklingViewModel(container, null, new EventAggregator(), socket, dialogs);
                 vm.CurrentColumn = column;
+                // Cleared (a click on the grid's blank area) and chosen again: the column is current again.
+                vm.CurrentColumn = null;
+                vm.CurrentColumn = column;
+                Assert.Same(column, vm.CurrentColumn);
 
                 vm.EvaluateCmd.Execute(null);
 

@@ -209,6 +209,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 else
                 {
                     m_CurrentColumn = null;//Handling Selection change, like on blank area click in datagrid
+                    m_LastSelectedColumn = null;
                 }
 
                 OnPropertyChanged("TempColumn");
@@ -297,6 +298,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         // If there is SectionName Change, it should have already been undo explicitly, so why again comparing only SectionName
                         if (CurrentColumn.Section != null && CurrentColumn.EvaluationData.Result.Any() && m_CurrentSection != CurrentColumn.Section && !ApplyUndo(UndoContext.SectionName, null))
                         {
+                            m_CurrentSection = CurrentColumn.Section;
+                            OnPropertyChanged("TempSection");
                             return; // Don't allow to switch
                         }
                         // The column's section is changed only after the check above, so a refused
@@ -381,6 +384,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     if (sectionTypeChange)
                         // We don't allow to change when result exists.
                         HandleSectionTypeChangeWithoutResult();
+                    else
+                    {
+                        OnPropertyChanged("SelectedSectionType");
+                        return;
+                    }
                 }
 
                 // When form not yet loaded, allow to set.
