@@ -182,6 +182,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 m_SocketService.MessageReceived -= new EventHandler<MessageEventArgs>(socketServices_MessageReceived);
                 m_SocketService.ErrorDetected -= new EventHandler<MessageEventArgs>(m_SocketService_ErrorDetected);
             });
+            this.ClosingCommand = this.CancelCopyCommand;
             this.UpdateCommand = new DelegateCommand(ExecuteUpdateCommand);
             this.PickNodeCommand = new DelegateCommand(OnPickElements);
         }

@@ -12,6 +12,8 @@ namespace Csrs.StrengthAssessmentModule.Views
         public CopyDefinitionDialog()
         {
             this.InitializeComponent();
+            // However the dialog closes, its view model lets go of the shared socket service.
+            this.Closed += (s, e) => (this.DataContext as Csrs.StrengthAssessmentModule.ViewModel.CopyDefinitionDialogViewModel)?.ClosingCommand.Execute();
         }
 
         [Dependency("CopyDefinitionDialogViewModel")]
