@@ -373,6 +373,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Every item change marks the screening model as changed, including changes that the
             // checks below ignore.
             PropertyHasChanged(StrFMModel);
+            if (SelectedSubStructure == null)
+            {
+                return;
+            }
             if (((PropertyChangedEventArgs)e).PropertyName.Equals(TypeUtilities.GetMemberName(SelectedSubStructure.StructureType)))
             {
                 HighlightSubStructureElements();
