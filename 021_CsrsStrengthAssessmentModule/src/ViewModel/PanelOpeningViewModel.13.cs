@@ -209,10 +209,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Keys not marked as updated are left out of the message.
                 if (m_UpdatedAttributesList.Contains(m_IdsToValuesPair[i].Key))
                 {
+                    if (KeyString.Length > 0) { KeyString += ","; ValueString += ","; }
                     KeyString += m_IdsToValuesPair[i].Key;
-                    if (i < m_IdsToValuesPair.Count - 1) { KeyString += ","; }
                     ValueString += GetRadiusVal(m_IdsToValuesPair[i].Key, m_IdsToValuesPair[i].Value);
-                    if (i < m_IdsToValuesPair.Count - 1) { ValueString += ","; }
                 }
             }
             // The result has the form "keys|values|", for example "13,1006|250,42|".
