@@ -494,14 +494,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 }
             }
 
-            // The casts to double throw InvalidOperationException on a null D1, D2 or
-            // OpeningHeight. Those nulls were already reported above, but enumeration still stops
-            // here, and the node message below is never produced. The 0.001 tolerance absorbs
+            // A null D1, D2 or OpeningHeight makes the sum null and the comparison false; those
+            // nulls were already reported above. The 0.001 tolerance absorbs
             // rounding, so with WebHeight 500, d1 150, d2 150 and h0 200.0005 the sum is 500.0005
             // and passes.
             if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type1)
             {
-                if (((double)CurrentOpeningDefinitionDataItem.D1.Value + (double)CurrentOpeningDefinitionDataItem.D2.Value + (double)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
+                if (((double?)CurrentOpeningDefinitionDataItem.D1.Value + (double?)CurrentOpeningDefinitionDataItem.D2.Value + (double?)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                      (CurrentOpeningDefinitionDataItem.WebHeight.Value + 0.001))
                 {
                     yield return "Addition of d1 and d2 should be less than or equal to difference between web height and opening height (h0)";
@@ -510,11 +509,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // The nonsymmetric rule checks only d1 plus h0 against the web height, with no
             // tolerance. For example, WebHeight 400, d1 250 and h0 150 passes, while h0 150.01
-            // fails. A null on either side makes the comparison false rather than failing, but the
-            // casts still throw on a null D1 or OpeningHeight.
+            // fails. A null on either side makes the comparison false rather than failing.
             if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type2)
             {
-                if (((double)CurrentOpeningDefinitionDataItem.D1.Value + (double)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
+                if (((double?)CurrentOpeningDefinitionDataItem.D1.Value + (double?)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                     CurrentOpeningDefinitionDataItem.WebHeight.Value)
                 {
                     yield return "D1 should be less than or equal to difference between web height and opening height(h0) ";
