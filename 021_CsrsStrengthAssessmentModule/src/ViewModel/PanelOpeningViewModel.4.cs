@@ -110,13 +110,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         }
                         // This check overrides the StateValue set just above. For attribute "23",
                         // a stored "0.00" is shown as the value under key "2"; any other value is
-                        // shown as stored.
+                        // shown as stored, unless it was blanked above.
                         if (selectedPair.Key == "23" && selectedPair.Value == "0.00")
                         {
                             var webBuildUpPair = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2");
                             StateValue = webBuildUpPair.Value;
                         }
-                        else
+                        else if (!(selectedPair.Value == "-1.00" && colWebTypePair.Value == "2"))
                         {
                             StateValue = selectedPair.Value;
                         }
