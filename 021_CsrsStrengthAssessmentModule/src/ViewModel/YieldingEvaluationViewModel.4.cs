@@ -327,7 +327,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // The worst-case entry goes after the individual case numbers. It is added only when
             // there is at least one case, so the first item in the list is always a real case
             // number.
-            if (SelectedYieldingEvaluation.LoadCasesList.Count > 0 && Utility.IsObjectNullOrEmpty(m_YieldingEvalutation))
+            if (SelectedYieldingEvaluation.LoadCasesList.Count > 0 && !Utility.IsObjectNullOrEmpty(m_YieldingEvalutation))
             {
                 m_LoadCaseList.Add(WORSTLC);
             }
