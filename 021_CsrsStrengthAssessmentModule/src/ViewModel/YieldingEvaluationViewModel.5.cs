@@ -27,13 +27,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             StringBuilder results = new StringBuilder();
             LoadCaseControlModel vm = AppData.Instance.LoadCaseControl;
-            // Both AcceptedAndProposed and AcceptedAndBothProposed request proposed results. The
-            // stage 2 flag stays false on every path here.
+            // Both AcceptedAndProposed and AcceptedAndBothProposed request proposed results. Only
+            // AcceptedAndBothProposed also requests stage 2 proposed results.
             bool showProposedResult = vm != null && vm.AnalysisType == LDCSAnalysisType.AcceptedAndProposed;
             bool showStage2ProposedResult = false;
             if (vm != null && vm.AnalysisType == LDCSAnalysisType.AcceptedAndBothProposed)
             {
                 showProposedResult = true;
+                showStage2ProposedResult = true;
             }
 
             List<LoadCase> loadCaseList = AppData.Instance.GetAllLoadCasesForYieldingEvaluation(showProposedResult, showStage2ProposedResult);
