@@ -54,8 +54,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                  this.SetCellValueHeader(worksheet.Rows[0].Cells[12], "Worst Load case for τxy(Element local)");
                  this.SetCellValueHeader(worksheet.Rows[0].Cells[14], "Worst Load case for σaxial(Element local)");
  
-                 this.SetCellValueHeader(worksheet.Rows[1].Cells[0], "ElementID");
-                 this.SetCellValueHeader(worksheet.Rows[1].Cells[1], "Material Type");
+                 this.SetCellValueHeader(worksheet.Rows[0].Cells[0], "ElementID");
+                 this.SetCellValueHeader(worksheet.Rows[0].Cells[1], "Material Type");
                  this.SetCellValueHeader(worksheet.Rows[1].Cells[2], "σvm N/mm2");
                  this.SetCellValueHeader(worksheet.Rows[1].Cells[3], "LC ID");
                  this.SetCellValueHeader(worksheet.Rows[1].Cells[4], "Normalised Yield Utilisation factor λy-nor");
@@ -72,7 +72,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                  this.SetCellValueHeader(worksheet.Rows[1].Cells[15], "LC ID");
                  if (CurrentProjectDataProvider.GetCurrentProject().GetModelType() == ModelType.FE)
                  {
-                     this.SetCellValueHeader(worksheet.Rows[1].Cells[16], "Fatigue factor Ff");
+                     this.SetCellValueHeader(worksheet.Rows[0].Cells[16], "Fatigue factor Ff");
                  }
                  
                  
