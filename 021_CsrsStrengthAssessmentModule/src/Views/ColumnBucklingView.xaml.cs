@@ -21,6 +21,16 @@ namespace Csrs.StrengthAssessmentModule.Views
         public ColumnBucklingView()
         {
             InitializeComponent();
+            this.Loaded += ColumnBucklingView_Loaded;
+        }
+
+        private void ColumnBucklingView_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (this.ViewModel is ColumnBucklingViewModel)
+            {
+                Unsubscribe();
+                Subscribe();
+            }
         }
 
         /// <summary>
