@@ -91,15 +91,15 @@ namespace Csrs.StrengthAssessmentModule.Views
 
                     if (IsUndefinedValue(Owner, item.NoRingFrOD))
                     {
-                        item.OuterDia = -1;
+                        item.NoRingFrOD = -1;
                     }
                     if (IsUndefinedValue(Owner, item.RingFrSurround))
                     {
-                        item.OuterDia = -1;
+                        item.RingFrSurround = -1;
                     }
                     if (IsUndefinedValue(Owner, item.Radius))
                     {
-                        item.OuterDia = -1;
+                        item.Radius = -1;
                     }
                     // The second stiffener slot goes through the same checks and library update as
                     // the first.
