@@ -158,9 +158,9 @@ namespace Csrs.StrengthAssessmentModule.Views
                 // it reads the grid's ItemsSource.
                 ModifiedPnlList = dgQuickBuckling.ItemsSource.Where(mod => (ProcessControl.GetAppraisalId() == mod.PID_TALMEVIO)).ToList();
 
-                // The status returned here is not assigned to stfvalidate, so stfvalidate stays
-                // true and the main grid update below always runs.
-                UpdateOriginalToDefaultStfType();
+                // The status returned here is assigned to stfvalidate, so the main grid update
+                // below runs only when every panel passes the eligibility check.
+                stfvalidate = UpdateOriginalToDefaultStfType();
                 if (stfvalidate == true)
                 {
                     DataModelModule.DataViewModel.QuickBucklingModel.UpdatetheCalculationfromPanlBucklingToMainGrid();
