@@ -81,6 +81,16 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ListIndexOfAFlagGoesBackToThatFlag()
+        {
+            // Without a parameter true is index 0 and false index 1, both ways.
+            var converter = new BoolToIndexConverter();
+            Assert.Equal(0, converter.Convert(true, typeof(int), null, null));
+            Assert.Equal(true, converter.ConvertBack(0, typeof(bool), null, null));
+            Assert.Equal(false, converter.ConvertBack(1, typeof(bool), null, null));
+        }
+
+        [Fact]
         public void TabsShowForTheirShipAndInputType()
         {
             var saved = CommonAppContext.Current.ShipType;

@@ -57,9 +57,9 @@ namespace Csrs.UserinterfaceUtil
                     return true;
                 }
             }
-            // Without the parameter this reverses the mapping: index 0 is false and any other
-            // index is true.
-            return ((int)value) == 0 ? false : true;
+            // Without the parameter index 0 is true and any other index is false, matching
+            // Convert.
+            return ((int)value) == 0 ? true : false;
 
           }
     }
