@@ -27,6 +27,7 @@ namespace Csrs.UserinterfaceUtil
                 // A zero compared value never highlights the row and leaves the brush unchanged.
                 if (val != 0)
                 {
+                    val = System.Math.Round(val, 3);
                     // Rounding both sides to three decimals lets values like 12.3456 and 12.3459
                     // both become 12.346 and match.
                     Double className1 = System.Math.Round(System.Convert.ToDouble(values[0]), 3);
@@ -36,8 +37,8 @@ namespace Csrs.UserinterfaceUtil
                     Double title1 = System.Math.Round(System.Convert.ToDouble(values[4]), 3);
                     Double title2 = System.Math.Round(System.Convert.ToDouble(values[5]), 3);
                     Double title3 = System.Math.Round(System.Convert.ToDouble(values[6]), 3);
-                    // Zeros are excluded so empty fields do not match. Only the compared value at
-                    // index 7 stays unrounded, so 12.3456 there never equals a rounded 12.346.
+                    // Zeros are excluded so empty fields do not match. The compared value at
+                    // index 7 is rounded the same way, so 12.3456 there equals a rounded 12.346.
                     if ((className1 == val && className1 != 0) || (className2 == val && className2 != 0)
                         || (className3 == val && className3 != 0) || (className4 == val && className4 != 0)
                         || (title1 == val && title1 != 0) || (title2 == val && title2 != 0) || (title3 == val && title3 != 0))
