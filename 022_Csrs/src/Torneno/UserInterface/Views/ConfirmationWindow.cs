@@ -1,8 +1,8 @@
 namespace Torneno.UserInterface.Views
 {
     /// <summary>
-    /// The window ShowMessage opens when IsConfirmation is set: the notification window, whose
-    /// ConfirmationTemplate property is registered under this type.
+    /// The window ShowMessage opens when IsConfirmation is set: the notification window, with
+    /// its ConfirmationTemplate property.
     /// </summary>
     public class ConfirmationWindow : CommonNotificationWindow
     {

@@ -12,7 +12,7 @@ namespace Torneno.UserInterface.Views
         /// NotificationTemplateProperty
         /// </summary>
         public static readonly DependencyProperty NotificationTemplateProperty =
-            DependencyProperty.Register("NotificationTemplate", typeof(DataTemplate), typeof(ConfirmationWindow));
+            DependencyProperty.Register("NotificationTemplate", typeof(DataTemplate), typeof(CommonNotificationWindow));
 
         /// <summary>
         /// ConfirmationTemplate
