@@ -166,7 +166,7 @@ namespace Csrs.UserInterface.ViewModels
         {
             // The active views are copied into a list first because Deactivate changes the
             // ActiveViews collection, and enumerating it directly while deactivating could throw.
-            var activeViews = RegionManager.Regions["MainContentRegion"].ActiveViews as IEnumerable<object>;
+            var activeViews = (RegionManager.Regions["MainContentRegion"].ActiveViews as IEnumerable<object>).ToList();
             foreach (var view in activeViews)
             {
                 RegionManager.Regions["MainContentRegion"].Deactivate(view);
