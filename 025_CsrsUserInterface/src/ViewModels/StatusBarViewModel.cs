@@ -164,12 +164,15 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private void Cancel()
         {
-            if (_cancelTokenSource != null)
+            var source = Interlocked.Exchange(ref _cancelTokenSource, null);
+            if (source != null)
             {
-                _cancelTokenSource.Cancel();
+                source.Cancel();
             }
-
-            CancelNotification();
+            else
+            {
+                CancelNotification();
+            }
         }
 
         #endregion
@@ -184,7 +187,7 @@ namespace Csrs.UserInterface.ViewModels
             localCancel = doCancel;
             localContinueWith = continueWith;
 
-            _cancelTokenSource = new CancellationTokenSource();
+            var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
 
             // The token only keeps the work from starting if it is cancelled first. A running
@@ -194,8 +197,8 @@ namespace Csrs.UserInterface.ViewModels
             // Cancelling the source runs this callback, which re-enters Cancel and resets the bar.
             token.Register(() => { Cancel(); });
 
-            // This runs on a pool thread for every outcome, so UI work is marshalled through the
-            // dispatcher. localContinueWith also runs on that pool thread.
+            // This runs on the UI scheduler for every outcome, so the continuation passed in
+            // also runs on the UI thread.
             task.ContinueWith((t) =>
             {
                 switch (task.Status)
@@ -210,17 +213,20 @@ namespace Csrs.UserInterface.ViewModels
                         break;
                 }
 
-                ResetTask();
-
-                if (this.localContinueWith != null)
+                if (_cancelTokenSource == cancelSource)
                 {
-                    this.localContinueWith();
+                    ResetTask();
+                }
+
+                if (continueWith != null)
+                {
+                    continueWith();
                 }
 
                 // Cleared so a later Cancel command finds no source and only resets the bar.
-                _cancelTokenSource = null;
+                Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
             }
-            );
+            , scheduler);
 
             // Assigns the field directly, so no change notification is raised for the message.
             progressMessage = progressMsg;
@@ -248,7 +254,7 @@ namespace Csrs.UserInterface.ViewModels
             localCancel = doCancel;
             localContinueWith = continueWith;
 
-            _cancelTokenSource = new CancellationTokenSource();
+            var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
 
             // Created cold so the continuation is attached before Start.
@@ -270,16 +276,19 @@ namespace Csrs.UserInterface.ViewModels
                         break;
                 }
 
-                ResetTask();
-
-                if (this.localContinueWith != null)
+                if (_cancelTokenSource == cancelSource)
                 {
-                    this.localContinueWith();
+                    ResetTask();
                 }
 
-                _cancelTokenSource = null;
+                if (continueWith != null)
+                {
+                    continueWith();
+                }
+
+                Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
             }
-            );
+            , scheduler);
 
             // Assigns the field directly, so no change notification is raised.
             progressMessage = string.Empty;
@@ -443,7 +452,8 @@ namespace Csrs.UserInterface.ViewModels
         /// </summary>
         private void InitiateTask()
         {
-            _cancelTokenSource = new CancellationTokenSource();
+            var continueWith = localContinueWith;
+            var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
 
             var task = Task.Factory.StartNew(localDoWork, token);
@@ -464,16 +474,19 @@ namespace Csrs.UserInterface.ViewModels
                         break;
                 }
 
-                ResetTask();
-
-                if (this.localContinueWith != null)
+                if (_cancelTokenSource == cancelSource)
                 {
-                    this.localContinueWith();
+                    ResetTask();
                 }
 
-                _cancelTokenSource = null;
+                if (continueWith != null)
+                {
+                    continueWith();
+                }
+
+                Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
             }
-            );
+            , scheduler);
         }
 
         private void CancelNotification()
