@@ -143,6 +143,10 @@ namespace Csrs.Tests
             p1.ConvertToDataModel();
             Assert.Equal(12.346f, p1.GetDataModel().draughtActual);
             Assert.Equal(ModelEnum.LOADSTATUS.CARGOFULL, p1.GetDataModel().tankInfoMap[1].loadStatus);
+            // A round trip through the same data model writes its tanks back over themselves.
+            p1.ConvertFromDataModel();
+            p1.ConvertToDataModel();
+            Assert.Equal(new[] { 1, 2 }, p1.GetDataModel().tankInfoMap.Keys.OrderBy(k => k));
             Assert.Equal(new[] { 501, 502 }, cmd.m_ldcsListM.Select(c => c.load_case_id));
             Assert.Equal(502, cmd.m_maxLid);
             Assert.Equal(2, cmd.m_maxPid);

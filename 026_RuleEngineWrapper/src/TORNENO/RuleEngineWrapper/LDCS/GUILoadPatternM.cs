@@ -114,15 +114,15 @@ public partial class GUILoadPatternM : IDisposable
         Csrs.DataModelEntities.Model.TankInfo tankInfoModel;
         int key;
 
-        // tankInfoMap must be non-null here. Entries are added to the data model's existing map,
-        // so a key already present throws, and so does calling this twice on the same model.
+        // tankInfoMap must be non-null here. Entries are written into the data model's existing map,
+        // replacing any entry already stored under the same key.
         foreach (KeyValuePair<int, TankInfoM> kvp in this.tankInfoMap)
         {
             ti = kvp.Value;
             key = kvp.Key;
             ti.ConvertToDataModel();
             tankInfoModel = ti.GetDataModel();
-            m_guiLoadPattern.tankInfoMap.Add(key, tankInfoModel);
+            m_guiLoadPattern.tankInfoMap[key] = tankInfoModel;
         }
 
 
