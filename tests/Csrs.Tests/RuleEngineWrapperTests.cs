@@ -155,6 +155,22 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void LdcsLoadCaseDataRoundTripsThroughItsDataModel()
+        {
+            // A fresh wrapper on a stored load case with one tank takes the tank over, and writes
+            // it back into the same model.
+            var model = new LoadCaseData { LoadCaseID = 7 };
+            model.ldcsTankDataMap.Add(3, new LdcsTankData { TankId = 3, CargoMass = 1.5f });
+            var lc = new LoadCaseDataM();
+            lc.SetDataModel(model);
+            lc.ConvertFromDataModel();
+            Assert.Equal(3, lc.ldcsTankDataMap[3].tank_id);
+            lc.ldcsTankDataMap[3].cargoMass = 2.5f;
+            lc.ConvertToDataModel();
+            Assert.Equal(2.5f, model.ldcsTankDataMap[3].CargoMass);
+        }
+
+        [Fact]
         public void LdcsUpdatesApplyToLaterCommands()
         {
             LoadPatterns();

@@ -112,15 +112,15 @@ public partial class LoadCaseDataM : IDisposable
         Csrs.DataModelEntities.Model.LdcsTankData dm;
         LdcsTankDataM m;
 
-        // ldcsTankDataMap must be non-null. Adding a key the model already holds throws, so a
-        // second conversion on the same model fails.
+        // ldcsTankDataMap must be non-null. Entries are written into the model's map, replacing
+        // any entry already stored under the same key, so a second conversion succeeds.
         foreach (KeyValuePair<int, LdcsTankDataM> kvp in this.ldcsTankDataMap)
         {
            key = kvp.Key;
            m = kvp.Value;
            m.ConvertToDataModel();
            dm = m.GetDataModel();
-           m_LDCSData.ldcsTankDataMap.Add(key, dm);
+           m_LDCSData.ldcsTankDataMap[key] = dm;
            
 
          }
@@ -164,8 +164,8 @@ public partial class LoadCaseDataM : IDisposable
             int key;
 
          
-                // Entries are appended to the existing wrapper map, which is not cleared first. It
-                // must be non-null, and a key already present throws.
+                // The wrapper map is rebuilt from the model entries on each call.
+                ldcsTankDataMap = new Dictionary<int, LdcsTankDataM>();
                 foreach (KeyValuePair<int, Csrs.DataModelEntities.Model.LdcsTankData> kvp in dm.ldcsTankDataMap)
                 {
                    key = kvp.Key;
