@@ -59,8 +59,9 @@ namespace TORNENO.RuleEngineWrapper.LDCS
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
-            // With disposing true, only managed resources are released before returning. Native
-            // resources are released only on the false path.
+            // With disposing true, managed resources are released first, then native resources
+            // (ReleaseManagedResources frees the native block too), before returning. On the false
+            // path only native resources are released.
             if (disposing)
             {
                 this.ReleaseManagedResources();
