@@ -74,16 +74,16 @@ namespace Csrs.RuleEngine
                                 EPPModel nextEPP = null;
                                 // The first sub-panel ("-1") takes the same-prefix panel whose
                                 // suffix sorts highest; any other takes the one that sorts lowest.
-                                // Suffixes are compared as strings, so "10" sorts before "2".
+                                // Suffixes are compared by length first, so "2" sorts before "10".
                                 if (epp.LongIDLabel.Split('-')[1] == "1")
                                     nextEPP = m_sectionModel.EPP
                                    .Where(eppMatcher.HasSamePrefixA)
-                                   .OrderByDescending(p => p.LongIDLabel.Split('-')[1])
+                                   .OrderByDescending(p => p.LongIDLabel.Split('-')[1].Length).ThenByDescending(p => p.LongIDLabel.Split('-')[1])
                                    .FirstOrDefault();
                                 else
                                     nextEPP = m_sectionModel.EPP
                                      .Where(eppMatcher.HasSamePrefixB)
-                                     .OrderBy(p => p.LongIDLabel.Split('-')[1])
+                                     .OrderBy(p => p.LongIDLabel.Split('-')[1].Length).ThenBy(p => p.LongIDLabel.Split('-')[1])
                                      .FirstOrDefault();
                                 if (nextEPP != null)
                                 {
@@ -172,7 +172,7 @@ namespace Csrs.RuleEngine
                             {
                                 eppWithLargeSpacingStiffener = m_sectionModel.EPP
                                  .Where(eppMatcher.HasSamePrefixC)
-                                 .OrderByDescending(p => p.LongIDLabel.Split('-')[1])
+                                 .OrderByDescending(p => p.LongIDLabel.Split('-')[1].Length).ThenByDescending(p => p.LongIDLabel.Split('-')[1])
                                  .FirstOrDefault();
                             }
                             else
@@ -236,10 +236,10 @@ namespace Csrs.RuleEngine
                             if (epp.LongIDLabel.Contains("-"))
                             {
                                 // OrderByDescending followed by LastOrDefault picks the
-                                // same-prefix panel with the lowest suffix, using string order.
+                                // same-prefix panel with the lowest suffix, comparing by length first.
                                 eppWithLargeSpacingStiffener = m_sectionModel.EPP
                                  .Where(eppMatcher.HasSamePrefixD)
-                                 .OrderByDescending(p => p.LongIDLabel.Split('-')[1])
+                                 .OrderByDescending(p => p.LongIDLabel.Split('-')[1].Length).ThenByDescending(p => p.LongIDLabel.Split('-')[1])
                                  .LastOrDefault();
                             }
 
