@@ -1026,7 +1026,7 @@ namespace Csrs.Modeler.Sketcher
                 {
                     var eppList = m_section.EPPList.Values.Where(p => p.EppLabel.Split('-')[0] == epp.EppLabel.Split('-')[0]).ToList();
                     subEppID = eppList.OrderByDescending(p => p.Length()).FirstOrDefault().EppID;
-                    foreach (EndPointPosition item in eppList.OrderBy(p => p.EppLabel.Split('-')[1]).ToList())
+                    foreach (EndPointPosition item in eppList.OrderBy(p => p.EppLabel.Split('-')[1].Length).ThenBy(p => p.EppLabel.Split('-')[1]).ToList())
                     {
                         plateLength.CurveList.AddRange(((ICurve)item).GetIndividualCurves());
                     }
