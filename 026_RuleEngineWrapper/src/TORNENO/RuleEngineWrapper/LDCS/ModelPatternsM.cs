@@ -71,9 +71,9 @@ namespace TORNENO.RuleEngineWrapper.LDCS
 
         #region Conversion Methods
         /// <summary>
-        /// Appends into the existing data-model maps with Add, so calling this twice on the same
-        /// data model throws on the first repeated key. All three member maps must be non-null,
-        /// which ConvertFromDataModel guarantees.
+        /// Writes into the existing data-model maps, replacing any entry already stored under the
+        /// same key, so calling this twice on the same data model succeeds. All three member maps
+        /// must be non-null, which ConvertFromDataModel guarantees.
         /// </summary>
         public Int32 ConvertToDataModel()
         {
@@ -90,7 +90,7 @@ namespace TORNENO.RuleEngineWrapper.LDCS
                 // pattern data, so it is copied across here.
                 gpd.isUserDefined = lp.isUserDefined;
 
-                m_MPatterns.loadPatternMap.Add(lpName, gpd);
+                m_MPatterns.loadPatternMap[lpName] = gpd;
             }
 
             foreach (KeyValuePair<int, LDCSLoadCaseM> lcm in loadCaseMap)
@@ -99,7 +99,7 @@ namespace TORNENO.RuleEngineWrapper.LDCS
                 LDCSLoadCaseM ldcslCase = lcm.Value;
 
                 ldcslCase.ConvertToDataModel();
-                m_MPatterns.loadCaseMap.Add(lcId, ldcslCase.GetDataModel());
+                m_MPatterns.loadCaseMap[lcId] = ldcslCase.GetDataModel();
             }
 
             foreach (KeyValuePair<string, Dictionary<int, TankPatternM>> tpm in tankPatternMap)
@@ -119,7 +119,7 @@ namespace TORNENO.RuleEngineWrapper.LDCS
                     TankPattern tp = tap.GetDataModel();
                     tankPatternMap2.Add(patternId, tp);
                 }
-                m_MPatterns.tankPatternMap.Add(tankName, tankPatternMap2);
+                m_MPatterns.tankPatternMap[tankName] = tankPatternMap2;
             }
 
             GC.KeepAlive(this);
