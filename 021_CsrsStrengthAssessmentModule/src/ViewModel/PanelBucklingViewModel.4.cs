@@ -142,9 +142,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
 
                     // The version is read from a file named LRCSRFEA.exe resolved against the
-                    // process working directory; if that file is missing, GetVersionInfo throws
+                    // application base directory; if that file is missing, GetVersionInfo throws
                     // and the catch below ends processing of all remaining rows.
-                    string version = string.Format("{0}", FileVersionInfo.GetVersionInfo("LRCSRFEA.exe").FileVersion);
+                    string version = string.Format("{0}", FileVersionInfo.GetVersionInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LRCSRFEA.exe")).FileVersion);
                     var time = System.DateTime.Now;
                     string exportdate = time.ToShortDateString();
 
