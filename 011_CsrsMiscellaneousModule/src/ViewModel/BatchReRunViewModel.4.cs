@@ -261,7 +261,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     }
 
                     // save strength version
-                    var fvf = System.Diagnostics.FileVersionInfo.GetVersionInfo("LRCSRFEA.exe");
+                    var fvf = System.Diagnostics.FileVersionInfo.GetVersionInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LRCSRFEA.exe"));
                     string FEAVer = string.Format("{0}", fvf.FileVersion);
                     DateTime ToDay = DateTime.Now;
                     string Date = ToDay.ToShortDateString();
