@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using Csrs.Common.CommonEntities.Enumeration;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
@@ -110,6 +111,29 @@ namespace Csrs.Tests
 
             Assert.Equal(new object[] { frames[2], frames[1] }, (List<object>)grid.SelectedDataItems);
             Assert.False(grid.IsFromGroupTree);
+        }
+
+        [Fact]
+        public void TanksAreOrderedFrameItemsFirstThenByTheCompartmentListEachOnce()
+        {
+            var root = new Root();
+            foreach (var (id, type) in new[] { (3, CompartmentTankType.Cabin), (2, CompartmentTankType.Village), (1, CompartmentTankType.Village) })
+            {
+                var info = new CompartmentInformation { BusinessObjectID = id };
+                info.CompartmentTankType.Value = type;
+                root.ProjectPrimaryKey.CompartmentInformations.Add(info);
+            }
+            Csrs.Tests.Common.CommonSetup.Container().RegisterInstance(typeof(Root), "Root", root);
+            var tanks = new List<TankDefinition>
+            {
+                new TankDefinition { BusinessObjectID = 1, CompartmentTankType = CompartmentTankType.Village, CompartmentType = Compartmenttype.Light },
+                new TankDefinition { BusinessObjectID = 2, CompartmentTankType = CompartmentTankType.Village, CompartmentType = Compartmenttype.Frame },
+                new TankDefinition { BusinessObjectID = 3, CompartmentTankType = CompartmentTankType.Cabin, CompartmentType = Compartmenttype.Light },
+            };
+
+            // The frame item of a non-cabin compartment comes first and is not listed again.
+            var ordered = new SelectionSynchronizer(new PatranSocketServices()).GetOrderedTanks(tanks);
+            Assert.Equal(new[] { 2, 3, 1 }, ordered.Select(t => t.BusinessObjectID));
         }
     }
 }

@@ -218,13 +218,12 @@ namespace Csrs.FEModelModule.SharedServices
             ObservableCollectionExtention<TankDefinition> tds = new ObservableCollectionExtention<TankDefinition>();
             // Frame-type items go first, whatever their tank type.
             tds.AddRange(tditems.Where(item => item.CompartmentType == Compartmenttype.Frame));
-            // Cabin items of Frame type are excluded here because they were already added above.
+            // Frame-type items are excluded here because they were already added above.
             // The query is lazy and is evaluated on each use below.
             var tanks = tditems.OrderBy(x => _order.ContainsKey(x.CompartmentTankType) ? _order[x.CompartmentTankType] : int.MaxValue).
                 ThenBy(item => Compartmenttype.Frame).
                 Where(item => item.CompartmentTankType != CompartmentTankType.Tanks &&
-                    (item.CompartmentTankType == CompartmentTankType.Cabin ?
-                    item.CompartmentType != Compartmenttype.Frame : true));
+                    item.CompartmentType != Compartmenttype.Frame);
             if (tanks != null)
             {
                 var root = CsrsFrameworkHelper.ResolveContainerObject<Root>
