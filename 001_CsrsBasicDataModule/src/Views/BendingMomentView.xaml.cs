@@ -240,9 +240,8 @@ namespace Csrs.BasicDataModule.Views
             {
                 double location = Convert.ToDouble(item.FrameLocationValue);
                 int start = Convert.ToInt32(item.AddedFrameNo);
-                // A missing end frame converts to 0, so that spacing runs from its start to frame
-                // 0 unless clipped below.
-                int end = Convert.ToInt32(item.EndFrame.Nvalue);
+                // A missing end frame ends that spacing at its start frame.
+                int end = item.EndFrame.Nvalue.HasValue ? Convert.ToInt32(item.EndFrame.Nvalue) : start;
                 // The spacing that contains the first positive-X1 frame is clipped to start there,
                 // so frames at or behind X1 = 0 are not drawn for it. For example, spacing 0–20
                 // with locationMax 5 becomes 5–20.
