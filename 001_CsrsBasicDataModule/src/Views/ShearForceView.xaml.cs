@@ -167,7 +167,7 @@ namespace Csrs.BasicDataModule.Views
                 //apply  spacing,from frame and to frame
                 double canvaswidth = Convert.ToDouble(s.FrameLocationValue);
                 int from = Convert.ToInt32(s.AddedFrameNo);
-                int to = Convert.ToInt32(s.EndFrame.Nvalue);
+                int to = s.EndFrame.Nvalue.HasValue ? Convert.ToInt32(s.EndFrame.Nvalue) : from;
                 // The spacing band that contains that first frame is clipped to start there, so
                 // the ruler does not draw ticks before it.
                 if (ddlFrameId >= from && ddlFrameId <= to)
