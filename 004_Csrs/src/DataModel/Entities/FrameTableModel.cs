@@ -226,10 +226,10 @@ namespace Csrs.DataModel.Entities
             string error = string.Empty;
             if (this.ValidateAndLogError())
             {
-                // A null collection, or a single row with no start frame, end frame or spacing,
-                // counts as no frame table at all. This gives one model-level error instead of
-                // errors for each field.
-                if (this.m_frameSpacingColl == null || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].StartFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].Spacing.Nvalue.HasValue))
+                // A null or empty collection, or a single row with no start frame, end frame or
+                // spacing, counts as no frame table at all. This gives one model-level error
+                // instead of errors for each field.
+                if (this.m_frameSpacingColl == null || this.m_frameSpacingColl.Count == 0 || ((this.m_frameSpacingColl.Count == 1) && !this.m_frameSpacingColl[0].EndFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].StartFrame.Nvalue.HasValue && !this.m_frameSpacingColl[0].Spacing.Nvalue.HasValue))
                 {
                     string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
                     CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
@@ -251,7 +251,7 @@ namespace Csrs.DataModel.Entities
                             return false;
                         }
                     }
-                    else if (m_frameSpacingColl.Count > 0)
+                    else
                     {
                         // Every row except the last is checked here. The last row is checked
                         // separately below with the same rules.
@@ -328,14 +328,6 @@ namespace Csrs.DataModel.Entities
                         {
                             return false;
                         }
-                    }
-                    else
-                    {
-                        // This branch is reached only when the collection is non-null and empty.
-                        string errDesc = "Please enter " + this.GetType().Name + " data before proceeding to the next task";
-                        CsrsValidationError csrsvalidationerror = LogError(this.GetType().Name, null, errDesc, this.GetType().Name);
-                        LogError(csrsvalidationerror);
-                        return false;
                     }
                     SaveCalculatedData(this.GetType().Name);
                     // The result also reflects errors already held by the model, not only those
