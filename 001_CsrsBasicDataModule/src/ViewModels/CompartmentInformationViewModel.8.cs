@@ -171,15 +171,12 @@ namespace Csrs.BasicDataModule.ViewModels
                 // (index below 0) or an index past the last row they stay as they are.
                 if (SelectedCompartmentIndex >= 0 && SelectedCompartmentIndex <= m_compartmentInformationModel.Count - 1)
                 {
-                    if (SelectedCompartmentIndex <= m_compartmentInformationModel.Count - 1)
+                    // An empty or null name resets both headers to their plain titles.
+                    if (m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value == string.Empty || m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value == null)
                     {
-                        // An empty or null name resets both headers to their plain titles.
-                        if (m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value == string.Empty || m_compartmentInformationModel[SelectedCompartmentIndex].CompartmentName.Value == null)
-                        {
-                            TankTopTableHeader = "Tank top table";
-                            SloshingDataHeader = "Sloshing Data";
-                            return;
-                        }
+                        TankTopTableHeader = "Tank top table";
+                        SloshingDataHeader = "Sloshing Data";
+                        return;
                     }
 
                     // A non-empty name is appended to both headers.
