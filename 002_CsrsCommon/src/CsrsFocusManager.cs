@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using Microsoft.Practices.Unity;
 using Infragistics.Windows.Editors;
