@@ -176,43 +176,17 @@ namespace Csrs.DataModelEntities.Model.BasicData.Validation
         /// </summary>
         private IEnumerable<Bulkhead> GetBulkHeadCollection()
         {
-            IEnumerable<Bulkhead> _bhdCollection = null;
-
-            if (m_rootObject.BHDFrameType == BHDFrameType.Framereference)
-            {
-                if (((ICollection<Bulkhead>)m_rootObject.BasicData.DescendantBulkeads).Contains(m_CurrentObject))
-                {
-                    _bhdCollection = m_rootObject.BasicData.DescendantBulkeads;
-                    Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
-                    if (_lastFrameNumberSetToBulkhead != null)
-                    {
-                        // The count passed to Take comes from the position of the last filled
-                        // frame number, so every row up to and including it is kept.
-                        return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
-                    }
-                }
-                else
-                {
-                    _bhdCollection = m_rootObject.BasicData.Bulkeads;
-                    Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
-                    if (_lastFrameNumberSetToBulkhead != null)
-                    {
-                        return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
-                    }
-                }
-            }
-            else
-            {
-                _bhdCollection = m_rootObject.BasicData.Bulkeads;
-                Bulkhead _lastFrameNumberSetToBulkhead = _bhdCollection.LastOrDefault(T => T.FrameNumber != null);
-                if (_lastFrameNumberSetToBulkhead != null)
-                {
-                    return _bhdCollection.Take(_bhdCollection.ToList().LastIndexOf(_lastFrameNumberSetToBulkhead) + 1);
-                }
-            }
+            IEnumerable<Bulkhead> _bhdCollection =
+                m_rootObject.BHDFrameType == BHDFrameType.Framereference
+                && ((ICollection<Bulkhead>)m_rootObject.BasicData.DescendantBulkeads).Contains(m_CurrentObject)
+                    ? m_rootObject.BasicData.DescendantBulkeads
+                    : m_rootObject.BasicData.Bulkeads;
+            // The count passed to Take comes from the position of the last filled frame number,
+            // so every row up to and including it is kept.
+            int lastFilled = _bhdCollection.ToList().FindLastIndex(T => T.FrameNumber != null);
             // When no bulkhead has a frame number, the whole collection is returned so the order
             // check still runs over every row.
-            return _bhdCollection;
+            return lastFilled >= 0 ? _bhdCollection.Take(lastFilled + 1) : _bhdCollection;
         }
 
         /// <summary> 
