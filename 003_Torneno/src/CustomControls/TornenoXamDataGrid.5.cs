@@ -213,34 +213,25 @@ namespace Csrs.CustomControls
         {
             m_currentSelectedCell = -1;
             // -1 means no pending add or remove, so there is nothing to focus and the one-shot
-            // handler is detached.
-            if (m_recordChangedindex < 0)
+            // handler is only detached below.
+            if (m_recordChangedindex >= 0 && m_recordChangedindex < this.Records.Count)
             {
-                this.Records.CollectionChanged -= Records_CollectionChanged;
-                base.OnRecordsInViewChanged(args);
-                return;
-            }
-            if (this.Records.Count > 0)
-            {
-                if (m_recordChangedindex < this.Records.Count)
+                this.Records[m_recordChangedindex].IsSelected = true;
+                var cells = (this.Records[m_recordChangedindex] as DataRecord).Cells;
+                foreach (Cell cell in cells)
                 {
-                    this.Records[m_recordChangedindex].IsSelected = true;
-                    var cells = (this.Records[m_recordChangedindex] as DataRecord).Cells;
-                    foreach (Cell cell in cells)
+                    // Focus lands on the first editable cell of the pending row. Edit mode
+                    // starts only when Tab is mapped to CellNextByTab.
+                    if (this.IsEditable(cell))
                     {
-                        // Focus lands on the first editable cell of the pending row. Edit mode
-                        // starts only when Tab is mapped to CellNextByTab.
-                        if (this.IsEditable(cell))
+                        var presenter = CellValuePresenter.FromCell(cell);
+                        presenter.Focus();
+                        if (this.GetKeyForTabKey() == DataPresenterCommands.CellNextByTab.Name)
                         {
-                            var presenter = CellValuePresenter.FromCell(cell);
-                            presenter.Focus();
-                            if (this.GetKeyForTabKey() == DataPresenterCommands.CellNextByTab.Name)
-                            {
-                                this.StartEditMode(cell, null);
-                            }
-
-                            break;
+                            this.StartEditMode(cell, null);
                         }
+
+                        break;
                     }
                 }
             }
