@@ -98,7 +98,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 // Drops any entry under this key before the selection is decided.
                 mediator.UnRegisterControl(GetType().Name + caseName);
                 // Only allow the view to be selectable when a case is created.
-                if (value == true && m_mediator.HasCurrentModel() && mediator.HasCaseControlModel() && isValidAnalysisType)
+                if (value == true && mediator.HasCaseControlModel())
                 {
                     m_isSelected = value;
                 }
