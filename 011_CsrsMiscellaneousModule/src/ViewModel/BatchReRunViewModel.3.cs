@@ -270,7 +270,6 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 Worksheet worksheet = Workbook.Load(path, options).Worksheets[0];
                 int rows = worksheet.Rows.Count;
                 // Row 0 is skipped as a header row.
-                int index = 1;
                 for (int i = 1; i < rows; i++)
                 {
 
@@ -279,73 +278,70 @@ namespace Csrs.MiscellaneousModule.ViewModel
                     if ((worksheet.Rows[i] != null) && (worksheet.Rows[i].Cells[0] != null) && (worksheet.Rows[i].Cells[0].Value != null))
                     {
 
-                        for(int j=0;j< index; j++)
-                        { 
-                            object data = worksheet.Rows[i].Cells[0].Value;
-                            if (data != null)
+                        object data = worksheet.Rows[i].Cells[0].Value;
+                        if (data != null)
+                        {
+                            string fileName = worksheet.Rows[i].Cells[1].Value.ToString();
+                            // The row is used only if its named file exists in the same CC
+                            // folder.
+                            if (File.Exists(Utilities.GetModelFolder(SolutionDataModelCollection.Instance.CurrentSolutionDataModel) + "\\CC\\" + fileName))
                             {
-                                string fileName = worksheet.Rows[i].Cells[1].Value.ToString();
-                                // The row is used only if its named file exists in the same CC
-                                // folder.
-                                if (File.Exists(Utilities.GetModelFolder(SolutionDataModelCollection.Instance.CurrentSolutionDataModel) + "\\CC\\" + fileName))
-                                {
-                                    String sTemp = data.ToString();
+                                String sTemp = data.ToString();
 
-                                    // Panel IDs are separated by single spaces. For example, "101
-                                    // 102" gives 101 and 102. Double spaces or a trailing space
-                                    // yield an empty entry, and int.Parse throws on it.
-                                    String[] sList = worksheet.Rows[i].Cells[4].Value.ToString().Split(' ');
-                                    int iLCID = int.Parse(worksheet.Rows[i].Cells[3].Value.ToString());
-                                    if (sTemp == "Plate")
+                                // Panel IDs are separated by single spaces. For example, "101
+                                // 102" gives 101 and 102. Double spaces or a trailing space
+                                // yield an empty entry, and int.Parse throws on it.
+                                String[] sList = worksheet.Rows[i].Cells[4].Value.ToString().Split(' ');
+                                int iLCID = int.Parse(worksheet.Rows[i].Cells[3].Value.ToString());
+                                if (sTemp == "Plate")
+                                {
+                                    // Load case IDs are kept unique per category, but panel
+                                    // IDs are appended without a duplicate check.
+                                    if (!LCIDs.Contains(iLCID))
                                     {
-                                        // Load case IDs are kept unique per category, but panel
-                                        // IDs are appended without a duplicate check.
-                                        if (!LCIDs.Contains(iLCID))
-                                        {
-                                            LCIDs.Add(iLCID);
-                                        }
-                                        for (int j1 = 0; j1 < sList.Count(); j1++)
-                                        {
-                                            PanelIDs.Add(int.Parse(sList[j1]));
-                                        }
+                                        LCIDs.Add(iLCID);
                                     }
-                                    else if (sTemp == "CBHD")
+                                    for (int j1 = 0; j1 < sList.Count(); j1++)
                                     {
-                                        if (!CBHDLCIDs.Contains(iLCID))
-                                        {
-                                            CBHDLCIDs.Add(iLCID);
-                                        }
-                                        for (int j1 = 0; j1 < sList.Count(); j1++)
-                                        {
-                                            CBHDPanelIDs.Add(int.Parse(sList[j1]));
-                                        }
+                                        PanelIDs.Add(int.Parse(sList[j1]));
                                     }
-                                    else if (sTemp == "VSS")
+                                }
+                                else if (sTemp == "CBHD")
+                                {
+                                    if (!CBHDLCIDs.Contains(iLCID))
                                     {
-                                        if (!VSSLCIDs.Contains(iLCID))
-                                        {
-                                            VSSLCIDs.Add(iLCID);
-                                        }
-                                        for (int j1 = 0; j1 < sList.Count(); j1++)
-                                        {
-                                            VSSPanelIDs.Add(int.Parse(sList[j1]));
-                                        }
+                                        CBHDLCIDs.Add(iLCID);
                                     }
-                                    else
+                                    for (int j1 = 0; j1 < sList.Count(); j1++)
                                     {
-                                        if (!SLCIDs.Contains(iLCID))
-                                        {
-                                            SLCIDs.Add(iLCID);
-                                        }
-                                        for (int j1 = 0; j1 < sList.Count(); j1++)
-                                        {
-                                            SPanelIDs.Add(int.Parse(sList[j1]));
-                                        }
+                                        CBHDPanelIDs.Add(int.Parse(sList[j1]));
+                                    }
+                                }
+                                else if (sTemp == "VSS")
+                                {
+                                    if (!VSSLCIDs.Contains(iLCID))
+                                    {
+                                        VSSLCIDs.Add(iLCID);
+                                    }
+                                    for (int j1 = 0; j1 < sList.Count(); j1++)
+                                    {
+                                        VSSPanelIDs.Add(int.Parse(sList[j1]));
+                                    }
+                                }
+                                else
+                                {
+                                    if (!SLCIDs.Contains(iLCID))
+                                    {
+                                        SLCIDs.Add(iLCID);
+                                    }
+                                    for (int j1 = 0; j1 < sList.Count(); j1++)
+                                    {
+                                        SPanelIDs.Add(int.Parse(sList[j1]));
                                     }
                                 }
                             }
-
                         }
+
 
                     }
 
