@@ -709,26 +709,22 @@ namespace Csrs.Modeler
         private void GetAllAngleByNodeId()
         {
             // The angle table is rebuilt from the current node collection on every call.
-            this.m_globalAngleList = null;
-            if (m_globalAngleList == null)
+            this.m_globalAngleList = new Dictionary<string, List<double>>();
+            foreach (string strkNodeStKey in m_gloablStrakeNodeList.Keys)
             {
-                this.m_globalAngleList = new Dictionary<string, List<double>>();
-                foreach (string strkNodeStKey in m_gloablStrakeNodeList.Keys)
+                var angles = m_gloablStrakeNodeList[strkNodeStKey].GetAngleCollection();
+                foreach (string angleKys in angles.Keys)
                 {
-                    var angles = m_gloablStrakeNodeList[strkNodeStKey].GetAngleCollection();
-                    foreach (string angleKys in angles.Keys)
+                    // Angles are gathered under the id of the neighbour they point to, so each
+                    // junction's list holds the bearings of the branches arriving at it.
+                    if (this.m_globalAngleList.ContainsKey(angleKys))
                     {
-                        // Angles are gathered under the id of the neighbour they point to, so each
-                        // junction's list holds the bearings of the branches arriving at it.
-                        if (this.m_globalAngleList.ContainsKey(angleKys))
-                        {
-                            this.m_globalAngleList[angleKys].Add(angles[angleKys]);
-                        }
-                        else
-                        {
-                            this.m_globalAngleList.Add(angleKys, new List<double>());
-                            this.m_globalAngleList[angleKys].Add(angles[angleKys]);
-                        }
+                        this.m_globalAngleList[angleKys].Add(angles[angleKys]);
+                    }
+                    else
+                    {
+                        this.m_globalAngleList.Add(angleKys, new List<double>());
+                        this.m_globalAngleList[angleKys].Add(angles[angleKys]);
                     }
                 }
             }
