@@ -54,7 +54,7 @@ namespace Csrs.Modeler.Sketcher
                 if (_webFrameRange != null)
                 {
                     /// RemoveHighLightlayer
-                    RemoveHighlightLineLayer();
+                    HideHighLightLineLayer();
 
                     /// Recreate 
                     if (!this.m_frame2dView.Layers.Contains(this.highlightLineLayer))
@@ -195,7 +195,7 @@ namespace Csrs.Modeler.Sketcher
             ResetLabelColor();
 
             // RemoveHighLightlayer
-            RemoveHighlightLineLayer();
+            HideHighLightLineLayer();
 
 
 
@@ -285,11 +285,6 @@ namespace Csrs.Modeler.Sketcher
 
         public void HideHighLightLineLayer()
         {
-            RemoveHighlightLineLayer();
-        }
-
-        private void RemoveHighlightLineLayer()
-        {
             int _index = this.m_frame2dView.Layers.IndexOf(this.highlightLineLayer);
             if (_index < 0)
             {
@@ -336,7 +331,7 @@ namespace Csrs.Modeler.Sketcher
             if (_showAllCheckbox.Checked)//Checked
             {
                 ResetLabelColor();
-                RemoveHighlightLineLayer();
+                HideHighLightLineLayer();
                 this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
                 foreach (var _entity in this.m_frame2dView.Entities.Where(p => (p.LayerIndex == this.m_frame2dView.Layers.IndexOf(this.rulerLayer))))
                 {
@@ -418,7 +413,7 @@ namespace Csrs.Modeler.Sketcher
             // the red labels, so no highlighting carries over from the previous tab.
             this._setTab = p_tabSelected;
 
-            RemoveHighlightLineLayer();
+            HideHighLightLineLayer();
             this.m_frame2dView.Entities.ToList<Entity>().ForEach(p => p.Selected = false);
             ResetLabelColor();
         }
