@@ -120,12 +120,9 @@ namespace Csrs.Modeler.Sketcher
                         // frame.
                         DrawBulkheadLine(_bhInf.FrameNumber.Value, _bhInf.Direction, _bhInf.BulkHeadID.Value, bhdLayerPlane);
                         DrawBulkheadLablePreview();
-                    }
-                    // The record marked selected is found by entID matching BulkHeadID, the same
-                    // record drawn above.
-                    if (BulkheadDHOTInfoCollection != null && BulkheadDHOTInfoCollection.Count > 0 && BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID == entID) != null)
-                    {
-                        BulkheadDHOTInfoCollection.FirstOrDefault(x => x.BulkHeadID == entID).IsSelected = true;
+
+                        // The record drawn above is the one marked selected.
+                        _bhInf.IsSelected = true;
                     }
                 }
             }
