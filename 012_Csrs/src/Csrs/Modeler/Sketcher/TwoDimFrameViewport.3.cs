@@ -61,16 +61,9 @@ namespace Csrs.Modeler.Sketcher
             foreach (var webfsgroup in _frameSpacingCollection
                 .Where(p => p.StartFrame.Nvalue.HasValue && p.EndFrame.Nvalue.HasValue))
             {
-                EntityData wfs = new EntityData();
-                wfs.Id = webfsgroup.ID.Value;
-
                 Entity lineStartPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && RulerFrame(p) == webfsgroup.StartFrame.Nvalue);
 
                 Entity lineEndPoint = m_frame2dView.Entities.Where(p => p.LayerIndex == m_frame2dView.Layers.IndexOf(rulerLayer)).FirstOrDefault(p => p is devDept.Eyeshot.Entities.Line && RulerFrame(p) == webfsgroup.EndFrame.Nvalue);
-
-
-                ((EntityData)wfs).FrameType = p_frmaeType;
-
 
                 Line lineStartPt = lineStartPoint as Line;
 
@@ -98,7 +91,7 @@ namespace Csrs.Modeler.Sketcher
                         }
                         // The entity data records the whole frame number, even for fractional
                         // frames. Each frame of this range gets its own EntityData instance.
-                        wfs = new EntityData();
+                        EntityData wfs = new EntityData();
                         wfs.Id = webfsgroup.Id;
                         ((EntityData)wfs).FrameType = p_frmaeType;
                         wfs.FrameNo = (int)Math.Floor(Frame);
