@@ -100,7 +100,7 @@ namespace Torneno.LoadsModule.Converters
 
                                 line.SetBinding(ScatterLineSeries.DataContextProperty, new Binding() { Source = item as SelectableLoadCase });
                                 // Binds to the points of this component and value type only.
-                                line.SetBinding(ScatterLineSeries.ItemsSourceProperty, new Binding() { Source = resultBytype.ToList() });
+                                line.SetBinding(ScatterLineSeries.ItemsSourceProperty, new Binding() { Source = dataPointCollection });
 
                                 chart.Series.Add(line);
 
