@@ -438,37 +438,7 @@ namespace Csrs.LoadsModule.Views
         /// <param name="e"></param>
         private void TankInfoGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
         {
-            if (_isSyncingSelection)
-            {
-                return;
-            }
-            _isSyncingSelection = true;
-            try
-            {
-                //  Loads Data Entry - SRS 6.19.5 - SWCT0 x SWBT0
-                if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
-                    ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
-                {
-                    PortSideGrid.ActiveRecord = null;
-                    PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                }
-                else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
-                {
-                    CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
-                    // Mirrors the active row into the port-side grid by index, so both grids must have
-                    // the same record count; a shorter port-side grid would throw here.
-                    PortSideGrid.ActiveRecord = PortSideGrid.Records[dataGrid.ActiveRecord.Index];
-                    PortSideGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                    if (PortSideGrid.ActiveCell != null)
-                    {
-                        PortSideGrid.ActiveCell = null;
-                    }
-                }
-            }
-            finally
-            {
-                _isSyncingSelection = false;
-            }
+            MirrorSelection(sender as CsrsXamDataGrid, PortSideGrid, e);
         }
 
         /// <summary>
@@ -477,6 +447,15 @@ namespace Csrs.LoadsModule.Views
         /// <param name="sender"></param>
         /// <param name="e"></param>
         private void PortSideGrid_SelectedItemsChanged(object sender, SelectedItemsChangedEventArgs e)
+        {
+            MirrorSelection(sender as CsrsXamDataGrid, TankInfoGrid, e);
+        }
+
+        /// <summary>
+        /// Clears the target grid's selection after a selection change in the source grid; outside
+        /// the T-barge non-wall-side case the target's active row follows the source's by index.
+        /// </summary>
+        private void MirrorSelection(CsrsXamDataGrid source, CsrsXamDataGrid target, SelectedItemsChangedEventArgs e)
         {
             if (_isSyncingSelection)
             {
@@ -489,18 +468,18 @@ namespace Csrs.LoadsModule.Views
                 if (LoadsModuleHelper.ShipType == ShipType.TBarge && cargoTankVM.CurrentBHDFrameType == BHDFrameType.NonWallSide &&
                     ((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
                 {
-                    TankInfoGrid.ActiveRecord = null;
-                    TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                    target.ActiveRecord = null;
+                    target.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
                 }
                 else if (((CsrsXamDataGrid)e.OriginalSource).Name != "ClearAllSelected")
                 {
-                    CsrsXamDataGrid dataGrid = sender as CsrsXamDataGrid;
-                    // Requires the centre grid to have at least as many records as the port-side grid.
-                    TankInfoGrid.ActiveRecord = TankInfoGrid.Records[dataGrid.ActiveRecord.Index];
-                    TankInfoGrid.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
-                    if (TankInfoGrid.ActiveCell != null)
+                    // Mirrors the active row into the target grid by index, so the target grid needs
+                    // a record at the source's active index; a shorter target grid would throw here.
+                    target.ActiveRecord = target.Records[source.ActiveRecord.Index];
+                    target.ExecuteCommand(DataPresenterCommands.ClearAllSelected);
+                    if (target.ActiveCell != null)
                     {
-                        TankInfoGrid.ActiveCell = null;
+                        target.ActiveCell = null;
                     }
                 }
             }
