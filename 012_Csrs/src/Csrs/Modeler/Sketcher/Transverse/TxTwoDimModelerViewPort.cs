@@ -215,14 +215,12 @@ namespace Csrs.Modeler.Sketcher.Transverse
         /// </summary>
         private List<ITxSegment> GetClosedSegments(List<ITxSegment> Segments)
         {
-            bool IsStart = false;
-            bool IsEnd = false;
             var lClosedSegments = new List<ITxSegment>();
             for (int i = 0; i < Segments.Count; i++)
             {
                 var origSegmt = Segments[i];
-                IsStart = false;
-                IsEnd = false;
+                bool IsStart = false;
+                bool IsEnd = false;
                 for (int j = 0; j < Segments.Count; j++)
                 {
                     var targetSegmt = Segments[j];
@@ -243,8 +241,6 @@ namespace Csrs.Modeler.Sketcher.Transverse
                             if (IsEnd)
                             {
                                 lClosedSegments.Add(origSegmt);
-                                IsStart = false;
-                                IsEnd = false;
                                 break;
                             }
                         }
