@@ -26,7 +26,6 @@ namespace Csrs.LoadsModule.ViewModels
         private BaseCommand m_selectionChanged;
         private ObservableCollectionExtention<SectionModel> m_sectionList;
         private ObservableCollectionExtention<DeckLoad> m_deckLoadColl;
-        private ObservableCollectionExtention<DeckLoad> m_dckcoll;
         private int m_sectionID;
         private DeckLoadType m_deckLoadType;
         private const string _loadValue = "LoadValue";
@@ -240,7 +239,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // is never removed here.
                         if (DeckLoadingModel.DeckLoads[secid] != null && DeckLoadingModel.DeckLoads[secid].Count > 1)
                         {
-                            m_dckcoll.Clear();
+                            List<DeckLoad> emptyRows = new List<DeckLoad>();
                             foreach (DeckLoad load in DeckLoadingModel.DeckLoads[secid])
                             {
                                 // A row counts as empty when it is a UDL with value 0 and no Y1.
@@ -250,10 +249,9 @@ namespace Csrs.LoadsModule.ViewModels
                                 {
                                     if (!load.YLocation1.HasValue)
                                     {
-                                        // m_dckcoll is cleared for each section, so it holds
-                                        // only this section's empty rows for the count
-                                        // comparison below.
-                                        m_dckcoll.Add(load);
+                                        // Only this section's empty rows are collected, for
+                                        // the count comparison below.
+                                        emptyRows.Add(load);
                                     }
                                 }
                             }
@@ -261,9 +259,9 @@ namespace Csrs.LoadsModule.ViewModels
                             // If every row is empty, rows are removed while more than one remains,
                             // so the section keeps one blank row. Every row is still detached from
                             // the model first.
-                            if(m_dckcoll.Count == DeckLoadingModel.DeckLoads[secid].Count)
+                            if(emptyRows.Count == DeckLoadingModel.DeckLoads[secid].Count)
                             {
-                                foreach(DeckLoad l in m_dckcoll)
+                                foreach(DeckLoad l in emptyRows)
                                 {
                                     l.RemoveFromModel();
                                     if (DeckLoadingModel.DeckLoads[secid].Count > 1)
@@ -274,7 +272,7 @@ namespace Csrs.LoadsModule.ViewModels
                             }
                             else
                             {
-                                foreach (DeckLoad l in m_dckcoll)
+                                foreach (DeckLoad l in emptyRows)
                                 {
                                     l.RemoveFromModel();
                                     DeckLoadingModel.DeckLoads[secid].Remove(l);
@@ -388,7 +386,6 @@ namespace Csrs.LoadsModule.ViewModels
             LoadSectionFromModeling();
             RefreshDeckLoadingModel();
             DeckLoadingModel.DeckLoads = DeckLoadingModel.DeckLoads ?? new DeckLoadListCollection();
-            m_dckcoll = m_dckcoll ?? new ObservableCollectionExtention<DeckLoad>();
             DeckLoadLocalCollection = DeckLoadLocalCollection ?? new ObservableCollectionExtention<DeckLoad>();
                       
 
