@@ -215,10 +215,19 @@ namespace Csrs.ReportUIModule.ViewModel
 
             // Options are persisted only for the stored groups. Entries for other groups stay in
             // m_GroupVsOptions until the next InitializeToCurrentModel.
+            StoreSelectedGroupOptions();
+
+        }
+
+        /// <summary>
+        /// Rebuilds GroupAttributeOptions from the m_GroupVsOptions entries whose IDs are in
+        /// ReportExsists.
+        /// </summary>
+        private void StoreSelectedGroupOptions()
+        {
             m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
             m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
                 .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
-
         }
 
         #region Commands
@@ -229,22 +238,15 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void GrossThicknessCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             // The loop runs over a ToList snapshot of the clicked groups.
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.GrossThickness = GrossThicknessChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].GrossThickness = GrossThicknessChecked;
             }
 
             // After the rebuild, the options hold only groups whose IDs are in ReportExsists.
             // Entries for any other group are removed.
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanGrossThicknessCmdExecute(object param)
         {
@@ -258,19 +260,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void NetThicknessCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.NetThickness = NetThicknessChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].NetThickness = NetThicknessChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanNetThicknessCmdExecute(object param)
         {
@@ -284,19 +279,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void MatTypeCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.PltMaterialType = MaterialTypeChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].PltMaterialType = MaterialTypeChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanMatTypeCmdExecute(object param)
         {
@@ -310,19 +298,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void CorrosionAdditionCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.CorrosionAddition = CorrosionAdditionChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].CorrosionAddition = CorrosionAdditionChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanCorrosionAdditionCmdExecute(object param)
         {
@@ -335,14 +316,9 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void PYUTFsCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.PltPYUSFs = PYUTFsChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].PltPYUSFs = PYUTFsChecked;
             }
 
            
@@ -359,19 +335,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void PYUTFsdCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.PltPYUSFsd = PYUTFsdChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].PltPYUSFsd = PYUTFsdChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
 
 
         }
@@ -387,14 +356,9 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void ShrStrCrctFacCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.ShrStrsCrctnFac = ShrStrsCrctFacChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].ShrStrsCrctnFac = ShrStrsCrctFacChecked;
             }
         }
         private bool CanShrStrCrctFacCmdExecute(object param)
@@ -409,14 +373,9 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void StfPrfCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.StfProfile = StfProfileChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].StfProfile = StfProfileChecked;
             }
         }
         private bool CanStfPrfCmdExecute(object param)
@@ -430,19 +389,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void StfMatTypeCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.StfMaterialType = StfMaterialTypeChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].StfMaterialType = StfMaterialTypeChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanStfMatTypeCmdExecute(object param)
         {
@@ -456,18 +408,11 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void StfCorrosionAdditionCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.StfCorrAdd = StfCorrosionAdditionChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].StfCorrAdd = StfCorrosionAdditionChecked;
             }
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanStfCorrosionAdditionCmdExecute(object param)
         {
@@ -480,19 +425,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void StfPYUTFsCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.StfPYUSFs = StfPYUTFsChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].StfPYUSFs = StfPYUTFsChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanStfPYUTFsCmdExecute(object param)
         {
@@ -506,19 +444,12 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void StfPYUTFsdCmdExecuted(object param)
         {
-            var groupAttributes = new ReportEleAttrOptionsPerGroup();
-            var groupVsAttribute = new Dictionary<int, ReportEleAttrOptionsPerGroup>();
-
             foreach (var group in CurrentClickedGroups.ToList())
             {
-                groupAttributes = m_GroupVsOptions[group.GroupID];
-                groupAttributes.StfPYUSFsd = StfPYUTFsdChecked;
-                groupVsAttribute[group.GroupID] = groupAttributes;
+                m_GroupVsOptions[group.GroupID].StfPYUSFsd = StfPYUTFsdChecked;
             }
 
-            m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Clear();
-            m_GroupVsOptions.Where(kvp => m_ReportElemAttributeOptionsModel.ReportExsists.Contains(kvp.Key)).ToList()
-               .ForEach(x => { m_ReportElemAttributeOptionsModel.GroupAttributeOptions.Add(x.Key, x.Value); });
+            StoreSelectedGroupOptions();
         }
         private bool CanStfPYUTFsdCmdExecute(object param)
         {
