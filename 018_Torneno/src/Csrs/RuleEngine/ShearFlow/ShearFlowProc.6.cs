@@ -241,19 +241,14 @@ namespace Csrs.RuleEngine.ShearFlow
 								// unclosed list.
 								if (m_determinatePath.Count == 0)
 								{
-									var indexOfRemove = -1;
 									for (int i = 0; i < UnClosedDeterminatePath.Count; i++)
 									{
 										if (UnClosedDeterminatePath[i].CellspaceId == space.SpaceId)
 										{
 											_determinatePathList.AddRange(UnClosedDeterminatePath[i].shearElementList);
-											indexOfRemove = i;
 										}
 									}
-									if (indexOfRemove >= 0)
-									{
-										UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
-									}
+									UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 
 									SaveDeterminatePath(_determinatePathList, spaceId);
 									countRelatedElements = 0;
@@ -261,19 +256,14 @@ namespace Csrs.RuleEngine.ShearFlow
 								}
 								else if (m_determinatePath.Count < 2 && spaceId == 1)
 								{
-									var indexOfRemove = -1;
 									for (int i = 0; i < UnClosedDeterminatePath.Count; i++)
 									{
 										if (UnClosedDeterminatePath[i].CellspaceId == space.SpaceId)
 										{
 											_determinatePathList.AddRange(UnClosedDeterminatePath[i].shearElementList);
-											indexOfRemove = i;
 										}
 									}
-									if (indexOfRemove >= 0)
-									{
-										UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
-									}
+									UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 
 									SaveDeterminatePath(_determinatePathList, spaceId);
 									countRelatedElements = 0;
@@ -296,19 +286,14 @@ namespace Csrs.RuleEngine.ShearFlow
 								{
 									if (UnClosedDeterminatePath.Count > 0)
 									{
-										var indexOfRemove = -1;
 										for (int i = 0; i < UnClosedDeterminatePath.Count; i++)
 										{
 											if (UnClosedDeterminatePath[i].CellspaceId == space.SpaceId)
 											{
 												_determinatePathList.AddRange(UnClosedDeterminatePath[i].shearElementList);
-												indexOfRemove = i;
 											}
 										}
-										if (indexOfRemove >= 0)
-										{
-											UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
-										}
+										UnClosedDeterminatePath.RemoveAll(p => p.CellspaceId == space.SpaceId);
 
 										SaveDeterminatePath(_determinatePathList, spaceId);
 										countRelatedElements = 0;
