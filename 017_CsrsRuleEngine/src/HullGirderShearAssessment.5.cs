@@ -74,14 +74,14 @@ namespace Csrs.RuleEngine
                     // holds the larger X and LowRange the smaller.
                     if (tSF.StillWaterAndWaveShearForce[j].X.Value > tSF.StillWaterAndWaveShearForce[j + 1].X.Value)
                     {
-                        bracket._high = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j].GetClone(), typeof(TotalSFOutput));
-                        bracket.LowRange = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j + 1].GetClone(), typeof(TotalSFOutput));
+                        bracket._high = tSF.StillWaterAndWaveShearForce[j].GetClone();
+                        bracket.LowRange = tSF.StillWaterAndWaveShearForce[j + 1].GetClone();
                         break;
                     }
                     else
                     {
-                        bracket.LowRange = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j].GetClone(), typeof(TotalSFOutput));
-                        bracket._high = (TotalSFOutput)ObjectConverter.ChangeType(tSF.StillWaterAndWaveShearForce[j + 1].GetClone(), typeof(TotalSFOutput));
+                        bracket.LowRange = tSF.StillWaterAndWaveShearForce[j].GetClone();
+                        bracket._high = tSF.StillWaterAndWaveShearForce[j + 1].GetClone();
                         break;
                     }
                 }
