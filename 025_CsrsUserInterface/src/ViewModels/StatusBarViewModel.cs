@@ -24,7 +24,6 @@ namespace Csrs.UserInterface.ViewModels
 
         private Action localDoWork;
         private Action localCancel;
-        private Action localContinueWith;
         private IBusyIndicator busy;
         private CancellationTokenSource _cancelTokenSource = null;
         readonly TaskScheduler scheduler = TaskScheduler.FromCurrentSynchronizationContext();
@@ -185,7 +184,6 @@ namespace Csrs.UserInterface.ViewModels
 
             localDoWork = doWork;
             localCancel = doCancel;
-            localContinueWith = continueWith;
 
             var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
@@ -197,36 +195,7 @@ namespace Csrs.UserInterface.ViewModels
             // Cancelling the source runs this callback, which re-enters Cancel and resets the bar.
             token.Register(() => { Cancel(); });
 
-            // This runs on the UI scheduler for every outcome, so the continuation passed in
-            // also runs on the UI thread.
-            task.ContinueWith((t) =>
-            {
-                switch (task.Status)
-                {
-                    case TaskStatus.Canceled:
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate { MessageBox.Show("Task is cancelled.", "Operation Cancelled", MessageBoxButton.OK, MessageBoxImage.Warning); });
-                        break;
-                    case TaskStatus.Faulted:
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate { MessageBox.Show(string.Format("Process Executed using Progressbar Failed : \n{0}", t.Exception), "Operation Failed", MessageBoxButton.OK, MessageBoxImage.Error); });
-                        break;
-                    default:
-                        break;
-                }
-
-                if (_cancelTokenSource == cancelSource)
-                {
-                    ResetTask();
-                }
-
-                if (continueWith != null)
-                {
-                    continueWith();
-                }
-
-                // Cleared so a later Cancel command finds no source and only resets the bar.
-                Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
-            }
-            , scheduler);
+            ContinueOnUi(task, cancelSource, continueWith);
 
             // Assigns the field directly, so no change notification is raised for the message.
             progressMessage = progressMsg;
@@ -252,7 +221,6 @@ namespace Csrs.UserInterface.ViewModels
             busy = CsrsFrameworkHelper.ResolveContainerObject<IBusyIndicator>("BusyIndicator");
 
             localCancel = doCancel;
-            localContinueWith = continueWith;
 
             var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
@@ -262,33 +230,7 @@ namespace Csrs.UserInterface.ViewModels
 
             token.Register(() => { Cancel(); });
 
-            task.ContinueWith((t) =>
-            {
-                switch (task.Status)
-                {
-                    case TaskStatus.Canceled:
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate { MessageBox.Show("Task is cancelled.", "Operation Cancelled", MessageBoxButton.OK, MessageBoxImage.Warning); });
-                        break;
-                    case TaskStatus.Faulted:
-                        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate { MessageBox.Show(string.Format("Process Executed using Progressbar Failed : \n{0}", t.Exception), "Operation Failed", MessageBoxButton.OK, MessageBoxImage.Error); });
-                        break;
-                    default:
-                        break;
-                }
-
-                if (_cancelTokenSource == cancelSource)
-                {
-                    ResetTask();
-                }
-
-                if (continueWith != null)
-                {
-                    continueWith();
-                }
-
-                Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
-            }
-            , scheduler);
+            ContinueOnUi(task, cancelSource, continueWith);
 
             // Assigns the field directly, so no change notification is raised.
             progressMessage = string.Empty;
@@ -427,11 +369,10 @@ namespace Csrs.UserInterface.ViewModels
 
             localDoWork = doWork;
             localCancel = doCancel;
-            localContinueWith = continueWith;
 
             // Must run after the delegate fields are set, because the task captures localDoWork
             // when it starts.
-            InitiateTask();
+            InitiateTask(continueWith);
 
             progressMessage = string.Empty;
             Percentage = string.Empty;
@@ -448,11 +389,10 @@ namespace Csrs.UserInterface.ViewModels
 
         /// <summary>
         /// Starts localDoWork with a fresh cancellation source. The continuation reports
-        /// cancellation or failure, resets the bar, then runs localContinueWith.
+        /// cancellation or failure, resets the bar, then runs continueWith.
         /// </summary>
-        private void InitiateTask()
+        private void InitiateTask(Action continueWith)
         {
-            var continueWith = localContinueWith;
             var cancelSource = _cancelTokenSource = new CancellationTokenSource();
             CancellationToken token = _cancelTokenSource.Token;
 
@@ -460,6 +400,17 @@ namespace Csrs.UserInterface.ViewModels
 
             token.Register(() => { Cancel(); });
 
+            ContinueOnUi(task, cancelSource, continueWith);
+        }
+
+        /// <summary>
+        /// Attaches the continuation shared by every run. It runs on the UI scheduler for every
+        /// outcome, so continueWith also runs on the UI thread. It reports cancellation or
+        /// failure, resets the bar while cancelSource is still the current source, then runs
+        /// continueWith.
+        /// </summary>
+        private void ContinueOnUi(Task task, CancellationTokenSource cancelSource, Action continueWith)
+        {
             task.ContinueWith((t) =>
             {
                 switch (task.Status)
@@ -484,6 +435,7 @@ namespace Csrs.UserInterface.ViewModels
                     continueWith();
                 }
 
+                // Cleared so a later Cancel command finds no source and only resets the bar.
                 Interlocked.CompareExchange(ref _cancelTokenSource, null, cancelSource);
             }
             , scheduler);
