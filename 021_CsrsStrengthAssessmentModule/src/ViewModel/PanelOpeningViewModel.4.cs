@@ -108,17 +108,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             var colAct = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "0");
                             ColumnActualScaleValue = colAct.Key;
                         }
-                        // This check overrides the StateValue set just above. For attribute "23",
-                        // a stored "0.00" is shown as the value under key "2"; any other value is
-                        // shown as stored, unless it was blanked above.
+                        // This check overrides the StateValue set above. For attribute "23", a
+                        // stored "0.00" is shown as the value under key "2"; any other value keeps
+                        // the StateValue set above.
                         if (selectedPair.Key == "23" && selectedPair.Value == "0.00")
                         {
                             var webBuildUpPair = m_IdsToValuesPair.FirstOrDefault(x => x.Key == "2");
                             StateValue = webBuildUpPair.Value;
-                        }
-                        else if (!(selectedPair.Value == "-1.00" && colWebTypePair.Value == "2"))
-                        {
-                            StateValue = selectedPair.Value;
                         }
                         // Raised so the curved-panel combo bindings re-evaluate after the text
                         // editor has been chosen.
