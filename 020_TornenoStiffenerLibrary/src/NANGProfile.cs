@@ -261,11 +261,7 @@ namespace Csrs.StiffenerLibrary
         {
             // Counts back from the end of the list: with R1, R2 and R3 all set, R2 is second from
             // last. Returns the origin when no radius is set.
-            if (R3 != 0 && R1 != 0)
-            {
-                return PointList[PointList.Count - 2];
-            }
-            else if (R3 != 0)
+            if (R3 != 0)
             {
                 return PointList[PointList.Count - 2];
             }
