@@ -157,7 +157,7 @@ namespace Csrs.StiffenerLibrary
         /// <summary>
         /// Get a particular polygon import or not import it
         /// </summary>
-        private static List<Point2D> m_polygon;
+        private static readonly List<Point2D> m_polygon = new List<Point2D>();
 
         /// <summary>
         /// Total member Icurve in this calculator
@@ -184,8 +184,6 @@ namespace Csrs.StiffenerLibrary
         /// </summary>
         public StiffenerCalculator()
         {
-            // The static polygon is created once and shared by all instances.
-            m_polygon = m_polygon ?? new List<Point2D>();
             // Capacity 3 matches the three points CheckPlatePoints expects.
             m_platePoints = new List<Point3D>(3);
             m_icurves = new List<ICurve>();
