@@ -280,7 +280,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // all is treated as empty.
             int count = (ids.Any() ? ids.First().Count : 0) + (coincontids.Any() ? coincontids.First().Count : 0);
 
-            if ((ids.Any() && ids.First().Any()) || (coincontids.Any() && coincontids.First().Any()) )
+            if (count > 0)
             {
                 // The limit counts raw ids from both lists before duplicates are removed, so a
                 // group of 1490 ids plus 20 coincident ids is refused at 1510 even if fewer are
