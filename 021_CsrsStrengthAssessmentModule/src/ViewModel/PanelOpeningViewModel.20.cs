@@ -500,7 +500,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // and passes.
             if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type1)
             {
-                if (((double?)CurrentOpeningDefinitionDataItem.D1.Value + (double?)CurrentOpeningDefinitionDataItem.D2.Value + (double?)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
+                if ((CurrentOpeningDefinitionDataItem.D1.Value + CurrentOpeningDefinitionDataItem.D2.Value + CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                      (CurrentOpeningDefinitionDataItem.WebHeight.Value + 0.001))
                 {
                     yield return "Addition of d1 and d2 should be less than or equal to difference between web height and opening height (h0)";
@@ -512,7 +512,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // fails. A null on either side makes the comparison false rather than failing.
             if (CurrentOpeningDefinitionDataItem.OpeningConfiguration.Value == OpeningConfiguration.Type2)
             {
-                if (((double?)CurrentOpeningDefinitionDataItem.D1.Value + (double?)CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
+                if ((CurrentOpeningDefinitionDataItem.D1.Value + CurrentOpeningDefinitionDataItem.OpeningHeight.Value) >
                     CurrentOpeningDefinitionDataItem.WebHeight.Value)
                 {
                     yield return "D1 should be less than or equal to difference between web height and opening height(h0) ";
