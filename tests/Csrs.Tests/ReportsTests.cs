@@ -160,10 +160,8 @@ namespace Csrs.Tests
         public void TicksOfTheOptionScreensGoToTheClickedGroupsNewlyPickedOnesToo()
         {
             CommonSetup.Container();
-            var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
-            model.ModelName.Value = "Cargo hold";
-            model.ModelId.Value = 9;
-            model.IsActivated.Value = true;
+            var root = new Root();
+            FEDataModel model = ActivatedModel(root, 9);
             var deck = new GroupNodeModel { DisplayText = "Deck" };
             var side = new GroupNodeModel { DisplayText = "Side" };
             model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel>
@@ -171,8 +169,6 @@ namespace Csrs.Tests
                 new GroupNodeModel { DisplayText = "Plates", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } },
                 new GroupNodeModel { DisplayText = "2D Frame Sections", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Frame 12" }, new GroupNodeModel { DisplayText = "Frame 20" } } },
             } };
-            var root = new Root();
-            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
             var kept = new ReportOptionsModel(9);
             kept.ElemAttrOptions.ReportExsists.Add(deck.ID);
             kept.ElemAttrOptions.GroupAttributeOptions.Add(deck.ID, new ReportEleAttrOptionsPerGroup());
