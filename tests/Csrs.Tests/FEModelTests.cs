@@ -354,9 +354,7 @@ namespace Csrs.Tests
                 vm.BoundaryConditionsDataModel.ForeConstraints.NodeId.Value = 101;
                 Assert.False(vm.IsNodeExist);
 
-                // The reply reaches the screen through WPF's dispatcher (see PatranReplies).
-                typeof(BoundaryConditionsViewModel).GetMethod("HandleMessageFromPatron", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(vm, new object[] { "GlobalConstraints|IsNodeExist|TRUE" });
+                PatranReplies(vm, "HandleMessageFromPatron", "GlobalConstraints|IsNodeExist|TRUE");
                 Assert.True(vm.IsNodeExist);
             });
         }
@@ -606,9 +604,7 @@ namespace Csrs.Tests
                 shape.YZPoints.Single().WireZ = 2;
                 screen.SelectedYZPointIndex = -1;
 
-                // The reply reaches the screen through WPF's dispatcher (see PatranReplies).
-                typeof(DefineTransSectionViewModel).GetMethod("processYZResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(screen, new object[] { "2D_Shape_Point|0|5|6" });
+                PatranReplies(screen, "processYZResult", "2D_Shape_Point|0|5|6");
                 Assert.Equal(new double?[] { 1, 2, 5, 6 }, shape.YZPoints.SelectMany(p => new[] { p.WireY, p.WireZ }));
             });
         }
@@ -659,9 +655,9 @@ namespace Csrs.Tests
         /// object[]) Mono's WindowsBase leaves unimplemented: the test hands it to the step the
         /// dispatcher runs.
         /// </summary>
-        private static void PatranReplies(TankDetectionShellViewViewModel screen, string step, string reply)
+        private static void PatranReplies<T>(T screen, string step, string reply)
         {
-            typeof(TankDetectionShellViewViewModel).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(screen, new object[] { reply });
+            typeof(T).GetMethod(step, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(screen, new object[] { reply });
         }
 
         /// <summary>The ballast tank ticked and searched; Patran finds its search group valid.</summary>
