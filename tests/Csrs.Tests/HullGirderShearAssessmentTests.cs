@@ -252,19 +252,8 @@ namespace Csrs.Tests
         [Fact]
         public void LoadsDependent_ABulkCarrierSectionBetweenTwoStationsTakesTheStillWaterShearForcesInterpolatedAtItsX()
         {
-            var section = Section();
-            var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var shipType = AppContext.Current.ShipType;
-            AppContext.Current.ShipType = ShipType.BulkCarrier;
-            try
+            OnABulkCarrierWithHarbourStations((section, root) =>
             {
-                root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 200;
-                root.ShearForceModel.TotalSF = new ObservableCollectionExtention<TotalSFOutput>
-                {
-                    Station(90, 90, EnumDesignLoadScenario.HarbourCdm, 1000, -1000),
-                    Station(110, 110, EnumDesignLoadScenario.HarbourCdm, 2000, -3000),
-                    Station(130, 130, EnumDesignLoadScenario.HarbourCdm, 0, 0),
-                };
                 section.X.Value = 95;
                 section.FrameNo.Value = 95;
                 var assessment = new HullGirderShearAssessment(section);
@@ -275,15 +264,35 @@ namespace Csrs.Tests
                 Assert.Equal(1250, assessment.QswPos.Value, 6);
                 Assert.Equal(-1500, assessment.QswNeg.Value, 6);
                 Assert.Equal(0, assessment.QswMinPos.Value);
-            }
-            finally
-            {
-                AppContext.Current.ShipType = shipType;
-            }
+            });
         }
 
         [Fact]
         public void LoadsDependent_ABulkCarrierSectionAtAStationTakesItsValuesAndLeavesTheStationsForTheNextSection()
+        {
+            OnABulkCarrierWithHarbourStations((section, root) =>
+            {
+                var assessment = new HullGirderShearAssessment(section);
+
+                // At X 110 that station's values; then a quarter and three quarters of the way from
+                // X 90 to X 110, each interpolated between the stations' own values.
+                foreach (var (x, pos, neg) in new[] { (110, 2000.0, -3000.0), (95, 1250.0, -1500.0), (105, 1750.0, -2500.0) })
+                {
+                    section.X.Value = x;
+                    section.FrameNo.Value = x;
+                    assessment.CalcLoadsDependent(EnumDesignLoadScenario.HarbourCdm);
+                    Assert.Equal(pos, assessment.QswPos.Value, 6);
+                    Assert.Equal(neg, assessment.QswNeg.Value, 6);
+                }
+                Assert.Equal(90, root.ShearForceModel.TotalSF[0].PositionID.Value);
+            });
+        }
+
+        /// <summary>
+        /// Runs test on a fresh section of a bulk carrier (LBP 200 m) with HarbourCdm loads
+        /// stations at X 90, 110 and 130; the ship type is restored afterwards.
+        /// </summary>
+        private static void OnABulkCarrierWithHarbourStations(System.Action<SectionModel, Root> test)
         {
             var section = Section();
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
@@ -298,19 +307,7 @@ namespace Csrs.Tests
                     Station(110, 110, EnumDesignLoadScenario.HarbourCdm, 2000, -3000),
                     Station(130, 130, EnumDesignLoadScenario.HarbourCdm, 0, 0),
                 };
-                var assessment = new HullGirderShearAssessment(section);
-
-                // At X 110 that station's values; then a quarter and three quarters of the way from
-                // X 90 to X 110, each interpolated between the stations' own values.
-                foreach (var (x, pos, neg) in new[] { (110, 2000.0, -3000.0), (95, 1250.0, -1500.0), (105, 1750.0, -2500.0) })
-                {
-                    section.X.Value = x;
-                    section.FrameNo.Value = x;
-                    assessment.CalcLoadsDependent(EnumDesignLoadScenario.HarbourCdm);
-                    Assert.Equal(pos, assessment.QswPos.Value, 6);
-                    Assert.Equal(neg, assessment.QswNeg.Value, 6);
-                }
-                Assert.Equal(90, root.ShearForceModel.TotalSF[0].PositionID.Value);
+                test(section, root);
             }
             finally
             {
