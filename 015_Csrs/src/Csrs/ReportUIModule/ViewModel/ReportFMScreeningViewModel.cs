@@ -142,12 +142,12 @@ namespace Csrs.ReportUIModule.ViewModel
             // Parents that have a selected child are dropped, so only the innermost selected
             // groups are saved. For example, if A and its child B are both selected, only B's ID
             // is kept.
-            var newGroups = from g in SelectedGroups
+            var parentGroups = from g in SelectedGroups
                             where g.RecurseCollection().Any(c => SelectedGroups.Contains(c))
                             select g;
 
-            var list2 = SelectedGroups.ToList().Except(newGroups);
-            m_ReportFMScrnModel.Groups.AddRange(list2.Select(x => x.ID));
+            var innermostGroups = SelectedGroups.ToList().Except(parentGroups);
+            m_ReportFMScrnModel.Groups.AddRange(innermostGroups.Select(x => x.ID));
             UpdateGroupOptions();
         }
 
