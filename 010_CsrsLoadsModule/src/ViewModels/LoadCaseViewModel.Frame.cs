@@ -15,7 +15,7 @@ using GlobalData = Csrs.LoadsModule.ViewModels.DACWrapperInstance;
 namespace Csrs.LoadsModule.ViewModels
 {
     /// <summary>
-    /// The names LoadCaseViewModel.6 (the OT screen's OnNavigatedTo) reads from the loads frame, mapped onto the screen's own
+    /// The names LoadCaseViewModel.PatternsAndNavigation (the OT screen's OnNavigatedTo) reads from the loads frame, mapped onto the screen's own
     /// pieces: the frame's main view model is the load case control screen itself, its lists are the control model's.
     /// </summary>
     public partial class LoadCaseViewModel
