@@ -46,7 +46,7 @@ namespace Csrs.LoadsModule.Views
             return IsBlockLoadingValuesValid();
         }
 
-        /// <summary>The strength case selection (piece .6's handler).</summary>
+        /// <summary>The strength case selection (the GridSelection piece's handler).</summary>
         private void LoadCase_SelectedItemChanged(object sender, SelectedItemsChangedEventArgs e)
         {
             xdg_BulkCStrengthLoadCase_SelectedItemsChanged(sender, e);
@@ -59,20 +59,20 @@ namespace Csrs.LoadsModule.Views
                 CreatePatronInterface(loadPattern);
         }
 
-        /// <summary>A new user case for the pattern (piece .4).</summary>
+        /// <summary>A new user case for the pattern (the LoadCasesAndFatigue piece).</summary>
         internal void AddLoadCaseForPattern(string loadPatternID)
         {
             AddLoadCase(loadPatternID);
         }
 
-        /// <summary>The strength pattern grid's hold and tank columns (piece .2).</summary>
+        /// <summary>The strength pattern grid's hold and tank columns (the StrengthFields piece).</summary>
         internal void InitializeLoadPatternFields()
         {
             if (viewModel != null && viewModel.LoadCaseControlModel.LoadPatterns.Any())
                 InitializeField();
         }
 
-        /// <summary>The fatigue pattern grid's hold and tank columns (piece .4).</summary>
+        /// <summary>The fatigue pattern grid's hold and tank columns (the LoadCasesAndFatigue piece).</summary>
         internal void InitializeFatigueFields()
         {
             InitializeFatigueField();
@@ -199,7 +199,7 @@ namespace Csrs.LoadsModule.Views
         }
     }
 
-    /// <summary>The screen's strength / fatigue patterns and strength cases under the names of piece .6.</summary>
+    /// <summary>The screen's strength / fatigue patterns and strength cases under the names of the GridSelection piece.</summary>
     public sealed class BCLoadCaseLists
     {
         private readonly LoadCaseControlModel model;
