@@ -109,7 +109,7 @@ namespace Csrs.LoadsModule.ViewModels
             SaveData();
         }
 
-        // The OT manual loading options under the names .3 and .4 use.
+        // The OT manual loading options under the names the ManualLoadingOptions and ManualOptionChange pieces use.
         internal LoadCaseControlModel LoadCase
         {
             get { return LoadCaseControlModel; }
@@ -236,7 +236,7 @@ namespace Csrs.LoadsModule.ViewModels
             ComputeAnalysisType();
         }
 
-        /// <summary>The process master's holder, the tank input type and the case copy under the names the OT pattern generation (.7) uses.</summary>
+        /// <summary>The process master's holder, the tank input type and the case copy under the names the OT pattern generation (the OTGeneration piece) uses.</summary>
         private DACWrapperInstance AppProcessModel
         {
             get { return DACWrapperInstance.Instance; }

@@ -61,13 +61,13 @@ namespace Csrs.LoadsModule.Views
             return false;
         }
 
-        /// <summary>The fatigue pattern grid's tank columns (piece .5 builds them).</summary>
+        /// <summary>The fatigue pattern grid's tank columns (the FatigueAndCellEdits piece builds them).</summary>
         private void GenerateFatigueFields()
         {
             InitializeFatigueField();
         }
 
-        /// <summary>The fatigue pattern grid shows the model's fatigue patterns again (as .4's RefreshFatiguePatternGrid).</summary>
+        /// <summary>The fatigue pattern grid shows the model's fatigue patterns again (as the ResetAndLoadCases piece's RefreshFatiguePatternGrid).</summary>
         private void RefreshFatigueLoadPatternGrid()
         {
             xdg_OTFatigueLoadPattern.DataSource = null;
