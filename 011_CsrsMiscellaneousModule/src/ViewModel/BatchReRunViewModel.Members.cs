@@ -55,7 +55,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             m_UnityContainer = CsrsFrameworkHelper.Container;
             m_dialogService = m_UnityContainer.IsRegistered<IDialogService>() ? m_UnityContainer.Resolve<IDialogService>() : null;
             m_SocketServices = m_UnityContainer.IsRegistered<ISocketServices>() ? m_UnityContainer.Resolve<ISocketServices>() : null;
-            // Patran's replies reach the batch's handler (piece .6) through the socket's messages.
+            // Patran's replies reach the batch's handler (the PatranMessages piece) through the socket's messages.
             if (m_SocketServices != null)
                 m_SocketServices.MessageReceived += m_socketService_MessageReceived;
             GetReRunDetails();
@@ -131,14 +131,14 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculatePanelBucklingAsync() => Screen<PanelBucklingViewModel>("PanelBucklingViewModel").BucklingEvaluationCommand.Execute();
         private void CalculateYieldingEvaluationAsync() => Screen<YieldingEvaluationViewModel>("YieldingEvaluationViewModel").YieldingCheckCommand.Execute(null);
 
-        // The batch's own fine mesh screening and column buckling steps (piece .3) hand the task's root folder to the screen.
+        // The batch's own fine mesh screening and column buckling steps (the ScreeningAndBuckling piece) hand the task's root folder to the screen.
         private void CalculateFineMeshScreeningAsync() => CalculateFInemeshScreen();
         private void CalculateColumnBucklingAsync() => CalculateColumnBuckiling();
-        // The batch's own fatigue screening (piece .2) screens every structure of the screening folder.
+        // The batch's own fatigue screening (the FatigueAndDisplacement piece) screens every structure of the screening folder.
         private void CalculateFatigueScreeningAsync() => CalculateFatigueScreening();
         private void CalculateFatigueAssessmentAsync() => Screen<FatigueAssessmentViewModel>("FatigueAssessmentViewModel").CalculateFatigueCommand.Execute(null);
 
-        // What the batch's pattern and case regeneration (piece .10) reads: the process master's holder, the load case
+        // What the batch's pattern and case regeneration (the OTGeneration piece) reads: the process master's holder, the load case
         // screen's tank input type and case copy over the activated model's load case control, and the store it saves to.
         private static DACWrapperInstance Instance => DACWrapperInstance.Instance;
 
@@ -151,7 +151,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             return screen;
         }
 
-        // What the batch's tank volume (piece .7) reads: the activated model's tanks (as the tank volume screen lists them),
+        // What the batch's tank volume (the TankVolume piece) reads: the activated model's tanks (as the tank volume screen lists them),
         // its volume rows, the shapes, the ship type the engine takes, and the tank detection's state.
         private ObservableCollection<TankDefinition> DisptableCompartments { get; set; }
         private ObservableCollection<TankVolumeData> TankVolume { get; set; }
@@ -195,7 +195,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             volumeData.COGZ.Value = tank.COGZ.Value;
         }
 
-        // What the batch's BC pattern regeneration (piece .12) reads: the process master, and the activated model's load case
+        // What the batch's BC pattern regeneration (the BCPatternGeneration piece) reads: the process master, and the activated model's load case
         // control as its process (block loading is the ballast condition; the hidden patterns; the patterns it keeps).
         private static class DataModelProcessFacade
         {
@@ -248,7 +248,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public void SaveModifiedLoadCases(ObservableCollectionExtention<LoadCase> cases) => m_control.AdditionalLoadCases = cases;
         }
 
-        // What the batch's panel, yielding and tank detection steps (piece .5) read: the project's panel definitions,
+        // What the batch's panel, yielding and tank detection steps (the PanelsAndYielding piece) read: the project's panel definitions,
         // yielding evaluations, frames and detected tanks, and the activated model (its kind and x range).
         private const string ROOT = "Root";
         private static Root CurrentRoot => CsrsFrameworkHelper.ResolveContainerObject<Root>(ROOT);
@@ -273,7 +273,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public double LocalModelXMin => RuleEngineDataHelper.XMin;
             public double LocalModelXMax => RuleEngineDataHelper.XMax;
             public IEnumerable<GroupNodeModel> GroupNodeModelCollection => FEModelRepository.Instance.GroupTree.Nodes;
-            // Piece .8's names: the model's load case control, whose load cases the local pressures take.
+            // The CorrosionAndLocalLoads piece's names: the model's load case control, whose load cases the local pressures take.
             public ActivatedModel GetInstance() => this;
             public ObservableCollectionExtention<LoadCase> IcsLCControlModel => ActivatedLoadCaseControl()?.LoadCases ?? new ObservableCollectionExtention<LoadCase>();
         }
@@ -314,7 +314,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         // Tank detection waits for Patran's tank extents, which the batch's own Patran handler (not built) signals.
         private void CoatedTanksTaskCalc() => NotBuilt("Tank detection", "the batch's Patran handler");
         private void RaisePatranCatiaCall() => NotBuilt("Tank detection", "the batch's Patran handler");
-        // The batch's own element attributes and frame properties (piece .8): the frame sections asked of Patran, then calculated.
+        // The batch's own element attributes and frame properties (the CorrosionAndLocalLoads piece): the frame sections asked of Patran, then calculated.
         private void PrepareAttributes() => CalculateCorrosion();
         private void CalculateFrameProperties()
         {
@@ -341,7 +341,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private void CalculateHullGirderLoads() => Screen<HullGirderLoadsViewModel>("HullGirderLoadsViewModel").AdjustLoadsCommand.Execute();
         private void CalculateSolution() => NotBuilt("Solution", "the solution calculation");
 
-        // The batch's panel buckling evaluation (piece .4) reads the panel and stiffener ids of the groups Patran wrote,
+        // The batch's panel buckling evaluation (the CrossCheckResults piece) reads the panel and stiffener ids of the groups Patran wrote,
         // the load cases chosen on the panel buckling screen and its cross-check inputs (CC\CCInput.xlsx in the project
         // folder), and leaves the panels evaluated on the activated model's panel buckling item, as that screen does.
         private static List<LoadCase> FilterHighDetailLoadCases(List<int> loadCaseIds) => ModelManager.GetLoadCases(loadCaseIds);
@@ -355,7 +355,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public DataAttribute<string> Path => CurrentProject().ProjectFolder;
         }
 
-        // What the batch's steps (piece .3) read of the study: the activated FE model's load cases, solution,
+        // What the batch's steps (the ScreeningAndBuckling piece) read of the study: the activated FE model's load cases, solution,
         // compartments and tanks, the group tree's root folders, the project's panel buckling items.
         private PanelBucklingDataItem PanelBucklingDataItemModel { get; set; }
 
@@ -410,7 +410,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public static string GetResource(string code) => StringResources.GetString(code);
         }
 
-        // The batch's relative displacement, fatigue assessment and fatigue screening (piece .2): the group tree's root
+        // The batch's relative displacement, fatigue assessment and fatigue screening (the FatigueAndDisplacement piece): the group tree's root
         // folders, the hot spots assessed, the loads and tanks of the activated model, the output file of each folder.
         private static IEnumerable<GroupNodeModel> GetRootContainer() => FEModelRepository.Instance.GroupTree.Nodes;
         private IUnityContainer m_Container => m_UnityContainer;
@@ -420,7 +420,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private static IEnumerable<TankDefinition> GetCompartmentData() => TankCollection.TankDefinitions;
         private static string GetHotSpotType(FatigueHotSpotDefinition hotSpot) => hotSpot.HotType.Value;
         private void FatigueAssessmentViewModel() => CalculateFatigueLife();
-        // A structure of the screening folder is kept when it is valid (.3's check), then screened.
+        // A structure of the screening folder is kept when it is valid (the ScreeningAndBuckling piece's check), then screened.
         private void GetSelectedStructure(FatigueFMSubStructure structure) => Validate(structure);
         private void SetTaskBarMessageForFatigueScreening() => Evaluate();
 
@@ -431,7 +431,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         private string GetFileName() => m_RelDispFileName;
         private static string GetDirectoryPath() => ModelManager.GetActivatedFEModel().GetDataModelFolder();
 
-        // The post-Patran step of the batch's panel buckling is its rule engine evaluation (piece .4).
+        // The post-Patran step of the batch's panel buckling is its rule engine evaluation (the CrossCheckResults piece).
         private BatchReRunViewModel BucklingPlatePostPatranModel => this;
         private void PostPatran() => BucklingEvaluationRuleEngineInvocation();
 
@@ -478,7 +478,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public double Koa { get; set; }
         }
 
-        // What the batch's element attributes, frame properties and local loads (piece .8) read: the project, its principal
+        // What the batch's element attributes, frame properties and local loads (the CorrosionAndLocalLoads piece) read: the project, its principal
         // particulars and permissible moments, the activated model (its frames, bulkheads, tanks, frame properties, x range).
         private ObservableCollection<FramePropertyDataModel> FramePropertyData { get; set; }
         private ObservableCollection<TankVolumeData> TankVolumeData => TankVolume ?? new ObservableCollection<TankVolumeData>();
@@ -598,7 +598,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public void UpdateFrameShearFlow() => ModelManager.ResetFramesCalculations(FrameController.GetInstance().FramePropertyData, true, false);
         }
 
-        // What the batch's Patran reply handler (piece .6) reads: the tanks of the tank detection and their hole studies, the
+        // What the batch's Patran reply handler (the PatranMessages piece) reads: the tanks of the tank detection and their hole studies, the
         // ends' boundary constraints of the main tank with the model's largest ids, the shared option objects, the folders.
         private enum BrType { Start, End }
         private enum XdbMessage { TankDetection, CalculateComplete }
@@ -623,7 +623,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
 
         /// <summary>The step Patran answered is over: the link is shut.</summary>
         private void DisconnectPatran() => m_SocketServices?.Shutdown(System.Net.Sockets.SocketShutdown.Both);
-        // A tank Patran reports for the relative displacement is calculated as the batch's own step does it (piece .2).
+        // A tank Patran reports for the relative displacement is calculated as the batch's own step does it (the FatigueAndDisplacement piece).
         private void CalculateRelevelForRunningTanks(string value) => OnRelDispCalc(value);
         private void CallReleveInRuleEngine() => CalRelativeDisplacement();
         private bool TryFindGridIDInGroup(Csrs.DataModelEntities.Model.Stage2Model.FEModel.TDReferenceGridEntity reference) => IsValidRefPoints(reference);
@@ -673,7 +673,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public IEnumerable<GroupNodeModel> Groups => FEModelRepository.Instance.GroupTree.Nodes;
         }
 
-        // What the batch's BC case regeneration and boundary conditions (piece .13) read: the process master, the activated
+        // What the batch's BC case regeneration and boundary conditions (the BCCaseGeneration piece) read: the process master, the activated
         // model's load case control (a preliminary analysis' cases kept beside the others), the model's frames and web frames,
         // the frame properties, and the batch's aft end constraints (the old and the new) with their reset states.
         private enum AnalysisType { LDP, PDA }
@@ -771,7 +771,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
         /// <summary>The aft end's values just set become its reset (initial) state, as the boundary conditions screen's aft reset does.</summary>
         private void LoadTheInitialAFTValues() => BoundaryConditionsResetState = BoundaryConditionsData.BoundaryConditions.CurrentState;
 
-        // What the batch's boundary conditions, targets and load integration (piece .14) read: the study (the activated model:
+        // What the batch's boundary conditions, targets and load integration (the LoadIntegration piece) read: the study (the activated model:
         // its boundary conditions, frames aft to fore, the frame table's frames and web frames), its tank diagram's terminal
         // ends (the batch's aft and forward end constraints), the frame properties, the targets and their definitions.
         private BoundaryConditionsDataModel BoundaryConditionsDataModel { get; set; }
@@ -852,7 +852,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
     }
 }
 
-// The namespace piece .6 names its (unused) LDCS data alias after; the LDCS data access wrapper is Csrs.LDCSDataAccessWrapper.
+// The namespace the PatranMessages piece names its (unused) LDCS data alias after; the LDCS data access wrapper is Csrs.LDCSDataAccessWrapper.
 namespace CSRS.LDCSDataAccessWrapper.Data
 {
 }

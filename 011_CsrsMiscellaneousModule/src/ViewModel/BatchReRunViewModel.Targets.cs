@@ -18,7 +18,7 @@ using TORNENO.RuleEngineWrapper.RuleEngineCommand;
 namespace Csrs.MiscellaneousModule.ViewModel
 {
     /// <summary>
-    /// The hull girder targets of the batch (piece .15) under the names that piece uses: the project,
+    /// The hull girder targets of the batch (the HullGirderTargets piece) under the names that piece uses: the project,
     /// the activated model's load cases, the target rows the engine's targets become, the grid of
     /// active targets, and the steps of the targets' re-run.
     /// </summary>
@@ -146,7 +146,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
             public void ResetCalculationStatus() => IsLoadAdjusted = false;
         }
 
-        // Piece .16 (the loads' balancing and distribution to the targets, the targets' reset) under its names: the
+        // The HullGirderLoads piece (the loads' balancing and distribution to the targets, the targets' reset) under its names: the
         // assessment is the activated model, the caches are the project's targets and the batch's load items.
         private List<RuleEngineHGT> m_ReHGTs = new List<RuleEngineHGT>();
         private TargetSet ActiveHullGirderTargets { get; set; }
