@@ -255,7 +255,7 @@ namespace Csrs.LoadsModule.ViewModels
                                 }
                             }
 
-                            #region  Modified in to fix Bug 12851
+                            #region Series of the accepted points
                             // Curve and value type pairs with no accepted points add no series.
                             if (dataPoints.Count > 0)
                             {

@@ -112,7 +112,6 @@ namespace Csrs.LoadsModule.Views
                     m_loadsEyeshotVM.PresentationAreaObject = this;
                     m_loadsEyeshotVM.IsSteelCoilCargo = true;
 
-                    //fix for defect # 4995
                     this.Focus();
 
                     m_isGraphicsCleared = this.m_eventAggregator.GetEvent<BasicDataBHDFTGUIEvents>();
@@ -211,7 +210,6 @@ namespace Csrs.LoadsModule.Views
                 AddLoadingCondition();
             }
 
-            //fix for defect # 4995
             this.Focus();
         }
 

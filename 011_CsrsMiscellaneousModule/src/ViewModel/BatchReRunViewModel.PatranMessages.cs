@@ -63,7 +63,7 @@ namespace Csrs.MiscellaneousModule.ViewModel
                 _HoldTillPatranCallExecute.Set();
                 return;
             }
-            //add for requirement of Fix the issue of Tankdetection failed when BatchRerun
+            // The group check reply, so that tank detection does not fail in a batch re-run
             else if (Message.StartsWith("GroupCheck|IsValid"))
             {
                 // Marks tank detection as running until the TankExtents reply resets it to 0.
