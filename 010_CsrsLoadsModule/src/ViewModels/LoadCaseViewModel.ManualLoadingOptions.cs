@@ -47,7 +47,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                     // From rule edition 7 on, OTOptions[3] is shown and OTOptions[1] and [2] are
                     // hidden. Before edition 7 it is the reverse.
-                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
                     {
                         this.LoadCase.OTOptions[1].DynamicVisible = false;
                         this.LoadCase.OTOptions[2].DynamicVisible = false;
@@ -94,7 +94,7 @@ namespace Csrs.LoadsModule.ViewModels
                         this.LoadCase.OTOptions.Add(taskItem);
                     }
 
-                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                    if ((int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
                     {
                         this.LoadCase.OTOptions[1].DynamicVisible = false;
                         this.LoadCase.OTOptions[2].DynamicVisible = false;
@@ -133,7 +133,7 @@ namespace Csrs.LoadsModule.ViewModels
             this.LoadCase.OTOptions[0].IsCheckEnabled = this.OTVisible;
 
             if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull &&
-                (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
             {
                 // For OTAcceptance and OTManual analysis, OTOptions[3] is hidden and the method
                 // returns before the lines below run.

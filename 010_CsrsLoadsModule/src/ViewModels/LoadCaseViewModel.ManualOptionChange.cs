@@ -58,7 +58,7 @@ namespace Csrs.LoadsModule.ViewModels
                         // Double-hull tanker with a SelectedSTF4Mod value of 7 or more: the
                         // earlier selection of index 3 is remembered and left as it is. In every
                         // other case index 2 is cleared after its state is saved.
-                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
                         {
                             m_isPrevUnevenLoading2020 = (ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected;
                             (ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected = m_isPrevUnevenLoading2020;
@@ -75,7 +75,7 @@ namespace Csrs.LoadsModule.ViewModels
 
                         // For the double-hull tanker case, index 3 can only be changed under
                         // Strength or Static analysis.
-                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+                        if (ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster) == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
                         {
                             if (ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Both || ApplicationUtilities.SelectedAnalysis(ProcessParameter) == LDCSAnalysisType.Strength)
                             {
@@ -111,7 +111,7 @@ namespace Csrs.LoadsModule.ViewModels
                 var ship = ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster);
                 // For the double-hull tanker case the ls part comes from index 2's Value, but it
                 // is gated by whether index 3 is selected.
-                if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)    
+                if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)    
                 {
                     if((ProcessParameter.MinimumOTLoadOriginalUserOptions)[3].IsSelected)
                     {
@@ -225,7 +225,7 @@ namespace Csrs.LoadsModule.ViewModels
             var ship = ApplicationUtilities.SelectedShipType(CSRSController.Instance.processMaster);
             // Double-hull tankers with a SelectedSTF4Mod value of 7 or more get the tanker
             // manual-selection panel in place of the default one.
-            if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= 7)
+            if (ship == ShipType.DHOT && ApplicationUtilities.SelectedHullType(CSRSController.Instance.processMaster) == HullType.DoubleHull && (int)ApplicationUtilities.SelectedSTF4Mod(CSRSController.Instance.processMaster) >= (int)EnumRuleVersions.July_2020)
             {
                 this.IsVisibleOTManualSelection = Visibility.Visible;
                 this.IsVisibleDefaultManualSelection = Visibility.Hidden;

@@ -145,14 +145,14 @@ namespace Csrs.LoadsModule.ViewModels
                     ResetLMExcelFile();
                 }
             }
-            else if ((int)ProjectData.Current.RuleInput.RuleYear >= 7)
+            else if ((int)ProjectData.Current.RuleInput.RuleYear >= (int)EnumRuleVersions.July_2020)
             {
                 if (MainViewModel.LoadingManualViewModel.CurrentLDCSAnalysisType == LDCSAnalysisType.CSR || MainViewModel.LoadingManualViewModel.CurrentLDCSAnalysisType == LDCSAnalysisType.LM)
                 {
                     SwitchLDCSAnalysisType(AnalysisType.LM);
                 }
             }
-            else if ((int)MainViewModel.LMInputPreModel.RuleYear >= 7)
+            else if ((int)MainViewModel.LMInputPreModel.RuleYear >= (int)EnumRuleVersions.July_2020)
             {
                 if (MainViewModel.LoadingManualViewModel.CurrentLDCSAnalysisType == LDCSAnalysisType.CSR || MainViewModel.LoadingManualViewModel.CurrentLDCSAnalysisType == LDCSAnalysisType.LM)
                 {
@@ -184,7 +184,7 @@ namespace Csrs.LoadsModule.ViewModels
 
             // The open-hull menu is shown only for double-hull tankers on rule year 7 or later.
             // Every other case shows the OMI LM menu, which is also the default set on entry.
-            if (ProjectData.Current.VesselInput.ShipType == ShipType.DHOT && ProjectData.Current.HullInput.HullType == HullType.DoubleHull && (int)ProjectData.Current.RuleInput.RuleYear >= 7)
+            if (ProjectData.Current.VesselInput.ShipType == ShipType.DHOT && ProjectData.Current.HullInput.HullType == HullType.DoubleHull && (int)ProjectData.Current.RuleInput.RuleYear >= (int)EnumRuleVersions.July_2020)
             {
                 LibMainRibbonMenu_OpenHullMenu = Visibility.Visible;
                 LibMainRibbonMenu_OMILMMenu = Visibility.Hidden;

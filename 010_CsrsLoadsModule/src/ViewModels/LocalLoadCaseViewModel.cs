@@ -497,7 +497,7 @@ namespace Csrs.LoadsModule.ViewModels
             if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.DHOT &&
                 ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm == 
                             HullType.DoubleHull) &&
-                                (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= 7)
+                                (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= (int)EnumRuleVersions.July_2020)
             {
                 IsRuleYearVer2020 = Visibility.Visible;
                 IsRuleYearVerNon2020 = Visibility.Hidden;
@@ -585,7 +585,7 @@ namespace Csrs.LoadsModule.ViewModels
             if ((ModelingController.GetModelInstance().GlobalSessionInfoData.ShipType == ShipType.DHOT &&
                 ModelingController.GetModelInstance().GlobalSessionInfoData.HullForm ==
                             HullType.DoubleHull) &&
-                                (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= 7)
+                                (int)ModelingController.GetModelInstance().GlobalSessionInfoData.RuleYear >= (int)EnumRuleVersions.July_2020)
             {
                 IsRuleYearVer2020 = Visibility.Visible;
                 IsRuleYearVerNon2020 = Visibility.Hidden;

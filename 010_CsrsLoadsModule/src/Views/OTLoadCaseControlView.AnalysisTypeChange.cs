@@ -51,7 +51,7 @@ namespace Csrs.LoadsModule.Views {
 						// 7 or above) decides whether the strength step after TaskItem[1] lives at
 						// index 3 or index 2. This branch hides and disables both 2 and 3 so
 						// neither layout is left showing.
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
@@ -68,14 +68,14 @@ namespace Csrs.LoadsModule.Views {
 						// Visibility and enabling are set in two passes with the same project
 						// condition. Both passes must use the same index or a step ends up visible
 						// but disabled.
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = true;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = true;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = true;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = true;
 						}
 						else {
@@ -103,14 +103,14 @@ namespace Csrs.LoadsModule.Views {
 					if (((loadCaseViewModel.LoadCase as LoadCase).RedundancyAnalysis.AnalysisType == LDCSAnalysisType.None) && ((((loadCaseViewModel.LoadCase as LoadCase).TaskItem) as System.Collections.ObjectModel.Collection<TaskItem>).Count > 1)) {
 						//Assign related changes to UI
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsVisible = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
 						else {
@@ -126,14 +126,14 @@ namespace Csrs.LoadsModule.Views {
 					if (((loadCaseViewModel.LoadCase as LoadCase).RedundancyAnalysis.AnalysisType == LDCSAnalysisType.PostFailure) && ((((loadCaseViewModel.LoadCase as LoadCase).TaskItem) as System.Collections.ObjectModel.Collection<TaskItem>).Count > 1)) {
 						//Assign related changes to UI
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsVisible = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 						}
 						else {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
 						}
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = false;
-						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= 7)) {
+						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
 						}
 						else {
