@@ -1649,8 +1649,7 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 return key;
             }
-            string item = key + " - " + value;
-            return item;
+            return key + " - " + value;
         }
 
         private static KeyValuePair<string, string> ConvertToKeyValue(string location)
