@@ -863,11 +863,11 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 if (index == ProjectModel.MaxSWBMForUS_CO[ProjectModel.MaxSWBMForUS_CO.Count - 1].RowIndex)
                 {
-                    MaxSWBMForUS x = new MaxSWBMForUS();
+                    MaxSWBMForUS newRow = new MaxSWBMForUS();
                     // Each appended row adds the handler again to the same collection, so item
                     // changes can be handled more than once after several appends.
                     ProjectModel.MaxSWBMForUS_CO.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(SWBMForUS_ItemChanged);
-                    ProjectModel.MaxSWBMForUS_CO.Add(x);
+                    ProjectModel.MaxSWBMForUS_CO.Add(newRow);
                 }
             }
         }

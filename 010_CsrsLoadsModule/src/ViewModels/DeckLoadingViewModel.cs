@@ -996,8 +996,8 @@ namespace Csrs.LoadsModule.ViewModels
 
         private void TrigerSelectionChanged(object p_objParam)
         {
-           int count = -1;
-           DeckLoad o = null;            
+           int rowIndex = -1;
+           DeckLoad deckLoad = null;            
             if (m_deckLoadingSelectedRows != null)
             {
                 if (m_highlightedLoadPoints != null)
@@ -1008,13 +1008,13 @@ namespace Csrs.LoadsModule.ViewModels
                 // with the index order used in GetSelectedSectioLoadPoints.
                 foreach (var item in m_deckLoadingSelectedRows)
                 {
-                    o = item as DeckLoad;
-                    if (o.LoadValueKutt != null)
+                    deckLoad = item as DeckLoad;
+                    if (deckLoad.LoadValueKutt != null)
                     {
-                        if (o.LoadValueKutt.Count > 0)
+                        if (deckLoad.LoadValueKutt.Count > 0)
                         {
-                            count = DeckLoadLocalCollection.IndexOf(o);
-                            m_highlightedLoadPoints.Add(count);
+                            rowIndex = DeckLoadLocalCollection.IndexOf(deckLoad);
+                            m_highlightedLoadPoints.Add(rowIndex);
                         }
                     }
                 }               

@@ -343,11 +343,11 @@ namespace Csrs.LoadsModule.Views
 
                     DataTemplate dtempRO = (DataTemplate)xdg_BulkCStrengthLoadPatterns.Resources["CargoMassReadOnlyTemplate"];
 
-					Setter temp1 = new Setter(ContentControl.ContentTemplateProperty, dtemp);
-					Setter temp2 = new Setter(ContentControl.ContentTemplateProperty, dtempRO);
+					Setter comboTemplateSetter = new Setter(ContentControl.ContentTemplateProperty, dtemp);
+					Setter readOnlyTemplateSetter = new Setter(ContentControl.ContentTemplateProperty, dtempRO);
 
-					dt.Setters.Add(temp1);
-					dt2.Setters.Add(temp2);
+					dt.Setters.Add(comboTemplateSetter);
+					dt2.Setters.Add(readOnlyTemplateSetter);
 					
 					styleHoldVal.Triggers.Add(dt);
 					styleHoldVal.Triggers.Add(dt2);
