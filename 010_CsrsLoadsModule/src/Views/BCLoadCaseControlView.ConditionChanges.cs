@@ -86,14 +86,14 @@ namespace Csrs.LoadsModule.Views
             // null doesn't copy pattern values into the case.
             if (activeRec != null && activeRec.DataPresenter != null && e.OldValue != null && e.NewValue != null)
             {
-                var obj = new LoadPatternSelectionState();
+                var selection = new LoadPatternSelectionState();
                 var line = xdg_BulkCStrengthLoadCase.ActiveRecord.DataPresenter.ActiveDataItem as LoadCase;
                 List<LoadPattern> listLP = (DataContext as BCLoadCaseViewModel).BCLoadCases.LoadPattern.Where(x => x.LDCSIntegratedJobCase.CheckLDCSIntegrated()).ToList();
                 var comboEditor = sender as XamComboEditor;
-                obj.selectedLP = (string)comboEditor.DisplayValue;
+                selection.selectedLP = (string)comboEditor.DisplayValue;
                 // Patterns are matched by the displayed name, and only among integrated patterns.
                 // An unmatched name leaves the load case unchanged.
-                var objLP = listLP.Where(obj.MatchesSelectedPattern).FirstOrDefault();
+                var objLP = listLP.Where(selection.MatchesSelectedPattern).FirstOrDefault();
                 if (objLP == null)
                     return;
                 line.RefLoadPattern.Value = objLP.LoadPatternID.Value;
@@ -120,9 +120,9 @@ namespace Csrs.LoadsModule.Views
 
         private void BC_BlockLoadingChckClick(object sender, RoutedEventArgs e)
         {
-            var obj = DataContext as BCLoadCaseViewModel;
+            var bcViewModel = DataContext as BCLoadCaseViewModel;
             var templChkBox = sender as CheckBox;
-            if (obj.BCLoadCases.LoadPattern.Any() && obj.CheckCalculationsComplete() == false)
+            if (bcViewModel.BCLoadCases.LoadPattern.Any() && bcViewModel.CheckCalculationsComplete() == false)
             {
                 // Puts the checkbox back to its earlier state when patterns exist and calculations
                 // are not complete, so block loading can't be toggled while results are pending.
@@ -137,33 +137,33 @@ namespace Csrs.LoadsModule.Views
                 // integrated.
                 if (!templChkBox.IsChecked.Value)
                 {
-                    obj.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
+                    bcViewModel.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
                     switchedStrength = true;
                 }
                 else
                 {
-                    obj.CheckLDCSIntegratedLoadPatterns();
+                    bcViewModel.CheckLDCSIntegratedLoadPatterns();
                     if (ProcessMaster.Instance.processMaster.ldcsDataIntegration.IsLDCSIntegrated((DataContext as BCLoadCaseViewModel).BCLoadCases))
                     {
-                        obj.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
+                        bcViewModel.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
                         switchedStrength = true;
                     }
                     else
                     {
                         // The patterns and cases no longer match the integrated data, so both are
                         // cleared and strength is reported as off below.
-                        obj.BCLoadCases.ClearLoadPatterns();
-                        obj.BCLoadCases.ClearLoadCases();
+                        bcViewModel.BCLoadCases.ClearLoadPatterns();
+                        bcViewModel.BCLoadCases.ClearLoadCases();
                     }
                 }
-                ((CommonVesselViewModel)obj).IsAnalysisTypeStrength = switchedStrength;
+                ((CommonVesselViewModel)bcViewModel).IsAnalysisTypeStrength = switchedStrength;
             }
         }
 
         private void AnalysisType_Changed(object sender, RoutedEventArgs e)
         {
             var chkBox = sender as CheckBox;
-            var obj = DataContext as BCLoadCaseViewModel;
+            var bcViewModel = DataContext as BCLoadCaseViewModel;
             // Each branch keys on the checkbox caption, so renaming "Strength" or "Fatigue" in the
             // view quietly stops these branches from running.
             if (chkBox.Content.ToString() == "Strength")
@@ -173,17 +173,17 @@ namespace Csrs.LoadsModule.Views
                     ccBCBlockLoadingTempl.IsEnabled = false;
                     // TaskItem[1] is taken to be the block-loading task; this relies on that index
                     // always existing in TaskItem.
-                    obj.BCLoadCases.TaskItem[1].IsChecked = false;
-                    if (obj.BCLoadCases.LoadPattern.Count > 0)
+                    bcViewModel.BCLoadCases.TaskItem[1].IsChecked = false;
+                    if (bcViewModel.BCLoadCases.LoadPattern.Count > 0)
                     {
                         // The analysis is removed before the collections are cleared, while the
                         // patterns it refers to are still there.
-                        ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeStrength, obj.BCLoadCases);
-                        obj.BCLoadCases.ClearLoadPatterns();
-                        obj.BCLoadCases.ClearLoadCases();
+                        ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeStrength, bcViewModel.BCLoadCases);
+                        bcViewModel.BCLoadCases.ClearLoadPatterns();
+                        bcViewModel.BCLoadCases.ClearLoadCases();
                     }
-                    obj.BCLoadCases.TaskItem[1].IsEnabled = false;
-                    ((CommonVesselViewModel)obj).IsAnalysisTypeStrength = false;
+                    bcViewModel.BCLoadCases.TaskItem[1].IsEnabled = false;
+                    ((CommonVesselViewModel)bcViewModel).IsAnalysisTypeStrength = false;
                 }
             }
 
@@ -198,12 +198,12 @@ namespace Csrs.LoadsModule.Views
                     if (sNotation == EnumClassNotation.ClassNotationInService)
                     {
                         ccBCBlockLoadingTempl.IsEnabled = true;
-                        obj.BCLoadCases.TaskItem[1].IsEnabled = true;
+                        bcViewModel.BCLoadCases.TaskItem[1].IsEnabled = true;
                     }
                     else if (sNotation == EnumClassNotation.ClassNotationYT || sNotation == EnumClassNotation.ClassNotationYachtType)
                         ccBCBlockLoadingTempl.IsEnabled = false;
                     // Strength load cases are rebuilt whatever the class notation is.
-                    obj.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
+                    bcViewModel.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeStrength);
                 }
             }
 
@@ -211,13 +211,13 @@ namespace Csrs.LoadsModule.Views
             {
                 if (chkBox.IsChecked.Value == false)
                 {
-                    if (obj.BCLoadCases.FatigueLoadPattern.Any())
+                    if (bcViewModel.BCLoadCases.FatigueLoadPattern.Any())
                     {
-                        ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeFatigue, obj.BCLoadCases);
-                        obj.BCLoadCases.FatigueLoadPattern.Clear();
-                        obj.BCLoadCases.FatigueLoadCase.Clear();
+                        ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeFatigue, bcViewModel.BCLoadCases);
+                        bcViewModel.BCLoadCases.FatigueLoadPattern.Clear();
+                        bcViewModel.BCLoadCases.FatigueLoadCase.Clear();
                     }
-                    ((CommonVesselViewModel)obj).IsAnalysisTypeFatigue = false;
+                    ((CommonVesselViewModel)bcViewModel).IsAnalysisTypeFatigue = false;
                 }
             }
 
@@ -227,18 +227,18 @@ namespace Csrs.LoadsModule.Views
                 {
                     // Existing fatigue data is removed and cleared before the rebuild, so checking
                     // the box twice doesn't give duplicate fatigue patterns.
-                    ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeFatigue, obj.BCLoadCases);
-                    obj.BCLoadCases.FatigueLoadPattern.Clear();
-                    obj.BCLoadCases.FatigueLoadCase.Clear();
-                    obj.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeFatigue);
+                    ProcessMaster.Instance.processMaster.RemoveAnalysis(AnalysisType.AnalysisTypeFatigue, bcViewModel.BCLoadCases);
+                    bcViewModel.BCLoadCases.FatigueLoadPattern.Clear();
+                    bcViewModel.BCLoadCases.FatigueLoadCase.Clear();
+                    bcViewModel.AddBlockLoadingLoadCases(AnalysisType.AnalysisTypeFatigue);
                 }
             }
             // With no analysis type selected, block loading is disabled and unchecked, whichever
             // box raised the event.
-            if (obj.BCLoadCases.AnalysisType.LDCSAnalysisType == LDCSAnalysisType.None)
+            if (bcViewModel.BCLoadCases.AnalysisType.LDCSAnalysisType == LDCSAnalysisType.None)
             {
                 ccBCBlockLoadingTempl.IsEnabled = false;
-                obj.BCLoadCases.TaskItem[1].IsChecked = false;
+                bcViewModel.BCLoadCases.TaskItem[1].IsChecked = false;
             }
             (this.DataContext as BCLoadCaseViewModel).ValidationControl.RefreshValidation();
         }
@@ -259,14 +259,14 @@ namespace Csrs.LoadsModule.Views
 
         private void RefreshFatigueLoadPattern()
         {
-            var obj = new FatigueGridState();
+            var gridState = new FatigueGridState();
             var viewModel = this.DataContext as BCLoadCaseViewModel;
             // First throws if there are no fatigue patterns, so this must only be called once
             // fatigue patterns exist. The first hold of the first pattern decides whether the hold
             // columns are already in the grid.
             LoadPattern firstBulkCarrierLoadPattern = (this.DataContext as BCLoadCaseViewModel).BCLoadCases.FatigueLoadPattern.First();
-            obj.holdName = firstBulkCarrierLoadPattern.LDCSCargoHolds.ElementAt(0).HoldName.Value;
-            if (!xdg_BulkCFatigueLoadPattern.FieldLayouts[0].Fields.Any(obj.MatchesHoldFieldName))
+            gridState.holdName = firstBulkCarrierLoadPattern.LDCSCargoHolds.ElementAt(0).HoldName.Value;
+            if (!xdg_BulkCFatigueLoadPattern.FieldLayouts[0].Fields.Any(gridState.MatchesHoldFieldName))
             {
                 GridHelper.AddFieldToGrid(this);
             }
