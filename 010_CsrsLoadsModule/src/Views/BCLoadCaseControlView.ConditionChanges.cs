@@ -39,9 +39,9 @@ namespace Csrs.LoadsModule.Views
                 {
                     // First throws if no hold matches the edited cell, so every integrated pattern
                     // needs a hold for each cargo-hold column.
-                    LDCSCargoHolds temp = line.LDCSCargoHolds.First(cellMatcher.MatchesCargoHoldCell);
-                    temp.HoldMassCondition.Value = cvp.Value.ToString();
-                    temp.HoldMassContent = GetIsFilledStatus(line, temp.HoldMassCondition.Value);
+                    LDCSCargoHolds hold = line.LDCSCargoHolds.First(cellMatcher.MatchesCargoHoldCell);
+                    hold.HoldMassCondition.Value = cvp.Value.ToString();
+                    hold.HoldMassContent = GetIsFilledStatus(line, hold.HoldMassCondition.Value);
                 }
             }
         }

@@ -75,12 +75,12 @@ namespace Csrs.LoadsModule.Views
             // Holds and tanks are copied from the first pattern, but only their names and
             // identifiers. Their contents start empty, with no cargo mass, no ballast volume and
             // light density.
-            LoadPattern tempLoadCase = BCLoadCaseviewmodel.LoadCaseControlModel.LoadPatterns[0];
-            for (int ch = 0; ch < tempLoadCase.STCargoHolds.Count; ch++)
+            LoadPattern templatePattern = BCLoadCaseviewmodel.LoadCaseControlModel.LoadPatterns[0];
+            for (int ch = 0; ch < templatePattern.STCargoHolds.Count; ch++)
             {
                 LDCSCargoHolds objstCargoHolds = new LDCSCargoHolds();
-                objstCargoHolds.HoldName = tempLoadCase.STCargoHolds[ch].HoldName;
-                objstCargoHolds.HoldIdentifier.Value = tempLoadCase.STCargoHolds[ch].HoldIdentifier.Value;
+                objstCargoHolds.HoldName = templatePattern.STCargoHolds[ch].HoldName;
+                objstCargoHolds.HoldIdentifier.Value = templatePattern.STCargoHolds[ch].HoldIdentifier.Value;
                 objstCargoHolds.CargoMassHoldsDD.Value = CargoMassHoldDD.None;
                 objstCargoHolds.DensityCode = Convert.ToInt32(ModelEnum.LOADSTATUS.LIGHT);
 
@@ -93,11 +93,11 @@ namespace Csrs.LoadsModule.Views
             loadpattern.SFCargoHolds = new ObservableCollection<LDCSCargoHolds>();
 
 
-            for (int ch = 0; ch < tempLoadCase.STBallastTanks.Count; ch++)
+            for (int ch = 0; ch < templatePattern.STBallastTanks.Count; ch++)
             {
                 LDCSBallastTanks objstBallastTank = new LDCSBallastTanks();
-                objstBallastTank.TankName = tempLoadCase.STBallastTanks[ch].TankName;
-                objstBallastTank.CognosName.Value = tempLoadCase.STBallastTanks[ch].CognosName.Value;
+                objstBallastTank.TankName = templatePattern.STBallastTanks[ch].TankName;
+                objstBallastTank.CognosName.Value = templatePattern.STBallastTanks[ch].CognosName.Value;
                 objstBallastTank.STBallastTankEmpty.Value = false;
                 objstBallastTank.BallastVolumeDD = "0";
                 objstBallastTank.DensityCode = Convert.ToInt32(ModelEnum.LOADSTATUS.LIGHT);

@@ -595,11 +595,11 @@ namespace Csrs.LoadsModule.Views
         {
             var labelPres = sender as LabelPresenter;
             var htmltext = labelPres.Content != null ? labelPres.Content.ToString() : string.Empty;
-            object obj = null;
-            var success = CsrsFrameworkHelper.TryParseScript(htmltext, out obj);
+            object parsedContent = null;
+            var success = CsrsFrameworkHelper.TryParseScript(htmltext, out parsedContent);
             if (success)
             {
-                labelPres.Content = obj;
+                labelPres.Content = parsedContent;
             }
         }
     }
