@@ -27,8 +27,8 @@ namespace Csrs.MiscellaneousModule.ViewModel
             // Flatten walks the whole task tree. IsChecked == true leaves out both false and null,
             // so a partly checked node with a null state does not count.
             List<ReportTaskNodeModel> checkedModulerGrp = Reports.First().ReportTasks.ToList().Flatten(n => n.ChildReportTaskNodes).Where(n => n.IsChecked == true).ToList();
-            List<ReportTaskNodeModel> unCheckedModulerGrp = Reports.First().ReportTasks.ToList().Flatten(n => n.ChildReportTaskNodes).Where(n => n.IsChecked == true).ToList();
-            checkedModulerGrp.AddRange(unCheckedModulerGrp);
+            List<ReportTaskNodeModel> checkedModulerGrpAgain = Reports.First().ReportTasks.ToList().Flatten(n => n.ChildReportTaskNodes).Where(n => n.IsChecked == true).ToList();
+            checkedModulerGrp.AddRange(checkedModulerGrpAgain);
             // Distinct keeps the order in which names first appear in the flattened tree. Each
             // master task therefore runs once however many of its child nodes are checked, and
             // tasks run in tree order, not in the order of the branches below. A name that matches
