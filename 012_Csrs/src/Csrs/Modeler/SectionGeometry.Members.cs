@@ -20,8 +20,8 @@ namespace Csrs.Modeler
         internal static double GetLength() => SymbolScale;
 
         /// <summary>
-        /// The closure StrakeFilter2.Owner points at (SectionGeometry.31); only its holder-bound predicate reads it
-        /// (SectionGeometry.31.Holder.cs, left out), so the built pieces need the type alone.
+        /// The closure StrakeFilter2.Owner points at (SectionGeometry.ClosureClasses.cs); only its holder-bound predicate reads it
+        /// (SectionGeometry.ClosureClasses.Holder.cs, left out), so the built pieces need the type alone.
         /// </summary>
         internal sealed class ConnectedStrakeTagger
         {
@@ -29,7 +29,7 @@ namespace Csrs.Modeler
 
         partial class NodeHolder
         {
-            /// <summary>The node TrySetNode picks (SectionGeometry.31.Holder.cs) and MatchesNode compares against.</summary>
+            /// <summary>The node TrySetNode picks (SectionGeometry.ClosureClasses.Holder.cs) and MatchesNode compares against.</summary>
             public CsrsPoint _node;
         }
 
@@ -119,7 +119,7 @@ namespace Csrs.Modeler
     }
 
     /// <summary>
-    /// Gives an exception's message for the debug output (written from its caller, SectionGeometry.8.GetPathListFromGeometry),
+    /// Gives an exception's message for the debug output (written from its caller, GetPathListFromGeometry in SectionGeometry.GeometryPaths.cs),
     /// logging it through the program's logger on the way.
     /// </summary>
     internal static class ExceptionStringLogging

@@ -6,7 +6,7 @@ using Point3D = devDept.Geometry.Point3D;
 namespace Csrs.Modeler
 {
     /// <summary>
-    /// The space steps of the section (written from their callers in SectionGeometry.11): the
+    /// The space steps of the section (written from their callers in SectionGeometry.Compartments.cs): the
     /// strakes that bound each detected space, and the section's space maps built from them.
     /// </summary>
     internal partial class SectionGeometry
