@@ -40,7 +40,7 @@ namespace Csrs.Modeler
         /// <summary>The next free geometry id of the section.</summary>
         private int GetNextId() => m_section?.m_geomList == null || m_section.m_geomList.Count == 0 ? 1 : m_section.m_geomList.Keys.Max() + 1;
 
-        // Steps of the split, spline, direction and connect commands (PickManager.4), written from
+        // Steps of the split, spline, direction and connect commands (PickManager.EditCommands.cs), written from
         // their names and the commands that call them.
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace Csrs.Modeler
         /// <summary>The command the selection manager carries on with ("None" ends it).</summary>
         private static void ExecuteSetCurrentSelectedMemberOperation(PickManager manager, string command) => manager.CommandArgs = command;
 
-        // Steps of the fillet and context-menu commands (PickManager.3), written from their names
+        // Steps of the fillet and context-menu commands (PickManager.FilletAndContextMenu.cs), written from their names
         // and callers.
 
         /// <summary>The viewport shows the given display mode.</summary>
@@ -255,7 +255,7 @@ namespace Csrs.Modeler
                     node.Selectable = true;
         }
 
-        // Steps of the geometry, node and strake picks (PickManager.3), written from their names
+        // Steps of the geometry, node and strake picks (PickManager.GeometrySelection.cs), written from their names
         // and callers.
 
         /// <summary>Selects or clears the entity (one-entity form of SetSelectEntities).</summary>
@@ -295,7 +295,7 @@ namespace Csrs.Modeler
                 m_viewport.Invalidate();
         }
 
-        // Steps of the pick modes (Torneno PickManager.2), written from their names and callers.
+        // Steps of the pick modes (Torneno PickManager.SelectionModes.cs), written from their names and callers.
 
         /// <summary>The stiffeners of the geometry are picked (or let go) together.</summary>
         private void SelectStiffenerGroup(bool select, ModelGeometry geometry)
