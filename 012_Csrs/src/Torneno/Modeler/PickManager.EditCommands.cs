@@ -132,8 +132,7 @@ namespace Csrs.Modeler
                 // whole-geometry operation.
                 m_eventArgs.Add("GeometryMode", segments.Count == m_selGeometry.CurveList.Count);
 
-                var obj = this as object;
-                ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
 
                 ExecuteTranslateProperty(m_selGeometry, true);
             }
@@ -246,8 +245,7 @@ namespace Csrs.Modeler
                 CsrsFrameworkHelper.Log("Split nodes identification failed.", ex, EnumCategory.Information, EnumPriority.Low);
             }
 
-            var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }
 
         void ExecuteSplineSplitOperation(CsrsPoint pt)
@@ -286,8 +284,7 @@ namespace Csrs.Modeler
                     m_eventArgs.Add("UpperNodes", upperNodes);
                     m_eventArgs.Add("GeometryMode", m_viewport.SelectionMode == SelectionModeType.GeometryMode);
 
-                    var obj = this as object;
-                    ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                    this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
                 }
             }
             catch (Exception ex)
@@ -371,8 +368,7 @@ namespace Csrs.Modeler
             m_eventArgs.Add("Id", (Int32)0);
             m_eventArgs.Add("Geometries", geometries);
 
-            var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
 
             //set over existing selected geometry
             ExecuteSetCurrentSelectedMemberOperation(this, "None");
