@@ -189,18 +189,18 @@ namespace Csrs.Modeler
         private string GetConfirmationString()
         {
             string strConfirmMessage = "";
-            bool flag = false;
+            bool hasAttachments = false;
 
             foreach (Entity entity in m_pickList)
             {
                 if (entity is ModelGeometry)
                 {
                     var geometry = entity as ModelGeometry;
-                    flag = geometry.AttachedGeom.Count > 0 || geometry.GetAttachedGeometries();
-                    if (flag) { break; }
+                    hasAttachments = geometry.AttachedGeom.Count > 0 || geometry.GetAttachedGeometries();
+                    if (hasAttachments) { break; }
                 }
             }
-            if (flag)
+            if (hasAttachments)
             {
                 strConfirmMessage = Environment.NewLine + CsrsFrameworkHelper.GetErrorMessage("G00067");
             }

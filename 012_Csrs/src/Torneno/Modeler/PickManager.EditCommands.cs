@@ -405,17 +405,17 @@ namespace Csrs.Modeler
         {
             if (m_pickList.Count >= 2)
             {
-                List<ModelGeometry> list = new List<ModelGeometry>(m_pickList.Count);
+                List<ModelGeometry> geometries = new List<ModelGeometry>(m_pickList.Count);
                 foreach (var item in m_pickList)
                 {
                     if (item is ModelGeometry)
                     {
-                        list.Add(item as ModelGeometry);
+                        geometries.Add(item as ModelGeometry);
                     }
                 }
                 // Only ModelGeometry picks are passed on, so this list may hold fewer than two
                 // items even when two or more were picked.
-                ExecuteConnectOperation(list);
+                ExecuteConnectOperation(geometries);
             }
             ExecuteShowMessage(this, "None");
             // The pick list is cleared after each connect attempt, so the next command starts from
