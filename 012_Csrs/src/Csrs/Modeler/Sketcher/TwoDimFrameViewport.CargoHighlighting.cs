@@ -72,14 +72,14 @@ namespace Csrs.Modeler.Sketcher
             {
                 foreach (var item in _lstCargoHold)
                 {
-                    CargoHold obj = item as CargoHold;
+                    CargoHold cargoHold = item as CargoHold;
                     // Each list item is cast to CargoHold. The surface key is the tank id plus
                     // one, so a tank id of 0 maps to key 1. The frameNoStart, frameNoEnd and
                     // cargoID arguments are overwritten on every pass and are not used in this
                     // branch.
-                    frameNoStart = obj.StartFrameNumber.Value; ;
-                    frameNoEnd = obj.EndFrameNumber.Value;
-                    cargoID = obj.CargoID.Value + 1;
+                    frameNoStart = cargoHold.StartFrameNumber.Value;
+                    frameNoEnd = cargoHold.EndFrameNumber.Value;
+                    cargoID = cargoHold.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsProfile.ContainsKey(cargoID))
                     {
@@ -190,10 +190,10 @@ namespace Csrs.Modeler.Sketcher
             {
                 foreach (var item in _lstCargoHold)
                 {
-                    CargoHold obj = item as CargoHold;
-                    frameNoStart = obj.StartFrameNumber.Value; ;
-                    frameNoEnd = obj.EndFrameNumber.Value;
-                    cargoID = obj.CargoID.Value + 1;
+                    CargoHold cargoHold = item as CargoHold;
+                    frameNoStart = cargoHold.StartFrameNumber.Value;
+                    frameNoEnd = cargoHold.EndFrameNumber.Value;
+                    cargoID = cargoHold.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsPlane.ContainsKey(cargoID))
                     {
@@ -254,10 +254,10 @@ namespace Csrs.Modeler.Sketcher
             {
                 foreach (var item in _lstCargoHold)
                 {
-                    CargoHold obj = item as CargoHold;
-                    frameNoStart = obj.StartFrameNumber.Value; ;
-                    frameNoEnd = obj.EndFrameNumber.Value;
-                    cargoID = obj.CargoID.Value + 1;
+                    CargoHold cargoHold = item as CargoHold;
+                    frameNoStart = cargoHold.StartFrameNumber.Value;
+                    frameNoEnd = cargoHold.EndFrameNumber.Value;
+                    cargoID = cargoHold.CargoID.Value + 1;
 
                     if (frameNoStart != null && frameNoEnd != null && _dictPlanarsDHOTCenterTank.ContainsKey(cargoID))
                     {

@@ -326,11 +326,11 @@ namespace Csrs.Modeler.Sketcher
         {
             if (FrameSpacingCollection != null && FrameSpacingCollection.Count > 0)
             {
-                var obj = FrameSpacingCollection.FirstOrDefault(p => p.StartFrame.Value <= frameNo && frameNo <= p.EndFrame.Value);
-                if (obj != null)
+                var frameSpacing = FrameSpacingCollection.FirstOrDefault(p => p.StartFrame.Value <= frameNo && frameNo <= p.EndFrame.Value);
+                if (frameSpacing != null)
                 {
                     // Divides the spacing by 1000. For example, a 700 spacing gives 0.7.
-                    return (obj.Spacing.Value / 1000);
+                    return (frameSpacing.Spacing.Value / 1000);
                 }
             }
             return -1;
