@@ -265,9 +265,9 @@ namespace Csrs.Modeler
             // only starboard-side intersections are found.
             Line _centerLine = new Line(new Point3D(0, 0, zVal), new Point3D(0, _maxBeam, zVal));
 
-            foreach (var num in _lnSt)
+            foreach (var strake in _lnSt)
             {
-                var _centerIntersectPoints = Curve.Intersection(_centerLine, num, 0.01);
+                var _centerIntersectPoints = Curve.Intersection(_centerLine, strake, 0.01);
 
                 // Curves that touch the line more than once are ignored. Only single crossings can
                 // lower the distance, so the nearest bounding plate wins.
