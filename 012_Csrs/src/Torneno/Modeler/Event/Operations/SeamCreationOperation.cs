@@ -225,25 +225,24 @@ namespace Csrs.Modeler.Event.Operations
             {
                 // Each vertex is cast to Point2D before building the node, so only two coordinates
                 // go into the polygon.
-                double[] array = ((Point2D)pts).ToArray();
-                return new TxNode(array);
+                return new TxNode(((Point2D)pts).ToArray());
             }));
             var _layerIndex = m_viewPort.Layers.IndexOf("LongitudinalStiffener");
             m_viewPort.Entities.FirstOrDefault(p => p is LongStiffener && p.LayerIndex == _layerIndex);
-            int num = m_viewPort.GetEntityUnderMouseCursor(e.Location);
-            if (num != -1)
+            int entityIndex = m_viewPort.GetEntityUnderMouseCursor(e.Location);
+            if (entityIndex != -1)
             {
-                devDept.Eyeshot.Entities.Entity item = m_viewPort.Entities[num];
+                devDept.Eyeshot.Entities.Entity item = m_viewPort.Entities[entityIndex];
                 item.Selected = true;
                 if (item.EntityData == null)
                 {
                     // First click: the point is taken only while neither point is set. Clicks on
                     // entities that carry EntityData are ignored at every stage.
-                    if (this.m_firstPoint == null && m_secondPoint == null && m_viewPort.Entities[num] is ICurve)
+                    if (this.m_firstPoint == null && m_secondPoint == null && m_viewPort.Entities[entityIndex] is ICurve)
                     {
                         m_viewPort.ScreenToWorld(e.Location, Plane.YZ, out m_firstPoint);
                         double t12;
-                        ICurve curve1 = m_viewPort.Entities[num] as ICurve;
+                        ICurve curve1 = m_viewPort.Entities[entityIndex] as ICurve;
                         curve1.ClosestPointTo(m_firstPoint, out t12);
                         // The click is snapped onto the curve under the cursor, so the seam starts
                         // exactly on a boundary or seam line.
@@ -282,14 +281,14 @@ namespace Csrs.Modeler.Event.Operations
                         }
                     }
 
-                    else if (m_firstPoint != null && m_secondPoint == null && m_viewPort.Entities[num] is ICurve)
+                    else if (m_firstPoint != null && m_secondPoint == null && m_viewPort.Entities[entityIndex] is ICurve)
                     {
                         if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
                         {
 
-                            ICurve curve2 = m_viewPort.Entities[num] as ICurve;
+                            ICurve curve2 = m_viewPort.Entities[entityIndex] as ICurve;
                             m_viewPort.ScreenToWorld(e.Location, Plane.YZ, out m_secondPoint);
-                            curve2 = m_viewPort.Entities[num] as ICurve;
+                            curve2 = m_viewPort.Entities[entityIndex] as ICurve;
                             double t1;
                             curve2.ClosestPointTo(m_secondPoint, out t1);
                             // The second point is snapped onto the clicked curve in the same way
@@ -378,7 +377,7 @@ namespace Csrs.Modeler.Event.Operations
                                 {
                                     Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Error -", "Seam Line Cannot Cross Boundary", true, 0, 0);
                                 }
-                                if (num == -1)
+                                if (entityIndex == -1)
                                 {
                                     m_secondPoint = null;
                                 }
@@ -452,7 +451,7 @@ namespace Csrs.Modeler.Event.Operations
                     }
                 }
             }
-            if (num == -1)
+            if (entityIndex == -1)
             {
                 Csrs.Framework.Logger.Reporting.VerboseWorkItem_Log("PointOutsideBoundary", "Seam Boundry -", "Seam Line Cannot Cross Boundary", true, 0, 0);
             }
