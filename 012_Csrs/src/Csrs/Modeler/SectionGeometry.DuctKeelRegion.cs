@@ -22,27 +22,27 @@ namespace Csrs.Modeler
 		private void DuctKeelFloorRegion(StrakeModel firstClGirderStrake, List<StrakeModel> clGirderStrakes, List<StrakeModel> waterTightBottomGirderStrakes, List<StrakeModel> girderStrakes, List<StrakeModel> outershellStrakes, List<StrakeModel> innerBottomStrakes, StrakeModel lastGirderStrake)
 		{
 			Root root = ServiceLocator.Current.Resolve<Root>("Root");
-			WebFrameTableModel dHEmerSectionTbl = root.WebFrameTableModel;
-			List<Point2D> list = new List<Point2D>();
-			List<Point2D> list2 = new List<Point2D>();
-			StrakeModel strakeModel = null;
-			StrakeModel strakeModel2 = null;
+			WebFrameTableModel webFrameTable = root.WebFrameTableModel;
+			List<Point2D> webFramePoints = new List<Point2D>();
+			List<Point2D> longStructurePoints = new List<Point2D>();
+			StrakeModel watertightGirder = null;
+			StrakeModel nearestGirder = null;
 			Point3D outerCLBottomHullPoint = GetOuterCLBottomHullPoint(outershellStrakes, innerBottomStrakes);
 			// Drops girders lying on the centre line at both ends, then orders the rest by their
 			// outer Y, largest first, so Last() is the girder nearest the centre line.
-			List<StrakeModel> list3 = waterTightBottomGirderStrakes.Where((StrakeModel p) => p.StartY.Value != 0.0 || !(p.EndY.Value == 0.0)).OrderByDescending((StrakeModel girder) => Math.Max(girder.StartY.Value, girder.EndY.Value)).ToList();
-			if (list3 != null && list3.Count > 0)
+			List<StrakeModel> offCentreGirders = waterTightBottomGirderStrakes.Where((StrakeModel p) => p.StartY.Value != 0.0 || !(p.EndY.Value == 0.0)).OrderByDescending((StrakeModel girder) => Math.Max(girder.StartY.Value, girder.EndY.Value)).ToList();
+			if (offCentreGirders != null && offCentreGirders.Count > 0)
 			{
-				strakeModel2 = list3.Last();
+				nearestGirder = offCentreGirders.Last();
 			}
-			if (strakeModel2 != null)
+			if (nearestGirder != null)
 			{
 				// The nearest girder is kept only if its strake type is WatertightBottomGirder;
-				// otherwise strakeModel stays null and the web-frame outline is never recorded.
-				StrakeTypes? strakeTypes = strakeModel2.MemberType.Value;
+				// otherwise watertightGirder stays null and the web-frame outline is never recorded.
+				StrakeTypes? strakeTypes = nearestGirder.MemberType.Value;
 				if (strakeTypes == StrakeTypes.WatertightBottomGirder)
 				{
-					strakeModel = strakeModel2;
+					watertightGirder = nearestGirder;
 				}
 			}
 			if (firstClGirderStrake != null && clGirderStrakes.Count > 1)
@@ -51,25 +51,25 @@ namespace Csrs.Modeler
 				// passed strake is used as is.
 				firstClGirderStrake = getIsoBufKeelProxim(clGirderStrakes, firstClGirderStrake);
 			}
-			if (dHEmerSectionTbl != null && dHEmerSectionTbl.WebFSCollection != null)
+			if (webFrameTable != null && webFrameTable.WebFSCollection != null)
 			{
 				// This branch runs when the table has no web-frame entry, or when it lists web
 				// frames but no spacing entry has a percentage at or below the section's
 				// horizontal frame spacing percentage with an inner-hull reference at or above it.
 				// Only the else branch can produce a web-frame outline.
-				if (!dHEmerSectionTbl.WebFSCollection.ContainsKey(FrameType.WEB_FRAME) || dHEmerSectionTbl.WebFrameSpacing.ContainsKey(FrameType.WEB_FRAME) && !dHEmerSectionTbl.WebFrameSpacing[FrameType.WEB_FRAME].Any((WebFrameSpacing p) => p.SpacingPercentage.Value <= m_sectionDataModel.HorizontalFrameSpacingPC.Value && !(p.RefInnerHullPC.Value < m_sectionDataModel.HorizontalFrameSpacingPC.Value)))
+				if (!webFrameTable.WebFSCollection.ContainsKey(FrameType.WEB_FRAME) || webFrameTable.WebFrameSpacing.ContainsKey(FrameType.WEB_FRAME) && !webFrameTable.WebFrameSpacing[FrameType.WEB_FRAME].Any((WebFrameSpacing p) => p.SpacingPercentage.Value <= m_sectionDataModel.HorizontalFrameSpacingPC.Value && !(p.RefInnerHullPC.Value < m_sectionDataModel.HorizontalFrameSpacingPC.Value)))
 				{
 					// Edge points are taken upper end first, then the other end dropped to the
 					// section's minimum Z, so the outline runs down the girder line whichever way
 					// the strake was drawn.
 					if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 					{
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.EndY.Value,
 							Y = firstClGirderStrake.EndZ.Value
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.StartY.Value,
 							Y = m_minZOfSection
@@ -77,12 +77,12 @@ namespace Csrs.Modeler
 					}
 					else if (firstClGirderStrake != null)
 					{
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.StartY.Value,
 							Y = firstClGirderStrake.StartZ.Value
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.EndY.Value,
 							Y = m_minZOfSection
@@ -93,14 +93,14 @@ namespace Csrs.Modeler
 						// FirstOrDefault gives 0.0 when no inner-bottom strake touches Y = 0, so
 						// the top point can fall to Z = 0; the higher of the two ends is used,
 						// e.g. ends at 2.1 and 2.0 give 2.1.
-						double num = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
-						double num2 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
-						list2.Add(new Point2D
+						double innerBottomStartZ = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+						double innerBottomEndZ = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
+						longStructurePoints.Add(new Point2D
 						{
 							X = 0.0,
-							Y = ((num > num2) ? num : num2)
+							Y = ((innerBottomStartZ > innerBottomEndZ) ? innerBottomStartZ : innerBottomEndZ)
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = 0.0,
 							Y = m_minZOfSection
@@ -110,50 +110,50 @@ namespace Csrs.Modeler
 				else
 				{
 					// The choice among several watertight girders overrides the one found above
-					// and may replace a null strakeModel as well.
+					// and may replace a null watertightGirder as well.
 					if (waterTightBottomGirderStrakes.Count > 1)
 					{
-						strakeModel = getIsoBufKeelProxim(waterTightBottomGirderStrakes, strakeModel);
+						watertightGirder = getIsoBufKeelProxim(waterTightBottomGirderStrakes, watertightGirder);
 					}
-					if (strakeModel != null)
+					if (watertightGirder != null)
 					{
 						// The watertight girder opens the web-frame outline from the keel line up
 						// to its upper end, and the centre-line edge added after closes it back
 						// down. The outline therefore spans from the girder to the centre line.
-						if (strakeModel.StartZ.Value < strakeModel.EndZ.Value)
+						if (watertightGirder.StartZ.Value < watertightGirder.EndZ.Value)
 						{
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
-								X = strakeModel.StartY.Value,
+								X = watertightGirder.StartY.Value,
 								Y = m_minZOfSection
 							});
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
-								X = strakeModel.EndY.Value,
-								Y = strakeModel.EndZ.Value
+								X = watertightGirder.EndY.Value,
+								Y = watertightGirder.EndZ.Value
 							});
 						}
 						else
 						{
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
-								X = strakeModel.EndY.Value,
+								X = watertightGirder.EndY.Value,
 								Y = m_minZOfSection
 							});
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
-								X = strakeModel.StartY.Value,
-								Y = strakeModel.StartZ.Value
+								X = watertightGirder.StartY.Value,
+								Y = watertightGirder.StartZ.Value
 							});
 						}
 						if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 						{
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
 								X = firstClGirderStrake.EndY.Value,
 								Y = firstClGirderStrake.EndZ.Value
 							});
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
 								X = firstClGirderStrake.StartY.Value,
 								Y = m_minZOfSection
@@ -161,12 +161,12 @@ namespace Csrs.Modeler
 						}
 						else if (firstClGirderStrake != null)
 						{
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
 								X = firstClGirderStrake.StartY.Value,
 								Y = firstClGirderStrake.StartZ.Value
 							});
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
 								X = firstClGirderStrake.EndY.Value,
 								Y = m_minZOfSection
@@ -174,14 +174,14 @@ namespace Csrs.Modeler
 						}
 						else if (innerBottomStrakes != null && innerBottomStrakes.Count > 0)
 						{
-							double num3 = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
-							double num4 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
-							list.Add(new Point2D
+							double innerBottomStartZ = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+							double innerBottomEndZ = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
+							webFramePoints.Add(new Point2D
 							{
 								X = 0.0,
-								Y = ((num3 > num4) ? num3 : num4)
+								Y = ((innerBottomStartZ > innerBottomEndZ) ? innerBottomStartZ : innerBottomEndZ)
 							});
-							list.Add(new Point2D
+							webFramePoints.Add(new Point2D
 							{
 								X = 0.0,
 								Y = m_minZOfSection
@@ -190,47 +190,47 @@ namespace Csrs.Modeler
 						// The same watertight girder is then added to the longitudinal outline in
 						// the reverse order, upper end first, so it forms that outline's inboard
 						// edge and the outer edge is added below.
-						if (strakeModel.StartZ.Value < strakeModel.EndZ.Value)
+						if (watertightGirder.StartZ.Value < watertightGirder.EndZ.Value)
 						{
-							list2.Add(new Point2D
+							longStructurePoints.Add(new Point2D
 							{
-								X = strakeModel.EndY.Value,
-								Y = strakeModel.EndZ.Value
+								X = watertightGirder.EndY.Value,
+								Y = watertightGirder.EndZ.Value
 							});
-							list2.Add(new Point2D
+							longStructurePoints.Add(new Point2D
 							{
-								X = strakeModel.StartY.Value,
+								X = watertightGirder.StartY.Value,
 								Y = m_minZOfSection
 							});
 						}
 						else
 						{
-							list2.Add(new Point2D
+							longStructurePoints.Add(new Point2D
 							{
-								X = strakeModel.StartY.Value,
-								Y = strakeModel.StartZ.Value
+								X = watertightGirder.StartY.Value,
+								Y = watertightGirder.StartZ.Value
 							});
-							list2.Add(new Point2D
+							longStructurePoints.Add(new Point2D
 							{
-								X = strakeModel.EndY.Value,
+								X = watertightGirder.EndY.Value,
 								Y = m_minZOfSection
 							});
 						}
-						// list is never null here. Adding a second WEB_FRAME key would throw if
+						// webFramePoints is never null here. Adding a second WEB_FRAME key would throw if
 						// m_stiffenerSpanRegion is a Dictionary that already holds one.
-						if (list != null && m_stiffenerSpanRegion != null)
+						if (webFramePoints != null && m_stiffenerSpanRegion != null)
 						{
-							m_stiffenerSpanRegion.Add(FrameType.WEB_FRAME, list);
+							m_stiffenerSpanRegion.Add(FrameType.WEB_FRAME, webFramePoints);
 						}
 					}
 					else if (firstClGirderStrake != null && firstClGirderStrake.StartZ.Value < firstClGirderStrake.EndZ.Value)
 					{
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.EndY.Value,
 							Y = firstClGirderStrake.EndZ.Value
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.StartY.Value,
 							Y = m_minZOfSection
@@ -238,12 +238,12 @@ namespace Csrs.Modeler
 					}
 					else if (firstClGirderStrake != null)
 					{
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.StartY.Value,
 							Y = firstClGirderStrake.StartZ.Value
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = firstClGirderStrake.EndY.Value,
 							Y = m_minZOfSection
@@ -251,14 +251,14 @@ namespace Csrs.Modeler
 					}
 					else if (innerBottomStrakes != null && innerBottomStrakes.Count > 0)
 					{
-						double num5 = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
-						double num6 = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
-						list2.Add(new Point2D
+						double innerBottomStartZ = innerBottomStrakes.Where((StrakeModel item) => item.StartY.Value == 0.0).Select((StrakeModel item) => item.StartZ.Value).FirstOrDefault();
+						double innerBottomEndZ = innerBottomStrakes.Where((StrakeModel item) => item.EndY.Value == 0.0).Select((StrakeModel item) => item.EndZ.Value).FirstOrDefault();
+						longStructurePoints.Add(new Point2D
 						{
 							X = 0.0,
-							Y = ((num5 > num6) ? num5 : num6)
+							Y = ((innerBottomStartZ > innerBottomEndZ) ? innerBottomStartZ : innerBottomEndZ)
 						});
-						list2.Add(new Point2D
+						longStructurePoints.Add(new Point2D
 						{
 							X = 0.0,
 							Y = m_minZOfSection
@@ -274,12 +274,12 @@ namespace Csrs.Modeler
 				// keep going around the outline in one direction.
 				if (lastGirderStrake.EndZ.Value < lastGirderStrake.StartZ.Value)
 				{
-					list2.Add(new Point2D
+					longStructurePoints.Add(new Point2D
 					{
 						X = lastGirderStrake.EndY.Value,
 						Y = m_minZOfSection
 					});
-					list2.Add(new Point2D
+					longStructurePoints.Add(new Point2D
 					{
 						X = lastGirderStrake.StartY.Value,
 						Y = lastGirderStrake.StartZ.Value
@@ -287,12 +287,12 @@ namespace Csrs.Modeler
 				}
 				else
 				{
-					list2.Add(new Point2D
+					longStructurePoints.Add(new Point2D
 					{
 						X = lastGirderStrake.StartY.Value,
 						Y = m_minZOfSection
 					});
-					list2.Add(new Point2D
+					longStructurePoints.Add(new Point2D
 					{
 						X = lastGirderStrake.EndY.Value,
 						Y = lastGirderStrake.EndZ.Value
@@ -303,22 +303,22 @@ namespace Csrs.Modeler
 			{
 				// A vertical edge at the section's maximum Y, from the keel line up to the Z of
 				// the bottom-hull point.
-				list2.Add(new Point2D
+				longStructurePoints.Add(new Point2D
 				{
 					X = m_maxYOfSection,
 					Y = m_minZOfSection
 				});
-				list2.Add(new Point2D
+				longStructurePoints.Add(new Point2D
 				{
 					X = m_maxYOfSection,
 					Y = outerCLBottomHullPoint.Z
 				});
 			}
-			// list2 is never null. It may hold zero, two or four points, and it is stored whatever
+			// longStructurePoints is never null. It may hold zero, two or four points, and it is stored whatever
 			// its count.
-			if (list2 != null && m_stiffenerSpanRegion != null)
+			if (longStructurePoints != null && m_stiffenerSpanRegion != null)
 			{
-				m_stiffenerSpanRegion.Add(FrameType.LONG_STRUCTURE, list2);
+				m_stiffenerSpanRegion.Add(FrameType.LONG_STRUCTURE, longStructurePoints);
 			}
 		}
 	}
