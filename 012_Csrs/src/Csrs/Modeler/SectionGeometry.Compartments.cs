@@ -155,20 +155,20 @@ namespace Csrs.Modeler
                     var pts = new SortedDictionary<int, Point3D>();
                     for (int i = 0; i < space.SpaceCurve.CurveList.Count; i++)
                     {
-                        var _temp = Curve.Intersection(StraightLine as ICurve, space.SpaceCurve.CurveList[i] as ICurve);
-                        if (_temp != null && _temp.Length > 0)
-                            pts.Add(Convert.ToInt32(Point3D.Distance(LabelPoint_1, _temp[0])), _temp[0]);
+                        var hits = Curve.Intersection(StraightLine as ICurve, space.SpaceCurve.CurveList[i] as ICurve);
+                        if (hits != null && hits.Length > 0)
+                            pts.Add(Convert.ToInt32(Point3D.Distance(LabelPoint_1, hits[0])), hits[0]);
                     }
 
                     if (pts.Count >= 2)
                     {
-                        var temp = pts.Values.ToList();
-                        if (temp != null && temp.Count >= 2)
+                        var nearestHits = pts.Values.ToList();
+                        if (nearestHits != null && nearestHits.Count >= 2)
                         {
                             {
-                                LabelPoint.X = (temp[0].X + temp[1].X) / 2;
-                                LabelPoint.Y = (temp[0].Y + temp[1].Y) / 2;
-                                LabelPoint.Z = (temp[0].Z + temp[1].Z) / 2;
+                                LabelPoint.X = (nearestHits[0].X + nearestHits[1].X) / 2;
+                                LabelPoint.Y = (nearestHits[0].Y + nearestHits[1].Y) / 2;
+                                LabelPoint.Z = (nearestHits[0].Z + nearestHits[1].Z) / 2;
                             }
                         }
                     }
@@ -242,8 +242,7 @@ namespace Csrs.Modeler
             // Detected spaces are trimmed first against the non-vertical strakes, then against the
             // detector's compartment layer.
             var nonVerticalStrakes = strakeList.Where(p => !p.isVertical);
-            var temp1 = nonVerticalStrakes.ToList();
-            RemoveSpaceIntersections(m_spaceLst, temp1);
+            RemoveSpaceIntersections(m_spaceLst, nonVerticalStrakes.ToList());
 
             RemoveSpaceIntersections(m_spaceLst, _spaceDetector.OverHangingStrakes);
             m_viewPort.Refresh();
