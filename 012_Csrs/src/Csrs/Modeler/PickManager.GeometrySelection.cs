@@ -357,7 +357,7 @@ namespace Csrs.Modeler
                         LongStrake longstrake = longStiffener as LongStrake;
                         if (longstrake != null)
                         {
-                            int lastSelectedId = (int)longstrake.StrakeId;
+                            int lastSelectedId = longstrake.StrakeId;
                             List<Entity> ents = new List<Entity>();
                             ents.Add(m_section.m_geomList[lastSelectedId]);
                             ProcessGeometrySelection(ents);

@@ -57,7 +57,7 @@ namespace Csrs.Modeler
             }
             catch (Exception err)
             {
-                System.Diagnostics.Debug.WriteLine((string)ExceptionStringLogging.LogExceptionData(err.Message));
+                System.Diagnostics.Debug.WriteLine(ExceptionStringLogging.LogExceptionData(err.Message));
             }
             return null;
         }

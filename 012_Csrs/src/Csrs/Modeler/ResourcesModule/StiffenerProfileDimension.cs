@@ -947,7 +947,7 @@ namespace Csrs.Modeler.ResourcesModule
             Point3D p1DW = new Point3D(dw1.EndPoint.X, dw1.EndPoint.Y, dw1.EndPoint.Z + dwHeightSPoint.Z);
             Point3D p2DW = new Point3D(dw2.StartPoint.X, dw2.StartPoint.Y, dw2.StartPoint.Z + dwHeightSPoint.Z);
 
-            LinearDim DistanceDW = new LinearDim(plane1, p1DW, p2DW, dwHeightSPoint, (double)dimensionFontSize);
+            LinearDim DistanceDW = new LinearDim(plane1, p1DW, p2DW, dwHeightSPoint, dimensionFontSize);
             _dimensionList.Add(DistanceDW);
 
             if (r1 != null)
@@ -956,7 +956,7 @@ namespace Csrs.Modeler.ResourcesModule
                 Point3D dwR1DimPoint = (fb1.EndPoint + r1.MidPoint) / 2.0;
                 dwR1DimPoint.Z = dwR1DimPoint.Z + Math.Abs((fb2.StartPoint.Z - dw1.EndPoint.Z)) / 9.0;
                 LinearDim DistanceR1DW = new LinearDim(plane1, fb1.EndPoint, r1.MidPoint,
-                    dwR1DimPoint, (double)dimensionFontSize);
+                    dwR1DimPoint, dimensionFontSize);
 
                 _dimensionList.Add(DistanceR1DW);
 
@@ -970,7 +970,7 @@ namespace Csrs.Modeler.ResourcesModule
                 Point3D dwR1DimPoint = (fb1.EndPoint + fb1.StartPoint) / 2.0;
                 dwR1DimPoint.Z = dwR1DimPoint.Z + Math.Abs((fb2.StartPoint.Z - dw1.EndPoint.Z)) / 9.0;
                 LinearDim DistanceR1DW = new LinearDim(plane1, fb1.EndPoint, fb1.StartPoint,
-                    dwR1DimPoint, (double)dimensionFontSize);
+                    dwR1DimPoint, dimensionFontSize);
 
                 _dimensionList.Add(DistanceR1DW);
             }
@@ -986,7 +986,7 @@ namespace Csrs.Modeler.ResourcesModule
                 Point3D fbWDimPoint = (r3.MidPoint + dw1.EndPoint) / 2.0;
                 fbWDimPoint.Y = fbWDimPoint.Y - Math.Abs(fb2.StartPoint.Z - dw1.EndPoint.Z) / 5.0;
                 LinearDim DistanceFBR = new LinearDim(planeFB, fb2.StartPoint, dw1.EndPoint,
-                    fbWDimPoint, (double)dimensionFontSize);
+                    fbWDimPoint, dimensionFontSize);
                 _dimensionList.Add(DistanceFBR);
             }
             else
@@ -996,7 +996,7 @@ namespace Csrs.Modeler.ResourcesModule
                 // text is placed at a fixed distance on the negative side of Y = 0.
                 fbWDimPoint.Y = -Math.Abs(fb2.StartPoint.Z - dw1.EndPoint.Z) / 5.0;
                 LinearDim DistanceFBR = new LinearDim(planeFB, fb2.StartPoint, dw1.EndPoint,
-                    fbWDimPoint, (double)dimensionFontSize);
+                    fbWDimPoint, dimensionFontSize);
 
                 _dimensionList.Add(DistanceFBR);
             }
@@ -1180,7 +1180,7 @@ namespace Csrs.Modeler.ResourcesModule
             Point3D fbtw_Dim1 = (fo1.EndPoint + fb1.StartPoint) / 2.0;
             fbtw_Dim1.Z = fbtw_Dim1.Z + Math.Abs(dw1.StartPoint.Z - dw1.EndPoint.Z) / 3.0;
             LinearDim DistanceTW_NT_Left = new LinearDim(plane2, fo1.EndPoint, fb1.StartPoint,
-                fbtw_Dim1, (double)dimensionFontSize);
+                fbtw_Dim1, dimensionFontSize);
 
             _dimensionList.Add(DistanceTW_NT_Left);
 
@@ -1191,18 +1191,18 @@ namespace Csrs.Modeler.ResourcesModule
             Point3D fbf_NT_Dim = (ft1.StartPoint + ft1.EndPoint) / 2.0;
             fbf_NT_Dim.Y = fbf_NT_Dim.Y + Math.Abs(dw1.StartPoint.Z - dw1.EndPoint.Z) / 9.0;
             LinearDim DistanceF_NT = new LinearDim(plane, ft1.StartPoint, ft1.EndPoint,
-                fbf_NT_Dim, (double)dimensionFontSize);
+                fbf_NT_Dim, dimensionFontSize);
             _dimensionList.Add(DistanceF_NT);
 
             Point3D fb_NT_Dim = (fo1.StartPoint + fo1.EndPoint) / 2.0;
             fb_NT_Dim.Y = fb_NT_Dim.Y + Math.Abs(dw1.StartPoint.Z - dw1.EndPoint.Z) / 9.0;
-            LinearDim DistanceFB_NT_Right = new LinearDim(plane, fo1.StartPoint, fo1.EndPoint, fb_NT_Dim, (double)dimensionFontSize);
+            LinearDim DistanceFB_NT_Right = new LinearDim(plane, fo1.StartPoint, fo1.EndPoint, fb_NT_Dim, dimensionFontSize);
             _dimensionList.Add(DistanceFB_NT_Right);
 
             Point3D twNT_Dim = (dw1.StartPoint + dw1.EndPoint) / 2.0;
             twNT_Dim.Y = twNT_Dim.Y - Math.Abs(dw1.StartPoint.Z - dw1.EndPoint.Z) / 5.0;
             LinearDim DistanceTWNT = new LinearDim(plane, dw1.StartPoint, dw1.EndPoint,
-                twNT_Dim, (double)dimensionFontSize);
+                twNT_Dim, dimensionFontSize);
             _dimensionList.Add(DistanceTWNT);
 
 
