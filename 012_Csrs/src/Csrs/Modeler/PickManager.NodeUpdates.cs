@@ -45,13 +45,13 @@ namespace Csrs.Modeler
             // Z to find Y.
             if (SelectedNodeDisplay.NodeType == NodeType.ZIntersection)
             {
-                double? u = SelectedNodeDisplay.Z.Value;
+                double? typedZ = SelectedNodeDisplay.Z.Value;
 
                 // Without a typed Z there is nothing to intersect against, so the pick is rejected
                 // and the entity deselected.
-                if (u != null)
+                if (typedZ != null)
                 {
-                    z = (double)u;
+                    z = (double)typedZ;
 
                     var nodePos = m_section.ZIntersection((int)entity.EntityData, z, false, intPt, null);
 
@@ -67,9 +67,9 @@ namespace Csrs.Modeler
                         // Z is read again after the fields are set. It is only filled from the
                         // pick if it has become empty, and it is then marked as coming from
                         // selection.
-                        u = SelectedNodeDisplay.Z.Value;
+                        typedZ = SelectedNodeDisplay.Z.Value;
 
-                        if (!u.HasValue)
+                        if (!typedZ.HasValue)
                         {
                             SelectedNodeDisplay.Z.Value = z;
                             SelectedNodeDisplay.ZInputType = EnumInputType.Selection;
@@ -112,11 +112,11 @@ namespace Csrs.Modeler
             // Z; this mirrors the waterline branch with the axes swapped.
             if (SelectedNodeDisplay.NodeType == NodeType.YIntersection)
             {
-                double? w = SelectedNodeDisplay.Y.Value;
+                double? typedY = SelectedNodeDisplay.Y.Value;
 
-                if (w != null)
+                if (typedY != null)
                 {
-                    y = (double)w;
+                    y = (double)typedY;
 
                     var nodePos = m_section.YIntersection((int)entity.EntityData, y, false, intPt, null);
 
@@ -127,9 +127,9 @@ namespace Csrs.Modeler
                         SelectedNodeDisplay.IntersectionGeometry.Value = (int)entity.EntityData;
                         SelectedNodeDisplay.Z.Value = nodePos;
                         SelectedNodeDisplay.ZInputType = EnumInputType.Input;
-                        w = SelectedNodeDisplay.Y.Value;
+                        typedY = SelectedNodeDisplay.Y.Value;
 
-                        if (!w.HasValue)
+                        if (!typedY.HasValue)
                         {
                             SelectedNodeDisplay.Y.Value = y;
                             SelectedNodeDisplay.YInputType = EnumInputType.Selection;
