@@ -51,28 +51,28 @@ namespace Csrs.Modeler
                     }
 
                     //Verifies whether inputed split members are forming a sequential patterns.
-                    var b = true;
+                    var isSequential = true;
 
                     // Segments count as sequential only when each one ends exactly where the next
                     // starts, in selection order; a reversed segment or any non-curve ends the
                     // check.
-                    for (var i = 1; i < modelGeometryList.Count && b; i++)
+                    for (var i = 1; i < modelGeometryList.Count && isSequential; i++)
                     {
                         var curObject = modelGeometryList[i] as ICurve;
 
                         var prevObject = modelGeometryList[i - 1] as ICurve;
 
                         if (curObject == null || prevObject == null)
-                            b = false;
+                            isSequential = false;
 
-                        // When either side is not an ICurve, b is already false but this test
+                        // When either side is not an ICurve, isSequential is already false but this test
                         // still runs on the null reference and throws; the catch then logs and
                         // clears the list, so nothing is joined.
                         if (!prevObject.EndPoint.Equals(curObject.StartPoint))
-                            b = false;
+                            isSequential = false;
                     }
 
-                    if (!b)
+                    if (!isSequential)
                     {
                         ExecuteShowMessage(this, "", CsrsFrameworkHelper.GetErrorMessage("M0001"));
                         return;

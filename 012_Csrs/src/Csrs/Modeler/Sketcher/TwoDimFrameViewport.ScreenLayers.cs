@@ -436,14 +436,14 @@ namespace Csrs.Modeler.Sketcher
                 // the steps below have already cleared the highlight layer and unselected ruler
                 // entities. A ruler pick on any screen but the frame table therefore does not
                 // count as a selection.
-                var s = m_frame2dView.Entities.Where(p => p.Selected);
+                var selectedEntities = m_frame2dView.Entities.Where(p => p.Selected);
 
                 // When nothing with entity data is picked, the handlers receive null zone and
                 // frame numbers, the default frame type and "none". This lets the table react to a
                 // cleared pick.
                 int? zoneNo = null;
                 int? frameNo = null;
-                FrameType dimnum = default(FrameType);
+                FrameType dimensionType = default(FrameType);
                 string numType = "none";
 
                 // This flag is raised only while the table handlers run, and it is lowered again
@@ -468,12 +468,12 @@ namespace Csrs.Modeler.Sketcher
 
                 // Only the first selected entity is used. Any others picked at the same time are
                 // ignored.
-                if (s.FirstOrDefault() != null && s.FirstOrDefault().EntityData != null)
+                if (selectedEntities.FirstOrDefault() != null && selectedEntities.FirstOrDefault().EntityData != null)
                 {
-                    zoneNo = ((TwoDimFrameViewport.EntityData)s.FirstOrDefault().EntityData).ZoneNo;
-                    frameNo = ((TwoDimFrameViewport.EntityData)s.FirstOrDefault().EntityData).FrameNo;
-                    dimnum = ((TwoDimFrameViewport.EntityData)s.FirstOrDefault().EntityData).DimensionType;
-                    numType = ((TwoDimFrameViewport.EntityData)s.FirstOrDefault().EntityData).NumType;
+                    zoneNo = ((TwoDimFrameViewport.EntityData)selectedEntities.FirstOrDefault().EntityData).ZoneNo;
+                    frameNo = ((TwoDimFrameViewport.EntityData)selectedEntities.FirstOrDefault().EntityData).FrameNo;
+                    dimensionType = ((TwoDimFrameViewport.EntityData)selectedEntities.FirstOrDefault().EntityData).DimensionType;
+                    numType = ((TwoDimFrameViewport.EntityData)selectedEntities.FirstOrDefault().EntityData).NumType;
                 }
                 //Add to highlighted the bulkhead property information
                 if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "FrameTableView")
@@ -485,7 +485,7 @@ namespace Csrs.Modeler.Sketcher
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "WebFrameTableView")
                 {
-                    this.SelectWebFrameSpacing(zoneNo, dimnum);
+                    this.SelectWebFrameSpacing(zoneNo, dimensionType);
                 }
                 else if (this.Navigate2fLevel2DFTScreenSelected.Trim() == "BulkHeadFrameTableView")
                 {
