@@ -333,8 +333,8 @@ namespace Csrs.Modeler
             int c = 0;
             foreach (var geometry in geometries)
             {
-                // The first geometry is passed true and every later one false before its update;
-                // after the update each gets true again.
+                // c is never advanced, so every geometry is passed true before its update as well
+                // as after it.
                 ExecuteMemberOrientationOperation(geometry, c == 0);
 
                 ExecuteGeometryPropertyVisibility(geometry, true);
