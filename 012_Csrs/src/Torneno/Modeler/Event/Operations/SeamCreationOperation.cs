@@ -209,8 +209,8 @@ namespace Csrs.Modeler.Event.Operations
             List<ICurve> curves = new List<ICurve>();
             Dictionary<double, Point3D> dist1 = new Dictionary<double, Point3D>();
             Dictionary<double, Point3D> dist2 = new Dictionary<double, Point3D>();
-            List<ITxNode> tobj = new List<ITxNode>();
-            var act = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>();
+            List<ITxNode> boundaryNodes = new List<ITxNode>();
+            var sketcher = CsrsFrameworkHelper.ResolveContainerObject<ITxSketcher>();
             List<LongStiffener> longStiff = new List<LongStiffener>();
             List<double> dist = new List<double>();
             List<double> dist3 = new List<double>();
@@ -220,8 +220,8 @@ namespace Csrs.Modeler.Event.Operations
             // vertices become the polygon used by every inside test below.
             var entity = m_viewPort.Entities.FirstOrDefault(p => p is TxWire && p.LayerIndex == _index);
 
-            var wl1 = (TxWire)entity;
-            tobj.AddRange(wl1.Vertices.Select<Point3D, TxNode>(delegate (Point3D pts)
+            var boundary = (TxWire)entity;
+            boundaryNodes.AddRange(boundary.Vertices.Select<Point3D, TxNode>(delegate (Point3D pts)
             {
                 // Each vertex is cast to Point2D before building the node, so only two coordinates
                 // go into the polygon.
@@ -248,7 +248,7 @@ namespace Csrs.Modeler.Event.Operations
                         // exactly on a boundary or seam line.
                         m_firstPoint = curve1.PointAt(t12);
 
-                        if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
+                        if (sketcher.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, boundaryNodes, EPlaneType.YZ) == true)
                         {
                             // ITxSeamLine is checked after ITxSegment. If a curve is both, its
                             // seam name and ID are the ones kept.
@@ -283,7 +283,7 @@ namespace Csrs.Modeler.Event.Operations
 
                     else if (m_firstPoint != null && m_secondPoint == null && m_viewPort.Entities[entityIndex] is ICurve)
                     {
-                        if (act.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, tobj, EPlaneType.YZ) == true)
+                        if (sketcher.IsPointInPolygon(new double[3] { ((Point2D)m_firstPoint).X, ((Point2D)m_firstPoint).Y, m_firstPoint.Z }, boundaryNodes, EPlaneType.YZ) == true)
                         {
 
                             ICurve curve2 = m_viewPort.Entities[entityIndex] as ICurve;
@@ -300,11 +300,11 @@ namespace Csrs.Modeler.Event.Operations
                                 // With Ctrl held, the second point is replaced by a straightened
                                 // direction from the first point. The code below then searches for
                                 // where that direction meets existing geometry.
-                                m_pt = act.OrthoDirectionStream(m_firstPoint, m_secondPoint);
+                                m_pt = sketcher.OrthoDirectionStream(m_firstPoint, m_secondPoint);
                                 m_secondPoint = m_pt;
                                 var _seamIndex = m_viewPort.Layers.IndexOf("Seam");
                                 var finalList = m_viewPort.Entities.Where(p => p is ITxSeamLine && p.LayerIndex == _seamIndex).ToList();
-                                var line1 = wl1 as ICurve;
+                                var boundaryCurve = boundary as ICurve;
                                 Line line = new Line(m_firstPoint, m_secondPoint);
 
                                 // The line is scaled about the first point by twice the ratio of
@@ -312,24 +312,24 @@ namespace Csrs.Modeler.Event.Operations
                                 // twice the diagonal long, so it crosses the whole outline.
                                 // Example: diagonal 10000 and length 500 give a factor of 40 and a
                                 // length of 20000.
-                                var scaleFactor = wl1.BoxSize.Diagonal / line.Length();
+                                var scaleFactor = boundary.BoxSize.Diagonal / line.Length();
                                 line.Scale(m_firstPoint, scaleFactor * 2);
-                                List<Point3D> finalPoint = new List<Point3D>();
-                                List<Point3D> finalPoint1 = new List<Point3D>();
+                                List<Point3D> seamHits = new List<Point3D>();
+                                List<Point3D> boundaryHits = new List<Point3D>();
                                 // Boundary crossings are kept apart from seam crossings. Seam
                                 // crossings take priority, and the boundary is used only when no
                                 // seam is hit.
-                                finalPoint1.AddRange(Curve.Intersection(line, line1));
+                                boundaryHits.AddRange(Curve.Intersection(line, boundaryCurve));
                                 foreach (Entity ent in finalList)
                                 {
-                                    var b = ent as ICurve;
-                                    finalPoint.AddRange(Curve.Intersection(line, b));
+                                    var seamCurve = ent as ICurve;
+                                    seamHits.AddRange(Curve.Intersection(line, seamCurve));
                                 }
                                 // The first point is dropped by exact equality. Otherwise its own
                                 // crossing, at distance 0, would always be the nearest hit.
-                                finalPoint.RemoveAll(point => point == m_firstPoint);
-                                finalPoint1.RemoveAll(point => point == m_firstPoint);
-                                foreach (var pt in finalPoint)
+                                seamHits.RemoveAll(point => point == m_firstPoint);
+                                boundaryHits.RemoveAll(point => point == m_firstPoint);
+                                foreach (var pt in seamHits)
                                 {
                                     // Hits are keyed by their distance from the first point. A
                                     // second hit at exactly the same distance is skipped, so the
@@ -347,7 +347,7 @@ namespace Csrs.Modeler.Event.Operations
                                 }
                                 if (startPoint == null)
                                 {
-                                    foreach (var pt in finalPoint1)
+                                    foreach (var pt in boundaryHits)
                                     {
                                         if (!dist2.ContainsKey((pt.DistanceTo(m_firstPoint))))
                                         {
@@ -385,7 +385,7 @@ namespace Csrs.Modeler.Event.Operations
                             #endregion
 
                             //secondPt
-                            if (act.IsPointInPolygon(new double[3] { ((Point2D)m_secondPoint).X, ((Point2D)m_secondPoint).Y, m_secondPoint.Z }, tobj, EPlaneType.YZ) == true)
+                            if (sketcher.IsPointInPolygon(new double[3] { ((Point2D)m_secondPoint).X, ((Point2D)m_secondPoint).Y, m_secondPoint.Z }, boundaryNodes, EPlaneType.YZ) == true)
                             {
                                 if (curve2 != null)
                                 {
@@ -408,7 +408,7 @@ namespace Csrs.Modeler.Event.Operations
                                 }
                                 // Only the two points are passed to GetAngles, so the angle
                                 // reflects the final, possibly straightened, line.
-                                m_Angle = act.GetAngle(new TxNode(m_firstPoint.ToArray()), new TxNode(m_secondPoint.ToArray()));
+                                m_Angle = sketcher.GetAngle(new TxNode(m_firstPoint.ToArray()), new TxNode(m_secondPoint.ToArray()));
                                 var complimentaryAngle = Math.Round(m_Angle, 3);
                                 // The comparison is exact and uses the unrounded angle. Only a
                                 // value of exactly 90 or 270 selects Left; any other value selects
