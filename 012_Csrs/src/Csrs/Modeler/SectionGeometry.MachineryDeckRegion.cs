@@ -27,8 +27,8 @@ namespace Csrs.Modeler
             var machineryStrakes = new List<StrakeModel>();
             var deckRegionLine = new List<Point2D>();
             var stringerStrake = new List<StrakeModel>();
-            StrakeModel strake1 = null;
-            StrakeModel strake2 = null;
+            StrakeModel outboardFrame = null;
+            StrakeModel outboardBulkhead = null;
             StrakeModel tempStrake = null;
 
             // Bulkhead strakes ordered by their outboard Y, the larger of start and end.
@@ -38,37 +38,37 @@ namespace Csrs.Modeler
             stringerStrake = allStakes.FindAll(p => p.MemberType.Value == StrakeTypes.Frame || p.MemberType.Value == StrakeTypes.Stringer);
 
             // The frame strake lying furthest outboard by its larger Y.
-            strake1 = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
+            outboardFrame = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
                    strake.EndY.GetValueOrDefault())).Where(strake =>
                     (strake.MemberType.Value == StrakeTypes.Frame)).ToList().FirstOrDefault();
-            var strake3 = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
+            var outboardStringer = allStakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
                    strake.EndY.GetValueOrDefault())).Where(strake =>
                     (strake.MemberType.Value == StrakeTypes.Stringer)).ToList().FirstOrDefault();
-            strake1 = stringerStrake.GetClosestStakeforCoordinates(strake1);
+            outboardFrame = stringerStrake.GetClosestStakeforCoordinates(outboardFrame);
             // The frame/stringer route needs both a stringer and a frame; otherwise bulkheads are
             // tried.
-            if (strake3 != null && strake1 != null)
+            if (outboardStringer != null && outboardFrame != null)
             {
                 // Points are added in increasing Y whatever the strake's direction, so the
                 // polyline always runs from X = -500 to beyond the section breadth.
-                if (strake1.EndY.GetValueOrDefault() < strake1.StartY.GetValueOrDefault())
+                if (outboardFrame.EndY.GetValueOrDefault() < outboardFrame.StartY.GetValueOrDefault())
                 {
                     // X = -500 and max Y + 1000 stretch the boundary past both sides of the
                     // section so the region covers the full width.
-                    deckRegionLine.Add(new Point2D { X = -500, Y = strake1.EndZ.GetValueOrDefault() });
-                    deckRegionLine.Add(new Point2D { X = strake1.EndY.GetValueOrDefault(), Y = strake1.EndZ.GetValueOrDefault() });
-                    deckRegionLine.Add(new Point2D { X = strake1.StartY.GetValueOrDefault(), Y = strake1.StartZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = -500, Y = outboardFrame.EndZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = outboardFrame.EndY.GetValueOrDefault(), Y = outboardFrame.EndZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = outboardFrame.StartY.GetValueOrDefault(), Y = outboardFrame.StartZ.GetValueOrDefault() });
                     // This branch uses the field m_maxYOfSection while the bulkhead branch uses
                     // the maxYOfSection parameter.
-                    deckRegionLine.Add(new Point2D { X = m_maxYOfSection + 1000, Y = strake1.StartZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = m_maxYOfSection + 1000, Y = outboardFrame.StartZ.GetValueOrDefault() });
 
                 }
                 else
                 {
-                    deckRegionLine.Add(new Point2D { X = -500, Y = strake1.StartZ.GetValueOrDefault() });
-                    deckRegionLine.Add(new Point2D { X = strake1.StartY.GetValueOrDefault(), Y = strake1.StartZ.GetValueOrDefault() });
-                    deckRegionLine.Add(new Point2D { X = strake1.EndY.GetValueOrDefault(), Y = strake1.EndZ.GetValueOrDefault() });
-                    deckRegionLine.Add(new Point2D { X = m_maxYOfSection + 1000, Y = strake1.EndZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = -500, Y = outboardFrame.StartZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = outboardFrame.StartY.GetValueOrDefault(), Y = outboardFrame.StartZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = outboardFrame.EndY.GetValueOrDefault(), Y = outboardFrame.EndZ.GetValueOrDefault() });
+                    deckRegionLine.Add(new Point2D { X = m_maxYOfSection + 1000, Y = outboardFrame.EndZ.GetValueOrDefault() });
                 }
             }
             else if (machineryStrakes != null && machineryStrakes.Count > 0)
@@ -90,27 +90,27 @@ namespace Csrs.Modeler
                 if (filteredMachinerystrakes.Count > 0)
                 {
                     // Of the kept bulkheads, the one furthest outboard is chosen.
-                    strake2 = filteredMachinerystrakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
+                    outboardBulkhead = filteredMachinerystrakes.OrderByDescending(strake => Math.Max(strake.StartY.GetValueOrDefault(),
               strake.EndY.GetValueOrDefault())).ToList().First();
                 }
 
-                if (strake2 != null)
+                if (outboardBulkhead != null)
                 {
-                    strake2 = machineryStrakes.GetClosestStakeforCoordinates(strake2);
+                    outboardBulkhead = machineryStrakes.GetClosestStakeforCoordinates(outboardBulkhead);
 
-                    if (strake2.EndY.GetValueOrDefault() < strake2.StartY.GetValueOrDefault())
+                    if (outboardBulkhead.EndY.GetValueOrDefault() < outboardBulkhead.StartY.GetValueOrDefault())
                     {
-                        deckRegionLine.Add(new Point2D { X = -500, Y = strake2.EndZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = strake2.EndY.GetValueOrDefault(), Y = strake2.EndZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = strake2.StartY.GetValueOrDefault(), Y = strake2.StartZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = maxYOfSection + 1000, Y = strake2.StartZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = -500, Y = outboardBulkhead.EndZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = outboardBulkhead.EndY.GetValueOrDefault(), Y = outboardBulkhead.EndZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = outboardBulkhead.StartY.GetValueOrDefault(), Y = outboardBulkhead.StartZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = maxYOfSection + 1000, Y = outboardBulkhead.StartZ.GetValueOrDefault() });
                     }
                     else
                     {
-                        deckRegionLine.Add(new Point2D { X = -500, Y = strake2.StartZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = strake2.StartY.GetValueOrDefault(), Y = strake2.StartZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = strake2.EndY.GetValueOrDefault(), Y = strake2.EndZ.GetValueOrDefault() });
-                        deckRegionLine.Add(new Point2D { X = maxYOfSection + 1000, Y = strake2.EndZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = -500, Y = outboardBulkhead.StartZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = outboardBulkhead.StartY.GetValueOrDefault(), Y = outboardBulkhead.StartZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = outboardBulkhead.EndY.GetValueOrDefault(), Y = outboardBulkhead.EndZ.GetValueOrDefault() });
+                        deckRegionLine.Add(new Point2D { X = maxYOfSection + 1000, Y = outboardBulkhead.EndZ.GetValueOrDefault() });
                     }
                 }
 
