@@ -51,28 +51,28 @@ namespace Csrs.Modeler
                     }
 
                     //Verifies whether inputed split members are forming a sequential patterns.
-                    var b = true;
+                    var isSequential = true;
 
                     // Segments count as sequential only when each one ends exactly where the next
                     // starts, in selection order; a reversed segment or any non-curve ends the
                     // check.
-                    for (var i = 1; i < modelGeometryList.Count && b; i++)
+                    for (var i = 1; i < modelGeometryList.Count && isSequential; i++)
                     {
                         var curObject = modelGeometryList[i] as ICurve;
 
                         var prevObject = modelGeometryList[i - 1] as ICurve;
 
                         if (curObject == null || prevObject == null)
-                            b = false;
+                            isSequential = false;
 
-                        // When either side is not an ICurve, b is already false but this test
+                        // When either side is not an ICurve, isSequential is already false but this test
                         // still runs on the null reference and throws; the catch then logs and
                         // clears the list, so nothing is joined.
                         if (!prevObject.EndPoint.Equals(curObject.StartPoint))
-                            b = false;
+                            isSequential = false;
                     }
 
-                    if (!b)
+                    if (!isSequential)
                     {
                         ExecuteShowMessage(this, "", CsrsFrameworkHelper.GetErrorMessage("M0001"));
                         return;
@@ -132,8 +132,7 @@ namespace Csrs.Modeler
                 // whole-geometry operation.
                 m_eventArgs.Add("GeometryMode", segments.Count == m_selGeometry.CurveList.Count);
 
-                var obj = this as object;
-                ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
 
                 ExecuteTranslateProperty(m_selGeometry, true);
             }
@@ -246,8 +245,7 @@ namespace Csrs.Modeler
                 CsrsFrameworkHelper.Log("Split nodes identification failed.", ex, EnumCategory.Information, EnumPriority.Low);
             }
 
-            var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
         }
 
         void ExecuteSplineSplitOperation(CsrsPoint pt)
@@ -286,8 +284,7 @@ namespace Csrs.Modeler
                     m_eventArgs.Add("UpperNodes", upperNodes);
                     m_eventArgs.Add("GeometryMode", m_viewport.SelectionMode == SelectionModeType.GeometryMode);
 
-                    var obj = this as object;
-                    ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+                    this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
                 }
             }
             catch (Exception ex)
@@ -336,8 +333,8 @@ namespace Csrs.Modeler
             int c = 0;
             foreach (var geometry in geometries)
             {
-                // The first geometry is passed true and every later one false before its update;
-                // after the update each gets true again.
+                // c is never advanced, so every geometry is passed true before its update as well
+                // as after it.
                 ExecuteMemberOrientationOperation(geometry, c == 0);
 
                 ExecuteGeometryPropertyVisibility(geometry, true);
@@ -371,8 +368,7 @@ namespace Csrs.Modeler
             m_eventArgs.Add("Id", (Int32)0);
             m_eventArgs.Add("Geometries", geometries);
 
-            var obj = this as object;
-            ((CompositePresentationEvent<CADEventArgs>)((PickManager)obj).EventManager.GetEvent<CADEvents>()).Publish(m_eventArgs);
+            this.EventManager.GetEvent<CADEvents>().Publish(m_eventArgs);
 
             //set over existing selected geometry
             ExecuteSetCurrentSelectedMemberOperation(this, "None");
@@ -409,17 +405,17 @@ namespace Csrs.Modeler
         {
             if (m_pickList.Count >= 2)
             {
-                List<ModelGeometry> list = new List<ModelGeometry>(m_pickList.Count);
+                List<ModelGeometry> geometries = new List<ModelGeometry>(m_pickList.Count);
                 foreach (var item in m_pickList)
                 {
                     if (item is ModelGeometry)
                     {
-                        list.Add(item as ModelGeometry);
+                        geometries.Add(item as ModelGeometry);
                     }
                 }
                 // Only ModelGeometry picks are passed on, so this list may hold fewer than two
                 // items even when two or more were picked.
-                ExecuteConnectOperation(list);
+                ExecuteConnectOperation(geometries);
             }
             ExecuteShowMessage(this, "None");
             // The pick list is cleared after each connect attempt, so the next command starts from
