@@ -22,7 +22,7 @@ using ModelType = Csrs.Common.CommonEntities.ModelType;
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
     // The field that held focus last on the yielding screen's range editors: a value picked in the
-    // pre-processor goes to it (YieldingEvaluationViewModel.2), and a start moves focus to its end.
+    // pre-processor goes to it (YieldingEvaluationViewModel.MessagesAndCommands), and a start moves focus to its end.
     public enum FocusMode
     {
         StartNode,
