@@ -27,16 +27,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             this.SetDefaultStatusBarText("Column Buckling");
 
-            //fewer 19
             m_SocketServices.SendSyncMessage("csrs_colbuck.construct|");
 
             // Set before the selection and calculation steps below so they run with the screen
             // marked as navigated.
             m_IsNavigated = true;
-            // fewer 20 ++
             ShowSectionAnalysis = true;
 
-            // Bug 27181
             if (CurrentColumn != null)
             {
                 // Remembering the column before selecting its section and starting the process run
@@ -46,7 +43,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 StartProcessRun();
             }
 
-            // Bug 27181
             if (CurrentSection != null)
             {
                 // Section properties are recalculated on every arrival because
@@ -60,7 +56,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         public override void OnNavigatedFrom(NavigationContext navigationContext)
         {
-            // fewer 20
             ResetColumnPage();
             ResetSectionPage();
             // Taken after both pages are reset, so the column active when leaving is the one
@@ -69,7 +64,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             RaiseUndoRedoStackChanged();
 
-            // fewer 23
             m_SocketServices.SendSyncMessage("csrs_colbuck.destruct|");
 
             m_IsNavigated = false;
@@ -95,7 +89,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         internal void DeleteSectionCmd_Execute(Object param)
         {
-            //Bug 20664
             if (AllColumns.Any(c => c.Section == CurrentSection && !c.Equals(CurrentColumn)))
             {
                 m_dialogService.ShowMessageBox("Column Buckling", string.Format(Csrs.Common.RESX.AppMessages.GetString("GCB0002"), CurrentSection.Parent.Name), MessageBoxButton.OK, MessageBoxImage.Warning, null);
@@ -198,7 +191,6 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
         }
 
-        //BUG #17509
         internal void RenameColumnCmd_Execute(Object param)
         {
             AddNewContext = AddNewContext.Column;
@@ -377,9 +369,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         {
             LastSelectedColumn = column;
 
-            /* Bug Id: 25420
-             * Issue : In Column Buckling UI, back fill is not coming for the column 2 after deleting column 1.
-             * Solution: Run process everytime on selecting the column. */
+            // Run the process every time a column is selected, so that column 2 is back-filled
+            // after column 1 is deleted.
             if (IsProcessRunning)
             {
                 ProcessRun();
