@@ -197,10 +197,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
              cell.CellFormat.WrapText = ExcelDefaultableBoolean.True;
              cell.CellFormat.VerticalAlignment = VerticalCellAlignment.Center;
              cell.CellFormat.Alignment = HorizontalCellAlignment.Center;
-             // The fill colour is dark navy despite the variable name; white font and borders keep
-             // header text readable on it.
-             Color myYellow = System.Drawing.ColorTranslator.FromHtml("#002060");
-             cell.CellFormat.Fill = CellFill.CreateSolidFill(myYellow);
+             // The fill colour is dark navy; white font and borders keep header text readable on it.
+             Color headerFill = System.Drawing.ColorTranslator.FromHtml("#002060");
+             cell.CellFormat.Fill = CellFill.CreateSolidFill(headerFill);
              cell.CellFormat.Font.ColorInfo = new WorkbookColorInfo(System.Drawing.Color.White);
              cell.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
              cell.CellFormat.BottomBorderColorInfo = new WorkbookColorInfo(System.Drawing.Color.White);
