@@ -45,10 +45,10 @@ namespace Csrs.NonRuleCalculationsModule
                 double[] stiffenerOffset = null;
                 // 90 is the default orientation angle. Only port side switches it to 270; any
                 // other orientation keeps 90 with a null offset.
-                int b = 90;
+                int orientationAngle = 90;
                 if (currentPmaStiffnr.Orientation.Value == EnumOrientation.Portside)
                 {
-                    b = 270;
+                    orientationAngle = 270;
                     // On the port side the secondary stiffener sits at minus half the primary
                     // spacing, moved inward by the plate corrosion. Starboard mirrors this.
                     stiffenerOffset = new double[] { 0, InternalHelper.ConvertToMeterFromMillimeter(item.Distance.Value), -InternalHelper.ConvertToMeterFromMillimeter(pmaProperty.S.Value / 2) + PlateCorrosion };
@@ -66,7 +66,7 @@ namespace Csrs.NonRuleCalculationsModule
                     InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R1.Value),
                     InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R2.Value),
                     InternalHelper.ConvertToMeterFromMillimeter(secondaryStiffnr.R3.Value),
-                    0d, 0d, b, secondaryStiffnr.StiffenerFlangeDir.Value,
+                    0d, 0d, orientationAngle, secondaryStiffnr.StiffenerFlangeDir.Value,
                     false, stiffenerOffset);
             }
         }
