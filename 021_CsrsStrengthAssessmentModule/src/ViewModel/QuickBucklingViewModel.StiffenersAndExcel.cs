@@ -127,25 +127,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public void ExcelDump()
         {
             List<string> data = new List<string>();
-            ManagedPanelAutomation obj = new ManagedPanelAutomation();
+            ManagedPanelAutomation panelAutomation = new ManagedPanelAutomation();
             // PanelID must be a comma-separated list of integers such as "12,15,20". An empty
             // entry or a non-numeric one makes int.Parse throw.
-            string[] paa = PanelIds.Split(',');
-            List<int> panelIDStringToList = new List<int>();
-            for (int i = 0; i < paa.Length; i++)
+            string[] panelIdTexts = PanelIds.Split(',');
+            List<int> panelIdNumbers = new List<int>();
+            for (int i = 0; i < panelIdTexts.Length; i++)
             {
-                int k = int.Parse(paa[i]);
-                panelIDStringToList.Add(k);
+                panelIdNumbers.Add(int.Parse(panelIdTexts[i]));
             }
 
             StiffenerRows.Clear();
             // The call fills both output lists. data receives one '|' separated row per panel, and
             // StiffenerRows receives the stiffener rows.
-            obj.ExportAttributes(panelIDStringToList, ModelManager.GetProjectModel().ProjectFolder.Value, data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
+            panelAutomation.ExportAttributes(panelIdNumbers, ModelManager.GetProjectModel().ProjectFolder.Value, data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
 
-            if ((obj != null))
+            if ((panelAutomation != null))
             {
-                obj.Dispose();
+                panelAutomation.Dispose();
             }
 
             //Segregate by EPP
