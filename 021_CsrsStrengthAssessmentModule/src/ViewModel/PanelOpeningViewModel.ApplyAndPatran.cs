@@ -79,17 +79,17 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void RecalculatePanelProperties(string[] values)
         {
-            ManagedPanelAutomation pa = new ManagedPanelAutomation();
+            ManagedPanelAutomation panelAutomation = new ManagedPanelAutomation();
 
             // Field 2 must hold an integer panel id; Convert.ToInt32 throws on any other text and
             // skips the flag resets below.
             int id = Convert.ToInt32(values[2]);
-            int n = pa.InsertPanel(id);
+            int returnCode = panelAutomation.InsertPanel(id);
             // A nonzero return code means the automation call failed and has a message to show to
             // the user.
-            if (n != 0)
+            if (returnCode != 0)
             {
-                pa.DisplayMessage();
+                panelAutomation.DisplayMessage();
             }
 
             HandleChangedToFalseForStf();
@@ -103,18 +103,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 HandleChangedToFalseForPnt();
             }
             // Dispose runs only when no earlier step threw.
-            pa.Dispose();
+            panelAutomation.Dispose();
         }
 
         private void UpdateGeometry(string[] values)
         {
-            ManagedPanelAutomation pa = new ManagedPanelAutomation();
+            ManagedPanelAutomation panelAutomation = new ManagedPanelAutomation();
 
             int id = Convert.ToInt32(values[2]);
-            int n = pa.UpdateGeometry(id);
-            if (n != 0)
+            int returnCode = panelAutomation.UpdateGeometry(id);
+            if (returnCode != 0)
             {
-                pa.DisplayMessage();
+                panelAutomation.DisplayMessage();
             }
 
             HandleChangedToFalseForStf();
@@ -125,7 +125,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             {
                 HandleChangedToFalseForPnt();
             }
-            pa.Dispose();
+            panelAutomation.Dispose();
         }
 
         private void ApplyRoutine()
