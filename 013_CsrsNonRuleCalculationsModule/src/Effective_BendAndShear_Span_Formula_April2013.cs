@@ -241,12 +241,9 @@ namespace Csrs.NonRuleCalculationsModule
 
         public double CalcM_slope(double alphaDash, double betaDash)
         {
-            double AtanM = 0.0;
-
             // The constants 100 and 150 weight the alpha and beta terms. The slope is the negative
             // of the cosine/sine ratio. A zero denominator gives an infinite slope.
-            AtanM = -(100 * Math.Cos(alphaDash) + 150 * Math.Sin(betaDash)) / (100 * Math.Sin(alphaDash) + 150 * Math.Cos(betaDash));
-            return AtanM;
+            return -(100 * Math.Cos(alphaDash) + 150 * Math.Sin(betaDash)) / (100 * Math.Sin(alphaDash) + 150 * Math.Cos(betaDash));
         }
 
         /// <summary>
@@ -366,165 +363,121 @@ namespace Csrs.NonRuleCalculationsModule
 
         public double CalcX1Dash(double f1, double alphaDash)
         {
-            double result = 0.0;
             // cos(90° - a) equals sin(a). The X'/F' helpers use both forms interchangeably, with
             // angles in radians.
-            result = f1 * Math.Cos(DegreesToRadians(90.0) - alphaDash);
-            return result;
+            return f1 * Math.Cos(DegreesToRadians(90.0) - alphaDash);
         }
 
         public double CalcX2Dash(double d1, double alphaDash)
         {
-            double result = 0.0;
-            result = d1 * Math.Sin(DegreesToRadians(90.0) - alphaDash);
-            return result;
+            return d1 * Math.Sin(DegreesToRadians(90.0) - alphaDash);
         }
 
         public double CalcX3Dash(double d2, double betaDash)
         {
-            double result = 0.0;
-            result = d2 * Math.Sin(betaDash);
-            return result;
+            return d2 * Math.Sin(betaDash);
         }
 
         public double CalcX4Dash(double d1, double alphaDash)
         {
-            double result = 0.0;
-            result = d1 * Math.Cos(DegreesToRadians(90.0) - alphaDash);
-            return result;
+            return d1 * Math.Cos(DegreesToRadians(90.0) - alphaDash);
         }
 
         public double CalcX5Dash(double d2, double betaDash)
         {
-            double result = 0.0;
-            result = d2 * Math.Cos(betaDash);
-            return result;
+            return d2 * Math.Cos(betaDash);
         }
 
         public double CalcX6Dash(double f2, double betaDash)
         {
-            double result = 0.0;
-            result = f2 * Math.Cos(DegreesToRadians(90.0) - betaDash);
-            return result;
+            return f2 * Math.Cos(DegreesToRadians(90.0) - betaDash);
         }
 
 
         public double CalcD1Dash(double x1Dash, double x2Dash, double x3Dash)
         {
-            double result = 0.0;
-            result = x1Dash + x2Dash + x3Dash;
-            return result;
+            return x1Dash + x2Dash + x3Dash;
         }
 
         public double CalcD2Dash(double x4Dash, double x5Dash, double x6Dash)
         {
-            double result = 0.0;
-            result = x4Dash + x5Dash + x6Dash;
-            return result;
+            return x4Dash + x5Dash + x6Dash;
         }
 
         public double CalcF1Dash(double f1, double alphaDash)
         {
-            double result = 0.0;
-            result = f1 * Math.Sin(DegreesToRadians(90.0) - alphaDash);
-            return result;
+            return f1 * Math.Sin(DegreesToRadians(90.0) - alphaDash);
         }
 
         public double CalcF2Dash(double f2, double betaDash)
         {
-            double result = 0.0;
-            result = f2 * Math.Sin(DegreesToRadians(90.0) - betaDash);
-            return result;
+            return f2 * Math.Sin(DegreesToRadians(90.0) - betaDash);
         }
 
         public double ConstCDash(double m, Coordinate c01)
         {
-            double ConstCResult = 0.0;
-            ConstCResult = c01.Y - (m * c01.X);
-            return ConstCResult;
+            return c01.Y - (m * c01.X);
         }
 
         public double CalcYIntercept_cp(double slope_mp, double x01, double y01)
         {
-            double yIntercept = 0.0;
-            yIntercept = y01 - (slope_mp * x01);
-            return yIntercept;
+            return y01 - (slope_mp * x01);
         }
 
         public double CalcConstA(double x3Dash, double x5Dash)
         {
-            double constA = 0.0;
             // x^2 coefficient after substituting y = -(x3'/x5')x + coeffC into the circle (x -
             // X_C)^2 + (y - Y_C)^2 = r^2.
-            constA = 1 + Math.Pow(-(x3Dash / x5Dash), 2);
-            return constA;
+            return 1 + Math.Pow(-(x3Dash / x5Dash), 2);
         }
 
         public double CalcConstB(double X_C, double Y_C, double coeffC, double x3Dash, double x5Dash)
         {
-            double constB = 0.0;
             // Matches CalcConstA and CalcConstC for the same substitution, with Y_C as the circle
             // centre's y value.
-            constB = -2.0 * X_C + 2.0 * (-x3Dash / x5Dash) * (coeffC - Y_C);
-            return constB;
+            return -2.0 * X_C + 2.0 * (-x3Dash / x5Dash) * (coeffC - Y_C);
         }
 
         public double CalcConstA_POICurve_equ10(double equ10M)
         {
-            double constA = 0.0;
-            constA = 1.0 + Math.Pow(equ10M, 2);
-            return constA;
+            return 1.0 + Math.Pow(equ10M, 2);
         }
 
         public double CalcConstB_POICurve_equ10(double X_C, double Y_C, double equ10C, double equ10M)
         {
-            double constB = 0.0;
-            constB = -2 * (equ10C + equ10M * X_C) - 2 * Math.Pow(equ10M, 2) * Y_C;
-            return constB;
+            return -2 * (equ10C + equ10M * X_C) - 2 * Math.Pow(equ10M, 2) * Y_C;
         }
 
         public double CalcConstC_POICurve_equ10(double X_C, double Y_C, double r, double equ10C, double equ10M)
         {
-            double constC = 0.0;
             // The constant term is scaled by m^2 relative to a plain substitution, so these three
             // coefficients belong together and are not interchangeable with CalcConstA/B/C.
-            constC = Math.Pow(equ10C + equ10M * X_C, 2) + equ10M * equ10M * (Y_C * Y_C - r * r);
-            return constC;
+            return Math.Pow(equ10C + equ10M * X_C, 2) + equ10M * equ10M * (Y_C * Y_C - r * r);
         }
 
         public double CalcConstC(double X_C, double Y_C, double r, double coeffC)
         {
-            double constC = 0.0;
-            constC = Math.Pow(X_C, 2) + Math.Pow(coeffC - Y_C, 2) - Math.Pow(r, 2);
-            return constC;
+            return Math.Pow(X_C, 2) + Math.Pow(coeffC - Y_C, 2) - Math.Pow(r, 2);
         }
 
         public double CoeffC(double x3Dash, double x5Dash, double hSpan, double x4Dash)
         {
-            double coeffC = 0.0;
-            coeffC = (hSpan * Math.Sqrt(Math.Pow(x3Dash / x5Dash, 2) + 1)) + ((x3Dash * (x4Dash + x5Dash)) / x5Dash);
-            return coeffC;
+            return (hSpan * Math.Sqrt(Math.Pow(x3Dash / x5Dash, 2) + 1)) + ((x3Dash * (x4Dash + x5Dash)) / x5Dash);
         }
 
         public double CalcDelta(double A, double B, double C)
         {
-            double delta = 0.0;
             // A negative discriminant means no real intersection. CalcX1 and CalcX2 then return
             // NaN, and A = 0 divides by zero.
-            delta = Math.Pow(B, 2) - 4 * A * C;
-            return delta;
+            return Math.Pow(B, 2) - 4 * A * C;
         }
         public double CalcX1(double B, double delta, double A)
         {
-            double X1 = 0.0;
-            X1 = (-B + Math.Sqrt(delta)) / (2 * A);
-            return X1;
+            return (-B + Math.Sqrt(delta)) / (2 * A);
         }
         public double CalcX2(double B, double delta, double A)
         {
-            double X2 = 0.0;
-            X2 = (-B - Math.Sqrt(delta)) / (2 * A);
-            return X2;
+            return (-B - Math.Sqrt(delta)) / (2 * A);
         }
         public Coordinate SolveEquationPOI(double a1, double b1, double c1, double a2, double b2, double c2)
         {
