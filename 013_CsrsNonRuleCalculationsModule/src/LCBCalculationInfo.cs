@@ -252,11 +252,9 @@ namespace Csrs.NonRuleCalculationsModule
         /// </summary>
         public double GetInnerBottomBreadth(int sectionId)
         {
-            double bb = 0;
             // Half the inner bottom breadth minus the lower stool offset. For example, a breadth
             // of 20 and m_bs_Bot of 3 give 10 - 3 = 7.
-            bb = ((m_apiManager.GetDoubleBottomBreadth(sectionId) / 2) - m_bs_Bot);
-            return bb;
+            return ((m_apiManager.GetDoubleBottomBreadth(sectionId) / 2) - m_bs_Bot);
         }
 
         /// <summary>

@@ -156,12 +156,10 @@ namespace Csrs.NonRuleCalculationsModule
         public double CalculateYValue(double xInterpolateValue, Tvalue xAxisArg1, Tvalue yAxisArg1, Tvalue yAxisArg2, Tvalue yAxisArg3) => LookUp(xInterpolateValue, xAxisArg1, yAxisArg1, yAxisArg2, yAxisArg3);
         public static double LinearInterPolation(double x1, double x3, double y1, double y3, double x2)
         {
-            Double result = 0;
             // Straight line through (x1, y1) and (x3, y3), evaluated at x2. For example, with (1,
             // 10) and (3, 30) and x2 = 2, the result is 20. If x3 equals x1, the division gives
             // infinity or NaN.
-            result = (x2 - x1) * (y3 - y1) / (x3 - x1) + y1;
-            return result;
+            return (x2 - x1) * (y3 - y1) / (x3 - x1) + y1;
         }
 
     }

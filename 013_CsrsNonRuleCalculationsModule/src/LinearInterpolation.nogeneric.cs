@@ -131,9 +131,7 @@ namespace Csrs.NonRuleCalculationsModule
         }
         private double LinearInterPolation(double x1, double x3, double y1, double y3, double x2)
         {
-            Double result = 0;
-            result = (x2 - x1) * (y3 - y1) / (x3 - x1) + y1;
-            return result;
+            return (x2 - x1) * (y3 - y1) / (x3 - x1) + y1;
         }
 
 
