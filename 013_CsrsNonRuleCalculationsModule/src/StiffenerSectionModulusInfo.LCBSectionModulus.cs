@@ -68,8 +68,7 @@ namespace Csrs.NonRuleCalculationsModule
 
             // Takes the larger of the two moduli, so the caller gets whichever of the plain and
             // attached-stiffener results governs.
-            var sectionModulus = Math.Max(totalStiffenerSM, totalStiffenerSM_AttachedStiff);
-            return sectionModulus;
+            return Math.Max(totalStiffenerSM, totalStiffenerSM_AttachedStiff);
         }
 
         /// <summary>

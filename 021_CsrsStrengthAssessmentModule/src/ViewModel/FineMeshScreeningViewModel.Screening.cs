@@ -179,8 +179,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <returns></returns>
         private string GetProgressMessage(StrengthFMSubStructure str)
         {
-            string progressMessage = "Running Fine Mesh Screening for " + str.Geometry.SubStructure;
-            return progressMessage;
+            return "Running Fine Mesh Screening for " + str.Geometry.SubStructure;
         }
         /// <summary>
         /// Set progrss message
