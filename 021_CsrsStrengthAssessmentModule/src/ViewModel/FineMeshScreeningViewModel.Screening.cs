@@ -175,19 +175,19 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// <summary>
         /// Get progress bar message
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="subStr"></param>
         /// <returns></returns>
-        private string GetProgressMessage(StrengthFMSubStructure str)
+        private string GetProgressMessage(StrengthFMSubStructure subStr)
         {
-            return "Running Fine Mesh Screening for " + str.Geometry.SubStructure;
+            return "Running Fine Mesh Screening for " + subStr.Geometry.SubStructure;
         }
         /// <summary>
         /// Set progrss message
         /// </summary>
-        /// <param name="str"></param>
-        private void SetScreeningProgressMessage(StrengthFMSubStructure str)
+        /// <param name="subStr"></param>
+        private void SetScreeningProgressMessage(StrengthFMSubStructure subStr)
         {
-            string progressMessage = GetProgressMessage(str);
+            string progressMessage = GetProgressMessage(subStr);
             CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").SetProgressMessage(progressMessage);
         }
         /// <summary>
