@@ -74,7 +74,7 @@ namespace Csrs.NonRuleCalculationsModule
         private void SetStiffenerLocation(StiffenerProperty currentStifnr)
         {
             EnumFlangeDirection flangeDirection = currentStifnr.StiffenerFlangeDir.Value;
-            double EL = currentStifnr.AttachedPlateAngle.Value;
+            double attachedPlateAngle = currentStifnr.AttachedPlateAngle.Value;
             bool bOrientation = true;
             bool bNegLoadSign = false;
 
@@ -96,7 +96,7 @@ namespace Csrs.NonRuleCalculationsModule
                 bNegLoadSign = !bNegLoadSign;
             }
 
-            m_calculateProperties.StiffenerOrientation(EL, bOrientation, bNegLoadSign);
+            m_calculateProperties.StiffenerOrientation(attachedPlateAngle, bOrientation, bNegLoadSign);
         }
 
         #endregion PMA(Stiff-Plate)
@@ -249,13 +249,13 @@ namespace Csrs.NonRuleCalculationsModule
             // deck.
             m_GrsSectionalProperties.IsVdFlag = false;
             m_NetSectionalProperties_HG.IsVdFlag = false;
-            bool cb = m_eyeshot.SetVDCalculationPoint(vd);
-            if (cb)
+            bool vdPointSet = m_eyeshot.SetVDCalculationPoint(vd);
+            if (vdPointSet)
             {
                 // Only port-side strakes (Y not below 0) and port-side stiffeners are searched.
                 // Strakes are visited in ascending order of their start height.
                 List<StrakeModel> strakelist = m_currSection.StrakeList.Where(strake => strake.StartY.Value >= 0 && strake.EndY.Value >= 0).OrderBy(strake => InternalHelper.ConvertToMeterFromMillimeter(strake.StartZ.Value)).ToList();
-                List<StiffenerProperty> m_StiffenerPropertyList = m_currSection.StiffenersList.FindAll(currstiff => (currstiff.StiffenerOrientation.Value == OrientationType.Portside));
+                List<StiffenerProperty> portStiffeners = m_currSection.StiffenersList.FindAll(currstiff => (currstiff.StiffenerOrientation.Value == OrientationType.Portside));
                 foreach (var item in strakelist)
                 {
                     // Both the gross point and the net point of each strake are tested. Only
@@ -271,7 +271,7 @@ namespace Csrs.NonRuleCalculationsModule
                     }
                 }
 
-                foreach (var item in m_StiffenerPropertyList)
+                foreach (var item in portStiffeners)
                 {
                     if (m_eyeshot.IsPointInsidePolygon(InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerY.Value), InternalHelper.ConvertToMeterFromMillimeter(item.StiffenerZ.Value)))
                     {
