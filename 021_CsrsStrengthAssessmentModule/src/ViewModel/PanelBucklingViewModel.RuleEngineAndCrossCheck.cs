@@ -65,57 +65,57 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             }
             if (CrossCheck > 0)
             {
-                List<int> m_LCIDs = new List<int>();
-                List<int> m_PanelIDs = new List<int>();
-                List<int> m_SLCIDs = new List<int>();
-                List<int> m_SPanelIDs = new List<int>();
-                List<int> m_CBHDLCIDs = new List<int>();
-                List<int> m_CBHDPanelIDs = new List<int>();
-                List<int> m_VSSLCIDs = new List<int>();
-                List<int> m_VSSPanelIDs = new List<int>();
-                ProcessCrossCheckInputs(ref m_LCIDs, ref m_PanelIDs, ref m_SLCIDs, ref m_SPanelIDs, ref m_CBHDLCIDs, ref m_CBHDPanelIDs, ref m_VSSLCIDs, ref m_VSSPanelIDs);
+                List<int> lcIds = new List<int>();
+                List<int> panelIds = new List<int>();
+                List<int> sLcIds = new List<int>();
+                List<int> sPanelIds = new List<int>();
+                List<int> cbhdLcIds = new List<int>();
+                List<int> cbhdPanelIds = new List<int>();
+                List<int> vssLcIds = new List<int>();
+                List<int> vssPanelIds = new List<int>();
+                ProcessCrossCheckInputs(ref lcIds, ref panelIds, ref sLcIds, ref sPanelIds, ref cbhdLcIds, ref cbhdPanelIds, ref vssLcIds, ref vssPanelIds);
 
                 List<int> loadcaseList = new List<int>();
-                for (int i = 0; i < m_LCIDs.Count; ++i)
+                for (int i = 0; i < lcIds.Count; ++i)
                 {
                     // Only IDs that are not keys of the project panels are requested here, so the
                     // IDs already fetched for all panels are not fetched again. A load case may
                     // still be added twice if it appears in more than one of the four lists.
-                    if (!TotalLoadCases.Contains(m_LCIDs[i]))
+                    if (!TotalLoadCases.Contains(lcIds[i]))
                     {
-                        loadcaseList.Add(m_LCIDs[i]);
+                        loadcaseList.Add(lcIds[i]);
                     }
                 }
                 loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
-                for (int i = 0; i < m_SLCIDs.Count; ++i)
+                for (int i = 0; i < sLcIds.Count; ++i)
                 {
-                    if (!TotalLoadCases.Contains(m_SLCIDs[i]))
+                    if (!TotalLoadCases.Contains(sLcIds[i]))
                     {
-                        loadcaseList.Add(m_SLCIDs[i]);
+                        loadcaseList.Add(sLcIds[i]);
                     }
                 }
                 loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
-                for (int i = 0; i < m_CBHDLCIDs.Count; ++i)
+                for (int i = 0; i < cbhdLcIds.Count; ++i)
                 {
-                    if (!TotalLoadCases.Contains(m_CBHDLCIDs[i]))
+                    if (!TotalLoadCases.Contains(cbhdLcIds[i]))
                     {
-                        loadcaseList.Add(m_CBHDLCIDs[i]);
+                        loadcaseList.Add(cbhdLcIds[i]);
                     }
                 }
                 loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
                 loadcaseList.Clear();
-                for (int i = 0; i < m_VSSLCIDs.Count; ++i)
+                for (int i = 0; i < vssLcIds.Count; ++i)
                 {
-                    if (!TotalLoadCases.Contains(m_VSSLCIDs[i]))
+                    if (!TotalLoadCases.Contains(vssLcIds[i]))
                     {
-                        loadcaseList.Add(m_VSSLCIDs[i]);
+                        loadcaseList.Add(vssLcIds[i]);
                     }
                 }
                 loadCases.AddRange(ModelManager.GetLoadCases(loadcaseList));
 
-                multiPanelRuleCmd.SetCCInputs(m_LCIDs, m_PanelIDs, m_SLCIDs, m_SPanelIDs, m_CBHDLCIDs, m_CBHDPanelIDs, m_VSSLCIDs, m_VSSPanelIDs);
+                multiPanelRuleCmd.SetCCInputs(lcIds, panelIds, sLcIds, sPanelIds, cbhdLcIds, cbhdPanelIds, vssLcIds, vssPanelIds);
             }
             //CC Inputs
 
