@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Csrs.CustomControls;
 using Csrs.DataModelEntities;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel {
     public partial class PanelBucklingViewModel : BaseViewModel {
@@ -87,7 +88,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel {
             // and id 20 point at this same list instance, so both dropdowns gain or lack the
             // option together. Text that is not a whole number, or falls outside the Int16 range,
             // makes Convert.ToInt16 throw.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 m_EndSnipeListItems.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
             }
@@ -241,7 +242,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel {
             // The ltor row (id 23) belongs to the EPP attributes only from version 8 onward.
             // Together with the branch below, this keeps exactly one id 23 row when the version is
             // 8 or higher and none below 8. The Any check stops a duplicate row.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
             {
                 if (!m_Epp_Attributes.Any(x => x.GetRepositoryEntityName() == "23"))
                 {
@@ -255,7 +256,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel {
             }
             // Below version 8 any id 23 row is taken out, so ltor never shows for older rule sets.
             // First() is reached only after Any has confirmed a match.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
             {
                 if (m_Epp_Attributes.Any(x => x.GetRepositoryEntityName() == "23"))
                 {

@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Input;
 using Csrs.DataModel.Entities;
 using Csrs.DataModelModule;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -56,7 +57,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
                 // Key "23" holds ltor, which is shown only from stage 8 upward. Below stage 8 it
                 // is removed for good and is not restored.
-                if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                if (m_IdsToValuesPair.Any(x => x.Key == "23") && ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                 {
                     m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
                 }
@@ -112,7 +113,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             strValue = pair.Value;
 
                             //adds the ltor attribute
-                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+                            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
                             {
 
                                 if (!SelectedPanelProperties.Any(x => x.PropertyID == "23"))
@@ -128,7 +129,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             }
 
                             //removes the ltor attribute
-                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                            if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                             {
                                 if (SelectedPanelProperties.Any(x => x.PropertyID == "23"))
                                 {

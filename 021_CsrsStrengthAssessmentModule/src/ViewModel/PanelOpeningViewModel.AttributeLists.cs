@@ -155,7 +155,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             AttributesList.Add(attribute12);
 
             // The ltor attribute is offered only when the ship type ID is 8 or more.
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
             {
                 // The Id check keeps ltor from being listed twice.
                 if (!AttributesList.Any(x => x.Id == "23"))
@@ -171,7 +171,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Below 8 any ltor entry is removed, so the common list carries Id "23" only for ship
             // type IDs of 8 or more.
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
             {
                 if (AttributesList.Any(x => x.Id == "23"))
                 {

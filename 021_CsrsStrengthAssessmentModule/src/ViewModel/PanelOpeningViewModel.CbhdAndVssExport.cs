@@ -12,6 +12,7 @@ using Csrs.Stage2.Common;
 using Csrs.CustomControls;
 using System.Linq;
 using Csrs.Common;
+using Csrs.Common.CommonEntities.Enumeration;
 
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -423,11 +424,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             // Spacing is cut down to an int before the test, so a spacing of 4.9
                             // counts as 4 and drops the "Sniped at one end" choice. The two
                             // branches cover every value, so one list is always set.
-                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                             {
                                 PanelGeometry.SetValues("Continuous", "Sniped at both ends", "Sniped at one end");
                             }
-                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                            else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                             {
                                 PanelGeometry.SetValues("Continuous", "Sniped at both ends");
                             }

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using Csrs.Common.CommonEntities.Enumeration;
 using Window = System.Windows.Window;
 using WorkbookExcel = Infragistics.Documents.Excel.Workbook;
 
@@ -200,9 +201,9 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // The choices offered depend on dtSupporting. With five or more
                                 // rows the third option "Sniped at one end" is included; with
                                 // fewer, only the first two are offered.
-                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                                if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                                     listRule.SetValues(new[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
-                                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                                else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                                     listRule.SetValues(new[] { "Continuous", "Sniped at both ends" });
                                 worksheet.Rows[rowCnt + index].Cells[cnt].DataValidationRule = listRule;
                                 break;

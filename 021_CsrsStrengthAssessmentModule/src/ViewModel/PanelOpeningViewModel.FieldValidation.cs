@@ -20,6 +20,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Media3D;
 using Csrs.Common.Base;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -748,14 +749,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Key "2" is offered only when OpeningsElements has at least 5 members. This mutates
             // the shared ButtJointList on every call, so any other user of that list sees
             // the change.
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 if (ButtJointList.Any(x => x.Key == "2") == false)
                 {
                     ButtJointList.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
                 }
             }
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
             {
                 if (ButtJointList.Any(x => x.Key == "2"))
                 {

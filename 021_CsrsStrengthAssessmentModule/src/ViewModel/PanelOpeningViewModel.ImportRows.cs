@@ -82,7 +82,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // Database schema version 8 and above use the newer per-type readers, and older
             // databases use the Obsolete ones. The same version check also decides below whether
             // ltor is required.
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
             {
                 if (m_IsEPPImportChecked)
                     BuildAllRow_FromEPP(ref rawData);
@@ -296,7 +296,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     ret1 = true;
                                     // ltor is only checked against databases of version 8 and
                                     // above. For older ones it is always accepted.
-                                    if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+                                    if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
                                     {
                                         if (string.IsNullOrEmpty(l_impRowsplit[j]))
                                         {

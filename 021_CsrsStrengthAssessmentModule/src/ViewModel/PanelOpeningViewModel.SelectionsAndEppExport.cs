@@ -16,6 +16,7 @@ using System.Windows.Controls;
 using System.Runtime.CompilerServices;
 using Infragistics.Windows.DataPresenter;
 using System.Windows.Media;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -402,11 +403,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                             case ExcelEPP_2021.Stiff2EndSniped:
                                 // A corrugation direction code of 5 or more also allows "Sniped at
                                 // one end". Lower codes offer only the two other choices.
-                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                                if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                                 {
                                     CellDataValid.SetValues(new string[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                                 }
-                                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                                else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                                 {
                                     CellDataValid.SetValues(new string[] { "Continuous", "Sniped at both ends" });
                                 }

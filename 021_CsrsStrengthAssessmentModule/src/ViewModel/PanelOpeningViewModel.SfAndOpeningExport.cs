@@ -9,6 +9,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using Csrs.Common.CommonEntities.Enumeration;
 using Path = System.IO.Path;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -142,11 +143,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         case (int)ExcelSF.Stiff2EndSniped:
                             // Design years of 5 or more add "Sniped at one end" to the choices.
                             // Earlier years offer only continuous or sniped at both ends.
-                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                             {
                                 ruleList2.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                             }
-                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                            else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                             {
                                 ruleList2.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                             }
@@ -175,11 +176,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 ListDataValidationRule ruleList4 = new ListDataValidationRule();
                 // The same year rule as the stiffener end-sniped columns, applied to the
                 // side-frame end-sniped column.
-                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                 {
                     ruleList4.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                 }
-                else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                 {
                     ruleList4.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                 }
@@ -374,11 +375,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                         case ExcelOpening_2021.Stiff2EndSniped:
                             // Same design-year rule as the side-frame sheet: "Sniped at one end"
                             // is offered only from year 5.
-                            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                             {
                                 ruleList.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                             }
-                            else if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                            else if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                             {
                                 ruleList.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                             }

@@ -16,6 +16,7 @@ using Csrs.StrengthAssessmentModule.Views;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Data;
+using Csrs.Common.CommonEntities.Enumeration;
 
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -72,7 +73,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
                     // Key "23" (added to AttributesList below with the label LTOR) is dropped
                     // from the displayed pairs when the project's rule version is below 8.
-                    if (m_IdsToValuesPair.Any(x => x.Key == "23") && (int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                    if (m_IdsToValuesPair.Any(x => x.Key == "23") && ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                     {
                         m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
 
@@ -141,7 +142,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // AttributesList gets or loses the "23" entry to match the rule
                                 // version on every pass, so a project whose rule version changes
                                 // does not keep a stale entry.
-                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+                                if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
                                 {
                                     if (!AttributesList.Any(x => x.GetKey() == "23"))
                                     {
@@ -154,7 +155,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     }
 
                                 }
-                                if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                                if (ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                                 {
                                     if (AttributesList.Any(x => x.GetKey() == "23"))
                                     {

@@ -10,6 +10,7 @@ using System.Windows.Documents;
 
 using System.Windows.Controls;
 using Infragistics.Documents.Excel;
+using Csrs.Common.CommonEntities.Enumeration;
 
 
 using ControlType = Csrs.StrengthAssessmentModule.ViewModel.PanelOpeningViewModel.ControlType;
@@ -117,7 +118,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // of "2" from a later form have no matching option on older versions. The same list
             // instance is bound to ids "1004" and "20", so both fields get the third option
             // together.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 endSnipesItemsSource.Add(new KeyValuePair<string, string>("2", "Sniped at one end"));
             }
@@ -317,7 +318,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // The ltor field (id "23") exists only from form version 8 on. The check before adding
             // keeps it from appearing twice in the collection.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
             {
                 if (!panelStiffenerSectionFormVersion8.Any(x => x.GetKey() == "23"))
                 {
@@ -332,7 +333,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // Below version 8, any id "23" entry is removed so the section matches the older form
             // layout. First() is safe here because Any() has just confirmed a match.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
             {
                 if (panelStiffenerSectionFormVersion8.Any(x => x.GetKey() == "23"))
                 {

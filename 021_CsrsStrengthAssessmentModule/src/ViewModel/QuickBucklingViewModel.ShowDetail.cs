@@ -14,6 +14,7 @@ using Csrs.Common;
 using Window = System.Windows.Window;
 using System.ComponentModel;
 using Microsoft.Win32;
+using Csrs.Common.CommonEntities.Enumeration;
 using Button = System.Windows.Controls.Button;
 using Draw = System.Drawing;
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -61,7 +62,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     // Key "23" is listed only when Stf2_No is 8 or more. Below 8 it is removed
                     // from the source pairs for good, and unlike "22" it is never restored.
                     if (m_IdsToValuesPair.Any(x => x.Key == "23") 
-                        && (int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                        && Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                     {
                         m_IdsToValuesPair.Remove(m_IdsToValuesPair.Where(x => x.Key == "23").First());
                     }
@@ -122,7 +123,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                 // The "23" text box is added or removed to match Stf2_No, so
                                 // panelStiffenerSectionFormVersion8 agrees with the filtering done before the
                                 // loop. The Any check keeps it from being added twice.
-                                if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 8)
+                                if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2021)
                                 {
                                     if (!panelStiffenerSectionFormVersion8.Any(x => x.Id == "23"))
                                     {
@@ -135,7 +136,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                             });
                                     }
                                 }
-                                if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 8)
+                                if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2021)
                                 {
                                     if (panelStiffenerSectionFormVersion8.Any(x => x.Id == "23"))
                                     {

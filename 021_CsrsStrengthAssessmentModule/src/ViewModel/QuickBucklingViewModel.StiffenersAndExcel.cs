@@ -20,6 +20,7 @@ using System.Windows;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows.Forms;
 using Microsoft.Practices.Prism.Mvvm;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -103,7 +104,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // A project general version of 5 or more turns the 2018 rule version on in the socket
             // service, and anything lower turns it off. This must be sent before the construct
             // command.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 m_socketServices.SendCommand("csrs_panels.set_2018_rule_ver|TRUE|");
             }
@@ -345,11 +346,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     // Version 5 and later adds "Sniped at one end". This is the
                                     // same threshold that OnNavigatedTo uses to choose the 2018
                                     // rule set.
-                                    if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                                    if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                                     }
-                                    else if((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                                    else if(Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                                     }

@@ -20,6 +20,7 @@ using Csrs.DataModelEntities;
 using System.Windows.Controls;
 using Csrs.DataModelModule;
 using Microsoft.Practices.Prism.Logging;
+using Csrs.Common.CommonEntities.Enumeration;
 using static MoreLinq.Extensions.DistinctByExtension;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
@@ -299,7 +300,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
             // A saved value of 5 or more sends TRUE and any lower value sends FALSE. This is sent
             // before construct, so the setting is in place when construction starts.
-            if ((int)ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 m_socketServices.Send("torneno_panels.set_2018_rule_ver|TRUE|");
             }
