@@ -122,13 +122,13 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void CallPatranCopyDefUpdate()
         {
-            var tmpBuilder = new StringBuilder("csrs_panels.get_XYZ_for_NodeID|");
+            var command = new StringBuilder("csrs_panels.get_XYZ_for_NodeID|");
             foreach (var nodeItem in CurrentOpeningDefinitionDataItem.CopyCollection)
             {
                 // Assumes every copy item has an id; Value throws on a null id.
-                tmpBuilder.AppendFormat("{0}|", nodeItem.NodeId.Value);
+                command.AppendFormat("{0}|", nodeItem.NodeId.Value);
             }
-            m_SocketService.SendMessage(tmpBuilder.ToString());
+            m_SocketService.SendMessage(command.ToString());
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void CallPatranPickNodesAndXYZ()
         {
-            var tmpBuilder = new StringBuilder("csrs_panels.pick_nodeID_and_XYZ|");
-            m_SocketService.SendMessage(tmpBuilder.ToString());
+            var command = new StringBuilder("csrs_panels.pick_nodeID_and_XYZ|");
+            m_SocketService.SendMessage(command.ToString());
         }
 
         /// <summary>
@@ -145,14 +145,14 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         private void CallPatranSaveOpenings(int successCount)
         {
-            var tmpBuilder = new StringBuilder("csrs_panels.copy_opening|");
+            var command = new StringBuilder("csrs_panels.copy_opening|");
             for (int i = 0; i < successCount; i++)
             {
                 // Ids are sent as consecutive values starting at the active copy item's id, one
                 // per successful copy, e.g. id 100 and count 3 send 100|101|102|.
-                tmpBuilder.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.NextId.Value + i);
+                command.AppendFormat("{0}|", CurrentOpeningDefinitionDataItem.NextId.Value + i);
             }
-            m_SocketService.SendMessage(tmpBuilder.ToString());
+            m_SocketService.SendMessage(command.ToString());
         }
 
         private void Initialize()
@@ -298,15 +298,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
 
         private void ProcessNextIdForCopy(MessageEventArgs obj)
         {
-            var tmpArray = obj.Message.Split('|');
+            var fields = obj.Message.Split('|');
             // The third field carries the id to use as the start of the next copy.
-            CurrentOpeningDefinitionDataItem.NextId.Value = int.Parse(tmpArray[2]);
+            CurrentOpeningDefinitionDataItem.NextId.Value = int.Parse(fields[2]);
         }
 
         private void ProcessNodeSelection(MessageEventArgs obj)
         {
-            var tmpArray = obj.Message.Split('|');
-            var NumberOfCopyItems = int.Parse(tmpArray[2]);
+            var fields = obj.Message.Split('|');
+            var NumberOfCopyItems = int.Parse(fields[2]);
 
             CurrentOpeningDefinitionDataItem.CopyCollection.Clear();
             for (int i = 1; i <= NumberOfCopyItems; i++)
@@ -316,10 +316,10 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                 // Each entry after the count is an id/coordinate pair, so for count n the id sits
                 // at index 2*i+1 and its coordinates at 2*i+2; a message
                 // "csrs_panels|NodeID_XYZ|2|7|x,y,z,f|9|x,y,z,f|" gives ids at 3 and 5.
-                copyItem.NodeId = int.Parse(tmpArray[2 * i + 1]);
+                copyItem.NodeId = int.Parse(fields[2 * i + 1]);
                 // A coordinate that does not parse becomes null rather than aborting, so the list
                 // keeps its positions and index 3 still lines up with the fourth field.
-                tmpArray[2 * i + 2].Split(',').ToList().ForEach(a => { double b; if (double.TryParse(a, out b)) { coords.Add(b); } else { coords.Add(null); } });
+                fields[2 * i + 2].Split(',').ToList().ForEach(a => { double b; if (double.TryParse(a, out b)) { coords.Add(b); } else { coords.Add(null); } });
 
                 copyItem.X = coords.ToArray()[0];
                 copyItem.Y = coords.ToArray()[1];
@@ -372,18 +372,18 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         /// </summary>
         void GetAllEditedorPickedNodes(MessageEventArgs args)
         {
-            var tmpNodeItemList = new List<CopyItem>();
-            m_dacCopyDefinition.ReadNodesForCopyDef(CopyDefReadShm.ToString(), tmpNodeItemList);
+            var nodeItems = new List<CopyItem>();
+            m_dacCopyDefinition.ReadNodesForCopyDef(CopyDefReadShm.ToString(), nodeItems);
             ActiveCopyItem = null;
             // On an empty read the grid keeps its previous rows; only a non-empty list replaces
             // them.
-            if (tmpNodeItemList != null && tmpNodeItemList.Count > 0)
+            if (nodeItems != null && nodeItems.Count > 0)
             {
                 CurrentOpeningDefinitionDataItem.CopyCollection.Clear();
                 CopyItem item = null;
-                for (int i = 0; i < tmpNodeItemList.Count; i++)
+                for (int i = 0; i < nodeItems.Count; i++)
                 {
-                    item = tmpNodeItemList[i];
+                    item = nodeItems[i];
                     // Ids of zero or below come back for nodes that failed; negating restores the
                     // positive id, e.g. -42 becomes 42, and 0 stays 0.
                     if (item.NodeId != null && item.NodeId <= 0)
@@ -396,7 +396,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                     }
 
                 }
-                CurrentOpeningDefinitionDataItem.CopyCollection.AddRange(tmpNodeItemList);
+                CurrentOpeningDefinitionDataItem.CopyCollection.AddRange(nodeItems);
             }
 
             // The read segment is released on the other side only after its nodes have been copied
