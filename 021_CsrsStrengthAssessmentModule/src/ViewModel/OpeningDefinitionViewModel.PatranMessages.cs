@@ -102,15 +102,15 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         private void ProcessGetNodeId(MessageEventArgs args)
         {
 
-            int tempId;
+            int nodeId;
             var messageString = args.Message.Split('|');
-            if (Int32.TryParse(messageString[2], out tempId))
+            if (Int32.TryParse(messageString[2], out nodeId))
             {
                 // IsKeyProcessing is held true only while the SetRowIndex notification is raised.
                 IsKeyProcessing = true;
                 NotifyPropChanged("SetRowIndex");
                 IsKeyProcessing = false;
-                CurrentOpeningDefinitionDataItem.NodeCollection[NodeSelectedIndex].ID = tempId;
+                CurrentOpeningDefinitionDataItem.NodeCollection[NodeSelectedIndex].ID = nodeId;
 
                 //Logic to Select Row Only When
                 //All Nodes Mapped
