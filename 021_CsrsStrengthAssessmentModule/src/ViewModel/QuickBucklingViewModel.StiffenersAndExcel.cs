@@ -20,6 +20,7 @@ using System.Windows;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows.Forms;
 using Microsoft.Practices.Prism.Mvvm;
+using Csrs.Common.CommonEntities.Enumeration;
 
 namespace Csrs.StrengthAssessmentModule.ViewModel
 {
@@ -103,7 +104,7 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
             // A project general version of 5 or more turns the 2018 rule version on in the socket
             // service, and anything lower turns it off. This must be sent before the construct
             // command.
-            if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+            if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
             {
                 m_socketServices.SendCommand("csrs_panels.set_2018_rule_ver|TRUE|");
             }
@@ -127,25 +128,24 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
         public void ExcelDump()
         {
             List<string> data = new List<string>();
-            ManagedPanelAutomation obj = new ManagedPanelAutomation();
+            ManagedPanelAutomation panelAutomation = new ManagedPanelAutomation();
             // PanelID must be a comma-separated list of integers such as "12,15,20". An empty
             // entry or a non-numeric one makes int.Parse throw.
-            string[] paa = PanelIds.Split(',');
-            List<int> panelIDStringToList = new List<int>();
-            for (int i = 0; i < paa.Length; i++)
+            string[] panelIdTexts = PanelIds.Split(',');
+            List<int> panelIdNumbers = new List<int>();
+            for (int i = 0; i < panelIdTexts.Length; i++)
             {
-                int k = int.Parse(paa[i]);
-                panelIDStringToList.Add(k);
+                panelIdNumbers.Add(int.Parse(panelIdTexts[i]));
             }
 
             StiffenerRows.Clear();
             // The call fills both output lists. data receives one '|' separated row per panel, and
             // StiffenerRows receives the stiffener rows.
-            obj.ExportAttributes(panelIDStringToList, ModelManager.GetProjectModel().ProjectFolder.Value, data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
+            panelAutomation.ExportAttributes(panelIdNumbers, ModelManager.GetProjectModel().ProjectFolder.Value, data, StiffenerRows); //data is the EPP Excel, stiffenerRows is the stiffener Excel
 
-            if ((obj != null))
+            if ((panelAutomation != null))
             {
-                obj.Dispose();
+                panelAutomation.Dispose();
             }
 
             //Segregate by EPP
@@ -346,11 +346,11 @@ namespace Csrs.StrengthAssessmentModule.ViewModel
                                     // Version 5 and later adds "Sniped at one end". This is the
                                     // same threshold that OnNavigatedTo uses to choose the 2018
                                     // rule set.
-                                    if ((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= 5)
+                                    if (Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value >= EnumRuleVersions.July_2018)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends", "Sniped at one end" });
                                     }
-                                    else if((int)Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < 5)
+                                    else if(Csrs.DataModelModule.ModelManager.GetProjectModel().RuleVersionApplied.Value < EnumRuleVersions.July_2018)
                                     {
                                         excelDropdown.SetValues(new object[] { "Continuous", "Sniped at both ends" });
                                     }
