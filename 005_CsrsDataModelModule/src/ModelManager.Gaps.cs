@@ -139,7 +139,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Picks the stiffeners of one group on one geometry (GetStiffenerStartPoint).
-        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
+        /// (The bodies ModelManager.GeometryClosures.cs gives these members rest on obfuscated holders: ModelManager.GeometryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class StiffenerPropertyGroupGeometryFilter
         {
@@ -162,7 +162,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Picks a stiffener group and its stiffeners (DeleteStiffenerGroup).
-        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
+        /// (The bodies ModelManager.GeometryClosures.cs gives these members rest on obfuscated holders: ModelManager.GeometryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class StiffenerGroupDeleteContext
         {
@@ -259,7 +259,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Tells whether an element of the section lies on a bilge strake (CalculateLCPYAndZCoordinateForTranseverse).
-        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
+        /// (The bodies ModelManager.GeometryClosures.cs gives these members rest on obfuscated holders: ModelManager.GeometryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class BilgeDetector
         {
@@ -282,7 +282,7 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// (The bodies ModelManager.57.cs gives these members rest on obfuscated holders: ModelManager.57.Holder.cs, not built.)
+        /// (The bodies ModelManager.GeometryClosures.cs gives these members rest on obfuscated holders: ModelManager.GeometryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class AttachedStrakeMatcher
         {
@@ -356,7 +356,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Strakes within 3 m below the top of the section (GetStrakes3MeterBelowTankTopByStrakeId).
-        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
+        /// (The bodies ModelManager.StrakeQueryClosures.cs gives these members rest on obfuscated holders: ModelManager.StrakeQueryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class ZRangeContext
         {
@@ -369,7 +369,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// Strakes between the ballast and the scantling draught (mm).
-        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
+        /// (The bodies ModelManager.StrakeQueryClosures.cs gives these members rest on obfuscated holders: ModelManager.StrakeQueryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class ScantlingBallastContext
         {
@@ -383,7 +383,7 @@ namespace Csrs.DataModelModule
         }
 
         /// <summary>
-        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
+        /// (The bodies ModelManager.StrakeQueryClosures.cs gives these members rest on obfuscated holders: ModelManager.StrakeQueryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class CoamingContext
         {
@@ -396,7 +396,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The uppermost strakes of the longitudinal bulkheads (IsUppermostStrakeOfLongBLHD).
-        /// (The bodies ModelManager.58.cs gives these members rest on obfuscated holders: ModelManager.58.Holder.cs, not built.)
+        /// (The bodies ModelManager.StrakeQueryClosures.cs gives these members rest on obfuscated holders: ModelManager.StrakeQueryClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class LongBulkheadContext
         {
@@ -597,7 +597,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The load case of an id and its pattern (patterns are tied to cases by LoadPatternID).
-        /// (The bodies ModelManager.59.cs gives these members rest on obfuscated holders: ModelManager.59.Holder.cs, not built.)
+        /// (The bodies ModelManager.FeModelClosures.cs gives these members rest on obfuscated holders: ModelManager.FeModelClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class LoadCasePatternFilter
         {
@@ -613,7 +613,7 @@ namespace Csrs.DataModelModule
 
         /// <summary>
         /// The load case id GetLoadCases looks for.
-        /// (The bodies ModelManager.59.cs gives these members rest on obfuscated holders: ModelManager.59.Holder.cs, not built.)
+        /// (The bodies ModelManager.FeModelClosures.cs gives these members rest on obfuscated holders: ModelManager.FeModelClosures.Holder.cs, not built.)
         /// </summary>
         internal sealed partial class LoadCaseFilter3
         {

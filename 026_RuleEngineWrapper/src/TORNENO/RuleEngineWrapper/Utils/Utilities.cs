@@ -38,7 +38,7 @@ namespace TORNENO.RuleEngineWrapper.Utils
         /// <summary>
         /// Passes rule log messages unchanged to the log. It is static, so no Utilities instance
         /// is needed. (The first commit passed them to 005 ModelManager.WriteRuleLog, whose piece
-        /// ModelManager.50.cs 005 does not build yet; that one also maps out-of-range values to
+        /// ModelManager.BasicDataImport.cs 005 does not build yet; that one also maps out-of-range values to
         /// Errors/Low.)
         /// </summary>
         public static void WriteLog(string message, int logtype, int priority)
