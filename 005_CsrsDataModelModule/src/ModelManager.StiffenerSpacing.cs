@@ -60,7 +60,7 @@ namespace Csrs.DataModelModule
             }
             else if (_attacheEppids.Count == 1)
             {
-                //When only one attached EPP then its SecondaryStiffenerSpacing should be same as PrimaryStiffenerSpacing (Defect ID 1763)
+                //When only one attached EPP then its SecondaryStiffenerSpacing should be same as PrimaryStiffenerSpacing
                 localSecSpace = Convert.ToDouble(allEppInSection[0].EPPBreadth.Value);
             }
             // An attached list that is empty leaves localSecSpace at 0, and that 0 is still

@@ -176,8 +176,8 @@ namespace Csrs.Common.Validation
                 ErrorListChangedEvent(null, ErrorList);
         }
 
-        //#5892 to Trun off validation propertyChange during Tank data reload
-        //#8506 started using it for screen validation while enabling Tank validation with document validation
+        // Turns off validation on property change while tank data reloads; also used for screen
+        // validation while tank validation runs with document validation.
         public static void setLoading(bool loading = true)
         {
             _loading = loading;

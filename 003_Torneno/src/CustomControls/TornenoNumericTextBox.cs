@@ -274,7 +274,6 @@ namespace Csrs.CustomControls
         /// <param name="e">Arguments for the event.</param>
         private void CsrsNumericTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            // Mantis Issue 4140 and Mantis Issue 4371
             // On Expandeder at the time of Got_focus for display control , select all is not working we have to explicitly check for Value for this , so added null check for value.
             if (this.Value != null && this.IsInEditMode)
             {

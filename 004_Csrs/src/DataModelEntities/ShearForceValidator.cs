@@ -55,8 +55,8 @@ namespace Csrs.DataModelEntities
             this.m_erroCat = EnumErrorCategory.ERROR;
             String _shearProperty = shearforce[0] as String;
 
-            int sfggCount = 0; //code added for issue number 3372
-            int pzfLevelCount = 0; //code added for issue number 3372
+            int sfggCount = 0;
+            int pzfLevelCount = 0;
 
             BaseItem _current = shearforce[1] as BaseItem;
             int ind = (int) shearforce[2];
@@ -94,15 +94,14 @@ namespace Csrs.DataModelEntities
                 {
                     if (!(this._sfColl[i].FrameNo.Nvalue.HasValue || this._sfColl[i].Offset.Nvalue.HasValue || this._sfColl[i].QswFNeg.Nvalue.HasValue || this._sfColl[i].QswFPos.Nvalue.HasValue || this._sfColl[i].QswNeg.Nvalue.HasValue || this._sfColl[i].QswPNeg.Nvalue.HasValue || this._sfColl[i].QswPos.Nvalue.HasValue || this._sfColl[i].QswPPos.Nvalue.HasValue))
                     {
-                        sfggCount = sfggCount + 1; //code added for issue number 3372
-                        pzfLevelCount = pzfLevelCount + 1; //code added for issue number 3372
+                        sfggCount = sfggCount + 1;
+                        pzfLevelCount = pzfLevelCount + 1;
                         continue;
                     }
                     sfggCount = 0;
                     continue;
                 }
 
-                //Start: code added for issue number 3372
                 if (sfggCount == 1 && pzfLevelCount == 1 && ind == this._sfColl.Count - 1)
                 {
                     if (!(this._sfColl[ind].FrameNo.Nvalue.HasValue || this._sfColl[ind].Offset.Nvalue.HasValue || this._sfColl[ind].QswFNeg.Nvalue.HasValue || this._sfColl[ind].QswFPos.Nvalue.HasValue || this._sfColl[ind].QswNeg.Nvalue.HasValue || this._sfColl[ind].QswPNeg.Nvalue.HasValue || this._sfColl[ind].QswPos.Nvalue.HasValue || this._sfColl[ind].QswPPos.Nvalue.HasValue))
@@ -110,7 +109,6 @@ namespace Csrs.DataModelEntities
                         return "N0000";
                     }
                 }
-                //End: code added for issue number 3372
                 
                 if (String.CompareOrdinal(_shearProperty, "QswPos") == 0)
                 {
@@ -298,7 +296,7 @@ namespace Csrs.DataModelEntities
         {
             String errMsg = String.Empty;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            // Added For Issue " Throwing error message that null input is not valid" 
+            // A null input returns error message G00093 at once, before any frame is compared.
             if (!_value.HasValue)
             {
                 errMsg = CsrsFrameworkHelper.GetErrorMessage("G00093");
