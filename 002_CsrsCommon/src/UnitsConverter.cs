@@ -208,8 +208,7 @@ namespace Csrs.Common
             sm_miscDecisionTable.TryAdd(Tuple.Create("C", "F"), delegate (double value)
             {
                 // Celsius to Fahrenheit: 100 C gives 100 * 9 / 5 + 32 = 212 F.
-                double temp = value * 9.0 / 5.0 + 32.0;
-                return temp;
+                return value * 9.0 / 5.0 + 32.0;
             });
 
             // Uses 273.0 rather than 273.15 as the Kelvin offset, and every Kelvin delegate here
@@ -217,23 +216,20 @@ namespace Csrs.Common
             sm_miscDecisionTable.TryAdd(Tuple.Create("C", "K"), delegate (double value) { return value + 273.0; });
             sm_miscDecisionTable.TryAdd(Tuple.Create("F", "C"), delegate (double value)
             {
-                double temp = (value - 32.0) * 5.0 / 9.0;
-                return temp;
+                return (value - 32.0) * 5.0 / 9.0;
             });
 
             sm_miscDecisionTable.TryAdd(Tuple.Create("F", "K"), delegate (double value)
             {
                 // 212 F gives 273 + (212 - 32) * 5 / 9 = 373 K.
-                double temp = 273.0 + (value - 32.0) * 5.0 / 9.0;
-                return temp;
+                return 273.0 + (value - 32.0) * 5.0 / 9.0;
             });
 
             sm_miscDecisionTable.TryAdd(Tuple.Create("K", "C"), delegate (double value) { return value - 273.0; });
             sm_miscDecisionTable.TryAdd(Tuple.Create("K", "F"), delegate (double value)
             {
                 // 373 K gives (373 - 273) * 9 / 5 + 32 = 212 F.
-                double temp = (value - 273.0) * 9.0 / 5.0 + 32.0;
-                return temp;
+                return (value - 273.0) * 9.0 / 5.0 + 32.0;
             });
             #endregion
         }

@@ -76,8 +76,7 @@ namespace Csrs.DataModelEntities.Model.TxModeling.Validations
                 {
                     if (m_model.FrameNo.Value == null)
                     {
-                        var value1 = refLongSectionFrame;
-                        double? valueFrame = value1;
+                        double? valueFrame = refLongSectionFrame;
                         double modelLength = m_root.FullLength;
 
                         // If RefLongSection is also empty, this lifted comparison is false and no
