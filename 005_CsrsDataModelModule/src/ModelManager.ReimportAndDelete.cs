@@ -124,19 +124,18 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static void DeleteModel(FEDataModel deleteModel)
         {
-            var deleteModel1 = deleteModel;
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // A null result is treated as a top-level model held in root.FEModel.FEDataModels.
             // Otherwise the result is the owner whose Children hold the model (see the removal
             // below).
-            FEDataModel fEDataModel = GetParentFEDataModel(deleteModel1, root);
+            FEDataModel fEDataModel = GetParentFEDataModel(deleteModel, root);
 
             bool deleteStatus = false;
             var deleteChildModels = new List<FEDataModel>();
-            GetAllChildModels(deleteModel1, deleteChildModels);
+            GetAllChildModels(deleteModel, deleteChildModels);
             var listOfModelIdsToDelete = deleteChildModels.Select(x => x.ModelId.Value).ToList();
             // This list starts with the model being deleted, followed by its child models.
-            var listOfModelIdsToDelete1 = new List<int>() { deleteModel1.ModelId.Value };
+            var modelIdsToDelete = new List<int>() { deleteModel.ModelId.Value };
             if (deleteChildModels.Count > 0)
             {
                 var deleteEditModels = deleteChildModels;
@@ -144,40 +143,40 @@ namespace Csrs.DataModelModule
                 {
                     foreach (var item in deleteEditModels)
                     {
-                        listOfModelIdsToDelete1.Add(item.ModelId.Value);
+                        modelIdsToDelete.Add(item.ModelId.Value);
                     }
                 }
             }
             // The validation errors are cleared before the entity collections, while the model ids
             // still resolve.
-            ClearModelErrors(listOfModelIdsToDelete1);
-            DeletePanelsOpenings(listOfModelIdsToDelete1);
-            DeleteBoundaryConditions(listOfModelIdsToDelete1);
-            DeleteHullgirderTargets(listOfModelIdsToDelete1);
-            DeleteHullgirdeLoads(listOfModelIdsToDelete1);
-            DeleteSolution(listOfModelIdsToDelete1);
-            DeletePanels(listOfModelIdsToDelete1);
-            DeleteFrameproperties(listOfModelIdsToDelete1);
-            DeleteLoadCaseEntitiesForFEDataModel(listOfModelIdsToDelete1, false);
-            DeleteFineMeshScreeningModel(listOfModelIdsToDelete1);
-            DeleteColumnBucklingModel(listOfModelIdsToDelete1);
+            ClearModelErrors(modelIdsToDelete);
+            DeletePanelsOpenings(modelIdsToDelete);
+            DeleteBoundaryConditions(modelIdsToDelete);
+            DeleteHullgirderTargets(modelIdsToDelete);
+            DeleteHullgirdeLoads(modelIdsToDelete);
+            DeleteSolution(modelIdsToDelete);
+            DeletePanels(modelIdsToDelete);
+            DeleteFrameproperties(modelIdsToDelete);
+            DeleteLoadCaseEntitiesForFEDataModel(modelIdsToDelete, false);
+            DeleteFineMeshScreeningModel(modelIdsToDelete);
+            DeleteColumnBucklingModel(modelIdsToDelete);
             // The model's folder (the project folder followed by the model's own folder).
-            DeletePhysicalModelFolder(GetAbsolutePath_ModelFolder(deleteModel1));
+            DeletePhysicalModelFolder(GetAbsolutePath_ModelFolder(deleteModel));
             // Only the deleted model is detached here. Its non-special children go with it as part
             // of its child collection, and their attached data was already removed through the id
             // list.
             if (fEDataModel == null)
             {
-                deleteStatus = root.FEModel.FEDataModels.Remove(deleteModel1);
+                deleteStatus = root.FEModel.FEDataModels.Remove(deleteModel);
             }
             else
             {
-                deleteStatus = fEDataModel.Children.Remove(deleteModel1);
+                deleteStatus = fEDataModel.Children.Remove(deleteModel);
             }
 
             // General import info is removed last, for every id in the list, including the edit
             // child models.
-            var deleteImportInfo = root.FEModel.FEModel_ImportModelInfoCollectionItems.Where(x => listOfModelIdsToDelete1.Contains(x.ModelId)).ToList();
+            var deleteImportInfo = root.FEModel.FEModel_ImportModelInfoCollectionItems.Where(x => modelIdsToDelete.Contains(x.ModelId)).ToList();
             foreach (var item in deleteImportInfo)
             {
                 var status = root.FEModel.FEModel_ImportModelInfoCollectionItems.Remove(item);
