@@ -75,9 +75,9 @@ namespace Csrs.DataModelModule
                 {
                     PropertyInfo propInfo = _root.GetType().GetProperty("ProjectLibrary");
                     Type propInfoType = propInfo.PropertyType;
-                    object obj = propInfo.GetValue(_root, null);
+                    object projectLibrary = propInfo.GetValue(_root, null);
 
-                    if (obj != null)
+                    if (projectLibrary != null)
                     {
                         object resources = null;
 
@@ -85,33 +85,33 @@ namespace Csrs.DataModelModule
                         // properties in turn. A list is replaced only when the library type has
                         // that property and ReadBlob returns something; otherwise the saved list
                         // stays.
-                        PropertyInfo MaterialList = propInfoType.GetProperty("MaterialList");
-                        if (MaterialList != null)
+                        PropertyInfo listProperty = propInfoType.GetProperty("MaterialList");
+                        if (listProperty != null)
                         {
-                            resources = ReadBlob(dbManager, "MaterialResource", MaterialList.PropertyType);
+                            resources = ReadBlob(dbManager, "MaterialResource", listProperty.PropertyType);
                             if (resources != null)
                             {
-                                MaterialList.SetValue(obj, resources, null);
+                                listProperty.SetValue(projectLibrary, resources, null);
                             }
                         }
 
-                        MaterialList = propInfoType.GetProperty("StiffenersList");
-                        if (MaterialList != null)
+                        listProperty = propInfoType.GetProperty("StiffenersList");
+                        if (listProperty != null)
                         {
-                            resources = ReadBlob(dbManager, "StiffenerResource", MaterialList.PropertyType);
+                            resources = ReadBlob(dbManager, "StiffenerResource", listProperty.PropertyType);
                             if (resources != null)
                             {
-                                MaterialList.SetValue(obj, resources, null);
+                                listProperty.SetValue(projectLibrary, resources, null);
                             }
                         }
 
-                        MaterialList = propInfoType.GetProperty("ECList");
-                        if (MaterialList != null)
+                        listProperty = propInfoType.GetProperty("ECList");
+                        if (listProperty != null)
                         {
-                            resources = ReadBlob(dbManager, "ECResource", MaterialList.PropertyType);
+                            resources = ReadBlob(dbManager, "ECResource", listProperty.PropertyType);
                             if (resources != null)
                             {
-                                MaterialList.SetValue(obj, resources, null);
+                                listProperty.SetValue(projectLibrary, resources, null);
                             }
                         }
                     }
