@@ -26,7 +26,7 @@ namespace Csrs.DataModelModule
         /// </summary>
         public static Dictionary<int, BulkHeadType> GetMidBulkHeadsAndTypes()
         {
-            List<int> frames1 = GetBulkheadInformation().BHDInfoColl.Select(b => b.FrameNumber.Value).ToList();
+            List<int> bulkheadFrames = GetBulkheadInformation().BHDInfoColl.Select(b => b.FrameNumber.Value).ToList();
             var projectModel = GetProjectModel();
             Dictionary<int, BulkHeadType> Bulkheads = new Dictionary<int, BulkHeadType>();
 
@@ -37,7 +37,7 @@ namespace Csrs.DataModelModule
                 (projectModel.ShipType.Value == ShipType.OTHER && projectModel.HullType.Value != HullType.TANKER))
             {
                 ObservableCollectionExtention<BulkheadInformation> allBulkHeads = GetBulkheadInformation().BHDInfoColl;
-                foreach (int frame in frames1)
+                foreach (int frame in bulkheadFrames)
                 {
                     // Takes only the first bulkhead on a frame, so any later ones on that frame
                     // are ignored.
@@ -68,7 +68,7 @@ namespace Csrs.DataModelModule
                                                ToObservableCollectionExtn();
 
 
-                foreach (int frame in frames1)
+                foreach (int frame in bulkheadFrames)
                 {
                     BulkheadInformation bulkHead = topDeckbulkHeads.FirstOrDefault(x => x.FrameNumber.Value == frame);
                     if (bulkHead != null)

@@ -307,26 +307,26 @@ namespace Csrs.DataModelModule
         }
         private static List<int> GetAttachedCompartment(int sectionId, int strakeId)
         {
-            List<int> attachedStiffenerList = new List<int>();
-            List<int> result1 = new List<int>();
+            List<int> attachedSpaceIds = new List<int>();
+            List<int> compartmentIds = new List<int>();
 
             SectionModel sectionModel = GetSectionById(sectionId);
             if (sectionModel != null)
             {
                 // These are 2D space ids attached to the strake. Each one is looked up in the
                 // compartment map, and duplicate compartments are added only once.
-                attachedStiffenerList = GetValue(false, strakeId, sectionModel.StrakeIDListForSpaceID);
-                foreach (int item in attachedStiffenerList)
+                attachedSpaceIds = GetValue(false, strakeId, sectionModel.StrakeIDListForSpaceID);
+                foreach (int item in attachedSpaceIds)
                 {
                     if (sectionModel.ParentStrakeOfStiffenerToCompartmentMap.ContainsKey(item))
                     {
-                        int temp1 = sectionModel.ParentStrakeOfStiffenerToCompartmentMap[item];
-                        if (!(result1.Contains(temp1)))
-                            result1.Add(temp1);
+                        int compartmentId = sectionModel.ParentStrakeOfStiffenerToCompartmentMap[item];
+                        if (!(compartmentIds.Contains(compartmentId)))
+                            compartmentIds.Add(compartmentId);
                     }
                 }
             }
-            return result1;
+            return compartmentIds;
         }
     }
 
