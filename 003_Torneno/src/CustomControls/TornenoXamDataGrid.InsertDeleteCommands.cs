@@ -584,14 +584,14 @@ namespace Csrs.CustomControls
                 // parameterless constructor; otherwise this throws and the insert is reported
                 // through the catch block.
                 var type = DataSource.GetType().GetGenericArguments()[0];
-                var obj = Activator.CreateInstance(type);
+                var newItem = Activator.CreateInstance(type);
                 MenuItem currentMenuItem = m_gridContextMenu.GetSelectedMenuItem();
                 // The direction comes from the name of the context menu's insert item, not from
                 // the command parameter; any name other than "Insert_Below" inserts above.
                 eb = (currentMenuItem != null && currentMenuItem.Name == "Insert_Below" ? Csrs.Common.EnumInsert.InsertBelowSelectedRow : Csrs.Common.EnumInsert.InsertAboveSelectedRow);
                 // The undo key joins PersistId and the new object's hash code, e.g. "7-12345678";
                 // the same scheme is used for deleted rows.
-                insertedKeys.Add(PersistId.ToString() + "-" + obj.GetHashCode().ToString());
+                insertedKeys.Add(PersistId.ToString() + "-" + newItem.GetHashCode().ToString());
 
                 // Without the Data undo flag the whole undo and redo history is cleared, since the
                 // insert cannot be undone and older steps would no longer line up.
@@ -611,7 +611,7 @@ namespace Csrs.CustomControls
 
                 var command = new CsrsXamDataGridInsertCommand(this,
                                                             collection,
-                                                            obj,
+                                                            newItem,
                                                             eb,
                                                             index
                                                             );

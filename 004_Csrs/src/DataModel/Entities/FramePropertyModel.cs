@@ -117,9 +117,9 @@ namespace Csrs.DataModel.Entities
                 // the aftmost bulkhead, and one from the foremost bulkhead to the last watertight
                 // frame. Example: watertight 10..120 and bulkheads 20 and 100 need one frame in
                 // 10..20 and one in 100..120.
-                var list = (from p in this.FramePropertyDataModels where p.FrameNumber >= bHDFramesRange.MinFrameNumber && p.FrameNumber <= bHDFramesRange.MinBHDFrame && p.IsFrameOnFEModel == true select p);
-                var list1 = (from p in this.FramePropertyDataModels where p.FrameNumber <= bHDFramesRange.MaxFrameNumber && p.FrameNumber >= bHDFramesRange.MaxBHDFrame && p.IsFrameOnFEModel == true select p);
-                if (!list.Any() || !list1.Any())
+                var aftEndFrames = (from p in this.FramePropertyDataModels where p.FrameNumber >= bHDFramesRange.MinFrameNumber && p.FrameNumber <= bHDFramesRange.MinBHDFrame && p.IsFrameOnFEModel == true select p);
+                var foreEndFrames = (from p in this.FramePropertyDataModels where p.FrameNumber <= bHDFramesRange.MaxFrameNumber && p.FrameNumber >= bHDFramesRange.MaxBHDFrame && p.IsFrameOnFEModel == true select p);
+                if (!aftEndFrames.Any() || !foreEndFrames.Any())
                 {
                     var msg = "Frame Properties needs to be calculated for atleast 2 Frames which are on or outside bulkhead frames";
                     var cpavError = new CsrsValidationError(this.GetType().Name + fullName, null, msg, (this).GetType().Name, false);

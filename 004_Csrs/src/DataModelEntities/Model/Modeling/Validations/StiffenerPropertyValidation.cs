@@ -39,9 +39,9 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
         /// </summary>
         public string Validate(object value)
         {
-            var obj = value as object[];
-            var field = obj[0] as string;
-            var model = obj[1] as BaseItem;
+            var fieldAndItem = value as object[];
+            var field = fieldAndItem[0] as string;
+            var model = fieldAndItem[1] as BaseItem;
 
             string groupID = string.Empty;
             string validationError = string.Empty;
