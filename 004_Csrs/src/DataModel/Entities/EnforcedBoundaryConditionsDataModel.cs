@@ -225,9 +225,7 @@ namespace Csrs.DataModel.Entities
             // only when it has no validation errors.
             if (this.IsDirty)
             {
-                // The name is inverted: true here means there are no errors.
-                bool hasError = !(this.GetValidationErrors().Count > 0);
-                return hasError;
+                return !(this.GetValidationErrors().Count > 0);
             }
             return false;
         }
