@@ -249,8 +249,7 @@ namespace Csrs.Common{
                 // resolves to the earlier entry's model.
                 CsrsViewInfo _viewInfo = m_ViewInfolst.FirstOrDefault(V => String.Compare(V.Name, viewName, true) == 0);
                 if (_viewInfo != null) {
-                    var _model = GetModel(_viewInfo.ModelName);
-                    return _model;
+                    return GetModel(_viewInfo.ModelName);
                 }
             }
             return null;

@@ -225,8 +225,7 @@ namespace Csrs.DataModelModule
                 {
                     // Only a backslash is searched for, so a path with no backslash gives
                     // LastIndexOf -1 and the whole string is returned.
-                    var value = path.Substring(path.LastIndexOf("\\") + 1);
-                    return value;
+                    return path.Substring(path.LastIndexOf("\\") + 1);
                 }
             }
             catch (Exception ex)

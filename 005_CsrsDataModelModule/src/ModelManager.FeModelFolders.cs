@@ -185,8 +185,7 @@ namespace Csrs.DataModelModule
             // Only the top-level models of the active root are searched. The result is null when
             // no Id matches ModelParentId, and the _root argument is not consulted.
             var models = Container.Resolve<Root>("Root").FEModel.FEDataModels;
-            FEDataModel parent = models.FirstOrDefault(x => x.ModelId.Value == child.ParentId.Value);
-            return parent;
+            return models.FirstOrDefault(x => x.ModelId.Value == child.ParentId.Value);
         }
         private static string GetRelativePath(string projectWorkingFolder, string modelFolder)
         {

@@ -232,8 +232,7 @@ namespace Csrs.DataModelModule
         {
             Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
             // Returns null when the active model has no import entry.
-            FEModel_ImportInfoModel retVal = root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(x => x.ModelId == GetActivatedFEModel().ModelId.Value);
-            return retVal;
+            return root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(x => x.ModelId == GetActivatedFEModel().ModelId.Value);
         }
 
         /// <summary>
@@ -248,8 +247,7 @@ namespace Csrs.DataModelModule
             if (iModelID > 0)
             {
                 Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-                FEModel_ImportInfoModel retval = root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(p => p.ModelId == iModelID);
-                return retval;
+                return root.FEModel.FEModel_ImportModelInfoCollectionItems.FirstOrDefault(p => p.ModelId == iModelID);
             }
             return null;
         }

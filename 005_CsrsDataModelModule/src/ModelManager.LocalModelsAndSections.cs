@@ -77,8 +77,7 @@ namespace Csrs.DataModelModule
 
         static ObservableCollection<LocalLoadsModel> GetLocalLoadsDataModel()
         {
-            ObservableCollection<LocalLoadsModel> llList = UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoadsModel.LocalLoads;
-            return llList;
+            return UnityContainerExtensions.Resolve<DataModel.Entities.Root>(Container, "Root").LocalLoadsModel.LocalLoads;
         }
 
         public static LocalLoadsModel GetLocalLoadsModel()

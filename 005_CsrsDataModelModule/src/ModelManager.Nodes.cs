@@ -111,8 +111,7 @@ namespace Csrs.DataModelModule
             SectionModel section = GetSectionModel(secID);
             // Only Y and Z are compared, using exact double equality; the x argument plays no part
             // in the match.
-            var result = section.StiffenersList.Where(node => node.StiffenerY == y && node.StiffenerZ == z).FirstOrDefault();
-            return result;
+            return section.StiffenersList.Where(node => node.StiffenerY == y && node.StiffenerZ == z).FirstOrDefault();
         }
 
         /// <summary>
@@ -203,8 +202,7 @@ namespace Csrs.DataModelModule
             SectionModel section = GetSectionModel(secId);
             // The node is looked up in the section's global list by id. The edge that is fetched
             // plays no part in the result.
-            Node node = section.GlobalNodeList.Where(p => p.NodeID.Value == nodeId).FirstOrDefault();
-            return node;
+            return section.GlobalNodeList.Where(p => p.NodeID.Value == nodeId).FirstOrDefault();
         }
 
         /// <summary>

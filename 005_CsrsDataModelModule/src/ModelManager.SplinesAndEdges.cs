@@ -214,8 +214,7 @@ namespace Csrs.DataModelModule
 		{
 			SectionModel _secCrtSection = GetSection(secID);
 			GeometryModel _geomCrtGeom = GetGeometryModel(secID, geomID);
-			Edge cSpline = _secCrtSection.GlobalEdgeList.FirstOrDefault(a => a.EdgeID.Value == edgeID && a.GeomID.Value == geomID);
-			return cSpline;
+			return _secCrtSection.GlobalEdgeList.FirstOrDefault(a => a.EdgeID.Value == edgeID && a.GeomID.Value == geomID);
 		}
 
 		/// <summary>

@@ -89,8 +89,7 @@ namespace Csrs.DataModelModule
         public static StiffenerModel GetStiffenerModel(int secID, int geomID, int stiffGroupId)
         {
             SectionModel section = GetSection(secID);
-            var stiff = section.StiffenerGroupList.FirstOrDefault(p => p.GeometryID.Value == geomID && p.StiffenerGroupID.Value == stiffGroupId);
-            return stiff;
+            return section.StiffenerGroupList.FirstOrDefault(p => p.GeometryID.Value == geomID && p.StiffenerGroupID.Value == stiffGroupId);
         }
         /// <summary>
         /// Adds one stiffener per entry in posList. Each entry must hold at least three values, and

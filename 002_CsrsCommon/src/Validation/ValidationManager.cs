@@ -233,8 +233,7 @@ namespace Csrs.Common.Validation
             {
                 // Newest first, ordered by ErrorTime. Every read allocates a new collection, so
                 // repeated reads cost a copy each time.
-                System.Collections.ObjectModel.ObservableCollection<CsrsValidationError> obs = new System.Collections.ObjectModel.ObservableCollection<CsrsValidationError>((from p in _uIValidationErrorDictionary select p.Value).OrderByDescending(V => V.ErrorTime));
-                return obs;
+                return new System.Collections.ObjectModel.ObservableCollection<CsrsValidationError>((from p in _uIValidationErrorDictionary select p.Value).OrderByDescending(V => V.ErrorTime));
 
             }
         }

@@ -200,8 +200,7 @@ namespace Csrs.CustomControls
         {
             // Searches the whole tree for the node whose direct children contain this one.
             // Top-level nodes get null.
-            var parent = this.Nodes.Flatten(n => n.Nodes).Where(n => n.Nodes.Contains(node)).FirstOrDefault();
-            return parent;
+            return this.Nodes.Flatten(n => n.Nodes).Where(n => n.Nodes.Contains(node)).FirstOrDefault();
         }
 
         private bool HasAllChildren(XamDataTreeNode parent, IEnumerable<XamDataTreeNode> nodes)

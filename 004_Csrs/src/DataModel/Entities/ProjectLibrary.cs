@@ -103,8 +103,7 @@ namespace Csrs.DataModel.Entities
         public override BaseItem GetDependentModel()
         {
             var root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
-            var projectLibrary = root.ProjectLibrary;
-            return projectLibrary;
+            return root.ProjectLibrary;
         }
 
         /// <summary>

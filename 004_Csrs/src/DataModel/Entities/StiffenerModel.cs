@@ -129,8 +129,7 @@ namespace Csrs.DataModel.Entities
         /// <param name="z">Z Coordinate</param>
         public StiffenerProperty CreateStiffener(string stiffID, double y, double z)
         {
-            StiffenerProperty stiffProp = new StiffenerProperty(stiffID, y, z);
-            return stiffProp;
+            return new StiffenerProperty(stiffID, y, z);
         }
 
         public void CreateStiffenerGroupID()

@@ -22,8 +22,7 @@ namespace Csrs.DataModel.Entities
             GetAllFEDataModels(csrsRoot.FEModel, allModels);
             // Only the first activated model in depth-first order is returned; models without a
             // Record are skipped, and null comes back when none is activated.
-            var activatedFEModelData = allModels.FirstOrDefault(fe => fe.IsActivated.Value);
-            return activatedFEModelData;
+            return allModels.FirstOrDefault(fe => fe.IsActivated.Value);
         }
 
         public static FramePropertyModel GetFramePropertiesModel()

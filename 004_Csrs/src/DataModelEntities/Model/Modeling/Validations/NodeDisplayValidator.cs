@@ -276,8 +276,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// neighbour is required.
 					if (!beforeAndCurrentSplined && !afterAndCurrentSplined)
 					{
-						string strError = CsrsFrameworkHelper.GetErrorMessage("G00077");
-						return strError;
+						return CsrsFrameworkHelper.GetErrorMessage("G00077");
 					}
 
 					//Splined point
