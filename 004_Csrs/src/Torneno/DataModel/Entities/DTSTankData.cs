@@ -164,28 +164,24 @@ namespace Csrs.DataModel.Entities
                     var firstRange = RangeList.First();
                     var lastRange = RangeList.Last();
 
-                    bool check1 = false;
-                    bool check2 = false;
-                    bool check3 = false;
-                    bool check4 = false;
-                    // For XE, check1 means it lies in the first range and check2 means it lies in
-                    // the last. Both bounds are inclusive, so a value equal to XLimit or X1
-                    // passes.
+                    bool endInFirstRange = false;
+                    bool endInLastRange = false;
+                    bool startInFirstRange = false;
+                    bool startInLastRange = false;
+                    // Both bounds are inclusive, so a value equal to XLimit or X1 passes.
                     if (XE.GetPropertyValue().HasValue == true)
                     {
-                        check1 = (firstRange.StartX) <= (XE.GetPropertyValue().Value) &&
+                        endInFirstRange = (firstRange.StartX) <= (XE.GetPropertyValue().Value) &&
                             ((XE.GetPropertyValue().Value) <= firstRange.EndX);
-                        check2 = (lastRange.StartX) <= (XE.GetPropertyValue().Value) &&
+                        endInLastRange = (lastRange.StartX) <= (XE.GetPropertyValue().Value) &&
                             ((XE.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
-                    // For XS, check3 means it lies in the first range and check4 means it lies in
-                    // the last.
                     if (XS.GetPropertyValue().HasValue == true)
                     {
-                        check3 = (firstRange.StartX) <= (XS.GetPropertyValue().Value) &&
+                        startInFirstRange = (firstRange.StartX) <= (XS.GetPropertyValue().Value) &&
                              ((XS.GetPropertyValue().Value) <= firstRange.EndX);
-                        check4 = (lastRange.StartX) <= (XS.GetPropertyValue().Value) &&
+                        startInLastRange = (lastRange.StartX) <= (XS.GetPropertyValue().Value) &&
                             ((XS.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
@@ -195,9 +191,9 @@ namespace Csrs.DataModel.Entities
                         if (XS.GetPropertyValue().HasValue == true)
                         {
                             // This rejects a pair split across the first and last ranges. With
-                            // ranges [0,10] and [20,30], XS=25 and XE=5 give check4 and check1
+                            // ranges [0,10] and [20,30], XS=25 and XE=5 give startInLastRange and endInFirstRange
                             // true, so the pair is refused.
-                            if ((check1 && check4) || (check2 && check3))
+                            if ((endInFirstRange && startInLastRange) || (endInLastRange && startInFirstRange))
                             {
                                 m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of End-X coord (m) and Start-X coord (m) coord must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                                 // Raising the change for XS after the dialog lets bound views
@@ -208,14 +204,14 @@ namespace Csrs.DataModel.Entities
                         }
                     }
 
-                    if (check3 == false && check4 == false)
+                    if (startInFirstRange == false && startInLastRange == false)
                     {
                         m_dialogService.ShowMessageBox("Invalid X Co-ord", "The Value of Start-X coord (m) must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XS");
                         return "The Value of X-Start must lie in one of the valid Ranges.";
                     }
 
-                    if (check3 || check4)
+                    if (startInFirstRange || startInLastRange)
                     {
                         // Comparing two nullable doubles with <= gives false when either is null,
                         // so an unset XE never triggers the order error. XE equal to XS is
@@ -286,23 +282,23 @@ namespace Csrs.DataModel.Entities
                     var firstRange = RangeList.First();
                     var lastRange = RangeList.Last();
 
-                    bool check1 = false;
-                    bool check2 = false;
-                    bool check3 = false;
-                    bool check4 = false;
+                    bool endInFirstRange = false;
+                    bool endInLastRange = false;
+                    bool startInFirstRange = false;
+                    bool startInLastRange = false;
                     if (this.XE.GetPropertyValue().HasValue == true)
                     {
-                        check1 = (firstRange.StartX) <= (this.XE.GetPropertyValue().Value) &&
+                        endInFirstRange = (firstRange.StartX) <= (this.XE.GetPropertyValue().Value) &&
                           ((this.XE.GetPropertyValue().Value) <= firstRange.EndX);
-                        check2 = (lastRange.StartX <= this.XE.GetPropertyValue().Value) &&
+                        endInLastRange = (lastRange.StartX <= this.XE.GetPropertyValue().Value) &&
                             ((this.XE.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
                     if (this.XS.GetPropertyValue().HasValue == true)
                     {
-                        check3 = (firstRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
+                        startInFirstRange = (firstRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
                            ((this.XS.GetPropertyValue().Value) <= firstRange.EndX);
-                        check4 = (lastRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
+                        startInLastRange = (lastRange.StartX) <= (this.XS.GetPropertyValue().Value) &&
                             ((this.XS.GetPropertyValue().Value) <= lastRange.EndX);
                     }
 
@@ -310,7 +306,7 @@ namespace Csrs.DataModel.Entities
                     {
                         if (this.XS.GetPropertyValue().HasValue == true)
                         {
-                            if ((check1 && check4) || (check2 && check3))
+                            if ((endInFirstRange && startInLastRange) || (endInLastRange && startInFirstRange))
                             {
                                 m_dialogService.ShowMessageBox("End-X", "The Value of X-End and X-Start must lie in the Same Range.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                                 SignalPropertyChanged("XE");
@@ -321,14 +317,14 @@ namespace Csrs.DataModel.Entities
 
                     // An End-X in neither the first nor the last range is refused before the order
                     // check runs.
-                    if (check1 == false && check2 == false)
+                    if (endInFirstRange == false && endInLastRange == false)
                     {
                         m_dialogService.ShowMessageBox("End-X", "The Value of X-End must lie in one of the valid Ranges.", MessageBoxButton.OK, MessageBoxImage.Warning, null);
                         SignalPropertyChanged("XE");
                         return "The Value of X-End must lie in one of the valid Ranges.";
                     }
 
-                    if (check1 || check2)
+                    if (endInFirstRange || endInLastRange)
                     {
 
                         // As with Start-X, an End-X equal to or below Start-X is rejected, and an
