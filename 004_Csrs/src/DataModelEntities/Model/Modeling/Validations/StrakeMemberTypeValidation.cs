@@ -42,7 +42,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 
 			string propertyName = values[0] as string;
 			BaseItem baseItem = (values[1] as BaseItem);
-			int p = 1;
+			int strakeId = 1;
 			string errorMsg = String.Empty;
 
 			// Items that are not strake member types are accepted without checks.
@@ -52,13 +52,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				Root root = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
 				// Assumes the member's parent is a StrakeModel; any other parent makes this cast
 				// yield null and the access throw.
-				p = (member.Parent as StrakeModel).StrakeID.Value;
+				strakeId = (member.Parent as StrakeModel).StrakeID.Value;
 
 				if (propertyName == m_csa1)
 				{
 					if (!member.DimensionA1.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						// The value is null here, so its text is empty and the message starts with
 						// a space.
 						return member.DimensionA1.Value.ToString() + " " + errorMsg;
@@ -69,7 +69,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// a zero here is a real entry.
 					if (member.DimensionA1.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.DimensionA1.Value.ToString() + " " + errorMsg;
 					}
 
@@ -79,14 +79,14 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionA2.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.DimensionA2.Value.ToString() + " " + errorMsg;
 					}
 
 
 					if (member.DimensionA2.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.DimensionA2.Value.ToString() + " " + errorMsg;
 					}
 
@@ -96,7 +96,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionE1.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.DimensionE1.Value.ToString() + " " + errorMsg;
 					}
 
@@ -107,7 +107,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionE2.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.DimensionE2.Value.ToString() + " " + errorMsg;
 					}
 
@@ -117,14 +117,14 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionC.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.DimensionC.Value.ToString() + " " + errorMsg;
 					}
 
 
 					if (member.DimensionC.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.DimensionC.Value.ToString() + " " + errorMsg;
 					}
 
@@ -134,13 +134,13 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.DimensionD.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.DimensionD.Value.ToString() + " " + errorMsg;
 					}
 
 					if (member.DimensionD.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.DimensionD.Value.ToString() + " " + errorMsg;
 					}
 
@@ -151,20 +151,20 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 				{
 					if (!member.WebThickness.Value.HasValue)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.WebThickness.Value.ToString() + " " + errorMsg;
 					}
 
 					if (member.WebThickness.Value.GetValueOrDefault() == 0)
 					{
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.WebThickness.Value.ToString() + " " + errorMsg;
 					}
 					else if(member.WebThickness.Value.GetValueOrDefault() > 250)
 					{
 						// G00079 is a format string with the attachment number as its placeholder;
 						// the part name is prefixed.
-						errorMsg = "Web" + string.Format(CSRSTextFileReader.GetString("G00079"), p);
+						errorMsg = "Web" + string.Format(CSRSTextFileReader.GetString("G00079"), strakeId);
 						return errorMsg;
 					}
 					else
@@ -178,7 +178,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 					// A material value of zero is treated as no material selected.
 					if (member.WebMaterial.Value == 0)
 					{
-						errorMsg = "Material" + CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = "Material" + CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return errorMsg;
 					}
 					else
@@ -194,19 +194,19 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 						&& !(member.DimensionE1.Value == 0
 							&& member.DimensionE2.Value == 0))
                     {
-						errorMsg = CSRSTextFileReader.GetString("G00075") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 						return member.FlgPThickness.Value.ToString() + " " + errorMsg;
 					}
 					else if (member.FlgPThickness.Value == 0
 						&& !(member.DimensionE1.Value == 0
 							&& member.DimensionE2.Value == 0))
                     {
-						errorMsg = CSRSTextFileReader.GetString("G00076") + p.ToString();
+						errorMsg = CSRSTextFileReader.GetString("G00076") + strakeId.ToString();
 						return member.FlgPThickness.Value.ToString() + " " + errorMsg;
 					}
 					else if (member.FlgPThickness.Value > 250)
                     {
-						errorMsg = "Flange (Build Up)" + string.Format(CSRSTextFileReader.GetString("G00079"), p);
+						errorMsg = "Flange (Build Up)" + string.Format(CSRSTextFileReader.GetString("G00079"), strakeId);
 						return  errorMsg;
 					}
 					else
@@ -224,7 +224,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
 						if (member.DimensionE1.Value == 0
 							|| member.DimensionE2.Value == 0)
 						{
-							errorMsg = member.Radius.Value.ToString() + CSRSTextFileReader.GetString("G00075") + p.ToString();
+							errorMsg = member.Radius.Value.ToString() + CSRSTextFileReader.GetString("G00075") + strakeId.ToString();
 							return errorMsg;
 						}
 						return string.Empty;
