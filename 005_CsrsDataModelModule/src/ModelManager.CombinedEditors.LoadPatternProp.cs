@@ -121,7 +121,7 @@ namespace Csrs.DataModelModule
             int minFrameNumber = GetLocalModelFrames().First();
             int maxFrameNumber = GetLocalModelFrames().Last();
 
-            return frames.Where(frames1 => frames1 >= minFrameNumber && frames1 <= maxFrameNumber).ToList();
+            return frames.Where(frame => frame >= minFrameNumber && frame <= maxFrameNumber).ToList();
         }
 
         #region Solution Editor

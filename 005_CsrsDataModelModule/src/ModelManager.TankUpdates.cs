@@ -128,8 +128,8 @@ namespace Csrs.DataModelModule
         public static void RemoveTank(int iModelID, int iTankID)
         {
             // Zero is the "not set" id for both model and tank, so nothing is removed.
-            const int c = 0;
-            if (iModelID == c || iTankID == c)
+            const int unsetId = 0;
+            if (iModelID == unsetId || iTankID == unsetId)
                 return;
 
             TankDetectionModel _tankDetectionModel = TankDetectionModel.Instance;
