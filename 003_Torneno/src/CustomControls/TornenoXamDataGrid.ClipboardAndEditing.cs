@@ -306,7 +306,7 @@ namespace Csrs.CustomControls
     /// Marks a cell as a validation error only when its bound item holds an error whose key matches
     /// the attribute for that binding path.
     /// </summary>
-    private void SerErrorsFromValuePresenter(CellValuePresenter _cp)
+    private void SetErrorsFromValuePresenter(CellValuePresenter _cp)
     {
       if (_cp != null)
       {
@@ -442,7 +442,7 @@ namespace Csrs.CustomControls
               CellValuePresenter cp = CellValuePresenter.FromCell(rec.Cells[i]);
               if (cp != null)
               {
-                this.SerErrorsFromValuePresenter(cp);
+                this.SetErrorsFromValuePresenter(cp);
               }
             }
           }

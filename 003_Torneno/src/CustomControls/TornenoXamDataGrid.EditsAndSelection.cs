@@ -142,7 +142,7 @@ namespace Csrs.CustomControls
                     // checked, because one value can cause errors in sibling cells.
                     if (presenter.HasDataError)
                     {
-                        this.SerErrorsFromValuePresenter(presenter);
+                        this.SetErrorsFromValuePresenter(presenter);
                     }
                     else
                     {
@@ -152,7 +152,7 @@ namespace Csrs.CustomControls
                             if (ce.HasDataError)
                             {
                                 CellValuePresenter p1 = CellValuePresenter.FromCell(ce);
-                                this.SerErrorsFromValuePresenter(p1);
+                                this.SetErrorsFromValuePresenter(p1);
                             }
                         }
                     }

@@ -919,7 +919,7 @@ namespace Csrs.CustomControls
                     // Cells that are scrolled out of view have no presenter and are skipped.
                     if (cellPresenter != null)
                     {
-                        this.SerErrorsFromValuePresenter(cellPresenter);
+                        this.SetErrorsFromValuePresenter(cellPresenter);
                     }
                 }
             }
