@@ -25,11 +25,11 @@ namespace Csrs.DataModelModule
 
 
             targetNd = nodeDisplay;
-            var val = secmdl.GlobalNodeList.FirstOrDefault(x => x.NodeID.Value.Equals(targetNd.NodeID.Value));
-            if (val != null)
+            var sectionNode = secmdl.GlobalNodeList.FirstOrDefault(x => x.NodeID.Value.Equals(targetNd.NodeID.Value));
+            if (sectionNode != null)
             {
-                (val).Z.Value = (targetNd.Z.Value ?? 0);
-                (val).Y.Value = (targetNd.Y.Value ?? 0);
+                (sectionNode).Z.Value = (targetNd.Z.Value ?? 0);
+                (sectionNode).Y.Value = (targetNd.Y.Value ?? 0);
             }
 
             var edg = secmdl.GlobalEdgeList.FirstOrDefault(x => x.EdgeID.Value.Equals(targetNd.EdgeId.Value));

@@ -674,7 +674,7 @@ namespace Csrs.Common.Undo
         public static string OpeartionCount(string Opearation)
         {
             string Count = string.Empty;
-            int val = 0;
+            int lastNumber = 0;
             if (m__LIFO.UndoList.FirstOrDefault(x => x.DisplayName.Contains(Opearation)) != null)
             {
                 string text = string.Empty;
@@ -687,12 +687,12 @@ namespace Csrs.Common.Undo
                         break;
                     }
                 }
-                val = Convert.ToInt32(text);
-                Count = (val + 1).ToString();
+                lastNumber = Convert.ToInt32(text);
+                Count = (lastNumber + 1).ToString();
             }
             else
             {
-                Count = (val + 1).ToString();
+                Count = (lastNumber + 1).ToString();
             }
             return Count;
         }
