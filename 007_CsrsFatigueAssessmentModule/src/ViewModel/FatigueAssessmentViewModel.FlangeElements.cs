@@ -164,7 +164,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                                 FatigueDataModel.FlangeDataModelEntity.OriginXCoordinate = strCurrentOriginX;                                    
                             }
                         }
-                        else//TC24-P1#1186
+                        else
                         {
                             TakeSelectedElementDetails();
                         }

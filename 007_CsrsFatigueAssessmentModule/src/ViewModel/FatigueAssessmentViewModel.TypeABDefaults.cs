@@ -51,7 +51,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                 weldjointSelected = CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory.Value;
             CurrentFatigueAssessment.CurrentFatigueAssessmentSelectedIndex = -1;
             CurrentFatigueAssessment.InitializeLifeTypesDropdown();
-            //Added for CR 700 and CR 712 :Retain Up dropdown selection of weld joint category unless RESET or NEW
+            // Retain the dropdown selection of weld joint category unless RESET or NEW
             CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory = weldjointSelected;
 
 
@@ -136,7 +136,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         {
             // PopulateThickness stays true only when Thickness1 already has a value.
             CurrentFatigueAssessment.PopulateThickness = true;
-            //Added CR 716:Recall from DM:Related to F-2454
+            // Recall from the data model.
             if (!CurrentFatigueAssessment.FatigueAssessmentModel.InputData.Thickness1.HasValue)
             {
                 CurrentFatigueAssessment.PopulateThickness = false;
@@ -190,7 +190,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             CurrentFatigueAssessment.FatigueAssessmentModel.InputData.Thickness2Field.Label = "Thickness2, mm";
 
             CurrentFatigueAssessment.InitializeLifeTypesDropdown();
-            //Added for CR 700 and CR 712 :Retain Up dropdown selection of weld joint category unless RESET or NEW
+            // Retain the dropdown selection of weld joint category unless RESET or NEW
             CurrentFatigueAssessment.FatigueAssessmentModel.InputData.WeldJointCategory = weldjointSelected;
             // Unlike Type A, Type B also pushes the restored category into
             // SelectedWeldJointCategory.
