@@ -110,12 +110,12 @@ namespace Csrs.FEModelModule.ViewModel
 					string[] files = item.GetFiles();
 					if (files != null)
 					{
-						foreach (string item2 in files)
+						foreach (string file in files)
 						{
 							// The mapping key joins the file name, the project PID and a fixed
 							// suffix. The mapping must be closed before the group is removed from
 							// the tree.
-							string key = item2 + CurrentModel.ModelId.Value.ToString() + "FatigueScreeningModel";
+							string key = file + CurrentModel.ModelId.Value.ToString() + "FatigueScreeningModel";
 							if (MemoryMappedFile.OpenExisting(key) != null)
 							{
 								MemoryMappedFile.OpenExisting(key).Dispose();
@@ -278,11 +278,11 @@ namespace Csrs.FEModelModule.ViewModel
 			{
 				// Otherwise only the children that the matcher finds in the selection are
 				// returned, in folder order.
-				foreach (GroupNodeModel item2 in folderModel.Children)
+				foreach (GroupNodeModel child in folderModel.Children)
 				{
 					GroupNodeMatcher matcher = new GroupNodeMatcher();
-					matcher.item = item2;
-					if (IsCompartmentOrGoldSelected.Any(matcher.acg))
+					matcher.item = child;
+					if (IsCompartmentOrGoldSelected.Any(matcher.Matches))
 					{
 						observableCollection.Add(matcher.item);
 					}
@@ -293,24 +293,24 @@ namespace Csrs.FEModelModule.ViewModel
 
 		public void PostSelectedGroups()
 		{
-			PostContext localpost = new PostContext();
+			PostContext postContext = new PostContext();
 			List<int> list = new List<int>();
-			localpost.folders = new List<Type>
+			postContext.folders = new List<Type>
 			{
 				typeof(FolderModel),
 				typeof(ColumnBucklingFolderModel),
 				typeof(ScreeningFolderModel)
 			};
-			List<GroupNodeModel> list2 = IsCompartmentOrGoldSelected.Where(localpost.ach).ToList();
+			List<GroupNodeModel> postedNodes = IsCompartmentOrGoldSelected.Where(postContext.IsPosted).ToList();
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.post|");
-			foreach (GroupNodeModel item in list2)
+			foreach (GroupNodeModel item in postedNodes)
 			{
 				stringBuilder.AppendFormat("{0}|", item.ItemIDName);
 				list.Add(item.BusinessObjectID);
 			}
 			// An empty selection still sends the command with one empty field,
 			// "csrs_group.post||", so the engine receives an explicit empty post.
-			if (!list2.Any())
+			if (!postedNodes.Any())
 			{
 				stringBuilder.AppendFormat("{0}|", "");
 			}

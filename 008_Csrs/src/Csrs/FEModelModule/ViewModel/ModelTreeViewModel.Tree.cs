@@ -968,7 +968,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             public GroupNodeModel item;
 
-            public bool acg(GroupNodeModel node)
+            public bool Matches(GroupNodeModel node)
             {
                 return node == item;
             }
@@ -979,7 +979,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             public List<Type> folders;
 
-            public bool ach(GroupNodeModel node)
+            public bool IsPosted(GroupNodeModel node)
             {
                 return !folders.Contains(node.GetType());
             }
