@@ -190,7 +190,7 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
             unsafe { YieldEvalCmd = (YieldEvalCommand*)Module1.@new((ulong)sizeof(YieldEvalCommand)); }
         }
 
-        private unsafe void chld()
+        private unsafe void ReleaseCommand()
         {
             Module1.delete(YieldEvalCmd, (ulong)sizeof(YieldEvalCommand));
             YieldEvalCmd = null;

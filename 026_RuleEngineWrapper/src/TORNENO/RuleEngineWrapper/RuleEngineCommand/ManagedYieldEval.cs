@@ -48,13 +48,13 @@ namespace TORNENO.RuleEngineWrapper.RuleEngineCommand
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose(bool disposing)
         {
-            // Nested finally blocks make base and exceptionCmd disposal run even if chld or the
+            // Nested finally blocks make base and exceptionCmd disposal run even if ReleaseCommand or the
             // base disposal throws.
             if (disposing)
             {
                 try
                 {
-                    chld();
+                    ReleaseCommand();
                 }
                 finally
                 {
