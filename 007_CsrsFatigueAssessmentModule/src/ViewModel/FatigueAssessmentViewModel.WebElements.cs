@@ -96,8 +96,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         this.CalculateELG1KCAndFTGELG2KCDatas();
                         if (ftgElg1Kc != this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC && ftgElg1Kc.HasValue)
                         {
-                            double num = 0.0;
-                            if (!(ftgElg1Kc.GetValueOrDefault() == num & ftgElg1Kc.HasValue))
+                            if (!(ftgElg1Kc.GetValueOrDefault() == 0.0 & ftgElg1Kc.HasValue))
                                 this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC = ftgElg1Kc;
                         }
                     }
@@ -153,8 +152,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                             // over the recalculated one.
                             if (savedElg1Kc != this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC && savedElg1Kc.HasValue)
                             {
-                                double num = 0.0;
-                                if (!(savedElg1Kc.GetValueOrDefault() == num & savedElg1Kc.HasValue))
+                                if (!(savedElg1Kc.GetValueOrDefault() == 0.0 & savedElg1Kc.HasValue))
                                     this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC = savedElg1Kc;
                             }
                         }
