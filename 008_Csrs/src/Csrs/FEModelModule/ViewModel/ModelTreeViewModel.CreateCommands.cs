@@ -33,23 +33,22 @@ namespace Csrs.FEModelModule.ViewModel
 			var commandStr = new StringBuilder("csrs_group.creategroups_sections");
 			List<string> structureSectionsForProject = GetStructuresectionsForProject();
 			commandStr.Append("|");
-			bool flag = false;
+			bool anySectionAdded = false;
 			foreach (string item in structureSectionsForProject)
 			{
-				flag = true;
+				anySectionAdded = true;
 				// The child collection is created on first use, so existing children are kept and
 				// new sections are appended after them.
 				obj.Children = ((obj.Children == null) ? new ObservableCollection<GroupNodeModel>() : obj.Children);
 				GroupModel groupModel = new GroupModel();
 				groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 				groupModel.DisplayText = item;
-				GroupModel groupModel2 = groupModel;
-				obj.Children.Add(groupModel2);
-				commandStr.AppendFormat("{0}|", groupModel2.ItemIDName);
+				obj.Children.Add(groupModel);
+				commandStr.AppendFormat("{0}|", groupModel.ItemIDName);
 			}
 			// The command and CreateSectionEvent are sent only when at least one section was
 			// added. An empty section list sends nothing and publishes nothing.
-			if (flag)
+			if (anySectionAdded)
 			{
 				m_SocketComm.SendCommand(commandStr.ToString());
 				m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
