@@ -240,17 +240,16 @@ namespace Csrs.FEModelModule.ViewModel
 			GroupModel groupModel = new GroupModel();
 			groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 			groupModel.DisplayText = sectionName;
-			GroupModel groupModel2 = groupModel;
 			// The first root node must be a FolderModel with a child captioned "Structure
 			// Sections". First throws when that child is missing.
 			FolderModel folderModel = ((FolderModel)RawDataList.First()).Children.First((GroupNodeModel x) => x.DisplayText == "Structure Sections") as FolderModel;
 			folderModel.Children = folderModel.Children ?? new ObservableCollection<GroupNodeModel>();
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.creategroups_sections");
-			stringBuilder.AppendFormat("|{0}|", groupModel2.ItemIDName);
+			stringBuilder.AppendFormat("|{0}|", groupModel.ItemIDName);
 			// The engine is told before the tree changes. The method returns true in every case
 			// where it does not throw.
 			m_SocketComm.SendCommand(stringBuilder.ToString());
-			folderModel.Children.Add(groupModel2);
+			folderModel.Children.Add(groupModel);
 			m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
 			return true;
 		}

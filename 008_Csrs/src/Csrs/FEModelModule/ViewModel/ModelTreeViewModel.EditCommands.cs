@@ -161,9 +161,8 @@ namespace Csrs.FEModelModule.ViewModel
                     if (this.RawDataList.First().Children.OfType<FolderModel>().Any(f => f.DisplayText == args.NewValue.ToString()))
                     {
                         MessageBox.Show(string.Format(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0014"), args.NewValue.ToString()));
-                        FolderModel folder1 = folder;
                         this.SetTreeNodeText(nameBeforeEdit);
-                        folder1.DisplayText = (this.nameBeforeEdit);
+                        folder.DisplayText = (this.nameBeforeEdit);
                         ((Infragistics.CancellableEventArgs)args).Cancel = true;
                         args.Editor.Focus();
                         if (args.Editor is TextBoxBase)
