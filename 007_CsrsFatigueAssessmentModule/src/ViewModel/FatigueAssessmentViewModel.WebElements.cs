@@ -115,17 +115,17 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                         // Message shape:
                         // auto_pick_elements|Wb_Stf_CrfJnt_Web|offset|depth|hOffset|KC|cndX|cndY|rsemX|rsemY|.
                         // A null KC is written as an empty field.
-                        sbuilder.AppendFormat("|{0}|", (object)"Wb_Stf_CrfJnt_Web");
+                        sbuilder.AppendFormat("|{0}|", "Wb_Stf_CrfJnt_Web");
                         // Convert.ToInt32 on a fractional value rounds to nearest even rather than
                         // truncating, so 2.5 sends 2 and 3.5 sends 4.
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToInt32(this.ManagedFTGSRP.RepairOffSet));
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToInt32(this.ManagedFTGSRP.RepairDepth));
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToInt32(this.ManagedFTGSRP.HorizationalOffSet));
-                        sbuilder.AppendFormat("{0}|", (object)this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC);
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToDouble(this.ManagedFTGSRP.CNDElementCenterXCoordinate));
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToDouble(this.ManagedFTGSRP.CNDElementCenterYCoordinate));
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToDouble(this.ManagedFTGSRP.RSEMRingEleCenterXCoordinate));
-                        sbuilder.AppendFormat("{0}|", (object)Convert.ToDouble(this.ManagedFTGSRP.RSEMRingEleCenterYCoordinate));
+                        sbuilder.AppendFormat("{0}|", Convert.ToInt32(this.ManagedFTGSRP.RepairOffSet));
+                        sbuilder.AppendFormat("{0}|", Convert.ToInt32(this.ManagedFTGSRP.RepairDepth));
+                        sbuilder.AppendFormat("{0}|", Convert.ToInt32(this.ManagedFTGSRP.HorizationalOffSet));
+                        sbuilder.AppendFormat("{0}|", this.ManagedFTGSRP.ManagedELG1KC.FTGELG1KC);
+                        sbuilder.AppendFormat("{0}|", Convert.ToDouble(this.ManagedFTGSRP.CNDElementCenterXCoordinate));
+                        sbuilder.AppendFormat("{0}|", Convert.ToDouble(this.ManagedFTGSRP.CNDElementCenterYCoordinate));
+                        sbuilder.AppendFormat("{0}|", Convert.ToDouble(this.ManagedFTGSRP.RSEMRingEleCenterXCoordinate));
+                        sbuilder.AppendFormat("{0}|", Convert.ToDouble(this.ManagedFTGSRP.RSEMRingEleCenterYCoordinate));
                         this.m_socketService.SendMessage(sbuilder.ToString());
                         return;
                     }
