@@ -110,8 +110,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
                     {
                         // 90 is written into both the display string and the grid, in the grid's
                         // current unit.
-                        double d = 90d;
-                        this.StrictDimValue = Convert.ToString(d);
+                        this.StrictDimValue = Convert.ToString(90d);
                         this.ElementGrid.GTMemberOuterD.Value = 90d;
                     }
                 }
@@ -227,8 +226,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
 
                     if (!outerDAvailable)
                     {
-                        double d = 90d;
-                        this.StrictDimValue = Convert.ToString(d);
+                        this.StrictDimValue = Convert.ToString(90d);
                         this.ElementGrid.GTMemberOuterD.Value = 90d;
                     }
                 }
