@@ -40,17 +40,17 @@ public partial class ManagedVolCmd : ManagedRuleCommand
         errCode_ = 0;
         addErrMsg_ = null;
         errPrefix_ = null;
-        bool b = false;
+        bool constructed = false;
         // If setting the prefix throws, the base is disposed before the exception leaves the
         // constructor.
         try
         {
             errPrefix_ = "RTV";
-            b = true;
+            constructed = true;
         }
         finally
         {
-            if (!b)
+            if (!constructed)
             {
                 base.Dispose(true);
             }
