@@ -121,10 +121,10 @@ namespace Csrs.FEModelModule.Converters
                 if (values[0] == DependencyProperty.UnsetValue && values[1] == DependencyProperty.UnsetValue)
                     return true;
 
-                bool val2 = (bool)values[0];
-                bool val1 = (bool)values[1];
+                bool first = (bool)values[0];
+                bool second = (bool)values[1];
                 // True only when both values are true.
-                if (!val2 || !val1)
+                if (!first || !second)
                 {
                     return false;
                 }

@@ -14,18 +14,18 @@ namespace Csrs.FEModelModule.Converters
         {
             try
             {
-                double v1;
+                double number;
                 string res = null;
-                string val1 = value.ToString();
+                string text = value.ToString();
                 StringBuilder sb = new StringBuilder();
                 // Non-numeric text is returned unchanged at the end.
-                if (double.TryParse(val1, out v1))
+                if (double.TryParse(text, out number))
                 {
                     //rounding will remove trailing zeros at the end, so append later
-                    v1 = Math.Round(v1, 3);
+                    number = Math.Round(number, 3);
                     // Splitting on '.' relies on the invariant culture's number format,
                     // which ToString is given here.
-                    string[] splitVal = v1.ToString(CultureInfo.InvariantCulture).Split('.');
+                    string[] splitVal = number.ToString(CultureInfo.InvariantCulture).Split('.');
                     if (splitVal.Length == 1) 
                     {
                         res = string.Format("{0}.000", splitVal[0]);
