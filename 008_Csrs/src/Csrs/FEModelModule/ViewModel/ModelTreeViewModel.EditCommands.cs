@@ -282,7 +282,7 @@ namespace Csrs.FEModelModule.ViewModel
             renameAction.Append("Do you wish you continue?");
 
             return CsrsFrameworkHelper.ResolveContainerObject<IDialogService>()
-                .Show("CSR FEA", renameAction.ToString(), MessageBoxButton.YesNo) == MessageBoxResult.Yes;
+                .Show(StringTable.CSRSFEA, renameAction.ToString(), MessageBoxButton.YesNo) == MessageBoxResult.Yes;
 
         }
 

@@ -296,7 +296,7 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 // Any exception during evaluation is reported as a not-enough-memory message,
                 // whatever its real cause.
-                m_dialogService.ShowMessage("CSR FEA", Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
+                m_dialogService.ShowMessage(StringTable.CSRSFEA, Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Csrs.FEModelModule.ViewModel
             }
             catch (Exception)
             {
-                m_dialogService.ShowMessage("CSR FEA", Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
+                m_dialogService.ShowMessage(StringTable.CSRSFEA, Csrs.Resources.Views_Strings.FEModel_Message_NotEnoughMemory, MessageBoxButton.OK, MessageBoxImage.Information);
             }
         }
 

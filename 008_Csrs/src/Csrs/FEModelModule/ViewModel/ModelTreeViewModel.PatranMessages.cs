@@ -93,7 +93,7 @@ namespace Csrs.FEModelModule.ViewModel
             // Only the PGT0008 code shows a dialog; other error messages are ignored.
             if(message.Contains(msg))
             {
-                m_dialogService.ShowDialog("CSR FEA", "Could not perform group operation since no elements are selected.", MessageBoxButton.OK, MessageBoxImage.Hand);
+                m_dialogService.ShowDialog(StringTable.CSRSFEA, "Could not perform group operation since no elements are selected.", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
         void UpgradeFEModel(string message)

@@ -311,7 +311,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         private void DeleteModelCommand_Execute(FEDataModel model)
         {
-            if (m_dialogService.Show("CSR FEA", string.Format("Do you want to delete the model {0}?", model.ModelName.Value), MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (m_dialogService.Show(StringTable.CSRSFEA, string.Format("Do you want to delete the model {0}?", model.ModelName.Value), MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
             ModelToBeDeleted = model;
             if (model.IsActivated.Value)
