@@ -1283,8 +1283,7 @@ namespace Csrs.StiffenerLibrary
                 // lands nearer to a unit vector rotated by the stiffener angle from +Y. A
                 // difference under 0.001 keeps the +thickness offset.
                 Vector3D direction = new Vector3D(0, 1, 0);
-                const double temp =  0;
-                var sangle = (stiffnrAngle ?? temp)*(Math.PI/180);
+                var sangle = (stiffnrAngle ?? 0)*(Math.PI/180);
                 direction.TransformBy(new Rotation(sangle, Vector3D.AxisX));
                 var temppoint = direction + pl.EndPoint;
                 var distplus = plplus.EndPoint.DistanceTo(temppoint);
