@@ -25,7 +25,7 @@ namespace Csrs.FEModelModule.ViewModel
 {
 	public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
 	{
-		private void CreateDefaultSectionsCommand_Execute(FolderModel obj)
+		private void CreateDefaultSectionsCommand_Execute(FolderModel folder)
 		{
 			// The command is the name followed by "|" and then each export string ending in "|".
 			// For two sections exporting as "A" and "B" it reads
@@ -39,11 +39,11 @@ namespace Csrs.FEModelModule.ViewModel
 				anySectionAdded = true;
 				// The child collection is created on first use, so existing children are kept and
 				// new sections are appended after them.
-				obj.Children = ((obj.Children == null) ? new ObservableCollection<GroupNodeModel>() : obj.Children);
+				folder.Children = ((folder.Children == null) ? new ObservableCollection<GroupNodeModel>() : folder.Children);
 				GroupModel groupModel = new GroupModel();
 				groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 				groupModel.DisplayText = item;
-				obj.Children.Add(groupModel);
+				folder.Children.Add(groupModel);
 				commandStr.AppendFormat("{0}|", groupModel.ItemIDName);
 			}
 			// The command and CreateSectionEvent are sent only when at least one section was

@@ -397,14 +397,14 @@ namespace Csrs.FEModelModule.ViewModel
             ((CompositePresentationEvent<int>)m_eventAggregator.GetEvent<CreateSectionEvent>()).Publish(1);
         }
 
-        private void ImportElementsCommand_Execute(GroupModel obj)
+        private void ImportElementsCommand_Execute(GroupModel group)
         {
 
             ImportGroupsView obgImportview = m_UnityContainer.Resolve<ImportGroupsView>("ImportGroupsView");
-            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = obj;
+            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = group;
             (obgImportview.DataContext as ImportGroupsViewModel).Context = ImportContext.ImportElements;
             (obgImportview.DataContext as ImportGroupsViewModel).Header = "Import Group";
-            this.SetSelectedNode(obj);
+            this.SetSelectedNode(group);
 
             obgImportview.ShowDialog();
         }
