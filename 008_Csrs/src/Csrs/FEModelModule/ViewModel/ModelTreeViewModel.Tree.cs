@@ -311,7 +311,7 @@ namespace Csrs.FEModelModule.ViewModel
         /// </summary>
         private void DeleteModelCommand_Execute(FEDataModel model)
         {
-            if (m_dialogService.Show("CSR FEA", string.Format("Do you want to delete the model {0}?", model.ModelName.Value), MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (m_dialogService.Show(StringTable.CSRSFEA, string.Format("Do you want to delete the model {0}?", model.ModelName.Value), MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
             ModelToBeDeleted = model;
             if (model.IsActivated.Value)
@@ -968,7 +968,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             public GroupNodeModel item;
 
-            public bool acg(GroupNodeModel node)
+            public bool Matches(GroupNodeModel node)
             {
                 return node == item;
             }
@@ -979,7 +979,7 @@ namespace Csrs.FEModelModule.ViewModel
         {
             public List<Type> folders;
 
-            public bool ach(GroupNodeModel node)
+            public bool IsPosted(GroupNodeModel node)
             {
                 return !folders.Contains(node.GetType());
             }

@@ -161,9 +161,8 @@ namespace Csrs.FEModelModule.ViewModel
                     if (this.RawDataList.First().Children.OfType<FolderModel>().Any(f => f.DisplayText == args.NewValue.ToString()))
                     {
                         MessageBox.Show(string.Format(CsrsFrameworkHelper.GetExceptionErrorMessage("GMT0014"), args.NewValue.ToString()));
-                        FolderModel folder1 = folder;
                         this.SetTreeNodeText(nameBeforeEdit);
-                        folder1.DisplayText = (this.nameBeforeEdit);
+                        folder.DisplayText = (this.nameBeforeEdit);
                         ((Infragistics.CancellableEventArgs)args).Cancel = true;
                         args.Editor.Focus();
                         if (args.Editor is TextBoxBase)
@@ -283,7 +282,7 @@ namespace Csrs.FEModelModule.ViewModel
             renameAction.Append("Do you wish you continue?");
 
             return CsrsFrameworkHelper.ResolveContainerObject<IDialogService>()
-                .Show("CSR FEA", renameAction.ToString(), MessageBoxButton.YesNo) == MessageBoxResult.Yes;
+                .Show(StringTable.CSRSFEA, renameAction.ToString(), MessageBoxButton.YesNo) == MessageBoxResult.Yes;
 
         }
 
@@ -398,14 +397,14 @@ namespace Csrs.FEModelModule.ViewModel
             ((CompositePresentationEvent<int>)m_eventAggregator.GetEvent<CreateSectionEvent>()).Publish(1);
         }
 
-        private void ImportElementsCommand_Execute(GroupModel obj)
+        private void ImportElementsCommand_Execute(GroupModel group)
         {
 
             ImportGroupsView obgImportview = m_UnityContainer.Resolve<ImportGroupsView>("ImportGroupsView");
-            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = obj;
+            (obgImportview.DataContext as ImportGroupsViewModel).CurrentGroup = group;
             (obgImportview.DataContext as ImportGroupsViewModel).Context = ImportContext.ImportElements;
             (obgImportview.DataContext as ImportGroupsViewModel).Header = "Import Group";
-            this.SetSelectedNode(obj);
+            this.SetSelectedNode(group);
 
             obgImportview.ShowDialog();
         }

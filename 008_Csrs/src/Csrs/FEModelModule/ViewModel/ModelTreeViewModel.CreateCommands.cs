@@ -25,7 +25,7 @@ namespace Csrs.FEModelModule.ViewModel
 {
 	public partial class ModelTreeViewModel : BaseViewModel, IGroupTreeService, IGroupTreeSync
 	{
-		private void CreateDefaultSectionsCommand_Execute(FolderModel obj)
+		private void CreateDefaultSectionsCommand_Execute(FolderModel folder)
 		{
 			// The command is the name followed by "|" and then each export string ending in "|".
 			// For two sections exporting as "A" and "B" it reads
@@ -33,23 +33,22 @@ namespace Csrs.FEModelModule.ViewModel
 			var commandStr = new StringBuilder("csrs_group.creategroups_sections");
 			List<string> structureSectionsForProject = GetStructuresectionsForProject();
 			commandStr.Append("|");
-			bool flag = false;
+			bool anySectionAdded = false;
 			foreach (string item in structureSectionsForProject)
 			{
-				flag = true;
+				anySectionAdded = true;
 				// The child collection is created on first use, so existing children are kept and
 				// new sections are appended after them.
-				obj.Children = ((obj.Children == null) ? new ObservableCollection<GroupNodeModel>() : obj.Children);
+				folder.Children = ((folder.Children == null) ? new ObservableCollection<GroupNodeModel>() : folder.Children);
 				GroupModel groupModel = new GroupModel();
 				groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 				groupModel.DisplayText = item;
-				GroupModel groupModel2 = groupModel;
-				obj.Children.Add(groupModel2);
-				commandStr.AppendFormat("{0}|", groupModel2.ItemIDName);
+				folder.Children.Add(groupModel);
+				commandStr.AppendFormat("{0}|", groupModel.ItemIDName);
 			}
 			// The command and CreateSectionEvent are sent only when at least one section was
 			// added. An empty section list sends nothing and publishes nothing.
-			if (flag)
+			if (anySectionAdded)
 			{
 				m_SocketComm.SendCommand(commandStr.ToString());
 				m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
@@ -110,12 +109,12 @@ namespace Csrs.FEModelModule.ViewModel
 					string[] files = item.GetFiles();
 					if (files != null)
 					{
-						foreach (string item2 in files)
+						foreach (string file in files)
 						{
 							// The mapping key joins the file name, the project PID and a fixed
 							// suffix. The mapping must be closed before the group is removed from
 							// the tree.
-							string key = item2 + CurrentModel.ModelId.Value.ToString() + "FatigueScreeningModel";
+							string key = file + CurrentModel.ModelId.Value.ToString() + "FatigueScreeningModel";
 							if (MemoryMappedFile.OpenExisting(key) != null)
 							{
 								MemoryMappedFile.OpenExisting(key).Dispose();
@@ -241,17 +240,16 @@ namespace Csrs.FEModelModule.ViewModel
 			GroupModel groupModel = new GroupModel();
 			groupModel.NodeStatus = GroupTreeNodeStatus.EmptyGroup;
 			groupModel.DisplayText = sectionName;
-			GroupModel groupModel2 = groupModel;
 			// The first root node must be a FolderModel with a child captioned "Structure
 			// Sections". First throws when that child is missing.
 			FolderModel folderModel = ((FolderModel)RawDataList.First()).Children.First((GroupNodeModel x) => x.DisplayText == "Structure Sections") as FolderModel;
 			folderModel.Children = folderModel.Children ?? new ObservableCollection<GroupNodeModel>();
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.creategroups_sections");
-			stringBuilder.AppendFormat("|{0}|", groupModel2.ItemIDName);
+			stringBuilder.AppendFormat("|{0}|", groupModel.ItemIDName);
 			// The engine is told before the tree changes. The method returns true in every case
 			// where it does not throw.
 			m_SocketComm.SendCommand(stringBuilder.ToString());
-			folderModel.Children.Add(groupModel2);
+			folderModel.Children.Add(groupModel);
 			m_eventAggregator.GetEvent<CreateSectionEvent>().Publish(1);
 			return true;
 		}
@@ -278,11 +276,11 @@ namespace Csrs.FEModelModule.ViewModel
 			{
 				// Otherwise only the children that the matcher finds in the selection are
 				// returned, in folder order.
-				foreach (GroupNodeModel item2 in folderModel.Children)
+				foreach (GroupNodeModel child in folderModel.Children)
 				{
 					GroupNodeMatcher matcher = new GroupNodeMatcher();
-					matcher.item = item2;
-					if (IsCompartmentOrGoldSelected.Any(matcher.acg))
+					matcher.item = child;
+					if (IsCompartmentOrGoldSelected.Any(matcher.Matches))
 					{
 						observableCollection.Add(matcher.item);
 					}
@@ -293,24 +291,24 @@ namespace Csrs.FEModelModule.ViewModel
 
 		public void PostSelectedGroups()
 		{
-			PostContext localpost = new PostContext();
+			PostContext postContext = new PostContext();
 			List<int> list = new List<int>();
-			localpost.folders = new List<Type>
+			postContext.folders = new List<Type>
 			{
 				typeof(FolderModel),
 				typeof(ColumnBucklingFolderModel),
 				typeof(ScreeningFolderModel)
 			};
-			List<GroupNodeModel> list2 = IsCompartmentOrGoldSelected.Where(localpost.ach).ToList();
+			List<GroupNodeModel> postedNodes = IsCompartmentOrGoldSelected.Where(postContext.IsPosted).ToList();
 			StringBuilder stringBuilder = new StringBuilder("csrs_group.post|");
-			foreach (GroupNodeModel item in list2)
+			foreach (GroupNodeModel item in postedNodes)
 			{
 				stringBuilder.AppendFormat("{0}|", item.ItemIDName);
 				list.Add(item.BusinessObjectID);
 			}
 			// An empty selection still sends the command with one empty field,
 			// "csrs_group.post||", so the engine receives an explicit empty post.
-			if (!list2.Any())
+			if (!postedNodes.Any())
 			{
 				stringBuilder.AppendFormat("{0}|", "");
 			}
