@@ -6,6 +6,6 @@ namespace Csrs.Common.Constants
     public static class ApplicationConstants
     {
         /// <summary>The emergency ballast draught rule applies (the load case control offers it).</summary>
-        public const bool DefaultRuleValue_Jira_1880 = true;
+        public const bool DefaultEmergencyBallastRuleValue = true;
     }
 }

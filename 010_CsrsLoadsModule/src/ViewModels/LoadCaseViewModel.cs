@@ -325,7 +325,7 @@ namespace Csrs.LoadsModule.ViewModels
                 // Enabled only for report-sourced models, and only while the rule flag constant is
                 // also set.
                 return (DataAccessCommonUtil.GetModelSource(ModelProcessMaster.Instance.processMaster) == ModelType.Report)
-                    && ApplicationConstants.DefaultRuleValue_Jira_1880;
+                    && ApplicationConstants.DefaultEmergencyBallastRuleValue;
             }
         }
 
