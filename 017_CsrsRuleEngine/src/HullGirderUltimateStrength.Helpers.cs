@@ -161,7 +161,7 @@ namespace Csrs.RuleEngine
 {
     public partial class HullGirderUltimateStrength
     {
-        // The filters the stiffened plate identification (HullGirderUltimateStrength.9) searches the EPPs,
+        // The filters the stiffened plate identification (HullGirderUltimateStrength.StiffenedPlateElements) searches the EPPs,
         // strakes and stiffener elements with; their first-commit bodies (.20, .21) rest on obfuscated holders.
         internal sealed partial class EppIdMatcher2
         {
@@ -269,7 +269,7 @@ namespace Csrs.RuleEngine
 
     public partial class HullGirderUltimateStrength
     {
-        /// <summary>The plate walk's search of the EPPs (HullGirderUltimateStrength.17): the EPP of the id, and the other parts of its split group.</summary>
+        /// <summary>The plate walk's search of the EPPs (HullGirderUltimateStrength.StiffenerPlateDetails): the EPP of the id, and the other parts of its split group.</summary>
         internal sealed partial class EppContext4
         {
             public bool HasEppIdMatch(EPPModel p) => p.ID.Value == _eppID;
@@ -279,7 +279,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The plate details step the stiffened plate walk (HullGirderUltimateStrength.18) calls: the details of an EPP's plate between two points.</summary>
+    /// <summary>The plate details step the stiffened plate walk (HullGirderUltimateStrength.StiffPlateDetails) calls: the details of an EPP's plate between two points.</summary>
     internal static class HullGirderSectionLongitudinalUltimateStrength
     {
         public static PlateDetails GettingPlateDetails(HullGirderUltimateStrength strength, EPPModel epp, double startY, double startZ, double endY, double endZ) =>
@@ -349,7 +349,7 @@ namespace Csrs.RuleEngine
 {
     /// <summary>
     /// The load-end shortening curve terms of CSR Pt 1 Ch 5 App 1, 2.3, as the stiffener's buckling
-    /// table (HullGirderUltimateStrength.11) calls them.
+    /// table (HullGirderUltimateStrength.ScenarioBAndBuckling) calls them.
     /// </summary>
     internal static class RuleBeamAlgo
     {
@@ -379,7 +379,7 @@ namespace Csrs.RuleEngine
             plateArea + stiffenerArea > 0 ? phi * (plateArea * sigmaCP + stiffenerArea * sigmaC4) / (plateArea + stiffenerArea) : 0.0;
     }
 
-    /// <summary>The rule quantities scenario B's summary (HullGirderUltimateStrength.11) calls (CSR Pt 1 Ch 5 Sec 2).</summary>
+    /// <summary>The rule quantities scenario B's summary (HullGirderUltimateStrength.ScenarioBAndBuckling) calls (CSR Pt 1 Ch 5 Sec 2).</summary>
     internal static class RuleUtility
     {
         /// <summary>The value in the unit the results show (the rule's own units: N/mm2, kNm).</summary>
@@ -395,7 +395,7 @@ namespace Csrs.RuleEngine
         public static double GammaR(double gammaM, double gammaDB) => gammaM * gammaDB;
     }
 
-    /// <summary>The elasto-plastic curve of CSR Pt 1 Ch 5 App 1, 2.3.2, as the element tables (HullGirderUltimateStrength.13) build it.</summary>
+    /// <summary>The elasto-plastic curve of CSR Pt 1 Ch 5 App 1, 2.3.2, as the element tables (HullGirderUltimateStrength.StressStrainCurves) build it.</summary>
     internal static class CalcConstant
     {
         /// <summary>The relative strain the curve is read at.</summary>

@@ -142,7 +142,7 @@ namespace Csrs.RuleEngine
             return tb > 0 ? plates.Sum(p => p.Reh.Value * p.Thickness.Value * p.S.Value) / tb : plates.Average(p => p.Reh.Value);
         }
 
-        /// <summary>The curvature loop over the elements (HullGirderUltimateStrength.16) under the name the driver calls it.</summary>
+        /// <summary>The curvature loop over the elements (HullGirderUltimateStrength.CurvatureLoop) under the name the driver calls it.</summary>
         private void CalcEpsMoment(double maxCurvatureF, double curvatureK, double deltaX, double zncur, int HS, double D) =>
             LoopElementsOfCurvature(maxCurvatureF, curvatureK, deltaX, zncur, HS, D);
 

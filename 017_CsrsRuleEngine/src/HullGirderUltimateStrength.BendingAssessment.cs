@@ -7,7 +7,7 @@ using Microsoft.Practices.Unity;
 
 namespace Csrs.RuleEngine
 {
-    // Holder split of HullGirderUltimateStrength.11: the hull girder bending moments by
+    // Holder split of HullGirderUltimateStrength.ScenarioBAndBuckling: the hull girder bending moments by
     // HullGirderBendingAssessment, which rests on the obfuscated holders (kept out; the main file's
     // InitializeHullGirderBM gives the bending moments).
     public partial class HullGirderUltimateStrength
