@@ -101,7 +101,7 @@ namespace Csrs.RuleEngine
       InitLamdaDecTable();
       InitKpDecTable();
       InitPwDecTable();
-      // The pressure tables of .8.cs, which the deck, slamming and bow impact formulas read.
+      // The pressure tables of ExternalLoadFormula_Oct2011.PressureTables.cs, which the deck, slamming and bow impact formulas read.
       InitDeckPressureCoefficientDecTable();
       InitPdminCoefficientDecTable();
       InitFpDecTable();

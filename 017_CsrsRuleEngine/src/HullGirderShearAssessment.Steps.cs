@@ -204,13 +204,13 @@ namespace Csrs.RuleEngine
         /// <summary>Young's modulus of steel, N/mm2.</summary>
         private const double YoungsModulus = 206000;
 
-        /// <summary>The wave generator mode of a design scenario in the explanations (.8's naming).</summary>
+        /// <summary>The wave generator mode of a design scenario in the explanations (the naming in HullGirderShearAssessment.ScenarioNaming.cs).</summary>
         private string GetWaveGeneratorModeString(EnumDesignLoadScenario design) => LoadScenarioNaming(design);
 
-        /// <summary>The minimum still water shear force at the section's bounding bulkheads: .7's StillWaterSF_QswMin.</summary>
+        /// <summary>The minimum still water shear force at the section's bounding bulkheads: MinStillWaterShear's StillWaterSF_QswMin.</summary>
         private void DistributeShearForce(EnumDesignLoadScenario design, List<Bulkhead> bulkheads, BulkheadFrameTableModel frameTable) => StillWaterSF_QswMin(design, bulkheads, frameTable);
 
-        /// <summary>The principal particulars as .7 reads them (the moulded breadth, where a tank has no local breadth).</summary>
+        /// <summary>The principal particulars as MinStillWaterShear reads them (the moulded breadth, where a tank has no local breadth).</summary>
         private static class PrincipleParticularsBase
         {
             public static PrincipleParticularsView sm_PPModel => new PrincipleParticularsView();
@@ -222,7 +222,7 @@ namespace Csrs.RuleEngine
         }
 
         /// <summary>
-        /// The double hull oil tanker's tanks and compartments as .7 reads them: each centre tank (TankInformation, by
+        /// The double hull oil tanker's tanks and compartments as MinStillWaterShear reads them: each centre tank (TankInformation, by
         /// its id, the hold's id) with its length ltk, local breadth and volume Vct; each side tank (CargoTank) with its
         /// volume Vst; each compartment with its content. Null where the project has no cargo tank table.
         /// </summary>

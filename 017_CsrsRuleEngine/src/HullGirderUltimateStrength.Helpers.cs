@@ -162,7 +162,7 @@ namespace Csrs.RuleEngine
     public partial class HullGirderUltimateStrength
     {
         // The filters the stiffened plate identification (HullGirderUltimateStrength.StiffenedPlateElements) searches the EPPs,
-        // strakes and stiffener elements with; their first-commit bodies (.20, .21) rest on obfuscated holders.
+        // strakes and stiffener elements with; their first-commit bodies (HullGirderUltimateStrength.Matchers.Holder.cs, .Filters.Holder.cs) rest on obfuscated holders.
         internal sealed partial class EppIdMatcher2
         {
             /// <summary>A part of the same split EPP (the EPP itself included): its label has the same first segment before '-'.</summary>

@@ -21,7 +21,7 @@ namespace Csrs.RuleEngine
         internal UltimateResidualModel UltimateResidualResults => m_ultimateResidual;
         private static void LogMessage(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
-        /// <summary>The details of the EPP's plate between two points (the plate walks of .17 and .18 call this step under two names).</summary>
+        /// <summary>The details of the EPP's plate between two points (the plate walks of StiffenerPlateDetails and StiffPlateDetails call this step under two names).</summary>
         private PlateDetails _condition2ForStiffener(EPPModel epp, double startY, double startZ, double endY, double endZ) => CreatePlateDetails(epp, startY, startZ, endY, endZ);
         internal PlateDetails PlateDetailsOfEpp(EPPModel epp, double startY, double startZ, double endY, double endZ) => CreatePlateDetails(epp, startY, startZ, endY, endZ);
 

@@ -37,8 +37,8 @@ namespace Csrs.RuleEngine
                 var currentElement = new OrdStiffElementModel();
                 currentElement.Id = i.ToString();
                 currentElement.AttachPlateNoId = stiffener.BaseId.ToString();
-                // The stiffener's position: the root its attached plating is walked from (.17), and
-                // off the centre line (y not 0) the element counts on both sides (.16).
+                // The stiffener's position: the root its attached plating is walked from (StiffenerPlateDetails), and
+                // off the centre line (y not 0) the element counts on both sides (CurvatureLoop).
                 currentElement.Y.Value = stiffener.Cn;
                 currentElement.Z.Value = stiffener.Cl;
 
