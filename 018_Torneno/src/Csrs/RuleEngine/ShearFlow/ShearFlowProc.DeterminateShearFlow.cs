@@ -62,32 +62,32 @@ namespace Csrs.RuleEngine.ShearFlow
                     for (int i = 0; i < list.Count;)
                     {
                         ShearElement element = list[i++];
-                        double num1 = element.thickness;
-                        double num2 = CalcDeterminateForStiffener(element);
-                        double num3 = 0.0;
+                        double thickness = element.thickness;
+                        double stiffenerShear = CalcDeterminateForStiffener(element);
+                        double startShearFlow = 0.0;
                         // Only the first element of a path may take the seed StartDSF from a
                         // boundary start node owned by this path; after that, isFirst stays false.
                         // The non-short-circuit & still evaluates isFirst, but the result is the
                         // same as &&.
                         if ((element.startNode.IsStartPath && element.startNode.isBoundaryNode && element.startNode.StartPathId == determinateShearFlowPath.pathId) & isFirst)
                         {
-                            num3 = element.startNode.StartDSF;
+                            startShearFlow = element.startNode.StartDSF;
                             isFirst = false;
                         }
                         else
                             if (element.startNode.IsStartPath && element.startNode.IsEndPath)
                         {
-                            num3 = element.startNode.StartDSF;
+                            startShearFlow = element.startNode.StartDSF;
                         }
                         else
                         {
-                            num3 = element.startNode.EndDSF;
+                            startShearFlow = element.startNode.EndDSF;
                         }
-                        element.qD = num3;
+                        element.qD = startShearFlow;
                         // Lengths, thickness and z are divided by 1000 before the formula; for
-                        // example, a 12 mm plate passes as 0.012. num2 is the stiffener sum at the
+                        // example, a 12 mm plate passes as 0.012. stiffenerShear is the stiffener sum at the
                         // element's end node, so the element's own shear already includes it.
-                        element.Shear = m_shearFlowFormula.CalcTorsionalShear(element.PorefactHor, num1 / 1000.0, element.length / 1000.0, element.endNode.z / 1000.0, element.startNode.z / 1000.0, m_sectionModel.E, m_sectionModel.v, num2);
+                        element.Shear = m_shearFlowFormula.CalcTorsionalShear(element.PorefactHor, thickness / 1000.0, element.length / 1000.0, element.endNode.z / 1000.0, element.startNode.z / 1000.0, m_sectionModel.E, m_sectionModel.v, stiffenerShear);
                         int key1 = element.startNode.nodeId;
                         int key2 = element.endNode.nodeId;
                         // Passing the element's shear to its end node is what lets the next
@@ -188,26 +188,26 @@ namespace Csrs.RuleEngine.ShearFlow
                 text = "";
                 for (int j = 0; j < this._shearFlowPathList.Count<DeterminateShearFlowPath>(); j++)
                 {
-                    List<ShearElement> list2 = new List<ShearElement>(this._shearFlowPathList[j].OpenElementList);
-                    for (int i = 0; i < list2.Count<ShearElement>(); i++)
+                    List<ShearElement> pathElements = new List<ShearElement>(this._shearFlowPathList[j].OpenElementList);
+                    for (int i = 0; i < pathElements.Count<ShearElement>(); i++)
                     {
-                        int elemId = list2[i].elemId;
-                        int csrs43ElemId = list2[i].csrs43ElemId;
-                        int nodeId = list2[i].startNode.nodeId;
-                        int num2 = list2[i].endNode.nodeId;
-                        double thickness = list2[i].thickness;
-                        double length = list2[i].length;
-                        double z = list2[i].startNode.z;
-                        double num3 = list2[i].endNode.z;
-                        double num4 = z + list2[i].startNode.zoffset;
-                        double num5 = num3 + list2[i].endNode.zoffset;
-                        double nodalArea = list2[i].startNode.nodalArea;
-                        double nodalArea2 = list2[i].endNode.nodalArea;
+                        int elemId = pathElements[i].elemId;
+                        int csrs43ElemId = pathElements[i].csrs43ElemId;
+                        int nodeId = pathElements[i].startNode.nodeId;
+                        int endNodeId = pathElements[i].endNode.nodeId;
+                        double thickness = pathElements[i].thickness;
+                        double length = pathElements[i].length;
+                        double z = pathElements[i].startNode.z;
+                        double endZ = pathElements[i].endNode.z;
+                        double startOffsetZ = z + pathElements[i].startNode.zoffset;
+                        double endOffsetZ = endZ + pathElements[i].endNode.zoffset;
+                        double nodalArea = pathElements[i].startNode.nodalArea;
+                        double nodalArea2 = pathElements[i].endNode.nodalArea;
                         // PorefactHor and Shear are scaled by 1000 for the report columns headed
                         // qD*10-6 (N/mm). Fields are separated by '~' and use the current
                         // culture's number format.
-                        double num8 = list2[i].PorefactHor * 1000.0;
-                        double num9 = list2[i].Shear * 1000.0;
+                        double startShearFlow = pathElements[i].PorefactHor * 1000.0;
+                        double endShearFlow = pathElements[i].Shear * 1000.0;
                         text = string.Concat(new string[]
                         {
                             "P",
@@ -217,7 +217,7 @@ namespace Csrs.RuleEngine.ShearFlow
                             "~",
                             nodeId.ToString(),
                             "~",
-                            num2.ToString(),
+                            endNodeId.ToString(),
                             "~",
                             thickness.ToString(),
                             "~",
@@ -225,19 +225,19 @@ namespace Csrs.RuleEngine.ShearFlow
                             "~",
                             z.ToString(),
                             "~",
-                            num3.ToString(),
+                            endZ.ToString(),
                             "~",
-                            num4.ToString(),
+                            startOffsetZ.ToString(),
                             "~",
-                            num5.ToString(),
+                            endOffsetZ.ToString(),
                             "~",
                             nodalArea.ToString(),
                             "~",
                             nodalArea2.ToString(),
                             "~",
-                            num8.ToString(),
+                            startShearFlow.ToString(),
                             "~",
-                            num9.ToString()
+                            endShearFlow.ToString()
                         });
                         this.MainOutfile.WriteLine(text);
                     }
