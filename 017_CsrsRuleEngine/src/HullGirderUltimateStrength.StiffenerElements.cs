@@ -176,16 +176,16 @@ namespace Csrs.RuleEngine
                             }
                             // Reference point passed in as (0, Cn, Cl), in the same triple layout
                             // as the list.
-                            double[] array3 = new double[3]
+                            double[] stiffenerRoot = new double[3]
                             {
                                 0.0,
                                 cn,
                                 cl
                             };
-                            double[] array4 = new double[3];
-                            array4 = ((attachedEPP != null) ? NonRuleCalculationsModule.GeometryModule.Plate.Geometry.GetEPPRelations(m_IEyeshotKernel, epp, eppOtherside, array3, Convert.ToInt32(attachedEPP.ObjectID)) : NonRuleCalculationsModule.GeometryModule.Plate.Geometry.GetEPPRelations(m_IEyeshotKernel, epp, eppOtherside, array3, 0));
+                            double[] attachedPlatePoint = new double[3];
+                            attachedPlatePoint = ((attachedEPP != null) ? NonRuleCalculationsModule.GeometryModule.Plate.Geometry.GetEPPRelations(m_IEyeshotKernel, epp, eppOtherside, stiffenerRoot, Convert.ToInt32(attachedEPP.ObjectID)) : NonRuleCalculationsModule.GeometryModule.Plate.Geometry.GetEPPRelations(m_IEyeshotKernel, epp, eppOtherside, stiffenerRoot, 0));
                             // A null result skips this plate point with no entry added.
-                            if (array4 == null)
+                            if (attachedPlatePoint == null)
                             {
                                 continue;
                             }
@@ -220,11 +220,11 @@ namespace Csrs.RuleEngine
                             {
                                 if (!dictionary.ContainsKey(key))
                                 {
-                                    dictionary.Add(key, new List<double> { array4[1], array4[2] });
+                                    dictionary.Add(key, new List<double> { attachedPlatePoint[1], attachedPlatePoint[2] });
                                 }
-                                list.Add(array4[0]);
-                                list.Add(array4[1]);
-                                list.Add(array4[2]);
+                                list.Add(attachedPlatePoint[0]);
+                                list.Add(attachedPlatePoint[1]);
+                                list.Add(attachedPlatePoint[2]);
                             }
                             // Only a stiffener with a single attached plate point gets a second
                             // triple, the closing end added below.
@@ -281,13 +281,13 @@ namespace Csrs.RuleEngine
                             else if (startY == 0.0)
                             {
                                 list.Add(0.0);
-                                list.Add(startY - array4[1]);
+                                list.Add(startY - attachedPlatePoint[1]);
                                 list.Add(startZ);
                             }
                             else
                             {
                                 list.Add(0.0);
-                                list.Add(endY - array4[1]);
+                                list.Add(endY - attachedPlatePoint[1]);
                                 list.Add(endZ);
                             }
                             continue;
