@@ -60,10 +60,8 @@ namespace Csrs.RuleEngine
                     bracket._high = new TotalSFOutput();
                     bracket.LowRange = new TotalSFOutput();
                     var matched = tSF.StillWaterAndWaveShearForce[j];
-                    object obj = ObjectConverter.ChangeType(matched.GetClone(), typeof(TotalSFOutput));
-                    bracket._high = (TotalSFOutput)obj;
-                    object obj1 = ObjectConverter.ChangeType(matched.GetClone(), typeof(TotalSFOutput));
-                    bracket.LowRange = (TotalSFOutput)obj1;
+                    bracket._high = (TotalSFOutput)ObjectConverter.ChangeType(matched.GetClone(), typeof(TotalSFOutput));
+                    bracket.LowRange = (TotalSFOutput)ObjectConverter.ChangeType(matched.GetClone(), typeof(TotalSFOutput));
 
                     break;
                 }
