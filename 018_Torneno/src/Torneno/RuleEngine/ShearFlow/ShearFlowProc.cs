@@ -188,10 +188,10 @@ namespace Csrs.RuleEngine.ShearFlow
         {
             for (int i = 0; i < this.m_shearElementLst.Count(); i++)
             {
-                string node1sId = this.m_shearElementLst[i].Id.ToString();
-                string text = this.m_shearElementLst[i].startNode.Id.ToString();
-                string text2 = this.m_shearElementLst[i].endNode.Id.ToString();
-                this.m_clsShrObj.lineList(node1sId, text, text2);
+                string elementId = this.m_shearElementLst[i].Id.ToString();
+                string startNodeId = this.m_shearElementLst[i].startNode.Id.ToString();
+                string endNodeId = this.m_shearElementLst[i].endNode.Id.ToString();
+                this.m_clsShrObj.lineList(elementId, startNodeId, endNodeId);
             }
         }
 
