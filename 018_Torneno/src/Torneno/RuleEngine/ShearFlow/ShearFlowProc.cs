@@ -206,7 +206,6 @@ namespace Csrs.RuleEngine.ShearFlow
             {
                 LinkedListNode<SHR_Cell> linkedListNode = this.m_clsShrObj.colCells.First;
                 HamiltonCell hamiltonCell = new HamiltonCell();
-                HamiltonCell item = hamiltonCell;
                 this.MaxSpaceId += 1;
                 hamiltonCell.SpaceId = this.MaxSpaceId;
                 SHR_path_p value = linkedListNode.Value;
@@ -222,28 +221,27 @@ namespace Csrs.RuleEngine.ShearFlow
                     {
                         string key2 = enumerator.Current;
                         string key3 = this.m_clsShrObj.NodeTagIdXRef[key2];
-                        int num = this.m_NodeStrToIdMap[key3];
-                        hamiltonCell.ShearNodes.Add(num);
-                        if (this.m_hBranchCellsMap.ContainsKey(num))
+                        int nodeId = this.m_NodeStrToIdMap[key3];
+                        hamiltonCell.ShearNodes.Add(nodeId);
+                        if (this.m_hBranchCellsMap.ContainsKey(nodeId))
                         {
-                            if (!this.m_hBranchCellsMap[num].Contains(hamiltonCell.SpaceId))
+                            if (!this.m_hBranchCellsMap[nodeId].Contains(hamiltonCell.SpaceId))
                             {
-                                this.m_hBranchCellsMap[num].Add(hamiltonCell.SpaceId);
+                                this.m_hBranchCellsMap[nodeId].Add(hamiltonCell.SpaceId);
                             }
                         }
                         else
                         {
-                            List<int> list = new List<int>();
-                            list.Add(hamiltonCell.SpaceId);
-                            this.m_hBranchCellsMap.Add(num, list);
+                            List<int> spaceIds = new List<int>();
+                            spaceIds.Add(hamiltonCell.SpaceId);
+                            this.m_hBranchCellsMap.Add(nodeId, spaceIds);
                         }
                     }
                 }
-                this.m_hCellMap.Add(hamiltonCell.SpaceId, item);
+                this.m_hCellMap.Add(hamiltonCell.SpaceId, hamiltonCell);
                 while (linkedListNode.Next != null)
                 {
                     HamiltonCell hamiltonCell2 = new HamiltonCell();
-                    HamiltonCell item2 = hamiltonCell2;
                     this.MaxSpaceId += 1;
                     hamiltonCell2.SpaceId = this.MaxSpaceId;
                     linkedListNode = linkedListNode.Next;
@@ -258,24 +256,24 @@ namespace Csrs.RuleEngine.ShearFlow
                         {
                             string key4 = enumerator.Current;
                             string key5 = this.m_clsShrObj.NodeTagIdXRef[key4];
-                            int num2 = this.m_NodeStrToIdMap[key5];
-                            hamiltonCell2.ShearNodes.Add(num2);
-                            if (this.m_hBranchCellsMap.ContainsKey(num2))
+                            int nodeId = this.m_NodeStrToIdMap[key5];
+                            hamiltonCell2.ShearNodes.Add(nodeId);
+                            if (this.m_hBranchCellsMap.ContainsKey(nodeId))
                             {
-                                if (!this.m_hBranchCellsMap[num2].Contains(hamiltonCell2.SpaceId))
+                                if (!this.m_hBranchCellsMap[nodeId].Contains(hamiltonCell2.SpaceId))
                                 {
-                                    this.m_hBranchCellsMap[num2].Add(hamiltonCell2.SpaceId);
+                                    this.m_hBranchCellsMap[nodeId].Add(hamiltonCell2.SpaceId);
                                 }
                             }
                             else
                             {
-                                List<int> list2 = new List<int>();
-                                list2.Add(hamiltonCell2.SpaceId);
-                                this.m_hBranchCellsMap.Add(num2, list2);
+                                List<int> spaceIds = new List<int>();
+                                spaceIds.Add(hamiltonCell2.SpaceId);
+                                this.m_hBranchCellsMap.Add(nodeId, spaceIds);
                             }
                         }
                     }
-                    this.m_hCellMap.Add(hamiltonCell2.SpaceId, item2);
+                    this.m_hCellMap.Add(hamiltonCell2.SpaceId, hamiltonCell2);
                 }
             }
         }
@@ -300,7 +298,6 @@ namespace Csrs.RuleEngine.ShearFlow
                 if (linkedListNode.Value.status == 0)
                 {
                     HamiltonCell hamiltonCell = new HamiltonCell();
-                    HamiltonCell item = hamiltonCell;
                     this.MaxSpaceId += 1;
                     hamiltonCell.SpaceId = this.MaxSpaceId;
                     SHR_path_p value = linkedListNode.Value;
@@ -314,24 +311,24 @@ namespace Csrs.RuleEngine.ShearFlow
                         {
                             string key2 = enumerator.Current;
                             string key3 = this.m_clsShrObj.NodeTagIdXRef[key2];
-                            int num = this.m_NodeStrToIdMap[key3];
+                            int nodeId = this.m_NodeStrToIdMap[key3];
                             hamiltonCell.ShearNodes.Add(this.m_NodeStrToIdMap[key3]);
-                            if (this.m_hBranchPathsMap.ContainsKey(num))
+                            if (this.m_hBranchPathsMap.ContainsKey(nodeId))
                             {
-                                if (!this.m_hBranchPathsMap[num].Contains(hamiltonCell.SpaceId))
+                                if (!this.m_hBranchPathsMap[nodeId].Contains(hamiltonCell.SpaceId))
                                 {
-                                    this.m_hBranchPathsMap[num].Add(hamiltonCell.SpaceId);
+                                    this.m_hBranchPathsMap[nodeId].Add(hamiltonCell.SpaceId);
                                 }
                             }
                             else
                             {
-                                List<int> list = new List<int>();
-                                list.Add(hamiltonCell.SpaceId);
-                                this.m_hBranchPathsMap.Add(num, list);
+                                List<int> spaceIds = new List<int>();
+                                spaceIds.Add(hamiltonCell.SpaceId);
+                                this.m_hBranchPathsMap.Add(nodeId, spaceIds);
                             }
                         }
                     }
-                    this.m_hPathMap.Add(hamiltonCell.SpaceId, item);
+                    this.m_hPathMap.Add(hamiltonCell.SpaceId, hamiltonCell);
                 }
                 while (linkedListNode.Next != null)
                 {
@@ -339,7 +336,6 @@ namespace Csrs.RuleEngine.ShearFlow
                     if (linkedListNode.Value.status == 0)
                     {
                         HamiltonCell hamiltonCell2 = new HamiltonCell();
-                        HamiltonCell item2 = hamiltonCell2;
                         this.MaxSpaceId += 1;
                         hamiltonCell2.SpaceId = this.MaxSpaceId;
                         SHR_path_p value2 = linkedListNode.Value;
@@ -353,24 +349,24 @@ namespace Csrs.RuleEngine.ShearFlow
                             {
                                 string key5 = enumerator.Current;
                                 string key6 = this.m_clsShrObj.NodeTagIdXRef[key5];
-                                int num2 = this.m_NodeStrToIdMap[key6];
+                                int nodeId = this.m_NodeStrToIdMap[key6];
                                 hamiltonCell2.ShearNodes.Add(this.m_NodeStrToIdMap[key6]);
-                                if (this.m_hBranchPathsMap.ContainsKey(num2))
+                                if (this.m_hBranchPathsMap.ContainsKey(nodeId))
                                 {
-                                    if (!this.m_hBranchPathsMap[num2].Contains(hamiltonCell2.SpaceId))
+                                    if (!this.m_hBranchPathsMap[nodeId].Contains(hamiltonCell2.SpaceId))
                                     {
-                                        this.m_hBranchPathsMap[num2].Add(hamiltonCell2.SpaceId);
+                                        this.m_hBranchPathsMap[nodeId].Add(hamiltonCell2.SpaceId);
                                     }
                                 }
                                 else
                                 {
-                                    List<int> list2 = new List<int>();
-                                    list2.Add(hamiltonCell2.SpaceId);
-                                    this.m_hBranchPathsMap.Add(num2, list2);
+                                    List<int> spaceIds = new List<int>();
+                                    spaceIds.Add(hamiltonCell2.SpaceId);
+                                    this.m_hBranchPathsMap.Add(nodeId, spaceIds);
                                 }
                             }
                         }
-                        this.m_hPathMap.Add(hamiltonCell2.SpaceId, item2);
+                        this.m_hPathMap.Add(hamiltonCell2.SpaceId, hamiltonCell2);
                     }
                 }
             }
