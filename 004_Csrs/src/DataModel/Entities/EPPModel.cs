@@ -551,7 +551,7 @@ namespace Csrs.DataModel.Entities
         public bool IsStrakePosition(StrakeModel strake) => strake != null && strake.EppList != null && strake.EppList.Any(e => e.ID.Value == ID.Value);
         /// <summary>The EPP's kind: the edge of a large opening or a plate.</summary>
         public EdgeProcessingType GetEPPType() => EPPType.Value == "LargeOpening" ? EdgeProcessingType.LargeOpeningEPP : EdgeProcessingType.Plate;
-        // The names the ultimate strength's plate details (017 .17-.19) read an EPP under: its label
+        // The names the ultimate strength's plate details (017 HullGirderUltimateStrength.StiffenerPlateDetails, .StiffPlateDetails, .HardCornerPlateDetails) read an EPP under: its label
         // (location), the split group it belongs to (tag), its ends and its sequence in the group.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> EppID => EPPId;
         // The names the shear flow calculator reads: the panel's id and member type, and the ratios it orders the

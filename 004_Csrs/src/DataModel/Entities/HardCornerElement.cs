@@ -651,7 +651,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node3y { get => Plate3EndingZ; set => Plate3EndingZ.Value = value.Value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4x { get => Y; set => Y.Value = value.Value; }
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> node4y { get => Z; set => Z.Value = value.Value; }
-        // The names the ultimate strength's plate details (017 .14, .19) read a hard corner under: its
+        // The names the ultimate strength's plate details (017 HullGirderUltimateStrength.ThicknessAndYield, .HardCornerPlateDetails) read a hard corner under: its
         // plates' points by "text-EPP id" (its element info), the plate details of plates 1 to 3 (by
         // axis: YZ = plate 1, Z = plate 2), and its plates' mean thicknesses and yield stresses.
         [Newtonsoft.Json.JsonIgnore] public Dictionary<string, List<double>> Plates => ElementInfo;
@@ -709,7 +709,7 @@ namespace Csrs.DataModel.Entities
             public double Y { get; set; }
             public double Z { get; set; }
         }
-        // The names the ultimate strength's curvature steps (017 .13, .16) read a hard corner under:
+        // The names the ultimate strength's curvature steps (017 HullGirderUltimateStrength.StressStrainCurves, .CurvatureLoop) read a hard corner under:
         // its stress-strain table and results, its plates' heights (mm; m as z*_cg) and y (on the
         // centre line when 0), its yield stress and id.
         [Newtonsoft.Json.JsonIgnore] public ElementCalcOutput CalcOutputData => new ElementCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, null, null, CriticalStress, RelativeStrain, null);

@@ -354,7 +354,7 @@ namespace Csrs.DataModel.Entities
         public double UltCriticalBiaxial { get; set; }
         public double UltTotalLateral { get; set; }
         public double UltTotalBiaxial { get; set; }
-        // The names the ultimate strength's buckling curves (017 .12) and plate walk (.17) read the
+        // The names the ultimate strength's buckling curves (017 HullGirderUltimateStrength.BucklingModes) and plate walk (.StiffenerPlateDetails) read the
         // element under: the stiffener's web, flange, span, areas (mm2) and yield stresses, its
         // position (the root of the attached plating) and the attached plating's ends.
         [Newtonsoft.Json.JsonIgnore] public double? HWEff => WebHeight.Value;
@@ -386,7 +386,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double? StiffenerArea => AreaSn50.Value;
         [Newtonsoft.Json.JsonIgnore] public double? PlateArea => AreaPn50.Value;
         [Newtonsoft.Json.JsonIgnore] public string StiffenerPropertyId => StiffenerId.Value;
-        // The names the ultimate strength's curvature steps (017 .11, .13, .16) read the element under:
+        // The names the ultimate strength's curvature steps (017 HullGirderUltimateStrength.ScenarioBAndBuckling, .StressStrainCurves, .CurvatureLoop) read the element under:
         // its tables and results, its height (mm; m as eff_plate_thick), its area (z_top; the
         // stiffener's part extrusion_dim), its y (on the centre line when 0) and its buckling inputs.
         [Newtonsoft.Json.JsonIgnore] public StiffenerCalcOutput CalcOutputData => new StiffenerCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, () => BucklingStressStrain, CriticalStress, RelativeStrain, FailureMode);

@@ -209,7 +209,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public string ElementId { get => StiffId.Value; set => StiffId.Value = value; }
         /// <summary>Keeps the plate points the element was identified from.</summary>
         public void Characteristics(Dictionary<string, List<double>> elementInfo) => ElementInfo = elementInfo;
-        // The names the ultimate strength's buckling curve (017 .12) and plate walk (.18) read the
+        // The names the ultimate strength's buckling curve (017 HullGirderUltimateStrength.BucklingModes) and plate walk (.StiffPlateDetails) read the
         // stiffened plate element under.
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Y1 => StartY;
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<double> Z1 => StartZ;
@@ -227,7 +227,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public double? AvgThicknessValue { get => AverageThickness.Value; set => AverageThickness.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? RehAValue { get => RehA.Value; set => RehA.Value = value ?? 0.0; }
         [Newtonsoft.Json.JsonIgnore] public double? ReHc { get => YieldStress.Value; set => YieldStress.Value = value ?? 0.0; }
-        // The names the ultimate strength's curvature steps (017 .13, .16) read the element under.
+        // The names the ultimate strength's curvature steps (017 HullGirderUltimateStrength.StressStrainCurves, .CurvatureLoop) read the element under.
         [Newtonsoft.Json.JsonIgnore] public PlateCalcOutput CalcOutputData => new PlateCalcOutput(() => ElastoStressStrain, t => ElastoStressStrain = t, () => BucklingStressStrain, CriticalStress, RelativeStrain, FailureMode);
         [Newtonsoft.Json.JsonIgnore] public ElementStrake CsrsStrakeData => new ElementStrake(RehA.Value);
         [Newtonsoft.Json.JsonIgnore] public PlateHeight PlateInfo => new PlateHeight { StiffenerSpace = CentroidZ.Value };

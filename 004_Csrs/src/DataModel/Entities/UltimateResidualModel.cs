@@ -141,7 +141,7 @@ namespace Csrs.DataModel.Entities
     {
         /// <summary>The plate as the ultimate strength's sectional properties read it: its EPP, its two ends and its flange panel properties.</summary>
         [Newtonsoft.Json.JsonIgnore] public PanelPlate panelPlateDetail => new PanelPlate(this);
-        // The names the ultimate strength's plate details (017 .14, .19) give the plate: its EPP, length (its breadth S), yield stress and thickness.
+        // The names the ultimate strength's plate details (017 HullGirderUltimateStrength.ThicknessAndYield, .HardCornerPlateDetails) give the plate: its EPP, length (its breadth S), yield stress and thickness.
         [Newtonsoft.Json.JsonIgnore] public int EPPID { get => EppId.Value; set => EppId.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double Length { get => S.Value; set => S.Value = value; }
         [Newtonsoft.Json.JsonIgnore] public double PlateWidth => S.Value;
@@ -616,7 +616,7 @@ namespace Csrs.DataModel.Entities
 
 
 
-        // The names the ultimate strength's summary (017 .10) gives the scenario's quantities: the
+        // The names the ultimate strength's summary (017 HullGirderUltimateStrength.VerticalBendingMoment) gives the scenario's quantities: the
         // partial safety factors, the still water and wave moments, the design moments, the ultimate
         // moments, the curvature at them and the moments over gammaR, hogging and sagging.
         [Newtonsoft.Json.JsonIgnore] public double GammaS { get => YGammaS.Value; set => YGammaS.Value = value; }
@@ -643,7 +643,7 @@ namespace Csrs.DataModel.Entities
     }
 
     /// <summary>
-    /// An ultimate strength element's stress-strain results as the curvature steps (017 .13) read
+    /// An ultimate strength element's stress-strain results as the curvature steps (017 HullGirderUltimateStrength.StressStrainCurves) read
     /// them: the elasto-plastic table, the buckling (failure mode) table, the critical stress, the
     /// relative strain at it and the failure mode.
     /// </summary>
@@ -705,7 +705,7 @@ namespace Csrs.DataModel.Entities
         public string seqID { get; set; }
     }
 
-    /// <summary>The quantities of one design load scenario of the ultimate strength check (017 .11's scenario B).</summary>
+    /// <summary>The quantities of one design load scenario of the ultimate strength check (017 HullGirderUltimateStrength.ScenarioBAndBuckling's scenario B).</summary>
     public class UltimateScenarioItem
     {
         public NDataAttribute<double> GammaW { get; } = new NDataAttribute<double>();
