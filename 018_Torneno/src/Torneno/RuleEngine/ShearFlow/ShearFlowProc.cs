@@ -47,13 +47,13 @@ namespace Csrs.RuleEngine.ShearFlow
                     }
 
 
-                    List<ShearElement> list = new List<ShearElement>();
+                    List<ShearElement> branchElements = new List<ShearElement>();
                     if (e != null && e.Id != 0)
                     {
                         // -1 in TrvAlongBranch marks the element as traversed along a free-end
                         // branch.
                         e.TrvAlongBranch.Add(-1);
-                        list.Add(e);
+                        branchElements.Add(e);
                         this.m_shearElementLst.Remove(e);
                     }
                     this.m_ShearNodeLst.Remove(node);
@@ -85,7 +85,7 @@ namespace Csrs.RuleEngine.ShearFlow
                         if (e != null && e.Id != 0)
                         {
                             e.TrvAlongBranch.Add(-1);
-                            list.Add(e);
+                            branchElements.Add(e);
                             this.m_shearElementLst.Remove(e);
                         }
                         this.m_ShearNodeLst.Remove(node2);
@@ -100,20 +100,20 @@ namespace Csrs.RuleEngine.ShearFlow
                     }
 
                     //Determinate paths
-                    DeterminateShearFlowPath item = new DeterminateShearFlowPath();
+                    DeterminateShearFlowPath freeEndPath = new DeterminateShearFlowPath();
                     // Free-end paths are stored with PathId -1, CellspaceId -1 and Direction -2,
                     // which sets them apart from the paths the engine finds.
-                    item.PathId = (-1);
-                    item.CellspaceId = -1;
-                    item.Direction = -2;
-                    for (int i = 0; i < list.Count; i++)
+                    freeEndPath.PathId = (-1);
+                    freeEndPath.CellspaceId = -1;
+                    freeEndPath.Direction = -2;
+                    for (int i = 0; i < branchElements.Count; i++)
                     {
                         // Marks every element of this branch as already used in a path.
-                        list[i].participatedInAPath = true;
+                        branchElements[i].participatedInAPath = true;
                     }
-                    item.ShearElements = list;
-                    item.IsClosed = true;
-                    UnClosedDeterminatePath.Add(item);
+                    freeEndPath.ShearElements = branchElements;
+                    freeEndPath.IsClosed = true;
+                    UnClosedDeterminatePath.Add(freeEndPath);
                     // Here e is the last element of the branch. It is taken off the junction lists
                     // so the junction no longer counts this branch among its connections.
                     if (this.m_shearJunctionNodes.ContainsKey(node2.Id))
@@ -171,12 +171,12 @@ namespace Csrs.RuleEngine.ShearFlow
                 double y = this.m_ShearNodeLst[i].YCord;
                 double z = this.m_ShearNodeLst[i].ZCord;
                 double x = 0.0;
-                string text = this.m_ShearNodeLst[i].Id.ToString();
-                this.m_NodeIdToStrMap.Add(this.m_ShearNodeLst[i].Id, text);
-                this.m_NodeStrToIdMap.Add(text, this.m_ShearNodeLst[i].Id);
+                string nodeTag = this.m_ShearNodeLst[i].Id.ToString();
+                this.m_NodeIdToStrMap.Add(this.m_ShearNodeLst[i].Id, nodeTag);
+                this.m_NodeStrToIdMap.Add(nodeTag, this.m_ShearNodeLst[i].Id);
                 // The x argument is always 0.0 because the section lies in a plane, and z is
                 // passed before y in this call.
-                this.m_clsShrObj.loadPts(text, x, z, y);
+                this.m_clsShrObj.loadPts(nodeTag, x, z, y);
             }
         }
 
@@ -399,32 +399,32 @@ namespace Csrs.RuleEngine.ShearFlow
         /// <param name="currentElement"></param>
         private void AddShearNodes(ShearElement currentElement)
         {
-            ShearNode item = new ShearNode(this.DistanceAP, currentElement.startYCord, currentElement.startZCord);
-            item.Id = currentElement.startNodeId;
-            item.YCord = currentElement.startYCord;
-            item.ZCord = currentElement.startZCord;
-            item.yoffset = currentElement.startYoffset;
-            item.zoffset = currentElement.startZoffset;
-            item.nodalArea = currentElement.startNodalArea;
+            ShearNode newStartNode = new ShearNode(this.DistanceAP, currentElement.startYCord, currentElement.startZCord);
+            newStartNode.Id = currentElement.startNodeId;
+            newStartNode.YCord = currentElement.startYCord;
+            newStartNode.ZCord = currentElement.startZCord;
+            newStartNode.yoffset = currentElement.startYoffset;
+            newStartNode.zoffset = currentElement.startZoffset;
+            newStartNode.nodalArea = currentElement.startNodalArea;
 
             if (currentElement.IsStartStiff)
-                item.IsStiff = true;
-            this.CheckDuplicatesAndAdd(item);
+                newStartNode.IsStiff = true;
+            this.CheckDuplicatesAndAdd(newStartNode);
             // Index 0 is the start node and index 1 is the end node. This holds only if
             // m_NodeListForIndividualElement was empty before this element and its two ends fall
             // at different rounded points.
             currentElement.startNode = this.m_NodeListForIndividualElement[0];
-            ShearNode item2 = new ShearNode(this.DistanceAP, currentElement.endYCord, currentElement.endZCord);
-            item2.Id = currentElement.endNodeId;
-            item2.YCord = currentElement.endYCord;
-            item2.ZCord = currentElement.endZCord;
-            item2.yoffset = currentElement.endYoffset;
-            item2.zoffset = currentElement.endZoffset;
-            item2.nodalArea = currentElement.endNodalArea;
+            ShearNode newEndNode = new ShearNode(this.DistanceAP, currentElement.endYCord, currentElement.endZCord);
+            newEndNode.Id = currentElement.endNodeId;
+            newEndNode.YCord = currentElement.endYCord;
+            newEndNode.ZCord = currentElement.endZCord;
+            newEndNode.yoffset = currentElement.endYoffset;
+            newEndNode.zoffset = currentElement.endZoffset;
+            newEndNode.nodalArea = currentElement.endNodalArea;
 
             if (currentElement.IsEndStiff)
-                item2.IsStiff = true;
-            this.CheckDuplicatesAndAdd(item2);
+                newEndNode.IsStiff = true;
+            this.CheckDuplicatesAndAdd(newEndNode);
             currentElement.endNode = this.m_NodeListForIndividualElement[1];
             currentElement.NodePts = new double[6];
             currentElement.NodePts[0] = this.DistanceAP;
@@ -437,24 +437,24 @@ namespace Csrs.RuleEngine.ShearFlow
             // CheckDuplicatesAndAdd created when each node was first added.
             this.NodeConnectionsList[currentElement.endNode.Id].Add(currentElement.startNode);
             this.NodeConnectionsList[currentElement.startNode.Id].Add(currentElement.endNode);
-            List<ShearElement> list = new List<ShearElement>();
-            List<ShearElement> list2 = new List<ShearElement>();
-            list.Add(currentElement);
-            list2.Add(currentElement);
+            List<ShearElement> startNodeElements = new List<ShearElement>();
+            List<ShearElement> endNodeElements = new List<ShearElement>();
+            startNodeElements.Add(currentElement);
+            endNodeElements.Add(currentElement);
             if (this.NodeElementConnectionsList.ContainsKey(currentElement.startNode.Id))
             {
                 this.NodeElementConnectionsList[currentElement.startNode.Id].Add(currentElement);
             }
             else
             {
-                this.NodeElementConnectionsList.Add(currentElement.startNode.Id, list);
+                this.NodeElementConnectionsList.Add(currentElement.startNode.Id, startNodeElements);
             }
             if (this.NodeElementConnectionsList.ContainsKey(currentElement.endNode.Id))
             {
                 this.NodeElementConnectionsList[currentElement.endNode.Id].Add(currentElement);
                 return;
             }
-            this.NodeElementConnectionsList.Add(currentElement.endNode.Id, list2);
+            this.NodeElementConnectionsList.Add(currentElement.endNode.Id, endNodeElements);
         }
 
         /// <summary>
@@ -506,22 +506,22 @@ namespace Csrs.RuleEngine.ShearFlow
             List<double> _nodeZList = new List<double>();
             // Only nodes within 50 units of the minimum are kept. For example, with Ymin = -120,
             // offset Y values from -120 to -70 are kept, and Z is filtered the same way.
-            List<ShearNode> list = this.m_ShearNodeLst.FindAll((ShearNode _Node) => _Node.Center.Y + _Node.yoffset >= this.m_Ymin && _Node.Center.Y + _Node.yoffset <= this.m_Ymin + 50.0).ToList<ShearNode>();
-            list.ForEach(delegate (ShearNode _Node)
+            List<ShearNode> yBandNodes = this.m_ShearNodeLst.FindAll((ShearNode _Node) => _Node.Center.Y + _Node.yoffset >= this.m_Ymin && _Node.Center.Y + _Node.yoffset <= this.m_Ymin + 50.0).ToList<ShearNode>();
+            yBandNodes.ForEach(delegate (ShearNode _Node)
             {
                 _nodeYList.Add(_Node.Center.Y + _Node.yoffset);
             });
-            List<ShearNode> list2 = list.FindAll((ShearNode _Node) => _Node.Center.Z + _Node.zoffset >= this.m_Zmin && _Node.Center.Z + _Node.zoffset <= this.m_Zmin + 50.0).ToList<ShearNode>();
-            list2.ForEach(delegate (ShearNode _Node)
+            List<ShearNode> cornerNodes = yBandNodes.FindAll((ShearNode _Node) => _Node.Center.Z + _Node.zoffset >= this.m_Zmin && _Node.Center.Z + _Node.zoffset <= this.m_Zmin + 50.0).ToList<ShearNode>();
+            cornerNodes.ForEach(delegate (ShearNode _Node)
             {
                 _nodeZList.Add(_Node.Center.Z + _Node.zoffset);
             });
             _nodeYList.Sort();
-            double value = 0.0;
+            double minY = 0.0;
             // The smallest Y comes from the Y-band list, but the match is searched for among nodes
             // in both bands. m_minShearNode is null if that lowest-Y node lies outside the Z band.
-            value = _nodeYList[0];
-            this.m_minShearNode = list2.FirstOrDefault((ShearNode _Node) => Math.Round(_Node.Center.Y + _Node.yoffset, 3) == Math.Round(value, 3));
+            minY = _nodeYList[0];
+            this.m_minShearNode = cornerNodes.FirstOrDefault((ShearNode _Node) => Math.Round(_Node.Center.Y + _Node.yoffset, 3) == Math.Round(minY, 3));
         }
         #endregion
     }
