@@ -472,8 +472,7 @@ namespace Csrs.RuleEngine.ShearFlow
                 node = shearNode;
                 this.m_ShearNodeLst.Add(node);
                 this.m_ShearNodeMap.Add(node.Id, node);
-                List<ShearNode> list = new List<ShearNode>();
-                this.NodeConnectionsList.Add(shearNode.Id, list);
+                this.NodeConnectionsList.Add(shearNode.Id, new List<ShearNode>());
             }
             // The same rounded coordinates are used to keep each point only once in the
             // per-element list.
