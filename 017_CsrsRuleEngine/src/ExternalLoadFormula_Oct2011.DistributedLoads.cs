@@ -14,13 +14,13 @@ namespace Csrs.RuleEngine
         /// </summary>
         public static double DistributedLoads_Pdld(EnumDesignLoadScenario loadScenario, double az, double pdls, double fBeta)
         {
-            double num = 0.0;
+            double pdld = 0.0;
             if (loadScenario == EnumDesignLoadScenario.Loaded || EnumDesignLoadScenario.Ballast == loadScenario || EnumDesignLoadScenario.Harbour == loadScenario)
             {
                 // Example: fBeta 1, az half of g, pdls 20 gives 10.
-                num = fBeta * (az / CGD.sm_g) * pdls;
+                pdld = fBeta * (az / CGD.sm_g) * pdls;
             }
-            return num;
+            return pdld;
         }
     }
 }
