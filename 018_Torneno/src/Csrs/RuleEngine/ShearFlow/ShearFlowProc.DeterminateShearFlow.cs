@@ -264,7 +264,7 @@ namespace Csrs.RuleEngine.ShearFlow
         {
             try
             {
-                double num = 0.0;
+                double determinateShearSum = 0.0;
                 List<int> attachedStfnrIdList = new List<int>();
                 // The list only ever holds the end node id, so the empty checks that follow never
                 // trigger. Stiffeners match when either of their ends sits on that node.
@@ -275,25 +275,25 @@ namespace Csrs.RuleEngine.ShearFlow
                     return 0.0;
                 }
                 List<StiffenerProperty> stiffenerList = this.m_sectionModel.stiffenerListDetermSF;
-                List<StiffenerProperty> list = stiffenerList.FindAll((StiffenerProperty stiff) =>
+                List<StiffenerProperty> attachedStiffeners = stiffenerList.FindAll((StiffenerProperty stiff) =>
                 attachedStfnrIdList.Contains(stiff.startNodeId) || attachedStfnrIdList.Contains(stiff.endNodeId));
-                if (list == null || list.Count == 0)
+                if (attachedStiffeners == null || attachedStiffeners.Count == 0)
                 {
                     return 0.0;
                 }
-                foreach (StiffenerProperty current in list)
+                foreach (StiffenerProperty stiffener in attachedStiffeners)
                 {
-                    double area = current.area;
-                    double qs = this.m_shearFlowFormula.CalcQs(element.startNode.y, element.startNode.z, current.y, current.z);
+                    double area = stiffener.area;
+                    double qs = this.m_shearFlowFormula.CalcQs(element.startNode.y, element.startNode.z, stiffener.y, stiffener.z);
                     // Each stiffener's own shear, from its area and offset height, is stored on it
                     // and summed into the return value. The element-level part that uses qs and
                     // element length accumulates separately in StiffenerDSF, which is never reset
                     // here, so calling this again on the same element adds to it twice.
-                    current.DeterminateShearFlow = this.m_shearFlowFormula.CalcTorsionalShear(area, (current.z + current.zoffset) / 1000.0, this.m_sectionModel.E, this.m_sectionModel.v);
-                    element.StiffenerDSF = element.StiffenerDSF + this.m_shearFlowFormula.CalcTorsionalShear(area, (current.z + current.zoffset) / 1000.0, this.m_sectionModel.E, qs / 1000.0, element.length / 1000.0);
-                    num += current.DeterminateShearFlow;
+                    stiffener.DeterminateShearFlow = this.m_shearFlowFormula.CalcTorsionalShear(area, (stiffener.z + stiffener.zoffset) / 1000.0, this.m_sectionModel.E, this.m_sectionModel.v);
+                    element.StiffenerDSF = element.StiffenerDSF + this.m_shearFlowFormula.CalcTorsionalShear(area, (stiffener.z + stiffener.zoffset) / 1000.0, this.m_sectionModel.E, qs / 1000.0, element.length / 1000.0);
+                    determinateShearSum += stiffener.DeterminateShearFlow;
                 }
-                return num;
+                return determinateShearSum;
             }
             catch (Exception ex)
             {

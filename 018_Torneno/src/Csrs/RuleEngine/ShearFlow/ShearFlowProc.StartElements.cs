@@ -373,19 +373,19 @@ namespace Csrs.RuleEngine.ShearFlow
             if (nodeZList.Count > 0)
             {
 
-                var value = 0.0;
+                var junctionZ = 0.0;
                 if (nodeZList.Count >= 2)
                 {
-                    value = nodeZList[nodeZList.Count - 2];
+                    junctionZ = nodeZList[nodeZList.Count - 2];
                 }
                 else
 
-                    value = nodeZList[0];
+                    junctionZ = nodeZList[0];
 
 
                 // When several nodes share that Z, the first in dictionary order is taken with no
                 // Y tie-break.
-                nd = bnNodeLst.FindAll(node => Math.Round(node.Position.Z, rp.digitValue) == value).FirstOrDefault();
+                nd = bnNodeLst.FindAll(node => Math.Round(node.Position.Z, rp.digitValue) == junctionZ).FirstOrDefault();
 
 
 
