@@ -330,7 +330,7 @@ namespace Csrs.RuleEngine
 
             // The result is |2y|/bx capped at 1. For example, y = 5 and bx = 20 give 0.5. bx = 0
             // yields infinity or NaN before the cap.
-            outputFyb = Math.Min((Double) Math.Abs(2 * y) / bx, (Double) 1.0);
+            outputFyb = Math.Min(Math.Abs(2 * y) / bx, 1.0);
 
             return outputFyb;
         }
@@ -339,7 +339,7 @@ namespace Csrs.RuleEngine
         {
             double outputFybl = 0;
 
-            outputFybl = Math.Min((Double) Math.Abs(2 * y) / b, (Double) 1.0);
+            outputFybl = Math.Min(Math.Abs(2 * y) / b, 1.0);
 
             return outputFybl;
         }
