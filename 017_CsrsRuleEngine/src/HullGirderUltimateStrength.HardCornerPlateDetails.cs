@@ -155,7 +155,7 @@ namespace Csrs.RuleEngine
                             }
                         }
 
-                        eppLength = FindDistance((double)epp.EppLocation.epp._eppPos._yb, (double)epp.EppLocation.epp._eppPos._zb, (double)epp.EppLocation.epp._eppPos._ye, (double)epp.EppLocation.epp._eppPos._ze);
+                        eppLength = FindDistance(epp.EppLocation.epp._eppPos._yb, epp.EppLocation.epp._eppPos._zb, epp.EppLocation.epp._eppPos._ye, epp.EppLocation.epp._eppPos._ze);
                         offset += eppLength;
 
                         // The first piece already added its length from the corner start, so

@@ -22,8 +22,8 @@ namespace Csrs.RuleEngine
 			int totalCOunt = 0;
 			foreach ( PlateDetails p in _stiffEle.PlateDetails )
 			{
-				aList.Add((double)p.Distance);
-				bList.Add((double)p.PlateWidth );
+				aList.Add(p.Distance);
+				bList.Add(p.PlateWidth );
 				tfList.Add((double)p.Thickness);
 				totalCOunt++;
 			}
@@ -52,8 +52,8 @@ namespace Csrs.RuleEngine
 			int totalCOunt = 0;
 			foreach (PlateDetails p in stiffPl.PlateDetails)
 			{
-				aList.Add((double)p.Distance);
-				bList.Add((double)p.PlateWidth);
+				aList.Add(p.Distance);
+				bList.Add(p.PlateWidth);
 				tfList.Add((double)p.Thickness);
 				totalCOunt++;
 			}
@@ -132,8 +132,8 @@ namespace Csrs.RuleEngine
 			rehp = 0;
 			foreach (PlateDetails p in plateDetailsList)
 			{
-				aList.Add((double)p.Distance);
-				bList.Add((double)p.PlateWidth);
+				aList.Add(p.Distance);
+				bList.Add(p.PlateWidth);
 				tfList.Add((double)p.Thickness);
 				totalCOunt++;
 			}
