@@ -661,7 +661,7 @@ namespace Csrs.RuleEngine
             double pfb = 0;
           // gammawl is taken in degrees here, as GetGammaWL returns it. 1.025 is the seawater
           // density factor.
-          pfb = 1.025 * ffb * cfb * Math.Pow(vim, 2) * Math.Sin(CGD.ToRadians(gammawl));
+          pfb = CGD.sm_seaDensity * ffb * cfb * Math.Pow(vim, 2) * Math.Sin(CGD.ToRadians(gammawl));
             return pfb;
         }
 

@@ -192,13 +192,13 @@ namespace Csrs.RuleEngine
             // 1.025.
             if (assessement == AssessmentType.Strength)
             {
-                return Math.Max(density, 1.025);
+                return Math.Max(density, CGD.sm_seaDensity);
             }
             if (content == ContentType.Liquid_Cargo || ContentType.FuelOil == content)
             {
                 return Math.Max(density, 0.9);
             }
-            return Math.Max(density, 1.025);
+            return Math.Max(density, CGD.sm_seaDensity);
         }
 
         public static double CalcVolumeUptoHatchCoaming_vfull(double vh, double vhc)

@@ -65,7 +65,7 @@ namespace Csrs.RuleEngine
                     // passes. In scenario 1, FreshWater is neither Liquid nor Water, so it then
                     // falls to the half-air-pipe formula in the else branch.
                     if (contentType == ContentType.FreshWater)
-                        density = 1.025;
+                        density = CGD.sm_seaDensity;
 
                     if (contentType == ContentType.Liquid || ContentType.Water == contentType)
                     {
@@ -116,7 +116,7 @@ namespace Csrs.RuleEngine
                     // The override comes before the branch test so that the density used below is
                     // already 1.025 for fresh water.
                     if (contentType == ContentType.FreshWater)
-                        density = 1.025;
+                        density = CGD.sm_seaDensity;
 
                     // In scenario 3, ballast and fresh water use the full air pipe height plus the
                     // overpressure Pdrop. For example, density 1.025, g 9.81, ztop - z = 10 m,
