@@ -27,9 +27,10 @@ using Microsoft.Practices.Prism.Regions;
 namespace Csrs.UserInterface.ViewModels
 {
     /// <summary>
-    /// Members of the shell's view model that App and the pieces (.cs, .2, .4, .5, .6) call and no
+    /// Members of the shell's view model that App and the pieces (.cs, .EventsAndAutoSave,
+    /// .FileAndHelpCommands, .PrintAndDisplayOptions, .ViewportCommands) call and no
     /// built piece holds: new project, open and recent/recovered projects and the unsaved-changes
-    /// check (held by the left-out .3), and what the pieces read of the data model module, the
+    /// check (held by the left-out .OpenProjects), and what the pieces read of the data model module, the
     /// regions, the print windows and the ribbon. The project itself is 005's ModelManager.
     /// </summary>
     public partial class ApplicationViewModel
