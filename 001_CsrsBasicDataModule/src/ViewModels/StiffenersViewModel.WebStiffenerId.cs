@@ -23,12 +23,12 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             if (StiffenerProfileType == StiffenerProfileType.PMA)
             {
-                #region - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
-                //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
+                #region Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
+                // Without this, web stiffeners are not available in a report.
                 IEnumerable<StiffenersModel> _objPMA = SelectedStiffenerCollection.Where(_stiffeners =>
                 PMAStiffenerCollection.Select(_pmaObj => _pmaObj.PMADescription.ToUpper()).Contains(_stiffeners.Designation.ToUpper()));
 
-                #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
+                #endregion Get Stiffeners based on Stiffener Type PMA and Profile Type PMA
 
                 // The query is lazy, so the PMA names are re-read and upper-cased for every
                 // selected stiffener as it is enumerated here.
@@ -42,13 +42,13 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else if (StiffenerProfileType == StiffenerProfileType.MSTF)
             {
-                #region - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
-                //72013348120 - ApplicationEvent/274 - Web Stiffeners is not available in a report
+                #region Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
+                // Without this, web stiffeners are not available in a report.
                 IEnumerable<StiffenersModel> _objMultiStiff = SelectedStiffenerCollection.Where(_stiffeners =>
                 m_MultiStiffenerModel.MultiStiffenerModelCollection.Select(_multistiff => _multistiff.StiffenerName.ToUpper())
                 .Contains(_stiffeners.Designation.ToUpper()));
 
-                #endregion - Gap Fix Code - Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
+                #endregion Get Stiffeners based on Stiffener Type "MultiStiffener" and Profile Type "Multi-Stiffener"
 
                 foreach (StiffenersModel stiffMultiEdit in _objMultiStiff)
                 {
