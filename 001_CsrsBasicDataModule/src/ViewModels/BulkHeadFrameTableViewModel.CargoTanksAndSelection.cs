@@ -26,38 +26,38 @@ namespace Csrs.BasicDataModule.ViewModels
 		{
 			// The list is rebuilt only for 1 to 15 cargo tanks; a count above 15 leaves the
 			// existing list and the widths untouched.
-			if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() > 0 && ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() <= 15)
+			if (Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count() > 0 && Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count() <= 15)
 			{
-				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				BasicDataHelper.ObservableCargoCollection.Clear();
 				// The list was cleared just above, so this branch always runs and the
 				// size-mismatch rebuild below is never reached from here.
-				if (((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Count == 0)
+				if (BasicDataHelper.ObservableCargoCollection.Count == 0)
 				{
 					// The created hold only gets a name; the entry actually added to the list is a
 					// new CargoHold built from the same text with index 0.
 					CargoHold cargoHold = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
 					cargoHold.FormattedCargoHoldName = Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString();
-					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
+					BasicDataHelper.ObservableCargoCollection.Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
 					// Tanks are added in descending order, so for 3 tanks the list reads engine
 					// room (0), then tanks 3, 2, 1 after it.
-					for (int num = ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count(); num > 0; num--)
+					for (int num = Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count(); num > 0; num--)
 					{
 						CargoHold cargoHold2 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
 						cargoHold2.FormattedCargoHoldName = m_NameforCargoType + num + m_CentreTank;
-						((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(m_NameforCargoType + num + m_CentreTank, num));
+						BasicDataHelper.ObservableCargoCollection.Add(new CargoHold(m_NameforCargoType + num + m_CentreTank, num));
 					}
 				}
-				else if (((IEnumerable<object>)BasicDataHelper.ObservableCargoCollection).Count() > ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() + 1 || ((IEnumerable<object>)BasicDataHelper.ObservableCargoCollection).Count() < ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() + 1)
+				else if (BasicDataHelper.ObservableCargoCollection.Count() > Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count() + 1 || BasicDataHelper.ObservableCargoCollection.Count() < Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count() + 1)
 				{
-					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+					BasicDataHelper.ObservableCargoCollection.Clear();
 					CargoHold cargoHold3 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
 					cargoHold3.FormattedCargoHoldName = Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString();
-					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
-					for (int num2 = ((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count(); num2 > 0; num2--)
+					BasicDataHelper.ObservableCargoCollection.Add(new CargoHold(Csrs.Common.Application.ApplicationDataCache.Instance.Get("EngineRoom").ToString(), 0));
+					for (int num2 = Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count(); num2 > 0; num2--)
 					{
 						CargoHold cargoHold4 = IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.CreateCargoHold();
 						cargoHold4.FormattedCargoHoldName = m_NameforCargoType + num2 + m_CentreTank;
-						((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Add(new CargoHold(m_NameforCargoType + num2 + m_CentreTank, num2));
+						BasicDataHelper.ObservableCargoCollection.Add(new CargoHold(m_NameforCargoType + num2 + m_CentreTank, num2));
 					}
 				}
 				ElementHelper.CalculateWidthForCargoCollection();
@@ -65,18 +65,18 @@ namespace Csrs.BasicDataModule.ViewModels
 			}
 			// With no cargo tanks, both the bulkhead list and the cargo list are emptied before
 			// the centre tank is looked up.
-			if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection).Count() <= 0)
+			if (Csrs.Common.Application.ApplicationDataCache.Instance.CargoTankCollection.Count() <= 0)
 			{
-				((ICollection<Bulkhead>)BasicDataHelper.BHDCollection).Clear();
-				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				BasicDataHelper.BHDCollection.Clear();
+				BasicDataHelper.ObservableCargoCollection.Clear();
 				// With no bulkhead data either, there is nothing to derive a centre tank from, so
 				// the method stops with empty lists.
-				if (((IEnumerable<object>)Csrs.Common.Application.ApplicationDataCache.Instance.BDCollection).Count() <= 0)
+				if (Csrs.Common.Application.ApplicationDataCache.Instance.BDCollection.Count() <= 0)
 				{
-					((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+					BasicDataHelper.ObservableCargoCollection.Clear();
 					return;
 				}
-				((ICollection<CargoHold>)BasicDataHelper.ObservableCargoCollection).Clear();
+				BasicDataHelper.ObservableCargoCollection.Clear();
 				ElementHelper.GetCenterTank();
 			}
 		}
@@ -148,7 +148,7 @@ namespace Csrs.BasicDataModule.ViewModels
 			}
 			else
 			{
-				((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+				Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection.Clear();
 				// With nothing selected, the bulkhead list is emptied before the graphics are
 				// cleared, so the graphics redraw from an empty list.
 				LoadBulkHeadFrameTable.ClearBulkHeadGraphics(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
@@ -165,7 +165,7 @@ namespace Csrs.BasicDataModule.ViewModels
 			stopwatch.Start();
 			List<object> list = (List<object>)p_objParam;
 			ObservableCollection<object> observableCollection = list[0] as ObservableCollection<object>;
-			if (observableCollection != null && ((IEnumerable<object>)observableCollection).Count() > 0)
+			if (observableCollection != null && observableCollection.Count() > 0)
 			{
 				// The "as" cast yields null for a non-Bulkhead item, and the next line would then
 				// throw.
@@ -184,13 +184,13 @@ namespace Csrs.BasicDataModule.ViewModels
 				}
 				else
 				{
-					((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+					Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection.Clear();
 					IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 				}
 			}
 			else
 			{
-				((ICollection<Bulkhead>)Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection).Clear();
+				Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection.Clear();
 				LoadBulkHeadFrameTable.ClearBulkHeadGraphics(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 			}
 			stopwatch.Stop();
