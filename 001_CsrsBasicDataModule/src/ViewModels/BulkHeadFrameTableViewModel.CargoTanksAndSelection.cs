@@ -104,29 +104,29 @@ namespace Csrs.BasicDataModule.ViewModels
 			ObservableCollection<object> observableCollection = list[0] as ObservableCollection<object>;
 			if (observableCollection != null && observableCollection.Count > 0 && observableCollection[0] != null)
 			{
-				int? num = CargoHoldExtension.GetLCG((CargoHold)observableCollection[0]);
+				int? lcg = CargoHoldExtension.GetLCG((CargoHold)observableCollection[0]);
 				// A selected hold with no AFT value skips the grid load below. An AFT of 12 gives a
 				// start frame of 13.
 				int? aft = CargoHoldExtension.GetAFT((CargoHold)observableCollection[0]);
-				int value = aft.GetValueOrDefault() + 1;
-				int? num2 = CargoHoldExtension.GetFWD((CargoHold)observableCollection[0]);
+				int startFrame = aft.GetValueOrDefault() + 1;
+				int? fwd = CargoHoldExtension.GetFWD((CargoHold)observableCollection[0]);
 				// Grids are loaded only when LCG, FWD and AFT are known; otherwise the frame table
 				// keeps its previous contents.
-				if (num.HasValue && num2.HasValue && aft.HasValue)
+				if (lcg.HasValue && fwd.HasValue && aft.HasValue)
 				{
 					if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.DHOT)
 					{
-						LoadBulkHeadFrameTable.LoadTankerGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						LoadBulkHeadFrameTable.LoadTankerGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, lcg, fwd, startFrame, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
 					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.BulkCarrier)
 					{
-						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, lcg, fwd, startFrame, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
 					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OBO && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.THREE_FRAMES)
 					{
-						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+						LoadBulkHeadFrameTable.LoadBulkCarrierGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, lcg, fwd, startFrame, observableCollection);
 						IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 					}
 					else if (Csrs.Common.Application.ApplicationDataCache.Instance.ShipType == ShipType.OBO && BasicDataHelper.SelectedBHDFrameType == BHDFrameType.FIVE_FRAMES)
@@ -135,12 +135,12 @@ namespace Csrs.BasicDataModule.ViewModels
 						// value loads nothing.
 						if (list[1].ToString() == "Center")
 						{
-							LoadBulkHeadFrameTable.LoadBulkCarrierCenterFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+							LoadBulkHeadFrameTable.LoadBulkCarrierCenterFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, lcg, fwd, startFrame, observableCollection);
 							IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 						}
 						else if (list[1].ToString() == "Side")
 						{
-							LoadBulkHeadFrameTable.LoadBulkCarrierSideFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, num, num2, value, observableCollection);
+							LoadBulkHeadFrameTable.LoadBulkCarrierSideFrameGrids(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection, lcg, fwd, startFrame, observableCollection);
 							IoCSingletonList<BasicDataModuleService>.Instance.BasicDataService.UpdateValidationForTankerGrid(Csrs.Common.Application.ApplicationDataCache.Instance.BHDCollection);
 						}
 					}
