@@ -338,7 +338,7 @@ namespace Csrs.BasicDataModule.ViewModels
       if (this.SFModel.Permissible.Count <= 1)
         return;
       this.m_permSWSF.Clear();
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
       {
         // A row counts as empty only when the frame, the offset and all six permissible values are
         // unset.
@@ -349,7 +349,7 @@ namespace Csrs.BasicDataModule.ViewModels
       // all empty rows are removed, because filled rows remain.
       if (this.m_permSWSF.Count == this.SFModel.Permissible.Count)
       {
-        foreach (PermissibleSF p in (Collection<PermissibleSF>) this.m_permSWSF)
+        foreach (PermissibleSF p in this.m_permSWSF)
         {
           p.ClearValidationErrors();
           if (this.SFModel.Permissible.Count > 1)
@@ -358,7 +358,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       else
       {
-        foreach (PermissibleSF p in (Collection<PermissibleSF>) this.m_permSWSF)
+        foreach (PermissibleSF p in this.m_permSWSF)
         {
           p.ClearValidationErrors();
           this.SFModel.Permissible.Remove(p);
@@ -464,7 +464,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // Error keys are built as property name + row Id + "ShearForceModel". If the edited cell
         // itself has an error, the charts are rebuilt from the existing values and that property's
         // own chart handler is not called.
-        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel")))) > 0)
+        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel"))) > 0)
         {
           this.CreateGraphForExisting();
           return;
@@ -506,7 +506,7 @@ namespace Csrs.BasicDataModule.ViewModels
             if (offset.HasValue)
               _permissible.ValidateProperty(_permissible.Offset.PropertyName);
           }
-          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel")))) > 0)
+          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel"))) > 0)
           {
             this.CreateGraphForExisting();
             return;
@@ -541,7 +541,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // True only when every data attribute of every row has a value. An empty table also gives
       // true.
-      bool num = this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue))));
+      bool num = this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue));
       return num;
     }
 
@@ -551,7 +551,7 @@ namespace Csrs.BasicDataModule.ViewModels
       bool flag = !permissibleSf1.FrameNo.Nvalue.HasValue;
       // A blank row is appended only when every attribute of every row has a value and the edited
       // index equals the RowNo of the last row. This means RowNo must match the row's position.
-      if (!this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue)))))
+      if (!this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue)))
         return;
       int index1 = index;
       int? rowNo = this.SFModel.Permissible[this.SFModel.Permissible.Count - 1].RowNo;
@@ -634,13 +634,13 @@ namespace Csrs.BasicDataModule.ViewModels
     /// </summary>
     private void ValidateFields()
     {
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
         permissibleSf.Validate(false);
     }
 
     private void ValidateProperty()
     {
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
       {
         // Only rows with a frame number are validated, and only for that property.
         int? frameNo = permissibleSf.FrameNo.Nvalue;
@@ -660,7 +660,7 @@ namespace Csrs.BasicDataModule.ViewModels
       resourceName = this.GetLocalizeAttributeDescription(this.LoadScenario.ToString());
       // Only output rows with a frame number are charted. Each series gets a point only where that
       // scenario's value is present.
-      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
       {
         TotalSFWrapper totalSfWrapper = new TotalSFWrapper(totalSfOutput, this.LoadScenario);
         this.TSFItems.Add(totalSfWrapper);
@@ -702,7 +702,7 @@ namespace Csrs.BasicDataModule.ViewModels
       // The series is emptied when no row has a positive seagoing value, or when every row reports
       // this value as empty. Otherwise it is rebuilt from the seagoing total output, not from the
       // rows that were typed in.
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswP.Clear();
       }
@@ -710,7 +710,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
           double? nullable = _value.YValue;
@@ -724,7 +724,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswN.Clear();
       }
@@ -732,7 +732,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
           double? nullable = _value.YValue;
@@ -745,7 +745,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswPP.Clear();
       }
@@ -753,7 +753,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswPP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The harbour and sheltered series read the HarbourSheltered scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
@@ -766,7 +766,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswPN.Clear();
       }
@@ -774,7 +774,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswPN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
           double? nullable = _value.YValue;
@@ -786,7 +786,7 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswFPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswFPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswFPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswFP.Clear();
       }
@@ -794,7 +794,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswFP.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The flooded series read the FloodedAtSea scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
@@ -807,13 +807,13 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void ValidateHarbourShelteredPermissibleValuesForDelete()
     {
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ClassName == "Clsname_Permissible_SWSF")))
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ClassName == "Clsname_Permissible_SWSF"))
         ValidationManager.RemoveError(csrsValidationError);
     }
 
     private void QswFNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswFNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswFNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswFN.Clear();
       }
@@ -821,7 +821,7 @@ namespace Csrs.BasicDataModule.ViewModels
       {
         this.QswFN.Clear();
         CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
           double? nullable = _value.YValue;
@@ -905,7 +905,7 @@ namespace Csrs.BasicDataModule.ViewModels
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Pos)_RowNo_" + _RowNo;
       // An error is removed only when both the trimmed message and the key match. The message must
       // match exactly, including the double space before the frame number.
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim())))
         ValidationManager.RemoveError(csrsValidationError);
     }
 
@@ -917,7 +917,7 @@ namespace Csrs.BasicDataModule.ViewModels
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Neg)_RowNo_" + _RowNo;
       // Matching works the same way as for the positive value, using the Qsw-p(Neg) key and
       // message.
-      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim())))
         ValidationManager.RemoveError(csrsValidationError2);
     }
 
