@@ -472,11 +472,11 @@ namespace Csrs.BasicDataModule.ViewModels
         // The upper frame bound is the last spacing entry's To, or its From when To is empty. For
         // example, with a first From of 0 and a last To of 120, frames 0 to 120 are charted and
         // frame 130 is not.
-        int index1 = this.PPModel.Spacing.Count - 1;
-        if (!this.PPModel.Spacing[index1].To.Nvalue.HasValue)
-          this.m_checkFrameNumber = this.PPModel.Spacing[index1].From;
+        int lastIndex = this.PPModel.Spacing.Count - 1;
+        if (!this.PPModel.Spacing[lastIndex].To.Nvalue.HasValue)
+          this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].From;
         else
-          this.m_checkFrameNumber = this.PPModel.Spacing[index1].To;
+          this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].To;
         int? frameNo1 = _permissible.FrameNo.Nvalue;
         // A lifted comparison with a null int? is false, so a row without a frame number never
         // reaches validation or the chart handler.
@@ -494,8 +494,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       else
       {
-        bool flag = e.PropertyName == "FrameNo" || e.PropertyName == "Offset";
-        if (flag)
+        if (e.PropertyName == "FrameNo" || e.PropertyName == "Offset")
         {
           this.ValidateProperty();
           // When the frame number changes, an Offset that is already set is validated again
@@ -515,11 +514,11 @@ namespace Csrs.BasicDataModule.ViewModels
         int? frameNo1 = _permissible.FrameNo.Nvalue;
         if (frameNo1.HasValue)
         {
-          int num = this.PPModel.Spacing.Count - 1;
-          if (!this.PPModel.Spacing[num].To.Nvalue.HasValue)
-            this.m_checkFrameNumber = this.PPModel.Spacing[num].From;
+          int lastIndex = this.PPModel.Spacing.Count - 1;
+          if (!this.PPModel.Spacing[lastIndex].To.Nvalue.HasValue)
+            this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].From;
           else
-            this.m_checkFrameNumber = this.PPModel.Spacing[num].To;
+            this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].To;
           int? frameNo2 = _permissible.FrameNo.Nvalue;
           if (frameNo2 >= (int) this.PPModel.Spacing[0].From)
           {
@@ -541,8 +540,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // True only when every data attribute of every row has a value. An empty table also gives
       // true.
-      bool num = this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue));
-      return num;
+      return this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue));
     }
 
     private void AddNewPermissibleRow(int index)
@@ -553,9 +551,8 @@ namespace Csrs.BasicDataModule.ViewModels
       // index equals the RowNo of the last row. This means RowNo must match the row's position.
       if (!this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue)))
         return;
-      int index1 = index;
       int? rowNo = this.SFModel.Permissible[this.SFModel.Permissible.Count - 1].RowNo;
-      if (index1 != rowNo)
+      if (index != rowNo)
         return;
       PermissibleSF permissibleSf2 = new PermissibleSF();
       this.SFModel.Permissible.Add(permissibleSf2);
@@ -618,11 +615,10 @@ namespace Csrs.BasicDataModule.ViewModels
         this.m_checkFrameNumber = this.PPModel.Spacing[index].From;
       else
         this.m_checkFrameNumber = this.PPModel.Spacing[index].To;
-      int num1 = _FrameNo;
-      int num2 = (int) this.PPModel.Spacing[0].From;
+      int firstFrame = (int) this.PPModel.Spacing[0].From;
       // Redraws only for a frame inside the spacing range, and only while at least one row still
       // has an empty attribute.
-      if (!(num1 >= num2 && num1 <= (int) this.m_checkFrameNumber) || this.CheckForAllRowsHasValue())
+      if (!(_FrameNo >= firstFrame && _FrameNo <= (int) this.m_checkFrameNumber) || this.CheckForAllRowsHasValue())
         return;
       this.ValidateFields();
       this.CreateGraphForExisting();
