@@ -24,21 +24,21 @@ namespace Csrs.BasicDataModule.ViewModels
             // Enumerable.Last throws on an empty sequence, so the table must hold at least one row
             // when this handler runs.
             StiffenersModel tempStiff = this.DummyTableProperties.Last<StiffenersModel>();
-            string part2 = "";
+            string descriptionSuffix = "";
             if(this.SelectedStiffeners.Count > 0)
             {
                 selStiff = (StiffenersModel)this.SelectedStiffeners.Last();
             // Keeps everything after the first '#' and re-adds the '#' separators. For example,
             // "30x200+10x100 PMA #3" gives "#3". Text without '#' gives an empty suffix.
-            string[] parts1 = selStiff.Description.Value.Split('#');
-            for (int i = 1; i < parts1.Length; i++)
+            string[] descriptionParts = selStiff.Description.Value.Split('#');
+            for (int i = 1; i < descriptionParts.Length; i++)
             {
-                part2 = part2 + "#" + parts1[i].ToString();
+                descriptionSuffix = descriptionSuffix + "#" + descriptionParts[i].ToString();
             }
             }
             // The generated description is rebuilt from the current drawing values before any
             // comparison, so the checks below compare against up-to-date generated text.
-            this.BitmapValues.Description.Value = this.BuildPMADescription(this.BitmapValues.ProfileType.Value, part2);
+            this.BitmapValues.Description.Value = this.BuildPMADescription(this.BitmapValues.ProfileType.Value, descriptionSuffix);
             // Only edits to the Description property change the input type; other property changes
             // just refresh the generated text.
             if (((PropertyChangedEventArgs)e).PropertyName == "Description")
@@ -49,13 +49,13 @@ namespace Csrs.BasicDataModule.ViewModels
                     // Additional profiles, whether taken from the selection or from the chosen
                     // profile type when nothing is selected, are classified from the drawing
                     // dimensions.
-                    this.DescriptionPMA(tempStiff, selStiff, this.BitmapValues, part2);
+                    this.DescriptionPMA(tempStiff, selStiff, this.BitmapValues, descriptionSuffix);
                 }
                 else if (this.SelectedStiffeners.Count > 0 && tempStiff.Description.Value == null && tempStiff.ProfileType.Value != Common.CommonEntities.Enumeration.StiffenerProfileType.substiteur)
                 {
                     // An empty description on a non-additional, non-substiteur row is filled with
                     // generated text.
-                    tempStiff.Description.Value = this.BuildPMADescription(tempStiff.ProfileType.Value, part2);
+                    tempStiff.Description.Value = this.BuildPMADescription(tempStiff.ProfileType.Value, descriptionSuffix);
                 }
                 else
                 {
