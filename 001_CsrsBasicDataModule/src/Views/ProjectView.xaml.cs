@@ -209,13 +209,13 @@ namespace Csrs.BasicDataModule.Views
         {
             // This handler is shared by several text boxes, and the sender is expected to be a
             // CsrsTextBox.
-            CsrsTextBox obj = sender as CsrsTextBox;
-            if (obj.Text.Length == 0 && e.Key == Key.Space)
+            CsrsTextBox textBox = sender as CsrsTextBox;
+            if (textBox.Text.Length == 0 && e.Key == Key.Space)
                 e.Handled = true;
 
             if (e.Key == Key.Tab || e.Key == Key.Return)
             {
-                obj.Text = obj.Text.Trim();
+                textBox.Text = textBox.Text.Trim();
                 e.Handled = false;
             }
         }
@@ -267,10 +267,10 @@ namespace Csrs.BasicDataModule.Views
         }
         private void ruleyear_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ComboBox obj = sender as ComboBox;
+            ComboBox comboBox = sender as ComboBox;
             // Selection changes raised while the combo box is still loading are ignored, so only
             // changes made after the view is shown run the checks below.
-            if (obj.IsLoaded)
+            if (comboBox.IsLoaded)
             {
                 // Starts a transaction only when the current rule version sorts before
                 // UR27_BulkCarrier. This relies on the numeric order of EnumRuleVersions, so
@@ -282,7 +282,7 @@ namespace Csrs.BasicDataModule.Views
                 }
                 if (null != DataModelDelegator.Instance.FrameWorkRootModel)
                 {
-                    String v = DataModelDelegator.Instance.ProjectFolderpath(DataModelDelegator.Instance.FrameWorkRootModel);
+                    String projectFolder = DataModelDelegator.Instance.ProjectFolderpath(DataModelDelegator.Instance.FrameWorkRootModel);
                     // Holds the same model reference that DataModelDelegator.Instance.Model
                     // returns at this point.
                     ProjectModel projectModel = DataModelDelegator.Instance.Model;
@@ -311,12 +311,12 @@ namespace Csrs.BasicDataModule.Views
                     // version uses VerificationResults_ followed by the text from GetRuleVersion.
                     if (projectModel.RuleVersion == EnumRuleVersions.July_2015)
                     {
-                        path = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults//LoadCaseControl//";
+                        path = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults//LoadCaseControl//";
                     }
                     else
                     {
                         string verificationPath_Year = GetRuleYearFromEnum(projectModel.RuleVersion);
-                        path = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + verificationPath_Year + @"//LoadCaseControl//";
+                        path = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + verificationPath_Year + @"//LoadCaseControl//";
                     }
                     bool vRes = true;
                     // If the LoadCaseControl folder does not exist, no verification results exist
@@ -351,7 +351,7 @@ namespace Csrs.BasicDataModule.Views
                                 string HullGirderTargetsLocation = string.Empty;
                                 // The folder suffix is the year GetRuleYearFromEnum gives for the
                                 // rule version, as for the LoadCaseControl path above.
-                                HullGirderTargetsLocation = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//HullGirderTarget//";
+                                HullGirderTargetsLocation = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//HullGirderTarget//";
                                 if (System.IO.Directory.Exists((HullGirderTargetsLocation)))
                                 {
                                     IsHullGirderTargetsExists = true;
@@ -364,7 +364,7 @@ namespace Csrs.BasicDataModule.Views
                             || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2020 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021)))
                         {
                             string AsperPressureVerificationDataPath = String.Empty;
-                            AsperPressureVerificationDataPath = v.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//PressureVerificationData//";
+                            AsperPressureVerificationDataPath = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//PressureVerificationData//";
                             if (System.IO.Directory.Exists((AsperPressureVerificationDataPath)))
                             {
                                 IsAsPerPressureVerificationData = true;
