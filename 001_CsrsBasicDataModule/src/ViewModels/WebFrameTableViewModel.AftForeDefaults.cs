@@ -35,52 +35,52 @@ namespace Csrs.BasicDataModule.ViewModels
             if (AftForeFrameSpacingColln != null && AftForeFrameSpacingColln.Count < 2)
             {
                 AftForeFrameSpacingColln.Clear();
-                var fs1 = new WebFrameSpacing();
-                fs1.WebFrameTable = m_webFrameTableModel;
-                var fs2 = new WebFrameSpacing();
-                fs2.WebFrameTable = m_webFrameTableModel;
-                AftForeFrameSpacingColln.Add(fs1);
-                AftForeFrameSpacingColln.Add(fs2);
+                var aftRow = new WebFrameSpacing();
+                aftRow.WebFrameTable = m_webFrameTableModel;
+                var foreRow = new WebFrameSpacing();
+                foreRow.WebFrameTable = m_webFrameTableModel;
+                AftForeFrameSpacingColln.Add(aftRow);
+                AftForeFrameSpacingColln.Add(foreRow);
 
                 // The first row spans from the frame table start to the first bulkhead. For
                 // example, a table starting at frame 0 with the first bulkhead at frame 12 gives 0
                 // to 12.
-                AddAFtForeFrameSpacing(fs1, frametablestart, bhdframetablestart);
+                AddAFtForeFrameSpacing(aftRow, frametablestart, bhdframetablestart);
 
                 // The second row spans from the last bulkhead to the frame table end.
-                AddAFtForeFrameSpacing(fs2, bhdframetableend, frametableend);
+                AddAFtForeFrameSpacing(foreRow, bhdframetableend, frametableend);
             }
             if (bulkHeadFrameSpacingColln != null && bulkHeadFrameSpacingColln.Count < 2)
             {
                 bulkHeadFrameSpacingColln.Clear();
-                var fs1 = new WebFrameSpacing();
-                fs1.WebFrameTable = m_webFrameTableModel;
-                var fs2 = new WebFrameSpacing();
-                fs2.WebFrameTable = m_webFrameTableModel;
-                bulkHeadFrameSpacingColln.Add(fs1);
-                bulkHeadFrameSpacingColln.Add(fs2);
+                var aftRow = new WebFrameSpacing();
+                aftRow.WebFrameTable = m_webFrameTableModel;
+                var foreRow = new WebFrameSpacing();
+                foreRow.WebFrameTable = m_webFrameTableModel;
+                bulkHeadFrameSpacingColln.Add(aftRow);
+                bulkHeadFrameSpacingColln.Add(foreRow);
 
-                AddAFtForeFrameSpacing(fs1, frametablestart, bhdframetablestart);
+                AddAFtForeFrameSpacing(aftRow, frametablestart, bhdframetablestart);
 
-                AddAFtForeFrameSpacing(fs2, bhdframetableend, frametableend);
+                AddAFtForeFrameSpacing(foreRow, bhdframetableend, frametableend);
             }
             // Runs again right after the seeding above. Rows that were already present and are
             // still marked Manual are updated this way when the frame or bulkhead tables change.
             if (AftForeFrameSpacingColln.Count == 2)
             {
-                var fs1 = AftForeFrameSpacingColln[0];
-                var fs2 = AftForeFrameSpacingColln[1];
+                var aftRow = AftForeFrameSpacingColln[0];
+                var foreRow = AftForeFrameSpacingColln[1];
 
-                AddAFtForeFrameSpacing(fs1, frametablestart, bhdframetablestart);
-                AddAFtForeFrameSpacing(fs2, bhdframetableend, frametableend);
+                AddAFtForeFrameSpacing(aftRow, frametablestart, bhdframetablestart);
+                AddAFtForeFrameSpacing(foreRow, bhdframetableend, frametableend);
             }
 
             if (bulkHeadFrameSpacingColln.Count == 2)
             {
-                var fs3 = bulkHeadFrameSpacingColln[0];
-                var fs4 = bulkHeadFrameSpacingColln[1];
-                AddAFtForeFrameSpacing(fs3, frametablestart, bhdframetablestart);
-                AddAFtForeFrameSpacing(fs4, bhdframetableend, frametableend);
+                var aftRow = bulkHeadFrameSpacingColln[0];
+                var foreRow = bulkHeadFrameSpacingColln[1];
+                AddAFtForeFrameSpacing(aftRow, frametablestart, bhdframetablestart);
+                AddAFtForeFrameSpacing(foreRow, bhdframetableend, frametableend);
             }
         }
         /// <summary>
