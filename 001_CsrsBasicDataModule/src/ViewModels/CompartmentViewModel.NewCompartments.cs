@@ -91,7 +91,7 @@ namespace Csrs.BasicDataModule.ViewModels
                 comptInfo.BendingLimitCDF.Value = 25;
                 comptInfo.ProductDensity.Value = 1.025;
                 comptInfo.FrameSpaceCorrFac.Value = 0.900;
-                bool b = false;
+                bool isCentreTank = false;
                 comptInfo.BallastDensity.Value = 0;
                 // The tank type is set before the bulkhead block, so a centre tank match below
                 // overrides the compartment type chosen from the tab.
@@ -111,7 +111,7 @@ namespace Csrs.BasicDataModule.ViewModels
                         // longitudinal bulkhead exists and its ship type ID matches the selected
                         // entry. FirstOrDefault can return null here, so the entry must exist.
                         if (bulkHeadInfo != null && bulkHeadInfo.ShipTypeId.Value == iDList.FirstOrDefault(args.IsCargoInBulkheadById).ShipTypeId)
-                            b = true;
+                            isCentreTank = true;
                     }
                     // Conversion projects check the DHOT bulkhead model instead of the newbuild
                     // one.
@@ -120,11 +120,11 @@ namespace Csrs.BasicDataModule.ViewModels
                         var bulkHeadInfo = BulkHeadModel.BHDInformationDHOTModel.FirstOrDefault(p => p.TypeOfBulkHead.Value == Enumeration.BulkHeadType.CenterlineLongitudinalBulkhead);
                         if (bulkHeadInfo != null && bulkHeadInfo.ShipTypeId.Value == iDList.FirstOrDefault(args.IsCargoOfBulkhead).ShipTypeId)
                         {
-                            b = true;
+                            isCentreTank = true;
                         }
                     }
 
-                    if (b == true)
+                    if (isCentreTank == true)
                     {
                         comptInfo.Compartmenttype.Value = Enumeration.Compartmenttype.CENTER_TANK;
                     }
