@@ -14,10 +14,9 @@ namespace Csrs.BasicDataModule.ViewModels
     public partial class CompartmentInformationViewModel : BaseViewModel,INotifyPropertyChanged
     {
         // Handling cargo tank name fields based on the cargo's name
-        private void SetCargoTankNameToolTip()
+        private void SetCargoTankNames()
         {
-            // Sets CargoName on each compartment from the cargo whose COID matches its CargoID;
-            // the method name mentions a tooltip, but only CargoName is set here.
+            // Sets CargoName on each compartment from the cargo whose COID matches its CargoID.
             foreach (var _compInfo in m_compartmentInformationModel)
             {
                 // FirstOrDefault takes the first match, so duplicate COIDs resolve to the earliest

@@ -84,7 +84,7 @@ namespace Csrs.BasicDataModule.ViewModels
         private void OnCellValueChanged(object param)
         {
             if (iDList != null && m_compartmentInformationModel != null)
-                SetCargoTankNameToolTip();
+                SetCargoTankNames();
         }
 
         /// <summary>Turns back every value pasted into the grid.</summary>
@@ -221,7 +221,7 @@ namespace Csrs.BasicDataModule.ViewModels
         private void UpdateCargoHoldInformation()
         {
             if (iDList != null && m_compartmentInformationModel != null)
-                SetCargoTankNameToolTip();
+                SetCargoTankNames();
         }
 
         /// <summary>The screen is left: its navigation context is done with.</summary>
