@@ -817,7 +817,7 @@ namespace Csrs.BasicDataModule.Views
             string FrameNo = Convert.ToString(((PermissibleSF)((DataRecord)((FrameworkElement)((RoutedEventArgs)e).Source).DataContext).DataItem).FrameNo);
             if (Math.Abs(DgNegValue) < Math.Abs(EnveloppeSFNeg))
             {
-                GridCellBorderBrushSkyblueColorSettingforOncellLoad(e);
+                GridCellBorderBrushDarkBlueSettingForOncellLoad(e);
                 AddErrorMessageHarbourNegativeValue(FrameNo, rowIndex);
             }
             else
@@ -829,17 +829,17 @@ namespace Csrs.BasicDataModule.Views
         #endregion Method - HarbourNegativeColumnOnCellLoadEvent
         #endregion Method : HarbourNeg_OnCellLoad
 
-        #region Method - GridCellBorderBrushSkyblueColorSettingforOncellLoad
+        #region Method - GridCellBorderBrushDarkBlueSettingForOncellLoad
         /// <summary>
-        /// Despite the name, this applies the dark-blue error style, the same style
+        /// Applies the dark-blue error style, the same style
         /// GridCellBorderBrushDrakBlueSettings applies on lost focus.
         /// </summary>
-        private void GridCellBorderBrushSkyblueColorSettingforOncellLoad(EventArgs e)
+        private void GridCellBorderBrushDarkBlueSettingForOncellLoad(EventArgs e)
         {
             ((Control)((RoutedEventArgs)e).Source).BorderBrush = Brushes.Blue;
             ((Control)((RoutedEventArgs)e).Source).BorderThickness = Tk_ness_DrakBlueColor_setting;
         }
-        #endregion Method - GridCellBorderBrushSkyblueColorSettingforOncellLoad
+        #endregion Method - GridCellBorderBrushDarkBlueSettingForOncellLoad
 
         #region Method : HarbourPos_OnCellLoad
         private void HarbourPos_OnCellLoad(object sender, EventArgs e)
@@ -888,7 +888,7 @@ namespace Csrs.BasicDataModule.Views
             string FrameNo = Convert.ToString(((PermissibleSF)((DataRecord)((FrameworkElement)((RoutedEventArgs)e).Source).DataContext).DataItem).FrameNo);
             if (Math.Abs(DGPosValue) < Math.Abs(EnveloppSFPos))
             {
-                GridCellBorderBrushSkyblueColorSettingforOncellLoad(e);
+                GridCellBorderBrushDarkBlueSettingForOncellLoad(e);
                 AddErrorMessageHarbourPositiveValue(FrameNo, rowIndex);
             }
             else
