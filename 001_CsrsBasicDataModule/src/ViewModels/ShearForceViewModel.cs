@@ -304,7 +304,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       // AutoPropogate runs only when the previous view value is below 7. The same test appears in
       // OnNavigatedTo.
-      if ((int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         return;
       this.AutoPropogate();
     }
@@ -316,7 +316,7 @@ namespace Csrs.BasicDataModule.ViewModels
       this.SFModel.IsNavigated = true;
       this.SFModel.Refresh();
       this.SFModel.IsNavigated = false;
-      if ((int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         return;
       this.AutoPropogate();
     }
@@ -881,7 +881,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // On a removal while the previous view value is 7 or more, the harbour envelope errors of
       // the first removed row are cleared. Only element 0 of OldItems is looked at.
-      if (e.Action == NotifyCollectionChangedAction.Remove && (int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (e.Action == NotifyCollectionChangedAction.Remove && ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         this.HarbourPersimisiableValidateMsg(((object[]) e.OldItems.SyncRoot)[0], e.Action);
       // Before loading has finished, collection changes neither save nor redraw. Either flag is
       // enough to allow them.
