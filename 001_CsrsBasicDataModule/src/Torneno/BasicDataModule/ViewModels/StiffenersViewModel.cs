@@ -152,17 +152,17 @@ namespace Csrs.BasicDataModule.ViewModels
                     }
                 }
 
-                int num1 = 0;
+                int highestNumber = 0;
                 if (itemnumber.Count < 1)
                 {
-                    num1 = 0;
+                    highestNumber = 0;
                 }
                 else
                 {
-                    num1 = itemnumber.Max();
+                    highestNumber = itemnumber.Max();
                 }
 
-                newSection.Filename.Value = "MultiSection #" + (num1 + 1);
+                newSection.Filename.Value = "MultiSection #" + (highestNumber + 1);
                 newSection.ModifiedBy.Value = "MSTF";
                 var newStiffenerSection = new Csrs.DataModel.Entities.StiffenersModel();
                 var newstiffenerModelMS = new StiffenerModelMS();
