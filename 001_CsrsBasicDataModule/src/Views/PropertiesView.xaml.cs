@@ -122,23 +122,23 @@ namespace Csrs.BasicDataModule.Views
         private void MyLabelPresenter_Loaded(object sender, RoutedEventArgs e)
         {
 
-            var test = sender as LabelPresenter;
+            var labelPresenter = sender as LabelPresenter;
             string strContent = null;
 
-            if (test.Content != null)
+            if (labelPresenter.Content != null)
             {
-                strContent = test.Content.ToString();
+                strContent = labelPresenter.Content.ToString();
             }
             else
             {
                 // A null label is treated as empty text before conversion.
                 strContent = string.Empty;
             }
-            object m = null;
-            bool isConvertedtoNumeric = ((App)Application.Current).ConvertStringToNumeric(strContent, out m);
+            object numericValue = null;
+            bool isConvertedtoNumeric = ((App)Application.Current).ConvertStringToNumeric(strContent, out numericValue);
             if (isConvertedtoNumeric)
             {
-                test.Content = m;
+                labelPresenter.Content = numericValue;
             }
         }
 
