@@ -166,25 +166,25 @@ namespace Csrs.BasicDataModule.Views
         /// <param name="sender">The sender.</param>
         private void DrawRuler(object sender)
         {
-            FrameTableModel f = null;
+            FrameTableModel frameTable = null;
             PrincipleParticularsModel pp = null;
             BendingMomentModel bm = null;
             int spacingsCount = 0;
             int locationMax = 0;
             CsrsMultiRuler ruler = (CsrsMultiRuler)sender;
 
-            f = ((BendingMomentViewModel)ViewModel).FrameTableEntity;
+            frameTable = ((BendingMomentViewModel)ViewModel).FrameTableEntity;
             pp = ((BendingMomentViewModel)ViewModel).PrincipleParticularsEntity;
             bm = ((BendingMomentViewModel)ViewModel).BendingMomentEntity;
 
             // Any missing frame table, principal particulars, bending moment entity or spacing
             // list leaves the ruler undrawn and the chart axes unchanged.
-            if (f == null || pp == null || bm == null || f.FrameSpacingCollection == null)
+            if (frameTable == null || pp == null || bm == null || frameTable.FrameSpacingCollection == null)
             {
                 return;
             }
 
-            spacingsCount = f.FrameSpacingCollection.Count;
+            spacingsCount = frameTable.FrameSpacingCollection.Count;
             if (spacingsCount <= 0)
             {
                 return;
@@ -193,35 +193,35 @@ namespace Csrs.BasicDataModule.Views
             ruler.Scale1Interval = 80;
             // The ruler's left end is the first spacing's start frame, converted to an integer
             // frame number.
-            ruler.xMin = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[0]).AddedFrameNo);
+            ruler.xMin = Convert.ToInt32(((FrameSpacing)frameTable.FrameSpacingCollection[0]).AddedFrameNo);
 
             int lastIndex = spacingsCount - 1;
             // The last spacing may have no end frame; its start frame then serves as the ruler's
             // right end.
-            if (!((FrameSpacing)f.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue.HasValue)
+            if (!((FrameSpacing)frameTable.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue.HasValue)
             {
-                ruler.xMax = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[lastIndex]).AddedFrameNo);
+                ruler.xMax = Convert.ToInt32(((FrameSpacing)frameTable.FrameSpacingCollection[lastIndex]).AddedFrameNo);
             }
             else
             {
-                ruler.xMax = Convert.ToInt32(((FrameSpacing)f.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue);
+                ruler.xMax = Convert.ToInt32(((FrameSpacing)frameTable.FrameSpacingCollection[lastIndex]).EndFrame.Nvalue);
             }
 
             // The frames list is replaced on every load, so each of the three rulers is rebuilt
             // from the current frame table rather than appended to.
             ruler.listFramesToBePainted = new List<Frames>(spacingsCount);
 
-            if (f.FrameLocationCollection != null && f.FrameLocationCollection.Count > 0)
+            if (frameTable.FrameLocationCollection != null && frameTable.FrameLocationCollection.Count > 0)
             {
                 try
                 {
                     // locationMax becomes the frame number of the first location whose X1 is
                     // positive; it stays 0 when no such location exists.
-                    FrameLocation compEntity = f.FrameLocationCollection.FirstOrDefault(p => p.FrameLocationValue > 0);
+                    FrameLocation compEntity = frameTable.FrameLocationCollection.FirstOrDefault(p => p.FrameLocationValue > 0);
                     if (compEntity != null)
                     {
-                        var indx = f.FrameLocationCollection.IndexOf(compEntity);
-                        locationMax = Convert.ToInt32(f.FrameLocationCollection[indx].FrameNumber);
+                        var indx = frameTable.FrameLocationCollection.IndexOf(compEntity);
+                        locationMax = Convert.ToInt32(frameTable.FrameLocationCollection[indx].FrameNumber);
                     }
                 }
                 catch (Exception ex)
@@ -236,7 +236,7 @@ namespace Csrs.BasicDataModule.Views
                 return;
             }
 
-            foreach (FrameSpacing item in f.FrameSpacingCollection)
+            foreach (FrameSpacing item in frameTable.FrameSpacingCollection)
             {
                 double location = Convert.ToDouble(item.FrameLocationValue);
                 int start = Convert.ToInt32(item.AddedFrameNo);
@@ -262,7 +262,7 @@ namespace Csrs.BasicDataModule.Views
             // Both X axes of the permissible chart span 0 to the last location's X1 in ten equal
             // steps; an X1 of 250 gives an interval of 25. Only this chart's axes are set,
             // although all three rulers call this method.
-            this.xAxis.MaximumValue = Convert.ToDouble(f.FrameLocationCollection.Last().FrameLocationValue);
+            this.xAxis.MaximumValue = Convert.ToDouble(frameTable.FrameLocationCollection.Last().FrameLocationValue);
             this.xAxis.Interval = this.xAxis.MaximumValue / 10;
             this.XAxis2.MaximumValue = this.xAxis.MaximumValue;
             this.XAxis2.Interval = this.xAxis.Interval;
@@ -291,9 +291,9 @@ namespace Csrs.BasicDataModule.Views
         {
             // Re-assigning the same data source through null makes the grid rebuild its records; a
             // source that is not an IEnumerable of objects becomes null here.
-            object obj = this.dgSWBM.DataSource;
+            object dataSource = this.dgSWBM.DataSource;
             this.dgSWBM.DataSource = null;
-            this.dgSWBM.DataSource = obj as System.Collections.Generic.IEnumerable<object>;
+            this.dgSWBM.DataSource = dataSource as System.Collections.Generic.IEnumerable<object>;
 
             if (this.dgSWBM.Records != null && this.dgSWBM.Records.Count > 0)
             {
