@@ -112,7 +112,7 @@ namespace Csrs.BasicDataModule.Views
             {
                 // The pending bulkhead draw flag is read before it is reset, so this draw uses the
                 // value the bulkhead table view set.
-                string s = BulkHeadFrameTableView._drawBHDs;
+                string drawBHDs = BulkHeadFrameTableView._drawBHDs;
                 // Bulkheads of the zone definition come first; the zone-less definition is drawn
                 // only when the zone one is missing or has no bulkheads.
                 if (ObjZoneFactory.Instance.GetObjCurrentZone()?.BulkheadDefinitionChild != null && ObjZoneFactory.Instance.GetObjCurrentZone()?.BulkheadDefinitionChild?.Bulkhead?.Count > 0)
@@ -121,7 +121,7 @@ namespace Csrs.BasicDataModule.Views
                         ObjCoordinate.Instance.GetRefCoOrdinates(ObjZoneFactory.Instance.GetObjCurrentZone().BulkheadDefinitionChild),
                         ApplicationSingleton.Instance._tableLineThickness,
                         ApplicationSingleton.Instance._tableLineColor,
-                        ShipGeneralInformationObj.GetInstance().ShipType, -1, s);
+                        ShipGeneralInformationObj.GetInstance().ShipType, -1, drawBHDs);
                     // Resetting the flag to "none" after a draw stops the same pending request
                     // from being applied again on the next load.
                     BulkHeadFrameTableView._drawBHDs = "none";
@@ -133,7 +133,7 @@ namespace Csrs.BasicDataModule.Views
                         ObjCoordinate.Instance.GetRefCoOrdinates(ObjZoneFactory.Instance.GetObjCurrentZone().ObjZoneLessBulkheadDefinitionChild),
                         ApplicationSingleton.Instance._tableLineThickness,
                         ApplicationSingleton.Instance._tableLineColor,
-                        ShipGeneralInformationObj.GetInstance().ShipType, -1, s);
+                        ShipGeneralInformationObj.GetInstance().ShipType, -1, drawBHDs);
                     BulkHeadFrameTableView._drawBHDs = "none";
                 }
 
