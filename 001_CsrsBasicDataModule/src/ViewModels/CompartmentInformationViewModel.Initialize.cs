@@ -142,14 +142,14 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         // Rows are taken in ascending BayOrder, so the first entry in the list is
                         // the lowest bay. That entry is removed after the loop.
-                        foreach (var v in BulkheadFrameTable.BHD_FRM_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
+                        foreach (var row in BulkheadFrameTable.BHD_FRM_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
                         {
-                            var obj = new Cargos();
-                            obj.Number = v.BAYTYPE.Value;
-                            obj.Bay = v.BayOrder.Value;
-                            obj.MainCargo = Convert.ToInt32(v.P0.Value);
-                            obj.AdditionalCargo = Convert.ToInt32(v.S3.Value);
-                            iDList.Add(obj);
+                            var cargo = new Cargos();
+                            cargo.Number = row.BAYTYPE.Value;
+                            cargo.Bay = row.BayOrder.Value;
+                            cargo.MainCargo = Convert.ToInt32(row.P0.Value);
+                            cargo.AdditionalCargo = Convert.ToInt32(row.S3.Value);
+                            iDList.Add(cargo);
                         }
 
                         // The first entry is removed only when the table had rows, so an empty
@@ -192,17 +192,17 @@ namespace Csrs.BasicDataModule.ViewModels
                         m_bulkheadFrameTableModel.BHD_FRM_DATA_TABLE.Rows != null &&
                         BulkheadFrameTable.BHD_FRM_DATA_TABLE.Rows.Count != 0)
                     {
-                        foreach (var v in BulkheadFrameTable.BHD_FRM_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
+                        foreach (var row in BulkheadFrameTable.BHD_FRM_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
                         {
-                            var obj = new Cargos();
+                            var cargo = new Cargos();
                             // Port-and-starboard bay names are shortened to port only, for example
                             // "HOLD (P&S)" becomes "HOLD (P)". Names without "(P&S)" are kept as
                             // they are.
-                            obj.Number = v.BAYTYPE.Value.Contains("(P&S)") ? v.BAYTYPE.Value.Replace("&S", string.Empty) : v.BAYTYPE.Value;
-                            obj.Bay = v.BayOrder.Value;
-                            obj.MainCargo = Convert.ToInt32(v.P0.Value);
-                            obj.AdditionalCargo = Convert.ToInt32(v.S3.Value);
-                            iDList.Add(obj);
+                            cargo.Number = row.BAYTYPE.Value.Contains("(P&S)") ? row.BAYTYPE.Value.Replace("&S", string.Empty) : row.BAYTYPE.Value;
+                            cargo.Bay = row.BayOrder.Value;
+                            cargo.MainCargo = Convert.ToInt32(row.P0.Value);
+                            cargo.AdditionalCargo = Convert.ToInt32(row.S3.Value);
+                            iDList.Add(cargo);
                         }
 
                         // This runs only when the table has rows, so the lowest bay is dropped
@@ -217,14 +217,14 @@ namespace Csrs.BasicDataModule.ViewModels
                         BulkheadFrameTable.BHD_FRM_SUB_TABLES.MAIN_DATA_TABLE.Rows != null &&
                         BulkheadFrameTable.BHD_FRM_SUB_TABLES.MAIN_DATA_TABLE.Rows.Count != 0)
                     {
-                        foreach (var v in BulkheadFrameTable.BHD_FRM_SUB_TABLES.MAIN_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
+                        foreach (var row in BulkheadFrameTable.BHD_FRM_SUB_TABLES.MAIN_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
                         {
-                            var obj = new Cargos();
-                            obj.Number = v.BAYTYPE.Value;
-                            obj.Bay = v.BayOrder.Value;
-                            obj.MainCargo = Convert.ToInt32(v.P0.Value);
-                            obj.AdditionalCargo = Convert.ToInt32(v.S3.Value);
-                            iDList.Add(obj);
+                            var cargo = new Cargos();
+                            cargo.Number = row.BAYTYPE.Value;
+                            cargo.Bay = row.BayOrder.Value;
+                            cargo.MainCargo = Convert.ToInt32(row.P0.Value);
+                            cargo.AdditionalCargo = Convert.ToInt32(row.S3.Value);
+                            iDList.Add(cargo);
                         }
 
                         iDList.RemoveAt(0);
@@ -237,14 +237,14 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         // Entries from the additional table are added after those from the main
                         // table. Each table is sorted by BayOrder on its own.
-                        foreach (var v in BulkheadFrameTable.BHD_FRM_SUB_TABLES.ADDITIONAL_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
+                        foreach (var row in BulkheadFrameTable.BHD_FRM_SUB_TABLES.ADDITIONAL_DATA_TABLE.Rows.OrderBy(p => p.BayOrder.Value).ToList())
                         {
-                            var obj = new Cargos();
-                            obj.Number = v.BAYTYPE.Value.Contains("(P&S)") ? v.BAYTYPE.Value.Replace("&S", string.Empty) : v.BAYTYPE.Value;
-                            obj.Bay = v.BayOrder.Value;
-                            obj.MainCargo = Convert.ToInt32(v.P0.Value);
-                            obj.AdditionalCargo = Convert.ToInt32(v.S3.Value);
-                            iDList.Add(obj);
+                            var cargo = new Cargos();
+                            cargo.Number = row.BAYTYPE.Value.Contains("(P&S)") ? row.BAYTYPE.Value.Replace("&S", string.Empty) : row.BAYTYPE.Value;
+                            cargo.Bay = row.BayOrder.Value;
+                            cargo.MainCargo = Convert.ToInt32(row.P0.Value);
+                            cargo.AdditionalCargo = Convert.ToInt32(row.S3.Value);
+                            iDList.Add(cargo);
                         }
 
                         // The leading entry is removed here only if the main table gave nothing.
