@@ -312,14 +312,14 @@ namespace Csrs.BasicDataModule.ViewModels
                 // Needs SelectedStiffenerIndex to be a valid index into StiffenerItems; -1 or an
                 // index past the end throws here.
                 SelectedItems.Add(StiffenerItems[SelectedStiffenerIndex]);
-                var obj = SelectedItems.Last();
+                var selectedItem = SelectedItems.Last();
 
-                if (((StiffenersModel)obj).InputStiffenerProfileType.Value == StiffenerProfileType.MultiStiffener)
+                if (((StiffenersModel)selectedItem).InputStiffenerProfileType.Value == StiffenerProfileType.MultiStiffener)
                 {
                     m_regionMgr.RegisterViewWithRegion("PropertiesRegion", typeof(MultiStiffenerView));
                     NavigateToRegion("PropertiesRegion", new Uri("MultiStiffenerView", UriKind.RelativeOrAbsolute));
                 }
-                else if (((StiffenersModel)obj).InputStiffenerProfileType.Value == StiffenerProfileType.UserDefinedZ)
+                else if (((StiffenersModel)selectedItem).InputStiffenerProfileType.Value == StiffenerProfileType.UserDefinedZ)
                 {
                     // UserDefinedZ shows only the flange height input, with flange width and bulb
                     // height hidden.
@@ -347,22 +347,22 @@ namespace Csrs.BasicDataModule.ViewModels
             SelectedItems.Clear();
             NextBtnEnable = true;
             BackBtnEnable = true;
-            StiffenersModel obj = null;
+            StiffenersModel lastModified = null;
             // The newest edit, the last item in ModifiedStiffeners, decides which add method runs.
             if (ModifiedStiffeners.Count() > 0)
             {
-                obj = (StiffenersModel)ModifiedStiffeners.Last();
+                lastModified = (StiffenersModel)ModifiedStiffeners.Last();
             }
             // With no edited items nothing is added back, but the selection is still cleared and
             // the navigation buttons are still turned on.
             if (ImportedSstiffener != null && ModifiedStiffeners.Count() > 0)
             {
                 RemoveSelectedStiffener();
-                if (((StiffenersModel)obj).InputStiffenerProfileType.Value == StiffenerProfileType.UserDefinedZ)
+                if (lastModified.InputStiffenerProfileType.Value == StiffenerProfileType.UserDefinedZ)
                 {
                     AddMasterLibUserDefUserDefZ();
                 }
-                else if (((StiffenersModel)obj).InputStiffenerProfileType.Value == StiffenerProfileType.MultiStiffener)
+                else if (lastModified.InputStiffenerProfileType.Value == StiffenerProfileType.MultiStiffener)
                 {
                     AddMasterLibUserDefMultiStiff();
                 }
