@@ -156,7 +156,7 @@ namespace Csrs.BasicDataModule.ViewModels
         {
             m_pmaCheckForDistance = true;
             var stiff = m_SqlDbManager.GetStiffenerData(_pMA);
-            object obj = m_SqlDbManager.DecodeStiffMSData(stiff, typeof(PMA));
+            object decodedPma = m_SqlDbManager.DecodeStiffMSData(stiff, typeof(PMA));
 
             if (PMA_btn_Stiffener_MS_Table.Count > 0)
             {
@@ -164,7 +164,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             // Only rows with a positive distance and a real label are kept. A saved PMA whose rows
             // are all zero-distance or "No Stiffener" leaves the table empty at this point.
-            PMA_btn_Stiffener_MS_Table.AddRange((obj as PMA).StiffenerModelPMA.Where(p => p.Distance.Value > 0 && p.Label.Value != "No Stiffener"));
+            PMA_btn_Stiffener_MS_Table.AddRange((decodedPma as PMA).StiffenerModelPMA.Where(p => p.Distance.Value > 0 && p.Label.Value != "No Stiffener"));
 
             var pmaStiffenerNoStiff = new StiffenerModelPMA();
             // An empty table gets one "No Stiffener" placeholder row, so the table always holds at
@@ -211,7 +211,7 @@ namespace Csrs.BasicDataModule.ViewModels
             StiffenerTablePropertiesDescription.Clear();
             // The decoded PMA goes into the properties table in place of whatever was there
             // before.
-            StiffenerTablePropertiesDescription.Add((StiffenersModel)(obj as PMA));
+            StiffenerTablePropertiesDescription.Add((StiffenersModel)(decodedPma as PMA));
         }
 
         /// <summary>
