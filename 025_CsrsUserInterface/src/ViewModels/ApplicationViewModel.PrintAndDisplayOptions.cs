@@ -247,10 +247,10 @@ namespace Csrs.UserInterface.ViewModels
                 if (ZoomFactorPropertyAvailableInView())
                 {
                     IEnumerable<Window> OpenWindowsEnumerable = Application.Current.Windows.Cast<Window>();
-                    var window1 = OpenWindowsEnumerable.SingleOrDefault(x => x.IsActive);
-                    if (window1 != null)
+                    var activeWindow = OpenWindowsEnumerable.SingleOrDefault(x => x.IsActive);
+                    if (activeWindow != null)
                     {
-                        window1.Close();
+                        activeWindow.Close();
                     }
                 }
                 else
