@@ -432,8 +432,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       if (this.SFModel.Permissible.Count == 0)
       {
-        PermissibleSF permissibleSf = new PermissibleSF();
-        this.SFModel.Permissible.Add(permissibleSf);
+        this.SFModel.Permissible.Add(new PermissibleSF());
       }
       // This subscription is paired with the removal in ConfirmNavigationRequest.
       this.SFModel.Permissible.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
@@ -554,8 +553,7 @@ namespace Csrs.BasicDataModule.ViewModels
       int? rowNo = this.SFModel.Permissible[this.SFModel.Permissible.Count - 1].RowNo;
       if (index != rowNo)
         return;
-      PermissibleSF permissibleSf2 = new PermissibleSF();
-      this.SFModel.Permissible.Add(permissibleSf2);
+      this.SFModel.Permissible.Add(new PermissibleSF());
     }
 
     private void LoadTotalShearForce()
@@ -658,37 +656,30 @@ namespace Csrs.BasicDataModule.ViewModels
       // scenario's value is present.
       foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
       {
-        TotalSFWrapper totalSfWrapper = new TotalSFWrapper(totalSfOutput, this.LoadScenario);
-        this.TSFItems.Add(totalSfWrapper);
+        this.TSFItems.Add(new TotalSFWrapper(totalSfOutput, this.LoadScenario));
         if (totalSfOutput.Values[this.LoadScenario].QswPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel1 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
-          this.QswPTSF.Add(csrsChartModel1);
+          this.QswPTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QwvPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel2 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
-          this.QwvPTSF.Add(csrsChartModel2);
+          this.QwvPTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QTotalPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel3 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
-          this.QTotalP.Add(csrsChartModel3);
+          this.QTotalP.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QswNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel4 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
-          this.QswNTSF.Add(csrsChartModel4);
+          this.QswNTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QwvNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel5 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
-          this.QwvNTSF.Add(csrsChartModel5);
+          this.QwvNTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QTotalNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel6 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
-          this.QTotalN.Add(csrsChartModel6);
+          this.QTotalN.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName)));
         }
       }
     }
