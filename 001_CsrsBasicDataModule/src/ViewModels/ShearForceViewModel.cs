@@ -696,14 +696,13 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
-          double? nullable = _value.YValue;
           // Negative points are dropped. A null YValue makes the comparison false, so those points
           // are still added.
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswP.Add(_value);
         }
       }
@@ -718,13 +717,12 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
-          double? nullable = _value.YValue;
           // For the negative series, positive points are dropped and null points are kept.
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswN.Add(_value);
         }
       }
@@ -739,13 +737,12 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswPP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The harbour and sheltered series read the HarbourSheltered scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-          double? nullable = _value.YValue;
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswPP.Add(_value);
         }
       }
@@ -760,12 +757,11 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswPN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-          double? nullable = _value.YValue;
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswPN.Add(_value);
         }
       }
@@ -780,13 +776,12 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswFP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The flooded series read the FloodedAtSea scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-          double? nullable = _value.YValue;
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswFP.Add(_value);
         }
       }
@@ -807,12 +802,11 @@ namespace Csrs.BasicDataModule.ViewModels
       else
       {
         this.QswFN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
+        CsrsChartModel _value = null;
         foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-          double? nullable = _value.YValue;
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswFN.Add(_value);
         }
       }
