@@ -598,12 +598,12 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       if (this.SFModel.Permissible == null)
         return;
-      this.QswPosPoints((PropertyChangedEventArgs) null);
-      this.QswNegPoints((PropertyChangedEventArgs) null);
-      this.QswPPosPoints((PropertyChangedEventArgs) null);
-      this.QswPNegPoints((PropertyChangedEventArgs) null);
-      this.QswFPosPoints((PropertyChangedEventArgs) null);
-      this.QswFNegPoints((PropertyChangedEventArgs) null);
+      this.QswPosPoints(null);
+      this.QswNegPoints(null);
+      this.QswPPosPoints(null);
+      this.QswPNegPoints(null);
+      this.QswFPosPoints(null);
+      this.QswFNegPoints(null);
     }
 
     public void CreateTwoDGraph(int _FrameNo)
