@@ -442,8 +442,8 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void TrigerSelectionChangedBHDInfo(object p_objParam)
         {
-            Stopwatch stopwatch0 = new Stopwatch();
-            stopwatch0.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
             List<object> selectedItems = ((List<Object>)p_objParam);
             var selectedBHDsCollection = selectedItems[0] as ObservableCollection<object>;
             
@@ -470,8 +470,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 GraphicsRegionViewModel.FrameSketcher?.ClearBhdHighlition();
             }
-            stopwatch0.Stop();
-            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHD Information Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            stopwatch.Stop();
+            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHD Information Grid to Graphics Loading", stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
         #endregion
 
@@ -482,8 +482,8 @@ namespace Csrs.BasicDataModule.ViewModels
         /// </summary>
         private void TrigerSelectionChangedBHDDHOTInfo(object p_objParam)
         {
-            Stopwatch stopwatch0 = new Stopwatch();
-            stopwatch0.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
             List<object> selectedItems = ((List<Object>)p_objParam);
             var selectedBHDsDHOTCollection = selectedItems[0] as ObservableCollection<object>;
             if (selectedBHDsDHOTCollection!=null && selectedBHDsDHOTCollection.Count != 0)
@@ -502,8 +502,8 @@ namespace Csrs.BasicDataModule.ViewModels
                 }
             }
 
-            stopwatch0.Stop();
-            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHDInfo  Grid to Graphics Loading", stopwatch0.Elapsed), EnumCategory.Performance, EnumPriority.Low);
+            stopwatch.Stop();
+            CsrsFrameworkHelper.Log(string.Format("{0} time - {1}", "Basic Data BHDInfo  Grid to Graphics Loading", stopwatch.Elapsed), EnumCategory.Performance, EnumPriority.Low);
         }
         #endregion
 
