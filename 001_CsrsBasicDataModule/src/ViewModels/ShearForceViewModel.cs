@@ -304,7 +304,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       // AutoPropogate runs only when the previous view value is below 7. The same test appears in
       // OnNavigatedTo.
-      if ((int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         return;
       this.AutoPropogate();
     }
@@ -316,7 +316,7 @@ namespace Csrs.BasicDataModule.ViewModels
       this.SFModel.IsNavigated = true;
       this.SFModel.Refresh();
       this.SFModel.IsNavigated = false;
-      if ((int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         return;
       this.AutoPropogate();
     }
@@ -338,7 +338,7 @@ namespace Csrs.BasicDataModule.ViewModels
       if (this.SFModel.Permissible.Count <= 1)
         return;
       this.m_permSWSF.Clear();
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
       {
         // A row counts as empty only when the frame, the offset and all six permissible values are
         // unset.
@@ -349,7 +349,7 @@ namespace Csrs.BasicDataModule.ViewModels
       // all empty rows are removed, because filled rows remain.
       if (this.m_permSWSF.Count == this.SFModel.Permissible.Count)
       {
-        foreach (PermissibleSF p in (Collection<PermissibleSF>) this.m_permSWSF)
+        foreach (PermissibleSF p in this.m_permSWSF)
         {
           p.ClearValidationErrors();
           if (this.SFModel.Permissible.Count > 1)
@@ -358,7 +358,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       else
       {
-        foreach (PermissibleSF p in (Collection<PermissibleSF>) this.m_permSWSF)
+        foreach (PermissibleSF p in this.m_permSWSF)
         {
           p.ClearValidationErrors();
           this.SFModel.Permissible.Remove(p);
@@ -432,8 +432,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       if (this.SFModel.Permissible.Count == 0)
       {
-        PermissibleSF permissibleSf = new PermissibleSF();
-        this.SFModel.Permissible.Add(permissibleSf);
+        this.SFModel.Permissible.Add(new PermissibleSF());
       }
       // This subscription is paired with the removal in ConfirmNavigationRequest.
       this.SFModel.Permissible.ItemChanged += new EventHandler<NotifyCollectionChangeEventArgs>(this.Item_PropertyChanged);
@@ -464,7 +463,7 @@ namespace Csrs.BasicDataModule.ViewModels
         // Error keys are built as property name + row Id + "ShearForceModel". If the edited cell
         // itself has an error, the charts are rebuilt from the existing values and that property's
         // own chart handler is not called.
-        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel")))) > 0)
+        if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.Key.Equals(e.PropertyName + _permissible.Id + "ShearForceModel"))) > 0)
         {
           this.CreateGraphForExisting();
           return;
@@ -472,11 +471,11 @@ namespace Csrs.BasicDataModule.ViewModels
         // The upper frame bound is the last spacing entry's To, or its From when To is empty. For
         // example, with a first From of 0 and a last To of 120, frames 0 to 120 are charted and
         // frame 130 is not.
-        int index1 = this.PPModel.Spacing.Count - 1;
-        if (!this.PPModel.Spacing[index1].To.Nvalue.HasValue)
-          this.m_checkFrameNumber = this.PPModel.Spacing[index1].From;
+        int lastIndex = this.PPModel.Spacing.Count - 1;
+        if (!this.PPModel.Spacing[lastIndex].To.Nvalue.HasValue)
+          this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].From;
         else
-          this.m_checkFrameNumber = this.PPModel.Spacing[index1].To;
+          this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].To;
         int? frameNo1 = _permissible.FrameNo.Nvalue;
         // A lifted comparison with a null int? is false, so a row without a frame number never
         // reaches validation or the chart handler.
@@ -494,8 +493,7 @@ namespace Csrs.BasicDataModule.ViewModels
       }
       else
       {
-        bool flag = e.PropertyName == "FrameNo" || e.PropertyName == "Offset";
-        if (flag)
+        if (e.PropertyName == "FrameNo" || e.PropertyName == "Offset")
         {
           this.ValidateProperty();
           // When the frame number changes, an Offset that is already set is validated again
@@ -506,7 +504,7 @@ namespace Csrs.BasicDataModule.ViewModels
             if (offset.HasValue)
               _permissible.ValidateProperty(_permissible.Offset.PropertyName);
           }
-          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel")))) > 0)
+          if (Enumerable.Count<CsrsValidationError>(Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.Key.Equals("FrameNo" + _permissible.Id + "ShearForceModel"))) > 0)
           {
             this.CreateGraphForExisting();
             return;
@@ -515,11 +513,11 @@ namespace Csrs.BasicDataModule.ViewModels
         int? frameNo1 = _permissible.FrameNo.Nvalue;
         if (frameNo1.HasValue)
         {
-          int num = this.PPModel.Spacing.Count - 1;
-          if (!this.PPModel.Spacing[num].To.Nvalue.HasValue)
-            this.m_checkFrameNumber = this.PPModel.Spacing[num].From;
+          int lastIndex = this.PPModel.Spacing.Count - 1;
+          if (!this.PPModel.Spacing[lastIndex].To.Nvalue.HasValue)
+            this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].From;
           else
-            this.m_checkFrameNumber = this.PPModel.Spacing[num].To;
+            this.m_checkFrameNumber = this.PPModel.Spacing[lastIndex].To;
           int? frameNo2 = _permissible.FrameNo.Nvalue;
           if (frameNo2 >= (int) this.PPModel.Spacing[0].From)
           {
@@ -541,8 +539,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // True only when every data attribute of every row has a value. An empty table also gives
       // true.
-      bool num = this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue))));
-      return num;
+      return this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue));
     }
 
     private void AddNewPermissibleRow(int index)
@@ -551,14 +548,12 @@ namespace Csrs.BasicDataModule.ViewModels
       bool flag = !permissibleSf1.FrameNo.Nvalue.HasValue;
       // A blank row is appended only when every attribute of every row has a value and the edited
       // index equals the RowNo of the last row. This means RowNo must match the row's position.
-      if (!this.SFModel.Permissible.All<PermissibleSF>((Func<PermissibleSF, bool>) (p => p.Attributes.Values.All<IDataAttribute>((Func<IDataAttribute, bool>) (o => o.HasValue)))))
+      if (!this.SFModel.Permissible.All<PermissibleSF>(p => p.Attributes.Values.All<IDataAttribute>(o => o.HasValue)))
         return;
-      int index1 = index;
       int? rowNo = this.SFModel.Permissible[this.SFModel.Permissible.Count - 1].RowNo;
-      if (index1 != rowNo)
+      if (index != rowNo)
         return;
-      PermissibleSF permissibleSf2 = new PermissibleSF();
-      this.SFModel.Permissible.Add(permissibleSf2);
+      this.SFModel.Permissible.Add(new PermissibleSF());
     }
 
     private void LoadTotalShearForce()
@@ -603,12 +598,12 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       if (this.SFModel.Permissible == null)
         return;
-      this.QswPosPoints((PropertyChangedEventArgs) null);
-      this.QswNegPoints((PropertyChangedEventArgs) null);
-      this.QswPPosPoints((PropertyChangedEventArgs) null);
-      this.QswPNegPoints((PropertyChangedEventArgs) null);
-      this.QswFPosPoints((PropertyChangedEventArgs) null);
-      this.QswFNegPoints((PropertyChangedEventArgs) null);
+      this.QswPosPoints(null);
+      this.QswNegPoints(null);
+      this.QswPPosPoints(null);
+      this.QswPNegPoints(null);
+      this.QswFPosPoints(null);
+      this.QswFNegPoints(null);
     }
 
     public void CreateTwoDGraph(int _FrameNo)
@@ -618,11 +613,10 @@ namespace Csrs.BasicDataModule.ViewModels
         this.m_checkFrameNumber = this.PPModel.Spacing[index].From;
       else
         this.m_checkFrameNumber = this.PPModel.Spacing[index].To;
-      int num1 = _FrameNo;
-      int num2 = (int) this.PPModel.Spacing[0].From;
+      int firstFrame = (int) this.PPModel.Spacing[0].From;
       // Redraws only for a frame inside the spacing range, and only while at least one row still
       // has an empty attribute.
-      if (!(num1 >= num2 && num1 <= (int) this.m_checkFrameNumber) || this.CheckForAllRowsHasValue())
+      if (!(_FrameNo >= firstFrame && _FrameNo <= (int) this.m_checkFrameNumber) || this.CheckForAllRowsHasValue())
         return;
       this.ValidateFields();
       this.CreateGraphForExisting();
@@ -634,13 +628,13 @@ namespace Csrs.BasicDataModule.ViewModels
     /// </summary>
     private void ValidateFields()
     {
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
         permissibleSf.Validate(false);
     }
 
     private void ValidateProperty()
     {
-      foreach (PermissibleSF permissibleSf in (Collection<PermissibleSF>) this.SFModel.Permissible)
+      foreach (PermissibleSF permissibleSf in this.SFModel.Permissible)
       {
         // Only rows with a frame number are validated, and only for that property.
         int? frameNo = permissibleSf.FrameNo.Nvalue;
@@ -660,39 +654,32 @@ namespace Csrs.BasicDataModule.ViewModels
       resourceName = this.GetLocalizeAttributeDescription(this.LoadScenario.ToString());
       // Only output rows with a frame number are charted. Each series gets a point only where that
       // scenario's value is present.
-      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+      foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
       {
-        TotalSFWrapper totalSfWrapper = new TotalSFWrapper(totalSfOutput, this.LoadScenario);
-        this.TSFItems.Add(totalSfWrapper);
+        this.TSFItems.Add(new TotalSFWrapper(totalSfOutput, this.LoadScenario));
         if (totalSfOutput.Values[this.LoadScenario].QswPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel1 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
-          this.QswPTSF.Add(csrsChartModel1);
+          this.QswPTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QwvPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel2 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
-          this.QwvPTSF.Add(csrsChartModel2);
+          this.QwvPTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QTotalPos.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel3 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
-          this.QTotalP.Add(csrsChartModel3);
+          this.QTotalP.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalPos.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QswNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel4 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName));
-          this.QswNTSF.Add(csrsChartModel4);
+          this.QswNTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QswNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qsw"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QwvNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel5 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName));
-          this.QwvNTSF.Add(csrsChartModel5);
+          this.QwvNTSF.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QwvNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_Qwv"), (object) resourceName)));
         }
         if (totalSfOutput.Values[this.LoadScenario].QTotalNeg.Nvalue.HasValue)
         {
-          CsrsChartModel csrsChartModel6 = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName));
-          this.QTotalN.Add(csrsChartModel6);
+          this.QTotalN.Add(new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[this.LoadScenario].QTotalNeg.Value, string.Format(this.GetLocalizeAttributeDescription("Legend_QTotal"), (object) resourceName)));
         }
       }
     }
@@ -702,21 +689,20 @@ namespace Csrs.BasicDataModule.ViewModels
       // The series is emptied when no row has a positive seagoing value, or when every row reports
       // this value as empty. Otherwise it is rebuilt from the seagoing total output, not from the
       // rows that were typed in.
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswP.Clear();
       }
       else
       {
         this.QswP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
-          double? nullable = _value.YValue;
           // Negative points are dropped. A null YValue makes the comparison false, so those points
           // are still added.
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswP.Add(_value);
         }
       }
@@ -724,20 +710,19 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswN.Clear();
       }
       else
       {
         this.QswN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HogCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"));
-          double? nullable = _value.YValue;
           // For the negative series, positive points are dropped and null points are kept.
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswN.Add(_value);
         }
       }
@@ -745,20 +730,19 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswPP.Clear();
       }
       else
       {
         this.QswPP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The harbour and sheltered series read the HarbourSheltered scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-          double? nullable = _value.YValue;
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswPP.Add(_value);
         }
       }
@@ -766,19 +750,18 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswPNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswPNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswPNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswPNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswPNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswPN.Clear();
       }
       else
       {
         this.QswPN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.HarbourCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"));
-          double? nullable = _value.YValue;
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswPN.Add(_value);
         }
       }
@@ -786,20 +769,19 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void QswFPosPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFPos.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFPos.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswFPos.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswFPos.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswFP.Clear();
       }
       else
       {
         this.QswFP.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           // The flooded series read the FloodedAtSea scenario values.
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswPos.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-          double? nullable = _value.YValue;
-          if (!(nullable < 0.0))
+          if (!(_value.YValue < 0.0))
             this.QswFP.Add(_value);
         }
       }
@@ -807,25 +789,24 @@ namespace Csrs.BasicDataModule.ViewModels
 
     private void ValidateHarbourShelteredPermissibleValuesForDelete()
     {
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ClassName == "Clsname_Permissible_SWSF")))
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ClassName == "Clsname_Permissible_SWSF"))
         ValidationManager.RemoveError(csrsValidationError);
     }
 
     private void QswFNegPoints(PropertyChangedEventArgs e)
     {
-      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => p.QswFNeg.Nvalue.HasValue))) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>((IEnumerable<PermissibleSF>) this.SFModel.Permissible, (Func<PermissibleSF, bool>) (p => !p.QswFNeg.Nvalue.HasValue))) == this.SFModel.Permissible.Count)
+      if (Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => p.QswFNeg.Nvalue.HasValue)) == 0 || Enumerable.Count<PermissibleSF>(Enumerable.Where<PermissibleSF>(this.SFModel.Permissible, p => !p.QswFNeg.Nvalue.HasValue)) == this.SFModel.Permissible.Count)
       {
         this.QswFN.Clear();
       }
       else
       {
         this.QswFN.Clear();
-        CsrsChartModel _value = (CsrsChartModel) null;
-        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>((IEnumerable<TotalSFOutput>) this.SFModel.TotalSF, (Func<TotalSFOutput, bool>) (p => p.FrameNo.Nvalue.HasValue)))
+        CsrsChartModel _value = null;
+        foreach (TotalSFOutput totalSfOutput in Enumerable.Where<TotalSFOutput>(this.SFModel.TotalSF, p => p.FrameNo.Nvalue.HasValue))
         {
           _value = new CsrsChartModel((double) totalSfOutput.Position, totalSfOutput.Values[EnumDesignLoadScenario.MinMaxCdm].QswNeg.Value, this.GetLocalizeAttributeDescription("Legend_Qswf_FloodedatSea"));
-          double? nullable = _value.YValue;
-          if (!(nullable > 0.0))
+          if (!(_value.YValue > 0.0))
             this.QswFN.Add(_value);
         }
       }
@@ -885,7 +866,7 @@ namespace Csrs.BasicDataModule.ViewModels
     {
       // On a removal while the previous view value is 7 or more, the harbour envelope errors of
       // the first removed row are cleared. Only element 0 of OldItems is looked at.
-      if (e.Action == NotifyCollectionChangedAction.Remove && (int) ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
+      if (e.Action == NotifyCollectionChangedAction.Remove && ApplicationContext.Instance.NavigationInfo.PrevNavigationToView >= 7)
         this.HarbourPersimisiableValidateMsg(((object[]) e.OldItems.SyncRoot)[0], e.Action);
       // Before loading has finished, collection changes neither save nor redraw. Either flag is
       // enough to allow them.
@@ -905,7 +886,7 @@ namespace Csrs.BasicDataModule.ViewModels
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Pos)_RowNo_" + _RowNo;
       // An error is removed only when both the trimmed message and the key match. The message must
       // match exactly, including the double space before the frame number.
-      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+      foreach (CsrsValidationError csrsValidationError in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim())))
         ValidationManager.RemoveError(csrsValidationError);
     }
 
@@ -917,7 +898,7 @@ namespace Csrs.BasicDataModule.ViewModels
       string errorKey = "BasicData_PermissibleSWSF_Qsw-p(Neg)_RowNo_" + _RowNo;
       // Matching works the same way as for the positive value, using the Qsw-p(Neg) key and
       // message.
-      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>((IEnumerable<CsrsValidationError>) ValidationManager.ErrorList, (Func<CsrsValidationError, bool>) (Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim()))))
+      foreach (CsrsValidationError csrsValidationError2 in Enumerable.Where<CsrsValidationError>(ValidationManager.ErrorList, Err => Err.ErrorMessage.Trim().Equals(errorMessage.Trim()) && Err.Key.Equals(errorKey.Trim())))
         ValidationManager.RemoveError(csrsValidationError2);
     }
 
