@@ -88,7 +88,7 @@ namespace Csrs.Common
         public static void logDebugData(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
         public static void LogError(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
-        // The forms the internal pressure rules call (017 InternalPressure.2).
+        // The forms the internal pressure rules call (017 InternalPressure.PressureTable).
         public static void Information(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.General, EnumPriority.Normal);
         public static void Trace(string message) => CsrsFrameworkHelper.Log(message, EnumCategory.Debug, EnumPriority.Low);
 
@@ -335,7 +335,7 @@ namespace Csrs.Common
             logger.Log("Entering " + method, EnumCategory.Info, EnumPriority.Low);
         public static void Log(string message, EnumCategory category, EnumPriority priority) => CsrsFrameworkHelper.Log(message, category, priority);
 
-        /// <summary>Logs an error met in a rule step (017 InternalPressure.10).</summary>
+        /// <summary>Logs an error met in a rule step (017 InternalPressure.HatchwayArea).</summary>
         public static void SaveErrorLog(string message, Exception exception, EnumCategory category, EnumPriority priority) =>
             CsrsFrameworkHelper.Log(message, exception, category, priority);
     }

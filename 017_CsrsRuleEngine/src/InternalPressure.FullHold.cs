@@ -11,7 +11,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The steps of InternalPressure.8's fully filled hold under the names it gives them: the
+    /// The steps of InternalPressure.FullyFilledHeight's fully filled hold under the names it gives them: the
     /// height of the cargo surface of a fully filled hold (CSR Pt 1 Ch 4 Sec 6 [2.3.1]:
     /// hc = h_HPU + h0, h0 = S_A / B_H, S_A = S0 + V_HC / l_H), its hold length l_H and the
     /// hold's additional loading conditions.
@@ -33,7 +33,7 @@ namespace Csrs.RuleEngine
         /// <summary>l_H: the distance between the hold's transverse bulkheads (corrugated ones at mid-depth).</summary>
         private double TransverseCHBulkheadRuleFormula(int sectionId) => GetXdistanceBetweenTransBHDorCorrBHD(sectionId);
 
-        /// <summary>S0 of the midship hold and the five points it is taken from (InternalPressure.10).</summary>
+        /// <summary>S0 of the midship hold and the five points it is taken from (InternalPressure.HatchwayArea).</summary>
         private void HatchwayDimensionsCalc(SectionModel section, LoadSet loadSet) => CalculateArea(section, loadSet);
 
         /// <summary>S_A = S0 + V_HC / l_H.</summary>
@@ -57,7 +57,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The project data InternalPressure.8 asks for by description.</summary>
+    /// <summary>The project data InternalPressure.FullyFilledHeight asks for by description.</summary>
     public enum ShipPrincipal { CargoHoldMidFrame }
 
     internal static class FullHoldModelNames

@@ -7,7 +7,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The helpers that the pieces of InternalPressure left after their holder splits (.4, .9, .11) call,
+    /// The helpers that the pieces of InternalPressure left after their holder splits (ReferencePoint, HoldInformation, FloodedPressure) call,
     /// handing on to the formulas that hold those steps under their own names.
     /// </summary>
     public partial class InternalPressure
@@ -26,7 +26,7 @@ namespace Csrs.RuleEngine
                 InternalLoadsFormula_July2012.ValidateDensity(assessment, content, density);
         }
 
-        /// <summary>The reference height of the flooded static pressure P_fs (InternalPressure.11: the compartment's top).</summary>
+        /// <summary>The reference height of the flooded static pressure P_fs (InternalPressure.FloodedPressure: the compartment's top).</summary>
         private DataAttribute<double> CalculationUnitReference { get; set; } = new DataAttribute<double>(0.0, "Reference height of the static pressure in flooded condition", "m");
 
         private void SetCalcUnitReference(DataAttribute<double> reference) => CalculationUnitReference = reference;
@@ -34,7 +34,7 @@ namespace Csrs.RuleEngine
         /// <summary>The static pressure in flooded condition, P_fs = rho g (z_ref - z) (1-4-6/1.4.1).</summary>
         private double CalculatePressureStatic(double z, double zReference) => StaticLiquidPressure_Pfs(z, zReference);
 
-        /// <summary>The hold lookups of InternalPressure.9: sections by id, and the bounds of the hold the active section lies in.</summary>
+        /// <summary>The hold lookups of InternalPressure.HoldInformation: sections by id, and the bounds of the hold the active section lies in.</summary>
         internal static class InternalPressureHelper
         {
             internal static SectionModel GetSectionFromKey(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
@@ -62,7 +62,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The names InternalPressure.9 and .11 read on the intermediate pressure and the acceleration.</summary>
+    /// <summary>The names InternalPressure.HoldInformation and .FloodedPressure read on the intermediate pressure and the acceleration.</summary>
     internal static class InternalPressureModelNames
     {
         extension(IntermediatePressure pressure)
@@ -108,7 +108,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The acceleration parameters of 1-4-2/Symbols the vertical acceleration tree of InternalPressure.11 records:
+    /// <summary>The acceleration parameters of 1-4-2/Symbols the vertical acceleration tree of InternalPressure.FloodedPressure records:
     /// the acceleration parameter a0, the envelope vertical acceleration and the factor f_ps of the dynamic load scenario.</summary>
     internal sealed class AccelerationParameters
     {
@@ -119,7 +119,7 @@ namespace Csrs.RuleEngine
         internal DataAttribute<double> Fdyn => m_acceleration.Fps;
     }
 
-    /// <summary>The constants the rule steps of InternalPressure.11 read: the gravity acceleration g (1-1-4/Table 2).</summary>
+    /// <summary>The constants the rule steps of InternalPressure.FloodedPressure read: the gravity acceleration g (1-1-4/Table 2).</summary>
     internal sealed class CalculationContext
     {
         internal static CalculationContext Current { get; } = new CalculationContext();

@@ -11,7 +11,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The steps the pressure rules of InternalPressure.2 hand on to (CSR Pt 1 Ch 4 Sec 6), over
+    /// The steps the pressure rules of InternalPressure.PressureTable hand on to (CSR Pt 1 Ch 4 Sec 6), over
     /// the compartment SetupInternalPressure gave and the formulas of InternalLoadsFormula_July2012.
     /// </summary>
     public partial class InternalPressure
@@ -126,13 +126,13 @@ namespace Csrs.RuleEngine
             loadSet.DataQueried_ConstantList.Set(loadSet.PlsCalcMethod, compartment.CalculatedReferencePoint, "1-4-6/1.3.1", "");
         }
 
-        /// <summary>Tank testing pressure P_st (1-4-6/Table 13) under the name the tank testing rules (InternalPressure.13) call.</summary>
+        /// <summary>Tank testing pressure P_st (1-4-6/Table 13) under the name the tank testing rules (InternalPressure.PressureHandlers) call.</summary>
         internal double GetPstPressure(CompartmentType compartmentType, ContentType contentType, double z, double ztop, double zbd, double hair, double ppv, double zh, int connectedCount, out double zst)
         {
             return TankTestingPressure_Pst(compartmentType, contentType, z, ztop, zbd, hair, ppv, zh, connectedCount, out zst);
         }
 
-        /// <summary>Static and dynamic dry bulk cargo pressures P_bs, P_bd under the names InternalPressure.13 calls.</summary>
+        /// <summary>Static and dynamic dry bulk cargo pressures P_bs, P_bd under the names InternalPressure.PressureHandlers calls.</summary>
         internal double GetPBSCalc(IntermediatePressure intermediatePressure, LoadSet loadSet, CompartmentInformation compartment)
         {
             return PbMaxCalculator(this, intermediatePressure, loadSet, compartment);
@@ -151,7 +151,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The static liquid and tank testing pressures of 1-4-6, in the forms InternalPressure.2 calls.</summary>
+    /// <summary>The static liquid and tank testing pressures of 1-4-6, in the forms InternalPressure.PressureTable calls.</summary>
     public static class IntermediatePressureCalculator
     {
         /// <summary>
@@ -235,7 +235,7 @@ namespace Csrs.RuleEngine
             return holds.Where(a => a.HoldId.Value == hold.HoldId.Value).ToList();
         }
 
-        /// <summary>The section (InternalPressure.10).</summary>
+        /// <summary>The section (InternalPressure.HatchwayArea).</summary>
         public static SectionModel GetSection(this IDataQueryAPI api, int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
 
         /// <summary>

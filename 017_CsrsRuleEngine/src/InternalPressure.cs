@@ -99,7 +99,7 @@ namespace Csrs.RuleEngine
         public InternalPressureType CargoCarried { get; set; }
 
         /// <summary>
-        /// Builds the shared decision tables: the pressure rules by pressure type (InternalPressure.2),
+        /// Builds the shared decision tables: the pressure rules by pressure type (InternalPressure.PressureTable),
         /// the bulkhead position by corrugation, the loading condition by filling levels, the cargo
         /// type by loading condition and the angle of repose by cargo type.
         /// </summary>

@@ -81,11 +81,11 @@ namespace Csrs.RuleEngine
             ContainerConfiguration.Container.RegisterType<BendingMomentInfo, BendingMomentInfo_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<StiffenerLocalScantling, StiffenerLocalScantling_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<HullGirderLoads, HullGirderLoads_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            // InternalPressure_April2013 is not built: it overrides InternalPressure.6, whose dry bulk cargo steps rest on obfuscated holders (csproj).
+            // InternalPressure_April2013 is not built: it overrides InternalPressure.DynamicDryBulk, whose dry bulk cargo steps rest on obfuscated holders (csproj).
             ContainerConfiguration.Container.RegisterType<Force, Force_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<Acceleration, Acceleration_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             ContainerConfiguration.Container.RegisterType<ExternalPressure, ExternalPressure_April2013>(EnumRuleVersions.BV_2017_01.ToString());
-            // InternalPressure_April2013 is not built: it overrides InternalPressure.6, whose dry bulk cargo steps rest on obfuscated holders (csproj).
+            // InternalPressure_April2013 is not built: it overrides InternalPressure.DynamicDryBulk, whose dry bulk cargo steps rest on obfuscated holders (csproj).
 
             ContainerConfiguration.Container.RegisterType<PrincipalParticular, PrincipalParticular_April2013>(EnumRuleVersions.BV_2017_01.ToString());
             #endregion

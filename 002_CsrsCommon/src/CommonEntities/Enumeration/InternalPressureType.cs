@@ -50,7 +50,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         NULL = 530,
         Sea = 540,
         St = 541,
-        // The pressure rules of InternalPressure.2 name the pressure bits by their value (P1 = Pls ... P512 = Pfd).
+        // The pressure rules of InternalPressure.PressureTable name the pressure bits by their value (P1 = Pls ... P512 = Pfd).
         P1_UniformLoad = Pls,
         P2_DynamicPressure = Pld,
         P4_TankTestingLoad = Pst,

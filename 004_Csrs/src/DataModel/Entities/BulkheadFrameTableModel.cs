@@ -265,7 +265,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615PAPS => BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable CargoHold615AftPAPS => BHDDHOTInfo?.CentreTank;
         #endregion
-        // The forms the internal pressure rules (017 InternalPressure.2) read: the frame type, and
+        // The forms the internal pressure rules (017 InternalPressure.PressureTable) read: the frame type, and
         // the cargo holds foremost first or aftmost first.
         public BHDFrameType GetBHDFrameDesignation() => BHDFrameType.Value;
         /// <summary>The bulkhead frame table screen's names: the holds of the main table, of the centre tank and of the

@@ -419,7 +419,7 @@ namespace Csrs.DataModel.Entities
         public NDataAttribute<CargoType> AdjacentBallastedPerCId => APFilled;
         public NDataAttribute<CargoType> AdjacentLoadedPerCId => AFFilled;
 
-        // The same cargo under the names the tank testing rules (017 InternalPressure.13) read.
+        // The same cargo under the names the tank testing rules (017 InternalPressure.PressureHandlers) read.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> AftCargoType => new DataAttribute<CargoType?>(BallastedPerCId.Nvalue);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> FwdCargoType => new DataAttribute<CargoType?>(LoadedPerCId.Nvalue);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<CargoType?> OtherCargoType => new DataAttribute<CargoType?>(AdjacentBallastedPerCId.Nvalue);

@@ -117,7 +117,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The hold the tank records name (HoldId), under the name the stiffener local scantling reads.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankInformationId => HoldId;
-        // The forms the internal pressure rules (017 InternalPressure.2) read: the hold's id and
+        // The forms the internal pressure rules (017 InternalPressure.PressureTable) read: the hold's id and
         // the cargo tank of the hold (CargoTank.HoldId), if any.
         [JsonIgnore] public string _Id => HoldId.Value;
         [JsonIgnore] public CargoTank KeyProtectedCargoTank => CargoTankModel.Instance?.CTDHOTColl?.CargoTankColl?.FirstOrDefault(t => t.HoldId.Value != null && t.HoldId.Value == HoldId.Value);

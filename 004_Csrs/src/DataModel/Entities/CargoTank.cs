@@ -195,7 +195,7 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> TankInformationId => HoldId;
-        // The forms the internal pressure rules (017 InternalPressure.2) read: the tank's hold and
+        // The forms the internal pressure rules (017 InternalPressure.PressureTable) read: the tank's hold and
         // the vertical extent (m) of the compartment of the same name.
         [Newtonsoft.Json.JsonIgnore] public string KeyCargoHold => HoldId.Value;
         public double GetZBhpMax() => CompartmentInformationModel.Instance.CompInfoColl?.FirstOrDefault(c => c.CompName == TankName.Value)?.ZMax ?? 0;

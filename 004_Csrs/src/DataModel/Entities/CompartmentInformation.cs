@@ -1497,7 +1497,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<string> SlammingAuditId => CompartmentName;
         #endregion
-        // The forms the internal pressure rules (017 InternalPressure.2) read: the type, id and
+        // The forms the internal pressure rules (017 InternalPressure.PressureTable) read: the type, id and
         // vertical extent of the compartment (m, from its points; the tank top when it has none).
         [JsonIgnore] public CompartmentType CType => CompartmentType.Value;
         [JsonIgnore] public int CompartmentId => CompartmentID.Value;
@@ -1509,7 +1509,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The reference point (highest V_j) a load set's dynamic pressure took.</summary>
         [JsonIgnore] public Point3D CalculatedReferencePoint { get; private set; }
         public void SetCalculatedCompartmentInformation(LoadSet loadSet, Point3D referencePoint) => CalculatedReferencePoint = referencePoint;
-        // The same under the names the tank testing rules (017 InternalPressure.13) read.
+        // The same under the names the tank testing rules (017 InternalPressure.PressureHandlers) read.
         [JsonIgnore] public DataAttribute<int> CompartmentNumber => CompartmentID;
         [JsonIgnore] public NDataAttribute<double> AirPipeTop => ZtopOfAirPipe;
         [JsonIgnore] public NDataAttribute<double> ReliefValvePressure => Ppv;

@@ -177,7 +177,7 @@ namespace Csrs.DataModel.Entities
         // Members the modeler reads.
         public bool IsTransverseBhdFlag { get; set; }
 
-        // The geometry's id and nodes (with their height) as the dry bulk cargo rules (017 InternalPressure.10) read them.
+        // The geometry's id and nodes (with their height) as the dry bulk cargo rules (017 InternalPressure.HatchwayArea) read them.
         [Newtonsoft.Json.JsonIgnore] public int GeoId => GeometryID.Value;
         [Newtonsoft.Json.JsonIgnore] public List<Node> Nodes => (GeomNodeList ?? new List<int>()).Select(id => LongModelinglModel.Instance.GetSection(SectionID.Value)?.GetNode(id)).Where(n => n != null).ToList();
         [Newtonsoft.Json.JsonIgnore] public double ZMax => Nodes.Count == 0 ? 0 : Nodes.Max(n => n.Z.Value);

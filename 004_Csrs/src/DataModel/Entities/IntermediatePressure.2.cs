@@ -198,7 +198,7 @@ namespace Csrs.DataModel.Entities
        
 
         // The points and area of the shaded cross-section S0 (1-4-6/2.3) under the names the
-        // area step (017 InternalPressure.10) gives them: the arguments of
+        // area step (017 InternalPressure.HatchwayArea) gives them: the arguments of
         // InternalLoadsFormula_July2012.CalcAreaBasedOnMidShipCargoHold_s0 in order.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaBhdFwd => IntersectPt1Y;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AreaTwdFwd => IntersectPt2Y;
@@ -209,7 +209,7 @@ namespace Csrs.DataModel.Entities
 
         /// <summary>
         /// The values of the fully filled hold (1-4-6/2.3.1: hc = h_HPU + h0, h0 = S_A / B_H, S_A = S0 + V_HC / l_H)
-        /// under the keys 017 InternalPressure.8 gives them; S0's five points in the order its area step takes them.
+        /// under the keys 017 InternalPressure.FullyFilledHeight gives them; S0's five points in the order its area step takes them.
         /// </summary>
         public DataAttribute<double> this[ResultKeys key]
         {

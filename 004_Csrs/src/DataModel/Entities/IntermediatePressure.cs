@@ -164,7 +164,7 @@ namespace Csrs.DataModel.Entities
         public Point3D Location => Lcp;
         public AssessmentType Assessment => Assessement.Value;
 
-        // The load point under the names the internal pressure rules (017 InternalPressure.2) give it.
+        // The load point under the names the internal pressure rules (017 InternalPressure.PressureTable) give it.
         [Newtonsoft.Json.JsonIgnore] public Point3D LongRefPntVertex => Lcp;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<Point3D> LongitudinalReferenceId => new DataAttribute<Point3D>(Lcp);
         /// <summary>Set where a hold of a bulk carrier is to take the dry bulk cargo pressures.</summary>

@@ -207,7 +207,7 @@ namespace Csrs.DataModel.Entities
             set => m_dryBulkCargo = value;
         }
 
-        /// <summary>The fully filled hold's dry bulk cargo values under the keys the hold height step (017 InternalPressure.8) keeps them.</summary>
+        /// <summary>The fully filled hold's dry bulk cargo values under the keys the hold height step (017 InternalPressure.FullyFilledHeight) keeps them.</summary>
         public DataAttribute<double> this[ResultKeys key] => DryBulkCargo[key];
 
         public void SetStandardLoad(ResultKeys key, double value) => this[key].Value = value;
@@ -300,7 +300,7 @@ namespace Csrs.DataModel.Entities
 
         [Newtonsoft.Json.JsonIgnore]
         public DataAttribute<LoadType> LoadSetType => new DataAttribute<LoadType>(LoadType);
-        // The members the internal pressure rules (017 InternalPressure.2) read and write: the rule
+        // The members the internal pressure rules (017 InternalPressure.PressureTable) read and write: the rule
         // clause of the pressure taken, the adjusted k-factor note, the fullness factors under the
         // rules' names, the calculation text of the dynamic pressure and the intermediate values.
         [JsonIgnore] public string PlsCalcMethod { get; set; }
@@ -324,7 +324,7 @@ namespace Csrs.DataModel.Entities
         /// <summary>The static and dynamic pressure types a tank testing or dry bulk rule took, its calculation record and method.</summary>
         [JsonIgnore] public DataAttribute<InternalStaticPressureType> LoadReference { get; } = new DataAttribute<InternalStaticPressureType>(InternalStaticPressureType.None);
         [JsonIgnore] public DataAttribute<InternalDynamicPressureType> DynamicLoadReference { get; } = new DataAttribute<InternalDynamicPressureType>(InternalDynamicPressureType.None);
-        /// <summary>The static pressure in flooded condition, P_fs, as InternalPressure.11 records it: the load set's internal static pressure.</summary>
+        /// <summary>The static pressure in flooded condition, P_fs, as InternalPressure.FloodedPressure records it: the load set's internal static pressure.</summary>
         [JsonIgnore] public DataAttribute<double> Pfs => IntPressure1;
         [JsonIgnore] public PressureCalculationRecord Calculation { get; } = new PressureCalculationRecord();
         [JsonIgnore] public object PressureCalcType { get; private set; }

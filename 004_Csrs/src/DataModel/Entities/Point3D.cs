@@ -135,7 +135,7 @@ namespace Csrs.DataModel.Entities
         /// </summary>
         public DataAttribute<double> W { get; set; } = new DataAttribute<double>();
 
-        /// <summary>The x of the point from the middle of its hold (InternalPressure.9).</summary>
+        /// <summary>The x of the point from the middle of its hold (InternalPressure.HoldInformation).</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> LocalX { get; } = new DataAttribute<double>();
 
         /// <summary>

@@ -156,7 +156,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> NeturalAxisLen_PortSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at port side", "m");
         public DataAttribute<double> NeturalAxisLen_StbSide { get; set; } = new DataAttribute<double>(0.0, "Neutral axis at starboard side", "m");
 
-        // The section and deck heights as the tank testing rules (017 InternalPressure.13) read them.
+        // The section and deck heights as the tank testing rules (017 InternalPressure.PressureHandlers) read them.
         public static SectionModel GetSectionModel(int sectionId) => LongModelinglModel.Instance.GetSection(sectionId);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> BulkheadDeckZ => DeckHeight;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> DeckZ => DeckHeight;
@@ -176,7 +176,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public NDataAttribute<int> PositionID => FrameNo;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> AxialLocation => X;
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<int> Id => SectionID;
-        /// <summary>The hold breadths and hopper height per loading condition under the names InternalPressure.9 reads.</summary>
+        /// <summary>The hold breadths and hopper height per loading condition under the names InternalPressure.HoldInformation reads.</summary>
         [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> BHs => BH;
         [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> HHPLs => HHPL;
         [Newtonsoft.Json.JsonIgnore] public Dictionary<EnumLoadingCondition, double> BIBs => BIB;

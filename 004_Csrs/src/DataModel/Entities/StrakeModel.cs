@@ -679,7 +679,7 @@ namespace Csrs.DataModel.Entities
         [JsonIgnore]
         public DataAttribute<double> DistanceFromNeutralAxisToDeck { get; } = new DataAttribute<double>(0.0, "Distance from neutral axis to deck", "m");
         // The strake's heights, its geometry and end points as the dry bulk cargo rules (017
-        // InternalPressure.10) read them: ZMin/ZMax of the strake, GeometryZMin/ZMax of its geometry.
+        // InternalPressure.HatchwayArea) read them: ZMin/ZMax of the strake, GeometryZMin/ZMax of its geometry.
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZMax => new DataAttribute<double>(MaxZ);
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> ZMin => new DataAttribute<double>(MinZ);
         [Newtonsoft.Json.JsonIgnore] public GeometryModel Geometry => (Parent as SectionModel)?.GeometryList?.FirstOrDefault(g => g.GeometryID.Value == GeometryID.Value);

@@ -21,7 +21,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> X { get; set; }
         public DataAttribute<double> Y { get; set; }
         public DataAttribute<double> Z { get; set; }
-        /// <summary>The reference point step's name for Vj (InternalPressure.4 ReferencePoint).</summary>
+        /// <summary>The reference point step's name for Vj (InternalPressure.ReferencePoint).</summary>
         [Newtonsoft.Json.JsonIgnore] public DataAttribute<double> vDist => Vj;
     }
 }
