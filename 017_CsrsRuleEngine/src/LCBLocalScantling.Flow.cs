@@ -8,7 +8,7 @@ using Csrs.Modeler;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The names LCBLocalScantling.9's section modulus steps give the bulkhead's results (its
+    /// The names LCBLocalScantling.ThicknessBySM's section modulus steps give the bulkhead's results (its
     /// "flow parameters"), the flange, the corrugation member and the kernel's thickness solver.
     /// </summary>
     public partial class LCBLocalScantling

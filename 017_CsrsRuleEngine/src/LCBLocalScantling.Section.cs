@@ -6,7 +6,7 @@ using Csrs.DataModel.Entities;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The unit corrugation section of LCBLocalScantling.4's Calculate: the corrugation's
+    /// The unit corrugation section of LCBLocalScantling.Calculation's Calculate: the corrugation's
     /// dimensions as the modeler holds them (a1, a2, c, d of the member, mm) and the section
     /// they make with the offered web thickness.
     /// </summary>
@@ -40,7 +40,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>The corrugation's dimensions under the names LCBLocalScantling.4 reads.</summary>
+    /// <summary>The corrugation's dimensions under the names LCBLocalScantling.Calculation reads.</summary>
     public class CorrugationElement
     {
         public CorrugationElement(StrakeMemberTypeModel member)
