@@ -34,7 +34,7 @@ namespace Csrs.RuleEngine
 
     /// <summary>
     /// The load set calculator CompartmentEppCalculator hands each selected design load set to:
-    /// LoadSetEppCalculator (same constructor). While its load set step (LoadSetEppCalculator.2)
+    /// LoadSetEppCalculator (same constructor). While its load set step (LoadSetEppCalculator.Calculation)
     /// is not built, the selection itself is kept on the strake intermediate, one record per load
     /// set and load condition, so the EPP's load sets can be read back (EPPCalculator reads its
     /// ListOfLoadSets).

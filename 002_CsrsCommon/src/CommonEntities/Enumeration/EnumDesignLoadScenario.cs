@@ -204,7 +204,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         InspectionLoadCondition,
         [Localize("None")]
         MaximumLoadCondition,
-        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.4).
+        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.TreeStructure).
         [Localize("None")]
         CYNotIntermediate
     }

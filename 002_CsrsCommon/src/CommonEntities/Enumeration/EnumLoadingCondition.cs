@@ -168,7 +168,7 @@ namespace Csrs.Common.CommonEntities.Enumeration
         b = 4180,
         c = 4181,
         d = 4182,
-        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.4).
+        // The load set EPP calculator's report tree (017 LoadSetEppCalculator.TreeStructure).
         FullLoadDraftModerate,
         FullLoadDraftAlternate
     }

@@ -3,7 +3,7 @@ using Csrs.Common.Base;
 namespace Csrs.DataModel.Entities
 {
     /// <summary>
-    /// The report nodes of a load set's hull girder stress (017 LoadSetEppCalculator.5 links them): the load case's
+    /// The report nodes of a load set's hull girder stress (017 LoadSetEppCalculator.SigmaHgTree links them): the load case's
     /// vertical wave bending moment Mwv-LC, its factor Cwv (its sign picks the hogging or sagging moment), the heading
     /// factor, the hull girder stresses (hogging, sagging, governing) and the section's neutral axis and vertical moment
     /// of inertia are the load set's own hull girder values; the symbols, the intact bending moment, the material
