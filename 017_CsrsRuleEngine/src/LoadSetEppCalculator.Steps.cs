@@ -10,7 +10,7 @@ using Csrs.Interfaces;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The steps and facades the load set EPP calculator's report trees (.4, .5, .6) call and no file defines.
+    /// The steps and facades the load set EPP calculator's report trees (TreeStructure, SigmaHgTree, PressureTree) call and no file defines.
     /// </summary>
     public partial class LoadSetEppCalculator
     {
@@ -143,7 +143,7 @@ namespace Csrs.RuleEngine
     }
 
     /// <summary>
-    /// Members the load set EPP calculator's pressure tree (.6) reads under another load set model's names: the
+    /// Members the load set EPP calculator's pressure tree (PressureTree) reads under another load set model's names: the
     /// pressure types (flooding = the internal pressure type, external, cargo = the load type), the static and
     /// dynamic internal and external pressures, and the tree's own nodes (the lower internal and external pressures
     /// and their reference, the load set's root node, Fy, k, Fy / k and the yield stress) kept with their object.
