@@ -12,7 +12,7 @@ using static Csrs.RuleEngine.CompartmentEppModelNames;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The names LoadSetStiffenerCalculator.2 reads, on the inputs its constructor stores: the vessel is the principal
+    /// The names LoadSetStiffenerCalculator.Calculation reads, on the inputs its constructor stores: the vessel is the principal
     /// particulars, the upper hull girder and the loading condition the hull girder loads (with their acceleration),
     /// the hull area the load combination factors, the stiffener section the local scantling (its intermediate takes
     /// the local scantling calculators), the selected scantling the stiffener's intermediate results and the best
@@ -266,7 +266,7 @@ namespace Csrs.RuleEngine
             new DynamicHGLoadCalculator(loadSet, acceleration, lcf, localScantling.HullGirderLoads);
     }
 
-    /// <summary>Names LoadSetStiffenerCalculator.2 reads on the entities, mapped on the members holding them.</summary>
+    /// <summary>Names LoadSetStiffenerCalculator.Calculation reads on the entities, mapped on the members holding them.</summary>
     public static class LoadSetStiffenerModelNames
     {
         extension(IntermediateLoadSet intermediate)
