@@ -11,7 +11,7 @@ using static Csrs.RuleEngine.CompartmentEppModelNames;
 
 namespace Csrs.RuleEngine
 {
-    /// <summary>The steps and names LocalScantlingLCBCalculator.2 (its Calculate) reads.</summary>
+    /// <summary>The steps and names LocalScantlingLCBCalculator.Calculation (its Calculate) reads.</summary>
     public partial class LocalScantlingLCBCalculator
     {
         /// <summary>The section the bulkhead's members lie in (its strakes, x and id).</summary>
@@ -117,7 +117,7 @@ namespace Csrs.RuleEngine
         }
     }
 
-    /// <summary>Members LocalScantlingLCBCalculator.2 reads under the names of another version of the data model.</summary>
+    /// <summary>Members LocalScantlingLCBCalculator.Calculation reads under the names of another version of the data model.</summary>
     internal static class LocalScantlingLCBModelNames
     {
         extension(DataAttribute<double> attribute)
