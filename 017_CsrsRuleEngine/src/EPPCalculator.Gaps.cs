@@ -277,7 +277,7 @@ namespace Csrs.RuleEngine
             internal DataAttribute<double> ShellExpansion => Held(localScantling, "ShellExpansion", () => new DataAttribute<double>(0));
             internal DataAttribute<double> DesignShearForce => localScantling.PerBendingStressCoeffSloshing;
             internal void CalculateAndSetOthorParameters() { }
-            // The impact (bottom slamming / bow impact), grab and slenderness steps of the plating (PlateLocalScantling.4).
+            // The impact (bottom slamming / bow impact), grab and slenderness steps of the plating (PlateLocalScantling.ThicknessChecks).
             internal double GetStrakeDynamicNetThickness(EPPModel epp, double reh, int sectionId) => localScantling.ImpactThicknessCalc(epp, reh, sectionId);
             internal double CheckDimensionsReqForBeingStrengthMember(StrakeTypes memberType, double z, double zInnerBottom, DataAttribute<double?> spacing, double k)
                 => localScantling.GrabNetThickness(memberType, z, zInnerBottom, spacing?.Value ?? 0, k);

@@ -213,7 +213,7 @@ namespace Csrs.RuleEngine
         private Dictionary<int, int> GetSectionFrames(HullGirderLoads hullGirderLoads) { return hullGirderLoads.NumberOfLoadPoints; }
 
         /// <summary>
-        /// Net web thickness t1 of a double bottom girder (the step PlateLocalScantling.6 holds as
+        /// Net web thickness t1 of a double bottom girder (the step PlateLocalScantling.GirderShear holds as
         /// CalcT1ShearBC, left out): the shear Q = 0.5 p s l of the pressure p over the spacing s and
         /// the floor spacing l, carried by the web depth d0 - d1 beside the opening at Ct tau_eH:
         /// t = Q / ((d0 - d1) Ct tau_eH) (p kN/m2, s, l, d0, d1 m, t mm).

@@ -12,7 +12,7 @@ using Csrs.NonRuleCalculationsModule;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The steps PlateLocalScantling.4 calls by name: the sloshing of the plating (CSR Pt 1 Ch 10 Sec 4,
+    /// The steps PlateLocalScantling.ThicknessChecks calls by name: the sloshing of the plating (CSR Pt 1 Ch 10 Sec 4,
     /// pressures of Pt 1 Ch 4 Sec 6) on the plate's Sloshingpressure, the positions of the bulkheads and
     /// girders that bound the sloshing windows, and the slenderness of the plating. The sibling step of
     /// the stiffeners (StiffenerLocalScantling.SectionModulus_sloshing) takes the same steps.

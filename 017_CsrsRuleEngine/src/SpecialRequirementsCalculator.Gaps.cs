@@ -10,7 +10,7 @@ using Csrs.Interfaces;
 
 namespace Csrs.RuleEngine
 {
-    /// <summary>The special requirement steps of a strake: the plate rules' special thickness, width and radius (PlateLocalScantling.3).</summary>
+    /// <summary>The special requirement steps of a strake: the plate rules' special thickness, width and radius (PlateLocalScantling.LoadSetDependents).</summary>
     internal static class SpecialRequirementCalculateTSpl
     {
         internal static DataAttribute<double> CalculateTSpl(SpecialRequirementsCalculator calculator, int sectionId, StrakeModel strake, ICollection<LSStrake> strakeResults)

@@ -52,7 +52,7 @@ namespace Csrs.Tests
             new ShearRequirementCalculator(5, result).Calculate(girder);
 
             // The strake's load point (LCPCalculation_Griders) lies past 0.7 L, so the slamming step runs for the tank;
-            // the slamming shear piece (PlateLocalScantling.6) is not built and the base step gives 0, and the girder
+            // the slamming shear piece (PlateLocalScantling.GirderShear) is not built and the base step gives 0, and the girder
             // load-set tables hold no bulk carrier row: the requirement stays 0, and the assessment did not fail.
             Assert.False(result.IsAssessmentFailed.Value);
             Assert.Equal(0, result.T_shrn50.Value);
