@@ -7,7 +7,7 @@ using Csrs.Common.CommonEntities.Enumeration;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The procedure's filters whose first-commit bodies (ShearFlowProcedure.13) rest on obfuscated
+    /// The procedure's filters whose first-commit bodies (ShearFlowProcedure.EppFilters) rest on obfuscated
     /// holders, written from the shape of those bodies (start node / end node Y and Z).
     /// </summary>
     public partial class ShearFlowProcedure

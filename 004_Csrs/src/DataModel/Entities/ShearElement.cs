@@ -361,7 +361,7 @@ namespace Csrs.DataModel.Entities
         public ShearNodes Point2 { get { return EndNode; } }
         public ShearNodes FirstCoutourPoint { get { return StartNode; } }
         public ShearNodes SecondCoutourPoint { get { return EndNode; } }
-        // The slit step (ShearFlowProcedure.4) names the element's ends the other way round.
+        // The slit step (ShearFlowProcedure.SlitsAndMainPath) names the element's ends the other way round.
         public ShearNodes GetStartNode() { return EndNode; }
         public ShearNodes GetEndNode() { return StartNode; }
         public void SetFirstNode(ShearNodes node) { StartNode = node; }

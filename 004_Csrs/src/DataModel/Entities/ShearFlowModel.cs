@@ -183,7 +183,7 @@ namespace Csrs.DataModel.Entities
         public DataAttribute<double> z0 { get { return m_nodeZ; } }
         public DataAttribute<double> YCoordinates { get { return m_nodeY; } }
         public DataAttribute<double> XCoordinates { get { return m_nodeZ; } }
-        // The slit step (ShearFlowProcedure.4) names the height Y and the breadth Z.
+        // The slit step (ShearFlowProcedure.SlitsAndMainPath) names the height Y and the breadth Z.
         public double GetYPoint() { return m_nodeZ.Value; }
         public double GetZPoint() { return m_nodeY.Value; }
         public void SetY(double y) { m_nodeY.Value = y; }
