@@ -14,7 +14,7 @@ using static Csrs.RuleEngine.CompartmentEppModelNames;
 namespace Csrs.RuleEngine
 {
     /// <summary>
-    /// The names StiffenerCalculator.Calculate (StiffenerCalculator.2) gives the calculator's rule objects and helpers:
+    /// The names StiffenerCalculator.Calculate (StiffenerCalculator.Calculation) gives the calculator's rule objects and helpers:
     /// RuleFormulas = the stiffener local scantling, LoadCalculator = the load combination factors, GlobalHandler = the
     /// hull girder loads, PressureHandler = the accelerations (the order StiffenerCompartmentCalculator takes them in).
     /// </summary>
