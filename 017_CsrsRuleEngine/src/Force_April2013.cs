@@ -261,8 +261,8 @@ namespace Csrs.RuleEngine
             // The second-order coefficients are worked out before the dispatch, because the steel
             // coil dynamic terms read them from the Coefficient properties instead of taking them
             // as arguments.
-            double z = LCP.X.Value;
-            double z_zcf = PrincipleParticularsModel.Instance.RuleLength.Value;
+            double XG = LCP.X.Value;
+            double L = PrincipleParticularsModel.Instance.RuleLength.Value;
 
             m_memberType = strakeType;
             LoadCalculationPoint = LCP;
@@ -272,10 +272,10 @@ namespace Csrs.RuleEngine
             m_distBetFloors = hullGirderLoads.DistanceBetFloors;
             HeightOfDoubleBottom.Value = LongModelinglModel.Instance.GetSection(m_currentSectionID).Hdb.Value;
 
-            CoefficientCyr = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYR, z, acceleration.Ft.Value, z_zcf);
-            CoefficientCys = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYS, z, acceleration.Ft.Value, z_zcf);
-            CoefficientCyg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYG, z, acceleration.Ft.Value, z_zcf);
-            CoefficientCxg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCXG, z, acceleration.Ft.Value, z_zcf);
+            CoefficientCyr = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYR, XG, acceleration.Ft.Value, L);
+            CoefficientCys = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYS, XG, acceleration.Ft.Value, L);
+            CoefficientCyg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCYG, XG, acceleration.Ft.Value, L);
+            CoefficientCxg = lcf.GetLCFValue(m_currentassessmentType, loadCase, EnumLCF.ACCXG, XG, acceleration.Ft.Value, L);
 
             CsrsFrameworkHelper.Log(string.Format("\r\n*** For LoadCase:{0} Force calculation started ***\r\n", loadCase), EnumCategory.Info, EnumPriority.Low);
 
