@@ -709,21 +709,21 @@ namespace Csrs.RuleEngine
                     // sets.
                     if (list.Find(p => p.Value == EnumLoadingCondition.FullLoad) != null)
                     {
-                        DataAttribute<EnumLoadingCondition> temp = CsrsContainer.Resolve<DataAttribute<EnumLoadingCondition>>();
-                        temp = list.Find(p => p.Value == EnumLoadingCondition.FullLoad);
-                        if (temp != null)
+                        DataAttribute<EnumLoadingCondition> fullLoadCondition = CsrsContainer.Resolve<DataAttribute<EnumLoadingCondition>>();
+                        fullLoadCondition = list.Find(p => p.Value == EnumLoadingCondition.FullLoad);
+                        if (fullLoadCondition != null)
                         {
                             int index = list.FindIndex(p => p.Value == EnumLoadingCondition.FullLoad);
                             list.RemoveAt(index);
-                            list.Insert(0, temp);
+                            list.Insert(0, fullLoadCondition);
 
-                            if (temp.Children.Count > 1)
+                            if (fullLoadCondition.Children.Count > 1)
                             {
-                                if (temp.Children.Any(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()))
+                                if (fullLoadCondition.Children.Any(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()))
                                 {
-                                    Composite compositeData = (Composite)temp.Children.Where(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()).FirstOrDefault();
-                                    temp.Remove(compositeData);
-                                    temp.Add(compositeData, "", "");
+                                    Composite compositeData = (Composite)fullLoadCondition.Children.Where(q => q.Id == EnumLoadSetId.ENEX_11_FHL.ToString()).FirstOrDefault();
+                                    fullLoadCondition.Remove(compositeData);
+                                    fullLoadCondition.Add(compositeData, "", "");
                                 }
                             }
                         }
