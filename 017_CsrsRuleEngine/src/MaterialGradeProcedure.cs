@@ -83,12 +83,12 @@ namespace Csrs.RuleEngine
             // StartFrame, EndFrame, Type and Thickness are read with .Value, so a strake missing
             // any of them throws here instead of getting a grade.
             materialGrade = MaterialGradeCalculation(strake.MemberType.Value.Value, steelType, (double)strake.Thickness.Value,
-            (double)StrakeConn.ShipData.Lbp,
-            (double)StrakeConn.GetPanel(strake).Breadth,
+            StrakeConn.ShipData.Lbp,
+            StrakeConn.GetPanel(strake).Breadth,
             StrakeConn.GetDistanceFromBaseLine(dataManager, strake),
             StrakeConn.IsFracturedCapable(dataManager, strake),
             isExposed, isOutside05L,
-            (double)strake.Y12ndM, (double)strake.A60, y1MaxAllow, A60MaxAllow,
+            strake.Y12ndM, strake.A60, y1MaxAllow, A60MaxAllow,
             StrakeConn.GetOuterBottomAdjacentStrake(dataManager, strake, strake.MemberType.Value.Value),
             StrakeConn.GetBottomCollerplate(dataManager, strake),
             isHoop, isY1Continuous, isUpperChafeStrake);
