@@ -921,7 +921,7 @@ namespace Csrs.RuleEngine
             {
                 this.Phi.Update(this.FpPitchAngle, "1-4-3/ 2.1.2", "");
                 this.Phi.Update(VesselInformation.RuleLength, "1-1-4/Table 2", "");
-                this.Phi.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Phi.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
             }
             CsrsFrameworkHelper.Log(String.Format("\r\nPhi Calculation-> AssessmentType:{0}, DesignLoadScenario:{1}, Phi:{2}", assessment, loadscenario, this.Phi.Value), EnumCategory.Logic, EnumPriority.Low);
         }
@@ -943,7 +943,7 @@ namespace Csrs.RuleEngine
             if (this.Asurge.RuleReferenceSection == null)
             {
                 this.Asurge.Update(this.FpSurgeAcceleration, "1-4-3/Symbols", "");
-                this.Asurge.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Asurge.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 this.Asurge.Update(this.A0, "1-4-3/Symbols", "");
             }
 
@@ -969,7 +969,7 @@ namespace Csrs.RuleEngine
             {
                 this.Asway.Update(this.FpSwayAcceleration, "1-4-3/Symbols", "");
                 this.Asway.Update(this.A0, "1-4-3/Symbols", "");
-                this.Asway.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", "");
+                this.Asway.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", "");
             }
             CsrsFrameworkHelper.Log(string.Format("\r\nSway Acceleration-> AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Asway:{5}",
                 assessment, loadscenario, VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Asway.Value), EnumCategory.Logic, EnumPriority.Low);
@@ -992,7 +992,7 @@ namespace Csrs.RuleEngine
             {
                 this.Aheave.Update(this.FpHeaveAcceleration, "1-4-3/Symbols", "");
                 this.Aheave.Update(this.A0, "1-4-3/Symbols", "");
-                this.Aheave.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Aheave.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
             }
             CsrsFrameworkHelper.Log(string.Format("\r\nHeave Acceleration->AssessmentType:{0}, DesignLoadScenario:{1}, RuleLength:{2}, A0:{3}, Ft:{4}, Aheave:{5}",
                       assessment, loadscenario, VesselInformation.RuleLength.Value, this.A0.Value, this.Ft.Value, this.Aheave.Value), EnumCategory.Logic, EnumPriority.Low);
@@ -1071,7 +1071,7 @@ namespace Csrs.RuleEngine
             this.LamdaPhi.Update(Lamdaphi);
             if (this.Tphi.RuleReferenceSection == null)
             {
-                this.Tphi.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Tphi.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 // LamdaPhi gets its own inputs, Ft and rule length, so the trail shows a nested
                 // derivation under Tphi.
                 this.Tphi.Update(this.LamdaPhi, "1-4-3/2.1.2", "");
@@ -1102,7 +1102,7 @@ namespace Csrs.RuleEngine
             if (this.Apitch.RuleReferenceSection == null)
             {
                 this.Apitch.Update(this.FpPitchAcceleration, "1-4-3/Symbols", "");
-                this.Apitch.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Apitch.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 this.Apitch.Update(VesselInformation.RuleLength, "1-1-4/Table 2", "");
                 this.Apitch.Update(this.Phi, "1-4-3/2.1.2", "");
                 this.Apitch.Update(this.Tphi, "1-4-3/2.1.2", "");
@@ -1166,7 +1166,7 @@ namespace Csrs.RuleEngine
                     this.Gm.Update(new DataAttribute<double>(VesselInformation.MouldedBreadth.Value, "Moulded breadth, B", "m"), "1-1-4/Table 2", "");
                 }
                 this.Ttheta.Update(this.Kr, "1-4-3/2.1.1", "");
-                this.Ttheta.Update(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
+                this.Ttheta.Update(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", "");
                 this.Ttheta.Update(this.Gm, "1-4-3/2.1.1", "");
             }
             CsrsFrameworkHelper.Log(string.Format("\r\nRoll Period Ttheta Acc-> Loading Condition:{0}, Moulded Breadth:{1}, Ttheta:{2}",

@@ -113,8 +113,7 @@ namespace Csrs.RuleEngine
         public double CalcPstk(double density, double httk)
         {
             double pstk = 0;
-            // 9.81 is a fixed gravity value here, while the Fdb methods use CGD.sm_g.
-            pstk = 9.81 * density * httk;
+            pstk = CGD.sm_g * density * httk;
             return pstk;
         }
 

@@ -226,16 +226,13 @@ namespace Csrs.RuleEngine
                         {
                             accel.PitchAngle.AddDependency(accel.PitchAngleFps, "1-4-3/ 2.1.2", string.Empty);
                             accel.PitchAngle.AddDependency(ProjectContext.Current.RuleLength, "1-1-4/Table 2", string.Empty);
-                            // g is written here as the literal 9.81, while static pressure further
-                            // down uses CGD.sm_g. Both carry the same "Gravity acceleration, g"
-                            // label.
-                            accel.PitchAngle.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
+                            accel.PitchAngle.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
                             // The pitch period is filled only inside the empty pitch angle branch.
                             // If the pitch angle already has children, the period is left as it
                             // is.
                             if (accel.PitchPeriod.Dependencies == null)
                             {
-                                accel.PitchPeriod.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/ Table 1", string.Empty);
+                                accel.PitchPeriod.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/ Table 1", string.Empty);
                                 accel.PitchPeriod.AddDependency(accel.PitchWaveLength, "1-4-3/ 2.1.2", string.Empty);
                                 accel.PitchWaveLength.AddDependency(accel.DraughtRatio, "1-4-3/ Symbols", string.Empty);
                                 accel.PitchWaveLength.AddDependency(ProjectContext.Current.RuleLength, "1-1-4/Table 2", string.Empty);
@@ -256,7 +253,7 @@ namespace Csrs.RuleEngine
                             if (accel.RollPeriod.Dependencies == null)
                             {
                                 accel.RollPeriod.AddDependency(accel.RollRadiusOfGyration, "1-4-3/ 2.1.1", string.Empty);
-                                accel.RollPeriod.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
+                                accel.RollPeriod.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
                                 accel.RollPeriod.AddDependency(accel.MetacentricHeight, "1-4-3/ 2.1.1", string.Empty);
                                 if (accel.RollRadiusOfGyration.Dependencies == null)
                                 {
@@ -351,7 +348,7 @@ namespace Csrs.RuleEngine
                             {
                                 accel.SwayAcceleration.AddDependency(accel.SwayFps, "1-4-3/Symbols", string.Empty);
                                 accel.SwayAcceleration.AddDependency(accel.A0, "1-4-3/Symbols", string.Empty);
-                                accel.SwayAcceleration.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", string.Empty);
+                                accel.SwayAcceleration.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-4-6/Symbols", string.Empty);
                             }
 
                             _intermediateLoadset.LoadSet.DynamicPressure.AddDependency(_intermediateLoadset.LoadSet.Components.InertiaPressure, "1-4-6/4.4.1", string.Empty);
@@ -388,7 +385,7 @@ namespace Csrs.RuleEngine
                         {
                             accel.HeaveAcceleration.AddDependency(accel.HeaveFps, "1-4-3/Symbols", string.Empty);
                             accel.HeaveAcceleration.AddDependency(accel.A0, "1-4-3/Symbols", string.Empty);
-                            accel.HeaveAcceleration.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
+                            accel.HeaveAcceleration.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
                         }
 
                         _intermediateLoadset.LoadSet.Components.VerticalAcceleration.AddDependency(accel.LoadCombinationFactors.Czr, "1-4-2/Symbols", string.Empty);
@@ -418,7 +415,7 @@ namespace Csrs.RuleEngine
                         {
                             accel.PitchAcceleration.AddDependency(accel.PitchAngle, "1-4-3/2.1.2", string.Empty);
                             accel.PitchAcceleration.AddDependency(accel.PitchAccelerationFps, "1-4-3/Symbols", string.Empty);
-                            accel.PitchAcceleration.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
+                            accel.PitchAcceleration.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
                             accel.PitchAcceleration.AddDependency(ProjectContext.Current.RuleLength, "1-1-4/Table 2", string.Empty);
                             accel.PitchAcceleration.AddDependency(accel.PitchPeriod, "1-4-3/2.1.2", string.Empty);
                             // The roll sub-tree is filled here again in case the earlier roll
@@ -433,7 +430,7 @@ namespace Csrs.RuleEngine
                                 if (accel.RollPeriod.Dependencies == null)
                                 {
                                     accel.RollPeriod.AddDependency(accel.RollRadiusOfGyration, "1-4-3/ 2.1.1", string.Empty);
-                                    accel.RollPeriod.AddDependency(new DataAttribute<double>(9.81, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
+                                    accel.RollPeriod.AddDependency(new DataAttribute<double>(CGD.sm_g, "Gravity acceleration, g", "m/s2"), "1-1-4/Table 1", string.Empty);
                                     accel.RollPeriod.AddDependency(accel.MetacentricHeight, "1-4-3/ 2.1.1", string.Empty);
                                     if (accel.RollRadiusOfGyration.Dependencies == null)
                                     {
