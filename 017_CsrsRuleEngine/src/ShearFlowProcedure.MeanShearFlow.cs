@@ -65,15 +65,15 @@ namespace Csrs.RuleEngine
             {
 
 
-                var objMeanFlow = new NodeRegionFilter();
-                objMeanFlow._nodeY = new List<double> { start.Point2.NodeY.Value, end.Point1.NodeY.Value };
-                objMeanFlow._nodeZ = new List<double> { start.Point2.NodeZ.Value, end.Point1.NodeZ.Value };
+                var betweenNodes = new NodeRegionFilter();
+                betweenNodes._nodeY = new List<double> { start.Point2.NodeY.Value, end.Point1.NodeY.Value };
+                betweenNodes._nodeZ = new List<double> { start.Point2.NodeZ.Value, end.Point1.NodeZ.Value };
                 CsrsFrameworkHelper.Log("MeansF For EppId : " + epp.EPPId.Value, EnumCategory.General, EnumPriority.High);
 
                 var connectedEle = new List<ShearElement>();
                 connectedEle.Add(start);
                 connectedEle.Add(end);
-                connectedEle.AddRange(eppElement.FindAll(objMeanFlow.IsWithinNodeBounds));
+                connectedEle.AddRange(eppElement.FindAll(betweenNodes.IsWithinNodeBounds));
                 // The list always holds at least start and end at this point, so this early return
                 // of 0 is never reached.
                 if (connectedEle == null || connectedEle.Count == 0)
@@ -181,11 +181,11 @@ namespace Csrs.RuleEngine
             double indeterminate, DataAttribute<double> eppStrtStfnrArea,
             double thickness, bool centerLine, double eppStrtY, double eppEndY)
         {
-            var objDepthOfNeutralAxis = new EppBounds();
-            objDepthOfNeutralAxis.EppStartLevel = eppStrtY;
-            objDepthOfNeutralAxis.eppEndY = eppEndY;
+            var eppSpan = new EppBounds();
+            eppSpan.EppStartLevel = eppStrtY;
+            eppSpan.eppEndY = eppEndY;
             // step - 5.1 depth of neutral axis
-            objDepthOfNeutralAxis.neutralaxis = m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000;
+            eppSpan.neutralaxis = m_sectionModel.LongShearFlowModel.NeutralAxisHeight.Value * 1000;
 
             //Creating the instance of the ShearInformation class add the results to it
             var shearInfo = new ShearInformation();
@@ -205,9 +205,9 @@ namespace Csrs.RuleEngine
 
             // The cumulative area at the neutral axis is recorded only when the EPP crosses the
             // neutral axis in either direction.
-            if (epp.StartZ.Value < objDepthOfNeutralAxis.neutralaxis && epp.EndZ.Value > objDepthOfNeutralAxis.neutralaxis || epp.StartZ.Value > objDepthOfNeutralAxis.neutralaxis && epp.EndZ.Value < objDepthOfNeutralAxis.neutralaxis)
+            if (epp.StartZ.Value < eppSpan.neutralaxis && epp.EndZ.Value > eppSpan.neutralaxis || epp.StartZ.Value > eppSpan.neutralaxis && epp.EndZ.Value < eppSpan.neutralaxis)
             {
-                var node2 = m_shearNodes.FirstOrDefault(objDepthOfNeutralAxis.IsOnNeutralAxisSpan);
+                var node2 = m_shearNodes.FirstOrDefault(eppSpan.IsOnNeutralAxisSpan);
                 //if the node found then only next proceed
 
 
