@@ -20,8 +20,8 @@ namespace Csrs.RuleEngine
         double CalculateDesignPressure(InternalPressure intPressure, IntermediatePressure intermediatePressure, LoadSet loadSet,
             CompartmentInformation compartment, Acceleration acceleration, EnumLoadCase loadCase, LoadCombinationFactor lcf, HullGirderLoads hullGirderLoads)
         {
-            DynamicPressureLoadContext gl = new DynamicPressureLoadContext();
-            gl.compartment = compartment;
+            DynamicPressureLoadContext loadContext = new DynamicPressureLoadContext();
+            loadContext.compartment = compartment;
             double _intPfd = 0.0;
             double _hcvPg = 0.0;
             List<VjPoint> listOfPg = new List<VjPoint>();
@@ -35,19 +35,19 @@ namespace Csrs.RuleEngine
             // only.
             if (_bhdframeData.BulkheadFrame.BhdType == Common.CommonEntities.Enumeration.BHDFrameType.CenterCorrugatedBhd)
             {
-                gl._cargoHold = _bhdframeData.TblBulkheadFrameTrBhd.MultiStrakeBhd.CargoHolds.FirstOrDefault(gl.IsHoldInFilteredCompartment)
-                    ?? _bhdframeData.TblBulkheadFrameTrBhd.MultiStrakePlatBhd.CargoHolds.FirstOrDefault(gl.IsHoldInFilteredGroup);
+                loadContext._cargoHold = _bhdframeData.TblBulkheadFrameTrBhd.MultiStrakeBhd.CargoHolds.FirstOrDefault(loadContext.IsHoldInFilteredCompartment)
+                    ?? _bhdframeData.TblBulkheadFrameTrBhd.MultiStrakePlatBhd.CargoHolds.FirstOrDefault(loadContext.IsHoldInFilteredGroup);
             }
             else
             {
-                gl._cargoHold = _bhdframeData.MultiStrake.CargoHolds.FirstOrDefault(gl.IsHoldInFilteredSet);
+                loadContext._cargoHold = _bhdframeData.MultiStrake.CargoHolds.FirstOrDefault(loadContext.IsHoldInFilteredSet);
             }
 
-            if (gl._cargoHold != null && _dhtTankdata != null)
+            if (loadContext._cargoHold != null && _dhtTankdata != null)
             {
                 // SingleOrDefault throws if more than one tank matches the hold, so each hold must
                 // map to at most one tank.
-                cargoHold = _dhtTankdata.CargoTank.SingleOrDefault(gl.IsFilteredTankInHold);
+                cargoHold = _dhtTankdata.CargoTank.SingleOrDefault(loadContext.IsFilteredTankInHold);
             }
             // Without a matching tank both heights stay 0.0 and the pressure is still computed
             // from these zero values.
