@@ -465,8 +465,8 @@ namespace Csrs.RuleEngine
             x1 = y1 = z1 = x2 = y2 = z2 = 0.0D;
             x3 = y3 = z3 = 0.0D;
 
-            s = (double)this.m_CurrentEpp.Span.Data.Value;
-            s2 = (double)this.m_CurrentEpp.StiffenerSpacing.Data.Value;
+            s = this.m_CurrentEpp.Span.Data.Value;
+            s2 = this.m_CurrentEpp.StiffenerSpacing.Data.Value;
             x0 = this.m_CurrentEpp.StartPoint.x.Data;
 
             // The from/to coordinates are ordered so that index 0 is always the minimum end and
@@ -566,7 +566,7 @@ namespace Csrs.RuleEngine
             List<EPPModel> lsEpp = new List<EPPModel>();
             // Se defaults to the span and _b to the stiffener spacing passed in. The branches
             // below may replace them before Alpha = Se / _b.
-            double Se = (double)this.m_CurrentEpp.Span.Data.Value;
+            double Se = this.m_CurrentEpp.Span.Data.Value;
             if (this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.LongitudinalBulkhead ||
                 this.m_CurrentEpp.StrakeType.Data == Enumeration.StrakeTypes.VerticalCorrugatedBhd)
             {
@@ -602,8 +602,8 @@ namespace Csrs.RuleEngine
                 // thickness; otherwise the plain inputs stand.
                 if (lsEpp.Count == 2 && lsEpp[0].Thickness.Data != lsEpp[1].Thickness.Data)
                 {
-                    double _span1 = (double)lsEpp[0].Span.Data.Value;
-                    double _span2 = (double)lsEpp[1].Span.Data.Value;
+                    double _span1 = lsEpp[0].Span.Data.Value;
+                    double _span2 = lsEpp[1].Span.Data.Value;
                     double _thickness1 = lsEpp[0].Thickness.Data;
                     double _thickness2 = lsEpp[1].Thickness.Data;
                     MaterialModel subMaterial = ModelManager.GetMaterial(lsEpp[0].MaterialId.Data);
@@ -692,7 +692,7 @@ namespace Csrs.RuleEngine
             double _b = 0.0;
             double _sigmaEx = 0.0;
             _tp = currentLocalScantling.NetThickness.Data;
-            _b = (double)this.CurrentEpp.StiffenerSpacing.Data.Value;
+            _b = this.CurrentEpp.StiffenerSpacing.Data.Value;
             PartialSafetyFactor.Data = (double)1.0;
             // CalculateAspectRatio receives _tp and _b by value. Any weighted breadth or thickness
             // it derives updates Alpha, SigmaE and ReH_p but not the _tp and _b used for _sigmaEx
