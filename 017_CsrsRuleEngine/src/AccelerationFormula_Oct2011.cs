@@ -626,52 +626,38 @@ namespace Csrs.RuleEngine
         {
             // The gravity term uses Math.Sin(phi) without any conversion, so phi must already be
             // in radians. The envelope methods below convert it from degrees instead.
-            double result =
-                (-Cxg) * CGD.sm_g * Math.Sin(phi) + Cxs * Asurge + Cxp * Apitch_x;
-
-            return result;
+            return (-Cxg) * CGD.sm_g * Math.Sin(phi) + Cxs * Asurge + Cxp * Apitch_x;
         }
 
         public static double CalcTransAccAtPoint_Ay(double Cyg, double theta, double Cys, double Asway, double Cyr, double Aroll_y)
         {
             // As with the longitudinal term, theta must be in radians here.
-            double result =
-                Cyg * CGD.sm_g * Math.Sin(theta) + (Cys * Asway) - (Cyr * Aroll_y);
-
-            return result;
+            return Cyg * CGD.sm_g * Math.Sin(theta) + (Cys * Asway) - (Cyr * Aroll_y);
         }
 
         public static double CalcVertAccAtPoint_Az(double Czh, double Aheave, double Czr, double Aroll_z, double Czp,
             double Apitch_z)
         {
-            double result =
-                (Czh * Aheave) + (Czr * Aroll_z) - (Czp * Apitch_z);
-            return result;
+            return (Czh * Aheave) + (Czr * Aroll_z) - (Czp * Apitch_z);
         }
 
         public static double CalcEnvLongAcc_Axenv(double aSurge, double l, double phi, double aPitchX)
         {
-            double result =
-                0.7 * Math.Sqrt(Math.Pow(aSurge, 2) + Math.Pow(l *
+            return 0.7 * Math.Sqrt(Math.Pow(aSurge, 2) + Math.Pow(l *
                 (CGD.sm_g * Math.Sin(CGD.Degree2Radian(phi)) + aPitchX) / 325, 2));
-            return result;
         }
 
         public static double CalcEnvTransAcc_Ayenv(double aSway, double theta, double aRollY)
         {
-            double result =
-                Math.Sqrt(Math.Pow(aSway, 2) + Math.Pow(CGD.sm_g * 
+            return Math.Sqrt(Math.Pow(aSway, 2) + Math.Pow(CGD.sm_g * 
                 Math.Sin(CGD.Degree2Radian(theta)) + aRollY, 2));
-            return result;
         }
 
         public static double CalcEnvVertAcc_Azenv(double aHeave, double l, double aPitchZ, double aRollZ)
         {
             // Vertical envelope: the pitch part is weighted by 0.30 + L/325 and the roll part by
             // 1.2. For L 195 the pitch weight is 0.9.
-            double result =
-                Math.Sqrt(Math.Pow(aHeave, 2) + Math.Pow((0.30 + l / 325) * aPitchZ, 2) + Math.Pow(1.2 * aRollZ, 2));
-             return result;
+            return Math.Sqrt(Math.Pow(aHeave, 2) + Math.Pow((0.30 + l / 325) * aPitchZ, 2) + Math.Pow(1.2 * aRollZ, 2));
         }
 
         public static double GetDraught(EnumLoadingCondition loadCondition, EnumLoadSetId loadSet, double tsc,
