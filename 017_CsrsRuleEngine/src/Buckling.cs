@@ -805,13 +805,13 @@ namespace Csrs.RuleEngine
             _currentStiffnr = null;
 
             ProjectLibrary lib = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectLibrary;
-            // The stiffener query runs twice, once here to count and again for the loop. scrnr is
+            // The stiffener query runs twice, once here to count and again for the loop. stiffenerCount is
             // the count used for the single-stiffener case.
-            int scrnr = this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).Count;
-            foreach (int str in this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data))
+            int stiffenerCount = this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data).Count;
+            foreach (int stiffenerId in this.m_queryAPI.GetAttachedStiffnerIdsByEppId(this.m_CurrentEpp.SecNr.Data, this.m_CurrentEpp.Id.Data))
             {
                 _currentStiffnr =
-                    m_currSection.StiffenersList.FirstOrDefault(p => p.StiffenerID.Data == str);
+                    m_currSection.StiffenersList.FirstOrDefault(p => p.StiffenerID.Data == stiffenerId);
                 // FirstOrDefault can return null if the id is not in the section, and this
                 // dereference would then throw.
                 _sigmaCo = _currentStiffnr.WebThickness.Data;
@@ -829,7 +829,7 @@ namespace Csrs.RuleEngine
                     {
                         _etaS = Calc.CalcCoefficientC(_selStiffener.ProfileType.Data);
                         _sum = _sum + Calc.Flong(_etaS, tp, _sigmaCo);
-                        if (scrnr == 1)
+                        if (stiffenerCount == 1)
                         {
                             _sum = _sum + 1.40;
                         }
