@@ -294,22 +294,22 @@ namespace Csrs.RuleEngine
         private double SigmaHgHogSag(double Msw, double mwvhog, double mwvSag, AssessmentType assessment, EnumDesignLoadScenario loadScenario, LoadType loadType, bool isHog, double l, double b, double cb, double x, double y, double z, double zNA, double iyn50, double izn50, double cwv, double cwh)
         {
             double sigmaHg = 0;
-            double lHggg = 0;
-            double lHgV = 0;
+            double mwvLC = 0;
+            double mwhLC = 0;
             if (Common.CommonEntities.Enumeration.LoadType.Design == loadType)
             {
-                lHgV = HullGirderLoadsFormula_July2012.HorizontalWaveBM_MwhLC(this.Fbeta.Value, cwh, this.Mwh.Value);
-                lHggg = HullGirderLoadsFormula_July2012.VerticalWaveBM_MwvLC(cwv, assessment, loadScenario, l, b, cb, this.Cw.Value, x, this.Fbeta.Value, this.Fm.Value, this.Fp.Value, mwvhog, mwvSag);
+                mwhLC = HullGirderLoadsFormula_July2012.HorizontalWaveBM_MwhLC(this.Fbeta.Value, cwh, this.Mwh.Value);
+                mwvLC = HullGirderLoadsFormula_July2012.VerticalWaveBM_MwvLC(cwv, assessment, loadScenario, l, b, cb, this.Cw.Value, x, this.Fbeta.Value, this.Fm.Value, this.Fp.Value, mwvhog, mwvSag);
             }
-            sigmaHg = HullGirderLoadsFormula_July2012.SigmaHg(Msw, lHggg, lHgV, z, y, zNA, iyn50, izn50);
+            sigmaHg = HullGirderLoadsFormula_July2012.SigmaHg(Msw, mwvLC, mwhLC, z, y, zNA, iyn50, izn50);
             if (isHog)
-                CsrsFrameworkHelper.Log(string.Format("\n Hog-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
+                CsrsFrameworkHelper.Log(string.Format("\n Hog-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, mwvLC, iyn50, z, zNA, mwhLC, izn50, y, sigmaHg, x)
                     , EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
             else
-                CsrsFrameworkHelper.Log(string.Format("\n Sag-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, lHggg, iyn50, z, zNA, lHgV, izn50, y, sigmaHg, x)
+                CsrsFrameworkHelper.Log(string.Format("\n Sag-> Msw:{0},Mwv-Lc:{1},Iy-n50:{2},Z:{3},Zn:{4},Mwh-LC:{5},Izn-50:{6},Y:{7},SigmaHg:{8},LCP X:{9}", Msw, mwvLC, iyn50, z, zNA, mwhLC, izn50, y, sigmaHg, x)
                     , EnumCategory.General, EnumPriority.ErrorRaisedInDevelopment);
-            this.MwvLC.Value = lHggg;
-            this.MwhLC.Value = lHgV;
+            this.MwvLC.Value = mwvLC;
+            this.MwhLC.Value = mwhLC;
             return sigmaHg;
         }
         public void CalculateDesignBendingMoment(IStructureType structure)
@@ -806,8 +806,8 @@ namespace Csrs.RuleEngine
         {
             int nFactor = 0;
             int n = 0;
-            double tmpNvd = 0;
-            double tmpNvdCoef = 0;
+            double coilLength = 0;
+            double coilMass = 0;
             double NvdCoef = 0;
 NonRuleManager objNRM = new NonRuleManager();
             Hold hold = null;
@@ -824,15 +824,15 @@ NonRuleManager objNRM = new NonRuleManager();
                         // Keys start at 1 and follow the enumeration order of LoadPoints.
                         indxLP++;
                         n = _lp.Dunnages.Value;
-                        tmpNvd = _lp.SCLength.Value;
-                        tmpNvdCoef = _lp.SCMass.Value;
+                        coilLength = _lp.SCLength.Value;
+                        coilMass = _lp.SCMass.Value;
                         // With the larger distribution flag set, the load point number is used as
                         // is. Otherwise the factor depends on DistanceBetFloors, which must be set
                         // beforehand.
                         // The load point coefficient of the steel coil rule is defined nowhere:
                         // it is taken as given.
-                        nFactor = _lp.N2EqualsN3.Value ? n : InternalLoadsFormula_July2012.CalcNoOfLoadpts_n2(n, this.DistanceBetFloors, tmpNvd);
-                        NvdCoef = tmpNvdCoef;
+                        nFactor = _lp.N2EqualsN3.Value ? n : InternalLoadsFormula_July2012.CalcNoOfLoadpts_n2(n, this.DistanceBetFloors, coilLength);
+                        NvdCoef = coilMass;
                         this.NumberOfLoadPoints.Add(indxLP, nFactor);
                         this.Llp.Add(indxLP, NvdCoef);
                     }
