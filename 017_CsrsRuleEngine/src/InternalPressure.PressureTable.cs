@@ -234,7 +234,7 @@ namespace Csrs.RuleEngine
 
                     // The load point and compartment top are adjusted for coating and corrosion
                     // before the slamming calculation, and the result is adjusted once more.
-                    double Fl_T = LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intPressure.SlammingPressureLongitudinal(LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMax)));
+                    double pfs = LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intPressure.SlammingPressureLongitudinal(LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongRefPntVertex.Z), LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, compartment.ZMax)));
 
                     loadSet.PlsCalcMethod = "1-4-6/1.4.1";
                     if (!loadSet.PlsCalcMethod.Contains("P_fs"))
@@ -254,9 +254,8 @@ namespace Csrs.RuleEngine
 
                         loadSet.DataQueried_ConstantList.Set(loadSet.PlsCalcMethod, IntermediateUtil.Write(LoadUtil.AdjustReferencePointZToConsiderCoatingAndCorrosion(loadSet, intermediatePressure.LongitudinalReferenceId.Value.Z), "Z coordinate of the considered lcp along vertical axis, Z", "m"), "1-4-6/1.4.1", "");
                     }
-                    // Fl_T is the slamming pressure Pfs that is logged and returned.
-                    Logger.Information($"Pressure (Pfs) : {Fl_T}");
-                    return Fl_T;
+                    Logger.Information($"Pressure (Pfs) : {pfs}");
+                    return pfs;
                 });
                 #endregion
 
