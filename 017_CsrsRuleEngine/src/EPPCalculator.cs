@@ -88,7 +88,7 @@ namespace Csrs.RuleEngine
                 lsstrakeIM.LCP.X.Value = epp.Lcp.X.Value * 1000;
                 lsstrakeIM.LCP.Y.Value = epp.Lcp.Y.Value * 1000;
                 lsstrakeIM.LCP.Z.Value = epp.Lcp.Z.Value * 1000;
-                MaterialModel m = MaterialModel.GetSingleMaterial(epp.MaterialGrade.Value);
+                MaterialModel material = MaterialModel.GetSingleMaterial(epp.MaterialGrade.Value);
 
                 // The load combination factors depend on the panel's x position, so they are
                 // recalculated for every EPP. This must happen before the compartment calculator
@@ -135,7 +135,7 @@ namespace Csrs.RuleEngine
                     epp.CompartmentIds = m_queryAPI.GetCompartmentIds(m_sectionModel.DesignStructureEntityTypeID.Value, epp.EPPModelId.Value).ToArray();
                 }
                 // The dynamic net thickness uses the yield stress of the panel's material grade.
-                epp.DynamicNetThickness.Value = m_currentLocalScantling.GetStrakeDynamicNetThickness(epp, m.YieldStress.Value, m_sectionModel.DesignStructureEntityTypeID.Value);
+                epp.DynamicNetThickness.Value = m_currentLocalScantling.GetStrakeDynamicNetThickness(epp, material.YieldStress.Value, m_sectionModel.DesignStructureEntityTypeID.Value);
 
                 if (Composite.IntermediateCalc)
                 {
@@ -178,7 +178,7 @@ namespace Csrs.RuleEngine
 
                 if (Composite.IntermediateCalc)
                 {
-                    this.EppTreeCreation(lsstrakeIM, epp, m);
+                    this.EppTreeCreation(lsstrakeIM, epp, material);
                 }
 
                 if (epp != null && epp.CompartmentIds != null)
@@ -240,7 +240,7 @@ namespace Csrs.RuleEngine
                 if (epp.AttachedStiffener == null)
                 {
                     List<ContentType> contentTypes = m_queryAPI.GetAdjacentContentTypes(m_sectionModel.DesignStructureEntityTypeID.Value, strk);
-                    lsstrakeIM.SlendernessThickness.Value = m_currentLocalScantling.GetSlendernessThickness(epp.MemberType.Value, contentTypes, Convert.ToDouble(epp.EPPBreadth.Value), m.YieldStress.Value, out slendernessRatio);
+                    lsstrakeIM.SlendernessThickness.Value = m_currentLocalScantling.GetSlendernessThickness(epp.MemberType.Value, contentTypes, Convert.ToDouble(epp.EPPBreadth.Value), material.YieldStress.Value, out slendernessRatio);
                     lsstrakeIM.SlendernessRatio.Value = slendernessRatio;
                     // The slenderness check passes when the strake's actual thickness is at least
                     // the slenderness thickness. Equality counts as a pass.
@@ -277,7 +277,7 @@ namespace Csrs.RuleEngine
 
                         if (zEPP_INB != null)
                         {
-                            lsstrakeIM.GrabThickness.Value = m_currentLocalScantling.CheckDimensionsReqForBeingStrengthMember(epp.MemberType.Value, zEPP_INB_actual, zEPP_INB.Value, epp.StiffenerSpacing, m.MaterialFactor.Value);
+                            lsstrakeIM.GrabThickness.Value = m_currentLocalScantling.CheckDimensionsReqForBeingStrengthMember(epp.MemberType.Value, zEPP_INB_actual, zEPP_INB.Value, epp.StiffenerSpacing, material.MaterialFactor.Value);
 
                             Logger.LogWarning(string.Format("\r\n Epp ID:{0}, Grab Thickness: {1} ", epp.EppLabelId.Value, lsstrakeIM.GrabThickness.Value), EnumCategory.Calculationlog, EnumPriority.Low);
 
@@ -320,11 +320,11 @@ namespace Csrs.RuleEngine
                 {
                     if (lsstrakeIM.ListOfSelectedLC != null && lsstrakeIM.ListOfSelectedLC.Count > 0)
                     {
-                        this.SloshingTreeCreation(lsstrakeIM, epp, m);
+                        this.SloshingTreeCreation(lsstrakeIM, epp, material);
                     }
                     this.CorrosionTreeCreation(lsstrakeIM);
-                    this.MaxThickness(lsstrakeIM, epp, m);
-                    this.EppParentNodesCreation(lsstrakeIM, epp, m);
+                    this.MaxThickness(lsstrakeIM, epp, material);
+                    this.EppParentNodesCreation(lsstrakeIM, epp, material);
                 }
             }
             catch (Exception ex)
