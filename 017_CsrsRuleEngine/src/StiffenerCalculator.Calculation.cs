@@ -227,19 +227,19 @@ namespace Csrs.RuleEngine
                     }
 
                     bool externalStrake = m_queryAPI.IsExternalStrake(m_sectionModelingModel.ID.Value, attachedStrake.ID.Value);
-                    bool lpIssue = true;
+                    bool isLateralPressureApplicable = true;
                     // A compartment listed twice, for example {5, 5}, means the same compartment
                     // is on both sides. In that case the lateral pressure requirement is skipped
-                    // and lpIssue is false.
+                    // and isLateralPressureApplicable is false.
                     if (stiffener != null && stiffener.CompartmentIds != null && stiffener.CompartmentIds.Count() != stiffener.CompartmentIds.Distinct().Count())
                     {
-                        lpIssue = false;
+                        isLateralPressureApplicable = false;
                         OutputLog.AddMessage("Lateral Pressure requirement skipped for Strake ID: " + stiffener.Name.Value + ", Member Type: " + stiffener.MemberType.Value.ToString(), EnumCategory.Info, EnumPriority.High);
                     }
                     // One calculator instance serves every compartment below, including the
                     // mirrored and virtual ones. That is why all the flags it needs are fixed here
                     // first.
-                    m_compartmentCalculator = new CompartmentStiffenerCalculator(LoadCalculator, GlobalHandler, PressureHandler, RuleFormulas, stiffener, intermediateResult, mixedLoadSetApplicability, hullGirderIntersection, externalStrake, lpIssue);
+                    m_compartmentCalculator = new CompartmentStiffenerCalculator(LoadCalculator, GlobalHandler, PressureHandler, RuleFormulas, stiffener, intermediateResult, mixedLoadSetApplicability, hullGirderIntersection, externalStrake, isLateralPressureApplicable);
 
                     foreach (int compart_id in stiffener.CompartmentIds)
                     {
@@ -589,7 +589,7 @@ namespace Csrs.RuleEngine
                         // with duplicate compartments get no shear or lateral references. The
                         // single & evaluates both sides, which is harmless here because neither
                         // side has side effects.
-                        if ((stiffener.MemberType.Value != StrakeTypes.LQD_VERT_FLAT_PLATE && !(stiffener.MemberType.Value == StrakeTypes.LQD_TRANSV_BLKHEAD_LINING)) & lpIssue)
+                        if ((stiffener.MemberType.Value != StrakeTypes.LQD_VERT_FLAT_PLATE && !(stiffener.MemberType.Value == StrakeTypes.LQD_TRANSV_BLKHEAD_LINING)) & isLateralPressureApplicable)
                         {
                             if (intermediateResult.RequiredShearWebThickness.ReferenceNodes != null)
                             {
