@@ -289,11 +289,11 @@ namespace Csrs.RuleEngine
         }
         public override void Calculate(IStructureType structureType)
         {
-            var EPPModel = (EPPModel)structureType;
+            var eppModel = (EPPModel)structureType;
             // Pressure calculation has to be initialised with this panel's breadth and length
             // before the steel item and thickness steps that follow.
-            initialisePressureCalc(EPPModel.Breadth,
-                Convert.ToDouble(EPPModel.Length.Value));
+            initialisePressureCalc(eppModel.Breadth,
+                Convert.ToDouble(eppModel.Length.Value));
 
             //get plate layer steel item
             initSteelItemCalculation(getItemForLocalScantling(ProjectRepository
