@@ -61,12 +61,12 @@ namespace Csrs.RuleEngine
 
                 // Key 1 ignores the scenario: any positive bendingEfficiency gives 1, and zero or
                 // negative gives 0.
-                sm_CoefficientDecTable.TryAdd((int)(1), delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
+                sm_CoefficientDecTable.TryAdd(1, delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
                 {
                     return (bendingEfficiency > 0) ? 1 : 0;
                 });
 
-                sm_CoefficientDecTable.TryAdd((int)(2), delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
+                sm_CoefficientDecTable.TryAdd(2, delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
                 {
                     return (designloadScenario == EnumDesignLoadScenario.OperationalConditionForStiffeners ||
                             designloadScenario == EnumDesignLoadScenario.ExtremeTradingConditionForStiffeners ||
@@ -76,7 +76,7 @@ namespace Csrs.RuleEngine
 
                 // Key 3 ignores bendingEfficiency. It gives 0.9 for the three listed stiffener
                 // scenarios and 0.75 for all others.
-                sm_CoefficientDecTable.TryAdd((int)(3), delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
+                sm_CoefficientDecTable.TryAdd(3, delegate(EnumDesignLoadScenario designloadScenario, double bendingEfficiency)
                 {
                     return (designloadScenario == EnumDesignLoadScenario.OperationalConditionForStiffeners ||
                         designloadScenario == EnumDesignLoadScenario.ExtremeTradingConditionForStiffeners ||
