@@ -94,27 +94,27 @@ namespace Csrs.RuleEngine
 
                 sm_ImpactPressureDecisionTable.TryAdd(StrakeTypes.Bottom, (x, z, sectionId, alphawl, betapl, compInfo) =>
                 {
-                    return mw(x, z, sectionId, alphawl, betapl, compInfo);
+                    return BottomImpactPressure(x, z, sectionId, alphawl, betapl, compInfo);
                 });
 
                 sm_ImpactPressureDecisionTable.TryAdd(StrakeTypes.Side, (x, z, sectionId, alphawl, betapl, compInfo) =>
                 {
-                    return mx(x, z, sectionId, alphawl, betapl, compInfo);
+                    return SideImpactPressure(x, z, sectionId, alphawl, betapl, compInfo);
                 });
 
                 sm_ImpactPressureDecisionTable.TryAdd(StrakeTypes.Deck, (x, z, sectionId, alphawl, betapl, compInfo) =>
                 {
-                    return my(x, z, sectionId, alphawl, betapl, compInfo);
+                    return DeckImpactPressure(x, z, sectionId, alphawl, betapl, compInfo);
                 });
 
                 sm_ImpactPressureDecisionTable.TryAdd(StrakeTypes.Wind_and_Water, (x, z, sectionId, alphawl, betapl, compInfo) =>
                 {
-                    return mz(x, z, sectionId, alphawl, betapl, compInfo);
+                    return WindAndWaterImpactPressure(x, z, sectionId, alphawl, betapl, compInfo);
                 });
 
                 sm_ImpactPressureDecisionTable.TryAdd(StrakeTypes.Transverse, (x, z, sectionId, alphawl, betapl, compInfo) =>
                 {
-                    return na(x, z, sectionId, alphawl, betapl, compInfo);
+                    return TransverseImpactPressure(x, z, sectionId, alphawl, betapl, compInfo);
                 });
             }
         }
@@ -776,9 +776,9 @@ namespace Csrs.RuleEngine
             LogInfo(string.Format(" MinYieldStressCriteria : {0} \r\n", LScantlingInputs.MinYieldStressCriteria.Value));
         }
 
-        #region MS-503
+        #region Impact pressure by strake type
 
-        private DataAttribute<double> mw(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
+        private DataAttribute<double> BottomImpactPressure(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
         {
             // Each table entry below applies the same two position tests and differs only in the
             // strake type it passes on. The lower band (z <= 0.5 and x / rule length >= 0.7) is
@@ -792,7 +792,7 @@ namespace Csrs.RuleEngine
                        new DataAttribute<double>(0.0);
         }
 
-        private DataAttribute<double> mx(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
+        private DataAttribute<double> SideImpactPressure(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
         {
             return (z <= 0.5 && (x / m_rulelength >= 0.7)) ?
                        ImpactPressureCalculation.Side_Impact_Mx(this, compInfo, StrakeTypes.Side, sectionId, x, z) :
@@ -802,7 +802,7 @@ namespace Csrs.RuleEngine
 
         }
 
-        private DataAttribute<double> my(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
+        private DataAttribute<double> DeckImpactPressure(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
         {
             return (z <= 0.5 && (x / m_rulelength >= 0.7)) ?
                        ImpactPressureCalculation.Side_Impact_Mx(this, compInfo, StrakeTypes.Deck, sectionId, x, z) :
@@ -813,7 +813,7 @@ namespace Csrs.RuleEngine
 
         }
 
-        private DataAttribute<double> mz(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
+        private DataAttribute<double> WindAndWaterImpactPressure(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
         {
             return (z <= 0.5 && (x / m_rulelength >= 0.7)) ?
                        ImpactPressureCalculation.Side_Impact_Mx(this, compInfo, StrakeTypes.Wind_and_Water, sectionId, x, z) :
@@ -823,7 +823,7 @@ namespace Csrs.RuleEngine
 
         }
 
-        private DataAttribute<double> na(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
+        private DataAttribute<double> TransverseImpactPressure(double x, double z, int sectionId, double alphawl, double betapl, CompartmentInformation compInfo)
         {
             return (z <= 0.5 && (x / m_rulelength >= 0.7)) ?
                        ImpactPressureCalculation.Side_Impact_Mx(this, compInfo, StrakeTypes.Transverse, sectionId, x, z) :
