@@ -106,7 +106,7 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         private List<KeyValuePair<FatigueHotSpotLocation, string>> HotSpotLocationDict { get { return HotSpotComboListList; } }
         private List<KeyValuePair<FatigueHotSpotLocation, string>> ListHotSpotLoc { get { return HotSpotComboListList; } }
 
-        /// <summary>The joint types and environments per detail and hot spot (.16 fills them).</summary>
+        /// <summary>The joint types and environments per detail and hot spot (FatigueAssessmentViewModel.JointTypeAndEnvironment fills them).</summary>
         private Dictionary<Tuple<FatigueStructureDetails, FatigueHotSpotLocation>, Tuple<FatigueJointType, FatigueEnvironment, string>> _jointTypesAndEnvironment
         {
             get { return JointAndEnvDetails; }

@@ -282,7 +282,7 @@ namespace Csrs.DataModel.Entities
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameTableModel FrameData => this;
         [Newtonsoft.Json.JsonIgnore] public BulkheadFrameKind FrameType => new BulkheadFrameKind(this);
         /// <summary>The minimum still water shear force's names (017 HullGirderShearAssessment.MinStillWaterShear): the table of the transverse
-        /// bulkheads and their holds (the centre tanks' of a tanker, else the main table, as .5 picks them) and the double hull
+        /// bulkheads and their holds (the centre tanks' of a tanker, else the main table, as HullGirderShearAssessment.PermissibleShearForces picks them) and the double hull
         /// tables (centre and side tanks).</summary>
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTable FrameInPuts => BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.TANKER_TRANSVERSE || BHDFrameType.Value == Csrs.Common.CommonEntities.Enumeration.BHDFrameType.TANKER_OBLIQUE ? TankerFrameTable : BHDInfo;
         [Newtonsoft.Json.JsonIgnore] public BHDFrameTableDHOT CrossSection => BHDDHOTInfo;

@@ -9,7 +9,7 @@ namespace Csrs.Modeler.Sketcher
 {
     /// <summary>
     /// Members of the cross-section viewport its pieces use that none of them declares (written
-    /// from those callers): the elements InitializeComponent (.12) builds, the model collections
+    /// from those callers): the elements InitializeComponent (TwoDimModelerViewport.ReportGraphics) builds, the model collections
     /// the hosting views hand in, and a few short steps.
     /// </summary>
     public partial class TwoDimModelerViewport
