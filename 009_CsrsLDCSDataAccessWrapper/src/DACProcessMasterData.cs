@@ -664,8 +664,8 @@ namespace Csrs.LDCSDataAccessWrapper
             var ldcsCommand = new LDCSCommandM();
 
             ldcsCommand.ruleYear = (int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear();
-            ldcsCommand.stFrmLoc = (double)(StartFrameNumber);
-            ldcsCommand.endFrmLoc = (double)(EndFrameNumber);
+            ldcsCommand.stFrmLoc = StartFrameNumber;
+            ldcsCommand.endFrmLoc = EndFrameNumber;
             ldcsCommand.m_DacInputM = new DACDataInputM();
             ldcsCommand.m_ldcsShipProjectM = new LDCSShipProjectM();
             ldcsCommand.m_ldcsShipProjectM.PFilter = new PatternFilterM();
@@ -701,8 +701,8 @@ namespace Csrs.LDCSDataAccessWrapper
             foreach (KeyValuePair<int, LDCSTankDef> item in TankDefMap)
             {
                 LDCSTankDefM tankDefElement = new LDCSTankDefM();
-                tankDefElement.lmax = (float)(item.Value.lmax);
-                tankDefElement.lmin = (float)(item.Value.lmin);
+                tankDefElement.lmax = item.Value.lmax;
+                tankDefElement.lmin = item.Value.lmin;
                 tankDefElement.tankContentType = item.Value.tankContentType;
                 tankDefElement.tankDesignType = item.Value.tankDesignType;
                 tankDefElement.tankID = item.Value.tankID;

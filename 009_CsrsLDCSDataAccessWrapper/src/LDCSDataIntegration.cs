@@ -874,11 +874,11 @@ namespace Csrs.LDCSDataAccessWrapper
             var tdefs = new System.Collections.ObjectModel.ObservableCollection<TankDefinition>();
             if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
+                tdefs.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
             }
             else
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
+                tdefs.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
             }
             foreach (var tdef in tdefs)
             {
@@ -890,7 +890,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     CompartmentInformation cInfo = tdef.CompartmentInformation;
                     CompartmentTankType ctType = cInfo.CompartmentTankType.Value;
                     string bhdName = cInfo.BulkHeadName;
-                    ltd.tankID = (int)cInfo.CompartmentID.Value;
+                    ltd.tankID = cInfo.CompartmentID.Value;
                     ltd.tankName = cInfo.CompartmentName.Value;
                     ltd.lmin = (float)cInfo.Lmin.Value;
                     ltd.lmax = (float)cInfo.Lmax.Value;
@@ -912,7 +912,7 @@ namespace Csrs.LDCSDataAccessWrapper
                         if (cInfo.Compartmenttype.Value == Csrs.Common.CommonEntities.Enumeration.Compartmenttype.Slop) // SLOP Tank
                         {
                             LDCSTankDef sloptank = new LDCSTankDef();
-                            sloptank.tankID = (int)cInfo.CompartmentID.Value;
+                            sloptank.tankID = cInfo.CompartmentID.Value;
                             sloptank.tankName = cInfo.CompartmentName.Value;
                             sloptank.lmin = (float)cInfo.Lmin.Value;
                             sloptank.lmax = (float)cInfo.Lmax.Value;
@@ -935,7 +935,7 @@ namespace Csrs.LDCSDataAccessWrapper
                         {
                             // The connected compartment is read only when the tank is flagged as
                             // connected. Otherwise connectedTankId stays -1.
-                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentID.Value);
+                            ltd.connectedTankId = cInfo.ConnectedCompartment.CompartmentID.Value;
                         }
                         ltd.tankDesignType = LDCSConstants.BALLAST_STR;
                         ModelEnum.BallastContentType ballastCType = ModelEnum.BallastContentType.EMPTY;
@@ -998,11 +998,11 @@ namespace Csrs.LDCSDataAccessWrapper
             var tdefs = new System.Collections.ObjectModel.ObservableCollection<TankDefinition>();
             if (DataConvert.ToModelTypeFromString(Csrs.DataModelModule.ModelManager.GetActivatedFEModel().FEMTypes.Value) == Common.CommonEntities.ModelType.MultiModel)
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
+                tdefs.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().feData_PartialModel.ModelId.Value));
             }
             else
             {
-                ((System.Collections.ObjectModel.ObservableCollection<TankDefinition>)tdefs).AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
+                tdefs.AddRange(CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").TankDetectionModel.TankDefinitions.Where(t => t.ModelId == Csrs.DataModelModule.ModelManager.GetActivatedFEModel().ModelId.Value));
             }
 
             var compartmentList = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").CompartmentInformationModel.CompInfoColl;
@@ -1050,7 +1050,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     Common.Base.DataAttribute<Csrs.Common.CommonEntities.Enumeration.Contenttype> csType = cInfo.Contenttype;
                     string bhdName = cInfo.BulkHeadName;
 
-                    ltd.tankID = (int)cInfo.CompartmentID.Value;
+                    ltd.tankID = cInfo.CompartmentID.Value;
                     ltd.tankName = cInfo.CompartmentName.Value;
                     ltd.lmin = (float)cInfo.Lmin.Value;
                     ltd.lmax = (float)cInfo.Lmax.Value;
@@ -1095,7 +1095,7 @@ namespace Csrs.LDCSDataAccessWrapper
                         ltd.isConnected = DataConvert.ToBoolean(cInfo.IsConnected.Value);
                         if (ltd.isConnected)
                         {
-                            ltd.connectedTankId = (int)(cInfo.ConnectedCompartment.CompartmentID.Value);
+                            ltd.connectedTankId = cInfo.ConnectedCompartment.CompartmentID.Value;
                         }
                         ltd.tankDesignType = LDCSConstants.BALLAST_STR;
                         ModelEnum.BallastContentType ballastCType =
