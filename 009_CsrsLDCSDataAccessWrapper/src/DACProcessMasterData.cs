@@ -805,9 +805,8 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                LoadCaseDataM m_ldcsCase = ldcsCase;
-                m_ldcsCase.ConvertToDataModel();
-                pressureResults.Add(m_ldcsCase.GetDataModel());
+                ldcsCase.ConvertToDataModel();
+                pressureResults.Add(ldcsCase.GetDataModel());
             }
         }
 
@@ -1902,8 +1901,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     }
 
                     firstColFlag = true;
-                    string temp = colValues + csvLCFValue;
-                    lcs.Add(temp);
+                    lcs.Add(colValues + csvLCFValue);
                 }
             }
 
@@ -2086,9 +2084,7 @@ namespace Csrs.LDCSDataAccessWrapper
                             firstColFlag = true;
                         }
 
-                        string temp = colValues + tankValues + csvLCFValue;
-
-                        lcs.Add(temp);
+                        lcs.Add(colValues + tankValues + csvLCFValue);
                     }
                 }
             }
@@ -2776,9 +2772,8 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                LoadCaseDataM m_ldcsCase = ldcsCase;
-                m_ldcsCase.ConvertToDataModel();
-                pressureResults.Add(m_ldcsCase.GetDataModel());
+                ldcsCase.ConvertToDataModel();
+                pressureResults.Add(ldcsCase.GetDataModel());
             }
 
             LDCSHelper modelLdcsHelper = ldcsControlModel.LdcsHelper;
