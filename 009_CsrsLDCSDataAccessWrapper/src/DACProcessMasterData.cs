@@ -632,30 +632,30 @@ namespace Csrs.LDCSDataAccessWrapper
 
                 // Cargo tanks are assumed to be listed from forward to aft, so the last one gives
                 // the start frame and the first one gives the end frame.
-                int? m_startFrameNumber =
+                int? startFrame =
                     Convert.ToInt32(cargoCompartInfoData.Last().
                                     StartFrame.Value);
-                int? m_endFrameNumber =
+                int? endFrame =
                     Convert.ToInt32(cargoCompartInfoData.First().
                                     EndFrame.Value);
 
                 // A frame that is not found in FrameLocations leaves its station at 0, and that 0
                 // is still sent to the engine.
-                if (m_startFrameNumber.HasValue && ldcsDataIntegration.frameLocations
-                    .Any(x => x.FrameNumber.Value == m_startFrameNumber.Value))
+                if (startFrame.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == startFrame.Value))
                 {
                     // Rounding through decimal gives an exact 3-place value, for example 12.34567
                     // becomes 12.346.
                     StartFrameNumber = Convert.ToDouble(Math.Round(
                         Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
-                                        x => x.FrameNumber.Value == m_startFrameNumber.Value).DistanceFromAP.Value), 3));
+                                        x => x.FrameNumber.Value == startFrame.Value).DistanceFromAP.Value), 3));
                 }
-                if (m_endFrameNumber.HasValue && ldcsDataIntegration.frameLocations
-                    .Any(x => x.FrameNumber.Value == m_endFrameNumber.Value))
+                if (endFrame.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == endFrame.Value))
                 {
                     EndFrameNumber = Convert.ToDouble(Math.Round(
                         Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
-                                        x => x.FrameNumber.Value == m_endFrameNumber.Value).DistanceFromAP.Value), 3));
+                                        x => x.FrameNumber.Value == endFrame.Value).DistanceFromAP.Value), 3));
                 }
             }
             #endregion
@@ -940,23 +940,23 @@ namespace Csrs.LDCSDataAccessWrapper
         /// Both GUI lists are cleared first, so a command whose result lists come back empty leaves
         /// the GUI empty.
         /// </summary>
-        private void ConvertLPandLDCS(ref LDCSCommandM clivc)
+        private void ConvertLPandLDCS(ref LDCSCommandM ldcsCommand)
         {
             LstGuiLoadPatterns.Clear();
             LstGuiLoadCases.Clear();
 
             List<GUILoadPattern> tempGuiLoadPatterns = new List<GUILoadPattern>();
 
-            for (int i = 0; i < clivc.m_GuiLoadPatternsM.Count; i++)
+            for (int i = 0; i < ldcsCommand.m_GuiLoadPatternsM.Count; i++)
             {
-                GUILoadPatternM tempGp = clivc.m_GuiLoadPatternsM[i];
+                GUILoadPatternM tempGp = ldcsCommand.m_GuiLoadPatternsM[i];
                 tempGp.ConvertToDataModel();
                 tempGuiLoadPatterns.Add(tempGp.GetDataModel());
             }
 
-            for (int j = 0; j < clivc.m_GuiLoadCasesM.Count; j++)
+            for (int j = 0; j < ldcsCommand.m_GuiLoadCasesM.Count; j++)
             {
-                GUILoadCaseM gui = clivc.m_GuiLoadCasesM[j];
+                GUILoadCaseM gui = ldcsCommand.m_GuiLoadCasesM[j];
                 gui.ConvertToDataModel();
                 LstGuiLoadCases.Add(gui.GetDataModel());
             }
@@ -2290,7 +2290,7 @@ namespace Csrs.LDCSDataAccessWrapper
 
         #endregion
         #region GET_DATABASE_INFO
-        public void GetFilteredPatterns(ref PatternFilter p, ref List<MasterFilteredPattern> filter_data)
+        public void GetFilteredPatterns(ref PatternFilter filter, ref List<MasterFilteredPattern> filter_data)
         {
             #region SEESION_DB_SQLITE
             // A new connection is opened for each query; it is closed at the end of the method,
@@ -2299,9 +2299,9 @@ namespace Csrs.LDCSDataAccessWrapper
             sql_con.Open();
             sql_cmd = sql_con.CreateCommand();
             #endregion
-            RequiredFilter reqFilter = p.rFilter;
-            OptionalFilter optFilter = p.oFilter;
-            string ruleVersionDate = p.ruleVersionStr;
+            RequiredFilter reqFilter = filter.rFilter;
+            OptionalFilter optFilter = filter.oFilter;
+            string ruleVersionDate = filter.ruleVersionStr;
 
             string aString = ModelEnum.analysisTypeStrings[(int)reqFilter.analysisType];
             string mString = ModelEnum.modelTypeStrings[(int)reqFilter.modelType];
@@ -2415,7 +2415,7 @@ namespace Csrs.LDCSDataAccessWrapper
         }
 
 
-        public void GetMasterLCF(ref PatternFilter p, ref Dictionary<String, Dictionary<string, string>> masterLCFMap)
+        public void GetMasterLCF(ref PatternFilter filter, ref Dictionary<String, Dictionary<string, string>> masterLCFMap)
         {
 
             #region SEESION_DB_SQLITE
@@ -2427,7 +2427,7 @@ namespace Csrs.LDCSDataAccessWrapper
             // so one of them must have run first or the index is out of range.
             List<string> lcf_columns = GetMasterColumnNames(MasterTableNames[3]);
 
-            RequiredFilter reqFilter = p.rFilter;
+            RequiredFilter reqFilter = filter.rFilter;
 
             string aString = ModelEnum.analysisTypeStrings[(int)reqFilter.analysisType];
 

@@ -60,9 +60,9 @@ namespace Csrs.LDCSDataAccessWrapper
         /// Passing true skips reading the current project. The caller must then set the model
         /// fields before using any of the Determine methods.
         /// </summary>
-        public LDCSDataIntegration(bool flag)
+        public LDCSDataIntegration(bool skipProjectRead)
         {
-            if (!flag)
+            if (!skipProjectRead)
                 init();
         }
 
