@@ -209,7 +209,7 @@ namespace Csrs.FEModelModule.SharedServices
         {
             // The rank drives OrderBy. The final sequence is still rebuilt by walking the
             // compartment lists below, so the list order wins over this rank.
-            Dictionary<CompartmentTankType, int> _order = new Dictionary<CompartmentTankType, int>
+            Dictionary<CompartmentTankType, int> rank = new Dictionary<CompartmentTankType, int>
                            {
                                { CompartmentTankType.Cabin, 1 },
                                { CompartmentTankType.Village, 2 },
@@ -220,7 +220,7 @@ namespace Csrs.FEModelModule.SharedServices
             tds.AddRange(tditems.Where(item => item.CompartmentType == Compartmenttype.Frame));
             // Frame-type items are excluded here because they were already added above.
             // The query is lazy and is evaluated on each use below.
-            var tanks = tditems.OrderBy(x => _order.ContainsKey(x.CompartmentTankType) ? _order[x.CompartmentTankType] : int.MaxValue).
+            var tanks = tditems.OrderBy(x => rank.ContainsKey(x.CompartmentTankType) ? rank[x.CompartmentTankType] : int.MaxValue).
                 ThenBy(item => Compartmenttype.Frame).
                 Where(item => item.CompartmentTankType != CompartmentTankType.Tanks &&
                     item.CompartmentType != Compartmenttype.Frame);
@@ -230,18 +230,18 @@ namespace Csrs.FEModelModule.SharedServices
                      ("Root");
 
                 // Cabin items appear in the order of the Cabin compartment infos.
-                var villages = (from p in root.ProjectPrimaryKey.CompartmentInformations
+                var cabinInfos = (from p in root.ProjectPrimaryKey.CompartmentInformations
                                 where p.CompartmentTankType == CompartmentTankType.Cabin
                                 select p);
 
-                var villageItem = tanks.Where(p => p.CompartmentTankType == CompartmentTankType.Cabin);
-                if (villageItem != null && villageItem.Count() > 0)
+                var cabinTanks = tanks.Where(p => p.CompartmentTankType == CompartmentTankType.Cabin);
+                if (cabinTanks != null && cabinTanks.Count() > 0)
                 {
-                    if (villages != null && villages.Count() > 0)
+                    if (cabinInfos != null && cabinInfos.Count() > 0)
                     {
-                        foreach (var itemComp in villages)
+                        foreach (var itemComp in cabinInfos)
                         {
-                            var item = villageItem.FirstOrDefault(p => p.BusinessObjectID == itemComp.BusinessObjectID);
+                            var item = cabinTanks.FirstOrDefault(p => p.BusinessObjectID == itemComp.BusinessObjectID);
                             if (item != null)
                             {
                                 tds.Add(item);
@@ -251,13 +251,13 @@ namespace Csrs.FEModelModule.SharedServices
                 }
 
                 // Every other item follows in the order of the remaining compartment infos.
-                var cabins = (from p in root.ProjectPrimaryKey.CompartmentInformations
+                var otherInfos = (from p in root.ProjectPrimaryKey.CompartmentInformations
                               where p.CompartmentTankType != CompartmentTankType.Cabin
                               select p);
 
-                if (cabins != null && cabins.Count() > 0)
+                if (otherInfos != null && otherInfos.Count() > 0)
                 {
-                    foreach (var itemComp in cabins)
+                    foreach (var itemComp in otherInfos)
                     {
                         var item = tanks.FirstOrDefault(p => p.BusinessObjectID == itemComp.BusinessObjectID);
                         if (item != null)
@@ -288,11 +288,11 @@ namespace Csrs.FEModelModule.SharedServices
                 var frames = root.ProjectPrimaryKey.FramePropertyDefinitions;
                 foreach (var item in tanksGroups)
                 {
-                    var tmpFP = frames.FirstOrDefault(f => f.BusinessObjectID.Equals(item));
+                    var frameProperty = frames.FirstOrDefault(f => f.BusinessObjectID.Equals(item));
 
-                    if (tmpFP != null)
+                    if (frameProperty != null)
                     {
-                        selectedItems.Add(tmpFP);
+                        selectedItems.Add(frameProperty);
                     }
                 }
 
@@ -346,10 +346,10 @@ namespace Csrs.FEModelModule.SharedServices
                 // prefix is sent.
                 StringBuilder groupRowList = new StringBuilder("csrs_group.post");
 
-                var project = m_modelTreeVM.RawDataList.First().
+                var frameSectionsFolder = m_modelTreeVM.RawDataList.First().
                     Children.First(x => x.Description == "2D Frame Sections") as FolderModel;
 
-                foreach (var item in project.Children)
+                foreach (var item in frameSectionsFolder.Children)
                 {
                     if (item.HasChildren && frames.Contains(item.BusinessObjectID))
                     {
@@ -377,10 +377,10 @@ namespace Csrs.FEModelModule.SharedServices
             if (!m_SelectingTanks && m_modelTreeVM.RawDataList != null && m_modelTreeVM.RawDataList.Count > 0)
             {
                 ObservableCollection<object> selectedItems = new ObservableCollection<object>();
-                var project = m_modelTreeVM.RawDataList.First().
+                var compartmentsFolder = m_modelTreeVM.RawDataList.First().
                     Children.First(x => x.Description == "Compartments") as FolderModel;
 
-                foreach (var item in project.Children)
+                foreach (var item in compartmentsFolder.Children)
                 {
                     if (tanksGroups.Contains(item.BusinessObjectID))
                     {
@@ -403,10 +403,10 @@ namespace Csrs.FEModelModule.SharedServices
             {
                 ObservableCollection<object> selectedItems = new ObservableCollection<object>();
                 StringBuilder groupRowList = new StringBuilder("csrs_group.post");
-                var project = m_modelTreeVM.RawDataList.First().
+                var compartmentsFolder = m_modelTreeVM.RawDataList.First().
                     Children.First(x => x.Description == "Compartments") as FolderModel;
 
-                foreach (var item in project.Children)
+                foreach (var item in compartmentsFolder.Children)
                 {
                     if (tanksGroups.Contains(item.BusinessObjectID))
                     {
