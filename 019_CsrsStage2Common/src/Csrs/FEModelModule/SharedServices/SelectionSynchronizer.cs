@@ -9,6 +9,7 @@ using Csrs.Common.StructuralObjects;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.DataModel.Entities;
 using Csrs.Stage2.Common.SelectionInterfaces;
+using Csrs.Stage2.Common.Stage2Constants;
 using Csrs.Stage2.Common.ViewInterfaces;
 
 namespace Csrs.FEModelModule.SharedServices
@@ -347,7 +348,7 @@ namespace Csrs.FEModelModule.SharedServices
                 StringBuilder groupRowList = new StringBuilder("csrs_group.post");
 
                 var frameSectionsFolder = m_modelTreeVM.RawDataList.First().
-                    Children.First(x => x.Description == "2D Frame Sections") as FolderModel;
+                    Children.First(x => x.Description == DefaultNamesForGroupTree.FolderName_2dFrameSections) as FolderModel;
 
                 foreach (var item in frameSectionsFolder.Children)
                 {
@@ -378,7 +379,7 @@ namespace Csrs.FEModelModule.SharedServices
             {
                 ObservableCollection<object> selectedItems = new ObservableCollection<object>();
                 var compartmentsFolder = m_modelTreeVM.RawDataList.First().
-                    Children.First(x => x.Description == "Compartments") as FolderModel;
+                    Children.First(x => x.Description == DefaultNamesForGroupTree.FolderName_Compartments) as FolderModel;
 
                 foreach (var item in compartmentsFolder.Children)
                 {
@@ -404,7 +405,7 @@ namespace Csrs.FEModelModule.SharedServices
                 ObservableCollection<object> selectedItems = new ObservableCollection<object>();
                 StringBuilder groupRowList = new StringBuilder("csrs_group.post");
                 var compartmentsFolder = m_modelTreeVM.RawDataList.First().
-                    Children.First(x => x.Description == "Compartments") as FolderModel;
+                    Children.First(x => x.Description == DefaultNamesForGroupTree.FolderName_Compartments) as FolderModel;
 
                 foreach (var item in compartmentsFolder.Children)
                 {
