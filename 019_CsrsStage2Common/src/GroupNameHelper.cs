@@ -14,7 +14,7 @@ namespace Csrs.Stage2.Common
     {
         public static string GetGroupNameForPatran(SearchGroup group)
         {
-            return GetGroupNameForPatran((int)group.Id, group.Name);
+            return GetGroupNameForPatran(group.Id, group.Name);
         }
 
         public static string GetGroupNameForPatran(int groupId, string groupName)
@@ -27,7 +27,7 @@ namespace Csrs.Stage2.Common
             // Child groups keep their plain name with no id prefix, so their names do not
             // round-trip through GetGroupNameForGUI to an id.
             return group.IsChild ? group.GroupName
-                                 : GetFixedLengthID((int)group.Group.Id) + "-" + group.GroupName;
+                                 : GetFixedLengthID(group.Group.Id) + "-" + group.GroupName;
         }
 
         /// <summary>
