@@ -81,8 +81,8 @@ namespace Csrs.EnforceBoundaryConditions.Views
             EnforceBoundaryConditionsViewModel viewModel = this.DataContext as EnforceBoundaryConditionsViewModel;
             // Index 0 and -1 (no selection) do not count as a load case change, so only indexes
             // from 1 up set IsLoadCaseChanged.
-            if (((Csrs.CustomControls.CsrsComboBox)(sender as Csrs.CustomControls.CsrsComboBox)).SelectedIndex != 0
-                && ((Csrs.CustomControls.CsrsComboBox)(sender as Csrs.CustomControls.CsrsComboBox)).SelectedIndex != -1)
+            if ((sender as Csrs.CustomControls.CsrsComboBox).SelectedIndex != 0
+                && (sender as Csrs.CustomControls.CsrsComboBox).SelectedIndex != -1)
             {
                 viewModel.IsLoadCaseChanged = true;
             }
