@@ -755,11 +755,10 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             }
             else
             {
-                EditModeStartingEventArgs e1 = obj as EditModeStartingEventArgs;
-                ElemSelectedIndex = e1.Cell.Record.Index;
+                ElemSelectedIndex = e.Cell.Record.Index;
                 StringBuilder str = new StringBuilder();
                 str.Append("csrs_lm_ebc.lm_picking|");
-                str.Append(e1.Cell.Value?.ToString() + "|");
+                str.Append(e.Cell.Value?.ToString() + "|");
                 m_socketService.sendMessage(str.ToString());
             }
         }
