@@ -570,11 +570,11 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                 FEDataModel objfemodel = CaseData.GetCaseData.FEDataModel;
                 // The assessment results file and the model's "_FIX.dat" boundary file are deleted
                 // when present. Missing files are skipped.
-                String strfilename = objfemodel.GetDataModelFolder() + "\\" + "Assessment.h5";
+                String assessmentFileName = objfemodel.GetDataModelFolder() + "\\" + "Assessment.h5";
                 String ebcfilename = objfemodel.GetDataModelFolder() + "\\" + objfemodel.ModelName.Value + "_FIX" + ".dat";
-                if (File.Exists(strfilename))
+                if (File.Exists(assessmentFileName))
                 {
-                    File.Delete(strfilename);
+                    File.Delete(assessmentFileName);
                 }
                 if (File.Exists(ebcfilename))
                 {
