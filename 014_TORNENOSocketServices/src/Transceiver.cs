@@ -200,8 +200,7 @@ namespace TORNENO.SocketServices
         /// </summary>
         public void StartListening()
         {
-            ThreadStart thread = new ThreadStart(Listen);
-            this.theThread = new Thread(thread);
+            this.theThread = new Thread(new ThreadStart(Listen));
             this.theThread.Start();
         }
 
