@@ -2333,26 +2333,26 @@ namespace Csrs.LDCSDataAccessWrapper
                 bool lmBTEFlag = ((int)optFilter.bcOptionalRuleFilter.loadingManual & 4) != 0;
                 string bcLmdBTEString = ModelEnum.bcLMDStrings[4];
 
-                DACPatternFilterBC gui_flag = new DACPatternFilterBC();
-                gui_flag.aTypeString = aString;
-                gui_flag.bcLmdBLAString = bcLmdBLAString;
-                gui_flag.bcLmdBLFString = bcLmdBLFString;
-                gui_flag.bcLmdBTEString = bcLmdBTEString;
-                gui_flag.bhl = bhl;
-                gui_flag.bhlFlag = bhlFlag;
-                gui_flag.lmBLAFlag = lmBLAFlag;
-                gui_flag.lmBLFFlag = lmBLFFlag;
-                gui_flag.lmBTEFlag = lmBTEFlag;
-                gui_flag.mhsString = mhsString;
-                gui_flag.mpStr = mpStr;
-                gui_flag.mTypeString = mString;
-                gui_flag.notationAFlag = notationAFlag;
-                gui_flag.nString = nString;
-                gui_flag.shipTypeStr = shipTypeStr;
-                gui_flag.versionStr = ruleVersionDate;
-                gui_flag.optionStr = optionStr;
+                DACPatternFilterBC queryFilter = new DACPatternFilterBC();
+                queryFilter.aTypeString = aString;
+                queryFilter.bcLmdBLAString = bcLmdBLAString;
+                queryFilter.bcLmdBLFString = bcLmdBLFString;
+                queryFilter.bcLmdBTEString = bcLmdBTEString;
+                queryFilter.bhl = bhl;
+                queryFilter.bhlFlag = bhlFlag;
+                queryFilter.lmBLAFlag = lmBLAFlag;
+                queryFilter.lmBLFFlag = lmBLFFlag;
+                queryFilter.lmBTEFlag = lmBTEFlag;
+                queryFilter.mhsString = mhsString;
+                queryFilter.mpStr = mpStr;
+                queryFilter.mTypeString = mString;
+                queryFilter.notationAFlag = notationAFlag;
+                queryFilter.nString = nString;
+                queryFilter.shipTypeStr = shipTypeStr;
+                queryFilter.versionStr = ruleVersionDate;
+                queryFilter.optionStr = optionStr;
 
-                GetFilterData(ref gui_flag, ref  filter_data);
+                GetFilterData(ref queryFilter, ref  filter_data);
             }
             else if (reqFilter.shipType == ModelEnum.ShipType.OT)
             {
@@ -2363,18 +2363,18 @@ namespace Csrs.LDCSDataAccessWrapper
                 bool lmEFlag = ((int)optFilter.otOptionalRuleFilter.loadingManual & 2) != 0;
 
 
-                DACPatternFilterOT gui_flag = new DACPatternFilterOT();
-                gui_flag.aTypeString = aString;
-                gui_flag.mTypeString = mString;
-                gui_flag.nString = nString;
-                gui_flag.shipTypeStr = shipTypeStr;
-                gui_flag.versionStr = ruleVersionDate;
-                gui_flag.crossTieFlag = crossTieFlag;
-                gui_flag.lmAFlag = lmAFlag;
-                gui_flag.lmEFlag = lmEFlag;
-                gui_flag.optionStr = optionStr;
+                DACPatternFilterOT queryFilter = new DACPatternFilterOT();
+                queryFilter.aTypeString = aString;
+                queryFilter.mTypeString = mString;
+                queryFilter.nString = nString;
+                queryFilter.shipTypeStr = shipTypeStr;
+                queryFilter.versionStr = ruleVersionDate;
+                queryFilter.crossTieFlag = crossTieFlag;
+                queryFilter.lmAFlag = lmAFlag;
+                queryFilter.lmEFlag = lmEFlag;
+                queryFilter.optionStr = optionStr;
 
-                GetFilterData(ref gui_flag, ref filter_data);
+                GetFilterData(ref queryFilter, ref filter_data);
             }
             #region SEESION_DB_SQLITE
             sql_con.Close();
@@ -2464,21 +2464,21 @@ namespace Csrs.LDCSDataAccessWrapper
             #endregion
         }
 
-        private void GetFilterData(ref DACPatternFilterOT gui_flag, ref List<MasterFilteredPattern> filter_data)
+        private void GetFilterData(ref DACPatternFilterOT queryFilter, ref List<MasterFilteredPattern> filter_data)
         {
             // This method reuses the sql_cmd and open connection set up by GetFilteredPatterns;
             // parameters are cleared so none are left over from an earlier query.
             sql_cmd.Parameters.Clear();
 
             string cmd_string = "select r.pattern_id, r.parm_id, c.grp_name, c.sub_grp_name, c.parm_name,r.parm_value, t.pattern_name,t.pattern_grp_name  from " + MasterTableNames[1] + " c," + MasterTableNames[2] + " r," + MasterTableNames[0] + " t, " + MasterTableNames[4] + " v where r.parm_id=c.parm_id and t.pattern_id=r.pattern_id and t.rule_version_id = r.rule_version_id and r.rule_version_id = v.id and v.rule_date= @versionStr and r.ship_type =c.ship_type and r.ship_type = t.ship_type and ";
-            sql_cmd.Parameters.AddWithValue("@versionStr", gui_flag.versionStr);
+            sql_cmd.Parameters.AddWithValue("@versionStr", queryFilter.versionStr);
 
             string strCommandString = " t.ship_type=@shipTypeStr" +
                             " and t.notation=@nString and t.model_type=@mTypeString" +
-                            " and (t.analysis_type='" + gui_flag.aTypeString + "')";
-            sql_cmd.Parameters.AddWithValue("@shipTypeStr", gui_flag.shipTypeStr);
-            sql_cmd.Parameters.AddWithValue("@nString", gui_flag.nString);
-            sql_cmd.Parameters.AddWithValue("@mTypeString", gui_flag.mTypeString);
+                            " and (t.analysis_type='" + queryFilter.aTypeString + "')";
+            sql_cmd.Parameters.AddWithValue("@shipTypeStr", queryFilter.shipTypeStr);
+            sql_cmd.Parameters.AddWithValue("@nString", queryFilter.nString);
+            sql_cmd.Parameters.AddWithValue("@mTypeString", queryFilter.mTypeString);
 
             strCommandString += " and (t.applicability='Mandatory' or (t.applicability='Conditional' and ";
 
@@ -2488,20 +2488,20 @@ namespace Csrs.LDCSDataAccessWrapper
             // chose for the filter.
             if ((int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear() >= 7)
             {
-                gui_flag.crossTieFlag = true;
+                queryFilter.crossTieFlag = true;
             }
 
-            if (gui_flag.crossTieFlag)
+            if (queryFilter.crossTieFlag)
             {
                 strCommandString_crossTieA += " or t.cross_tie = 'A'";
             }
             strCommandString_crossTieA += ") ";
 
-            if (gui_flag.lmAFlag)
+            if (queryFilter.lmAFlag)
             {
                 strCommandString_lmString += " or t.loading_manual = 'A' ";
             }
-            if (gui_flag.lmEFlag)
+            if (queryFilter.lmEFlag)
             {
                 strCommandString_lmString += " or t.loading_manual = 'E'";
             }
@@ -2511,10 +2511,10 @@ namespace Csrs.LDCSDataAccessWrapper
 
             strCommandString += strCommandString_crossTieA + strCommandString_lmString;
 
-            if (gui_flag.mTypeString == "Midship")
+            if (queryFilter.mTypeString == "Midship")
             {
                 strCommandString += " and (t.option=@optionStr or t.option= 'NULL' ) ";
-                sql_cmd.Parameters.AddWithValue("@optionStr", gui_flag.optionStr);
+                sql_cmd.Parameters.AddWithValue("@optionStr", queryFilter.optionStr);
             }
             else
             {
@@ -2545,24 +2545,24 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
-        private void GetFilterData(ref DACPatternFilterBC gui_flag, ref List<MasterFilteredPattern> filter_data)
+        private void GetFilterData(ref DACPatternFilterBC queryFilter, ref List<MasterFilteredPattern> filter_data)
         {
             sql_cmd.Parameters.Clear();
 
             string cmd_string = "select  r.pattern_id, r.parm_id, c.grp_name, c.sub_grp_name, c.parm_name,r.parm_value, t.pattern_name,t.pattern_grp_name  from " + MasterTableNames[1] + " c," + MasterTableNames[2] + " r," + MasterTableNames[0] + " t," + MasterTableNames[4] + " v where r.parm_id=c.parm_id and t.pattern_id=r.pattern_id and t.rule_version_id = r.rule_version_id and r.rule_version_id = v.id and v.rule_date = @versionStr and r.ship_type =c.ship_type and r.ship_type = t.ship_type and ";
-            sql_cmd.Parameters.AddWithValue("@versionStr", gui_flag.versionStr);
+            sql_cmd.Parameters.AddWithValue("@versionStr", queryFilter.versionStr);
 
             string strCommandString = " t.ship_type=@shipTypeStr" +
                             " and t.notation=@nString and t.model_type=@mTypeString" +
-                            " and (t.analysis_type='" + gui_flag.aTypeString + "')";
-            sql_cmd.Parameters.AddWithValue("@shipTypeStr", gui_flag.shipTypeStr);
-            sql_cmd.Parameters.AddWithValue("@nString", gui_flag.nString);
-            sql_cmd.Parameters.AddWithValue("@mTypeString", gui_flag.mTypeString);
+                            " and (t.analysis_type='" + queryFilter.aTypeString + "')";
+            sql_cmd.Parameters.AddWithValue("@shipTypeStr", queryFilter.shipTypeStr);
+            sql_cmd.Parameters.AddWithValue("@nString", queryFilter.nString);
+            sql_cmd.Parameters.AddWithValue("@mTypeString", queryFilter.mTypeString);
 
-            if (gui_flag.notationAFlag)
+            if (queryFilter.notationAFlag)
             {
                 strCommandString = strCommandString + " and t.mid_status=@mhsString";
-                sql_cmd.Parameters.AddWithValue("@mhsString", gui_flag.mhsString);
+                sql_cmd.Parameters.AddWithValue("@mhsString", queryFilter.mhsString);
             }
 
             strCommandString += " and (t.applicability='Mandatory' or (t.applicability='Conditional' and ";
@@ -2571,45 +2571,45 @@ namespace Csrs.LDCSDataAccessWrapper
             string strCommandString_lmString = " and (t.loading_manual = 'NULL' ";
             string strCommandString_bholdString = " and (t.b_hold_location = 'NULL' ";
 
-            if (gui_flag.mpStr != "NULL")
+            if (queryFilter.mpStr != "NULL")
             {
                 strCommandString_multiportString += " or t.multiport=@mpStr ";
-                sql_cmd.Parameters.AddWithValue("@mpStr", gui_flag.mpStr);
+                sql_cmd.Parameters.AddWithValue("@mpStr", queryFilter.mpStr);
             }
             strCommandString_multiportString += ") ";
 
-            if (gui_flag.lmBLAFlag)
+            if (queryFilter.lmBLAFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBLAString";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBLAString", gui_flag.bcLmdBLAString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBLAString", queryFilter.bcLmdBLAString);
             }
-            if (gui_flag.lmBLFFlag)
+            if (queryFilter.lmBLFFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBLFString ";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBLFString", gui_flag.bcLmdBLFString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBLFString", queryFilter.bcLmdBLFString);
             }
-            if (gui_flag.lmBTEFlag)
+            if (queryFilter.lmBTEFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBTEString ";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBTEString", gui_flag.bcLmdBTEString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBTEString", queryFilter.bcLmdBTEString);
             }
             // These closing parentheses balance the groups opened earlier, and they only work in
             // this order: multiport, then b-hold, then lm.
             strCommandString_lmString += "))))";
 
-            if (gui_flag.bhlFlag)
+            if (queryFilter.bhlFlag)
             {
                 strCommandString_bholdString += " or t.b_hold_location=@bhl ";
-                sql_cmd.Parameters.AddWithValue("@bhl", gui_flag.bhl);
+                sql_cmd.Parameters.AddWithValue("@bhl", queryFilter.bhl);
             }
             strCommandString_bholdString += ")";
 
             strCommandString += strCommandString_multiportString + strCommandString_bholdString + strCommandString_lmString;
 
-            if (gui_flag.mTypeString == "Midship")
+            if (queryFilter.mTypeString == "Midship")
             {
                 strCommandString += " and (t.option=@optionStr or t.option= 'NULL' ) ";
-                sql_cmd.Parameters.AddWithValue("@optionStr", gui_flag.optionStr);
+                sql_cmd.Parameters.AddWithValue("@optionStr", queryFilter.optionStr);
             }
             else
             {
