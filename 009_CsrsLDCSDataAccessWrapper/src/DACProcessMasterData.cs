@@ -2532,16 +2532,16 @@ namespace Csrs.LDCSDataAccessWrapper
             while (rdr.Read())
             {
                 index = 0;
-                MasterFilteredPattern temp = new MasterFilteredPattern();
-                temp.pattern_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_grp_name = rdr[index++].ToString();
-                temp.parm_sub_grp_name = rdr[index++].ToString();
-                temp.parm_name = rdr[index++].ToString();
-                temp.parm_value = rdr[index++].ToString();
-                temp.pattern_name = rdr[index++].ToString();
-                temp.pattern_grp_name = rdr[index++].ToString();
-                filter_data.Add(temp);
+                MasterFilteredPattern pattern = new MasterFilteredPattern();
+                pattern.pattern_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_grp_name = rdr[index++].ToString();
+                pattern.parm_sub_grp_name = rdr[index++].ToString();
+                pattern.parm_name = rdr[index++].ToString();
+                pattern.parm_value = rdr[index++].ToString();
+                pattern.pattern_name = rdr[index++].ToString();
+                pattern.pattern_grp_name = rdr[index++].ToString();
+                filter_data.Add(pattern);
             }
         }
 
@@ -2625,16 +2625,16 @@ namespace Csrs.LDCSDataAccessWrapper
             while (rdr.Read())
             {
                 index = 0;
-                MasterFilteredPattern temp = new MasterFilteredPattern();
-                temp.pattern_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_grp_name = rdr[index++].ToString();
-                temp.parm_sub_grp_name = rdr[index++].ToString();
-                temp.parm_name = rdr[index++].ToString();
-                temp.parm_value = rdr[index++].ToString();
-                temp.pattern_name = rdr[index++].ToString();
-                temp.pattern_grp_name = rdr[index++].ToString();
-                filter_data.Add(temp);
+                MasterFilteredPattern pattern = new MasterFilteredPattern();
+                pattern.pattern_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_grp_name = rdr[index++].ToString();
+                pattern.parm_sub_grp_name = rdr[index++].ToString();
+                pattern.parm_name = rdr[index++].ToString();
+                pattern.parm_value = rdr[index++].ToString();
+                pattern.pattern_name = rdr[index++].ToString();
+                pattern.pattern_grp_name = rdr[index++].ToString();
+                filter_data.Add(pattern);
             }
         }
         #endregion
