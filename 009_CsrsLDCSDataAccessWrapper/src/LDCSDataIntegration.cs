@@ -696,15 +696,15 @@ namespace Csrs.LDCSDataAccessWrapper
             }
         }
 
-        void RemoveSlopTankFWD(List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType> _bhdType)
+        void RemoveSlopTankFWD(List<Csrs.Common.CommonEntities.Enumeration.BulkHeadType> bulkheadTypes)
         {
             if (bhdInline != null && bhdInline.Count > 4)
             {
-                var bhdFirst = _bhdType.FirstOrDefault(p => p == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.PS_FWD);
-                int bhdCount = _bhdType.IndexOf(bhdFirst);
-                if (bhdCount >= 0 && _bhdType.Count < bhdCount)
+                var bhdFirst = bulkheadTypes.FirstOrDefault(p => p == Csrs.Common.CommonEntities.Enumeration.BulkHeadType.PS_FWD);
+                int fwdIndex = bulkheadTypes.IndexOf(bhdFirst);
+                if (fwdIndex >= 0 && bulkheadTypes.Count < fwdIndex)
                 {
-                    bhdInline.RemoveAt(bhdCount);
+                    bhdInline.RemoveAt(fwdIndex);
                 }
             }
         }
