@@ -632,30 +632,30 @@ namespace Csrs.LDCSDataAccessWrapper
 
                 // Cargo tanks are assumed to be listed from forward to aft, so the last one gives
                 // the start frame and the first one gives the end frame.
-                int? m_startFrameNumber =
+                int? startFrame =
                     Convert.ToInt32(cargoCompartInfoData.Last().
                                     StartFrame.Value);
-                int? m_endFrameNumber =
+                int? endFrame =
                     Convert.ToInt32(cargoCompartInfoData.First().
                                     EndFrame.Value);
 
                 // A frame that is not found in FrameLocations leaves its station at 0, and that 0
                 // is still sent to the engine.
-                if (m_startFrameNumber.HasValue && ldcsDataIntegration.frameLocations
-                    .Any(x => x.FrameNumber.Value == m_startFrameNumber.Value))
+                if (startFrame.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == startFrame.Value))
                 {
                     // Rounding through decimal gives an exact 3-place value, for example 12.34567
                     // becomes 12.346.
                     StartFrameNumber = Convert.ToDouble(Math.Round(
                         Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
-                                        x => x.FrameNumber.Value == m_startFrameNumber.Value).DistanceFromAP.Value), 3));
+                                        x => x.FrameNumber.Value == startFrame.Value).DistanceFromAP.Value), 3));
                 }
-                if (m_endFrameNumber.HasValue && ldcsDataIntegration.frameLocations
-                    .Any(x => x.FrameNumber.Value == m_endFrameNumber.Value))
+                if (endFrame.HasValue && ldcsDataIntegration.frameLocations
+                    .Any(x => x.FrameNumber.Value == endFrame.Value))
                 {
                     EndFrameNumber = Convert.ToDouble(Math.Round(
                         Convert.ToDecimal(ldcsDataIntegration.frameLocations.First(
-                                        x => x.FrameNumber.Value == m_endFrameNumber.Value).DistanceFromAP.Value), 3));
+                                        x => x.FrameNumber.Value == endFrame.Value).DistanceFromAP.Value), 3));
                 }
             }
             #endregion
@@ -664,8 +664,8 @@ namespace Csrs.LDCSDataAccessWrapper
             var ldcsCommand = new LDCSCommandM();
 
             ldcsCommand.ruleYear = (int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear();
-            ldcsCommand.stFrmLoc = (double)(StartFrameNumber);
-            ldcsCommand.endFrmLoc = (double)(EndFrameNumber);
+            ldcsCommand.stFrmLoc = StartFrameNumber;
+            ldcsCommand.endFrmLoc = EndFrameNumber;
             ldcsCommand.m_DacInputM = new DACDataInputM();
             ldcsCommand.m_ldcsShipProjectM = new LDCSShipProjectM();
             ldcsCommand.m_ldcsShipProjectM.PFilter = new PatternFilterM();
@@ -701,8 +701,8 @@ namespace Csrs.LDCSDataAccessWrapper
             foreach (KeyValuePair<int, LDCSTankDef> item in TankDefMap)
             {
                 LDCSTankDefM tankDefElement = new LDCSTankDefM();
-                tankDefElement.lmax = (float)(item.Value.lmax);
-                tankDefElement.lmin = (float)(item.Value.lmin);
+                tankDefElement.lmax = item.Value.lmax;
+                tankDefElement.lmin = item.Value.lmin;
                 tankDefElement.tankContentType = item.Value.tankContentType;
                 tankDefElement.tankDesignType = item.Value.tankDesignType;
                 tankDefElement.tankID = item.Value.tankID;
@@ -805,9 +805,8 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                LoadCaseDataM m_ldcsCase = ldcsCase;
-                m_ldcsCase.ConvertToDataModel();
-                pressureResults.Add(m_ldcsCase.GetDataModel());
+                ldcsCase.ConvertToDataModel();
+                pressureResults.Add(ldcsCase.GetDataModel());
             }
         }
 
@@ -941,23 +940,23 @@ namespace Csrs.LDCSDataAccessWrapper
         /// Both GUI lists are cleared first, so a command whose result lists come back empty leaves
         /// the GUI empty.
         /// </summary>
-        private void ConvertLPandLDCS(ref LDCSCommandM clivc)
+        private void ConvertLPandLDCS(ref LDCSCommandM ldcsCommand)
         {
             LstGuiLoadPatterns.Clear();
             LstGuiLoadCases.Clear();
 
             List<GUILoadPattern> tempGuiLoadPatterns = new List<GUILoadPattern>();
 
-            for (int i = 0; i < clivc.m_GuiLoadPatternsM.Count; i++)
+            for (int i = 0; i < ldcsCommand.m_GuiLoadPatternsM.Count; i++)
             {
-                GUILoadPatternM tempGp = clivc.m_GuiLoadPatternsM[i];
+                GUILoadPatternM tempGp = ldcsCommand.m_GuiLoadPatternsM[i];
                 tempGp.ConvertToDataModel();
                 tempGuiLoadPatterns.Add(tempGp.GetDataModel());
             }
 
-            for (int j = 0; j < clivc.m_GuiLoadCasesM.Count; j++)
+            for (int j = 0; j < ldcsCommand.m_GuiLoadCasesM.Count; j++)
             {
-                GUILoadCaseM gui = clivc.m_GuiLoadCasesM[j];
+                GUILoadCaseM gui = ldcsCommand.m_GuiLoadCasesM[j];
                 gui.ConvertToDataModel();
                 LstGuiLoadCases.Add(gui.GetDataModel());
             }
@@ -1902,8 +1901,7 @@ namespace Csrs.LDCSDataAccessWrapper
                     }
 
                     firstColFlag = true;
-                    string temp = colValues + csvLCFValue;
-                    lcs.Add(temp);
+                    lcs.Add(colValues + csvLCFValue);
                 }
             }
 
@@ -2086,9 +2084,7 @@ namespace Csrs.LDCSDataAccessWrapper
                             firstColFlag = true;
                         }
 
-                        string temp = colValues + tankValues + csvLCFValue;
-
-                        lcs.Add(temp);
+                        lcs.Add(colValues + tankValues + csvLCFValue);
                     }
                 }
             }
@@ -2294,7 +2290,7 @@ namespace Csrs.LDCSDataAccessWrapper
 
         #endregion
         #region GET_DATABASE_INFO
-        public void GetFilteredPatterns(ref PatternFilter p, ref List<MasterFilteredPattern> filter_data)
+        public void GetFilteredPatterns(ref PatternFilter filter, ref List<MasterFilteredPattern> filter_data)
         {
             #region SEESION_DB_SQLITE
             // A new connection is opened for each query; it is closed at the end of the method,
@@ -2303,9 +2299,9 @@ namespace Csrs.LDCSDataAccessWrapper
             sql_con.Open();
             sql_cmd = sql_con.CreateCommand();
             #endregion
-            RequiredFilter reqFilter = p.rFilter;
-            OptionalFilter optFilter = p.oFilter;
-            string ruleVersionDate = p.ruleVersionStr;
+            RequiredFilter reqFilter = filter.rFilter;
+            OptionalFilter optFilter = filter.oFilter;
+            string ruleVersionDate = filter.ruleVersionStr;
 
             string aString = ModelEnum.analysisTypeStrings[(int)reqFilter.analysisType];
             string mString = ModelEnum.modelTypeStrings[(int)reqFilter.modelType];
@@ -2337,26 +2333,26 @@ namespace Csrs.LDCSDataAccessWrapper
                 bool lmBTEFlag = ((int)optFilter.bcOptionalRuleFilter.loadingManual & 4) != 0;
                 string bcLmdBTEString = ModelEnum.bcLMDStrings[4];
 
-                DACPatternFilterBC gui_flag = new DACPatternFilterBC();
-                gui_flag.aTypeString = aString;
-                gui_flag.bcLmdBLAString = bcLmdBLAString;
-                gui_flag.bcLmdBLFString = bcLmdBLFString;
-                gui_flag.bcLmdBTEString = bcLmdBTEString;
-                gui_flag.bhl = bhl;
-                gui_flag.bhlFlag = bhlFlag;
-                gui_flag.lmBLAFlag = lmBLAFlag;
-                gui_flag.lmBLFFlag = lmBLFFlag;
-                gui_flag.lmBTEFlag = lmBTEFlag;
-                gui_flag.mhsString = mhsString;
-                gui_flag.mpStr = mpStr;
-                gui_flag.mTypeString = mString;
-                gui_flag.notationAFlag = notationAFlag;
-                gui_flag.nString = nString;
-                gui_flag.shipTypeStr = shipTypeStr;
-                gui_flag.versionStr = ruleVersionDate;
-                gui_flag.optionStr = optionStr;
+                DACPatternFilterBC queryFilter = new DACPatternFilterBC();
+                queryFilter.aTypeString = aString;
+                queryFilter.bcLmdBLAString = bcLmdBLAString;
+                queryFilter.bcLmdBLFString = bcLmdBLFString;
+                queryFilter.bcLmdBTEString = bcLmdBTEString;
+                queryFilter.bhl = bhl;
+                queryFilter.bhlFlag = bhlFlag;
+                queryFilter.lmBLAFlag = lmBLAFlag;
+                queryFilter.lmBLFFlag = lmBLFFlag;
+                queryFilter.lmBTEFlag = lmBTEFlag;
+                queryFilter.mhsString = mhsString;
+                queryFilter.mpStr = mpStr;
+                queryFilter.mTypeString = mString;
+                queryFilter.notationAFlag = notationAFlag;
+                queryFilter.nString = nString;
+                queryFilter.shipTypeStr = shipTypeStr;
+                queryFilter.versionStr = ruleVersionDate;
+                queryFilter.optionStr = optionStr;
 
-                GetFilterData(ref gui_flag, ref  filter_data);
+                GetFilterData(ref queryFilter, ref  filter_data);
             }
             else if (reqFilter.shipType == ModelEnum.ShipType.OT)
             {
@@ -2367,18 +2363,18 @@ namespace Csrs.LDCSDataAccessWrapper
                 bool lmEFlag = ((int)optFilter.otOptionalRuleFilter.loadingManual & 2) != 0;
 
 
-                DACPatternFilterOT gui_flag = new DACPatternFilterOT();
-                gui_flag.aTypeString = aString;
-                gui_flag.mTypeString = mString;
-                gui_flag.nString = nString;
-                gui_flag.shipTypeStr = shipTypeStr;
-                gui_flag.versionStr = ruleVersionDate;
-                gui_flag.crossTieFlag = crossTieFlag;
-                gui_flag.lmAFlag = lmAFlag;
-                gui_flag.lmEFlag = lmEFlag;
-                gui_flag.optionStr = optionStr;
+                DACPatternFilterOT queryFilter = new DACPatternFilterOT();
+                queryFilter.aTypeString = aString;
+                queryFilter.mTypeString = mString;
+                queryFilter.nString = nString;
+                queryFilter.shipTypeStr = shipTypeStr;
+                queryFilter.versionStr = ruleVersionDate;
+                queryFilter.crossTieFlag = crossTieFlag;
+                queryFilter.lmAFlag = lmAFlag;
+                queryFilter.lmEFlag = lmEFlag;
+                queryFilter.optionStr = optionStr;
 
-                GetFilterData(ref gui_flag, ref filter_data);
+                GetFilterData(ref queryFilter, ref filter_data);
             }
             #region SEESION_DB_SQLITE
             sql_con.Close();
@@ -2419,7 +2415,7 @@ namespace Csrs.LDCSDataAccessWrapper
         }
 
 
-        public void GetMasterLCF(ref PatternFilter p, ref Dictionary<String, Dictionary<string, string>> masterLCFMap)
+        public void GetMasterLCF(ref PatternFilter filter, ref Dictionary<String, Dictionary<string, string>> masterLCFMap)
         {
 
             #region SEESION_DB_SQLITE
@@ -2431,7 +2427,7 @@ namespace Csrs.LDCSDataAccessWrapper
             // so one of them must have run first or the index is out of range.
             List<string> lcf_columns = GetMasterColumnNames(MasterTableNames[3]);
 
-            RequiredFilter reqFilter = p.rFilter;
+            RequiredFilter reqFilter = filter.rFilter;
 
             string aString = ModelEnum.analysisTypeStrings[(int)reqFilter.analysisType];
 
@@ -2468,21 +2464,21 @@ namespace Csrs.LDCSDataAccessWrapper
             #endregion
         }
 
-        private void GetFilterData(ref DACPatternFilterOT gui_flag, ref List<MasterFilteredPattern> filter_data)
+        private void GetFilterData(ref DACPatternFilterOT queryFilter, ref List<MasterFilteredPattern> filter_data)
         {
             // This method reuses the sql_cmd and open connection set up by GetFilteredPatterns;
             // parameters are cleared so none are left over from an earlier query.
             sql_cmd.Parameters.Clear();
 
             string cmd_string = "select r.pattern_id, r.parm_id, c.grp_name, c.sub_grp_name, c.parm_name,r.parm_value, t.pattern_name,t.pattern_grp_name  from " + MasterTableNames[1] + " c," + MasterTableNames[2] + " r," + MasterTableNames[0] + " t, " + MasterTableNames[4] + " v where r.parm_id=c.parm_id and t.pattern_id=r.pattern_id and t.rule_version_id = r.rule_version_id and r.rule_version_id = v.id and v.rule_date= @versionStr and r.ship_type =c.ship_type and r.ship_type = t.ship_type and ";
-            sql_cmd.Parameters.AddWithValue("@versionStr", gui_flag.versionStr);
+            sql_cmd.Parameters.AddWithValue("@versionStr", queryFilter.versionStr);
 
             string strCommandString = " t.ship_type=@shipTypeStr" +
                             " and t.notation=@nString and t.model_type=@mTypeString" +
-                            " and (t.analysis_type='" + gui_flag.aTypeString + "')";
-            sql_cmd.Parameters.AddWithValue("@shipTypeStr", gui_flag.shipTypeStr);
-            sql_cmd.Parameters.AddWithValue("@nString", gui_flag.nString);
-            sql_cmd.Parameters.AddWithValue("@mTypeString", gui_flag.mTypeString);
+                            " and (t.analysis_type='" + queryFilter.aTypeString + "')";
+            sql_cmd.Parameters.AddWithValue("@shipTypeStr", queryFilter.shipTypeStr);
+            sql_cmd.Parameters.AddWithValue("@nString", queryFilter.nString);
+            sql_cmd.Parameters.AddWithValue("@mTypeString", queryFilter.mTypeString);
 
             strCommandString += " and (t.applicability='Mandatory' or (t.applicability='Conditional' and ";
 
@@ -2492,20 +2488,20 @@ namespace Csrs.LDCSDataAccessWrapper
             // chose for the filter.
             if ((int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear() >= 7)
             {
-                gui_flag.crossTieFlag = true;
+                queryFilter.crossTieFlag = true;
             }
 
-            if (gui_flag.crossTieFlag)
+            if (queryFilter.crossTieFlag)
             {
                 strCommandString_crossTieA += " or t.cross_tie = 'A'";
             }
             strCommandString_crossTieA += ") ";
 
-            if (gui_flag.lmAFlag)
+            if (queryFilter.lmAFlag)
             {
                 strCommandString_lmString += " or t.loading_manual = 'A' ";
             }
-            if (gui_flag.lmEFlag)
+            if (queryFilter.lmEFlag)
             {
                 strCommandString_lmString += " or t.loading_manual = 'E'";
             }
@@ -2515,10 +2511,10 @@ namespace Csrs.LDCSDataAccessWrapper
 
             strCommandString += strCommandString_crossTieA + strCommandString_lmString;
 
-            if (gui_flag.mTypeString == "Midship")
+            if (queryFilter.mTypeString == "Midship")
             {
                 strCommandString += " and (t.option=@optionStr or t.option= 'NULL' ) ";
-                sql_cmd.Parameters.AddWithValue("@optionStr", gui_flag.optionStr);
+                sql_cmd.Parameters.AddWithValue("@optionStr", queryFilter.optionStr);
             }
             else
             {
@@ -2536,37 +2532,37 @@ namespace Csrs.LDCSDataAccessWrapper
             while (rdr.Read())
             {
                 index = 0;
-                MasterFilteredPattern temp = new MasterFilteredPattern();
-                temp.pattern_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_grp_name = rdr[index++].ToString();
-                temp.parm_sub_grp_name = rdr[index++].ToString();
-                temp.parm_name = rdr[index++].ToString();
-                temp.parm_value = rdr[index++].ToString();
-                temp.pattern_name = rdr[index++].ToString();
-                temp.pattern_grp_name = rdr[index++].ToString();
-                filter_data.Add(temp);
+                MasterFilteredPattern pattern = new MasterFilteredPattern();
+                pattern.pattern_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_grp_name = rdr[index++].ToString();
+                pattern.parm_sub_grp_name = rdr[index++].ToString();
+                pattern.parm_name = rdr[index++].ToString();
+                pattern.parm_value = rdr[index++].ToString();
+                pattern.pattern_name = rdr[index++].ToString();
+                pattern.pattern_grp_name = rdr[index++].ToString();
+                filter_data.Add(pattern);
             }
         }
 
-        private void GetFilterData(ref DACPatternFilterBC gui_flag, ref List<MasterFilteredPattern> filter_data)
+        private void GetFilterData(ref DACPatternFilterBC queryFilter, ref List<MasterFilteredPattern> filter_data)
         {
             sql_cmd.Parameters.Clear();
 
             string cmd_string = "select  r.pattern_id, r.parm_id, c.grp_name, c.sub_grp_name, c.parm_name,r.parm_value, t.pattern_name,t.pattern_grp_name  from " + MasterTableNames[1] + " c," + MasterTableNames[2] + " r," + MasterTableNames[0] + " t," + MasterTableNames[4] + " v where r.parm_id=c.parm_id and t.pattern_id=r.pattern_id and t.rule_version_id = r.rule_version_id and r.rule_version_id = v.id and v.rule_date = @versionStr and r.ship_type =c.ship_type and r.ship_type = t.ship_type and ";
-            sql_cmd.Parameters.AddWithValue("@versionStr", gui_flag.versionStr);
+            sql_cmd.Parameters.AddWithValue("@versionStr", queryFilter.versionStr);
 
             string strCommandString = " t.ship_type=@shipTypeStr" +
                             " and t.notation=@nString and t.model_type=@mTypeString" +
-                            " and (t.analysis_type='" + gui_flag.aTypeString + "')";
-            sql_cmd.Parameters.AddWithValue("@shipTypeStr", gui_flag.shipTypeStr);
-            sql_cmd.Parameters.AddWithValue("@nString", gui_flag.nString);
-            sql_cmd.Parameters.AddWithValue("@mTypeString", gui_flag.mTypeString);
+                            " and (t.analysis_type='" + queryFilter.aTypeString + "')";
+            sql_cmd.Parameters.AddWithValue("@shipTypeStr", queryFilter.shipTypeStr);
+            sql_cmd.Parameters.AddWithValue("@nString", queryFilter.nString);
+            sql_cmd.Parameters.AddWithValue("@mTypeString", queryFilter.mTypeString);
 
-            if (gui_flag.notationAFlag)
+            if (queryFilter.notationAFlag)
             {
                 strCommandString = strCommandString + " and t.mid_status=@mhsString";
-                sql_cmd.Parameters.AddWithValue("@mhsString", gui_flag.mhsString);
+                sql_cmd.Parameters.AddWithValue("@mhsString", queryFilter.mhsString);
             }
 
             strCommandString += " and (t.applicability='Mandatory' or (t.applicability='Conditional' and ";
@@ -2575,45 +2571,45 @@ namespace Csrs.LDCSDataAccessWrapper
             string strCommandString_lmString = " and (t.loading_manual = 'NULL' ";
             string strCommandString_bholdString = " and (t.b_hold_location = 'NULL' ";
 
-            if (gui_flag.mpStr != "NULL")
+            if (queryFilter.mpStr != "NULL")
             {
                 strCommandString_multiportString += " or t.multiport=@mpStr ";
-                sql_cmd.Parameters.AddWithValue("@mpStr", gui_flag.mpStr);
+                sql_cmd.Parameters.AddWithValue("@mpStr", queryFilter.mpStr);
             }
             strCommandString_multiportString += ") ";
 
-            if (gui_flag.lmBLAFlag)
+            if (queryFilter.lmBLAFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBLAString";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBLAString", gui_flag.bcLmdBLAString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBLAString", queryFilter.bcLmdBLAString);
             }
-            if (gui_flag.lmBLFFlag)
+            if (queryFilter.lmBLFFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBLFString ";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBLFString", gui_flag.bcLmdBLFString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBLFString", queryFilter.bcLmdBLFString);
             }
-            if (gui_flag.lmBTEFlag)
+            if (queryFilter.lmBTEFlag)
             {
                 strCommandString_lmString += " or t.loading_manual =@bcLmdBTEString ";
-                sql_cmd.Parameters.AddWithValue("@bcLmdBTEString", gui_flag.bcLmdBTEString);
+                sql_cmd.Parameters.AddWithValue("@bcLmdBTEString", queryFilter.bcLmdBTEString);
             }
             // These closing parentheses balance the groups opened earlier, and they only work in
             // this order: multiport, then b-hold, then lm.
             strCommandString_lmString += "))))";
 
-            if (gui_flag.bhlFlag)
+            if (queryFilter.bhlFlag)
             {
                 strCommandString_bholdString += " or t.b_hold_location=@bhl ";
-                sql_cmd.Parameters.AddWithValue("@bhl", gui_flag.bhl);
+                sql_cmd.Parameters.AddWithValue("@bhl", queryFilter.bhl);
             }
             strCommandString_bholdString += ")";
 
             strCommandString += strCommandString_multiportString + strCommandString_bholdString + strCommandString_lmString;
 
-            if (gui_flag.mTypeString == "Midship")
+            if (queryFilter.mTypeString == "Midship")
             {
                 strCommandString += " and (t.option=@optionStr or t.option= 'NULL' ) ";
-                sql_cmd.Parameters.AddWithValue("@optionStr", gui_flag.optionStr);
+                sql_cmd.Parameters.AddWithValue("@optionStr", queryFilter.optionStr);
             }
             else
             {
@@ -2629,16 +2625,16 @@ namespace Csrs.LDCSDataAccessWrapper
             while (rdr.Read())
             {
                 index = 0;
-                MasterFilteredPattern temp = new MasterFilteredPattern();
-                temp.pattern_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_id = Convert.ToInt32(rdr[index++]);
-                temp.parm_grp_name = rdr[index++].ToString();
-                temp.parm_sub_grp_name = rdr[index++].ToString();
-                temp.parm_name = rdr[index++].ToString();
-                temp.parm_value = rdr[index++].ToString();
-                temp.pattern_name = rdr[index++].ToString();
-                temp.pattern_grp_name = rdr[index++].ToString();
-                filter_data.Add(temp);
+                MasterFilteredPattern pattern = new MasterFilteredPattern();
+                pattern.pattern_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_id = Convert.ToInt32(rdr[index++]);
+                pattern.parm_grp_name = rdr[index++].ToString();
+                pattern.parm_sub_grp_name = rdr[index++].ToString();
+                pattern.parm_name = rdr[index++].ToString();
+                pattern.parm_value = rdr[index++].ToString();
+                pattern.pattern_name = rdr[index++].ToString();
+                pattern.pattern_grp_name = rdr[index++].ToString();
+                filter_data.Add(pattern);
             }
         }
         #endregion
@@ -2776,9 +2772,8 @@ namespace Csrs.LDCSDataAccessWrapper
             List<LoadCaseData> pressureResults = new List<LoadCaseData>();
             foreach (LoadCaseDataM ldcsCase in ldcsCommand.m_ldcsListM)
             {
-                LoadCaseDataM m_ldcsCase = ldcsCase;
-                m_ldcsCase.ConvertToDataModel();
-                pressureResults.Add(m_ldcsCase.GetDataModel());
+                ldcsCase.ConvertToDataModel();
+                pressureResults.Add(ldcsCase.GetDataModel());
             }
 
             LDCSHelper modelLdcsHelper = ldcsControlModel.LdcsHelper;
