@@ -201,15 +201,15 @@ namespace Csrs.ReportUIModule.ViewModel
             // from an earlier save.
             m_ReportElemAttributeOptionsModel.ReportExsists.Clear();
             m_ReportElemAttributeOptionsModel.GroupAllAttributeOptions.Clear();
-            var matchingGroupNodeModels = SelectedGroups.Where(g => g.RecurseCollection().Any(c => SelectedGroups.Contains(c))).ToList();
+            var parentGroups = SelectedGroups.Where(g => g.RecurseCollection().Any(c => SelectedGroups.Contains(c))).ToList();
             // The remaining groups are the deepest selected ones. Their IDs become the set of
             // groups that have a report.
-            var totalSelectedGroups = SelectedGroups.ToList().Except(matchingGroupNodeModels);
-            m_ReportElemAttributeOptionsModel.ReportExsists.AddRange(totalSelectedGroups.Select(x=>x.GroupID));
+            var innermostGroups = SelectedGroups.ToList().Except(parentGroups);
+            m_ReportElemAttributeOptionsModel.ReportExsists.AddRange(innermostGroups.Select(x=>x.GroupID));
 
             // Adding the same GroupID twice here would throw, so the stored groups must have
             // distinct IDs.
-            foreach (var item in totalSelectedGroups){
+            foreach (var item in innermostGroups){
                 m_ReportElemAttributeOptionsModel.GroupAllAttributeOptions.Add(item.GroupID, item.GroupLabel);
             }
 

@@ -142,13 +142,13 @@ namespace Csrs.ReportUIModule.ViewModel
             // A selected node that also has a selected descendant is dropped, so only the deepest
             // selected nodes are saved. For example, if a parent and one of its children are both
             // selected, only the child is stored.
-            var invalidEntries = this.SelectedGroups.Where(g =>
+            var parentGroups = this.SelectedGroups.Where(g =>
             {
                 var children = g.RecurseCollection();
                 return children.Any(c => this.SelectedGroups.Contains(c));
             }).ToList();
-            var validTreeNodes = this.SelectedGroups.ToList().Except(invalidEntries).ToList();
-            this.m_ReportFrameInfoOptionsModel.SelectedGroups.AddRange(validTreeNodes.Select(x => x.GetSubNodeNameForReport()));
+            var innermostGroups = this.SelectedGroups.ToList().Except(parentGroups).ToList();
+            this.m_ReportFrameInfoOptionsModel.SelectedGroups.AddRange(innermostGroups.Select(x => x.GetSubNodeNameForReport()));
             // Options is cleared before refilling so Add cannot hit a duplicate key, and groups no
             // longer selected leave no stale entries.
             this.m_ReportFrameInfoOptionsModel.Options.Clear();

@@ -292,12 +292,12 @@ namespace Csrs.ReportUIModule.ViewModel
         public override void Save(object arg)
         {
             m_ReportLocalLoadsModel.Compartments.Clear();
-            var compartmentsSelected = this.SelectionRulesHeader.Where(g => g.Children.Any(c => this.SelectionRulesHeader.Contains(c)))
+            var parentGroups = this.SelectionRulesHeader.Where(g => g.Children.Any(c => this.SelectionRulesHeader.Contains(c)))
                                                                 .ToList();
-            var otherSelected = SelectionRulesHeader
+            var innermostGroups = SelectionRulesHeader
                 .ToList()
-                .Except(compartmentsSelected);
-            m_ReportLocalLoadsModel.Compartments.AddRange(otherSelected.Select(x => x.Name));
+                .Except(parentGroups);
+            m_ReportLocalLoadsModel.Compartments.AddRange(innermostGroups.Select(x => x.Name));
             UpdateGroupOptions();
         }
 

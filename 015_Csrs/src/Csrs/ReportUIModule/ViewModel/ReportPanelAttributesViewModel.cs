@@ -161,16 +161,16 @@ namespace Csrs.ReportUIModule.ViewModel
             // are left out of what is saved. For example, if group G and its leaf L are both
             // clicked, G lands in this list and L stays a saved candidate. This holds as long as
             // none of L's own leaves is clicked.
-            List<GroupNodeModel> clickedGroupsWithinModelGroups = CurrentClickedGroups.Where((g) => g.AllLeafNodes().Any((c) => CurrentClickedGroups.Contains(c))).ToList(); //This had to be done. Because commn Leaf nodes between models that wont be highlighted in the tree also re getting into the list
+            List<GroupNodeModel> parentGroups = CurrentClickedGroups.Where((g) => g.AllLeafNodes().Any((c) => CurrentClickedGroups.Contains(c))).ToList(); //This had to be done. Because commn Leaf nodes between models that wont be highlighted in the tree also re getting into the list
             // These are the nodes actually stored. Except also drops repeats, so the same node
             // cannot be added twice to SelectedGroupNames on the following lines. The query is
             // deferred and runs once for each enumeration below, against the snapshot taken by
             // ToList.
-            IEnumerable<GroupNodeModel> missingAttributes = CurrentClickedGroups.ToList().Except(clickedGroupsWithinModelGroups);
+            IEnumerable<GroupNodeModel> innermostGroups = CurrentClickedGroups.ToList().Except(parentGroups);
 
-            m_ReportPnlAttributeOptionsModel.Groups.AddRange(missingAttributes.Select((x) => x.GroupNodeID));
+            m_ReportPnlAttributeOptionsModel.Groups.AddRange(innermostGroups.Select((x) => x.GroupNodeID));
 
-            foreach (GroupNodeModel x in missingAttributes)
+            foreach (GroupNodeModel x in innermostGroups)
                 m_ReportPnlAttributeOptionsModel.GroupMap.Add(x.GroupNodeID, x.DisplayText);
 
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();

@@ -367,13 +367,13 @@ namespace Csrs.ReportUIModule.ViewModel
             // These are the selected groups that have at least one selected child. Except keeps
             // the rest, so only the deepest selected groups are stored. For example, if parent A
             // and its child B are both selected, only B goes into ReportGroupList.
-            List<GroupNodeModel> selectedGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any((GroupNodeModel c) => SelectedGroups.Contains(c))).ToList();
+            List<GroupNodeModel> parentGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any((GroupNodeModel c) => SelectedGroups.Contains(c))).ToList();
             // The Except sequence is lazy and is enumerated twice below. Both passes read the
             // SelectedGroups snapshot taken here, so they give the same groups.
-            IEnumerable<GroupNodeModel> groupToRemoveIfAny = this.SelectedGroups.ToList().Except(selectedGroups);
-            m_ReportBucklingModel.Groups.AddRange(groupToRemoveIfAny.Select(x => x.NodeCSRSId));
+            IEnumerable<GroupNodeModel> innermostGroups = this.SelectedGroups.ToList().Except(parentGroups);
+            m_ReportBucklingModel.Groups.AddRange(innermostGroups.Select(x => x.NodeCSRSId));
 
-            foreach (GroupNodeModel group in groupToRemoveIfAny)
+            foreach (GroupNodeModel group in innermostGroups)
             {
                 m_ReportBucklingModel.GroupMap.Add(group.NodeCSRSId, group.DisplayText);
             }

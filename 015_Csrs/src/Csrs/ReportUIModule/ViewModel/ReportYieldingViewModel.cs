@@ -235,13 +235,13 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             m_ReportYieldingModel.Groups.Clear();
             m_ReportYieldingModel.GroupMap.Clear();
-            var m_AvailableSelectedGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any(c => this.SelectedGroups.Contains(c))).ToList();
+            var parentGroups = this.SelectedGroups.Where(g => g.RecurseCollection().Any(c => this.SelectedGroups.Contains(c))).ToList();
             // Except also removes duplicates, so each group ID is added once.
-            IEnumerable<GroupNodeModel> ModelersGroupsNodesNotSelected = this.SelectedGroups.ToList().Except(m_AvailableSelectedGroups);
+            IEnumerable<GroupNodeModel> innermostGroups = this.SelectedGroups.ToList().Except(parentGroups);
 
-            m_ReportYieldingModel.Groups.AddRange(ModelersGroupsNodesNotSelected.Select(x => x.GroupID));
+            m_ReportYieldingModel.Groups.AddRange(innermostGroups.Select(x => x.GroupID));
 
-            foreach (GroupNodeModel node in ModelersGroupsNodesNotSelected)
+            foreach (GroupNodeModel node in innermostGroups)
             {
                 // GroupMap is keyed by GroupID. A repeated ID would throw, but Except
                 // above already removes repeats.

@@ -280,14 +280,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Parents whose child groups are also selected are dropped, so only the innermost
             // selected groups are stored. For example, selecting a parent P and its child C stores
             // just C, while a lone P with no selected children is kept.
-            var addItemsToNodes = (from g in this.SelectedGroups
+            var parentGroups = (from g in this.SelectedGroups
                                     where g.RecurseCollection().Any(c => this.SelectedGroups.Contains(c))
                                         select g).ToList();
 
-            var filteredNodes = this.SelectedGroups.ToList().Except(addItemsToNodes);
+            var innermostGroups = this.SelectedGroups.ToList().Except(parentGroups);
 
             
-            m_ReportClmnBucklingModel.Groups.AddRange(filteredNodes.Select(x => x.strGroupName));
+            m_ReportClmnBucklingModel.Groups.AddRange(innermostGroups.Select(x => x.strGroupName));
 
             // This must run after Groups is rebuilt, because it keeps options only for groups that
             // are still selected.

@@ -116,11 +116,11 @@ namespace Csrs.ReportUIModule.ViewModel
             m_ReportFtScrnModel.Groups.Clear();
             // Keeps only the deepest checked groups. For example, with a checked parent P and a
             // checked child C, P is dropped and only C is saved.
-            List<GroupNodeModel> clickedGroupList = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c)))
+            List<GroupNodeModel> parentGroups = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c)))
                                                                              .ToList();
                                
-            var all_removedList = this.CurrentClickedGroups.ToList().Except(clickedGroupList);
-            m_ReportFtScrnModel.Groups.AddRange(all_removedList.Select(x => x.Id));
+            var innermostGroups = this.CurrentClickedGroups.ToList().Except(parentGroups);
+            m_ReportFtScrnModel.Groups.AddRange(innermostGroups.Select(x => x.Id));
             this.CurrentClickedGroups_CollectionChanged(this, null);
         }
 

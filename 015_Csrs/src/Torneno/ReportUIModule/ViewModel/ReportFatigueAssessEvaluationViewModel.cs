@@ -122,9 +122,9 @@ namespace Csrs.ReportUIModule.ViewModel
             m_ReportFAModel.Groups.Clear();
             // A group counts here when its subtree holds another checked group. If a parent and
             // its child are both checked, only the child is saved.
-            List<GroupNodeModel> clickedGroupList = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c))).ToList();
-            IEnumerable<GroupNodeModel> all_removedList = this.CurrentClickedGroups.ToList().Except(clickedGroupList);
-            m_ReportFAModel.Groups.AddRange(all_removedList.Select(x => x.Id));
+            List<GroupNodeModel> parentGroups = this.CurrentClickedGroups.Where(g => g.RecurseCollection().Any(c => this.CurrentClickedGroups.Contains(c))).ToList();
+            IEnumerable<GroupNodeModel> innermostGroups = this.CurrentClickedGroups.ToList().Except(parentGroups);
+            m_ReportFAModel.Groups.AddRange(innermostGroups.Select(x => x.Id));
         }
         public System.Collections.ObjectModel.ObservableCollection<LoadCase> SelectedLoadCases { get; set; }
     }
