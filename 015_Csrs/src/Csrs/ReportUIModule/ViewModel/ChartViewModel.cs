@@ -182,8 +182,7 @@ namespace Csrs.ReportUIModule.ViewModel
         private string CreateChartName(EnumDesignLoadScenario enumDesignLoadScenario, string typeOfForce)
         {
             string designLoadScenarioName = Enum.GetName(typeof(EnumDesignLoadScenario), enumDesignLoadScenario);
-            string designLoadScenario = designLoadScenarioName;
-            return string.Format("{0}{1}", designLoadScenario, typeOfForce);
+            return string.Format("{0}{1}", designLoadScenarioName, typeOfForce);
         }
         #region Bending Moment
 
@@ -284,9 +283,8 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             BendingMomentModel bendingMoment = ReportHelper.GetBendingMomentModel();
             var bMInputType = bendingMoment.BMInputType;
-            string designLoadScenario = null;
             // The localised scenario name is placed into each legend template through {0}.
-            designLoadScenario = GetLocalizeAttributeDescription(_loadScenario.ToString());
+            string designLoadScenario = GetLocalizeAttributeDescription(_loadScenario.ToString());
 
             // A position with no value for one component is skipped for that series only, so the
             // six series can differ in length and X coverage.
@@ -353,9 +351,9 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public void CreatePermissibleBM()
         {
-            BendingMomentModel gr = ReportHelper.GetBendingMomentModel();
-            var bMInputType = gr.BMInputType;
-            List<CsrsChartModel> resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
+            BendingMomentModel bendingMoment = ReportHelper.GetBendingMomentModel();
+            var bMInputType = bendingMoment.BMInputType;
+            List<CsrsChartModel> resultData = bendingMoment.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
             (p) => p.Mswh, (p) => p.Mswh, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.Seagoing
                 );
             // Clear before AddRange, so repeated calls replace the series rather than add to it.
@@ -363,24 +361,24 @@ namespace Csrs.ReportUIModule.ViewModel
             MswHTBMPoints.AddRange(resultData);
             // This runs the same query as the previous step, so MTotalHPoints receives a second
             // copy of the sea-going hogging curve.
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
+            resultData = bendingMoment.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
             (p) => p.Mswh, (p) => p.Mswh, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.Seagoing
                 );
             MTotalHPoints.Clear();
             MTotalHPoints.AddRange(resultData);
             // The harbour-testing hogging curve goes into the series named for wave moment. The
             // view binding decides how it is labelled.
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
+            resultData = bendingMoment.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
             (p) => p.Mswh_HT, (p) => p.Mswh, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             MwvHTBMPoints.Clear();
             MwvHTBMPoints.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
+            resultData = bendingMoment.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw_Seagoing"),
             (p) => p.Msws, (p) => p.Msws, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.Seagoing
                 );
             MswSTBMPoints.Clear();
             MswSTBMPoints.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
+            resultData = bendingMoment.WhereSingle(GetLocalizeAttributeDescription("Legend_Msw-p_Harbour_Testing"),
             (p) => p.Msws_HT, (p) => p.Msws, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             MwvSTBMPoints.Clear();
@@ -395,30 +393,30 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public void CreatePermissibleSF()
         {
-            ShearForceModel gr = ReportHelper.GetShearForceModel();
+            ShearForceModel shearForce = ReportHelper.GetShearForceModel();
             // QTotalP and QswPTSF both receive the sea-going positive curve, because the same
             // query is run twice.
-            List<CsrsChartModel> resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
+            List<CsrsChartModel> resultData = shearForce.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
             (p) => p.QswPos, (p) => p.QswPos, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.Seagoing
                 );
             QTotalP.Clear();
             QTotalP.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
+            resultData = shearForce.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
             (p) => p.QswPos, (p) => p.QswPos, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.Seagoing
                 );
             QswPTSF.Clear();
             QswPTSF.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
+            resultData = shearForce.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_Seagoing"),
             (p) => p.QswNeg, (p) => p.QswNeg, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.Seagoing
                 );
             QswNTSF.Clear();
             QswNTSF.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
+            resultData = shearForce.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
             (p) => p.QswPos_HT, (p) => p.QswPos, (CsrsChartModel p) => (p.X < 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             QwvPTSF.Clear();
             QwvPTSF.AddRange(resultData);
-            resultData = gr.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
+            resultData = shearForce.WhereSingle(GetLocalizeAttributeDescription("Legend_Qsw_HarbourTesting"),
             (p) => p.QswNeg_HT, (p) => p.QswNeg, (CsrsChartModel p) => (p.X > 0), EnumDesignLoadScenario.HarbourAndTesting
                 );
             QwvNTSF.Clear();
@@ -431,8 +429,7 @@ namespace Csrs.ReportUIModule.ViewModel
         private void CreateTSFItems(EnumDesignLoadScenario _loadScenario)
         {
             ShearForceModel shearForce = ReportHelper.GetShearForceModel();
-            string designLoadScenario = null;
-            designLoadScenario = GetLocalizeAttributeDescription(_loadScenario.ToString());
+            string designLoadScenario = GetLocalizeAttributeDescription(_loadScenario.ToString());
 
             foreach (var p in shearForce.ShearForceOutputList.Where(o => o.SFFactor.Value.HasValue))
             {
@@ -576,8 +573,7 @@ namespace Csrs.ReportUIModule.ViewModel
         public double GetMaxXL()
         {
             double maxXL = 0;
-            FrameTableModel activeFrameTableModel = null;
-            activeFrameTableModel = ReportHelper.GetFrameTableModel();
+            FrameTableModel activeFrameTableModel = ReportHelper.GetFrameTableModel();
             if (activeFrameTableModel != null && activeFrameTableModel.FrameLocationList != null)
             {
                 maxXL = Convert.ToDouble(activeFrameTableModel.FrameLocationList.Last().FrameLocationValue);
@@ -595,10 +591,9 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         public void SaveImage(BitmapSource _tb)
         {
-            String savepath;
             // The chart folder sits in the directory that contains the active project's model
             // file.
-            savepath = Path.GetDirectoryName(ReportHelper.GetCurrentActiveProject().ModelPath)
+            String savepath = Path.GetDirectoryName(ReportHelper.GetCurrentActiveProject().ModelPath)
                         + @"\Reports\Charts";
             if (!Directory.Exists(savepath))
             {
