@@ -91,8 +91,8 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // The flag is copied onto every clicked group, and then the report options are rebuilt
             // for the report groups only.
-            List<GroupNodeModel> Nodes = CurrentClickedGroups.ToList();
-            Nodes.ForEach(x => m_GroupVsOptions[x.ID] = ShowElementsChecked);
+            List<GroupNodeModel> clickedGroups = CurrentClickedGroups.ToList();
+            clickedGroups.ForEach(x => m_GroupVsOptions[x.ID] = ShowElementsChecked);
             m_ReportFMScrnModel.GroupVsOptions.Clear();
             m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.Groups.Contains(kvp.Key))
                             .ToList()
@@ -166,10 +166,10 @@ namespace Csrs.ReportUIModule.ViewModel
                     {
                         // IDs that match no known load case are skipped, so SelectedLoadCases can
                         // hold fewer items than LoadCaseIDs.
-                        LoadCase l = m_AllLoadcases.FirstOrDefault(p => p.LoadCaseID.Value == iLoadCaseID);
-                        if (l != null)
+                        LoadCase loadCase = m_AllLoadcases.FirstOrDefault(p => p.LoadCaseID.Value == iLoadCaseID);
+                        if (loadCase != null)
                         {
-                            selectedLoadCases.Add(l);
+                            selectedLoadCases.Add(loadCase);
                         }
                     }
                     m_SelectedLoadCases.AddRange(selectedLoadCases);
@@ -240,13 +240,13 @@ namespace Csrs.ReportUIModule.ViewModel
 
                 if ( m_AllLoadcases.Any() )
                 {
-                    List<LoadCase> SelectedLoadCases = null;
+                    List<LoadCase> savedLoadCases = null;
                     // With no saved load case IDs, every load case goes into the model, but
                     // SelectedLoadCases stays empty.
                     if ( m_ReportFMScrnModel.LoadCases.Count > 0 )
                     {
-                        SelectedLoadCases = m_AllLoadcases.Where( lc => m_ReportFMScrnModel.LoadCases.Contains( lc.LoadCaseID.Value ) ).ToList( );
-                        this.SelectedLoadCases = new ObservableCollection<LoadCase>( SelectedLoadCases );
+                        savedLoadCases = m_AllLoadcases.Where( lc => m_ReportFMScrnModel.LoadCases.Contains( lc.LoadCaseID.Value ) ).ToList( );
+                        this.SelectedLoadCases = new ObservableCollection<LoadCase>( savedLoadCases );
                     }
                     else
                     {
@@ -263,24 +263,24 @@ namespace Csrs.ReportUIModule.ViewModel
         #endregion
         public override void Validate()
         {
-            string NewLine = Environment.NewLine;
+            string newLine = Environment.NewLine;
             Header = string.Empty;
-            StringBuilder Print = new StringBuilder();
+            StringBuilder messages = new StringBuilder();
             // The warning is shown only when neither the tree selection nor the model has any
             // group.
             if (!SelectedGroups.Any() && !m_ReportFMScrnModel.Groups.Any())
             {
-                Print.Append( "You have not selected any group for Fine Mesh Screening Report.");
+                messages.Append( "You have not selected any group for Fine Mesh Screening Report.");
             }
             if (!m_AllLoadcases.Any())
             {
                 // A line break is written even when no group message came before it.
-                Print.Append( NewLine );
-                Print.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));
+                messages.Append( newLine );
+                messages.Append(CsrsFrameworkHelper.GetErrorMessage("GRP0004"));
             }
             // Header is reused to carry the validation messages; it is empty when there is
             // nothing to report.
-            Header = Print.ToString();
+            Header = messages.ToString();
         }
 
         #region propertiesAndProperties
