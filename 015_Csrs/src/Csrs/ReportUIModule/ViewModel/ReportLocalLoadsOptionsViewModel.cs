@@ -86,8 +86,8 @@ namespace Csrs.ReportUIModule.ViewModel
                 .ToList();
 
             var selectedGroups = allcompartmentGroups.Where(node => m_ReportLocalLoadsModel.Compartments.Contains(node.Name));
-            List<GroupNodeModel> tempArray = CombineLeafNodesWithParents(GroupTreeData, selectedGroups).ToList();
-            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(tempArray);
+            List<GroupNodeModel> reportGroups = CombineLeafNodesWithParents(GroupTreeData, selectedGroups).ToList();
+            CurrentClickedGroups = new ObservableCollection<GroupNodeModel>(reportGroups);
 
             // The saved per-group options are copied first. Every other group then gets default
             // options, so the lookups by name in CurrentClickedGroups_CollectionChanged cannot
@@ -256,14 +256,14 @@ namespace Csrs.ReportUIModule.ViewModel
             }
             if (m_root.PrincipleParticularsModel.ShipType() == ShipType.DHOT && LoadCaseControl != null)
             {
-                List<LoadCase> alllongLoadCases = LoadCaseControl.LoadCases.ToList();
+                List<LoadCase> allLoadCases = LoadCaseControl.LoadCases.ToList();
                 ObservableCollectionExtention<LoadCase> tranLoadCases = LoadCaseControl.FatigueLoadCases;
                 if (tranLoadCases != null)
-                    alllongLoadCases.AddRange(tranLoadCases);
+                    allLoadCases.AddRange(tranLoadCases);
                 // This is an inner join, so a result whose LoadCaseId matches no longitudinal or
                 // transverse load case is dropped from the report. The join also writes
                 // loadingcondition onto the existing result objects rather than onto copies.
-                results = results.Join(alllongLoadCases, lcr => lcr.LoadCaseId, lc => lc.LdId, (lr, lcc) =>
+                results = results.Join(allLoadCases, lcr => lcr.LoadCaseId, lc => lc.LdId, (lr, lcc) =>
                            {
                                lr.loadingcondition = lcc.LoadCondition.Value;
                                return lr;
@@ -506,9 +506,9 @@ namespace Csrs.ReportUIModule.ViewModel
                     {
                         // Ids that are not in the current mesh's load cases stay in the model but
                         // do not appear in SelectedLoadCases.
-                        var l = m_AllLoadcases.FirstOrDefault(lc => lc.LdId == iLoadCaseID);
-                        if (l != null)
-                            loadCases.Add(l);
+                        var loadCase = m_AllLoadcases.FirstOrDefault(lc => lc.LdId == iLoadCaseID);
+                        if (loadCase != null)
+                            loadCases.Add(loadCase);
                     }
                     SelectedLoadCases.AddRange(loadCases);
                 }
