@@ -152,27 +152,27 @@ namespace Csrs.ReportUIModule.View
             if (HGLRuler != null && args != null)
             {
                 HGLRuler.Visibility = Visibility.Collapsed;
-                string Value;
+                string axisName;
                 // Thickness is a struct, so this is a copy; edits take effect only when assigned
                 // back below.
-                Thickness _Margin = HGLRuler.Margin;
-                Value = args.ToString();
+                Thickness margin = HGLRuler.Margin;
+                axisName = args.ToString();
                 HGLRuler.HorizontalAlignment = HorizontalAlignment.Stretch;
                 // Records each distinct axis name; a count of 1 means only one axis has been seen
                 // so far.
-                if (!m_lstStrAxis.Contains(Value))
+                if (!m_lstStrAxis.Contains(axisName))
                 {
-                    m_lstStrAxis.Add(Value);
+                    m_lstStrAxis.Add(axisName);
                 }
 
                 // The ruler is offset by the label width of the axis on that side: zAxis widens
                 // the left margin, any other name the right margin by the yAxis width.
-                if (Value.Equals(zAxis.Name))
+                if (axisName.Equals(zAxis.Name))
                 {
                     HGLRuler.HorizontalAlignment = m_lstStrAxis.Count == 1 ? HorizontalAlignment.Left : HorizontalAlignment.Left;
                     width = zAxis.LabelSettings.Extent;
                     var Pt = zAxis.LabelSettings.Location;
-                    _Margin.Left = width;
+                    margin.Left = width;
 
                 }
                 else
@@ -180,10 +180,10 @@ namespace Csrs.ReportUIModule.View
                     HGLRuler.HorizontalAlignment = m_lstStrAxis.Count == 1 ? HorizontalAlignment.Right : HorizontalAlignment.Left;
                     width = yAxis.LabelSettings.Extent;
                     var Pt = yAxis.LabelSettings.Location;
-                    _Margin.Right = width;
+                    margin.Right = width;
                 }
 
-                HGLRuler.Margin = _Margin;
+                HGLRuler.Margin = margin;
                 HGLRuler.Visibility = Visibility.Visible;
                 UpdateChartRuler();
                 // The ruler is visible when the image is taken.
