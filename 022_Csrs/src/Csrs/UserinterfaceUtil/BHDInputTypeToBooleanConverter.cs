@@ -30,16 +30,16 @@ namespace Csrs.UserinterfaceUtil
                 return System.Windows.Data.Binding.DoNothing;
             }
             // Parsing the text form accepts the enum value or its name. An unknown name throws.
-            var bmInputType = (BHDFrameType)Enum.Parse(typeof(BHDFrameType), value.ToString());
-            if (parameter.ToString() == "CL" && bmInputType == BHDFrameType.CL)
+            var frameType = (BHDFrameType)Enum.Parse(typeof(BHDFrameType), value.ToString());
+            if (parameter.ToString() == "CL" && frameType == BHDFrameType.CL)
             {
                 return true;
             }
-            if (parameter.ToString() == "Inline" && bmInputType == BHDFrameType.Inline)
+            if (parameter.ToString() == "Inline" && frameType == BHDFrameType.Inline)
             {
                 return true;
             }
-            if (parameter.ToString() == "NotInline" && bmInputType == BHDFrameType.NotInline)
+            if (parameter.ToString() == "NotInline" && frameType == BHDFrameType.NotInline)
             {
                 return true;
             }

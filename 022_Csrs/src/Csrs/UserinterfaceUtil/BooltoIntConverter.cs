@@ -15,8 +15,8 @@ namespace Csrs.UserinterfaceUtil
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string invertParam = parameter as string;
-            if (invertParam == null)
+            string buttonName = parameter as string;
+            if (buttonName == null)
                 return DependencyProperty.UnsetValue;
 
             if (value == null)
@@ -24,22 +24,22 @@ namespace Csrs.UserinterfaceUtil
 
             // Equals compares the boxed int with the value, so only a boxed int 1 or 2 gives true.
             // A long or a string never matches.
-            object fwd = (invertParam == "FrNo") ? 1 : 2;
-            return fwd.Equals(value);
+            object buttonValue = (buttonName == "FrNo") ? 1 : 2;
+            return buttonValue.Equals(value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string invertParam = parameter as string;
-            if (invertParam == null)
+            string buttonName = parameter as string;
+            if (buttonName == null)
                 return DependencyProperty.UnsetValue;
             // Only a checked button writes a value back: "FrNo" gives 1 and "XLoc" gives 2. An
             // unchecked button or any other parameter gives null.
             if (value.Equals(true))
             {
-            if (invertParam == "FrNo")
+            if (buttonName == "FrNo")
                 return 1;
-            else if (invertParam == "XLoc")
+            else if (buttonName == "XLoc")
                 return 2;
             }
 

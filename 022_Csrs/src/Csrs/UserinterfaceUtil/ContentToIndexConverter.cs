@@ -17,15 +17,15 @@ namespace Csrs.UserinterfaceUtil
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            ContentType explval = (ContentType)value;
+            ContentType contentType = (ContentType)value;
 
-            if (explval == ContentType.NotApplicable)
+            if (contentType == ContentType.NotApplicable)
             {
                 // This returns null, unlike the sibling converters, which return an empty string.
                 return null;
             }
 
-            return explval;
+            return contentType;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

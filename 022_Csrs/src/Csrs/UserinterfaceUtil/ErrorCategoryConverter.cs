@@ -17,24 +17,24 @@ namespace Csrs.UserinterfaceUtil
         }
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            string phythonpath = null;
+            string iconPath = null;
             
             // The value must be boxed as EnumErrorCategory. A null or other type throws at this
             // cast.
             if ((EnumErrorCategory)value == EnumErrorCategory.Error)
             {
-                phythonpath = "pack://application:,,,/Csrs.Images/remove_16.png";
+                iconPath = "pack://application:,,,/Csrs.Images/remove_16.png";
             }
             else if ((EnumErrorCategory)value == EnumErrorCategory.Warning)
             {
-                phythonpath = "pack://application:,,,/Csrs.Images/Warning.png";
+                iconPath = "pack://application:,,,/Csrs.Images/Warning.png";
             }
             else
 
             {
                 return null;
             }
-            return new BitmapImage(new Uri(phythonpath, UriKind.RelativeOrAbsolute));
+            return new BitmapImage(new Uri(iconPath, UriKind.RelativeOrAbsolute));
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -38,8 +38,8 @@ namespace Csrs.UserinterfaceUtil
                 {
                     // Reads the "BlackFont" app setting as a colour string, so that key must exist
                     // and hold a colour name or hex value.
-                    Color notBlackColor = (Color)ColorConverter.ConvertFromString(ConfigurationManager.AppSettings["BlackFont"].ToString());
-                    return new SolidColorBrush(notBlackColor);
+                    Color blackFontColor = (Color)ColorConverter.ConvertFromString(ConfigurationManager.AppSettings["BlackFont"].ToString());
+                    return new SolidColorBrush(blackFontColor);
 
 
                 } 

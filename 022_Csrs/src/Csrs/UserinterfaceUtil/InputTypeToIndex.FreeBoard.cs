@@ -19,17 +19,17 @@ namespace Csrs.UserinterfaceUtil
         {
             if (value != null)
             {
-                var EnumFreeBoardType = (FreeboardType)value;
+                var freeboardType = (FreeboardType)value;
                 // SDC has no tanker entry, so a tanker holding SDC gets -1, which clears the
                 // selection.
-                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker && (EnumFreeBoardType == FreeboardType.SDC) )
+                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker && (freeboardType == FreeboardType.SDC) )
                 {
                     return -1;
                 }
 
                 if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker)
                 {
-                    switch (EnumFreeBoardType)
+                    switch (freeboardType)
                     {
                         case FreeboardType.WNA:
                             return 0;
@@ -41,7 +41,7 @@ namespace Csrs.UserinterfaceUtil
                 }
                 else
                 {
-                    switch (EnumFreeBoardType)
+                    switch (freeboardType)
                     {
                         case FreeboardType.SDC:
                             return 0;

@@ -219,12 +219,12 @@ namespace Csrs.UserinterfaceUtil
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // A null or non-CompartmentType value throws on this unboxing cast.
-            var index = (CompartmentType)value;
+            var compartmentType = (CompartmentType)value;
 
-            if (index == CompartmentType.Mid)
+            if (compartmentType == CompartmentType.Mid)
                 return null;
 
-            return index;
+            return compartmentType;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -268,8 +268,7 @@ namespace Csrs.UserinterfaceUtil
             if (value != null)
             {
                 // Only the first source gets the edited text; the input type source receives null.
-                object[] returnValue = { value.ToString(), null };
-                return returnValue;
+                return new object[] { value.ToString(), null };
             }
             throw new InvalidOperationException("Converter can only convert to value of type Visibility.");
         }
@@ -285,8 +284,8 @@ namespace Csrs.UserinterfaceUtil
         {
             if (value != null)
             {
-                var EnumShipType = (ShipType)value;
-                switch (EnumShipType)
+                var shipType = (ShipType)value;
+                switch (shipType)
                 {
                     case ShipType.Tanker:
                         return 0;
