@@ -23,7 +23,7 @@ namespace Csrs.UserinterfaceUtil
                 double valueOfDouble = System.Convert.ToDouble(value);
                 // This keeps the fractional part, for example 4.97 gives 0.97. At 0.95 or more the
                 // value is rounded up to 5, otherwise it is truncated to 4.
-                double decimalValue = (valueOfDouble) - Math.Floor((double)valueOfDouble);
+                double decimalValue = valueOfDouble - Math.Floor(valueOfDouble);
                 if(decimalValue>=0.95)
                 return Math.Round(valueOfDouble);
                 else

@@ -70,8 +70,7 @@ namespace Csrs.UserinterfaceUtil
         {
             // The cast only checks that the value is EnumOrientation; the value itself is returned
             // as it is.
-            var index = (EnumOrientation)value;
-            return index;
+            return (EnumOrientation)value;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -23,8 +23,7 @@ namespace Csrs.UserinterfaceUtil
             // A value that is not a string throws at this cast. Null or empty text gives an empty
             // TextBlock.
             string script = (string)value;
-            TextBlock txtblk = new TextBlock();
-            return ParseScript(txtblk,script);
+            return ParseScript(new TextBlock(),script);
         
 
          
@@ -36,13 +35,12 @@ namespace Csrs.UserinterfaceUtil
             return value;
         }
 
-        private object ParseScript(TextBlock txtblk,string script)
+        private object ParseScript(TextBlock txtBlock,string script)
         {
             // The lazy groups match the shortest span, so "<U>a</U><U>b</U>" gives two runs rather
             // than one. Tags cannot nest.
             string strRegx = @"<S>(?<STR>.*?)</S>|<BR>(?<NEWLINE>.*?)</BR>|<U>(?<SubScript>.*?)</U>|<P>(?<SuperScript>.*?)</P>";
             Regex oRegx = new Regex(strRegx);
-            TextBlock txtBlock = txtblk;
             if (!string.IsNullOrEmpty(script))
             {
 
@@ -89,8 +87,7 @@ namespace Csrs.UserinterfaceUtil
                         }
                         else if (!string.IsNullOrEmpty(oMatch.Groups["NEWLINE"].Value))
                         {
-                            string oStr = oMatch.Groups["NEWLINE"].Value;
-                            oRun = new Run(oStr);
+                            oRun = new Run(oMatch.Groups["NEWLINE"].Value);
                             txtBlock.Inlines.Add(oRun);
                         }
                     }

@@ -58,8 +58,7 @@ namespace Csrs.UserinterfaceUtil
                 // Only the first element is filled. The second stays null.
                 string[] result = new string[2];
                 result[0] = value.ToString();
-                object[] values = result;
-                return values;
+                return result;
             }
             else
             {

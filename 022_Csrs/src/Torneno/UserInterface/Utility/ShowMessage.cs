@@ -94,8 +94,7 @@ namespace Torneno.UserInterface.Utility
         /// <returns></returns>
         protected Window GetWindow(Notification notification)
         {
-            Window window = null;
-            window = CreateDefaultWindow(notification);
+            Window window = CreateDefaultWindow(notification);
             
             // Bindings inside the window resolve against the notification.
             window.DataContext = notification;
