@@ -22,12 +22,12 @@ namespace Csrs.UserinterfaceUtil
                 var freeboardType = (FreeboardType)value;
                 // SDC has no tanker entry, so a tanker holding SDC gets -1, which clears the
                 // selection.
-                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker && (freeboardType == FreeboardType.SDC) )
+                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker && (freeboardType == FreeboardType.SDC) )
                 {
                     return -1;
                 }
 
-                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker)
+                if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker)
                 {
                     switch (freeboardType)
                     {
@@ -65,7 +65,7 @@ namespace Csrs.UserinterfaceUtil
             // ConvertBack reads the ship type again, so switching ship type between Convert and
             // ConvertBack changes what each index means.
             var index = (int)value;
-            if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[(int)_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker)
+            if (App.GlobalFunctions.Common.GetShipType(_caseDetailJsonModel.drafts[_draftData.CurrentDraft].shipStructure.shipType) == ShipType.Tanker)
             {
                 switch (index)
                 {
