@@ -235,8 +235,7 @@ namespace Csrs.ReportUIModule.ViewModel
             LoadCaseControlModel lcSet = LoadCaseControl;
             if ( lcSet != null )
             {
-                ObservableCollectionExtention<LoadCase> loadCases = lcSet.LoadCases;
-                m_AllLoadcases.AddRange( loadCases );
+                m_AllLoadcases.AddRange( lcSet.LoadCases );
 
                 if ( m_AllLoadcases.Any() )
                 {

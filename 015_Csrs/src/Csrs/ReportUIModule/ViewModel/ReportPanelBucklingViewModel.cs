@@ -262,9 +262,7 @@ namespace Csrs.ReportUIModule.ViewModel
             SelectedLoadCases.Clear();
             if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> tempAllLoadCases = LoadCaseControl.LoadCases;
-
-                m_AllLoadcases.AddRange(tempAllLoadCases);
+                m_AllLoadcases.AddRange(LoadCaseControl.LoadCases);
                 if (m_AllLoadcases.Any())
                 {
                     List<LoadCase> selectedLoadCases = null;

@@ -148,8 +148,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> loadCaseEntities = LoadCaseControl.LoadCases;
-                m_AllLoadcases.AddRange(loadCaseEntities);
+                m_AllLoadcases.AddRange(LoadCaseControl.LoadCases);
 
                 if (m_AllLoadcases.Any())
                 {

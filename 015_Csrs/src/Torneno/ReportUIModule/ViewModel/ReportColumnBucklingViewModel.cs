@@ -155,8 +155,7 @@ namespace Csrs.ReportUIModule.ViewModel
             m_AllLoadcases.Clear();
             if (LoadCaseControl != null)
             {
-                ObservableCollectionExtention<LoadCase> templCs = LoadCaseControl.LoadCases;
-                m_AllLoadcases.AddRange(templCs);
+                m_AllLoadcases.AddRange(LoadCaseControl.LoadCases);
                 if (m_AllLoadcases.Any())
                 {
                     List<LoadCase> loadCases = null;
