@@ -168,10 +168,9 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 foreach (int loadCaseID in m_ReportHGLModel.LoadCaseIDs)
                 {
-                    int iLoadCaseID = loadCaseID;
                     // IDs with no matching load case are skipped silently; for example, IDs {3, 9}
                     // with only case 3 present save one load case.
-                    LoadCase loadCase = m_AllLoadCases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
+                    LoadCase loadCase = m_AllLoadCases.FirstOrDefault(l => l.LoadCaseID.Value == loadCaseID);
                     if (loadCase != null)
                     {
                         loadCases.Add(loadCase);

@@ -176,10 +176,9 @@ namespace Csrs.ReportUIModule.ViewModel
             {
                 foreach (int loadCaseID in m_ReportHGTModel.LoadCaseIDs)
                 {
-                    int iLoadCaseID = loadCaseID;
                     // Stored IDs that match no current load case are dropped from the report
                     // without any warning.
-                    LoadCase loadCase = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID.Value == iLoadCaseID);
+                    LoadCase loadCase = m_AllLoadcases.FirstOrDefault(l => l.LoadCaseID.Value == loadCaseID);
                     if (loadCase != null)
                     {
                         loadCases.Add(loadCase);
