@@ -589,7 +589,7 @@ namespace Csrs.ReportUIModule.ViewModel
         /// Reports parent are marked hidden. If the folder already exists, its attributes are not
         /// touched.
         /// </summary>
-        public void SaveImage(BitmapSource _tb)
+        public void SaveImage(BitmapSource chartImage)
         {
             // The chart folder sits in the directory that contains the active project's model
             // file.
@@ -606,7 +606,7 @@ namespace Csrs.ReportUIModule.ViewModel
                 var encoder = new JpegBitmapEncoder();
                 // Uses maximum JPEG quality, because the image goes into the report.
                 encoder.QualityLevel = 100;
-                encoder.Frames.Add(BitmapFrame.Create(_tb));
+                encoder.Frames.Add(BitmapFrame.Create(chartImage));
 
                 encoder.Save(fileStream);
             }
