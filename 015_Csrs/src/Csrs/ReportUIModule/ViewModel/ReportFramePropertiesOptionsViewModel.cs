@@ -185,14 +185,14 @@ namespace Csrs.ReportUIModule.ViewModel
         /// </summary>
         private void ShearFlowCmdExecuted(object param)
         {
-            var val = new ReportFrameOptionsPerGroup();
+            var groupOptions = new ReportFrameOptionsPerGroup();
             Dictionary<string, ReportFrameOptionsPerGroup> groupNameVsOptions = new Dictionary<string, ReportFrameOptionsPerGroup>();
             foreach (var kvp in this.m_GroupVsOptions.ToList())
             {
-                val = kvp.Value;
+                groupOptions = kvp.Value;
                 if (this.CurrentClickedGroups.Any(x => x.GetSubNodeNameForReport() == kvp.Key))
-                    val.ShearFlow = this.ShearFlowChecked;
-                groupNameVsOptions.Add(kvp.Key, val);
+                    groupOptions.ShearFlow = this.ShearFlowChecked;
+                groupNameVsOptions.Add(kvp.Key, groupOptions);
             }
 
             // Cleared before the refill so re-adding the same keys does not throw.
