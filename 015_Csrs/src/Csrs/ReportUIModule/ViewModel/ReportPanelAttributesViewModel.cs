@@ -301,16 +301,16 @@ namespace Csrs.ReportUIModule.ViewModel
             // not only the selected ones.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlA = PnlAChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             // Iterates over a copy, because AttributesPerGroup is cleared and refilled after the
             // loop.
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.PnlA = PnlAChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.PnlA = PnlAChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             // Rebuilds AttributesPerGroup with only the keys present in Select. An entry whose
@@ -332,14 +332,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for PnlB.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlB = PnlBChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.PnlB = PnlBChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.PnlB = PnlBChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -357,14 +357,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for AssessmentMethod.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AssessmentMethod = AssessmentMethodChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.AssessmentMethod = AssessmentMethodChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.AssessmentMethod = AssessmentMethodChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -381,14 +381,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for PnlNetThickness.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlNetThickness = PnlNetThicknessChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.PnlNetThickness = PnlNetThicknessChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.PnlNetThickness = PnlNetThicknessChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -405,14 +405,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for AlwBlkUtilFacs.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacs = AlwBlkUtilFacsChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -429,14 +429,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for AlwBlkUtilFacsd.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -453,14 +453,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for Flong.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].Flong = FlongChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.Flong = FlongChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.Flong = FlongChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
@@ -477,14 +477,14 @@ namespace Csrs.ReportUIModule.ViewModel
             // Same steps as the PnlA handler, for StfEndType.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].StfEndType = StfEndTypeChecked);
 
-            ReportPanelAttrOptionsPerGroup rpredOptPerGrp = new ReportPanelAttrOptionsPerGroup();
+            ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
             Dictionary<int, ReportPanelAttrOptionsPerGroup> tempDict = new Dictionary<int, ReportPanelAttrOptionsPerGroup>();
 
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
-                rpredOptPerGrp = rptGrp.Value;
-                rpredOptPerGrp.StfEndType = StfEndTypeChecked;
-                tempDict.Add(rptGrp.Key, rpredOptPerGrp);
+                groupOptions = rptGrp.Value;
+                groupOptions.StfEndType = StfEndTypeChecked;
+                tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
             tempDict.Where(kvp => m_ReportPnlAttributeOptionsModel.Groups.Contains(kvp.Key)).ToList().ForEach(x => m_ReportPnlAttributeOptionsModel.GroupVsOptions.Add(x.Key, x.Value));
