@@ -172,10 +172,9 @@ namespace Csrs.ReportUIModule.ViewModel
             var fe_model = Csrs.DataModel.Entities.FEDataModel.Instance;
             if (fe_model != null)
             {
-                var model_group = new GroupNodeModel();
-                model_group.Name = fe_model.ModelName.Value;
-                model_group.IsSelected = true;
-                var theParentModelNode = model_group;
+                var theParentModelNode = new GroupNodeModel();
+                theParentModelNode.Name = fe_model.ModelName.Value;
+                theParentModelNode.IsSelected = true;
 
                 this.m_ModelId = fe_model.ModelId.Value;
                 // Sub-groups are only attached when the model has its groups; otherwise the tree
