@@ -899,5 +899,26 @@ namespace Csrs.Tests
             Assert.Equal(CsrsFrameworkHelper.GetErrorMessage("GE00241"), vm.TWErrorMsg);
             Assert.NotNull(vm.TWErrorMsg);
         }
+
+        [Fact]
+        public void StiffenerLibrary_AMultiStiffenerOfFlatBarsAloneIsAddedToTheProjectLibrary()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var ms = (Csrs.DataModelEntities.Model.Resources.MultiStiffenerModel)vm.GetType().GetField("m_MultiStiffenerModel", fields).GetValue(vm);
+            var bar = new StiffenersModel();
+            bar.TW.Value = 10;
+            bar.TF.Value = 10;
+            ms.CountryStiffenerModels = new System.Collections.ObjectModel.ObservableCollection<StiffenersModel> { bar };
+            ms.StiffenerModelMSCollection = new System.Collections.ObjectModel.ObservableCollection<Csrs.DataModelEntities.Model.Resources.StiffenerModelMS>();
+            var entry = new StiffenersModel();
+            entry.Filename.Value = "MS-1";
+            vm.SelectedStiffenerList.Add(entry);
+
+            // Mended: an entry of flat bars with no web stiffener row stopped on First().
+            vm.GetType().GetMethod("AddMultistiffener", fields).Invoke(vm, null);
+            Assert.Equal("MS-1", Assert.Single(root.ProjectLibrary.StiffenersList).Filename.Value);
+        }
     }
 }

@@ -40,9 +40,10 @@ namespace Csrs.BasicDataModule.ViewModels
                 this.m_MultiStiffenerModel.ProfileType.Value = StiffenerProfileType.MSTF;
                 this.m_MultiStiffenerModel.Country.Value = EnumCountry.UserDefined;
                 this.m_MultiStiffenerModel.CreatedBy.Value = "USERDEF";
-                // Only the first MS row gets the ID link. First() needs at least one row in
-                // StiffenerModelMSCollection.
-                this.m_MultiStiffenerModel.StiffenerModelMSCollection.First().MultiStiffenerID = this.m_MultiStiffenerModel.StiffProfID.Value;
+                // Only the first MS row gets the ID link. An entry of flat bars alone has no MS row
+                // to link.
+                if (this.m_MultiStiffenerModel.StiffenerModelMSCollection.Count > 0)
+                    this.m_MultiStiffenerModel.StiffenerModelMSCollection.First().MultiStiffenerID = this.m_MultiStiffenerModel.StiffProfID.Value;
 
                 foreach (var p in this.m_MultiStiffenerModel.CountryStiffenerModels)
                 {
