@@ -643,6 +643,18 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentInformation_TheFirstRowInsertedIntoAnEmptyTableIsNumbered10()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<CompartmentInformationViewModel>();
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>();
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("CompartmentInformationView", UriKind.Relative)));
+            var row = new CompartmentInformation { COG = new Point3D() };
+            vm.InsertingFS.Execute(new CsrsRowInsertingEventArgs(null, row, 0, root.CompartmentInformationModel.CompInfoColl, EnumInsert.InsertOnEmptyGrid));
+            Assert.Equal(10, row.CompartmentRefnumber.Value);
+        }
+
+        [Fact]
         public void PrincipalParticulars_TheEnteredOnesGiveRuleLengthAndBlockCoefficient_AndAWrongBreadthItsMessage()
         {
             Root root;

@@ -200,9 +200,9 @@ namespace Csrs.BasicDataModule.ViewModels
         l_objTankInformation.COG.Parent = l_objTankInformation;
         l_objTankInformation.COG.Id = l_objTankInformation.Id;
         // The next reference number is the highest one in the collection plus 10. For example,
-        // with 10, 20 and 30 present the new row gets 40. Any gaps between existing numbers are
-        // not reused.
-        l_objTankInformation.CompartmentRefnumber.Value = (m_compartmentInformationModel.CompartmentInformationCollection.Max(p => p.CompartmentRefnumber.Value) + 10);
+        // with 10, 20 and 30 present the new row gets 40, and the first row of an empty table
+        // gets 10. Any gaps between existing numbers are not reused.
+        l_objTankInformation.CompartmentRefnumber.Value = (m_compartmentInformationModel.CompartmentInformationCollection.Select(p => p.CompartmentRefnumber.Value).DefaultIfEmpty().Max() + 10);
         l_objTankInformation.Parent = m_compartmentInformationModel;
         // New rows start with ContentType Others and CompartmentType None. With None, a later
         // paste into CompartmentType on this row is blocked by the cargo hold and cargo tank rule
