@@ -551,6 +551,30 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void Compartments_BallastTanksWithoutAPidTakeTheHoldsInTurn()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            EnterFrameTable(container);
+            root.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { CHCollection = new ObservableCollectionExtention<CargoHold>() };
+            root.BulkheadInformationModel.BHDInfoColl = new ObservableCollectionExtention<BulkheadInformation>();
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation>();
+            foreach (int frame in new[] { 10, 20, 30 })
+            {
+                root.BulkheadFrameTableModel.BHDInfo.CHCollection.Add(new CargoHold { HoldId = { Value = "H" + frame } });
+                root.BulkheadInformationModel.BHDInfoColl.Add(new BulkheadInformation { FrameNumber = { Value = frame }, TypeOfBulkHead = { Value = BulkHeadType.DoubleBulkhead } });
+                var ballast = new CompartmentInformation();
+                ballast.CompartmentTankType.Value = CompartmentTankType.Ballast;
+                ballast.StartFrame.Nvalue = frame;
+                root.CompartmentInformationModel.CompInfoColl.Add(ballast);
+            }
+            var vm = container.Resolve<CompartmentViewModel>();
+
+            vm.OnNavigatedTo(new NavigationContext(null, new Uri("CompartmentView", UriKind.Relative)));
+            Assert.Equal(new[] { "H10", "H20", "H30" }, root.CompartmentInformationModel.CompInfoColl.Select(c => c.CompartmentName.Value).ToArray());
+        }
+
+        [Fact]
         public void CompartmentInformation_TheSelectedRowTitlesItsTables_AndACellChangeNamesEachRowsHold()
         {
             Root root;

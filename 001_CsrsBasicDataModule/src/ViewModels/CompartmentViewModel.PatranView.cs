@@ -54,16 +54,15 @@ namespace Csrs.BasicDataModule.ViewModels
                             comp.CompartmentTankType.Value = CompartmentTankType.Ballast;
                             if (string.IsNullOrEmpty(comp.CompartmentName.Value))
                             {
-                                // This takes the first cargo whose Id differs from the one used
-                                // last. With cargos 1, 2 and 3 it alternates 1, 2, 1, 2 and never
-                                // reaches 3. If Cargos is empty, previousCargo is null and the
-                                // next line throws.
-                                Cargos previousCargo = Cargos.FirstOrDefault(p => p.Id != previd);
-                                previd = previousCargo.Id;
+                                // This takes the first cargo after the one used last, and the
+                                // first cargo again after the last. With cargos 1, 2 and 3 it
+                                // gives 1, 2, 3, 1. If Cargos is empty, the Pid is left empty.
+                                Cargos previousCargo = Cargos.FirstOrDefault(p => p.Id > previd) ?? Cargos.FirstOrDefault();
+                                previd = previousCargo?.Id ?? 0;
 
                                 // The Pid is filled only when it is empty, so a value already set
                                 // by the user is kept.
-                                comp.CompartmentName.Value = previousCargo.PatranID;
+                                comp.CompartmentName.Value = previousCargo?.PatranID;
                             }
                         }
                         else
@@ -89,9 +88,9 @@ namespace Csrs.BasicDataModule.ViewModels
                             comp.CompartmentTankType.Value = CompartmentTankType.Ballast;
                             if (string.IsNullOrEmpty(comp.CompartmentName.Value))
                             {
-                                Cargos previousCargo = Cargos.FirstOrDefault(p => p.Id != previd);
-                                previd = previousCargo.Id;
-                                comp.CompartmentName.Value = previousCargo.PatranID;
+                                Cargos previousCargo = Cargos.FirstOrDefault(p => p.Id > previd) ?? Cargos.FirstOrDefault();
+                                previd = previousCargo?.Id ?? 0;
+                                comp.CompartmentName.Value = previousCargo?.PatranID;
                             }
                         }
                         else
