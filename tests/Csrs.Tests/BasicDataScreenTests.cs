@@ -937,6 +937,25 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void StiffenerLibrary_AMasterStiffenerLeftBehindByMoveAllIsReportedAsADuplicate()
+        {
+            Root root;
+            var vm = Screens(ShipType.BulkCarrier, out root).Resolve<StiffenersViewModel>();
+            var bulb = new StiffenersModel();
+            bulb.Description.Value = "HP-200x10";
+            var flat = new StiffenersModel();
+            flat.Description.Value = "FB-200x10";
+            vm.MasterStiffenerCollection = new ObservableCollectionExtention<StiffenersModel> { bulb, flat };
+            vm.WarningMessage = null;
+
+            // The flat bar, of another family than the bulb moved before it, stays behind and is named.
+            vm.ItemsMoveCommand.Execute("RIGHTALL");
+            Assert.Same(bulb, Assert.Single(root.ProjectLibrary.StiffenersList));
+            Assert.Same(flat, Assert.Single(vm.MasterStiffenerCollection));
+            Assert.Equal("DuplicateStiffener", vm.WarningMessage);
+        }
+
+        [Fact]
         public void StiffenerLibrary_AMultiStiffenerOfFlatBarsAloneIsAddedToTheProjectLibrary()
         {
             Root root;

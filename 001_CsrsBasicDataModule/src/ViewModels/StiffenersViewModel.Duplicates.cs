@@ -92,11 +92,11 @@ namespace Csrs.BasicDataModule.ViewModels
                 }
             }
             #endregion
-            // The DuplicateStiffener error data is cleared only when at least one entry was not
-            // added. The pending list is then emptied for the next run.
+            // The DuplicateStiffener message is raised when at least one entry was not added. The
+            // pending list is then emptied for the next run.
             if (this.PendingItems.Count > 0)
             {
-                this.ClearDataOfError("DuplicateStiffener");
+                this.NotifyModelValidationError("DuplicateStiffener");
                 this.PendingItems.Clear();
             }
         }
@@ -146,7 +146,7 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             if (this.PendingItems.Count > 0)
             {
-                this.ClearDataOfError("DuplicateStiffener");
+                this.NotifyModelValidationError("DuplicateStiffener");
                 this.PendingItems.Clear();
             }
 
