@@ -348,6 +348,29 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void WebFrameTable_DeletingAnAftForeSideRowCountsOnlyTheLocationsInItsFrames()
+        {
+            Root root;
+            IUnityContainer container = Screens(ShipType.BulkCarrier, out root);
+            var vm = container.Resolve<WebFrameTableViewModel>();
+            var row = new WebFrameSpacing();
+            row.StartFrame.Nvalue = 0;
+            row.EndFrame.Nvalue = 20;
+            var rows = new ObservableCollectionExtention<WebFrameSpacing> { row, new WebFrameSpacing() };
+            root.WebFrameTableModel.WebFSCollection[FrameType.AftForeSide] = rows;
+            var inside = new WebFrameLocation { FrameNumber = { Value = 8 } };
+            var outside = new WebFrameLocation { FrameNumber = { Value = 30 } };
+            root.WebFrameTableModel.WebFLCollection = new ObservableDictionary<FrameType, ObservableCollectionExtention<WebFrameLocation>>();
+            root.WebFrameTableModel.WebFLCollection.Add(FrameType.AftForeSide, new ObservableCollectionExtention<WebFrameLocation> { inside, outside });
+
+            // The delete of the aft and fore side zone's row, as the grid hands it over.
+            vm.GetType().GetMethod("ExecuteDeleteAftForeSide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(vm, new object[] { new CsrsRowDeletingEventArgs(null, row, 0, rows, new System.Collections.Generic.List<object> { row }) });
+            Assert.Equal(1, inside.DeleteCount);
+            Assert.Equal(0, outside.DeleteCount);
+        }
+
+        [Fact]
         public void BulkheadFrames_TheHoldCountGivesTheBulkheads_TheirFramesBoundTheHolds_AndTheBulkheadInformationFollows()
         {
             Root root;

@@ -125,9 +125,9 @@ namespace Csrs.BasicDataModule.ViewModels
                     {
                         return;
                     }
-                    // Every constraint location of this frame type gets its DeleteCount raised by
-                    // one.
-                    _WebLoc.ToList().ForEach(temp => temp.DeleteCount = temp.DeleteCount + 1);
+                    // Every constraint location of this frame type within the deleted row's frames
+                    // gets its DeleteCount raised by one.
+                    _WebLoc.Where(temp => temp.FrameNumber.Value >= iStartFrame && temp.FrameNumber.Value <= iEndFrame).ToList().ForEach(temp => temp.DeleteCount = temp.DeleteCount + 1);
                 }
             }
         }
