@@ -438,14 +438,14 @@ namespace Csrs.BasicDataModule.Views
 
         /// <summary>
         /// Tracks whether Ctrl is held while a location record is selected, and passes it to the
-        /// view model. Any other key resets the flag. The record lookups assume each table has a
-        /// selected index within range.
+        /// view model. Any other key resets the flag. A table with no selected row (index -1) is
+        /// not looked up.
         /// </summary>
         private void _flGrid1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (_flGrid1.Records[_flGrid1.SelectedIndex].IsSelected ||
-                _flGrid3.Records[_flGrid3.SelectedIndex].IsSelected ||
-                _flGrid2.Records[_flGrid2.SelectedIndex].IsSelected
+            if ((_flGrid1.SelectedIndex >= 0 && _flGrid1.Records[_flGrid1.SelectedIndex].IsSelected) ||
+                (_flGrid3.SelectedIndex >= 0 && _flGrid3.Records[_flGrid3.SelectedIndex].IsSelected) ||
+                (_flGrid2.SelectedIndex >= 0 && _flGrid2.Records[_flGrid2.SelectedIndex].IsSelected)
                 )
             {
                 if (e.Key.ToString() == "LeftCtrl" || e.Key.ToString() == "RightCtrl")
