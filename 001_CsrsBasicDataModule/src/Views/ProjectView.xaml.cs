@@ -284,8 +284,10 @@ namespace Csrs.BasicDataModule.Views
                 {
                     String projectFolder = DataModelDelegator.Instance.ProjectFolderpath(DataModelDelegator.Instance.FrameWorkRootModel);
                     // Holds the same model reference that DataModelDelegator.Instance.Model
-                    // returns at this point.
+                    // returns at this point, which already has the newly chosen rule version.
                     ProjectModel projectModel = DataModelDelegator.Instance.Model;
+                    // The rule version in effect when the page loaded, compared below with the new one.
+                    EnumRuleVersions firstRuleVersion = (DataContext as ProjectViewModel).m_FirstRuleVersion;
 
                     if (CSRSModel.GetModelType(ProjectSetupLogic.Instance.GetType(DataModelDelegator.Instance.FrameWorkRootModel)) == ModelType.Project)
                     {
@@ -294,10 +296,10 @@ namespace Csrs.BasicDataModule.Views
                         // DeleteError calls below act on an error with the same name for a given
                         // version.
                         Csrs.Common.Validation.CsrsValidationError objHS =
-                        Csrs.Common.Validation.CsrsValidationError.Create("Rule Version" + projectModel.RuleVersion.ToString() + "ProjectModel", null, "Rule version cannot be different for parent model and its local models!", "ProjectModel", false,
-                            EnumErrorType.Info, EnumErrorCategory.General, "", "Project Setup", Convert.ToString(projectModel.RuleVersion), _harbourShelteredValue);
+                        Csrs.Common.Validation.CsrsValidationError.Create("Rule Version" + firstRuleVersion.ToString() + "ProjectModel", null, "Rule version cannot be different for parent model and its local models!", "ProjectModel", false,
+                            EnumErrorType.Info, EnumErrorCategory.General, "", "Project Setup", Convert.ToString(firstRuleVersion), _harbourShelteredValue);
                         ProjectViewModel projectViewModel = DataContext as ProjectViewModel;
-                        if ((int)DataModelDelegator.Instance.Model.RuleVersion != (int)projectModel.RuleVersion)
+                        if ((int)DataModelDelegator.Instance.Model.RuleVersion != (int)firstRuleVersion)
                         {
                             ValidationManager.AddError(objHS);
                         }
@@ -309,13 +311,13 @@ namespace Csrs.BasicDataModule.Views
                     string path = string.Empty;
                     // UR2015 results sit in a plain VerificationResults folder. Every other
                     // version uses VerificationResults_ followed by the text from GetRuleVersion.
-                    if (projectModel.RuleVersion == EnumRuleVersions.July_2015)
+                    if (firstRuleVersion == EnumRuleVersions.July_2015)
                     {
                         path = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults//LoadCaseControl//";
                     }
                     else
                     {
-                        string verificationPath_Year = GetRuleYearFromEnum(projectModel.RuleVersion);
+                        string verificationPath_Year = GetRuleYearFromEnum(firstRuleVersion);
                         path = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + verificationPath_Year + @"//LoadCaseControl//";
                     }
                     bool vRes = true;
@@ -327,13 +329,13 @@ namespace Csrs.BasicDataModule.Views
                     }
                     bool IsHullGirderTargetsExists = false;
                     bool IsAsPerPressureVerificationData = false;
-                    if ((projectModel.RuleVersion != DataModelDelegator.Instance.Model.RuleVersion) && vRes == true)
+                    if ((firstRuleVersion != DataModelDelegator.Instance.Model.RuleVersion) && vRes == true)
                     {
                         // Covers a move between UR2015 and any later version, in either direction.
                         // Because the enum order is used, every version from UR2019_OilTanker
                         // upward counts as later.
-                        if ((projectModel.RuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || (projectModel.RuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || (projectModel.RuleVersion == EnumRuleVersions.July_2015 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2019)
-                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2019 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015))
+                        if ((firstRuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || (firstRuleVersion == EnumRuleVersions.July_2015 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || (firstRuleVersion == EnumRuleVersions.July_2015 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2019)
+                            || (firstRuleVersion == EnumRuleVersions.July_2017 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || (firstRuleVersion == EnumRuleVersions.July_2018 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2019 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2015))
                         {
                             IDialogService dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>();
                             var buttonStatus = dialogService.ShowMessage("Rule Year",
@@ -341,8 +343,8 @@ namespace Csrs.BasicDataModule.Views
                         }
                         // Covers a move between 2017, 2018 or UR2019_OilTanker on one side and
                         // UR27_BulkCarrier or later on the other, in either direction.
-                        if (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019)
-                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020))
+                        if (((int)firstRuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2020 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019)
+                            || (firstRuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (firstRuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020) || (firstRuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2020))
                         {
                             // Hull girder targets are only looked for when the root model is a
                             // global or local model, not a project.
@@ -351,7 +353,7 @@ namespace Csrs.BasicDataModule.Views
                                 string HullGirderTargetsLocation = string.Empty;
                                 // The folder suffix is the year GetRuleYearFromEnum gives for the
                                 // rule version, as for the LoadCaseControl path above.
-                                HullGirderTargetsLocation = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//HullGirderTarget//";
+                                HullGirderTargetsLocation = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(firstRuleVersion) + @"//HullGirderTarget//";
                                 if (System.IO.Directory.Exists((HullGirderTargetsLocation)))
                                 {
                                     IsHullGirderTargetsExists = true;
@@ -360,11 +362,11 @@ namespace Csrs.BasicDataModule.Views
                         }
                         // Only bulk carriers are checked here. The condition covers a move between
                         // a version before UR29 (2017 to UR27_BulkCarrier) and UR29 or later.
-                        if ((projectModel.ShipType == ShipType.BulkCarrier) && (((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019) || ((int)projectModel.RuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2020)
-                            || (projectModel.RuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (projectModel.RuleVersion == EnumRuleVersions.July_2020 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021)))
+                        if ((projectModel.ShipType == ShipType.BulkCarrier) && (((int)firstRuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2017) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2018) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2019) || ((int)firstRuleVersion >= (int)EnumRuleVersions.July_2021 && DataModelDelegator.Instance.Model.RuleVersion == EnumRuleVersions.July_2020)
+                            || (firstRuleVersion == EnumRuleVersions.July_2017 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (firstRuleVersion == EnumRuleVersions.July_2018 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (firstRuleVersion == EnumRuleVersions.July_2019 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021) || (firstRuleVersion == EnumRuleVersions.July_2020 && (int)DataModelDelegator.Instance.Model.RuleVersion >= (int)EnumRuleVersions.July_2021)))
                         {
                             string AsperPressureVerificationDataPath = String.Empty;
-                            AsperPressureVerificationDataPath = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(projectModel.RuleVersion) + @"//PressureVerificationData//";
+                            AsperPressureVerificationDataPath = projectFolder.Trim(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar.ToString() + @"VerificationResults_" + GetRuleYearFromEnum(firstRuleVersion) + @"//PressureVerificationData//";
                             if (System.IO.Directory.Exists((AsperPressureVerificationDataPath)))
                             {
                                 IsAsPerPressureVerificationData = true;
