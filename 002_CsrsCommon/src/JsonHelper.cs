@@ -3,6 +3,7 @@ using System.IO;
 using Newtonsoft.Json;
 
 using Csrs.Common.CommonEntities.Enumeration;
+using Csrs.Common.Services;
 
 namespace Csrs.Common
 {
@@ -63,6 +64,7 @@ namespace Csrs.Common
             IsSerializingOrDeserializing = true;
             serializer.NullValueHandling = NullValueHandling.Ignore;
             serializer.TypeNameHandling = TypeNameHandling.Auto;
+            serializer.SerializationBinder = new ProgramTypesBinder();
             serializer.PreserveReferencesHandling = PreserveReferencesHandling.All;
 
             try

@@ -443,6 +443,20 @@ namespace Csrs.Tests.Common
         }
 
         [Fact]
+        public void ProjectDataReadsBackOnlyTheProgramsOwnTypes()
+        {
+            CommonSetup.Container();
+            var hull = new HullItem();
+            hull.Length.Value = 12.5;
+            var read = (List<object>)JsonHelper.Deserialize(JsonHelper.Serialize(new List<object> { hull }), typeof(List<object>));
+            Assert.Equal(12.5, ((HullItem)read[0]).Length.Value);
+
+            // A type named in the file that is none of the program's is refused: nothing is read.
+            byte[] foreign = JsonHelper.Serialize(new List<object> { new System.Text.StringBuilder("x") });
+            Assert.IsNotType<List<object>>(JsonHelper.Deserialize(foreign, typeof(List<object>)));
+        }
+
+        [Fact]
         public void RecentAndRecoveredProjectListsAndUserPreferencesPersist()
         {
             string name = "P" + Guid.NewGuid().ToString("N");
