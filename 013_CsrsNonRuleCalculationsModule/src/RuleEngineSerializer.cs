@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using Csrs.Common.Services;
 
 namespace Csrs.NonRuleCalculationsModule
 {
@@ -40,7 +41,7 @@ namespace Csrs.NonRuleCalculationsModule
         {
             Tvalue objectToSerialize = default(Tvalue);
             m_stream = File.Open(filename, FileMode.Open);
-            m_bFormatter = new BinaryFormatter();
+            m_bFormatter = new BinaryFormatter { Binder = new ProgramTypesBinder() };
             objectToSerialize = (Tvalue)m_bFormatter.Deserialize(m_stream);
             m_stream.Close();
             return objectToSerialize;

@@ -120,6 +120,19 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void RuleEngineFileReadsBackOnlyTheProgramsOwnTypes()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            RuleEngineSerializer.SerializeObject(file, new Csrs.Common.StructuralObjects.ObservableDictionary<string, double> { { "Cb", 0.6 } });
+            Assert.Equal(0.6, RuleEngineSerializer.DeSerializeObject<Csrs.Common.StructuralObjects.ObservableDictionary<string, double>>(file)["Cb"]);
+
+            // A type named in the file that is none of the program's is refused.
+            RuleEngineSerializer.SerializeObject(file, new System.Text.StringBuilder("x"));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => RuleEngineSerializer.DeSerializeObject<object>(file));
+            System.IO.File.Delete(file);
+        }
+
+        [Fact]
         public void GeometryHelpersRoundAndConvert()
         {
             Assert.Equal(3.0, GeometryMath.RoundOff(3.2));
