@@ -141,6 +141,12 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CompartmentInformation_ANewProjectWithNoRowsIsValid()
+        {
+            Assert.True(RegisterRoot().CompartmentInformationModel.IsValid());
+        }
+
+        [Fact]
         public void BoundaryConditionsModel_HasAModelErrorWhileItsFixFileErrorIsListed()
         {
             RegisterRoot();

@@ -196,8 +196,8 @@ namespace Csrs.DataModel.Entities
             {
                 Root rootModel = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root");
                 // Clears the column selection on the rows of the root's compartment model, which
-                // need not be this instance.
-                foreach (CompartmentInformation compInfo in rootModel.BasicData.CompartmentInformationModel.CompInfoColl)
+                // need not be this instance; its enumerator walks no rows while the collection is null.
+                foreach (CompartmentInformation compInfo in rootModel.BasicData.CompartmentInformationModel)
                 {
                     compInfo.MarkColumnsAsSelected(false);
                 }
