@@ -147,6 +147,18 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void FrameProperties_WithNoActivatedFEModel_ReportAnErrorInsteadOfThrowing()
+        {
+            var root = RegisterRoot();
+            root.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            root.BulkheadInformationModel.BHDInfoColl = new ObservableCollectionExtention<BulkheadInformation> { new BulkheadInformation() };
+            root.FramePropertyModel.FramePropertyDataModels = new ObservableCollection<FramePropertyDataModel>();
+
+            Assert.False(root.FramePropertyModel.IsValid());
+            Assert.Single(root.FramePropertyModel.GetValidationErrors());
+        }
+
+        [Fact]
         public void BoundaryConditionsModel_HasAModelErrorWhileItsFixFileErrorIsListed()
         {
             RegisterRoot();

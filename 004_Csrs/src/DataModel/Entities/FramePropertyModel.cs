@@ -86,8 +86,8 @@ namespace Csrs.DataModel.Entities
                 bHDFramesRange.MinBHDFrame = this.BHDFrames.Any() ? this.BHDFrames.Min() : 0;
                 // Uses the first and last watertight frame numbers as they are ordered, not their
                 // minimum and maximum.
-                bHDFramesRange.MinFrameNumber = feDataModel.FEFrameNumbersWatertight.Any() ? feDataModel.FEFrameNumbersWatertight.First() : 0;
-                bHDFramesRange.MaxFrameNumber = feDataModel.FEFrameNumbersWatertight.Any() ? feDataModel.FEFrameNumbersWatertight.Last() : 0;
+                bHDFramesRange.MinFrameNumber = feDataModel != null && feDataModel.FEFrameNumbersWatertight.Any() ? feDataModel.FEFrameNumbersWatertight.First() : 0;
+                bHDFramesRange.MaxFrameNumber = feDataModel != null && feDataModel.FEFrameNumbersWatertight.Any() ? feDataModel.FEFrameNumbersWatertight.Last() : 0;
 
                 List<FramePropertyDataModel> CSRSFrameNumbersPresentInTable = new List<FramePropertyDataModel>();
                 if (this.FramePropertyDataModels.Count > 0)
@@ -128,8 +128,8 @@ namespace Csrs.DataModel.Entities
                     return false;
                 }
 
-                // feDataModel was already read above, so this null check comes after its first
-                // use.
+                // feDataModel was already read above (as no watertight frames when it is null),
+                // so this null check comes after its first use.
                 if (feDataModel == null || feDataModel.ModelState != FEDataModelState.Complete)
                 {
                     var msg = "Please provide " + this.GetType().Name + " details in " + this.GetType().Name + " before proceeding further";
@@ -185,10 +185,10 @@ namespace Csrs.DataModel.Entities
                 bHDFrames = bulkHeadInformation.BhdDHOTInfoColl.Select(bhdInfo => bhdInfo.FrameNumber.Value).ToList();
             }
 
-            // With no watertight frames both limits are -1, so only a bulkhead at frame -1 would
-            // pass the filter.
-            bHDFramesRange.MinFrameNumber = ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Any() ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.First() : -1;
-            bHDFramesRange.MaxFrameNumber = ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Any() ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Last() : -1;
+            // With no activated model or no watertight frames both limits are -1, so only a
+            // bulkhead at frame -1 would pass the filter.
+            bHDFramesRange.MinFrameNumber = ValidationSupportAPI.GetActivatedFEModel()?.FEFrameNumbersWatertight.Any() == true ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.First() : -1;
+            bHDFramesRange.MaxFrameNumber = ValidationSupportAPI.GetActivatedFEModel()?.FEFrameNumbersWatertight.Any() == true ? ValidationSupportAPI.GetActivatedFEModel().FEFrameNumbersWatertight.Last() : -1;
             // Deferred query over a local list; it is evaluated again each time BHDFrames is read.
             this.BHDFrames = bHDFrames.Where(frm => frm >= bHDFramesRange.MinFrameNumber && frm <= bHDFramesRange.MaxFrameNumber);
         }
