@@ -150,6 +150,21 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SectionValidator_ReportsAMaterialZoneWithNoMaterial()
+        {
+            RegisterRoot();
+            SectionModel section = NewSection(out GeometryModel geometry);
+            var zone = new MaterialZone();
+            zone.Zone.Value = "Deck";
+            section.MaterialZone = new ObservableCollectionExtention<MaterialZone> { zone };
+            var validator = new SectionValidator(section);
+
+            Assert.Equal("SE0001", validator.Validate(new object[] { "MaterialZone", section }));
+            zone.MaterialID.Value = 3;
+            Assert.Equal(string.Empty, validator.Validate(new object[] { "MaterialZone", section }));
+        }
+
+        [Fact]
         public void StiffenerOffsetValueMustBeEnteredAndARelativeOffsetNonZero()
         {
             RegisterRoot();

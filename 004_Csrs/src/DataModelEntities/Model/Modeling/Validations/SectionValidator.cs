@@ -88,6 +88,7 @@ namespace Csrs.DataModelEntities.Model.Modeling.Validations
                                 if (mtrlZone.MaterialID == 0)
                                 {
                                     validationError = string.Format(CSRSTextFileReader.GetString("SE0001"), mtrlZone.Zone.Value);
+                                    return validationError;
                                 }
                             }
                         }
