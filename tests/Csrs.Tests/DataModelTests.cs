@@ -189,5 +189,26 @@ namespace Csrs.Tests
             stiffener.ValidateData("DW", null);
             Assert.True(stiffener.DW.HasError);
         }
+
+        [Fact]
+        public void ResourcesValidator_LetsTheRadiusOfAFaceBracketBeCleared()
+        {
+            // A symmetrical-face bracket's R below half the diagonal (339 mm here) is marked, and
+            // clearing it validates (this ran into an endless recursion); an asymmetrical one may
+            // be left empty.
+            var bracket = new BracketModel();
+            bracket.BracketType.Value = BracketProfileType.SymmetricalFace;
+            bracket.D1.Nvalue = 500; bracket.D2.Nvalue = 500; bracket.ToeHeightF1.Nvalue = 20; bracket.ToeHeightF2.Nvalue = 20;
+            bracket.R.Nvalue = 100;
+            bracket.ValidateData("R", null);
+            Assert.True(bracket.R.HasError);
+            bracket.R.Nvalue = null;
+            bracket.ValidateData("R", null);
+            Assert.False(bracket.R.HasError);
+
+            bracket.BracketType.Value = BracketProfileType.AsymmetricalFace;
+            bracket.ValidateData("R", null);
+            Assert.False(bracket.R.HasError);
+        }
     }
 }

@@ -215,9 +215,9 @@ namespace Csrs.DataModel.Entities
                 Validator = validator;
             }
             var arrys = new object[] { key, this };
-            // The returned result is not used; only ValidateData decides the return value.
+            // The returned result is not used; only the base validation decides the return value.
             var invalidData = validator.Validate(arrys);
-            return ValidateData(key, ErrorInfo);                        
+            return base.ValidateObject(key, ErrorInfo);                        
         }
     }
 }

@@ -1487,10 +1487,9 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
         /// </summary>
         private string BracketsR(BracketModel m_model)
         {
-            // An empty R is allowed only for AsymmetricalFace. For any other type a null R
-            // reaches a cast below and throws, but Validate calls this only with R present or for
-            // face types.
-            if ((m_model.R == null) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
+            // An empty R is allowed only for AsymmetricalFace. For any other type an empty R
+            // reads as 0 in the casts below.
+            if ((m_model.R.Nvalue == null) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
             {
                 return ("N0000");
             }
