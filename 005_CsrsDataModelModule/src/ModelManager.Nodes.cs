@@ -133,7 +133,7 @@ namespace Csrs.DataModelModule
             var sectionList = GetSectionModel(secID);
             // A match in the section's global nodes or in this geometry's display list is enough
             // to return true.
-            IEnumerable<Node> nodes = sectionList.GlobalNodeList.Where(p => nodeDisplay.Equals(p.DisplayCoordinate));
+            IEnumerable<Node> nodes = sectionList.GlobalNodeList.Where(p => p.DisplayCoordinate == nodeDisplay.ToString());
             isValidResult = nodes.Count() > 0;
 
             GeometryModel geomModel = GetGeometryModel(secID, geomID);

@@ -545,6 +545,25 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void IsExistingNode_TrueForAPointAnotherGeometryAlreadyHolds()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            int first = ModelManager.CreateGeometry(sectionId).GeometryID.Value;
+            int second = ModelManager.CreateGeometry(sectionId).GeometryID.Value;
+            var display = new NodeDisplay();
+            display.NodeID.Value = 1;
+            display.Y.Value = 8000;
+            display.Z.Value = 20000;
+            ModelManager.CreateNode(sectionId, first, display);
+
+            var same = new NodeDisplay();
+            same.Y.Value = 8000;
+            same.Z.Value = 20000;
+            Assert.True(ModelManager.IsExistingNode(sectionId, second, same));
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
