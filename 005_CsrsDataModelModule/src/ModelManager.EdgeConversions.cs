@@ -169,16 +169,10 @@ namespace Csrs.DataModelModule
                             .ToList();
                         if (ready)
                         {
-                            secmdl.GlobalEdgeList.Remove(edg);
-                            var geom = secmdl.GeometryList.FirstOrDefault(x => x.GeometryID.Value == geomID);
-                            if (geom != null) geom.EdgeList.Remove(edgeId);
-                            // The tail becomes a separate edge, and the old spline is taken out of
-                            // both the section and the geometry before it.
+                            // The tail becomes a separate edge; the old spline keeps its id and
+                            // is cut back to the head below.
                             nodemergeid = CreateSpline(secID, geomID,
                                 nxtNodes, 0);
-                            // The shared edge object takes the new id, so the later branch for a
-                            // following spline node picks up this id.
-                            edg.EdgeID.Value = nodemergeid;
                         }
 
                         if (nodemergeid > 0)

@@ -564,6 +564,41 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void SplineToArc_AtAnInnerNode_KeepsTheHeadAndSplitsOffTheTail()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            GeometryModel geometry = ModelManager.CreateGeometry(sectionId);
+            int geometryId = geometry.GeometryID.Value;
+            // Nodes 1 to 5 joined by one spline, edge 1.
+            var displays = new List<NodeDisplay>();
+            for (int id = 1; id <= 5; id++)
+            {
+                var display = new NodeDisplay();
+                display.NodeID.Value = id;
+                display.ConnectionType.Value = id == 1 ? ConnectionType.Start : ConnectionType.Spline;
+                display.EdgeId.Value = id == 1 ? 0 : 1;
+                geometry.GeometryDisplayList.Add(display);
+                displays.Add(display);
+            }
+            var spline = new Spline { NodeList = new List<int> { 1, 2, 3, 4, 5 } };
+            spline.EdgeID.Value = 1;
+            spline.GeomID.Value = geometryId;
+            spline.ConnectionType.Value = ConnectionType.Spline;
+            section.GlobalEdgeList.Add(spline);
+            geometry.EdgeList.Add(1);
+
+            displays[2].ConnectionType.Value = ConnectionType.Arc;
+            Assert.True(ModelManager.UpdateNodeDisplay(sectionId, geometryId, displays[2]));
+
+            Func<int, List<int>> nodesOfEdgeAt = i => ModelManager.GetEdge(sectionId, geometryId, displays[i].EdgeId.Value)?.NodeList;
+            Assert.Equal(new[] { 1, 2 }, nodesOfEdgeAt(1));
+            Assert.Equal(new[] { 2, 3 }, nodesOfEdgeAt(2));
+            Assert.Equal(new[] { 3, 4, 5 }, nodesOfEdgeAt(3));
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
