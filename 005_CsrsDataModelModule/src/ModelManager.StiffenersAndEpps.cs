@@ -323,7 +323,7 @@ namespace Csrs.DataModelModule
                         newEPPModelSub.TransverseCode = EnumInputType.MinMax;
                         eppIDs.Add(newEPPModelSub.RefGeomID.Value);
                         newEPPModelSub.Applicable = true;
-                        newEPPModel.Lcp = new Point3D();
+                        newEPPModelSub.Lcp = new Point3D();
                         // The sub-entry records its parent's GeometryID in Dim, which is how it
                         // links back to the parent entry.
                         newEPPModelSub.Dim = newEPPModel.RefGeomID.Value.ToString();

@@ -599,6 +599,17 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void CreateEPPs_TheSubEntriesOfAnIndividualEntryGetTheirLoadPoint()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            ModelManager.CreateEPPs(sectionId, 0, new Dictionary<int, bool> { { 1, true } });
+            List<EPPModel> epps = ModelManager.GetSectionModel(sectionId).EppList.ToList();
+            Assert.Equal(3, epps.Count);
+            Assert.All(epps, e => Assert.NotNull(e.Lcp));
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
