@@ -37,9 +37,8 @@ namespace Csrs.DataModelModule
                 {
                     // A cargo-fluid record with neither Forward nor Aft set is treated as an
                     // unfilled placeholder and reused, so repeated calls do not pile up empty
-                    // records. The last item is taken, which is not necessarily the record matched
-                    // by Any.
-                    comArray = comArrayCol.CompInfoColl[comArrayCol.CompInfoColl.Count - 1];
+                    // records. The last such record is taken.
+                    comArray = comArrayCol.CompInfoColl.Last(p => (!p.StartFrame.Nvalue.HasValue && !p.EndFrame.Nvalue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid));
                 }
                 else
                 {
@@ -93,7 +92,7 @@ namespace Csrs.DataModelModule
             // otherwise a new record is appended before its ID is computed.
             if (comArrayCol.CompInfoColl.Any(p => (!p.StartFrame.Nvalue.HasValue && !p.EndFrame.Nvalue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid)))
             {
-                comArray = comArrayCol.CompInfoColl[comArrayCol.CompInfoColl.Count - 1];
+                comArray = comArrayCol.CompInfoColl.Last(p => (!p.StartFrame.Nvalue.HasValue && !p.EndFrame.Nvalue.HasValue && p.ContentType.Value == ContentType.Cargo_Fluid));
             }
             else
             {

@@ -610,6 +610,29 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void AddNewBasicDataCompartment_FillsTheEmptyCargoRowNotTheLastRow()
+        {
+            Root root = NewProject();
+            var empty = new CompartmentInformation();
+            empty.ContentType.Value = ContentType.Cargo_Fluid;
+            var ballast = new CompartmentInformation();
+            ballast.ContentType.Value = ContentType.Ballast;
+            ballast.StartFrame.Value = 10;
+            ballast.EndFrame.Value = 20;
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { empty, ballast };
+            var division = new CompartmentInformation();
+            division.StartFrame.Value = 30;
+            division.EndFrame.Value = 40;
+
+            ModelManager.AddNewBasicDataCompartment(new CompartmentModel { CompartmentInfo = division });
+
+            Assert.Equal(2, root.CompartmentInformationModel.CompInfoColl.Count);
+            Assert.Equal(new[] { 10, 20 }, new[] { ballast.StartFrame.Value, ballast.EndFrame.Value });
+            Assert.Equal(ContentType.Ballast, ballast.ContentType.Value);
+            Assert.Equal(new[] { 30, 40 }, new[] { empty.StartFrame.Value, empty.EndFrame.Value });
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();

@@ -33,10 +33,8 @@ namespace Csrs.BasicDataModule.ViewModels
             {
                 if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid))
                 {
-                    // Reuses the last row in the list, not necessarily the row matched by the Any
-                    // check above; this relies on an unfilled tank-top row being the most recently
-                    // added one.
-                    compInformation = compInformationModel.CompartmentInformations[compInformationModel.CompartmentInformations.Count - 1];
+                    // Reuses the last unfilled tank-top row matched by the Any check above.
+                    compInformation = compInformationModel.CompartmentInformations.Last(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid);
                 }
                 else
                 {
@@ -98,10 +96,10 @@ namespace Csrs.BasicDataModule.ViewModels
             }
             else // Bulk Carrier
             {
-                // Same reuse of the last row as the non-bulk path above.
+                // Same reuse of the unfilled row as the non-bulk path above.
                 if (compInformationModel.CompartmentInformations.Any(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid))
                 {
-                    compInformation = compInformationModel.CompartmentInformations[compInformationModel.CompartmentInformations.Count - 1];
+                    compInformation = compInformationModel.CompartmentInformations.Last(p => p.FrameLocationFwd.NullableValue == null && p.FrameLocationAft.NullableValue == null && p.ContentType.Value == ContentType.Cargo_Fluid);
                 }
                 else
                 {
