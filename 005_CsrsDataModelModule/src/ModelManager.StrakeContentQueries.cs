@@ -86,8 +86,10 @@ namespace Csrs.DataModelModule
                 }
             }
 
-            // This runs outside the null check above, so a missing section or strake throws here
-            // rather than returning the list built so far.
+            // The rest runs outside the null check above, so a missing section or strake returns
+            // the empty list here.
+            if (section == null || strake == null)
+                return ltContents;
             strakeIds = GetStrakesBetweenMemberTypes(false, strake.StrakeID.Value, section.StrakeList);
 
             foreach (int id in strakeIds)

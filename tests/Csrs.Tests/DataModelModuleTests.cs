@@ -633,6 +633,15 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ContentList_OfAMissingStrakeIsEmpty()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            IDataQueryAPI query = new ModelManager();
+            Assert.Empty(query.GetContentListByStrakeId(sectionId, null));
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
