@@ -17,10 +17,9 @@ namespace Csrs.DataModelModule
         {
             try
             {
-                // The cached point is returned for later calls on the same section, whatever
-                // isForecastleDeck; another section, or InitializeUniqueValuesForASection,
-                // recomputes it.
-                if (m_deckPoint3d != null && m_deckPoint3dSectionId == sectionId)
+                // The cached point is returned for later calls on the same section and deck;
+                // another section or deck, or InitializeUniqueValuesForASection, recomputes it.
+                if (m_deckPoint3d != null && m_deckPoint3dSectionId == sectionId && m_deckPoint3dIsForecastle == isForecastleDeck)
                 {
                     return m_deckPoint3d;
                 }
@@ -41,6 +40,7 @@ namespace Csrs.DataModelModule
                 // leaves it holding Y = 0 and Z = 0, and that zero point is what later calls get.
                 m_deckPoint3d = new Point3D();
                 m_deckPoint3dSectionId = sectionId;
+                m_deckPoint3dIsForecastle = isForecastleDeck;
                 double minY = 0;
                 double maxY = 0;
                 SectionModel sectionModel = GetSectionBySectionId(sectionId);

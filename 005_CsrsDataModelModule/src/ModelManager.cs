@@ -63,6 +63,7 @@ namespace Csrs.DataModelModule
         #region Deck Point 3d
         private static Point3D m_deckPoint3d = null;
         private static int m_deckPoint3dSectionId = -1;
+        private static bool m_deckPoint3dIsForecastle = false;
         #endregion
 
         #region Breadth at TLC draft

@@ -642,6 +642,24 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void DeckAtSide_TheForecastleDeckAfterTheMainDeckOfOneSection()
+        {
+            NewProject();
+            ModelManager.InitializeUniqueValuesForASection();   // nothing cached from an earlier project
+            IDataQueryAPI query = new ModelManager();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            // A gunwale from the forecastle deck down to the side shell; the section has no main deck.
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            section.StrakeList.Add(Strake(1, StrakeTypes.ForecastleDeck, 0, 22000, 14000, 22000));
+            section.StrakeList.Add(Strake(2, StrakeTypes.Gunwale, 14000, 22000, 16000, 20000));
+            section.StrakeList.Add(Strake(3, StrakeTypes.SideShell, 16000, 20000, 16000, 10000));
+
+            Assert.Equal(0, query.GetZFreeboardDeckAtSideBySectionId(sectionId, false).Z.Value);
+            Point3D forecastle = query.GetZFreeboardDeckAtSideBySectionId(sectionId, true);
+            Assert.Equal(new[] { 16000.0, 20000 }, new[] { forecastle.Y.Value, forecastle.Z.Value });
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
