@@ -545,6 +545,121 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void IsExistingNode_TrueForAPointAnotherGeometryAlreadyHolds()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            int first = ModelManager.CreateGeometry(sectionId).GeometryID.Value;
+            int second = ModelManager.CreateGeometry(sectionId).GeometryID.Value;
+            var display = new NodeDisplay();
+            display.NodeID.Value = 1;
+            display.Y.Value = 8000;
+            display.Z.Value = 20000;
+            ModelManager.CreateNode(sectionId, first, display);
+
+            var same = new NodeDisplay();
+            same.Y.Value = 8000;
+            same.Z.Value = 20000;
+            Assert.True(ModelManager.IsExistingNode(sectionId, second, same));
+        }
+
+        [Fact]
+        public void SplineToArc_AtAnInnerNode_KeepsTheHeadAndSplitsOffTheTail()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            GeometryModel geometry = ModelManager.CreateGeometry(sectionId);
+            int geometryId = geometry.GeometryID.Value;
+            // Nodes 1 to 5 joined by one spline, edge 1.
+            var displays = new List<NodeDisplay>();
+            for (int id = 1; id <= 5; id++)
+            {
+                var display = new NodeDisplay();
+                display.NodeID.Value = id;
+                display.ConnectionType.Value = id == 1 ? ConnectionType.Start : ConnectionType.Spline;
+                display.EdgeId.Value = id == 1 ? 0 : 1;
+                geometry.GeometryDisplayList.Add(display);
+                displays.Add(display);
+            }
+            var spline = new Spline { NodeList = new List<int> { 1, 2, 3, 4, 5 } };
+            spline.EdgeID.Value = 1;
+            spline.GeomID.Value = geometryId;
+            spline.ConnectionType.Value = ConnectionType.Spline;
+            section.GlobalEdgeList.Add(spline);
+            geometry.EdgeList.Add(1);
+
+            displays[2].ConnectionType.Value = ConnectionType.Arc;
+            Assert.True(ModelManager.UpdateNodeDisplay(sectionId, geometryId, displays[2]));
+
+            Func<int, List<int>> nodesOfEdgeAt = i => ModelManager.GetEdge(sectionId, geometryId, displays[i].EdgeId.Value)?.NodeList;
+            Assert.Equal(new[] { 1, 2 }, nodesOfEdgeAt(1));
+            Assert.Equal(new[] { 2, 3 }, nodesOfEdgeAt(2));
+            Assert.Equal(new[] { 3, 4, 5 }, nodesOfEdgeAt(3));
+        }
+
+        [Fact]
+        public void CreateEPPs_TheSubEntriesOfAnIndividualEntryGetTheirLoadPoint()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            ModelManager.CreateEPPs(sectionId, 0, new Dictionary<int, bool> { { 1, true } });
+            List<EPPModel> epps = ModelManager.GetSectionModel(sectionId).EppList.ToList();
+            Assert.Equal(3, epps.Count);
+            Assert.All(epps, e => Assert.NotNull(e.Lcp));
+        }
+
+        [Fact]
+        public void AddNewBasicDataCompartment_FillsTheEmptyCargoRowNotTheLastRow()
+        {
+            Root root = NewProject();
+            var empty = new CompartmentInformation();
+            empty.ContentType.Value = ContentType.Cargo_Fluid;
+            var ballast = new CompartmentInformation();
+            ballast.ContentType.Value = ContentType.Ballast;
+            ballast.StartFrame.Value = 10;
+            ballast.EndFrame.Value = 20;
+            root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { empty, ballast };
+            var division = new CompartmentInformation();
+            division.StartFrame.Value = 30;
+            division.EndFrame.Value = 40;
+
+            ModelManager.AddNewBasicDataCompartment(new CompartmentModel { CompartmentInfo = division });
+
+            Assert.Equal(2, root.CompartmentInformationModel.CompInfoColl.Count);
+            Assert.Equal(new[] { 10, 20 }, new[] { ballast.StartFrame.Value, ballast.EndFrame.Value });
+            Assert.Equal(ContentType.Ballast, ballast.ContentType.Value);
+            Assert.Equal(new[] { 30, 40 }, new[] { empty.StartFrame.Value, empty.EndFrame.Value });
+        }
+
+        [Fact]
+        public void ContentList_OfAMissingStrakeIsEmpty()
+        {
+            NewProject();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            IDataQueryAPI query = new ModelManager();
+            Assert.Empty(query.GetContentListByStrakeId(sectionId, null));
+        }
+
+        [Fact]
+        public void DeckAtSide_TheForecastleDeckAfterTheMainDeckOfOneSection()
+        {
+            NewProject();
+            ModelManager.InitializeUniqueValuesForASection();   // nothing cached from an earlier project
+            IDataQueryAPI query = new ModelManager();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            // A gunwale from the forecastle deck down to the side shell; the section has no main deck.
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            section.StrakeList.Add(Strake(1, StrakeTypes.ForecastleDeck, 0, 22000, 14000, 22000));
+            section.StrakeList.Add(Strake(2, StrakeTypes.Gunwale, 14000, 22000, 16000, 20000));
+            section.StrakeList.Add(Strake(3, StrakeTypes.SideShell, 16000, 20000, 16000, 10000));
+
+            Assert.Equal(0, query.GetZFreeboardDeckAtSideBySectionId(sectionId, false).Z.Value);
+            Point3D forecastle = query.GetZFreeboardDeckAtSideBySectionId(sectionId, true);
+            Assert.Equal(new[] { 16000.0, 20000 }, new[] { forecastle.Y.Value, forecastle.Z.Value });
+        }
+
+        [Fact]
         public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
         {
             Root donor = NewProject();
