@@ -1,20 +1,22 @@
 using System;
 using System.Text;
 using Newtonsoft.Json;
+using Csrs.Common.Services;
 
 namespace Csrs.DataModelModule
 {
     /// <summary>
     /// Serialization of the stored models: an object becomes its JSON text in UTF-8 bytes (the
     /// program's deep-copy form of Root), and the bytes become an object of the type the reader
-    /// names.
+    /// names; a type named in the bytes is bound only when it is one of the program's own.
     /// </summary>
     public static class ObjectUtil
     {
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-            TypeNameHandling = TypeNameHandling.Auto
+            TypeNameHandling = TypeNameHandling.Auto,
+            SerializationBinder = new ProgramTypesBinder()
         };
 
         public static byte[] ObjectToByte(object value)
