@@ -8,9 +8,10 @@ namespace Csrs.Common.Services
     /// <summary>
     /// Binds a type named in a saved file (a JSON $type or a BinaryFormatter record) only when it
     /// is one of the program's own (assemblies Csrs.* and TORNENO.*) or a framework primitive or
-    /// collection holding them; any other type fails reading with a SerializationException.
+    /// collection holding them; any other type fails reading with a SerializationException. A
+    /// reader that also stores a library's types admits their assemblies through AdmitsAssembly.
     /// </summary>
-    public sealed class ProgramTypesBinder : DefaultSerializationBinder
+    public class ProgramTypesBinder : DefaultSerializationBinder
     {
         public override Type BindToType(string assemblyName, string typeName)
         {
@@ -22,7 +23,7 @@ namespace Csrs.Common.Services
             return type;
         }
 
-        private static bool IsAllowed(Type type)
+        private bool IsAllowed(Type type)
         {
             if (type.IsArray)
                 return IsAllowed(type.GetElementType());
@@ -36,10 +37,14 @@ namespace Csrs.Common.Services
             }
             if (type.IsPrimitive || type == typeof(object) || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid))
                 return true;
-            var asm = type.Assembly.GetName().Name;
-            if (asm.StartsWith("Csrs", StringComparison.Ordinal) || asm.StartsWith("TORNENO", StringComparison.Ordinal))
+            if (AdmitsAssembly(type.Assembly.GetName().Name))
                 return true;
             return (type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel") && !typeof(Delegate).IsAssignableFrom(type);
+        }
+
+        protected virtual bool AdmitsAssembly(string asm)
+        {
+            return asm.StartsWith("Csrs", StringComparison.Ordinal) || asm.StartsWith("TORNENO", StringComparison.Ordinal);
         }
     }
 }

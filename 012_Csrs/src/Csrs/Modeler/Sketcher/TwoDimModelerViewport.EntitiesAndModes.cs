@@ -155,52 +155,11 @@ namespace Csrs.Modeler.Sketcher
             return _JsonSerializer.Deserialize(_JsonReader, objectType);
         }
 
-        private sealed class EntityTypeBinder : DefaultSerializationBinder
+        private sealed class EntityTypeBinder : Csrs.Common.Services.ProgramTypesBinder
         {
-            public override Type BindToType(string assemblyName, string typeName)
+            protected override bool AdmitsAssembly(string asm)
             {
-                var type = base.BindToType(assemblyName, typeName);
-                if (type == null || !IsAllowed(type))
-                {
-                    throw new JsonSerializationException("Type is not allowed: " + typeName);
-                }
-
-                return type;
-            }
-
-            private static bool IsAllowed(Type type)
-            {
-                if (type.IsArray)
-                {
-                    return IsAllowed(type.GetElementType());
-                }
-
-                if (type.IsGenericType)
-                {
-                    if (!type.GetGenericArguments().All(IsAllowed))
-                    {
-                        return false;
-                    }
-
-                    type = type.GetGenericTypeDefinition();
-                    if (type == typeof(Nullable<>))
-                    {
-                        return true;
-                    }
-                }
-
-                if (type.IsPrimitive || type == typeof(object) || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(Guid))
-                {
-                    return true;
-                }
-
-                var asm = type.Assembly.GetName().Name;
-                if (asm.StartsWith("Csrs", StringComparison.Ordinal) || asm.StartsWith("devDept", StringComparison.Ordinal) || asm == "System.Drawing")
-                {
-                    return true;
-                }
-
-                return (type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel") && !typeof(Delegate).IsAssignableFrom(type);
+                return base.AdmitsAssembly(asm) || asm.StartsWith("devDept", StringComparison.Ordinal) || asm == "System.Drawing";
             }
         }
 
