@@ -195,7 +195,7 @@ namespace Csrs.Tests
         {
             // A symmetrical-face bracket's R below half the diagonal (339 mm here) is marked, and
             // clearing it validates (this ran into an endless recursion); an asymmetrical one may
-            // be left empty.
+            // not be zero but may be left empty.
             var bracket = new BracketModel();
             bracket.BracketType.Value = BracketProfileType.SymmetricalFace;
             bracket.D1.Nvalue = 500; bracket.D2.Nvalue = 500; bracket.ToeHeightF1.Nvalue = 20; bracket.ToeHeightF2.Nvalue = 20;
@@ -207,6 +207,10 @@ namespace Csrs.Tests
             Assert.False(bracket.R.HasError);
 
             bracket.BracketType.Value = BracketProfileType.AsymmetricalFace;
+            bracket.R.Nvalue = 0;
+            bracket.ValidateData("R", null);
+            Assert.True(bracket.R.HasError);
+            bracket.R.Nvalue = null;
             bracket.ValidateData("R", null);
             Assert.False(bracket.R.HasError);
         }

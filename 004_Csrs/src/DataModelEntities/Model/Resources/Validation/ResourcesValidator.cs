@@ -1491,6 +1491,7 @@ namespace Csrs.DataModelEntities.Model.Resources.Validation
             // reads as 0 in the casts below.
             if ((m_model.R.Nvalue == null) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
             {
+                Validate_.Clear(m_model.R);
                 return ("N0000");
             }
             else if (((double)m_model.R == 0.0) && m_model.BracketType == BracketProfileType.AsymmetricalFace)
