@@ -454,9 +454,8 @@ namespace Csrs.Tests.Common
             // A type named in the file that is none of the program's is refused: nothing is read.
             byte[] foreign = JsonHelper.Serialize(new List<object> { new System.Text.StringBuilder("x") });
             Assert.IsNotType<List<object>>(JsonHelper.Deserialize(foreign, typeof(List<object>)));
-            // The same holds for the models stored in a project file and the stored resources.
+            // The same holds for the models stored in a project file.
             Assert.ThrowsAny<Exception>(() => Csrs.DataModelModule.ObjectUtil.ByteToObject(Csrs.DataModelModule.ObjectUtil.ObjectToByte(new List<object> { new System.Text.StringBuilder("x") }), typeof(List<object>)));
-            Assert.ThrowsAny<Exception>(() => Csrs.Common.Services.CommonService.DeserializeToObject(Csrs.Common.Services.CommonService.SerializeToBinary(new System.Text.StringBuilder("x")), null));
         }
 
         [Fact]

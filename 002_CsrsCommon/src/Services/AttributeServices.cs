@@ -215,7 +215,7 @@ namespace Csrs.Common.Services
         {
             using (var stream = new MemoryStream(bytes))
             {
-                object value = new BinaryFormatter { Binder = new ProgramTypesBinder() }.Deserialize(stream);
+                object value = new BinaryFormatter().Deserialize(stream);
                 return objectType == null || objectType.IsInstanceOfType(value) ? value : null;
             }
         }

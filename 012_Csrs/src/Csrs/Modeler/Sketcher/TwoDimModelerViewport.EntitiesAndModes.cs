@@ -159,7 +159,7 @@ namespace Csrs.Modeler.Sketcher
         {
             protected override bool AdmitsAssembly(string asm)
             {
-                return base.AdmitsAssembly(asm) || asm.StartsWith("devDept", StringComparison.Ordinal) || asm == "System.Drawing";
+                return asm.StartsWith("Csrs", StringComparison.Ordinal) || asm.StartsWith("devDept", StringComparison.Ordinal) || asm == "System.Drawing";
             }
         }
 
