@@ -268,15 +268,6 @@ namespace Csrs.BasicDataModule.ViewModels
             }
         }
 
-        /// <summary>The error shown under the key is taken away.</summary>
-        private void ClearDataOfError(string key)
-        {
-            if (m_errmsg == key)
-            {
-                m_errmsg = null;
-            }
-        }
-
         private class MasterGridRows
         {
             private readonly ObservableCollectionExtention<StiffenersModel> m_rows;
