@@ -100,17 +100,18 @@ namespace Csrs.LoadsModule.Views
                 //Hilight
                 if (loadPattern != null)
                 {
-                    // Highlighting is skipped when no pattern matches.
+                    // Highlighting and the title are skipped when no pattern matches; the
+                    // selected case is still stored.
                     this.HighlightLoadPointInPatran(loadPattern);
-                }
 
-                //Update patran title
-                string edw = string.IsNullOrEmpty(loadCase.EDW.ToString()) ? "NA" : loadCase.EDW.ToString();
-                // Title format: "Load Case ID: 3 EDW: NA Loading Pattern: P1" follows the
-                // set_title command and its separator.
-                StringBuilder sb = new StringBuilder("csrs_lc_control.set_title|");
-                sb.Append("Load Case ID: " + loadCase.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
-                m_SocketService.sendDataToPatran(sb.ToString());
+                    //Update patran title
+                    string edw = string.IsNullOrEmpty(loadCase.EDW.ToString()) ? "NA" : loadCase.EDW.ToString();
+                    // Title format: "Load Case ID: 3 EDW: NA Loading Pattern: P1" follows the
+                    // set_title command and its separator.
+                    StringBuilder sb = new StringBuilder("csrs_lc_control.set_title|");
+                    sb.Append("Load Case ID: " + loadCase.LoadCaseID.Value.ToString() + " EDW: " + edw + " Loading Pattern: " + loadPattern.Name.ToString());
+                    m_SocketService.sendDataToPatran(sb.ToString());
+                }
             }
         }
 
