@@ -45,15 +45,17 @@ namespace Csrs.LoadsModule.Views {
 						//Assign related changes to UI
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsEnabled = false;
 						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[1] as TaskItem).IsVisible = false;
-						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
-						(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsEnabled = false;
 						// The project condition (ShipType.All, double hull, ConstructionYear value
 						// 7 or above) decides whether the strength step after TaskItem[1] lives at
-						// index 3 or index 2. This branch hides and disables both 2 and 3 so
-						// neither layout is left showing.
+						// index 3 or index 2. Only that step is hidden and disabled, as the re-tick
+						// below shows and enables only it.
 						if ((CurrentModel.CurrentProject.CsrsProject.ShipType == ShipType.DHOT) && (CurrentModel.CurrentProject.CsrsProject.HullType == HullType.DoubleHull) && ((int)CurrentModel.CurrentProject.CsrsProject.ConstructionYear >= (int)EnumRuleVersions.July_2020)) {
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsVisible = false;
 							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[3] as TaskItem).IsEnabled = false;
+						}
+						else {
+							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsVisible = false;
+							(((loadCaseViewModel.LoadCase as LoadCase).TaskItem as System.Collections.ObjectModel.Collection<TaskItem>)[2] as TaskItem).IsEnabled = false;
 						}
 					}
 				}
