@@ -140,9 +140,10 @@ namespace Csrs.LoadsModule.Views
             InitializeComponent();
             LocalLoadsViewModel context = DataContext as LocalLoadsViewModel;
             dg_LocalLoads.DataContext = context;
-            // The item source follows IsRmsButtonOn, but the selection below always searches the
-            // local lookup. When RMS is on, the selected item may not be in the shown list.
-            Cmbx_ComponentType.ItemsSource = context.IsRmsButtonOn ? context.LstHatchComponents : context.LstComponents;
+            // The item source follows the load choice as the click handlers set it (hatch cover
+            // components for hatch cover, else the local lookup), but the selection below always
+            // searches the local lookup.
+            Cmbx_ComponentType.ItemsSource = context.PressureLoadVectorType == PressureLoadVector.HatchCover ? context.LstHatchComponents : context.LstComponents;
             // An empty RmsCategory picks the first entry. A category with no match yields null,
             // which leaves nothing selected.
             Cmbx_ComponentType.SelectedItem = string.IsNullOrEmpty(context.RmsCategory) ?
