@@ -160,15 +160,14 @@ namespace Csrs.LoadsModule.Views
             }
 
           var dataRecordPresenter= cmb.FindAncestor<CsrsDataRecordPresenter>();
-          // Whenever the ancestor row holds a LoadCase, the change is handled as a strength load
-          // case.
-          if (dataRecordPresenter!=null && dataRecordPresenter.DataContext is LoadCase strLdCase)
+          // A strength load case in the ancestor row is handled as strength, any other load case
+          // there as fatigue; without such a row nothing is done.
+          if (dataRecordPresenter!=null && dataRecordPresenter.DataContext is LoadCase strLdCase && strLdCase.IsStrength)
             {
               (DataContext as BCLoadCaseViewModel).StrengthLoadpattern_Changed(strLdCase);
             }
-            else
+            else if (dataRecordPresenter?.DataContext is LoadCase fltLdCase)
             {
-                LoadCase fltLdCase = cmb.FindAncestor<CsrsDataRecordPresenter>().DataContext as LoadCase;
                 (DataContext as BCLoadCaseViewModel).FatigueLoadpattern_Changed(fltLdCase);
             }
         }
