@@ -54,12 +54,9 @@ namespace Csrs.DataModelModule
                 }
                 // Fix for null data in version 1.0.0.0 - End
 
-                bhdFrameTable.CargoHoldCount.Value = bhdFrameTableModel.BHDInfo.CargoHoldCount.Value;
-
-                // This check comes after BHDFrameTable.CargoHoldCount.Value has already been read above, so
-                // a null stored BHDFrameTable fails there before reaching it.
                 if (bhdFrameTableModel.BHDInfo != null)
                 {
+                    bhdFrameTable.CargoHoldCount.Value = bhdFrameTableModel.BHDInfo.CargoHoldCount.Value;
                     if (bhdFrameTableModel.BHDInfo.BHCollection != null)
                     {
                         // Items are added by reference, so the copy and the stored table share the

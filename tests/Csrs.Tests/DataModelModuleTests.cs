@@ -697,6 +697,31 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ImportBasicData_FromAProjectWithoutABulkheadFrameTable_StillTakesItsBendingMoments()
+        {
+            // The donor's bulkhead frame table was never filled in: its table part is null.
+            Root donor = NewProject();
+            donor.ProjectModel.ProjectName.Value = "Donor";
+            donor.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var permissible = new PermissibleBM();
+            permissible.MswHog.Nvalue = 1200;
+            donor.BendingMomentModel.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
+            {
+                { BMInputType.CalculatedMode, new ObservableCollectionExtention<PermissibleBM> { permissible } }
+            };
+            Assert.True(ModelManager.SaveProject());
+            Root target = NewProject();
+            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            target.ProjectModel.HullType.Value = HullType.SingleSkin;
+            Assert.True(ModelManager.SaveProject());
+
+            ModelManager.ImportBasicData(Path.Combine(m_folder, "Donor.csrh2"));
+
+            Assert.Empty(target.BulkheadFrameTableModel.BHDInfo.BHCollection);
+            Assert.Equal(1200, target.BendingMomentModel.PSWBM[BMInputType.CalculatedMode].Single().MswHog.Nvalue);
+        }
+
+        [Fact]
         public void ImportBasicData_FromAnOlderFile_NumbersTheImportedSpacesFromTwo()
         {
             Root older = NewProject(m_folder, "Old");
