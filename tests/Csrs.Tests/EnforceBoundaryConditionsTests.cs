@@ -235,5 +235,30 @@ namespace Csrs.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void Apply_RefusesAnOriginalNodePatranFoundInvalidBesideAValidLocalNode()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            try
+            {
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
+                vm.BCItems[0].OrigModelNodeID.Value = 1001;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                // Patran's reply reaches the screen through the dispatcher, which the test has not.
+                typeof(EnforceBoundaryConditionsViewModel).GetMethod("HandleMessageFromPatron", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(vm, new object[] { "csrs_lm_ebc|manual_map_row_valid|1|false|true|" });
+                vm.ApplyCommand.Execute(null);
+
+                Assert.Equal("Please select proper nodes to proceed further.", dialogs.LastMessage);
+                Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

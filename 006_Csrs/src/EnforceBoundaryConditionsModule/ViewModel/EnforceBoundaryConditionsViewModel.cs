@@ -876,10 +876,7 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
                     }
                     else
                     {
-                        // The local check runs second and overwrites areValidNodes. A valid local
-                        // result here resets the flag to true even when the original check just
-                        // set it to false, so Apply only sees the local outcome.
-                        areValidNodes = true;
+                        // A valid local result keeps the flag the original check set.
                         RemoveErrorSource(LocalNodeIDError.Key);
                     }
                 }
