@@ -163,6 +163,19 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ElementMapping_OpensOnAFreshModelWhenNoModelIsActivated()
+        {
+            var container = CommonSetup.Container();
+            container.RegisterInstance(typeof(Root), "Root", new Root());
+            AnsweringDialogs dialogs;
+            container = FEScreens.Register(container, new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            container.RegisterType<IViewModel, ElementsMappingViewModel>("ElementsMappingViewModel");
+            var vm = (ElementsMappingViewModel)container.Resolve<IViewModel>("ElementsMappingViewModel");
+
+            Assert.Equal("0", vm.MinMeshsize);
+        }
+
+        [Fact]
         public void ImportFEModel_SendsTheModelFileAndMarksTheModelImportedOnPatransReply()
         {
             var container = CommonSetup.Container();

@@ -41,6 +41,10 @@ namespace Csrs.FEModelModule.ViewModel
             m_SocketService = socketServices;
             m_dialogService = dialogService;
             FEDataModel = CaseData.GetCaseData.FEDataModel;
+            if (FEDataModel == null)
+            {
+                FEDataModel = new FEDataModel();
+            }
             // The default element length is 80% of the local model length (e.g. 10.0 gives 8.0);
             // it is restored when unset or when a Percentage value no longer matches, compared to
             // 3 decimals.
@@ -48,12 +52,6 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 FEDataModel.EditElementLength.Value = (FEDataModel.LocalModelLength.Value * 0.8f);
                 FEDataModel.EditElementLength.InputType = EnumInputType.Percentage;
-            }
-            // EditElementLength was already dereferenced above, so this fallback only applies if
-            // the model has no such member access issue.
-            if (FEDataModel == null)
-            {
-                FEDataModel = new FEDataModel();
             }
 
             EditCommand = new CSRSDelegateCommand(this.OnEditElements);
