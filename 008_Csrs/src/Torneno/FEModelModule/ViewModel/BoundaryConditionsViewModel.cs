@@ -108,7 +108,7 @@ namespace Csrs.FEModelModule.ViewModel
             {
                 webFrameNo = 0;
                 if (isViewOnly)
-                    webFrameNo = (BcAFT.HasValue) ? BcAFT.Value : 0;
+                    webFrameNo = (BcAFD.HasValue) ? BcAFD.Value : 0;
                 if (DefaultBC.ForeConstraints.FrameNumber.Value == BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value && webFrameNo == BoundaryConditionsDataModel.ForeConstraints.FrameNumber.Value && DefaultBC.ForeConstraints.NeutralAxisHeight.Value == BoundaryConditionsDataModel.ForeConstraints.NeutralAxisHeight.Value && DefaultBC.ForeConstraints.ShearArea.Value == BoundaryConditionsDataModel.ForeConstraints.ShearArea.Value && DefaultBC.ForeConstraints.MomentOfInertia.Value == BoundaryConditionsDataModel.ForeConstraints.MomentOfInertia.Value)
                 {
                     return true;
