@@ -36,8 +36,9 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
             progressbar.ShowProgressBar("Updating elements list.....");
 
             // Runs UpdatingPatranElements in the background under the progress bar. That method
-            // reads this hot spot's element list, which the next line clears.
-            CsrsFrameworkHelper.ExecuteAsync(progressbar, new Action(UpdatingPatranElements), null);
+            // reads a copy of this hot spot's element list, taken before the next line clears it.
+            var elements = this.selectedHotSpot.FatigueElements.ToList();
+            CsrsFrameworkHelper.ExecuteAsync(progressbar, new Action(() => UpdatingPatranElements(elements)), null);
             this.selectedHotSpot.FatigueElements.Clear();
 
             List<string> groupName = new List<string>();
@@ -120,11 +121,11 @@ namespace Csrs.FatigueAssessmentModule.ViewModel
         /// <summary>
         /// Updates the elements.
         /// </summary>
-        private void UpdatingPatranElements()
+        private void UpdatingPatranElements(List<FatigueElement> elements)
         {
-            if (this.selectedHotSpot.FatigueElements.Any(p => p.Details.ElementId.HasValue))
+            if (elements.Any(p => p.Details.ElementId.HasValue))
             {
-                foreach (FatigueElement ele in this.selectedHotSpot.FatigueElements)
+                foreach (FatigueElement ele in elements)
                 {
                     // The key is built from UniqueId, hot spot text, ML index, separator and
                     // element ID, in that order. For example, UniqueId "U", text "HS1", index 2,
