@@ -260,5 +260,29 @@ namespace Csrs.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void Apply_ThatTheEngineRefusesIsNotReportedAsApplied()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
+            AnsweringDialogs dialogs;
+            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
+            try
+            {
+                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
+                vm.BCItems[0].OrigModelNodeID.Value = 1001;
+                vm.BCItems[0].LocalModelNodeID.Value = 5;
+                // The engine refuses a mapping without a model name.
+                vm.FEDataModel.ModelName.Value = "";
+                vm.ApplyCommand.Execute(null);
+
+                Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
+                Assert.NotEqual("Nodal displacements applied successfully!", dialogs.LastMessage);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -516,16 +516,15 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             ManagedEBC objManagedEBC = new ManagedEBC();
             objManagedEBC.setLMAFolderPath(CaseData.GetCaseData.DataFilePath.Value + (this.FEDataModel.ParentModel as FEDataModel).DataModelName.Value + "\\" + this.FEDataModel.ModelName.Value);
             objManagedEBC.setModelName(this.FEDataModel.ModelName.Value);
-            // The apply_constraints message is sent only when Execute returns 0. The success flag
-            // below is still set to true either way, so the flag does not reflect the Execute
-            // result.
+            // The apply_constraints message is sent, and the success flag set, only when Execute
+            // returns 0.
             if (objManagedEBC.Execute() == 0)
             {
                 StringBuilder str = new StringBuilder();
                 str.Append("csrs_lm_ebc.apply_constraints|");
                 m_socketService.sendMessage(str.ToString());
+                EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully = true;
             }
-            EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully = true;
             // The progress bar is released here. Any exception thrown earlier skips this call and
             // leaves the bar busy.
             CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar").CloseProgressForPatran();
