@@ -1756,8 +1756,22 @@ namespace Csrs.LDCSDataAccessWrapper
             ref LDCSHelper modelLdcsHelper,
             ref List<LoadCaseData> pressureResults)
         {
-            // Every cache in the caller's helper is cleared first, then the helper is replaced by
-            // the one the engine returns.
+            var ldcsCommand = new LDCSCommandM();
+            ldcsCommand.ruleYear = (int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear();
+
+            ldcsCommand.m_commandType = (int)CommandType.SAVE_LDCS;
+            LDCSErrorCode = 0;
+            int ret = ldcsCommand.Execute();
+            if (ret != 0) // ERROR
+            {
+                LDCSErrorCode = ret;
+                ldcsCommand.DisplayMessage();
+                ldcsCommand.resetErrCode();
+                return;
+            }
+
+            // Only once the engine has saved is every cache in the caller's helper cleared, then the
+            // helper is replaced by the one the engine returns; a failed save leaves them as they were.
             pressureResults.Clear();
             modelLdcsHelper.LuaSymbolMap.Clear();
             modelLdcsHelper.MblkMap.Clear();
@@ -1772,20 +1786,6 @@ namespace Csrs.LDCSDataAccessWrapper
 
             modelLdcsHelper.masterLCFMap.Clear();
             modelLdcsHelper.userModelPatternDataMap.Clear();
-
-            var ldcsCommand = new LDCSCommandM();
-            ldcsCommand.ruleYear = (int)ManagedRuleEngineCommandFactory.GetInstance().GetRuleYear();
-
-            ldcsCommand.m_commandType = (int)CommandType.SAVE_LDCS;
-            LDCSErrorCode = 0;
-            int ret = ldcsCommand.Execute();
-            if (ret != 0) // ERROR
-            {
-                LDCSErrorCode = ret;
-                ldcsCommand.DisplayMessage();
-                ldcsCommand.resetErrCode();
-                return;
-            }
 
             ldcsCommand.m_DacLDCSHelperM.ConvertToDataModel();
             modelLdcsHelper = ldcsCommand.m_DacLDCSHelperM.GetDataModel();
