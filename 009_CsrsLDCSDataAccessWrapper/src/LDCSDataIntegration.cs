@@ -196,9 +196,9 @@ namespace Csrs.LDCSDataAccessWrapper
         /// Step order matters. Ship type must come before notation and the engine-room lookup,
         /// because both test PFilter.rFilter.shipType. Model type must be set before tank
         /// definitions are built, because slop positions and the bulkhead slots depend on it. The
-        /// engine-room location must exist before tanks copy it. TankDefMap must be filled before
-        /// the mid-hold, hold-location and sea-water option steps read it. The multiport flag must
-        /// be set before the symbol map turns it into MPFLAG.
+        /// engine-room location must exist before tanks copy it. TankDefMap must be filled, and for
+        /// LNG its tanks positioned, before the mid-hold, hold-location and sea-water option steps
+        /// read it. The multiport flag must be set before the symbol map turns it into MPFLAG.
         /// </summary>
         public void PrepareLDCSInputs()
         {
@@ -207,17 +207,17 @@ namespace Csrs.LDCSDataAccessWrapper
             DetermineModelType();
             DetermineAPFromEngineRoom();
             DetermineTankDef();
-            DetermineMidHoldStatus();
-            DetermineBHoldLocation();
             DetermineCrossTie();
-            // Only LNG projects get the sea-water option and the inline-bulkhead and position
-            // pass. Pressurised projects obtain their inline bulkheads inside DetermineTankDef.
+            // Only LNG projects get the inline-bulkhead and position pass and the sea-water
+            // option. Pressurised projects obtain their inline bulkheads inside DetermineTankDef.
             if (PFilter.rFilter.shipType == ModelEnum.ShipType.LNG)
             {
-                DetermineSWOption();
                 DetermineOTAInlineBHD();
                 DetermineTankPosition();
+                DetermineSWOption();
             }
+            DetermineMidHoldStatus();
+            DetermineBHoldLocation();
             DetermineMultiport();
             DetermineSymbolMap();
         }

@@ -270,6 +270,20 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void LdcsInputs_AMidCentreTankAcrossMidshipGivesTheHoldLocationAndTheHalfOption()
+        {
+            Root root = GasCarrier();
+            root.CompartmentInformationModel.CompInfoColl[1].Compartmenttype.Value = Compartmenttype.CENTER_TANK;
+            root.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 320;
+            var integration = new LDCSDataIntegration(false);
+            integration.PrepareLDCSInputs();
+
+            // The centre tank CT2 (140-180 m) lies in the MID position and spans midship at 160 m.
+            Assert.Equal(ModelEnum.BholdLocation.UNDERDECK_4, integration.PFilter.oFilter.bcOptionalRuleFilter.bHoldLocation);
+            Assert.Equal(ModelEnum.SWOption.HALF, integration.PFilter.rFilter.option);
+        }
+
+        [Fact]
         public void MasterPatterns_OfTheFilterReadFromLdcsInit()
         {
             GasCarrier();
