@@ -399,6 +399,33 @@ namespace Csrs.Tests.Modeler
             Assert.True(offset.Direction);
         }
 
+        [Fact]
+        public void TransverseStiffenerLine_BetweenTwoWiresCarriesTheWiresItStartsAndEndsOn()
+        {
+            ModelerSectionTests.PlaceCursors();
+            var view = new Csrs.Modeler.Views.TxModeler2DView();
+            var aft = new TxWire(new Line(new Point3D(0, 0, 0), new Point3D(0, 0, 1000)));
+            var fore = new TxWire(new Line(new Point3D(0, 1000, 0), new Point3D(0, 1000, 1000)));
+            view.Entities.Add(aft);
+            view.Entities.Add(fore);
+            var operation = new Csrs.Modeler.Event.Operations.StiffenerCreationOperation(view);
+            Csrs.Modeler.Event.Operations.StiffenerCreationEventArgs line = null;
+            operation.OperationCompleted += e => line = (Csrs.Modeler.Event.Operations.StiffenerCreationEventArgs)e;
+            void Click(double y, double z)
+            {
+                var p = view.WorldToScreen(new Point3D(0, y, z));
+                operation.OnMouseClick(new Csrs.Modeler.Event.MouseClickEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)System.Math.Round(p.X), view.Height - (int)System.Math.Round(p.Y), 0));
+            }
+
+            Click(0, 500);
+            Click(1000, 500);
+
+            Assert.NotNull(line);
+            Assert.Same(aft, line.StartEntity);
+            Assert.Same(fore, line.EndEntity);
+            Assert.NotEqual(line.StartSegmentId, line.EndSegmentId);
+        }
+
         /// <summary>Records the commands the selection manager hands to the transverse controller.</summary>
         private class RecordingController : ITxController
         {

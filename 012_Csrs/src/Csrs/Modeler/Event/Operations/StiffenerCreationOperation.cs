@@ -354,14 +354,16 @@ namespace Csrs.Modeler.Event.Operations
                     }
                     else if (entity is ITxWire)
                     {
-                        // Wire picks record only the reference type. The segment id and entity
-                        // keep any values left over from earlier picks.
+                        var wire = m_viewPort.Entities[entitityId] as ITxWire;
+
                         if (m_firstPoint == null && m_secondPoint == null)
                         {
                             m_viewPort.ScreenToWorld(e.Location, Plane.YZ, out m_firstPoint);
                             var curve = entity as ICurve;
                             if (curve != null)
                             {
+                                m_startSegmentId = ManualIDGenerator.GetID(wire);
+                                m_startEntity = wire;
                                 curve.ClosestPointTo(m_firstPoint, out var t);
                                 m_firstPoint = curve.PointAt(t);
                                 m_startType = EReferenceLocation.XBulkHead;
@@ -380,7 +382,9 @@ namespace Csrs.Modeler.Event.Operations
                             var curve = entity as ICurve;
                             if (curve != null)
                             {
+                                m_endSegmentid = ManualIDGenerator.GetID(wire);
                                 m_endType = EReferenceLocation.XBulkHead;
+                                m_endEntity = wire;
                                 curve.ClosestPointTo(m_secondPoint, out var t);
                                 m_secondPoint = curve.PointAt(t);
                                 CompleteOperation(true);
