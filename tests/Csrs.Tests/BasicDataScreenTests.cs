@@ -839,6 +839,18 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void BendingMoment_AMidshipRowsEndFrameIsEnteredLikeItsMoments()
+        {
+            // Mended: the screen looked the edited column up among the moment charts, which have
+            // no end frame column: entering one threw.
+            Root root;
+            var vm = BendingMomentScreen(out root);
+            PermissibleBM row = Assert.Single(vm.Permissible);
+            row.ToFrameNo.Nvalue = 30;
+            Assert.Equal(30, root.BendingMomentModel.PSWBM[BMInputType.MIDSHIP].Single().ToFrameNo.Nvalue);
+        }
+
+        [Fact]
         public void BendingMoment_TheLoadedScreenShowsMidship_AndTheEnvelopeCurvesLastRowDeletedGivesABlankOne()
         {
             // As the view loads: the project's permissible moments at midship, one row to fill.

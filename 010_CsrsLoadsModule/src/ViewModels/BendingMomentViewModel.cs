@@ -669,16 +669,17 @@ namespace Csrs.LoadsModule.ViewModels
                     {
                         LoadTotalBendingMoment();
                         // m_ChartLoading is keyed by property name, so only the six Msw columns
-                        // can reach this lookup; any other non-frame property name would throw
-                        // KeyNotFoundException.
-                        m_ChartLoading[e.PropertyName](e);
+                        // redraw a chart; another column (ToFrameNo) has none.
+                        if (m_ChartLoading.ContainsKey(e.PropertyName))
+                            m_ChartLoading[e.PropertyName](e);
 
                     }
                 }
                 else
                 {
                     LoadTotalBendingMoment();
-                    m_ChartLoading[e.PropertyName](e);
+                    if (m_ChartLoading.ContainsKey(e.PropertyName))
+                        m_ChartLoading[e.PropertyName](e);
                 }
 
                 CreateTBMItems();
