@@ -20,9 +20,6 @@ namespace Csrs.LoadsModule.ViewModels
         /// <param name="type">Type of View - Loads Window/Cargo Tank Window</param>
         private void SetMidHoldInputType(int index, string field, string type = null)
         {
-            // Get Current Entity to Update Its Required Properties
-            var currentMidship = this.CargoTankModel.CTBCColl.CHRuleDefineColl[index];
-
             // Set Inputtype property here
             // If there is no midship data then don't go further
             if (this.CargoTankModel.CTBCColl == null ||
@@ -32,6 +29,9 @@ namespace Csrs.LoadsModule.ViewModels
                 // midship data exists is ignored rather than copied or flagged.
                 return;
             }
+
+            // Get Current Entity to Update Its Required Properties
+            var currentMidship = this.CargoTankModel.CTBCColl.CHRuleDefineColl[index];
 
             if (string.CompareOrdinal(field, "VTS") == 0)
             {
