@@ -215,6 +215,32 @@ namespace Csrs.Tests
             }
         }
 
+        /// <summary>The progress bar as the application runs it: the work runs after the command has returned, then the step that follows it.</summary>
+        private sealed class LaterProgress : WorkOnlyProgress, IProgressbar
+        {
+            public Action Work;
+            void IProgressbar.SetIndeterminateProgress(Action doWork, Action doCancel, Action continueWith, string progressMsg) { Work = () => { doWork(); continueWith?.Invoke(); }; }
+        }
+
+        [Fact]
+        public void HullGirderLocalLoads_SuccessIsToldOnceTheMappingHasRun()
+        {
+            // Mended: the command read the mapping's outcome as soon as it had started it, so it
+            // told that of the run before (here none).
+            Root root = ProjectWithLoadCases(new[] { 61 }, new int[0]);
+            root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { new FEDataModel { Children = root.FEModel.FEDataModels } };
+            root.LocalLoadsModel.LocalLoads.Add(new LocalLoadsModel { ModelID = 1, LmLoadCases = new List<LoadCase> { new LoadCase { LoadCaseID = { Value = 61 } } } });
+            AnsweringDialogs dialogs;
+            var vm = Resolve<HullGirderLocalLoadsViewModel>("HullGirderLocalLoadsViewModel", out dialogs);
+            var progress = new LaterProgress();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", progress);
+
+            vm.CalculatePressure.Execute();
+            CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", dialogs);
+            progress.Work();
+            Assert.Equal("Hull Girder Loads calculated successfully!", dialogs.LastMessage);
+        }
+
         [Fact]
         public void HullGirderLoads_TheLoadsBeforeAndAfterBalancingAreSummarisedInAWorkbook()
         {

@@ -265,15 +265,15 @@ namespace Csrs.LoadsModule.ViewModels
             {
                 IProgressbar progressbar = CsrsFrameworkHelper.ResolveContainerObject<IProgressbar>("Progressbar");
                 progressbar.SetProgressMessage("Calculating Loads...");
-                // The worker runs Adjust in the background. The success message below reads flags
-                // that Adjust sets, so it may reflect the state from before this run rather than
-                // its outcome.
-                progressbar.SetIndeterminateProgress(Adjust, null, null, "");
-
-                if (ActiveHullGirderLoadItem.IsLMLoadsMapped == true && ActiveHullGirderLoadItem.AreFramespresent == true)
+                // The worker runs Adjust in the background. The success message reads flags that
+                // Adjust sets, so it is shown when the worker has completed.
+                progressbar.SetIndeterminateProgress(Adjust, null, () =>
                 {
-                    this.m_dialogService.ShowMessage("Hull Girder Loads", "Hull Girder Loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information, null);
-                }
+                    if (ActiveHullGirderLoadItem.IsLMLoadsMapped == true && ActiveHullGirderLoadItem.AreFramespresent == true)
+                    {
+                        this.m_dialogService.ShowMessage("Hull Girder Loads", "Hull Girder Loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information, null);
+                    }
+                }, "");
             }
             catch (CsrsException ex)
             {
