@@ -110,13 +110,15 @@ namespace Csrs.LoadsModule.ViewModels
                 if (LoadCaseControlModel.LoadCases.Where(x => x.AnalysisType.Value == LDCSAnalysisType.Pressure).Count() > 0)
                 {
                     // The calculation runs under the busy indicator, and IsHCDetected is read only
-                    // after it returns, because SetDataForPressureCalculation is what sets it.
-                    bsyIndicator.SetIndeterminateProgress(() => { SetDataForPressureCalculation(); });
-                    strengthResult = HatchCoverLoadsModel.IsHCDetected;
-                    if (strengthResult)
+                    // when it has completed, because SetDataForPressureCalculation is what sets it.
+                    bsyIndicator.SetIndeterminateProgress(() => { SetDataForPressureCalculation(); }, null, () =>
                     {
-                        m_dialogService.ShowMessageBox(DialogTitle, "Hatch Cover loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information);
-                    }
+                        strengthResult = HatchCoverLoadsModel.IsHCDetected;
+                        if (strengthResult)
+                        {
+                            m_dialogService.ShowMessageBox(DialogTitle, "Hatch Cover loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                    });
                 }
                 else
                 {
