@@ -30,7 +30,7 @@ namespace Csrs.DataModelModule
                 {
                     hardCornerList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.HardCornerForm);
                     sideShellList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.SideShell);
-                    bilgeHopperList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.Bilge);
+                    bilgeHopperList = section.StrakeList.FindAll(p => p.MemberType == StrakeTypes.BilgeHoppers);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -489,6 +489,21 @@ namespace Csrs.Tests
             Assert.Equal(new[] { 20000.0, 22000.0 }, heights);
         }
 
+        [Fact]
+        public void SideShellAndBilgeHopper_MeetingHeightFoundWithTheBilgeHopperStrakes()
+        {
+            NewProject();
+            IDataQueryAPI query = new ModelManager();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            // A bilge hopper up to a hard corner at Z 6000, which meets the side shell at Z 8000.
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            section.StrakeList.Add(Strake(1, StrakeTypes.BilgeHoppers, 12000, 2000, 16000, 6000));
+            section.StrakeList.Add(Strake(2, StrakeTypes.HardCornerForm, 16000, 6000, 16000, 8000));
+            section.StrakeList.Add(Strake(3, StrakeTypes.SideShell, 16000, 8000, 16000, 14000));
+
+            Assert.Equal(8000, query.GetZIntersectSideShellAndBilgeHopperPlating(sectionId, 3));
+        }
+
         private static Point3D Point(double y, double z)
         {
             var point = new Point3D();
