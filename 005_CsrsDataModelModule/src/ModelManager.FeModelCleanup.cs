@@ -95,9 +95,6 @@ namespace Csrs.DataModelModule
         private static void DeleteEnforcedBoundaryConditions(List<int> listOfModelIdsToDelete)
         {
             var enforcedBoundaryConditions = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").EnforcedBoundaryConditionsModel;
-            // The whole collection is cleared first, so the per-id removals below find nothing
-            // left to remove.
-            enforcedBoundaryConditions.EBCDataModels.Clear();
             foreach (var modelId in listOfModelIdsToDelete)
             {
                 (CsrsFrameworkHelper.ResolveContainerObject<Root>("Root") as Root).EnforcedBoundaryConditionsModel.EBCDataModels.Remove(d => d.ModelId == modelId);
