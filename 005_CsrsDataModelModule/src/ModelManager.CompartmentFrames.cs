@@ -54,9 +54,8 @@ namespace Csrs.DataModelModule
             }
             comp.CompInfoColl.Add(compinfo);
             // The preceding compartment is found by the 10-step spacing: a new compartment at
-            // position 42 pairs with the one at 32. The lookup runs on compInfo, not on comp, so
-            // it only finds a neighbour when both hold the same entries.
-            CompartmentInformation prec = compInfo.CompInfoColl.FirstOrDefault(p => p.CompartmentID.Value == compinfo.CompartmentID.Value - 10);
+            // position 42 pairs with the one at 32.
+            CompartmentInformation prec = comp.CompInfoColl.FirstOrDefault(p => p.CompartmentID.Value == compinfo.CompartmentID.Value - 10);
             if (prec != null)
             {
                 compinfo.EndBulkHead = prec.StartBulkHead;
