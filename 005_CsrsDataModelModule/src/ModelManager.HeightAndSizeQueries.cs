@@ -162,10 +162,9 @@ namespace Csrs.DataModelModule
                         {
                             result = zofx1;
                         }
-                        // Coamings are matched on AEndAZ against the largest end value found, so
-                        // the chosen point exists only when some coaming's AEndAZ equals that
-                        // value exactly; otherwise pos stays at its default.
-                        hatchCoamingsZ = hatchCoamings.Where(p => p.StartY.Value == result).ToList();
+                        // The coamings with an end at that largest value are kept, and the first
+                        // of them gives the point.
+                        hatchCoamingsZ = hatchCoamings.Where(p => p.StartZ.Value == result || p.EndZ.Value == result).ToList();
                         if (hatchCoamingsZ != null && hatchCoamingsZ.Count > 0)
                         {
                             // The x of the returned point comes from the horizontal coordinate

@@ -504,6 +504,19 @@ namespace Csrs.Tests
             Assert.Equal(8000, query.GetZIntersectSideShellAndBilgeHopperPlating(sectionId, 3));
         }
 
+        [Fact]
+        public void HatchCoamingTop_TheUpperEndOfTheHighestCoaming()
+        {
+            NewProject();
+            IDataQueryAPI query = new ModelManager();
+            int sectionId = int.Parse(ModelManager.CreateSectionModel("Sec", true).Split(',')[0]);
+            SectionModel section = ModelManager.GetSectionModel(sectionId);
+            section.StrakeList.Add(Strake(1, StrakeTypes.HatchCoaming, 8000, 20000, 8000, 22000));
+
+            Point3D top = query.GetHatchCoamingTop(sectionId);
+            Assert.Equal(new[] { 8000.0, 22000 }, new[] { top.Y.Value, top.Z.Value });
+        }
+
         private static Point3D Point(double y, double z)
         {
             var point = new Point3D();
