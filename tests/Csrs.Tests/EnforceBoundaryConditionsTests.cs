@@ -202,11 +202,14 @@ namespace Csrs.Tests
             }
         }
 
-        [Fact]
-        public void Apply_RefusesDuplicateLocalNodesHalfRowsAndNoBoundWithTheirMessages()
+        /// <summary>
+        /// The screen opened without Patran (commands to an unattached link are dropped), its first
+        /// row mapping original node 1001 to local node 5, handed to a test; the project folder is
+        /// removed afterwards.
+        /// </summary>
+        private static void WithOneMappedRow(Action<EnforceBoundaryConditionsViewModel, AnsweringDialogs> test)
         {
             string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
-            // No Patran: the refused applies send nothing, and commands to an unattached link are dropped.
             AnsweringDialogs dialogs;
             IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
             try
@@ -214,6 +217,20 @@ namespace Csrs.Tests
                 EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
                 vm.BCItems[0].OrigModelNodeID.Value = 1001;
                 vm.BCItems[0].LocalModelNodeID.Value = 5;
+                test(vm, dialogs);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Apply_RefusesDuplicateLocalNodesHalfRowsAndNoBoundWithTheirMessages()
+        {
+            // The refused applies send nothing.
+            WithOneMappedRow((vm, dialogs) =>
+            {
                 vm.BCItems[1].OrigModelNodeID.Value = 1002;
                 vm.BCItems[1].LocalModelNodeID.Value = 5;
                 vm.ApplyCommand.Execute(null);
@@ -229,24 +246,14 @@ namespace Csrs.Tests
                 vm.ApplyCommand.Execute(null);
                 Assert.Equal("Please check atleast one model bound in the Constrain Cutting Plane table to proceed further.", dialogs.LastMessage);
                 Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            });
         }
 
         [Fact]
         public void Apply_RefusesAnOriginalNodePatranFoundInvalidBesideAValidLocalNode()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
-            AnsweringDialogs dialogs;
-            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
-            try
+            WithOneMappedRow((vm, dialogs) =>
             {
-                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
-                vm.BCItems[0].OrigModelNodeID.Value = 1001;
-                vm.BCItems[0].LocalModelNodeID.Value = 5;
                 // Patran's reply reaches the screen through the dispatcher, which the test has not.
                 typeof(EnforceBoundaryConditionsViewModel).GetMethod("HandleMessageFromPatron", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(vm, new object[] { "csrs_lm_ebc|manual_map_row_valid|1|false|true|" });
@@ -254,35 +261,36 @@ namespace Csrs.Tests
 
                 Assert.Equal("Please select proper nodes to proceed further.", dialogs.LastMessage);
                 Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
-            }
-            finally
+            });
+        }
+
+        [Fact]
+        public void Apply_SuccessIsToldOnceTheMappingHasRun()
+        {
+            WithOneMappedRow((vm, dialogs) =>
             {
-                Directory.Delete(folder, true);
-            }
+                var progress = new LoadsTests.LaterProgress();
+                CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", progress);
+                vm.ApplyCommand.Execute(null);
+                CommonSetup.Container().RegisterInstance<IProgressbar>("Progressbar", dialogs);
+                progress.Work();
+
+                Assert.Equal("Nodal displacements applied successfully!", dialogs.LastMessage);
+            });
         }
 
         [Fact]
         public void Apply_ThatTheEngineRefusesIsNotReportedAsApplied()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "ebc-" + Guid.NewGuid().ToString("N"));
-            AnsweringDialogs dialogs;
-            IUnityContainer container = FEScreens.Register(CommonSetup.Container(), new TORNENO.SocketServices.PatranSocketServices(), out dialogs);
-            try
+            WithOneMappedRow((vm, dialogs) =>
             {
-                EnforceBoundaryConditionsViewModel vm = OpenScreen(container, folder);
-                vm.BCItems[0].OrigModelNodeID.Value = 1001;
-                vm.BCItems[0].LocalModelNodeID.Value = 5;
                 // The engine refuses a mapping without a model name.
                 vm.FEDataModel.ModelName.Value = "";
                 vm.ApplyCommand.Execute(null);
 
                 Assert.False(vm.EBCModel.IsEBCAppliedSuccessfully);
                 Assert.NotEqual("Nodal displacements applied successfully!", dialogs.LastMessage);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            });
         }
     }
 }

@@ -216,7 +216,7 @@ namespace Csrs.Tests
         }
 
         /// <summary>The progress bar as the application runs it: the work runs after the command has returned, then the step that follows it.</summary>
-        private sealed class LaterProgress : WorkOnlyProgress, IProgressbar
+        internal sealed class LaterProgress : WorkOnlyProgress, IProgressbar
         {
             public Action Work;
             void IProgressbar.SetIndeterminateProgress(Action doWork, Action doCancel, Action continueWith, string progressMsg) { Work = () => { doWork(); continueWith?.Invoke(); }; }

@@ -490,18 +490,17 @@ namespace Csrs.EnforceBoundaryConditionsModule.ViewModel
             progressbar.SetProgressForPatran("Applying Nodal Displacements");
 
             // The nodal displacement work runs through the progress bar on a background call.
-            progressbar.SetIndeterminateProgress(ApplyingNodalDisplacements, null, null,
-                string.Empty);
-            IsResetEnabledforEBC = true;
-
-            // IsEBCAppliedSuccessfully is only set inside ApplyingNodalDisplacements. Whether this
-            // message appears therefore depends on whether RunInBackground returns before or after
-            // that work finishes.
-            if (EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully == true)
+            // IsEBCAppliedSuccessfully is only set inside ApplyingNodalDisplacements, so the
+            // message is decided once that work has completed.
+            progressbar.SetIndeterminateProgress(ApplyingNodalDisplacements, null, () =>
             {
-                m_dialogService.ShowMessageBox("Enforced Boundary Conditions", "Nodal displacements applied successfully!",
-                            MessageBoxButton.OK, MessageBoxImage.Asterisk);
-            }
+                if (EnforcedBoundaryConditionsModelobj.IsEBCAppliedSuccessfully == true)
+                {
+                    m_dialogService.ShowMessageBox("Enforced Boundary Conditions", "Nodal displacements applied successfully!",
+                                MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                }
+            }, string.Empty);
+            IsResetEnabledforEBC = true;
         }
 
         private void ApplyingNodalDisplacements()
