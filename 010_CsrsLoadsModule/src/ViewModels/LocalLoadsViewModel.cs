@@ -181,12 +181,15 @@ namespace Csrs.LoadsModule.ViewModels
             CalculatePressure = new DelegateCommand(() =>
             {
                 // The calculation runs through the progress bar. The success dialog depends on
-                // IsPressureResultAvailable and appears only for LCF models.
-                bsyIndicator.SetIndeterminateProgress(new Action(SetDataForPressureCalculation), null, null);
-                if (LocalLoadsModel.IsPressureResultAvailable && Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
+                // IsPressureResultAvailable, which the calculation sets, so it is decided once the
+                // calculation has completed, and appears only for LCF models.
+                bsyIndicator.SetIndeterminateProgress(new Action(SetDataForPressureCalculation), null, () =>
                 {
-                    m_dialogService.ShowDialog("Tank Loads", "Tank loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
-                }
+                    if (LocalLoadsModel.IsPressureResultAvailable && Csrs.Common.CommonEntities.ModelComponentEntity.GetInstance().SelectedModel.ModelType == Csrs.Common.CommonEntities.ModelType.LCF)
+                    {
+                        m_dialogService.ShowDialog("Tank Loads", "Tank loads calculated successfully!", MessageBoxButton.OK, MessageBoxImage.Asterisk, null);
+                    }
+                });
             });
 
             LoadCaseDetailsCmd = new DelegateCommand(OpenLoadCaseDetails);
