@@ -687,20 +687,17 @@ namespace Csrs.Tests
             Assert.Equal(new[] { 16000.0, 20000 }, new[] { forecastle.Y.Value, forecastle.Z.Value });
         }
 
-        [Fact]
-        public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
+        /// <summary>
+        /// A saved bulk carrier project "Donor" with a permissible bending moment (hogging 1200),
+        /// filled further by the test, imported into a saved single skin bulk carrier project,
+        /// which is returned.
+        /// </summary>
+        private Root ImportFromABulkCarrierDonor(Action<Root> fillDonor)
         {
             Root donor = NewProject();
             donor.ProjectModel.ProjectName.Value = "Donor";
             donor.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
-            donor.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 250;
-            donor.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>() };
-            foreach (int frame in new[] { 10, 40, 70 })
-            {
-                var bulkhead = new Bulkhead();
-                bulkhead.FrameNumber.Value = frame;
-                donor.BulkheadFrameTableModel.BHDInfo.BHCollection.Add(bulkhead);
-            }
+            fillDonor(donor);
             var permissible = new PermissibleBM();
             permissible.MswHog.Nvalue = 1200;
             donor.BendingMomentModel.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
@@ -716,6 +713,23 @@ namespace Csrs.Tests
             Assert.True(ModelManager.SaveProject());
 
             ModelManager.ImportBasicData(Path.Combine(m_folder, "Donor.csrh2"));
+            return target;
+        }
+
+        [Fact]
+        public void ImportBasicData_TakesTheOtherProjectsParticularsBulkheadsAndBendingMoments()
+        {
+            Root target = ImportFromABulkCarrierDonor(donor =>
+            {
+                donor.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value = 250;
+                donor.BulkheadFrameTableModel.BHDInfo = new BHDFrameTable { BHCollection = new ObservableCollectionExtention<Bulkhead>() };
+                foreach (int frame in new[] { 10, 40, 70 })
+                {
+                    var bulkhead = new Bulkhead();
+                    bulkhead.FrameNumber.Value = frame;
+                    donor.BulkheadFrameTableModel.BHDInfo.BHCollection.Add(bulkhead);
+                }
+            });
 
             Assert.Equal(250, target.PrincipleParticularsModel.LengthBetweenPerpendiculars.Value);
             Assert.Equal(new[] { 10, 40, 70 }, target.BulkheadFrameTableModel.BHDInfo.BHCollection.Select(b => b.FrameNumber.Value));
@@ -728,22 +742,7 @@ namespace Csrs.Tests
         public void ImportBasicData_FromAProjectWithoutABulkheadFrameTable_StillTakesItsBendingMoments()
         {
             // The donor's bulkhead frame table was never filled in: its table part is null.
-            Root donor = NewProject();
-            donor.ProjectModel.ProjectName.Value = "Donor";
-            donor.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
-            var permissible = new PermissibleBM();
-            permissible.MswHog.Nvalue = 1200;
-            donor.BendingMomentModel.PSWBM = new ObservableDictionary<BMInputType, ObservableCollectionExtention<PermissibleBM>>
-            {
-                { BMInputType.CalculatedMode, new ObservableCollectionExtention<PermissibleBM> { permissible } }
-            };
-            Assert.True(ModelManager.SaveProject());
-            Root target = NewProject();
-            target.ProjectModel.ShipType.Value = ShipType.BulkCarrier;
-            target.ProjectModel.HullType.Value = HullType.SingleSkin;
-            Assert.True(ModelManager.SaveProject());
-
-            ModelManager.ImportBasicData(Path.Combine(m_folder, "Donor.csrh2"));
+            Root target = ImportFromABulkCarrierDonor(donor => { });
 
             Assert.Empty(target.BulkheadFrameTableModel.BHDInfo.BHCollection);
             Assert.Equal(1200, target.BendingMomentModel.PSWBM[BMInputType.CalculatedMode].Single().MswHog.Nvalue);
