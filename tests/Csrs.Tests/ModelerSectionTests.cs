@@ -245,6 +245,19 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void ConnectGeometries_ChainsTheTwoHalvesOfTheBottomEndToEnd()
+        {
+            PlaceCursors();
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(TwoCells())).LoadSection();
+            var sketch = SectionGeometry.CurrentLayout;
+
+            // Picked right half first, the bottom halves still chain at the foot of the wall.
+            Assert.True(sketch.GetConnectedGeometries(new List<ModelGeometry> { sketch.m_geomList[2], sketch.m_geomList[1] }, out var order, out var reversed));
+            Assert.Equal(new[] { 1, 2 }, order.Select(g => g.GeometryID));
+            Assert.Empty(reversed);
+        }
+
+        [Fact]
         public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
         {
             PlaceCursors();

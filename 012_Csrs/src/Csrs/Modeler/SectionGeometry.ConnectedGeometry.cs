@@ -154,11 +154,9 @@ namespace Csrs.Modeler
                             }
                         }
                     });
-                    // This compares the number of keys collected so far over all geometries with
-                    // the two end keys of this one, not the number of arc keys of this geometry. A
-                    // geometry's end points are registered only when the counts differ, so with
-                    // two keys already present its ends are skipped.
-                    if (_geomList.Keys.Count != _geomPtsList[item].Count)
+                    // The keys this geometry holds so far (its arc middles) are compared with its
+                    // two end keys; its end points are registered unless the counts are equal.
+                    if (_geomList.Count(p => p.Value.Contains(item)) != _geomPtsList[item].Count)
                     {
                         _geomPtsList[item].ForEach(_item =>
                         {
