@@ -257,12 +257,12 @@ namespace Csrs.Tests.Modeler
             Assert.Empty(reversed);
         }
 
-        [Fact]
-        public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
+        /// <summary>
+        /// The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
+        /// longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
+        /// </summary>
+        private static SectionModel TankSection()
         {
-            PlaceCursors();
-            // The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
-            // longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
             var section = TwoCells();
             section.StrakeList[0].MemberType.Value = StrakeTypes.Bottom;
             section.StrakeList[1].MemberType.Value = StrakeTypes.Bottom;
@@ -274,6 +274,14 @@ namespace Csrs.Tests.Modeler
             particulars.ScantlingDraught.Value = 3;
             particulars.BallastDraught.Value = 1.5;
             particulars.MouldedDepth.Value = 4;
+            return section;
+        }
+
+        [Fact]
+        public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
+        {
+            PlaceCursors();
+            var section = TankSection();
             var engine = new RuleEngineEyeshot(section);
             ((IRuleEngineSketcher)engine).LoadSection();
 
@@ -292,6 +300,26 @@ namespace Csrs.Tests.Modeler
             var ids = section.StrakeList.SelectMany(p => p.SubStrake).Select(p => p.StrakeID.Value).ToList();
             Assert.Equal(ids.Count, ids.Distinct().Count());
             Assert.True(ids.Min() > 7);
+        }
+
+        [Fact]
+        public void CorrosionSplit_AThreeMetreLineThroughACutKeepsBothPiecesThatMeetThere()
+        {
+            PlaceCursors();
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(TankSection())).LoadSection();
+            var sketch = SectionGeometry.CurrentLayout;
+            sketch.SplitStrakesIntoSubStrakeForCorrosion();
+            LongStrake wall = sketch.LongStrakeList[7].Single(p => p.StrakeId == 7);
+
+            // A 3 m line through the bulkhead's cut at the scantling draught, where two pieces meet.
+            var line = new devDept.Eyeshot.Entities.CompositeCurve(new devDept.Geometry.ICurve[] { new devDept.Eyeshot.Entities.Line(0, 0, 3000, 0, 10000, 3000) });
+            typeof(SectionGeometry).GetMethod("AssignCorrosionRegionFor3MSplit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+                new[] { typeof(IEnumerable<int>), typeof(devDept.Eyeshot.Entities.CompositeCurve), typeof(int), typeof(IEnumerable<int>) }, null)
+                .Invoke(sketch, new object[] { new[] { 7 }, line, 7, null });
+
+            // The pieces still cover the whole bulkhead.
+            Assert.Equal(new[] { 0, 1500, 2666.7, 3000, 4000 }, wall.SubStrakes
+                .SelectMany(p => new[] { p.StartPoint.Z, p.EndPoint.Z }).Select(z => Math.Round(z, 1)).Distinct().OrderBy(z => z).ToArray());
         }
 
         private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)

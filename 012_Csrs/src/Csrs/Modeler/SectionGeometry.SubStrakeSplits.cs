@@ -107,6 +107,7 @@ namespace Csrs.Modeler
                          from y in x.Value
                          select y).ToList();
 
+            ICurve r1, r2;
             int i = 0;
             LongStrake subStrakeToBeSplit = null;
             foreach (var strakeId2 in toBeSplited_3m)
@@ -137,7 +138,8 @@ namespace Csrs.Modeler
                         {
                             subStrakeToBeSplit = strake;
                             subStrakeToBeSplit.GetStrakeRegion();
-                            tobesplit3m.GetSubStrakes().Remove(subStrakeToBeSplit);
+                            if (subStrakeToBeSplit.SplitBy(_splitPt[0], out r1, out r2))
+                                tobesplit3m.GetSubStrakes().Remove(subStrakeToBeSplit);
 
                             SplitSubStrakeFor3m(subStrakeToBeSplit, _splitPt, tobesplit3m, _cnt, i, strakeIdsEnc1_3);
                         }
