@@ -322,6 +322,30 @@ namespace Csrs.Tests.Modeler
                 .SelectMany(p => new[] { p.StartPoint.Z, p.EndPoint.Z }).Select(z => Math.Round(z, 1)).Distinct().OrderBy(z => z).ToArray());
         }
 
+        [Fact]
+        public void CorrosionSplit_ARepeatSplitTakesTheEarlierPiecesOfEveryStrakeOutOfTheSection()
+        {
+            PlaceCursors();
+            var section = TankSection();
+            // Every strake has its type here (the split reads them all): the centreline side is a bulkhead.
+            section.StrakeList[5].MemberType.Value = StrakeTypes.LongitudinalBulkhead;
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(section)).LoadSection();
+            // Pieces of an earlier split of the bottom and the side, kept in the section's strakes.
+            var earlier = new List<StrakeModel>();
+            foreach (var strake in new[] { section.StrakeList[0], section.StrakeList[2] })
+            {
+                strake.SubStrake = new List<StrakeModel> { new StrakeModel(), new StrakeModel() };
+                strake.SubStrake.ForEach(piece => piece.MemberType.Value = strake.MemberType.Value);
+                earlier.AddRange(strake.SubStrake);
+            }
+            section.StrakeList.AddRange(earlier);
+
+            typeof(SectionGeometry).GetMethod("SetStrakeListToSplit1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(SectionGeometry.CurrentLayout, new object[] { section, 10000.0, 4000.0, 4000.0, 3000.0, 1500.0, false, 0.0 });
+
+            Assert.Empty(section.StrakeList.Intersect(earlier));
+        }
+
         private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
         {
             var stiffener = new StiffenerProperty();

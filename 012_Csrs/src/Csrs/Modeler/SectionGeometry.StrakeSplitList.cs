@@ -83,7 +83,7 @@ namespace Csrs.Modeler
             longStrake.SubStrakes.Clear();
             longStrake.SubStrakes.Add(longStrake);
           }
-          foreach (StrakeModel strakeModel in _section.StrakeList)
+          foreach (StrakeModel strakeModel in _section.StrakeList.ToList<StrakeModel>())
           {
             try
             {
