@@ -257,6 +257,19 @@ namespace Csrs.Tests.Modeler
             Assert.Empty(reversed);
         }
 
+        [Fact]
+        public void ConnectedGeometry_AtTheEndOfTheLeftBottomIsTheRightBottomThatGoesOnInLine()
+        {
+            PlaceCursors();
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(TwoCells())).LoadSection();
+            var sketch = SectionGeometry.CurrentLayout;
+
+            var args = new object[] { sketch.m_geomList[1], new devDept.Geometry.Point3D(0, 5000, 0), null };
+            typeof(SectionGeometry).GetMethod("FindConnectedGoemetry", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sketch, args);
+
+            Assert.Same(sketch.m_geomList[2], args[2]);
+        }
+
         /// <summary>
         /// The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
         /// longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.

@@ -129,7 +129,7 @@ namespace Csrs.Modeler
             }
 
             //Check with shared node and same lie
-            var _connected = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt && p.StartTangent == _tangent) || (p.EndPoint == _connectionpt && p.StartTangent == _tangent));
+            var _connected = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && ((p.StartPoint == _connectionpt && p.StartTangent == _tangent) || (p.EndPoint == _connectionpt && p.EndTangent == _tangent)));
             if (_connected != null && _connected.Count > 0)
             {
                 connectedgeoms.AddRange(_connected);
@@ -140,7 +140,7 @@ namespace Csrs.Modeler
             if (connectedgeoms.Count == 0)
             {
                 //Check with shared  node
-                var _singleconnecttion = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && (p.StartPoint == _connectionpt) || (p.EndPoint == _connectionpt));
+                var _singleconnecttion = m_geomList.Values.ToList().FindAll(p => (p.GeometryID != _selectedGeometry.GeometryID && p.Group == _selectedGeometry.Group) && ((p.StartPoint == _connectionpt) || (p.EndPoint == _connectionpt)));
                 if (_singleconnecttion != null && _singleconnecttion.Count > 0)
                 {
                     connectedgeoms.AddRange(_singleconnecttion);
@@ -152,13 +152,13 @@ namespace Csrs.Modeler
                     var _lastconnectednode = _nodes.Where(p => p.Z == _nodes.Max(q => q.Z)).FirstOrDefault();
                     if (_lastconnectednode != null)
                     {
-                        var _connenctedlist = m_geomList.Values.ToList().FindAll(p => p.Group == _selectedGeometry.Group && (p.StartPoint == _lastconnectednode && p.StartTangent == _tangent) || (p.EndPoint == _lastconnectednode && p.StartTangent == _tangent));
+                        var _connenctedlist = m_geomList.Values.ToList().FindAll(p => p.Group == _selectedGeometry.Group && ((p.StartPoint == _lastconnectednode && p.StartTangent == _tangent) || (p.EndPoint == _lastconnectednode && p.EndTangent == _tangent)));
                         connectedgeoms.AddRange(_connenctedlist);
                     }
                 }
                 if (connectedgeoms.Count > 0)
                 {
-                    // The later searches can return the selected geometry itself, so it is removed
+                    // The last search can return the selected geometry itself, so it is removed
                     // before the count is checked.
                     connectedgeoms.RemoveAll(p => p.GeometryID == _selectedGeometry.GeometryID);
                 }
