@@ -245,6 +245,22 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void StrakesDefined_CountsOnlyTheGeometriesThatHaveLength()
+        {
+            PlaceCursors();
+            // Beside the seven sides, a geometry drawn from the foot of the wall back to itself.
+            var section = TwoCells();
+            section.GlobalEdgeList.Add(Edge(8, 2, 2));
+            var point = new GeometryModel();
+            point.GeometryID.Value = 8;
+            point.EdgeList = new List<int> { 8 };
+            section.GeometryList.Add(point);
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(section)).LoadSection();
+
+            Assert.True(SectionGeometry.CurrentLayout.IsStrakeDefinedForAllGeometry());
+        }
+
+        [Fact]
         public void ConnectGeometries_ChainsTheTwoHalvesOfTheBottomEndToEnd()
         {
             PlaceCursors();

@@ -225,9 +225,8 @@ namespace Csrs.Modeler
             bool bReturn = false;
             // Only geometries with a non-zero length are counted as needing a strake.
             List<int> geomIds = m_geomList.Where(_geom => _geom.Value.Length() > 0).Select(_geom => _geom.Key).ToList();
-            // The intersection count is compared with all geometries, including zero-length ones,
-            // so any zero-length geometry makes this return false.
-            if (LongStrakeList.Keys.Intersect(geomIds).ToList().Count() != m_geomList.Keys.Count())
+            // The intersection count is compared with those geometries alone.
+            if (LongStrakeList.Keys.Intersect(geomIds).ToList().Count() != geomIds.Count())
             {
                 bReturn = false;
             }
