@@ -307,6 +307,22 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void Regions_TheDeckRegionOfABulkheadSectionRunsAlongTheBulkhead()
+        {
+            PlaceCursors();
+            // A bulkhead section: the middle wall is a bulkhead standing on the bottom shell.
+            var section = TwoCells();
+            section.StrakeList[0].MemberType.Value = StrakeTypes.Bottom;
+            section.StrakeList[6].MemberType.Value = StrakeTypes.Bulkhead;
+            section.CurrentSectionRegionList = new List<EnumCompartmentRegion> { EnumCompartmentRegion.BHD };
+            ((IRuleEngineSketcher)new RuleEngineEyeshot(section)).LoadSection();
+
+            SectionGeometry.CurrentLayout.DrawRegions();
+
+            Assert.Equal(new[] { FrameType.AlongBulkHead }, SectionGeometry.CurrentLayout.m_stiffenerSpanRegion.Keys.ToArray());
+        }
+
+        [Fact]
         public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
         {
             PlaceCursors();

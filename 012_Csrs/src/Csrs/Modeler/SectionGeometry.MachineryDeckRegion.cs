@@ -130,9 +130,9 @@ namespace Csrs.Modeler
             if (deckRegionLine != null && m_stiffenerSpanRegion != null)
             {
                 if (currentRegion == EnumCompartmentRegion.MHParallel)
-                    m_stiffenerSpanRegion.Add(FrameType.AlongBulkHead, deckRegionLine);
-                else
                     m_stiffenerSpanRegion.Add(FrameType.ParallelMHDeckRegion, deckRegionLine);
+                else
+                    m_stiffenerSpanRegion.Add(FrameType.AlongBulkHead, deckRegionLine);
             }
         }
         #endregion
