@@ -164,6 +164,18 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void ColdFormThickness_ReachesTheRequiredModulusAfterCorrosion()
+        {
+            PlaceCursors();
+            var kernel = (IRuleEngineKernel)new RuleEngineEyeshot(LSection());
+
+            // A corrugation 1000 wide, 600 deep, for 4000 cm3 with 0.2 mm corrosion, from a 12 mm guess.
+            // (Mended: the halving between the two half-millimetre steps left out the corrosion.)
+            double t = kernel.CalculateColdFormThicknessFromSM(1000, 1000, 400, 600, 12, 50, 0.2, 4000);
+            Assert.InRange(kernel.CalculateColdFormSM(1000, 1000, 400, 600, t, 50, 0.2), 3999.9, 4000.1);
+        }
+
+        [Fact]
         public void ShearFlowSpaceIdentification_FindsBothCellsOfATwoCellSection()
         {
             PlaceCursors();

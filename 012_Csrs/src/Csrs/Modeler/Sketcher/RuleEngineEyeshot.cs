@@ -756,7 +756,7 @@ namespace Csrs.Modeler.Sketcher
                 else
                 {
                     colFormThickness = NearestInterpolation(requiredSectionMod, SM_UK_Offset, oldSectionMod, tw, oldThickness
-                                                            , a1, a2, b, d, radius);
+                                                            , a1, a2, b, d, radius, corrosion);
                 }
             }
             else
@@ -775,21 +775,21 @@ namespace Csrs.Modeler.Sketcher
                 else
                 {
                     colFormThickness = NearestInterpolation(requiredSectionMod, oldSectionMod, SM_UK_Offset, oldThickness, tw,
-                                                          a1, a2, b, d, radius);
+                                                          a1, a2, b, d, radius, corrosion);
                 }
             }
 
             return colFormThickness;
         }
 
-        private double NearestInterpolation(double reqSecMod, double offSecMod, double prevOffSecMod, double tn, double tn_prev, double a1, double a2, double b, double d, double r)
+        private double NearestInterpolation(double reqSecMod, double offSecMod, double prevOffSecMod, double tn, double tn_prev, double a1, double a2, double b, double d, double r, double corrosion)
         {
             double tn_diff = 0;
             while (Math.Abs(reqSecMod - offSecMod) > 0.1)
             {
                 tn_diff = (tn_prev + tn) / 2;
                 prevOffSecMod = offSecMod;
-                offSecMod = ((IRuleEngineKernel)this).CalculateColdFormSM(a1, a2, b, d, tn_diff, r, 0);
+                offSecMod = ((IRuleEngineKernel)this).CalculateColdFormSM(a1, a2, b, d, tn_diff, r, corrosion);
                 if (offSecMod > reqSecMod)
                 {
                     tn = tn_diff;
