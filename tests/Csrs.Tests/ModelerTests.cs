@@ -515,6 +515,26 @@ namespace Csrs.Tests.Modeler
             Assert.Empty(view.Entities);
         }
 
+        [Fact]
+        public void FrameSketcher_NumbersTheAEBetweenTheTwoForwardWorkingLinesOfTheBulkheadRuler()
+        {
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            Set("_proVAPBhdLine", new Line(105, 20, 105, 40));
+            Set("_proVFPBhdLine", new Line(300, 20, 300, 40));
+            Set("bhdLayerRuler", new devDept.Eyeshot.Layer("BhdLayerRuler"));
+            Set("_bhdRulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            // No forward working web: frames 21 at X 110 and 20 at X 100, AE on the AP at X 105.
+            view.Layers.Add(ruler);
+            view.Entities.Add(new Line(110, 0, 110, 5) { EntityData = new TwoDimFrameViewport.EntityData { CommonType = "ProFwordWorkingLine", NumField1 = 21 } }, view.Layers.IndexOf(ruler));
+            view.Entities.Add(new Line(100, 0, 100, 5) { EntityData = new TwoDimFrameViewport.EntityData { CommonType = "ProFwordWorkingLine", NumField1 = 20 } }, view.Layers.IndexOf(ruler));
+
+            // Mended: the scan read the entity data of the AE tick just added, which has none, and threw.
+            viewport.DisplayBulkheadFrameNumbers();
+            Assert.Contains(view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>(), l => l.Text == "Fr " + string.Format("{0:N3}", 20.5));
+        }
+
         /// <summary>
         /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
         /// its Eyeshot view, the ruler layer and the ruler's labels and font.

@@ -38,7 +38,7 @@ namespace Csrs.Modeler.Sketcher
 
             // NumField1 is cast to Int16 before it is compared with the int? frame number. A null
             // _framenoBHD never matches, so no vertical line gets selected.
-            Entity bhdLine = m_frame2dView.Entities.Where(n => (n.EntityData as EntityData).CommonType == "Vertical" && (Convert.ToInt16((n.EntityData as EntityData).NumField1) == _framenoBHD)).FirstOrDefault() as Entity;
+            Entity bhdLine = m_frame2dView.Entities.Where(n => (n.EntityData as EntityData)?.CommonType == "Vertical" && (Convert.ToInt16((n.EntityData as EntityData).NumField1) == _framenoBHD)).FirstOrDefault() as Entity;
 
             IEnumerable<Entity> _CollConduitLine = null;
 
@@ -99,7 +99,7 @@ namespace Csrs.Modeler.Sketcher
 
             // Lateral lines tagged with the same frame number are highlighted along with the
             // bulkhead.
-            _CollConduitLine = m_frame2dView.Entities.Where(n => (n.EntityData as EntityData).CommonType == "Lateral" && (Convert.ToInt16((n.EntityData as EntityData).NumField1) == _framenoBHD));
+            _CollConduitLine = m_frame2dView.Entities.Where(n => (n.EntityData as EntityData)?.CommonType == "Lateral" && (Convert.ToInt16((n.EntityData as EntityData).NumField1) == _framenoBHD));
             if (_CollConduitLine != null && _CollConduitLine.Count() > 0)
             {
                 foreach (var item in _CollConduitLine)
@@ -181,7 +181,7 @@ namespace Csrs.Modeler.Sketcher
 
                 // A working web tagged "FWorkingWeb" gives the AE frame number directly.
                 // Interpolation is used only when no such web exists.
-                Entity firstEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData).CommonType == "FWorkingWeb");
+                Entity firstEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData)?.CommonType == "FWorkingWeb");
                 if (firstEntity != null)
                 {
                     _nearestBhdFrameNumberAE = (int)((firstEntity.EntityData as EntityData).NumField1);
@@ -192,8 +192,8 @@ namespace Csrs.Modeler.Sketcher
                     // The last matching entity in collection order is taken as left and the first
                     // as right. The result therefore depends on the order in which entities were
                     // added.
-                    Entity leftEntity = m_frame2dView.Entities.LastOrDefault(n => (n.EntityData as EntityData).CommonType == "ProFwordWorkingLine");
-                    Entity rightEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData).CommonType == "ProFwordWorkingLine");
+                    Entity leftEntity = m_frame2dView.Entities.LastOrDefault(n => (n.EntityData as EntityData)?.CommonType == "ProFwordWorkingLine");
+                    Entity rightEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData)?.CommonType == "ProFwordWorkingLine");
                     if (leftEntity != null && rightEntity != null)
                     {
                         double _leftBHD = (int)(leftEntity.EntityData as EntityData).NumField1;
@@ -244,15 +244,15 @@ namespace Csrs.Modeler.Sketcher
                 double _FEy = bhdLineFE.StartPoint.Y;
                 double? _nearestBhdFrameNumberFE = null;
 
-                Entity firstEntityFP = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData).CommonType == "FirstFEWorkingWeb");
+                Entity firstEntityFP = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData)?.CommonType == "FirstFEWorkingWeb");
                 if (firstEntityFP != null)
                 {
                     _nearestBhdFrameNumberFE = (int)((firstEntityFP.EntityData as EntityData).NumField1);
                 }
                 else
                 {
-                    Entity leftEntity = m_frame2dView.Entities.LastOrDefault(n => (n.EntityData as EntityData).CommonType == "FEProFwordWorkingLine");
-                    Entity rightEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData).CommonType == "FEProFwordWorkingLine");
+                    Entity leftEntity = m_frame2dView.Entities.LastOrDefault(n => (n.EntityData as EntityData)?.CommonType == "FEProFwordWorkingLine");
+                    Entity rightEntity = m_frame2dView.Entities.FirstOrDefault(n => (n.EntityData as EntityData)?.CommonType == "FEProFwordWorkingLine");
                     if (leftEntity != null && rightEntity != null)
                     {
                         double _leftBHD = (int)(leftEntity.EntityData as EntityData).NumField1;
