@@ -368,6 +368,20 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_ADimensionCommandBeforeTheViewLoadsTakesItsTool()
+        {
+            var viewport = Viewport();
+            var type = typeof(TwoDimModelerViewport);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            type.GetField("m_Dimesion", fields).SetValue(viewport, new Dictionary<DimensionType, MxBaseDimension>());
+
+            // Mended: the tool was looked up before the tools were registered, and the lookup threw.
+            var args = new Csrs.Common.EventAggregator.DimensionActionEventArgs { DimentionMode = DimensionType.Verical };
+            type.GetMethod("DimensionActionEventHandler", fields).Invoke(viewport, new object[] { args });
+            Assert.IsType<MxVerticalDimension>(type.GetField("m_CurrentDimOperation", fields).GetValue(viewport));
+        }
+
+        [Fact]
         public void TransverseOffsetLine_TakesTheDistanceAndSideOfTheSecondClickFromThePickedLine()
         {
             ModelerSectionTests.PlaceCursors();

@@ -210,13 +210,11 @@ namespace Csrs.Modeler.Sketcher
             }
             if (args.DimentionMode != DimensionType.None)
             {
-                // This lookup throws if the type has not been registered yet. The dictionary is
-                // filled by IntializeDimensions on load.
-                m_CurrentDimOperation = m_Dimesion[args.DimentionMode];
                 // Registration runs here again so that a request arriving before the Loaded event
                 // still finds all three tools. Its ContainsKey checks keep this from adding
                 // duplicates.
                 IntializeDimensions();
+                m_CurrentDimOperation = m_Dimesion[args.DimentionMode];
 
             }
             else
