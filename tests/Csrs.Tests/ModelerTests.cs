@@ -276,6 +276,32 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_HighlightsAPlottedOrdinaryStiffenerElementByItsStiffener()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+            sketcher.CreateStiffener(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 2000.0, 0 } }, new List<int> { 1 }, section);
+            var graphics = (ILongAssessmentGraphics)viewport;
+            graphics.InitUltimateGraphics();
+            graphics.SetSelectedSection(7);
+
+            // The element of stiffener 1 runs along the bottom from Y 2000 to 4000.
+            var element = new Csrs.DataModel.Entities.OrdStiffElementModel();
+            element.StiffId.Value = "1";
+            element.Y.Value = 2000; element.Z.Value = 0;
+            element.ElementInfo = new Dictionary<string, List<double>> { { "1-1", new List<double> { 4000, 0 } } };
+            graphics.PlotOrdStiffElements(new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.OrdStiffElementModel> { element });
+
+            // Mended: the element's "0:1" tag was written over, so no element could be highlighted.
+            graphics.HighLightSelectedUltimateElement(0, new List<string> { "1" });
+            var view = SectionGeometry.CurrentLayout.m_viewPort;
+            Assert.True(Assert.Single(view.Entities, e => e.LayerIndex == view.Layers.IndexOf("UltimateResulatLayer1")).Selected);
+        }
+
+        [Fact]
         public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
         {
             var viewport = Viewport();

@@ -274,7 +274,6 @@ namespace Csrs.Modeler.Sketcher
                     ordStiffCurve.ColorMethod = colorMethodType.byEntity;
                     ordStiffCurve.LineWeightMethod = colorMethodType.byEntity;
                     ordStiffCurve.Selectable = true;
-                    ordStiffCurve.EntityData = "OrdinaryStiffenerElement";
                     if (ordStiffCurve.CurveList.Count > 0)
                         m_modeler2dView.Entities.Add(ordStiffCurve, "UltimateResulatLayer1");
                 }
