@@ -176,6 +176,17 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void ColdFormThickness_TakesTheStepThatAlreadyReachesTheRequiredModulus()
+        {
+            PlaceCursors();
+            var kernel = (IRuleEngineKernel)new RuleEngineEyeshot(LSection());
+
+            // 11.5 mm gives 4166.55 cm3, within the search's 0.1 of the 4166.5 asked for.
+            // (Mended: with no halving left to do the search gave back 0 mm.)
+            Assert.Equal(11.5, kernel.CalculateColdFormThicknessFromSM(1000, 1000, 400, 600, 12, 50, 0, 4166.5));
+        }
+
+        [Fact]
         public void ShearFlowSpaceIdentification_FindsBothCellsOfATwoCellSection()
         {
             PlaceCursors();

@@ -784,7 +784,7 @@ namespace Csrs.Modeler.Sketcher
 
         private double NearestInterpolation(double reqSecMod, double offSecMod, double prevOffSecMod, double tn, double tn_prev, double a1, double a2, double b, double d, double r, double corrosion)
         {
-            double tn_diff = 0;
+            double tn_diff = tn;
             while (Math.Abs(reqSecMod - offSecMod) > 0.1)
             {
                 tn_diff = (tn_prev + tn) / 2;
