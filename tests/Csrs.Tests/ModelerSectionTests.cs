@@ -164,6 +164,29 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void ColdFormThickness_ReachesTheRequiredModulusAfterCorrosion()
+        {
+            PlaceCursors();
+            var kernel = (IRuleEngineKernel)new RuleEngineEyeshot(LSection());
+
+            // A corrugation 1000 wide, 600 deep, for 4000 cm3 with 0.2 mm corrosion, from a 12 mm guess.
+            // (Mended: the halving between the two half-millimetre steps left out the corrosion.)
+            double t = kernel.CalculateColdFormThicknessFromSM(1000, 1000, 400, 600, 12, 50, 0.2, 4000);
+            Assert.InRange(kernel.CalculateColdFormSM(1000, 1000, 400, 600, t, 50, 0.2), 3999.9, 4000.1);
+        }
+
+        [Fact]
+        public void ColdFormThickness_TakesTheStepThatAlreadyReachesTheRequiredModulus()
+        {
+            PlaceCursors();
+            var kernel = (IRuleEngineKernel)new RuleEngineEyeshot(LSection());
+
+            // 11.5 mm gives 4166.55 cm3, within the search's 0.1 of the 4166.5 asked for.
+            // (Mended: with no halving left to do the search gave back 0 mm.)
+            Assert.Equal(11.5, kernel.CalculateColdFormThicknessFromSM(1000, 1000, 400, 600, 12, 50, 0, 4166.5));
+        }
+
+        [Fact]
         public void ShearFlowSpaceIdentification_FindsBothCellsOfATwoCellSection()
         {
             PlaceCursors();

@@ -276,6 +276,32 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_HighlightsAPlottedOrdinaryStiffenerElementByItsStiffener()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+            sketcher.CreateStiffener(1, 5, OrientationType.Forward, EnumFlangeDirection.StartPoint, EnumWebDirection.Perpendicular,
+                new List<double[]> { new[] { 0, 2000.0, 0 } }, new List<int> { 1 }, section);
+            var graphics = (ILongAssessmentGraphics)viewport;
+            graphics.InitUltimateGraphics();
+            graphics.SetSelectedSection(7);
+
+            // The element of stiffener 1 runs along the bottom from Y 2000 to 4000.
+            var element = new Csrs.DataModel.Entities.OrdStiffElementModel();
+            element.StiffId.Value = "1";
+            element.Y.Value = 2000; element.Z.Value = 0;
+            element.ElementInfo = new Dictionary<string, List<double>> { { "1-1", new List<double> { 4000, 0 } } };
+            graphics.PlotOrdStiffElements(new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.OrdStiffElementModel> { element });
+
+            // Mended: the element's "0:1" tag was written over, so no element could be highlighted.
+            graphics.HighLightSelectedUltimateElement(0, new List<string> { "1" });
+            var view = SectionGeometry.CurrentLayout.m_viewPort;
+            Assert.True(Assert.Single(view.Entities, e => e.LayerIndex == view.Layers.IndexOf("UltimateResulatLayer1")).Selected);
+        }
+
+        [Fact]
         public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
         {
             var viewport = Viewport();
@@ -365,6 +391,20 @@ namespace Csrs.Tests.Modeler
             {
                 type.GetField("selectedEntity", fields).SetValue(null, null);
             }
+        }
+
+        [Fact]
+        public void CrossSectionViewport_ADimensionCommandBeforeTheViewLoadsTakesItsTool()
+        {
+            var viewport = Viewport();
+            var type = typeof(TwoDimModelerViewport);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            type.GetField("m_Dimesion", fields).SetValue(viewport, new Dictionary<DimensionType, MxBaseDimension>());
+
+            // Mended: the tool was looked up before the tools were registered, and the lookup threw.
+            var args = new Csrs.Common.EventAggregator.DimensionActionEventArgs { DimentionMode = DimensionType.Verical };
+            type.GetMethod("DimensionActionEventHandler", fields).Invoke(viewport, new object[] { args });
+            Assert.IsType<MxVerticalDimension>(type.GetField("m_CurrentDimOperation", fields).GetValue(viewport));
         }
 
         [Fact]
@@ -513,6 +553,26 @@ namespace Csrs.Tests.Modeler
             ((IFrameSketcher)viewport).UpdatetabSelected("Hopper");
             Assert.DoesNotContain(highlight, view.Layers);
             Assert.Empty(view.Entities);
+        }
+
+        [Fact]
+        public void FrameSketcher_NumbersTheAEBetweenTheTwoForwardWorkingLinesOfTheBulkheadRuler()
+        {
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            Set("_proVAPBhdLine", new Line(105, 20, 105, 40));
+            Set("_proVFPBhdLine", new Line(300, 20, 300, 40));
+            Set("bhdLayerRuler", new devDept.Eyeshot.Layer("BhdLayerRuler"));
+            Set("_bhdRulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            // No forward working web: frames 21 at X 110 and 20 at X 100, AE on the AP at X 105.
+            view.Layers.Add(ruler);
+            view.Entities.Add(new Line(110, 0, 110, 5) { EntityData = new TwoDimFrameViewport.EntityData { CommonType = "ProFwordWorkingLine", NumField1 = 21 } }, view.Layers.IndexOf(ruler));
+            view.Entities.Add(new Line(100, 0, 100, 5) { EntityData = new TwoDimFrameViewport.EntityData { CommonType = "ProFwordWorkingLine", NumField1 = 20 } }, view.Layers.IndexOf(ruler));
+
+            // Mended: the scan read the entity data of the AE tick just added, which has none, and threw.
+            viewport.DisplayBulkheadFrameNumbers();
+            Assert.Contains(view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>(), l => l.Text == "Fr " + string.Format("{0:N3}", 20.5));
         }
 
         /// <summary>
