@@ -276,6 +276,21 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_RoundsTheCornerOfAPlateWithAFillet()
+        {
+            var viewport = Viewport();
+            Assert.True(((ISketcher)viewport).LoadSection(ModelerSectionTests.LSection()));
+            var plate = SectionGeometry.CurrentLayout.m_geomList[1];
+
+            // A 500 fillet at the corner of the L: bottom and side are trimmed to it and the change
+            // ends. (Mended: the change was always taken as refused, and the plate stayed changing.)
+            Assert.Equal(0, plate.FilletWith(500, 1, 2, out Arc arc, out Point3D corner, out ICurve bottom, out ICurve side));
+            Assert.Equal(500, arc.Radius, 6);
+            Assert.Equal(3, plate.CurveList.Count);
+            Assert.False(plate.Modifying);
+        }
+
+        [Fact]
         public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
         {
             var viewport = Viewport();

@@ -2305,10 +2305,9 @@ namespace Csrs.Modeler
                 return 4;
             }
 
-            // Asking for Modifying lets listeners veto. Modified is read straight after, so it
-            // only reports true if a handler completed the cycle during that call.
+            // Asking for Modifying lets listeners veto: it stays false when one refuses.
             Modifying = true;
-            if (!Modified)
+            if (!Modifying)
             {
                 return 1;
             }
@@ -2377,6 +2376,7 @@ namespace Csrs.Modeler
             UpdateBoundingBox();
 
             m_viewport.Refresh();
+            Modified = true;
             return 0;
         }
 
