@@ -663,5 +663,50 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(5000, ((ICurve)seam).EndPoint.Y, 6);
             Assert.Equal(2000 * System.Math.Tan(System.Math.PI / 6), ((ICurve)seam).EndPoint.Z, 6);
         }
+
+        [Fact]
+        public void TransverseSketcher_ADraggedSeamThatAnotherSeamStartsOnIsReportedBackWhereItWas()
+        {
+            var viewport = TransverseViewport();
+            var sketcher = (ITxSketcher)viewport;
+            var view = (Csrs.Modeler.Views.TxModeler2DView)typeof(Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort)
+                .GetField("m_modeler2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport);
+            var bottom = sketcher.CreateLine(new double[] { 0, 0, 0 }, new double[] { 0, 8000, 0 });
+            var side = sketcher.CreateLine(new double[] { 0, 8000, 0 }, new double[] { 0, 8000, 3000 });
+            var top = sketcher.CreateLine(new double[] { 0, 8000, 3000 }, new double[] { 0, 0, 3000 });
+            var centre = sketcher.CreateLine(new double[] { 0, 0, 3000 }, new double[] { 0, 0, 0 });
+            Assert.True(sketcher.IdentifyBoundary(StructureTypesEnum.TransWebDB, new List<ITxSegment> { bottom, side, top, centre }, out ITxWire boundary));
+            view.Entities.Add((Entity)boundary, view.Layers.IndexOf("Boundary"));
+            // An upright seam 5 m out, and a seam that starts on it and runs to the side.
+            var seam = (TxSeamLine)sketcher.CreateSeamLine(new double[] { 0, 5000, 0 }, new double[] { 0, 5000, 3000 });
+            view.Entities.Add(seam, view.Layers.IndexOf("Seam"));
+            view.Entities.Add((Entity)sketcher.CreateSeamLine(new double[] { 0, 5000, 1500 }, new double[] { 0, 8000, 1500 }), view.Layers.IndexOf("Seam"));
+            seam.Selected = true;
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            Unity.UnityContainerExtensions.RegisterInstance(container, sketcher);
+            var controller = new RecordingController();
+            Unity.UnityContainerExtensions.RegisterInstance<ITxController>(container, "TxController", controller);
+            var appDialogs = Unity.UnityContainerExtensions.Resolve<Csrs.Common.IDialogService>(container);
+            Unity.UnityContainerExtensions.RegisterInstance<Csrs.Common.IDialogService>(container, new AnsweringDialogs());
+            try
+            {
+                var manager = new Csrs.Modeler.Event.TxPickManager(view);
+                manager.SetCommand("ModifySeam");
+                var from = view.WorldToScreen(new Point3D(0, 5000, 3000));
+                var to = view.WorldToScreen(new Point3D(0, 4000, 3000));
+                manager.sketcher_MouseDown(new Csrs.Modeler.Event.MouseDownEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)from.X, view.Height - (int)from.Y, 0));
+                manager.sketcher_MouseMove(new Csrs.Modeler.Event.MouseMoveEventArgs(System.Windows.Forms.MouseButtons.Left, 0, (int)to.X, view.Height - (int)to.Y, 0));
+                manager.sketcher_MouseUp(new Csrs.Modeler.Event.MouseUpEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)to.X, view.Height - (int)to.Y, 0));
+            }
+            finally
+            {
+                Unity.UnityContainerExtensions.RegisterInstance(container, appDialogs);
+            }
+
+            // The move is refused; the strake update the controller gets holds the seam as it was.
+            // (Mended: it was sent before the seam was put back, stretched past the boundary.)
+            var update = Assert.IsType<Csrs.Modeler.Event.Operations.StrakeUpdateOperationEventArgs>(Assert.Single(controller.Commands));
+            Assert.Equal(new[] { 0, 5000, 0, 0, 5000, 3000.0 }, update.Coordinates);
+        }
     }
 }

@@ -256,12 +256,12 @@ namespace Csrs.Modeler.Event.Operations
                     Csrs.Modeler.Transverse.TxSeamLine oldSeamLineSelected = new TxSeamLine(m_oldSeamStartPoint, m_oldSeamEndPoint);
                     if (CheckSeamDependency(stableSeamPanelLineEnts, oldSeamLineSelected))
                     {
-                        // The completed event fires before the seam is restored, so listeners see
-                        // it in its moved state at that moment.
-                        CompleteOperation(true);
+                        // The seam is restored before the completed event fires, so listeners see
+                        // it where it was.
                         m_seamLine.StartPoint = m_oldSeamStartPoint;
                         m_seamLine.EndPoint = m_oldSeamEndPoint;
                         m_seamLine.Regen(0.01);
+                        CompleteOperation(true);
                         m_viewPort.Refresh();
                         IDialogService dialogService = CsrsFrameworkHelper.ResolveContainerObject<IDialogService>(null);
                         RaiseMessage("Modifying seam line is not allowed due dependent seam lines", "SE0011", dialogService, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
@@ -426,10 +426,10 @@ namespace Csrs.Modeler.Event.Operations
                 {
                     // The move was rejected by CheckMoveSeamLine, so the seam is restored to its
                     // original ends.
-                    CompleteOperation(true);
                     m_seamLine.StartPoint = m_oldSeamStartPoint;
                     m_seamLine.EndPoint = m_oldSeamEndPoint;
                     m_seamLine.Regen(0.01);
+                    CompleteOperation(true);
                     m_viewPort.Refresh();
                     RaiseMessage("Information", "SE0012", CsrsFrameworkHelper.ResolveContainerObject<IDialogService>(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
                 }
