@@ -258,10 +258,10 @@ namespace Csrs.Modeler.Sketcher.Transverse
                         _CurrentPoint = _CompleteEntity.EndPoint;
                     }
                     _CompleteEntity.Split(_PreviousPoint, _CurrentPoint, out ITxSegment _PartSegment);
-                    _PartSegment.SetZ(_CompleteEntity.GetZ());
-                    _PartSegment.SetX(_CompleteEntity.GetX());
                     if (_PartSegment != null)
                     {
+                        _PartSegment.SetZ(_CompleteEntity.GetZ());
+                        _PartSegment.SetX(_CompleteEntity.GetX());
                         splitSegments.Add(_PartSegment);
                     }
                     else
