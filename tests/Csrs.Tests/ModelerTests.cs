@@ -321,6 +321,20 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_LabelsEveryEndPointPositionForTheReport()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+            viewport.m_RView = new Csrs.Modeler.Report.ReportView(SectionGeometry.CurrentLayout.m_viewPort);
+
+            // Mended: the last position (here the side's, 2) got no label.
+            sketcher.DispalyReportLabel(section, DisplayModeType.EppMode, null, null);
+            Assert.Equal(new[] { "1", "2" }, SectionGeometry.CurrentLayout.m_viewPort.Entities.OfType<Text>().Select(t => t.TextString));
+        }
+
+        [Fact]
         public void CrossSectionViewport_SplitsAShearFlowThatChangesSignWhereItIsZero_AlsoAtAPerforation()
         {
             var viewport = Viewport();

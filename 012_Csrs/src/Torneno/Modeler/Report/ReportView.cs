@@ -77,9 +77,8 @@ namespace Csrs.Modeler.Report
             try
             {
                 EPPModel epp = null;
-                // EPPs[i - 1] is read for i from 1 to Count - 1, so the last entry never gets a
-                // label. A list with zero or one entry draws nothing.
-                for (int i = 1; i < _modellingSectionMode.EppList.Count; i++)
+                // EPPs[i - 1] is read for i from 1 to Count, so every entry gets a label.
+                for (int i = 1; i <= _modellingSectionMode.EppList.Count; i++)
                 {
                     epp = _modellingSectionMode.EppList[i - 1];
                     string _EppId = Convert.ToInt32(epp.EPPId.Value).ToString();
