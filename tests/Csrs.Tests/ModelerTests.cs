@@ -544,6 +544,26 @@ namespace Csrs.Tests.Modeler
             Assert.Empty(view.Entities);
         }
 
+        [Fact]
+        public void FrameSketcher_DrawsAForwardCorrugationSymbolWithEachLineOnce()
+        {
+            ModelerSectionTests.RegisterServices();
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            var bulkhead = new Csrs.DataModel.Entities.BulkheadInformation();
+            bulkhead.CorrDirection.Value = CorrDirectionTypes.Fore;
+            Set("BulkheadInfoCollection", new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.BulkheadInformation> { bulkhead });
+            Set("bhdInfoLayer", new devDept.Eyeshot.Layer("BhdInfoLayer"));
+            Set("_dictBHlinesProfile", new Dictionary<int, Line> { { 1, new Line(50, 0, 50, 20) } });
+
+            // Mended: the line down to the base was added twice.
+            ((IFrameSketcher)viewport).DrawStool(0, "CorrDirection");
+            Assert.Equal(4, view.Entities.Count);
+            Assert.Equal(view.Entities.Count, view.Entities.Distinct().Count());
+        }
+
         /// <summary>
         /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
         /// its Eyeshot view, the ruler layer and the ruler's labels and font.

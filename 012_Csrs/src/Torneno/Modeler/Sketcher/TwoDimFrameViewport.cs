@@ -313,7 +313,6 @@ namespace Csrs.Modeler.Sketcher
                     AddLowerStoolEntity(bhdLineleft, index, propertyName);
                     Line bhdLineright = new Line(bhdLine.EndPoint.X, bhdLine.EndPoint.Y, bhdLine.StartPoint.X,
                     ReferenceY);
-                    m_frame2dView.Entities.Add(bhdLineright, m_frame2dView.Layers.IndexOf(bhdInfoLayer));
                     AddLowerStoolEntity(bhdLineright, index, propertyName);
 
                     // Joins the top of the forward offset leg back to the bulkhead line at 0.25 D.
