@@ -302,6 +302,21 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
+        public void CrossSectionViewport_RoundsTheCornerOfAPlateWithAFillet()
+        {
+            var viewport = Viewport();
+            Assert.True(((ISketcher)viewport).LoadSection(ModelerSectionTests.LSection()));
+            var plate = SectionGeometry.CurrentLayout.m_geomList[1];
+
+            // A 500 fillet at the corner of the L: bottom and side are trimmed to it and the change
+            // ends. (Mended: the change was always taken as refused, and the plate stayed changing.)
+            Assert.Equal(0, plate.FilletWith(500, 1, 2, out Arc arc, out Point3D corner, out ICurve bottom, out ICurve side));
+            Assert.Equal(500, arc.Radius, 6);
+            Assert.Equal(3, plate.CurveList.Count);
+            Assert.False(plate.Modifying);
+        }
+
+        [Fact]
         public void CrossSectionViewport_PlotsTheShearFlowOfAnEndPointPositionOnItsPlate()
         {
             var viewport = Viewport();
@@ -329,6 +344,20 @@ namespace Csrs.Tests.Modeler
             Assert.Equal(1, corners.Key);
             Assert.Equal(new[] { 0, 4000.0, 4000, 0 }, corners.Value.Select(p => System.Math.Round(p.Y, 6)));
             Assert.Equal(new[] { 0, 0, 20.0, 10 }, corners.Value.Select(p => System.Math.Round(System.Math.Abs(p.Z), 6)));
+        }
+
+        [Fact]
+        public void CrossSectionViewport_LabelsEveryEndPointPositionForTheReport()
+        {
+            var viewport = Viewport();
+            var sketcher = (ISketcher)viewport;
+            var section = ModelerSectionTests.LSection();
+            Assert.True(sketcher.LoadSection(section));
+            viewport.m_RView = new Csrs.Modeler.Report.ReportView(SectionGeometry.CurrentLayout.m_viewPort);
+
+            // Mended: the last position (here the side's, 2) got no label.
+            sketcher.DispalyReportLabel(section, DisplayModeType.EppMode, null, null);
+            Assert.Equal(new[] { "1", "2" }, SectionGeometry.CurrentLayout.m_viewPort.Entities.OfType<Text>().Select(t => t.TextString));
         }
 
         [Fact]
@@ -575,6 +604,26 @@ namespace Csrs.Tests.Modeler
             Assert.Contains(view.Labels.OfType<devDept.Eyeshot.Labels.TextOnly>(), l => l.Text == "Fr " + string.Format("{0:N3}", 20.5));
         }
 
+        [Fact]
+        public void FrameSketcher_DrawsAForwardCorrugationSymbolWithEachLineOnce()
+        {
+            ModelerSectionTests.RegisterServices();
+            Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").ProjectModel.ShipType.Value = ShipType.BulkCarrier;
+            var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
+            void Set(string field, object value) =>
+                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
+            var bulkhead = new Csrs.DataModel.Entities.BulkheadInformation();
+            bulkhead.CorrDirection.Value = CorrDirectionTypes.Fore;
+            Set("BulkheadInfoCollection", new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.BulkheadInformation> { bulkhead });
+            Set("bhdInfoLayer", new devDept.Eyeshot.Layer("BhdInfoLayer"));
+            Set("_dictBHlinesProfile", new Dictionary<int, Line> { { 1, new Line(50, 0, 50, 20) } });
+
+            // Mended: the line down to the base was added twice.
+            ((IFrameSketcher)viewport).DrawStool(0, "CorrDirection");
+            Assert.Equal(4, view.Entities.Count);
+            Assert.Equal(view.Entities.Count, view.Entities.Distinct().Count());
+        }
+
         /// <summary>
         /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
         /// its Eyeshot view, the ruler layer and the ruler's labels and font.
@@ -707,6 +756,51 @@ namespace Csrs.Tests.Modeler
             Assert.True(sketcher.UpdateSeamLine(seam, 150, new List<IEntity> { (IEntity)limit }, boundary));
             Assert.Equal(5000, ((ICurve)seam).EndPoint.Y, 6);
             Assert.Equal(2000 * System.Math.Tan(System.Math.PI / 6), ((ICurve)seam).EndPoint.Z, 6);
+        }
+
+        [Fact]
+        public void TransverseSketcher_ADraggedSeamThatAnotherSeamStartsOnIsReportedBackWhereItWas()
+        {
+            var viewport = TransverseViewport();
+            var sketcher = (ITxSketcher)viewport;
+            var view = (Csrs.Modeler.Views.TxModeler2DView)typeof(Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort)
+                .GetField("m_modeler2dView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewport);
+            var bottom = sketcher.CreateLine(new double[] { 0, 0, 0 }, new double[] { 0, 8000, 0 });
+            var side = sketcher.CreateLine(new double[] { 0, 8000, 0 }, new double[] { 0, 8000, 3000 });
+            var top = sketcher.CreateLine(new double[] { 0, 8000, 3000 }, new double[] { 0, 0, 3000 });
+            var centre = sketcher.CreateLine(new double[] { 0, 0, 3000 }, new double[] { 0, 0, 0 });
+            Assert.True(sketcher.IdentifyBoundary(StructureTypesEnum.TransWebDB, new List<ITxSegment> { bottom, side, top, centre }, out ITxWire boundary));
+            view.Entities.Add((Entity)boundary, view.Layers.IndexOf("Boundary"));
+            // An upright seam 5 m out, and a seam that starts on it and runs to the side.
+            var seam = (TxSeamLine)sketcher.CreateSeamLine(new double[] { 0, 5000, 0 }, new double[] { 0, 5000, 3000 });
+            view.Entities.Add(seam, view.Layers.IndexOf("Seam"));
+            view.Entities.Add((Entity)sketcher.CreateSeamLine(new double[] { 0, 5000, 1500 }, new double[] { 0, 8000, 1500 }), view.Layers.IndexOf("Seam"));
+            seam.Selected = true;
+            var container = Csrs.Tests.Common.CommonSetup.Container();
+            Unity.UnityContainerExtensions.RegisterInstance(container, sketcher);
+            var controller = new RecordingController();
+            Unity.UnityContainerExtensions.RegisterInstance<ITxController>(container, "TxController", controller);
+            var appDialogs = Unity.UnityContainerExtensions.Resolve<Csrs.Common.IDialogService>(container);
+            Unity.UnityContainerExtensions.RegisterInstance<Csrs.Common.IDialogService>(container, new AnsweringDialogs());
+            try
+            {
+                var manager = new Csrs.Modeler.Event.TxPickManager(view);
+                manager.SetCommand("ModifySeam");
+                var from = view.WorldToScreen(new Point3D(0, 5000, 3000));
+                var to = view.WorldToScreen(new Point3D(0, 4000, 3000));
+                manager.sketcher_MouseDown(new Csrs.Modeler.Event.MouseDownEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)from.X, view.Height - (int)from.Y, 0));
+                manager.sketcher_MouseMove(new Csrs.Modeler.Event.MouseMoveEventArgs(System.Windows.Forms.MouseButtons.Left, 0, (int)to.X, view.Height - (int)to.Y, 0));
+                manager.sketcher_MouseUp(new Csrs.Modeler.Event.MouseUpEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)to.X, view.Height - (int)to.Y, 0));
+            }
+            finally
+            {
+                Unity.UnityContainerExtensions.RegisterInstance(container, appDialogs);
+            }
+
+            // The move is refused; the strake update the controller gets holds the seam as it was.
+            // (Mended: it was sent before the seam was put back, stretched past the boundary.)
+            var update = Assert.IsType<Csrs.Modeler.Event.Operations.StrakeUpdateOperationEventArgs>(Assert.Single(controller.Commands));
+            Assert.Equal(new[] { 0, 5000, 0, 0, 5000, 3000.0 }, update.Coordinates);
         }
     }
 }
