@@ -242,8 +242,8 @@ namespace Csrs.NonRuleCalculationsModule
             vd[2] = InternalHelper.ConvertToMeterFromMillimeter(pointdeckY.Y.Value);
             vd[3] = 0;
             vd[4] = 0;
-            // vDeck is in mm, and the other entries are in metres, so it is scaled by 1000 here.
-            vd[5] = vDeck * 1000;
+            // vDeck is in mm, and the other entries are in metres, so it is divided by 1000 here.
+            vd[5] = vDeck / 1000;
 
             // The flags are cleared before the search. They stay false when no point beats the
             // deck.
