@@ -518,9 +518,9 @@ namespace Csrs.NonRuleCalculationsModule
                         break;
                     }
                     webFrameLocationBef = WebFrameTableModel.Instance.WebFLCollection[webFrameType].ElementAt(i);
-                    // The section offset is compared with the sequential web frame numbers, and
-                    // the span is the X difference of that pair.
-                    if (webFrameLocationAfter.WebFrameNumber.Value <= section.X.Value && webFrameLocationBef.WebFrameNumber.Value > section.X.Value)
+                    // The section offset is compared with the X distances of the pair, and the
+                    // span is the X difference of that pair.
+                    if (webFrameLocationAfter.XDistanceFromAE.Value <= section.X.Value && webFrameLocationBef.XDistanceFromAE.Value > section.X.Value)
                     {
                         span = webFrameLocationBef.XDistanceFromAE.Value - webFrameLocationAfter.XDistanceFromAE.Value;
                         break;

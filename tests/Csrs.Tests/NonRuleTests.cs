@@ -217,6 +217,10 @@ namespace Csrs.Tests
             var webFrames = root.WebFrameTableModel.WebFLCollection[FrameType.Floor];
             Assert.Equal(new[] { 0, 4, 8, 12, 16, 20 }, webFrames.Select(w => w.FrameNumber.Value));
             Assert.Equal(6.9, webFrames[2].XDistanceFromAE.Value, 9);
+            // A section 7.5 m from AE lies between the floors at 6.9 m and 9.9 m.
+            var section = new SectionModel();
+            section.X.Value = 7.5;
+            Assert.Equal(3.0, frames.CalculateTotalSpan(section, FrameType.Floor), 9);
             Assert.Equal(4, frames.CalcNumberOfFloorBtwFrames(0, 0, 20));
         }
 
