@@ -125,7 +125,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroups()
+        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroupsAndTicksThemAlone()
         {
             CommonSetup.Container();
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
@@ -133,12 +133,15 @@ namespace Csrs.Tests
             model.ModelId.Value = 4;
             model.IsActivated.Value = true;
             var deck = new GroupNodeModel { DisplayText = "Deck" };
-            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck } } } };
+            var side = new GroupNodeModel { DisplayText = "Side" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } } } };
             var root = new Root();
             root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
             var kept = new ReportOptionsModel(4);
             kept.PnlAttributesModel.Groups.Add(deck.ID);
             kept.PnlAttributesModel.GroupVsOptions.Add(deck.ID, new ReportPanelAttrOptionsPerGroup { PnlA = true });
+            kept.PnlAttributesModel.Groups.Add(side.ID);
+            kept.PnlAttributesModel.GroupVsOptions.Add(side.ID, new ReportPanelAttrOptionsPerGroup());
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
             IUnityContainer container = RegisterReportModule(root);
             container.RegisterType<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel", new ContainerControlledLifetimeManager());
@@ -154,6 +157,12 @@ namespace Csrs.Tests
             screen.CurrentClickedGroups.Clear();
             screen.CurrentClickedGroups.Add(deckNode);
             Assert.True(screen.PnlAChecked);
+
+            // A tick goes to the clicked group; the other kept group keeps its own.
+            screen.PnlBChecked = true;
+            screen.PnlBCmd.Execute(null);
+            Assert.True(kept.PnlAttributesModel.GroupVsOptions[deck.ID].PnlB);
+            Assert.False(kept.PnlAttributesModel.GroupVsOptions[side.ID].PnlB);
         }
 
         [Fact]

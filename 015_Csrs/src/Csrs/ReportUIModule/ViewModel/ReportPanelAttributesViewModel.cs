@@ -297,8 +297,8 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             // Applies the current tick to each clicked group. The per-group options are
             // class instances fetched through the indexer, so the change lands in the dictionary.
-            // The loop below then sets the same flag on every entry already in GroupVsOptions,
-            // not only the selected ones.
+            // The loop below sets the same flag on the entries already in GroupVsOptions only
+            // for the clicked groups; the other groups keep their own ticks.
             CurrentClickedGroups.ToList().ForEach(x => m_GroupVsOptions[x.GroupNodeID].PnlA = PnlAChecked);
 
             ReportPanelAttrOptionsPerGroup groupOptions = new ReportPanelAttrOptionsPerGroup();
@@ -309,7 +309,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.PnlA = PnlAChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.PnlA = PnlAChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -338,7 +339,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.PnlB = PnlBChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.PnlB = PnlBChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -363,7 +365,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.AssessmentMethod = AssessmentMethodChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.AssessmentMethod = AssessmentMethodChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -387,7 +390,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.PnlNetThickness = PnlNetThicknessChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.PnlNetThickness = PnlNetThicknessChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -411,7 +415,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.AlwBlkUtilFacs = AlwBlkUtilFacsChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -435,7 +440,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.AlwBlkUtilFacsd = AlwBlkUtilFacsdChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -459,7 +465,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.Flong = FlongChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.Flong = FlongChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
@@ -483,7 +490,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (var rptGrp in m_ReportPnlAttributeOptionsModel.GroupVsOptions.ToList())
             {
                 groupOptions = rptGrp.Value;
-                groupOptions.StfEndType = StfEndTypeChecked;
+                if (CurrentClickedGroups.Any(x => x.GroupNodeID == rptGrp.Key))
+                    groupOptions.StfEndType = StfEndTypeChecked;
                 tempDict.Add(rptGrp.Key, groupOptions);
             }
             m_ReportPnlAttributeOptionsModel.GroupVsOptions.Clear();
