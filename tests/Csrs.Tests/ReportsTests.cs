@@ -317,6 +317,35 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void TicksOfTheResultScreensGoToTheClickedGroupAlone()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            FEDataModel model = ActivatedModel(root, 12);
+            var deck = new GroupNodeModel { DisplayText = "Deck" };
+            var side = new GroupNodeModel { DisplayText = "Side" };
+            model.GroupDataInfo.GroupTreeItems.Add(new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } });
+            var kept = new ReportOptionsModel(12);
+            kept.YieldingModel.Groups.AddRange(new[] { deck.ID, side.ID });
+            kept.YieldingModel.GroupVsOptions.Add(deck.ID, new ReportYieldOptionsPerGroup());
+            kept.YieldingModel.GroupVsOptions.Add(side.ID, new ReportYieldOptionsPerGroup());
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportYieldingViewModel>("ReportYieldingViewModel", new ContainerControlledLifetimeManager());
+            var yielding = container.Resolve<ReportYieldingViewModel>("ReportYieldingViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(12);
+
+            // Deck, one of the two kept groups, is clicked and its yield factor ticked.
+            GroupNodeModel deckNode = yielding.GroupTreeData.Single().SubGroups.Single(g => g.ID == deck.ID);
+            yielding.CurrentClickedGroups.Clear();
+            yielding.CurrentClickedGroups.Add(deckNode);
+            yielding.YieldFactorChecked = true;
+            yielding.YieldFactorCmd.Execute();
+            Assert.True(kept.YieldingModel.GroupVsOptions[deck.ID].YieldFactor);
+            Assert.False(kept.YieldingModel.GroupVsOptions[side.ID].YieldFactor);
+        }
+
+        [Fact]
         public void PermissibleMomentChartIsSavedAsAJpegBesideTheProject()
         {
             var root = new Root();

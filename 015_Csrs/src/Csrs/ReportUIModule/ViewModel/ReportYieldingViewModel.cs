@@ -505,8 +505,8 @@ namespace Csrs.ReportUIModule.ViewModel
 
         /// <summary>
         /// The same pattern is used by every result command. First the clicked groups are updated
-        /// in the working map. Then the same flag is set on every entry already in GroupOptions.
-        /// Then GroupOptions is rebuilt, keeping only the selected group IDs.
+        /// in the working map. Then the same flag is set on the clicked groups' entries already in
+        /// GroupOptions. Then GroupOptions is rebuilt, keeping only the selected group IDs.
         /// </summary>
         void YieldFactorExecute()
         {
@@ -520,7 +520,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.YieldFactor = this.YieldFactorChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.YieldFactor = this.YieldFactorChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -544,7 +545,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.VonMisesStress = this.VonMisesStressChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.VonMisesStress = this.VonMisesStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -566,7 +568,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.NormalStressX = this.NormalStressXChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.NormalStressX = this.NormalStressXChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -588,7 +591,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.NormalStressY = this.NormalStressYChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.NormalStressY = this.NormalStressYChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -610,7 +614,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.ShearStressXY = this.ShearStressXYChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.ShearStressXY = this.ShearStressXYChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -632,7 +637,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.AxialStress = this.AxialStressChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.AxialStress = this.AxialStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -654,7 +660,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.WorstVonMisesStress = this.WorstVonMisesStressChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.WorstVonMisesStress = this.WorstVonMisesStressChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -676,7 +683,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.WorstYieldFactor = this.WorstYieldFactorChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.WorstYieldFactor = this.WorstYieldFactorChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
@@ -698,7 +706,8 @@ namespace Csrs.ReportUIModule.ViewModel
             foreach (KeyValuePair<int, ReportYieldOptionsPerGroup> kvp in m_ReportYieldingModel.GroupVsOptions.ToList())
             {
                 groupVsOptions = kvp.Value;
-                groupVsOptions.Ratio = this.RatioChecked;
+                if (this.CurrentClickedGroups.Any(x => x.GroupID == kvp.Key))
+                    groupVsOptions.Ratio = this.RatioChecked;
                 m_TempGroupVsOptions.Add(kvp.Key, groupVsOptions);
             }
 
