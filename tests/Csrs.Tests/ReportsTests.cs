@@ -329,10 +329,15 @@ namespace Csrs.Tests
             kept.YieldingModel.Groups.AddRange(new[] { deck.ID, side.ID });
             kept.YieldingModel.GroupVsOptions.Add(deck.ID, new ReportYieldOptionsPerGroup());
             kept.YieldingModel.GroupVsOptions.Add(side.ID, new ReportYieldOptionsPerGroup());
+            kept.FMScrnModel.Groups.AddRange(new[] { deck.ID, side.ID });
+            kept.FMScrnModel.GroupVsOptions.Add(deck.ID, false);
+            kept.FMScrnModel.GroupVsOptions.Add(side.ID, false);
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
             IUnityContainer container = RegisterReportModule(root);
             container.RegisterType<ReportYieldingViewModel>("ReportYieldingViewModel", new ContainerControlledLifetimeManager());
             var yielding = container.Resolve<ReportYieldingViewModel>("ReportYieldingViewModel");
+            container.RegisterType<ReportFMScreeningViewModel>("ReportFMScreeningViewModel", new ContainerControlledLifetimeManager());
+            var screening = container.Resolve<ReportFMScreeningViewModel>("ReportFMScreeningViewModel");
             container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(12);
 
             // Deck, one of the two kept groups, is clicked and its yield factor ticked.
@@ -343,6 +348,12 @@ namespace Csrs.Tests
             yielding.YieldFactorCmd.Execute();
             Assert.True(kept.YieldingModel.GroupVsOptions[deck.ID].YieldFactor);
             Assert.False(kept.YieldingModel.GroupVsOptions[side.ID].YieldFactor);
+
+            // The same for the fine mesh screening's show-elements box.
+            screening.CurrentClickedGroups.Add(screening.GroupTreeData.Single().SubGroups.Single(g => g.ID == deck.ID));
+            screening.ShowElementsChecked = true;
+            screening.ShowElementsCmd.Execute();
+            Assert.Equal(new[] { true, false }, new[] { kept.FMScrnModel.GroupVsOptions[deck.ID], kept.FMScrnModel.GroupVsOptions[side.ID] });
         }
 
         [Fact]

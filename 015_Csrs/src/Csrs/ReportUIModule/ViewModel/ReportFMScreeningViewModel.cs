@@ -96,7 +96,7 @@ namespace Csrs.ReportUIModule.ViewModel
             m_ReportFMScrnModel.GroupVsOptions.Clear();
             m_GroupVsOptions.Where(kvp => m_ReportFMScrnModel.Groups.Contains(kvp.Key))
                             .ToList()
-                            .ForEach(x => m_ReportFMScrnModel.GroupVsOptions.Add(x.Key, ShowElementsChecked));
+                            .ForEach(x => m_ReportFMScrnModel.GroupVsOptions.Add(x.Key, x.Value));
         }
 
         private void WorstLoadCaseExecute()
