@@ -357,6 +357,30 @@ namespace Csrs.Tests
         }
 
         [Fact]
+        public void ColumnBucklingReportSetsTheColumnModelOfTheClickedGroupAlone()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            FEDataModel model = ActivatedModel(root, 13);
+            model.GroupDataInfo.GroupTreeItems.Add(new GroupNodeModel { DisplayText = "Beam Column Group", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Pillar 1" }, new GroupNodeModel { DisplayText = "Pillar 2" } } });
+            var kept = new ReportOptionsModel(13);
+            kept.ClmnBucklingModel.Groups.AddRange(new[] { "Pillar 1", "Pillar 2" });
+            kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 1", false);
+            kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 2", false);
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(13);
+
+            // Pillar 1, one of the two kept groups, is clicked and its column model ticked.
+            screen.CurrentClickedGroups.Add(screen.GroupTreeData.Single().SubGroups.Single().SubGroups.Single(g => g.Name == "Pillar 1"));
+            screen.ColumnModelChecked = true;
+            screen.ColumnModelCmd.Execute();
+            Assert.Equal(new[] { true, false }, new[] { kept.ClmnBucklingModel.GroupVsOptions["Pillar 1"], kept.ClmnBucklingModel.GroupVsOptions["Pillar 2"] });
+        }
+
+        [Fact]
         public void PermissibleMomentChartIsSavedAsAJpegBesideTheProject()
         {
             var root = new Root();

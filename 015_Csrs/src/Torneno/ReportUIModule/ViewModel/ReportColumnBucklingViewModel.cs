@@ -311,12 +311,10 @@ namespace Csrs.ReportUIModule.ViewModel
             this.CurrentClickedGroups.ToList().ForEach(x => { m_GroupVsOptions[x.strGroupName] = this.ColumnModelChecked; });
   
             m_ReportClmnBucklingModel.GroupVsOptions.Clear();
-            // Every selected group in the report model is rewritten with the current check box
-            // value, not just the clicked groups. A group that holds the opposite option in
-            // m_GroupVsOptions is still overwritten until Save rebuilds the map from
-            // m_GroupVsOptions.
+            // Every selected group in the report model is rewritten from m_GroupVsOptions, so the
+            // clicked groups take the check box value and the others keep their own option.
             m_GroupVsOptions.Where(kvp => m_ReportClmnBucklingModel.Groups.Contains(kvp.Key)).ToList()
-                .ForEach(x => { m_ReportClmnBucklingModel.GroupVsOptions.Add(x.Key, this.ColumnModelChecked); });
+                .ForEach(x => { m_ReportClmnBucklingModel.GroupVsOptions.Add(x.Key, x.Value); });
         }
 
         /// <summary>
