@@ -11,6 +11,7 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.ReportUIModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -357,7 +358,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void ColumnBucklingReportSetsTheColumnModelOfTheClickedGroupAlone()
+        public void ColumnBucklingReportTicksTheClickedGroupAloneAndRechecksTheWorstCaseOnAPick()
         {
             CommonSetup.Container();
             var root = new Root();
@@ -368,7 +369,12 @@ namespace Csrs.Tests
             kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 1", false);
             kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 2", false);
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            var control = new LoadCaseControlModel();
+            control.ModelId.Value = 13;
+            control.LoadCases.AddRange(new[] { Case(11), Case(12) });
+            root.LDCSModel.LoadCaseControlDataModels = new ObservableCollection<LoadCaseControlModel> { control };
             IUnityContainer container = RegisterReportModule(root);
+            container.RegisterInstance<ILoadCaseView>("LoadCaseDetailsView", new PickingLoadCaseView { Picked = new List<int> { 11 } });
             container.RegisterType<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel", new ContainerControlledLifetimeManager());
             var screen = container.Resolve<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel");
             container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(13);
@@ -378,6 +384,32 @@ namespace Csrs.Tests
             screen.ColumnModelChecked = true;
             screen.ColumnModelCmd.Execute();
             Assert.Equal(new[] { true, false }, new[] { kept.ClmnBucklingModel.GroupVsOptions["Pillar 1"], kept.ClmnBucklingModel.GroupVsOptions["Pillar 2"] });
+
+            // Picking one load case of the two leaves no worst case, and the command says so.
+            var worstCaseAllowed = new List<bool>();
+            screen.WorstLoadCaseCmd.CanExecuteChanged += (s, e) => worstCaseAllowed.Add(screen.WorstLoadCaseCmd.CanExecute());
+            screen.OpenLDCSelectionCmd.Execute();
+            Assert.Equal(new[] { false }, worstCaseAllowed);
+        }
+
+        /// <summary>The load case window, closed at once on the load cases the user picks.</summary>
+        private class PickingLoadCaseView : ILoadCaseView
+        {
+            public List<int> Picked;
+            public void ShowLoadCaseDetails(List<int> selectedLoadCaseIds, bool showStrengthLC, bool showFatigueLC, System.Action<object> callBack, bool bNotifyScreenEvents = false, bool isModuleDialog = true) => callBack(Picked);
+            public void ShowLoadCaseDetailsWithoutSelection(bool showStrengthLC, bool showFatigueLC, System.Action<object> callBack = null, bool bNotifyScreenEvents = false, bool isModuleDialog = true) { }
+            public void ShowLoadCaseDetails(LoadCaseDetailsViewSettings args) { }
+            public bool? ShowDialog() => true;
+            public void SelectRow(int iLoadCaseID) { }
+            public void CloseLoadCaseDetails() { }
+            public void FreezeWindow() { }
+            public void UnFreezeWindow() { }
+            public void Hide() { }
+            public bool IsWindowClosing { get; set; }
+            public bool IsOpenedForLoadCaseCombinations { get; set; }
+            public bool IsOpenedFromFatigueAssessmentReportWindow { get; set; }
+            public object ViewOpenedFor { get; set; }
+            public bool refreshFatigueAssessmentGroupList { get; set; }
         }
 
         [Fact]

@@ -233,6 +233,7 @@ namespace Csrs.ReportUIModule.ViewModel
 
             m_LDCName = null;
             OpenLDCSelectionCmd.RaiseCanExecuteChanged();
+            WorstLoadCaseCmd.RaiseCanExecuteChanged();
         }
 
         /// <summary>
