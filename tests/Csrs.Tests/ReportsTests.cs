@@ -279,7 +279,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void LocalLoadsReportTakesTheKeptTanksResultsAndDropsUpperLowerTanks()
+        public void LocalLoadsReportTakesTheKeptTanksResultsDropsUpperLowerTanksAndSavesTheTanks()
         {
             CommonSetup.Container();
             var root = new Root();
@@ -313,6 +313,10 @@ namespace Csrs.Tests
             ReportLocalLoadsResults result = kept.LocalLoadsOptions.Results.Single();
             Assert.Equal(new object[] { 7, 11, 12.5, 0.3, "Full load" }, new object[] { result.CompartmentId, result.LoadCaseId, result.Xg, result.Az, result.loadingcondition });
             Assert.Equal(new[] { 11 }, kept.LocalLoadsOptions.GroupVsLoadCases["WBT1"]);
+
+            // Saved: the picked tank, not the folders above it.
+            screen.Save(null);
+            Assert.Equal(new[] { "WBT1" }, kept.LocalLoadsOptions.Compartments);
             CSRS.DAC.ResultDb.LocalLoads.Clear();
             screen.Dispose();
         }

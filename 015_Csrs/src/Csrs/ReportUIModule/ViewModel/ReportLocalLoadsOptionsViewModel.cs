@@ -286,13 +286,13 @@ namespace Csrs.ReportUIModule.ViewModel
         }
 
         /// <summary>
-        /// Saves only the leaf-most selection. A group is dropped when one of its children is also
+        /// Saves only the leaf-most selection. A group is dropped when a group below it is also
         /// selected, so a parent and its child are not both stored.
         /// </summary>
         public override void Save(object arg)
         {
             m_ReportLocalLoadsModel.Compartments.Clear();
-            var parentGroups = this.SelectionRulesHeader.Where(g => g.Children.Any(c => this.SelectionRulesHeader.Contains(c)))
+            var parentGroups = this.SelectionRulesHeader.Where(g => g.RecurseCollection().Any(c => this.SelectionRulesHeader.Contains(c)))
                                                                 .ToList();
             var innermostGroups = SelectionRulesHeader
                 .ToList()
