@@ -279,13 +279,13 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void LocalLoadsReportTakesTheKeptTanksResultsDropsUpperLowerTanksAndSavesTheTanks()
+        public void LocalLoadsReportDropsUpperLowerTanksAndSavesThePickedTanksWithTheirTicksAndResults()
         {
             CommonSetup.Container();
             var root = new Root();
             root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
             FEDataModel model = ActivatedModel(root, 6);
-            var tanks = new GroupNodeModel { DisplayText = "Compartments", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "WBT1" }, new GroupNodeModel { DisplayText = "UL3" } } };
+            var tanks = new GroupNodeModel { DisplayText = "Compartments", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "WBT1" }, new GroupNodeModel { DisplayText = "UL3" }, new GroupNodeModel { DisplayText = "WBT2" } } };
             model.GroupDataInfo.GroupTreeItems.Add(tanks);
             root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { Compartment(7, "WBT1", CompartmentTankType.Ballast), Compartment(8, "UL3", CompartmentTankType.UpperLower) };
             var control = new LoadCaseControlModel();
@@ -317,6 +317,13 @@ namespace Csrs.Tests
             // Saved: the picked tank, not the folders above it.
             screen.Save(null);
             Assert.Equal(new[] { "WBT1" }, kept.LocalLoadsOptions.Compartments);
+
+            // A tank picked beside the kept one takes the pressure ticked for the picked tanks.
+            screen.CurrentClickedGroups.Add(screen.GroupTreeData.Single().SubGroups.Single().SubGroups.Single(g => g.Name == "WBT2"));
+            screen.DynamicPressChecked = true;
+            screen.DynamicPressCmd.Execute();
+            screen.Save(null);
+            Assert.True(kept.LocalLoadsOptions.GroupVsOptions["WBT2"].TankPressure_Dynamic);
             CSRS.DAC.ResultDb.LocalLoads.Clear();
             screen.Dispose();
         }

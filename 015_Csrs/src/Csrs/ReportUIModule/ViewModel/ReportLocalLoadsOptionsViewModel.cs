@@ -400,10 +400,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.TankPressure_Static = StaticPressChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.TankPressure_Static = StaticPressChecked;
                 newOption.Add(kvp.Key, option);
             }
 
@@ -414,10 +415,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.TankPressure_Dynamic = DynamicPressChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.TankPressure_Dynamic = DynamicPressChecked;
                 newOption.Add(kvp.Key, option);
             }
 
@@ -428,10 +430,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.TankPressure_Total = TotalPressChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.TankPressure_Total = TotalPressChecked;
                 newOption.Add(kvp.Key, option);
             }
             m_ReportLocalLoadsModel.GroupVsOptions.Clear();
@@ -441,10 +444,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.ShowLabels = ShowLblChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.ShowLabels = ShowLblChecked;
                 newOption.Add(kvp.Key, option);
             }
             m_ReportLocalLoadsModel.GroupVsOptions.Clear();
@@ -455,10 +459,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.PressureVector = PressVectorChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.PressureVector = PressVectorChecked;
                 newOption.Add(kvp.Key, option);
             }
             m_ReportLocalLoadsModel.GroupVsOptions.Clear();
@@ -468,10 +473,11 @@ namespace Csrs.ReportUIModule.ViewModel
         {
             ReportLocalLoadsOptionsPerGroup option = new ReportLocalLoadsOptionsPerGroup();
             var newOption = new CompDictionary();
-            foreach (var kvp in m_ReportLocalLoadsModel.GroupVsOptions.ToList())
+            foreach (var kvp in m_GroupVsOptions.ToList())
             {
                 option = kvp.Value;
-                option.Contour = ContourChecked;
+                if (SelectionRulesHeader.Any(x => x.Name == kvp.Key))
+                    option.Contour = ContourChecked;
                 newOption.Add(kvp.Key, option);
             }
             m_ReportLocalLoadsModel.GroupVsOptions.Clear();
