@@ -11,6 +11,7 @@ using Csrs.DataModel.Entities;
 using Csrs.DataModelEntities.Model;
 using Csrs.DataModelEntities.Model.Stage2Model.FEModel;
 using Csrs.ReportUIModule.ViewModel;
+using Csrs.Stage2.Common.ViewInterfaces;
 using Csrs.Tests.Common;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
@@ -125,7 +126,7 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroups()
+        public void ReloadedPanelAttributeScreenShowsTheKeptTicksOfClickedGroupsAndTicksThemAlone()
         {
             CommonSetup.Container();
             var model = new FEDataModel { Children = new ObservableCollection<FEDataModel>() };
@@ -133,12 +134,15 @@ namespace Csrs.Tests
             model.ModelId.Value = 4;
             model.IsActivated.Value = true;
             var deck = new GroupNodeModel { DisplayText = "Deck" };
-            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck } } } };
+            var side = new GroupNodeModel { DisplayText = "Side" };
+            model.GroupDataInfo = new ModelGroupData { GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Panels", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } } } };
             var root = new Root();
             root.FEModel.FEDataModels = new ObservableCollection<FEDataModel> { model };
             var kept = new ReportOptionsModel(4);
             kept.PnlAttributesModel.Groups.Add(deck.ID);
             kept.PnlAttributesModel.GroupVsOptions.Add(deck.ID, new ReportPanelAttrOptionsPerGroup { PnlA = true });
+            kept.PnlAttributesModel.Groups.Add(side.ID);
+            kept.PnlAttributesModel.GroupVsOptions.Add(side.ID, new ReportPanelAttrOptionsPerGroup());
             root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
             IUnityContainer container = RegisterReportModule(root);
             container.RegisterType<ReportPanelAttributesViewModel>("ReportPanelAttributesViewModel", new ContainerControlledLifetimeManager());
@@ -154,6 +158,12 @@ namespace Csrs.Tests
             screen.CurrentClickedGroups.Clear();
             screen.CurrentClickedGroups.Add(deckNode);
             Assert.True(screen.PnlAChecked);
+
+            // A tick goes to the clicked group; the other kept group keeps its own.
+            screen.PnlBChecked = true;
+            screen.PnlBCmd.Execute(null);
+            Assert.True(kept.PnlAttributesModel.GroupVsOptions[deck.ID].PnlB);
+            Assert.False(kept.PnlAttributesModel.GroupVsOptions[side.ID].PnlB);
         }
 
         [Fact]
@@ -269,13 +279,13 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void LocalLoadsReportTakesTheKeptTanksResultsAndDropsUpperLowerTanks()
+        public void LocalLoadsReportDropsUpperLowerTanksAndSavesThePickedTanksWithTheirTicksAndResults()
         {
             CommonSetup.Container();
             var root = new Root();
             root.ProjectModel.ShipType.Value = ShipType.DHOTWithCorr;
             FEDataModel model = ActivatedModel(root, 6);
-            var tanks = new GroupNodeModel { DisplayText = "Compartments", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "WBT1" }, new GroupNodeModel { DisplayText = "UL3" } } };
+            var tanks = new GroupNodeModel { DisplayText = "Compartments", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "WBT1" }, new GroupNodeModel { DisplayText = "UL3" }, new GroupNodeModel { DisplayText = "WBT2" } } };
             model.GroupDataInfo.GroupTreeItems.Add(tanks);
             root.CompartmentInformationModel.CompInfoColl = new ObservableCollectionExtention<CompartmentInformation> { Compartment(7, "WBT1", CompartmentTankType.Ballast), Compartment(8, "UL3", CompartmentTankType.UpperLower) };
             var control = new LoadCaseControlModel();
@@ -303,8 +313,114 @@ namespace Csrs.Tests
             ReportLocalLoadsResults result = kept.LocalLoadsOptions.Results.Single();
             Assert.Equal(new object[] { 7, 11, 12.5, 0.3, "Full load" }, new object[] { result.CompartmentId, result.LoadCaseId, result.Xg, result.Az, result.loadingcondition });
             Assert.Equal(new[] { 11 }, kept.LocalLoadsOptions.GroupVsLoadCases["WBT1"]);
+
+            // Saved: the picked tank, not the folders above it.
+            screen.Save(null);
+            Assert.Equal(new[] { "WBT1" }, kept.LocalLoadsOptions.Compartments);
+
+            // A tank picked beside the kept one takes the pressure ticked for the picked tanks.
+            screen.CurrentClickedGroups.Add(screen.GroupTreeData.Single().SubGroups.Single().SubGroups.Single(g => g.Name == "WBT2"));
+            screen.DynamicPressChecked = true;
+            screen.DynamicPressCmd.Execute();
+            screen.Save(null);
+            Assert.True(kept.LocalLoadsOptions.GroupVsOptions["WBT2"].TankPressure_Dynamic);
             CSRS.DAC.ResultDb.LocalLoads.Clear();
             screen.Dispose();
+        }
+
+        [Fact]
+        public void TicksOfTheResultScreensGoToTheClickedGroupAlone()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            FEDataModel model = ActivatedModel(root, 12);
+            var deck = new GroupNodeModel { DisplayText = "Deck" };
+            var side = new GroupNodeModel { DisplayText = "Side" };
+            model.GroupDataInfo.GroupTreeItems.Add(new GroupNodeModel { DisplayText = "Fine Mesh Screening", GroupTreeItems = new ObservableCollection<GroupNodeModel> { deck, side } });
+            var kept = new ReportOptionsModel(12);
+            kept.YieldingModel.Groups.AddRange(new[] { deck.ID, side.ID });
+            kept.YieldingModel.GroupVsOptions.Add(deck.ID, new ReportYieldOptionsPerGroup());
+            kept.YieldingModel.GroupVsOptions.Add(side.ID, new ReportYieldOptionsPerGroup());
+            kept.FMScrnModel.Groups.AddRange(new[] { deck.ID, side.ID });
+            kept.FMScrnModel.GroupVsOptions.Add(deck.ID, false);
+            kept.FMScrnModel.GroupVsOptions.Add(side.ID, false);
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterType<ReportYieldingViewModel>("ReportYieldingViewModel", new ContainerControlledLifetimeManager());
+            var yielding = container.Resolve<ReportYieldingViewModel>("ReportYieldingViewModel");
+            container.RegisterType<ReportFMScreeningViewModel>("ReportFMScreeningViewModel", new ContainerControlledLifetimeManager());
+            var screening = container.Resolve<ReportFMScreeningViewModel>("ReportFMScreeningViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(12);
+
+            // Deck, one of the two kept groups, is clicked and its yield factor ticked.
+            GroupNodeModel deckNode = yielding.GroupTreeData.Single().SubGroups.Single(g => g.ID == deck.ID);
+            yielding.CurrentClickedGroups.Clear();
+            yielding.CurrentClickedGroups.Add(deckNode);
+            yielding.YieldFactorChecked = true;
+            yielding.YieldFactorCmd.Execute();
+            Assert.True(kept.YieldingModel.GroupVsOptions[deck.ID].YieldFactor);
+            Assert.False(kept.YieldingModel.GroupVsOptions[side.ID].YieldFactor);
+
+            // The same for the fine mesh screening's show-elements box.
+            screening.CurrentClickedGroups.Add(screening.GroupTreeData.Single().SubGroups.Single(g => g.ID == deck.ID));
+            screening.ShowElementsChecked = true;
+            screening.ShowElementsCmd.Execute();
+            Assert.Equal(new[] { true, false }, new[] { kept.FMScrnModel.GroupVsOptions[deck.ID], kept.FMScrnModel.GroupVsOptions[side.ID] });
+        }
+
+        [Fact]
+        public void ColumnBucklingReportTicksTheClickedGroupAloneAndRechecksTheWorstCaseOnAPick()
+        {
+            CommonSetup.Container();
+            var root = new Root();
+            FEDataModel model = ActivatedModel(root, 13);
+            model.GroupDataInfo.GroupTreeItems.Add(new GroupNodeModel { DisplayText = "Beam Column Group", GroupTreeItems = new ObservableCollection<GroupNodeModel> { new GroupNodeModel { DisplayText = "Pillar 1" }, new GroupNodeModel { DisplayText = "Pillar 2" } } });
+            var kept = new ReportOptionsModel(13);
+            kept.ClmnBucklingModel.Groups.AddRange(new[] { "Pillar 1", "Pillar 2" });
+            kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 1", false);
+            kept.ClmnBucklingModel.GroupVsOptions.Add("Pillar 2", false);
+            root.GlobalReportOptionsModel.AddOptionsForGivenModel(kept);
+            var control = new LoadCaseControlModel();
+            control.ModelId.Value = 13;
+            control.LoadCases.AddRange(new[] { Case(11), Case(12) });
+            root.LDCSModel.LoadCaseControlDataModels = new ObservableCollection<LoadCaseControlModel> { control };
+            IUnityContainer container = RegisterReportModule(root);
+            container.RegisterInstance<ILoadCaseView>("LoadCaseDetailsView", new PickingLoadCaseView { Picked = new List<int> { 11 } });
+            container.RegisterType<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel", new ContainerControlledLifetimeManager());
+            var screen = container.Resolve<ReportColumnBucklingViewModel>("ReportColumnBucklingViewModel");
+            container.Resolve<IEventAggregator>().GetEvent<ModelActivatedEvent>().Publish(13);
+
+            // Pillar 1, one of the two kept groups, is clicked and its column model ticked.
+            screen.CurrentClickedGroups.Add(screen.GroupTreeData.Single().SubGroups.Single().SubGroups.Single(g => g.Name == "Pillar 1"));
+            screen.ColumnModelChecked = true;
+            screen.ColumnModelCmd.Execute();
+            Assert.Equal(new[] { true, false }, new[] { kept.ClmnBucklingModel.GroupVsOptions["Pillar 1"], kept.ClmnBucklingModel.GroupVsOptions["Pillar 2"] });
+
+            // Picking one load case of the two leaves no worst case, and the command says so.
+            var worstCaseAllowed = new List<bool>();
+            screen.WorstLoadCaseCmd.CanExecuteChanged += (s, e) => worstCaseAllowed.Add(screen.WorstLoadCaseCmd.CanExecute());
+            screen.OpenLDCSelectionCmd.Execute();
+            Assert.Equal(new[] { false }, worstCaseAllowed);
+        }
+
+        /// <summary>The load case window, closed at once on the load cases the user picks.</summary>
+        private class PickingLoadCaseView : ILoadCaseView
+        {
+            public List<int> Picked;
+            public void ShowLoadCaseDetails(List<int> selectedLoadCaseIds, bool showStrengthLC, bool showFatigueLC, System.Action<object> callBack, bool bNotifyScreenEvents = false, bool isModuleDialog = true) => callBack(Picked);
+            public void ShowLoadCaseDetailsWithoutSelection(bool showStrengthLC, bool showFatigueLC, System.Action<object> callBack = null, bool bNotifyScreenEvents = false, bool isModuleDialog = true) { }
+            public void ShowLoadCaseDetails(LoadCaseDetailsViewSettings args) { }
+            public bool? ShowDialog() => true;
+            public void SelectRow(int iLoadCaseID) { }
+            public void CloseLoadCaseDetails() { }
+            public void FreezeWindow() { }
+            public void UnFreezeWindow() { }
+            public void Hide() { }
+            public bool IsWindowClosing { get; set; }
+            public bool IsOpenedForLoadCaseCombinations { get; set; }
+            public bool IsOpenedFromFatigueAssessmentReportWindow { get; set; }
+            public object ViewOpenedFor { get; set; }
+            public bool refreshFatigueAssessmentGroupList { get; set; }
         }
 
         [Fact]
