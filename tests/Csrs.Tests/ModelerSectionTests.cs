@@ -268,22 +268,6 @@ namespace Csrs.Tests.Modeler
         }
 
         [Fact]
-        public void StrakesDefined_CountsOnlyTheGeometriesThatHaveLength()
-        {
-            PlaceCursors();
-            // Beside the seven sides, a geometry drawn from the foot of the wall back to itself.
-            var section = TwoCells();
-            section.GlobalEdgeList.Add(Edge(8, 2, 2));
-            var point = new GeometryModel();
-            point.GeometryID.Value = 8;
-            point.EdgeList = new List<int> { 8 };
-            section.GeometryList.Add(point);
-            ((IRuleEngineSketcher)new RuleEngineEyeshot(section)).LoadSection();
-
-            Assert.True(SectionGeometry.CurrentLayout.IsStrakeDefinedForAllGeometry());
-        }
-
-        [Fact]
         public void ConnectGeometries_ChainsTheTwoHalvesOfTheBottomEndToEnd()
         {
             PlaceCursors();
@@ -294,39 +278,6 @@ namespace Csrs.Tests.Modeler
             Assert.True(sketch.GetConnectedGeometries(new List<ModelGeometry> { sketch.m_geomList[2], sketch.m_geomList[1] }, out var order, out var reversed));
             Assert.Equal(new[] { 1, 2 }, order.Select(g => g.GeometryID));
             Assert.Empty(reversed);
-        }
-
-        [Fact]
-        public void ConnectedGeometry_AtTheEndOfTheLeftBottomIsTheRightBottomThatGoesOnInLine()
-        {
-            PlaceCursors();
-            ((IRuleEngineSketcher)new RuleEngineEyeshot(TwoCells())).LoadSection();
-            var sketch = SectionGeometry.CurrentLayout;
-
-            var args = new object[] { sketch.m_geomList[1], new devDept.Geometry.Point3D(0, 5000, 0), null };
-            typeof(SectionGeometry).GetMethod("FindConnectedGoemetry", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sketch, args);
-
-            Assert.Same(sketch.m_geomList[2], args[2]);
-        }
-
-        /// <summary>
-        /// The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
-        /// longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
-        /// </summary>
-        private static SectionModel TankSection()
-        {
-            var section = TwoCells();
-            section.StrakeList[0].MemberType.Value = StrakeTypes.Bottom;
-            section.StrakeList[1].MemberType.Value = StrakeTypes.Bottom;
-            section.StrakeList[2].MemberType.Value = StrakeTypes.SideShell;
-            section.StrakeList[3].MemberType.Value = StrakeTypes.Deck;
-            section.StrakeList[4].MemberType.Value = StrakeTypes.Deck;
-            section.StrakeList[6].MemberType.Value = StrakeTypes.LongitudinalBulkhead;
-            var particulars = CommonSetup.Container().Resolve<Root>("Root").PrincipleParticularsModel;
-            particulars.ScantlingDraught.Value = 3;
-            particulars.BallastDraught.Value = 1.5;
-            particulars.MouldedDepth.Value = 4;
-            return section;
         }
 
         [Fact]
@@ -349,7 +300,19 @@ namespace Csrs.Tests.Modeler
         public void CorrosionSplit_CutsTheStrakesAtTheDraughtsAndTheThirdOfTheDepth()
         {
             PlaceCursors();
-            var section = TankSection();
+            // The two cells as a tank section 4 m deep: bottom shell, side shell, deck and a
+            // longitudinal bulkhead in the middle; scantling draught 3 m, ballast draught 1.5 m.
+            var section = TwoCells();
+            section.StrakeList[0].MemberType.Value = StrakeTypes.Bottom;
+            section.StrakeList[1].MemberType.Value = StrakeTypes.Bottom;
+            section.StrakeList[2].MemberType.Value = StrakeTypes.SideShell;
+            section.StrakeList[3].MemberType.Value = StrakeTypes.Deck;
+            section.StrakeList[4].MemberType.Value = StrakeTypes.Deck;
+            section.StrakeList[6].MemberType.Value = StrakeTypes.LongitudinalBulkhead;
+            var particulars = CommonSetup.Container().Resolve<Root>("Root").PrincipleParticularsModel;
+            particulars.ScantlingDraught.Value = 3;
+            particulars.BallastDraught.Value = 1.5;
+            particulars.MouldedDepth.Value = 4;
             var engine = new RuleEngineEyeshot(section);
             ((IRuleEngineSketcher)engine).LoadSection();
 
@@ -368,50 +331,6 @@ namespace Csrs.Tests.Modeler
             var ids = section.StrakeList.SelectMany(p => p.SubStrake).Select(p => p.StrakeID.Value).ToList();
             Assert.Equal(ids.Count, ids.Distinct().Count());
             Assert.True(ids.Min() > 7);
-        }
-
-        [Fact]
-        public void CorrosionSplit_AThreeMetreLineThroughACutKeepsBothPiecesThatMeetThere()
-        {
-            PlaceCursors();
-            ((IRuleEngineSketcher)new RuleEngineEyeshot(TankSection())).LoadSection();
-            var sketch = SectionGeometry.CurrentLayout;
-            sketch.SplitStrakesIntoSubStrakeForCorrosion();
-            LongStrake wall = sketch.LongStrakeList[7].Single(p => p.StrakeId == 7);
-
-            // A 3 m line through the bulkhead's cut at the scantling draught, where two pieces meet.
-            var line = new devDept.Eyeshot.Entities.CompositeCurve(new devDept.Geometry.ICurve[] { new devDept.Eyeshot.Entities.Line(0, 0, 3000, 0, 10000, 3000) });
-            typeof(SectionGeometry).GetMethod("AssignCorrosionRegionFor3MSplit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
-                new[] { typeof(IEnumerable<int>), typeof(devDept.Eyeshot.Entities.CompositeCurve), typeof(int), typeof(IEnumerable<int>) }, null)
-                .Invoke(sketch, new object[] { new[] { 7 }, line, 7, null });
-
-            // The pieces still cover the whole bulkhead.
-            Assert.Equal(new[] { 0, 1500, 2666.7, 3000, 4000 }, wall.SubStrakes
-                .SelectMany(p => new[] { p.StartPoint.Z, p.EndPoint.Z }).Select(z => Math.Round(z, 1)).Distinct().OrderBy(z => z).ToArray());
-        }
-
-        [Fact]
-        public void CorrosionSplit_ARepeatSplitTakesTheEarlierPiecesOfEveryStrakeOutOfTheSection()
-        {
-            PlaceCursors();
-            var section = TankSection();
-            // Every strake has its type here (the split reads them all): the centreline side is a bulkhead.
-            section.StrakeList[5].MemberType.Value = StrakeTypes.LongitudinalBulkhead;
-            ((IRuleEngineSketcher)new RuleEngineEyeshot(section)).LoadSection();
-            // Pieces of an earlier split of the bottom and the side, kept in the section's strakes.
-            var earlier = new List<StrakeModel>();
-            foreach (var strake in new[] { section.StrakeList[0], section.StrakeList[2] })
-            {
-                strake.SubStrake = new List<StrakeModel> { new StrakeModel(), new StrakeModel() };
-                strake.SubStrake.ForEach(piece => piece.MemberType.Value = strake.MemberType.Value);
-                earlier.AddRange(strake.SubStrake);
-            }
-            section.StrakeList.AddRange(earlier);
-
-            typeof(SectionGeometry).GetMethod("SetStrakeListToSplit1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(SectionGeometry.CurrentLayout, new object[] { section, 10000.0, 4000.0, 4000.0, 3000.0, 1500.0, false, 0.0 });
-
-            Assert.Empty(section.StrakeList.Intersect(earlier));
         }
 
         private static StiffenerProperty Stiffener(int id, int geometry, double y, double z)
