@@ -196,12 +196,10 @@ namespace Csrs.Tests.Modeler
             var view = (Modeler2DView)new ModelerViewFactory().Create2DView(EViews.TwoDimensionalModelerView);
             view.Entities.Clear();
             view.Layers.Clear();
-            void Set(string field, object value) =>
-                typeof(TwoDimModelerViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
-            Set("m_modeler2dView", view);
-            Set("m_pickAnalyser", new PickManager(view));
-            Set("m_sectionList", new Dictionary<int, SectionGeometry>());
-            Set("winForm_trackbar", new System.Windows.Forms.Integration.WindowsFormsHost());
+            SetField(viewport, "m_modeler2dView", view);
+            SetField(viewport, "m_pickAnalyser", new PickManager(view));
+            SetField(viewport, "m_sectionList", new Dictionary<int, SectionGeometry>());
+            SetField(viewport, "winForm_trackbar", new System.Windows.Forms.Integration.WindowsFormsHost());
             typeof(TwoDimModelerViewport).GetMethod("InitLayers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewport, null);
             return viewport;
         }
@@ -571,7 +569,7 @@ namespace Csrs.Tests.Modeler
         {
             var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
             var highlight = new devDept.Eyeshot.Layer("HighlightLineLayer");
-            typeof(TwoDimFrameViewport).GetField("highlightLineLayer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, highlight);
+            SetField(viewport, "highlightLineLayer", highlight);
             view.Layers.Add(ruler);
             view.Layers.Add(highlight);
             view.Entities.Add(new Line(10, 0, 10, 5), view.Layers.IndexOf(highlight));
@@ -588,12 +586,10 @@ namespace Csrs.Tests.Modeler
         public void FrameSketcher_NumbersTheAEBetweenTheTwoForwardWorkingLinesOfTheBulkheadRuler()
         {
             var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
-            void Set(string field, object value) =>
-                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
-            Set("_proVAPBhdLine", new Line(105, 20, 105, 40));
-            Set("_proVFPBhdLine", new Line(300, 20, 300, 40));
-            Set("bhdLayerRuler", new devDept.Eyeshot.Layer("BhdLayerRuler"));
-            Set("_bhdRulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            SetField(viewport, "_proVAPBhdLine", new Line(105, 20, 105, 40));
+            SetField(viewport, "_proVFPBhdLine", new Line(300, 20, 300, 40));
+            SetField(viewport, "bhdLayerRuler", new devDept.Eyeshot.Layer("BhdLayerRuler"));
+            SetField(viewport, "_bhdRulerLabels", new devDept.Eyeshot.Labels.LabelList());
             // No forward working web: frames 21 at X 110 and 20 at X 100, AE on the AP at X 105.
             view.Layers.Add(ruler);
             view.Entities.Add(new Line(110, 0, 110, 5) { EntityData = new TwoDimFrameViewport.EntityData { CommonType = "ProFwordWorkingLine", NumField1 = 21 } }, view.Layers.IndexOf(ruler));
@@ -610,19 +606,21 @@ namespace Csrs.Tests.Modeler
             ModelerSectionTests.RegisterServices();
             Csrs.Common.CsrsFrameworkHelper.ResolveContainerObject<Csrs.DataModel.Entities.Root>("Root").ProjectModel.ShipType.Value = ShipType.BulkCarrier;
             var viewport = FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler);
-            void Set(string field, object value) =>
-                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
             var bulkhead = new Csrs.DataModel.Entities.BulkheadInformation();
             bulkhead.CorrDirection.Value = CorrDirectionTypes.Fore;
-            Set("BulkheadInfoCollection", new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.BulkheadInformation> { bulkhead });
-            Set("bhdInfoLayer", new devDept.Eyeshot.Layer("BhdInfoLayer"));
-            Set("_dictBHlinesProfile", new Dictionary<int, Line> { { 1, new Line(50, 0, 50, 20) } });
+            SetField(viewport, "BulkheadInfoCollection", new Csrs.Common.StructuralObjects.ObservableCollectionExtention<Csrs.DataModel.Entities.BulkheadInformation> { bulkhead });
+            SetField(viewport, "bhdInfoLayer", new devDept.Eyeshot.Layer("BhdInfoLayer"));
+            SetField(viewport, "_dictBHlinesProfile", new Dictionary<int, Line> { { 1, new Line(50, 0, 50, 20) } });
 
             // Mended: the line down to the base was added twice.
             ((IFrameSketcher)viewport).DrawStool(0, "CorrDirection");
             Assert.Equal(4, view.Entities.Count);
             Assert.Equal(view.Entities.Count, view.Entities.Distinct().Count());
         }
+
+        /// <summary>Sets a private field of a viewport, as its view would on load.</summary>
+        private static void SetField<T>(T viewport, string field, object value) =>
+            typeof(T).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
 
         /// <summary>
         /// The frame viewport as its view sets it up for the frame ruler, without the WPF layout:
@@ -631,15 +629,13 @@ namespace Csrs.Tests.Modeler
         internal static TwoDimFrameViewport FrameViewport(out LongFrame2DView view, out devDept.Eyeshot.Layer ruler)
         {
             var viewport = (TwoDimFrameViewport)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TwoDimFrameViewport));
-            void Set(string field, object value) =>
-                typeof(TwoDimFrameViewport).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
             view = new LongFrame2DView();
             ruler = new devDept.Eyeshot.Layer("RulerLayer");
-            Set("m_frame2dView", view);
-            Set("rulerLayer", ruler);
-            Set("_rulerLabels", new devDept.Eyeshot.Labels.LabelList());
-            Set("_textonlyFont", new System.Drawing.Font("Tahoma", 8));
-            Set("m_frameRows", new Dictionary<int, System.Tuple<int, int>>());
+            SetField(viewport, "m_frame2dView", view);
+            SetField(viewport, "rulerLayer", ruler);
+            SetField(viewport, "_rulerLabels", new devDept.Eyeshot.Labels.LabelList());
+            SetField(viewport, "_textonlyFont", new System.Drawing.Font("Tahoma", 8));
+            SetField(viewport, "m_frameRows", new Dictionary<int, System.Tuple<int, int>>());
             return viewport;
         }
 
@@ -654,12 +650,10 @@ namespace Csrs.Tests.Modeler
             var type = typeof(Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort);
             var viewport = (Csrs.Modeler.Sketcher.Transverse.TxTwoDimModelerViewPort)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
             var view = new Csrs.Modeler.Views.TxModeler2DView();
-            void Set(string field, object value) =>
-                type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(viewport, value);
             var layers = new List<devDept.Eyeshot.Layer>();
-            Set("m_modeler2dView", view);
-            Set("m_layers", layers);
-            Set("m_pickAnalyser", new Csrs.Modeler.Event.TxPickManager(view));
+            SetField(viewport, "m_modeler2dView", view);
+            SetField(viewport, "m_layers", layers);
+            SetField(viewport, "m_pickAnalyser", new Csrs.Modeler.Event.TxPickManager(view));
             type.GetMethod("InitLayers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(viewport, null);
             view.Layers.AddRange(layers);
             return viewport;
