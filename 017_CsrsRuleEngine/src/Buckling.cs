@@ -438,10 +438,12 @@ namespace Csrs.RuleEngine
                         foreach (EnumStressCombination _stressCombination in Enum.GetValues(typeof(EnumStressCombination)))
                         {
                             this.CalculateEtaActual(_stressCombination, currentLocalScantling);
-                            // Every key maps to the same m_outModelBuckling instance, so all four
-                            // entries end up holding the values of the last pass (Sagging,
-                            // StressCombination2), not a snapshot per combination.
-                            this.Combinations.Add(_hgDesignParameter.ToString() + " " + _stressCombination.ToString(), this.m_outModelBuckling);
+                            // Each key gets its own copy of this pass's values, since the next
+                            // pass goes on working in m_outModelBuckling.
+                            IntermediateBuckling _combination = new IntermediateBuckling();
+                            foreach (System.Reflection.FieldInfo _field in typeof(IntermediateBuckling).GetFields())
+                                _field.SetValue(_combination, new DataAttribute<double>(((DataAttribute<double>)_field.GetValue(this.m_outModelBuckling)).Data));
+                            this.Combinations.Add(_hgDesignParameter.ToString() + " " + _stressCombination.ToString(), _combination);
                         }
                     }
                 }

@@ -431,6 +431,11 @@ namespace Csrs.Tests
             Assert.Equal(120.0, buckling.BucklingIntermediate.SigmaHG.Value, 9);
             Assert.Equal(1.0, buckling.BucklingIntermediate.Cx.Value, 9);
             Assert.Equal(84.0 / 315, buckling.BucklingIntermediate.m_etaAct.Value, 9);
+            // Each combination keeps its own result: hogging, stress combination A takes the whole
+            // stress, 120 / ReH.
+            var combinations = (Dictionary<string, Csrs.DataModel.Entities.IntermediateBuckling>)typeof(Buckling)
+                .GetField("m_combinations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(buckling);
+            Assert.Equal(120.0 / 315, combinations["Hogging StressCombination1"].m_etaAct.Value, 9);
         }
     }
 }
