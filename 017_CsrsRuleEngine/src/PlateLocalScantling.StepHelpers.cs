@@ -124,7 +124,7 @@ namespace Csrs.RuleEngine
             public int sidestrakeID;
         }
 
-        /// <summary>AlphaP, K2 and K1, in the order the constructor adds them.</summary>
+        /// <summary>AlphaP, K1 and K2, in the order the constructor adds them.</summary>
         public List<IDataAttribute> DataAttributes { get; } = new List<IDataAttribute>();
 
         public ModelManager ModelManager { get { return m_ModelManager; } set { m_ModelManager = value; } }

@@ -61,8 +61,8 @@ namespace Csrs.RuleEngine
             this.m_ruleLength = m_ModelManager.GetPrincipalDimensions().RuleLength.Value;
             this._b = m_ModelManager.GetPrincipalDimensions().Beam.Value;
             this._cb = m_ModelManager.GetPrincipalDimensions().BlockCoefficient.Value;
-            this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K2", "-"));
             this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K1", "-"));
+            this.DataAttributes.Add(new DataAttribute<double>(0.0, "Coefficient, K2", "-"));
             // The special requirement, impact and steel coil tables the steps look up (nothing else builds them).
             this.InitDecTable();
         }
