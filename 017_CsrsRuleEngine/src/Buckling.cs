@@ -550,8 +550,8 @@ namespace Csrs.RuleEngine
 
             p = new Point3D();
             p.x.Data = x1; p.y.Data = y1; p.z.Data = z1;
-            // Points are appended, never cleared, so calling this twice leaves stale points at
-            // indices 0 and 1.
+            // The points of an earlier EPP are dropped, so indices 0 and 1 are this EPP's ends.
+            this.LCP.Clear();
             this.LCP.Add(p);
             p = new Point3D();
             p.x.Data = x2; p.y.Data = y2; p.z.Data = z2;

@@ -436,6 +436,11 @@ namespace Csrs.Tests
             var combinations = (Dictionary<string, Csrs.DataModel.Entities.IntermediateBuckling>)typeof(Buckling)
                 .GetField("m_combinations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(buckling);
             Assert.Equal(120.0 / 315, combinations["Hogging StressCombination1"].m_etaAct.Value, 9);
+
+            // The same check of the panel moved up to z = 4 reads its new ends: 3e6 * (4 - 8) / 200 * 1e-3.
+            epp.StartZ.Value = epp.EndZ.Value = 4;
+            buckling.CalculateBucklingForNonLCBStructure(epp, new Csrs.DataModel.Entities.LoadSet(), loads, scantling);
+            Assert.Equal(60.0, buckling.BucklingIntermediate.SigmaHG.Value, 9);
         }
     }
 }
