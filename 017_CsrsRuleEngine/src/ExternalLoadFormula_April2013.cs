@@ -26,9 +26,6 @@ namespace Csrs.RuleEngine
 
         #region Declare Variables
 
-        /// <summary> The xl linear interpolation lookup table.</summary> 
-        private static NonRuleCalculationsModule.LinearInterpolation sm_xlLinearInterpolationTable;
-
         /// <summary> The Psl decision table. </summary> 
         private static Common.StructuralObjects.ConcurrentDecisionTable<Common.CommonEntities.Enumeration.ContentType, PslDelegate> sm_pslDecisionTable;
 
@@ -86,20 +83,17 @@ namespace Csrs.RuleEngine
         {
             double result = 0.0;
 
-            // The table is built on the first call, using the c2 given on that call, and is then
-            // kept in a static field. Later calls evaluate that stored table.
-            if (sm_xlLinearInterpolationTable == null)
-            {
-                sm_xlLinearInterpolationTable = new NonRuleCalculationsModule.LinearInterpolation();
-                sm_xlLinearInterpolationTable.AddPointsFxY(0.5, 0.0, true);
+            // The table is built on each call from the c2 given on that call, since its
+            // breakpoints move with c2; a local table is also never shared between threads.
+            NonRuleCalculationsModule.LinearInterpolation xlLinearInterpolationTable = new NonRuleCalculationsModule.LinearInterpolation();
+            xlLinearInterpolationTable.AddPointsFxY(0.5, 0.0, true);
 
-                sm_xlLinearInterpolationTable.AddPointsFxY(0.5 + c2, 1.0);
-                sm_xlLinearInterpolationTable.AddPointsFxY(0.65 + c2, 1.0);
+            xlLinearInterpolationTable.AddPointsFxY(0.5 + c2, 1.0);
+            xlLinearInterpolationTable.AddPointsFxY(0.65 + c2, 1.0);
 
-                sm_xlLinearInterpolationTable.AddPointsFxY(1.0, 0.5, false);
-            }
+            xlLinearInterpolationTable.AddPointsFxY(1.0, 0.5, false);
 
-            result = sm_xlLinearInterpolationTable.LookUp(xl);
+            result = xlLinearInterpolationTable.LookUp(xl);
 
             return result;
         }

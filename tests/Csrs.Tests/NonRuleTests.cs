@@ -74,11 +74,11 @@ namespace Csrs.Tests
             // L 150 m, Cb 0.6: c2 = 0.33 x 0.6 + 150 / 2500 = 0.258. Fsl is 0 aft of 0.5 L, rises to
             // 1 at 0.5 + c2, stays 1 to 0.65 + c2 and falls to 0.5 at the forward end.
             Common.CommonSetup.Container();
-            double Fsl(double xl)
+            double Fsl(double xl, double l = 150, double cb = 0.6)
             {
-                Csrs.RuleEngine.ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(150, xl, 0, 0.6, 5, 5, ContentType.FullBallastTank,
+                Csrs.RuleEngine.ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(l, xl, 0, cb, 5, 5, ContentType.FullBallastTank,
                     1.025, 10, 0, out double fsl, out _, out double c2, out _, out _);
-                Assert.Equal(0.258, c2, 9);
+                Assert.Equal(0.33 * cb + l / 2500, c2, 9);
                 return fsl;
             }
             Assert.Equal(0.0, Fsl(0.4), 9);
@@ -86,6 +86,8 @@ namespace Csrs.Tests
             Assert.Equal(1.0, Fsl(0.8), 9);
             Assert.Equal(0.5 * (1 + 0.05 / (0.35 - 0.258)), Fsl(0.95), 9);
             Assert.Equal(0.5, Fsl(1.0), 9);
+            // Another ship (L 200 m, Cb 0.8: c2 = 0.344) moves the breakpoints with its own c2.
+            Assert.Equal(0.1 / 0.344, Fsl(0.6, 200, 0.8), 9);
         }
 
         [Fact]
