@@ -37,9 +37,9 @@ namespace Csrs.RuleEngine
                     // sort.
                     var strakesZMax = strakes.OrderByDescending(a => a.ZMax.Value).OrderByDescending(a => a.GeometryZMax.Value).FirstOrDefault();
                     var strakeC = strakes.OrderByDescending(a => a.ZMin.Value).OrderByDescending(a => a.GeometryZMin.Value).FirstOrDefault();
-                    // Excluding strakeC means that with a single side tank strakeB is null and the
-                    // next use throws, which the catch below logs.
-                    var strakeB = strakes.Where(a => a != strakeC).OrderBy(a => a.ZMin.Value).OrderBy(a => a.GeometryZMin.Value).FirstOrDefault();
+                    // The lowest side tank strake other than strakeC; with a single side tank strake
+                    // that strake is the lowest one too, so strakeB falls back to it.
+                    var strakeB = strakes.Where(a => a != strakeC).OrderBy(a => a.ZMin.Value).OrderBy(a => a.GeometryZMin.Value).FirstOrDefault() ?? strakeC;
                     loadSet.DryBulkCargo.AreaBhdFwd.Value = (Math.Max(strakesZMax.ZMax.Value, strakesZMax.GeometryZMax.Value) / 1000);
                     
 
