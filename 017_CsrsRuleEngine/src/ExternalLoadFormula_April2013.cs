@@ -46,10 +46,10 @@ namespace Csrs.RuleEngine
                 sm_pslDecisionTable = new Common.StructuralObjects.ConcurrentDecisionTable<
                     Common.CommonEntities.Enumeration.ContentType, PslDelegate>("sm_pslDecisionTable");
 
-                // Only Foam_Rigid_Isocyanate and Dry are registered. Any other content type finds
-                // no entry, and GetPsl returns 0 for it.
+                // Only the empty and the full ballast tank are registered. Any other content type
+                // finds no entry, and GetPsl returns 0 for it.
                 sm_pslDecisionTable.TryAdd(
-                    Common.CommonEntities.Enumeration.ContentType.Foam_Rigid_Isocyanate, (l, fsl, csl_ft, csl_et, c1, d, ztop, z) =>
+                    Common.CommonEntities.Enumeration.ContentType.EmptyBallastTank, (l, fsl, csl_ft, csl_et, c1, d, ztop, z) =>
                     {
                         // Below L = 170 the pressure scales with √L; from 170 upward it uses the
                         // constant 130 times exp(c1). At the break, 10·√169 = 130, so the two
@@ -59,9 +59,9 @@ namespace Csrs.RuleEngine
                             * System.Math.Sqrt(l) * fsl * csl_et) : (130.0 * CGD.sm_g * fsl * csl_et * System.Math.Exp(c1));
                     });
 
-                sm_pslDecisionTable.TryAdd(Common.CommonEntities.Enumeration.ContentType.Dry, (l, fsl, csl_ft, csl_et, c1, d, ztop, z) =>
+                sm_pslDecisionTable.TryAdd(Common.CommonEntities.Enumeration.ContentType.FullBallastTank, (l, fsl, csl_ft, csl_et, c1, d, ztop, z) =>
                 {
-                    // For Dry content the result is the larger of two values. One is the draught
+                    // For a full ballast tank the result is the larger of two values. One is the draught
                     // tff term (csl_ft) less a column of 1.25·d·g·(ztop − z). The other is the tfe
                     // term (csl_et) with no deduction. So the deduction can lower the tff value,
                     // but never below the tfe value.

@@ -88,6 +88,14 @@ namespace Csrs.Tests
             Assert.Equal(0.5, Fsl(1.0), 9);
             // Another ship (L 200 m, Cb 0.8: c2 = 0.344) moves the breakpoints with its own c2.
             Assert.Equal(0.1 / 0.344, Fsl(0.6, 200, 0.8), 9);
+
+            // Psl at f_sl 1 (L below 170 m): an empty ballast tank takes the draught tfe 6 m; a full
+            // one the larger of the draught tff 3 m less 1.25 rho g (z_top - z), z_top 1 m up, and that.
+            double Psl(ContentType content) => Csrs.RuleEngine.ExternalLoadFormula_April2013.BtmSlammingPressure_Psl(150, 0.8, 0, 0.6, 6, 3, content,
+                1.025, 1, 0, out _, out _, out _, out _, out _);
+            double P(double t) => 10 * 9.81 * Math.Sqrt(150) * (5.95 - 10.5 * Math.Pow(t / 150, 0.2));
+            Assert.Equal(P(6), Psl(ContentType.EmptyBallastTank), 6);
+            Assert.Equal(P(3) - 1.25 * 1.025 * 9.81, Psl(ContentType.FullBallastTank), 6);
         }
 
         [Fact]
