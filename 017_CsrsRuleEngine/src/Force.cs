@@ -891,8 +891,9 @@ namespace Csrs.RuleEngine
                         // The YG acceleration term at this point serves as the dynamic factor for
                         // the concentrated load.
                         dynamicCompFactor = acceleration.Ay(assessmentType, loadCase, lcf, frameDistancex, shipLength);
-                        // The dynamic force is scaled from the load set's current static value. A
-                        // static value that is still cleared feeds its default into the formula.
+                        // The static force is the deck load rounded as in ConcentratedLoads_fus, and
+                        // the dynamic force is scaled from it.
+                        loadSet.Force1.SetValue(Math.Round(((DataAttribute<double>)deckLoad.LoadValue).Value));
                         fud = InternalLoadsFormula_July2012.ConcentratedLoads_Fud(loadScenario, dynamicCompFactor, ((DataAttribute<double>)loadSet.Force1).Value, ((DataAttribute<double>)hullGirderLoads.Fbeta).Value);
                         
                         loadSet.Force2.SetValue(fud);

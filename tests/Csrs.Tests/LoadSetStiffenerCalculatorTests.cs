@@ -18,8 +18,8 @@ namespace Csrs.Tests
         /// <summary>The static liquid pressure at the load point: P_ls = 1.025 g (15 + 0.76 - z).</summary>
         private const double Pls = 1.025 * 9.81 * (15 + 0.76 - 5);
 
-        /// <summary>Runs a pressure-only load set (static P_ls, dynamic P_ld) of the given type; the stiffener's results.</summary>
-        private static StiffenerIntermediate Calculate(LoadType loadType)
+        /// <summary>Runs a pressure load set (static P_ls, dynamic P_ld) of the given type, as setUp leaves it; the stiffener's results.</summary>
+        private static StiffenerIntermediate Calculate(LoadType loadType, Action<LoadSet> setUp = null)
         {
             StiffenerProperty stiffener = LocalScantlingStiffenerCalculatorTests.BottomLongitudinal(StiffenerProfileType.T);
             StiffenersModel profile = CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").ProjectLibrary.StiffenersList[0];
@@ -47,6 +47,7 @@ namespace Csrs.Tests
             loadSet.m_internalPressureDelegate = (pStatic, pDynamic, d0) => Math.Max(0, pStatic + pDynamic);
             loadSet.m_externalPressureDelegate = (pStatic, pDynamic) => pStatic + pDynamic;
             loadSet.m_totalPressureDelegate = (pIn, pEx) => pIn - pEx;
+            setUp?.Invoke(loadSet);
             var scantling = Unity.UnityContainerExtensions.Resolve<StiffenerLocalScantling>(ContainerConfiguration.Container, EnumRuleVersions.BV_Common.ToString());
             var results = new StiffenerIntermediate();
             scantling.InitializeIntermediate(results);
@@ -90,6 +91,29 @@ namespace Csrs.Tests
                 Assert.Equal(Pls + r.CurrentLoadSet.IntPressure2.Value, r.CurrentLoadSet.TotalPressure.Value, 9);
                 Assert.Equal(r.CurrentLoadSet.TotalPressure.Value * 800 * 4 * 4 / (12 * 0.9 * 315), r.CurrentLocalScantling.SectionModulus.Value, 6);
             });
+        }
+
+        [Fact]
+        public void ADynamicConcentratedLoadSetTakesItsStaticForceFromTheDeckLoad()
+        {
+            LoadSet loadSet = null;
+            Calculate(LoadType.Dynamic, l =>
+            {
+                // A locally distributed deck load of 50.4 on the stiffener's section (4).
+                var deckLoad = new DeckLoad();
+                deckLoad.LoadType.Value = DeckLoadType.LocallyDistributed;
+                deckLoad.LoadValue.Value = 50.4;
+                CsrsFrameworkHelper.ResolveContainerObject<Root>("Root").DeckLoadingModel.DeckLoadColl =
+                    new DeckLoadListCollection { { 4, new Csrs.Common.StructuralObjects.ObservableCollectionExtention<DeckLoad> { deckLoad } } };
+                l.ForceFlag = ForceType.ConcentratedLoadStatic | ForceType.ConcentratedLoadDynamic;
+                loadSet = l;
+            });
+
+            // The static force is the deck load rounded (Fu-s = 50). The accelerations are nil here, so the dynamic force
+            // scaled from it is nil and the total is the static force.
+            Assert.Equal(50, loadSet.Force1.Value, 9);
+            Assert.Equal(0, loadSet.Force2.Value, 9);
+            Assert.Equal(50, loadSet.TotalForce.Value, 9);
         }
     }
 }
