@@ -326,6 +326,8 @@ namespace Csrs.RuleEngine
 
         public void ProcessCorrosionAddition(SectionModel section)
         {
+            // The flags are set back to what the caller had, so an assessment that nests this call keeps them on.
+            bool isReadOnly = CsrsFrameworkHelper.IsReadOnly, eventRaiseEnabled = CsrsFrameworkHelper.EventRaiseEnabled;
             try
             {
                 Stopwatch corrosionAdditionCalcExecTime = new Stopwatch();
@@ -354,8 +356,8 @@ namespace Csrs.RuleEngine
             }
             finally
             {
-                CsrsFrameworkHelper.IsReadOnly = false;
-                CsrsFrameworkHelper.EventRaiseEnabled = false;
+                CsrsFrameworkHelper.IsReadOnly = isReadOnly;
+                CsrsFrameworkHelper.EventRaiseEnabled = eventRaiseEnabled;
             }
         }
         

@@ -379,13 +379,50 @@ namespace Csrs.Tests
             section.StrakeList.Add(deck);
             section.EppList.Add(epp);
             section.EppIDlistForStrakeID = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 1, new System.Collections.Generic.List<int> { 11 } } };
+            // The screens see the grade come in while the run holds them read-only (after its corrosion additions too).
+            bool readOnly = false;
+            deck.Material.PropertyChanged += (s, e) => readOnly = Csrs.Common.CsrsFrameworkHelper.IsReadOnly && Csrs.Common.CsrsFrameworkHelper.EventRaiseEnabled;
 
             manager.PreAssessmentCalculations(section.SectionID.Value);
 
+            Assert.True(readOnly);
+            Assert.False(Csrs.Common.CsrsFrameworkHelper.IsReadOnly);
             Assert.Equal("AH32", deck.Material.Value);
             Assert.Same(epp, deck.EppList.Single());
             Assert.Equal(StrakeTypes.Deck, epp.MemberType.Value);
             Assert.Equal(800, epp.Ctf.Value, 9);
+        }
+
+        [Fact]
+        public void AssessingAListOfSectionsHoldsTheScreensReadOnlyUntilItsEnd()
+        {
+            NewProject();
+            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
+            var first = new Csrs.DataModel.Entities.SectionModel();
+            first.SectionID.Value = 1;
+            var second = new Csrs.DataModel.Entities.SectionModel();
+            second.SectionID.Value = 2;
+            // A plate assessment message of the second section from an earlier run, which the run clears before assessing it.
+            Csrs.Common.Validation.ValidationManager.ClearError();
+            Csrs.Common.Validation.ValidationManager.AddError(new Csrs.Common.Validation.CsrsValidationError("2RE-LSSTRAKE-1", "", "Strake 1 D1 assessment calculation failed.",
+                "LSStrake", "Longitudinal Assessment - 2", false, EnumErrorType.Error, EnumErrorCategory.Standard, null, "2RE-LSSTRAKE-1"));
+            var readOnly = new System.Collections.Generic.List<bool>();
+            Csrs.Common.Validation.ValidationManager.ErrorListChangeHandler record = (s, e) => readOnly.Add(Csrs.Common.CsrsFrameworkHelper.IsReadOnly && Csrs.Common.CsrsFrameworkHelper.EventRaiseEnabled);
+            Csrs.Common.Validation.ValidationManager.ErrorListChangedEvent += record;
+            try
+            {
+                manager.Process(new System.Collections.Generic.List<Csrs.DataModel.Entities.SectionModel> { first, second });
+            }
+            finally
+            {
+                Csrs.Common.Validation.ValidationManager.ErrorListChangedEvent -= record;
+            }
+
+            Assert.Empty(Csrs.Common.Validation.ValidationManager.ErrorList);
+            Assert.NotEmpty(readOnly);
+            Assert.All(readOnly, Assert.True);
+            Assert.False(Csrs.Common.CsrsFrameworkHelper.IsReadOnly);
+            Assert.False(Csrs.Common.CsrsFrameworkHelper.EventRaiseEnabled);
         }
 
         [Fact]
