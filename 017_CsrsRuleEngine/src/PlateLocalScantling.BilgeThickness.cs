@@ -354,11 +354,11 @@ namespace Csrs.RuleEngine
                                     "1-1-4/Table 2", "");
 
                                 // The treq line is added only when no transversely framed EPP
-                                // exists. ilsBilge must then be non-null, or this line throws.
+                                // exists. With no result for the EPP, treq is recorded as 0.
                                 if (!transverselyFramedStiff)
                                 {
                                     _Splthickness.AddCalculation(
-                                        new DataAttribute<double>(Convert.ToDouble(ilsBilge.PlateThickRequired.Value),
+                                        new DataAttribute<double>(Convert.ToDouble(ilsBilge?.PlateThickRequired.Value),
                                             "Required net thickness, treq", "mm"),
                                         "1-6-4/2.2.2", "");
                                 }
@@ -430,12 +430,11 @@ namespace Csrs.RuleEngine
                         }
                     } // Ends else 
                 }
-                // ilsBilge is dereferenced here on every path, so it must be non-null by this
-                // point: when no result matches the current strake, or no intermediate strake
-                // matches the chosen EPP, this line throws.
+                // When no result matches the current strake, or no intermediate strake matches
+                // the chosen EPP, ilsBilge is null and treq counts as 0.
                 _Splthickness.Value = CalculateSpecialNetThickness(StrakeTypes.SpecialStrengthendBottom, transperRatio, sideT,
                     btmT, sideS, bottomS, deltaS1, deltaS2, stiffness, BilgeRadius, Sb, 0, 0, 0,
-                    Convert.ToDouble(ilsBilge.PlateThickRequired.Value), transverselyFramedStiff);
+                    Convert.ToDouble(ilsBilge?.PlateThickRequired.Value), transverselyFramedStiff);
 
                 return _Splthickness;
             }

@@ -499,6 +499,27 @@ namespace Csrs.Tests
             // the offered net thicknesses of the strakes beside it (13), at most its own required 20.
             Assert.False(bilgeResult.IsAssessmentFailed.Value);
             Assert.Equal(13, panel.Treqspl.Value, 9);
+
+            // A bilge strake with no EPP has no EPP result to take its required thickness from:
+            // that counts as 0, so t-spl is 0 and the assessment goes on.
+            bilge.EppList.Clear();
+            bilgeResult.StrakeIM.Clear();
+            bilge.Accept(new SpecialRequirementsCalculator(4));
+            Assert.False(bilgeResult.IsAssessmentFailed.Value);
+
+            // Nor does an EPP with no result yet stop the trace of the intermediate calculations.
+            bool intermediateCalc = Csrs.Common.Base.Composite.IntermediateCalc;
+            try
+            {
+                Csrs.Common.Base.Composite.IntermediateCalc = true;
+                bilge.EppList.Add(epp);
+                bilge.Accept(new SpecialRequirementsCalculator(4));
+                Assert.False(bilgeResult.IsAssessmentFailed.Value);
+            }
+            finally
+            {
+                Csrs.Common.Base.Composite.IntermediateCalc = intermediateCalc;
+            }
         }
     }
 }
