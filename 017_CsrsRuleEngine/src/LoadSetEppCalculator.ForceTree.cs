@@ -44,13 +44,13 @@ namespace Csrs.RuleEngine
                     // A later call for an already-filled node leaves it unchanged.
                     if (SingletonHolder083.Get(primaryResult) == null)
                     {
-                        // A load set whose load type is None gets no detail, and its primary node
-                        // is left empty.
+                        // A load set whose load type is None (a static set, with no load case or
+                        // dynamic load) gets no detail: its primary node only takes the
+                        // description, children and reference of the load set's, as for other
+                        // strake types.
                         if (SingletonHolder1232.Get(loadSet) != LoadType.None)
                         {
-                            // Without intermediate calculations, only the description, children
-                            // and reference of the primary node are copied from the load set, at
-                            // lines 304–306.
+                            // Without intermediate calculations the primary node is left as it is.
                             if (Composite.IntermediateCalc)
                             {
                                 var secondaryResult = Sentinel071.Get(loadSetTree);
