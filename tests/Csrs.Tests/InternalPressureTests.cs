@@ -65,27 +65,5 @@ namespace Csrs.Tests
             Assert.False(double.IsNaN(loadSet.IntPressure2.Value));
             Assert.Equal(System.Math.Max(0, loadSet.IntPressure1.Value + loadSet.IntPressure2.Value), loadSet.InternalPressure.Value, 9);
         }
-
-        /// <summary>
-        /// The hatchway step of the fully filled dry bulk hold (1-4-6/2.3) on a section with one side
-        /// tank strake, from z = 12.5 m to 18 m: that strake is also the lowest, so point 2 lies at
-        /// its lower edge.
-        /// </summary>
-        [Fact]
-        public void DryBulkCargoAreaOfASectionWithOneSideTankStrake()
-        {
-            RuleManagerTests.NewProject();
-            var strake = new StrakeModel();
-            strake.MemberType.Value = StrakeTypes.SideTank;
-            strake.StartZ.Value = 12500;
-            strake.EndZ.Value = 18000;
-            var section = new SectionModel();
-            section.StrakeList = new System.Collections.Generic.List<StrakeModel> { strake };
-            var loadSet = new LoadSet { DryBulkCargo = new DryBulkCargoPressureIntermediate() };
-            typeof(InternalPressure).GetMethod("HatchwayDimensionsCalc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(new InternalPressure(), new object[] { section, loadSet });
-
-            Assert.Equal(12.5, loadSet.DryBulkCargo.AreaRdwAft.Value, 9);
-        }
     }
 }

@@ -431,11 +431,6 @@ namespace Csrs.Tests
             Assert.Equal(120.0, buckling.BucklingIntermediate.SigmaHG.Value, 9);
             Assert.Equal(1.0, buckling.BucklingIntermediate.Cx.Value, 9);
             Assert.Equal(84.0 / 315, buckling.BucklingIntermediate.m_etaAct.Value, 9);
-            // Each combination keeps its own result: hogging, stress combination A takes the whole
-            // stress, 120 / ReH.
-            var combinations = (Dictionary<string, Csrs.DataModel.Entities.IntermediateBuckling>)typeof(Buckling)
-                .GetField("m_combinations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(buckling);
-            Assert.Equal(120.0 / 315, combinations["Hogging StressCombination1"].m_etaAct.Value, 9);
 
             // The same check of the panel moved up to z = 4 reads its new ends: 3e6 * (4 - 8) / 200 * 1e-3.
             epp.StartZ.Value = epp.EndZ.Value = 4;

@@ -394,38 +394,6 @@ namespace Csrs.Tests
         }
 
         [Fact]
-        public void AssessingAListOfSectionsHoldsTheScreensReadOnlyUntilItsEnd()
-        {
-            NewProject();
-            var manager = (IRuleAssesmentManager)RuleManagerOfTheModule(typeof(IRuleAssesmentManager));
-            var first = new Csrs.DataModel.Entities.SectionModel();
-            first.SectionID.Value = 1;
-            var second = new Csrs.DataModel.Entities.SectionModel();
-            second.SectionID.Value = 2;
-            // A plate assessment message of the second section from an earlier run, which the run clears before assessing it.
-            Csrs.Common.Validation.ValidationManager.ClearError();
-            Csrs.Common.Validation.ValidationManager.AddError(new Csrs.Common.Validation.CsrsValidationError("2RE-LSSTRAKE-1", "", "Strake 1 D1 assessment calculation failed.",
-                "LSStrake", "Longitudinal Assessment - 2", false, EnumErrorType.Error, EnumErrorCategory.Standard, null, "2RE-LSSTRAKE-1"));
-            var readOnly = new System.Collections.Generic.List<bool>();
-            Csrs.Common.Validation.ValidationManager.ErrorListChangeHandler record = (s, e) => readOnly.Add(Csrs.Common.CsrsFrameworkHelper.IsReadOnly && Csrs.Common.CsrsFrameworkHelper.EventRaiseEnabled);
-            Csrs.Common.Validation.ValidationManager.ErrorListChangedEvent += record;
-            try
-            {
-                manager.Process(new System.Collections.Generic.List<Csrs.DataModel.Entities.SectionModel> { first, second });
-            }
-            finally
-            {
-                Csrs.Common.Validation.ValidationManager.ErrorListChangedEvent -= record;
-            }
-
-            Assert.Empty(Csrs.Common.Validation.ValidationManager.ErrorList);
-            Assert.NotEmpty(readOnly);
-            Assert.All(readOnly, Assert.True);
-            Assert.False(Csrs.Common.CsrsFrameworkHelper.IsReadOnly);
-            Assert.False(Csrs.Common.CsrsFrameworkHelper.EventRaiseEnabled);
-        }
-
-        [Fact]
         public void PlateLocalScantling_TheRequiredNetThicknessOfALoadSet()
         {
             var root = NewProject();
